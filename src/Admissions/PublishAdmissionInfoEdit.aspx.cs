@@ -1,0 +1,124 @@
+using System;
+using System.Data.SqlClient;
+using System.IO;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls;
+using Nsoft.Common;
+using ts=Nsoft.Common.Tools;
+using GmisData;
+using LogicLayer;
+namespace Gmis.Admissions
+{
+	public class PublishAdmissionInfoEdit : Nsoft.Common.PageBase
+	{
+		LogicLayer.PublishInfo _publisthinfo=new LogicLayer.PublishInfo();
+	
+		protected System.Web.UI.WebControls.LinkButton cmdAdd;
+		protected System.Web.UI.WebControls.HyperLink lnkExit;
+		protected System.Web.UI.WebControls.TextBox txtbt;
+		protected System.Web.UI.WebControls.RequiredFieldValidator ReqName;
+		protected System.Web.UI.WebControls.TextBox txtid;
+		protected System.Web.UI.WebControls.TextBox txtfbdw;
+		protected System.Web.UI.WebControls.RequiredFieldValidator Requiredfieldvalidator4;
+		protected System.Web.UI.WebControls.TextBox txtfj;
+		protected System.Web.UI.WebControls.HyperLink linkfj;
+		protected System.Web.UI.WebControls.TextBox txtfbrq;
+		protected System.Web.UI.WebControls.RequiredFieldValidator Requiredfieldvalidator2;
+		protected System.Web.UI.WebControls.ValidationSummary valSum;
+		protected System.Web.UI.HtmlControls.HtmlInputFile filefj;
+		protected System.Web.UI.WebControls.TextBox txtJZRQ;
+		protected HTMLEditor HTMLEditor1;
+
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+			// 在此处放置用户代码以初始化页面
+			if(!this.Page.IsPostBack)
+			{
+				this.txtfbrq.Text=System.DateTime.Now.ToString("yyyy-MM-dd");
+				LogicLayer.PublishInfoDetails info=this._publisthinfo.GetDetails(ts.IsNull(Request.QueryString["id"],"").ToString());
+				this.txtid.Text=info.ID;
+				this.txtbt.Text=info.BT;
+				this.txtfbdw.Text=info.FBDW;
+				this.txtfbrq.Text=info.FBRQ;
+				this.txtJZRQ.Text=info.JZRQ;
+				this.HTMLEditor1.Text=info.XXNR;				
+				this.linkfj.NavigateUrl=info.FJ==""?"":"UploadFiles/"+info.FJ;	
+				this.linkfj.Text=info.FJ==""?"":"点击查看附件:"+info.FJ;	
+				
+				this.txtfj.Text=info.FJ;				
+		
+
+			}
+		}
+
+		#region Web 窗体设计器生成的代码
+		override protected void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		/// 设计器支持所需的方法 - 不要使用代码编辑器修改
+		/// 此方法的内容。
+		/// </summary>
+		private void InitializeComponent()
+		{    
+			this.cmdAdd.Click += new System.EventHandler(this.cmdAdd_Click);
+			this.Load += new System.EventHandler(this.Page_Load);
+		}
+		#endregion
+
+		private void cmdAdd_Click(object sender, System.EventArgs e)
+		{
+			LogicLayer.PublishInfoDetails info=new LogicLayer.PublishInfoDetails();
+			info.ID=this.txtid.Text;
+			info.BT=txtbt.Text;
+			info.LXM="1";//招生简章1,教务公告2
+			info.FBRQ=txtfbrq.Text;
+			info.JZRQ=txtJZRQ.Text;
+			info.FBDW=txtfbdw.Text;
+			info.XXNR=HTMLEditor1.Text;
+			string filename=UploadFile();
+			if (filename!="")
+				info.FJ=filename;
+			else
+				info.FJ=txtfj.Text;			
+			try
+			{
+				this._publisthinfo.Update(info);
+				Response.Redirect("fbzsjzInfoalist.aspx");				
+			}
+			catch(Exception ex)
+			{
+				Response.Write("<script language=javascript>alert('保存出错!"+ts.StringToAlert(ex.Message)+"');</script>");
+
+			}
+		
+		}
+		
+		private string UploadFile()
+		{
+			if (this.filefj.PostedFile.ContentLength>0)
+			{
+				string path=this.filefj.PostedFile.FileName;
+				path=path.Split(@"\".ToCharArray())[path.Split(@"\".ToCharArray()).Length-1];
+				path=Path.GetFileName(path);
+				if (path=="")
+					return "";
+				string savePath="./Uploadfiles/";
+				savePath=Server.MapPath(savePath);
+				this.filefj.PostedFile.SaveAs(savePath+"/"+path);
+				return path;
+			}
+			else
+				return "";
+		}
+	}
+}

@@ -1,0 +1,222 @@
+#region
+
+using System;
+using System.Web.UI.WebControls;
+using GmisData;
+using System.Data;
+using Nsoft.Common;
+
+#endregion
+
+namespace Gmis.DeclarationPages
+{
+    public class DoctoralSupervisorSummaryPrint : PageBase
+    {
+        protected System.Web.UI.WebControls.Label lblprinttime;
+        protected Label lblNum, lblTitle;
+        protected DataSet results = new DataSet();
+        DataTable dt;
+
+        private void Page_Load(object sender, EventArgs e)
+        {
+            if (Session["bsdssqbhzsql"] != null)
+            {
+                string strSql =
+                    "select *,'' cbzz1,'' cbzz2,'' cbjc1,'' cbjc2,'' fblw1,'' fblw2,'' fblw3,'' fblw4,'' hjgj1,'' hjgj2,'' hjgj3,'' hjsb1," +
+                    "'' hjsb2,'' hjsb3,'' hjqt1,'' hjqt2,'' hjqt3,'' cdxmgj1,'' cdxmgj2,'' cdxmsb1,'' cdxmsb2,'' cdxmjj1,'' cdxmjj2," +
+                    "'' wcxmjj1,'' wcxmjj2,'' wcxmgj1,'' wcxmgj2,'' wcxmsb1,'' wcxmsb2,'' mqcdxmgj1,''mqcdxmgj2,'' mqcdxmgj3,'' mqcdxmsb1," +
+                    "''mqcdxmsb2,'' mqcdxmsb3,'' mqcdxmjj1,''mqcdxmjj2,'' mqcdxmjj3,'' xzzdbsqk,'' jsnzsssqk,'' bskc,'' sskc,'' fwhbjty,'' fwhbjzs " +
+                    "from xk_bsdssqb_jbxx where isnull(status,0)>=1";
+                strSql += Session["bsdssqbhzsql"].ToString();
+                results = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, strSql);
+                if(ts.IsNull(Session["bsdssqbhz_nd"],"").ToString()==ts.IsNull(Session["bsdssqbhz_nd1"],"").ToString())
+                    lblTitle.Text = ApplicationTitle+ts.IsNull(Session["bsdssqbhz_nd"],"")+"年度博士生指导教师申请材料汇总表";
+                else lblTitle.Text = ApplicationTitle+ts.IsNull(Session["bsdssqbhz_nd"],"")+"年度--"+ts.IsNull(Session["bsdssqbhz_nd1"],"")+"年度博士生指导教师申请材料汇总表";
+                Session.Remove("bsdssqbhz_nd");Session.Remove("bsdssqbhz_nd1");
+                lblNum.Text = "(共:" + results.Tables[0].Rows.Count + "人)";
+                foreach (DataRow dr in results.Tables[0].Rows)
+                {
+                    dr.BeginEdit();
+                    
+                    try
+                    {
+                        string userId = dr["userid"].ToString().Replace("'", "''");
+                        dt = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select count(*) bs,pm from xk_bsdssqb_cbzzjcqk where userid='" + userId + "' and lb='1' group by pm ").Tables[0];
+                        foreach (DataRow d in dt.Rows)
+                        {
+                            dr["cbzz1"] = dr["cbzz1"] + d["bs"].ToString() + "<hr>";
+                            dr["cbzz2"] = dr["cbzz2"] + d["pm"].ToString() + "<hr>";
+                        }
+                        if (dr["cbzz1"].ToString().Length > 4 && dr["cbzz2"].ToString().Length > 4)
+                        {
+                            dr["cbzz1"] = dr["cbzz1"].ToString().Substring(0, dr["cbzz1"].ToString().Length - 4);
+                            dr["cbzz2"] = dr["cbzz2"].ToString().Substring(0, dr["cbzz2"].ToString().Length - 4);
+                        }
+                        dt = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select count(*) bs,pm from xk_bsdssqb_cbzzjcqk where userid='" + userId + "' and lb='2' group by pm ").Tables[0];
+                        foreach (DataRow d in dt.Rows)
+                        {
+                            dr["cbjc1"] = dr["cbjc1"] + d["bs"].ToString() + "<hr>";
+                            dr["cbjc2"] = dr["cbjc2"] + d["pm"].ToString() + "<hr>";
+                        }
+                        if (dr["cbjc1"].ToString().Length > 4 && dr["cbjc2"].ToString().Length > 4)
+                        {
+                            dr["cbjc1"] = dr["cbjc1"].ToString().Substring(0, dr["cbjc1"].ToString().Length - 4);
+                            dr["cbjc2"] = dr["cbjc2"].ToString().Substring(0, dr["cbjc2"].ToString().Length - 4);
+                        }
+                        dt = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select sum(case when gnw='1' and pm='1' then 1 else 0 end) gn,sum(case when gnw='0' and pm='1' then 1 else 0 end) gw,sum(1) zs,sum(case when pm='1' then 1 else 0 end) dyzz from xk_bsdssqb_fblwqk  where  userid='" + userId + "' ").Tables[0];
+                        dr["fblw1"] = dt.Rows[0]["gn"].ToString();
+                        dr["fblw2"] = dt.Rows[0]["gw"].ToString();
+                        dr["fblw3"] = dt.Rows[0]["zs"].ToString();
+                        dr["fblw4"] = dt.Rows[0]["dyzz"].ToString();
+
+                        dt = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select count(*) cs,dj,pm from xk_bsdssqb_cghjqk where  userid='" + userId + "' and bjbm='1' group by dj,pm order by dj,pm ").Tables[0];
+                        foreach (DataRow d in dt.Rows)
+                        {
+                            dr["hjgj1"] = dr["hjgj1"] + d["cs"].ToString() + "<hr>";
+                            dr["hjgj2"] = dr["hjgj2"] + d["dj"].ToString() + "<hr>";
+                            dr["hjgj3"] = dr["hjgj3"] + d["pm"].ToString() + "<hr>";
+                        }
+                        if (dr["hjgj1"].ToString().Length > 4 && dr["hjgj2"].ToString().Length > 4 && dr["hjgj3"].ToString().Length > 4)
+                        {
+                            dr["hjgj1"] = dr["hjgj1"].ToString().Substring(0, dr["hjgj1"].ToString().Length - 4);
+                            dr["hjgj2"] = dr["hjgj2"].ToString().Substring(0, dr["hjgj2"].ToString().Length - 4);
+                            dr["hjgj3"] = dr["hjgj3"].ToString().Substring(0, dr["hjgj3"].ToString().Length - 4);
+                        }
+                        dt = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select count(*) cs,dj,pm from xk_bsdssqb_cghjqk where  userid='" + userId + "' and bjbm='2' group by dj,pm order by dj,pm ").Tables[0];
+                        foreach (DataRow d in dt.Rows)
+                        {
+                            dr["hjsb1"] = dr["hjsb1"] + d["cs"].ToString() + "<hr>";
+                            dr["hjsb2"] = dr["hjsb2"] + d["dj"].ToString() + "<hr>";
+                            dr["hjsb3"] = dr["hjsb3"] + d["pm"].ToString() + "<hr>";
+                        }
+                        if (dr["hjsb1"].ToString().Length > 4 && dr["hjsb2"].ToString().Length > 4 && dr["hjsb3"].ToString().Length > 4)
+                        {
+                            dr["hjsb1"] = dr["hjsb1"].ToString().Substring(0, dr["hjsb1"].ToString().Length - 4);
+                            dr["hjsb2"] = dr["hjsb2"].ToString().Substring(0, dr["hjsb2"].ToString().Length - 4);
+                            dr["hjsb3"] = dr["hjsb3"].ToString().Substring(0, dr["hjsb3"].ToString().Length - 4);
+                        }
+                        dt = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select count(*) cs,dj=(select lwhjdc from dm_lwhjdc where lwhjdcm=xk_ssdssqb_cghjqk.dj),pm from xk_ssdssqb_cghjqk where  userid='" + userId + "' and bjbm='4' group by dj,pm order by dj,pm ").Tables[0];
+                        foreach (DataRow d in dt.Rows)
+                        {
+                            dr["hjqt1"] = dr["hjqt1"] + d["cs"].ToString() + "<hr>";
+                            dr["hjqt2"] = dr["hjqt2"] + d["dj"].ToString() + "<hr>";
+                            dr["hjqt3"] = dr["hjqt3"] + d["pm"].ToString() + "<hr>";
+                        }
+                        if (dr["hjqt1"].ToString().Length > 4 && dr["hjqt2"].ToString().Length > 4 && dr["hjqt3"].ToString().Length > 4)
+                        {
+                            dr["hjqt1"] = dr["hjqt1"].ToString().Substring(0, dr["hjqt1"].ToString().Length - 4);
+                            dr["hjqt2"] = dr["hjqt2"].ToString().Substring(0, dr["hjqt2"].ToString().Length - 4);
+                            dr["hjqt3"] = dr["hjqt3"].ToString().Substring(0, dr["hjqt3"].ToString().Length - 4);
+                        }
+                        dt = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select count(*) bs,brcdrw,sum(isnull(kyjf,0)) kyjf from xk_bsdssqb_mqcdxm where userid='" + userId + "' and left(xmly,1)='1' group by brcdrw ").Tables[0];
+                        foreach (DataRow d in dt.Rows)
+                        {
+                            dr["mqcdxmgj1"] = dr["mqcdxmgj1"] + d["bs"].ToString() + "<hr>";
+                            dr["mqcdxmgj2"] = dr["mqcdxmgj2"] + d["brcdrw"].ToString() + "<hr>";
+                            dr["mqcdxmgj3"] = dr["mqcdxmgj3"] + d["kyjf"].ToString() + "<hr>";
+                        }
+                        if (dr["mqcdxmgj1"].ToString().Length > 4 && dr["mqcdxmgj2"].ToString().Length > 4)
+                        {
+                            dr["mqcdxmgj1"] = dr["mqcdxmgj1"].ToString().Substring(0, dr["mqcdxmgj1"].ToString().Length - 4);
+                            dr["mqcdxmgj2"] = dr["mqcdxmgj2"].ToString().Substring(0, dr["mqcdxmgj2"].ToString().Length - 4);
+                            dr["mqcdxmgj3"] = dr["mqcdxmgj3"].ToString().Substring(0, dr["mqcdxmgj3"].ToString().Length - 4);
+                        }
+                        dt = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select count(*) bs,brcdrw,sum(isnull(kyjf,0)) kyjf from xk_bsdssqb_mqcdxm where userid='" + userId + "' and left(xmly,1)='2' group by brcdrw ").Tables[0];
+                        foreach (DataRow d in dt.Rows)
+                        {
+                            dr["mqcdxmsb1"] = dr["mqcdxmsb1"] + d["bs"].ToString() + "<hr>";
+                            dr["mqcdxmsb2"] = dr["mqcdxmsb2"] + d["brcdrw"].ToString() + "<hr>";
+                            dr["mqcdxmsb3"] = dr["mqcdxmsb3"] + d["kyjf"].ToString() + "<hr>";
+                        }
+                        if (dr["mqcdxmsb1"].ToString().Length > 4 && dr["mqcdxmsb2"].ToString().Length > 4)
+                        {
+                            dr["mqcdxmsb1"] = dr["mqcdxmsb1"].ToString().Substring(0, dr["mqcdxmsb1"].ToString().Length - 4);
+                            dr["mqcdxmsb2"] = dr["mqcdxmsb2"].ToString().Substring(0, dr["mqcdxmsb2"].ToString().Length - 4);
+                            dr["mqcdxmsb3"] = dr["mqcdxmsb3"].ToString().Substring(0, dr["mqcdxmsb3"].ToString().Length - 4);
+                        }
+                        dt = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select count(*) bs,brcdrw,sum(isnull(kyjf,0)) kyjf from xk_bsdssqb_mqcdxm where userid='" + userId + "' and left(xmly,1)<>'1' and left(xmly,1)<>'2' group by brcdrw ").Tables[0];
+                        foreach (DataRow d in dt.Rows)
+                        {
+                            dr["mqcdxmjj1"] = dr["mqcdxmjj1"] + d["bs"].ToString() + "<hr>";
+                            dr["mqcdxmjj2"] = dr["mqcdxmjj2"] + d["brcdrw"].ToString() + "<hr>";
+                            dr["mqcdxmjj3"] = dr["mqcdxmjj3"] + d["kyjf"].ToString() + "<hr>";
+                        }
+                        if (dr["mqcdxmjj1"].ToString().Length > 4 && dr["mqcdxmjj2"].ToString().Length > 4)
+                        {
+                            dr["mqcdxmjj1"] = dr["mqcdxmjj1"].ToString().Substring(0, dr["mqcdxmjj1"].ToString().Length - 4);
+                            dr["mqcdxmjj2"] = dr["mqcdxmjj2"].ToString().Substring(0, dr["mqcdxmjj2"].ToString().Length - 4);
+                            dr["mqcdxmjj3"] = dr["mqcdxmjj3"].ToString().Substring(0, dr["mqcdxmjj3"].ToString().Length - 4);
+                        }
+                        dt = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select count(*) bs,pm from xk_bsdssqb_zczdgcqk where userid='" + userId + "' and left(rwly,1)='1' group by pm ").Tables[0];
+                        foreach (DataRow d in dt.Rows)
+                        {
+                            dr["wcxmgj1"] = dr["wcxmgj1"] + d["bs"].ToString() + "<hr>";
+                            dr["wcxmgj2"] = dr["wcxmgj2"] + d["pm"].ToString() + "<hr>";
+                        }
+                        if (dr["wcxmgj1"].ToString().Length > 4 && dr["wcxmgj2"].ToString().Length > 4)
+                        {
+                            dr["wcxmgj1"] = dr["wcxmgj1"].ToString().Substring(0, dr["wcxmgj1"].ToString().Length - 4);
+                            dr["wcxmgj2"] = dr["wcxmgj2"].ToString().Substring(0, dr["wcxmgj2"].ToString().Length - 4);
+                        }
+                        dt = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select count(*) bs,pm from xk_bsdssqb_zczdgcqk where userid='" + userId + "' and left(rwly,1)='2' group by pm ").Tables[0];
+                        foreach (DataRow d in dt.Rows)
+                        {
+                            dr["wcxmsb1"] = dr["wcxmsb1"] + d["bs"].ToString() + "<hr>";
+                            dr["wcxmsb2"] = dr["wcxmsb2"] + d["pm"].ToString() + "<hr>";
+                        }
+                        if (dr["wcxmsb1"].ToString().Length > 4 && dr["wcxmsb2"].ToString().Length > 4)
+                        {
+                            dr["wcxmsb1"] = dr["wcxmsb1"].ToString().Substring(0, dr["wcxmsb1"].ToString().Length - 4);
+                            dr["wcxmsb2"] = dr["wcxmsb2"].ToString().Substring(0, dr["wcxmsb2"].ToString().Length - 4);
+                        }
+                        dt = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select count(*) bs,pm from xk_bsdssqb_zczdgcqk where userid='" + userId + "' and left(rwly,1)<>'1' and left(rwly,1)<>'2' group by pm ").Tables[0];
+                        foreach (DataRow d in dt.Rows)
+                        {
+                            dr["wcxmjj1"] = dr["wcxmjj1"] + d["bs"].ToString() + "<hr>";
+                            dr["wcxmjj2"] = dr["wcxmjj2"] + d["pm"].ToString() + "<hr>";
+                        }
+                        if (dr["wcxmjj1"].ToString().Length > 4 && dr["wcxmjj2"].ToString().Length > 4)
+                        {
+                            dr["wcxmjj1"] = dr["wcxmjj1"].ToString().Substring(0, dr["wcxmjj1"].ToString().Length - 4);
+                            dr["wcxmjj2"] = dr["wcxmjj2"].ToString().Substring(0, dr["wcxmjj2"].ToString().Length - 4);
+                        }
+                        dt = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select count(*) bs from xk_bsdssqb_xzzdbsqk where userid='" + userId + "' ").Tables[0];
+                        dr["xzzdbsqk"] =dt.Rows[0]["bs"].ToString() ;
+                        dt = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select count(*) bs from xk_bsdssqb_jsnzsssqk where userid='" + userId + "' ").Tables[0];
+                        dr["jsnzsssqk"] =dt.Rows[0]["bs"].ToString() ;
+                        dt = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select count(*) bs from xk_bsdssqb_zjkc where userid='" + userId + "' and skdx='1' ").Tables[0];
+                        dr["bskc"] =dt.Rows[0]["bs"].ToString() ;
+                        dt = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select count(*) bs from xk_bsdssqb_zjkc where userid='" + userId + "' and skdx='2' ").Tables[0];
+                        dr["sskc"] =dt.Rows[0]["bs"].ToString() ;
+                        dt = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select fwhbjty,fwhbjrs from xk_bsdssqb_jbxx where userid='" + userId + "'").Tables[0];
+                        dr["fwhbjty"] = dt.Rows[0]["fwhbjty"].ToString();
+                        dr["fwhbjzs"] = dt.Rows[0]["fwhbjrs"].ToString();
+                    }
+                    catch
+                    { }
+                    dr.EndEdit();
+
+                }
+                Session.Remove("bsdssqbhzsql");
+                lblprinttime.Text = DateTime.Now.ToString();
+            }
+        }
+
+
+
+        #region Web Form Designer generated code
+
+        protected override void OnInit(EventArgs e)
+        {
+            InitializeComponent();
+            base.OnInit(e);
+        }
+
+        private void InitializeComponent()
+        {
+            this.Load += new System.EventHandler(this.Page_Load);
+        }
+
+        #endregion
+    }
+}

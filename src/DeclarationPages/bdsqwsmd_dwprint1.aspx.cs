@@ -1,0 +1,39 @@
+namespace Gmis.DeclarationPages {
+	using System;
+	using System.Web;
+	
+	
+	/// <summary>
+	///		bdsqwsmd_dwprint1 的摘要说明。
+	/// </summary>
+	public partial class bdsqwsmd_dwprint1 : System.Web.UI.Page {
+		
+		/// <summary>
+		/// No server-side work; the page content comes from its markup.
+		/// </summary>
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+		}
+
+		#region Web 窗体设计器生成的代码
+		override protected void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		///		设计器支持所需的方法 - 不要使用代码编辑器修改
+		///		此方法的内容。
+		/// </summary>
+		private void InitializeComponent()
+		{    
+			this.Load += new System.EventHandler(this.Page_Load);
+		}
+		#endregion
+		
+	}
+}

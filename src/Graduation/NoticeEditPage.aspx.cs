@@ -1,0 +1,144 @@
+namespace Gmis.Graduation
+{
+	using System;
+	using System.Web;
+	using System.Web.UI.WebControls;
+	using System.Web.UI.HtmlControls;
+
+	public class NoticeEditPage : System.Web.UI.Page
+	{
+		protected System.Web.UI.WebControls.LinkButton cmdAdd;
+		protected System.Web.UI.WebControls.HyperLink lnkExit;
+		protected System.Web.UI.WebControls.TextBox txtTitle;
+		protected System.Web.UI.WebControls.RequiredFieldValidator ReqName;
+		protected System.Web.UI.WebControls.TextBox txtid;
+		protected System.Web.UI.WebControls.TextBox txtPublishUnit;
+		protected System.Web.UI.WebControls.RequiredFieldValidator Requiredfieldvalidator4;
+		protected System.Web.UI.WebControls.TextBox txtPublishDate;
+		protected System.Web.UI.WebControls.RequiredFieldValidator Requiredfieldvalidator2;
+		protected System.Web.UI.WebControls.ValidationSummary valSum;
+		protected System.Web.UI.HtmlControls.HtmlInputFile filefj;
+		protected HTMLEditor HTMLEditor1;
+		private static string sID;
+		protected System.Web.UI.WebControls.HyperLink linkAttachment;
+		protected System.Web.UI.WebControls.TextBox txtAttachment;
+		protected System.Web.UI.WebControls.TextBox txtDeadline;
+		private static string sLXM;
+
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+			if(!Page.IsPostBack)
+			{
+				LogicLayer.PublishInfoDetails mmxdDetail=_publisthinfo.GetDetailsLXM(ts.IsNull("3","").ToString());
+				sLXM=ts.IsNull(mmxdDetail.LXM,"").ToString();
+				if(sLXM!="")
+				{
+					sID=mmxdDetail.ID;
+					txtPublishUnit.Text=mmxdDetail.FBDW;
+					txtPublishDate.Text=mmxdDetail.FBRQ;
+					txtDeadline.Text=mmxdDetail.JZRQ;
+					HTMLEditor1.Text=mmxdDetail.XXNR;
+					linkAttachment.NavigateUrl=mmxdDetail.FJ==""?"":"UploadFiles/"+mmxdDetail.FJ;
+					linkAttachment.Text=mmxdDetail.FJ==""?"":"点击查看附件:"+mmxdDetail.FJ;
+					txtAttachment.Text=mmxdDetail.FJ;
+
+				}
+				txtPublishDate.Text=DateTime.Now.ToString("yyyy-MM-dd");
+			}
+
+		}
+
+		#region Web 窗体设计器生成的代码
+		override protected void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		/// 设计器支持所需的方法 - 不要使用代码编辑器修改
+		/// 此方法的内容。
+		/// </summary>
+		private void InitializeComponent()
+		{    
+			this.cmdAdd.Click += new System.EventHandler(this.cmdAdd_Click);
+			this.Load += new System.EventHandler(this.Page_Load);
+
+		}
+
+		private Nsoft.Common.Tools ts=new Nsoft.Common.Tools();
+		LogicLayer.PublishInfo _publisthinfo=new LogicLayer.PublishInfo();
+
+		#endregion
+
+		private void cmdAdd_Click(object sender, System.EventArgs e)
+		{
+			LogicLayer.PublishInfoDetails publishmodel=new LogicLayer.PublishInfoDetails();
+			//判断是否存在标题,存在且保存为修改数据
+			if(sLXM!="")
+			{
+				publishmodel.ID=sID;
+				publishmodel.BT=txtTitle.Text;
+				publishmodel.LXM="3";
+				publishmodel.FBRQ=txtPublishDate.Text;
+				publishmodel.JZRQ=txtDeadline.Text;
+				publishmodel.FBDW=txtPublishUnit.Text;
+				publishmodel.XXNR=HTMLEditor1.Text;
+				publishmodel.FJ=this.UploadFile();
+				try
+				{
+					_publisthinfo.Update(publishmodel);
+				}
+				catch(Exception es)
+				{
+					Response.Write("<script language=javascript>alert('保存出错!"+ts.StringToAlert(es.Message)+"');</script>");
+				}
+			}
+			else
+			{
+				publishmodel.ID="";
+				publishmodel.BT=txtTitle.Text;
+				publishmodel.LXM="3";
+				publishmodel.FBRQ=txtPublishDate.Text;
+				publishmodel.JZRQ=txtDeadline.Text;
+				publishmodel.FBDW=txtPublishUnit.Text;
+				publishmodel.XXNR=HTMLEditor1.Text;
+				publishmodel.FJ=this.UploadFile();
+				try
+				{
+					_publisthinfo.Add(publishmodel);
+				}
+				catch(Exception ex)
+				{
+					Response.Write("<script language=javascript>alert('保存出错!"+ts.StringToAlert(ex.Message)+"');</script>");
+				}
+			}
+		}
+		
+		/// <summary>
+		/// 上传文件
+		/// </summary>
+		string UploadFile()
+		{
+			if(filefj.PostedFile.ContentLength>0)
+			{
+				string filename=filefj.PostedFile.FileName;
+				string [] filen= filename.Split('\\');
+				filename=filen[filen.Length-1];
+				
+				//文件保存目录路径
+				string savePath = "./Uploadfiles/";
+				savePath = Server.MapPath(savePath);
+				
+				//保存文件，并且写入服务器上自定义储存路径下
+				filefj.PostedFile.SaveAs(savePath+"/"+filename);
+				return filename;
+			}
+			else
+				return "";
+		}
+	}
+}

@@ -1,0 +1,123 @@
+using System;
+using System.Web;
+using System.Web.SessionState;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+using LogicLayer;
+using Nsoft.Common;
+
+namespace Gmis.Publication
+{
+	public class fbrcxxedit : System.Web.UI.Page
+	{
+		protected System.Web.UI.WebControls.LinkButton cmdAdd;
+		protected System.Web.UI.WebControls.HyperLink lnkExit;
+		protected System.Web.UI.WebControls.TextBox TitleBox;
+		protected System.Web.UI.WebControls.RequiredFieldValidator ReqName;
+		protected System.Web.UI.WebControls.TextBox txtid;
+		protected System.Web.UI.WebControls.TextBox PublisherBox;
+		protected System.Web.UI.WebControls.RequiredFieldValidator Requiredfieldvalidator4;
+		protected System.Web.UI.WebControls.TextBox AttachmentBox;
+		protected System.Web.UI.WebControls.TextBox PublishDateBox;
+		protected System.Web.UI.WebControls.RequiredFieldValidator Requiredfieldvalidator2;
+		protected System.Web.UI.WebControls.ValidationSummary valSum;
+		protected System.Web.UI.HtmlControls.HtmlInputFile filefj;
+		protected System.Web.UI.WebControls.HyperLink AttachmentLink;
+		protected System.Web.UI.WebControls.TextBox DeadlineBox;
+		protected HTMLEditor HTMLEditor1;
+		PublishInfo _publisthinfo=new PublishInfo();
+		Tools ts=new Tools();
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+			// 在此处放置用户代码以初始化页面
+			if (!this.Page.IsPostBack)
+			{
+				PublishInfoDetails Details=_publisthinfo.GetDetails(ts.IsNull(Request.QueryString["id"],"").ToString());
+				txtid.Text = Details.ID;
+				TitleBox.Text=Details.BT;
+				PublisherBox.Text=Details.FBDW;
+				PublishDateBox.Text=Details.FBRQ;
+				DeadlineBox.Text=Details.JZRQ;
+				HTMLEditor1.Text=Details.XXNR;
+				this.AttachmentLink.NavigateUrl=Details.FJ==""?"":"UploadFiles/"+Details.FJ;
+				this.AttachmentLink.Text=Details.FJ==""?"":"点击查看附件:"+Details.FJ;
+				this.AttachmentBox.Text=Details.FJ;
+			}
+
+		}
+
+		#region Web 窗体设计器生成的代码
+		override protected void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		/// 设计器支持所需的方法 - 不要使用代码编辑器修改
+		/// 此方法的内容。
+		/// </summary>
+		private void InitializeComponent()
+		{    
+			this.cmdAdd.Click += new System.EventHandler(this.cmdAdd_Click);
+			this.Load += new System.EventHandler(this.Page_Load);
+
+		}
+		#endregion
+
+		#region 修改
+		private void cmdAdd_Click(object sender, System.EventArgs e)
+		{
+			PublishInfoDetails Details=new PublishInfoDetails();
+			Details.ID=txtid.Text;
+			Details.BT=TitleBox.Text;
+			Details.LXM="6";
+			Details.FBRQ=PublishDateBox.Text;
+			Details.JZRQ=DeadlineBox.Text;
+			Details.FBDW=PublisherBox.Text;
+			Details.XXNR=HTMLEditor1.Text;
+
+			//filefj文件上传
+			string fjName= UploadFile();
+			if (fjName!="")
+				Details.FJ=fjName;
+			else
+				Details.FJ=AttachmentBox.Text;
+			try 
+			{
+				_publisthinfo.Update(Details);
+				Response.Redirect("fbrcxx.aspx");
+			}
+			catch (Exception exp) 
+			{ 
+				Response.Write("<script language=javascript>alert('保存出错!"+ts.StringToAlert(exp.Message)+"');</script>"); 
+			}
+		}
+
+		private string UploadFile()
+		{
+			if(this.filefj.PostedFile.ContentLength>0)
+			{
+				string filename=System.IO.Path.GetFileName(filefj.PostedFile.FileName);
+				//上传文档
+				string serverPath="./Uploadfiles/";
+				serverPath=this.Server.MapPath(serverPath);
+				
+				string basePath=System.IO.Path.GetFullPath(serverPath).TrimEnd('\\','/')+System.IO.Path.DirectorySeparatorChar;
+				string fullPath=System.IO.Path.GetFullPath(System.IO.Path.Combine(basePath,filename));
+				if(filename==""||!fullPath.StartsWith(basePath,StringComparison.OrdinalIgnoreCase))
+					return "";
+				this.filefj.PostedFile.SaveAs(fullPath);
+				return filename;
+			}
+			else
+				return "";
+		}
+
+		#endregion
+	}
+}

@@ -1,0 +1,209 @@
+namespace Gmis.Scheduling
+{
+	using System;
+	using System.Data;
+	using System.Web;
+	using System.Web.UI.WebControls;
+	using System.Web.UI.HtmlControls;
+	using LogicLayer;
+	using Microsoft.Web.UI.WebControls;
+	using GmisData;
+	using Belbedor.Common;
+
+	
+	/// <summary>
+	///	开题报告审核列表
+	/// </summary>
+	public class ProposalReportList : Belbedor.Common.PageBase
+	{
+		protected System.Web.UI.WebControls.Label lblNum;
+		protected System.Web.UI.WebControls.HyperLink lnkExit;
+		protected System.Web.UI.WebControls.DataGrid dgData;
+		protected System.Web.UI.HtmlControls.HtmlInputImage cmdQuery;
+		protected System.Web.UI.WebControls.TextBox txtexh;
+		protected System.Web.UI.WebControls.TextBox StartNoBox;
+		protected System.Web.UI.WebControls.RadioButton rdoys;
+		protected System.Web.UI.WebControls.RadioButton rdows;
+		protected SearchYx SearchYx1;
+		protected Wuqi.Webdiyer.AspNetPager pager;
+		protected SearchNj SearchNj1;
+
+
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+			if(!Page.IsPostBack)
+			{
+				BindDrop();
+			}
+			if(rdoys.Checked)
+			{
+				dgData.Columns[5].Visible=false;
+				dgData.Columns[6].Visible=true;
+			}
+			else
+			{
+				dgData.Columns[5].Visible=true;
+				dgData.Columns[6].Visible=false;
+			}
+			BindData();
+		}
+
+		private void BindDrop()
+		{
+			SearchYx1.BindDrop(true);
+			SearchNj1.BindDrop(true);
+		}
+
+		//初始化DAGA
+		private void BindData()
+		{
+			DataView dv = SqlData.ExecuteDataset( DbConfig.GetSetting() ,CommandType.Text,BindSQL()).Tables[0].DefaultView;
+			lblNum.Text="(共:"+dv.Table.Rows.Count.ToString()+"人)";
+
+			pager.PageSize=14;
+			pager.RecordCount=dv.Count;
+			pager.CurrentPageIndex=int.Parse(ts.IsNull(Session["wxydbglistpage"],"1").ToString());
+			pager.CustomInfoText="记录总数：<font color='blue'><b>"+pager.RecordCount.ToString()+"</b></font>";
+			pager.CustomInfoText+=" 总页数：<font color='blue'><b>"+pager.PageCount.ToString()+"</b></font>";
+			pager.CustomInfoText+=" 当前页：<font color='red'><b>"+pager.CurrentPageIndex.ToString()+"</b></font>";
+			pager.CustomInfoText+=" 每页：<font color='blue'><b>"+pager.PageSize.ToString()+"</b></font>条记录";	
+
+			dgData.CurrentPageIndex=int.Parse(ts.IsNull(Session["wxydbglistpage"],"1").ToString())-1;
+			dv.Sort=ts.IsNull(Session["wxydbglistsort"],"").ToString();
+			dgData.DataSource=dv;
+			
+			try
+			{
+				dgData.DataBind();
+			}
+			catch
+			{
+				dgData.CurrentPageIndex=dgData.PageCount-1;
+				dgData.DataBind();
+			}
+		}
+
+		//构造SQL
+		private string BindSQL()
+		{
+			
+			string strsql="select a.xh,b.xm,a.yjkt,xsmc=(select xsmc from py_xs where xsbh=b.yxsh),";
+			strsql+="case when a.status='1' then '己审' else '未审' end shzt from py_wxydbgjlb a,xj b where a.xh=b.xh";
+			
+			if (this.SearchYx1.yxValue!="")
+				strsql+=" and b.yxsh='"+this.SearchYx1.yxValue.Replace("'","''")+"'";
+			
+			if (SearchNj1.njValue!="")
+				strsql+=" and b.nj='"+SearchNj1.njValue.Replace("'","''")+"'";
+			
+			if (rdoys.Checked)
+				strsql+=" and a.status='1'";
+			else
+				strsql+=" and a.status='0'";
+
+			if (StartNoBox.Text.Trim()!="")
+			{
+				if (txtexh.Text=="")
+					strsql+=" and a.xh='"+StartNoBox.Text.Replace("'","''")+"'";
+				else
+					strsql+=" and a.xh>='"+StartNoBox.Text.Replace("'","''")+"' and a.xh<='"+txtexh.Text.Replace("'","''")+"'";
+			}
+
+			return strsql;
+		}
+
+		#region Web 窗体设计器生成的代码
+		override protected void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		/// 设计器支持所需的方法 - 不要使用代码编辑器修改
+		/// 此方法的内容。
+		/// </summary>
+		private void InitializeComponent()
+		{    
+			this.rdoys.CheckedChanged += new System.EventHandler(this.rdoys_CheckedChanged);
+			this.rdows.CheckedChanged += new System.EventHandler(this.rdows_CheckedChanged);
+			this.dgData.ItemCreated += new System.Web.UI.WebControls.DataGridItemEventHandler(this.dgData_ItemCreated);
+			this.dgData.PageIndexChanged += new System.Web.UI.WebControls.DataGridPageChangedEventHandler(this.dgData_PageIndexChanged);
+			this.dgData.SortCommand += new System.Web.UI.WebControls.DataGridSortCommandEventHandler(this.dgData_SortCommand);
+			this.dgData.UpdateCommand+=new System.Web.UI.WebControls.DataGridCommandEventHandler(this.dgData_UpdateCommand);
+			this.dgData.DeleteCommand+=new System.Web.UI.WebControls.DataGridCommandEventHandler(this.dgData_DeleteCommand);
+			this.cmdQuery.ServerClick += new System.Web.UI.ImageClickEventHandler(this.cmdQuery_ServerClick);
+			this.pager.PageChanged += new Wuqi.Webdiyer.PageChangedEventHandler(this.pager_PageChanged);
+			this.Load += new System.EventHandler(this.Page_Load);
+
+		}
+		#endregion
+
+		
+		private void cmdQuery_ServerClick(object sender, System.Web.UI.ImageClickEventArgs e)
+		{
+			BindData();
+		}
+
+		private void dgData_ItemCreated(object sender, System.Web.UI.WebControls.DataGridItemEventArgs e)
+		{
+			if(e.Item.ItemIndex >= 0)
+			{
+				e.Item.Attributes.Add("onMouseOver","javascript:this.bgColor='#C7F8AE';");
+				e.Item.Attributes.Add("onMouseOut","javascript:this.bgColor='#ffffff';");
+			}
+		}
+
+		private void dgData_SortCommand(object source, System.Web.UI.WebControls.DataGridSortCommandEventArgs e)
+		{
+			if (ts.IsNull(Session["wxydbglistsort"],"").ToString()==e.SortExpression)
+			{
+				Session["wxydbglistsort"]=e.SortExpression+" desc";
+			}
+			else
+			{
+				Session["wxydbglistsort"]=e.SortExpression;
+			}
+			BindData();
+		}
+
+		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
+		{
+			Session["wxydbglistpage"]=e.NewPageIndex;
+			BindData();
+		}
+
+		private void dgData_UpdateCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
+		{
+			if (rdoys.Checked)
+				Response.Redirect("ReportReviewPage.aspx?xh="+e.Item.Cells[0].Text+"&n=1");
+			else
+				Response.Redirect("ReportReviewPage.aspx?xh="+e.Item.Cells[0].Text+"&n=0");
+		}
+
+		private void rdoys_CheckedChanged(object sender, System.EventArgs e)
+		{
+			BindData();
+		}
+
+		private void rdows_CheckedChanged(object sender, System.EventArgs e)
+		{
+			BindData();
+		}
+
+		private void dgData_DeleteCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
+		{
+			Response.Redirect("ReportReviewPage.aspx?xh="+e.Item.Cells[0].Text+"&n=1");
+		}
+
+		private void pager_PageChanged(object src, Wuqi.Webdiyer.PageChangedEventArgs e)
+		{
+			Session["wxydbglistpage"]=e.NewPageIndex;
+			BindData();
+		}
+
+	}
+}

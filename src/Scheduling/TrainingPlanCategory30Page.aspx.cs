@@ -1,0 +1,194 @@
+using System;
+using System.Data;
+using System.Web;
+using System.Web.SessionState;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+using GmisData;
+using Nsoft.Common;
+
+namespace Gmis.Scheduling
+{
+	public class TrainingPlanCategory30Page : PageBase
+	{
+		protected System.Web.UI.WebControls.Label lblNum;
+		protected System.Web.UI.WebControls.LinkButton cmdRefresh;
+		protected HyperLink lnkExit;
+		protected DataGrid dgData;
+		protected HtmlInputImage cmdQuery;
+		protected SeachSel SeachSel1,SeachSel2;
+		protected SearchYxZy SearchYxZy1;
+	
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+			if(!Page.IsPostBack)
+			{
+				BindDrop();
+				BindData();
+			}
+		}
+	
+		private void BindDrop()
+		{
+			SeachSel1.TableName="xj";
+			SeachSel2.TableName="xj";
+			SeachSelIni();
+			SearchYxZy1.BindDrop(true);
+		}
+        private void BindData()
+		{
+			DataView MyView =SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,BuildSQL()).Tables[0].DefaultView;
+			lblNum.Text="(共:"+MyView.Table.Rows.Count.ToString()+"人)"; 
+
+	        dgData.CurrentPageIndex=int.Parse(ts.IsNull(Session["page"],"0").ToString());
+			MyView.Sort=ts.IsNull(Session["xlslistsort"],"").ToString();
+		    dgData.PageSize=int.Parse(sPageSize);
+			dgData.DataSource=MyView;
+			try{
+				dgData.DataBind();
+			}
+			catch{dgData.CurrentPageIndex = dgData.PageCount-1;dgData.DataBind();};
+		}
+
+		private static string QuoteSql(string value)
+		{
+			return value == null ? null : value.Replace("'", "''");
+		}
+
+		public string BuildSQL()
+		{
+			SaveSelCookie();
+			string stringBuffer;
+			stringBuffer= " select xh,xb,'<a href=# onclick=javascript:window.open(''"+UrlBase+"/xjgl/student_info1.aspx?studentid='+xh+'&Action=view'','''',''toolbar=yes,scrollbar=yes;status=yes,resizable=yes'') >'+xm+'</a>' xm, ";
+			stringBuffer=stringBuffer+" rxrq=convert(varchar,rxrq,111),csrq=convert(varchar,csrq,111),xslb,xslbmc=(select xslb from dm_xslb where xslbm=xj.xslb),sfzh,jg,dsbh,dsxm=(select '<a href=# onclick=javascript:window.open(''"+UrlBase+"/xkjsb/ssdsjbxx/ssdsjbxx.aspx?id='+dsbh+'&Action=view'','''',''toolbar=yes,scrollbar=yes;status=yes,resizable=yes'') >'+dsxm+'</a>' from xk_dsxx where dsbh=xj.dsbh), ";
+			stringBuffer +=" yxmc=(select xsmc from py_xs where py_xs.xsbh=xj.yxsh),zymc=(select zymc from v_zy where id =left(xj.xsfl,1)+xj.zydm) ";
+			stringBuffer +=" from xj";
+			stringBuffer +=" where (isnull(status,'1')='1' or status='') and xsfl='30'";
+			if (SearchYxZy1.yxValue != "")
+				stringBuffer=stringBuffer+" and xj.yxsh='"+QuoteSql(SearchYxZy1.yxValue)+"'";
+			if (SearchYxZy1.zyValue != "")
+				stringBuffer=stringBuffer+" and xj.zydm='"+QuoteSql(SearchYxZy1.zyValue)+"'";
+			stringBuffer=stringBuffer+SeachSel1.QuerySql+SeachSel2.QuerySql;
+			return stringBuffer;
+		}
+
+		#region Web 窗体设计器生成的代码
+		override protected void OnInit(EventArgs e)
+		{
+		
+			InitializeComponent();
+			base.OnInit(e);
+			
+		}
+		
+		/// <summary>
+		/// 设计器支持所需的方法 - 不要使用代码编辑器修改
+		/// 此方法的内容。
+		/// </summary>
+		private void InitializeComponent()
+		{
+			this.cmdRefresh.Click += new System.EventHandler(this.cmdRefresh_Click);
+			dgData.ItemCreated += new DataGridItemEventHandler(dgData_ItemCreated);
+			dgData.PageIndexChanged += new DataGridPageChangedEventHandler(dgData_PageIndexChanged);
+			dgData.SortCommand += new DataGridSortCommandEventHandler(dgData_SortCommand);
+			cmdQuery.ServerClick += new ImageClickEventHandler(cmdQuery_ServerClick);
+			this.Load += new System.EventHandler(this.Page_Load);
+
+		}
+		#endregion
+
+		private void cmdRefresh_Click(object sender, System.EventArgs e)
+		{
+			BindData();
+		}
+
+		private void cmdAdd_Click(object sender, System.EventArgs e)
+		{
+			Response.Redirect("student_info1.aspx?returnPage=xlslist.aspx"); 
+		}
+
+		private void dgData_PageIndexChanged(object source, DataGridPageChangedEventArgs e)
+		{
+			Session["page"]=e.NewPageIndex;
+			BindData();
+		}
+
+		private void dgData_ItemCreated(object sender, DataGridItemEventArgs e)
+		{
+			if(e.Item.ItemIndex>=0)
+			{
+				e.Item.Attributes.Add("onMouseOver","javascript:this.bgColor='#C7F8AE';");
+				e.Item.Attributes.Add("onMouseOut","javascript:this.bgColor='#ffffff';");
+			}
+		}
+ 
+		private void dgData_SortCommand(object source, DataGridSortCommandEventArgs e)
+		{
+			if (ts.IsNull(Session["xlslistsort"],"").ToString()==e.SortExpression)
+				Session["xlslistsort"]=e.SortExpression+" desc";
+			else
+				Session["xlslistsort"]=e.SortExpression;
+            BindData();
+		}
+
+		private void cmdQuery_ServerClick(object sender, System.Web.UI.ImageClickEventArgs e)
+		{
+			BindData();
+		}
+
+		private void SeachSelIni()
+		{
+			SeachSel1.BindField(false);
+			SeachSel2.BindField(false);
+			HttpCookie myCookie;
+			myCookie = Request.Cookies["SeachSel1"];
+			if (myCookie != null)
+			{
+				SeachSel1.Field=myCookie.Values["field"];
+				SeachSel1.CodeIndex=int.Parse(myCookie.Values["codeindex"]);
+				SeachSel1.ValueIndex=int.Parse(myCookie.Values["valueindex"]);
+				SeachSel1.ValueText=myCookie.Values["valuetext"];
+				SeachSel1.ValueFDate=myCookie.Values["valuefdate"];
+				SeachSel1.ValueTDate=myCookie.Values["valuetdate"];
+			}
+			myCookie = Request.Cookies["SeachSel2"];
+			if (myCookie != null)
+			{
+				SeachSel2.Field=myCookie.Values["field"];
+				SeachSel2.CodeIndex=int.Parse(myCookie.Values["codeindex"]);
+				SeachSel2.ValueIndex=int.Parse(myCookie.Values["valueindex"]);
+				SeachSel2.ValueText=myCookie.Values["valuetext"];
+				SeachSel2.ValueFDate=myCookie.Values["valuefdate"];
+				SeachSel2.ValueTDate=myCookie.Values["valuetdate"];
+			}
+
+
+		}
+
+
+      
+
+		private void SaveSelCookie()
+		{
+			HttpCookie myCookie = new HttpCookie("SeachSel1");
+	
+			myCookie.Values.Add("field",SeachSel1.Field);
+			myCookie.Values.Add("codeindex",SeachSel1.CodeIndex.ToString());
+			myCookie.Values.Add("valueindex",SeachSel1.ValueIndex.ToString());
+			myCookie.Values.Add("valuetext",SeachSel1.ValueText);
+			myCookie.Values.Add("valuefdate",SeachSel1.ValueFDate);
+			myCookie.Values.Add("valuetdate",SeachSel1.ValueTDate);
+			Response.AppendCookie(myCookie);
+			myCookie = new HttpCookie("SeachSel2");
+			myCookie.Values.Add("field",SeachSel2.Field);
+			myCookie.Values.Add("codeindex",SeachSel2.CodeIndex.ToString());
+			myCookie.Values.Add("valueindex",SeachSel2.ValueIndex.ToString());
+			myCookie.Values.Add("valuetext",SeachSel2.ValueText);
+			myCookie.Values.Add("valuefdate",SeachSel2.ValueFDate);
+			myCookie.Values.Add("valuetdate",SeachSel2.ValueTDate);
+			Response.AppendCookie(myCookie);
+
+		}
+	}
+}

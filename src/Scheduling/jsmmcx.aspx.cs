@@ -1,0 +1,94 @@
+namespace Gmis.Scheduling
+{
+	using System;
+	using System.Data;
+	using System.Web;
+	using System.Web.UI.WebControls;
+	using System.Web.UI.HtmlControls;
+	using LogicLayer;
+	using GmisData;
+
+	public class jsmmcx : Nsoft.Common.PageBase
+	{	
+		protected System.Web.UI.WebControls.ImageButton btnSearch;
+		protected System.Web.UI.WebControls.HyperLink lnkExit;
+		protected System.Web.UI.WebControls.TextBox txtxh;
+		protected System.Web.UI.WebControls.TextBox txtjsxm;
+		protected System.Web.UI.WebControls.DataGrid dgData;
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+		}
+
+		private void BindData()
+		{
+			DataView dv = SqlData.ExecuteDataset(DbConfig.GetSetting(),
+				CommandType.Text,BuildSQL()).Tables[0].DefaultView;
+			dgData.CurrentPageIndex = int.Parse(ts.IsNull(Session["page"],"0").ToString());
+
+			dgData.DataSource = dv;
+			try
+			{
+				dgData.DataBind();
+			}
+			catch
+			{
+				dgData.CurrentPageIndex = dgData.PageCount - 1;
+				dgData.DataBind();
+			}
+		}
+		public string BuildSQL()
+		{
+			string yx = ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select xwhbh from py_xs where xsbh='"+Session["Gmis_LoginUserYx"].ToString().Replace("'","''")+"'"),"").ToString();
+			if(Session["Gmis_LoginUserYx"].ToString()!="")
+			{
+				if(Session["Gmis_LoginUserYx"].ToString()!=yx)
+				{
+					string sql ="select a.jsbh,a.jsxm,c.passwd,b.xsmc from py_rkjs a,py_xs b,sys_user c where a.yxsh=b.xsbh and a.jsbh=c.userid and a.yxsh like '"+Session["Gmis_LoginUserYx"].ToString().Replace("'","''")+"'";
+					sql+=" and a.jsbh like '%"+this.txtxh.Text.Replace("'","''")+"%'";
+					sql+=" and a.jsxm like '%"+this.txtjsxm.Text.Replace("'","''")+"%'";
+					return sql;
+				}
+				else
+				{
+					string sql ="select a.jsbh,a.jsxm,c.passwd,b.xsmc from py_rkjs a,py_xs b,sys_user c where a.yxsh=b.xsbh and a.jsbh=c.userid and a.yxsh in (select xsbh from py_xs where xwhbh='"+Session["Gmis_LoginUserYx"].ToString().Replace("'","''")+"')";
+					sql+=" and a.jsbh like '%"+this.txtxh.Text.Replace("'","''")+"%'";
+					sql+=" and a.jsxm like '%"+this.txtjsxm.Text.Replace("'","''")+"%'";
+					return sql;
+				}
+
+			}
+			else
+			{
+				string sql ="select a.jsbh,a.jsxm,c.passwd,b.xsmc from py_rkjs a,py_xs b,sys_user c where a.yxsh=b.xsbh and a.jsbh=c.userid";
+				sql+=" and a.jsbh like '%"+this.txtxh.Text.Replace("'","''")+"%'";
+				sql+=" and a.jsxm like '%"+this.txtjsxm.Text.Replace("'","''")+"%'";
+				return sql;
+			}
+		}
+		#region Web 窗体设计器生成的代码
+		override protected void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		/// 设计器支持所需的方法 - 不要使用代码编辑器修改
+		/// 此方法的内容。
+		/// </summary>
+		private void InitializeComponent()
+		{    
+			this.btnSearch.Click += new System.Web.UI.ImageClickEventHandler(this.btnSearch_Click);
+			this.Load += new System.EventHandler(this.Page_Load);
+		}
+		#endregion
+
+		private void btnSearch_Click(object sender, System.Web.UI.ImageClickEventArgs e)
+		{			
+			BindData();
+		}
+	}
+}

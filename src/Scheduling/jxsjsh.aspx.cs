@@ -1,0 +1,158 @@
+using System;
+using System.Data;
+using System.Web;
+using System.Web.SessionState;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+using Gmis.Fpgl;
+using Nsoft.Common;
+using Nsoft.Util;
+using GmisData;
+using LogicLayer;
+
+namespace Gmis.Scheduling
+{
+	public class jxsjsh : PageBase
+	{
+		protected System.Web.UI.WebControls.TextBox txtsjnr;
+		protected System.Web.UI.WebControls.TextBox txtsjxs;
+		protected System.Web.UI.WebControls.TextBox txtsjzxs;
+		protected System.Web.UI.WebControls.TextBox txtsjxj;
+		protected System.Web.UI.WebControls.TextBox txtzdjsyj;
+		protected System.Web.UI.WebControls.LinkButton cmdAdd;
+		protected System.Web.UI.WebControls.HyperLink lnkExit;
+        protected System.Web.UI.WebControls.LinkButton Linkbutton1;
+		protected System.Web.UI.WebControls.TextBox txtsjxzyj;
+		protected System.Web.UI.WebControls.DropDownList drpsjcj;
+		protected System.Web.UI.WebControls.DropDownList drpsjlb;
+		protected System.Web.UI.HtmlControls.HtmlInputImage cmdQuery;
+		protected System.Web.UI.WebControls.TextBox txtjzrq;
+		protected System.Web.UI.WebControls.Label lblxh;
+		protected System.Web.UI.WebControls.Label lblyx;
+		protected System.Web.UI.WebControls.LinkButton Linkbutton2;
+        protected System.Web.UI.WebControls.TextBox txtqzrq;
+	
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+			if(!Page.IsPostBack)
+			{
+                BindData();
+
+                DataTable dtCj = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select jxsjcj from py_sjhjxshdxf where xh='" + ts.IsNull(Request.QueryString["xh"], "").ToString().Replace("'", "''") + "'").Tables[0];
+                if (dtCj.Rows.Count > 0)
+                {
+                    int i;
+                    for (i = 0; i < drpsjcj.Items.Count; i++)
+                    {
+                        if (drpsjcj.Items[i].Value == dtCj.Rows[0]["jxsjcj"].ToString())
+                        {
+                            drpsjcj.Items[i].Selected = true;
+                            break;
+                        }
+                    }
+                    if (i == drpsjcj.Items.Count)
+                        drpsjcj.Items[drpsjcj.Items.Count - 1].Selected = true;
+                    
+                }
+                else
+                {
+                    drpsjcj.Items[drpsjcj.Items.Count - 1].Selected = true;
+                }
+			}
+		}
+
+        private void BindData()
+        {
+            
+            DataTable dt = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select * from py_sjhjdjb where xh='" + ts.IsNull(Request.QueryString["xh"], "").ToString().Replace("'", "''") + "' and sjlb='20'").Tables[0];
+            if (dt.Rows.Count > 0)
+            {
+                txtsjxs.Text = dt.Rows[0]["sjxs"].ToString();
+                txtsjzxs.Text = dt.Rows[0]["sjzxs"].ToString();
+                txtqzrq.Text = dt.Rows[0]["sjqzsj"].ToString();
+                txtjzrq.Text = dt.Rows[0]["sjjzsj"].ToString();
+                txtsjnr.Text = dt.Rows[0]["sjnr"].ToString();
+                txtsjxj.Text = dt.Rows[0]["grsjxj"].ToString();
+                txtzdjsyj.Text = dt.Rows[0]["zdjsyj"].ToString();
+                txtsjxzyj.Text = dt.Rows[0]["yxyj"].ToString();
+                PageCtrl.SetDrpValue(drpsjcj, dt.Rows[0]["sjcj"].ToString());
+            }
+
+            xjDetails d = new xjDetails();
+            d = new Student2().GetDetails(ts.IsNull(Request.QueryString["xh"], "").ToString());
+            lblxh.Text = d.xh + " " + d.xm;
+            lblyx.Text = SqlData.ExecuteScalar(DbConfig.GetSetting(), CommandType.Text, "select xsmc from py_xs where xsbh='" + d.yxsh + "' ").ToString();
+        }
+
+	#region Web 窗体设计器生成的代码
+		override protected void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		/// 设计器支持所需的方法 - 不要使用代码编辑器修改
+		/// 此方法的内容。
+		/// </summary>
+		private void InitializeComponent()
+		{    
+            this.cmdAdd.Click += new System.EventHandler(this.cmdAdd_Click);
+            this.Linkbutton2.Click += new System.EventHandler(this.Linkbutton2_Click);
+            this.Load += new System.EventHandler(this.Page_Load);
+
+        }
+		#endregion
+
+        private void cmdQuery_ServerClick(object sender, System.Web.UI.ImageClickEventArgs e)
+        {
+
+        }
+
+        private void cmdAdd_Click(object sender, System.EventArgs e)
+        {
+            string sql;
+            if (drpsjcj.SelectedValue == "未审核")
+            {
+                sql = "update py_sjhjdjb set yxyj='" + this.txtsjxzyj.Text.Replace("'", "''") + "',status='0' where xh='" + ts.IsNull(Request.QueryString["xh"], "").ToString().Replace("'", "''") + "' and sjlb='20'";
+            }
+            else
+            {
+                sql = "update py_sjhjdjb set yxyj='" + this.txtsjxzyj.Text.Replace("'", "''") + "',status='1' where xh='" + ts.IsNull(Request.QueryString["xh"], "").ToString().Replace("'", "''") + "' and sjlb='20'";
+            }
+
+            SqlData.ExecuteNonQuery(DbConfig.GetSetting(), System.Data.CommandType.Text, sql);
+
+            string jxsjxf = "0";
+            if (drpsjcj.SelectedValue != "不合格" && drpsjcj.SelectedValue != "未审核"
+                )
+            {
+                jxsjxf = ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(), System.Data.CommandType.Text,
+                    "select jxsjxf from syspara"), "0").ToString();
+            }
+
+            if(SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select count(*) from py_sjhjxshdxf where xh='"+ts.IsNull(Request.QueryString["xh"],"").ToString().Replace("'", "''")+"'").ToString()!="0")
+            {
+
+                SqlData.ExecuteNonQuery(DbConfig.GetSetting(), CommandType.Text, "update py_sjhjxshdxf set jxsjcj='" + drpsjcj.SelectedValue + "',jxsjxf='" + jxsjxf + "' where xh='" + ts.IsNull(Request.QueryString["xh"], "").ToString().Replace("'", "''") + "' ");
+            }
+            else
+            {
+                SqlData.ExecuteNonQuery(DbConfig.GetSetting(), CommandType.Text, "Insert Into py_sjhjxshdxf select '" + ts.IsNull(Request.QueryString["xh"], "").ToString().Replace("'", "''") + "',null,null,'" + drpsjcj.SelectedValue + "','" + jxsjxf + "',null,null,null,null,null");
+            }
+
+            Response.Redirect("jxsjshlist.aspx");
+        }
+
+        private void Linkbutton2_Click(object sender, System.EventArgs e)
+        {
+            string url = "sjhdkhPrint.aspx?xh=" + HttpUtility.UrlEncode(ts.IsNull(Request.QueryString["xh"], "").ToString()) + "&sjlb=10";
+            Response.Write("<script language=javascript>window.open('" + url + "')</script>");
+        }
+
+    }
+}

@@ -1,0 +1,158 @@
+namespace Gmis.StudentRecords
+{
+	using System;
+	using System.Data;
+	using System.Web;
+	using System.Web.UI.WebControls;
+	using System.Web.UI.HtmlControls;
+	using Nsoft.Common;
+	using GmisData;
+	public class tdxlscdsearch : PageBase
+	{
+		protected System.Web.UI.WebControls.Label lblNum;
+		protected System.Web.UI.WebControls.LinkButton cmdRefresh;
+		protected System.Web.UI.WebControls.HyperLink lnkExit;
+		protected System.Web.UI.WebControls.DataGrid dgData;
+		protected System.Web.UI.HtmlControls.HtmlInputImage cmdQuery;
+		protected Gmis.StudentRecords.SeachSel SeachSel1;
+		protected Gmis.StudentRecords.SeachSel SeachSel2;
+		protected Gmis.StudentRecords.SeachSel SeachSel3;
+		protected Gmis.StudentRecords.SeachSel SeachSel4;
+		protected Wuqi.Webdiyer.AspNetPager pager;
+		protected Gmis.StudentRecords.SearchYxZy SearchYxZy1;
+
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+			if(!Page.IsPostBack)   //如果是初次加载
+			{
+				BindDrop();
+				BindData();
+			}
+		}
+		private void BindDrop()
+		{
+			SeachSel1.TableName="xj";
+			SeachSel2.TableName="xj";
+			SeachSel3.TableName="xj";
+			SeachSel4.TableName="xj";
+			SeachSel3.BindField(false); 
+			SeachSel4.BindField(false); 
+			SeachSel1.BindField(false);
+			SeachSel2.BindField(false);
+			SearchYxZy1.BindDrop(true);
+		}
+		private void BindData()
+		{
+			DataSet ds=SqlData.ExecuteDataset(DbConfig.GetSetting(),System.Data.CommandType.Text,BuildSQL());
+            DataView dv = ds.Tables[0].DefaultView;
+			lblNum.Text="(共:"+dv.Table.Rows.Count.ToString()+"人)";
+			pager.PageSize=14;
+			pager.RecordCount=dv.Count;
+			pager.CurrentPageIndex=int.Parse(ts.IsNull(Session["tdxlscdsearchpage"],"1").ToString());
+			pager.CustomInfoText="记录总数：<font color='blue'><b>"+pager.RecordCount.ToString()+"</b></font>";
+			pager.CustomInfoText+=" 总页数：<font color='blue'><b>"+pager.PageCount.ToString()+"</b></font>";
+			pager.CustomInfoText+=" 当前页：<font color='red'><b>"+pager.CurrentPageIndex.ToString()+"</b></font>";
+			pager.CustomInfoText+=" 每页：<font color='blue'><b>"+pager.PageSize.ToString()+"</b></font>条记录";
+			dgData.CurrentPageIndex=int.Parse(ts.IsNull(Session["tdxlscdsearchpage"],"1").ToString())-1;
+			dv.Sort=ts.IsNull(Session["tdxlscdsearchsort"],"").ToString();
+			dgData.PageSize=14;
+			dgData.DataSource=dv;
+			try{
+				dgData.DataBind();
+			}
+			catch{
+				dgData.CurrentPageIndex=dgData.PageCount-1;
+				dgData.DataBind();
+			}
+		}
+		private static string SqlQuote(string value)
+		{
+			return value==null ? "" : value.Replace("'","''");
+		}
+		public string BuildSQL()   //封装查询语句
+		{
+			string sql=" select xh,xb,'<a href=# onclick=javascript:window.open(''"+UrlBase+"/xjgl/tdxlsjbxx.aspx?xh='+xh+'&Action=view'','''','''') >'+xm+'</a>' xm, ";
+			sql+=" rxrq=convert(varchar,rxrq,111),csrq=convert(varchar,csrq,111),xslb,xslbmc=(select xslb from dm_xslb where xslbm=xj.xslb),sfzh,jg,dsbh,dsxm=(select '<a href=# onclick=javascript:window.open(''"+UrlBase+"/xkjsb/ssdsjbxx/ssdsjbxx.aspx?id='+dsbh+'&Action=view'','''',''scrollbars=yes,toolbar=no,resizable=yes,status=yes'') >'+dsxm+'</a>' from xk_dsxx where dsbh=xj.dsbh), ";
+			sql+=" yxmc=(select xsmc from py_xs where py_xs.xsbh=xj.yxsh),zymc=(select zymc from v_zy where id =left(xj.xsfl,1)+xj.zydm) ";
+			sql+=" from xj";
+			sql+=" where status='2' and left(xsfl,1)='3'";
+			if(SearchYxZy1.yxValue!="")
+				sql=sql+" and xj.yxsh='"+SqlQuote(SearchYxZy1.yxValue)+"'";
+			if(SearchYxZy1.zyValue!="")
+				sql=sql+" and xj.zydm='"+SqlQuote(SearchYxZy1.zyValue)+"'";
+
+			sql=sql+SeachSel3.QuerySql+SeachSel4.QuerySql+SeachSel1.QuerySql+SeachSel2.QuerySql;
+			return sql;
+		}
+		#region Web 窗体设计器生成的代码
+		override protected void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		/// 设计器支持所需的方法 - 不要使用代码编辑器修改
+		/// 此方法的内容。
+		/// </summary>
+		private void InitializeComponent()
+		{    
+			this.cmdRefresh.Click += new System.EventHandler(this.cmdRefresh_Click);
+			this.dgData.ItemCreated += new System.Web.UI.WebControls.DataGridItemEventHandler(this.dgData_ItemCreated);
+			this.dgData.PageIndexChanged += new System.Web.UI.WebControls.DataGridPageChangedEventHandler(this.dgData_PageIndexChanged);
+			this.dgData.SortCommand += new System.Web.UI.WebControls.DataGridSortCommandEventHandler(this.dgData_SortCommand);
+			this.pager.PageChanged += new Wuqi.Webdiyer.PageChangedEventHandler(this.pager_PageChanged);
+			this.cmdQuery.ServerClick += new System.Web.UI.ImageClickEventHandler(this.cmdQuery_ServerClick);
+			this.Load += new System.EventHandler(this.Page_Load);
+
+		}
+		#endregion
+
+		private void cmdRefresh_Click(object sender, System.EventArgs e)
+		{
+			BindData();
+		}
+
+		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
+		{
+			Session["tdxlscdsearchpage"]=e.NewPageIndex;
+			BindData();
+		}
+
+		private void dgData_ItemCreated(object sender, System.Web.UI.WebControls.DataGridItemEventArgs e)
+		{
+			if (e.Item.ItemIndex >= 0)
+			{
+				e.Item.Attributes.Add("onMouseOver", "javascript:this.bgColor='#C7F8AE';");
+				e.Item.Attributes.Add("onMouseOut", "javascript:this.bgColor='#ffffff';");
+			}
+		}
+
+		private void dgData_SortCommand(object source, System.Web.UI.WebControls.DataGridSortCommandEventArgs e)
+		{
+			if (ts.IsNull(Session["tdxlscdsearchsort"],"").ToString()==e.SortExpression)
+				Session["tdxlscdsearchsort"]=e.SortExpression+" desc";
+			else
+				Session["tdxlscdsearchsort"]=e.SortExpression;
+			BindData();
+		}
+
+		private void cmdQuery_ServerClick(object sender, System.Web.UI.ImageClickEventArgs e)
+		{
+			Session["tdxlscdsearchsort"]=null;
+			Session["tdxlscdsearchpage"]=null;
+			BindData();
+		}
+
+		private void pager_PageChanged(object src, Wuqi.Webdiyer.PageChangedEventArgs e)
+		{
+			Session["tdxlscdsearchpage"]=e.NewPageIndex;
+			BindData();
+		}
+
+
+	}
+}

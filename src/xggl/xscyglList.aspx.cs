@@ -1,0 +1,48 @@
+using System;
+using System.Web;
+using System.Web.SessionState;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+using Gmis;
+using Gmis.GmisData;
+using System.Data.SqlClient;
+using Gmis.Data;
+using Gmis.NetCtrlClass;
+using ZipLib;
+using Nsoft.Common;
+
+
+namespace Gmis.xggl
+{
+	/// <summary>
+	/// Page with no server logic; the list markup alone drives it.
+	/// </summary>
+	public class xscylist : System.Web.UI.Page
+	{
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+		}
+
+		#region Web 窗体设计器生成的代码
+		protected override void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		/// 设计器支持所需的方法 - 不要使用代码编辑器修改
+		/// 此方法的内容。
+		/// </summary>
+		private void InitializeComponent()
+		{    
+			this.Load += new System.EventHandler(this.Page_Load);
+
+		}
+		#endregion
+	}
+}

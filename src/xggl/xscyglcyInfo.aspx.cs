@@ -1,0 +1,235 @@
+using System;
+using System.Data;
+using System.Data.SqlClient;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+
+namespace Gmis.xggl
+{
+	/// <summary>
+	/// Member list for one start-up team or company; the team id comes from the "studentid" query
+	/// string, which must be present on every request or the handlers throw.
+	/// </summary>
+	public class xscyglcyInfo : Nsoft.Common.PageBase
+	{
+		protected System.Web.UI.WebControls.LinkButton cmdAdd;
+		protected System.Web.UI.WebControls.TextBox StudentIdBox;
+		protected System.Web.UI.WebControls.TextBox StudentNameBox;
+		protected System.Web.UI.WebControls.TextBox CollegeNameBox;
+		protected System.Web.UI.WebControls.TextBox GenderBox;
+		protected System.Web.UI.WebControls.TextBox GradeBox;
+		protected System.Web.UI.WebControls.Label lblNum;
+		protected System.Web.UI.WebControls.DataGrid dgData;
+		protected System.Web.UI.WebControls.TextBox HometownBox;
+		protected System.Web.UI.WebControls.TextBox PhoneBox;
+		protected System.Web.UI.WebControls.HyperLink lnkExit;
+
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+			// 在此处放置用户代码以初始化页面
+			if(!Page.IsPostBack)
+				BindData();						//绑定列表
+		}
+
+		//绑定列表
+		private void BindData()
+		{
+			// The query string value is bound as @tdid, so it selects members by team id, not by
+			// student.
+			DataView dvQry = GmisData.SqlData.ExecuteDataset(GmisData.DbConfig.GetSetting(), CommandType.Text, BuildSQL(),
+				new SqlParameter("@tdid", Request.QueryString["studentid"].ToString())).Tables[0].DefaultView;	//构造查询视图
+			lblNum.Text = "(共:"+dvQry.Table.Rows.Count.ToString()+"人)";						//显示查询记录
+			// The page index is read from the shared "page" session key, which other list pages
+			// also write, so it may arrive out of range for this list.
+			dgData.CurrentPageIndex = int.Parse(ts.IsNull(Session["page"],"0").ToString());	
+			dvQry.Sort = ts.IsNull(Session["xscyglcysort"],"").ToString();		//排序
+			dgData.PageSize = 8;		
+			dgData.DataSource = dvQry;
+			try
+			{
+				dgData.DataBind();
+			}
+			catch
+			{
+				// DataBind throws when the stored page index is past the last page, for example
+				// index 3 with 10 rows at 8 per page (pages 0 and 1); rebinding on PageCount - 1
+				// shows the last page instead.
+				dgData.CurrentPageIndex = dgData.PageCount - 1;
+				dgData.DataBind();
+			}
+		}
+		//构造查询SQL
+		public string BuildSQL()
+		{
+			string sqlStr="";
+			// Left joins keep a member row even when the student number has no match in xj or
+			// py_xs; name, grade, gender and college then come back empty.
+			sqlStr = sqlStr + "select a.xh,xm,nj,xb,xsmc yxmc,a.hnzw,a.lxdh from xg_xscyglb_mx a left join xj b on a.xh=b.xh " + 
+				"left join py_xs c on b.yxsh=c.xsbh ";
+			sqlStr = sqlStr + " where a.tdid=@tdid";
+
+			return sqlStr;
+		}
+
+		#region Web 窗体设计器生成的代码
+		protected override void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		/// 设计器支持所需的方法 - 不要使用代码编辑器修改
+		/// 此方法的内容。
+		/// </summary>
+		private void InitializeComponent()
+		{    
+			this.cmdAdd.Click += new System.EventHandler(this.cmdAdd_Click);
+			this.StudentIdBox.TextChanged += new System.EventHandler(this.txtxh_TextChanged);
+			this.dgData.ItemCreated += new System.Web.UI.WebControls.DataGridItemEventHandler(this.dgData_ItemCreated);
+			this.dgData.PageIndexChanged += new System.Web.UI.WebControls.DataGridPageChangedEventHandler(this.dgData_PageIndexChanged);
+			this.dgData.SortCommand += new System.Web.UI.WebControls.DataGridSortCommandEventHandler(this.dgData_SortCommand);
+			this.dgData.DeleteCommand += new System.Web.UI.WebControls.DataGridCommandEventHandler(this.dgData_DeleteCommand);
+			this.Load += new System.EventHandler(this.Page_Load);
+
+		}
+
+
+		private void dgData_DeleteCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
+		{
+			//点击删除按钮删除一条记录
+			//先得到主键值
+			string strSql = "";
+			// Only the member link row is removed; the student record in xj is untouched.
+			strSql = strSql + "delete xg_xscyglb_mx where tdid=@tdid and xh=@xh";
+			GmisData.SqlData.ExecuteNonQuery(GmisData.DbConfig.GetSetting(),CommandType.Text,strSql,
+				new SqlParameter("@tdid", Request.QueryString["studentid"].ToString()),
+				new SqlParameter("@xh", dgData.Items[e.Item.ItemIndex].Cells[0].Text.ToString()));
+			//重新绑定列表
+			BindData();
+		}
+
+		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
+		{
+			//翻页
+			Session["page"]=e.NewPageIndex;
+			BindData();
+		}
+
+		private void dgData_ItemCreated(object sender, System.Web.UI.WebControls.DataGridItemEventArgs e)
+		{
+			//添加鼠标特效和删除确认
+			if(e.Item.ItemIndex > -1)
+			{
+				e.Item.Attributes.Add("onMouseOver","javascript:this.bgColor='#C6D7E7';");
+				e.Item.Attributes.Add("onMouseOut","javascript:this.bgColor='#F0F0E8';");
+			}
+			LinkButton lnkDel = (LinkButton)e.Item.FindControl("LinkButton1");//删除链接
+			if(lnkDel != null)
+				lnkDel.Attributes.Add("onclick","return confirm('确定要删除该记录吗?')");
+		}
+
+		private void dgData_SortCommand(object source, System.Web.UI.WebControls.DataGridSortCommandEventArgs e)
+		{
+			//排序
+			if(ts.IsNull(Session["xscyglcysort"],"").ToString() == e.SortExpression)//再次点击同一列头
+				Session["xscyglcysort"] = e.SortExpression + " desc";//降序排列
+			else
+				Session["xscyglcysort"] = e.SortExpression;
+			BindData();
+		}
+
+		/// <summary>
+		/// Runs on postback when the student number box changes and fills the read-only details
+		/// from xj; an unknown number clears the box so it cannot be saved as typed.
+		/// </summary>
+		private void txtxh_TextChanged(object sender, System.EventArgs e)
+		{
+			string strSql="";
+			// yxmc is a scalar subquery, so a college code with more than one py_xs row makes the
+			// query fail.
+			strSql=strSql + "select xm,nj,xb,yxmc=(select xsmc from py_xs where xsbh=xj.yxsh) from xj where xh=@xh";
+			DataTable dt=GmisData.SqlData.ExecuteDataset(GmisData.DbConfig.GetSetting(), CommandType.Text,strSql,
+				new SqlParameter("@xh", StudentIdBox.Text.Trim().ToString())).Tables[0];
+			if (dt.Rows.Count>0)
+			{
+				StudentNameBox.Text=dt.Rows[0]["xm"].ToString();
+				GradeBox.Text=dt.Rows[0]["nj"].ToString();
+				GenderBox.Text=dt.Rows[0]["xb"].ToString();
+				CollegeNameBox.Text=dt.Rows[0]["yxmc"].ToString();
+			}
+			else
+			{
+				StudentIdBox.Text="";
+				NetCtrlClass.PageCtrl.ShowMessage(this,"该学号不存在，请核实！");
+			}
+		}
+
+		private void cmdAdd_Click(object sender, System.EventArgs e)
+		{
+			//新增团队(公司)成员
+			if (StudentIdBox.Text.Trim().ToString() == "")
+				NetCtrlClass.PageCtrl.ShowMessage(this,"学号不能为空！");
+			else
+			{
+				string strSql="";
+
+				//已经存在的成员，则删除记录，重新增加一条纪录
+				strSql=strSql + "delete from xg_xscyglb_mx where tdid=@tdid and xh=@xh ";
+
+				// Insert without a column list depends on xg_xscyglb_mx having exactly these four
+				// columns in this order.
+				strSql=strSql + " insert into xg_xscyglb_mx select @tdid,@xh,";
+				strSql=strSql + "@hnzw,@lxdh";
+				SqlParameter[] parms = new SqlParameter[]
+				{
+					new SqlParameter("@tdid", Request.QueryString["studentid"].ToString()),
+					new SqlParameter("@xh", StudentIdBox.Text.Trim()),
+					new SqlParameter("@hnzw", HometownBox.Text.Trim()),
+					new SqlParameter("@lxdh", PhoneBox.Text.Trim())
+				};
+				//处理事务
+				SqlConnection Conn=new SqlConnection(GmisData.DbConfig.GetSetting());
+				Conn.Open();
+				SqlTransaction Trans=Conn.BeginTransaction();
+				try
+				{
+					// The delete and insert share one transaction, so a failed insert also rolls
+					// back the delete and the old row stays.
+					GmisData.SqlData.ExecuteNonQuery(Trans,CommandType.Text,strSql,parms);
+					Trans.Commit();
+					//将窗体回设
+					StudentIdBox.Text="";
+					StudentNameBox.Text="";
+					GenderBox.Text="";
+					GradeBox.Text="";
+					CollegeNameBox.Text="";
+					HometownBox.Text="";
+					PhoneBox.Text="";
+					// Fields are cleared only after commit, so on failure the entered values stay
+					// for a retry.
+					BindData();
+				}
+				catch (Exception Excep)
+				{
+					//错误处理
+					Trans.Rollback();
+					NetCtrlClass.PageCtrl.ShowMessage(this,"保存出错！出错信息："+Excep.Message);
+				}
+				finally
+				{
+					Conn.Close();
+				}    
+			}
+		}
+		#endregion
+
+	}
+}
