@@ -9,7 +9,6 @@ namespace Gmis
 	using System.Text ; 
 	using Nsoft.Common ; 
 	using GmisData ; 
-	using Nsoft.Model ; 
 	using Wuqi.Webdiyer ;
     using System.Data.SqlClient ;
 

@@ -1,0 +1,24 @@
+using System;
+using System.Configuration;
+
+namespace Nsoft.Common
+{
+	/// <summary>
+	/// 系统页面基类
+	/// </summary>
+	public class PageBase : System.Web.UI.Page
+	{
+		/// <summary>
+		/// 系统工具类
+		/// </summary>
+		public static Tools ts = new Tools();
+
+		/// <summary>
+		/// 系统名称(web.config 的 appSettings: ApplicationTitle)
+		/// </summary>
+		public static string ApplicationTitle
+		{
+			get { return ts.IsNull(ConfigurationSettings.AppSettings["ApplicationTitle"], "").ToString(); }
+		}
+	}
+}

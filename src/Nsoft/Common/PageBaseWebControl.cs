@@ -1,0 +1,15 @@
+using System;
+
+namespace Nsoft.Common
+{
+	/// <summary>
+	/// 系统用户控件基类
+	/// </summary>
+	public class PageBaseWebControl : System.Web.UI.UserControl
+	{
+		/// <summary>
+		/// 系统工具类
+		/// </summary>
+		public static Tools ts = new Tools();
+	}
+}
