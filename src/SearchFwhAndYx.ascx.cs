@@ -7,7 +7,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 
 using Nsoft.Common;
-using Gmis.Authorize;
 using System.Data.SqlClient;
 using GmisData;
 

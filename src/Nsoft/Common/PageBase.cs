@@ -20,5 +20,18 @@ namespace Nsoft.Common
 		{
 			get { return ts.IsNull(ConfigurationSettings.AppSettings["ApplicationTitle"], "").ToString(); }
 		}
+
+		/// <summary>
+		/// 列表每页行数
+		/// </summary>
+		public static string sPageSize = "20";
+
+		/// <summary>
+		/// 应用程序根路径(不带末尾的 /)
+		/// </summary>
+		public static string UrlBase
+		{
+			get { return System.Web.HttpContext.Current.Request.ApplicationPath.TrimEnd('/'); }
+		}
 	}
 }
