@@ -1,5 +1,5 @@
 -- 学习地点代码
 CREATE TABLE dm_xxdd (
-	dm varchar(10) NOT NULL PRIMARY KEY,
-	dmmc varchar(50) NULL
+	dm nvarchar(10) NOT NULL PRIMARY KEY,
+	dmmc nvarchar(50) NULL
 )

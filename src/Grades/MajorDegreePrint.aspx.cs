@@ -6,7 +6,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using Nsoft.Common;
 using GmisData;
-using Gmis.QueryProject;
 
 namespace Gmis.Grades
 {

@@ -112,8 +112,8 @@ namespace Gmis.StudentRecords
 		{
 			if (e.Item.ItemIndex>=0)
 			{	
-				((WebControl)e.Item).Attributes.Add("onMouseOver","javascript:this.bgColor='#C7F8AE';");
-				((WebControl)e.Item).Attributes.Add("onMouseOut","javascript:this.bgColor='#ffffff';");
+				((System.Web.UI.WebControls.WebControl)e.Item).Attributes.Add("onMouseOver","javascript:this.bgColor='#C7F8AE';");
+				((System.Web.UI.WebControls.WebControl)e.Item).Attributes.Add("onMouseOut","javascript:this.bgColor='#ffffff';");
 			}				
 		}
 
