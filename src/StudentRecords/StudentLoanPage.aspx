@@ -6,7 +6,7 @@
 <form id="Form1" method="post" runat="server">
 <uc1:SearchYx id="SearchYx1" runat="server" /> <uc1:SearchNj id="SearchNj1" runat="server" />
 学号:<asp:TextBox id="StudentIdStart" runat="server" Width="90" />到<asp:TextBox id="txtexh" runat="server" Width="90" />
-<asp:RadioButton id="rdoys" runat="server" GroupName="sh" Text="已审" /><asp:RadioButton id="rdows" runat="server" GroupName="sh" Text="未审" />
+<asp:RadioButton id="rdoys" runat="server" GroupName="sh" Text="已审" /><asp:RadioButton id="rdows" runat="server" GroupName="sh" Text="未审" Checked="True" />
 <input id="cmdQuery" type="image" alt="查询" runat="server" />
 <asp:Label id="lblNum" runat="server" /> <asp:HyperLink id="lnkExit" runat="server" NavigateUrl="javascript:history.back()">返回</asp:HyperLink>
 <asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False" AllowPaging="True" AllowSorting="True">
