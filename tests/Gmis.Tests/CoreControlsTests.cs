@@ -22,11 +22,11 @@ public partial class CoreTests
 				insert into common_table_field (tableid, fieldid, fieldname, fieldsel, fieldtype) values ('xj', 'xm', N'姓名', '', '1'), ('xj', 'xb', N'性别', '', '1'), ('xj', 'csrq', N'出生日期', '', '1')
 				insert into xk_dsxx (dsbh, dsxm, yxsh) values ('CD1', N'王导师', 'C1')
 				insert into py_tabterm (termName, year, term, currentxq) values (N'2025-2026学年第二学期', '2025', '2', '0')
-				insert into xj (xh, xm, xb, yxsh, zydm, nj, xslb, xsfl, status, dsbh, csrq) values
-				('C0001', N'张一', N'男', 'C1', 'C101', '2024', 'C', '11', '1', 'CD1', '1999-01-01'),
-				('C0002', N'李二', N'女', 'C2', 'C201', '2025', 'C', '11', '1', null, '2001-01-01'),
-				('C0003', N'赵三', N'女', 'C1', 'C185', '2024', 'E', '20', '1', 'CD1', '1990-05-01'),
-				('C0004', N'钱四', N'女', 'C1', 'C185', '2025', 'E', '20', '1', null, '2000-03-01')");
+				insert into xj (xh, xm, xb, yxsh, zydm, nj, xslb, xsfl, status, dsbh, csrq, rxrq) values
+				('C0001', N'张一', N'男', 'C1', 'C101', '2024', 'C', '11', '1', 'CD1', '1999-01-01', '2024-09-01'),
+				('C0002', N'李二', N'女', 'C2', 'C201', '2025', 'C', '11', '1', null, '2001-01-01', '2025-09-01'),
+				('C0003', N'赵三', N'女', 'C1', 'C185', '2024', 'E', '20', '1', 'CD1', '1990-05-01', '2024-09-01'),
+				('C0004', N'钱四', N'女', 'C1', 'C185', '2025', 'E', '20', '1', null, '2000-03-01', '2025-09-01')");
 			coded = true;
 		}
 	}

@@ -1,0 +1,33 @@
+using Xunit;
+
+namespace Gmis.Tests;
+
+/// <summary>grades-3: xls_zycjdprint (课程成绩单).</summary>
+[Collection("site")]
+public class Grades3Tests
+{
+	[Fact]
+	public void ListsTheCourseScoresOfTheTermAndChecksTheCourse()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into py_kc (kcbh, kcmc, sj, pybj, yxsh) values ('CK01', N'测试课程', '0', '1', 'C1'), ('CK02', N'等级课程', '1', '1', 'C1')
+			insert into cjlrfs (lrcj, mc) values (95, N'优秀')
+			insert into dm_cjsx (cjsxm, cjsx) values ('0', N'不及格')
+			insert into py_cj (xh, termcode, kcbh, cj, cjsx) values ('C0001', '1', 'CK01', 85, null), ('C0002', '1', 'CK01', 55.4, '0'), ('C0001', '2', 'CK01', 70, null), ('C0001', '1', 'CK02', 95, null)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Grades/xls_zycjdprint.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/xls_zycjdprint.aspx");
+		b.Post(new() { ["txtkcbh"] = "CK01" }, "Image2.x");
+		Assert.Contains("(共:2人)", b.Html);	// the current term only
+		Assert.Contains("<td>C0001</td><td>张一</td><td>测试一院</td><td>一院专业</td><td>CK01</td><td>85</td><td>正常</td>", b.Html);
+		Assert.Contains("<td>55</td><td>不及格</td>", b.Html);
+		b.Post(new() { ["txtkcbh"] = "CK02" }, "Image2.x");
+		Assert.Contains("<td>优秀</td>", b.Html);	// a graded course shows the grade's name
+		b.Post(new() { ["txtkcbh"] = "CK01" }, "$lnkToExcel");
+		Assert.StartsWith("<script language=javascript>window.open('xls_zycjddy.aspx')</script>", b.Html);
+		b.Get("Grades/xls_zycjdprint.aspx");
+		Assert.Contains("alert('请输入课程编号！')", b.Post(new(), "Image2.x"));
+		Assert.Contains("alert('输入的课程编号不存在，请查实！')", b.Post(new() { ["txtkcbh"] = "NONE" }, "Image2.x"));
+	}
+}
