@@ -1,3 +1,6 @@
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1181', N'助学贷款学生', 'StudentRecords/StudentLoanPage.aspx', '2', '11', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1181')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1182', N'导师任务通知书', 'StudentRecords/SupervisorTaskNotice.aspx', '2', '11', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1182')
+GO
