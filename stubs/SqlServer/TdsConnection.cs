@@ -26,6 +26,7 @@ namespace SqlServerStandIn
 		// While an RPC runs: statement results end with DONEINPROC; its return status and output values.
 		byte doneToken = 0xFD;
 		int? returnStatus;
+		string procName = "";
 		readonly List<SqlParam> outputs = new List<SqlParam>();
 
 		public TdsConnection(TcpClient client, IEngine engine, int spid)
@@ -173,13 +174,13 @@ namespace SqlServerStandIn
 					return;
 				}
 				bool execSql = name.Equals("sp_executesql", StringComparison.OrdinalIgnoreCase) || name.EndsWith(".sp_executesql", StringComparison.OrdinalIgnoreCase);
-				doneToken = 0xFF; returnStatus = null; outputs.Clear();
+				doneToken = 0xFF; returnStatus = null; outputs.Clear(); procName = execSql ? "" : name;
 				bool ok = Exec(() =>
 				{
 					if (execSql) session.ExecuteBatch(ps.Count > 0 ? ps[0].Value as string ?? "" : "", ps.Skip(2).ToList(), this);
 					else session.ExecuteProcedure(name, ps, this);
 				});
-				doneToken = 0xFD;
+				doneToken = 0xFD; procName = "";
 				if (ok && !execSql) { w.Write((byte)0x79); w.Write(returnStatus ?? 0); }
 				if (ok) ok = Exec(() => { for (int i = 0; i < ps.Count; i++) if (ps[i].IsOutput) ReturnValue(i, ps[i], metas[i]); });
 				TransactionChange(ok ? (byte)9 : (byte)10);
@@ -250,7 +251,7 @@ namespace SqlServerStandIn
 				b.Write(t?.Number ?? 50000); b.Write((byte)1); b.Write(severity);
 				string m = e.Message.Length > 4000 ? e.Message.Substring(0, 4000) : e.Message;
 				b.Write((ushort)m.Length); b.Write(Encoding.Unicode.GetBytes(m));
-				BVarChar(b, "GMIS"); BVarChar(b, ""); b.Write(1);
+				BVarChar(b, "GMIS"); BVarChar(b, procName); b.Write(1);
 			});
 		}
 
