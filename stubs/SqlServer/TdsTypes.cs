@@ -150,7 +150,7 @@ namespace SqlServerStandIn
 					w.Write(0);
 				}
 				else if (b == null) w.Write((ushort)0xFFFF);
-				else { int n = Math.Min(b.Length, IsText(c.Type) ? c.Length * 2 : c.Length); w.Write((ushort)n); w.Write(b, 0, n); }
+				else { int n = Math.Min(b.Length, 65534); w.Write((ushort)n); w.Write(b, 0, n); } // longer than declared goes out whole
 				return;
 			}
 			if (isNull) { w.Write((byte)0); return; }
