@@ -110,7 +110,7 @@ namespace SqlServerStandIn
 		bool Login(byte[] d)
 		{
 			uint version = Math.Min(BitConverter.ToUInt32(d, 4), 0x74000004u);
-			int size = Math.Clamp(BitConverter.ToInt32(d, 8), 512, 32767);
+			int size = BitConverter.ToInt32(d, 8) is int asked && asked != 0 ? Math.Clamp(asked, 512, 32767) : 4096;
 			string db = Encoding.Unicode.GetString(d, BitConverter.ToUInt16(d, 68), 2 * BitConverter.ToUInt16(d, 70));
 			if (db != "") database = db;
 			try { session = engine.OpenSession(database); }
