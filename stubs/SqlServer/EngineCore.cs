@@ -175,9 +175,9 @@ namespace SqlServerStandIn
 		static TSqlException Map(SqliteException e)
 		{
 			string m = e.Message;
-			var x = Regex.Match(m, "no such table: (\\S+)");
+			var x = Regex.Match(m, "no such table: ([^\\s']+)");
 			if (x.Success) return new TSqlException("Invalid object name '" + x.Groups[1].Value.Replace("main.", "").Replace("temp.", "") + "'.", 208);
-			x = Regex.Match(m, "no such column: (\\S+)");
+			x = Regex.Match(m, "no such column: ([^\\s']+)");
 			if (x.Success) return new TSqlException("Invalid column name '" + x.Groups[1].Value.Split('.').Last() + "'.", 207);
 			if (m.Contains("UNIQUE constraint")) return new TSqlException("Violation of PRIMARY KEY constraint. Cannot insert duplicate key. (" + m + ")", 2627, 14);
 			if (m.Contains("NOT NULL constraint")) return new TSqlException("Cannot insert the value NULL into column. (" + m + ")", 515);
@@ -191,7 +191,7 @@ namespace SqlServerStandIn
 			if (parameters != null)
 				foreach (var p in parameters)
 				{
-					string t = p.Type.ToString().ToLowerInvariant();
+					string t = p.Type == SqlType.Decimal ? "decimal(38,10)" : p.Type.ToString().ToLowerInvariant();
 					f.Vars[p.Name.StartsWith("@") ? p.Name : "@" + p.Name] = new Var { Type = t, Value = TFn.Coerce(t, TFn.FromClr(p.Value)), Out = p.IsOutput };
 				}
 			pending = null;

@@ -388,7 +388,7 @@ namespace SqlServerStandIn
 		}
 
 		static string PartName(ScalarExpression e) =>
-			e is ColumnReferenceExpression c ? c.MultiPartIdentifier.Identifiers[0].Value : e is StringLiteral s ? s.Value : throw new TSqlException("Invalid datepart.");
+			e is ColumnReferenceExpression c ? c.MultiPartIdentifier.Identifiers[0].Value : e is IdentifierLiteral il ? il.Value : e is StringLiteral s ? s.Value : throw new TSqlException("Invalid datepart.");
 
 		string Func(FunctionCall f, out string t)
 		{
