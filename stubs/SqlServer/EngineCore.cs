@@ -614,16 +614,30 @@ namespace SqlServerStandIn
 		}
 
 		/// <summary>For UPDATE/DELETE ... FROM: the real table and the alias the FROM list gives it.</summary>
-		static (string table, string alias) Target(string target, IList<TableReference> refs)
+		static (string table, string alias) Target(string target, IList<TableReference> refs, bool byTable = false)
 		{
 			foreach (var r in refs)
 			{
-				if (r is NamedTableReference n && (string.Equals(n.Alias?.Value, target, StringComparison.OrdinalIgnoreCase) || (n.Alias == null && string.Equals(Gen.Name(n.SchemaObject), target, StringComparison.OrdinalIgnoreCase))))
-					return (Gen.Name(n.SchemaObject), target);
-				if (r is JoinTableReference j) { var x = Target(target, new[] { j.FirstTableReference, j.SecondTableReference }); if (x.table != null) return x; }
-				if (r is JoinParenthesisTableReference p) { var x = Target(target, new[] { p.Join }); if (x.table != null) return x; }
+				if (r is NamedTableReference n && (byTable ? string.Equals(Gen.Name(n.SchemaObject), target, StringComparison.OrdinalIgnoreCase)
+					: string.Equals(n.Alias?.Value ?? Gen.Name(n.SchemaObject), target, StringComparison.OrdinalIgnoreCase)))
+					return (Gen.Name(n.SchemaObject), n.Alias?.Value ?? target);
+				if (r is JoinTableReference j) { var x = Target(target, new[] { j.FirstTableReference, j.SecondTableReference }, byTable); if (x.table != null) return x; }
+				if (r is JoinParenthesisTableReference p) { var x = Target(target, new[] { p.Join }, byTable); if (x.table != null) return x; }
 			}
-			return (null, null);
+			return byTable ? (null, null) : Target(target, refs, true);
+		}
+
+		/// <summary>FROM list of UPDATE/DELETE ... FROM, with the target's table and alias (SQL Server adds the target when the FROM list lacks it).</summary>
+		string DmlFrom(Gen g, string tn, FromClause fc, WhereClause wc, out string table, out string alias, out string where)
+		{
+			(table, alias) = Target(tn, fc.TableReferences);
+			var w = new List<BooleanExpression>();
+			string extra = "";
+			if (table == null) { table = alias = tn; extra = Gen.Q(tn) + ", "; g.Push(g.Table(tn, null)); }
+			else g.Push();
+			string from = extra + g.From(fc.TableReferences, wc?.SearchCondition, w);
+			where = string.Concat(w.Select(x => " AND (" + g.B(x) + ")"));
+			return from;
 		}
 
 		void Update(UpdateSpecification u, Frame f, IResultSink sink)
@@ -651,12 +665,7 @@ namespace SqlServerStandIn
 			}
 			else
 			{
-				var (table, alias) = Target(tn, u.FromClause.TableReferences);
-				if (table == null) throw new TSqlException("The UPDATE target '" + tn + "' is not in its FROM clause.");
-				g.Push();
-				var where = new List<BooleanExpression>();
-				string from = g.From(u.FromClause.TableReferences, u.WhereClause?.SearchCondition, where);
-				string w = string.Concat(where.Select(x => " AND (" + g.B(x) + ")"));
+				string from = DmlFrom(g, tn, u.FromClause, u.WhereClause, out var table, out var alias, out var w);
 				var tc = Cols(table);
 				sql = "UPDATE " + Gen.Q(table) + " AS [__u] SET " + string.Join(", ", sets.Select(s => Gen.Q(s.col) + " = (SELECT " + SetExpr(s.col, s.e, s.k, tc, Gen.Q(alias) + ".") + " FROM " + from + " WHERE " + Gen.Q(alias) + ".rowid = [__u].rowid" + w + " LIMIT 1)"))
 					+ " WHERE [__u].rowid IN (SELECT " + Gen.Q(alias) + ".rowid FROM " + from + " WHERE 1" + w + ")";
@@ -677,12 +686,8 @@ namespace SqlServerStandIn
 			}
 			else
 			{
-				var (table, alias) = Target(tn, d.FromClause.TableReferences);
-				if (table == null) throw new TSqlException("The DELETE target '" + tn + "' is not in its FROM clause.");
-				g.Push();
-				var where = new List<BooleanExpression>();
-				string from = g.From(d.FromClause.TableReferences, d.WhereClause?.SearchCondition, where);
-				sql = "DELETE FROM " + Gen.Q(table) + " WHERE rowid IN (SELECT " + Gen.Q(alias) + ".rowid FROM " + from + " WHERE 1" + string.Concat(where.Select(x => " AND (" + g.B(x) + ")")) + ")";
+				string from = DmlFrom(g, tn, d.FromClause, d.WhereClause, out var table, out var alias, out var w);
+				sql = "DELETE FROM " + Gen.Q(table) + " WHERE rowid IN (SELECT " + Gen.Q(alias) + ".rowid FROM " + from + " WHERE 1" + w + ")";
 			}
 			g.Pop();
 			Count(NonQuery(sql, g), sink);
