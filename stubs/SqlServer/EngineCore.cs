@@ -37,6 +37,8 @@ namespace SqlServerStandIn
 				s.Raw("CREATE TABLE IF NOT EXISTS __ident(tbl TEXT COLLATE NOCASE PRIMARY KEY, col TEXT, seed INTEGER, inc INTEGER)");
 				s.Raw("CREATE TABLE IF NOT EXISTS __viewcols(vw TEXT COLLATE NOCASE, col TEXT COLLATE NOCASE, type TEXT, PRIMARY KEY(vw, col))");
 				s.Raw("CREATE TABLE IF NOT EXISTS __procs(name TEXT COLLATE NOCASE PRIMARY KEY, src TEXT)");
+				s.Raw("CREATE VIEW IF NOT EXISTS sysobjects AS SELECT name, rowid AS id, CASE type WHEN 'table' THEN 'U' ELSE 'V' END AS xtype, CASE type WHEN 'table' THEN 'U' ELSE 'V' END AS type FROM sqlite_master WHERE type IN ('table', 'view') "
+					+ "UNION ALL SELECT name, -rowid, 'P', 'P' FROM __procs");
 				foreach (var r in s.Rows("SELECT tbl, col, seed, inc FROM __ident")) Idents[(string)r[0]] = new Ident { Col = (string)r[1], Seed = (long)r[2], Inc = (long)r[3] };
 				foreach (var r in s.Rows("SELECT vw, col, type FROM __viewcols")) ViewCols.GetOrAdd((string)r[0], _ => new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase))[(string)r[1]] = (string)r[2];
 				if (fresh && schemaDir != null && Directory.Exists(schemaDir)) Load(s, schemaDir);

@@ -69,7 +69,7 @@ namespace SqlServerStandIn
 		string Member(QueryExpression q, List<OutCol> outs)
 		{
 			string s = Query(q, outs);
-			return q.OrderByClause != null || (q as QuerySpecification)?.TopRowFilter != null ? "SELECT * FROM (" + s + ")" : s;
+			return q.OrderByClause != null || (q as QuerySpecification)?.TopRowFilter != null || (q as QuerySpecification)?.UniqueRowFilter == UniqueRowFilter.Distinct ? "SELECT * FROM (" + s + ")" : s;
 		}
 		string OrderBy(OrderByClause o) => o == null ? "" : " ORDER BY " + string.Join(", ", o.OrderByElements.Select(e => X(e.Expression) + (e.SortOrder == SortOrder.Descending ? " DESC" : "")));
 
@@ -351,10 +351,24 @@ namespace SqlServerStandIn
 			foreach (var x in ts) if (x != null && (best == null || TFn.Prec(x) > TFn.Prec(best) || (TFn.IsDate(x) && !TFn.IsNum(best)))) best = x;
 			return best;
 		}
-		static string NumT(string a, string b)
+		static string NumT(string a, string b, char op = '+')
 		{
 			if (a == null || b == null) return a ?? b;
-			return TFn.Prec(b) > TFn.Prec(a) ? b : a;
+			string w = TFn.Prec(b) > TFn.Prec(a) ? b : a;
+			if (TFn.Prec(w) != 8) return w;
+			(int p, int s) D(string t)
+			{
+				switch (TFn.BaseName(t)) { case "bigint": return (19, 0); case "int": case "integer": return (10, 0); case "smallint": return (5, 0); case "tinyint": return (3, 0); case "bit": return (1, 0); case "money": case "smallmoney": return (19, 4); }
+				var a2 = t.Contains("(") ? t.Substring(t.IndexOf('(') + 1).TrimEnd(')').Split(',') : new string[0];
+				return (a2.Length > 0 && int.TryParse(a2[0], out var pp) ? pp : 18, a2.Length > 1 && int.TryParse(a2[1], out var ss) ? ss : 0);
+			}
+			var (p1, s1) = D(a); var (p2, s2) = D(b);
+			int sc, pr;
+			if (op == '*') { pr = p1 + p2 + 1; sc = s1 + s2; }
+			else if (op == '/') { sc = Math.Max(6, s1 + p2 + 1); pr = p1 - s1 + s2 + sc; }
+			else { sc = Math.Max(s1, s2); pr = Math.Max(p1 - s1, p2 - s2) + sc + 1; }
+			pr = Math.Min(38, pr); sc = Math.Min(sc, pr);
+			return "decimal(" + pr + "," + sc + ")";
 		}
 
 		string Bin(BinaryExpression b, out string t)
@@ -371,8 +385,8 @@ namespace SqlServerStandIn
 				case BinaryExpressionType.Subtract:
 					if (TFn.IsDate(ta) && TFn.IsNum(tb)) { t = ta; return "t_dateadd('dd', -(" + y + "), " + x + ")"; }
 					t = NumT(ta, tb); return "(" + x + " - " + y + ")";
-				case BinaryExpressionType.Multiply: t = NumT(ta, tb); return "(" + x + " * " + y + ")";
-				case BinaryExpressionType.Divide: t = NumT(ta, tb); return "(" + x + " / " + y + ")";
+				case BinaryExpressionType.Multiply: t = NumT(ta, tb, '*'); return "(" + x + " * " + y + ")";
+				case BinaryExpressionType.Divide: t = NumT(ta, tb, '/'); return "(" + x + " / " + y + ")";
 				case BinaryExpressionType.Modulo: t = NumT(ta, tb); return "(" + x + " % " + y + ")";
 				case BinaryExpressionType.BitwiseAnd: t = NumT(ta, tb); return "(" + x + " & " + y + ")";
 				case BinaryExpressionType.BitwiseOr: t = NumT(ta, tb); return "(" + x + " | " + y + ")";
@@ -441,7 +455,14 @@ namespace SqlServerStandIn
 						var id = tb == null ? null : S.Ident(tb);
 						return id == null ? "NULL" : "(SELECT max(" + Q(id.Col) + ") FROM " + Q(tb) + ")";
 					}
-				case "object_id": t = "int"; return ps[0] is StringLiteral ol && S.Exists(ol.Value) ? "1" : "NULL";
+				case "object_id":
+					{
+						t = "int";
+						string on = (ps[0] as StringLiteral)?.Value ?? "";
+						on = on.Substring(on.LastIndexOf('.') + 1).Trim('[', ']');
+						return on.StartsWith("#") ? (S.Exists(on) ? "1" : "NULL") : "(SELECT id FROM sysobjects WHERE name = " + Lit(on) + " COLLATE NOCASE)";
+					}
+				case "objectproperty": t = "int"; return "1";
 				case "db_name": t = "nvarchar(128)"; return "'gmis'";
 				case "user_name": case "suser_sname": case "suser_name": case "host_name": case "app_name": t = "nvarchar(128)"; return "'dbo'";
 			}
