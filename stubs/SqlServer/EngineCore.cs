@@ -136,6 +136,7 @@ namespace SqlServerStandIn
 				l = Rows("PRAGMA table_info(" + Gen.Q(table) + ")").Select(r => new OutCol
 				{
 					Name = (string)r[1],
+					Pk = (long)r[5],
 					Type = string.IsNullOrEmpty((string)r[2]) ? (vc != null && vc.TryGetValue((string)r[1], out var vt) ? vt : null) : ((string)r[2]).ToLowerInvariant()
 				}).ToList();
 			}
@@ -176,7 +177,7 @@ namespace SqlServerStandIn
 
 		static TSqlException Map(SqliteException e)
 		{
-			string m = e.Message;
+			string m = Regex.Replace(e.Message, "^SQLite Error \\d+: '(.*)'\\.?$", "$1", RegexOptions.Singleline);
 			var x = Regex.Match(m, "no such table: ([^\\s']+)");
 			if (x.Success) return new TSqlException("Invalid object name '" + x.Groups[1].Value.Replace("main.", "").Replace("temp.", "") + "'.", 208);
 			x = Regex.Match(m, "no such column: ([^\\s']+)");

@@ -8,7 +8,7 @@ using Microsoft.SqlServer.TransactSql.ScriptDom;
 
 namespace SqlServerStandIn
 {
-	sealed class OutCol { public string Name, Type, Var; }
+	sealed class OutCol { public string Name, Type, Var; public long Pk; }
 	sealed class Src { public string Alias, Table; public List<OutCol> Cols; public string Ref => Alias ?? Table; }
 
 	sealed class Gen
@@ -118,6 +118,8 @@ namespace SqlServerStandIn
 				string body = sb.ToString();
 				if (s.OrderByClause != null) sb.Append(OrderBy(s.OrderByClause));
 				else if (s.UniqueRowFilter == UniqueRowFilter.Distinct && outs.All(o => o != null)) sb.Append(" ORDER BY " + string.Join(", ", Enumerable.Range(1, items.Count)));
+				else if (s.GroupByClause == null && s.FromClause?.TableReferences.Count == 1 && s.FromClause.TableReferences[0] is NamedTableReference && scopes.Last()[0].Cols?.Any(c => c.Pk > 0) == true)
+					sb.Append(" ORDER BY " + string.Join(", ", scopes.Last()[0].Cols.Where(c => c.Pk > 0).OrderBy(c => c.Pk).Select(c => Q(scopes.Last()[0].Ref) + "." + Q(c.Name)))); // clustered key order
 				var top = s.TopRowFilter;
 				if (top != null)
 				{
