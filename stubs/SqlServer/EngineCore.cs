@@ -30,7 +30,7 @@ namespace SqlServerStandIn
 		public Engine(string dataFile, string schemaDir)
 		{
 			bool fresh = !File.Exists(dataFile);
-			Cs = new SqliteConnectionStringBuilder { DataSource = dataFile, Mode = SqliteOpenMode.ReadWriteCreate, DefaultTimeout = 60 }.ToString();
+			Cs = new SqliteConnectionStringBuilder { DataSource = dataFile, Mode = SqliteOpenMode.ReadWriteCreate, DefaultTimeout = 60, Pooling = false }.ToString();
 			using (var s = new Session(this))
 			{
 				s.Raw("PRAGMA journal_mode=WAL");
@@ -96,6 +96,7 @@ namespace SqlServerStandIn
 		internal long? Identity;
 		internal long RowCountVar;
 		internal int Error;
+		internal string LastError;
 		internal int TranCount => tran;
 
 		public Session(Engine e)
@@ -284,8 +285,12 @@ namespace SqlServerStandIn
 		{
 			foreach (var s in list)
 				try { Run(s, f, sink, text); Error = 0; }
-				catch (SqliteException e) { Error = 50000; throw Map(e); }
-				catch (TSqlException e) { Error = e.Number; throw; }
+				catch (Exception e) when (!(e is Signal))
+				{
+					var t = e as TSqlException ?? (e is SqliteException q ? Map(q) : new TSqlException(e.Message));
+					Error = t.Number; LastError = t.Message;
+					if (t == e) throw; else throw t;
+				}
 		}
 
 		void Run(TSqlStatement s, Frame f, IResultSink sink, string text)

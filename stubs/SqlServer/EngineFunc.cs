@@ -13,6 +13,7 @@ namespace SqlServerStandIn
 	static class TFn
 	{
 		static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
+		static readonly CompareInfo Zh = CultureInfo.GetCultureInfo("zh-CN").CompareInfo;
 		const string DtFmt = "yyyy-MM-dd HH:mm:ss.fff";
 		static readonly DateTime Base1900 = new DateTime(1900, 1, 1);
 
@@ -323,7 +324,7 @@ namespace SqlServerStandIn
 
 		public static void Register(SqliteConnection c)
 		{
-			c.CreateCollation("TCI", (a, b) => string.Compare(a.TrimEnd(' '), b.TrimEnd(' '), StringComparison.OrdinalIgnoreCase));
+			c.CreateCollation("TCI", (a, b) => Zh.Compare(a.TrimEnd(' '), b.TrimEnd(' '), CompareOptions.IgnoreCase | CompareOptions.IgnoreKanaType | CompareOptions.IgnoreWidth)); // Chinese_PRC_CI_AS
 			F(c, "t_add", a =>
 			{
 				object x = a[0], y = a[1];

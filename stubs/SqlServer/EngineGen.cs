@@ -465,6 +465,8 @@ namespace SqlServerStandIn
 						return on.StartsWith("#") ? (S.Exists(on) ? "1" : "NULL") : "(SELECT id FROM sysobjects WHERE name = " + Lit(on) + " COLLATE NOCASE)";
 					}
 				case "objectproperty": t = "int"; return "1";
+				case "error_message": t = "nvarchar(2048)"; return Lit(S.LastError ?? "");
+				case "error_number": t = "int"; return S.Error.ToString();
 				case "db_name": t = "nvarchar(128)"; return "'gmis'";
 				case "user_name": case "suser_sname": case "suser_name": case "host_name": case "app_name": t = "nvarchar(128)"; return "'dbo'";
 			}
