@@ -517,6 +517,7 @@ namespace SqlServerStandIn
 			var g = new Gen(this, f);
 			var outs = new List<OutCol>();
 			string with = g.With(st.WithCtesAndXmlNamespaces);
+			g.KeyOrder = true;
 			string sql = with + g.Query(st.QueryExpression, outs);
 			if (outs.Any(o => o?.Var != null))
 			{

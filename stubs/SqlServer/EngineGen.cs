@@ -19,6 +19,7 @@ namespace SqlServerStandIn
 		readonly List<List<Src>> scopes = new List<List<Src>>();
 		readonly Dictionary<string, List<OutCol>> ctes = new Dictionary<string, List<OutCol>>(StringComparer.OrdinalIgnoreCase);
 		public string[] ItemTypes; // target column types for the items of the next select (insert ... select)
+		public bool KeyOrder;      // the next select, a statement's own, lists a lone table in key order as SQL Server's clustered scan does
 
 		public Gen(Session s, Frame f) { S = s; F = f; }
 		public Gen WithBind(string n, object v) { Binds[n] = v; return this; }
@@ -57,11 +58,11 @@ namespace SqlServerStandIn
 					return q.OrderByClause == null ? Query(p.QueryExpression, outs) : "SELECT * FROM (" + Query(p.QueryExpression, outs) + ")" + OrderBy(q.OrderByClause);
 				case BinaryQueryExpression b:
 					var o2 = new List<OutCol>();
-					ItemTypes = null;
+					ItemTypes = null; KeyOrder = false;
 					string sql = Member(b.FirstQueryExpression, outs) + (b.BinaryQueryExpressionType == BinaryQueryExpressionType.Union ? " UNION " : b.BinaryQueryExpressionType == BinaryQueryExpressionType.Except ? " EXCEPT " : " INTERSECT ")
 						+ (b.All ? "ALL " : "") + Member(b.SecondQueryExpression, o2);
 					for (int i = 0; i < outs.Count && i < o2.Count; i++)
-						if (outs[i] != null && o2[i] != null && (outs[i].Type == null || TFn.Prec(o2[i].Type) > TFn.Prec(outs[i].Type))) outs[i].Type = o2[i].Type;
+						if (outs[i] != null && o2[i] != null) outs[i].Type = Merge(outs[i].Type, o2[i].Type);
 					return sql + OrderBy(b.OrderByClause);
 			}
 			throw new TSqlException("Unsupported query: " + q.GetType().Name);
@@ -76,6 +77,7 @@ namespace SqlServerStandIn
 		string Spec(QuerySpecification s, List<OutCol> outs)
 		{
 			var wrap = ItemTypes; ItemTypes = null;
+			bool keyOrder = KeyOrder; KeyOrder = false;
 			scopes.Add(new List<Src>());
 			try
 			{
@@ -118,7 +120,7 @@ namespace SqlServerStandIn
 				string body = sb.ToString();
 				if (s.OrderByClause != null) sb.Append(OrderBy(s.OrderByClause));
 				else if (s.UniqueRowFilter == UniqueRowFilter.Distinct && outs.All(o => o != null)) sb.Append(" ORDER BY " + string.Join(", ", Enumerable.Range(1, items.Count)));
-				else if (s.GroupByClause == null && s.FromClause?.TableReferences.Count == 1 && s.FromClause.TableReferences[0] is NamedTableReference && scopes.Last()[0].Cols?.Any(c => c.Pk > 0) == true)
+				else if (keyOrder && s.GroupByClause == null && s.FromClause?.TableReferences.Count == 1 && s.FromClause.TableReferences[0] is NamedTableReference && scopes.Last()[0].Cols?.Any(c => c.Pk > 0) == true)
 					sb.Append(" ORDER BY " + string.Join(", ", scopes.Last()[0].Cols.Where(c => c.Pk > 0).OrderBy(c => c.Pk).Select(c => Q(scopes.Last()[0].Ref) + "." + Q(c.Name)))); // clustered key order
 				var top = s.TopRowFilter;
 				if (top != null)
@@ -347,12 +349,22 @@ namespace SqlServerStandIn
 		}
 
 		static string StrOf(string t) => t != null && TFn.BaseName(t).StartsWith("n") ? "nvarchar" : "varchar";
-		static string Widest(List<string> ts)
+		static string Widest(List<string> ts) => ts.Aggregate((string)null, Merge);
+		/// <summary>The type of values of types a and b together (CASE branches, UNION members): SQL Server's precedence, strings as long as the longest.</summary>
+		public static string Merge(string a, string b)
 		{
-			string best = null;
-			foreach (var x in ts) if (x != null && (best == null || TFn.Prec(x) > TFn.Prec(best) || (TFn.IsDate(x) && !TFn.IsNum(best)))) best = x;
-			return best;
+			if (a == null || b == null) return a ?? b;
+			if (TFn.IsStr(a) && TFn.IsStr(b))
+			{
+				string ba = TFn.BaseName(a), bb = TFn.BaseName(b);
+				if (ba.Contains("text") || bb.Contains("text")) return ba.StartsWith("n") || bb.StartsWith("n") ? "ntext" : "text";
+				int la = Len(a), lb = Len(b);
+				return StrOf(ba.StartsWith("n") ? a : b) + (la > 0 && lb > 0 ? "(" + Math.Max(la, lb) + ")" : "");
+			}
+			if (TFn.IsDate(a) || TFn.IsDate(b)) return TFn.IsDate(a) ? a : b;
+			return TFn.Prec(b) > TFn.Prec(a) ? b : a;
 		}
+		static int Len(string t) => t.Contains("(") && int.TryParse(t.Substring(t.IndexOf('(') + 1).TrimEnd(')'), out var n) ? n : 0;
 		static string NumT(string a, string b, char op = '+')
 		{
 			if (a == null || b == null) return a ?? b;
@@ -429,7 +441,7 @@ namespace SqlServerStandIn
 				case "left": case "right": a0 = A(); t = StrOf(ts[0]); return Call("t_" + n, a0);
 				case "ltrim": case "rtrim": case "upper": case "lower": a0 = A(); t = StrOf(ts[0]); return Call(n, a0);
 				case "space": t = "varchar"; return Call("t_space", A());
-				case "str": t = "varchar(10)"; return Call("t_str", A());
+				case "str": t = "varchar"; return Call("t_str", A());
 				case "newid": t = "uniqueidentifier"; return "t_newid()";
 				case "datediff": t = "int"; return Call("t_datediff", new[] { Lit(PartName(ps[0])) }.Concat(A(1)).ToArray());
 				case "dateadd": t = "datetime"; return Call("t_dateadd", new[] { Lit(PartName(ps[0])) }.Concat(A(1)).ToArray());
