@@ -97,6 +97,8 @@ namespace SqlServerStandIn
 		internal long RowCountVar;
 		internal int Error;
 		internal string LastError;
+		internal int FetchStatus = -1;
+		readonly Dictionary<string, (SelectStatement q, List<object[]> rows, int pos)> cursors = new Dictionary<string, (SelectStatement, List<object[]>, int)>(StringComparer.OrdinalIgnoreCase);
 		internal int TranCount => tran;
 
 		public Session(Engine e)
@@ -402,6 +404,28 @@ namespace SqlServerStandIn
 						colCache.Clear();
 						return;
 					}
+				case DeclareCursorStatement dc: cursors[dc.Name.Value] = (dc.CursorDefinition.Select, null, 0); return;
+				case OpenCursorStatement oc:
+					{
+						var c = cursors[oc.Cursor.Name.Value];
+						var g = new Gen(this, f);
+						string q = g.With(c.q.WithCtesAndXmlNamespaces) + g.Query(c.q.QueryExpression, new List<OutCol>());
+						cursors[oc.Cursor.Name.Value] = (c.q, Rows(q, g), 0);
+						return;
+					}
+				case FetchCursorStatement fc:
+					{
+						var c = cursors[fc.Cursor.Name.Value];
+						FetchStatus = c.rows != null && c.pos < c.rows.Count ? 0 : -1;
+						if (FetchStatus == 0)
+						{
+							for (int i = 0; i < fc.IntoVariables.Count; i++) Assign(f.Get(fc.IntoVariables[i].Name), c.rows[c.pos][i]);
+							cursors[fc.Cursor.Name.Value] = (c.q, c.rows, c.pos + 1);
+						}
+						return;
+					}
+				case CloseCursorStatement _: return;
+				case DeallocateCursorStatement dc2: cursors.Remove(dc2.Cursor.Name.Value); return;
 				case UseStatement _: case CreateIndexStatement _: case SetRowCountStatement _: case SetIdentityInsertStatement _: return;
 			}
 			if (s.GetType().Name.StartsWith("Set")) return;
@@ -567,7 +591,7 @@ namespace SqlServerStandIn
 				{
 					if (types[i] == null) types[i] = TFn.TypeOfValue(rows.Select(x => x[i]).FirstOrDefault(x => x != null));
 					cols[i] = TFn.Col(names[i], types[i]);
-					try { foreach (var row in rows) row[i] = TFn.ToClr(cols[i].Type, row[i], cols[i].Scale); }
+					try { foreach (var row in rows) row[i] = TFn.ToClr(cols[i].Type, row[i], cols[i].Scale); if (rows.Any(x => x[i] is string v && v.Length > cols[i].Length)) cols[i].Length = 0; }
 					catch (Exception)
 					{
 						types[i] = "nvarchar"; cols[i] = TFn.Col(names[i], types[i]);

@@ -287,7 +287,7 @@ namespace SqlServerStandIn
 						case "@@rowcount": t = "int"; return S.RowCountVar.ToString();
 						case "@@error": t = "int"; return S.Error.ToString();
 						case "@@trancount": t = "int"; return S.TranCount.ToString();
-						case "@@fetch_status": t = "int"; return "-1";
+						case "@@fetch_status": t = "int"; return S.FetchStatus.ToString();
 						case "@@spid": t = "int"; return "51";
 					}
 					t = "nvarchar(128)"; return "'GMIS'";
@@ -432,7 +432,7 @@ namespace SqlServerStandIn
 			switch (n)
 			{
 				case "getdate": case "getutcdate": case "sysdatetime": case "current_timestamp": t = "datetime"; return "t_getdate()";
-				case "isnull": a0 = A(); t = ts[0] ?? ts[1]; return Call("ifnull", a0);
+				case "isnull": a0 = A(); t = ts[0] ?? ts[1]; return Call("ifnull", new[] { a0[0], Val(ps[1], a0[1], ts[1], ts[0]) });
 				case "len": t = "int"; return Call("t_len", A());
 				case "datalength": t = "int"; return Call("length", A());
 				case "substring": a0 = A(); t = StrOf(ts[0]); return Call("substr", a0);
