@@ -590,6 +590,8 @@ namespace SqlServerStandIn
 				for (int i = 0; i < n; i++)
 				{
 					if (types[i] == null) types[i] = TFn.TypeOfValue(rows.Select(x => x[i]).FirstOrDefault(x => x != null));
+					if (types[i] == "decimal" || types[i] == "numeric") // decltype without its scale: the scale the values show
+						types[i] = "decimal(38," + rows.Select(x => x[i] is double v ? Math.Min(10, (v.ToString("R", System.Globalization.CultureInfo.InvariantCulture).Split('.').Skip(1).FirstOrDefault() ?? "").Length) : 0).DefaultIfEmpty(0).Max() + ")";
 					cols[i] = TFn.Col(names[i], types[i]);
 					try { foreach (var row in rows) row[i] = TFn.ToClr(cols[i].Type, row[i], cols[i].Scale); if (rows.Any(x => x[i] is string v && v.Length > cols[i].Length)) cols[i].Length = 0; }
 					catch (Exception)
