@@ -16,7 +16,11 @@ namespace SqlServerStandIn
 	sealed class Frame
 	{
 		public readonly Dictionary<string, Var> Vars = new Dictionary<string, Var>(StringComparer.OrdinalIgnoreCase);
-		public readonly List<string> Tables = new List<string>();
+		public readonly Dictionary<string, string> Tables = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase); // table variable -> its temp table
+		public readonly List<string> Temps = new List<string>(); // #tables a procedure made: dropped when it ends
+		static int seq;
+		public string Table(string v) => Tables.TryGetValue(v, out var t) ? t : throw new TSqlException("Must declare the table variable \"" + v + "\".", 1087, 15);
+		public string NewTable(string v) => Tables[v] = v + "_" + System.Threading.Interlocked.Increment(ref seq);
 		public Var Get(string name) => Vars.TryGetValue(name, out var v) ? v : throw new TSqlException("Must declare the scalar variable \"" + name + "\".", 137, 15);
 	}
 
@@ -30,7 +34,7 @@ namespace SqlServerStandIn
 		public Engine(string dataFile, string schemaDir)
 		{
 			bool fresh = !File.Exists(dataFile);
-			Cs = new SqliteConnectionStringBuilder { DataSource = dataFile, Mode = SqliteOpenMode.ReadWriteCreate, DefaultTimeout = 60, Pooling = false }.ToString();
+			Cs = new SqliteConnectionStringBuilder { DataSource = dataFile, Mode = SqliteOpenMode.ReadWriteCreate, DefaultTimeout = 10, Pooling = false }.ToString();
 			using (var s = new Session(this))
 			{
 				s.Raw("PRAGMA journal_mode=WAL");
@@ -107,7 +111,7 @@ namespace SqlServerStandIn
 			C = new SqliteConnection(e.Cs);
 			C.Open();
 			TFn.Register(C);
-			Raw("PRAGMA busy_timeout=30000");
+			Raw("PRAGMA busy_timeout=10000");
 		}
 		public void Dispose() { if (tran > 0) try { Raw("ROLLBACK"); } catch { } C.Dispose(); }
 
@@ -262,11 +266,11 @@ namespace SqlServerStandIn
 			bool nc = nocount;
 			try { Run(p.StatementList.Statements, f, sink, null); }
 			catch (Signal s) when (s.Kind == 2) { status = s.Value; }
-			finally { DropTables(f); nocount = nc; }
+			finally { DropTables(f); foreach (var t in f.Temps) try { Raw("DROP TABLE IF EXISTS temp." + Gen.Q(t)); colCache.Remove(t); } catch { } nocount = nc; }
 			return (f, status, p.Parameters);
 		}
 
-		void DropTables(Frame f) { foreach (var t in f.Tables) try { Raw("DROP TABLE IF EXISTS temp." + Gen.Q(t)); tempIdents.Remove(t); colCache.Remove(t); } catch { } }
+		void DropTables(Frame f) { foreach (var t in f.Tables.Values) try { Raw("DROP TABLE IF EXISTS temp." + Gen.Q(t)); tempIdents.Remove(t); colCache.Remove(t); } catch { } }
 
 		// ---------- statements ----------
 		object Eval(ScalarExpression e, Frame f)
@@ -311,12 +315,8 @@ namespace SqlServerStandIn
 					}
 					return;
 				case DeclareTableVariableStatement dt:
-					{
-						string n = dt.Body.VariableName.Value;
-						CreateTable(n, dt.Body.Definition, f);
-						f.Tables.Add(n);
-						return;
-					}
+					if (!f.Tables.ContainsKey(dt.Body.VariableName.Value)) CreateTable(f.NewTable(dt.Body.VariableName.Value), dt.Body.Definition, f);
+					return;
 				case SetVariableStatement sv:
 					{
 						var v = f.Get(sv.Variable.Name);
@@ -504,6 +504,7 @@ namespace SqlServerStandIn
 				if (!(rowid && u.IsPrimaryKey))
 					parts.Add((u.IsPrimaryKey ? "PRIMARY KEY (" : "UNIQUE (") + string.Join(", ", u.Columns.Select(x => Gen.Q(x.Column.MultiPartIdentifier.Identifiers.Last().Value))) + ")");
 			Raw("CREATE " + (temp ? "TEMP " : "") + "TABLE " + Gen.Q(name) + " (" + string.Join(", ", parts) + ")", g);
+			if (name.StartsWith("#")) f.Temps.Add(name);
 			colCache.Remove(name);
 			if (id == null) return;
 			if (rowid && id.Seed != 1) Raw("INSERT INTO " + (temp ? "temp." : "main.") + "sqlite_sequence(name, seq) VALUES (" + Gen.Lit(name) + ", " + (id.Seed - 1) + ")");
@@ -557,6 +558,7 @@ namespace SqlServerStandIn
 				string n = Gen.Name(st.Into);
 				Raw("CREATE " + (n.StartsWith("#") ? "TEMP " : "") + "TABLE " + Gen.Q(n) + " (" + string.Join(", ", cols.Select((c, i) => Gen.Q(c.Name) + " " + types[i] + (TFn.IsStr(types[i]) ? " COLLATE TCI" : ""))) + ")");
 				colCache.Remove(n);
+				if (n.StartsWith("#")) f.Temps.Add(n);
 				Count(NonQuery("INSERT INTO " + Gen.Q(n) + " " + sql, g), sink);
 				return;
 			}
@@ -604,12 +606,12 @@ namespace SqlServerStandIn
 			}
 		}
 
-		static string TargetName(TableReference t) => t is NamedTableReference n ? Gen.Name(n.SchemaObject) : t is VariableTableReference v ? v.Variable.Name : throw new TSqlException("Unsupported DML target.");
+		static string TargetName(TableReference t, Frame f) => t is NamedTableReference n ? Gen.Name(n.SchemaObject) : t is VariableTableReference v ? f.Table(v.Variable.Name) : throw new TSqlException("Unsupported DML target.");
 
 		void Insert(InsertStatement ins, Frame f, IResultSink sink)
 		{
 			var sp = ins.InsertSpecification;
-			string tn = TargetName(sp.Target);
+			string tn = TargetName(sp.Target, f);
 			var g = new Gen(this, f);
 			var tcols = Cols(tn) ?? throw new TSqlException("Invalid object name '" + tn + "'.", 208);
 			var id = Ident(tn);
@@ -677,7 +679,7 @@ namespace SqlServerStandIn
 
 		void Update(UpdateSpecification u, Frame f, IResultSink sink)
 		{
-			string tn = TargetName(u.Target);
+			string tn = TargetName(u.Target, f);
 			var g = new Gen(this, f);
 			var sets = new List<(string col, ScalarExpression e, AssignmentKind k)>();
 			foreach (var sc in u.SetClauses)
@@ -711,7 +713,7 @@ namespace SqlServerStandIn
 
 		void Delete(DeleteSpecification d, Frame f, IResultSink sink)
 		{
-			string tn = TargetName(d.Target);
+			string tn = TargetName(d.Target, f);
 			var g = new Gen(this, f);
 			string sql;
 			if (d.FromClause == null)

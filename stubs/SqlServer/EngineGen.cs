@@ -193,7 +193,7 @@ namespace SqlServerStandIn
 					}
 				case VariableTableReference v:
 					{
-						string name = v.Variable.Name, alias = v.Alias?.Value;
+						string name = F.Table(v.Variable.Name), alias = v.Alias?.Value;
 						scope.Add(Table(name, alias));
 						return Q(name) + (alias != null ? " AS " + Q(alias) : "");
 					}
