@@ -239,7 +239,8 @@ namespace SqlServerStandIn
 		{
 			if (target == null || e is NullLiteral) return sql;
 			if (TFn.IsDate(target) && !TFn.IsDate(t)) return DtWrap(e, sql);
-			if (TFn.IsNum(target) && !TFn.IsNum(t)) return "t_convert(" + Lit(target) + ", " + sql + ", NULL, NULL)";
+			int pt = TFn.Prec(target), ps = TFn.Prec(t);
+			if (pt > 0 && (ps == 0 || pt == 1 || pt == 7 || pt == 8 || (pt < 7 && ps > 5))) return "t_convert(" + Lit(target) + ", " + sql + ", NULL, NULL)"; // rounded as SQL Server stores it
 			return sql;
 		}
 		public string Val(ScalarExpression e, string target) => Val(e, X(e, out var t), t, target);
