@@ -64,11 +64,12 @@ namespace SqlServerStandIn
 					if (b.Trim().Length > 0)
 						try { s.ExecuteBatch(b, null, NullSink.It); }
 						catch (Exception e) { failed.Add((f, b, e)); }
-			for (int pass = 0; pass < 3 && failed.Count > 0; pass++) // views over views defined later
+			for (int pass = 0; pass < 3 && failed.Count > 0; pass++) // views over views defined later: again what lacked an object
 			{
 				var again = new List<(string, string, Exception)>();
-				foreach (var (f, b, _) in failed)
-					try { s.ExecuteBatch(b, null, NullSink.It); } catch (Exception e) { again.Add((f, b, e)); }
+				foreach (var (f, b, e0) in failed)
+					if ((e0 as TSqlException)?.Number != 208) again.Add((f, b, e0));
+					else try { s.ExecuteBatch(b, null, NullSink.It); } catch (Exception e) { again.Add((f, b, e)); }
 				failed = again;
 			}
 			s.CommitTransaction();
