@@ -545,6 +545,27 @@ namespace SqlServerStandIn
 			string with = g.With(st.WithCtesAndXmlNamespaces);
 			g.KeyOrder = true;
 			string sql = with + g.Query(st.QueryExpression, outs);
+			if (st.QueryExpression is QuerySpecification qs && qs.FromClause != null && qs.SelectElements.OfType<SelectSetVariable>().Any(v => Gen.Refs<VariableReference>(v.Expression).Any(r => qs.SelectElements.OfType<SelectSetVariable>().Any(w => string.Equals(w.Variable.Name, r.Name, StringComparison.OrdinalIgnoreCase)))))
+			{ // SELECT @s = @s + col FROM ...: row by row, each assignment seeing the ones before
+				var sets = qs.SelectElements.OfType<SelectSetVariable>().ToList();
+				var refs = sets.SelectMany(v => Gen.Refs<ColumnReferenceExpression>(v.Expression)).ToList();
+				var items = qs.SelectElements.ToList();
+				qs.SelectElements.Clear();
+				foreach (var r in refs) qs.SelectElements.Add(new SelectScalarExpression { Expression = r });
+				if (refs.Count == 0) qs.SelectElements.Add(new SelectScalarExpression { Expression = new IntegerLiteral { Value = "1" } });
+				g = new Gen(this, f) { KeyOrder = true };
+				try { sql = g.Query(qs, new List<OutCol>()); } finally { qs.SelectElements.Clear(); foreach (var x in items) qs.SelectElements.Add(x); }
+				var rows = Rows(sql, g);
+				foreach (var row in rows)
+					foreach (var v in sets)
+					{
+						var g2 = new Gen(this, f) { ColVals = new Dictionary<TSqlFragment, object>() };
+						for (int i = 0; i < refs.Count; i++) g2.ColVals[refs[i]] = row[i];
+						Assign(f.Get(v.Variable.Name), Rows("SELECT " + g2.X(v.Expression), g2)[0][0]);
+					}
+				RowCountVar = rows.Count;
+				return;
+			}
 			if (outs.Any(o => o?.Var != null))
 			{
 				var rows = Rows(sql, g);

@@ -19,6 +19,7 @@ namespace SqlServerStandIn
 		readonly List<List<Src>> scopes = new List<List<Src>>();
 		readonly Dictionary<string, List<OutCol>> ctes = new Dictionary<string, List<OutCol>>(StringComparer.OrdinalIgnoreCase);
 		public string[] ItemTypes; // target column types for the items of the next select (insert ... select)
+		public Dictionary<TSqlFragment, object> ColVals; // column references bound to the values of one row
 		public bool KeyOrder;      // the next select, a statement's own, lists a lone table in key order as SQL Server's clustered scan does
 
 		public Gen(Session s, Frame f) { S = s; F = f; }
@@ -179,6 +180,14 @@ namespace SqlServerStandIn
 			}
 		}
 		static List<string> Quals(TSqlFragment f) { var v = new ColVisitor(); f.Accept(v); return v.Quals; }
+		sealed class RefVisitor<T> : TSqlFragmentVisitor where T : TSqlFragment
+		{
+			public readonly List<T> Found = new List<T>();
+			public override void Visit(TSqlFragment f) { if (f is T t) Found.Add(t); }
+			public override void ExplicitVisit(ScalarSubquery q) { if (typeof(T) != typeof(ColumnReferenceExpression)) base.ExplicitVisit(q); }
+		}
+		/// <summary>The fragments of type T in f (column references not inside subqueries).</summary>
+		public static List<T> Refs<T>(TSqlFragment f) where T : TSqlFragment { var v = new RefVisitor<T>(); f.Accept(v); return v.Found; }
 
 		string T(TableReference t)
 		{
@@ -255,6 +264,7 @@ namespace SqlServerStandIn
 				case ColumnReferenceExpression c:
 					{
 						if (c.ColumnType == ColumnType.Wildcard) return "*";
+						if (ColVals != null && ColVals.TryGetValue(c, out var cv)) { string p = "@v" + Binds.Count; Binds[p] = cv; return p; }
 						var ids = c.MultiPartIdentifier.Identifiers;
 						string col = ids[ids.Count - 1].Value, q = ids.Count > 1 ? ids[ids.Count - 2].Value : null;
 						t = Resolve(q, col);
