@@ -190,6 +190,9 @@ namespace SqlServerStandIn
 			if (x.Success) return new TSqlException("Invalid object name '" + x.Groups[1].Value.Replace("main.", "").Replace("temp.", "") + "'.", 208);
 			x = Regex.Match(m, "no such column: ([^\\s']+)");
 			if (x.Success) return new TSqlException("Invalid column name '" + x.Groups[1].Value.Split('.').Last() + "'.", 207);
+			x = Regex.Match(m, "ambiguous column name: (\\S+)");
+			if (x.Success) return new TSqlException("Ambiguous column name '" + x.Groups[1].Value.Split('.').Last() + "'.", 209);
+			if (Regex.IsMatch(m, "\\d+ values for \\d+ columns|has no column named")) return new TSqlException("Column name or number of supplied values does not match table definition. (" + m + ")", 213);
 			if (m.Contains("UNIQUE constraint")) return new TSqlException("Violation of PRIMARY KEY constraint. Cannot insert duplicate key. (" + m + ")", 2627, 14);
 			if (m.Contains("NOT NULL constraint")) return new TSqlException("Cannot insert the value NULL into column. (" + m + ")", 515);
 			return new TSqlException(m, 50000);
