@@ -13,7 +13,8 @@ namespace SqlServerStandIn
 	static class TFn
 	{
 		static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
-		static readonly CompareInfo Zh = CultureInfo.GetCultureInfo("zh-CN").CompareInfo;
+		static readonly CultureInfo ZhC = ((Func<CultureInfo>)(() => { try { return CultureInfo.GetCultureInfo("zh-CN"); } catch (CultureNotFoundException) { return CultureInfo.InvariantCulture; } }))();
+		static readonly CompareInfo Zh = ZhC.CompareInfo;
 		const string DtFmt = "yyyy-MM-dd HH:mm:ss.fff";
 		static readonly DateTime Base1900 = new DateTime(1900, 1, 1);
 
@@ -120,7 +121,7 @@ namespace SqlServerStandIn
 					if (s.Length == 0) return Base1900;
 					if (DateTime.TryParseExact(s, DtFormats, Inv, DateTimeStyles.AllowWhiteSpaces, out var d)) return d;
 					if (DateTime.TryParse(s, Inv, DateTimeStyles.AllowWhiteSpaces, out d)) return d;
-					if (DateTime.TryParse(s, CultureInfo.GetCultureInfo("zh-CN"), DateTimeStyles.AllowWhiteSpaces, out d)) return d;
+					if (DateTime.TryParse(s, ZhC, DateTimeStyles.AllowWhiteSpaces, out d)) return d;
 					return null;
 				case long l: return Base1900.AddDays(l);
 				case double x: return Base1900.AddDays(x);
