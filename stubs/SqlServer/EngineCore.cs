@@ -225,6 +225,7 @@ namespace SqlServerStandIn
 		public void ExecuteProcedure(string name, IList<SqlParam> parameters, IResultSink sink)
 		{
 			pending = null;
+			if (Regex.IsMatch(name, @"(^|[.\[])sp_procedure_params(_100)?_managed\]?$", RegexOptions.IgnoreCase)) { ProcParams(parameters, sink); return; }
 			var args = (parameters ?? new SqlParam[0]).Select(p => new SqlParam { Name = p.Name, IsOutput = p.IsOutput, Type = p.Type, Value = TFn.FromClr(p.Value) }).ToList();
 			var (f, st, decl) = Call(name, args, sink);
 			sink.ReturnStatus(st);
@@ -246,16 +247,52 @@ namespace SqlServerStandIn
 		public bool InTransaction => tran > 0;
 
 		// ---------- procedures ----------
+		ProcedureStatementBody Proc(string name, bool need = true)
+		{
+			name = name.Substring(name.LastIndexOf('.') + 1).Trim('[', ']');
+			if (E.Procs.TryGetValue(name, out var p)) return p;
+			var r = Rows("SELECT src FROM __procs WHERE name = $n", new Gen(this, null).WithBind("$n", name));
+			if (r.Count == 0) return need ? throw new TSqlException("Could not find stored procedure '" + name + "'.", 2812) : null;
+			return E.Procs[name] = Parse((string)r[0][0]).Batches[0].Statements.OfType<ProcedureStatementBody>().First();
+		}
+
+		// sys.sp_procedure_params_100_managed (what SqlCommandBuilder.DeriveParameters calls): @RETURN_VALUE, then each parameter
+		// with its direction (1 input, 2 input/output, 4 return value), SqlDbType number, length in characters (-1 for max), precision and scale of decimals.
+		void ProcParams(IList<SqlParam> ps, IResultSink sink)
+		{
+			string Arg(string n) => TFn.N(ps.FirstOrDefault(x => string.Equals(x.Name, n, StringComparison.OrdinalIgnoreCase))?.Value) as string;
+			string pn = Arg("@procedure_name") ?? "", only = Arg("@parameter_name");
+			var p = Proc(pn, false);
+			var rows = new List<object[]>();
+			object[] Row(int ord, string name, int dir, string t)
+			{
+				var c = TFn.Col(name, t);
+				string b = TFn.BaseName(t);
+				int m = Array.IndexOf("bigint binary bit char datetime decimal float image int money nchar ntext nvarchar real uniqueidentifier smalldatetime smallint smallmoney text timestamp tinyint varbinary varchar sql_variant - xml - - - udt structured date time datetime2 datetimeoffset".Split(' '), b);
+				if (m < 0) m = b == "numeric" ? 5 : b == "rowversion" ? 19 : 12;
+				object len = TFn.IsStr(t) || b == "varbinary" || b == "binary" || b == "image" ? (object)(c.Length > 0 ? c.Length : -1) : null;
+				bool dec = c.Type == SqlType.Decimal;
+				return new object[] { null, "dbo", pn, name, ord, dir, m, len, dec ? (object)(int)c.Precision : null, dec ? (object)(int)c.Scale : null, null, null, b, null, null, null, null };
+			}
+			if (p != null)
+			{
+				rows.Add(Row(0, "@RETURN_VALUE", 4, "int"));
+				for (int i = 0; i < p.Parameters.Count; i++)
+				{
+					var d = p.Parameters[i];
+					rows.Add(Row(i + 1, d.VariableName.Value, d.Modifier == ParameterModifier.Output ? 2 : 1, TypeName(d.DataType, false)));
+				}
+			}
+			Column C(string n, SqlType t) => new Column { Name = n, Type = t, Length = t == SqlType.NVarChar ? 128 : 0 };
+			var cols = "PROCEDURE_CATALOG PROCEDURE_SCHEMA PROCEDURE_NAME PARAMETER_NAME ORDINAL_POSITION PARAMETER_TYPE MANAGED_DATA_TYPE CHARACTER_MAXIMUM_LENGTH NUMERIC_PRECISION NUMERIC_SCALE TYPE_CATALOG_NAME TYPE_SCHEMA_NAME TYPE_NAME XML_CATALOGNAME XML_SCHEMANAME XML_SCHEMACOLLECTIONNAME SS_DATETIME_PRECISION"
+				.Split(' ').Select((n, i) => C(n, i < 4 || i > 9 && i < 16 ? SqlType.NVarChar : i == 7 ? SqlType.Int : SqlType.SmallInt)).ToArray();
+			sink.ResultSet(cols, rows.Where(r => only == null || string.Equals((string)r[3], only, StringComparison.OrdinalIgnoreCase)).ToList());
+			sink.ReturnStatus(0);
+		}
+
 		(Frame, int, IList<ProcedureParameter>) Call(string name, IList<SqlParam> args, IResultSink sink)
 		{
-			int dot = name.LastIndexOf('.');
-			name = name.Substring(dot + 1).Trim('[', ']');
-			if (!E.Procs.TryGetValue(name, out var p))
-			{
-				var r = Rows("SELECT src FROM __procs WHERE name = $n", new Gen(this, null).WithBind("$n", name));
-				if (r.Count == 0) throw new TSqlException("Could not find stored procedure '" + name + "'.", 2812);
-				p = E.Procs[name] = Parse((string)r[0][0]).Batches[0].Statements.OfType<ProcedureStatementBody>().First();
-			}
+			var p = Proc(name);
 			var f = new Frame();
 			for (int i = 0; i < p.Parameters.Count; i++)
 			{
