@@ -3,7 +3,6 @@ using Xunit;
 namespace Gmis.Tests;
 
 /// <summary>Core user controls (SearchYx, SearchYxZy, SearchYxZy1, SearchNj, searchterm, SeachSel ...), shown through the pages that embed them.</summary>
-[Collection("site")]
 public partial class CoreTests
 {
 	static bool coded;
