@@ -9,11 +9,13 @@ namespace GmisData
 	public class DbConfig
 	{
 		/// <summary>
-		/// 取得数据库连接串(web.config 的 appSettings: ConnectionString)
+		/// 取得数据库连接串(web.config 的 appSettings: ConnectionString; 环境变量 GMIS_SQL_PORT 改其端口)
 		/// </summary>
 		public static string GetSetting()
 		{
-			return ConfigurationSettings.AppSettings["ConnectionString"];
+			string cs = ConfigurationSettings.AppSettings["ConnectionString"];
+			string port = Environment.GetEnvironmentVariable("GMIS_SQL_PORT");
+			return port == null || port == "" ? cs : System.Text.RegularExpressions.Regex.Replace(cs, @"(Data Source=[^;,]+),\d+", "$1," + port);
 		}
 
 		/// <summary>

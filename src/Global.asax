@@ -1,0 +1,1 @@
+<%@ Application Inherits="Gmis.Global" Language="C#" %>
