@@ -5,7 +5,7 @@
 	<frame name="topbanner" src="topbanner.aspx" scrolling="no" noresize>
 	<frame name="topmenu" src="topmenu.aspx" scrolling="no" noresize>
 	<frameset cols="190,*">
-		<frame id="MenuFrame" name="leftmenu" src="leftmenu.aspx" runat="server">
+		<frame id="MenuFrame" name="leftmenu" src="leftmenu.aspx" runat="server" />
 		<frame name="main" src="index.aspx">
 	</frameset>
 	<frame name="footer" src="footer.aspx" scrolling="no" noresize>
