@@ -39,13 +39,13 @@ if newer $SQLDLL stubs/SqlServer; then dotnet build stubs/SqlServer/SqlServer.cs
 
 # SQL Server 替身(数据文件不存在时由 db/ 建库)
 : > "$RUN/sql.log"
-nohup dotnet $SQLDLL > "$RUN/sql.log" 2>&1 &
+nohup dotnet $SQLDLL < /dev/null > "$RUN/sql.log" 2>&1 &
 echo $! > "$RUN/sql.pid"
 for _ in $(seq 300); do grep -q "listening on" "$RUN/sql.log" && break; alive sql || { cat "$RUN/sql.log"; exit 1; }; sleep 0.2; done
 grep -q "listening on" "$RUN/sql.log" || { echo "SQL Server stand-in did not start"; cat "$RUN/sql.log"; exit 1; }
 
 # Mono ASP.NET (fastcgi)
-nohup fastcgi-mono-server4 /applications=/:"$ROOT/src" /socket=tcp:127.0.0.1:$FCGI_PORT /logfile="$RUN/fastcgi.log" /loglevels=Standard > "$RUN/mono.log" 2>&1 &
+nohup fastcgi-mono-server4 /applications=/:"$ROOT/src" /socket=tcp:127.0.0.1:$FCGI_PORT /logfile="$RUN/fastcgi.log" /loglevels=Standard < /dev/null > "$RUN/mono.log" 2>&1 &
 echo $! > "$RUN/mono.pid"
 
 # nginx: 静态文件自行送出, ASP.NET 文件交给 mono
@@ -79,7 +79,7 @@ http {
 	}
 }
 EOF
-nginx -c "$RUN/nginx.conf" -p "$RUN"
+nginx -c "$RUN/nginx.conf" -p "$RUN" < /dev/null >> "$RUN/nginx-error.log" 2>&1
 
 # 等 login.aspx 应答(首次要编译页面)
 for _ in $(seq 240); do

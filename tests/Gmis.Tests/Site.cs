@@ -19,20 +19,24 @@ public sealed class Site : IDisposable
 		if (code != 0) throw new Exception("start.sh failed:\n" + output);
 	}
 
-	public void Dispose() => Sh("stop");
+	public void Dispose()
+	{
+		Sh("stop");
+		Directory.Delete(run, true);
+	}
 
 	(int, string) Sh(string arg)
 	{
-		var psi = new ProcessStartInfo("bash", "start.sh " + arg) { WorkingDirectory = Repo, RedirectStandardOutput = true, RedirectStandardError = true };
+		Directory.CreateDirectory(run);
+		var log = Path.Combine(run, "start.log");
+		var psi = new ProcessStartInfo("bash", $"-c \"bash start.sh {arg} > '{log}' 2>&1\"") { WorkingDirectory = Repo };
 		psi.Environment["GMIS_RUN"] = run;
 		psi.Environment["GMIS_HTTP_PORT"] = "18480";
 		psi.Environment["GMIS_FCGI_PORT"] = "18481";
 		psi.Environment["GMIS_SQL_PORT"] = "18482";
 		using var p = Process.Start(psi);
-		var err = p.StandardError.ReadToEndAsync();
-		var output = p.StandardOutput.ReadToEnd() + err.Result;
 		p.WaitForExit();
-		return (p.ExitCode, output);
+		return (p.ExitCode, File.ReadAllText(log));
 	}
 
 	/// <summary>Runs SQL (values as parameters @p0, @p1, ...) on the running database.</summary>
