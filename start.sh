@@ -13,35 +13,35 @@ export MONO_IOMAP=all
 URL="http://127.0.0.1:$HTTP_PORT/login.aspx"
 SQLDLL=stubs/SqlServer/bin/Release/net10.0/SqlServerStandIn.dll
 
-alive() { [ -f "$RUN/$1.pid" ] && kill -0 "$(cat "$RUN/$1.pid")" 2>/dev/null; }
+# pid 文件中的进程仍在运行(且确是它)
+alive() { local pid; pid=$(cat "$RUN/$1.pid" 2>/dev/null) && grep -qa "$2" /proc/$pid/cmdline 2>/dev/null; }
 
 stop() {
-	alive nginx && nginx -c "$RUN/nginx.conf" -p "$RUN" -s quit 2>/dev/null || true
-	for p in nginx mono sql; do
-		if alive $p; then
-			kill "$(cat "$RUN/$p.pid")" 2>/dev/null || true
-			for _ in $(seq 50); do alive $p || break; sleep 0.1; done
-			alive $p && kill -9 "$(cat "$RUN/$p.pid")" 2>/dev/null || true
-		fi
-		rm -f "$RUN/$p.pid"
+	for p in nginx:nginx mono:fastcgi-mono sql:SqlServerStandIn; do
+		alive ${p%%:*} ${p#*:} || { rm -f "$RUN/${p%%:*}.pid"; continue; }
+		pid=$(cat "$RUN/${p%%:*}.pid")
+		kill $pid 2>/dev/null || true
+		for _ in $(seq 50); do kill -0 $pid 2>/dev/null || break; sleep 0.1; done
+		kill -9 $pid 2>/dev/null || true
+		rm -f "$RUN/${p%%:*}.pid"
 	done
 }
 
 if [ "${1:-}" = stop ]; then stop; echo "stopped"; exit 0; fi
 
-if alive nginx && alive mono && alive sql; then echo "already running: $URL"; exit 0; fi
+if alive nginx nginx && alive mono fastcgi-mono && alive sql SqlServerStandIn; then echo "already running: $URL"; exit 0; fi
 stop
 
 # 构建: 源文件比输出新时才构建
 newer() { [ ! -f "$1" ] || [ -n "$(find "${@:2}" -newer "$1" -type f \( -name '*.cs' -o -name '*.csproj' \) -not -path '*/obj/*' -not -path '*/bin/*' -print -quit)" ]; }
-if newer src/bin/Gmis.dll Gmis.csproj src stubs; then dotnet build Gmis.csproj -nologo -v q; fi
-if newer $SQLDLL stubs/SqlServer; then dotnet build stubs/SqlServer/SqlServer.csproj -c Release -nologo -v q; fi
+if newer src/bin/Gmis.dll Gmis.csproj src $(ls -d stubs/*/ | grep -v SqlServer); then dotnet build Gmis.csproj -nologo -v q && touch src/bin/Gmis.dll; fi
+if newer $SQLDLL stubs/SqlServer; then dotnet build stubs/SqlServer/SqlServer.csproj -c Release -nologo -v q && touch $SQLDLL; fi
 
 # SQL Server 替身(数据文件不存在时由 db/ 建库)
 : > "$RUN/sql.log"
 nohup dotnet $SQLDLL < /dev/null > "$RUN/sql.log" 2>&1 &
 echo $! > "$RUN/sql.pid"
-for _ in $(seq 300); do grep -q "listening on" "$RUN/sql.log" && break; alive sql || { cat "$RUN/sql.log"; exit 1; }; sleep 0.2; done
+for _ in $(seq 300); do grep -q "listening on" "$RUN/sql.log" && break; alive sql SqlServerStandIn || { cat "$RUN/sql.log"; exit 1; }; sleep 0.2; done
 grep -q "listening on" "$RUN/sql.log" || { echo "SQL Server stand-in did not start"; cat "$RUN/sql.log"; exit 1; }
 
 # Mono ASP.NET (fastcgi)
@@ -85,7 +85,7 @@ nginx -c "$RUN/nginx.conf" -p "$RUN" < /dev/null >> "$RUN/nginx-error.log" 2>&1
 for _ in $(seq 240); do
 	code=$(curl -s -o /dev/null -w '%{http_code}' "$URL" || true)
 	[ "$code" = 200 ] && { echo "Gmis: $URL"; exit 0; }
-	alive mono || { cat "$RUN/mono.log"; exit 1; }
+	alive mono fastcgi-mono || { cat "$RUN/mono.log"; exit 1; }
 	sleep 0.5
 done
 echo "login.aspx did not answer (last HTTP $code); logs in $RUN"; exit 1
