@@ -2,11 +2,9 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using System.Web.UI.WebControls;
-using Nsoft.BLL;
 using GmisData;
 using Nsoft.Common; 
 using System.Collections;
-using Gmis_BusinessAccess;
 
 
 namespace Gmis.WebControl

@@ -20,5 +20,13 @@ namespace Nsoft.Common
 		{
 			get { return ts.IsNull(ConfigurationSettings.AppSettings["ApplicationTitle"], "").ToString(); }
 		}
+
+		/// <summary>
+		/// 应用程序根路径(不带结尾的 /, 站点根时为空串)
+		/// </summary>
+		public static string UrlBase
+		{
+			get { return System.Web.HttpContext.Current.Request.ApplicationPath.TrimEnd('/'); }
+		}
 	}
 }

@@ -11,5 +11,13 @@ namespace Nsoft.Common
 		/// 系统工具类
 		/// </summary>
 		public static Tools ts = new Tools();
+
+		/// <summary>
+		/// 应用程序根路径(同 PageBase.UrlBase)
+		/// </summary>
+		public static string UrlBase
+		{
+			get { return PageBase.UrlBase; }
+		}
 	}
 }

@@ -24,6 +24,14 @@ namespace Nsoft.Common
 		}
 
 		/// <summary>
+		/// 字符串为空时返回缺省值, 否则返回原串
+		/// </summary>
+		public string IsStringEmpty(string str, string defaultValue)
+		{
+			return IsStringEmpty(str) ? defaultValue : str;
+		}
+
+		/// <summary>
 		/// 转为可放入 javascript alert('...') 的字符串
 		/// </summary>
 		public string StringToAlert(string str)

@@ -1,0 +1,97 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Text;
+
+namespace LogicLayer
+{
+	/// <summary>
+	/// 把 DataSet 的第一个表写成文件(dBASE III 的 .dbf, 全部为字符型字段, GBK 编码)
+	/// </summary>
+	public class DbFileMapDataSet
+	{
+		public enum TableType { Dbf }
+
+		private string path;
+		private string tableName;
+		private TableType type;
+
+		/// <param name="path">文件所在目录</param>
+		/// <param name="tableName">文件名(不带扩展名)</param>
+		public DbFileMapDataSet(string path, string tableName, TableType type)
+		{
+			this.path = path;
+			this.tableName = tableName;
+			this.type = type;
+		}
+
+		/// <summary>
+		/// 写出文件, 成功返回 true
+		/// </summary>
+		public bool Convert(DataSet ds)
+		{
+			try
+			{
+				DataTable dt = ds.Tables[0];
+				Encoding enc = Encoding.GetEncoding(936);
+				int n = dt.Columns.Count, rows = dt.Rows.Count;
+				byte[][][] cells = new byte[rows][][];
+				int[] width = new int[n];
+				for (int c = 0; c < n; c++) width[c] = 1;
+				for (int r = 0; r < rows; r++)
+				{
+					cells[r] = new byte[n][];
+					for (int c = 0; c < n; c++)
+					{
+						object v = dt.Rows[r][c];
+						string s = v is DateTime ? ((DateTime)v).ToString("yyyy-MM-dd") : v.ToString().Trim();
+						cells[r][c] = enc.GetBytes(s);
+						width[c] = Math.Min(254, Math.Max(width[c], cells[r][c].Length));
+					}
+				}
+				int recLen = 1;
+				foreach (int w in width) recLen += w;
+				Directory.CreateDirectory(path);
+				using (BinaryWriter bw = new BinaryWriter(File.Create(Path.Combine(path, tableName + ".dbf"))))
+				{
+					DateTime now = DateTime.Now;
+					bw.Write((byte)0x03);
+					bw.Write((byte)(now.Year - 1900)); bw.Write((byte)now.Month); bw.Write((byte)now.Day);
+					bw.Write(rows);
+					bw.Write((short)(32 + 32 * n + 1));
+					bw.Write((short)recLen);
+					bw.Write(new byte[20]);
+					for (int c = 0; c < n; c++)
+					{
+						byte[] name = new byte[11];
+						byte[] b = enc.GetBytes(dt.Columns[c].ColumnName);
+						Array.Copy(b, name, Math.Min(10, b.Length));
+						bw.Write(name);
+						bw.Write((byte)'C');
+						bw.Write(new byte[4]);
+						bw.Write((byte)width[c]);
+						bw.Write(new byte[15]);
+					}
+					bw.Write((byte)0x0D);
+					for (int r = 0; r < rows; r++)
+					{
+						bw.Write((byte)' ');
+						for (int c = 0; c < n; c++)
+						{
+							byte[] f = new byte[width[c]];
+							for (int i = 0; i < f.Length; i++) f[i] = (byte)' ';
+							Array.Copy(cells[r][c], f, Math.Min(f.Length, cells[r][c].Length));
+							bw.Write(f);
+						}
+					}
+					bw.Write((byte)0x1A);
+				}
+				return true;
+			}
+			catch
+			{
+				return false;
+			}
+		}
+	}
+}
