@@ -22,7 +22,12 @@ namespace Nsoft.Common
 		}
 
 		/// <summary>
-		/// 应用程序根路径(不带结尾的 /, 站点根时为空串)
+		/// 列表每页行数
+		/// </summary>
+		public static string sPageSize = "20";
+
+		/// <summary>
+		/// 应用程序根路径(不带末尾的 /)
 		/// </summary>
 		public static string UrlBase
 		{

@@ -1,0 +1,8 @@
+-- 学生类别代码
+CREATE TABLE dm_xslb (
+	xslbm varchar(10) NOT NULL PRIMARY KEY,	-- 学生类别码
+	xslb varchar(50) NULL,				-- 学生类别
+	xsfl varchar(10) NULL,				-- 学生分类(首位: 1 学历, 2 专业学位, 3, 4 ...)
+	xwlx varchar(10) NULL,				-- 学位类型(dm_xwlx.xwlxm)
+	byzh varchar(20) NULL				-- 毕业证号前缀
+)

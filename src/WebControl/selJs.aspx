@@ -1,0 +1,16 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Gmis.WebControl.SelectTeacherPage" %>
+<html><head><title>选择教师</title>
+<script language="javascript">
+function retEmp(){var f=opener?opener.document.forms[0]:null,t=document.Form1.txttype.value;
+if(f&&f[t])f[t].value=document.Form1.txtempid.value;if(f&&f[t+'mc'])f[t+'mc'].value=document.Form1.txtname.value;window.close();}
+</script></head>
+<body><form id="Form1" runat="server">
+<asp:Label id="Label1" runat="server">院系:</asp:Label><asp:DropDownList id="drpPosition" runat="server" AutoPostBack="True" />
+<asp:TextBox id="txtSeach" runat="server" /><asp:LinkButton id="cmdSeachEmp" runat="server">查找</asp:LinkButton>
+<table><tr><td><asp:Label id="Label3" runat="server">教师:</asp:Label><br><asp:ListBox id="EmployeeList" runat="server" Rows="15" DataTextField="dsxm" DataValueField="dsbh" /></td>
+<td><asp:Button id="cmdAdd" runat="server" Text=" > " /><br><asp:Button id="cmdDel" runat="server" Text=" < " /></td>
+<td><asp:Label id="Label5" runat="server">已选:</asp:Label><br><asp:ListBox id="SelectedEmployeeList" runat="server" Rows="15" /></td></tr></table>
+<asp:Label id="Label6" runat="server">已选教师:</asp:Label><asp:TextBox id="txtname" runat="server" ReadOnly="True" />
+<img id="IMG1" runat="server" alt="确定" src="" onclick="retEmp()" /> <asp:ImageButton id="cmdCancel" runat="server" AlternateText="关闭" />
+<div style="display:none"><asp:TextBox id="txtempid" runat="server" /><asp:TextBox id="txttype" runat="server" /></div>
+</form></body></html>
