@@ -1,7 +1,7 @@
 -- 开课班级
 CREATE TABLE py_kkbj (
 	id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
-	termcode varchar(10) NULL,			-- 学期(py_tabterm.termcode)
+	termcode int NULL,					-- 学期(py_tabterm.termCode)
 	bjmc varchar(100) NULL,				-- 班级名称
 	kcbh varchar(20) NULL,				-- 课程编号
 	kcmc varchar(100) NULL,
