@@ -8,72 +8,92 @@ namespace Gmis.Tests;
 [Collection("site")]
 public partial class CoreTests
 {
-	static bool seeded;
-
-	public CoreTests()
+	// the page tests' data, entered once, and their helpers, nested so that the other half of the partial class can't clash
+	static class P
 	{
-		if (seeded) return;
-		seeded = true;
-		Site.Sql("insert into py_xs (xsbh, xsmc) values ('C01', N'核心学院')");
-		Site.Sql("insert into xk_dsxx (dsbh, dsxm, yxsh) values ('CD01', N'导师甲', 'C01'), ('CD02', N'导师乙', 'C01')");
-		Site.Sql("insert into dm_zyjszw (zyjszwm, zyjszw) values ('C1', N'教授')");
-		Site.Sql("insert into py_rkjs (jsbh, jsxm, yxsh, zcbm) values ('CJ01', N'教师甲', 'C01', 'C1'), ('CJ02', N'教师乙', 'C01', null)");
-		Site.Sql("insert into py_kc (kcbh, kcmc, yxsh, pybj, kkjj) values ('CK01', N'课程甲', 'C01', '1', '0'), ('CK02', N'课程乙', 'C01', '1', '1'), ('CK03', N'课程丙', 'C01', '2', '0')");
-		Site.Sql("insert into py_kkbj (termcode, kcbh) select termCode, 'CK01' from py_tabterm where currentxq='1' union all select termCode, 'CK02' from py_tabterm where currentxq='1'");
-		Site.Sql("insert into py_kc_xslb (kcbh, xslb) values ('CK02', 'CX')");
-		Site.Sql("insert into xj (xh, xm, yxsh, nj) values ('C0001', N'学生甲', 'C01', '2026')");
-		Site.Sql("insert into sys_user (userid, username, passwd, ssyx, status) values ('cu1', N'职工甲', 'old-pass', 'C01', '0'), ('cu2', N'职工乙', 'x', 'C01', '0')");
-		Site.Sql("insert into t_comm_useringroup (userid, groupcode) values ('cu1', 'system')");
+		static bool seeded;
+
+		public static void Seed()
+		{
+			if (seeded) return;
+			seeded = true;
+			Site.Sql("insert into py_xs (xsbh, xsmc) values ('C01', N'核心学院')");
+			Site.Sql("insert into xk_dsxx (dsbh, dsxm, yxsh) values ('CD01', N'导师甲', 'C01'), ('CD02', N'导师乙', 'C01')");
+			Site.Sql("insert into dm_zyjszw (zyjszwm, zyjszw) values ('C1', N'教授')");
+			Site.Sql("insert into py_rkjs (jsbh, jsxm, yxsh, zcbm) values ('CJ01', N'教师甲', 'C01', 'C1'), ('CJ02', N'教师乙', 'C01', null)");
+			Site.Sql("insert into py_kc (kcbh, kcmc, yxsh, pybj, kkjj) values ('CK01', N'课程甲', 'C01', '1', '0'), ('CK02', N'课程乙', 'C01', '1', '1'), ('CK03', N'课程丙', 'C01', '2', '0')");
+			Site.Sql("insert into py_kkbj (termcode, kcbh) select termCode, 'CK01' from py_tabterm where currentxq='1' union all select termCode, 'CK02' from py_tabterm where currentxq='1'");
+			Site.Sql("insert into py_kc_xslb (kcbh, xslb) values ('CK02', 'CX')");
+			Site.Sql("insert into xj (xh, xm, yxsh, nj) values ('C0001', N'学生甲', 'C01', '2026')");
+			Site.Sql("insert into sys_user (userid, username, passwd, ssyx, status) values ('cu1', N'职工甲', 'old-pass', 'C01', '0'), ('cu2', N'职工乙', 'x', 'C01', '0')");
+			Site.Sql("insert into t_comm_useringroup (userid, groupcode) values ('cu1', 'system')");
+		}
+
+		public static Browser Admin() { Seed(); var b = new Browser(); b.Login("admin", "admin123"); return b; }
+
+		// option texts of a select, joined by |
+		public static string Options(string html, string name) =>
+			string.Join("|", Regex.Matches(Regex.Match(html, "<select[^>]*name=\"" + name + "\".*?</select>", RegexOptions.Singleline).Value, @"<option[^>]*>([^<]*)<").Select(m => WebUtility.HtmlDecode(m.Groups[1].Value)));
+
+		public static string Value(string html, string name) =>
+			WebUtility.HtmlDecode(Regex.Match(Regex.Match(html, "<input[^>]*name=\"" + name + "\"[^>]*>").Value, "value=\"([^\"]*)\"").Groups[1].Value);
+
+		public static string Upload(string name, string type, byte[] data)
+		{
+			using var http = new HttpClient();
+			var html = http.GetStringAsync(Site.Root + "picfile.aspx").Result;
+			var form = new MultipartFormDataContent();
+			foreach (Match m in Regex.Matches(html, "<input type=\"hidden\" name=\"([^\"]*)\" id=\"[^\"]*\" value=\"([^\"]*)\""))
+				form.Add(new StringContent(WebUtility.HtmlDecode(m.Groups[2].Value)), m.Groups[1].Value);
+			form.Add(new StringContent(" left"), "drpAlign");
+			form.Add(new StringContent("2"), "txtBorderWidth");
+			form.Add(new StringContent("上传并插入"), "cmdUpFile");
+			var file = new ByteArrayContent(data);
+			file.Headers.ContentType = new(type);
+			form.Add(file, "File1", name);
+			return http.PostAsync(Site.Root + "picfile.aspx", form).Result.Content.ReadAsStringAsync().Result;
+		}
 	}
-
-	static Browser Admin() { var b = new Browser(); b.Login("admin", "admin123"); return b; }
-
-	// option texts of a select, joined by |
-	static string Options(string html, string name) =>
-		string.Join("|", Regex.Matches(Regex.Match(html, "<select[^>]*name=\"" + name + "\".*?</select>", RegexOptions.Singleline).Value, @"<option[^>]*>([^<]*)<").Select(m => WebUtility.HtmlDecode(m.Groups[1].Value)));
-
-	static string Value(string html, string name) =>
-		WebUtility.HtmlDecode(Regex.Match(Regex.Match(html, "<input[^>]*name=\"" + name + "\"[^>]*>").Value, "value=\"([^\"]*)\"").Groups[1].Value);
 
 	[Fact]
 	public void TutorPickerTakesOneTutorOfTheDepartment()
 	{
-		var b = Admin();
+		var b = P.Admin();
 		b.Get("WebControl/selDs.aspx?type=dsbh");
 		b.Post(new() { ["drpPosition"] = "C01" }, "$drpPosition");
-		Assert.Equal("CD01 导师甲|CD02 导师乙", Options(b.Html, "lstEmp"));
+		Assert.Equal("CD01 导师甲|CD02 导师乙", P.Options(b.Html, "lstEmp"));
 		b.Post(new() { ["lstEmp"] = "CD02" }, "cmdAdd");
-		Assert.Equal("CD02", Value(b.Html, "txtempid"));
+		Assert.Equal("CD02", P.Value(b.Html, "txtempid"));
 		Assert.Contains("只能选取单个导师", b.Post(new() { ["lstEmp"] = "CD01" }, "cmdAdd"));
 		b.Post(new() { ["txtSeach"] = "甲" }, "$cmdSeachEmp");
-		Assert.Equal("CD01 导师甲", Options(b.Html, "lstEmp"));
+		Assert.Equal("CD01 导师甲", P.Options(b.Html, "lstEmp"));
 	}
 
 	[Fact]
 	public void TeacherPickerShowsTitlesAndTakesOneTeacher()
 	{
-		var b = Admin();
+		var b = P.Admin();
 		b.Get("WebControl/selJs.aspx?type=jsbh");
 		b.Post(new() { ["drpPosition"] = "C01" }, "$drpPosition");
-		Assert.Equal("CJ01 教师甲 教授|CJ02 教师乙 ", Options(b.Html, "EmployeeList"));
+		Assert.Equal("CJ01 教师甲 教授|CJ02 教师乙 ", P.Options(b.Html, "EmployeeList"));
 		b.Post(new() { ["EmployeeList"] = "CJ01" }, "cmdAdd");
-		Assert.Equal("CJ01 教师甲 教授", Value(b.Html, "txtname"));
+		Assert.Equal("CJ01 教师甲 教授", P.Value(b.Html, "txtname"));
 		Assert.Contains("只能选取单个教师", b.Post(new() { ["EmployeeList"] = "CJ02" }, "cmdAdd"));
 	}
 
 	[Fact]
 	public void CoursePickerListsCoursesInUseAndKeepsSingleMode()
 	{
-		var b = Admin();
+		var b = P.Admin();
 		b.Get("WebControl/selKc.aspx?cs=11&xslb=CX");
 		b.Post(new() { ["drpPosition"] = "C01" }, "$drpPosition");
-		Assert.Equal("CK02 课程乙", Options(b.Html, "EmployeeList"));
+		Assert.Equal("CK02 课程乙", P.Options(b.Html, "EmployeeList"));
 		b.Get("WebControl/selKc.aspx");
 		b.Post(new() { ["drpPosition"] = "C01" }, "$drpPosition");
-		Assert.Equal("CK01 课程甲|CK02 课程乙", Options(b.Html, "EmployeeList"));
+		Assert.Equal("CK01 课程甲|CK02 课程乙", P.Options(b.Html, "EmployeeList"));
 		b.Post(new() { ["EmployeeList"] = "CK01" }, "cmdAdd");
 		b.Post(new() { ["EmployeeList"] = "CK02" }, "cmdAdd");
-		Assert.Equal("CK01,CK02,", Value(b.Html, "txtempid"));
+		Assert.Equal("CK01,CK02,", P.Value(b.Html, "txtempid"));
 		b.Get("WebControl/selKc.aspx?cs=11");
 		b.Post(new() { ["drpPosition"] = "C01" }, "$drpPosition");
 		b.Post(new() { ["EmployeeList"] = "CK01" }, "cmdAdd");
@@ -83,52 +103,57 @@ public partial class CoreTests
 	[Fact]
 	public void CourseSelectPageMovesCurrentTermCoursesAndTeachers()
 	{
-		var b = Admin();
+		var b = P.Admin();
 		b.Get("WebControl/CourseSelectPage.aspx?type=kc&selempid=CK02");
-		Assert.Equal("CK02 课程乙", Options(b.Html, "lstSelEmp"));
+		Assert.Equal("CK02 课程乙", P.Options(b.Html, "lstSelEmp"));
 		b.Post(new() { ["drpyx"] = "C01" }, "$drpyx");
-		Assert.Equal("CK01 课程甲|CK02 课程乙", Options(b.Html, "lstEmp"));
+		Assert.Equal("CK01 课程甲|CK02 课程乙", P.Options(b.Html, "lstEmp"));
 		b.Post(new() { ["Radiobuttonlist1"] = "0" }, "$Radiobuttonlist1");
-		Assert.Equal("CK01 课程甲", Options(b.Html, "lstEmp"));
+		Assert.Equal("CK01 课程甲", P.Options(b.Html, "lstEmp"));
 		b.Post(new(), "cmdAddAll");
-		Assert.Equal("CK02,CK01", Value(b.Html, "txtempid"));
+		Assert.Equal("CK02,CK01", P.Value(b.Html, "txtempid"));
 		b.Post(new() { ["rdoly"] = "1" }, "$rdoly");
 		b.Post(new() { ["drpyx"] = "C01" }, "$drpyx");
-		Assert.Equal("教师甲|教师乙", Options(b.Html, "lstEmp"));
+		Assert.Equal("教师甲|教师乙", P.Options(b.Html, "lstEmp"));
 	}
 
 	[Fact]
 	public void RecipientPickerListsStaffAndStudents()
 	{
-		var b = Admin();
+		var b = P.Admin();
 		b.Get("WebControl/selmultemp.aspx?type=jsr&selempid=cu2");
-		Assert.Equal("职工乙", Value(b.Html, "txtname"));
+		Assert.Equal("职工乙", P.Value(b.Html, "txtname"));
 		b.Post(new() { ["drpyx"] = "C01" }, "$drpyx");
-		Assert.Equal("职工甲|职工乙", Options(b.Html, "lstEmp"));
+		Assert.Equal("职工甲|职工乙", P.Options(b.Html, "lstEmp"));
 		b.Post(new() { ["rdoly"] = "1" }, "$rdoly");
 		b.Post(new() { ["drpnj"] = "2026" }, "$drpnj");
-		Assert.Equal("学生甲", Options(b.Html, "lstEmp"));
+		Assert.Equal("学生甲", P.Options(b.Html, "lstEmp"));
 		b.Post(new() { ["lstEmp"] = "C0001" }, "cmdAdd");
-		Assert.Equal("cu2,C0001", Value(b.Html, "txtempid"));
+		Assert.Equal("cu2,C0001", P.Value(b.Html, "txtempid"));
 	}
 
 	[Fact]
 	public void ChangePasswordSavesItWhenBothEntriesAgree()
 	{
+		P.Seed();
 		var b = new Browser();
 		b.Login("cu1", "old-pass");
+		Assert.Contains("<a href=\"changepwd.aspx\" target=\"main\">修改密码</a>", b.Get("leftmenu.aspx?ma=19"));
 		b.Get("changepwd.aspx");
-		Assert.Contains("修改密码", b.Html);
+		Assert.Contains("<h3>修改密码</h3>", b.Html);
 		Assert.Contains("两次输入的密码不一致", b.Post(new() { ["txtNewPwd"] = "secret-1", ["txtChePwd"] = "secret-2" }, "cmdSaveCon.x"));
 		Assert.Contains("密码须为6-20位字符", b.Post(new() { ["txtNewPwd"] = "abc", ["txtChePwd"] = "abc" }, "cmdSaveCon.x"));
+		Assert.Contains("请输入新密码", b.Post(new() { ["txtNewPwd"] = "", ["txtChePwd"] = "" }, "cmdSaveCon.x"));
+		Assert.DoesNotContain("密码错误!", new Browser().Login("cu1", "old-pass"));
 		Assert.Contains("修改密码成功", b.Post(new() { ["txtNewPwd"] = "secret-1", ["txtChePwd"] = "secret-1" }, "cmdSaveCon.x"));
 		Assert.Contains("密码错误!", new Browser().Login("cu1", "old-pass"));
-		new Browser().Login("cu1", "secret-1");
+		Assert.DoesNotContain("密码错误!", new Browser().Login("cu1", "secret-1"));
 	}
 
 	[Fact]
 	public void PageOfAModuleOutsideTheUsersGroupsIsRefused()
 	{
+		P.Seed();
 		var b = new Browser();
 		b.Login("cu2", "x");
 		b.Get("changepwd.aspx");
@@ -146,23 +171,7 @@ public partial class CoreTests
 	[Fact]
 	public void PictureUploadInsertsTheImageAndRefusesOtherFiles()
 	{
-		Assert.Matches(@"opener\.insertimage\('/ycxkz/Uploadphoto/\d{14}\.png align= left border = 2'\)", Upload("a.png", "image/png", Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8BQDwAEhQGAhKmMIQAAAABJRU5ErkJggg==")));
-		Assert.Contains("所要上传的文件不是图片", Upload("a.png", "image/png", "not an image"u8.ToArray()));
-	}
-
-	static string Upload(string name, string type, byte[] data)
-	{
-		using var http = new HttpClient();
-		var html = http.GetStringAsync(Site.Root + "picfile.aspx").Result;
-		var form = new MultipartFormDataContent();
-		foreach (Match m in Regex.Matches(html, "<input type=\"hidden\" name=\"([^\"]*)\" id=\"[^\"]*\" value=\"([^\"]*)\""))
-			form.Add(new StringContent(WebUtility.HtmlDecode(m.Groups[2].Value)), m.Groups[1].Value);
-		form.Add(new StringContent(" left"), "drpAlign");
-		form.Add(new StringContent("2"), "txtBorderWidth");
-		form.Add(new StringContent("上传并插入"), "cmdUpFile");
-		var file = new ByteArrayContent(data);
-		file.Headers.ContentType = new(type);
-		form.Add(file, "File1", name);
-		return http.PostAsync(Site.Root + "picfile.aspx", form).Result.Content.ReadAsStringAsync().Result;
+		Assert.Matches(@"opener\.insertimage\('/ycxkz/Uploadphoto/\d{14}\.png align= left border = 2'\)", P.Upload("a.png", "image/png", Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8BQDwAEhQGAhKmMIQAAAABJRU5ErkJggg==")));
+		Assert.Contains("所要上传的文件不是图片", P.Upload("a.png", "image/png", "not an image"u8.ToArray()));
 	}
 }
