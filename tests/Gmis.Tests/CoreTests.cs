@@ -27,6 +27,7 @@ public partial class CoreTests
 			Site.Sql("insert into xj (xh, xm, yxsh, nj) values ('C0001', N'学生甲', 'C01', '2026')");
 			Site.Sql("insert into sys_user (userid, username, passwd, ssyx, status) values ('cu1', N'职工甲', 'old-pass', 'C01', '0'), ('cu2', N'职工乙', 'x', 'C01', '0')");
 			Site.Sql("insert into t_comm_useringroup (userid, groupcode) values ('cu1', 'system')");
+			Site.Sql("insert into message_qx (lb, byxxs, byxjs, qtyxxs, qtyxjs) values ('C9', '1', '1', '0', '0')");
 		}
 
 		public static Browser Admin() { Seed(); var b = new Browser(); b.Login("admin", "admin123"); return b; }
@@ -118,7 +119,7 @@ public partial class CoreTests
 	}
 
 	[Fact]
-	public void RecipientPickerListsStaffAndStudents()
+	public void RecipientPickerListsStaffAndStudentsWithinTheMessageRights()
 	{
 		var b = P.Admin();
 		b.Get("WebControl/selmultemp.aspx?type=jsr&selempid=cu2");
@@ -130,6 +131,12 @@ public partial class CoreTests
 		Assert.Equal("学生甲", P.Options(b.Html, "lstEmp"));
 		b.Post(new() { ["lstEmp"] = "C0001" }, "cmdAdd");
 		Assert.Equal("cu2,C0001", P.Value(b.Html, "txtempid"));
+		var c = new Browser();
+		c.Login("cu2", "x");
+		Assert.Contains("尚未开通站内短消息", c.Get("WebControl/selmultemp.aspx?lb=C8"));
+		c.Get("WebControl/selmultemp.aspx?lb=C9");
+		Assert.Equal("核心学院|--全部显示--", P.Options(c.Html, "drpyx"));
+		Assert.Equal("职工甲|职工乙", P.Options(c.Html, "lstEmp"));
 	}
 
 	[Fact]
