@@ -34,6 +34,7 @@ CREATE TABLE xj (
 	xwlx nvarchar(10) NULL,	-- 学位类型
 	pylbm nvarchar(10) NULL,	-- 培养类别(dm_lqlb.lqlbm)
 	nj nvarchar(10) NULL,	-- 年级
+	bjbh nvarchar(20) NULL,	-- 班级
 	xz nvarchar(10) NULL,	-- 学制
 	dqxq nvarchar(10) NULL,	-- 当前学期
 	xqbh nvarchar(10) NULL,
