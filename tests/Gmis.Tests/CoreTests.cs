@@ -24,7 +24,7 @@ public partial class CoreTests
 			Site.Sql("insert into py_kc (kcbh, kcmc, yxsh, pybj, kkjj) values ('CK01', N'课程甲', 'C01', '1', '0'), ('CK02', N'课程乙', 'C01', '1', '1'), ('CK03', N'课程丙', 'C01', '2', '0')");
 			Site.Sql("insert into py_kkbj (termcode, kcbh) select termCode, 'CK01' from py_tabterm where currentxq='1' union all select termCode, 'CK02' from py_tabterm where currentxq='1'");
 			Site.Sql("insert into py_kc_xslb (kcbh, xslb) values ('CK02', 'CX')");
-			Site.Sql("insert into xj (xh, xm, yxsh, nj) values ('C0001', N'学生甲', 'C01', '2026')");
+			Site.Sql("insert into xj (xh, xm, yxsh, nj) values ('CP001', N'学生甲', 'C01', '2026')");
 			Site.Sql("insert into sys_user (userid, username, passwd, ssyx, status) values ('cu1', N'职工甲', 'old-pass', 'C01', '0'), ('cu2', N'职工乙', 'x', 'C01', '0')");
 			Site.Sql("insert into t_comm_useringroup (userid, groupcode) values ('cu1', 'system')");
 			Site.Sql("insert into message_qx (lb, byxxs, byxjs, qtyxxs, qtyxjs) values ('C9', '1', '1', '0', '0')");
@@ -129,8 +129,8 @@ public partial class CoreTests
 		b.Post(new() { ["rdoly"] = "1" }, "$rdoly");
 		b.Post(new() { ["drpnj"] = "2026" }, "$drpnj");
 		Assert.Equal("学生甲", P.Options(b.Html, "lstEmp"));
-		b.Post(new() { ["lstEmp"] = "C0001" }, "cmdAdd");
-		Assert.Equal("cu2,C0001", P.Value(b.Html, "txtempid"));
+		b.Post(new() { ["lstEmp"] = "CP001" }, "cmdAdd");
+		Assert.Equal("cu2,CP001", P.Value(b.Html, "txtempid"));
 		var c = new Browser();
 		c.Login("cu2", "x");
 		Assert.Contains("尚未开通站内短消息", c.Get("WebControl/selmultemp.aspx?lb=C8"));
