@@ -16,18 +16,18 @@ public partial class CoreTests
 		public static void Seed()
 		{
 			if (seeded) return;
+			Site.Sql("insert into py_xs (xsbh, xsmc) values ('PG1', N'核心学院')");
+			Site.Sql("insert into xk_dsxx (dsbh, dsxm, yxsh) values ('PGD1', N'导师甲', 'PG1'), ('PGD2', N'导师乙', 'PG1')");
+			Site.Sql("insert into dm_zyjszw (zyjszwm, zyjszw) values ('PG', N'教授')");
+			Site.Sql("insert into py_rkjs (jsbh, jsxm, yxsh, zcbm) values ('PGJ1', N'教师甲', 'PG1', 'PG'), ('PGJ2', N'教师乙', 'PG1', null)");
+			Site.Sql("insert into py_kc (kcbh, kcmc, yxsh, pybj, kkjj) values ('PGK1', N'课程甲', 'PG1', '1', '0'), ('PGK2', N'课程乙', 'PG1', '1', '1'), ('PGK3', N'课程丙', 'PG1', '2', '0')");
+			Site.Sql("insert into py_kkbj (termcode, kcbh) select termCode, 'PGK1' from py_tabterm where currentxq='1' union all select termCode, 'PGK2' from py_tabterm where currentxq='1'");
+			Site.Sql("insert into py_kc_xslb (kcbh, xslb) values ('PGK2', 'PGX')");
+			Site.Sql("insert into xj (xh, xm, yxsh, nj) values ('PG001', N'学生甲', 'PG1', '2026')");
+			Site.Sql("insert into sys_user (userid, username, passwd, ssyx, status) values ('pgu1', N'职工甲', 'old-pass', 'PG1', '0'), ('pgu2', N'职工乙', 'x', 'PG1', '0')");
+			Site.Sql("insert into t_comm_useringroup (userid, groupcode) values ('pgu1', 'system')");
+			Site.Sql("insert into message_qx (lb, byxxs, byxjs, qtyxxs, qtyxjs) values ('PG9', '1', '1', '0', '0')");
 			seeded = true;
-			Site.Sql("insert into py_xs (xsbh, xsmc) values ('C01', N'核心学院')");
-			Site.Sql("insert into xk_dsxx (dsbh, dsxm, yxsh) values ('CD01', N'导师甲', 'C01'), ('CD02', N'导师乙', 'C01')");
-			Site.Sql("insert into dm_zyjszw (zyjszwm, zyjszw) values ('C1', N'教授')");
-			Site.Sql("insert into py_rkjs (jsbh, jsxm, yxsh, zcbm) values ('CJ01', N'教师甲', 'C01', 'C1'), ('CJ02', N'教师乙', 'C01', null)");
-			Site.Sql("insert into py_kc (kcbh, kcmc, yxsh, pybj, kkjj) values ('CK01', N'课程甲', 'C01', '1', '0'), ('CK02', N'课程乙', 'C01', '1', '1'), ('CK03', N'课程丙', 'C01', '2', '0')");
-			Site.Sql("insert into py_kkbj (termcode, kcbh) select termCode, 'CK01' from py_tabterm where currentxq='1' union all select termCode, 'CK02' from py_tabterm where currentxq='1'");
-			Site.Sql("insert into py_kc_xslb (kcbh, xslb) values ('CK02', 'CX')");
-			Site.Sql("insert into xj (xh, xm, yxsh, nj) values ('CP001', N'学生甲', 'C01', '2026')");
-			Site.Sql("insert into sys_user (userid, username, passwd, ssyx, status) values ('cu1', N'职工甲', 'old-pass', 'C01', '0'), ('cu2', N'职工乙', 'x', 'C01', '0')");
-			Site.Sql("insert into t_comm_useringroup (userid, groupcode) values ('cu1', 'system')");
-			Site.Sql("insert into message_qx (lb, byxxs, byxjs, qtyxxs, qtyxjs) values ('C9', '1', '1', '0', '0')");
 		}
 
 		public static Browser Admin() { Seed(); var b = new Browser(); b.Login("admin", "admin123"); return b; }
@@ -61,13 +61,13 @@ public partial class CoreTests
 	{
 		var b = P.Admin();
 		b.Get("WebControl/selDs.aspx?type=dsbh");
-		b.Post(new() { ["drpPosition"] = "C01" }, "$drpPosition");
-		Assert.Equal("CD01 导师甲|CD02 导师乙", P.Options(b.Html, "lstEmp"));
-		b.Post(new() { ["lstEmp"] = "CD02" }, "cmdAdd");
-		Assert.Equal("CD02", P.Value(b.Html, "txtempid"));
-		Assert.Contains("只能选取单个导师", b.Post(new() { ["lstEmp"] = "CD01" }, "cmdAdd"));
+		b.Post(new() { ["drpPosition"] = "PG1" }, "$drpPosition");
+		Assert.Equal("PGD1 导师甲|PGD2 导师乙", P.Options(b.Html, "lstEmp"));
+		b.Post(new() { ["lstEmp"] = "PGD2" }, "cmdAdd");
+		Assert.Equal("PGD2", P.Value(b.Html, "txtempid"));
+		Assert.Contains("只能选取单个导师", b.Post(new() { ["lstEmp"] = "PGD1" }, "cmdAdd"));
 		b.Post(new() { ["txtSeach"] = "甲" }, "$cmdSeachEmp");
-		Assert.Equal("CD01 导师甲", P.Options(b.Html, "lstEmp"));
+		Assert.Equal("PGD1 导师甲", P.Options(b.Html, "lstEmp"));
 	}
 
 	[Fact]
@@ -75,46 +75,46 @@ public partial class CoreTests
 	{
 		var b = P.Admin();
 		b.Get("WebControl/selJs.aspx?type=jsbh");
-		b.Post(new() { ["drpPosition"] = "C01" }, "$drpPosition");
-		Assert.Equal("CJ01 教师甲 教授|CJ02 教师乙 ", P.Options(b.Html, "EmployeeList"));
-		b.Post(new() { ["EmployeeList"] = "CJ01" }, "cmdAdd");
-		Assert.Equal("CJ01 教师甲 教授", P.Value(b.Html, "txtname"));
-		Assert.Contains("只能选取单个教师", b.Post(new() { ["EmployeeList"] = "CJ02" }, "cmdAdd"));
+		b.Post(new() { ["drpPosition"] = "PG1" }, "$drpPosition");
+		Assert.Equal("PGJ1 教师甲 教授|PGJ2 教师乙 ", P.Options(b.Html, "EmployeeList"));
+		b.Post(new() { ["EmployeeList"] = "PGJ1" }, "cmdAdd");
+		Assert.Equal("PGJ1 教师甲 教授", P.Value(b.Html, "txtname"));
+		Assert.Contains("只能选取单个教师", b.Post(new() { ["EmployeeList"] = "PGJ2" }, "cmdAdd"));
 	}
 
 	[Fact]
 	public void CoursePickerListsCoursesInUseAndKeepsSingleMode()
 	{
 		var b = P.Admin();
-		b.Get("WebControl/selKc.aspx?cs=11&xslb=CX");
-		b.Post(new() { ["drpPosition"] = "C01" }, "$drpPosition");
-		Assert.Equal("CK02 课程乙", P.Options(b.Html, "EmployeeList"));
+		b.Get("WebControl/selKc.aspx?cs=11&xslb=PGX");
+		b.Post(new() { ["drpPosition"] = "PG1" }, "$drpPosition");
+		Assert.Equal("PGK2 课程乙", P.Options(b.Html, "EmployeeList"));
 		b.Get("WebControl/selKc.aspx");
-		b.Post(new() { ["drpPosition"] = "C01" }, "$drpPosition");
-		Assert.Equal("CK01 课程甲|CK02 课程乙", P.Options(b.Html, "EmployeeList"));
-		b.Post(new() { ["EmployeeList"] = "CK01" }, "cmdAdd");
-		b.Post(new() { ["EmployeeList"] = "CK02" }, "cmdAdd");
-		Assert.Equal("CK01,CK02,", P.Value(b.Html, "txtempid"));
+		b.Post(new() { ["drpPosition"] = "PG1" }, "$drpPosition");
+		Assert.Equal("PGK1 课程甲|PGK2 课程乙", P.Options(b.Html, "EmployeeList"));
+		b.Post(new() { ["EmployeeList"] = "PGK1" }, "cmdAdd");
+		b.Post(new() { ["EmployeeList"] = "PGK2" }, "cmdAdd");
+		Assert.Equal("PGK1,PGK2,", P.Value(b.Html, "txtempid"));
 		b.Get("WebControl/selKc.aspx?cs=11");
-		b.Post(new() { ["drpPosition"] = "C01" }, "$drpPosition");
-		b.Post(new() { ["EmployeeList"] = "CK01" }, "cmdAdd");
-		Assert.Contains("只能选取单个课程", b.Post(new() { ["EmployeeList"] = "CK02" }, "cmdAdd"));
+		b.Post(new() { ["drpPosition"] = "PG1" }, "$drpPosition");
+		b.Post(new() { ["EmployeeList"] = "PGK1" }, "cmdAdd");
+		Assert.Contains("只能选取单个课程", b.Post(new() { ["EmployeeList"] = "PGK2" }, "cmdAdd"));
 	}
 
 	[Fact]
 	public void CourseSelectPageMovesCurrentTermCoursesAndTeachers()
 	{
 		var b = P.Admin();
-		b.Get("WebControl/CourseSelectPage.aspx?type=kc&selempid=CK02");
-		Assert.Equal("CK02 课程乙", P.Options(b.Html, "lstSelEmp"));
-		b.Post(new() { ["drpyx"] = "C01" }, "$drpyx");
-		Assert.Equal("CK01 课程甲|CK02 课程乙", P.Options(b.Html, "lstEmp"));
+		b.Get("WebControl/CourseSelectPage.aspx?type=kc&selempid=PGK2");
+		Assert.Equal("PGK2 课程乙", P.Options(b.Html, "lstSelEmp"));
+		b.Post(new() { ["drpyx"] = "PG1" }, "$drpyx");
+		Assert.Equal("PGK1 课程甲|PGK2 课程乙", P.Options(b.Html, "lstEmp"));
 		b.Post(new() { ["Radiobuttonlist1"] = "0" }, "$Radiobuttonlist1");
-		Assert.Equal("CK01 课程甲", P.Options(b.Html, "lstEmp"));
+		Assert.Equal("PGK1 课程甲", P.Options(b.Html, "lstEmp"));
 		b.Post(new(), "cmdAddAll");
-		Assert.Equal("CK02,CK01", P.Value(b.Html, "txtempid"));
+		Assert.Equal("PGK2,PGK1", P.Value(b.Html, "txtempid"));
 		b.Post(new() { ["rdoly"] = "1" }, "$rdoly");
-		b.Post(new() { ["drpyx"] = "C01" }, "$drpyx");
+		b.Post(new() { ["drpyx"] = "PG1" }, "$drpyx");
 		Assert.Equal("教师甲|教师乙", P.Options(b.Html, "lstEmp"));
 	}
 
@@ -122,19 +122,19 @@ public partial class CoreTests
 	public void RecipientPickerListsStaffAndStudentsWithinTheMessageRights()
 	{
 		var b = P.Admin();
-		b.Get("WebControl/selmultemp.aspx?type=jsr&selempid=cu2");
+		b.Get("WebControl/selmultemp.aspx?type=jsr&selempid=pgu2");
 		Assert.Equal("职工乙", P.Value(b.Html, "txtname"));
-		b.Post(new() { ["drpyx"] = "C01" }, "$drpyx");
+		b.Post(new() { ["drpyx"] = "PG1" }, "$drpyx");
 		Assert.Equal("职工甲|职工乙", P.Options(b.Html, "lstEmp"));
 		b.Post(new() { ["rdoly"] = "1" }, "$rdoly");
 		b.Post(new() { ["drpnj"] = "2026" }, "$drpnj");
 		Assert.Equal("学生甲", P.Options(b.Html, "lstEmp"));
-		b.Post(new() { ["lstEmp"] = "CP001" }, "cmdAdd");
-		Assert.Equal("cu2,CP001", P.Value(b.Html, "txtempid"));
+		b.Post(new() { ["lstEmp"] = "PG001" }, "cmdAdd");
+		Assert.Equal("pgu2,PG001", P.Value(b.Html, "txtempid"));
 		var c = new Browser();
-		c.Login("cu2", "x");
-		Assert.Contains("尚未开通站内短消息", c.Get("WebControl/selmultemp.aspx?lb=C8"));
-		c.Get("WebControl/selmultemp.aspx?lb=C9");
+		c.Login("pgu2", "x");
+		Assert.Contains("尚未开通站内短消息", c.Get("WebControl/selmultemp.aspx?lb=PG8"));
+		c.Get("WebControl/selmultemp.aspx?lb=PG9");
 		Assert.Equal("核心学院|--全部显示--", P.Options(c.Html, "drpyx"));
 		Assert.Equal("职工甲|职工乙", P.Options(c.Html, "lstEmp"));
 	}
@@ -144,17 +144,17 @@ public partial class CoreTests
 	{
 		P.Seed();
 		var b = new Browser();
-		b.Login("cu1", "old-pass");
+		b.Login("pgu1", "old-pass");
 		Assert.Contains("<a href=\"changepwd.aspx\" target=\"main\">修改密码</a>", b.Get("leftmenu.aspx?ma=19"));
 		b.Get("changepwd.aspx");
 		Assert.Contains("<h3>修改密码</h3>", b.Html);
 		Assert.Contains("两次输入的密码不一致", b.Post(new() { ["txtNewPwd"] = "secret-1", ["txtChePwd"] = "secret-2" }, "cmdSaveCon.x"));
 		Assert.Contains("密码须为6-20位字符", b.Post(new() { ["txtNewPwd"] = "abc", ["txtChePwd"] = "abc" }, "cmdSaveCon.x"));
 		Assert.Contains("请输入新密码", b.Post(new() { ["txtNewPwd"] = "", ["txtChePwd"] = "" }, "cmdSaveCon.x"));
-		Assert.DoesNotContain("密码错误!", new Browser().Login("cu1", "old-pass"));
+		Assert.DoesNotContain("密码错误!", new Browser().Login("pgu1", "old-pass"));
 		Assert.Contains("修改密码成功", b.Post(new() { ["txtNewPwd"] = "secret-1", ["txtChePwd"] = "secret-1" }, "cmdSaveCon.x"));
-		Assert.Contains("密码错误!", new Browser().Login("cu1", "old-pass"));
-		Assert.DoesNotContain("密码错误!", new Browser().Login("cu1", "secret-1"));
+		Assert.Contains("密码错误!", new Browser().Login("pgu1", "old-pass"));
+		Assert.DoesNotContain("密码错误!", new Browser().Login("pgu1", "secret-1"));
 	}
 
 	[Fact]
@@ -162,7 +162,7 @@ public partial class CoreTests
 	{
 		P.Seed();
 		var b = new Browser();
-		b.Login("cu2", "x");
+		b.Login("pgu2", "x");
 		b.Get("changepwd.aspx");
 		Assert.EndsWith("/noright.htm", b.Url.AbsolutePath);
 	}
