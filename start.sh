@@ -33,7 +33,7 @@ if alive nginx nginx && alive mono fastcgi-mono && alive sql SqlServerStandIn; t
 stop
 
 # 构建: 源文件比输出新时才构建
-newer() { [ ! -f "$1" ] || [ -n "$(find "${@:2}" -newer "$1" -type f \( -name '*.cs' -o -name '*.csproj' \) -not -path '*/obj/*' -not -path '*/bin/*' -print -quit)" ]; }
+newer() { [ ! -f "$1" ] || [ -n "$(find "${@:2}" -newer "$1" -type f \( -name '*.cs' -o -name '*.c' -o -name '*.csproj' \) -not -path '*/obj/*' -not -path '*/bin/*' -print -quit)" ]; }
 if newer src/bin/Gmis.dll Gmis.csproj src $(ls -d stubs/*/ | grep -v SqlServer); then dotnet build Gmis.csproj -nologo -v q && touch src/bin/Gmis.dll; fi
 if newer $SQLDLL stubs/SqlServer; then dotnet build stubs/SqlServer/SqlServer.csproj -c Release -nologo -v q && touch $SQLDLL; fi
 
@@ -45,7 +45,7 @@ for _ in $(seq 300); do grep -q "listening on" "$RUN/sql.log" && break; alive sq
 grep -q "listening on" "$RUN/sql.log" || { echo "SQL Server stand-in did not start"; cat "$RUN/sql.log"; exit 1; }
 
 # Mono ASP.NET (fastcgi)
-nohup fastcgi-mono-server4 /applications=/:"$ROOT/src" /socket=tcp:127.0.0.1:$FCGI_PORT /logfile="$RUN/fastcgi.log" /loglevels=Standard < /dev/null > "$RUN/mono.log" 2>&1 &
+LD_LIBRARY_PATH="$ROOT/src/bin" nohup fastcgi-mono-server4 /applications=/:"$ROOT/src" /socket=tcp:127.0.0.1:$FCGI_PORT /logfile="$RUN/fastcgi.log" /loglevels=Standard < /dev/null > "$RUN/mono.log" 2>&1 &
 echo $! > "$RUN/mono.pid"
 
 # nginx: 静态文件自行送出, ASP.NET 文件交给 mono

@@ -181,4 +181,13 @@ public partial class CoreTests
 		Assert.Matches(@"opener\.insertimage\('/ycxkz/Uploadphoto/\d{14}\.png align= left border = 2'\)", P.Upload("a.png", "image/png", Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8BQDwAEhQGAhKmMIQAAAABJRU5ErkJggg==")));
 		Assert.Contains("所要上传的文件不是图片", P.Upload("a.png", "image/png", "not an image"u8.ToArray()));
 	}
+
+	[Fact]
+	public void DonglePageReportsThatNoDongleIsAttached()
+	{
+		var b = P.Admin();
+		b.Get("WebForm2.aspx");
+		Assert.Contains("没有检测到加密设备", b.Post(new(), "btnRead"));
+		Assert.Contains("读取数据失败", b.Html);
+	}
 }
