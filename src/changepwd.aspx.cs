@@ -65,7 +65,6 @@ namespace Gmis
 		}
 		private void cmdSaveCon_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
-			if (!Page.IsValid) return;
 			try
 			{
 				SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text ,"update sys_user set passwd=@passwd where userid=@userid",

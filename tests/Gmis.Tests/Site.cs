@@ -67,6 +67,8 @@ public sealed class Browser
 	public string Html = "";
 	public Uri Url;
 
+	public Browser() => http.DefaultRequestHeaders.UserAgent.ParseAdd("Mozilla/5.0 (X11; Linux x86_64) Chrome/156.0");
+
 	public string Get(string path) => Send(new HttpRequestMessage(HttpMethod.Get, path));
 
 	/// <summary>Posts the current page's form. fields: id (or name) → value; click: a Button's id, an ImageButton's id + ".x", or "$target" for __EVENTTARGET.</summary>
