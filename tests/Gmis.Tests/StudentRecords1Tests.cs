@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Gmis.Tests;
@@ -42,5 +43,29 @@ public class StudentRecords1Tests
 		Assert.Contains("alert('请选择要打印的学生信息!')", b.Post(new(), "$Linkbutton1"));
 		b.Post(new() { ["chkSel"] = "on" }, "$Linkbutton1");
 		Assert.Contains("window.open('dsrwtzsdy1.aspx'", b.Html);
+	}
+
+	[Fact]
+	public void TaskNoticePagerPagesThroughTheList()
+	{
+		CoreTests.Codes();
+		// 15 students of 测试二院, one more than a page holds; gone at the end, as other tests count the list
+		Site.Sql("insert into xj (xh, xm, yxsh, xsfl, status) values " + string.Join(",", Enumerable.Range(1, 15).Select(i => $"('CP{i:00}', N'翻页{i:00}', 'C2', '20', '1')")));
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			b.Get("StudentRecords/SupervisorTaskNotice.aspx");
+			b.Post(new() { ["drpyx"] = "C2" }, "cmdQuery.x");
+			Assert.Contains("记录总数：<font color='blue'><b>15</b></font> 总页数：<font color='blue'><b>2</b></font> 当前页：<font color='red'><b>1</b></font>", b.Html);
+			Assert.Equal(14, Regex.Matches(b.Html, "<td>CP").Count);
+			Assert.Contains("<td>CP14</td><td>翻页14</td>", b.Html);
+			Assert.Contains("__doPostBack(&#39;pager&#39;,&#39;2&#39;)\">2</a>", b.Html);
+			b.Post(new() { ["__EVENTARGUMENT"] = "2" }, "$pager");	// clicks it
+			Assert.Contains("当前页：<font color='red'><b>2</b></font>", b.Html);
+			Assert.Single(Regex.Matches(b.Html, "<td>CP"));
+			Assert.Contains("<td>CP15</td><td>翻页15</td>", b.Html);
+		}
+		finally { Site.Sql("delete from xj where xh like 'CP%'"); }
 	}
 }
