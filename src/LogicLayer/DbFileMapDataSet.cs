@@ -10,7 +10,7 @@ namespace LogicLayer
 	/// </summary>
 	public class DbFileMapDataSet
 	{
-		public enum TableType { Dbf }
+		public enum TableType { Dbf, DBF }
 
 		private string path;
 		private string tableName;
