@@ -577,5 +577,57 @@ namespace Gmis
 
         }
         #endregion
-    }
+    
+        #region **********分组统计行列转换*********
+        /// <summary>
+        /// 把(分组列,type,dscount)的统计结果转成每组一行、每个type一列的表,
+        /// 最后加“合计”行(各列总数)和“百分比”行(各列占总数的百分比)。
+        /// group为空时结果只有type列。
+        /// </summary>
+        public static DataTable GetNewDsSum(string group, DataTable dt)
+        {
+            int iFirst = group != "" ? 1 : 0;
+            DataTable ndt = new DataTable();
+            if (iFirst == 1) ndt.Columns.Add(dt.Columns[0].ColumnName);
+            System.Collections.Hashtable rows = new System.Collections.Hashtable();
+            foreach (DataRow dr in dt.Rows)
+            {
+                string type = dr["type"].ToString(), key = iFirst == 1 ? dr[0].ToString() : "";
+                if (!ndt.Columns.Contains(type)) ndt.Columns.Add(type);
+                DataRow nr = (DataRow)rows[key];
+                if (nr == null)
+                {
+                    nr = ndt.NewRow();
+                    if (iFirst == 1) nr[0] = key;
+                    ndt.Rows.Add(nr);
+                    rows[key] = nr;
+                }
+                nr[type] = int.Parse(ts.IsNull(nr[type], "0").ToString()) + Convert.ToInt32(dr["dscount"]);
+            }
+            DataRow sum = ndt.NewRow(), pct = ndt.NewRow();
+            int total = 0;
+            for (int i = iFirst; i < ndt.Columns.Count; i++)
+            {
+                int n = 0;
+                foreach (DataRow dr in ndt.Rows)
+                {
+                    if (dr[i] == DBNull.Value) dr[i] = "0";
+                    n += int.Parse(dr[i].ToString());
+                }
+                sum[i] = n.ToString();
+                total += n;
+            }
+            for (int i = iFirst; i < ndt.Columns.Count; i++)
+                pct[i] = (total == 0 ? 0 : int.Parse(sum[i].ToString()) * 100.0 / total).ToString("0.00") + "%";
+            if (iFirst == 1)
+            {
+                sum[0] = "合计";
+                pct[0] = "百分比";
+            }
+            ndt.Rows.Add(sum);
+            ndt.Rows.Add(pct);
+            return ndt;
+        }
+        #endregion
+}
 }

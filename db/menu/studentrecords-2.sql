@@ -1,3 +1,6 @@
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1191', N'专业学位研究生查询', 'StudentRecords/zyxwscdsearch.aspx', '2', '11', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1191')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1197', N'学生违纪情况统计', 'StudentRecords/wjxstotal.aspx', '2', '11', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1197')
+GO

@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>studentrecords-2: zyxwscdsearch (专业学位研究生查询).</summary>
+/// <summary>studentrecords-2: zyxwscdsearch (专业学位研究生查询), wjxstotal (学生违纪情况统计).</summary>
 [Collection("site")]
 public class StudentRecords2Tests
 {
@@ -23,5 +23,45 @@ public class StudentRecords2Tests
 		b.Post(new() { ["SearchYxZy1$drpyx"] = "C2" }, "$SearchYxZy1$drpyx");
 		b.Post(new(), "cmdQuery.x");
 		Assert.Contains("(共:0人)", b.Html);
+	}
+
+	static string Alt(string html) => System.Net.WebUtility.HtmlDecode(System.Text.RegularExpressions.Regex.Match(html, "<img src=\"data:image/png;base64,[^\"]+\" alt=\"([^\"]*)\"").Groups[1].Value);
+
+	[Fact]
+	public void DisciplineSummaryCountsPerPunishmentAndDrawsTheChart()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into dm_cf (cfm, cf) values ('C91', N'警告'), ('C92', N'记过')
+			insert into xj_cfxx (xh, cfm, cfrq, zfbz) values ('C0001', 'C91', '2026-03-01', '0'), ('C0001', 'C99', '2026-03-10', '0'),
+			('C0002', 'C91', '2026-04-01', '0'), ('C0002', 'C92', '2026-05-01', '0'), ('C0003', 'C92', '2026-03-01', '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"StudentRecords/wjxstotal.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=11"));
+		b.Get("StudentRecords/wjxstotal.aspx");
+		b.Post(new(), "cmdQuery.x");	// C0003 (xsfl 20) is no 学历生; C99 has no name: 其他
+		var alt = Alt(b.Html);
+		Assert.StartsWith("学历生违纪情况统计 日期:", alt);
+		foreach (var p in new[] { "; 警告: 2", "; 记过: 1", "; 其他: 1" }) Assert.Contains(p, alt);
+		Assert.Contains("<td>50.00%</td>", b.Html);
+		Assert.Contains("<td>25.00%</td>", b.Html);
+		b.Post(new() { ["radGraph"] = "Column" }, "$radGraph");
+		Assert.Contains("; 警告: 2", Alt(b.Html));
+		b.Post(new() { ["drpGroup"] = "py_xs.xsmc", ["txtRqb"] = "2026-03-05" }, "cmdQuery.x");
+		Assert.Matches("<td>测试二院</td>(<td>[01]</td>){3}", b.Html);
+		Assert.Matches("<td>合计</td>(<td>1</td>){3}", b.Html);
+		Assert.Matches("<td>百分比</td>(<td>33.33%</td>){3}", b.Html);
+		Assert.DoesNotContain("警告: 2", Alt(b.Html));
+		b.Post(new() { ["SearchYxZy1$drpyx"] = "C2" }, "$SearchYxZy1$drpyx");
+		b.Post(new() { ["txtRqb"] = "" }, "$LinkButton1");
+		Assert.Contains("/NsoftReport/doPrint.aspx?reportID=wjxstjReport", b.Html);
+		b.Get("NsoftReport/doPrint.aspx?reportID=wjxstjReport");
+		Assert.Contains("<h3 align=center>学生违纪情况统计</h3>", b.Html);
+		Assert.Contains("院系:测试二院", b.Html);
+		Assert.Matches("<td>测试二院</td>(<td>1</td>){2}</tr>", b.Html);
+		Assert.DoesNotContain("测试一院", b.Html);
+		b.Get("StudentRecords/wjxstotal.aspx");
+		b.Post(new() { ["txtRqb"] = "2030-01-01" }, "cmdQuery.x");	// no rows: no table, no points
+		Assert.DoesNotContain("合计", b.Html);
+		Assert.DoesNotContain(": ", Alt(b.Html));
 	}
 }
