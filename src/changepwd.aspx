@@ -9,6 +9,6 @@
 <asp:Label id="Label2" runat="server">确认密码:</asp:Label><asp:TextBox id="txtChePwd" runat="server" TextMode="Password" />
 <asp:RequiredFieldValidator id="RequiredFieldValidator2" runat="server" ControlToValidate="txtChePwd" ErrorMessage="请确认新密码" Display="None" />
 <asp:CompareValidator id="CompareValidator2" runat="server" ControlToValidate="txtChePwd" ControlToCompare="txtNewPwd" ErrorMessage="两次输入的密码不一致" Display="None" /><br>
-<asp:ImageButton id="cmdSaveCon" runat="server" AlternateText="保存" /> <asp:ImageButton id="cmdExit" runat="server" AlternateText="返回" CausesValidation="False" />
+<asp:ImageButton id="cmdSaveCon" runat="server" AlternateText="保存" OnClientClick="if (!Page_ClientValidate('')) return false;" /> <asp:ImageButton id="cmdExit" runat="server" AlternateText="返回" CausesValidation="False" />
 <asp:ValidationSummary id="ValidationSummary1" runat="server" />
 </form></body></html>

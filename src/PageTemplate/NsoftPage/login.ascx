@@ -10,7 +10,7 @@
 		<tr><td>密&nbsp;&nbsp;码:</td><td><asp:TextBox id="txtpassword" runat="server" TextMode="Password" />
 			<asp:RequiredFieldValidator id="RequiredFieldValidator2" runat="server" ControlToValidate="txtpassword" ErrorMessage="请输入密码!">*</asp:RequiredFieldValidator></td></tr>
 		<tr><td colspan="2" align="center">
-			<asp:ImageButton id="ImageButton1" runat="server" ImageUrl="~/images/login.svg" AlternateText="登录" />
+			<asp:ImageButton id="ImageButton1" runat="server" ImageUrl="~/images/login.svg" AlternateText="登录" OnClientClick="if (!Page_ClientValidate('')) return false;" />
 			<asp:ImageButton id="ImageButton2" runat="server" ImageUrl="~/images/exit.svg" AlternateText="退出" CausesValidation="false" /></td></tr>
 	</table>
 	<asp:ValidationSummary id="ValidationSummary1" runat="server" ShowMessageBox="true" ShowSummary="false" />
