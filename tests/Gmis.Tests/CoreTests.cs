@@ -148,8 +148,8 @@ public partial class CoreTests
 		Assert.Contains("<a href=\"changepwd.aspx\" target=\"main\">修改密码</a>", b.Get("leftmenu.aspx?ma=19"));
 		b.Get("changepwd.aspx");
 		Assert.Contains("<h3>修改密码</h3>", b.Html);
-		// the validators check the entries in the browser before the page is posted
-		Assert.Matches("(?s)ValidatorOnSubmit.*两次输入的密码不一致", b.Html);
+		// the validators check the entries in the browser before the save button posts
+		Assert.Matches("(?s)id=\"cmdSaveCon\" [^>]*onclick=\"if \\(!Page_ClientValidate.*两次输入的密码不一致", b.Html);
 		Assert.Contains("修改密码成功", b.Post(new() { ["txtNewPwd"] = "secret-1", ["txtChePwd"] = "secret-1" }, "cmdSaveCon.x"));
 		Assert.Contains("密码错误!", new Browser().Login("pgu1", "old-pass"));
 		Assert.DoesNotContain("密码错误!", new Browser().Login("pgu1", "secret-1"));
