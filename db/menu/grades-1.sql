@@ -1,3 +1,6 @@
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1301', N'毕业学分不及格学生名单', 'Grades/GraduationCreditListPage.aspx', '2', '13', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1301')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1302', N'成绩标准化', 'Grades/GradeNormalizationPage.aspx', '2', '13', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1302')
+GO
