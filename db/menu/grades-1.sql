@@ -4,3 +4,6 @@ GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1302', N'成绩标准化', 'Grades/GradeNormalizationPage.aspx', '2', '13', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1302')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1303', N'学位英语存档成绩查询', 'Grades/ArchiveScoreQuery.aspx', '2', '13', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1303')
+GO

@@ -2,7 +2,8 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>grades-1: GraduationCreditListPage (毕业学分不及格学生名单), GradeNormalizationPage (成绩标准化).</summary>
+/// <summary>grades-1: GraduationCreditListPage (毕业学分不及格学生名单), GradeNormalizationPage (成绩标准化),
+/// ArchiveScoreQuery (学位英语存档成绩查询).</summary>
 [Collection("site")]
 public class Grades1Tests
 {
@@ -28,5 +29,24 @@ public class Grades1Tests
 		Assert.Contains("<a href=\"Grades/GradeNormalizationPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
 		b.Get("Grades/GradeNormalizationPage.aspx");
 		Assert.Contains("<span id=\"lblCtermname\">2026-2027学年第一学期</span>(<span id=\"lblCtermcode\">1</span>)", b.Html);
+	}
+
+	[Fact]
+	public void ArchiveScoreQueryFiltersByNumberAndDepartment()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into dm_rxqsf (rxqsfm, rxqsf) values ('1', N'统考')
+			insert into yytk_bxcj (kqbh, xh, xm, rxfs, cxcj, cs) values ('1', 'C0001', N'张一', '1', 72, 2), ('1', 'C0002', N'李二', null, 58, 1)
+			insert into py_cj (xh, termcode, kcbh, cj) values ('C0001', '1', 'S00021', 66)");
+		var b = Admin();
+		Assert.Contains("<a href=\"Grades/ArchiveScoreQuery.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/ArchiveScoreQuery.aspx");
+		b.Post(new() { ["StartIdBox"] = "C0001", ["txtexh"] = "C0001" }, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains("<td>C0001</td><td>张一</td><td>测试一院</td><td>一院专业</td><td>统考</td><td>2026-2027学年第一学期</td><td>72</td><td>2</td><td>66.0</td>", b.Html);
+		b.Post(new() { ["StartIdBox"] = "", ["txtexh"] = "", ["SearchYxZy1$drpyx"] = "C2" }, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains("<td>C0002</td><td>李二</td><td>测试二院</td>", b.Html);
+		Assert.Contains("alert('请输入一样搜索条件')", b.Post(new() { ["SearchYxZy1$drpyx"] = "" }, "cmdQuery.x"));
 	}
 }
