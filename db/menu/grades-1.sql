@@ -7,3 +7,6 @@ GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1303', N'学位英语存档成绩查询', 'Grades/ArchiveScoreQuery.aspx', '2', '13', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1303')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1304', N'毕业学分不合格名单', 'Grades/GraduationCreditFailPage.aspx', '2', '13', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1304')
+GO
