@@ -10,3 +10,6 @@ GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1304', N'毕业学分不合格名单', 'Grades/GraduationCreditFailPage.aspx', '2', '13', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1304')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1305', N'计算规格化成绩', 'Grades/GradeCalculationPage.aspx', '2', '13', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1305')
+GO

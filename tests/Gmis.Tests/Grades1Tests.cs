@@ -3,10 +3,14 @@ using Xunit;
 namespace Gmis.Tests;
 
 /// <summary>grades-1: GraduationCreditListPage (毕业学分不及格学生名单), GradeNormalizationPage (成绩标准化),
-/// ArchiveScoreQuery (学位英语存档成绩查询), GraduationCreditFailPage (毕业学分不合格名单).</summary>
+/// ArchiveScoreQuery (学位英语存档成绩查询), GraduationCreditFailPage (毕业学分不合格名单),
+/// GradeCalculationPage (计算规格化成绩).</summary>
 [Collection("site")]
 public class Grades1Tests
 {
+	/// <summary>Fails when the SQL condition on the database does not hold.</summary>
+	static void Check(string cond) => Site.Sql($"if not ({cond}) raiserror('{cond.Replace("'", "''")}', 16, 1)");
+
 	static Browser Admin()
 	{
 		var b = new Browser();
@@ -68,5 +72,35 @@ public class Grades1Tests
 		Assert.Contains("孙五", b.Get("NsoftReport/doPrint.aspx?reportID=wjxstjReport"));
 		b.Get("Grades/GraduationCreditFailPage.aspx");
 		Assert.Contains("alert('请选择学生类别和年级')", b.Post(new() { ["StudentFlagList"] = "" }, "cmdQuery.x"));
+	}
+
+	[Fact]
+	public void GradeCalculationNormalizesByClassCourseAndGrade()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into py_kc (kcbh, kcmc) values ('G01', N'规格一'), ('G02', N'规格二')
+			insert into py_kkbj (termcode, bjmc, kcbh) values (2, N'规格一甲班', 'G01'), (2, N'规格一乙班', 'G01')
+			insert into py_cj (xh, termcode, kcbh, bjid, cj) select 'C0001', '2', 'G01', id, 80 from py_kkbj where bjmc=N'规格一甲班'
+			insert into py_cj (xh, termcode, kcbh, bjid, cj) select 'C0002', '2', 'G01', id, 40 from py_kkbj where bjmc=N'规格一甲班'
+			insert into py_cj (xh, termcode, kcbh, bjid, cj) select 'C0003', '2', 'G01', id, 90 from py_kkbj where bjmc=N'规格一乙班'
+			insert into py_cj (xh, termcode, kcbh, cj) values ('C0001', '2', 'G02', 60), ('C0002', '2', 'G02', 75)");
+		var b = Admin();
+		Assert.Contains("<a href=\"Grades/GradeCalculationPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/GradeCalculationPage.aspx");
+		Assert.Contains("<span id=\"lblCtermname\">2026-2027学年第一学期</span>", b.Html);
+		b.Post(new() { ["TermDropDown"] = "2", ["CourseDropDown"] = "G01" }, "$CourseDropDown");
+		var jia = System.Text.RegularExpressions.Regex.Match(CoreTests.Select(b.Html, "listbj"), "value=\"(\\d+)\">规格一甲班").Groups[1].Value;
+		b.Post(new() { ["listbj"] = jia }, "btnAdd");
+		Assert.Contains("规格一甲班", CoreTests.Select(b.Html, "listbj1"));
+		Assert.DoesNotContain("规格一乙班", CoreTests.Select(b.Html, "listbj"));	// one class a course
+		Assert.Contains("alert('计算成功')", b.Post(new(), "$LinkButton1"));
+		Assert.DoesNotContain("规格一甲班", CoreTests.Select(b.Html, "listbj1"));
+		Check("(select gghcj from py_cj where xh='C0001' and kcbh='G01')=100 and (select gghcj from py_cj where xh='C0002' and kcbh='G01')=50 and (select gghcj from py_cj where xh='C0003' and kcbh='G01') is null");
+		Assert.Contains("alert('课程编号不可为空!')", b.Post(new(), "$LinkButton2"));
+		Assert.Contains("alert('课程编号输入不正确!请重新输入!')", b.Post(new() { ["CourseCodeBox"] = "NONE" }, "$LinkButton2"));
+		Assert.Contains("alert('计算成功')", b.Post(new() { ["CourseTermDropDown"] = "2", ["CourseCodeBox"] = "G02" }, "$LinkButton2"));
+		Check("(select gghcj from py_cj where xh='C0001' and kcbh='G02')=80 and (select gghcj from py_cj where xh='C0002' and kcbh='G02')=100");
+		Assert.Contains("alert('计算成功')", b.Post(new() { ["dronj"] = "2025" }, "$LinkButton3"));
+		Check("(select gghcj from py_cj where xh='C0002' and kcbh='G01')=100 and (select gghcj from py_cj where xh='C0001' and kcbh='G01')=100");
 	}
 }
