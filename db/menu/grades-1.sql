@@ -13,3 +13,6 @@ GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1305', N'计算规格化成绩', 'Grades/GradeCalculationPage.aspx', '2', '13', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1305')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1306', N'三段考核录入', 'Grades/CollegeAssessmentEntry.aspx', '2', '13', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1306')
+GO

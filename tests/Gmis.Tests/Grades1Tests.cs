@@ -4,7 +4,7 @@ namespace Gmis.Tests;
 
 /// <summary>grades-1: GraduationCreditListPage (毕业学分不及格学生名单), GradeNormalizationPage (成绩标准化),
 /// ArchiveScoreQuery (学位英语存档成绩查询), GraduationCreditFailPage (毕业学分不合格名单),
-/// GradeCalculationPage (计算规格化成绩).</summary>
+/// GradeCalculationPage (计算规格化成绩), CollegeAssessmentEntry (三段考核录入).</summary>
 [Collection("site")]
 public class Grades1Tests
 {
@@ -102,5 +102,24 @@ public class Grades1Tests
 		Check("(select gghcj from py_cj where xh='C0001' and kcbh='G02')=80 and (select gghcj from py_cj where xh='C0002' and kcbh='G02')=100");
 		Assert.Contains("alert('计算成功')", b.Post(new() { ["dronj"] = "2025" }, "$LinkButton3"));
 		Check("(select gghcj from py_cj where xh='C0002' and kcbh='G01')=100 and (select gghcj from py_cj where xh='C0001' and kcbh='G01')=100");
+	}
+
+	[Fact]
+	public void CollegeAssessmentSavesTheChosenResults()
+	{
+		CoreTests.Codes();
+		var b = Admin();
+		Assert.Contains("<a href=\"Grades/CollegeAssessmentEntry.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/CollegeAssessmentEntry.aspx");
+		b.Post(new() { ["SearchYx1$drpyx"] = "C1", ["SearchNj1$drpnj"] = "2024" }, "cmdQuery.x");
+		Assert.Contains("(共:2人)", b.Html);
+		Assert.Contains("<td>测试一院</td><td>2024</td><td>C0001</td><td>张一</td>", b.Html);
+		Assert.Contains("<td>C0003</td><td>赵三</td>", b.Html);
+		b.Post(new() { ["dgData$ctl02$dronlzk"] = "优秀", ["dgData$ctl02$drozhnl"] = "良好", ["dgData$ctl02$drosxpd"] = "合格" }, "$Linkbutton2");
+		Assert.Contains("alert('保存成功')", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"良好\">", b.Html);	// shown again as saved
+		Check("(select nlzk+zhnl+sxpd from xw_yxysdkhjlb where xh='C0001')=N'优秀良好合格' and (select sxpd from xw_yxysdkhjlb where xh='C0003')=''");	// every listed row is saved
+		b.Post(new() { ["SearchYx1$drpyx"] = "", ["SearchNj1$drpnj"] = "", ["StudentIdFilterBox"] = "C0002" }, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);
 	}
 }
