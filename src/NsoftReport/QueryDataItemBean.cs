@@ -18,7 +18,7 @@ namespace NsoftReport
 		public string getItemName() { return itemName; }
 		public void setLabel(string value) { label = value; }
 		public string getLabel() { return label; }
-		public void setDataType(int value) { dataType = value; }
+		public void setDataType(long value) { dataType = (int)value; }
 		public int getDataType() { return dataType; }
 		public void setDisplayWidth(int value) { displayWidth = value; }
 		public void setDisplayMask(string value) { displayMask = value; }

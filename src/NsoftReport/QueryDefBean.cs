@@ -23,7 +23,7 @@ namespace NsoftReport
 		public void setData(string[][] value) { data = value; }
 		public string[][] getData() { return data; }
 		public void setQueryName(string value) { queryName = value; }
-		public void setQueryType(int value) { queryType = value; }
+		public void setQueryType(long value) { queryType = (int)value; }
 		public void setPrintPara(string value) { printPara = value; }
 		public void setHeaderLeftText(string value) { headerLeftText = value; }
 		public string getHeaderLeftText() { return headerLeftText; }

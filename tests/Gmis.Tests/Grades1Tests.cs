@@ -4,7 +4,8 @@ namespace Gmis.Tests;
 
 /// <summary>grades-1: GraduationCreditListPage (毕业学分不及格学生名单), GradeNormalizationPage (成绩标准化),
 /// ArchiveScoreQuery (学位英语存档成绩查询), GraduationCreditFailPage (毕业学分不合格名单),
-/// GradeCalculationPage (计算规格化成绩), CollegeAssessmentEntry (三段考核录入).</summary>
+/// GradeCalculationPage (计算规格化成绩), CollegeAssessmentEntry (三段考核录入),
+/// EquivalentScoreQuery (同等学力生成绩查询).</summary>
 [Collection("site")]
 public class Grades1Tests
 {
@@ -121,5 +122,25 @@ public class Grades1Tests
 		Check("(select nlzk+zhnl+sxpd from xw_yxysdkhjlb where xh='C0001')=N'优秀良好合格' and (select sxpd from xw_yxysdkhjlb where xh='C0003')=''");	// every listed row is saved
 		b.Post(new() { ["SearchYx1$drpyx"] = "", ["SearchNj1$drpnj"] = "", ["StudentIdFilterBox"] = "C0002" }, "cmdQuery.x");
 		Assert.Contains("(共:1人)", b.Html);
+	}
+
+	[Fact]
+	public void EquivalentScoreQueryTotalsPassedCredits()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj (xh, xm, xb, yxsh, zydm, nj, xsfl, status) values ('C0201', N'吴七', N'男', 'C1', 'C101', '2022', '30', '1'), ('C0202', N'郑八', N'女', 'C2', 'C201', '2022', '30', '1')
+			insert into py_cj (xh, termcode, kcbh, cj, kcxf, xwk) values ('C0201', '1', 'T01', 80, 3, '1'), ('C0201', '1', 'T02', 50, 2, '0'), ('C0201', '1', 'T03', 70, 2, '0')");
+		var b = Admin();
+		Assert.Contains("<a href=\"Grades/EquivalentScoreQuery.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/EquivalentScoreQuery.aspx");
+		b.Post(new() { ["StudentCategoryList"] = "30", ["SearchNj1$drpnj"] = "2022" }, "cmdQuery.x");
+		Assert.Contains("(共:2人)", b.Html);
+		b.Post(new() { ["StartNoBox"] = "C0201", ["txtexh"] = "C0201" }, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains("<td>C0201</td><td>吴七</td><td>男</td><td>2022</td><td>测试一院</td><td>一院专业</td><td>3.0</td><td>5.0</td><td>66.7</td>", b.Html);	// a failed course counts no credit
+		Assert.Contains("window.open('tdxls_cjcx_mx.aspx?xh=C0201&", b.Post(new(), "$dgData$ctl02$ctl00"));
+		b.Get("Grades/EquivalentScoreQuery.aspx");
+		b.Post(new() { ["StudentCategoryList"] = "30", ["SearchNj1$drpnj"] = "2022" }, "$Linkbutton1");
+		Assert.Contains("郑八", b.Get("NsoftReport/doPrint.aspx?reportID=wjxstjReport"));
 	}
 }
