@@ -6,7 +6,6 @@ using System.Data.SqlClient;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using Nsoft.App.Logic;
 
 using Nsoft.Common;
 using GmisData;

@@ -316,7 +316,7 @@ namespace Gmis.Grades
             //姓名
             string sXm=ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(), CommandType.Text, "select xm from xj where xh=@xh", new SqlParameter[] { new SqlParameter("@xh", e.Item.Cells[0].Text) }), "").ToString();
 
-            string url = "tdxls_cjcx_mx.aspx?xh=" + EncodeUrlValue(e.Item.Cells[0].Text) + "&xsmc=" + EncodeUrlValue(sXsmc) + "&zymc=" + EncodeUrlValue(sZymc) + "&xm=" + EncodeUrlValue(sXm);
+            string url = "EquivalentScoreDetail.aspx?xh=" + EncodeUrlValue(e.Item.Cells[0].Text) + "&xsmc=" + EncodeUrlValue(sXsmc) + "&zymc=" + EncodeUrlValue(sZymc) + "&xm=" + EncodeUrlValue(sXm);
             Response.Write("<script language=javascript>window.open('" + url + "')</script>");
         }
 

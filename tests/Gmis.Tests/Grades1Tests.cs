@@ -5,7 +5,7 @@ namespace Gmis.Tests;
 /// <summary>grades-1: GraduationCreditListPage (毕业学分不及格学生名单), GradeNormalizationPage (成绩标准化),
 /// ArchiveScoreQuery (学位英语存档成绩查询), GraduationCreditFailPage (毕业学分不合格名单),
 /// GradeCalculationPage (计算规格化成绩), CollegeAssessmentEntry (三段考核录入),
-/// EquivalentScoreQuery (同等学力生成绩查询).</summary>
+/// EquivalentScoreQuery (同等学力生成绩查询), EquivalentScoreDetail (同等学力生成绩列表).</summary>
 [Collection("site")]
 public class Grades1Tests
 {
@@ -138,9 +138,29 @@ public class Grades1Tests
 		b.Post(new() { ["StartNoBox"] = "C0201", ["txtexh"] = "C0201" }, "cmdQuery.x");
 		Assert.Contains("(共:1人)", b.Html);
 		Assert.Contains("<td>C0201</td><td>吴七</td><td>男</td><td>2022</td><td>测试一院</td><td>一院专业</td><td>3.0</td><td>5.0</td><td>66.7</td>", b.Html);	// a failed course counts no credit
-		Assert.Contains("window.open('tdxls_cjcx_mx.aspx?xh=C0201&", b.Post(new(), "$dgData$ctl02$ctl00"));
+		Assert.Contains("window.open('EquivalentScoreDetail.aspx?xh=C0201&", b.Post(new(), "$dgData$ctl02$ctl00"));
 		b.Get("Grades/EquivalentScoreQuery.aspx");
 		b.Post(new() { ["StudentCategoryList"] = "30", ["SearchNj1$drpnj"] = "2022" }, "$Linkbutton1");
 		Assert.Contains("郑八", b.Get("NsoftReport/doPrint.aspx?reportID=wjxstjReport"));
+	}
+
+	[Fact]
+	public void EquivalentScoreDetailListsTheStudentsCourses()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj (xh, xm, yxsh, zydm, nj, xsfl, status) values ('C0203', N'王九', 'C1', 'C101', '2021', '30', '1')
+			insert into py_kc (kcbh, kcmc) values ('T11', N'同等一'), ('T12', N'同等二')
+			insert into dm_cjsx (cjsxm, cjsx) values ('3', N'免修')
+			insert into py_cj (xh, termcode, kcbh, cj, gghcj, kcxf, xwk, kslx) values ('C0203', '1', 'T11', 55, 60, 3, '1', null), ('C0203', '1', 'T12', 85, null, 2, '0', '3')");
+		var b = Admin();
+		b.Get("Grades/EquivalentScoreQuery.aspx");
+		b.Post(new() { ["StudentCategoryList"] = "30", ["SearchNj1$drpnj"] = "2021" }, "cmdQuery.x");
+		var url = System.Text.RegularExpressions.Regex.Match(b.Post(new(), "$dgData$ctl02$ctl00"), "window.open\\('([^']+)'").Groups[1].Value;
+		b.Get("Grades/" + url);
+		Assert.Contains("<span id=\"StudentNameLabel\">王九的</span>", b.Html);
+		Assert.Contains("<td>T11</td><td>同等一</td><td>55</td><td>60.0</td><td>0.0</td><td>是</td><td>&nbsp;</td>", b.Html);	// failed: no credit
+		Assert.Contains("<td>T12</td><td>同等二</td><td>免修</td><td>&nbsp;</td><td>2.0</td><td>否</td><td>免修</td>", b.Html);
+		b.Post(new(), "$Linkbutton1");
+		Assert.Contains("学号:C0203姓名:王九", b.Get("NsoftReport/doPrint.aspx?reportID=wjxstjReport"));
 	}
 }
