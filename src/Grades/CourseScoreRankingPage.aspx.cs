@@ -185,7 +185,7 @@ namespace Gmis.Grades
                     }
             }
 
-            return sql + " order by a.khcj";
+            return sql + " order by khcj desc";
         }
 
 		#region Web 窗体设计器生成的代码

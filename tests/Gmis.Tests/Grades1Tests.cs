@@ -5,7 +5,8 @@ namespace Gmis.Tests;
 /// <summary>grades-1: GraduationCreditListPage (毕业学分不及格学生名单), GradeNormalizationPage (成绩标准化),
 /// ArchiveScoreQuery (学位英语存档成绩查询), GraduationCreditFailPage (毕业学分不合格名单),
 /// GradeCalculationPage (计算规格化成绩), CollegeAssessmentEntry (三段考核录入),
-/// EquivalentScoreQuery (同等学力生成绩查询), EquivalentScoreDetail (同等学力生成绩列表).</summary>
+/// EquivalentScoreQuery (同等学力生成绩查询), EquivalentScoreDetail (同等学力生成绩列表),
+/// CourseScoreRankingPage (课程成绩排名).</summary>
 [Collection("site")]
 public class Grades1Tests
 {
@@ -162,5 +163,24 @@ public class Grades1Tests
 		Assert.Contains("<td>T12</td><td>同等二</td><td>免修</td><td>&nbsp;</td><td>2.0</td><td>否</td><td>免修</td>", b.Html);
 		b.Post(new(), "$Linkbutton1");
 		Assert.Contains("学号:C0203姓名:王九", b.Get("NsoftReport/doPrint.aspx?reportID=wjxstjReport"));
+	}
+
+	[Fact]
+	public void CourseScoreRankingListsTheTopShareOverTheLine()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx) values (1, N'排名班', 'R01', N'排名课', 'C1')
+			insert into py_cj (xh, termcode, kcbh, cj, xwk) values ('C0001', '1', 'R01', 90, '1'), ('C0002', '1', 'R01', 70, '1'), ('C0003', '1', 'R01', 80, '1'), ('C0101', '1', 'R01', 50, '1')");
+		var b = Admin();
+		Assert.Contains("<a href=\"Grades/CourseScoreRankingPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/CourseScoreRankingPage.aspx");
+		b.Post(new() { ["ddlCollege"] = "C1" }, "$ddlCollege");
+		Assert.Contains("R01 排名课", CoreTests.Select(b.Html, "drokc"));
+		b.Post(new() { ["searchterm1$drpxq"] = "1", ["drokc"] = "R01", ["txtMinScore"] = "60", ["txtTopPercent"] = "" }, "cmdQuery.x");
+		Assert.Contains("(共:2人)", b.Html);	// 3 over the line; C0003 (专业学位) is not ranked
+		Assert.Contains("<td>C0001</td><td>张一</td><td>测试一院</td><td>一院专业</td><td>是</td><td>90</td>", b.Html);
+		b.Post(new() { ["txtTopPercent"] = "34" }, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);	// top round(3 x 34%) = 1: the best
+		Assert.Contains("<td>C0001</td>", b.Html);
 	}
 }
