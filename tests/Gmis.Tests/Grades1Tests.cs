@@ -6,12 +6,15 @@ namespace Gmis.Tests;
 /// ArchiveScoreQuery (学位英语存档成绩查询), GraduationCreditFailPage (毕业学分不合格名单),
 /// GradeCalculationPage (计算规格化成绩), CollegeAssessmentEntry (三段考核录入),
 /// EquivalentScoreQuery (同等学力生成绩查询), EquivalentScoreDetail (同等学力生成绩列表),
-/// CourseScoreRankingPage (课程成绩排名).</summary>
+/// CourseScoreRankingPage (课程成绩排名), CourseAssessmentDetailPage (中期考核筛选).</summary>
 [Collection("site")]
 public class Grades1Tests
 {
 	/// <summary>Fails when the SQL condition on the database does not hold.</summary>
 	static void Check(string cond) => Site.Sql($"if not ({cond}) raiserror('{cond.Replace("'", "''")}', 16, 1)");
+
+	static string Grid(string html, string id) =>
+		System.Text.RegularExpressions.Regex.Match(html, "id=\"" + id + "\".*?</table>", System.Text.RegularExpressions.RegexOptions.Singleline).Value;
 
 	static Browser Admin()
 	{
@@ -182,5 +185,31 @@ public class Grades1Tests
 		b.Post(new() { ["txtTopPercent"] = "34" }, "cmdQuery.x");
 		Assert.Contains("(共:1人)", b.Html);	// top round(3 x 34%) = 1: the best
 		Assert.Contains("<td>C0001</td>", b.Html);
+	}
+
+	[Fact]
+	public void CourseAssessmentSortsStudentsByNormalizedScoreAndFailures()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj (xh, xm, yxsh, zydm, nj, xslb, xsfl, status) values ('C0301', N'冯十', 'C1', 'C185', '2020', 'E', '20', '1'), ('C0302', N'陈十一', 'C2', 'C201', '2020', 'E', '21', '1')
+			insert into py_kc (kcbh, kcmc) values ('P01', N'考核一'), ('P02', N'考核二')
+			insert into py_pyfa_m (zydm, xsfl, nd, yxsh, xwxf, zxf) values ('C185', '20', '2020', 'C1', 2, 10)
+			insert into py_cj (xh, termcode, kcbh, cj, gghcj, kcxf) values ('C0301', '1', 'P01', 90, 95, 3), ('C0301', '1', 'P02', 50, 55, 2), ('C0302', '1', 'P01', 40, 45, 3), ('C0302', '1', 'P02', 45, 50, 2)");
+		var b = Admin();
+		Assert.Contains("<a href=\"Grades/CourseAssessmentDetailPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/CourseAssessmentDetailPage.aspx");
+		b.Post(new() { ["SearchNj1$drpnj"] = "2020", ["txtzgf"] = "70", ["txtdf"] = "60", ["txtbjg"] = "2" }, "cmdQuery.x");
+		Assert.Contains("<td>C0301</td><td>冯十</td><td>测试一院</td><td>一院工程硕士</td><td>75.0</td><td>1</td>", Grid(b.Html, "dgData1"));
+		Assert.DoesNotContain("C0302", Grid(b.Html, "dgData1"));
+		Assert.Contains("<td>C0302</td><td>陈十一</td><td>测试二院</td><td>二院专业</td><td>47.5</td><td>2</td>", Grid(b.Html, "dgData2"));
+		Assert.Contains("C0301", Grid(b.Html, "dgData3"));	// fewer failures than the retake line: make-up
+		Assert.DoesNotContain("C0301", Grid(b.Html, "dgData4"));
+		Assert.Contains("C0302", Grid(b.Html, "dgData4"));
+		b.Post(new() { ["RadioButtonList1"] = "2" }, "cmdQuery.x");
+		Assert.DoesNotContain("id=\"dgData1\"", b.Html);
+		Assert.Contains("<td>C0302</td><td>陈十一</td><td>测试二院</td><td>P01</td><td>考核一</td><td>40.0</td>", Grid(b.Html, "dgData7"));
+		Assert.Contains("<td>C0301</td><td>冯十</td><td>测试一院</td><td>P02</td><td>考核二</td><td>50.0</td>", Grid(b.Html, "dgData7"));
+		b.Post(new() { ["RadioButtonList1"] = "3" }, "cmdQuery.x");
+		Assert.Contains("<td>C0301</td><td>冯十</td><td>测试一院</td><td>一院工程硕士</td><td>10.0</td><td>3.0</td><td>7.0</td>", Grid(b.Html, "dgData6"));
 	}
 }
