@@ -12,18 +12,18 @@
 <asp:LinkButton id="cmdRefresh" runat="server">刷新</asp:LinkButton> <asp:HyperLink id="lnkExit" runat="server" NavigateUrl="javascript:history.back()">返回</asp:HyperLink>
 </td></tr></table>
 <table id="tableGrades" runat="server"><tr><td>
-规格化平均分不低于:<asp:TextBox id="txtzgf" runat="server" Width="40" /> 低于:<asp:TextBox id="txtdf" runat="server" Width="40" /> 重修不及格门数:<asp:TextBox id="txtbjg" runat="server" Width="40" />
+规格化平均分不低于:<asp:TextBox id="txtzgf" runat="server" Width="40" /> 低于:<asp:TextBox id="txtdf" runat="server" Width="40" /> 学位课不及格门数不少于:<asp:TextBox id="txtbjg" runat="server" Width="40" />
 </td></tr></table>
 <table id="tableOverallPanel" runat="server"><tr><td>
 <asp:LinkButton id="Linkbutton1" runat="server">查询条件</asp:LinkButton> <asp:HyperLink id="Hyperlink1" runat="server" NavigateUrl="javascript:window.print()">打印</asp:HyperLink>
-<h4>高规格</h4>
-<asp:DataGrid id="dgData1" runat="server" AutoGenerateColumns="False" AllowPaging="True"><Columns><asp:BoundColumn DataField="xh" HeaderText="学号" /><asp:BoundColumn DataField="xm" HeaderText="姓名" /><asp:BoundColumn DataField="yxmc" HeaderText="院系" /><asp:BoundColumn DataField="zymc" HeaderText="专业" /><asp:BoundColumn DataField="pjgghcj" HeaderText="规格化平均分" /><asp:BoundColumn DataField="bjgms" HeaderText="不及格门数" /></Columns></asp:DataGrid>
-<h4>低规格</h4>
-<asp:DataGrid id="dgData2" runat="server" AutoGenerateColumns="False" AllowPaging="True"><Columns><asp:BoundColumn DataField="xh" HeaderText="学号" /><asp:BoundColumn DataField="xm" HeaderText="姓名" /><asp:BoundColumn DataField="yxmc" HeaderText="院系" /><asp:BoundColumn DataField="zymc" HeaderText="专业" /><asp:BoundColumn DataField="pjgghcj" HeaderText="规格化平均分" /><asp:BoundColumn DataField="bjgms" HeaderText="不及格门数" /></Columns></asp:DataGrid>
-<h4>补考</h4>
-<asp:DataGrid id="dgData3" runat="server" AutoGenerateColumns="False" AllowPaging="True"><Columns><asp:BoundColumn DataField="xh" HeaderText="学号" /><asp:BoundColumn DataField="xm" HeaderText="姓名" /><asp:BoundColumn DataField="yxmc" HeaderText="院系" /><asp:BoundColumn DataField="zymc" HeaderText="专业" /><asp:BoundColumn DataField="pjgghcj" HeaderText="规格化平均分" /><asp:BoundColumn DataField="bjgms" HeaderText="不及格门数" /></Columns></asp:DataGrid>
-<h4>重修</h4>
-<asp:DataGrid id="dgData4" runat="server" AutoGenerateColumns="False" AllowPaging="True"><Columns><asp:BoundColumn DataField="xh" HeaderText="学号" /><asp:BoundColumn DataField="xm" HeaderText="姓名" /><asp:BoundColumn DataField="yxmc" HeaderText="院系" /><asp:BoundColumn DataField="zymc" HeaderText="专业" /><asp:BoundColumn DataField="pjgghcj" HeaderText="规格化平均分" /><asp:BoundColumn DataField="bjgms" HeaderText="不及格门数" /></Columns></asp:DataGrid>
+<h4>规格化成绩高分段</h4>
+<asp:DataGrid id="dgData1" runat="server" AutoGenerateColumns="False" AllowPaging="True"><Columns><asp:BoundColumn DataField="xh" HeaderText="学号" /><asp:BoundColumn DataField="xm" HeaderText="姓名" /><asp:BoundColumn DataField="yxmc" HeaderText="院系" /><asp:BoundColumn DataField="zymc" HeaderText="专业" /><asp:BoundColumn DataField="pjgghcj" HeaderText="规格化平均分" /><asp:BoundColumn DataField="bjgms" HeaderText="学位课不及格门数" /></Columns></asp:DataGrid>
+<h4>规格化成绩中分段</h4>
+<asp:DataGrid id="dgData2" runat="server" AutoGenerateColumns="False" AllowPaging="True"><Columns><asp:BoundColumn DataField="xh" HeaderText="学号" /><asp:BoundColumn DataField="xm" HeaderText="姓名" /><asp:BoundColumn DataField="yxmc" HeaderText="院系" /><asp:BoundColumn DataField="zymc" HeaderText="专业" /><asp:BoundColumn DataField="pjgghcj" HeaderText="规格化平均分" /><asp:BoundColumn DataField="bjgms" HeaderText="学位课不及格门数" /></Columns></asp:DataGrid>
+<h4>规格化成绩低分段</h4>
+<asp:DataGrid id="dgData3" runat="server" AutoGenerateColumns="False" AllowPaging="True"><Columns><asp:BoundColumn DataField="xh" HeaderText="学号" /><asp:BoundColumn DataField="xm" HeaderText="姓名" /><asp:BoundColumn DataField="yxmc" HeaderText="院系" /><asp:BoundColumn DataField="zymc" HeaderText="专业" /><asp:BoundColumn DataField="pjgghcj" HeaderText="规格化平均分" /><asp:BoundColumn DataField="bjgms" HeaderText="学位课不及格门数" /></Columns></asp:DataGrid>
+<h4>学位课不及格</h4>
+<asp:DataGrid id="dgData4" runat="server" AutoGenerateColumns="False" AllowPaging="True"><Columns><asp:BoundColumn DataField="xh" HeaderText="学号" /><asp:BoundColumn DataField="xm" HeaderText="姓名" /><asp:BoundColumn DataField="yxmc" HeaderText="院系" /><asp:BoundColumn DataField="zymc" HeaderText="专业" /><asp:BoundColumn DataField="pjgghcj" HeaderText="规格化平均分" /><asp:BoundColumn DataField="bjgms" HeaderText="学位课不及格门数" /></Columns></asp:DataGrid>
 </td></tr></table>
 <table id="tableFailPanel" runat="server"><tr><td>
 <asp:LinkButton id="Linkbutton2" runat="server">刷新</asp:LinkButton> <asp:HyperLink id="Hyperlink2" runat="server" NavigateUrl="javascript:window.print()">打印</asp:HyperLink>

@@ -191,19 +191,19 @@ public class Grades1Tests
 	public void CourseAssessmentSortsStudentsByNormalizedScoreAndFailures()
 	{
 		CoreTests.Codes();
-		Site.Sql(@"insert into xj (xh, xm, yxsh, zydm, nj, xslb, xsfl, status) values ('C0301', N'冯十', 'C1', 'C185', '2020', 'E', '20', '1'), ('C0302', N'陈十一', 'C2', 'C201', '2020', 'E', '21', '1')
+		Site.Sql(@"insert into xj (xh, xm, yxsh, zydm, nj, xslb, xsfl, status) values ('C0301', N'冯十', 'C1', 'C185', '2020', 'E', '20', '1'), ('C0302', N'陈十一', 'C2', 'C201', '2020', 'E', '21', '1'), ('C0303', N'褚十二', 'C1', 'C185', '2020', 'E', '20', '1')
 			insert into py_kc (kcbh, kcmc) values ('P01', N'考核一'), ('P02', N'考核二')
 			insert into py_pyfa_m (zydm, xsfl, nd, yxsh, xwxf, zxf) values ('C185', '20', '2020', 'C1', 2, 10)
-			insert into py_cj (xh, termcode, kcbh, cj, gghcj, kcxf) values ('C0301', '1', 'P01', 90, 95, 3), ('C0301', '1', 'P02', 50, 55, 2), ('C0302', '1', 'P01', 40, 45, 3), ('C0302', '1', 'P02', 45, 50, 2)");
+			insert into py_cj (xh, termcode, kcbh, cj, gghcj, kcxf, xwk) values ('C0301', '1', 'P01', 90, 95, 3, '1'), ('C0301', '1', 'P02', 50, 55, 2, '1'), ('C0302', '1', 'P01', 40, 45, 3, '1'), ('C0302', '1', 'P02', 45, 50, 2, '1'), ('C0303', '1', 'P01', 70, 65, 3, '0')");
 		var b = Admin();
 		Assert.Contains("<a href=\"Grades/CourseAssessmentDetailPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
 		b.Get("Grades/CourseAssessmentDetailPage.aspx");
 		b.Post(new() { ["SearchNj1$drpnj"] = "2020", ["txtzgf"] = "70", ["txtdf"] = "60", ["txtbjg"] = "2" }, "cmdQuery.x");
 		Assert.Contains("<td>C0301</td><td>冯十</td><td>测试一院</td><td>一院工程硕士</td><td>75.0</td><td>1</td>", Grid(b.Html, "dgData1"));
 		Assert.DoesNotContain("C0302", Grid(b.Html, "dgData1"));
-		Assert.Contains("<td>C0302</td><td>陈十一</td><td>测试二院</td><td>二院专业</td><td>47.5</td><td>2</td>", Grid(b.Html, "dgData2"));
-		Assert.Contains("C0301", Grid(b.Html, "dgData3"));	// fewer failures than the retake line: make-up
-		Assert.DoesNotContain("C0301", Grid(b.Html, "dgData4"));
+		Assert.Contains("<td>C0303</td><td>褚十二</td><td>测试一院</td><td>一院工程硕士</td><td>65.0</td><td>0</td>", Grid(b.Html, "dgData2"));	// between the lines
+		Assert.Contains("<td>C0302</td><td>陈十一</td><td>测试二院</td><td>二院专业</td><td>47.5</td><td>2</td>", Grid(b.Html, "dgData3"));
+		Assert.DoesNotContain("C0301", Grid(b.Html, "dgData4"));	// one failed degree course of the two it takes
 		Assert.Contains("C0302", Grid(b.Html, "dgData4"));
 		b.Post(new() { ["RadioButtonList1"] = "2" }, "cmdQuery.x");
 		Assert.DoesNotContain("id=\"dgData1\"", b.Html);
