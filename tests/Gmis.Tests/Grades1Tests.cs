@@ -6,7 +6,8 @@ namespace Gmis.Tests;
 /// ArchiveScoreQuery (学位英语存档成绩查询), GraduationCreditFailPage (毕业学分不合格名单),
 /// GradeCalculationPage (计算规格化成绩), CollegeAssessmentEntry (三段考核录入),
 /// EquivalentScoreQuery (同等学力生成绩查询), EquivalentScoreDetail (同等学力生成绩列表),
-/// CourseScoreRankingPage (课程成绩排名), CourseAssessmentDetailPage (中期考核筛选).</summary>
+/// CourseScoreRankingPage (课程成绩排名), CourseAssessmentDetailPage (中期考核筛选),
+/// GradeReportPage (中期考核筛选名单).</summary>
 [Collection("site")]
 public class Grades1Tests
 {
@@ -211,5 +212,31 @@ public class Grades1Tests
 		Assert.Contains("<td>C0301</td><td>冯十</td><td>测试一院</td><td>P02</td><td>考核二</td><td>50.0</td>", Grid(b.Html, "dgData7"));
 		b.Post(new() { ["RadioButtonList1"] = "3" }, "cmdQuery.x");
 		Assert.Contains("<td>C0301</td><td>冯十</td><td>测试一院</td><td>一院工程硕士</td><td>10.0</td><td>3.0</td><td>7.0</td>", Grid(b.Html, "dgData6"));
+	}
+
+	[Fact]
+	public void GradeReportScreensMastersByBandsCoursesAndCredits()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj (xh, xm, yxsh, zydm, nj, xslb, xsfl, status) values ('C0401', N'卫十三', 'C1', 'C101', '2019', 'C', '10', '1'), ('C0402', N'蒋十四', 'C2', 'C201', '2019', 'C', '10', '1')
+			insert into py_kc (kcbh, kcmc) values ('Q01', N'筛选一'), ('Q02', N'筛选二')
+			insert into py_pyfa_m (zydm, xsfl, nd, yxsh, xwxf, zxf) values ('C101', '10', '2019', 'C1', 4, 20)
+			insert into py_cj (xh, termcode, kcbh, cj, gghcj, kcxf, xwk) values ('C0401', '1', 'Q01', 85, 88, 3, '1'), ('C0401', '1', 'Q02', 55, 60, 2, '1'), ('C0402', '1', 'Q01', 40, 42, 3, '1'), ('C0402', '1', 'Q02', 50, 52, 2, '1')");
+		var b = Admin();
+		Assert.Contains("<a href=\"Grades/GradeReportPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/GradeReportPage.aspx");
+		Assert.Contains("alert('年级必须选择')", b.Post(new(), "cmdQuery.x"));
+		b.Post(new() { ["SearchNj1$drpnj"] = "2019", ["TxtMinGradeA"] = "80", ["TxtMinGradeB"] = "60", ["TxtFailCount"] = "2" }, "cmdQuery.x");
+		Assert.DoesNotContain("C040", Grid(b.Html, "dgData1"));
+		Assert.Contains("<td>C0401</td><td>卫十三</td><td>测试一院</td><td>一院专业</td><td>74.0</td><td>1</td>", Grid(b.Html, "dgData2"));
+		Assert.Contains("<td>C0402</td><td>蒋十四</td><td>测试二院</td><td>二院专业</td><td>47.0</td><td>2</td>", Grid(b.Html, "dgData3"));
+		Assert.Contains("C0402", Grid(b.Html, "dgData4"));
+		b.Post(new() { ["SearchYx1$drpyx"] = "C1" }, "cmdQuery.x");
+		Assert.DoesNotContain("C0402", b.Html);
+		b.Post(new() { ["SearchYx1$drpyx"] = "", ["RadioButtonList1"] = "2" }, "cmdQuery.x");
+		Assert.Contains("<td>C0401</td><td>卫十三</td><td>测试一院</td><td>Q02</td><td>筛选二</td><td>55.0</td>", Grid(b.Html, "dgData7"));
+		Assert.Contains("<td>C0402</td><td>蒋十四</td><td>测试二院</td><td>Q01</td><td>筛选一</td><td>40.0</td>", Grid(b.Html, "dgData7"));
+		b.Post(new() { ["RadioButtonList1"] = "3" }, "cmdQuery.x");
+		Assert.Contains("<td>C0401</td><td>卫十三</td><td>测试一院</td><td>一院专业</td><td>4.0</td><td>3.0</td><td>20.0</td><td>3.0</td><td>17.0</td>", Grid(b.Html, "dgData6"));
 	}
 }
