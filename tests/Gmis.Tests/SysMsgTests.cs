@@ -2,15 +2,19 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>sysmsg: 代码维护的标题页.</summary>
+/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页).</summary>
 [Collection("site")]
 public class SysMsgTests
 {
 	[Fact]
-	public void CodeTitlePageOpens()
+	public void CodeMaintenanceOpensFromTheMenuWithTreeAndTitleFrames()
 	{
 		var b = new Browser();
 		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"SysMsg/dmwh_main.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+		b.Get("SysMsg/dmwh_main.aspx");
+		Assert.Contains("src=\"dmwh_tree.aspx\"", b.Html);
+		Assert.Contains("src=\"dmwh_title.aspx\"", b.Html);
 		Assert.Contains("请在左边选择要维护的代码表", b.Get("SysMsg/dmwh_title.aspx"));
 	}
 }
