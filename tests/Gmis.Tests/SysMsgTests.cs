@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页), 模块管理(modulelist).</summary>
+/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页), 模块管理(modulelist, moduleedit).</summary>
 [Collection("site")]
 public class SysMsgTests
 {
@@ -24,6 +24,7 @@ public class SysMsgTests
 		var b = new Browser();
 		b.Login("admin", "admin123");
 		Assert.Contains("<a href=\"SysMsg/modulelist.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
-		Assert.Contains("<h3>模块管理</h3>", b.Get("SysMsg/modulelist.aspx"));
+		Assert.Contains("<a href=\"moduleedit.aspx\">", b.Get("SysMsg/modulelist.aspx"));
+		Assert.Contains("<h3>编辑模块</h3>", b.Get("SysMsg/moduleedit.aspx"));
 	}
 }
