@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页), 模块管理(modulelist, moduleedit).</summary>
+/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
 [Collection("site")]
 public class SysMsgTests
 {
@@ -26,5 +26,7 @@ public class SysMsgTests
 		Assert.Contains("<a href=\"SysMsg/modulelist.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
 		Assert.Contains("<a href=\"moduleedit.aspx\">", b.Get("SysMsg/modulelist.aspx"));
 		Assert.Contains("<h3>编辑模块</h3>", b.Get("SysMsg/moduleedit.aspx"));
+		Assert.Contains("<a href=\"SysMsg/moduleGroupManage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+		Assert.Contains("<h3>模块组管理</h3>", b.Get("SysMsg/moduleGroupManage.aspx"));
 	}
 }
