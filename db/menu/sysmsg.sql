@@ -8,3 +8,13 @@ GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1964', N'模块组管理', 'SysMsg/moduleGroupManage.aspx', '2', '19', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1964')
 GO
+-- 代码维护左边的标准码树(c_standardCode): 一级为分类, 二级为可维护的代码表
+insert into c_standardCode (id, codeName, codeTable, codeField1, codeField2, levelid, sortid, Enable) values ('01', N'学籍代码', '01', '', '', '1', 1, '1')
+insert into c_standardCode (id, codeName, codeTable, codeField1, codeField2, levelid, sortid, Enable) values ('0101', N'学生类别', 'dm_xslb', 'xslbm', 'xslb', '2', 1, '1')
+insert into c_standardCode (id, codeName, codeTable, codeField1, codeField2, levelid, sortid, Enable) values ('0102', N'录取类别', 'dm_lqlb', 'lqlbm', 'lqlb', '2', 2, '1')
+insert into c_standardCode (id, codeName, codeTable, codeField1, codeField2, levelid, sortid, Enable) values ('0103', N'学习地点', 'dm_xxdd', 'dm', 'dmmc', '2', 3, '1')
+insert into c_standardCode (id, codeName, codeTable, codeField1, codeField2, levelid, sortid, Enable) values ('0104', N'处分', 'dm_cf', 'cfm', 'cf', '2', 4, '1')
+insert into c_standardCode (id, codeName, codeTable, codeField1, codeField2, levelid, sortid, Enable) values ('02', N'教学代码', '02', '', '', '1', 2, '1')
+insert into c_standardCode (id, codeName, codeTable, codeField1, codeField2, levelid, sortid, Enable) values ('0201', N'成绩属性', 'dm_cjsx', 'cjsxm', 'cjsx', '2', 1, '1')
+insert into c_standardCode (id, codeName, codeTable, codeField1, codeField2, levelid, sortid, Enable) values ('0202', N'专业技术职务', 'dm_zyjszw', 'zyjszwm', 'zyjszw', '2', 2, '1')
+GO

@@ -1,8 +1,9 @@
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
+/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
 [Collection("site")]
 public class SysMsgTests
 {
@@ -16,22 +17,44 @@ public class SysMsgTests
 		Assert.Contains("src=\"dmwh_tree.aspx\"", b.Html);
 		Assert.Contains("src=\"dmwh_title.aspx\"", b.Html);
 		Assert.Contains("请在左边选择要维护的代码表", b.Get("SysMsg/dmwh_title.aspx"));
+		Assert.Contains("Title=学生类别\" target=\"PageFrame\">学生类别</a>", b.Get("SysMsg/dmwh_tree.aspx"));	// 标准码目录随菜单装入
 	}
 
 	[Fact]
 	public void CodeTreeListsEnabledCodeTablesUnderTheirFolder()
 	{
 		Site.Sql(@"insert into c_standardCode (id, codeName, codeTable, codeField1, codeField2, levelid, sortid, Enable) values
-			('T1', N'学籍代码', 'T1', '', '', '1', 1, null), ('T101', N'学生类别', 'dm_xslb', 'xslbm', 'xslb', '2', 1, '1'),
+			('T1', N'测试分类', 'T1', '', '', '1', 1, null), ('T101', N'测试类别', 'dm_xslb', 'xslbm', 'xslb', '2', 1, '1'),
 			('T102', N'停用代码', 'dm_ty', 'a', 'b', '2', 2, '0'), ('T2', N'停用分类', 'T2', '', '', '1', 2, '0')");
 		var b = new Browser();
 		b.Login("admin", "admin123");
 		b.Get("SysMsg/dmwh_tree.aspx");
-		Assert.Contains("<a href=\"dmwh.aspx?Table=dm_xslb&amp;Field1=xslbm&amp;Field2=xslb&amp;Title=学生类别\" target=\"PageFrame\">学生类别</a>", b.Html);
-		Assert.Contains("学籍代码<ul style=\"display:none\">", b.Html);	// 折起, 除非它含当前的表
+		Assert.Contains("<a href=\"dmwh.aspx?Table=dm_xslb&amp;Field1=xslbm&amp;Field2=xslb&amp;Title=测试类别\" target=\"PageFrame\">测试类别</a>", b.Html);
+		Assert.Contains("测试分类<ul style=\"display:none\">", b.Html);	// 折起, 除非它含当前的表
 		Assert.DoesNotContain("停用", b.Html);
-		Assert.Contains("学籍代码<ul><li>", b.Get("SysMsg/dmwh_tree.aspx?Table=dm_xslb"));
+		Assert.Contains("测试分类<ul><li>", b.Get("SysMsg/dmwh_tree.aspx?Table=dm_xslb"));
 	}
+
+	[Fact]
+	public void CodeEditorAddsEditsAndDeletesCodesOfTheTableItIsGiven()
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("SysMsg/dmwh.aspx?Table=dm_xslb&Field1=xslbm&Field2=xslb&Title=学生类别");
+		Assert.Contains("alert('编码不可为空!')", b.Post(new() { ["txtmc"] = "无码" }, Cmd(b, "", "btnAdd")));
+		b.Post(new() { ["txtbm"] = "Z9", ["txtmc"] = "测试类别" }, Cmd(b, "", "btnAdd"));
+		Assert.Matches("lblbm\">Z9</span></td><td>测试类别</td>", b.Html);
+		b.Post(new(), Cmd(b, ">Z9<", "btnEdit"));
+		Assert.Contains("alert('名称不可为空!')", b.Post(new() { ["txtmc1"] = "" }, Cmd(b, "", "btnUpdate")));
+		b.Post(new() { ["txtbm1"] = "Z8", ["txtmc1"] = "改后类别" }, Cmd(b, "", "btnUpdate"));
+		Assert.Matches("lblbm\">Z8</span></td><td>改后类别</td>", b.Html);
+		b.Post(new(), Cmd(b, ">Z8<", "LinkButton1"));
+		Assert.DoesNotContain(">Z8<", b.Html);
+		Assert.DoesNotContain("txtbm", b.Get("SysMsg/dmwh.aspx?Table=dm_xslb;drop&Field1=xslbm&Field2=xslb"));	// 表名、字段名只许字母数字
+	}
+
+	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
+	static string Cmd(Browser b, string after, string id) => "$" + Regex.Match(b.Html, Regex.Escape(after) + ".*?__doPostBack\\(&#39;([^&]*\\$" + id + ")&#39;", RegexOptions.Singleline).Groups[1].Value;
 
 	[Fact]
 	public void ModulePagesOpenFromTheMenu()
