@@ -1,4 +1,4 @@
--- sysmsg 部分的菜单: 系统管理(19)下的代码维护、模块管理、模块组管理
+-- sysmsg 部分的菜单: 系统管理(19)下的代码维护、模块管理、模块组管理、创建学位委员会届
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1962', N'代码维护', 'SysMsg/dmwh_main.aspx', '2', '19', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1962')
 GO
@@ -17,4 +17,7 @@ insert into c_standardCode (id, codeName, codeTable, codeField1, codeField2, lev
 insert into c_standardCode (id, codeName, codeTable, codeField1, codeField2, levelid, sortid, Enable) values ('02', N'教学代码', '02', '', '', '1', 2, '1')
 insert into c_standardCode (id, codeName, codeTable, codeField1, codeField2, levelid, sortid, Enable) values ('0201', N'成绩属性', 'dm_cjsx', 'cjsxm', 'cjsx', '2', 1, '1')
 insert into c_standardCode (id, codeName, codeTable, codeField1, codeField2, levelid, sortid, Enable) values ('0202', N'专业技术职务', 'dm_zyjszw', 'zyjszwm', 'zyjszw', '2', 2, '1')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1965', N'创建学位委员会届', 'SysMsg/DegreeCommitteeCreate.aspx', '2', '19', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1965')
 GO

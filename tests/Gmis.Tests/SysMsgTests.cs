@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
+/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
 [Collection("site")]
 public class SysMsgTests
 {
@@ -51,6 +51,23 @@ public class SysMsgTests
 		b.Post(new(), Cmd(b, ">Z8<", "LinkButton1"));
 		Assert.DoesNotContain(">Z8<", b.Html);
 		Assert.DoesNotContain("txtbm", b.Get("SysMsg/dmwh.aspx?Table=dm_xslb;drop&Field1=xslbm&Field2=xslb"));	// 表名、字段名只许字母数字
+	}
+
+	[Fact]
+	public void NewCommitteeTermCopiesTheLatestTermInactive()
+	{
+		Site.Sql("insert into xk_xwh (xwhbh, xwhmc, zxxm, qybz) values ('9800', N'第98届', N'甲', '0'), ('9801', N'理学分委员会', N'张三', '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"SysMsg/DegreeCommitteeCreate.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+		b.Get("SysMsg/DegreeCommitteeCreate.aspx");
+		Assert.Contains("alert('界数或名称必须填写！')", b.Post(new() { ["txtjs"] = "99", ["txtname"] = " " }, "$cmdAdd"));
+		b.Get("SysMsg/DegreeCommitteeCreate.aspx");
+		b.Post(new() { ["txtjs"] = "99", ["txtname"] = "第99届" }, "$cmdAdd");
+		b.Get("SysMsg/DegreeCommitteeCreate.aspx");
+		Assert.Contains("window.close()", b.Post(new() { ["txtjs"] = "99", ["txtname"] = "第99届" }, "$cmdAdd"));	// 再建同一届: 先删后建, 不重复
+		Site.Sql(@"if (select count(*) from xk_xwh where left(xwhbh,2)='99' and qybz='0') <> 2 or not exists (select * from xk_xwh where xwhbh='9900' and xwhmc=N'第99届' and zxxm=N'甲')
+			or not exists (select * from xk_xwh where xwhbh='9901' and xwhmc=N'理学分委员会' and zxxm=N'张三') raiserror('届没有照抄', 16, 1)");
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
