@@ -1,3 +1,6 @@
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1211', N'实践审核', 'Scheduling/PracticeAudit.aspx', '2', '12', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1211')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1212', N'查询回显', 'Scheduling/QueryEchoPage.aspx', '2', '12', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1212')
+GO
