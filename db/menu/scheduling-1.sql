@@ -4,3 +4,6 @@ GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1212', N'查询回显', 'Scheduling/QueryEchoPage.aspx', '2', '12', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1212')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1213', N'学术活动记录', 'Scheduling/GradeRecordList.aspx', '2', '12', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1213')
+GO

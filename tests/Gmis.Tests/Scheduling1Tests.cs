@@ -25,4 +25,19 @@ public class Scheduling1Tests
 		Assert.DoesNotContain("value=", System.Text.RegularExpressions.Regex.Match(b.Get("Scheduling/QueryEchoPage.aspx"), "<input[^>]*TextBox1[^>]*>").Value);
 		Assert.Contains("value=\"typed\"", b.Post(new() { ["TextBox1"] = "typed" }));
 	}
+
+	[Fact]
+	public void GradeRecordListListsTheActivitiesOfTheStudent()
+	{
+		Site.Sql("insert into py_xscjxshddjb (xh, sj, xshdnr, cjry, xshdlx, zjr, bz) values (N'XH01', '2030-04-05 10:00', N'报告一', N'全体', N'讲座', N'张三', N'无'), (N'XH01', '2030-05-06', N'报告二', '', '', '', ''), (N'XH02', '2030-05-06', N'报告三', '', '', '', '')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/GradeRecordList.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		Assert.Contains("(共:0人)", b.Get("Scheduling/GradeRecordList.aspx"));
+		b.Get("Scheduling/GradeRecordList.aspx?xh=XH01");
+		Assert.Contains("(共:2人)", b.Html);
+		Assert.Contains("<td>2030-04-05</td><td>报告一</td><td>全体</td><td>讲座</td><td>张三</td><td>无</td>", b.Html);
+		Assert.DoesNotContain("报告三", b.Html);
+		Assert.Contains("(共:0人)", b.Get("Scheduling/GradeRecordList.aspx?xh=XH01%27%20or%20%271%27=%271"));
+	}
 }
