@@ -40,4 +40,19 @@ public class Scheduling1Tests
 		Assert.DoesNotContain("报告三", b.Html);
 		Assert.Contains("(共:0人)", b.Get("Scheduling/GradeRecordList.aspx?xh=XH01%27%20or%20%271%27=%271"));
 	}
+
+	[Fact]
+	public void ReportStatusPrintFillsTheCellReportWithTheStudentsReport()
+	{
+		Site.Sql("insert into xj (xh, xm) values (N'BG01', N'李四')");
+		Site.Sql("insert into py_zxsbgdjb (xh, sj, dd, cjry, bgtm, bgnr, zdjsyj, yxyj, status) values (N'BG01', '2030-03-04', N'一楼', N'同组', N'题目', @p0, N'好', N'同意', '1')", "第一行\r\n\"第二'行\"");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/ReportStatusPrint.aspx?xh=\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		Assert.DoesNotContain("SetCellString", b.Get("Scheduling/ReportStatusPrint.aspx?xh="));
+		b.Get("Scheduling/ReportStatusPrint.aspx?xh=BG01");
+		foreach (var s in new[] { "(3,2,0,'李四')", "(7,2,0,'BG01')", "(3,3,0,'2030-03-04')", "(7,3,0,'一楼')", "(3,5,0,'题目')", "(2,7,0,'第一行 第二行 ')", "(2,21,0,'同意')" })
+			Assert.Contains("cWeb.SetCellString" + s, b.Html);
+		Assert.Contains("cWeb.PrintPreview(0,0);", b.Html);
+	}
 }
