@@ -443,7 +443,7 @@ namespace SqlServerStandIn
 			switch (n)
 			{
 				case "getdate": case "getutcdate": case "sysdatetime": case "current_timestamp": t = "datetime"; return "t_getdate()";
-				case "isnull": a0 = A(); t = ts[0] ?? ts[1]; return Call("ifnull", new[] { a0[0], Val(ps[1], a0[1], ts[1], ts[0]) });
+				case "isnull": a0 = A(); t = ts[0] ?? ts[1]; return Call("ifnull", new[] { a0[0], TFn.IsStr(ts[0]) && TFn.IsNum(ts[1]) ? "cast(" + a0[1] + " as text)" : Val(ps[1], a0[1], ts[1], ts[0]) }); // isnull(char, 0) is a string, as SQL Server types it
 				case "len": t = "int"; return Call("t_len", A());
 				case "datalength": t = "int"; return Call("length", A());
 				case "substring": a0 = A(); t = StrOf(ts[0]); return Call("substr", a0);
