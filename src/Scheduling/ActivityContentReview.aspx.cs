@@ -5,8 +5,6 @@ using System.Web.SessionState;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using Nsoft.BLL;
-using Nsoft.Util;
 using Nsoft.Common;
 namespace Gmis.Scheduling
 {

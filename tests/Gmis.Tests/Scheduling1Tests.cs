@@ -55,4 +55,20 @@ public class Scheduling1Tests
 			Assert.Contains("cWeb.SetCellString" + s, b.Html);
 		Assert.Contains("cWeb.PrintPreview(0,0);", b.Html);
 	}
+
+	[Fact]
+	public void ActivityContentReviewListsTheStudentsActivitiesNotYetReviewed()
+	{
+		Site.Sql("insert into xj (xh, xm) values (N'HD01', N'王五')");
+		Site.Sql("insert into py_xscjxshddjb (xh, sj, xshdnr, cjry, xshdlx, zjr, status) values (N'HD01', '2030-01-02', N'活动甲', N'甲组', N'研讨', N'赵', null), (N'HD01', '2030-01-03', N'活动乙', '', '', '', '0'), (N'HD01', '2030-01-04', N'活动丙', '', '', '', '1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/ActivityContentReview.aspx?rule=system&xh=\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		Assert.DoesNotContain("审核通过</a>", b.Get("Scheduling/ActivityContentReview.aspx?rule=system&xh="));
+		b.Get("Scheduling/ActivityContentReview.aspx?rule=system&xh=HD01");
+		Assert.Contains("<td>HD01</td><td>王五</td><td>2030-01-02</td><td>活动甲</td><td>甲组</td><td>研讨</td><td>赵</td>", b.Html);
+		Assert.Contains("活动乙", b.Html);
+		Assert.DoesNotContain("活动丙", b.Html);
+		Assert.Contains("onclick=\"return confirm(&#39;是否确定审核通过，确定吗？&#39;)", b.Html);
+	}
 }
