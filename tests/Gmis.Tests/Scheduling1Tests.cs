@@ -1,0 +1,74 @@
+using Xunit;
+
+namespace Gmis.Tests;
+
+/// <summary>scheduling-1: Scheduling pages (实践审核, ...).</summary>
+[Collection("site")]
+public class Scheduling1Tests
+{
+	[Fact]
+	public void PracticeAuditOpensFromTheMenu()
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/PracticeAudit.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		Assert.Contains("<title>实践审核</title>", b.Get("Scheduling/PracticeAudit.aspx"));
+	}
+
+	[Fact]
+	public void QueryEchoPageShowsTheCcValueElseKeepsItsText()
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/QueryEchoPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		Assert.Contains("value=\"ab 1\"", b.Get("Scheduling/QueryEchoPage.aspx?cc=ab%201"));
+		Assert.DoesNotContain("value=", System.Text.RegularExpressions.Regex.Match(b.Get("Scheduling/QueryEchoPage.aspx"), "<input[^>]*TextBox1[^>]*>").Value);
+		Assert.Contains("value=\"typed\"", b.Post(new() { ["TextBox1"] = "typed" }));
+	}
+
+	[Fact]
+	public void GradeRecordListListsTheActivitiesOfTheStudent()
+	{
+		Site.Sql("insert into py_xscjxshddjb (xh, sj, xshdnr, cjry, xshdlx, zjr, bz) values (N'XH01', '2030-04-05 10:00', N'报告一', N'全体', N'讲座', N'张三', N'无'), (N'XH01', '2030-05-06', N'报告二', '', '', '', ''), (N'XH02', '2030-05-06', N'报告三', '', '', '', '')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/GradeRecordList.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		Assert.Contains("(共:0人)", b.Get("Scheduling/GradeRecordList.aspx"));
+		b.Get("Scheduling/GradeRecordList.aspx?xh=XH01");
+		Assert.Contains("(共:2人)", b.Html);
+		Assert.Contains("<td>2030-04-05</td><td>报告一</td><td>全体</td><td>讲座</td><td>张三</td><td>无</td>", b.Html);
+		Assert.DoesNotContain("报告三", b.Html);
+		Assert.Contains("(共:0人)", b.Get("Scheduling/GradeRecordList.aspx?xh=XH01%27%20or%20%271%27=%271"));
+	}
+
+	[Fact]
+	public void ReportStatusPrintFillsTheCellReportWithTheStudentsReport()
+	{
+		Site.Sql("insert into xj (xh, xm) values (N'BG01', N'李四')");
+		Site.Sql("insert into py_zxsbgdjb (xh, sj, dd, cjry, bgtm, bgnr, zdjsyj, yxyj, status) values (N'BG01', '2030-03-04', N'一楼', N'同组', N'题目', @p0, N'好', N'同意', '1')", "第一行\r\n\"第二'行\"");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/ReportStatusPrint.aspx?xh=\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		Assert.DoesNotContain("SetCellString", b.Get("Scheduling/ReportStatusPrint.aspx?xh="));
+		b.Get("Scheduling/ReportStatusPrint.aspx?xh=BG01");
+		foreach (var s in new[] { "(3,2,0,'李四')", "(7,2,0,'BG01')", "(3,3,0,'2030-03-04')", "(7,3,0,'一楼')", "(3,5,0,'题目')", "(2,7,0,'第一行 第二行 ')", "(2,21,0,'同意')" })
+			Assert.Contains("cWeb.SetCellString" + s, b.Html);
+		Assert.Contains("cWeb.PrintPreview(0,0);", b.Html);
+	}
+
+	[Fact]
+	public void ActivityContentReviewListsTheStudentsActivitiesNotYetReviewed()
+	{
+		Site.Sql("insert into xj (xh, xm) values (N'HD01', N'王五')");
+		Site.Sql("insert into py_xscjxshddjb (xh, sj, xshdnr, cjry, xshdlx, zjr, status) values (N'HD01', '2030-01-02', N'活动甲', N'甲组', N'研讨', N'赵', null), (N'HD01', '2030-01-03', N'活动乙', '', '', '', '0'), (N'HD01', '2030-01-04', N'活动丙', '', '', '', '1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/ActivityContentReview.aspx?rule=system&xh=\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		Assert.DoesNotContain("审核通过</a>", b.Get("Scheduling/ActivityContentReview.aspx?rule=system&xh="));
+		b.Get("Scheduling/ActivityContentReview.aspx?rule=system&xh=HD01");
+		Assert.Contains("<td>HD01</td><td>王五</td><td>2030-01-02</td><td>活动甲</td><td>甲组</td><td>研讨</td><td>赵</td>", b.Html);
+		Assert.Contains("活动乙", b.Html);
+		Assert.DoesNotContain("活动丙", b.Html);
+		Assert.Contains("onclick=\"return confirm(&#39;是否确定审核通过，确定吗？&#39;)", b.Html);
+	}
+}
