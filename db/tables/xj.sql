@@ -62,8 +62,6 @@ CREATE TABLE xj (
 	bkxwzh nvarchar(30) NULL,
 	sqxwrq datetime NULL,	-- 申请学位日期
 	sxwrq datetime NULL,	-- 授学位日期
-	lwksrq datetime NULL,	-- 论文开始日期
-	lwdbrq datetime NULL,	-- 论文答辩日期
 	dbf decimal(5,1) NULL,
 	gghcj decimal(5,1) NULL,
 	sxsxwdwm nvarchar(10) NULL,
