@@ -2,3 +2,6 @@
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1401', N'学历生论文答辩审核', 'Degree/ThesisAuditPage2.aspx', '2', '14', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1401')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1402', N'专业学位论文答辩审核', 'Degree/ThesisAuditPage.aspx', '2', '14', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1402')
+GO

@@ -70,7 +70,7 @@ namespace Gmis.Degree
                 new SqlParameter("@yxsh", ts.IsNull(this.SearchYxZy1.yxValue, "")),
                 new SqlParameter("@zydm", ts.IsNull(this.SearchYxZy1.zyValue, ""))).Tables[0];
             lblNum.Text="(共有"+dt.Rows.Count.ToString()+"条)";
-            dgData.CurrentPageIndex=int.Parse(ts.IsNull(this.Session["page"],"1").ToString());
+            dgData.CurrentPageIndex=int.Parse(ts.IsNull(this.Session["page"],"0").ToString());
             dt.DefaultView.Sort = ts.IsNull(this.Session["xlsdbshsort"], "").ToString();
             dgData.DataSource=dt.DefaultView;
             try
