@@ -5,3 +5,6 @@ GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1402', N'专业学位论文答辩审核', 'Degree/ThesisAuditPage.aspx', '2', '14', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1402')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1403', N'学生科技成果查询', 'Degree/StudentTechQuery.aspx', '2', '14', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1403')
+GO

@@ -35,4 +35,33 @@ public class Degree1Tests
 		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkButton1").Value);
 		Assert.Contains("(共有0条)", b.Html);
 	}
+	/// <summary>StudentTechQuery: a department must be chosen; lists the department's records (学号/姓名 等于 or 包含), deletes one.</summary>
+	[Fact]
+	public void StudentTechQueryListsTheRecordsOfTheDepartmentAndDeletesOne()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('D1X', N'科技学院')");
+		Site.Sql("insert into xk_dsxx (dsbh, dsxm) values ('D1DS', N'钱导师')");
+		foreach (var (xh, xm, yx) in new[] { ("KJ01", "张科技", "D1X"), ("KJ02", "李科技", "D1X"), ("KJ03", "王科技", "D1Y") })
+		{
+			Site.Sql("insert into xj (xh, xm, yxsh, nj, dsbh) values (@p0, @p1, @p2, '2030', 'D1DS')", xh, xm, yx);
+			Site.Sql("insert into xw_lwcghjqk (xh, hjsj, pm, cgmc) values (@p0, '2030-03-04', '1', @p1)", xh, "成果" + xh);
+		}
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Degree/StudentTechQuery.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		Assert.Contains("共0条信息", b.Get("Degree/StudentTechQuery.aspx"));
+		Assert.Contains("alert('请选择院系!')", b.Post(new(), "$cmdQuery"));
+		b.Post(new() { ["drpyx"] = "D1X" }, "$cmdQuery");
+		Assert.Contains("共2条信息", b.Html);
+		Assert.Contains("<td>KJ01</td><td>张科技</td><td>钱导师</td><td>成果KJ01</td><td>2030-03-04</td><td>1</td>", b.Html);
+		Assert.DoesNotContain("KJ03", b.Html);
+		b.Post(new() { ["drpCode2"] = "like", ["txtxmvalue"] = "李" }, "$cmdQuery");
+		Assert.Contains("共1条信息", b.Html);
+		Assert.Contains("<td>KJ02</td>", b.Html);
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkButton2").Value);
+		Assert.Contains("共0条信息", b.Html);
+		b.Post(new() { ["txtxmvalue"] = "" }, "$cmdQuery");
+		Assert.Contains("共1条信息", b.Html);
+		Assert.Contains("<td>KJ01</td>", b.Html);
+	}
 }

@@ -1,0 +1,25 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Gmis.Degree.StudentTechQuery" %>
+<%@ Register TagPrefix="uc1" TagName="SearchYx" Src="../SearchYx.ascx" %>
+<%@ Register TagPrefix="uc1" TagName="SearchNj" Src="../SearchNj.ascx" %>
+<html><head><title>学生科技成果查询</title></head>
+<body>
+<form id="Form1" method="post" runat="server">
+<uc1:SearchYx id="SearchYx1" runat="server" /> <uc1:SearchNj id="SearchNj1" runat="server" /><br>
+学号:<asp:DropDownList id="drpCode1" runat="server"><asp:ListItem Value="=">等于</asp:ListItem><asp:ListItem Value="like">包含</asp:ListItem></asp:DropDownList><asp:TextBox id="txtxhValue" runat="server" />
+姓名:<asp:DropDownList id="drpCode2" runat="server"><asp:ListItem Value="=">等于</asp:ListItem><asp:ListItem Value="like">包含</asp:ListItem></asp:DropDownList><asp:TextBox id="txtxmvalue" runat="server" />
+<asp:LinkButton id="cmdQuery" runat="server">查询</asp:LinkButton>
+<asp:Label id="lblNum" runat="server" /> <asp:HyperLink id="lnkExit" runat="server" NavigateUrl="javascript:history.back()">返回</asp:HyperLink>
+<asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False">
+<Columns>
+<asp:BoundColumn DataField="xh" HeaderText="学号" />
+<asp:BoundColumn DataField="xm" HeaderText="姓名" />
+<asp:BoundColumn DataField="dsxm" HeaderText="导师" />
+<asp:BoundColumn DataField="cgmc" HeaderText="成果名称" />
+<asp:BoundColumn DataField="hjsj" HeaderText="获奖时间" DataFormatString="{0:yyyy-MM-dd}" />
+<asp:BoundColumn DataField="pm" HeaderText="排名" />
+<asp:ButtonColumn Text="修改" CommandName="Update" />
+<asp:TemplateColumn HeaderText="删除"><ItemTemplate><asp:LinkButton id="LinkButton2" runat="server" CommandName="Delete">删除</asp:LinkButton></ItemTemplate></asp:TemplateColumn>
+</Columns>
+</asp:DataGrid>
+</form>
+</body></html>
