@@ -8,3 +8,6 @@ GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1403', N'学生科技成果查询', 'Degree/StudentTechQuery.aspx', '2', '14', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1403')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1404', N'学生答辩申请查询', 'Degree/DefenseApplicationQuery.aspx', '2', '14', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1404')
+GO

@@ -64,4 +64,32 @@ public class Degree1Tests
 		Assert.Contains("共1条信息", b.Html);
 		Assert.Contains("<td>KJ01</td>", b.Html);
 	}
+	/// <summary>DefenseApplicationQuery: the defence applications of a department, one day or a date range, the student's number; deletes one.</summary>
+	[Fact]
+	public void DefenseApplicationQueryFindsTheApplicationsOfTheDatesAndDeletesOne()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('D1Q', N'答辩学院')");
+		foreach (var (xh, rq) in new[] { ("DA01", "2031-05-10"), ("DA02", "2031-05-20"), ("DA03", "2031-07-01") })
+		{
+			Site.Sql("insert into xj (xh, xm, yxsh) values (@p0, @p1, 'D1Q')", xh, "申请" + xh);
+			Site.Sql("insert into xj_dblwxxb (xh, lwtm, lwdbrq, dbdd) values (@p0, @p1, @p2, N'一号楼')", xh, "论文" + xh, rq);
+		}
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Degree/DefenseApplicationQuery.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("Degree/DefenseApplicationQuery.aspx");
+		b.Post(new() { ["drpyx"] = "D1Q", ["txtdbrq"] = "2031-05-01", ["txtdbrq1"] = "2031-05-31" }, "cmdQuery.x");
+		Assert.Contains("(共2条)", b.Html);
+		Assert.Contains("<td>DA01</td><td>申请DA01</td><td>答辩学院</td><td>论文DA01</td><td>一号楼</td>", b.Html);
+		Assert.DoesNotContain("DA03", b.Html);
+		b.Post(new() { ["txtdbrq"] = "2031-07-01", ["txtdbrq1"] = "" }, "cmdQuery.x");
+		Assert.Contains("(共1条)", b.Html);
+		Assert.Contains("<td>DA03</td>", b.Html);
+		b.Post(new() { ["txtdbrq"] = "", ["txtxh"] = "DA02" }, "cmdQuery.x");
+		Assert.Contains("(共1条)", b.Html);
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkButton2").Value);
+		Assert.Contains("(共0条)", b.Html);
+		b.Post(new() { ["txtxh"] = "" }, "cmdQuery.x");
+		Assert.Contains("(共2条)", b.Html);
+	}
 }
