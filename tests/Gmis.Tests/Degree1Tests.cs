@@ -1,0 +1,95 @@
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Gmis.Tests;
+
+/// <summary>degree-1: Degree pages.</summary>
+[Collection("site")]
+public class Degree1Tests
+{
+	/// <summary>ThesisAuditPage2 (学历生, xsfl 1..) passes status 3 to 4, ThesisAuditPage (专业学位, xsfl 3..) status 2 to 4; only theses whose defence passed (bydbtg 1).</summary>
+	[Theory]
+	[InlineData("ThesisAuditPage2", "CategoryList", "11", "3")]
+	[InlineData("ThesisAuditPage", "drpxslb", "31", "2")]
+	public void ThesisAuditListsTheDefendedThesesOfTheCategoryAndApprovesThem(string page, string list, string xsfl, string status)
+	{
+		string lb = "L" + xsfl, k = "T" + xsfl;
+		Site.Sql("insert into dm_xslb (xslbm, xslb, xsfl) values (@p0, @p1, @p2)", lb, "类别" + lb, xsfl);
+		foreach (var (xh, st, tg) in new[] { (k + "1", status, "1"), (k + "2", "1", "1"), (k + "3", status, "0") })
+		{
+			Site.Sql("insert into xj (xh, xm, xb, xslb) values (@p0, @p1, N'女', @p2)", xh, "答辩" + xh, lb);
+			Site.Sql("insert into xj_dblwxxb (xh, lwtm, lwksrq, lwjsrq, lwdbrq, status, bydbtg) values (@p0, @p1, '2030-01-05', '2030-06-01', '2030-06-20', @p2, @p3)", xh, "论文" + xh, st, tg);
+		}
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains($"<a href=\"Degree/{page}.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get($"Degree/{page}.aspx");
+		b.Post(new() { [list] = lb }, "$LinkButton1");
+		Assert.Contains("(共有1条)", b.Html);
+		Assert.Contains($"<td>{k}1</td>", b.Html);
+		Assert.Contains($"<td>论文{k}1</td>", b.Html);
+		Assert.Contains("<td>2030/01-2030/06</td><td>2030/06/20</td>", b.Html);
+		Assert.DoesNotContain(k + "2", b.Html);
+		Assert.DoesNotContain(k + "3", b.Html);
+		Assert.Contains("return confirm(&#39;是否确认?&#39;)", b.Html.Replace("'", "&#39;"));
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkButton1").Value);
+		Assert.Contains("(共有0条)", b.Html);
+	}
+	/// <summary>StudentTechQuery: a department must be chosen; lists the department's records (学号/姓名 等于 or 包含), deletes one.</summary>
+	[Fact]
+	public void StudentTechQueryListsTheRecordsOfTheDepartmentAndDeletesOne()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('D1X', N'科技学院')");
+		Site.Sql("insert into xk_dsxx (dsbh, dsxm) values ('D1DS', N'钱导师')");
+		foreach (var (xh, xm, yx) in new[] { ("KJ01", "张科技", "D1X"), ("KJ02", "李科技", "D1X"), ("KJ03", "王科技", "D1Y") })
+		{
+			Site.Sql("insert into xj (xh, xm, yxsh, nj, dsbh) values (@p0, @p1, @p2, '2030', 'D1DS')", xh, xm, yx);
+			Site.Sql("insert into xw_lwcghjqk (xh, hjsj, pm, cgmc) values (@p0, '2030-03-04', '1', @p1)", xh, "成果" + xh);
+		}
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Degree/StudentTechQuery.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		Assert.Contains("共0条信息", b.Get("Degree/StudentTechQuery.aspx"));
+		Assert.Contains("alert('请选择院系!')", b.Post(new(), "$cmdQuery"));
+		b.Post(new() { ["drpyx"] = "D1X" }, "$cmdQuery");
+		Assert.Contains("共2条信息", b.Html);
+		Assert.Contains("<td>KJ01</td><td>张科技</td><td>钱导师</td><td>成果KJ01</td><td>2030-03-04</td><td>1</td>", b.Html);
+		Assert.DoesNotContain("KJ03", b.Html);
+		b.Post(new() { ["drpCode2"] = "like", ["txtxmvalue"] = "李" }, "$cmdQuery");
+		Assert.Contains("共1条信息", b.Html);
+		Assert.Contains("<td>KJ02</td>", b.Html);
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkButton2").Value);
+		Assert.Contains("共0条信息", b.Html);
+		b.Post(new() { ["txtxmvalue"] = "" }, "$cmdQuery");
+		Assert.Contains("共1条信息", b.Html);
+		Assert.Contains("<td>KJ01</td>", b.Html);
+	}
+	/// <summary>DefenseApplicationQuery: the defence applications of a department, one day or a date range, the student's number; deletes one.</summary>
+	[Fact]
+	public void DefenseApplicationQueryFindsTheApplicationsOfTheDatesAndDeletesOne()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('D1Q', N'答辩学院')");
+		foreach (var (xh, rq) in new[] { ("DA01", "2031-05-10"), ("DA02", "2031-05-20"), ("DA03", "2031-07-01") })
+		{
+			Site.Sql("insert into xj (xh, xm, yxsh) values (@p0, @p1, 'D1Q')", xh, "申请" + xh);
+			Site.Sql("insert into xj_dblwxxb (xh, lwtm, lwdbrq, dbdd) values (@p0, @p1, @p2, N'一号楼')", xh, "论文" + xh, rq);
+		}
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Degree/DefenseApplicationQuery.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("Degree/DefenseApplicationQuery.aspx");
+		b.Post(new() { ["drpyx"] = "D1Q", ["txtdbrq"] = "2031-05-01", ["txtdbrq1"] = "2031-05-31" }, "cmdQuery.x");
+		Assert.Contains("(共2条)", b.Html);
+		Assert.Contains("<td>DA01</td><td>申请DA01</td><td>答辩学院</td><td>论文DA01</td><td>一号楼</td>", b.Html);
+		Assert.DoesNotContain("DA03", b.Html);
+		b.Post(new() { ["txtdbrq"] = "2031-07-01", ["txtdbrq1"] = "" }, "cmdQuery.x");
+		Assert.Contains("(共1条)", b.Html);
+		Assert.Contains("<td>DA03</td>", b.Html);
+		b.Post(new() { ["txtdbrq"] = "", ["txtxh"] = "DA02" }, "cmdQuery.x");
+		Assert.Contains("(共1条)", b.Html);
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkButton2").Value);
+		Assert.Contains("(共0条)", b.Html);
+		b.Post(new() { ["txtxh"] = "" }, "cmdQuery.x");
+		Assert.Contains("(共2条)", b.Html);
+	}
+}
