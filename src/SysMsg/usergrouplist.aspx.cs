@@ -8,6 +8,7 @@ namespace Gmis.SysMsg
 	using System.Web.UI.WebControls; 
 	using System.Web.UI.HtmlControls; 
 	using GmisData;
+	using LogicLayer;
 
 	public class usergrouplist : Belbedor.Common.PageBase
 	{

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
+/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
 [Collection("site")]
 public class SysMsgTests
 {
@@ -68,6 +68,25 @@ public class SysMsgTests
 		Assert.Contains("window.close()", b.Post(new() { ["txtjs"] = "99", ["txtname"] = "第99届" }, "$cmdAdd"));	// 再建同一届: 先删后建, 不重复
 		Site.Sql(@"if (select count(*) from xk_xwh where left(xwhbh,2)='99' and qybz='0') <> 2 or not exists (select * from xk_xwh where xwhbh='9900' and xwhmc=N'第99届' and zxxm=N'甲')
 			or not exists (select * from xk_xwh where xwhbh='9901' and xwhmc=N'理学分委员会' and zxxm=N'张三') raiserror('届没有照抄', 16, 1)");
+	}
+
+	[Fact]
+	public void GroupListRenamesAndDeletesGroupsButNotTheBuiltInOnes()
+	{
+		Site.Sql("insert into t_comm_usergroup (groupcode, groupdesc) values ('tg1', N'测试组') insert into t_comm_useringroup (userid, groupcode) values ('admin', 'tg1') insert into t_comm_groupmodule (groupcode, modulecode) values ('tg1', '1960')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"SysMsg/usergrouplist.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+		b.Get("SysMsg/usergrouplist.aspx");
+		Assert.Contains("<td>tg1</td><td>测试组</td>", b.Html);
+		b.Post(new(), Cmd(b, ">tg1<", "btnEdit"));
+		b.Post(new() { ["txtgroupdesc"] = "改名组" }, Cmd(b, ">tg1<", "btnUpdate"));
+		Assert.Contains("<td>tg1</td><td>改名组</td>", b.Html);
+		Assert.Contains("alert('系统自带,不可以删除！')", b.Post(new(), Cmd(b, ">system<", "LinkButton1")));
+		b.Post(new(), Cmd(b, ">tg1<", "LinkButton1"));
+		Assert.DoesNotContain(">tg1<", b.Html);
+		Assert.Contains(">system<", b.Html);
+		Site.Sql("if exists (select * from t_comm_useringroup where groupcode='tg1') or exists (select * from t_comm_groupmodule where groupcode='tg1') raiserror('组的用户和权限还在', 16, 1)");
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
