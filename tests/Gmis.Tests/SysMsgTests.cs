@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
+/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
 [Collection("site")]
 public class SysMsgTests
 {
@@ -87,6 +87,20 @@ public class SysMsgTests
 		Assert.DoesNotContain(">tg1<", b.Html);
 		Assert.Contains(">system<", b.Html);
 		Site.Sql("if exists (select * from t_comm_useringroup where groupcode='tg1') or exists (select * from t_comm_groupmodule where groupcode='tg1') raiserror('组的用户和权限还在', 16, 1)");
+	}
+
+	[Fact]
+	public void NewGroupIsSavedAndListedOnceOnly()
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("SysMsg/usergrouplist.aspx");
+		b.Post(new(), "$cmdAdd");
+		Assert.Matches("(?s)cmdAdd&quot;,&quot;&quot;,null,false,true.*组名称必须输入.*组代码必须输入", b.Html);	// 浏览器里先校验再提交
+		b.Post(new() { ["txtgroupcode"] = "tg2", ["txtgroupdesc"] = "新组" }, "$cmdAdd");
+		Assert.Contains("<td>tg2</td><td>新组</td>", b.Html);
+		b.Get("SysMsg/usergroupedit.aspx");
+		Assert.Contains("alert('保存出错!", b.Post(new() { ["txtgroupcode"] = "tg2", ["txtgroupdesc"] = "重复" }, "$cmdAdd"));
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
