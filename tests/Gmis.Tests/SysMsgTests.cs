@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
+/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
 [Collection("site")]
 public class SysMsgTests
 {
@@ -101,6 +101,26 @@ public class SysMsgTests
 		Assert.Contains("<td>tg2</td><td>新组</td>", b.Html);
 		b.Get("SysMsg/usergroupedit.aspx");
 		Assert.Contains("alert('保存出错!", b.Post(new() { ["txtgroupcode"] = "tg2", ["txtgroupdesc"] = "重复" }, "$cmdAdd"));
+	}
+
+	[Fact]
+	public void GroupRightsAreReplacedByTheTickedModules()
+	{
+		Site.Sql("insert into t_comm_usergroup (groupcode, groupdesc) values ('tg3', N'权限组') insert into t_comm_groupmodule (groupcode, modulecode) values ('tg3', '1960')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("href=\"usergroupManageModule.aspx?id=tg3\"", b.Get("SysMsg/usergrouplist.aspx"));
+		b.Get("SysMsg/usergroupManageModule.aspx?id=tg3");
+		Assert.Contains("value=\"1960\" checked />", b.Html);
+		Assert.Contains("value=\"1962\" />", b.Html);
+		b.Html = Regex.Match(b.Html, "<form name=\"saveForm\".*?</form>", RegexOptions.Singleline).Value;	// 保存: 浏览器提交的是这张普通表单
+		b.Post(new() { ["moduleValueID"] = "'1962','9999',1963" });	// 代码可带引号; 不存在的模块不存
+		Assert.Contains("<td>tg3</td>", b.Html);
+		b.Get("SysMsg/usergroupManageModule.aspx?id=tg3");
+		Assert.Contains("value=\"1960\" />", b.Html);
+		Assert.Contains("value=\"1962\" checked />", b.Html);
+		Assert.Contains("value=\"1963\" checked />", b.Html);
+		Site.Sql("if (select count(*) from t_comm_groupmodule where groupcode='tg3') <> 2 raiserror('权限不对', 16, 1)");
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
