@@ -6,8 +6,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using Nsoft.Common;
-using Nsoft.Comp;
-using Nsoft.Report;
 using GmisData; 
 using LogicLayer;
 using System.Data.SqlClient;

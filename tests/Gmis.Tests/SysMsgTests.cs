@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
+/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
 [Collection("site")]
 public class SysMsgTests
 {
@@ -121,6 +121,28 @@ public class SysMsgTests
 		Assert.Contains("value=\"1962\" checked />", b.Html);
 		Assert.Contains("value=\"1963\" checked />", b.Html);
 		Site.Sql("if (select count(*) from t_comm_groupmodule where groupcode='tg3') <> 2 raiserror('权限不对', 16, 1)");
+	}
+
+	[Fact]
+	public void GroupMembersAreMovedBetweenTheListsAndSaved()
+	{
+		Site.Sql("insert into t_comm_usergroup (groupcode, groupdesc) values ('tg4', N'成员组') insert into sys_user (userid, username, passwd, ssyx, role, status) values ('gu1', N'组员甲', 'pw', '', '', '0'), ('gu2', N'组员乙', 'pw', '', '', '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("href=\"usergroupManageUser.aspx?id=tg4\"", b.Get("SysMsg/usergrouplist.aspx"));
+		b.Get("SysMsg/usergroupManageUser.aspx?id=tg4");
+		Assert.Matches("(?s)msel_SelectFrom0.*value=\"gu1\">gu1_组员甲<.*msel_SelectTo0\"[^>]*>\\s*</select>", b.Html);
+		b.Post(new() { ["msel_SelectFrom0"] = "gu1", ["msel_SelectTo0"] = "" }, "$msel_Add0");
+		b.Post(new() { ["msel_SelectFrom0"] = "gu2", ["msel_SelectTo0"] = "" }, "$msel_Add0");
+		b.Post(new() { ["msel_SelectFrom0"] = "", ["msel_SelectTo0"] = "gu2" }, "$msel_Remove0");
+		Assert.Matches("(?s)msel_SelectFrom0.*value=\"gu2\">.*msel_SelectTo0.*value=\"gu1\">", b.Html);
+		b.Post(new() { ["msel_SelectFrom0"] = "", ["msel_SelectTo0"] = "" }, "$cmdAdd");
+		Assert.Contains("<td>tg4</td>", b.Html);
+		Site.Sql("if (select count(*) from t_comm_useringroup where groupcode='tg4') <> 1 or not exists (select * from t_comm_useringroup where groupcode='tg4' and userid='gu1') raiserror('组员不对', 16, 1)");
+		b.Get("SysMsg/usergroupManageUser.aspx?id=tg4");
+		b.Post(new() { ["msel_SelectFrom0"] = "", ["msel_SelectTo0"] = "" }, "$msel_RemoveAll0");
+		b.Post(new() { ["msel_SelectFrom0"] = "", ["msel_SelectTo0"] = "" }, "$cmdAdd");	// 右边空了: 组清空
+		Site.Sql("if exists (select * from t_comm_useringroup where groupcode='tg4') raiserror('组没清空', 16, 1)");
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
