@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
+/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
 [Collection("site")]
 public class SysMsgTests
 {
@@ -143,6 +143,20 @@ public class SysMsgTests
 		b.Post(new() { ["msel_SelectFrom0"] = "", ["msel_SelectTo0"] = "" }, "$msel_RemoveAll0");
 		b.Post(new() { ["msel_SelectFrom0"] = "", ["msel_SelectTo0"] = "" }, "$cmdAdd");	// 右边空了: 组清空
 		Site.Sql("if exists (select * from t_comm_useringroup where groupcode='tg4') raiserror('组没清空', 16, 1)");
+	}
+
+	[Fact]
+	public void CollegeParentIsSetFromTheRowsList()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('CM1', N'映射一院'), ('CM2', N'映射二院')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"SysMsg/CollegeMappingPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+		b.Get("SysMsg/CollegeMappingPage.aspx");
+		Assert.Contains("<td>CM1</td><td>映射一院</td><td>&nbsp;</td>", b.Html);
+		var drp = Regex.Match(b.Html, ">CM1<.*?name=\"([^\"]*drpsjyx)\"", RegexOptions.Singleline).Groups[1].Value;
+		b.Post(new() { [drp] = "CM2" }, Cmd(b, ">CM1<", "LinkButton1"));
+		Assert.Matches("(?s)<td>CM1</td><td>映射一院</td><td>CM2</td><td><select[^>]*>.*?<option selected=\"selected\" value=\"CM2\">", b.Html);
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
