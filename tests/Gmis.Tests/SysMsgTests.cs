@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
+/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
 [Collection("site")]
 public class SysMsgTests
 {
@@ -157,6 +157,29 @@ public class SysMsgTests
 		var drp = Regex.Match(b.Html, ">CM1<.*?name=\"([^\"]*drpsjyx)\"", RegexOptions.Singleline).Groups[1].Value;
 		b.Post(new() { [drp] = "CM2" }, Cmd(b, ">CM1<", "LinkButton1"));
 		Assert.Matches("(?s)<td>CM1</td><td>映射一院</td><td>CM2</td><td><select[^>]*>.*?<option selected=\"selected\" value=\"CM2\">", b.Html);
+	}
+
+	[Fact]
+	public void MajorListFiltersByCollegeAndCodeAndDeletesWithItsIntroduction()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('ZX1', N'专业学院') insert into py_xs_zy (xslb, xsbh, zydm) values ('0', 'ZX1', 'ZY1')
+			insert into py_zy (zydm, mc, jwzydm, xz, sfbszy) values ('ZY1', N'测试专业甲', 'J1', '3', '1'), ('ZY2', N'测试专业乙', 'J2', '3', '0') insert into py_zy_zyjs (zydm, zyjs) values ('ZY1', N'介绍')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"SysMsg/dmwh_zy.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+		b.Get("SysMsg/dmwh_zy.aspx");
+		Assert.Contains("<td>ZY1</td><td>测试专业甲</td><td>J1</td><td>&nbsp;</td><td>3</td><td>&nbsp;</td><td>是</td>", b.Html);
+		b.Post(new() { ["drpyx"] = "ZX1" }, "btnSearch.x");
+		Assert.Contains(">ZY1<", b.Html);
+		Assert.DoesNotContain(">ZY2<", b.Html);
+		b.Post(new() { ["drpyx"] = "", ["txtjwzydm"] = "J2" }, "btnSearch.x");
+		Assert.Contains("<td>ZY2</td><td>测试专业乙</td><td>J2</td>", b.Html);
+		Assert.DoesNotContain(">ZY1<", b.Html);
+		b.Post(new() { ["txtjwzydm"] = "" }, Cmd(b, ">ZY2<", "LinkButton1"));
+		Assert.DoesNotContain(">ZY2<", b.Html);
+		Assert.Contains(">ZY1<", b.Html);
+		b.Post(new(), Cmd(b, ">ZY1<", "LinkButton1"));
+		Site.Sql("if exists (select * from py_zy where zydm like 'ZY_') or exists (select * from py_zy_zyjs where zydm='ZY1') raiserror('专业没删掉', 16, 1)");
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
