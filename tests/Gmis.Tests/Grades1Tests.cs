@@ -3,10 +3,19 @@ using Xunit;
 namespace Gmis.Tests;
 
 /// <summary>grades-1: GraduationCreditListPage (毕业学分不及格学生名单), GradeNormalizationPage (成绩标准化),
-/// ArchiveScoreQuery (学位英语存档成绩查询), GraduationCreditFailPage (毕业学分不合格名单).</summary>
+/// ArchiveScoreQuery (学位英语存档成绩查询), GraduationCreditFailPage (毕业学分不合格名单),
+/// GradeCalculationPage (计算规格化成绩), CollegeAssessmentEntry (三段考核录入),
+/// EquivalentScoreQuery (同等学力生成绩查询), EquivalentScoreDetail (同等学力生成绩列表),
+/// CourseScoreRankingPage (课程成绩排名), CourseAssessmentDetailPage (中期考核筛选).</summary>
 [Collection("site")]
 public class Grades1Tests
 {
+	/// <summary>Fails when the SQL condition on the database does not hold.</summary>
+	static void Check(string cond) => Site.Sql($"if not ({cond}) raiserror('{cond.Replace("'", "''")}', 16, 1)");
+
+	static string Grid(string html, string id) =>
+		System.Text.RegularExpressions.Regex.Match(html, "id=\"" + id + "\".*?</table>", System.Text.RegularExpressions.RegexOptions.Singleline).Value;
+
 	static Browser Admin()
 	{
 		var b = new Browser();
@@ -68,5 +77,139 @@ public class Grades1Tests
 		Assert.Contains("孙五", b.Get("NsoftReport/doPrint.aspx?reportID=wjxstjReport"));
 		b.Get("Grades/GraduationCreditFailPage.aspx");
 		Assert.Contains("alert('请选择学生类别和年级')", b.Post(new() { ["StudentFlagList"] = "" }, "cmdQuery.x"));
+	}
+
+	[Fact]
+	public void GradeCalculationNormalizesByClassCourseAndGrade()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into py_kc (kcbh, kcmc) values ('G01', N'规格一'), ('G02', N'规格二')
+			insert into py_kkbj (termcode, bjmc, kcbh) values (2, N'规格一甲班', 'G01'), (2, N'规格一乙班', 'G01')
+			insert into py_cj (xh, termcode, kcbh, bjid, cj) select 'C0001', '2', 'G01', id, 80 from py_kkbj where bjmc=N'规格一甲班'
+			insert into py_cj (xh, termcode, kcbh, bjid, cj) select 'C0002', '2', 'G01', id, 40 from py_kkbj where bjmc=N'规格一甲班'
+			insert into py_cj (xh, termcode, kcbh, bjid, cj) select 'C0003', '2', 'G01', id, 90 from py_kkbj where bjmc=N'规格一乙班'
+			insert into py_cj (xh, termcode, kcbh, cj) values ('C0001', '2', 'G02', 60), ('C0002', '2', 'G02', 75)");
+		var b = Admin();
+		Assert.Contains("<a href=\"Grades/GradeCalculationPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/GradeCalculationPage.aspx");
+		Assert.Contains("<span id=\"lblCtermname\">2026-2027学年第一学期</span>", b.Html);
+		b.Post(new() { ["TermDropDown"] = "2", ["CourseDropDown"] = "G01" }, "$CourseDropDown");
+		var jia = System.Text.RegularExpressions.Regex.Match(CoreTests.Select(b.Html, "listbj"), "value=\"(\\d+)\">规格一甲班").Groups[1].Value;
+		b.Post(new() { ["listbj"] = jia }, "btnAdd");
+		Assert.Contains("规格一甲班", CoreTests.Select(b.Html, "listbj1"));
+		Assert.DoesNotContain("规格一乙班", CoreTests.Select(b.Html, "listbj"));	// one class a course
+		Assert.Contains("alert('计算成功')", b.Post(new(), "$LinkButton1"));
+		Assert.DoesNotContain("规格一甲班", CoreTests.Select(b.Html, "listbj1"));
+		Check("(select gghcj from py_cj where xh='C0001' and kcbh='G01')=100 and (select gghcj from py_cj where xh='C0002' and kcbh='G01')=50 and (select gghcj from py_cj where xh='C0003' and kcbh='G01') is null");
+		Assert.Contains("alert('课程编号不可为空!')", b.Post(new(), "$LinkButton2"));
+		Assert.Contains("alert('课程编号输入不正确!请重新输入!')", b.Post(new() { ["CourseCodeBox"] = "NONE" }, "$LinkButton2"));
+		Assert.Contains("alert('计算成功')", b.Post(new() { ["CourseTermDropDown"] = "2", ["CourseCodeBox"] = "G02" }, "$LinkButton2"));
+		Check("(select gghcj from py_cj where xh='C0001' and kcbh='G02')=80 and (select gghcj from py_cj where xh='C0002' and kcbh='G02')=100");
+		Assert.Contains("alert('计算成功')", b.Post(new() { ["dronj"] = "2025" }, "$LinkButton3"));
+		Check("(select gghcj from py_cj where xh='C0002' and kcbh='G01')=100 and (select gghcj from py_cj where xh='C0001' and kcbh='G01')=100");
+	}
+
+	[Fact]
+	public void CollegeAssessmentSavesTheChosenResults()
+	{
+		CoreTests.Codes();
+		var b = Admin();
+		Assert.Contains("<a href=\"Grades/CollegeAssessmentEntry.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/CollegeAssessmentEntry.aspx");
+		b.Post(new() { ["SearchYx1$drpyx"] = "C1", ["SearchNj1$drpnj"] = "2024" }, "cmdQuery.x");
+		Assert.Contains("(共:2人)", b.Html);
+		Assert.Contains("<td>测试一院</td><td>2024</td><td>C0001</td><td>张一</td>", b.Html);
+		Assert.Contains("<td>C0003</td><td>赵三</td>", b.Html);
+		b.Post(new() { ["dgData$ctl02$dronlzk"] = "优秀", ["dgData$ctl02$drozhnl"] = "良好", ["dgData$ctl02$drosxpd"] = "合格" }, "$Linkbutton2");
+		Assert.Contains("alert('保存成功')", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"良好\">", b.Html);	// shown again as saved
+		Check("(select nlzk+zhnl+sxpd from xw_yxysdkhjlb where xh='C0001')=N'优秀良好合格' and (select sxpd from xw_yxysdkhjlb where xh='C0003')=''");	// every listed row is saved
+		b.Post(new() { ["SearchYx1$drpyx"] = "", ["SearchNj1$drpnj"] = "", ["StudentIdFilterBox"] = "C0002" }, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);
+	}
+
+	[Fact]
+	public void EquivalentScoreQueryTotalsPassedCredits()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj (xh, xm, xb, yxsh, zydm, nj, xsfl, status) values ('C0201', N'吴七', N'男', 'C1', 'C101', '2022', '30', '1'), ('C0202', N'郑八', N'女', 'C2', 'C201', '2022', '30', '1')
+			insert into py_cj (xh, termcode, kcbh, cj, kcxf, xwk) values ('C0201', '1', 'T01', 80, 3, '1'), ('C0201', '1', 'T02', 50, 2, '0'), ('C0201', '1', 'T03', 70, 2, '0')");
+		var b = Admin();
+		Assert.Contains("<a href=\"Grades/EquivalentScoreQuery.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/EquivalentScoreQuery.aspx");
+		b.Post(new() { ["StudentCategoryList"] = "30", ["SearchNj1$drpnj"] = "2022" }, "cmdQuery.x");
+		Assert.Contains("(共:2人)", b.Html);
+		b.Post(new() { ["StartNoBox"] = "C0201", ["txtexh"] = "C0201" }, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains("<td>C0201</td><td>吴七</td><td>男</td><td>2022</td><td>测试一院</td><td>一院专业</td><td>3.0</td><td>5.0</td><td>66.7</td>", b.Html);	// a failed course counts no credit
+		Assert.Contains("window.open('EquivalentScoreDetail.aspx?xh=C0201&", b.Post(new(), "$dgData$ctl02$ctl00"));
+		b.Get("Grades/EquivalentScoreQuery.aspx");
+		b.Post(new() { ["StudentCategoryList"] = "30", ["SearchNj1$drpnj"] = "2022" }, "$Linkbutton1");
+		Assert.Contains("郑八", b.Get("NsoftReport/doPrint.aspx?reportID=wjxstjReport"));
+	}
+
+	[Fact]
+	public void EquivalentScoreDetailListsTheStudentsCourses()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj (xh, xm, yxsh, zydm, nj, xsfl, status) values ('C0203', N'王九', 'C1', 'C101', '2021', '30', '1')
+			insert into py_kc (kcbh, kcmc) values ('T11', N'同等一'), ('T12', N'同等二')
+			insert into dm_cjsx (cjsxm, cjsx) values ('3', N'免修')
+			insert into py_cj (xh, termcode, kcbh, cj, gghcj, kcxf, xwk, kslx) values ('C0203', '1', 'T11', 55, 60, 3, '1', null), ('C0203', '1', 'T12', 85, null, 2, '0', '3')");
+		var b = Admin();
+		b.Get("Grades/EquivalentScoreQuery.aspx");
+		b.Post(new() { ["StudentCategoryList"] = "30", ["SearchNj1$drpnj"] = "2021" }, "cmdQuery.x");
+		var url = System.Text.RegularExpressions.Regex.Match(b.Post(new(), "$dgData$ctl02$ctl00"), "window.open\\('([^']+)'").Groups[1].Value;
+		b.Get("Grades/" + url);
+		Assert.Contains("<span id=\"StudentNameLabel\">王九的</span>", b.Html);
+		Assert.Contains("<td>T11</td><td>同等一</td><td>55</td><td>60.0</td><td>0.0</td><td>是</td><td>&nbsp;</td>", b.Html);	// failed: no credit
+		Assert.Contains("<td>T12</td><td>同等二</td><td>免修</td><td>&nbsp;</td><td>2.0</td><td>否</td><td>免修</td>", b.Html);
+		b.Post(new(), "$Linkbutton1");
+		Assert.Contains("学号:C0203姓名:王九", b.Get("NsoftReport/doPrint.aspx?reportID=wjxstjReport"));
+	}
+
+	[Fact]
+	public void CourseScoreRankingListsTheTopShareOverTheLine()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx) values (1, N'排名班', 'R01', N'排名课', 'C1')
+			insert into py_cj (xh, termcode, kcbh, cj, xwk) values ('C0001', '1', 'R01', 90, '1'), ('C0002', '1', 'R01', 70, '1'), ('C0003', '1', 'R01', 80, '1'), ('C0101', '1', 'R01', 50, '1')");
+		var b = Admin();
+		Assert.Contains("<a href=\"Grades/CourseScoreRankingPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/CourseScoreRankingPage.aspx");
+		b.Post(new() { ["ddlCollege"] = "C1" }, "$ddlCollege");
+		Assert.Contains("R01 排名课", CoreTests.Select(b.Html, "drokc"));
+		b.Post(new() { ["searchterm1$drpxq"] = "1", ["drokc"] = "R01", ["txtMinScore"] = "60", ["txtTopPercent"] = "" }, "cmdQuery.x");
+		Assert.Contains("(共:2人)", b.Html);	// 3 over the line; C0003 (专业学位) is not ranked
+		Assert.Contains("<td>C0001</td><td>张一</td><td>测试一院</td><td>一院专业</td><td>是</td><td>90</td>", b.Html);
+		b.Post(new() { ["txtTopPercent"] = "34" }, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);	// top round(3 x 34%) = 1: the best
+		Assert.Contains("<td>C0001</td>", b.Html);
+	}
+
+	[Fact]
+	public void CourseAssessmentSortsStudentsByNormalizedScoreAndFailures()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj (xh, xm, yxsh, zydm, nj, xslb, xsfl, status) values ('C0301', N'冯十', 'C1', 'C185', '2020', 'E', '20', '1'), ('C0302', N'陈十一', 'C2', 'C201', '2020', 'E', '21', '1'), ('C0303', N'褚十二', 'C1', 'C185', '2020', 'E', '20', '1')
+			insert into py_kc (kcbh, kcmc) values ('P01', N'考核一'), ('P02', N'考核二')
+			insert into py_pyfa_m (zydm, xsfl, nd, yxsh, xwxf, zxf) values ('C185', '20', '2020', 'C1', 2, 10)
+			insert into py_cj (xh, termcode, kcbh, cj, gghcj, kcxf, xwk) values ('C0301', '1', 'P01', 90, 95, 3, '1'), ('C0301', '1', 'P02', 50, 55, 2, '1'), ('C0302', '1', 'P01', 40, 45, 3, '1'), ('C0302', '1', 'P02', 45, 50, 2, '1'), ('C0303', '1', 'P01', 70, 65, 3, '0')");
+		var b = Admin();
+		Assert.Contains("<a href=\"Grades/CourseAssessmentDetailPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/CourseAssessmentDetailPage.aspx");
+		b.Post(new() { ["SearchNj1$drpnj"] = "2020", ["txtzgf"] = "70", ["txtdf"] = "60", ["txtbjg"] = "2" }, "cmdQuery.x");
+		Assert.Contains("<td>C0301</td><td>冯十</td><td>测试一院</td><td>一院工程硕士</td><td>75.0</td><td>1</td>", Grid(b.Html, "dgData1"));
+		Assert.DoesNotContain("C0302", Grid(b.Html, "dgData1"));
+		Assert.Contains("<td>C0303</td><td>褚十二</td><td>测试一院</td><td>一院工程硕士</td><td>65.0</td><td>0</td>", Grid(b.Html, "dgData2"));	// between the lines
+		Assert.Contains("<td>C0302</td><td>陈十一</td><td>测试二院</td><td>二院专业</td><td>47.5</td><td>2</td>", Grid(b.Html, "dgData3"));
+		Assert.DoesNotContain("C0301", Grid(b.Html, "dgData4"));	// one failed degree course of the two it takes
+		Assert.Contains("C0302", Grid(b.Html, "dgData4"));
+		b.Post(new() { ["RadioButtonList1"] = "2" }, "cmdQuery.x");
+		Assert.DoesNotContain("id=\"dgData1\"", b.Html);
+		Assert.Contains("<td>C0302</td><td>陈十一</td><td>测试二院</td><td>P01</td><td>考核一</td><td>40.0</td>", Grid(b.Html, "dgData7"));
+		Assert.Contains("<td>C0301</td><td>冯十</td><td>测试一院</td><td>P02</td><td>考核二</td><td>50.0</td>", Grid(b.Html, "dgData7"));
+		b.Post(new() { ["RadioButtonList1"] = "3" }, "cmdQuery.x");
+		Assert.Contains("<td>C0301</td><td>冯十</td><td>测试一院</td><td>一院工程硕士</td><td>10.0</td><td>3.0</td><td>7.0</td>", Grid(b.Html, "dgData6"));
 	}
 }
