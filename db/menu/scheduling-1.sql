@@ -13,3 +13,6 @@ GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1215', N'学术活动内容审核', 'Scheduling/ActivityContentReview.aspx?rule=system&xh=', '2', '12', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1215')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1216', N'期刊库维护', 'Scheduling/JournalMaintenancePage.aspx', '2', '12', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1216')
+GO

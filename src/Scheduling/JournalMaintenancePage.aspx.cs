@@ -103,7 +103,7 @@ namespace Gmis.Scheduling
 
 		private void cmdAdd_Click(object sender, System.EventArgs e)
 		{
-			Response.Redirect("qkxzxgb.aspx");
+			Response.Redirect("JournalEditPage.aspx");
 		}
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)

@@ -71,4 +71,31 @@ public class Scheduling1Tests
 		Assert.DoesNotContain("活动丙", b.Html);
 		Assert.Contains("onclick=\"return confirm(&#39;是否确定审核通过，确定吗？&#39;)", b.Html);
 	}
+
+	[Fact]
+	public void JournalMaintenanceQueriesExportsAndDeletesJournals()
+	{
+		Site.Sql("insert into dm_qklbm (dm, dmmc) values ('1', N'核心'), ('2', N'普通')");
+		for (int i = 1; i <= 22; i++)
+			Site.Sql("insert into py_qkk (qkdm, qkmc, qklb, zbdw, dz, email) values (@p0, @p1, @p2, @p3, N'北京', 'a@b.c')", $"QK{i:00}", $"期刊{i:00}", i <= 3 ? "1" : "2", i == 2 ? "科学院" : "大学");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/JournalMaintenancePage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/JournalMaintenancePage.aspx");
+		Assert.Contains("(共:22条)", b.Html);
+		Assert.Contains("<td>QK01</td><td>期刊01</td><td>核心</td><td>大学</td><td>北京</td><td>a@b.c</td>", b.Html);
+		Assert.DoesNotContain("QK21", b.Html);
+		Assert.Contains(">2</a></td>", b.Html);
+		b.Post(new() { ["JournalCategoryList"] = "1", ["SponsorBox"] = "科学" }, "cmdQuery.x");
+		Assert.Contains("(共:1条)", b.Html);
+		Assert.Contains("<td>QK02</td>", b.Html);
+		Assert.Matches("window.open\\('[^']*exportfile.aspx\\?url=[^']*期刊信息表.csv", b.Post(new(), "$lnkToExcel"));
+		b.Post(new() { ["JournalCategoryList"] = "1", ["SponsorBox"] = "" }, "cmdQuery.x");
+		Assert.Contains("(共:3条)", b.Html);
+		Assert.Contains("return confirm(&#39;确定要删除该记录吗?&#39;)", b.Html);
+		b.Post(new(), "$" + System.Text.RegularExpressions.Regex.Match(b.Html, @"__doPostBack\(&#39;([^&]*LinkButton1)&#39;").Groups[1].Value);
+		Assert.Contains("(共:2条)", b.Html);
+		Assert.DoesNotContain("QK01", b.Html);
+		Assert.Contains("href=\"JournalEditPage.aspx?qkdm=QK02\"", b.Html);
+	}
 }

@@ -1,0 +1,5 @@
+-- 期刊类别代码
+CREATE TABLE dm_qklbm (
+	dm nvarchar(10) NOT NULL PRIMARY KEY,	-- 代码
+	dmmc nvarchar(50) NULL					-- 类别名称
+)
