@@ -16,3 +16,6 @@ GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1216', N'期刊库维护', 'Scheduling/JournalMaintenancePage.aspx', '2', '12', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1216')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1217', N'期刊信息录入', 'Scheduling/JournalEditPage.aspx', '2', '12', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1217')
+GO

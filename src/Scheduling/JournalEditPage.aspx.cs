@@ -110,7 +110,7 @@ namespace Gmis.Scheduling
 					strSql=strSql+"where qkdm='"+Request.QueryString["qkdm"].ToString().Replace("'","''")+"'";	
 				}
 				GmisData.SqlData.ExecuteNonQuery(GmisData.DbConfig.GetSetting(),CommandType.Text,strSql);
-				Response.Redirect("qkkwhb.aspx");
+				Response.Redirect("JournalMaintenancePage.aspx");
 			}
 			catch(Exception ee)
 			{

@@ -75,7 +75,7 @@ public class Scheduling1Tests
 	[Fact]
 	public void JournalMaintenanceQueriesExportsAndDeletesJournals()
 	{
-		Site.Sql("insert into dm_qklbm (dm, dmmc) values ('1', N'核心'), ('2', N'普通')");
+		Site.Sql("delete from py_qkk insert into dm_qklbm (dm, dmmc) values ('1', N'核心'), ('2', N'普通')");
 		for (int i = 1; i <= 22; i++)
 			Site.Sql("insert into py_qkk (qkdm, qkmc, qklb, zbdw, dz, email) values (@p0, @p1, @p2, @p3, N'北京', 'a@b.c')", $"QK{i:00}", $"期刊{i:00}", i <= 3 ? "1" : "2", i == 2 ? "科学院" : "大学");
 		var b = new Browser();
@@ -97,5 +97,28 @@ public class Scheduling1Tests
 		Assert.Contains("(共:2条)", b.Html);
 		Assert.DoesNotContain("QK01", b.Html);
 		Assert.Contains("href=\"JournalEditPage.aspx?qkdm=QK02\"", b.Html);
+	}
+
+	[Fact]
+	public void JournalEditAddsAJournalRefusesATakenCodeAndEditsIt()
+	{
+		Site.Sql("insert into dm_qklbm (dm, dmmc) values ('E1', N'甲类'), ('E2', N'乙类')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/JournalEditPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/JournalEditPage.aspx");
+		var add = new Dictionary<string, string> { ["JournalCodeBox"] = "ED01", ["JournalTitleBox"] = "新刊'一", ["JournalCategoryList"] = "E2", ["SponsorBox"] = "出版社", ["SponsorAddressBox"] = "上海", ["txtmail"] = "x@y.z", ["JournalIntroBox"] = "简介", ["RemarksBox"] = "备" };
+		b.Post(add, "$cmdAdd");
+		Assert.EndsWith("/Scheduling/JournalMaintenancePage.aspx", b.Url.AbsolutePath);
+		Assert.Contains("<td>ED01</td><td>新刊'一</td><td>乙类</td><td>出版社</td><td>上海</td><td>x@y.z</td>", b.Html);
+		b.Get("Scheduling/JournalEditPage.aspx");
+		b.Post(add, "$cmdAdd");
+		Assert.Contains("alert('此期刊号已存在!')", b.Html);
+		b.Get("Scheduling/JournalEditPage.aspx?qkdm=ED01");
+		Assert.Matches("<input[^>]*readonly[^>]*value=\"ED01\"|<input[^>]*value=\"ED01\"[^>]*readonly", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"E2\">乙类</option>", b.Html);
+		Assert.Contains("简介</textarea>", b.Html);
+		b.Post(new() { ["JournalTitleBox"] = "改名", ["JournalCategoryList"] = "E1" }, "$cmdAdd");
+		Assert.Contains("<td>ED01</td><td>改名</td><td>甲类</td><td>出版社</td>", b.Html);
 	}
 }
