@@ -19,3 +19,6 @@ GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1217', N'期刊信息录入', 'Scheduling/JournalEditPage.aspx', '2', '12', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1217')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1218', N'公共课开课班级', 'Scheduling/OpenClassPage.aspx', '2', '12', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1218')
+GO

@@ -121,4 +121,31 @@ public class Scheduling1Tests
 		b.Post(new() { ["JournalTitleBox"] = "改名", ["JournalCategoryList"] = "E1" }, "$cmdAdd");
 		Assert.Contains("<td>ED01</td><td>改名</td><td>甲类</td><td>出版社</td>", b.Html);
 	}
+
+	[Fact]
+	public void OpenClassPageListsTheTermsSchoolWideClassesTheDepartmentsStudentsChose()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('K1', N'数学院'), ('K2', N'物理院') insert into xj (xh, xm, yxsh) values (N'KK01', N'甲', 'K1'), (N'KK02', N'乙', 'K2')");
+		Site.Sql("insert into py_rkjs (jsbh, jsxm) values ('KT1', N'钱老师') insert into py_jsjbxx (jslbh, dz) values ('KR1', N'一教101')");
+		Site.Sql(@"insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, kcxf, kczxs, zjjsbh, jsbh, kkfs, xkrs, sksj) select min(termCode), N'英语1班', 'KC2', N'英语', '999', 2, 36, 'KT1', 'KR1', '1', 30, N'周一' from py_tabterm
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, kcxf, kkfs) select min(termCode), N'政治1班', 'KC1', N'政治', '999', 1, '0' from py_tabterm
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx) select min(termCode), N'院系课', 'KC3', N'专业课', 'K1' from py_tabterm
+			insert into py_kkbj_xkjg (xh, bjid, lb) select 'KK01', id, '0' from py_kkbj where kcbh in ('KC1', 'KC2', 'KC3')
+			insert into py_kkbj_xkjg (xh, bjid, lb) select 'KK02', id, '0' from py_kkbj where kcbh = 'KC9'");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/OpenClassPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/OpenClassPage.aspx");
+		var term = System.Text.RegularExpressions.Regex.Match(b.Html, "<option[^>]*value=\"(\\d+)\">2026-2027学年第一学期").Groups[1].Value;
+		b.Post(new() { ["TermList"] = term, ["drpyx"] = "K1" }, "btnSearch.x");
+		Assert.Contains("(共:2条记录)", b.Html);
+		Assert.Matches("<td>KC1</td>[\\s\\S]*<td>KC2</td><td>英语</td><td>英语1班</td><td>&nbsp;</td><td>2.0</td><td>36</td><td>钱老师</td><td>周一</td><td>一教101</td><td>网上选课</td><td>30</td>", b.Html);
+		Assert.Contains("<td>人工安排</td>", b.Html);
+		Assert.DoesNotContain("KC3", b.Html);
+		Assert.Contains("该课程的学生选课记录将同时被删除", b.Html);
+		b.Post(new() { ["CourseCodeBox"] = "KC2" }, "btnSearch.x");
+		Assert.Contains("(共:1条记录)", b.Html);
+		Assert.Contains("(共:0条记录)", b.Post(new() { ["drpyx"] = "K2", ["CourseCodeBox"] = "" }, "btnSearch.x"));
+		Assert.Matches("window.open\\('[^']*物理院.csv", b.Post(new(), "$lnkToExcel"));
+	}
 }

@@ -1,0 +1,12 @@
+-- 教室基本信息
+CREATE TABLE py_jsjbxx (
+	jslbh nvarchar(20) NOT NULL PRIMARY KEY,	-- 教室编号
+	jslxbm nvarchar(10) NULL,	-- 教室类型(dm_jslx)
+	yxsh nvarchar(10) NULL,		-- 院系
+	dz nvarchar(100) NULL,		-- 地址
+	skrl int NULL,				-- 上课容量
+	ksrl int NULL,				-- 考试容量
+	mj decimal(8,2) NULL,		-- 面积
+	sb nvarchar(200) NULL,		-- 设备
+	jxldm nvarchar(10) NULL		-- 教学楼
+)
