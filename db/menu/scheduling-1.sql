@@ -22,3 +22,6 @@ GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1218', N'公共课开课班级', 'Scheduling/OpenClassPage.aspx', '2', '12', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1218')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1219', N'教学实践审核', 'Scheduling/PracticeReportList.aspx', '2', '12', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1219')
+GO

@@ -8,7 +8,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using GmisData;
-using Belbedor.Util;
 using Belbedor.Common;
 namespace Gmis.Scheduling
 {

@@ -148,4 +148,35 @@ public class Scheduling1Tests
 		Assert.Contains("(共:0条记录)", b.Post(new() { ["drpyx"] = "K2", ["CourseCodeBox"] = "" }, "btnSearch.x"));
 		Assert.Matches("window.open\\('[^']*物理院.csv", b.Post(new(), "$lnkToExcel"));
 	}
+
+	[Fact]
+	public void PracticeReportListListsTeachingPracticesByStatusAndPages()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('P1', N'化学院')");
+		for (int i = 1; i <= 18; i++)
+			Site.Sql("insert into xj (xh, xm, yxsh, nj) values (@p0, @p1, 'P1', '2030') insert into py_sjhjdjb (xh, sjlb, sjxs, status) values (@p0, @p2, N'支教', @p3)",
+				$"SJ{i:00}", $"实{i:00}", i == 16 ? "10" : "20", i == 15 ? "1" : "0");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/PracticeReportList.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/PracticeReportList.aspx");
+		b.Post(new() { ["drpyx"] = "P1" }, "cmdQuery.x");
+		Assert.Contains("(共:16人)", b.Html);
+		Assert.Contains("<td>SJ01</td><td>实01</td><td>化学院</td><td>支教</td><td>未审</td>", b.Html);
+		b.Post(new() { ["txtbxh"] = "SJ03", ["txtexh"] = "SJ15" }, "cmdQuery.x");
+		Assert.Contains("(共:12人)", b.Html);
+		Assert.Contains("(共:1人)", b.Post(new() { ["txtexh"] = "" }, "cmdQuery.x"));
+		b.Post(new() { ["sh"] = "rdoys", ["txtbxh"] = "" }, "$rdoys");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains("<td>SJ15</td><td>实15</td><td>化学院</td><td>支教</td><td>己审</td>", b.Html);
+		b.Post(new() { ["sh"] = "rdows" }, "$rdows");
+		Assert.Contains("(共:16人)", b.Html);
+		Assert.DoesNotContain("SJ16", b.Html);
+		b.Post(new() { ["sh"] = "rdows", ["txtbxh"] = "SJ01", ["txtexh"] = "SJ99" }, "cmdQuery.x");
+		Assert.Contains("当前页：<font color='red'><b>1</b></font>", b.Html);
+		Assert.DoesNotContain("SJ17", b.Html);
+		b.Post(new() { ["__EVENTARGUMENT"] = "2" }, "$pager");
+		Assert.Contains("<td>SJ17</td>", b.Html);
+		Assert.DoesNotContain("SJ13", b.Html);
+	}
 }
