@@ -11,7 +11,7 @@
 <asp:Label id="lblNum" runat="server" /> <asp:HyperLink id="lnkExit" runat="server" NavigateUrl="javascript:history.back()">返回</asp:HyperLink>
 <asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False" AllowPaging="True" AllowSorting="True">
 <Columns>
-<asp:ButtonColumn Text="修改" CommandName="Update" />
+<asp:TemplateColumn><ItemTemplate><asp:LinkButton id="LinkButton1" runat="server" CommandName="Update">修改</asp:LinkButton></ItemTemplate></asp:TemplateColumn>
 <asp:BoundColumn DataField="xh" HeaderText="学号" SortExpression="xh" />
 <asp:BoundColumn DataField="xm" HeaderText="姓名" SortExpression="xm" />
 <asp:BoundColumn DataField="yxmc" HeaderText="院系" SortExpression="yxmc" />

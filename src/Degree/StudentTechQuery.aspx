@@ -17,7 +17,7 @@
 <asp:BoundColumn DataField="cgmc" HeaderText="成果名称" />
 <asp:BoundColumn DataField="hjsj" HeaderText="获奖时间" DataFormatString="{0:yyyy-MM-dd}" />
 <asp:BoundColumn DataField="pm" HeaderText="排名" />
-<asp:ButtonColumn Text="修改" CommandName="Update" />
+<asp:TemplateColumn><ItemTemplate><asp:LinkButton id="LinkButton1" runat="server" CommandName="Update">修改</asp:LinkButton></ItemTemplate></asp:TemplateColumn>
 <asp:TemplateColumn HeaderText="删除"><ItemTemplate><asp:LinkButton id="LinkButton2" runat="server" CommandName="Delete">删除</asp:LinkButton></ItemTemplate></asp:TemplateColumn>
 </Columns>
 </asp:DataGrid>

@@ -92,4 +92,34 @@ public class Degree1Tests
 		b.Post(new() { ["txtxh"] = "" }, "cmdQuery.x");
 		Assert.Contains("(共2条)", b.Html);
 	}
+	/// <summary>EditdbxxInfo: opened read-only from DefenseApplicationQuery (修改), editable by the office (user=gly): saves a thesis, adds one whose start date is the proposal's.</summary>
+	[Fact]
+	public void EditdbxxInfoShowsEditsAndAddsTheThesisOfAStudent()
+	{
+		Site.Sql("insert into dm_lwlx (lwlxm, lwlx) values ('E1', N'理论研究'), ('E2', N'应用研究')");
+		Site.Sql("insert into xj (xh, xm, xsfl) values ('ED01', N'编辑一', '10'), ('ED02', N'编辑二', '10')");
+		Site.Sql("insert into xj_dblwxxb (xh, lwtm, lwlx, lwdbrq, dbdd, status) values ('ED01', N'旧题目', 'E1', '2031-06-01', N'二号楼', '2')");
+		Site.Sql("insert into py_ktbg (xh, ktrq) values ('ED02', '2031-02-03')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Degree/DefenseApplicationQuery.aspx");
+		b.Post(new() { ["txtxh"] = "ED01", ["txtdbrq"] = "" }, "cmdQuery.x");
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkButton1").Value);
+		Assert.Contains("EditdbxxInfo.aspx?xh=ED01&user=cx", b.Url.ToString());
+		Assert.Contains("value=\"旧题目\"", b.Html);
+		Assert.DoesNotContain("保存", b.Html);
+		b.Get("Degree/EditdbxxInfo.aspx?xh=ED01&user=gly");
+		Assert.Contains("<option selected=\"selected\" value=\"E1\">", b.Html);
+		Assert.Contains("alert('保存成功!')", b.Post(new() { ["txttm"] = "新题目", ["drplx"] = "E2", ["dbrq"] = "2031-06-15" }, "$cmdAdd"));
+		b.Get("Degree/EditdbxxInfo.aspx?xh=ED01&user=gly");
+		Assert.Contains("value=\"新题目\"", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"E2\">", b.Html);
+		Assert.Contains("value=\"2031-06-15\"", b.Html);
+		Assert.Contains("value=\"二号楼\"", b.Html);
+		Assert.Contains("value=\"2031-02-03\"", b.Get("Degree/EditdbxxInfo.aspx?xh=ED02&user=gly"));
+		Assert.Contains("alert('保存成功!')", b.Post(new() { ["txttm"] = "新增题目", ["dbrq"] = "2031-06-20" }, "$cmdAdd"));
+		b.Get("Degree/EditdbxxInfo.aspx?xh=ED02&user=gly");
+		Assert.Contains("value=\"新增题目\"", b.Html);
+		Assert.Contains("value=\"2031-02-03\"", b.Html);
+	}
 }
