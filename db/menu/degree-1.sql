@@ -11,3 +11,6 @@ GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1404', N'学生答辩申请查询', 'Degree/DefenseApplicationQuery.aspx', '2', '14', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1404')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1405', N'学位评定委员会', 'Degree/DegreeCommitteeInfo.aspx', '2', '14', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1405')
+GO

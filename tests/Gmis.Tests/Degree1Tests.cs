@@ -122,4 +122,24 @@ public class Degree1Tests
 		Assert.Contains("value=\"新增题目\"", b.Html);
 		Assert.Contains("value=\"2031-02-03\"", b.Html);
 	}
+	/// <summary>DegreeCommitteeInfo: the committees of the chosen term (codes sharing its first two characters), deletes one.</summary>
+	[Fact]
+	public void DegreeCommitteeInfoListsTheCommitteesOfATermAndDeletesOne()
+	{
+		Site.Sql("insert into xk_xwh (xwhbh, xwhmc, zxxm) values ('Z900', N'第九届学位委员会', N'赵主席'), ('Z901', N'理学分委会', N'钱主席'), ('Z800', N'第八届学位委员会', N'孙主席'), ('Z801', N'工学分委会', N'李主席')");
+		Site.Sql("insert into xw_fwh_yx (fwhbh, yxsh) values ('Z801', 'D1X')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Degree/DegreeCommitteeInfo.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("Degree/DegreeCommitteeInfo.aspx");
+		Assert.Contains("<td>Z901</td><td>理学分委会</td><td>钱主席</td>", b.Html);
+		Assert.DoesNotContain("Z801", b.Html);
+		b.Post(new() { ["degreeUnitDropDown"] = "Z800" }, "cmdQuery.x");
+		Assert.Contains("<td>Z800</td>", b.Html);
+		Assert.Contains("<td>Z801</td><td>工学分委会</td><td>李主席</td>", b.Html);
+		Assert.DoesNotContain("Z901", b.Html);
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl03\$LinkButton1").Value);
+		Assert.Contains("<td>Z800</td>", b.Html);
+		Assert.DoesNotContain("Z801", b.Html);
+	}
 }
