@@ -14,3 +14,6 @@ GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1405', N'学位评定委员会', 'Degree/DegreeCommitteeInfo.aspx', '2', '14', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1405')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1406', N'发表文章清单', 'Degree/PublishedArticleList.aspx', '2', '14', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1406')
+GO

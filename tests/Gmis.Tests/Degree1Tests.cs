@@ -142,4 +142,34 @@ public class Degree1Tests
 		Assert.Contains("<td>Z800</td>", b.Html);
 		Assert.DoesNotContain("Z801", b.Html);
 	}
+	/// <summary>PublishedArticleList: the papers of the students a committee discusses in a year and batch, of a degree type; 打印 hands the list to PublishedArticleListPrint.</summary>
+	[Fact]
+	public void PublishedArticleListListsThePapersOfACommitteesBatch()
+	{
+		Site.Sql("insert into xk_xwh (xwhbh, xwhmc, qybz) values ('Y901', N'文学分委会', '1')");
+		Site.Sql("insert into xw_fwh_yx (fwhbh, yxsh) values ('Y901', 'D1W')");
+		Site.Sql("insert into dm_xwlx (xwlxm, xwlx) values ('P1', N'文学硕士')");
+		Site.Sql("insert into dm_xslb (xslbm, xslb, xwlx) values ('PAL', N'文学', 'P1')");
+		Site.Sql("insert into dm_lwfblb (fblbm, fblb) values ('P1', N'核心期刊')");
+		Site.Sql("insert into xk_dsxx (dsbh, dsxm) values ('PADS', N'周导师')");
+		foreach (var (xh, pc) in new[] { ("PA01", "1"), ("PA02", "2") })
+		{
+			Site.Sql("insert into xj (xh, xm, yxsh, xslb, dsbh) values (@p0, @p1, 'D1W', 'PAL', 'PADS')", xh, "作者" + xh);
+			Site.Sql("insert into xw_fwh_tlmdscb values ('2031', @p0, @p1, 'Y901')", pc, xh);
+			Site.Sql("insert into xw_lwcg (xh, lwmc, kwm, fbnh, fbqh, fbnb) values (@p0, @p1, N'文学评论', '2031', '3', 'P1')", xh, "论文" + xh);
+		}
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Degree/PublishedArticleList.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("Degree/PublishedArticleList.aspx");
+		b.Post(new() { ["CommitteeList"] = "Y901" }, "$CommitteeList");
+		b.Post(new() { ["DegreeTypeList"] = "P1" }, "$DegreeTypeList");
+		Assert.Contains("(共1篇文章)", b.Html);
+		Assert.Contains("<td>PA01</td><td>作者PA01</td><td>周导师</td><td>文学硕士</td><td>论文PA01</td><td>文学评论</td><td>2031</td><td>3</td><td>核心期刊</td>", b.Html);
+		b.Post(new() { ["BatchList"] = "2" }, "$BatchList");
+		Assert.Contains("(共1篇文章)", b.Html);
+		Assert.Contains("<td>PA02</td>", b.Html);
+		Assert.DoesNotContain("PA01", b.Html);
+		Assert.Contains("window.open('PublishedArticleListPrint.aspx')", b.Post(new(), "$Linkbutton1"));
+	}
 }
