@@ -142,7 +142,7 @@ public class Degree1Tests
 		Assert.Contains("<td>Z800</td>", b.Html);
 		Assert.DoesNotContain("Z801", b.Html);
 	}
-	/// <summary>PublishedArticleList: the papers of the students a committee discusses in a year and batch, of a degree type; 打印 hands the list to PublishedArticleListPrint.</summary>
+	/// <summary>PublishedArticleList: the papers of the students a committee discusses in a year and batch, of a degree type; 打印 hands the list and its title to PublishedArticleListPrint.</summary>
 	[Fact]
 	public void PublishedArticleListListsThePapersOfACommitteesBatch()
 	{
@@ -171,5 +171,9 @@ public class Degree1Tests
 		Assert.Contains("<td>PA02</td>", b.Html);
 		Assert.DoesNotContain("PA01", b.Html);
 		Assert.Contains("window.open('PublishedArticleListPrint.aspx')", b.Post(new(), "$Linkbutton1"));
+		b.Get("Degree/PublishedArticleListPrint.aspx");
+		Assert.Contains("文学分委会2031年度2文学硕士发表文章清单", b.Html);
+		Assert.Contains("(共1篇文章)", b.Html);
+		Assert.Contains("<td>PA02</td><td>作者PA02</td>", b.Html);
 	}
 }
