@@ -176,4 +176,36 @@ public class Degree1Tests
 		Assert.Contains("(共1篇文章)", b.Html);
 		Assert.Contains("<td>PA02</td><td>作者PA02</td>", b.Html);
 	}
+	/// <summary>DefenseResultsPage (学历生, xsfl 1..) and ThesisDefenseResultReview (同等学力, xsfl 3..): the defence votes of a category, unreviewed ones with 审核, reviewed ones with 修改.</summary>
+	[Theory]
+	[InlineData("DefenseResultsPage", "drpxslb", "12", "xls")]
+	[InlineData("ThesisDefenseResultReview", "StudentCategoryList", "32", "tdxls")]
+	public void DefenseResultsListTheVotesOfACategoryByReview(string page, string list, string xsfl, string exit)
+	{
+		string lb = "R" + xsfl, k = "V" + xsfl;
+		Site.Sql("insert into dm_xslb (xslbm, xslb, xsfl) values (@p0, @p1, @p2)", lb, "类别" + lb, xsfl);
+		Site.Sql("insert into py_xs (xsbh, xsmc) values (@p0, N'答辩学院')", "Y" + xsfl);
+		Site.Sql("insert into py_zy (zydm, mc) values (@p0, N'答辩专业')", "Z" + xsfl);
+		foreach (var (xh, sh) in new[] { (k + "1", "0"), (k + "2", "1") })
+		{
+			Site.Sql("insert into xj (xh, xm, xslb, xsfl, yxsh, zydm, status) values (@p0, @p1, @p2, @p3, @p4, @p5, '1')", xh, "答辩" + xh, lb, xsfl, "Y" + xsfl, "Z" + xsfl);
+			Site.Sql("insert into xj_dblwxxb (xh, lwtm) values (@p0, @p1)", xh, "论文" + xh);
+			Site.Sql("insert into xw_lwdbxx (xh, dbrq, cjbjs, tys, dbwyhbh) values (@p0, '2031-06-20', 7, 6, @p1)", xh, sh);
+		}
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains($"<a href=\"Degree/{page}.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get($"Degree/{page}.aspx");
+		b.Post(new() { [list] = lb }, "Image2.x");
+		Assert.Contains("(共有1人)", b.Html);
+		Assert.Contains($"<td>{k}1</td><td>答辩{k}1</td><td>类别{lb}</td><td>答辩学院</td><td>答辩专业</td><td>论文{k}1</td><td>2031/06/20</td><td>7</td><td>6</td><td>未审核</td>", b.Html);
+		Assert.Contains($"dbtljgsh.aspx?id=", b.Html);
+		Assert.DoesNotContain("dbtljgxg.aspx", b.Html);
+		b.Post(new() { ["drostatus"] = "1" }, "$drostatus");
+		Assert.Contains("(共有1人)", b.Html);
+		Assert.Contains($"<td>{k}2</td>", b.Html);
+		Assert.Contains("<td>己审核</td>", b.Html);
+		Assert.Contains($"&amp;exit={exit}\">修改</a>", b.Html);
+		Assert.DoesNotContain("dbtljgsh.aspx", b.Html);
+	}
 }
