@@ -1,0 +1,25 @@
+-- degree-1 部分的菜单: 学位管理(14)下 1401 起
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1401', N'学历生论文答辩审核', 'Degree/ThesisAuditPage2.aspx', '2', '14', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1401')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1402', N'专业学位论文答辩审核', 'Degree/ThesisAuditPage.aspx', '2', '14', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1402')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1403', N'学生科技成果查询', 'Degree/StudentTechQuery.aspx', '2', '14', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1403')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1404', N'学生答辩申请查询', 'Degree/DefenseApplicationQuery.aspx', '2', '14', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1404')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1405', N'学位评定委员会', 'Degree/DegreeCommitteeInfo.aspx', '2', '14', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1405')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1406', N'发表文章清单', 'Degree/PublishedArticleList.aspx', '2', '14', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1406')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1407', N'学历生答辩讨论结果审核', 'Degree/DefenseResultsPage.aspx', '2', '14', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1407')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1408', N'同等学力答辩讨论结果审核', 'Degree/ThesisDefenseResultReview.aspx', '2', '14', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1408')
+GO

@@ -1,0 +1,27 @@
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1211', N'实践审核', 'Scheduling/PracticeAudit.aspx', '2', '12', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1211')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1212', N'查询回显', 'Scheduling/QueryEchoPage.aspx', '2', '12', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1212')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1213', N'学术活动记录', 'Scheduling/GradeRecordList.aspx', '2', '12', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1213')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1214', N'学术报告打印', 'Scheduling/ReportStatusPrint.aspx?xh=', '2', '12', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1214')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1215', N'学术活动内容审核', 'Scheduling/ActivityContentReview.aspx?rule=system&xh=', '2', '12', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1215')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1216', N'期刊库维护', 'Scheduling/JournalMaintenancePage.aspx', '2', '12', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1216')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1217', N'期刊信息录入', 'Scheduling/JournalEditPage.aspx', '2', '12', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1217')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1218', N'公共课开课班级', 'Scheduling/OpenClassPage.aspx', '2', '12', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1218')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1219', N'教学实践审核', 'Scheduling/PracticeReportList.aspx', '2', '12', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1219')
+GO

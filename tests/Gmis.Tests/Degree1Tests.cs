@@ -1,0 +1,211 @@
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Gmis.Tests;
+
+/// <summary>degree-1: Degree pages.</summary>
+[Collection("site")]
+public class Degree1Tests
+{
+	/// <summary>ThesisAuditPage2 (学历生, xsfl 1..) passes status 3 to 4, ThesisAuditPage (专业学位, xsfl 3..) status 2 to 4; only theses whose defence passed (bydbtg 1).</summary>
+	[Theory]
+	[InlineData("ThesisAuditPage2", "CategoryList", "11", "3")]
+	[InlineData("ThesisAuditPage", "drpxslb", "31", "2")]
+	public void ThesisAuditListsTheDefendedThesesOfTheCategoryAndApprovesThem(string page, string list, string xsfl, string status)
+	{
+		string lb = "L" + xsfl, k = "T" + xsfl;
+		Site.Sql("insert into dm_xslb (xslbm, xslb, xsfl) values (@p0, @p1, @p2)", lb, "类别" + lb, xsfl);
+		foreach (var (xh, st, tg) in new[] { (k + "1", status, "1"), (k + "2", "1", "1"), (k + "3", status, "0") })
+		{
+			Site.Sql("insert into xj (xh, xm, xb, xslb) values (@p0, @p1, N'女', @p2)", xh, "答辩" + xh, lb);
+			Site.Sql("insert into xj_dblwxxb (xh, lwtm, lwksrq, lwjsrq, lwdbrq, status, bydbtg) values (@p0, @p1, '2030-01-05', '2030-06-01', '2030-06-20', @p2, @p3)", xh, "论文" + xh, st, tg);
+		}
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains($"<a href=\"Degree/{page}.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get($"Degree/{page}.aspx");
+		b.Post(new() { [list] = lb }, "$LinkButton1");
+		Assert.Contains("(共有1条)", b.Html);
+		Assert.Contains($"<td>{k}1</td>", b.Html);
+		Assert.Contains($"<td>论文{k}1</td>", b.Html);
+		Assert.Contains("<td>2030/01-2030/06</td><td>2030/06/20</td>", b.Html);
+		Assert.DoesNotContain(k + "2", b.Html);
+		Assert.DoesNotContain(k + "3", b.Html);
+		Assert.Contains("return confirm(&#39;是否确认?&#39;)", b.Html.Replace("'", "&#39;"));
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkButton1").Value);
+		Assert.Contains("(共有0条)", b.Html);
+	}
+	/// <summary>StudentTechQuery: a department must be chosen; lists the department's records (学号/姓名 等于 or 包含), deletes one.</summary>
+	[Fact]
+	public void StudentTechQueryListsTheRecordsOfTheDepartmentAndDeletesOne()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('D1X', N'科技学院')");
+		Site.Sql("insert into xk_dsxx (dsbh, dsxm) values ('D1DS', N'钱导师')");
+		foreach (var (xh, xm, yx) in new[] { ("KJ01", "张科技", "D1X"), ("KJ02", "李科技", "D1X"), ("KJ03", "王科技", "D1Y") })
+		{
+			Site.Sql("insert into xj (xh, xm, yxsh, nj, dsbh) values (@p0, @p1, @p2, '2030', 'D1DS')", xh, xm, yx);
+			Site.Sql("insert into xw_lwcghjqk (xh, hjsj, pm, cgmc) values (@p0, '2030-03-04', '1', @p1)", xh, "成果" + xh);
+		}
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Degree/StudentTechQuery.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		Assert.Contains("共0条信息", b.Get("Degree/StudentTechQuery.aspx"));
+		Assert.Contains("alert('请选择院系!')", b.Post(new(), "$cmdQuery"));
+		b.Post(new() { ["drpyx"] = "D1X" }, "$cmdQuery");
+		Assert.Contains("共2条信息", b.Html);
+		Assert.Contains("<td>KJ01</td><td>张科技</td><td>钱导师</td><td>成果KJ01</td><td>2030-03-04</td><td>1</td>", b.Html);
+		Assert.DoesNotContain("KJ03", b.Html);
+		b.Post(new() { ["drpCode2"] = "like", ["txtxmvalue"] = "李" }, "$cmdQuery");
+		Assert.Contains("共1条信息", b.Html);
+		Assert.Contains("<td>KJ02</td>", b.Html);
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkButton2").Value);
+		Assert.Contains("共0条信息", b.Html);
+		b.Post(new() { ["txtxmvalue"] = "" }, "$cmdQuery");
+		Assert.Contains("共1条信息", b.Html);
+		Assert.Contains("<td>KJ01</td>", b.Html);
+	}
+	/// <summary>DefenseApplicationQuery: the defence applications of a department, one day or a date range, the student's number; deletes one.</summary>
+	[Fact]
+	public void DefenseApplicationQueryFindsTheApplicationsOfTheDatesAndDeletesOne()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('D1Q', N'答辩学院')");
+		foreach (var (xh, rq) in new[] { ("DA01", "2031-05-10"), ("DA02", "2031-05-20"), ("DA03", "2031-07-01") })
+		{
+			Site.Sql("insert into xj (xh, xm, yxsh) values (@p0, @p1, 'D1Q')", xh, "申请" + xh);
+			Site.Sql("insert into xj_dblwxxb (xh, lwtm, lwdbrq, dbdd) values (@p0, @p1, @p2, N'一号楼')", xh, "论文" + xh, rq);
+		}
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Degree/DefenseApplicationQuery.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("Degree/DefenseApplicationQuery.aspx");
+		b.Post(new() { ["drpyx"] = "D1Q", ["txtdbrq"] = "2031-05-01", ["txtdbrq1"] = "2031-05-31" }, "cmdQuery.x");
+		Assert.Contains("(共2条)", b.Html);
+		Assert.Contains("<td>DA01</td><td>申请DA01</td><td>答辩学院</td><td>论文DA01</td><td>一号楼</td>", b.Html);
+		Assert.DoesNotContain("DA03", b.Html);
+		b.Post(new() { ["txtdbrq"] = "2031-07-01", ["txtdbrq1"] = "" }, "cmdQuery.x");
+		Assert.Contains("(共1条)", b.Html);
+		Assert.Contains("<td>DA03</td>", b.Html);
+		b.Post(new() { ["txtdbrq"] = "", ["txtxh"] = "DA02" }, "cmdQuery.x");
+		Assert.Contains("(共1条)", b.Html);
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkButton2").Value);
+		Assert.Contains("(共0条)", b.Html);
+		b.Post(new() { ["txtxh"] = "" }, "cmdQuery.x");
+		Assert.Contains("(共2条)", b.Html);
+	}
+	/// <summary>EditdbxxInfo: opened read-only from DefenseApplicationQuery (修改), editable by the office (user=gly): saves a thesis, adds one whose start date is the proposal's.</summary>
+	[Fact]
+	public void EditdbxxInfoShowsEditsAndAddsTheThesisOfAStudent()
+	{
+		Site.Sql("insert into dm_lwlx (lwlxm, lwlx) values ('E1', N'理论研究'), ('E2', N'应用研究')");
+		Site.Sql("insert into xj (xh, xm, xsfl) values ('ED01', N'编辑一', '10'), ('ED02', N'编辑二', '10')");
+		Site.Sql("insert into xj_dblwxxb (xh, lwtm, lwlx, lwdbrq, dbdd, status) values ('ED01', N'旧题目', 'E1', '2031-06-01', N'二号楼', '2')");
+		Site.Sql("insert into py_ktbg (xh, ktrq) values ('ED02', '2031-02-03')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Degree/DefenseApplicationQuery.aspx");
+		b.Post(new() { ["txtxh"] = "ED01", ["txtdbrq"] = "" }, "cmdQuery.x");
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkButton1").Value);
+		Assert.Contains("EditdbxxInfo.aspx?xh=ED01&user=cx", b.Url.ToString());
+		Assert.Contains("value=\"旧题目\"", b.Html);
+		Assert.DoesNotContain("保存", b.Html);
+		b.Get("Degree/EditdbxxInfo.aspx?xh=ED01&user=gly");
+		Assert.Contains("<option selected=\"selected\" value=\"E1\">", b.Html);
+		Assert.Contains("alert('保存成功!')", b.Post(new() { ["txttm"] = "新题目", ["drplx"] = "E2", ["dbrq"] = "2031-06-15" }, "$cmdAdd"));
+		b.Get("Degree/EditdbxxInfo.aspx?xh=ED01&user=gly");
+		Assert.Contains("value=\"新题目\"", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"E2\">", b.Html);
+		Assert.Contains("value=\"2031-06-15\"", b.Html);
+		Assert.Contains("value=\"二号楼\"", b.Html);
+		Assert.Contains("value=\"2031-02-03\"", b.Get("Degree/EditdbxxInfo.aspx?xh=ED02&user=gly"));
+		Assert.Contains("alert('保存成功!')", b.Post(new() { ["txttm"] = "新增题目", ["dbrq"] = "2031-06-20" }, "$cmdAdd"));
+		b.Get("Degree/EditdbxxInfo.aspx?xh=ED02&user=gly");
+		Assert.Contains("value=\"新增题目\"", b.Html);
+		Assert.Contains("value=\"2031-02-03\"", b.Html);
+	}
+	/// <summary>DegreeCommitteeInfo: the committees of the chosen term (codes sharing its first two characters), deletes one.</summary>
+	[Fact]
+	public void DegreeCommitteeInfoListsTheCommitteesOfATermAndDeletesOne()
+	{
+		Site.Sql("insert into xk_xwh (xwhbh, xwhmc, zxxm) values ('Z900', N'第九届学位委员会', N'赵主席'), ('Z901', N'理学分委会', N'钱主席'), ('Z800', N'第八届学位委员会', N'孙主席'), ('Z801', N'工学分委会', N'李主席')");
+		Site.Sql("insert into xw_fwh_yx (fwhbh, yxsh) values ('Z801', 'D1X')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Degree/DegreeCommitteeInfo.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("Degree/DegreeCommitteeInfo.aspx");
+		Assert.Contains("<td>Z901</td><td>理学分委会</td><td>钱主席</td>", b.Html);
+		Assert.DoesNotContain("Z801", b.Html);
+		b.Post(new() { ["degreeUnitDropDown"] = "Z800" }, "cmdQuery.x");
+		Assert.Contains("<td>Z800</td>", b.Html);
+		Assert.Contains("<td>Z801</td><td>工学分委会</td><td>李主席</td>", b.Html);
+		Assert.DoesNotContain("Z901", b.Html);
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl03\$LinkButton1").Value);
+		Assert.Contains("<td>Z800</td>", b.Html);
+		Assert.DoesNotContain("Z801", b.Html);
+	}
+	/// <summary>PublishedArticleList: the papers of the students a committee discusses in a year and batch, of a degree type; 打印 hands the list and its title to PublishedArticleListPrint.</summary>
+	[Fact]
+	public void PublishedArticleListListsThePapersOfACommitteesBatch()
+	{
+		Site.Sql("insert into xk_xwh (xwhbh, xwhmc, qybz) values ('Y901', N'文学分委会', '1')");
+		Site.Sql("insert into xw_fwh_yx (fwhbh, yxsh) values ('Y901', 'D1W')");
+		Site.Sql("insert into dm_xwlx (xwlxm, xwlx) values ('P1', N'文学硕士')");
+		Site.Sql("insert into dm_xslb (xslbm, xslb, xwlx) values ('PAL', N'文学', 'P1')");
+		Site.Sql("insert into dm_lwfblb (fblbm, fblb) values ('P1', N'核心期刊')");
+		Site.Sql("insert into xk_dsxx (dsbh, dsxm) values ('PADS', N'周导师')");
+		foreach (var (xh, pc) in new[] { ("PA01", "1"), ("PA02", "2") })
+		{
+			Site.Sql("insert into xj (xh, xm, yxsh, xslb, dsbh) values (@p0, @p1, 'D1W', 'PAL', 'PADS')", xh, "作者" + xh);
+			Site.Sql("insert into xw_fwh_tlmdscb values ('2031', @p0, @p1, 'Y901')", pc, xh);
+			Site.Sql("insert into xw_lwcg (xh, lwmc, kwm, fbnh, fbqh, fbnb) values (@p0, @p1, N'文学评论', '2031', '3', 'P1')", xh, "论文" + xh);
+		}
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Degree/PublishedArticleList.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("Degree/PublishedArticleList.aspx");
+		b.Post(new() { ["CommitteeList"] = "Y901" }, "$CommitteeList");
+		b.Post(new() { ["DegreeTypeList"] = "P1" }, "$DegreeTypeList");
+		Assert.Contains("(共1篇文章)", b.Html);
+		Assert.Contains("<td>PA01</td><td>作者PA01</td><td>周导师</td><td>文学硕士</td><td>论文PA01</td><td>文学评论</td><td>2031</td><td>3</td><td>核心期刊</td>", b.Html);
+		b.Post(new() { ["BatchList"] = "2" }, "$BatchList");
+		Assert.Contains("(共1篇文章)", b.Html);
+		Assert.Contains("<td>PA02</td>", b.Html);
+		Assert.DoesNotContain("PA01", b.Html);
+		Assert.Contains("window.open('PublishedArticleListPrint.aspx')", b.Post(new(), "$Linkbutton1"));
+		b.Get("Degree/PublishedArticleListPrint.aspx");
+		Assert.Contains("文学分委会2031年度2文学硕士发表文章清单", b.Html);
+		Assert.Contains("(共1篇文章)", b.Html);
+		Assert.Contains("<td>PA02</td><td>作者PA02</td>", b.Html);
+	}
+	/// <summary>DefenseResultsPage (学历生, xsfl 1..) and ThesisDefenseResultReview (同等学力, xsfl 3..): the defence votes of a category, unreviewed ones with 审核, reviewed ones with 修改.</summary>
+	[Theory]
+	[InlineData("DefenseResultsPage", "drpxslb", "12", "xls")]
+	[InlineData("ThesisDefenseResultReview", "StudentCategoryList", "32", "tdxls")]
+	public void DefenseResultsListTheVotesOfACategoryByReview(string page, string list, string xsfl, string exit)
+	{
+		string lb = "R" + xsfl, k = "V" + xsfl;
+		Site.Sql("insert into dm_xslb (xslbm, xslb, xsfl) values (@p0, @p1, @p2)", lb, "类别" + lb, xsfl);
+		Site.Sql("insert into py_xs (xsbh, xsmc) values (@p0, N'答辩学院')", "Y" + xsfl);
+		Site.Sql("insert into py_zy (zydm, mc) values (@p0, N'答辩专业')", "Z" + xsfl);
+		foreach (var (xh, sh) in new[] { (k + "1", "0"), (k + "2", "1") })
+		{
+			Site.Sql("insert into xj (xh, xm, xslb, xsfl, yxsh, zydm, status) values (@p0, @p1, @p2, @p3, @p4, @p5, '1')", xh, "答辩" + xh, lb, xsfl, "Y" + xsfl, "Z" + xsfl);
+			Site.Sql("insert into xj_dblwxxb (xh, lwtm) values (@p0, @p1)", xh, "论文" + xh);
+			Site.Sql("insert into xw_lwdbxx (xh, dbrq, cjbjs, tys, dbwyhbh) values (@p0, '2031-06-20', 7, 6, @p1)", xh, sh);
+		}
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains($"<a href=\"Degree/{page}.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get($"Degree/{page}.aspx");
+		b.Post(new() { [list] = lb }, "Image2.x");
+		Assert.Contains("(共有1人)", b.Html);
+		Assert.Contains($"<td>{k}1</td><td>答辩{k}1</td><td>类别{lb}</td><td>答辩学院</td><td>答辩专业</td><td>论文{k}1</td><td>2031/06/20</td><td>7</td><td>6</td><td>未审核</td>", b.Html);
+		Assert.Contains($"dbtljgsh.aspx?id=", b.Html);
+		Assert.DoesNotContain("dbtljgxg.aspx", b.Html);
+		b.Post(new() { ["drostatus"] = "1" }, "$drostatus");
+		Assert.Contains("(共有1人)", b.Html);
+		Assert.Contains($"<td>{k}2</td>", b.Html);
+		Assert.Contains("<td>己审核</td>", b.Html);
+		Assert.Contains($"&amp;exit={exit}\">修改</a>", b.Html);
+		Assert.DoesNotContain("dbtljgsh.aspx", b.Html);
+	}
+}

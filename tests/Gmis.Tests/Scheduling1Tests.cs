@@ -1,0 +1,182 @@
+using Xunit;
+
+namespace Gmis.Tests;
+
+/// <summary>scheduling-1: Scheduling pages (实践审核, ...).</summary>
+[Collection("site")]
+public class Scheduling1Tests
+{
+	[Fact]
+	public void PracticeAuditOpensFromTheMenu()
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/PracticeAudit.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		Assert.Contains("<title>实践审核</title>", b.Get("Scheduling/PracticeAudit.aspx"));
+	}
+
+	[Fact]
+	public void QueryEchoPageShowsTheCcValueElseKeepsItsText()
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/QueryEchoPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		Assert.Contains("value=\"ab 1\"", b.Get("Scheduling/QueryEchoPage.aspx?cc=ab%201"));
+		Assert.DoesNotContain("value=", System.Text.RegularExpressions.Regex.Match(b.Get("Scheduling/QueryEchoPage.aspx"), "<input[^>]*TextBox1[^>]*>").Value);
+		Assert.Contains("value=\"typed\"", b.Post(new() { ["TextBox1"] = "typed" }));
+	}
+
+	[Fact]
+	public void GradeRecordListListsTheActivitiesOfTheStudent()
+	{
+		Site.Sql("insert into py_xscjxshddjb (xh, sj, xshdnr, cjry, xshdlx, zjr, bz) values (N'XH01', '2030-04-05 10:00', N'报告一', N'全体', N'讲座', N'张三', N'无'), (N'XH01', '2030-05-06', N'报告二', '', '', '', ''), (N'XH02', '2030-05-06', N'报告三', '', '', '', '')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/GradeRecordList.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		Assert.Contains("(共:0人)", b.Get("Scheduling/GradeRecordList.aspx"));
+		b.Get("Scheduling/GradeRecordList.aspx?xh=XH01");
+		Assert.Contains("(共:2人)", b.Html);
+		Assert.Contains("<td>2030-04-05</td><td>报告一</td><td>全体</td><td>讲座</td><td>张三</td><td>无</td>", b.Html);
+		Assert.DoesNotContain("报告三", b.Html);
+		Assert.Contains("(共:0人)", b.Get("Scheduling/GradeRecordList.aspx?xh=XH01%27%20or%20%271%27=%271"));
+	}
+
+	[Fact]
+	public void ReportStatusPrintFillsTheCellReportWithTheStudentsReport()
+	{
+		Site.Sql("insert into xj (xh, xm) values (N'BG01', N'李四')");
+		Site.Sql("insert into py_zxsbgdjb (xh, sj, dd, cjry, bgtm, bgnr, zdjsyj, yxyj, status) values (N'BG01', '2030-03-04', N'一楼', N'同组', N'题目', @p0, N'好', N'同意', '1')", "第一行\r\n\"第二'行\"");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/ReportStatusPrint.aspx?xh=\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		Assert.DoesNotContain("SetCellString", b.Get("Scheduling/ReportStatusPrint.aspx?xh="));
+		b.Get("Scheduling/ReportStatusPrint.aspx?xh=BG01");
+		foreach (var s in new[] { "(3,2,0,'李四')", "(7,2,0,'BG01')", "(3,3,0,'2030-03-04')", "(7,3,0,'一楼')", "(3,5,0,'题目')", "(2,7,0,'第一行 第二行 ')", "(2,21,0,'同意')" })
+			Assert.Contains("cWeb.SetCellString" + s, b.Html);
+		Assert.Contains("cWeb.PrintPreview(0,0);", b.Html);
+	}
+
+	[Fact]
+	public void ActivityContentReviewListsTheStudentsActivitiesNotYetReviewed()
+	{
+		Site.Sql("insert into xj (xh, xm) values (N'HD01', N'王五')");
+		Site.Sql("insert into py_xscjxshddjb (xh, sj, xshdnr, cjry, xshdlx, zjr, status) values (N'HD01', '2030-01-02', N'活动甲', N'甲组', N'研讨', N'赵', null), (N'HD01', '2030-01-03', N'活动乙', '', '', '', '0'), (N'HD01', '2030-01-04', N'活动丙', '', '', '', '1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/ActivityContentReview.aspx?rule=system&xh=\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		Assert.DoesNotContain("审核通过</a>", b.Get("Scheduling/ActivityContentReview.aspx?rule=system&xh="));
+		b.Get("Scheduling/ActivityContentReview.aspx?rule=system&xh=HD01");
+		Assert.Contains("<td>HD01</td><td>王五</td><td>2030-01-02</td><td>活动甲</td><td>甲组</td><td>研讨</td><td>赵</td>", b.Html);
+		Assert.Contains("活动乙", b.Html);
+		Assert.DoesNotContain("活动丙", b.Html);
+		Assert.Contains("onclick=\"return confirm(&#39;是否确定审核通过，确定吗？&#39;)", b.Html);
+	}
+
+	[Fact]
+	public void JournalMaintenanceQueriesExportsAndDeletesJournals()
+	{
+		Site.Sql("delete from py_qkk insert into dm_qklbm (dm, dmmc) values ('1', N'核心'), ('2', N'普通')");
+		for (int i = 1; i <= 22; i++)
+			Site.Sql("insert into py_qkk (qkdm, qkmc, qklb, zbdw, dz, email) values (@p0, @p1, @p2, @p3, N'北京', 'a@b.c')", $"QK{i:00}", $"期刊{i:00}", i <= 3 ? "1" : "2", i == 2 ? "科学院" : "大学");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/JournalMaintenancePage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/JournalMaintenancePage.aspx");
+		Assert.Contains("(共:22条)", b.Html);
+		Assert.Contains("<td>QK01</td><td>期刊01</td><td>核心</td><td>大学</td><td>北京</td><td>a@b.c</td>", b.Html);
+		Assert.DoesNotContain("QK21", b.Html);
+		Assert.Contains(">2</a></td>", b.Html);
+		b.Post(new() { ["JournalCategoryList"] = "1", ["SponsorBox"] = "科学" }, "cmdQuery.x");
+		Assert.Contains("(共:1条)", b.Html);
+		Assert.Contains("<td>QK02</td>", b.Html);
+		Assert.Matches("window.open\\('[^']*exportfile.aspx\\?url=[^']*期刊信息表.csv", b.Post(new(), "$lnkToExcel"));
+		b.Post(new() { ["JournalCategoryList"] = "1", ["SponsorBox"] = "" }, "cmdQuery.x");
+		Assert.Contains("(共:3条)", b.Html);
+		Assert.Contains("return confirm(&#39;确定要删除该记录吗?&#39;)", b.Html);
+		b.Post(new(), "$" + System.Text.RegularExpressions.Regex.Match(b.Html, @"__doPostBack\(&#39;([^&]*LinkButton1)&#39;").Groups[1].Value);
+		Assert.Contains("(共:2条)", b.Html);
+		Assert.DoesNotContain("QK01", b.Html);
+		Assert.Contains("href=\"JournalEditPage.aspx?qkdm=QK02\"", b.Html);
+	}
+
+	[Fact]
+	public void JournalEditAddsAJournalRefusesATakenCodeAndEditsIt()
+	{
+		Site.Sql("insert into dm_qklbm (dm, dmmc) values ('E1', N'甲类'), ('E2', N'乙类')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/JournalEditPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/JournalEditPage.aspx");
+		var add = new Dictionary<string, string> { ["JournalCodeBox"] = "ED01", ["JournalTitleBox"] = "新刊'一", ["JournalCategoryList"] = "E2", ["SponsorBox"] = "出版社", ["SponsorAddressBox"] = "上海", ["txtmail"] = "x@y.z", ["JournalIntroBox"] = "简介", ["RemarksBox"] = "备" };
+		b.Post(add, "$cmdAdd");
+		Assert.EndsWith("/Scheduling/JournalMaintenancePage.aspx", b.Url.AbsolutePath);
+		Assert.Contains("<td>ED01</td><td>新刊'一</td><td>乙类</td><td>出版社</td><td>上海</td><td>x@y.z</td>", b.Html);
+		b.Get("Scheduling/JournalEditPage.aspx");
+		b.Post(add, "$cmdAdd");
+		Assert.Contains("alert('此期刊号已存在!')", b.Html);
+		b.Get("Scheduling/JournalEditPage.aspx?qkdm=ED01");
+		Assert.Matches("<input[^>]*readonly[^>]*value=\"ED01\"|<input[^>]*value=\"ED01\"[^>]*readonly", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"E2\">乙类</option>", b.Html);
+		Assert.Contains("简介</textarea>", b.Html);
+		b.Post(new() { ["JournalTitleBox"] = "改名", ["JournalCategoryList"] = "E1" }, "$cmdAdd");
+		Assert.Contains("<td>ED01</td><td>改名</td><td>甲类</td><td>出版社</td>", b.Html);
+	}
+
+	[Fact]
+	public void OpenClassPageListsTheTermsSchoolWideClassesTheDepartmentsStudentsChose()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('K1', N'数学院'), ('K2', N'物理院') insert into xj (xh, xm, yxsh) values (N'KK01', N'甲', 'K1'), (N'KK02', N'乙', 'K2')");
+		Site.Sql("insert into py_rkjs (jsbh, jsxm) values ('KT1', N'钱老师') insert into py_jsjbxx (jslbh, dz) values ('KR1', N'一教101')");
+		Site.Sql(@"insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, kcxf, kczxs, zjjsbh, jsbh, kkfs, xkrs, sksj) select min(termCode), N'英语1班', 'KC2', N'英语', '999', 2, 36, 'KT1', 'KR1', '1', 30, N'周一' from py_tabterm
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, kcxf, kkfs) select min(termCode), N'政治1班', 'KC1', N'政治', '999', 1, '0' from py_tabterm
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx) select min(termCode), N'院系课', 'KC3', N'专业课', 'K1' from py_tabterm
+			insert into py_kkbj_xkjg (xh, bjid, lb) select 'KK01', id, '0' from py_kkbj where kcbh in ('KC1', 'KC2', 'KC3')
+			insert into py_kkbj_xkjg (xh, bjid, lb) select 'KK02', id, '0' from py_kkbj where kcbh = 'KC9'");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/OpenClassPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/OpenClassPage.aspx");
+		var term = System.Text.RegularExpressions.Regex.Match(b.Html, "<option[^>]*value=\"(\\d+)\">2026-2027学年第一学期").Groups[1].Value;
+		b.Post(new() { ["TermList"] = term, ["drpyx"] = "K1" }, "btnSearch.x");
+		Assert.Contains("(共:2条记录)", b.Html);
+		Assert.Matches("<td>KC1</td>[\\s\\S]*<td>KC2</td><td>英语</td><td>英语1班</td><td>&nbsp;</td><td>2.0</td><td>36</td><td>钱老师</td><td>周一</td><td>一教101</td><td>网上选课</td><td>30</td>", b.Html);
+		Assert.Contains("<td>人工安排</td>", b.Html);
+		Assert.DoesNotContain("KC3", b.Html);
+		Assert.Contains("该课程的学生选课记录将同时被删除", b.Html);
+		b.Post(new() { ["CourseCodeBox"] = "KC2" }, "btnSearch.x");
+		Assert.Contains("(共:1条记录)", b.Html);
+		Assert.Contains("(共:0条记录)", b.Post(new() { ["drpyx"] = "K2", ["CourseCodeBox"] = "" }, "btnSearch.x"));
+		Assert.Matches("window.open\\('[^']*物理院.csv", b.Post(new(), "$lnkToExcel"));
+	}
+
+	[Fact]
+	public void PracticeReportListListsTeachingPracticesByStatusAndPages()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('P1', N'化学院')");
+		for (int i = 1; i <= 18; i++)
+			Site.Sql("insert into xj (xh, xm, yxsh, nj) values (@p0, @p1, 'P1', '2030') insert into py_sjhjdjb (xh, sjlb, sjxs, status) values (@p0, @p2, N'支教', @p3)",
+				$"SJ{i:00}", $"实{i:00}", i == 16 ? "10" : "20", i == 15 ? "1" : "0");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/PracticeReportList.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/PracticeReportList.aspx");
+		b.Post(new() { ["drpyx"] = "P1" }, "cmdQuery.x");
+		Assert.Contains("(共:16人)", b.Html);
+		Assert.Contains("<td>SJ01</td><td>实01</td><td>化学院</td><td>支教</td><td>未审</td>", b.Html);
+		b.Post(new() { ["txtbxh"] = "SJ03", ["txtexh"] = "SJ15" }, "cmdQuery.x");
+		Assert.Contains("(共:12人)", b.Html);
+		Assert.Contains("(共:1人)", b.Post(new() { ["txtexh"] = "" }, "cmdQuery.x"));
+		b.Post(new() { ["sh"] = "rdoys", ["txtbxh"] = "" }, "$rdoys");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains("<td>SJ15</td><td>实15</td><td>化学院</td><td>支教</td><td>己审</td>", b.Html);
+		b.Post(new() { ["sh"] = "rdows" }, "$rdows");
+		Assert.Contains("(共:16人)", b.Html);
+		Assert.DoesNotContain("SJ16", b.Html);
+		b.Post(new() { ["sh"] = "rdows", ["txtbxh"] = "SJ01", ["txtexh"] = "SJ99" }, "cmdQuery.x");
+		Assert.Contains("当前页：<font color='red'><b>1</b></font>", b.Html);
+		Assert.DoesNotContain("SJ17", b.Html);
+		b.Post(new() { ["__EVENTARGUMENT"] = "2" }, "$pager");
+		Assert.Contains("<td>SJ17</td>", b.Html);
+		Assert.DoesNotContain("SJ13", b.Html);
+	}
+}

@@ -1,0 +1,199 @@
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Gmis.Tests;
+
+/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
+[Collection("site")]
+public class SysMsgTests
+{
+	[Fact]
+	public void CodeMaintenanceOpensFromTheMenuWithTreeAndTitleFrames()
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"SysMsg/dmwh_main.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+		b.Get("SysMsg/dmwh_main.aspx");
+		Assert.Contains("src=\"dmwh_tree.aspx\"", b.Html);
+		Assert.Contains("src=\"dmwh_title.aspx\"", b.Html);
+		Assert.Contains("请在左边选择要维护的代码表", b.Get("SysMsg/dmwh_title.aspx"));
+		Assert.Contains("Title=学生类别\" target=\"PageFrame\">学生类别</a>", b.Get("SysMsg/dmwh_tree.aspx"));	// 标准码目录随菜单装入
+	}
+
+	[Fact]
+	public void CodeTreeListsEnabledCodeTablesUnderTheirFolder()
+	{
+		Site.Sql(@"insert into c_standardCode (id, codeName, codeTable, codeField1, codeField2, levelid, sortid, Enable) values
+			('T1', N'测试分类', 'T1', '', '', '1', 1, null), ('T101', N'测试类别', 'dm_xslb', 'xslbm', 'xslb', '2', 1, '1'),
+			('T102', N'停用代码', 'dm_ty', 'a', 'b', '2', 2, '0'), ('T2', N'停用分类', 'T2', '', '', '1', 2, '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("SysMsg/dmwh_tree.aspx");
+		Assert.Contains("<a href=\"dmwh.aspx?Table=dm_xslb&amp;Field1=xslbm&amp;Field2=xslb&amp;Title=测试类别\" target=\"PageFrame\">测试类别</a>", b.Html);
+		Assert.Contains("测试分类<ul style=\"display:none\">", b.Html);	// 折起, 除非它含当前的表
+		Assert.DoesNotContain("停用", b.Html);
+		Assert.Contains("测试分类<ul><li>", b.Get("SysMsg/dmwh_tree.aspx?Table=dm_xslb"));
+	}
+
+	[Fact]
+	public void CodeEditorAddsEditsAndDeletesCodesOfTheTableItIsGiven()
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("SysMsg/dmwh.aspx?Table=dm_xslb&Field1=xslbm&Field2=xslb&Title=学生类别");
+		Assert.Contains("alert('编码不可为空!')", b.Post(new() { ["txtmc"] = "无码" }, Cmd(b, "", "btnAdd")));
+		b.Post(new() { ["txtbm"] = "Z9", ["txtmc"] = "测试类别" }, Cmd(b, "", "btnAdd"));
+		Assert.Matches("lblbm\">Z9</span></td><td>测试类别</td>", b.Html);
+		b.Post(new(), Cmd(b, ">Z9<", "btnEdit"));
+		Assert.Contains("alert('名称不可为空!')", b.Post(new() { ["txtmc1"] = "" }, Cmd(b, "", "btnUpdate")));
+		b.Post(new() { ["txtbm1"] = "Z8", ["txtmc1"] = "改后类别" }, Cmd(b, "", "btnUpdate"));
+		Assert.Matches("lblbm\">Z8</span></td><td>改后类别</td>", b.Html);
+		b.Post(new(), Cmd(b, ">Z8<", "LinkButton1"));
+		Assert.DoesNotContain(">Z8<", b.Html);
+		Assert.DoesNotContain("txtbm", b.Get("SysMsg/dmwh.aspx?Table=dm_xslb;drop&Field1=xslbm&Field2=xslb"));	// 表名、字段名只许字母数字
+	}
+
+	[Fact]
+	public void NewCommitteeTermCopiesTheLatestTermInactive()
+	{
+		Site.Sql("insert into xk_xwh (xwhbh, xwhmc, zxxm, qybz) values ('9800', N'第98届', N'甲', '0'), ('9801', N'理学分委员会', N'张三', '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"SysMsg/DegreeCommitteeCreate.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+		b.Get("SysMsg/DegreeCommitteeCreate.aspx");
+		Assert.Contains("alert('界数或名称必须填写！')", b.Post(new() { ["txtjs"] = "99", ["txtname"] = " " }, "$cmdAdd"));
+		b.Get("SysMsg/DegreeCommitteeCreate.aspx");
+		b.Post(new() { ["txtjs"] = "99", ["txtname"] = "第99届" }, "$cmdAdd");
+		b.Get("SysMsg/DegreeCommitteeCreate.aspx");
+		Assert.Contains("window.close()", b.Post(new() { ["txtjs"] = "99", ["txtname"] = "第99届" }, "$cmdAdd"));	// 再建同一届: 先删后建, 不重复
+		Site.Sql(@"if (select count(*) from xk_xwh where left(xwhbh,2)='99' and qybz='0') <> 2 or not exists (select * from xk_xwh where xwhbh='9900' and xwhmc=N'第99届' and zxxm=N'甲')
+			or not exists (select * from xk_xwh where xwhbh='9901' and xwhmc=N'理学分委员会' and zxxm=N'张三') raiserror('届没有照抄', 16, 1)");
+	}
+
+	[Fact]
+	public void GroupListRenamesAndDeletesGroupsButNotTheBuiltInOnes()
+	{
+		Site.Sql("insert into t_comm_usergroup (groupcode, groupdesc) values ('tg1', N'测试组') insert into t_comm_useringroup (userid, groupcode) values ('admin', 'tg1') insert into t_comm_groupmodule (groupcode, modulecode) values ('tg1', '1960')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"SysMsg/usergrouplist.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+		b.Get("SysMsg/usergrouplist.aspx");
+		Assert.Contains("<td>tg1</td><td>测试组</td>", b.Html);
+		b.Post(new(), Cmd(b, ">tg1<", "btnEdit"));
+		b.Post(new() { ["txtgroupdesc"] = "改名组" }, Cmd(b, ">tg1<", "btnUpdate"));
+		Assert.Contains("<td>tg1</td><td>改名组</td>", b.Html);
+		Assert.Contains("alert('系统自带,不可以删除！')", b.Post(new(), Cmd(b, ">system<", "LinkButton1")));
+		b.Post(new(), Cmd(b, ">tg1<", "LinkButton1"));
+		Assert.DoesNotContain(">tg1<", b.Html);
+		Assert.Contains(">system<", b.Html);
+		Site.Sql("if exists (select * from t_comm_useringroup where groupcode='tg1') or exists (select * from t_comm_groupmodule where groupcode='tg1') raiserror('组的用户和权限还在', 16, 1)");
+	}
+
+	[Fact]
+	public void NewGroupIsSavedAndListedOnceOnly()
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("SysMsg/usergrouplist.aspx");
+		b.Post(new(), "$cmdAdd");
+		Assert.Matches("(?s)cmdAdd&quot;,&quot;&quot;,null,false,true.*组名称必须输入.*组代码必须输入", b.Html);	// 浏览器里先校验再提交
+		b.Post(new() { ["txtgroupcode"] = "tg2", ["txtgroupdesc"] = "新组" }, "$cmdAdd");
+		Assert.Contains("<td>tg2</td><td>新组</td>", b.Html);
+		b.Get("SysMsg/usergroupedit.aspx");
+		Assert.Contains("alert('保存出错!", b.Post(new() { ["txtgroupcode"] = "tg2", ["txtgroupdesc"] = "重复" }, "$cmdAdd"));
+	}
+
+	[Fact]
+	public void GroupRightsAreReplacedByTheTickedModules()
+	{
+		Site.Sql("insert into t_comm_usergroup (groupcode, groupdesc) values ('tg3', N'权限组') insert into t_comm_groupmodule (groupcode, modulecode) values ('tg3', '1960')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("href=\"usergroupManageModule.aspx?id=tg3\"", b.Get("SysMsg/usergrouplist.aspx"));
+		b.Get("SysMsg/usergroupManageModule.aspx?id=tg3");
+		Assert.Contains("value=\"1960\" checked />", b.Html);
+		Assert.Contains("value=\"1962\" />", b.Html);
+		b.Html = Regex.Match(b.Html, "<form name=\"saveForm\".*?</form>", RegexOptions.Singleline).Value;	// 保存: 浏览器提交的是这张普通表单
+		b.Post(new() { ["moduleValueID"] = "'1962','9999',1963" });	// 代码可带引号; 不存在的模块不存
+		Assert.Contains("<td>tg3</td>", b.Html);
+		b.Get("SysMsg/usergroupManageModule.aspx?id=tg3");
+		Assert.Contains("value=\"1960\" />", b.Html);
+		Assert.Contains("value=\"1962\" checked />", b.Html);
+		Assert.Contains("value=\"1963\" checked />", b.Html);
+		Site.Sql("if (select count(*) from t_comm_groupmodule where groupcode='tg3') <> 2 raiserror('权限不对', 16, 1)");
+	}
+
+	[Fact]
+	public void GroupMembersAreMovedBetweenTheListsAndSaved()
+	{
+		Site.Sql("insert into t_comm_usergroup (groupcode, groupdesc) values ('tg4', N'成员组') insert into sys_user (userid, username, passwd, ssyx, role, status) values ('gu1', N'组员甲', 'pw', '', '', '0'), ('gu2', N'组员乙', 'pw', '', '', '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("href=\"usergroupManageUser.aspx?id=tg4\"", b.Get("SysMsg/usergrouplist.aspx"));
+		b.Get("SysMsg/usergroupManageUser.aspx?id=tg4");
+		Assert.Matches("(?s)msel_SelectFrom0.*value=\"gu1\">gu1_组员甲<.*msel_SelectTo0\"[^>]*>\\s*</select>", b.Html);
+		b.Post(new() { ["msel_SelectFrom0"] = "gu1", ["msel_SelectTo0"] = "" }, "$msel_Add0");
+		b.Post(new() { ["msel_SelectFrom0"] = "gu2", ["msel_SelectTo0"] = "" }, "$msel_Add0");
+		b.Post(new() { ["msel_SelectFrom0"] = "", ["msel_SelectTo0"] = "gu2" }, "$msel_Remove0");
+		Assert.Matches("(?s)msel_SelectFrom0.*value=\"gu2\">.*msel_SelectTo0.*value=\"gu1\">", b.Html);
+		b.Post(new() { ["msel_SelectFrom0"] = "", ["msel_SelectTo0"] = "" }, "$cmdAdd");
+		Assert.Contains("<td>tg4</td>", b.Html);
+		Site.Sql("if (select count(*) from t_comm_useringroup where groupcode='tg4') <> 1 or not exists (select * from t_comm_useringroup where groupcode='tg4' and userid='gu1') raiserror('组员不对', 16, 1)");
+		b.Get("SysMsg/usergroupManageUser.aspx?id=tg4");
+		b.Post(new() { ["msel_SelectFrom0"] = "", ["msel_SelectTo0"] = "" }, "$msel_RemoveAll0");
+		b.Post(new() { ["msel_SelectFrom0"] = "", ["msel_SelectTo0"] = "" }, "$cmdAdd");	// 右边空了: 组清空
+		Site.Sql("if exists (select * from t_comm_useringroup where groupcode='tg4') raiserror('组没清空', 16, 1)");
+	}
+
+	[Fact]
+	public void CollegeParentIsSetFromTheRowsList()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('CM1', N'映射一院'), ('CM2', N'映射二院')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"SysMsg/CollegeMappingPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+		b.Get("SysMsg/CollegeMappingPage.aspx");
+		Assert.Contains("<td>CM1</td><td>映射一院</td><td>&nbsp;</td>", b.Html);
+		var drp = Regex.Match(b.Html, ">CM1<.*?name=\"([^\"]*drpsjyx)\"", RegexOptions.Singleline).Groups[1].Value;
+		b.Post(new() { [drp] = "CM2" }, Cmd(b, ">CM1<", "LinkButton1"));
+		Assert.Matches("(?s)<td>CM1</td><td>映射一院</td><td>CM2</td><td><select[^>]*>.*?<option selected=\"selected\" value=\"CM2\">", b.Html);
+	}
+
+	[Fact]
+	public void MajorListFiltersByCollegeAndCodeAndDeletesWithItsIntroduction()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('ZX1', N'专业学院') insert into py_xs_zy (xslb, xsbh, zydm) values ('0', 'ZX1', 'ZY1')
+			insert into py_zy (zydm, mc, jwzydm, xz, sfbszy) values ('ZY1', N'测试专业甲', 'J1', '3', '1'), ('ZY2', N'测试专业乙', 'J2', '3', '0') insert into py_zy_zyjs (zydm, zyjs) values ('ZY1', N'介绍')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"SysMsg/dmwh_zy.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+		b.Get("SysMsg/dmwh_zy.aspx");
+		Assert.Contains("<td>ZY1</td><td>测试专业甲</td><td>J1</td><td>&nbsp;</td><td>3</td><td>&nbsp;</td><td>是</td>", b.Html);
+		b.Post(new() { ["drpyx"] = "ZX1" }, "btnSearch.x");
+		Assert.Contains(">ZY1<", b.Html);
+		Assert.DoesNotContain(">ZY2<", b.Html);
+		b.Post(new() { ["drpyx"] = "", ["txtjwzydm"] = "J2" }, "btnSearch.x");
+		Assert.Contains("<td>ZY2</td><td>测试专业乙</td><td>J2</td>", b.Html);
+		Assert.DoesNotContain(">ZY1<", b.Html);
+		b.Post(new() { ["txtjwzydm"] = "" }, Cmd(b, ">ZY2<", "LinkButton1"));
+		Assert.DoesNotContain(">ZY2<", b.Html);
+		Assert.Contains(">ZY1<", b.Html);
+		b.Post(new(), Cmd(b, ">ZY1<", "LinkButton1"));
+		Site.Sql("if exists (select * from py_zy where zydm like 'ZY_') or exists (select * from py_zy_zyjs where zydm='ZY1') raiserror('专业没删掉', 16, 1)");
+	}
+
+	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
+	static string Cmd(Browser b, string after, string id) => "$" + Regex.Match(b.Html, Regex.Escape(after) + ".*?__doPostBack\\(&#39;([^&]*\\$" + id + ")&#39;", RegexOptions.Singleline).Groups[1].Value;
+
+	[Fact]
+	public void ModulePagesOpenFromTheMenu()
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"SysMsg/modulelist.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+		Assert.Contains("<a href=\"moduleedit.aspx\">", b.Get("SysMsg/modulelist.aspx"));
+		Assert.Contains("<h3>编辑模块</h3>", b.Get("SysMsg/moduleedit.aspx"));
+		Assert.Contains("<a href=\"SysMsg/moduleGroupManage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+		Assert.Contains("<h3>模块组管理</h3>", b.Get("SysMsg/moduleGroupManage.aspx"));
+	}
+}
