@@ -8,7 +8,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using GmisData;
-using Belbedor.Util;
 using Belbedor.Common;
 namespace Gmis.Scheduling
 {
@@ -165,7 +164,7 @@ namespace Gmis.Scheduling
 
 		private void dgData_UpdateCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
 		{
-			Response.Redirect("jxsjsh_ds.aspx?xh="+e.Item.Cells[0].Text);
+			Response.Redirect("PracticeGrading.aspx?xh="+e.Item.Cells[0].Text);
 		}
 		private void rdoys_CheckedChanged(object sender, System.EventArgs e)
 		{
@@ -179,7 +178,7 @@ namespace Gmis.Scheduling
 
 		private void dgData_DeleteCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
 		{
-			Response.Redirect("jxsjsh_ds.aspx?xh="+e.Item.Cells[0].Text);
+			Response.Redirect("PracticeGrading.aspx?xh="+e.Item.Cells[0].Text);
 		}
 
 		private void pager_PageChanged(object src, Wuqi.Webdiyer.PageChangedEventArgs e)

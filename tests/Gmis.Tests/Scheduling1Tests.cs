@@ -179,4 +179,24 @@ public class Scheduling1Tests
 		Assert.Contains("<td>SJ17</td>", b.Html);
 		Assert.DoesNotContain("SJ13", b.Html);
 	}
+
+	[Fact]
+	public void PracticeGradingAuditListsTheSupervisorsStudentsPractices()
+	{
+		Site.Sql("insert into jsbh_dsbh (jsbh, dsbh) values ('admin', 'DS9') insert into py_xs (xsbh, xsmc) values ('G1', N'地理院')");
+		Site.Sql(@"insert into xj (xh, xm, yxsh, nj, dsbh) values (N'GA01', N'导生一', 'G1', '2031', 'DS9'), (N'GA02', N'导生二', 'G1', '2032', 'DS9'), (N'GA03', N'他生', 'G1', '2031', 'DS8')
+			insert into py_sjhjdjb (xh, sjlb, sjxs, status) values (N'GA01', '20', N'助教', '0'), (N'GA02', '20', N'助教', '1'), (N'GA03', '20', N'助教', '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/PracticeGradingAudit.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/PracticeGradingAudit.aspx");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains("<td>GA01</td><td>导生一</td><td>地理院</td><td>助教</td><td>未审</td><td><a", b.Html);
+		Assert.Contains(">审核</a>", b.Html);
+		b.Post(new() { ["sh"] = "rdoys" }, "$rdoys");
+		Assert.Contains("<td>GA02</td><td>导生二</td><td>地理院</td><td>助教</td><td>己审</td><td><a", b.Html);
+		Assert.Contains(">修改</a>", b.Html);
+		Assert.DoesNotContain(">审核</a>", b.Html);
+		Assert.Contains("(共:0人)", b.Post(new() { ["drpnj"] = "2031" }, "cmdQuery.x"));
+	}
 }
