@@ -7,7 +7,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using GmisData;
-using Belbedor.Util;
 using Belbedor.Common;
 namespace Gmis.Scheduling
 {
@@ -132,7 +131,7 @@ namespace Gmis.Scheduling
 					new SqlParameter("@xh",xh),
 					new SqlParameter("@jxsjcj",this.GradeDropDown.SelectedValue),
 					new SqlParameter("@jxsjxf",scjxs));
-			Response.Redirect("sjhdlist_dssh.aspx");
+			Response.Redirect("PracticeGradingAudit.aspx");
 		}
 	}
 

@@ -183,13 +183,15 @@ public class Scheduling1Tests
 	[Fact]
 	public void PracticeGradingAuditListsTheSupervisorsStudentsPractices()
 	{
-		Site.Sql("insert into jsbh_dsbh (jsbh, dsbh) values ('admin', 'DS9') insert into py_xs (xsbh, xsmc) values ('G1', N'地理院')");
+		Site.Sql("insert into jsbh_dsbh (jsbh, dsbh) select 'admin', 'DS9' where not exists (select * from jsbh_dsbh where jsbh = 'admin') insert into py_xs (xsbh, xsmc) values ('G1', N'地理院')");
 		Site.Sql(@"insert into xj (xh, xm, yxsh, nj, dsbh) values (N'GA01', N'导生一', 'G1', '2031', 'DS9'), (N'GA02', N'导生二', 'G1', '2032', 'DS9'), (N'GA03', N'他生', 'G1', '2031', 'DS8')
 			insert into py_sjhjdjb (xh, sjlb, sjxs, status) values (N'GA01', '20', N'助教', '0'), (N'GA02', '20', N'助教', '1'), (N'GA03', '20', N'助教', '0')");
 		var b = new Browser();
 		b.Login("admin", "admin123");
 		Assert.Contains("<a href=\"Scheduling/PracticeGradingAudit.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
 		b.Get("Scheduling/PracticeGradingAudit.aspx");
+		Assert.Contains("<td>GA01</td>", b.Html);
+		b.Post(new() { ["txtbxh"] = "GA00", ["txtexh"] = "GA99" }, "cmdQuery.x");
 		Assert.Contains("(共:1人)", b.Html);
 		Assert.Contains("<td>GA01</td><td>导生一</td><td>地理院</td><td>助教</td><td>未审</td><td><a", b.Html);
 		Assert.Contains(">审核</a>", b.Html);
@@ -198,5 +200,36 @@ public class Scheduling1Tests
 		Assert.Contains(">修改</a>", b.Html);
 		Assert.DoesNotContain(">审核</a>", b.Html);
 		Assert.Contains("(共:0人)", b.Post(new() { ["drpnj"] = "2031" }, "cmdQuery.x"));
+	}
+
+	[Fact]
+	public void PracticeGradingGradesATeachingPracticeFromTheAuditList()
+	{
+		Site.Sql("insert into jsbh_dsbh (jsbh, dsbh) select 'admin', 'DS9' where not exists (select * from jsbh_dsbh where jsbh = 'admin')");
+		Site.Sql(@"insert into xj (xh, xm, dsbh) values (N'PG01', N'考核生', 'DS9'), (N'PG02', N'考核生二', 'DS9')
+			insert into py_sjhjdjb (xh, sjlb, sjxs, sjzxs, sjqzsj, sjjzsj, sjnr, grsjxj, zdjsyj, status) values (N'PG01', '20', N'助课', '40', '2031-03-01', '2031-06-30', N'讲习题', N'有收获', N'认真', '0'), (N'PG02', '20', N'助课', '', '', '', '', '', '', '0')
+			insert into py_sjhjxshdxf (xh, xsbgcj) values (N'PG02', N'合格')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/PracticeGrading.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/PracticeGradingAudit.aspx");
+		b.Post(new(), "$" + System.Text.RegularExpressions.Regex.Match(b.Html, @"<td>PG01</td>.*?__doPostBack\(&#39;([^&]*)&#39;").Groups[1].Value);
+		Assert.EndsWith("/Scheduling/PracticeGrading.aspx", b.Url.AbsolutePath);
+		Assert.Contains("value=\"助课\"", b.Html);
+		Assert.Contains("value=\"2031-06-30\"", b.Html);
+		Assert.Contains("讲习题</textarea>", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"未审核\">", b.Html);
+		b.Post(new() { ["GradeDropDown"] = "良好", ["OpinionTextBox"] = "同意" }, "$cmdAdd");
+		Assert.EndsWith("/Scheduling/PracticeGradingAudit.aspx", b.Url.AbsolutePath);
+		Assert.DoesNotContain("PG01", b.Html);
+		b.Get("Scheduling/PracticeGrading.aspx?xh=PG01");
+		Assert.Contains("<option selected=\"selected\" value=\"良好\">", b.Html);
+		Assert.Contains("同意</textarea>", b.Html);
+		b.Post(new() { ["GradeDropDown"] = "未审核" }, "$cmdAdd");
+		Assert.Contains("PG01", b.Html);
+		b.Get("Scheduling/PracticeGrading.aspx?xh=PG02");
+		b.Post(new() { ["GradeDropDown"] = "不合格" }, "$cmdAdd");
+		b.Get("Scheduling/PracticeGrading.aspx?xh=PG02");
+		Assert.Contains("<option selected=\"selected\" value=\"不合格\">", b.Html);
 	}
 }
