@@ -232,4 +232,28 @@ public class Scheduling1Tests
 		b.Get("Scheduling/PracticeGrading.aspx?xh=PG02");
 		Assert.Contains("<option selected=\"selected\" value=\"不合格\">", b.Html);
 	}
+
+	[Fact]
+	public void CourseSectionsAddsEditsAndDeletesPeriods()
+	{
+		string Target(Browser b, string id) => "$" + System.Text.RegularExpressions.Regex.Match(b.Html, @"__doPostBack\(&#39;([^&]*" + id + ")&#39;").Groups[1].Value;
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/CourseSections.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/CourseSections.aspx");
+		Assert.Contains("课程节次共有：(0)条", b.Html);
+		b.Post(new() { ["txtxh"] = "1" }, Target(b, "cmdNew"));
+		Assert.Contains("alert('名称不可为空!')", b.Html);
+		b.Post(new() { ["txtmc"] = "1", ["txtxh"] = "1", ["txtsjbz"] = "1", ["txtbtime"] = "08:00", ["txtetime"] = "08:45" }, Target(b, "cmdNew"));
+		b.Post(new() { ["txtmc"] = "2", ["txtxh"] = "2", ["txtsjbz"] = "1", ["txtbtime"] = "08:55", ["txtetime"] = "09:40" }, Target(b, "cmdNew"));
+		Assert.Contains("课程节次共有：(2)条", b.Html);
+		Assert.Matches(@"<td><span id=""[^""]*lblid"">\d+</span></td><td>2</td><td>2</td><td>1</td><td>08:55</td><td>09:40</td>", b.Html);
+		Assert.Contains("return confirm(&#39;确定要删除该记录吗?&#39;)", b.Html);
+		b.Post(new(), Target(b, "ctl03\\$cmdEdit"));
+		b.Post(new() { ["txtmc1"] = "二", ["txtetime1"] = "09:45" }, Target(b, "cmdSave"));
+		Assert.Matches(@"<td>二</td><td>2</td><td>1</td><td>08:55</td><td>09:45</td>", b.Html);
+		b.Post(new(), Target(b, "ctl02\\$LinkButton1"));
+		Assert.Contains("课程节次共有：(1)条", b.Html);
+		Assert.DoesNotContain("08:45", b.Html);
+	}
 }
