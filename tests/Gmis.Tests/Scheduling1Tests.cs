@@ -256,4 +256,25 @@ public class Scheduling1Tests
 		Assert.Contains("课程节次共有：(1)条", b.Html);
 		Assert.DoesNotContain("08:45", b.Html);
 	}
+
+	[Fact]
+	public void ProposalReportListListsReadingReportsByStatus()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('W1', N'文学院') insert into xj (xh, xm, yxsh, nj) values (N'WX01', N'读一', 'W1', '2033'), (N'WX02', N'读二', 'W1', '2033'), (N'WX03', N'读三', 'W1', '2034')
+			insert into py_wxydbgjlb (xh, yjkt, status) values (N'WX01', N'课题一', '0'), (N'WX02', N'课题二', '1'), (N'WX03', N'课题三', '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/ProposalReportList.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/ProposalReportList.aspx");
+		b.Post(new() { ["drpyx"] = "W1" }, "cmdQuery.x");
+		Assert.Contains("(共:2人)", b.Html);
+		Assert.Contains("<td>WX01</td><td>读一</td><td>文学院</td><td>课题一</td><td>未审</td><td><a", b.Html);
+		Assert.Contains(">审核</a>", b.Html);
+		Assert.Contains("(共:1人)", b.Post(new() { ["drpnj"] = "2034" }, "cmdQuery.x"));
+		Assert.Contains("(共:1人)", b.Post(new() { ["drpnj"] = "", ["StartNoBox"] = "WX01", ["txtexh"] = "WX02" }, "cmdQuery.x"));
+		b.Post(new() { ["sh"] = "rdoys" }, "$rdoys");
+		Assert.Contains("<td>WX02</td><td>读二</td><td>文学院</td><td>课题二</td><td>己审</td><td><a", b.Html);
+		Assert.Contains(">修改</a>", b.Html);
+		Assert.DoesNotContain(">审核</a>", b.Html);
+	}
 }
