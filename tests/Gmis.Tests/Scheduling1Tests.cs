@@ -277,4 +277,23 @@ public class Scheduling1Tests
 		Assert.Contains(">修改</a>", b.Html);
 		Assert.DoesNotContain(">审核</a>", b.Html);
 	}
+
+	[Fact]
+	public void ProposalSupervisorListListsTheSupervisorsStudentsReadingReports()
+	{
+		Site.Sql("insert into jsbh_dsbh (jsbh, dsbh) select 'admin', 'DS9' where not exists (select * from jsbh_dsbh where jsbh = 'admin')");
+		Site.Sql(@"insert into xj (xh, xm, nj, dsbh) values (N'WD01', N'导读一', '2035', 'DS9'), (N'WD02', N'导读二', '2035', 'DS9'), (N'WD03', N'别读', '2035', 'DS7')
+			insert into py_wxydbgjlb (xh, yjkt, status) values (N'WD01', N'甲题', '0'), (N'WD02', N'乙题', '1'), (N'WD03', N'丙题', '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/ProposalSupervisorList.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/ProposalSupervisorList.aspx");
+		b.Post(new() { ["drpnj"] = "2035" }, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains("<td>WD01</td><td>导读一</td><td>&nbsp;</td><td>甲题</td><td>未审</td><td><a", b.Html);
+		b.Post(new() { ["sh"] = "rdoys" }, "$rdoys");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains("<td>WD02</td><td>导读二</td><td>&nbsp;</td><td>乙题</td><td>己审</td><td><a", b.Html);
+		Assert.DoesNotContain("WD03", b.Html);
+	}
 }

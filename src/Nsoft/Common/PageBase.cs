@@ -33,5 +33,13 @@ namespace Nsoft.Common
 		{
 			get { return System.Web.HttpContext.Current.Request.ApplicationPath.TrimEnd('/'); }
 		}
+
+		/// <summary>
+		/// 学校代码(syspara.xxdm)
+		/// </summary>
+		public static string xxdm()
+		{
+			return Gmis.PageCtrl.xxdm();
+		}
 	}
 }
