@@ -296,4 +296,30 @@ public class Scheduling1Tests
 		Assert.Contains("<td>WD02</td><td>导读二</td><td>&nbsp;</td><td>乙题</td><td>己审</td><td><a", b.Html);
 		Assert.DoesNotContain("WD03", b.Html);
 	}
+
+	[Fact]
+	public void ReportReviewPageReviewsAReadingReportFromTheList()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('R1', N'哲学院') insert into xk_dsxx (dsbh, dsxm) values ('RD1', N'孙导')
+			insert into xj (xh, xm, yxsh, dsbh, yjfx, nj) values (N'RR01', N'审读', 'R1', 'RD1', N'逻辑', '2036')
+			insert into py_wxydbgjlb (xh, yjkt, wxydqk, wwwxydml, dsyj, status) values (N'RR01', N'悖论', N'读了十篇', N'目录甲', N'好', '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/ReportReviewPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/ProposalReportList.aspx");
+		b.Post(new() { ["StartNoBox"] = "RR01" }, "cmdQuery.x");
+		b.Post(new(), "$" + System.Text.RegularExpressions.Regex.Match(b.Html, @"<td>RR01</td>.*?__doPostBack\(&#39;([^&]*)&#39;").Groups[1].Value);
+		Assert.Equal("/Scheduling/ReportReviewPage.aspx?xh=RR01&n=0", b.Url.PathAndQuery);
+		foreach (var s in new[] { ">RR01</span>", ">审读</span>", ">哲学院</span>", ">孙导</span>", ">逻辑</span>", ">悖论</span>", "读了十篇</textarea>", "目录甲</textarea>" })
+			Assert.Contains(s, b.Html);
+		Assert.Matches("<input[^>]*ConclusionOption7[^>]*checked", b.Html);
+		b.Post(new() { ["ReviewOpinionText"] = "通过了", ["jl"] = "ConclusionOption2" }, "$cmdAdd");
+		Assert.EndsWith("/Scheduling/ProposalReportList.aspx", b.Url.AbsolutePath);
+		b.Get("Scheduling/ReportReviewPage.aspx?xh=RR01&n=1");
+		Assert.Matches("<input[^>]*ConclusionOption2[^>]*checked", b.Html);
+		Assert.Contains("通过了</textarea>", b.Html);
+		b.Post(new() { ["jl"] = "ConclusionOption6" }, "$cmdAdd");
+		b.Post(new() { ["StartNoBox"] = "RR01" }, "cmdQuery.x");
+		Assert.Contains("<td>RR01</td><td>审读</td><td>哲学院</td><td>悖论</td><td>未审</td>", b.Html);
+	}
 }
