@@ -6,10 +6,8 @@ namespace Gmis.Scheduling
 	using System.Web;
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
-	using Nsoft.Common.WebControl;
 	using Nsoft.Common;
 	using GmisData;
-	using Nsoft.BLL.Edu;
 	using Microsoft.Web.UI.WebControls;
 
 	/// <summary>

@@ -322,4 +322,26 @@ public class Scheduling1Tests
 		b.Post(new() { ["StartNoBox"] = "RR01" }, "cmdQuery.x");
 		Assert.Contains("<td>RR01</td><td>审读</td><td>哲学院</td><td>悖论</td><td>未审</td>", b.Html);
 	}
+
+	[Fact]
+	public void ReportSecondReviewPageLetsTheSupervisorReviewFromTheList()
+	{
+		Site.Sql("insert into jsbh_dsbh (jsbh, dsbh) select 'admin', 'DS9' where not exists (select * from jsbh_dsbh where jsbh = 'admin')");
+		Site.Sql(@"insert into xj (xh, xm, dsbh, nj) values (N'RS01', N'导审', 'DS9', '2037') insert into py_wxydbgjlb (xh, yjkt, status) values (N'RS01', N'题目乙', '0')
+			insert into py_sjhjxshdxf (xh, wxydbgcj) values (N'RS01', N'良好')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/ReportSecondReviewPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/ProposalSupervisorList.aspx");
+		b.Post(new() { ["drpnj"] = "2037" }, "cmdQuery.x");
+		b.Post(new(), "$" + System.Text.RegularExpressions.Regex.Match(b.Html, @"<td>RS01</td>.*?__doPostBack\(&#39;([^&]*)&#39;").Groups[1].Value);
+		Assert.Equal("/Scheduling/ReportSecondReviewPage.aspx?xh=RS01&n=0", b.Url.PathAndQuery);
+		Assert.Contains(">题目乙</span>", b.Html);
+		Assert.Matches("<input[^>]*ConclusionOption6[^>]*checked", b.Html);
+		b.Post(new() { ["SupervisorOpinionText"] = "导师同意", ["jl"] = "ConclusionOption1" }, "$cmdAdd");
+		Assert.EndsWith("/Scheduling/ProposalSupervisorList.aspx", b.Url.AbsolutePath);
+		b.Get("Scheduling/ReportSecondReviewPage.aspx?xh=RS01&n=1");
+		Assert.Matches("<input[^>]*ConclusionOption1[^>]*checked", b.Html);
+		Assert.Contains("导师同意</textarea>", b.Html);
+	}
 }
