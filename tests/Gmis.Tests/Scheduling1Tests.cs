@@ -29,16 +29,16 @@ public class Scheduling1Tests
 	[Fact]
 	public void GradeRecordListListsTheActivitiesOfTheStudent()
 	{
-		Site.Sql("insert into py_xscjxshddjb (xh, sj, xshdnr, cjry, xshdlx, zjr, bz) values (N'XH01', '2030-04-05 10:00', N'报告一', N'全体', N'讲座', N'张三', N'无'), (N'XH01', '2030-05-06', N'报告二', '', '', '', ''), (N'XH02', '2030-05-06', N'报告三', '', '', '', '')");
+		Site.Sql("insert into py_xscjxshddjb (xh, sj, xshdnr, cjry, xshdlx, zjr, bz) values (N'GR01', '2030-04-05 10:00', N'报告一', N'全体', N'讲座', N'张三', N'无'), (N'GR01', '2030-05-06', N'报告二', '', '', '', ''), (N'GR02', '2030-05-06', N'报告三', '', '', '', '')");
 		var b = new Browser();
 		b.Login("admin", "admin123");
 		Assert.Contains("<a href=\"Scheduling/GradeRecordList.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
 		Assert.Contains("(共:0人)", b.Get("Scheduling/GradeRecordList.aspx"));
-		b.Get("Scheduling/GradeRecordList.aspx?xh=XH01");
+		b.Get("Scheduling/GradeRecordList.aspx?xh=GR01");
 		Assert.Contains("(共:2人)", b.Html);
 		Assert.Contains("<td>2030-04-05</td><td>报告一</td><td>全体</td><td>讲座</td><td>张三</td><td>无</td>", b.Html);
 		Assert.DoesNotContain("报告三", b.Html);
-		Assert.Contains("(共:0人)", b.Get("Scheduling/GradeRecordList.aspx?xh=XH01%27%20or%20%271%27=%271"));
+		Assert.Contains("(共:0人)", b.Get("Scheduling/GradeRecordList.aspx?xh=GR01%27%20or%20%271%27=%271"));
 	}
 
 	[Fact]
@@ -125,11 +125,11 @@ public class Scheduling1Tests
 	[Fact]
 	public void OpenClassPageListsTheTermsSchoolWideClassesTheDepartmentsStudentsChose()
 	{
-		Site.Sql("insert into py_xs (xsbh, xsmc) values ('K1', N'数学院'), ('K2', N'物理院') insert into xj (xh, xm, yxsh) values (N'KK01', N'甲', 'K1'), (N'KK02', N'乙', 'K2')");
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('S1K1', N'数学院'), ('S1K2', N'物理院') insert into xj (xh, xm, yxsh) values (N'KK01', N'甲', 'S1K1'), (N'KK02', N'乙', 'S1K2')");
 		Site.Sql("insert into py_rkjs (jsbh, jsxm) values ('KT1', N'钱老师') insert into py_jsjbxx (jslbh, dz) values ('KR1', N'一教101')");
 		Site.Sql(@"insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, kcxf, kczxs, zjjsbh, jsbh, kkfs, xkrs, sksj) select min(termCode), N'英语1班', 'KC2', N'英语', '999', 2, 36, 'KT1', 'KR1', '1', 30, N'周一' from py_tabterm
 			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, kcxf, kkfs) select min(termCode), N'政治1班', 'KC1', N'政治', '999', 1, '0' from py_tabterm
-			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx) select min(termCode), N'院系课', 'KC3', N'专业课', 'K1' from py_tabterm
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx) select min(termCode), N'院系课', 'KC3', N'专业课', 'S1K1' from py_tabterm
 			insert into py_kkbj_xkjg (xh, bjid, lb) select 'KK01', id, '0' from py_kkbj where kcbh in ('KC1', 'KC2', 'KC3')
 			insert into py_kkbj_xkjg (xh, bjid, lb) select 'KK02', id, '0' from py_kkbj where kcbh = 'KC9'");
 		var b = new Browser();
@@ -137,7 +137,7 @@ public class Scheduling1Tests
 		Assert.Contains("<a href=\"Scheduling/OpenClassPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
 		b.Get("Scheduling/OpenClassPage.aspx");
 		var term = System.Text.RegularExpressions.Regex.Match(b.Html, "<option[^>]*value=\"(\\d+)\">2026-2027学年第一学期").Groups[1].Value;
-		b.Post(new() { ["TermList"] = term, ["drpyx"] = "K1" }, "btnSearch.x");
+		b.Post(new() { ["TermList"] = term, ["drpyx"] = "S1K1" }, "btnSearch.x");
 		Assert.Contains("(共:2条记录)", b.Html);
 		Assert.Matches("<td>KC1</td>[\\s\\S]*<td>KC2</td><td>英语</td><td>英语1班</td><td>&nbsp;</td><td>2.0</td><td>36</td><td>钱老师</td><td>周一</td><td>一教101</td><td>网上选课</td><td>30</td>", b.Html);
 		Assert.Contains("<td>人工安排</td>", b.Html);
@@ -145,22 +145,22 @@ public class Scheduling1Tests
 		Assert.Contains("该课程的学生选课记录将同时被删除", b.Html);
 		b.Post(new() { ["CourseCodeBox"] = "KC2" }, "btnSearch.x");
 		Assert.Contains("(共:1条记录)", b.Html);
-		Assert.Contains("(共:0条记录)", b.Post(new() { ["drpyx"] = "K2", ["CourseCodeBox"] = "" }, "btnSearch.x"));
+		Assert.Contains("(共:0条记录)", b.Post(new() { ["drpyx"] = "S1K2", ["CourseCodeBox"] = "" }, "btnSearch.x"));
 		Assert.Matches("window.open\\('[^']*物理院.csv", b.Post(new(), "$lnkToExcel"));
 	}
 
 	[Fact]
 	public void PracticeReportListListsTeachingPracticesByStatusAndPages()
 	{
-		Site.Sql("insert into py_xs (xsbh, xsmc) values ('P1', N'化学院')");
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('S1P1', N'化学院')");
 		for (int i = 1; i <= 18; i++)
-			Site.Sql("insert into xj (xh, xm, yxsh, nj) values (@p0, @p1, 'P1', '2030') insert into py_sjhjdjb (xh, sjlb, sjxs, status) values (@p0, @p2, N'支教', @p3)",
+			Site.Sql("insert into xj (xh, xm, yxsh, nj) values (@p0, @p1, 'S1P1', '2030') insert into py_sjhjdjb (xh, sjlb, sjxs, status) values (@p0, @p2, N'支教', @p3)",
 				$"SJ{i:00}", $"实{i:00}", i == 16 ? "10" : "20", i == 15 ? "1" : "0");
 		var b = new Browser();
 		b.Login("admin", "admin123");
 		Assert.Contains("<a href=\"Scheduling/PracticeReportList.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
 		b.Get("Scheduling/PracticeReportList.aspx");
-		b.Post(new() { ["drpyx"] = "P1" }, "cmdQuery.x");
+		b.Post(new() { ["drpyx"] = "S1P1" }, "cmdQuery.x");
 		Assert.Contains("(共:16人)", b.Html);
 		Assert.Contains("<td>SJ01</td><td>实01</td><td>化学院</td><td>支教</td><td>未审</td>", b.Html);
 		b.Post(new() { ["txtbxh"] = "SJ03", ["txtexh"] = "SJ15" }, "cmdQuery.x");
@@ -183,8 +183,8 @@ public class Scheduling1Tests
 	[Fact]
 	public void PracticeGradingAuditListsTheSupervisorsStudentsPractices()
 	{
-		Site.Sql("insert into jsbh_dsbh (jsbh, dsbh) select 'admin', 'DS9' where not exists (select * from jsbh_dsbh where jsbh = 'admin') insert into py_xs (xsbh, xsmc) values ('G1', N'地理院')");
-		Site.Sql(@"insert into xj (xh, xm, yxsh, nj, dsbh) values (N'GA01', N'导生一', 'G1', '2031', 'DS9'), (N'GA02', N'导生二', 'G1', '2032', 'DS9'), (N'GA03', N'他生', 'G1', '2031', 'DS8')
+		Site.Sql("insert into jsbh_dsbh (jsbh, dsbh) select 'admin', 'DS9' where not exists (select * from jsbh_dsbh where jsbh = 'admin') insert into py_xs (xsbh, xsmc) values ('S1G1', N'地理院')");
+		Site.Sql(@"insert into xj (xh, xm, yxsh, nj, dsbh) values (N'GA01', N'导生一', 'S1G1', '2031', 'DS9'), (N'GA02', N'导生二', 'S1G1', '2032', 'DS9'), (N'GA03', N'他生', 'S1G1', '2031', 'DS8')
 			insert into py_sjhjdjb (xh, sjlb, sjxs, status) values (N'GA01', '20', N'助教', '0'), (N'GA02', '20', N'助教', '1'), (N'GA03', '20', N'助教', '0')");
 		var b = new Browser();
 		b.Login("admin", "admin123");
@@ -260,13 +260,13 @@ public class Scheduling1Tests
 	[Fact]
 	public void ProposalReportListListsReadingReportsByStatus()
 	{
-		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('W1', N'文学院') insert into xj (xh, xm, yxsh, nj) values (N'WX01', N'读一', 'W1', '2033'), (N'WX02', N'读二', 'W1', '2033'), (N'WX03', N'读三', 'W1', '2034')
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('S1W1', N'文学院') insert into xj (xh, xm, yxsh, nj) values (N'WX01', N'读一', 'S1W1', '2033'), (N'WX02', N'读二', 'S1W1', '2033'), (N'WX03', N'读三', 'S1W1', '2034')
 			insert into py_wxydbgjlb (xh, yjkt, status) values (N'WX01', N'课题一', '0'), (N'WX02', N'课题二', '1'), (N'WX03', N'课题三', '0')");
 		var b = new Browser();
 		b.Login("admin", "admin123");
 		Assert.Contains("<a href=\"Scheduling/ProposalReportList.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
 		b.Get("Scheduling/ProposalReportList.aspx");
-		b.Post(new() { ["drpyx"] = "W1" }, "cmdQuery.x");
+		b.Post(new() { ["drpyx"] = "S1W1" }, "cmdQuery.x");
 		Assert.Contains("(共:2人)", b.Html);
 		Assert.Contains("<td>WX01</td><td>读一</td><td>文学院</td><td>课题一</td><td>未审</td><td><a", b.Html);
 		Assert.Contains(">审核</a>", b.Html);
@@ -300,8 +300,8 @@ public class Scheduling1Tests
 	[Fact]
 	public void ReportReviewPageReviewsAReadingReportFromTheList()
 	{
-		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('R1', N'哲学院') insert into xk_dsxx (dsbh, dsxm) values ('RD1', N'孙导')
-			insert into xj (xh, xm, yxsh, dsbh, yjfx, nj) values (N'RR01', N'审读', 'R1', 'RD1', N'逻辑', '2036')
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('S1R1', N'哲学院') insert into xk_dsxx (dsbh, dsxm) values ('RD1', N'孙导')
+			insert into xj (xh, xm, yxsh, dsbh, yjfx, nj) values (N'RR01', N'审读', 'S1R1', 'RD1', N'逻辑', '2036')
 			insert into py_wxydbgjlb (xh, yjkt, wxydqk, wwwxydml, dsyj, status) values (N'RR01', N'悖论', N'读了十篇', N'目录甲', N'好', '0')");
 		var b = new Browser();
 		b.Login("admin", "admin123");
