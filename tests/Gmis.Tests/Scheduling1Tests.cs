@@ -29,16 +29,16 @@ public class Scheduling1Tests
 	[Fact]
 	public void GradeRecordListListsTheActivitiesOfTheStudent()
 	{
-		Site.Sql("insert into py_xscjxshddjb (xh, sj, xshdnr, cjry, xshdlx, zjr, bz) values (N'XH01', '2030-04-05 10:00', N'报告一', N'全体', N'讲座', N'张三', N'无'), (N'XH01', '2030-05-06', N'报告二', '', '', '', ''), (N'XH02', '2030-05-06', N'报告三', '', '', '', '')");
+		Site.Sql("insert into py_xscjxshddjb (xh, sj, xshdnr, cjry, xshdlx, zjr, bz) values (N'GR01', '2030-04-05 10:00', N'报告一', N'全体', N'讲座', N'张三', N'无'), (N'GR01', '2030-05-06', N'报告二', '', '', '', ''), (N'GR02', '2030-05-06', N'报告三', '', '', '', '')");
 		var b = new Browser();
 		b.Login("admin", "admin123");
 		Assert.Contains("<a href=\"Scheduling/GradeRecordList.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
 		Assert.Contains("(共:0人)", b.Get("Scheduling/GradeRecordList.aspx"));
-		b.Get("Scheduling/GradeRecordList.aspx?xh=XH01");
+		b.Get("Scheduling/GradeRecordList.aspx?xh=GR01");
 		Assert.Contains("(共:2人)", b.Html);
 		Assert.Contains("<td>2030-04-05</td><td>报告一</td><td>全体</td><td>讲座</td><td>张三</td><td>无</td>", b.Html);
 		Assert.DoesNotContain("报告三", b.Html);
-		Assert.Contains("(共:0人)", b.Get("Scheduling/GradeRecordList.aspx?xh=XH01%27%20or%20%271%27=%271"));
+		Assert.Contains("(共:0人)", b.Get("Scheduling/GradeRecordList.aspx?xh=GR01%27%20or%20%271%27=%271"));
 	}
 
 	[Fact]
@@ -125,11 +125,11 @@ public class Scheduling1Tests
 	[Fact]
 	public void OpenClassPageListsTheTermsSchoolWideClassesTheDepartmentsStudentsChose()
 	{
-		Site.Sql("insert into py_xs (xsbh, xsmc) values ('K1', N'数学院'), ('K2', N'物理院') insert into xj (xh, xm, yxsh) values (N'KK01', N'甲', 'K1'), (N'KK02', N'乙', 'K2')");
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('S1K1', N'数学院'), ('S1K2', N'物理院') insert into xj (xh, xm, yxsh) values (N'KK01', N'甲', 'S1K1'), (N'KK02', N'乙', 'S1K2')");
 		Site.Sql("insert into py_rkjs (jsbh, jsxm) values ('KT1', N'钱老师') insert into py_jsjbxx (jslbh, dz) values ('KR1', N'一教101')");
 		Site.Sql(@"insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, kcxf, kczxs, zjjsbh, jsbh, kkfs, xkrs, sksj) select min(termCode), N'英语1班', 'KC2', N'英语', '999', 2, 36, 'KT1', 'KR1', '1', 30, N'周一' from py_tabterm
 			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, kcxf, kkfs) select min(termCode), N'政治1班', 'KC1', N'政治', '999', 1, '0' from py_tabterm
-			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx) select min(termCode), N'院系课', 'KC3', N'专业课', 'K1' from py_tabterm
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx) select min(termCode), N'院系课', 'KC3', N'专业课', 'S1K1' from py_tabterm
 			insert into py_kkbj_xkjg (xh, bjid, lb) select 'KK01', id, '0' from py_kkbj where kcbh in ('KC1', 'KC2', 'KC3')
 			insert into py_kkbj_xkjg (xh, bjid, lb) select 'KK02', id, '0' from py_kkbj where kcbh = 'KC9'");
 		var b = new Browser();
@@ -137,7 +137,7 @@ public class Scheduling1Tests
 		Assert.Contains("<a href=\"Scheduling/OpenClassPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
 		b.Get("Scheduling/OpenClassPage.aspx");
 		var term = System.Text.RegularExpressions.Regex.Match(b.Html, "<option[^>]*value=\"(\\d+)\">2026-2027学年第一学期").Groups[1].Value;
-		b.Post(new() { ["TermList"] = term, ["drpyx"] = "K1" }, "btnSearch.x");
+		b.Post(new() { ["TermList"] = term, ["drpyx"] = "S1K1" }, "btnSearch.x");
 		Assert.Contains("(共:2条记录)", b.Html);
 		Assert.Matches("<td>KC1</td>[\\s\\S]*<td>KC2</td><td>英语</td><td>英语1班</td><td>&nbsp;</td><td>2.0</td><td>36</td><td>钱老师</td><td>周一</td><td>一教101</td><td>网上选课</td><td>30</td>", b.Html);
 		Assert.Contains("<td>人工安排</td>", b.Html);
@@ -145,22 +145,22 @@ public class Scheduling1Tests
 		Assert.Contains("该课程的学生选课记录将同时被删除", b.Html);
 		b.Post(new() { ["CourseCodeBox"] = "KC2" }, "btnSearch.x");
 		Assert.Contains("(共:1条记录)", b.Html);
-		Assert.Contains("(共:0条记录)", b.Post(new() { ["drpyx"] = "K2", ["CourseCodeBox"] = "" }, "btnSearch.x"));
+		Assert.Contains("(共:0条记录)", b.Post(new() { ["drpyx"] = "S1K2", ["CourseCodeBox"] = "" }, "btnSearch.x"));
 		Assert.Matches("window.open\\('[^']*物理院.csv", b.Post(new(), "$lnkToExcel"));
 	}
 
 	[Fact]
 	public void PracticeReportListListsTeachingPracticesByStatusAndPages()
 	{
-		Site.Sql("insert into py_xs (xsbh, xsmc) values ('P1', N'化学院')");
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('S1P1', N'化学院')");
 		for (int i = 1; i <= 18; i++)
-			Site.Sql("insert into xj (xh, xm, yxsh, nj) values (@p0, @p1, 'P1', '2030') insert into py_sjhjdjb (xh, sjlb, sjxs, status) values (@p0, @p2, N'支教', @p3)",
+			Site.Sql("insert into xj (xh, xm, yxsh, nj) values (@p0, @p1, 'S1P1', '2030') insert into py_sjhjdjb (xh, sjlb, sjxs, status) values (@p0, @p2, N'支教', @p3)",
 				$"SJ{i:00}", $"实{i:00}", i == 16 ? "10" : "20", i == 15 ? "1" : "0");
 		var b = new Browser();
 		b.Login("admin", "admin123");
 		Assert.Contains("<a href=\"Scheduling/PracticeReportList.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
 		b.Get("Scheduling/PracticeReportList.aspx");
-		b.Post(new() { ["drpyx"] = "P1" }, "cmdQuery.x");
+		b.Post(new() { ["drpyx"] = "S1P1" }, "cmdQuery.x");
 		Assert.Contains("(共:16人)", b.Html);
 		Assert.Contains("<td>SJ01</td><td>实01</td><td>化学院</td><td>支教</td><td>未审</td>", b.Html);
 		b.Post(new() { ["txtbxh"] = "SJ03", ["txtexh"] = "SJ15" }, "cmdQuery.x");
@@ -178,5 +178,170 @@ public class Scheduling1Tests
 		b.Post(new() { ["__EVENTARGUMENT"] = "2" }, "$pager");
 		Assert.Contains("<td>SJ17</td>", b.Html);
 		Assert.DoesNotContain("SJ13", b.Html);
+	}
+
+	[Fact]
+	public void PracticeGradingAuditListsTheSupervisorsStudentsPractices()
+	{
+		Site.Sql("insert into jsbh_dsbh (jsbh, dsbh) select 'admin', 'DS9' where not exists (select * from jsbh_dsbh where jsbh = 'admin') insert into py_xs (xsbh, xsmc) values ('S1G1', N'地理院')");
+		Site.Sql(@"insert into xj (xh, xm, yxsh, nj, dsbh) values (N'GA01', N'导生一', 'S1G1', '2031', 'DS9'), (N'GA02', N'导生二', 'S1G1', '2032', 'DS9'), (N'GA03', N'他生', 'S1G1', '2031', 'DS8')
+			insert into py_sjhjdjb (xh, sjlb, sjxs, status) values (N'GA01', '20', N'助教', '0'), (N'GA02', '20', N'助教', '1'), (N'GA03', '20', N'助教', '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/PracticeGradingAudit.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/PracticeGradingAudit.aspx");
+		Assert.Contains("<td>GA01</td>", b.Html);
+		b.Post(new() { ["txtbxh"] = "GA00", ["txtexh"] = "GA99" }, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains("<td>GA01</td><td>导生一</td><td>地理院</td><td>助教</td><td>未审</td><td><a", b.Html);
+		Assert.Contains(">审核</a>", b.Html);
+		b.Post(new() { ["sh"] = "rdoys" }, "$rdoys");
+		Assert.Contains("<td>GA02</td><td>导生二</td><td>地理院</td><td>助教</td><td>己审</td><td><a", b.Html);
+		Assert.Contains(">修改</a>", b.Html);
+		Assert.DoesNotContain(">审核</a>", b.Html);
+		Assert.Contains("(共:0人)", b.Post(new() { ["drpnj"] = "2031" }, "cmdQuery.x"));
+	}
+
+	[Fact]
+	public void PracticeGradingGradesATeachingPracticeFromTheAuditList()
+	{
+		Site.Sql("insert into jsbh_dsbh (jsbh, dsbh) select 'admin', 'DS9' where not exists (select * from jsbh_dsbh where jsbh = 'admin')");
+		Site.Sql(@"insert into xj (xh, xm, dsbh) values (N'PG01', N'考核生', 'DS9'), (N'PG02', N'考核生二', 'DS9')
+			insert into py_sjhjdjb (xh, sjlb, sjxs, sjzxs, sjqzsj, sjjzsj, sjnr, grsjxj, zdjsyj, status) values (N'PG01', '20', N'助课', '40', '2031-03-01', '2031-06-30', N'讲习题', N'有收获', N'认真', '0'), (N'PG02', '20', N'助课', '', '', '', '', '', '', '0')
+			insert into py_sjhjxshdxf (xh, xsbgcj) values (N'PG02', N'合格')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/PracticeGrading.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/PracticeGradingAudit.aspx");
+		b.Post(new(), "$" + System.Text.RegularExpressions.Regex.Match(b.Html, @"<td>PG01</td>.*?__doPostBack\(&#39;([^&]*)&#39;").Groups[1].Value);
+		Assert.EndsWith("/Scheduling/PracticeGrading.aspx", b.Url.AbsolutePath);
+		Assert.Contains("value=\"助课\"", b.Html);
+		Assert.Contains("value=\"2031-06-30\"", b.Html);
+		Assert.Contains("讲习题</textarea>", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"未审核\">", b.Html);
+		b.Post(new() { ["GradeDropDown"] = "良好", ["OpinionTextBox"] = "同意" }, "$cmdAdd");
+		Assert.EndsWith("/Scheduling/PracticeGradingAudit.aspx", b.Url.AbsolutePath);
+		Assert.DoesNotContain("PG01", b.Html);
+		b.Get("Scheduling/PracticeGrading.aspx?xh=PG01");
+		Assert.Contains("<option selected=\"selected\" value=\"良好\">", b.Html);
+		Assert.Contains("同意</textarea>", b.Html);
+		b.Post(new() { ["GradeDropDown"] = "未审核" }, "$cmdAdd");
+		Assert.Contains("PG01", b.Html);
+		b.Get("Scheduling/PracticeGrading.aspx?xh=PG02");
+		b.Post(new() { ["GradeDropDown"] = "不合格" }, "$cmdAdd");
+		b.Get("Scheduling/PracticeGrading.aspx?xh=PG02");
+		Assert.Contains("<option selected=\"selected\" value=\"不合格\">", b.Html);
+	}
+
+	[Fact]
+	public void CourseSectionsAddsEditsAndDeletesPeriods()
+	{
+		string Target(Browser b, string id) => "$" + System.Text.RegularExpressions.Regex.Match(b.Html, @"__doPostBack\(&#39;([^&]*" + id + ")&#39;").Groups[1].Value;
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/CourseSections.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/CourseSections.aspx");
+		Assert.Contains("课程节次共有：(0)条", b.Html);
+		b.Post(new() { ["txtxh"] = "1" }, Target(b, "cmdNew"));
+		Assert.Contains("alert('名称不可为空!')", b.Html);
+		b.Post(new() { ["txtmc"] = "1", ["txtxh"] = "1", ["txtsjbz"] = "1", ["txtbtime"] = "08:00", ["txtetime"] = "08:45" }, Target(b, "cmdNew"));
+		b.Post(new() { ["txtmc"] = "2", ["txtxh"] = "2", ["txtsjbz"] = "1", ["txtbtime"] = "08:55", ["txtetime"] = "09:40" }, Target(b, "cmdNew"));
+		Assert.Contains("课程节次共有：(2)条", b.Html);
+		Assert.Matches(@"<td><span id=""[^""]*lblid"">\d+</span></td><td>2</td><td>2</td><td>1</td><td>08:55</td><td>09:40</td>", b.Html);
+		Assert.Contains("return confirm(&#39;确定要删除该记录吗?&#39;)", b.Html);
+		b.Post(new(), Target(b, "ctl03\\$cmdEdit"));
+		b.Post(new() { ["txtmc1"] = "二", ["txtetime1"] = "09:45" }, Target(b, "cmdSave"));
+		Assert.Matches(@"<td>二</td><td>2</td><td>1</td><td>08:55</td><td>09:45</td>", b.Html);
+		b.Post(new(), Target(b, "ctl02\\$LinkButton1"));
+		Assert.Contains("课程节次共有：(1)条", b.Html);
+		Assert.DoesNotContain("08:45", b.Html);
+	}
+
+	[Fact]
+	public void ProposalReportListListsReadingReportsByStatus()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('S1W1', N'文学院') insert into xj (xh, xm, yxsh, nj) values (N'WX01', N'读一', 'S1W1', '2033'), (N'WX02', N'读二', 'S1W1', '2033'), (N'WX03', N'读三', 'S1W1', '2034')
+			insert into py_wxydbgjlb (xh, yjkt, status) values (N'WX01', N'课题一', '0'), (N'WX02', N'课题二', '1'), (N'WX03', N'课题三', '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/ProposalReportList.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/ProposalReportList.aspx");
+		b.Post(new() { ["drpyx"] = "S1W1" }, "cmdQuery.x");
+		Assert.Contains("(共:2人)", b.Html);
+		Assert.Contains("<td>WX01</td><td>读一</td><td>文学院</td><td>课题一</td><td>未审</td><td><a", b.Html);
+		Assert.Contains(">审核</a>", b.Html);
+		Assert.Contains("(共:1人)", b.Post(new() { ["drpnj"] = "2034" }, "cmdQuery.x"));
+		Assert.Contains("(共:1人)", b.Post(new() { ["drpnj"] = "", ["StartNoBox"] = "WX01", ["txtexh"] = "WX02" }, "cmdQuery.x"));
+		b.Post(new() { ["sh"] = "rdoys" }, "$rdoys");
+		Assert.Contains("<td>WX02</td><td>读二</td><td>文学院</td><td>课题二</td><td>己审</td><td><a", b.Html);
+		Assert.Contains(">修改</a>", b.Html);
+		Assert.DoesNotContain(">审核</a>", b.Html);
+	}
+
+	[Fact]
+	public void ProposalSupervisorListListsTheSupervisorsStudentsReadingReports()
+	{
+		Site.Sql("insert into jsbh_dsbh (jsbh, dsbh) select 'admin', 'DS9' where not exists (select * from jsbh_dsbh where jsbh = 'admin')");
+		Site.Sql(@"insert into xj (xh, xm, nj, dsbh) values (N'WD01', N'导读一', '2035', 'DS9'), (N'WD02', N'导读二', '2035', 'DS9'), (N'WD03', N'别读', '2035', 'DS7')
+			insert into py_wxydbgjlb (xh, yjkt, status) values (N'WD01', N'甲题', '0'), (N'WD02', N'乙题', '1'), (N'WD03', N'丙题', '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/ProposalSupervisorList.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/ProposalSupervisorList.aspx");
+		b.Post(new() { ["drpnj"] = "2035" }, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains("<td>WD01</td><td>导读一</td><td>&nbsp;</td><td>甲题</td><td>未审</td><td><a", b.Html);
+		b.Post(new() { ["sh"] = "rdoys" }, "$rdoys");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains("<td>WD02</td><td>导读二</td><td>&nbsp;</td><td>乙题</td><td>己审</td><td><a", b.Html);
+		Assert.DoesNotContain("WD03", b.Html);
+	}
+
+	[Fact]
+	public void ReportReviewPageReviewsAReadingReportFromTheList()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('S1R1', N'哲学院') insert into xk_dsxx (dsbh, dsxm) values ('RD1', N'孙导')
+			insert into xj (xh, xm, yxsh, dsbh, yjfx, nj) values (N'RR01', N'审读', 'S1R1', 'RD1', N'逻辑', '2036')
+			insert into py_wxydbgjlb (xh, yjkt, wxydqk, wwwxydml, dsyj, status) values (N'RR01', N'悖论', N'读了十篇', N'目录甲', N'好', '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/ReportReviewPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/ProposalReportList.aspx");
+		b.Post(new() { ["StartNoBox"] = "RR01" }, "cmdQuery.x");
+		b.Post(new(), "$" + System.Text.RegularExpressions.Regex.Match(b.Html, @"<td>RR01</td>.*?__doPostBack\(&#39;([^&]*)&#39;").Groups[1].Value);
+		Assert.Equal("/Scheduling/ReportReviewPage.aspx?xh=RR01&n=0", b.Url.PathAndQuery);
+		foreach (var s in new[] { ">RR01</span>", ">审读</span>", ">哲学院</span>", ">孙导</span>", ">逻辑</span>", ">悖论</span>", "读了十篇</textarea>", "目录甲</textarea>" })
+			Assert.Contains(s, b.Html);
+		Assert.Matches("<input[^>]*ConclusionOption7[^>]*checked", b.Html);
+		b.Post(new() { ["ReviewOpinionText"] = "通过了", ["jl"] = "ConclusionOption2" }, "$cmdAdd");
+		Assert.EndsWith("/Scheduling/ProposalReportList.aspx", b.Url.AbsolutePath);
+		b.Get("Scheduling/ReportReviewPage.aspx?xh=RR01&n=1");
+		Assert.Matches("<input[^>]*ConclusionOption2[^>]*checked", b.Html);
+		Assert.Contains("通过了</textarea>", b.Html);
+		b.Post(new() { ["jl"] = "ConclusionOption6" }, "$cmdAdd");
+		b.Post(new() { ["StartNoBox"] = "RR01" }, "cmdQuery.x");
+		Assert.Contains("<td>RR01</td><td>审读</td><td>哲学院</td><td>悖论</td><td>未审</td>", b.Html);
+	}
+
+	[Fact]
+	public void ReportSecondReviewPageLetsTheSupervisorReviewFromTheList()
+	{
+		Site.Sql("insert into jsbh_dsbh (jsbh, dsbh) select 'admin', 'DS9' where not exists (select * from jsbh_dsbh where jsbh = 'admin')");
+		Site.Sql(@"insert into xj (xh, xm, dsbh, nj) values (N'RS01', N'导审', 'DS9', '2037') insert into py_wxydbgjlb (xh, yjkt, status) values (N'RS01', N'题目乙', '0')
+			insert into py_sjhjxshdxf (xh, wxydbgcj) values (N'RS01', N'良好')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/ReportSecondReviewPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/ProposalSupervisorList.aspx");
+		b.Post(new() { ["drpnj"] = "2037" }, "cmdQuery.x");
+		b.Post(new(), "$" + System.Text.RegularExpressions.Regex.Match(b.Html, @"<td>RS01</td>.*?__doPostBack\(&#39;([^&]*)&#39;").Groups[1].Value);
+		Assert.Equal("/Scheduling/ReportSecondReviewPage.aspx?xh=RS01&n=0", b.Url.PathAndQuery);
+		Assert.Contains(">题目乙</span>", b.Html);
+		Assert.Matches("<input[^>]*ConclusionOption6[^>]*checked", b.Html);
+		b.Post(new() { ["SupervisorOpinionText"] = "导师同意", ["jl"] = "ConclusionOption1" }, "$cmdAdd");
+		Assert.EndsWith("/Scheduling/ProposalSupervisorList.aspx", b.Url.AbsolutePath);
+		b.Get("Scheduling/ReportSecondReviewPage.aspx?xh=RS01&n=1");
+		Assert.Matches("<input[^>]*ConclusionOption1[^>]*checked", b.Html);
+		Assert.Contains("导师同意</textarea>", b.Html);
 	}
 }
