@@ -34,8 +34,8 @@ stop
 
 # 构建: 源文件比输出新时才构建
 newer() { [ ! -f "$1" ] || [ -n "$(find "${@:2}" -newer "$1" -type f \( -name '*.cs' -o -name '*.c' -o -name '*.csproj' \) -not -path '*/obj/*' -not -path '*/bin/*' -print -quit)" ]; }
-if newer src/bin/Gmis.dll Gmis.csproj src $(ls -d stubs/*/ | grep -v SqlServer); then dotnet build Gmis.csproj -nologo -v q && touch src/bin/Gmis.dll; fi
-if newer $SQLDLL stubs/SqlServer; then dotnet build stubs/SqlServer/SqlServer.csproj -c Release -nologo -v q && touch $SQLDLL; fi
+if newer src/bin/Gmis.dll Gmis.csproj src $(ls -d stubs/*/ | grep -v SqlServer); then dotnet build Gmis.csproj -nologo -v q; touch src/bin/Gmis.dll; fi
+if newer $SQLDLL stubs/SqlServer; then dotnet build stubs/SqlServer/SqlServer.csproj -c Release -nologo -v q; touch $SQLDLL; fi
 
 # SQL Server 替身(数据文件不存在时由 db/ 建库)
 : > "$RUN/sql.log"
