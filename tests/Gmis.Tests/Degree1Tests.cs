@@ -208,4 +208,29 @@ public class Degree1Tests
 		Assert.Contains($"&amp;exit={exit}\">修改</a>", b.Html);
 		Assert.DoesNotContain("dbtljgsh.aspx", b.Html);
 	}
+	/// <summary>Edit_lwdbxx: the office's list of defence applications; an application whose defence result is in (xw_lwdbxx) can't be deleted, another can; 修改 opens EditdbxxInfo to save.</summary>
+	[Fact]
+	public void EditLwdbxxDeletesOnlyApplicationsWithoutAResultAndOpensTheEditor()
+	{
+		Site.Sql("insert into xj (xh, xm, xsfl) values ('EL01', N'维护一', '20'), ('EL02', N'维护二', '20')");
+		Site.Sql("insert into xj_dblwxxb (xh, lwtm) values ('EL01', N'有结果'), ('EL02', N'无结果')");
+		Site.Sql("insert into xw_lwdbxx (xh, dbwyhbh) values ('EL01', '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Degree/Edit_lwdbxx.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("Degree/Edit_lwdbxx.aspx");
+		b.Post(new() { ["StudentIdBox"] = "EL01" }, "cmdQuery.x");
+		Assert.Contains("<td>EL01</td><td>维护一</td>", b.Html);
+		Assert.Contains("alert('该学生已提交答辩讨论结果，答辩申请信息不可以删除！')", b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkButton2").Value));
+		b.Post(new(), "cmdQuery.x");
+		Assert.Contains("(共1条)", b.Html);
+		b.Post(new() { ["StudentIdBox"] = "EL02" }, "cmdQuery.x");
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkButton2").Value);
+		Assert.Contains("(共0条)", b.Html);
+		b.Post(new() { ["StudentIdBox"] = "EL01" }, "cmdQuery.x");
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkButton1").Value);
+		Assert.Contains("EditdbxxInfo.aspx?xh=EL01&user=gly", b.Url.ToString());
+		Assert.Contains("value=\"有结果\"", b.Html);
+		Assert.Contains(">保存</a>", b.Html);
+	}
 }
