@@ -147,7 +147,7 @@ namespace Gmis.Degree
 		{
 			string nd=this.YearDropDown.SelectedValue;
 			string pc=this.BatchDropDown.SelectedValue;
-			string url="fwhtlxwhzb_mx.aspx?fwhbh="+e.Item.Cells[0].Text+"&fwhmc="+e.Item.Cells[1].Text+"&nd="+nd+"&pc="+pc;
+			string url="ReviewSummaryDetailPage.aspx?fwhbh="+e.Item.Cells[0].Text+"&fwhmc="+e.Item.Cells[1].Text+"&nd="+nd+"&pc="+pc;
 			Response.Write("<script language=javascript>window.open('"+url+"','','toolbar=no,status=no,resizable=no,scrollbars= no,width=480,height=500');</script>");
 		}
 	}

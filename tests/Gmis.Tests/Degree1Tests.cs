@@ -233,4 +233,26 @@ public class Degree1Tests
 		Assert.Contains("value=\"有结果\"", b.Html);
 		Assert.Contains(">保存</a>", b.Html);
 	}
+	/// <summary>ReviewSummaryPage: per committee, the students discussed in a year's batch and how many passed (p_xwtlhzb_proc); 明细 opens ReviewSummaryDetailPage.</summary>
+	[Fact]
+	public void ReviewSummaryPageCountsTheDiscussionOfEachCommittee()
+	{
+		Site.Sql("insert into xk_xwh (xwhbh, xwhmc) values ('X901', N'汇总分委会')");
+		foreach (var (xh, pc, tg) in new[] { ("HZ01", "1", "1"), ("HZ02", "1", "0"), ("HZ03", "1", "1"), ("HZ04", "2", "1") })
+		{
+			Site.Sql("insert into xj (xh, xm) values (@p0, @p1)", xh, "汇总" + xh);
+			Site.Sql("insert into xj_dblwxxb (xh, lwtm, xwtltg) values (@p0, @p1, @p2)", xh, "论文" + xh, tg);
+			Site.Sql("insert into xw_fwh_tlmdscb values ('2091', @p0, @p1, 'X901')", pc, xh);
+		}
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Degree/ReviewSummaryPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("Degree/ReviewSummaryPage.aspx");
+		b.Post(new() { ["YearDropDown"] = "2091" }, "cmdQuery.x");
+		Assert.Contains("(共1条)", b.Html);
+		Assert.Contains("<td>X901</td><td>汇总分委会</td><td>3</td><td>2</td><td>1</td>", b.Html);
+		b.Post(new() { ["BatchDropDown"] = "2" }, "$BatchDropDown");
+		Assert.Contains("<td>X901</td><td>汇总分委会</td><td>1</td><td>1</td><td>0</td>", b.Html);
+		Assert.Contains("window.open('ReviewSummaryDetailPage.aspx?fwhbh=X901&fwhmc=汇总分委会&nd=2091&pc=2'", b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkButton1").Value));
+	}
 }
