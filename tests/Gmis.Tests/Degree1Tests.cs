@@ -233,7 +233,7 @@ public class Degree1Tests
 		Assert.Contains("value=\"有结果\"", b.Html);
 		Assert.Contains(">保存</a>", b.Html);
 	}
-	/// <summary>ReviewSummaryPage: per committee, the students discussed in a year's batch and how many passed (p_xwtlhzb_proc); 明细 opens ReviewSummaryDetailPage.</summary>
+	/// <summary>ReviewSummaryPage: per committee, the students discussed in a year's batch and how many passed (p_xwtlhzb_proc); 明细 opens ReviewSummaryDetailPage, the committee's students and results (p_xwtlhzb_ssmx_proc).</summary>
 	[Fact]
 	public void ReviewSummaryPageCountsTheDiscussionOfEachCommittee()
 	{
@@ -254,5 +254,11 @@ public class Degree1Tests
 		b.Post(new() { ["BatchDropDown"] = "2" }, "$BatchDropDown");
 		Assert.Contains("<td>X901</td><td>汇总分委会</td><td>1</td><td>1</td><td>0</td>", b.Html);
 		Assert.Contains("window.open('ReviewSummaryDetailPage.aspx?fwhbh=X901&fwhmc=汇总分委会&nd=2091&pc=2'", b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkButton1").Value));
+		b.Get("Degree/ReviewSummaryDetailPage.aspx?fwhbh=X901&fwhmc=" + Uri.EscapeDataString("汇总分委会") + "&nd=2091&pc=1");
+		Assert.Contains("汇总分委会", b.Html);
+		Assert.Contains("(共3条)", b.Html);
+		Assert.Contains("<td>HZ01</td><td>汇总HZ01</td><td>&nbsp;</td><td>论文HZ01</td><td>通过</td>", b.Html);
+		Assert.Contains("<td>HZ02</td><td>汇总HZ02</td><td>&nbsp;</td><td>论文HZ02</td><td>未通过</td>", b.Html);
+		Assert.DoesNotContain("HZ04", b.Html);
 	}
 }
