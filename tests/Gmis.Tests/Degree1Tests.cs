@@ -261,4 +261,38 @@ public class Degree1Tests
 		Assert.Contains("<td>HZ02</td><td>汇总HZ02</td><td>&nbsp;</td><td>论文HZ02</td><td>未通过</td>", b.Html);
 		Assert.DoesNotContain("HZ04", b.Html);
 	}
+	/// <summary>GraduateDefensePage: defended theses (status 2) of a category with their blind review (p_db_yjsyshsj_proc); 通过 moves one to status 3, 重新答辩 clears its result, 全部通过 passes the rest.</summary>
+	[Fact]
+	public void GraduateDefensePageShowsTheBlindReviewAndPassesOrSendsBack()
+	{
+		Site.Sql("insert into dm_xslb (xslbm, xslb, xsfl) values ('GDL', N'答辩审核类', '13')");
+		foreach (var xh in new[] { "GD01", "GD02", "GD03", "GD04" })
+		{
+			Site.Sql("insert into xj (xh, xm, xslb) values (@p0, @p1, 'GDL')", xh, "审核" + xh);
+			Site.Sql("insert into xj_dblwxxb (xh, lwtm, status, bydbtg) values (@p0, @p1, '2', '1')", xh, "论文" + xh);
+		}
+		Site.Sql("insert into db_msxsxx (xh, msjg) values ('GD01', '1'), ('GD02', '0')");
+		Site.Sql("insert into xw_lwdbxx (xh) values ('GD03')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Degree/GraduateDefensePage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("Degree/GraduateDefensePage.aspx");
+		b.Post(new() { ["CategoryList"] = "GDL" }, "$LinkButton1");
+		Assert.Contains("(共有4条)", b.Html);
+		Assert.Contains("该学生抽中盲审，盲审通过,可以审核", b.Html);
+		Assert.Contains("该学生抽中盲审，盲审未通过", b.Html);
+		Assert.Contains("该学生未抽中盲审，答辩通过,可以审核", b.Html);
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl02\$Linkbutton2").Value);
+		Assert.Contains("(共有3条)", b.Html);
+		Assert.DoesNotContain("GD01", b.Html);
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl03\$Linkbutton3").Value);
+		Assert.Contains("alert('该学生答辩讨论结果已清除,请重新参加答辩讨论!')", b.Html);
+		Assert.Contains("(共有2条)", b.Html);
+		Assert.DoesNotContain("GD03", b.Html);
+		b.Post(new(), "$RejectAllButton");
+		Assert.Contains("(共有0条)", b.Html);
+		b.Get("Degree/ThesisAuditPage2.aspx");
+		b.Post(new() { ["CategoryList"] = "GDL" }, "$LinkButton1");
+		Assert.Contains("(共有3条)", b.Html);
+	}
 }
