@@ -295,4 +295,24 @@ public class Degree1Tests
 		b.Post(new() { ["CategoryList"] = "GDL" }, "$LinkButton1");
 		Assert.Contains("(共有3条)", b.Html);
 	}
+	/// <summary>DegreeReportPage2: the 学历 students given their degree in the date range (p_xwsb_xlss_proc1), exported as dBase; no photos to export for an empty range.</summary>
+	[Fact]
+	public void DegreeReportPage2ListsTheMastersOfTheDateRangeAndExports()
+	{
+		Site.Sql("insert into xj (xh, xm, xb, xsfl, sfzh, xwzh, sxwrq) values ('XS01', N'上报一', N'男', '11', 'ID01', 'XW01', '2032-06-30'), ('XS02', N'上报二', N'女', '31', 'ID02', 'XW02', '2032-06-30'), ('XS03', N'上报三', N'女', '11', 'ID03', 'XW03', '2033-06-30')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Degree/DegreeReportPage2.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("Degree/DegreeReportPage2.aspx");
+		b.Post(new() { ["txtksrq"] = "2032-06-01", ["txtjzrq"] = "2032-07-01" }, "$cmdQuery");
+		Assert.Contains("共1条信息", b.Html);
+		Assert.Contains("<td>XS01</td><td>上报一</td><td>男</td><td>ID01</td>", b.Html);
+		Assert.DoesNotContain("XS02", b.Html);
+		Assert.DoesNotContain("XS03", b.Html);
+		Assert.Contains("/out/sb_xlss.dbf')", b.Post(new(), "$lnkToExcel"));
+		Assert.Contains("/out/sb_xlss.dbf')", b.Post(new(), "$Linkbutton1"));
+		b.Post(new() { ["txtksrq"] = "2040-01-01", ["txtjzrq"] = "2040-12-31" }, "$cmdQuery");
+		Assert.Contains("共0条信息", b.Html);
+		Assert.Contains("alert('没有学生照片可以导出！')", b.Post(new(), "$Linkbutton2"));
+	}
 }
