@@ -315,4 +315,30 @@ public class Degree1Tests
 		Assert.Contains("共0条信息", b.Html);
 		Assert.Contains("alert('没有学生照片可以导出！')", b.Post(new(), "$Linkbutton2"));
 	}
+	/// <summary>DegreeDeclarationPage: the students a committee discusses in a year's batch (p_fwhtlxwsbb_proc), all degree types or one; 打印 hands the list on.</summary>
+	[Fact]
+	public void DegreeDeclarationPageListsTheBatchOfACommitteeByDegreeType()
+	{
+		Site.Sql("insert into xk_xwh (xwhbh, xwhmc, qybz) values ('W901', N'申报分委会', '1')");
+		Site.Sql("insert into dm_xwlx (xwlxm, xwlx) values ('S1', N'申报硕士'), ('S2', N'申报博士')");
+		Site.Sql("insert into dm_xslb (xslbm, xslb, xwlx) values ('SBL1', N'申报一类', 'S1'), ('SBL2', N'申报二类', 'S2')");
+		foreach (var (xh, lb) in new[] { ("SB01", "SBL1"), ("SB02", "SBL2") })
+		{
+			Site.Sql("insert into xj (xh, xm, xb, xslb) values (@p0, @p1, N'男', @p2)", xh, "申报" + xh, lb);
+			Site.Sql("insert into xj_dblwxxb (xh, lwtm) values (@p0, @p1)", xh, "论文" + xh);
+			Site.Sql("insert into xw_fwh_tlmdscb values ('2092', '1', @p0, 'W901')", xh);
+		}
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Degree/DegreeDeclarationPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("Degree/DegreeDeclarationPage.aspx");
+		b.Post(new() { ["DisciplineDrop"] = "W901" }, "$DisciplineDrop");
+		Assert.Contains("(共2人)", b.Html);
+		Assert.Contains("<td>SB01</td><td>申报SB01</td><td>男</td><td>申报硕士</td><td>&nbsp;</td><td>&nbsp;</td><td>论文SB01</td>", b.Html);
+		b.Post(new() { ["DegreeTypeDrop"] = "S2" }, "$DegreeTypeDrop");
+		Assert.Contains("(共1人)", b.Html);
+		Assert.Contains("<td>SB02</td>", b.Html);
+		Assert.DoesNotContain("SB01", b.Html);
+		Assert.Contains("window.open('dyxwsbPrint.aspx')", b.Post(new(), "$Linkbutton2"));
+	}
 }
