@@ -15,5 +15,6 @@ CREATE TABLE xw_lwktbgsqb (
 	zzxm nvarchar(50) NULL,	-- 组长姓名
 	xzzcry nvarchar(500) NULL,	-- 小组组成人员
 	bz nvarchar(500) NULL,	-- 开题地点(备注)
+	pyyj nvarchar(1000) NULL,	-- 评阅意见
 	sftg char(1) NULL	-- 审核('0' 待审核, '1' 不通过, '2' 通过)
 )
