@@ -7,7 +7,7 @@
 <form id="Form1" method="post" runat="server">
 <uc1:SearchYx id="SearchYx1" runat="server" /> <uc1:SearchNj id="SearchNj1" runat="server" />
 学号:<asp:TextBox id="StudentIdStart" runat="server" />至<asp:TextBox id="StudentIdEnd" runat="server" />
-<asp:RadioButtonList id="drostatus" runat="server" AutoPostBack="True" RepeatDirection="Horizontal" RepeatLayout="Flow"><asp:ListItem Value="0" Selected="True">待审核</asp:ListItem><asp:ListItem Value="1">未通过</asp:ListItem><asp:ListItem Value="2">已通过</asp:ListItem></asp:RadioButtonList>
+<asp:RadioButtonList id="drostatus" runat="server" AutoPostBack="True" RepeatDirection="Horizontal" RepeatLayout="Flow"><asp:ListItem Value="1" Selected="True">待审核</asp:ListItem><asp:ListItem Value="2">已通过</asp:ListItem></asp:RadioButtonList>
 <input id="Image2" type="image" alt="查询" runat="server" />
 <asp:CheckBox id="ApproveAllCheck" runat="server" AutoPostBack="True" Text="审核通过即开题" /> <asp:LinkButton id="ApproveAllButton" runat="server">全部通过</asp:LinkButton>
 <asp:LinkButton id="cmdRefresh" runat="server">刷新</asp:LinkButton>
@@ -31,7 +31,7 @@
 <asp:BoundColumn DataField="cxrs" HeaderText="出席" />
 <asp:BoundColumn DataField="tgrs" HeaderText="通过" />
 <asp:BoundColumn DataField="btgrs" HeaderText="不通过" />
-<asp:TemplateColumn HeaderText="审核"><ItemTemplate><asp:LinkButton id="LinkButton1" runat="server" CommandName="Update">通过</asp:LinkButton> <asp:LinkButton id="LinkButton2" runat="server" CommandName="Delete">不通过</asp:LinkButton></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="审核"><ItemTemplate><asp:LinkButton id="LinkButton1" runat="server" CommandName="Update">通过</asp:LinkButton></ItemTemplate></asp:TemplateColumn>
 <asp:TemplateColumn HeaderText="审核" Visible="False"><ItemTemplate><asp:LinkButton id="LinkButton3" runat="server" CommandName="Delete">退回</asp:LinkButton></ItemTemplate></asp:TemplateColumn>
 </Columns>
 </asp:DataGrid>

@@ -341,7 +341,7 @@ public class Degree1Tests
 		Assert.DoesNotContain("SB01", b.Html);
 		Assert.Contains("window.open('dyxwsbPrint.aspx')", b.Post(new(), "$Linkbutton2"));
 	}
-	/// <summary>ProposalReviewPage and ProposalReviewExtendedPage (with 评阅意见): proposals of 同等学力 students (xsfl 30/31) by review state; 通过 passes one (with 审核通过即开题 it also opens the topic in py_ktbg), 不通过 fails one.</summary>
+	/// <summary>ProposalReviewPage and ProposalReviewExtendedPage (with 评阅意见): proposals of 同等学力 students (xsfl 30/31) whose topic passed (sftg 1) or that passed (2); 通过 passes one and opens its topic (py_ktbg, read back as EditdbxxInfo's start date), 全部通过 with 审核通过即开题 does so for all, 退回 sends one back.</summary>
 	[Theory]
 	[InlineData("ProposalReviewPage", "KT")]
 	[InlineData("ProposalReviewExtendedPage", "KE")]
@@ -351,7 +351,7 @@ public class Degree1Tests
 		foreach (var xh in new[] { k + "01", k + "02", k + "03" })
 		{
 			Site.Sql("insert into xj (xh, xm, xsfl, status, yxsh) values (@p0, @p1, '30', '1', 'KTY')", xh, "开题" + xh);
-			Site.Sql("insert into xw_lwktbgsqb (xh, lwtm, sqrq, cxrs, tgrs, btgrs, sftg, pyyj) values (@p0, @p1, '2033-03-01', 5, 4, 1, '0', N'选题有意义很好')", xh, "题目" + xh);
+			Site.Sql("insert into xw_lwktbgsqb (xh, lwtm, sqrq, cxrs, tgrs, btgrs, sftg, pyyj) values (@p0, @p1, '2033-03-01', 5, 4, 1, '1', N'选题有意义很好')", xh, "题目" + xh);
 		}
 		var b = new Browser();
 		b.Login("admin", "admin123");
@@ -360,22 +360,22 @@ public class Degree1Tests
 		Assert.Contains("(共有3人)", b.Html);
 		Assert.Contains($"<td>{k}01</td>", b.Html);
 		Assert.Contains($"<td>题目{k}01</td>", b.Html);
-		if (page != "ProposalReviewPage") Assert.Contains("<td>选题有意义...</td>", b.Html);
 		Assert.Contains("<td>2033-03-01</td>", b.Html);
-		b.Post(new() { ["ApproveAllCheck"] = "on" }, "$ApproveAllCheck");
-		Assert.Contains("审核通过后系统立即开题", b.Html);
+		if (page != "ProposalReviewPage") Assert.Contains("<td>选题有意义...</td>", b.Html);
 		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl02\$LinkButton1").Value);
 		Assert.Contains("(共有2人)", b.Html);
-		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl02\$LinkButton2").Value);
-		Assert.Contains("(共有1人)", b.Html);
-		Assert.Contains($"<td>{k}03</td>", b.Html);
+		b.Post(new() { ["ApproveAllCheck"] = "on" }, "$ApproveAllCheck");
+		Assert.Contains("审核通过后系统立即开题", b.Html);
+		b.Post(new(), "$ApproveAllButton");
+		Assert.Contains("(共有0人)", b.Html);
 		b.Post(new() { ["drostatus"] = "2" }, "$drostatus");
+		Assert.Contains("(共有3人)", b.Html);
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl02\$LinkButton3").Value);
+		Assert.Contains("(共有2人)", b.Html);
+		b.Post(new() { ["drostatus"] = "1" }, "$drostatus");
 		Assert.Contains("(共有1人)", b.Html);
 		Assert.Contains($"<td>{k}01</td>", b.Html);
-		Assert.Contains(">退回</a>", b.Html);
-		b.Post(new() { ["drostatus"] = "1" }, "$drostatus");
-		Assert.Contains($"<td>{k}02</td>", b.Html);
+		Assert.Contains($"value=\"{DateTime.Now:yyyy-MM-dd}\" name=\"ksrq\"", b.Get($"Degree/EditdbxxInfo.aspx?xh={k}02&user=gly"));
 		Assert.Contains($"value=\"{DateTime.Now:yyyy-MM-dd}\" name=\"ksrq\"", b.Get($"Degree/EditdbxxInfo.aspx?xh={k}01&user=gly"));
-		Assert.DoesNotMatch("value=\"\\d[^\"]*\" name=\"ksrq\"", b.Get($"Degree/EditdbxxInfo.aspx?xh={k}02&user=gly"));
 	}
 }
