@@ -208,4 +208,174 @@ public class Degree1Tests
 		Assert.Contains($"&amp;exit={exit}\">修改</a>", b.Html);
 		Assert.DoesNotContain("dbtljgsh.aspx", b.Html);
 	}
+	/// <summary>Edit_lwdbxx: the office's list of defence applications; an application whose defence result is in (xw_lwdbxx) can't be deleted, another can; 修改 opens EditdbxxInfo to save.</summary>
+	[Fact]
+	public void EditLwdbxxDeletesOnlyApplicationsWithoutAResultAndOpensTheEditor()
+	{
+		Site.Sql("insert into xj (xh, xm, xsfl) values ('EL01', N'维护一', '20'), ('EL02', N'维护二', '20')");
+		Site.Sql("insert into xj_dblwxxb (xh, lwtm) values ('EL01', N'有结果'), ('EL02', N'无结果')");
+		Site.Sql("insert into xw_lwdbxx (xh, dbwyhbh) values ('EL01', '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Degree/Edit_lwdbxx.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("Degree/Edit_lwdbxx.aspx");
+		b.Post(new() { ["StudentIdBox"] = "EL01" }, "cmdQuery.x");
+		Assert.Contains("<td>EL01</td><td>维护一</td>", b.Html);
+		Assert.Contains("alert('该学生已提交答辩讨论结果，答辩申请信息不可以删除！')", b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkButton2").Value));
+		b.Post(new(), "cmdQuery.x");
+		Assert.Contains("(共1条)", b.Html);
+		b.Post(new() { ["StudentIdBox"] = "EL02" }, "cmdQuery.x");
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkButton2").Value);
+		Assert.Contains("(共0条)", b.Html);
+		b.Post(new() { ["StudentIdBox"] = "EL01" }, "cmdQuery.x");
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkButton1").Value);
+		Assert.Contains("EditdbxxInfo.aspx?xh=EL01&user=gly", b.Url.ToString());
+		Assert.Contains("value=\"有结果\"", b.Html);
+		Assert.Contains(">保存</a>", b.Html);
+	}
+	/// <summary>ReviewSummaryPage: per committee, the students discussed in a year's batch and how many passed (p_xwtlhzb_proc); 明细 opens ReviewSummaryDetailPage, the committee's students and results (p_xwtlhzb_ssmx_proc).</summary>
+	[Fact]
+	public void ReviewSummaryPageCountsTheDiscussionOfEachCommittee()
+	{
+		Site.Sql("insert into xk_xwh (xwhbh, xwhmc) values ('X901', N'汇总分委会')");
+		foreach (var (xh, pc, tg) in new[] { ("HZ01", "1", "1"), ("HZ02", "1", "0"), ("HZ03", "1", "1"), ("HZ04", "2", "1") })
+		{
+			Site.Sql("insert into xj (xh, xm) values (@p0, @p1)", xh, "汇总" + xh);
+			Site.Sql("insert into xj_dblwxxb (xh, lwtm, xwtltg) values (@p0, @p1, @p2)", xh, "论文" + xh, tg);
+			Site.Sql("insert into xw_fwh_tlmdscb values ('2091', @p0, @p1, 'X901')", pc, xh);
+		}
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Degree/ReviewSummaryPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("Degree/ReviewSummaryPage.aspx");
+		b.Post(new() { ["YearDropDown"] = "2091" }, "cmdQuery.x");
+		Assert.Contains("(共1条)", b.Html);
+		Assert.Contains("<td>X901</td><td>汇总分委会</td><td>3</td><td>2</td><td>1</td>", b.Html);
+		b.Post(new() { ["BatchDropDown"] = "2" }, "$BatchDropDown");
+		Assert.Contains("<td>X901</td><td>汇总分委会</td><td>1</td><td>1</td><td>0</td>", b.Html);
+		Assert.Contains("window.open('ReviewSummaryDetailPage.aspx?fwhbh=X901&fwhmc=汇总分委会&nd=2091&pc=2'", b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkButton1").Value));
+		b.Get("Degree/ReviewSummaryDetailPage.aspx?fwhbh=X901&fwhmc=" + Uri.EscapeDataString("汇总分委会") + "&nd=2091&pc=1");
+		Assert.Contains("汇总分委会", b.Html);
+		Assert.Contains("(共3条)", b.Html);
+		Assert.Contains("<td>HZ01</td><td>汇总HZ01</td><td>&nbsp;</td><td>论文HZ01</td><td>通过</td>", b.Html);
+		Assert.Contains("<td>HZ02</td><td>汇总HZ02</td><td>&nbsp;</td><td>论文HZ02</td><td>未通过</td>", b.Html);
+		Assert.DoesNotContain("HZ04", b.Html);
+	}
+	/// <summary>GraduateDefensePage: defended theses (status 2) of a category with their blind review (p_db_yjsyshsj_proc); 通过 moves one to status 3, 重新答辩 clears its result, 全部通过 passes the rest.</summary>
+	[Fact]
+	public void GraduateDefensePageShowsTheBlindReviewAndPassesOrSendsBack()
+	{
+		Site.Sql("insert into dm_xslb (xslbm, xslb, xsfl) values ('GDL', N'答辩审核类', '13')");
+		foreach (var xh in new[] { "GD01", "GD02", "GD03", "GD04" })
+		{
+			Site.Sql("insert into xj (xh, xm, xslb) values (@p0, @p1, 'GDL')", xh, "审核" + xh);
+			Site.Sql("insert into xj_dblwxxb (xh, lwtm, status, bydbtg) values (@p0, @p1, '2', '1')", xh, "论文" + xh);
+		}
+		Site.Sql("insert into db_msxsxx (xh, msjg) values ('GD01', '1'), ('GD02', '0')");
+		Site.Sql("insert into xw_lwdbxx (xh) values ('GD03')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Degree/GraduateDefensePage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("Degree/GraduateDefensePage.aspx");
+		b.Post(new() { ["CategoryList"] = "GDL" }, "$LinkButton1");
+		Assert.Contains("(共有4条)", b.Html);
+		Assert.Contains("该学生抽中盲审，盲审通过,可以审核", b.Html);
+		Assert.Contains("该学生抽中盲审，盲审未通过", b.Html);
+		Assert.Contains("该学生未抽中盲审，答辩通过,可以审核", b.Html);
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl02\$Linkbutton2").Value);
+		Assert.Contains("(共有3条)", b.Html);
+		Assert.DoesNotContain("GD01", b.Html);
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl03\$Linkbutton3").Value);
+		Assert.Contains("alert('该学生答辩讨论结果已清除,请重新参加答辩讨论!')", b.Html);
+		Assert.Contains("(共有2条)", b.Html);
+		Assert.DoesNotContain("GD03", b.Html);
+		b.Post(new(), "$RejectAllButton");
+		Assert.Contains("(共有0条)", b.Html);
+		b.Get("Degree/ThesisAuditPage2.aspx");
+		b.Post(new() { ["CategoryList"] = "GDL" }, "$LinkButton1");
+		Assert.Contains("(共有3条)", b.Html);
+	}
+	/// <summary>DegreeReportPage2: the 学历 students given their degree in the date range (p_xwsb_xlss_proc1), exported as dBase; no photos to export for an empty range.</summary>
+	[Fact]
+	public void DegreeReportPage2ListsTheMastersOfTheDateRangeAndExports()
+	{
+		Site.Sql("insert into xj (xh, xm, xb, xsfl, sfzh, xwzh, sxwrq) values ('XS01', N'上报一', N'男', '11', 'ID01', 'XW01', '2032-06-30'), ('XS02', N'上报二', N'女', '31', 'ID02', 'XW02', '2032-06-30'), ('XS03', N'上报三', N'女', '11', 'ID03', 'XW03', '2033-06-30')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Degree/DegreeReportPage2.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("Degree/DegreeReportPage2.aspx");
+		b.Post(new() { ["txtksrq"] = "2032-06-01", ["txtjzrq"] = "2032-07-01" }, "$cmdQuery");
+		Assert.Contains("共1条信息", b.Html);
+		Assert.Contains("<td>XS01</td><td>上报一</td><td>男</td><td>ID01</td>", b.Html);
+		Assert.DoesNotContain("XS02", b.Html);
+		Assert.DoesNotContain("XS03", b.Html);
+		Assert.Contains("/out/sb_xlss.dbf')", b.Post(new(), "$lnkToExcel"));
+		Assert.Contains("/out/sb_xlss.dbf')", b.Post(new(), "$Linkbutton1"));
+		b.Post(new() { ["txtksrq"] = "2040-01-01", ["txtjzrq"] = "2040-12-31" }, "$cmdQuery");
+		Assert.Contains("共0条信息", b.Html);
+		Assert.Contains("alert('没有学生照片可以导出！')", b.Post(new(), "$Linkbutton2"));
+	}
+	/// <summary>DegreeDeclarationPage: the students a committee discusses in a year's batch (p_fwhtlxwsbb_proc), all degree types or one; 打印 hands the list on.</summary>
+	[Fact]
+	public void DegreeDeclarationPageListsTheBatchOfACommitteeByDegreeType()
+	{
+		Site.Sql("insert into xk_xwh (xwhbh, xwhmc, qybz) values ('W901', N'申报分委会', '1')");
+		Site.Sql("insert into dm_xwlx (xwlxm, xwlx) values ('S1', N'申报硕士'), ('S2', N'申报博士')");
+		Site.Sql("insert into dm_xslb (xslbm, xslb, xwlx) values ('SBL1', N'申报一类', 'S1'), ('SBL2', N'申报二类', 'S2')");
+		foreach (var (xh, lb) in new[] { ("SB01", "SBL1"), ("SB02", "SBL2") })
+		{
+			Site.Sql("insert into xj (xh, xm, xb, xslb) values (@p0, @p1, N'男', @p2)", xh, "申报" + xh, lb);
+			Site.Sql("insert into xj_dblwxxb (xh, lwtm) values (@p0, @p1)", xh, "论文" + xh);
+			Site.Sql("insert into xw_fwh_tlmdscb values ('2092', '1', @p0, 'W901')", xh);
+		}
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Degree/DegreeDeclarationPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("Degree/DegreeDeclarationPage.aspx");
+		b.Post(new() { ["DisciplineDrop"] = "W901" }, "$DisciplineDrop");
+		Assert.Contains("(共2人)", b.Html);
+		Assert.Contains("<td>SB01</td><td>申报SB01</td><td>男</td><td>申报硕士</td><td>&nbsp;</td><td>&nbsp;</td><td>论文SB01</td>", b.Html);
+		b.Post(new() { ["DegreeTypeDrop"] = "S2" }, "$DegreeTypeDrop");
+		Assert.Contains("(共1人)", b.Html);
+		Assert.Contains("<td>SB02</td>", b.Html);
+		Assert.DoesNotContain("SB01", b.Html);
+		Assert.Contains("window.open('dyxwsbPrint.aspx')", b.Post(new(), "$Linkbutton2"));
+	}
+	/// <summary>ProposalReviewPage and ProposalReviewExtendedPage (with 评阅意见): proposals of 同等学力 students (xsfl 30/31) whose topic passed (sftg 1) or that passed (2); 通过 passes one and opens its topic (py_ktbg, read back as EditdbxxInfo's start date), 全部通过 with 审核通过即开题 does so for all, 退回 sends one back.</summary>
+	[Theory]
+	[InlineData("ProposalReviewPage", "KT")]
+	[InlineData("ProposalReviewExtendedPage", "KE")]
+	public void ProposalReviewPagePassesAndFailsProposals(string page, string k)
+	{
+		Site.Sql("update xw_lwktbgsqb set sftg='9'");	// the other case's proposals out of every list
+		foreach (var xh in new[] { k + "01", k + "02", k + "03" })
+		{
+			Site.Sql("insert into xj (xh, xm, xsfl, status, yxsh) values (@p0, @p1, '30', '1', 'KTY')", xh, "开题" + xh);
+			Site.Sql("insert into xw_lwktbgsqb (xh, lwtm, sqrq, cxrs, tgrs, btgrs, sftg, pyyj) values (@p0, @p1, '2033-03-01', 5, 4, 1, '1', N'选题有意义很好')", xh, "题目" + xh);
+		}
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains($"<a href=\"Degree/{page}.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get($"Degree/{page}.aspx");
+		Assert.Contains("(共有3人)", b.Html);
+		Assert.Contains($"<td>{k}01</td>", b.Html);
+		Assert.Contains($"<td>题目{k}01</td>", b.Html);
+		Assert.Contains("<td>2033-03-01</td>", b.Html);
+		if (page != "ProposalReviewPage") Assert.Contains("<td>选题有意义...</td>", b.Html);
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl02\$LinkButton1").Value);
+		Assert.Contains("(共有2人)", b.Html);
+		b.Post(new() { ["ApproveAllCheck"] = "on" }, "$ApproveAllCheck");
+		Assert.Contains("审核通过后系统立即开题", b.Html);
+		b.Post(new(), "$ApproveAllButton");
+		Assert.Contains("(共有0人)", b.Html);
+		b.Post(new() { ["drostatus"] = "2" }, "$drostatus");
+		Assert.Contains("(共有3人)", b.Html);
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl02\$LinkButton3").Value);
+		Assert.Contains("(共有2人)", b.Html);
+		b.Post(new() { ["drostatus"] = "1" }, "$drostatus");
+		Assert.Contains("(共有1人)", b.Html);
+		Assert.Contains($"<td>{k}01</td>", b.Html);
+		Assert.Contains($"value=\"{DateTime.Now:yyyy-MM-dd}\" name=\"ksrq\"", b.Get($"Degree/EditdbxxInfo.aspx?xh={k}02&user=gly"));
+		Assert.Contains($"value=\"{DateTime.Now:yyyy-MM-dd}\" name=\"ksrq\"", b.Get($"Degree/EditdbxxInfo.aspx?xh={k}01&user=gly"));
+	}
 }
