@@ -87,5 +87,14 @@ namespace GmisData
 				return result;
 			}
 		}
+
+		public static int ExecuteNonQuery(SqlTransaction transaction, CommandType commandType, string commandText, params SqlParameter[] commandParameters)
+		{
+			SqlCommand cmd = PrepareCommand(transaction.Connection, commandType, commandText, commandParameters);
+			cmd.Transaction = transaction;
+			int result = cmd.ExecuteNonQuery();
+			cmd.Parameters.Clear();
+			return result;
+		}
 	}
 }

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
+/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
 [Collection("site")]
 public class SysMsgTests
 {
@@ -180,6 +180,30 @@ public class SysMsgTests
 		Assert.Contains(">ZY1<", b.Html);
 		b.Post(new(), Cmd(b, ">ZY1<", "LinkButton1"));
 		Site.Sql("if exists (select * from py_zy where zydm like 'ZY_') or exists (select * from py_zy_zyjs where zydm='ZY1') raiserror('专业没删掉', 16, 1)");
+	}
+
+	[Fact]
+	public void MajorIsAddedWithItsCollegesAndIntroductionThenEdited()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('ZE', N'编辑学院')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("SysMsg/dmwh_zy.aspx");
+		b.Post(new(), "$cmdAdd");
+		var yx = Regex.Match(b.Html, "name=\"(chkyx\\$\\d+)\" /><label[^>]*>编辑学院<").Groups[1].Value;
+		var major = new Dictionary<string, string> { ["txtzydm"] = "ZE1", ["txtmc"] = "新专业", ["txtjwzydm"] = "JE1", ["txtywmc"] = "New", ["txtxz"] = "3", ["chksfybsd"] = "on", [yx] = "on", ["message"] = "专业介绍" };
+		b.Post(major, "$cmdAdd");
+		Assert.Contains("<td>ZE1</td><td>新专业</td><td>JE1</td><td>New</td><td>3</td><td>3</td><td>是</td>", b.Html);	// 博士学制空时记 3
+		b.Get("SysMsg/dmwh_zyedit.aspx");
+		Assert.Contains("alert('保存出错!", b.Post(major, "$cmdAdd"));
+		b.Get("SysMsg/dmwh_zyedit.aspx?id=ZE1&Action=edit");
+		Assert.Contains("value=\"ZE1\" readonly=\"ReadOnly\" name=\"txtzydm\"", b.Html);
+		Assert.Contains("name=\"" + yx + "\" checked=\"checked\"", b.Html);
+		Assert.Contains(">专业介绍</textarea>", b.Html);
+		b.Html = b.Html.Replace(" checked=\"checked\"", "");	// 去掉院系和博士专业的勾
+		b.Post(new() { ["txtmc"] = "改名专业" }, "$cmdAdd");
+		Assert.Contains("<td>ZE1</td><td>改名专业</td><td>JE1</td><td>New</td><td>3</td><td>3</td><td>否</td>", b.Html);
+		Site.Sql("if exists (select * from py_xs_zy where zydm='ZE1') or not exists (select * from py_zy_zyjs where zydm='ZE1' and zyjs like N'专业介绍') raiserror('院系或介绍不对', 16, 1)");
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
