@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
+/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
 [Collection("site")]
 public class SysMsgTests
 {
@@ -204,6 +204,28 @@ public class SysMsgTests
 		b.Post(new() { ["txtmc"] = "改名专业" }, "$cmdAdd");
 		Assert.Contains("<td>ZE1</td><td>改名专业</td><td>JE1</td><td>New</td><td>3</td><td>3</td><td>否</td>", b.Html);
 		Site.Sql("if exists (select * from py_xs_zy where zydm='ZE1') or not exists (select * from py_zy_zyjs where zydm='ZE1' and zyjs like N'专业介绍') raiserror('院系或介绍不对', 16, 1)");
+	}
+
+	[Fact]
+	public void UserListFiltersByCollegeAndGroupAndDeletesWithMembership()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('UMX', N'用户学院') insert into t_comm_usergroup (groupcode, groupdesc) values ('tg5', N'用户组五')
+			insert into sys_user (userid, username, passwd, ssyx, role, status) values ('um1', N'院系用户', 'pw', 'UMX', '', '0'), ('um2', N'组用户', 'pw', '', '', '1')
+			insert into t_comm_useringroup (userid, groupcode) values ('um2', 'tg5'), ('um1', 'tg5')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"SysMsg/sys_userManager.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+		b.Get("SysMsg/sys_userManager.aspx");
+		Assert.Contains("<td>um1</td><td>院系用户</td><td>UMX</td><td>用户组五</td><td>有效</td>", b.Html);
+		b.Post(new() { ["dlistyx"] = "UMX" }, "btnSearch.x");
+		Assert.Contains(">um1<", b.Html);
+		Assert.DoesNotContain(">um2<", b.Html);
+		b.Post(new() { ["dlistyx"] = "XXXX", ["GroupFilter"] = "tg5" }, "btnSearch.x");
+		Assert.Contains("<td>um2</td><td>组用户</td><td>&nbsp;</td><td>用户组五</td><td>无效</td>", b.Html);
+		Assert.DoesNotContain(">admin<", b.Html);
+		b.Post(new(), Cmd(b, ">um2<", "LinkButton1"));
+		Assert.DoesNotContain(">um2<", b.Html);
+		Site.Sql("if exists (select * from sys_user where userid='um2') or exists (select * from t_comm_useringroup where userid='um2') raiserror('用户没删掉', 16, 1)");
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
