@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
+/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
 [Collection("site")]
 public class SysMsgTests
 {
@@ -226,6 +226,27 @@ public class SysMsgTests
 		b.Post(new(), Cmd(b, ">um2<", "LinkButton1"));
 		Assert.DoesNotContain(">um2<", b.Html);
 		Site.Sql("if exists (select * from sys_user where userid='um2') or exists (select * from t_comm_useringroup where userid='um2') raiserror('用户没删掉', 16, 1)");
+	}
+
+	[Fact]
+	public void UserIsAddedInAGroupCanLogInAndIsEdited()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('UEX', N'新用户学院') insert into t_comm_usergroup (groupcode, groupdesc) values ('tg6', N'用户组六'), ('tg7', N'用户组七')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("SysMsg/sys_userManager.aspx");
+		b.Post(new(), "$cmdAdd");
+		var user = new Dictionary<string, string> { ["txtyhh"] = "ue1", ["txtxm"] = "新用户", ["txtPass"] = "pw-ue1", ["drodw"] = "UEX", ["drpyhz"] = "tg6", ["drozt"] = "0" };
+		b.Post(user, "$cmdAdd");
+		Assert.Contains("<td>ue1</td><td>新用户</td><td>UEX</td><td>用户组六</td><td>有效</td>", b.Html);
+		Assert.DoesNotContain("密码错误", new Browser().Login("ue1", "pw-ue1"));
+		b.Get("SysMsg/sys_useEdit.aspx");
+		Assert.Contains("alert('用户号不能重复，请重新输入!')", b.Post(user, "$cmdAdd"));
+		b.Get("SysMsg/sys_useEdit.aspx?id=ue1");
+		Assert.Contains("value=\"pw-ue1\"", b.Html);
+		Assert.Matches("<option selected=\"selected\" value=\"UEX\">", b.Html);
+		b.Post(new() { ["txtxm"] = "改名用户", ["drpyhz"] = "tg7", ["drozt"] = "1" }, "$cmdAdd");
+		Assert.Contains("<td>ue1</td><td>改名用户</td><td>UEX</td><td>用户组七</td><td>无效</td>", b.Html);
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
