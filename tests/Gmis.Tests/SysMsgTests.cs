@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
+/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit), 院系用户管理(sys_userManager1), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
 [Collection("site")]
 public class SysMsgTests
 {
@@ -247,6 +247,26 @@ public class SysMsgTests
 		Assert.Matches("<option selected=\"selected\" value=\"UEX\">", b.Html);
 		b.Post(new() { ["txtxm"] = "改名用户", ["drpyhz"] = "tg7", ["drozt"] = "1" }, "$cmdAdd");
 		Assert.Contains("<td>ue1</td><td>改名用户</td><td>UEX</td><td>用户组七</td><td>无效</td>", b.Html);
+	}
+
+	[Fact]
+	public void CollegeUserListShowsOnlyCollegeGroupsAndDeletes()
+	{
+		Site.Sql(@"insert into t_comm_usergroup (groupcode, groupdesc) values ('yxt1', N'院系组一'), ('yxt2', N'院系组二'), ('ot1', N'非院系组')
+			insert into sys_user (userid, username, passwd, ssyx, role, status) values ('um3', N'院系秘书', 'pw', '', '', '0'), ('um4', N'院系秘书二', 'pw', '', '', '0')
+			insert into t_comm_useringroup (userid, groupcode) values ('um3', 'yxt1'), ('um4', 'yxt2')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"SysMsg/sys_userManager1.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+		b.Get("SysMsg/sys_userManager1.aspx");
+		Assert.Contains(">院系组一</option>", b.Html);
+		Assert.DoesNotContain(">非院系组</option>", b.Html);
+		b.Post(new() { ["UserGroupList"] = "yxt1" }, "btnSearch.x");
+		Assert.Contains("<td>um3</td><td>院系秘书</td><td>&nbsp;</td><td>院系组一</td><td>有效</td><td><a href=\"sys_useEdit1.aspx?id=um3\">", b.Html);
+		Assert.DoesNotContain(">um4<", b.Html);
+		b.Post(new(), Cmd(b, ">um3<", "LinkButton1"));
+		Assert.DoesNotContain(">um3<", b.Html);
+		Site.Sql("if exists (select * from sys_user where userid='um3') or exists (select * from t_comm_useringroup where userid='um3') raiserror('用户没删掉', 16, 1)");
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
