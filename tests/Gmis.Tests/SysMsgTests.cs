@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit), 院系用户管理(sys_userManager1), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
+/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit), 院系用户管理(sys_userManager1, sys_useEdit1), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
 [Collection("site")]
 public class SysMsgTests
 {
@@ -267,6 +267,28 @@ public class SysMsgTests
 		b.Post(new(), Cmd(b, ">um3<", "LinkButton1"));
 		Assert.DoesNotContain(">um3<", b.Html);
 		Site.Sql("if exists (select * from sys_user where userid='um3') or exists (select * from t_comm_useringroup where userid='um3') raiserror('用户没删掉', 16, 1)");
+	}
+
+	[Fact]
+	public void CollegeUserIsAddedAndEdited()
+	{
+		Site.Sql("insert into t_comm_usergroup (groupcode, groupdesc) values ('yxt3', N'院系组三'), ('yxt4', N'院系组四')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("SysMsg/sys_userManager1.aspx");
+		b.Post(new(), "$cmdAdd");
+		var user = new Dictionary<string, string> { ["txtyhh"] = "ue2", ["txtxm"] = "院系新用户", ["txtPass"] = "pw-ue2", ["GroupDropDown"] = "yxt3", ["StatusRadioList"] = "0" };
+		b.Post(user, "$cmdAdd");
+		b.Post(new() { ["UserGroupList"] = "yxt3" }, "btnSearch.x");
+		Assert.Contains("<td>ue2</td><td>院系新用户</td><td>&nbsp;</td><td>院系组三</td><td>有效</td>", b.Html);
+		Assert.DoesNotContain("密码错误", new Browser().Login("ue2", "pw-ue2"));
+		b.Get("SysMsg/sys_useEdit1.aspx");
+		Assert.Contains("alert('用户号不能重复，请重新输入!')", b.Post(user, "$cmdAdd"));
+		b.Get("SysMsg/sys_useEdit1.aspx?id=ue2");
+		Assert.Contains("<option selected=\"selected\" value=\"yxt3\">", b.Html);
+		b.Post(new() { ["txtxm"] = "改名院系用户", ["GroupDropDown"] = "yxt4", ["StatusRadioList"] = "1" }, "$cmdAdd");
+		b.Post(new() { ["UserGroupList"] = "yxt4" }, "btnSearch.x");
+		Assert.Contains("<td>ue2</td><td>改名院系用户</td><td>&nbsp;</td><td>院系组四</td><td>无效</td>", b.Html);
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
