@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit), 院系用户管理(sys_userManager1, sys_useEdit1), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
+/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit, sys_useEdit_norrator), 院系用户管理(sys_userManager1, sys_useEdit1), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
 [Collection("site")]
 public class SysMsgTests
 {
@@ -289,6 +289,28 @@ public class SysMsgTests
 		b.Post(new() { ["txtxm"] = "改名院系用户", ["GroupDropDown"] = "yxt4", ["StatusRadioList"] = "1" }, "$cmdAdd");
 		b.Post(new() { ["UserGroupList"] = "yxt4" }, "btnSearch.x");
 		Assert.Contains("<td>ue2</td><td>改名院系用户</td><td>&nbsp;</td><td>院系组四</td><td>无效</td>", b.Html);
+	}
+
+	[Fact]
+	public void SchoolWithCode10542EditsUsersOnItsOwnPageThatAlsoResetsPasswords()
+	{
+		Site.Sql(@"insert into t_comm_usergroup (groupcode, groupdesc) values ('tg8', N'用户组八'), ('tg9', N'用户组九')
+			insert into sys_user (userid, username, passwd, ssyx, role, status) values ('ue3', N'特校用户', 'old', '', '', '0') insert into t_comm_useringroup (userid, groupcode) values ('ue3', 'tg8')
+			update syspara set xxdm='10542'");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			b.Get("SysMsg/sys_useEdit.aspx?id=ue3");	// 转到 sys_useEdit_norrator.aspx, 用户号经 Session 带过去
+			Assert.Contains("value=\"ue3\"", b.Html);
+			Assert.Contains("<option selected=\"selected\" value=\"tg8\">", b.Html);
+			Assert.Contains("alert('清空密码成功!')", b.Post(new(), "Button1"));
+			Assert.DoesNotContain("密码错误", new Browser().Login("ue3", "1357900"));
+			b.Post(new() { ["txtxm"] = "特校改名", ["GroupDropDown"] = "tg9" }, "$cmdAdd");
+			b.Post(new() { ["GroupFilter"] = "tg9" }, "btnSearch.x");
+			Assert.Contains("<td>ue3</td><td>特校改名</td><td>&nbsp;</td><td>用户组九</td><td>有效</td>", b.Html);
+		}
+		finally { Site.Sql("update syspara set xxdm='10000'"); }
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
