@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit, sys_useEdit_norrator), 院系用户管理(sys_userManager1, sys_useEdit1), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
+/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit, sys_useEdit_norrator), 院系用户管理(sys_userManager1, sys_useEdit1), 院系代码维护(dmwh_yx), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
 [Collection("site")]
 public class SysMsgTests
 {
@@ -311,6 +311,28 @@ public class SysMsgTests
 			Assert.Contains("<td>ue3</td><td>特校改名</td><td>&nbsp;</td><td>用户组九</td><td>有效</td>", b.Html);
 		}
 		finally { Site.Sql("update syspara set xxdm='10000'"); }
+	}
+
+	[Fact]
+	public void CollegeCodesAreAddedRenamedAndDeleted()
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"SysMsg/dmwh_yx.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+		b.Get("SysMsg/dmwh_yx.aspx");
+		Assert.Contains("alert('院系代码不可为空!')", b.Post(new() { ["txtmc"] = "无码学院" }, Cmd(b, "", "btnAdd")));
+		b.Get("SysMsg/dmwh_yx.aspx");
+		Assert.Contains("alert('院系名称不可为空!')", b.Post(new() { ["txtdm"] = "YX9" }, Cmd(b, "", "btnAdd")));
+		b.Get("SysMsg/dmwh_yx.aspx");
+		b.Post(new() { ["txtdm"] = "YX9", ["txtmc"] = "代码学院" }, Cmd(b, "", "btnAdd"));
+		Assert.Matches("lbldm\">YX9</span></td><td>代码学院</td>", b.Html);
+		Assert.Contains("alert('院系编码不可重复，请确定后输入!')", b.Post(new() { ["txtdm"] = "YX9", ["txtmc"] = "重复" }, Cmd(b, "", "btnAdd")));
+		b.Get("SysMsg/dmwh_yx.aspx");
+		b.Post(new(), Cmd(b, ">YX9<", "btnEdit"));
+		b.Post(new() { ["txtmc1"] = "改名学院" }, Cmd(b, "", "btnUpdate"));
+		Assert.Matches("lbldm\">YX9</span></td><td>改名学院</td>", b.Html);
+		b.Post(new(), Cmd(b, ">YX9<", "LinkButton1"));
+		Assert.DoesNotContain(">YX9<", b.Html);
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
