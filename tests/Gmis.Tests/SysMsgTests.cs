@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit, sys_useEdit_norrator), 院系用户管理(sys_userManager1, sys_useEdit1), 院系代码维护(dmwh_yx), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
+/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit, sys_useEdit_norrator), 院系用户管理(sys_userManager1, sys_useEdit1), 院系代码维护(dmwh_yx), 专业学位专业维护(dmwh_sbxwzy), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
 [Collection("site")]
 public class SysMsgTests
 {
@@ -333,6 +333,25 @@ public class SysMsgTests
 		Assert.Matches("lbldm\">YX9</span></td><td>改名学院</td>", b.Html);
 		b.Post(new(), Cmd(b, ">YX9<", "LinkButton1"));
 		Assert.DoesNotContain(">YX9<", b.Html);
+	}
+
+	[Fact]
+	public void ProfessionalMajorListFiltersByCategoryAndDeletes()
+	{
+		Site.Sql(@"insert into xk_gclydm (dm, dmmc) values ('L1', N'工程类'), ('L2', N'管理类')
+			insert into xk_sbxwzy (xwzydm, xwzymc, jc, jwzydm, lbdm, xz) values ('S1', N'机械工程', N'机械', '085201', 'L1', '2'), ('S2', N'工商管理', N'MBA', '125100', 'L2', '2')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"SysMsg/dmwh_sbxwzy.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+		b.Get("SysMsg/dmwh_sbxwzy.aspx");
+		Assert.Contains("<td>S1</td><td>机械工程</td><td>机械</td><td>&nbsp;</td><td>085201</td><td>工程类</td><td>2</td>", b.Html);
+		b.Post(new() { ["drplylb"] = "L2" }, "cmdQuery.x");
+		Assert.Contains("<td>S2</td><td>工商管理</td>", b.Html);
+		Assert.DoesNotContain(">S1<", b.Html);
+		b.Post(new() { ["drplylb"] = "" }, Cmd(b, ">S2<", "LinkButton1"));
+		Assert.DoesNotContain(">S2<", b.Html);
+		Assert.Contains(">S1<", b.Html);
+		Site.Sql("if exists (select * from xk_sbxwzy where xwzydm='S2') raiserror('没删掉', 16, 1)");
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
