@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit, sys_useEdit_norrator), 院系用户管理(sys_userManager1, sys_useEdit1), 院系代码维护(dmwh_yx), 专业学位专业维护(dmwh_sbxwzy), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
+/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit, sys_useEdit_norrator), 院系用户管理(sys_userManager1, sys_useEdit1), 院系代码维护(dmwh_yx), 专业学位专业维护(dmwh_sbxwzy, dmwh_sbxwzyedit), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
 [Collection("site")]
 public class SysMsgTests
 {
@@ -352,6 +352,29 @@ public class SysMsgTests
 		Assert.DoesNotContain(">S2<", b.Html);
 		Assert.Contains(">S1<", b.Html);
 		Site.Sql("if exists (select * from xk_sbxwzy where xwzydm='S2') raiserror('没删掉', 16, 1)");
+	}
+
+	[Fact]
+	public void ProfessionalMajorIsAddedWithItsCollegesThenEdited()
+	{
+		Site.Sql("insert into xk_gclydm (dm, dmmc) values ('L3', N'医学类'), ('L4', N'法学类') insert into py_xs (xsbh, xsmc) values ('SE', N'专业学位学院')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("SysMsg/dmwh_sbxwzy.aspx");
+		b.Post(new(), "$cmdAdd");
+		var yx = Regex.Match(b.Html, "name=\"(chkyx\\$\\d+)\" /><label[^>]*>专业学位学院<").Groups[1].Value;
+		var major = new Dictionary<string, string> { ["txtzydm"] = "SE1", ["txtmc"] = "临床医学", ["txtjc"] = "临床", ["Txtjwzydm"] = "105100", ["drplylb"] = "L3", ["txtxz"] = "3", [yx] = "on" };
+		b.Post(major, "$cmdAdd");
+		Assert.Contains("<td>SE1</td><td>临床医学</td><td>临床</td><td>&nbsp;</td><td>105100</td><td>医学类</td><td>3</td>", b.Html);
+		b.Get("SysMsg/dmwh_sbxwzyedit.aspx");
+		Assert.Contains("alert('保存出错!", b.Post(major, "$cmdAdd"));
+		b.Get("SysMsg/dmwh_sbxwzyedit.aspx?id=SE1");
+		Assert.Contains("<option selected=\"selected\" value=\"L3\">", b.Html);
+		Assert.Contains("name=\"" + yx + "\" checked=\"checked\"", b.Html);
+		b.Html = b.Html.Replace(" checked=\"checked\"", "");	// 去掉院系的勾
+		b.Post(new() { ["txtmc"] = "法律", ["drplylb"] = "L4" }, "$cmdAdd");
+		Assert.Contains("<td>SE1</td><td>法律</td><td>临床</td><td>&nbsp;</td><td>105100</td><td>法学类</td>", b.Html);
+		Site.Sql("if exists (select * from py_xs_zy where zydm='SE1') raiserror('院系没去掉', 16, 1)");
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
