@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit, sys_useEdit_norrator), 院系用户管理(sys_userManager1, sys_useEdit1), 院系代码维护(dmwh_yx), 专业学位专业维护(dmwh_sbxwzy, dmwh_sbxwzyedit), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
+/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit, sys_useEdit_norrator), 院系用户管理(sys_userManager1, sys_useEdit1), 院系代码维护(dmwh_yx), 专业学位专业维护(dmwh_sbxwzy, dmwh_sbxwzyedit), 工程领域代码维护(dmwh_gcly), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
 [Collection("site")]
 public class SysMsgTests
 {
@@ -375,6 +375,28 @@ public class SysMsgTests
 		b.Post(new() { ["txtmc"] = "法律", ["drplylb"] = "L4" }, "$cmdAdd");
 		Assert.Contains("<td>SE1</td><td>法律</td><td>临床</td><td>&nbsp;</td><td>105100</td><td>法学类</td>", b.Html);
 		Site.Sql("if exists (select * from py_xs_zy where zydm='SE1') raiserror('院系没去掉', 16, 1)");
+	}
+
+	[Fact]
+	public void EngineeringFieldCodesAreAddedRenamedAndDeleted()
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"SysMsg/dmwh_gcly.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+		b.Get("SysMsg/dmwh_gcly.aspx");
+		Assert.Contains("alert('工程领域编码不可为空!')", b.Post(new() { ["txtmc"] = "无码领域" }, Cmd(b, "", "btnAdd")));
+		b.Get("SysMsg/dmwh_gcly.aspx");
+		Assert.Contains("alert('工程领域名称不可为空!')", b.Post(new() { ["txtdm"] = "G9" }, Cmd(b, "", "btnAdd")));
+		b.Get("SysMsg/dmwh_gcly.aspx");
+		b.Post(new() { ["txtdm"] = "G9", ["txtmc"] = "软件工程" }, Cmd(b, "", "btnAdd"));
+		Assert.Matches("lbldm\">G9</span></td><td>软件工程</td>", b.Html);
+		Assert.Contains("alert('代码不可重复，请确定后输入!')", b.Post(new() { ["txtdm"] = "G9", ["txtmc"] = "重复" }, Cmd(b, "", "btnAdd")));
+		b.Get("SysMsg/dmwh_gcly.aspx");
+		b.Post(new(), Cmd(b, ">G9<", "btnEdit"));
+		b.Post(new() { ["txtmc1"] = "电子信息" }, Cmd(b, "", "btnUpdate"));
+		Assert.Matches("lbldm\">G9</span></td><td>电子信息</td>", b.Html);
+		b.Post(new(), Cmd(b, ">G9<", "LinkButton1"));
+		Assert.DoesNotContain(">G9<", b.Html);
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
