@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit, sys_useEdit_norrator), 院系用户管理(sys_userManager1, sys_useEdit1), 院系代码维护(dmwh_yx), 专业学位专业维护(dmwh_sbxwzy, dmwh_sbxwzyedit), 工程领域代码维护(dmwh_gcly), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
+/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit, sys_useEdit_norrator), 院系用户管理(sys_userManager1, sys_useEdit1), 院系代码维护(dmwh_yx), 专业学位专业维护(dmwh_sbxwzy, dmwh_sbxwzyedit), 工程领域代码维护(dmwh_gcly), 门类代码维护(dmwh_ml), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
 [Collection("site")]
 public class SysMsgTests
 {
@@ -397,6 +397,26 @@ public class SysMsgTests
 		Assert.Matches("lbldm\">G9</span></td><td>电子信息</td>", b.Html);
 		b.Post(new(), Cmd(b, ">G9<", "LinkButton1"));
 		Assert.DoesNotContain(">G9<", b.Html);
+	}
+
+	[Fact]
+	public void DisciplineCategoriesAreAddedRecodedAndDeleted()
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"SysMsg/dmwh_ml.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+		b.Get("SysMsg/dmwh_ml.aspx");
+		Assert.Contains("alert('门类代码不可为空!')", b.Post(new() { ["txtmlmc"] = "无码门类" }, Cmd(b, "", "btnAdd")));
+		b.Get("SysMsg/dmwh_ml.aspx");
+		b.Post(new() { ["txtmldm"] = "M8", ["txtmlmc"] = "测试门类" }, Cmd(b, "", "btnAdd"));
+		Assert.Matches("lblmldm\">M8</span></td><td>测试门类</td>", b.Html);
+		Assert.Contains("alert('代码不可重复，请确定后输入!')", b.Post(new() { ["txtmldm"] = "M8", ["txtmlmc"] = "重复" }, Cmd(b, "", "btnAdd")));
+		b.Get("SysMsg/dmwh_ml.aspx");
+		b.Post(new(), Cmd(b, ">M8<", "btnEdit"));
+		b.Post(new() { ["txtmldm1"] = "M9", ["txtmlmc1"] = "改码门类" }, Cmd(b, "", "btnUpdate"));	// 编辑时代码也可改
+		Assert.Matches("lblmldm\">M9</span></td><td>改码门类</td>", b.Html);
+		b.Post(new(), Cmd(b, ">M9<", "LinkButton1"));
+		Assert.DoesNotContain(">M9<", b.Html);
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
