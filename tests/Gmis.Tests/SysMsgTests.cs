@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit, sys_useEdit_norrator), 院系用户管理(sys_userManager1, sys_useEdit1), 院系代码维护(dmwh_yx), 专业学位专业维护(dmwh_sbxwzy, dmwh_sbxwzyedit), 工程领域代码维护(dmwh_gcly), 门类代码维护(dmwh_ml), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
+/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit, sys_useEdit_norrator), 院系用户管理(sys_userManager1, sys_useEdit1), 院系代码维护(dmwh_yx), 专业学位专业维护(dmwh_sbxwzy, dmwh_sbxwzyedit), 工程领域代码维护(dmwh_gcly), 门类代码维护(dmwh_ml), 一级学科代码维护(dmwh_yjxk), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
 [Collection("site")]
 public class SysMsgTests
 {
@@ -417,6 +417,29 @@ public class SysMsgTests
 		Assert.Matches("lblmldm\">M9</span></td><td>改码门类</td>", b.Html);
 		b.Post(new(), Cmd(b, ">M9<", "LinkButton1"));
 		Assert.DoesNotContain(">M9<", b.Html);
+	}
+
+	[Fact]
+	public void FirstLevelDisciplinesAreFilteredByCategoryAddedEditedAndDeleted()
+	{
+		Site.Sql("insert into xk_ml (mldm, mlmc) values ('97', N'测门类') insert into xk_yjxk (xkdm, xkmc) values ('9601', N'别类学科')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"SysMsg/dmwh_yjxk.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+		b.Get("SysMsg/dmwh_yjxk.aspx");
+		Assert.Contains("alert('一级学科名称不可为空!')", b.Post(new() { ["txtdm"] = "9701" }, Cmd(b, "", "btnAdd")));
+		b.Get("SysMsg/dmwh_yjxk.aspx");
+		b.Post(new() { ["txtdm"] = "9701", ["txtmc"] = "测试学科", ["txtbz"] = "备注", ["txtxkjsxz"] = "1" }, Cmd(b, "", "btnAdd"));
+		Assert.Contains("alert('一级学科代码不可重复，请确定后输入!')", b.Post(new() { ["txtdm"] = "9701", ["txtmc"] = "重复" }, Cmd(b, "", "btnAdd")));
+		b.Get("SysMsg/dmwh_yjxk.aspx");
+		b.Post(new() { ["droMl"] = "97" }, "Image2.x");	// 门类: 代码的前两位
+		Assert.Matches("lbldm\">9701</span></td><td>测试学科</td><td>备注</td><td>1</td>", b.Html);
+		Assert.DoesNotContain(">9601<", b.Html);
+		b.Post(new(), Cmd(b, ">9701<", "btnEdit"));
+		b.Post(new() { ["txtdm1"] = "9702", ["txtmc1"] = "改码学科" }, Cmd(b, "", "btnUpdate"));
+		Assert.Matches("lbldm\">9702</span></td><td>改码学科</td>", b.Html);
+		b.Post(new(), Cmd(b, ">9702<", "LinkButton1"));
+		Assert.DoesNotContain(">9702<", b.Html);
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
