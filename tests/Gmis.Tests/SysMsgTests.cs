@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit, sys_useEdit_norrator), 院系用户管理(sys_userManager1, sys_useEdit1), 院系代码维护(dmwh_yx), 专业学位专业维护(dmwh_sbxwzy, dmwh_sbxwzyedit), 工程领域代码维护(dmwh_gcly), 门类代码维护(dmwh_ml), 一级学科代码维护(dmwh_yjxk), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
+/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit, sys_useEdit_norrator), 院系用户管理(sys_userManager1, sys_useEdit1), 院系代码维护(dmwh_yx), 专业学位专业维护(dmwh_sbxwzy, dmwh_sbxwzyedit), 工程领域代码维护(dmwh_gcly), 门类代码维护(dmwh_ml), 一级学科代码维护(dmwh_yjxk), 短消息权限(msgqx), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
 [Collection("site")]
 public class SysMsgTests
 {
@@ -440,6 +440,21 @@ public class SysMsgTests
 		Assert.Matches("lbldm\">9702</span></td><td>改码学科</td>", b.Html);
 		b.Post(new(), Cmd(b, ">9702<", "LinkButton1"));
 		Assert.DoesNotContain(">9702<", b.Html);
+	}
+
+	[Fact]
+	public void MessageRightsAreSavedPerUserKindAndShownBack()
+	{
+		Site.Sql("delete from message_qx where lb in ('1', '2') insert into message_qx (lb, def_user) values ('1', '1'), ('2', '0')");	// 表里已有行: 存即改写这两行
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"brirezo/msgqx.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+		b.Get("brirezo/msgqx.aspx");
+		Assert.Contains("name=\"ckbsdxs1\" checked", b.Html);
+		b.Html = b.Html.Replace(" checked=\"checked\"", "");
+		Assert.Contains("alert('保存信息成功!')", b.Post(new() { ["ckbbyxjs1"] = "on", ["ckbqtyxxs2"] = "on", ["ckbnj"] = "on" }, "$cmdAdd"));
+		b.Get("brirezo/msgqx.aspx");
+		Assert.Equal(new[] { "ckbbyxjs1", "ckbqtyxxs2", "ckbnj" }, Regex.Matches(b.Html, "name=\"(\\w+)\" checked").Select(m => m.Groups[1].Value));
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
