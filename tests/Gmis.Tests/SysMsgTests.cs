@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit, sys_useEdit_norrator), 院系用户管理(sys_userManager1, sys_useEdit1), 院系代码维护(dmwh_yx), 专业学位专业维护(dmwh_sbxwzy, dmwh_sbxwzyedit), 工程领域代码维护(dmwh_gcly), 门类代码维护(dmwh_ml), 一级学科代码维护(dmwh_yjxk), 短消息权限(msgqx), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
+/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit, sys_useEdit_norrator), 院系用户管理(sys_userManager1, sys_useEdit1), 院系代码维护(dmwh_yx), 专业学位专业维护(dmwh_sbxwzy, dmwh_sbxwzyedit), 工程领域代码维护(dmwh_gcly), 门类代码维护(dmwh_ml), 一级学科代码维护(dmwh_yjxk), 短消息权限(msgqx), 通知公告(tzgglist), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
 [Collection("site")]
 public class SysMsgTests
 {
@@ -455,6 +455,20 @@ public class SysMsgTests
 		Assert.Contains("alert('保存信息成功!')", b.Post(new() { ["ckbbyxjs1"] = "on", ["ckbqtyxxs2"] = "on", ["ckbnj"] = "on" }, "$cmdAdd"));
 		b.Get("brirezo/msgqx.aspx");
 		Assert.Equal(new[] { "ckbbyxjs1", "ckbqtyxxs2", "ckbnj" }, Regex.Matches(b.Html, "name=\"(\\w+)\" checked").Select(m => m.Groups[1].Value));
+	}
+
+	[Fact]
+	public void NoticesAreListedNewestFirstAndFilteredByDate()
+	{
+		Site.Sql("insert into tzgg (TM, ZT, RQ) values (N'一月通知', N'甲', '2026-01-05'), (N'三月通知', N'乙', '2026-03-05')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Notice/tzgglist.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+		b.Get("Notice/tzgglist.aspx");
+		Assert.Matches("(?s)>三月通知</a></td><td>乙</td><td>2026-03-05</td>.*>一月通知</a>", b.Html);
+		b.Post(new() { ["kssj"] = "2026-02-01", ["jssj"] = "2026-12-31" }, "cmdQuery.x");
+		Assert.Contains(">三月通知<", b.Html);
+		Assert.DoesNotContain(">一月通知<", b.Html);
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
