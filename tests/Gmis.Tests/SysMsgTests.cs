@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
+/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit, sys_useEdit_norrator), 院系用户管理(sys_userManager1, sys_useEdit1), 院系代码维护(dmwh_yx), 专业学位专业维护(dmwh_sbxwzy, dmwh_sbxwzyedit), 工程领域代码维护(dmwh_gcly), 门类代码维护(dmwh_ml), 一级学科代码维护(dmwh_yjxk), 短消息权限(msgqx), 通知公告(tzgglist), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
 [Collection("site")]
 public class SysMsgTests
 {
@@ -180,6 +180,295 @@ public class SysMsgTests
 		Assert.Contains(">ZY1<", b.Html);
 		b.Post(new(), Cmd(b, ">ZY1<", "LinkButton1"));
 		Site.Sql("if exists (select * from py_zy where zydm like 'ZY_') or exists (select * from py_zy_zyjs where zydm='ZY1') raiserror('专业没删掉', 16, 1)");
+	}
+
+	[Fact]
+	public void MajorIsAddedWithItsCollegesAndIntroductionThenEdited()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('ZE', N'编辑学院')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("SysMsg/dmwh_zy.aspx");
+		b.Post(new(), "$cmdAdd");
+		var yx = Regex.Match(b.Html, "name=\"(chkyx\\$\\d+)\" /><label[^>]*>编辑学院<").Groups[1].Value;
+		var major = new Dictionary<string, string> { ["txtzydm"] = "ZE1", ["txtmc"] = "新专业", ["txtjwzydm"] = "JE1", ["txtywmc"] = "New", ["txtxz"] = "3", ["chksfybsd"] = "on", [yx] = "on", ["message"] = "专业介绍" };
+		b.Post(major, "$cmdAdd");
+		Assert.Contains("<td>ZE1</td><td>新专业</td><td>JE1</td><td>New</td><td>3</td><td>3</td><td>是</td>", b.Html);	// 博士学制空时记 3
+		b.Get("SysMsg/dmwh_zyedit.aspx");
+		Assert.Contains("alert('保存出错!", b.Post(major, "$cmdAdd"));
+		b.Get("SysMsg/dmwh_zyedit.aspx?id=ZE1&Action=edit");
+		Assert.Contains("value=\"ZE1\" readonly=\"ReadOnly\" name=\"txtzydm\"", b.Html);
+		Assert.Contains("name=\"" + yx + "\" checked=\"checked\"", b.Html);
+		Assert.Contains(">专业介绍</textarea>", b.Html);
+		b.Html = b.Html.Replace(" checked=\"checked\"", "");	// 去掉院系和博士专业的勾
+		b.Post(new() { ["txtmc"] = "改名专业" }, "$cmdAdd");
+		Assert.Contains("<td>ZE1</td><td>改名专业</td><td>JE1</td><td>New</td><td>3</td><td>3</td><td>否</td>", b.Html);
+		Site.Sql("if exists (select * from py_xs_zy where zydm='ZE1') or not exists (select * from py_zy_zyjs where zydm='ZE1' and zyjs like N'专业介绍') raiserror('院系或介绍不对', 16, 1)");
+	}
+
+	[Fact]
+	public void UserListFiltersByCollegeAndGroupAndDeletesWithMembership()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('UMX', N'用户学院') insert into t_comm_usergroup (groupcode, groupdesc) values ('tg5', N'用户组五')
+			insert into sys_user (userid, username, passwd, ssyx, role, status) values ('um1', N'院系用户', 'pw', 'UMX', '', '0'), ('um2', N'组用户', 'pw', '', '', '1')
+			insert into t_comm_useringroup (userid, groupcode) values ('um2', 'tg5'), ('um1', 'tg5')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"SysMsg/sys_userManager.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+		b.Get("SysMsg/sys_userManager.aspx");
+		Assert.Contains("<td>um1</td><td>院系用户</td><td>UMX</td><td>用户组五</td><td>有效</td>", b.Html);
+		b.Post(new() { ["dlistyx"] = "UMX" }, "btnSearch.x");
+		Assert.Contains(">um1<", b.Html);
+		Assert.DoesNotContain(">um2<", b.Html);
+		b.Post(new() { ["dlistyx"] = "XXXX", ["GroupFilter"] = "tg5" }, "btnSearch.x");
+		Assert.Contains("<td>um2</td><td>组用户</td><td>&nbsp;</td><td>用户组五</td><td>无效</td>", b.Html);
+		Assert.DoesNotContain(">admin<", b.Html);
+		b.Post(new(), Cmd(b, ">um2<", "LinkButton1"));
+		Assert.DoesNotContain(">um2<", b.Html);
+		Site.Sql("if exists (select * from sys_user where userid='um2') or exists (select * from t_comm_useringroup where userid='um2') raiserror('用户没删掉', 16, 1)");
+	}
+
+	[Fact]
+	public void UserIsAddedInAGroupCanLogInAndIsEdited()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('UEX', N'新用户学院') insert into t_comm_usergroup (groupcode, groupdesc) values ('tg6', N'用户组六'), ('tg7', N'用户组七')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("SysMsg/sys_userManager.aspx");
+		b.Post(new(), "$cmdAdd");
+		var user = new Dictionary<string, string> { ["txtyhh"] = "ue1", ["txtxm"] = "新用户", ["txtPass"] = "pw-ue1", ["drodw"] = "UEX", ["drpyhz"] = "tg6", ["drozt"] = "0" };
+		b.Post(user, "$cmdAdd");
+		Assert.Contains("<td>ue1</td><td>新用户</td><td>UEX</td><td>用户组六</td><td>有效</td>", b.Html);
+		Assert.DoesNotContain("密码错误", new Browser().Login("ue1", "pw-ue1"));
+		b.Get("SysMsg/sys_useEdit.aspx");
+		Assert.Contains("alert('用户号不能重复，请重新输入!')", b.Post(user, "$cmdAdd"));
+		b.Get("SysMsg/sys_useEdit.aspx?id=ue1");
+		Assert.Contains("value=\"pw-ue1\"", b.Html);
+		Assert.Matches("<option selected=\"selected\" value=\"UEX\">", b.Html);
+		b.Post(new() { ["txtxm"] = "改名用户", ["drpyhz"] = "tg7", ["drozt"] = "1" }, "$cmdAdd");
+		Assert.Contains("<td>ue1</td><td>改名用户</td><td>UEX</td><td>用户组七</td><td>无效</td>", b.Html);
+	}
+
+	[Fact]
+	public void CollegeUserListShowsOnlyCollegeGroupsAndDeletes()
+	{
+		Site.Sql(@"insert into t_comm_usergroup (groupcode, groupdesc) values ('yxt1', N'院系组一'), ('yxt2', N'院系组二'), ('ot1', N'非院系组')
+			insert into sys_user (userid, username, passwd, ssyx, role, status) values ('um3', N'院系秘书', 'pw', '', '', '0'), ('um4', N'院系秘书二', 'pw', '', '', '0')
+			insert into t_comm_useringroup (userid, groupcode) values ('um3', 'yxt1'), ('um4', 'yxt2')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"SysMsg/sys_userManager1.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+		b.Get("SysMsg/sys_userManager1.aspx");
+		Assert.Contains(">院系组一</option>", b.Html);
+		Assert.DoesNotContain(">非院系组</option>", b.Html);
+		b.Post(new() { ["UserGroupList"] = "yxt1" }, "btnSearch.x");
+		Assert.Contains("<td>um3</td><td>院系秘书</td><td>&nbsp;</td><td>院系组一</td><td>有效</td><td><a href=\"sys_useEdit1.aspx?id=um3\">", b.Html);
+		Assert.DoesNotContain(">um4<", b.Html);
+		b.Post(new(), Cmd(b, ">um3<", "LinkButton1"));
+		Assert.DoesNotContain(">um3<", b.Html);
+		Site.Sql("if exists (select * from sys_user where userid='um3') or exists (select * from t_comm_useringroup where userid='um3') raiserror('用户没删掉', 16, 1)");
+	}
+
+	[Fact]
+	public void CollegeUserIsAddedAndEdited()
+	{
+		Site.Sql("insert into t_comm_usergroup (groupcode, groupdesc) values ('yxt3', N'院系组三'), ('yxt4', N'院系组四')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("SysMsg/sys_userManager1.aspx");
+		b.Post(new(), "$cmdAdd");
+		var user = new Dictionary<string, string> { ["txtyhh"] = "ue2", ["txtxm"] = "院系新用户", ["txtPass"] = "pw-ue2", ["GroupDropDown"] = "yxt3", ["StatusRadioList"] = "0" };
+		b.Post(user, "$cmdAdd");
+		b.Post(new() { ["UserGroupList"] = "yxt3" }, "btnSearch.x");
+		Assert.Contains("<td>ue2</td><td>院系新用户</td><td>&nbsp;</td><td>院系组三</td><td>有效</td>", b.Html);
+		Assert.DoesNotContain("密码错误", new Browser().Login("ue2", "pw-ue2"));
+		b.Get("SysMsg/sys_useEdit1.aspx");
+		Assert.Contains("alert('用户号不能重复，请重新输入!')", b.Post(user, "$cmdAdd"));
+		b.Get("SysMsg/sys_useEdit1.aspx?id=ue2");
+		Assert.Contains("<option selected=\"selected\" value=\"yxt3\">", b.Html);
+		b.Post(new() { ["txtxm"] = "改名院系用户", ["GroupDropDown"] = "yxt4", ["StatusRadioList"] = "1" }, "$cmdAdd");
+		b.Post(new() { ["UserGroupList"] = "yxt4" }, "btnSearch.x");
+		Assert.Contains("<td>ue2</td><td>改名院系用户</td><td>&nbsp;</td><td>院系组四</td><td>无效</td>", b.Html);
+	}
+
+	[Fact]
+	public void SchoolWithCode10542EditsUsersOnItsOwnPageThatAlsoResetsPasswords()
+	{
+		Site.Sql(@"insert into t_comm_usergroup (groupcode, groupdesc) values ('tg8', N'用户组八'), ('tg9', N'用户组九')
+			insert into sys_user (userid, username, passwd, ssyx, role, status) values ('ue3', N'特校用户', 'old', '', '', '0') insert into t_comm_useringroup (userid, groupcode) values ('ue3', 'tg8')
+			update syspara set xxdm='10542'");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			b.Get("SysMsg/sys_useEdit.aspx?id=ue3");	// 转到 sys_useEdit_norrator.aspx, 用户号经 Session 带过去
+			Assert.Contains("value=\"ue3\"", b.Html);
+			Assert.Contains("<option selected=\"selected\" value=\"tg8\">", b.Html);
+			Assert.Contains("alert('清空密码成功!')", b.Post(new(), "Button1"));
+			Assert.DoesNotContain("密码错误", new Browser().Login("ue3", "1357900"));
+			b.Post(new() { ["txtxm"] = "特校改名", ["GroupDropDown"] = "tg9" }, "$cmdAdd");
+			b.Post(new() { ["GroupFilter"] = "tg9" }, "btnSearch.x");
+			Assert.Contains("<td>ue3</td><td>特校改名</td><td>&nbsp;</td><td>用户组九</td><td>有效</td>", b.Html);
+		}
+		finally { Site.Sql("update syspara set xxdm='10000'"); }
+	}
+
+	[Fact]
+	public void CollegeCodesAreAddedRenamedAndDeleted()
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"SysMsg/dmwh_yx.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+		b.Get("SysMsg/dmwh_yx.aspx");
+		Assert.Contains("alert('院系代码不可为空!')", b.Post(new() { ["txtmc"] = "无码学院" }, Cmd(b, "", "btnAdd")));
+		b.Get("SysMsg/dmwh_yx.aspx");
+		Assert.Contains("alert('院系名称不可为空!')", b.Post(new() { ["txtdm"] = "YX9" }, Cmd(b, "", "btnAdd")));
+		b.Get("SysMsg/dmwh_yx.aspx");
+		b.Post(new() { ["txtdm"] = "YX9", ["txtmc"] = "代码学院" }, Cmd(b, "", "btnAdd"));
+		Assert.Matches("lbldm\">YX9</span></td><td>代码学院</td>", b.Html);
+		Assert.Contains("alert('院系编码不可重复，请确定后输入!')", b.Post(new() { ["txtdm"] = "YX9", ["txtmc"] = "重复" }, Cmd(b, "", "btnAdd")));
+		b.Get("SysMsg/dmwh_yx.aspx");
+		b.Post(new(), Cmd(b, ">YX9<", "btnEdit"));
+		b.Post(new() { ["txtmc1"] = "改名学院" }, Cmd(b, "", "btnUpdate"));
+		Assert.Matches("lbldm\">YX9</span></td><td>改名学院</td>", b.Html);
+		b.Post(new(), Cmd(b, ">YX9<", "LinkButton1"));
+		Assert.DoesNotContain(">YX9<", b.Html);
+	}
+
+	[Fact]
+	public void ProfessionalMajorListFiltersByCategoryAndDeletes()
+	{
+		Site.Sql(@"insert into xk_gclydm (dm, dmmc) values ('L1', N'工程类'), ('L2', N'管理类')
+			insert into xk_sbxwzy (xwzydm, xwzymc, jc, jwzydm, lbdm, xz) values ('S1', N'机械工程', N'机械', '085201', 'L1', '2'), ('S2', N'工商管理', N'MBA', '125100', 'L2', '2')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"SysMsg/dmwh_sbxwzy.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+		b.Get("SysMsg/dmwh_sbxwzy.aspx");
+		Assert.Contains("<td>S1</td><td>机械工程</td><td>机械</td><td>&nbsp;</td><td>085201</td><td>工程类</td><td>2</td>", b.Html);
+		b.Post(new() { ["drplylb"] = "L2" }, "cmdQuery.x");
+		Assert.Contains("<td>S2</td><td>工商管理</td>", b.Html);
+		Assert.DoesNotContain(">S1<", b.Html);
+		b.Post(new() { ["drplylb"] = "" }, Cmd(b, ">S2<", "LinkButton1"));
+		Assert.DoesNotContain(">S2<", b.Html);
+		Assert.Contains(">S1<", b.Html);
+		Site.Sql("if exists (select * from xk_sbxwzy where xwzydm='S2') raiserror('没删掉', 16, 1)");
+	}
+
+	[Fact]
+	public void ProfessionalMajorIsAddedWithItsCollegesThenEdited()
+	{
+		Site.Sql("insert into xk_gclydm (dm, dmmc) values ('L3', N'医学类'), ('L4', N'法学类') insert into py_xs (xsbh, xsmc) values ('SE', N'专业学位学院')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("SysMsg/dmwh_sbxwzy.aspx");
+		b.Post(new(), "$cmdAdd");
+		var yx = Regex.Match(b.Html, "name=\"(chkyx\\$\\d+)\" /><label[^>]*>专业学位学院<").Groups[1].Value;
+		var major = new Dictionary<string, string> { ["txtzydm"] = "SE1", ["txtmc"] = "临床医学", ["txtjc"] = "临床", ["Txtjwzydm"] = "105100", ["drplylb"] = "L3", ["txtxz"] = "3", [yx] = "on" };
+		b.Post(major, "$cmdAdd");
+		Assert.Contains("<td>SE1</td><td>临床医学</td><td>临床</td><td>&nbsp;</td><td>105100</td><td>医学类</td><td>3</td>", b.Html);
+		b.Get("SysMsg/dmwh_sbxwzyedit.aspx");
+		Assert.Contains("alert('保存出错!", b.Post(major, "$cmdAdd"));
+		b.Get("SysMsg/dmwh_sbxwzyedit.aspx?id=SE1");
+		Assert.Contains("<option selected=\"selected\" value=\"L3\">", b.Html);
+		Assert.Contains("name=\"" + yx + "\" checked=\"checked\"", b.Html);
+		b.Html = b.Html.Replace(" checked=\"checked\"", "");	// 去掉院系的勾
+		b.Post(new() { ["txtmc"] = "法律", ["drplylb"] = "L4" }, "$cmdAdd");
+		Assert.Contains("<td>SE1</td><td>法律</td><td>临床</td><td>&nbsp;</td><td>105100</td><td>法学类</td>", b.Html);
+		Site.Sql("if exists (select * from py_xs_zy where zydm='SE1') raiserror('院系没去掉', 16, 1)");
+	}
+
+	[Fact]
+	public void EngineeringFieldCodesAreAddedRenamedAndDeleted()
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"SysMsg/dmwh_gcly.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+		b.Get("SysMsg/dmwh_gcly.aspx");
+		Assert.Contains("alert('工程领域编码不可为空!')", b.Post(new() { ["txtmc"] = "无码领域" }, Cmd(b, "", "btnAdd")));
+		b.Get("SysMsg/dmwh_gcly.aspx");
+		Assert.Contains("alert('工程领域名称不可为空!')", b.Post(new() { ["txtdm"] = "G9" }, Cmd(b, "", "btnAdd")));
+		b.Get("SysMsg/dmwh_gcly.aspx");
+		b.Post(new() { ["txtdm"] = "G9", ["txtmc"] = "软件工程" }, Cmd(b, "", "btnAdd"));
+		Assert.Matches("lbldm\">G9</span></td><td>软件工程</td>", b.Html);
+		Assert.Contains("alert('代码不可重复，请确定后输入!')", b.Post(new() { ["txtdm"] = "G9", ["txtmc"] = "重复" }, Cmd(b, "", "btnAdd")));
+		b.Get("SysMsg/dmwh_gcly.aspx");
+		b.Post(new(), Cmd(b, ">G9<", "btnEdit"));
+		b.Post(new() { ["txtmc1"] = "电子信息" }, Cmd(b, "", "btnUpdate"));
+		Assert.Matches("lbldm\">G9</span></td><td>电子信息</td>", b.Html);
+		b.Post(new(), Cmd(b, ">G9<", "LinkButton1"));
+		Assert.DoesNotContain(">G9<", b.Html);
+	}
+
+	[Fact]
+	public void DisciplineCategoriesAreAddedRecodedAndDeleted()
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"SysMsg/dmwh_ml.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+		b.Get("SysMsg/dmwh_ml.aspx");
+		Assert.Contains("alert('门类代码不可为空!')", b.Post(new() { ["txtmlmc"] = "无码门类" }, Cmd(b, "", "btnAdd")));
+		b.Get("SysMsg/dmwh_ml.aspx");
+		b.Post(new() { ["txtmldm"] = "M8", ["txtmlmc"] = "测试门类" }, Cmd(b, "", "btnAdd"));
+		Assert.Matches("lblmldm\">M8</span></td><td>测试门类</td>", b.Html);
+		Assert.Contains("alert('代码不可重复，请确定后输入!')", b.Post(new() { ["txtmldm"] = "M8", ["txtmlmc"] = "重复" }, Cmd(b, "", "btnAdd")));
+		b.Get("SysMsg/dmwh_ml.aspx");
+		b.Post(new(), Cmd(b, ">M8<", "btnEdit"));
+		b.Post(new() { ["txtmldm1"] = "M9", ["txtmlmc1"] = "改码门类" }, Cmd(b, "", "btnUpdate"));	// 编辑时代码也可改
+		Assert.Matches("lblmldm\">M9</span></td><td>改码门类</td>", b.Html);
+		b.Post(new(), Cmd(b, ">M9<", "LinkButton1"));
+		Assert.DoesNotContain(">M9<", b.Html);
+	}
+
+	[Fact]
+	public void FirstLevelDisciplinesAreFilteredByCategoryAddedEditedAndDeleted()
+	{
+		Site.Sql("insert into xk_ml (mldm, mlmc) values ('97', N'测门类') insert into xk_yjxk (xkdm, xkmc) values ('9601', N'别类学科')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"SysMsg/dmwh_yjxk.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+		b.Get("SysMsg/dmwh_yjxk.aspx");
+		Assert.Contains("alert('一级学科名称不可为空!')", b.Post(new() { ["txtdm"] = "9701" }, Cmd(b, "", "btnAdd")));
+		b.Get("SysMsg/dmwh_yjxk.aspx");
+		b.Post(new() { ["txtdm"] = "9701", ["txtmc"] = "测试学科", ["txtbz"] = "备注", ["txtxkjsxz"] = "1" }, Cmd(b, "", "btnAdd"));
+		Assert.Contains("alert('一级学科代码不可重复，请确定后输入!')", b.Post(new() { ["txtdm"] = "9701", ["txtmc"] = "重复" }, Cmd(b, "", "btnAdd")));
+		b.Get("SysMsg/dmwh_yjxk.aspx");
+		b.Post(new() { ["droMl"] = "97" }, "Image2.x");	// 门类: 代码的前两位
+		Assert.Matches("lbldm\">9701</span></td><td>测试学科</td><td>备注</td><td>1</td>", b.Html);
+		Assert.DoesNotContain(">9601<", b.Html);
+		b.Post(new(), Cmd(b, ">9701<", "btnEdit"));
+		b.Post(new() { ["txtdm1"] = "9702", ["txtmc1"] = "改码学科" }, Cmd(b, "", "btnUpdate"));
+		Assert.Matches("lbldm\">9702</span></td><td>改码学科</td>", b.Html);
+		b.Post(new(), Cmd(b, ">9702<", "LinkButton1"));
+		Assert.DoesNotContain(">9702<", b.Html);
+	}
+
+	[Fact]
+	public void MessageRightsAreSavedPerUserKindAndShownBack()
+	{
+		Site.Sql("delete from message_qx where lb in ('1', '2') insert into message_qx (lb, def_user) values ('1', '1'), ('2', '0')");	// 表里已有行: 存即改写这两行
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"brirezo/msgqx.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+		b.Get("brirezo/msgqx.aspx");
+		Assert.Contains("name=\"ckbsdxs1\" checked", b.Html);
+		b.Html = b.Html.Replace(" checked=\"checked\"", "");
+		Assert.Contains("alert('保存信息成功!')", b.Post(new() { ["ckbbyxjs1"] = "on", ["ckbqtyxxs2"] = "on", ["ckbnj"] = "on" }, "$cmdAdd"));
+		b.Get("brirezo/msgqx.aspx");
+		Assert.Equal(new[] { "ckbbyxjs1", "ckbqtyxxs2", "ckbnj" }, Regex.Matches(b.Html, "name=\"(\\w+)\" checked").Select(m => m.Groups[1].Value));
+	}
+
+	[Fact]
+	public void NoticesAreListedNewestFirstAndFilteredByDate()
+	{
+		Site.Sql("insert into tzgg (TM, ZT, RQ) values (N'一月通知', N'甲', '2026-01-05'), (N'三月通知', N'乙', '2026-03-05')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Notice/tzgglist.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+		b.Get("Notice/tzgglist.aspx");
+		Assert.Matches("(?s)>三月通知</a></td><td>乙</td><td>2026-03-05</td>.*>一月通知</a>", b.Html);
+		b.Post(new() { ["kssj"] = "2026-02-01", ["jssj"] = "2026-12-31" }, "cmdQuery.x");
+		Assert.Contains(">三月通知<", b.Html);
+		Assert.DoesNotContain(">一月通知<", b.Html);
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
