@@ -347,7 +347,7 @@ public class Degree1Tests
 	[InlineData("ProposalReviewExtendedPage", "KE")]
 	public void ProposalReviewPagePassesAndFailsProposals(string page, string k)
 	{
-		Site.Sql("update xw_lwktbgsqb set sftg='9'");	// the other case's proposals out of every list
+		Site.Sql("update xw_lwktbgsqb set sftg='9' delete from jsbh_dsbh where jsbh='admin'");	// the other case's proposals out of every list; admin no supervisor (Scheduling1Tests make it one)
 		foreach (var xh in new[] { k + "01", k + "02", k + "03" })
 		{
 			Site.Sql("insert into xj (xh, xm, xsfl, status, yxsh) values (@p0, @p1, '30', '1', 'KTY')", xh, "开题" + xh);
