@@ -7,7 +7,7 @@ namespace Gmis.Tests;
 /// GradeCalculationPage (计算规格化成绩), CollegeAssessmentEntry (三段考核录入),
 /// EquivalentScoreQuery (同等学力生成绩查询), EquivalentScoreDetail (同等学力生成绩列表),
 /// CourseScoreRankingPage (课程成绩排名), CourseAssessmentDetailPage (中期考核筛选),
-/// GradeReportPage (中期考核筛选名单).</summary>
+/// GradeReportPage (中期考核筛选名单), CourseScoreQuery (专业学位课程成绩修改).</summary>
 [Collection("site")]
 public class Grades1Tests
 {
@@ -238,5 +238,31 @@ public class Grades1Tests
 		Assert.Contains("<td>C0402</td><td>蒋十四</td><td>测试二院</td><td>Q01</td><td>筛选一</td><td>40.0</td>", Grid(b.Html, "dgData7"));
 		b.Post(new() { ["RadioButtonList1"] = "3" }, "cmdQuery.x");
 		Assert.Contains("<td>C0401</td><td>卫十三</td><td>测试一院</td><td>一院专业</td><td>4.0</td><td>3.0</td><td>20.0</td><td>3.0</td><td>17.0</td>", Grid(b.Html, "dgData6"));
+	}
+
+	[Fact]
+	public void CourseScoreQueryEditsAndDeletesProfessionalStudentsScores()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into py_kc (kcbh, kcmc, kcxf, sj) values ('K01', N'修改课', 3, '0')
+			if not exists (select * from dm_cjsx where cjsxm='1') insert into dm_cjsx (cjsxm, cjsx) values ('1', N'正常')
+			insert into py_cj (xh, termcode, kcbh, cj, gghcj, kcxf, xwk, xxxq, kslx) values ('C0003', '1', 'K01', 80, 82, 3, '1', '1', '1'), ('C0004', '1', 'K01', 70, 71, 3, '0', '1', '1'), ('C0001', '1', 'K01', 90, 90, 3, '1', '1', '1')");
+		var b = Admin();
+		Assert.Contains("<a href=\"Grades/CourseScoreQuery.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/CourseScoreQuery.aspx");
+		Assert.Contains("alert('课程编号不可为空!')", b.Post(new() { ["TermDropDown"] = "1" }, "cmdQuery.x"));
+		b.Post(new() { ["TermDropDown"] = "1", ["CourseCodeBox"] = "K01" }, "cmdQuery.x");
+		Assert.Contains("(共:2人)", b.Html);	// professional-degree students only
+		Assert.Contains("修改课", b.Html);
+		Assert.DoesNotContain("C0001", Grid(b.Html, "dgData"));
+		b.Post(new(), "$dgData$ctl02$btnEdit");
+		Assert.Contains("alert('修改成绩不可为空!')", b.Post(new() { ["dgData$ctl02$txtcj"] = "" }, "$dgData$ctl02$btnUpdate"));
+		b.Post(new() { ["dgData$ctl02$txtcj"] = "55", ["dgData$ctl02$txtggcj"] = "58" }, "$dgData$ctl02$btnUpdate");
+		Check("(select cj from py_cj where xh='C0003' and kcbh='K01')=55 and (select kcxf from py_cj where xh='C0003' and kcbh='K01')=0 and (select gghcj from py_cj where xh='C0003' and kcbh='K01')=58");	// a failed score earns no credit
+		Check("exists (select * from py_cj_xgjl where xh='C0003' and kcbh='K01' and cj1='80' and cj2='55')");
+		Assert.Contains("<td>55</td>", Grid(b.Html, "dgData"));
+		b.Post(new(), "$dgData$ctl03$LinkButton1");
+		Assert.Contains("(共:1人)", b.Html);
+		Check("not exists (select * from py_cj where xh='C0004' and kcbh='K01')");
 	}
 }
