@@ -7,7 +7,8 @@ namespace Gmis.Tests;
 /// GradeCalculationPage (计算规格化成绩), CollegeAssessmentEntry (三段考核录入),
 /// EquivalentScoreQuery (同等学力生成绩查询), EquivalentScoreDetail (同等学力生成绩列表),
 /// CourseScoreRankingPage (课程成绩排名), CourseAssessmentDetailPage (中期考核筛选),
-/// GradeReportPage (中期考核筛选名单), CourseScoreQuery (专业学位课程成绩修改).</summary>
+/// GradeReportPage (中期考核筛选名单), CourseScoreQuery (专业学位课程成绩修改),
+/// CourseScorePage (按培养计划录入成绩).</summary>
 [Collection("site")]
 public class Grades1Tests
 {
@@ -264,5 +265,25 @@ public class Grades1Tests
 		b.Post(new(), "$dgData$ctl03$LinkButton1");
 		Assert.Contains("(共:1人)", b.Html);
 		Check("not exists (select * from py_cj where xh='C0004' and kcbh='K01')");
+	}
+
+	[Fact]
+	public void CourseScorePageSavesAndSubmitsThePlannedStudentsScores()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into py_kc (kcbh, kcmc, kcxf, sj, jsbh, xwkjgcj) values ('K02', N'计划课', 2, '0', 'admin', 70)
+			insert into py_pyjh (xh, kcbh, xklx) values ('C0001', 'K02', '1'), ('C0002', 'K02', '0')");
+		var b = Admin();
+		Assert.Contains("<a href=\"Grades/CourseScorePage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/CourseScorePage.aspx");
+		b.Post(new() { ["drpkc"] = "K02" }, "cmdQuery.x");
+		Assert.Contains("(共:2条)", b.Html);
+		Assert.Contains("alert('考核成绩出现非法数据(绿色标记部分)，请修正!')", b.Post(new() { ["dgData$ctl02$txtcj"] = "150" }, "$Linkbutton2"));
+		b.Post(new() { ["dgData$ctl02$txtcj"] = "65", ["dgData$ctl03$txtcj"] = "80" }, "$Linkbutton2");
+		Assert.Contains("alert('保存成功!')", b.Html);
+		Check("(select kcxf from py_cj where xh='C0001' and kcbh='K02' and termcode='1')=0 and (select kcxf from py_cj where xh='C0002' and kcbh='K02')=2");	// a degree course passes at 70
+		b.Post(new() { ["dgData$ctl03$txtcj"] = "85" }, "$Linkbutton6");
+		Check("(select cj from py_cj where xh='C0002' and kcbh='K02')=85 and (select count(*) from py_cj where kcbh='K02' and xwbj='1')=2");
+		Assert.Contains("disabled", System.Text.RegularExpressions.Regex.Match(b.Html, "<input[^>]*dgData\\$ctl03\\$txtcj[^>]*>").Value);	// submitted scores are locked
 	}
 }
