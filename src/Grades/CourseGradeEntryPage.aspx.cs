@@ -189,7 +189,7 @@ namespace Gmis.Grades
                     {
                         if (int.Parse(SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select count(kcbh) from py_kc where kcbh='"+SqlText(this.CourseCodeBox.Text)+"' and  yxsh='"+SqlText(this.Session["Gmis_LoginUserYx"].ToString())+"' ").ToString())==0 )
                         {
-                            base.PageCtrl.ShowMessage(this,"该课程编号不是本院系课程，请核实！");
+                            PageCtrl.ShowMessage(this,"该课程编号不是本院系课程，请核实！");
                             return ;
                         }
                     }
@@ -197,13 +197,13 @@ namespace Gmis.Grades
                 }
                 else
                 {
-                    base.PageCtrl.ShowMessage(this,"此课程编号不存在！");
+                    PageCtrl.ShowMessage(this,"此课程编号不存在！");
                     return;
                 }
             }
             else
             {
-                base.PageCtrl.ShowMessage(this,"课程编号不能为空！");
+                PageCtrl.ShowMessage(this,"课程编号不能为空！");
                 return;
             }
             this.BindData();
@@ -378,7 +378,7 @@ namespace Gmis.Grades
                 // change after the query.
                 if (int.Parse(SqlData.ExecuteScalar(DbConfig.GetSetting(), CommandType.Text, "select count(kcbh) from py_kc where kcbh='" + SqlText(this.CourseCodeBox.Text.Trim()) + "' and  yxsh='" + SqlText(yx) + "' ").ToString()) == 0)
                 {
-                    base.PageCtrl.ShowMessage(this, "该课程编号不是本院系课程，请核实！");
+                    PageCtrl.ShowMessage(this, "该课程编号不是本院系课程，请核实！");
                     return;
                 }
             }
@@ -406,7 +406,7 @@ namespace Gmis.Grades
 						if(!CtypeInt(txtcj.Text.ToString()) || (decimal.Parse(txtcj.Text)<0) || (decimal.Parse(txtcj.Text)>100))
 						{
                             txtcj.BackColor  = Color.YellowGreen;
-                            base.PageCtrl.ShowMessage(this, "考核成绩出现非法数据(绿色标记部分)，请修正!");
+                            PageCtrl.ShowMessage(this, "考核成绩出现非法数据(绿色标记部分)，请修正!");
 							// Validation stops at the first invalid mark. Rows before it have
 							// already been written, and rows after it are not saved.
 							return;
@@ -466,10 +466,10 @@ namespace Gmis.Grades
 				{
 					// A failing row only shows a message and the loop moves on to the next row.
 					// The success message below is still shown afterwards.
-					base.PageCtrl.ShowMessage(this,"保存出错！");
+					PageCtrl.ShowMessage(this,"保存出错！");
 				}
 			}
-			base.PageCtrl.ShowMessage(this,"保存成功!");
+			PageCtrl.ShowMessage(this,"保存成功!");
             BindData();
 		}
 		#region 审核
@@ -499,7 +499,7 @@ namespace Gmis.Grades
 		/// <param name="e"></param>
         private void Linkbutton3_Click(object sender, System.EventArgs e)
         {
-            this.Page.Response.Redirect("akcjhlrcj_xq.aspx",true);
+            this.Page.Response.Redirect("CourseGradeDetailPage.aspx",true);
         }
 
 

@@ -8,7 +8,7 @@ namespace Gmis.Tests;
 /// EquivalentScoreQuery (同等学力生成绩查询), EquivalentScoreDetail (同等学力生成绩列表),
 /// CourseScoreRankingPage (课程成绩排名), CourseAssessmentDetailPage (中期考核筛选),
 /// GradeReportPage (中期考核筛选名单), CourseScoreQuery (专业学位课程成绩修改),
-/// CourseScorePage (按培养计划录入成绩).</summary>
+/// CourseScorePage (按培养计划录入成绩), CourseGradeEntryPage (按课程录入成绩).</summary>
 [Collection("site")]
 public class Grades1Tests
 {
@@ -285,5 +285,25 @@ public class Grades1Tests
 		b.Post(new() { ["dgData$ctl03$txtcj"] = "85" }, "$Linkbutton6");
 		Check("(select cj from py_cj where xh='C0002' and kcbh='K02')=85 and (select count(*) from py_cj where kcbh='K02' and xwbj='1')=2");
 		Assert.Contains("disabled", System.Text.RegularExpressions.Regex.Match(b.Html, "<input[^>]*dgData\\$ctl03\\$txtcj[^>]*>").Value);	// submitted scores are locked
+	}
+
+	[Fact]
+	public void CourseGradeEntrySavesScoresOfTheCoursesStudents()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into py_kc (kcbh, kcmc, kcxf, sj, jlcs) values ('K03', N'课程录入', 2, '0', 2)
+			insert into py_pyjh (xh, kcbh, xklx) values ('C0001', 'K03', '1'), ('C0003', 'K03', '0')");
+		var b = Admin();
+		Assert.Contains("<a href=\"Grades/CourseGradeEntryPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/CourseGradeEntryPage.aspx");
+		Assert.Contains("alert('课程编号不能为空！')", b.Post(new(), "cmdQuery.x"));
+		Assert.Contains("alert('此课程编号不存在！')", b.Post(new() { ["CourseCodeBox"] = "NONE" }, "cmdQuery.x"));
+		b.Post(new() { ["CourseCodeBox"] = "K03" }, "cmdQuery.x");
+		Assert.Contains("(共:2条)", b.Html);
+		Assert.Contains("新增第二学期成绩", b.Html);	// a course over two terms
+		b.Post(new() { ["dgData$ctl02$txtcj"] = "59", ["dgData$ctl03$txtcj"] = "" }, "$Linkbutton2");
+		Assert.Contains("alert('保存成功!')", b.Html);
+		Check("(select cj from py_cj where xh='C0001' and kcbh='K03')=59 and (select kcxf from py_cj where xh='C0001' and kcbh='K03')=0 and not exists (select * from py_cj where xh='C0003' and kcbh='K03')");	// a blank score stores nothing
+		Assert.Contains("alert('考核成绩出现非法数据(绿色标记部分)，请修正!')", b.Post(new() { ["dgData$ctl03$txtcj"] = "abc" }, "$Linkbutton2"));
 	}
 }
