@@ -311,7 +311,7 @@ namespace Gmis.Grades
         {
            SubmitFlag="0";
             SaveKc(SubmitFlag);
-            this.Page.Response.Redirect("akcjhlrcj.aspx",true);
+            this.Page.Response.Redirect("CourseGradeEntryPage.aspx",true);
         }
 
         #region Web 窗体设计器生成的代码

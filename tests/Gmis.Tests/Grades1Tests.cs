@@ -8,7 +8,8 @@ namespace Gmis.Tests;
 /// EquivalentScoreQuery (同等学力生成绩查询), EquivalentScoreDetail (同等学力生成绩列表),
 /// CourseScoreRankingPage (课程成绩排名), CourseAssessmentDetailPage (中期考核筛选),
 /// GradeReportPage (中期考核筛选名单), CourseScoreQuery (专业学位课程成绩修改),
-/// CourseScorePage (按培养计划录入成绩), CourseGradeEntryPage (按课程录入成绩).</summary>
+/// CourseScorePage (按培养计划录入成绩), CourseGradeEntryPage (按课程录入成绩),
+/// CourseGradeDetailPage (新增其他学期成绩).</summary>
 [Collection("site")]
 public class Grades1Tests
 {
@@ -305,5 +306,24 @@ public class Grades1Tests
 		Assert.Contains("alert('保存成功!')", b.Html);
 		Check("(select cj from py_cj where xh='C0001' and kcbh='K03')=59 and (select kcxf from py_cj where xh='C0001' and kcbh='K03')=0 and not exists (select * from py_cj where xh='C0003' and kcbh='K03')");	// a blank score stores nothing
 		Assert.Contains("alert('考核成绩出现非法数据(绿色标记部分)，请修正!')", b.Post(new() { ["dgData$ctl03$txtcj"] = "abc" }, "$Linkbutton2"));
+	}
+
+	[Fact]
+	public void CourseGradeDetailAddsAnotherTermsScore()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into py_kc (kcbh, kcmc, kcxf, sj, jlcs) values ('K04', N'两学期课', 2, '0', 2)
+			insert into py_pyjh (xh, kcbh, xklx) values ('C0001', 'K04', '0')
+			insert into py_cj (xh, termcode, kcbh, cj, kcxf) values ('C0001', '1', 'K04', 50, 0)");
+		var b = Admin();
+		b.Get("Grades/CourseGradeEntryPage.aspx");
+		b.Post(new() { ["CourseCodeBox"] = "K04" }, "cmdQuery.x");
+		b.Post(new(), "$Linkbutton3");
+		Assert.EndsWith("Grades/CourseGradeDetailPage.aspx", b.Url.AbsolutePath);
+		Assert.Contains("<span id=\"lblkc\">两学期课</span>", b.Html);
+		Assert.Contains("(共:1条)", b.Html);
+		b.Post(new() { ["dgData$ctl02$drpxq"] = "2", ["dgData$ctl02$txtcj"] = "75" }, "$Linkbutton2");
+		Assert.EndsWith("Grades/CourseGradeEntryPage.aspx", b.Url.AbsolutePath);
+		Check("(select cj from py_cj where xh='C0001' and kcbh='K04' and termcode='2')=75 and (select kcxf from py_cj where xh='C0001' and kcbh='K04' and termcode='2')=2 and (select cj from py_cj where xh='C0001' and kcbh='K04' and termcode='1')=50");
 	}
 }
