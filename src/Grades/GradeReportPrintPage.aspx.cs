@@ -203,7 +203,7 @@ namespace Gmis.Grades
 				{
 					SqlParameter xhParam = new SqlParameter("@xh",SqlDbType.VarChar);
 					xhParam.Value = subs.GetValue(i);
-					string msjg=ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select isnull(msjg,'2') msjg FROM db_msxsxx where xh=@xh",xhParam),"").ToString();
+					string msjg=ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select isnull(msjg,'2') msjg FROM db_msxsxx where xh=@xh",xhParam),"2").ToString();
 					if (msjg == "0")
 					{
 						PageCtrl.ShowMessage(this,"学号："+subs.GetValue(i).ToString()+"盲审结果未通过，答辩成绩单不能打印");

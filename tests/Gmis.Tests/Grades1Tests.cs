@@ -9,7 +9,7 @@ namespace Gmis.Tests;
 /// CourseScoreRankingPage (课程成绩排名), CourseAssessmentDetailPage (中期考核筛选),
 /// GradeReportPage (中期考核筛选名单), CourseScoreQuery (专业学位课程成绩修改),
 /// CourseScorePage (按培养计划录入成绩), CourseGradeEntryPage (按课程录入成绩),
-/// CourseGradeDetailPage (新增其他学期成绩).</summary>
+/// CourseGradeDetailPage (新增其他学期成绩), GradeReportPrintPage (学生成绩单打印).</summary>
 [Collection("site")]
 public class Grades1Tests
 {
@@ -325,5 +325,28 @@ public class Grades1Tests
 		b.Post(new() { ["dgData$ctl02$drpxq"] = "2", ["dgData$ctl02$txtcj"] = "75" }, "$Linkbutton2");
 		Assert.EndsWith("Grades/CourseGradeEntryPage.aspx", b.Url.AbsolutePath);
 		Check("(select cj from py_cj where xh='C0001' and kcbh='K04' and termcode='2')=75 and (select kcxf from py_cj where xh='C0001' and kcbh='K04' and termcode='2')=2 and (select cj from py_cj where xh='C0001' and kcbh='K04' and termcode='1')=50");
+	}
+
+	[Fact]
+	public void GradeReportPrintChecksBlindReviewAndCreditsBeforeTheDefenceReport()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj (xh, xm, yxsh, zydm, nj, xsfl, status) values ('C0501', N'韩十五', 'C1', 'C101', '2018', '11', '1'), ('C0502', N'杨十六', 'C2', 'C201', '2018', '11', '1')
+			insert into py_cj (xh, termcode, kcbh, cj, kcxf, xwk) values ('C0501', '1', 'F01', 80, 3, '1')");
+		var b = Admin();
+		Assert.Contains("<a href=\"Grades/GradeReportPrintPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/GradeReportPrintPage.aspx");
+		b.Post(new() { ["CollegeList"] = "11", ["YearList"] = "2018" }, "cmdQuery.x");
+		Assert.Contains("(共:2人)", b.Html);
+		Assert.Contains("<td>C0501</td><td>韩十五</td><td>&nbsp;</td><td>2018</td><td>测试一院</td><td>一院专业</td><td>3.0</td><td>3</td>", b.Html);
+		Assert.Contains("alert('请选择要打印的学生!')", b.Post(new(), "$linkPrint"));
+		var c1 = new Dictionary<string, string> { ["dgData$ctl02$chkSel"] = "on", ["ReportTypeList"] = "答辩" };
+		Assert.Contains("alert('学号：C0501盲审结果未返回，答辩成绩单不能打印')", b.Post(c1, "$linkPrint"));
+		Site.Sql("insert into db_msxsxx (xh, msjg) values ('C0501', '1'), ('C0502', '1')");
+		Assert.Contains("window.open('bsscjdprint1.aspx')", b.Post(c1, "$linkPrint"));
+		b.Post(new(), "cmdQuery.x");	// unchecks the rows
+		Assert.Contains("alert('学号：C0502的学生己修学分不够或未开题，成绩单不能打印')", b.Post(new() { ["dgData$ctl03$chkSel"] = "on", ["ReportTypeList"] = "答辩" }, "$linkPrint"));
+		Assert.Contains("window.open('bsscjdprint1.aspx')", b.Post(new() { ["ReportTypeList"] = "在校" }, "$linkPrint"));
+		Assert.Contains("/out/xscjxxb.dbf')", b.Post(new(), "$Linkbutton1"));
 	}
 }
