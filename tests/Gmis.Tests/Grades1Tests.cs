@@ -9,7 +9,8 @@ namespace Gmis.Tests;
 /// CourseScoreRankingPage (课程成绩排名), CourseAssessmentDetailPage (中期考核筛选),
 /// GradeReportPage (中期考核筛选名单), CourseScoreQuery (专业学位课程成绩修改),
 /// CourseScorePage (按培养计划录入成绩), CourseGradeEntryPage (按课程录入成绩),
-/// CourseGradeDetailPage (新增其他学期成绩), GradeReportPrintPage (学生成绩单打印).</summary>
+/// CourseGradeDetailPage (新增其他学期成绩), GradeReportPrintPage (学生成绩单打印),
+/// MajorDegreeGradeEditPage (专业学位学生成绩修改).</summary>
 [Collection("site")]
 public class Grades1Tests
 {
@@ -348,5 +349,33 @@ public class Grades1Tests
 		Assert.Contains("alert('学号：C0502的学生己修学分不够或未开题，成绩单不能打印')", b.Post(new() { ["dgData$ctl03$chkSel"] = "on", ["ReportTypeList"] = "答辩" }, "$linkPrint"));
 		Assert.Contains("window.open('bsscjdprint1.aspx')", b.Post(new() { ["ReportTypeList"] = "在校" }, "$linkPrint"));
 		Assert.Contains("/out/xscjxxb.dbf')", b.Post(new(), "$Linkbutton1"));
+	}
+
+	[Fact]
+	public void MajorDegreeGradeEditChangesAndDeletesAStudentsScores()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into py_kc (kcbh, kcmc, kcxf, sj) values ('K05', N'专硕一', 3, '0'), ('K06', N'专硕二', 2, '0')
+			if not exists (select * from dm_cjsx where cjsxm='1') insert into dm_cjsx (cjsxm, cjsx) values ('1', N'正常')
+			insert into xj (xh, xm, yxsh, zydm, nj, xsfl, status) values ('C0601', N'秦十七', 'C1', 'C185', '2017', '20', '1')
+			insert into py_pyfa_m (zydm, xsfl, nd, yxsh, xwxf, zxf) values ('C185', '20', '2017', 'C1', 8, 30)
+			insert into db_msxsxx (xh, msjg, msrq) values ('C0601', '1', '2026-06-01')
+			insert into py_cj (xh, termcode, kcbh, cj, kcxf, xwk, xxxq, kslx) values ('C0601', '1', 'K05', 55, 0, '1', '1', '1'), ('C0601', '1', 'K06', 88, 2, '0', '2', '1')");
+		var b = Admin();
+		Assert.Contains("<a href=\"Grades/MajorDegreeGradeEditPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/MajorDegreeGradeEditPage.aspx");
+		b.Post(new() { ["StudentIdTextBox"] = "C0601" }, "cmdQuery.x");
+		Assert.Contains("(共:2条)", b.Html);
+		Assert.Contains("<span id=\"StudentNameLabel\">秦十七</span>", b.Html);
+		Assert.Contains("学位分:<font color=red>8.0</font> 总学分:<font color=red>30.0</font>", b.Html);
+		Assert.Contains("盲审结果己返回", b.Html);
+		b.Post(new(), "$dgData$ctl02$btnEdit");
+		Assert.Contains("alert('修改成绩不可为空!')", b.Post(new() { ["dgData$ctl02$txtcj"] = "" }, "$dgData$ctl02$btnUpdate"));
+		b.Post(new() { ["dgData$ctl02$txtcj"] = "75" }, "$dgData$ctl02$btnUpdate");
+		Check("(select cj from py_cj where xh='C0601' and kcbh='K05')=75 and (select xwk from py_cj where xh='C0601' and kcbh='K05')='1'");
+		Check("exists (select * from py_cj_xgjl where xh='C0601' and kcbh='K05' and cj1='55' and cj2='75')");
+		b.Post(new(), "$dgData$ctl03$LinkButton1");
+		Assert.Contains("(共:1条)", b.Html);
+		Check("not exists (select * from py_cj where xh='C0601' and kcbh='K06') and exists (select * from py_cj_temp where xh='C0601' and kcbh='K06' and cj=88)");
 	}
 }
