@@ -10,7 +10,7 @@ namespace Gmis.Tests;
 /// GradeReportPage (中期考核筛选名单), CourseScoreQuery (专业学位课程成绩修改),
 /// CourseScorePage (按培养计划录入成绩), CourseGradeEntryPage (按课程录入成绩),
 /// CourseGradeDetailPage (新增其他学期成绩), GradeReportPrintPage (学生成绩单打印),
-/// MajorDegreeGradeEditPage (专业学位学生成绩修改).</summary>
+/// MajorDegreeGradeEditPage (专业学位学生成绩修改), EquivalentScoreEntry (同等学力生成绩修改).</summary>
 [Collection("site")]
 public class Grades1Tests
 {
@@ -377,5 +377,31 @@ public class Grades1Tests
 		b.Post(new(), "$dgData$ctl03$LinkButton1");
 		Assert.Contains("(共:1条)", b.Html);
 		Check("not exists (select * from py_cj where xh='C0601' and kcbh='K06') and exists (select * from py_cj_temp where xh='C0601' and kcbh='K06' and cj=88)");
+	}
+
+	[Fact]
+	public void EquivalentScoreEntryChangesAndDeletesAnEquivalentStudentsScores()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj (xh, xm, yxsh, zydm, nj, xsfl, status) values ('C0602', N'许十八', 'C1', 'C101', '2016', '30', '1')
+			insert into py_kc (kcbh, kcmc, kcxf, sj, fxwkjgcj) values ('K07', N'同等修改一', 3, '0', 70), ('K08', N'同等修改二', 2, '0', null)
+			if not exists (select * from dm_cjsx where cjsxm='1') insert into dm_cjsx (cjsxm, cjsx) values ('1', N'正常')
+			insert into py_cj (xh, termcode, kcbh, cj, kcxf, xwk, xxxq, kslx) values ('C0602', '1', 'K07', 80, 3, '0', '1', '1'), ('C0602', '1', 'K08', 88, 2, '0', '2', '1')");
+		var b = Admin();
+		Assert.Contains("<a href=\"Grades/EquivalentScoreEntry.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/EquivalentScoreEntry.aspx");
+		Assert.Contains("alert('请输入学号!')", b.Post(new(), "cmdQuery.x"));
+		Assert.Contains("alert('请输入同等学力生学号!')", b.Post(new() { ["StudentIdBox"] = "C0001" }, "cmdQuery.x"));
+		b.Post(new() { ["StudentIdBox"] = "C0602" }, "cmdQuery.x");
+		Assert.Contains("(共:2条)", b.Html);
+		Assert.Contains("已修总学分：<font color=red>5.0</font>", b.Html);
+		b.Post(new(), "$dgData$ctl02$btnEdit");
+		b.Post(new() { ["dgData$ctl02$txtcj"] = "65" }, "$dgData$ctl02$btnUpdate");
+		Check("(select cj from py_cj where xh='C0602' and kcbh='K07')=65 and (select kcxf from py_cj where xh='C0602' and kcbh='K07')=0");	// under the course's pass mark of 70
+		Check("exists (select * from py_cj_xgjl where xh='C0602' and kcbh='K07' and cj1='80' and cj2='65')");
+		Assert.Contains("已修总学分：<font color=red>2.0</font>", b.Html);
+		b.Post(new(), "$dgData$ctl03$LinkButton1");
+		Assert.Contains("(共:1条)", b.Html);
+		Check("not exists (select * from py_cj where xh='C0602' and kcbh='K08') and exists (select * from py_cj_temp where xh='C0602' and kcbh='K08' and cj=88)");
 	}
 }

@@ -1,0 +1,47 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Gmis.Grades.EquivalentScoreEntry" %>
+<html><head><title>同等学力生成绩修改</title></head>
+<body>
+<form id="Form1" method="post" runat="server">
+学号 <asp:TextBox id="StudentIdBox" runat="server" /> <asp:Label id="StudentNameLabel" runat="server" />
+<asp:TextBox id="CourseCodeBox" runat="server" Visible="False" /> <asp:DropDownList id="FilterDropDown" runat="server" Visible="False" /> <asp:Label id="CourseNameLabel" runat="server" />
+<input id="cmdQuery" type="image" alt="查询" runat="server" />
+<asp:LinkButton id="cmdAdd" runat="server">添加</asp:LinkButton> <asp:LinkButton id="cmdRefresh" runat="server">刷新</asp:LinkButton> <asp:HyperLink id="lnkExit" runat="server" NavigateUrl="javascript:history.back()">返回</asp:HyperLink> <asp:Label id="lblNum" runat="server" /><br>
+<asp:Label id="MinTotalCreditsLabel" runat="server" /> <asp:Label id="EarnedCreditsLabel" runat="server" /> <asp:Label id="CreditBreakdownLabel" runat="server" /> <asp:Label id="BlindReviewLabel" runat="server" />
+<asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False" AllowPaging="True">
+<PagerStyle Mode="NumericPages" />
+<Columns>
+<asp:TemplateColumn HeaderText="课程编号"><ItemTemplate><asp:Label id="lblid" runat="server" Visible="False" Text='<%# DataBinder.Eval(Container.DataItem, "id") %>' /><asp:Label id="lblxh" runat="server" Visible="False" Text='<%# DataBinder.Eval(Container.DataItem, "xh") %>' /><asp:Label id="lblkcbh" runat="server" Text='<%# DataBinder.Eval(Container.DataItem, "kcbh") %>' /></ItemTemplate></asp:TemplateColumn>
+<asp:BoundColumn DataField="kcmc" HeaderText="课程名称" ReadOnly="True" />
+<asp:BoundColumn DataField="kcxf" HeaderText="学分" ReadOnly="True" />
+<asp:TemplateColumn HeaderText="成绩">
+<ItemTemplate><%# DataBinder.Eval(Container.DataItem, "cj") %></ItemTemplate>
+<EditItemTemplate><asp:TextBox id="txtcj" runat="server" Width="50" Text='<%# DataBinder.Eval(Container.DataItem, "cj") %>' /><asp:TextBox id="txtycj" runat="server" style="display:none" Text='<%# DataBinder.Eval(Container.DataItem, "cj") %>' /></EditItemTemplate>
+</asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="规格化成绩">
+<ItemTemplate><%# DataBinder.Eval(Container.DataItem, "gghcj") %></ItemTemplate>
+<EditItemTemplate><asp:TextBox id="txtggcj" runat="server" Width="50" Text='<%# DataBinder.Eval(Container.DataItem, "gghcj") %>' /></EditItemTemplate>
+</asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="学位课">
+<ItemTemplate><%# DataBinder.Eval(Container.DataItem, "xwk1") %></ItemTemplate>
+<EditItemTemplate><asp:Label id="lblxwk1" runat="server" Visible="False" Text='<%# DataBinder.Eval(Container.DataItem, "xwk") %>' /><asp:DropDownList id="droxwk1" runat="server"><asp:ListItem Value="1">是</asp:ListItem><asp:ListItem Value="0">否</asp:ListItem></asp:DropDownList></EditItemTemplate>
+</asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="修读学期">
+<ItemTemplate><asp:Label id="lblxxxq" runat="server" Text='<%# DataBinder.Eval(Container.DataItem, "xxxq") %>' /></ItemTemplate>
+<EditItemTemplate><asp:Label id="lblxxxq1" runat="server" Visible="False" Text='<%# DataBinder.Eval(Container.DataItem, "xxxq") %>' /><asp:DropDownList id="droxxxq" runat="server"><asp:ListItem Value="1">1</asp:ListItem><asp:ListItem Value="2">2</asp:ListItem><asp:ListItem Value="3">3</asp:ListItem><asp:ListItem Value="4">4</asp:ListItem><asp:ListItem Value="5">5</asp:ListItem><asp:ListItem Value="6">6</asp:ListItem></asp:DropDownList><asp:DropDownList id="droxxxq1" runat="server" style="display:none"><asp:ListItem Value="1">1</asp:ListItem><asp:ListItem Value="2">2</asp:ListItem><asp:ListItem Value="3">3</asp:ListItem><asp:ListItem Value="4">4</asp:ListItem><asp:ListItem Value="5">5</asp:ListItem><asp:ListItem Value="6">6</asp:ListItem></asp:DropDownList></EditItemTemplate>
+</asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="成绩属性">
+<ItemTemplate><%# DataBinder.Eval(Container.DataItem, "cjsx") %></ItemTemplate>
+<EditItemTemplate><asp:Label id="lblcjsx1" runat="server" Visible="False" Text='<%# DataBinder.Eval(Container.DataItem, "cjsxm") %>' /><asp:DropDownList id="drocjsx" runat="server" /></EditItemTemplate>
+</asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="备注">
+<ItemTemplate><%# DataBinder.Eval(Container.DataItem, "bz") %></ItemTemplate>
+<EditItemTemplate><asp:TextBox id="txtbz" runat="server" Text='<%# DataBinder.Eval(Container.DataItem, "bz") %>' /></EditItemTemplate>
+</asp:TemplateColumn>
+<asp:TemplateColumn>
+<ItemTemplate><asp:LinkButton id="btnEdit" runat="server" CommandName="Edit">修改</asp:LinkButton> <asp:LinkButton id="LinkButton1" runat="server" CommandName="Delete">删除</asp:LinkButton></ItemTemplate>
+<EditItemTemplate><asp:LinkButton id="btnUpdate" runat="server" CommandName="Update">保存</asp:LinkButton> <asp:LinkButton id="btnCancel" runat="server" CommandName="Cancel">取消</asp:LinkButton></EditItemTemplate>
+</asp:TemplateColumn>
+</Columns>
+</asp:DataGrid>
+</form>
+</body></html>
