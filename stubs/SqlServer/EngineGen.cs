@@ -508,6 +508,9 @@ namespace SqlServerStandIn
 						string x = X(c.FirstExpression, out var ta), y = X(c.SecondExpression, out var tb);
 						if (TFn.IsDate(ta) && !TFn.IsDate(tb)) y = DtWrap(c.SecondExpression, y);
 						else if (TFn.IsDate(tb) && !TFn.IsDate(ta)) x = DtWrap(c.FirstExpression, x);
+						// a number against a string literal: SQL Server converts the string to the number
+						else if (TFn.IsNum(ta) && c.SecondExpression is StringLiteral) y = "CAST(" + y + " AS NUMERIC)";
+						else if (TFn.IsNum(tb) && c.FirstExpression is StringLiteral) x = "CAST(" + x + " AS NUMERIC)";
 						string op;
 						switch (c.ComparisonType)
 						{
