@@ -10,12 +10,13 @@ namespace Gmis.Tests;
 /// GradeReportPage (中期考核筛选名单), CourseScoreQuery (专业学位课程成绩修改),
 /// CourseScorePage (按培养计划录入成绩), CourseGradeEntryPage (按课程录入成绩),
 /// CourseGradeDetailPage (新增其他学期成绩), GradeReportPrintPage (学生成绩单打印),
-/// MajorDegreeGradeEditPage (专业学位学生成绩修改), EquivalentScoreEntry (同等学力生成绩修改).</summary>
+/// MajorDegreeGradeEditPage (专业学位学生成绩修改), EquivalentScoreEntry (同等学力生成绩修改),
+/// GradeEntryPage (按学生录入成绩).</summary>
 [Collection("site")]
 public class Grades1Tests
 {
 	/// <summary>Fails when the SQL condition on the database does not hold.</summary>
-	static void Check(string cond) => Site.Sql($"if not ({cond}) raiserror('{cond.Replace("'", "''")}', 16, 1)");
+	static void Check(string cond) => Site.Sql($"if ({cond}) return else raiserror('{cond.Replace("'", "''")}', 16, 1)");
 
 	static string Grid(string html, string id) =>
 		System.Text.RegularExpressions.Regex.Match(html, "id=\"" + id + "\".*?</table>", System.Text.RegularExpressions.RegexOptions.Singleline).Value;
@@ -403,5 +404,33 @@ public class Grades1Tests
 		b.Post(new(), "$dgData$ctl03$LinkButton1");
 		Assert.Contains("(共:1条)", b.Html);
 		Check("not exists (select * from py_cj where xh='C0602' and kcbh='K08') and exists (select * from py_cj_temp where xh='C0602' and kcbh='K08' and cj=88)");
+	}
+
+	[Fact]
+	public void GradeEntrySavesAStudentsFirstAndSecondTermScores()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj (xh, xm, yxsh, zydm, nj, xsfl, status) values ('C0603', N'何十九', 'C1', 'C101', '2015', '11', '1')
+			insert into py_kc (kcbh, kcmc, kcxf, sj, jlcs, xwkjgcj) values ('K09', N'一学期课', 2, '0', 1, 75), ('K10', N'两学期课程', 4, '0', 2, null)
+			insert into py_pyjh (xh, kcbh, xklx) values ('C0603', 'K09', '1'), ('C0603', 'K10', '0')
+			insert into py_cj (xh, termcode, xxxq, kcbh, cj, kcxf, xwk) values ('C0603', '1', '1', 'K10', 70, 4, '0')");
+		var b = Admin();
+		Assert.Contains("<a href=\"Grades/GradeEntryPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/GradeEntryPage.aspx");
+		Assert.Contains("alert('学号不能为空！')", b.Post(new(), "cmdQuery.x"));
+		Assert.Contains("alert('输入的学号不存在,请核对！')", b.Post(new() { ["StudentIdBox"] = "NONE" }, "cmdQuery.x"));
+		b.Post(new() { ["StudentIdBox"] = "C0603" }, "cmdQuery.x");
+		Assert.Contains("<span id=\"StudentNameLabel\">何十九</span>", b.Html);
+		Assert.Contains("(共:1条)", b.Html);
+		Assert.Contains("两学期课程", Grid(b.Html, "dgData1"));
+		Assert.DoesNotContain("一学期课", Grid(b.Html, "dgData1"));
+		Assert.Contains("alert('考核成绩出现非法数据(绿色标记部分)，请修正!')", b.Post(new() { ["txtcj"] = "101" }, "$Linkbutton2"));
+		b.Post(new() { ["txtcj"] = "72" }, "$Linkbutton2");
+		Assert.Contains("alert('保存成功!')", b.Html);
+		Check("exists (select * from py_cj where xh='C0603' and kcbh='K09' and cj=72 and kcxf=0)");	// under the degree course's pass mark of 75
+		b.Post(new() { ["drpxq1"] = "2", ["txtcj1"] = "85" }, "$Linkbutton1");	// its one row
+		Assert.Contains("alert('保存成功!')", b.Html);
+		Check("(select count(*) from py_cj where xh='C0603' and kcbh='K10')=2 and exists (select * from py_cj where xh='C0603' and kcbh='K10' and termcode='2' and cj=85)");
+		Assert.Contains("(共:3条)", b.Html);
 	}
 }
