@@ -11,7 +11,7 @@ namespace Gmis.Tests;
 /// CourseScorePage (按培养计划录入成绩), CourseGradeEntryPage (按课程录入成绩),
 /// CourseGradeDetailPage (新增其他学期成绩), GradeReportPrintPage (学生成绩单打印),
 /// MajorDegreeGradeEditPage (专业学位学生成绩修改), EquivalentScoreEntry (同等学力生成绩修改),
-/// GradeEntryPage (按学生录入成绩).</summary>
+/// GradeEntryPage (按学生录入成绩), FailingStudentsPage (不及格学生名单).</summary>
 [Collection("site")]
 public class Grades1Tests
 {
@@ -432,5 +432,34 @@ public class Grades1Tests
 		Assert.Contains("alert('保存成功!')", b.Html);
 		Check("(select count(*) from py_cj where xh='C0603' and kcbh='K10')=2 and exists (select * from py_cj where xh='C0603' and kcbh='K10' and termcode='2' and cj=85)");
 		Assert.Contains("(共:3条)", b.Html);
+	}
+
+	[Fact]
+	public void FailingStudentsListsFailuresNotPassedOnRetake()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj (xh, xm, yxsh, zydm, nj, xslb, xsfl, status) values ('C0701', N'吕二十', 'C1', 'C101', '2014', 'C', '11', '1'), ('C0702', N'施二一', 'C2', 'C201', '2014', 'C', '11', '1')
+			insert into py_kc (kcbh, kcmc, kcxf, pybj, xwkjgcj, fxwkjgcj) values ('K11', N'补考课', 3, '1', 60, 60), ('K12', N'挂科课', 2, '1', 70, 70)
+			insert into py_cj (xh, termcode, kcbh, cj, kcxf, xwk) values ('C0701', '1', 'K11', 50, 0, '1'), ('C0701', '2', 'K11', 65, 3, '1'), ('C0701', '1', 'K12', 65, 0, '0'), ('C0702', '1', 'K11', 55, 0, '1')");
+		var b = Admin();
+		Assert.Contains("<a href=\"Grades/FailingStudentsPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/FailingStudentsPage.aspx");
+		Assert.Contains("alert('请选择学生类别和年级')", b.Post(new(), "cmdQuery.x"));
+		b.Get("Grades/FailingStudentsPage.aspx");
+		var q = new Dictionary<string, string> { ["StudentTypeList"] = "C", ["GradeList"] = "2014" };
+		b.Post(q, "cmdQuery.x");
+		Assert.Contains("(共:2人次)", b.Html);	// C0701 passed K11 on retake
+		Assert.Contains("<td>C0701</td><td>吕二十</td><td>测试一院</td><td>一院专业</td><td>K12</td><td>挂科课</td><td>0.0</td><td>65.0</td><td>2026-2027学年第一学期</td>", b.Html);	// under K12's pass mark of 70
+		Assert.Contains("<td>C0702</td><td>施二一</td><td>测试二院</td>", b.Html);
+		b.Post(new() { ["RetakeCheck"] = "on" }, "$RetakeCheck");
+		Assert.Contains("(共:3人次)", b.Html);
+		b.Post(new() { ["CollegeList"] = "C1" }, "$CollegeList");
+		Assert.Contains("K12 挂科课", CoreTests.Select(b.Html, "CourseList"));
+		b.Post(new() { ["CourseList"] = "K11" }, "cmdQuery.x");
+		Assert.Contains("(共:1人次)", b.Html);
+		Assert.Contains("<td>C0701</td><td>吕二十</td><td>测试一院</td><td>一院专业</td><td>K11</td>", b.Html);
+		Assert.Contains("/out/bjgxsmd.DBF')", b.Post(new(), "$lnkToExcel"));
+		b.Post(new(), "$Linkbutton1");
+		Assert.Contains("吕二十", b.Get("NsoftReport/doPrint.aspx?reportID=wjxstjReport"));
 	}
 }
