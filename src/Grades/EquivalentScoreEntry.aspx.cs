@@ -547,7 +547,7 @@ namespace Gmis.Grades
         private void cmdAdd_Click(object sender, System.EventArgs e)
         {
             // The exit parameter tells the edit page where to return.
-            Response.Redirect("tdxlscjlrEdit.aspx?exit=tdxls");
+            Response.Redirect("GradeEditPage.aspx?exit=tdxls");
         }
 
         private void dgData_ItemDataBound(object sender, System.Web.UI.WebControls.DataGridItemEventArgs e)

@@ -156,10 +156,9 @@ namespace Gmis.Grades
 					new SqlParameter("@bz",RemarkBox.Text),
 					new SqlParameter("@xwk",sfxwk));
 				tr.Commit();
-				// Response.Redirect ends the response by throwing inside this try, so the catch
-				// also runs, calling Rollback after Commit and showing the message; the finally
-				// still closes the connection.
-				Response.Redirect("tdxlscjlr.aspx");
+				// The redirect does not end the response inside this try, so the committed
+				// transaction is not rolled back by the catch; the finally closes the connection.
+				Response.Redirect("EquivalentScoreEntry.aspx", false);
 			}
 			catch(Exception se)
 			{
@@ -192,7 +191,7 @@ namespace Gmis.Grades
 
 		private void LinkExit_Click(object sender, System.EventArgs e)
 		{
-			Response.Redirect("tdxlscjlr.aspx");
+			Response.Redirect("EquivalentScoreEntry.aspx");
 		}
 		//绑定成绩属性变化
 		private void GradeTypeList_SelectedIndexChanged(object sender, System.EventArgs e)

@@ -11,7 +11,8 @@ namespace Gmis.Tests;
 /// CourseScorePage (按培养计划录入成绩), CourseGradeEntryPage (按课程录入成绩),
 /// CourseGradeDetailPage (新增其他学期成绩), GradeReportPrintPage (学生成绩单打印),
 /// MajorDegreeGradeEditPage (专业学位学生成绩修改), EquivalentScoreEntry (同等学力生成绩修改),
-/// GradeEntryPage (按学生录入成绩), FailingStudentsPage (不及格学生名单).</summary>
+/// GradeEntryPage (按学生录入成绩), FailingStudentsPage (不及格学生名单),
+/// GradeEditPage (同等学力生成绩添加).</summary>
 [Collection("site")]
 public class Grades1Tests
 {
@@ -461,5 +462,28 @@ public class Grades1Tests
 		Assert.Contains("/out/bjgxsmd.DBF')", b.Post(new(), "$lnkToExcel"));
 		b.Post(new(), "$Linkbutton1");
 		Assert.Contains("吕二十", b.Get("NsoftReport/doPrint.aspx?reportID=wjxstjReport"));
+	}
+
+	[Fact]
+	public void GradeEditAddsAnEquivalentStudentsScore()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj (xh, xm, yxsh, zydm, nj, xsfl, status) values ('C0801', N'张二二', 'C1', 'C101', '2013', '30', '1')
+			insert into py_kc (kcbh, kcmc, kcxf) values ('K13', N'添加课', 3)
+			if not exists (select * from dm_cjsx where cjsxm='1') insert into dm_cjsx (cjsxm, cjsx) values ('1', N'正常')");
+		var b = Admin();
+		b.Get("Grades/EquivalentScoreEntry.aspx");
+		b.Post(new() { ["StudentIdBox"] = "C0801" }, "cmdQuery.x");
+		b.Post(new(), "$cmdAdd");
+		Assert.EndsWith("Grades/GradeEditPage.aspx", b.Url.AbsolutePath);
+		Assert.Contains("value=\"张二二\"", b.Post(new() { ["StudentIdBox"] = "C0801" }, "$StudentIdBox"));
+		Assert.Contains("alert('没有该课程信息，请确定后重新输入!')", b.Post(new() { ["CourseCodeBox"] = "NONE" }, "$CourseCodeBox"));
+		b.Post(new() { ["CourseCodeBox"] = "K13" }, "$CourseCodeBox");
+		Assert.Contains("value=\"添加课\"", b.Html);
+		Assert.Contains("value=\"3.0\"", b.Html);
+		Assert.Contains("保存出错!", b.Post(new() { ["GradeTypeList"] = "1", ["ScoreBox"] = "abc" }, "$cmdAdd"));
+		b.Post(new() { ["GradeTypeList"] = "1", ["ScoreBox"] = "59", ["CoreScoreBox"] = "62", ["TermList"] = "1", ["StudyTermList"] = "2", ["DegreeCourseCheckBox"] = "on" }, "$cmdAdd");
+		Assert.EndsWith("Grades/EquivalentScoreEntry.aspx", b.Url.AbsolutePath);
+		Check("exists (select * from py_cj where xh='C0801' and kcbh='K13' and cj=59 and kcxf=0 and xwk='1' and xxxq='2' and gghcj=62 and termcode='1')");	// 60 or under earns no credit
 	}
 }
