@@ -44,3 +44,6 @@ GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1415', N'同等学力开题报告审核(评阅意见)', 'Degree/ProposalReviewExtendedPage.aspx', '2', '14', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1415')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1416', N'同等学力论文题目审核', 'Degree/ProposalReviewPage2.aspx', '2', '14', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1416')
+GO

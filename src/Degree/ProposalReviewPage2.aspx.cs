@@ -182,6 +182,7 @@ namespace Gmis.Degree
 		private void InitializeComponent()
 		{    
 			this.ImmediateOpenCheck.CheckedChanged += new System.EventHandler(this.chkkt_CheckedChanged);
+			this.drostatus.SelectedIndexChanged += new System.EventHandler(this.drostatus_SelectedIndexChanged);
 			this.ApproveAllButton.Click += new System.EventHandler(this.btnqbshtg_Click);
 			this.dgData.ItemCreated += new DataGridItemEventHandler(this.dgData_ItemCreated);
 			this.dgData.PageIndexChanged += new DataGridPageChangedEventHandler(this.dgData_PageIndexChanged);

@@ -378,4 +378,37 @@ public class Degree1Tests
 		Assert.Contains($"value=\"{DateTime.Now:yyyy-MM-dd}\" name=\"ksrq\"", b.Get($"Degree/EditdbxxInfo.aspx?xh={k}02&user=gly"));
 		Assert.Contains($"value=\"{DateTime.Now:yyyy-MM-dd}\" name=\"ksrq\"", b.Get($"Degree/EditdbxxInfo.aspx?xh={k}01&user=gly"));
 	}
+	/// <summary>ProposalReviewPage2: topics of 同等学力 proposals (xsfl 30/31) not yet reviewed (sftg 0) or reviewed (1); 通过 passes one, 全部通过 the page, 打回 (reviewed ones) sends one back.</summary>
+	[Fact]
+	public void ProposalReviewPage2PassesTopicsAndSendsOneBack()
+	{
+		Site.Sql("delete from jsbh_dsbh where jsbh='admin'");
+		foreach (var xh in new[] { "TM01", "TM02", "TM03" })
+		{
+			Site.Sql("insert into xj (xh, xm, xsfl, yxsh) values (@p0, @p1, '31', 'TMY')", xh, "题目" + xh);
+			Site.Sql("insert into xw_lwktbgsqb (xh, lwtm, sqrq, sftg) values (@p0, @p1, '2034-03-01', '0')", xh, "论文" + xh);
+		}
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Degree/ProposalReviewPage2.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("Degree/ProposalReviewPage2.aspx");
+		b.Post(new() { ["StudentIdFromBox"] = "TM01", ["StudentIdToBox"] = "TM03" }, "Image2.x");
+		Assert.Contains("(共有3人)", b.Html);
+		Assert.Contains("<td>TM01</td>", b.Html);
+		Assert.Contains("StudentBasicInfoPage.aspx?xh=TM01&amp;Action=view", b.Html);
+		Assert.Contains("<td>论文TM01</td>", b.Html);
+		Assert.DoesNotContain("打回", b.Html);
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl02\$LinkButton1").Value);
+		Assert.Contains("(共有2人)", b.Html);
+		Assert.DoesNotContain("<td>TM01</td>", b.Html);
+		b.Post(new(), "$ApproveAllButton");
+		Assert.Contains("(共有0人)", b.Html);
+		b.Post(new() { ["drostatus"] = "1" }, "$drostatus");
+		Assert.Contains("(共有3人)", b.Html);
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl02\$LinkButton3").Value);
+		Assert.Contains("(共有2人)", b.Html);
+		b.Post(new() { ["drostatus"] = "0" }, "$drostatus");
+		Assert.Contains("(共有1人)", b.Html);
+		Assert.Contains("<td>TM01</td>", b.Html);
+	}
 }
