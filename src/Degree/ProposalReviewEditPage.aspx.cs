@@ -170,6 +170,7 @@ namespace Gmis.Degree
 		private void InitializeComponent()
 		{    
 			this.ImmediateOpenCheck.CheckedChanged += new System.EventHandler(this.chkkt_CheckedChanged);
+			this.drostatus.SelectedIndexChanged += new System.EventHandler(this.drostatus_SelectedIndexChanged);
 			this.ApproveAllButton.Click += new System.EventHandler(this.btnqbshtg_Click);
 			this.pager.PageChanged += new Wuqi.Webdiyer.PageChangedEventHandler(this.pager_PageChanged);
 			this.Image2.ServerClick += new System.Web.UI.ImageClickEventHandler(this.Image2_ServerClick);

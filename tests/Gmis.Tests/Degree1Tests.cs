@@ -411,4 +411,33 @@ public class Degree1Tests
 		Assert.Contains("(共有1人)", b.Html);
 		Assert.Contains("<td>TM01</td>", b.Html);
 	}
+	/// <summary>ProposalReviewEditPage: where the school is 10462, ProposalReviewPage2 sends one here; the same review, and 详细 opens the proposal's detail.</summary>
+	[Fact]
+	public void ProposalReviewEditPageReviewsTopicsAndOpensTheDetail()
+	{
+		Site.Sql("delete from jsbh_dsbh where jsbh='admin'");
+		foreach (var xh in new[] { "TE01", "TE02" })
+		{
+			Site.Sql("insert into xj (xh, xm, xsfl) values (@p0, @p1, '30')", xh, "详细" + xh);
+			Site.Sql("insert into xw_lwktbgsqb (xh, lwtm, sftg) values (@p0, @p1, '0')", xh, "论文" + xh);
+		}
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		try
+		{
+			Site.Sql("update syspara set xxdm='10462'");
+			b.Get("Degree/ProposalReviewPage2.aspx");
+		}
+		finally { Site.Sql("update syspara set xxdm='10000'"); }
+		Assert.EndsWith("Degree/ProposalReviewEditPage.aspx", b.Url.ToString());
+		b.Post(new() { ["StudentIdFromBox"] = "TE01", ["StudentIdToBox"] = "TE02" }, "Image2.x");
+		Assert.Contains("(共有2人)", b.Html);
+		Assert.Contains("window.open('../Scheduling/ktbgshdetail.aspx?xh=TE01'", b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl02\$LinkButton2").Value));
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl02\$LinkButton1").Value);
+		Assert.Contains("(共有1人)", b.Html);
+		b.Post(new() { ["drostatus"] = "1" }, "$drostatus");
+		Assert.Contains("(共有1人)", b.Html);
+		Assert.Contains("<td>TE01</td>", b.Html);
+		Assert.Contains("打回", b.Html);
+	}
 }
