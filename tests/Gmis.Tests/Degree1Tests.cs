@@ -1,3 +1,4 @@
+using System.Net;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -439,5 +440,35 @@ public class Degree1Tests
 		Assert.Contains("(共有1人)", b.Html);
 		Assert.Contains("<td>TE01</td>", b.Html);
 		Assert.Contains("打回", b.Html);
+	}
+	/// <summary>StudentBasicInfoPage: the student's record (department, major, supervisor, codes) and thesis, opened from a name in ProposalReviewPage2.</summary>
+	[Fact]
+	public void StudentBasicInfoPageShowsTheRecordAndThesisOfAStudent()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('SBY', N'基本学院')");
+		Site.Sql("insert into py_zy (zydm, mc) values ('SBZ1', N'基本专业')");
+		Site.Sql("insert into py_xs_zy (xslb, xsbh, zydm) values ('0', 'SBY', 'SBZ1')");
+		Site.Sql("insert into xk_dsxx (dsbh, dsxm, yxsh) values ('SBDS', N'吴导师', 'SBY')");
+		Site.Sql("insert into dm_zzmm (zzmmm, zzmm) values ('B1', N'党员')");
+		Site.Sql("insert into dm_mz (mzm, mz) values ('B1', N'汉族')");
+		Site.Sql("insert into dm_whcd (whcdm, whcd) values ('B1', N'本科')");
+		Site.Sql("insert into dm_zgxw (xwm, xw) values ('B1', N'博士'), ('B2', N'硕士'), ('B3', N'学士')");
+		Site.Sql("insert into xj (xh, xm, xb, yxsh, zydm, dsbh, zzmmm, mzm, whcdm, rxqxwm, csrq, jtdz, xsfl) values ('SB11', N'基本一', N'女', 'SBY', 'SBZ1', 'SBDS', 'B1', 'B1', 'B1', 'B2', '1990-02-03', N'三号路', '31')");
+		Site.Sql("insert into xj_dblwxxb (xh, lwtm, lwztc, lwksrq, lwzy) values ('SB11', N'基本论文', N'主题', '2034-01-02', N'摘要内容')");
+		Site.Sql("insert into xw_lwktbgsqb (xh, sftg) values ('SB11', '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Degree/ProposalReviewPage2.aspx");
+		b.Post(new() { ["StudentIdFromBox"] = "SB11" }, "Image2.x");
+		b.Get(WebUtility.HtmlDecode(Regex.Match(b.Html, @"Degree/StudentBasicInfoPage\.aspx\?xh=SB11&amp;Action=view").Value));
+		Assert.Contains("value=\"基本一\"", b.Html);
+		foreach (var o in new[] { "SBY\">基本学院", "SBZ1\">基本专业", "SBDS\">吴导师", "女\">女", "B1\">党员", "B1\">汉族", "B1\">本科", "B2\">硕士" })
+			Assert.Contains("<option selected=\"selected\" value=\"" + o, b.Html);
+		Assert.Contains("value=\"1990-02-03\"", b.Html);
+		Assert.Contains("value=\"三号路\"", b.Html);
+		Assert.Contains("value=\"基本论文\"", b.Html);
+		Assert.Contains("value=\"2034-01-02\"", b.Html);
+		Assert.Contains("摘要内容</textarea>", b.Html);
+		Assert.Contains("window.close()", b.Post(new(), "$lnkExit"));
 	}
 }
