@@ -471,4 +471,41 @@ public class Degree1Tests
 		Assert.Contains("摘要内容</textarea>", b.Html);
 		Assert.Contains("window.close()", b.Post(new(), "$lnkExit"));
 	}
+	/// <summary>DefenseResultPage: the defence votes of the chosen students with their result (通过 when the thesis passed, bydbtg 1), all, passed or failed, by name or date; 打印 prints the list.</summary>
+	[Fact]
+	public void DefenseResultPageListsTheResultsAndPrintsThem()
+	{
+		Site.Sql("insert into dm_xslb (xslbm, xslb, xsfl) values ('RSL', N'结果类', '11')");
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('RSY', N'结果学院')");
+		Site.Sql("insert into py_zy (zydm, mc) values ('RSZ', N'结果专业')");
+		foreach (var (xh, xm, st, tg, rq) in new[] { ("RP01", "甲结果", "3", "1", "2035-06-10"), ("RP02", "乙结果", "1", "0", "2035-06-20") })
+		{
+			Site.Sql("insert into xj (xh, xm, xslb, xsfl, yxsh, zydm, nj) values (@p0, @p1, 'RSL', '11', 'RSY', 'RSZ', '2032')", xh, xm);
+			Site.Sql("insert into xj_dblwxxb (xh, lwtm, status, bydbtg) values (@p0, @p1, @p2, @p3)", xh, "论文" + xh, st, tg);
+			Site.Sql("insert into xw_lwdbxx (xh, dbrq, cjbjs, tys, fds) values (@p0, @p1, 5, 4, 1)", xh, rq);
+		}
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Degree/DefenseResultPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("Degree/DefenseResultPage.aspx");
+		b.Post(new() { ["DrpStudentType"] = "RSL" }, "Image2.x");
+		Assert.Contains("(共有2人)", b.Html);
+		Assert.Contains("<td>RP01</td><td>甲结果</td><td>2032</td><td>结果学院</td><td>论文RP01</td><td>2035/06/10</td><td>5</td><td>4</td><td>1</td><td>结果专业</td><td>通过</td>", b.Html);
+		Assert.Contains("<td>RP02</td><td>乙结果</td><td>2032</td><td>结果学院</td><td>论文RP02</td><td>2035/06/20</td><td>5</td><td>4</td><td>1</td><td>结果专业</td><td>未通过</td>", b.Html);
+		b.Post(new() { ["jg"] = "RadioFailed" }, "$RadioFailed");
+		Assert.Contains("(共有1人)", b.Html);
+		Assert.Contains("<td>RP02</td>", b.Html);
+		b.Post(new() { ["jg"] = "rdotg" }, "$rdotg");
+		Assert.Contains("(共有1人)", b.Html);
+		Assert.Contains("<td>RP01</td>", b.Html);
+		b.Post(new() { ["jg"] = "RadioAll", ["drpCode2"] = "like", ["TxtStudentName"] = "乙" }, "Image2.x");
+		Assert.Contains("(共有1人)", b.Html);
+		Assert.Contains("<td>RP02</td>", b.Html);
+		b.Post(new() { ["TxtStudentName"] = "", ["TxtDate"] = "2035-06-01", ["TxtDateEnd"] = "2035-06-15" }, "Image2.x");
+		Assert.Contains("(共有1人)", b.Html);
+		Assert.Contains("<td>RP01</td>", b.Html);
+		Assert.Contains("doPrint.aspx?reportID=wjxstjReport", b.Post(new(), "$Linkbutton2"));
+		Assert.Contains("甲结果", b.Get("NsoftReport/doPrint.aspx?reportID=wjxstjReport"));
+		Assert.Contains("毕业答辩结果", b.Html);
+	}
 }
