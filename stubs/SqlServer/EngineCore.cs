@@ -96,6 +96,7 @@ namespace SqlServerStandIn
 		readonly Dictionary<string, Ident> tempIdents = new Dictionary<string, Ident>(StringComparer.OrdinalIgnoreCase);
 		readonly Dictionary<string, List<OutCol>> colCache = new Dictionary<string, List<OutCol>>(StringComparer.OrdinalIgnoreCase);
 		int tran;
+		bool begun;	// SQLite's transaction opens at the transaction's first statement: as in SQL Server, a transaction that did nothing holds no lock
 		bool nocount;
 		TSqlException pending;
 		internal long? Identity;
@@ -114,12 +115,13 @@ namespace SqlServerStandIn
 			TFn.Register(C);
 			Raw("PRAGMA busy_timeout=10000");
 		}
-		public void Dispose() { if (tran > 0) try { Raw("ROLLBACK"); } catch { } C.Dispose(); }
+		public void Dispose() { if (begun) try { Raw("ROLLBACK"); } catch { } C.Dispose(); }
 
 		// ---------- SQLite helpers ----------
 		internal void Raw(string sql, Gen g = null) { using (var c = Cmd(sql, g)) c.ExecuteNonQuery(); }
 		SqliteCommand Cmd(string sql, Gen g)
 		{
+			if (tran > 0 && !begun) { begun = true; Raw("BEGIN IMMEDIATE"); }
 			var c = C.CreateCommand();
 			c.CommandText = sql;
 			if (g != null) foreach (var kv in g.Binds) c.Parameters.AddWithValue(kv.Key, kv.Value ?? DBNull.Value);
@@ -241,9 +243,9 @@ namespace SqlServerStandIn
 		}
 		void Throw() { var p = pending; pending = null; if (p != null) throw p; }
 
-		public void BeginTransaction() { if (tran++ == 0) Raw("BEGIN IMMEDIATE"); }
-		public void CommitTransaction() { if (tran > 0 && --tran == 0) Raw("COMMIT"); }
-		public void RollbackTransaction() { if (tran > 0) { tran = 0; Raw("ROLLBACK"); } }
+		public void BeginTransaction() { tran++; }
+		public void CommitTransaction() { if (tran > 0 && --tran == 0 && begun) { begun = false; Raw("COMMIT"); } }
+		public void RollbackTransaction() { if (tran > 0) { tran = 0; if (begun) { begun = false; Raw("ROLLBACK"); } } }
 		public bool InTransaction => tran > 0;
 
 		// ---------- procedures ----------
