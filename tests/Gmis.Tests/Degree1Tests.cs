@@ -508,4 +508,43 @@ public class Degree1Tests
 		Assert.Contains("甲结果", b.Get("NsoftReport/doPrint.aspx?reportID=wjxstjReport"));
 		Assert.Contains("毕业答辩结果", b.Html);
 	}
+	/// <summary>SubcommitteeDiscussionListPage: the defended students of a committee's departments and degree type; 生成名单 puts the chosen ones on the year's batch (not one with a disciplinary record), 取消名单 takes one off (not one already discussed).</summary>
+	[Fact]
+	public void SubcommitteeDiscussionListPageGeneratesAndCancelsTheList()
+	{
+		Site.Sql("insert into xk_xwh (xwhbh, xwhmc, qybz) values ('F901', N'名单分委会', '1')");
+		Site.Sql("insert into xw_fwh_yx (fwhbh, yxsh) values ('F901', 'FMY')");
+		Site.Sql("insert into dm_xwlx (xwlxm, xwlx) values ('F1', N'名单硕士')");
+		Site.Sql("insert into dm_xslb (xslbm, xslb, xwlx) values ('FML', N'名单类', 'F1')");
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('FMY', N'名单学院')");
+		Site.Sql("insert into py_zy (zydm, mc) values ('FMZ', N'名单专业')");
+		Site.Sql("insert into dm_cf (cfm, cf) values ('5', N'留校察看')");
+		foreach (var xh in new[] { "FM01", "FM02", "FM03" })
+		{
+			Site.Sql("insert into xj (xh, xm, xsfl, zydm, yxsh, xslb) values (@p0, @p1, '11', 'FMZ', 'FMY', 'FML')", xh, "名单" + xh);
+			Site.Sql("insert into xj_dblwxxb (xh, lwtm, status) values (@p0, @p1, '2')", xh, "论文" + xh);
+		}
+		Site.Sql("insert into xw_fwhxx (xh) values ('FM02')");
+		Site.Sql("insert into xj_cfxx (xh, cfm, zfbz) values ('FM03', '5', '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Degree/SubcommitteeDiscussionListPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("Degree/SubcommitteeDiscussionListPage.aspx");
+		b.Post(new() { ["DegreeCommitteeList"] = "F901", ["DegreeTypeList"] = "F1" }, "cmdQuery.x");
+		Assert.Contains("(共3人)", b.Html);
+		Assert.Contains("<td>FM01</td><td>名单FM01</td><td>名单学院</td><td>名单专业</td><td>&nbsp;</td><td>名单硕士</td><td>&nbsp;</td><td>未讨论</td>", b.Html);
+		Assert.Contains("<td>FM02</td><td>名单FM02</td><td>名单学院</td><td>名单专业</td><td>&nbsp;</td><td>名单硕士</td><td>&nbsp;</td><td style=\"color:Blue;\">已讨论</td>", b.Html);
+		Assert.Contains("alert('请选择需要生成名单的学生!')", b.Post(new(), "GenerateImage.x"));
+		Assert.Contains("alert('姓名为名单FM03的学生有<<留校察看>>的违纪信息，不能生成上会讨论名单!')", b.Post(new() { ["dgData$ctl03$chkSel"] = "on" }, "GenerateImage.x"));
+		b.Get("Degree/SubcommitteeDiscussionListPage.aspx");
+		b.Post(new() { ["DegreeCommitteeList"] = "F901", ["DegreeTypeList"] = "F1", ["BatchList"] = "2" }, "cmdQuery.x");
+		b.Post(new() { ["dgData$ctl01$chkSel"] = "on", ["dgData$ctl02$chkSel"] = "on" }, "GenerateImage.x");
+		Assert.Contains($"<td>FM01</td><td>名单FM01</td><td>名单学院</td><td>名单专业</td><td>&nbsp;</td><td>名单硕士</td><td>{DateTime.Now:yyyy}年 2</td>", b.Html);
+		Assert.Contains($"<td>{DateTime.Now:yyyy}年 2</td><td style=\"color:Blue;\">已讨论</td>", b.Html);
+		Assert.Contains("alert('姓名为名单FM02的学生已经讨论过，不能取消分委会名单！')", b.Post(new() { ["dgData$ctl02$chkSel"] = "on" }, "CancelImage.x"));
+		b.Get("Degree/SubcommitteeDiscussionListPage.aspx");
+		b.Post(new() { ["DegreeCommitteeList"] = "F901", ["DegreeTypeList"] = "F1" }, "cmdQuery.x");
+		b.Post(new() { ["dgData$ctl01$chkSel"] = "on" }, "CancelImage.x");
+		Assert.Contains("<td>FM01</td><td>名单FM01</td><td>名单学院</td><td>名单专业</td><td>&nbsp;</td><td>名单硕士</td><td>&nbsp;</td>", b.Html);
+	}
 }
