@@ -547,4 +547,36 @@ public class Degree1Tests
 		b.Post(new() { ["dgData$ctl01$chkSel"] = "on" }, "CancelImage.x");
 		Assert.Contains("<td>FM01</td><td>名单FM01</td><td>名单学院</td><td>名单专业</td><td>&nbsp;</td><td>名单硕士</td><td>&nbsp;</td>", b.Html);
 	}
+	/// <summary>SubcommitteeReviewPage: a committee's discussion results of a year's batch, passed or not, of a degree type; 打回 sends a student back to the next batch (its result moves to xw_fwhxx_wtg, off the list).</summary>
+	[Fact]
+	public void SubcommitteeReviewPageListsTheResultsAndSendsOneBack()
+	{
+		Site.Sql("insert into xk_xwh (xwhbh, xwhmc, qybz) values ('G901', N'结果分委会', '1')");
+		Site.Sql("insert into dm_xwlx (xwlxm, xwlx) values ('G1', N'结果硕士')");
+		Site.Sql("insert into dm_xslb (xslbm, xslb, xwlx) values ('GRL', N'结果类', 'G1')");
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('GRY', N'讨论学院')");
+		foreach (var (xh, jg) in new[] { ("GR01", "1"), ("GR02", "1"), ("GR03", "0") })
+		{
+			Site.Sql("insert into xj (xh, xm, xslb, yxsh) values (@p0, @p1, 'GRL', 'GRY')", xh, "讨论" + xh);
+			Site.Sql("insert into xj_dblwxxb (xh, lwtm, status) values (@p0, @p1, '2')", xh, "论文" + xh);
+			Site.Sql("insert into xw_fwhxx (xh, xm, xwhdm, xwlx, dsxm, zymc, synd, pc, shjg) values (@p0, @p1, 'G901', N'结果硕士', N'郑导师', N'讨论专业', '2036', '1', @p2)", xh, "讨论" + xh, jg);
+		}
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Degree/SubcommitteeReviewPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("Degree/SubcommitteeReviewPage.aspx");
+		b.Post(new() { ["DegreeDropDown"] = "G901" }, "$DegreeDropDown");
+		b.Post(new() { ["YearDropDown"] = "2036" }, "$YearDropDown");
+		b.Post(new() { ["DegreeTypeDropDown"] = "G1" }, "cmdQuery.x");
+		Assert.Contains("(共2人)", b.Html);
+		Assert.Contains("<td>GR01</td><td>讨论GR01</td><td>讨论学院</td><td>讨论专业</td><td>郑导师</td><td>结果硕士</td><td>2036 1</td><td>通过</td>", b.Html);
+		b.Post(new() { ["droshjg"] = "0" }, "$droshjg");
+		Assert.Contains("(共1人)", b.Html);
+		Assert.Contains("<td>GR03</td><td>讨论GR03</td><td>讨论学院</td><td>讨论专业</td><td>郑导师</td><td>结果硕士</td><td>2036 1</td><td>未通过</td>", b.Html);
+		b.Post(new() { ["droshjg"] = "1" }, "$droshjg");
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkButton1").Value);
+		Assert.Contains("(共1人)", b.Html);
+		Assert.DoesNotContain("GR01", b.Html);
+		Assert.Contains("<td>GR02</td>", b.Html);
+	}
 }

@@ -1,0 +1,16 @@
+-- 分委员会讨论后被打回的学生(xw_fwhxx 的行, 列同 xw_fwhxx: insert into xw_fwhxx_wtg select * from xw_fwhxx)
+CREATE TABLE xw_fwhxx_wtg (
+	xh nvarchar(20) NOT NULL,	-- 学号(xj.xh)
+	xm nvarchar(50) NULL,	-- 姓名
+	xwhdm nvarchar(10) NULL,	-- 分委员会(xk_xwh.xwhbh)
+	xwlxm nvarchar(10) NULL,	-- 学位类型码(dm_xwlx.xwlxm)
+	xwlx nvarchar(50) NULL,	-- 学位类型
+	dsxm nvarchar(50) NULL,	-- 导师姓名
+	zymc nvarchar(100) NULL,	-- 专业名称
+	synd nvarchar(10) NULL,	-- 授予年度
+	pc nvarchar(20) NULL,	-- 批次
+	cxrs int NULL,	-- 出席人数
+	tyrs int NULL,	-- 同意人数
+	xwsyyf nvarchar(20) NULL,	-- 学位授予与否(建议/不建议)
+	shjg char(1) NULL	-- 审核结果('1' 通过, '0' 未通过)
+)
