@@ -12,5 +12,10 @@ CREATE TABLE xw_fwhxx_wtg (
 	cxrs int NULL,	-- 出席人数
 	tyrs int NULL,	-- 同意人数
 	xwsyyf nvarchar(20) NULL,	-- 学位授予与否(建议/不建议)
-	shjg char(1) NULL	-- 审核结果('1' 通过, '0' 未通过)
+	shjg char(1) NULL,	-- 审核结果('1' 通过, '0' 未通过)
+	xwhcxrs int NULL,	-- 校学位委员会出席人数
+	xwhtyrs int NULL,	-- 同意
+	xwhbtyrs nvarchar(10) NULL,	-- 不同意
+	xwhqqrs nvarchar(10) NULL,	-- 弃权
+	xwhbjjg nvarchar(10) NULL	-- 校学位委员会表决结果(通过/不通过)
 )

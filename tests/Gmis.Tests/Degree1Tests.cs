@@ -579,4 +579,40 @@ public class Degree1Tests
 		Assert.DoesNotContain("GR01", b.Html);
 		Assert.Contains("<td>GR02</td>", b.Html);
 	}
+	/// <summary>DegreeCommitteeVotePage: the students a committee (a school committee, code ..00: all its committees) passed in a year's batch; the votes filled in for all (批量填入) and saved with their result, not more votes than members; 打回 sends one back.</summary>
+	[Fact]
+	public void DegreeCommitteeVotePageSavesTheVotesOfABatch()
+	{
+		Site.Sql("insert into xk_xwh (xwhbh, xwhmc, qybz, zrs) values ('H900', N'表决校委会', '1', 9), ('H901', N'表决分委会', '1', 5)");
+		Site.Sql("insert into dm_xwlx (xwlxm, xwlx) values ('H1', N'表决硕士')");
+		Site.Sql("insert into dm_xslb (xslbm, xslb, xwlx) values ('HVL', N'表决类', 'H1')");
+		foreach (var xh in new[] { "HV01", "HV02" })
+		{
+			Site.Sql("insert into xj (xh, xm, xslb) values (@p0, @p1, 'HVL')", xh, "表决" + xh);
+			Site.Sql("insert into xj_dblwxxb (xh, lwtm, status) values (@p0, @p1, '2')", xh, "论文" + xh);
+			Site.Sql("insert into xw_fwhxx (xh, xm, xwhdm, xwlx, synd, pc, shjg) values (@p0, @p1, 'H901', N'表决硕士', '2037', '1', '1')", xh, "表决" + xh);
+			Site.Sql("insert into xw_fwh_tlmdscb values ('2037', '1', @p0, 'H901')", xh);
+		}
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Degree/DegreeCommitteeVotePage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("Degree/DegreeCommitteeVotePage.aspx");
+		b.Post(new() { ["DegreeCommitteeDrop"] = "H900" }, "$DegreeCommitteeDrop");
+		b.Post(new() { ["YearDrop"] = "2037" }, "$YearDrop");
+		b.Post(new() { ["DegreeTypeDrop"] = "H1" }, "$DegreeTypeDrop");
+		Assert.Contains("学生清单(共2人)", b.Html);
+		Assert.Contains("<td>HV01</td><td>表决HV01</td><td>&nbsp;</td><td>&nbsp;</td><td>&nbsp;</td><td>表决硕士</td><td>2037 1</td>", b.Html);
+		b.Post(new() { ["CommitteeSizeBox"] = "9", ["txttyrs"] = "8", ["DisagreeCountBox"] = "1", ["AbsentCountBox"] = "0" }, "plsave");
+		Assert.Matches(@"value=""8""[^>]*name=""dgData\$ctl01\$TextBox1""", b.Html);
+		Assert.Contains("表决HV02表决票数与校委会人数不符", b.Post(new() { ["dgData$ctl02$TextBox1"] = "9" }, "$cmdRefresh"));
+		Assert.Contains("保存成功!", b.Post(new() { ["dgData$ctl02$TextBox1"] = "8", ["dgData$ctl02$drpbjjg"] = "不通过" }, "$cmdRefresh"));
+		b.Post(new() { ["bjjg"] = "rdotg" }, "$rdotg");
+		Assert.Contains("学生清单(共1人)", b.Html);
+		Assert.Contains("<td>HV01</td>", b.Html);
+		Assert.Contains("value=\"8\"", b.Html);
+		b.Post(new() { ["bjjg"] = "NotPassedRadio" }, "$NotPassedRadio");
+		Assert.Contains("学生清单(共1人)", b.Html);
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkButton1").Value);
+		Assert.Contains("学生清单(共0人)", b.Html);
+	}
 }
