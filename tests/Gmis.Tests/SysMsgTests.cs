@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit, sys_useEdit_norrator), 院系用户管理(sys_userManager1, sys_useEdit1), 院系代码维护(dmwh_yx), 专业学位专业维护(dmwh_sbxwzy, dmwh_sbxwzyedit), 工程领域代码维护(dmwh_gcly), 门类代码维护(dmwh_ml), 一级学科代码维护(dmwh_yjxk), 短消息权限(msgqx), 通知公告(tzgglist), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
+/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit, sys_useEdit_norrator), 院系用户管理(sys_userManager1, sys_useEdit1), 院系代码维护(dmwh_yx), 专业学位专业维护(dmwh_sbxwzy, dmwh_sbxwzyedit), 工程领域代码维护(dmwh_gcly), 门类代码维护(dmwh_ml), 一级学科代码维护(dmwh_yjxk), 短消息权限(msgqx), 通知公告(tzgglist), 站内短消息(msglist, sendmsg, msgdetail), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
 [Collection("site")]
 public class SysMsgTests
 {
@@ -469,6 +469,57 @@ public class SysMsgTests
 		b.Post(new() { ["kssj"] = "2026-02-01", ["jssj"] = "2026-12-31" }, "cmdQuery.x");
 		Assert.Contains(">三月通知<", b.Html);
 		Assert.DoesNotContain(">一月通知<", b.Html);
+	}
+
+	[Fact]
+	public void MessagesToAllAreSentEditedOnlyFromTheSentListAndDeleted()
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"brirezo/msglist.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+		b.Get("brirezo/msglist.aspx");
+		b.Post(new(), "$cmdAdd");
+		b.Post(new() { ["Title"] = "全体短信M1", ["Content"] = "内容" }, "$cmdAdd");
+		Assert.EndsWith("msglist.aspx", b.Url.AbsolutePath);
+		var id = Regex.Match(b.Html, "msgdetail.aspx\\?id=(\\d+)\" target=\"_blank\">全体短信M1<").Groups[1].Value;
+		Assert.Matches(">全体短信M1</a></td><td>系统管理员</td><td>[^<]+</td><td>全体用户</td><td>0</td><td></td><td></td>", b.Html);	// 全部消息: 不可改删
+		b.Post(new() { ["drpsearch"] = "2" }, "cmdQuery.x");
+		Assert.Contains("href=\"sendmsg.aspx?id=" + id + "\"", b.Html);
+		b.Get("brirezo/sendmsg.aspx?id=" + id);
+		b.Post(new() { ["Title"] = "全体短信M2" }, "$cmdAdd");
+		b.Post(new() { ["drpsearch"] = "2" }, "cmdQuery.x");
+		Assert.Contains(">全体短信M2<", b.Html);
+		b.Post(new(), Cmd(b, ">全体短信M2<", "linkDel"));
+		Assert.DoesNotContain(">全体短信M2<", b.Html);
+	}
+
+	[Fact]
+	public void MessageToPickedUsersReachesOnlyThemAndTheirRepliesReachTheSender()
+	{
+		Site.Sql("insert into sys_user (userid, username, passwd, ssyx, role, status) values ('mu1', N'收信甲', 'pw', '', '', '0'), ('mu2', N'旁人乙', 'pw', '', '', '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("brirezo/sendmsg.aspx");
+		b.Post(new() { ["ServiceTypeList"] = "2" }, "$ServiceTypeList$1");
+		b.Post(new() { ["Title"] = "私信M3", ["Content"] = "请回复", ["txtempid1"] = "mu1", ["txtname1"] = "收信甲" }, "selemp");	// 选人窗口写回的编号、名称
+		Assert.Contains("value=\"收信甲\" name=\"Recipients\"", b.Html);
+		b.Post(new(), "$cmdAdd");
+		var id = Regex.Match(b.Html, "msgdetail.aspx\\?id=(\\d+)\" target=\"_blank\">私信M3<").Groups[1].Value;
+		var other = new Browser();
+		other.Login("mu2", "pw");
+		other.Get("brirezo/msglist.aspx");
+		Assert.DoesNotContain(">私信M3<", other.Post(new() { ["drpsearch"] = "1" }, "cmdQuery.x"));
+		var to = new Browser();
+		to.Login("mu1", "pw");
+		to.Get("brirezo/msglist.aspx");
+		Assert.Contains(">私信M3<", to.Post(new() { ["drpsearch"] = "1" }, "cmdQuery.x"));
+		Assert.Contains("请回复</textarea>", to.Get("brirezo/msgdetail.aspx?id=" + id));
+		to.Post(new() { ["txthfbt"] = "回复M3", ["txthfnr"] = "已收到" }, "Button1");
+		Assert.Contains("<td>回复M3</td><td>已收到</td><td>收信甲</td>", to.Html);
+		Assert.DoesNotContain(">回复M3<", other.Get("brirezo/msgdetail.aspx?id=" + id));
+		Assert.Contains("<td>回复M3</td><td>已收到</td><td>收信甲</td>", b.Get("brirezo/msgdetail.aspx?id=" + id));
+		b.Get("brirezo/msglist.aspx");
+		Assert.Matches(">私信M3</a></td><td>系统管理员</td><td>[^<]+</td><td>指定用户</td><td>1</td>", b.Html);	// 回复数
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
