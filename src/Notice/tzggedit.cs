@@ -115,13 +115,13 @@ namespace Gmis.Notice
             {
                 if (Request.QueryString["id"] != null && Request.QueryString["id"].ToString() != "")
                 {
-                    string updateStr = "update tzgg set tm='" + SqlText(txttm.Text) + "',nr='" + SqlText(txtnr.Text) + "',zt='" + SqlText(Session["Gmis_LoginUserName"].ToString()) + "',rq='" + DateTime.Now.ToShortDateString() + "',tzlb='1',bz='',yjlb=" + i + ",yjmc='" + SqlText(upfilename) + "',fwyjtype='" + SqlText(fwyjtype) + "',jzrq='" + this.txtjzrq.Date.ToShortDateString() + "',yx='" + SqlText(Session["yxvalue"].ToString()) + "' where tzid=" + int.Parse(Request.QueryString["id"].ToString()) + "";
+                    string updateStr = "update tzgg set tm='" + SqlText(txttm.Text) + "',nr='" + SqlText(txtnr.Text) + "',zt='" + SqlText(Session["Gmis_LoginUserName"].ToString()) + "',rq='" + DateTime.Now.ToShortDateString() + "',tzlb='1',bz='',yjlb=" + i + ",yjmc='" + SqlText(upfilename) + "',fwyjtype='" + SqlText(fwyjtype) + "',jzrq='" + this.txtjzrq.Date.ToShortDateString() + "',yx='" + SqlText(ts.IsNull(Session["yxvalue"], "").ToString()) + "' where tzid=" + int.Parse(Request.QueryString["id"].ToString()) + "";
                     SqlData.ExecuteNonQuery(DbConfig.GetSetting(), CommandType.Text, updateStr);
                     PageCtrl.ShowMessage(this.Page,"保存成功!");
                 }
                 else
                 {
-                    string addResume = "insert into tzgg(TM,NR,ZT,RQ,TZLB,BZ,Yjlb,Yjmc,fwyjtype,jzrq,yx) values('" + SqlText(this.txttm.Text) + "','" + SqlText(this.txtnr.Text) + "','" + SqlText(this.Session["Gmis_LoginUserName"].ToString()) + "','" + System.DateTime.Now.ToShortDateString() + "','1','',"+i+",'"+SqlText(upfilename)+"','"+SqlText(fwyjtype)+"','"+this.txtjzrq.Date.ToShortDateString()+"','"+ SqlText(Session["yxvalue"].ToString()) +"')";
+                    string addResume = "insert into tzgg(TM,NR,ZT,RQ,TZLB,BZ,Yjlb,Yjmc,fwyjtype,jzrq,yx) values('" + SqlText(this.txttm.Text) + "','" + SqlText(this.txtnr.Text) + "','" + SqlText(this.Session["Gmis_LoginUserName"].ToString()) + "','" + System.DateTime.Now.ToShortDateString() + "','1','',"+i+",'"+SqlText(upfilename)+"','"+SqlText(fwyjtype)+"','"+this.txtjzrq.Date.ToShortDateString()+"','"+ SqlText(ts.IsNull(Session["yxvalue"], "").ToString()) +"')";
                     SqlData.ExecuteNonQuery(DbConfig.GetSetting(), CommandType.Text, addResume);
                     PageCtrl.ShowMessage(this.Page,"保存成功!");
                 }

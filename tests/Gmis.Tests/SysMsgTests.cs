@@ -1,9 +1,10 @@
+using System.Net;
 using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit, sys_useEdit_norrator), 院系用户管理(sys_userManager1, sys_useEdit1), 院系代码维护(dmwh_yx), 专业学位专业维护(dmwh_sbxwzy, dmwh_sbxwzyedit), 工程领域代码维护(dmwh_gcly), 门类代码维护(dmwh_ml), 一级学科代码维护(dmwh_yjxk), 短消息权限(msgqx), 通知公告(tzgglist), 站内短消息(msglist, sendmsg, msgdetail), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
+/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit, sys_useEdit_norrator), 院系用户管理(sys_userManager1, sys_useEdit1), 院系代码维护(dmwh_yx), 专业学位专业维护(dmwh_sbxwzy, dmwh_sbxwzyedit), 工程领域代码维护(dmwh_gcly), 门类代码维护(dmwh_ml), 一级学科代码维护(dmwh_yjxk), 短消息权限(msgqx), 通知公告(tzgglist, tzggedit), 站内短消息(msglist, sendmsg, msgdetail), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
 [Collection("site")]
 public class SysMsgTests
 {
@@ -520,6 +521,45 @@ public class SysMsgTests
 		Assert.Contains("<td>回复M3</td><td>已收到</td><td>收信甲</td>", b.Get("brirezo/msgdetail.aspx?id=" + id));
 		b.Get("brirezo/msglist.aspx");
 		Assert.Matches(">私信M3</a></td><td>系统管理员</td><td>[^<]+</td><td>指定用户</td><td>1</td>", b.Html);	// 回复数
+	}
+
+	[Fact]
+	public void NoticesArePublishedAndEdited()
+	{
+		var http = Multipart.Admin();
+		Assert.Contains("alert('保存成功!')", Multipart.Post(http, "Notice/tzggedit.aspx", new() { ["__EVENTTARGET"] = "cmdAdd", ["txttm"] = "公告N1", ["txtnr"] = "<p>正文</p>", ["txtjzrq"] = "2027-03-01" }));
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		var id = Regex.Match(b.Get("Notice/tzgglist.aspx"), "tzggedit.aspx\\?id=(\\d+)\">公告N1<").Groups[1].Value;
+		b.Get("Notice/tzggedit.aspx?id=" + id);
+		Assert.Contains("name=\"txtjzrq\" value=\"2027-03-01\"", b.Html);
+		Assert.Contains("&lt;p&gt;正文&lt;/p&gt;</textarea>", b.Html);
+		Assert.Contains("alert('保存成功!')", Multipart.Post(http, "Notice/tzggedit.aspx?id=" + id, new() { ["__EVENTTARGET"] = "cmdAdd", ["txttm"] = "公告N2", ["txtnr"] = "改" }));
+		Assert.Contains("?id=" + id + "\">公告N2<", b.Get("Notice/tzgglist.aspx"));
+	}
+
+	// 带文件框(附件未选)的表单以 multipart 提交
+	static class Multipart
+	{
+		public static HttpClient Admin()
+		{
+			var http = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() }) { BaseAddress = new Uri(Site.Root) };
+			http.DefaultRequestHeaders.UserAgent.ParseAdd("Mozilla/5.0 Chrome/156.0");
+			var form = Hidden(http.GetStringAsync("login.aspx").Result);
+			form["ctl00$txtusername"] = "admin"; form["ctl00$txtpassword"] = "admin123"; form["ctl00$ImageButton1.x"] = "5"; form["ctl00$ImageButton1.y"] = "5";
+			http.PostAsync("login.aspx", new FormUrlEncodedContent(form)).Result.EnsureSuccessStatusCode();
+			return http;
+		}
+
+		public static string Post(HttpClient http, string path, Dictionary<string, string> fields)
+		{
+			var content = new MultipartFormDataContent();
+			foreach (var f in Hidden(http.GetStringAsync(path).Result).Where(f => !fields.ContainsKey(f.Key)).Concat(fields)) content.Add(new StringContent(f.Value), f.Key);
+			content.Add(new ByteArrayContent([]), "imgfile", "\"\"");
+			return http.PostAsync(path, content).Result.Content.ReadAsStringAsync().Result;
+		}
+
+		static Dictionary<string, string> Hidden(string html) => Regex.Matches(html, "<input type=\"hidden\" name=\"([^\"]*)\" id=\"[^\"]*\" value=\"([^\"]*)\"").ToDictionary(m => m.Groups[1].Value, m => WebUtility.HtmlDecode(m.Groups[2].Value));
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
