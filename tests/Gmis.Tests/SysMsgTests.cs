@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit, sys_useEdit_norrator), 院系用户管理(sys_userManager1, sys_useEdit1), 院系代码维护(dmwh_yx), 专业学位专业维护(dmwh_sbxwzy, dmwh_sbxwzyedit), 工程领域代码维护(dmwh_gcly), 门类代码维护(dmwh_ml), 一级学科代码维护(dmwh_yjxk), 短消息权限(msgqx), 通知公告(tzgglist, tzggedit), 站内短消息(msglist, sendmsg, msgdetail), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
+/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit, sys_useEdit_norrator), 院系用户管理(sys_userManager1, sys_useEdit1), 院系代码维护(dmwh_yx), 专业学位专业维护(dmwh_sbxwzy, dmwh_sbxwzyedit), 工程领域代码维护(dmwh_gcly), 门类代码维护(dmwh_ml), 一级学科代码维护(dmwh_yjxk), 学位类型代码维护(dmwh_xwlx), 短消息权限(msgqx), 通知公告(tzgglist, tzggedit), 站内短消息(msglist, sendmsg, msgdetail), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
 [Collection("site")]
 public class SysMsgTests
 {
@@ -560,6 +560,28 @@ public class SysMsgTests
 		}
 
 		static Dictionary<string, string> Hidden(string html) => Regex.Matches(html, "<input type=\"hidden\" name=\"([^\"]*)\" id=\"[^\"]*\" value=\"([^\"]*)\"").ToDictionary(m => m.Groups[1].Value, m => WebUtility.HtmlDecode(m.Groups[2].Value));
+	}
+
+	[Fact]
+	public void DegreeTypesAreAddedEditedAndDeletedButTheFirstTwoStay()
+	{
+		Site.Sql("delete from dm_xwlx where xwlxm in ('1', '2', '91') insert into dm_xwlx (xwlxm, xwlx) values ('1', N'学术学位'), ('2', N'专业学位')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"SysMsg/dmwh_xwlx.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+		b.Get("SysMsg/dmwh_xwlx.aspx");
+		Assert.Contains("alert('学位类型编码不可为空!')", b.Post(new() { ["txtmc"] = "无码" }, Cmd(b, "", "btnAdd")));
+		b.Get("SysMsg/dmwh_xwlx.aspx");
+		Assert.Contains("alert('学位类型编号不可重复，请确定后输入!')", b.Post(new() { ["txtdm"] = "1", ["txtmc"] = "重复" }, Cmd(b, "", "btnAdd")));
+		b.Get("SysMsg/dmwh_xwlx.aspx");
+		b.Post(new() { ["txtdm"] = "91", ["txtmc"] = "测试学位", ["txtQZ"] = "T" }, Cmd(b, "", "btnAdd"));
+		Assert.Contains("lbldm\">91</span></td><td>测试学位</td><td>T</td>", b.Html);
+		Assert.DoesNotContain("LinkButton1", Regex.Match(b.Html, "lbldm\">1<.*?</tr>", RegexOptions.Singleline).Value);	// 1、2 不可删
+		b.Post(new(), Cmd(b, ">91<", "btnEdit"));
+		b.Post(new() { ["txtmc1"] = "改名学位", ["txtQZ1"] = "G" }, Cmd(b, "", "btnUpdate"));
+		Assert.Contains("lbldm\">91</span></td><td>改名学位</td><td>G</td>", b.Html);
+		b.Post(new(), Cmd(b, ">91<", "LinkButton1"));
+		Assert.DoesNotContain(">91<", b.Html);
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
