@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit, sys_useEdit_norrator), 院系用户管理(sys_userManager1, sys_useEdit1), 院系代码维护(dmwh_yx), 专业学位专业维护(dmwh_sbxwzy, dmwh_sbxwzyedit), 工程领域代码维护(dmwh_gcly), 门类代码维护(dmwh_ml), 一级学科代码维护(dmwh_yjxk), 学位类型代码维护(dmwh_xwlx), 短消息权限(msgqx), 通知公告(tzgglist, tzggedit), 站内短消息(msglist, sendmsg, msgdetail), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
+/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit, sys_useEdit_norrator), 院系用户管理(sys_userManager1, sys_useEdit1), 院系代码维护(dmwh_yx), 专业学位专业维护(dmwh_sbxwzy, dmwh_sbxwzyedit), 工程领域代码维护(dmwh_gcly), 门类代码维护(dmwh_ml), 一级学科代码维护(dmwh_yjxk), 学位类型代码维护(dmwh_xwlx), 研究方向维护(dmwh_yjfx), 短消息权限(msgqx), 通知公告(tzgglist, tzggedit), 站内短消息(msglist, sendmsg, msgdetail), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
 [Collection("site")]
 public class SysMsgTests
 {
@@ -582,6 +582,29 @@ public class SysMsgTests
 		Assert.Contains("lbldm\">91</span></td><td>改名学位</td><td>G</td>", b.Html);
 		b.Post(new(), Cmd(b, ">91<", "LinkButton1"));
 		Assert.DoesNotContain(">91<", b.Html);
+	}
+
+	[Fact]
+	public void ResearchDirectionsOfAMajorAreAddedEditedAndDeleted()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('YF1', N'研究方向院') insert into py_zy (zydm, mc) values ('YFZ1', N'方向专业甲'), ('YFZ2', N'方向专业乙')
+			insert into py_xs_zy (xslb, xsbh, zydm) values ('0', 'YF1', 'YFZ1'), ('0', 'YF1', 'YFZ2') insert into py_yjfx (yjfxm, yjfx, zydm) values ('YF02', N'乙的方向', 'YFZ2')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"SysMsg/dmwh_yjfx.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+		b.Get("SysMsg/dmwh_yjfx.aspx");
+		b.Post(new() { ["drpyx"] = "YF1" }, "$drpyx");
+		b.Post(new() { ["drpzy"] = "YFZ1" }, "$drpzy");
+		Assert.DoesNotContain(">YF02<", b.Html);
+		Assert.Contains("alert('研究方向码不可为空!')", b.Post(new() { ["txtyjfx"] = "无码" }, Cmd(b, "", "btnAdd")));
+		b.Post(new() { ["txtyjfxm"] = "YF01", ["txtyjfx"] = "甲的方向" }, Cmd(b, "", "btnAdd"));
+		Assert.Contains("lblyjfxm\">YF01</span></td><td>甲的方向</td>", b.Html);
+		Assert.Contains("alert('研究方向码不可重复，请确定后输入!')", b.Post(new() { ["txtyjfxm"] = "YF02", ["txtyjfx"] = "重复" }, Cmd(b, "", "btnAdd")));
+		b.Post(new(), Cmd(b, ">YF01<", "btnEdit"));
+		b.Post(new() { ["txtyjfxm1"] = "YF03", ["txtyjfx1"] = "改后方向" }, Cmd(b, "", "btnUpdate"));
+		Assert.Contains("lblyjfxm\">YF03</span></td><td>改后方向</td>", b.Html);
+		b.Post(new(), Cmd(b, ">YF03<", "LinkButton1"));
+		Assert.DoesNotContain(">YF03<", b.Html);
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
