@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit, sys_useEdit_norrator), 院系用户管理(sys_userManager1, sys_useEdit1), 院系代码维护(dmwh_yx), 专业学位专业维护(dmwh_sbxwzy, dmwh_sbxwzyedit), 工程领域代码维护(dmwh_gcly), 门类代码维护(dmwh_ml), 一级学科代码维护(dmwh_yjxk), 学位类型代码维护(dmwh_xwlx), 研究方向维护(dmwh_yjfx), 短消息权限(msgqx), 通知公告(tzgglist, tzggedit), 站内短消息(msglist, sendmsg, msgdetail), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
+/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit, sys_useEdit_norrator), 院系用户管理(sys_userManager1, sys_useEdit1), 院系代码维护(dmwh_yx), 专业学位专业维护(dmwh_sbxwzy, dmwh_sbxwzyedit), 工程领域代码维护(dmwh_gcly), 门类代码维护(dmwh_ml), 一级学科代码维护(dmwh_yjxk), 学位类型代码维护(dmwh_xwlx), 研究方向维护(dmwh_yjfx), 班级代码维护(dmwh_bj), 短消息权限(msgqx), 通知公告(tzgglist, tzggedit), 站内短消息(msglist, sendmsg, msgdetail), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
 [Collection("site")]
 public class SysMsgTests
 {
@@ -605,6 +605,28 @@ public class SysMsgTests
 		Assert.Contains("lblyjfxm\">YF03</span></td><td>改后方向</td>", b.Html);
 		b.Post(new(), Cmd(b, ">YF03<", "LinkButton1"));
 		Assert.DoesNotContain(">YF03<", b.Html);
+	}
+
+	[Fact]
+	public void ClassesOfAYearAreAddedEditedAndDeleted()
+	{
+		Site.Sql("insert into xj (xh, xm, nj) values ('BJ9101', N'班级学生', '2091') insert into xj_zyxwbjxx (bjbh, bjmc, nj) values ('BJ80', N'别年级班', '2080')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"SysMsg/dmwh_bj.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+		b.Get("SysMsg/dmwh_bj.aspx");
+		Assert.Contains("alert('请选择年级!')", b.Post(new() { ["drpnj"] = "", ["txtbjbh"] = "BJ91", ["txtbjmc"] = "测试班" }, Cmd(b, "", "btnAdd")));
+		b.Post(new() { ["drpnj"] = "2091" }, "Image2.x");
+		Assert.DoesNotContain(">BJ80<", b.Html);
+		Assert.Contains("alert('班级名称不可为空!')", b.Post(new() { ["txtbjbh"] = "BJ91" }, Cmd(b, "", "btnAdd")));
+		b.Post(new() { ["txtbjbh"] = "BJ91", ["txtbjmc"] = "测试班", ["txtbz"] = "备注" }, Cmd(b, "", "btnAdd"));
+		Assert.Contains("lblbjbh\">BJ91</span></td><td>测试班</td><td>备注</td>", b.Html);
+		Assert.Contains("alert('班级编号己经存在,请重新输入!')", b.Post(new() { ["txtbjbh"] = "BJ80", ["txtbjmc"] = "重复" }, Cmd(b, "", "btnAdd")));
+		b.Post(new(), Cmd(b, ">BJ91<", "btnEdit"));
+		b.Post(new() { ["txtbjbh1"] = "BJ92", ["txtbjmc1"] = "改名班" }, Cmd(b, "", "btnUpdate"));
+		Assert.Contains("lblbjbh\">BJ92</span></td><td>改名班</td>", b.Html);
+		b.Post(new(), Cmd(b, ">BJ92<", "LinkButton1"));
+		Assert.DoesNotContain(">BJ92<", b.Html);
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
