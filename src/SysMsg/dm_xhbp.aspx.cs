@@ -174,8 +174,8 @@ namespace Gmis.SysMsg
             
             if (e.Item.ItemIndex >= 0)
             {
-                ((WebControl)e.Item).Attributes.Add("onMouseOver", "javascript:this.bgColor='#C7F8AE';");
-                ((WebControl)e.Item).Attributes.Add("onMouseOut", "javascript:this.bgColor='#ffffff';");
+                ((System.Web.UI.WebControls.WebControl)e.Item).Attributes.Add("onMouseOver", "javascript:this.bgColor='#C7F8AE';");
+                ((System.Web.UI.WebControls.WebControl)e.Item).Attributes.Add("onMouseOut", "javascript:this.bgColor='#ffffff';");
             }
             LinkButton btnRemove = (LinkButton)e.Item.FindControl("LinkButton1");
             if (btnRemove != null)

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit, sys_useEdit_norrator), 院系用户管理(sys_userManager1, sys_useEdit1), 院系代码维护(dmwh_yx), 专业学位专业维护(dmwh_sbxwzy, dmwh_sbxwzyedit), 工程领域代码维护(dmwh_gcly), 门类代码维护(dmwh_ml), 一级学科代码维护(dmwh_yjxk), 学位类型代码维护(dmwh_xwlx), 研究方向维护(dmwh_yjfx), 班级代码维护(dmwh_bj), 短消息权限(msgqx), 通知公告(tzgglist, tzggedit), 站内短消息(msglist, sendmsg, msgdetail), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
+/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit, sys_useEdit_norrator), 院系用户管理(sys_userManager1, sys_useEdit1), 院系代码维护(dmwh_yx), 专业学位专业维护(dmwh_sbxwzy, dmwh_sbxwzyedit), 工程领域代码维护(dmwh_gcly), 门类代码维护(dmwh_ml), 一级学科代码维护(dmwh_yjxk), 学位类型代码维护(dmwh_xwlx), 研究方向维护(dmwh_yjfx), 班级代码维护(dmwh_bj), 学号编排代码维护(dm_xhbp), 短消息权限(msgqx), 通知公告(tzgglist, tzggedit), 站内短消息(msglist, sendmsg, msgdetail), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
 [Collection("site")]
 public class SysMsgTests
 {
@@ -627,6 +627,26 @@ public class SysMsgTests
 		Assert.Contains("lblbjbh\">BJ92</span></td><td>改名班</td>", b.Html);
 		b.Post(new(), Cmd(b, ">BJ92<", "LinkButton1"));
 		Assert.DoesNotContain(">BJ92<", b.Html);
+	}
+
+	[Fact]
+	public void StudentNumberCodesPerCategoryAreAddedEditedAndDeleted()
+	{
+		Site.Sql("insert into dm_xslb (xslbm, xslb) values ('XB1', N'编排类别甲'), ('XB2', N'编排类别乙')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"SysMsg/dm_xhbp.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+		b.Get("SysMsg/dm_xhbp.aspx");
+		b.Post(new() { ["drpxslb"] = "XB1", ["txtxhbm"] = "B91" }, Cmd(b, "", "btnAdd"));
+		Assert.Contains(">XB1</span>编排类别甲</td><td>B91</td>", b.Html);
+		Assert.Contains("alert(", b.Post(new() { ["drpxslb"] = "XB1", ["txtxhbm"] = "B99" }, Cmd(b, "", "btnAdd")));	// 一个类别一个编码
+		Assert.DoesNotContain("<td>B99</td>", b.Html);
+		b.Post(new(), Cmd(b, "编排类别甲", "btnEdit"));
+		Assert.Matches("<option selected=\"selected\" value=\"XB1\">", b.Html);
+		b.Post(new() { ["drpxslb1"] = "XB2", ["txtxhbm1"] = "B92" }, Cmd(b, "", "btnUpdate"));
+		Assert.Contains(">XB2</span>编排类别乙</td><td>B92</td>", b.Html);
+		b.Post(new(), Cmd(b, "编排类别乙", "LinkButton1"));
+		Assert.DoesNotContain("</span>编排类别乙", b.Html);
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
