@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit, sys_useEdit_norrator), 院系用户管理(sys_userManager1, sys_useEdit1), 院系代码维护(dmwh_yx), 专业学位专业维护(dmwh_sbxwzy, dmwh_sbxwzyedit), 工程领域代码维护(dmwh_gcly), 门类代码维护(dmwh_ml), 一级学科代码维护(dmwh_yjxk), 学位类型代码维护(dmwh_xwlx), 研究方向维护(dmwh_yjfx), 班级代码维护(dmwh_bj), 学号编排代码维护(dm_xhbp), 短消息权限(msgqx), 通知公告(tzgglist, tzggedit), 站内短消息(msglist, sendmsg, msgdetail), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
+/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit, sys_useEdit_norrator), 院系用户管理(sys_userManager1, sys_useEdit1), 院系代码维护(dmwh_yx), 专业学位专业维护(dmwh_sbxwzy, dmwh_sbxwzyedit), 工程领域代码维护(dmwh_gcly), 门类代码维护(dmwh_ml), 一级学科代码维护(dmwh_yjxk), 学位类型代码维护(dmwh_xwlx), 研究方向维护(dmwh_yjfx), 班级代码维护(dmwh_bj), 学号编排代码维护(dm_xhbp), 学期维护(dmwh_xq), 短消息权限(msgqx), 通知公告(tzgglist, tzggedit), 站内短消息(msglist, sendmsg, msgdetail), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
 [Collection("site")]
 public class SysMsgTests
 {
@@ -647,6 +647,26 @@ public class SysMsgTests
 		Assert.Contains(">XB2</span>编排类别乙</td><td>B92</td>", b.Html);
 		b.Post(new(), Cmd(b, "编排类别乙", "LinkButton1"));
 		Assert.DoesNotContain("</span>编排类别乙", b.Html);
+	}
+
+	[Fact]
+	public void TermsAreAddedEditedAndDeleted()
+	{
+		CoreTests.Codes();	// 其学期先取得学期代码 2
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"SysMsg/dmwh_xq.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+		b.Get("SysMsg/dmwh_xq.aspx");
+		Assert.Contains("alert('学期名称不可为空!')", b.Post(new() { ["txtyear"] = "2091" }, Cmd(b, "", "btnAdd")));
+		b.Get("SysMsg/dmwh_xq.aspx");
+		b.Post(new() { ["txtmc"] = "学期X91", ["txtyear"] = "2091", ["droXQ"] = "2", ["drpxxxq"] = "0", ["txtweeks"] = "18", ["txtBeginDate"] = "2092-02-20", ["txtendDate"] = "2092-07-10" }, Cmd(b, "", "btnAdd"));
+		Assert.Contains("</span></td><td>学期X91</td><td>2091</td><td>下半学期</td><td>春学期</td><td>18</td><td></td><td></td><td></td><td></td><td>2092-02-20</td><td>2092-07-10</td>", b.Html);
+		b.Post(new(), Cmd(b, "学期X91", "btnEdit"));
+		Assert.Contains("<option selected=\"selected\" value=\"2\">下半学期</option>", b.Html);
+		b.Post(new() { ["txtmc1"] = "学期X92", ["drpxxxq1"] = "1" }, Cmd(b, "", "btnUpdate"));
+		Assert.Contains("<td>学期X92</td><td>2091</td><td>下半学期</td><td>秋学期</td>", b.Html);
+		b.Post(new(), Cmd(b, "学期X92", "LinkButton1"));
+		Assert.DoesNotContain("学期X92", b.Html);
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
