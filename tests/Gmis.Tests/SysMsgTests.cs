@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit, sys_useEdit_norrator), 院系用户管理(sys_userManager1, sys_useEdit1), 院系代码维护(dmwh_yx), 专业学位专业维护(dmwh_sbxwzy, dmwh_sbxwzyedit), 工程领域代码维护(dmwh_gcly), 门类代码维护(dmwh_ml), 一级学科代码维护(dmwh_yjxk), 学位类型代码维护(dmwh_xwlx), 研究方向维护(dmwh_yjfx), 班级代码维护(dmwh_bj), 学号编排代码维护(dm_xhbp), 学期维护(dmwh_xq), 短消息权限(msgqx), 通知公告(tzgglist, tzggedit), 站内短消息(msglist, sendmsg, msgdetail), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
+/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit, sys_useEdit_norrator), 院系用户管理(sys_userManager1, sys_useEdit1), 院系代码维护(dmwh_yx), 专业学位专业维护(dmwh_sbxwzy, dmwh_sbxwzyedit), 工程领域代码维护(dmwh_gcly), 门类代码维护(dmwh_ml), 一级学科代码维护(dmwh_yjxk), 学位类型代码维护(dmwh_xwlx), 研究方向维护(dmwh_yjfx), 班级代码维护(dmwh_bj), 学号编排代码维护(dm_xhbp), 学期维护(dmwh_xq), 学生类别代码维护(dmwh_xslb), 短消息权限(msgqx), 通知公告(tzgglist, tzggedit), 站内短消息(msglist, sendmsg, msgdetail), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
 [Collection("site")]
 public class SysMsgTests
 {
@@ -667,6 +667,27 @@ public class SysMsgTests
 		Assert.Contains("<td>学期X92</td><td>2091</td><td>下半学期</td><td>秋学期</td>", b.Html);
 		b.Post(new(), Cmd(b, "学期X92", "LinkButton1"));
 		Assert.DoesNotContain("学期X92", b.Html);
+	}
+
+	[Fact]
+	public void StudentCategoriesAreAddedEditedAndDeleted()
+	{
+		Site.Sql("insert into dm_xwlx (xwlxm, xwlx) values ('LB1', N'类别学位甲'), ('LB2', N'类别学位乙')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"SysMsg/dmwh_xslb.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+		b.Get("SysMsg/dmwh_xslb.aspx");
+		Assert.Contains("alert('学生类别编码不可为空!')", b.Post(new() { ["txtmc"] = "无码" }, Cmd(b, "", "btnAdd")));
+		b.Get("SysMsg/dmwh_xslb.aspx");
+		b.Post(new() { ["txtdm"] = "LX1", ["txtmc"] = "类别X", ["droxwlx"] = "LB1", ["rdoby"] = "1", ["droxslx"] = "20", ["txtbyzh"] = "BZ" }, Cmd(b, "", "btnAdd"));
+		Assert.Contains("lbldm\">LX1</span></td><td>类别X</td><td>类别学位甲</td><td>是</td><td>专业学位生</td><td>BZ</td>", b.Html);
+		Assert.Contains("alert('学生类别编码不可重复，请确定后输入!')", b.Post(new() { ["txtdm"] = "LX1", ["txtmc"] = "重复" }, Cmd(b, "", "btnAdd")));
+		b.Post(new(), Cmd(b, ">LX1<", "btnEdit"));
+		Assert.Contains("<option selected=\"selected\" value=\"LB1\">", b.Html);
+		b.Post(new() { ["txtmc1"] = "类别Y", ["droxwlx1"] = "LB2", ["rdoby1"] = "0", ["droxslx1"] = "30" }, Cmd(b, "", "btnUpdate"));
+		Assert.Contains("lbldm\">LX1</span></td><td>类别Y</td><td>类别学位乙</td><td>否</td><td>同等学力硕士</td>", b.Html);
+		b.Post(new(), Cmd(b, ">LX1<", "LinkButton1"));
+		Assert.DoesNotContain(">LX1<", b.Html);
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
