@@ -78,7 +78,7 @@ namespace Gmis.StudentRecords {
 		/// <returns>SQL查询语句</returns>
 		public string BuildSQL()
 		{
-			string sql=" select xh,xb,'<a href=# onclick=javascript:window.open(''"+UrlBase+@"/StudentRecords/student_info1.aspx?studentid='+xh+'&Action=view'','''','"
+			string sql=" select xh,xb,'<a href=# onclick=javascript:window.open(''"+UrlBase+@"/StudentRecords/student_info1.aspx?studentid='+xh+'&Action=view'','''',"
 				+@"''toolbar=yes,scrollbar=yes;status=yes,resizable=yes'') >'+"+SqlHtmlText("xm")+"+'</a>' xm, ";
 			sql+=" rxrq=convert(varchar,rxrq,111),csrq=convert(varchar,csrq,111),xslb,xslbmc=(select xslb from dm_xslb where xslbm=xj.xslb),sfzh,jg,dsbh,dsxm=(select '<a href=# onclick=javascript:window.open(''"+UrlBase+@"/Enrollment/ssdsjbxx/ssdsjbxx.aspx?id='+dsbh+'&Action=view'','''',''toolbar=yes,scrollbar=yes;status=yes,resizable=yes'') >'+"+SqlHtmlText("dsxm")+"+'</a>' from xk_dsxx where dsbh=xj.dsbh), ";
 

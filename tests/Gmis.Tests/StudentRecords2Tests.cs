@@ -2,7 +2,8 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>studentrecords-2: zyxwscdsearch (专业学位研究生查询), wjxstotal (学生违纪情况统计).</summary>
+/// <summary>studentrecords-2: zyxwscdsearch (专业学位研究生查询), wjxstotal (学生违纪情况统计), xlsSearch (学历生查询),
+/// xlsSearch_yx (学生查询), zyxwsSearch (专业学位研究生查询(分页)).</summary>
 [Collection("site")]
 public class StudentRecords2Tests
 {
@@ -20,6 +21,56 @@ public class StudentRecords2Tests
 		b.Post(new() { ["SearchYxZy1$drpyx"] = "C1" }, "$SearchYxZy1$drpyx");
 		b.Post(new() { ["SearchYxZy1$drpzy"] = "C185", ["SeachSel1$drpField"] = "" }, "cmdQuery.x");
 		Assert.Contains("(共:2人)", b.Html);
+		b.Post(new() { ["SearchYxZy1$drpyx"] = "C2" }, "$SearchYxZy1$drpyx");
+		b.Post(new(), "cmdQuery.x");
+		Assert.Contains("(共:0人)", b.Html);
+	}
+
+	// opens a page from the 学籍管理 menu as admin
+	static Browser Menu(string page)
+	{
+		CoreTests.Codes();
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains($"<a href=\"StudentRecords/{page}\" target=\"main\">", b.Get("leftmenu.aspx?ma=11"));
+		b.Get("StudentRecords/" + page);
+		return b;
+	}
+
+	[Fact]
+	public void SearchesDegreeStudentsByDepartmentAndCondition()
+	{
+		var b = Menu("xlsSearch.aspx");
+		Assert.Contains(">张一</a>", b.Html);
+		Assert.DoesNotContain("赵三", b.Html);	// xsfl 2x: a professional degree student
+		b.Post(new() { ["SearchYxZy1$drpyx"] = "C2" }, "$SearchYxZy1$drpyx");
+		b.Post(new(), "cmdQuery.x");
+		Assert.Contains(">李二</a>", b.Html);
+		Assert.DoesNotContain("张一", b.Html);
+		b.Post(new() { ["SearchYxZy1$drpyx"] = "" }, "$SearchYxZy1$drpyx");
+		b.Post(new() { ["SeachSel1$drpField"] = "xm" }, "$SeachSel1$drpField");
+		b.Post(new() { ["SeachSel1$txtValue"] = "张一" }, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains("<td>测试硕士</td><td>测试一院</td><td>一院专业</td>", b.Html);
+	}
+
+	[Fact]
+	public void SearchesAllStudentsOfADepartment()
+	{
+		var b = Menu("xlsSearch_yx.aspx");
+		Assert.DoesNotContain("张一", b.Html);	// lists only when asked
+		b.Post(new() { ["SearchYx1$drpyx"] = "C1" }, "cmdQuery.x");
+		Assert.Contains(">张一</a>", b.Html);
+		Assert.Contains(">赵三</a>", b.Html);
+		Assert.DoesNotContain("李二", b.Html);
+	}
+
+	[Fact]
+	public void SearchesProfessionalDegreeStudentsPageByPage()
+	{
+		var b = Menu("zyxwsSearch.aspx");
+		Assert.Contains(">赵三</a>", b.Html);
+		Assert.DoesNotContain("张一", b.Html);
 		b.Post(new() { ["SearchYxZy1$drpyx"] = "C2" }, "$SearchYxZy1$drpyx");
 		b.Post(new(), "cmdQuery.x");
 		Assert.Contains("(共:0人)", b.Html);
