@@ -3,7 +3,8 @@ using Xunit;
 namespace Gmis.Tests;
 
 /// <summary>studentrecords-2: zyxwscdsearch (专业学位研究生查询), wjxstotal (学生违纪情况统计), xlsSearch (学历生查询),
-/// xlsSearch_yx (学生查询), zyxwsSearch (专业学位研究生查询(分页)).</summary>
+/// xlsSearch_yx (学生查询), zyxwsSearch (专业学位研究生查询(分页)), xlslist (学历生学籍管理), xlscdlist, xlscdsearch, tdxlcdlist,
+/// zyxwscdlist (学历生/同等学力/专业学位出档学生).</summary>
 [Collection("site")]
 public class StudentRecords2Tests
 {
@@ -74,6 +75,43 @@ public class StudentRecords2Tests
 		b.Post(new() { ["SearchYxZy1$drpyx"] = "C2" }, "$SearchYxZy1$drpyx");
 		b.Post(new(), "cmdQuery.x");
 		Assert.Contains("(共:0人)", b.Html);
+	}
+
+	// the form name of a grid row's control, the row found by a text in it
+	static string RowButton(string html, string key, string id) =>
+		System.Text.RegularExpressions.Regex.Match(html, System.Text.RegularExpressions.Regex.Escape(key) + @".*?(dgData\$ctl\d+\$" + id + ")", System.Text.RegularExpressions.RegexOptions.Singleline).Groups[1].Value;
+
+	[Fact]
+	public void DeletesAStudentWithHisGrades()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj (xh, xm, yxsh, zydm, nj, xslb, xsfl, status) values ('S2D01', N'待删丁', 'C2', 'C201', '2019', 'C', '11', '1')
+			insert into py_cj (xh, kcbh, cj) values ('S2D01', 'K1', 80)");
+		var b = Menu("xlslist.aspx");
+		Assert.Contains(">待删丁</a>", b.Html);
+		b.Post(new(), "$" + RowButton(b.Html, "S2D01", "LinkButton1"));
+		Assert.Contains("alert('删除成功！')", b.Html);
+		Assert.DoesNotContain("S2D01", b.Html);
+		Assert.Contains(">张一</a>", b.Html);
+	}
+
+	[Theory]
+	[InlineData("xlscdlist.aspx", "11", "C101")]
+	[InlineData("xlscdsearch.aspx", "12", "C101")]
+	[InlineData("tdxlcdlist.aspx", "30", "C101")]
+	[InlineData("zyxwscdlist.aspx", "20", "C185")]
+	public void ListsStudentsWhoseFilesLeft(string page, string xsfl, string zy)
+	{
+		CoreTests.Codes();
+		var xh = "S2C" + xsfl + page[0];
+		Site.Sql("insert into xj (xh, xm, yxsh, zydm, nj, xslb, xsfl, status) values (@p0, N'出档' + @p0, 'C1', @p1, '2020', 'C', @p2, '2')", xh, zy, xsfl);
+		var b = Menu(page);
+		if (page == "xlscdsearch.aspx") b.Post(new(), "cmdQuery.x");	// lists only when asked
+		Assert.Contains("出档" + xh, b.Html);
+		Assert.DoesNotContain("张一", b.Html);	// status 1: still here
+		b.Post(new() { ["SearchYxZy1$drpyx"] = "C2" }, "$SearchYxZy1$drpyx");
+		b.Post(new(), "cmdQuery.x");
+		Assert.DoesNotContain("出档" + xh, b.Html);
 	}
 
 	static string Alt(string html) => System.Net.WebUtility.HtmlDecode(System.Text.RegularExpressions.Regex.Match(html, "<img src=\"data:image/png;base64,[^\"]+\" alt=\"([^\"]*)\"").Groups[1].Value);
