@@ -4,7 +4,7 @@ namespace Gmis.Tests;
 
 /// <summary>studentrecords-2: zyxwscdsearch (专业学位研究生查询), wjxstotal (学生违纪情况统计), xlsSearch (学历生查询),
 /// xlsSearch_yx (学生查询), zyxwsSearch (专业学位研究生查询(分页)), xlslist (学历生学籍管理), xlscdlist, xlscdsearch, tdxlcdlist,
-/// zyxwscdlist (学历生/同等学力/专业学位出档学生).</summary>
+/// zyxwscdlist (学历生/同等学力/专业学位出档学生), xlstotal, tdxlstotal (学历生/同等学力人员信息统计), zyxwsfbxx (专业学位研究生分班).</summary>
 [Collection("site")]
 public class StudentRecords2Tests
 {
@@ -112,6 +112,52 @@ public class StudentRecords2Tests
 		b.Post(new() { ["SearchYxZy1$drpyx"] = "C2" }, "$SearchYxZy1$drpyx");
 		b.Post(new(), "cmdQuery.x");
 		Assert.DoesNotContain("出档" + xh, b.Html);
+	}
+
+	[Fact]
+	public void CountsDegreeStudentsByNationalityPerDepartmentAndExports()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('S2Y', N'统计测试院')
+			insert into dm_mz (mzm, mz) values ('S2M1', N'甲测族'), ('S2M2', N'乙测族')
+			insert into xj (xh, xm, yxsh, zydm, nj, xslb, xsfl, status, mzm) values ('S2T01', N'统甲', 'S2Y', 'C201', '2032', 'C', '11', '1', 'S2M1'),
+			('S2T02', N'统乙', 'S2Y', 'C201', '2032', 'C', '11', '1', 'S2M1'), ('S2T03', N'统丙', 'S2Y', 'C201', '2032', 'C', '11', '1', 'S2M2'),
+			('S2T04', N'统丁', 'S2Y', 'C201', '2032', 'C', '30', '1', 'S2M2'), ('S2T05', N'统戊', 'S2Y', 'C201', '2032', 'C', '11', '2', 'S2M2')");
+		var b = Menu("xlstotal.aspx");
+		b.Post(new() { ["drpSum"] = "" }, "cmdQuery.x");
+		Assert.Contains("<span id=\"reqSum\" style=\"color:Red;\">", b.Html);
+		Assert.DoesNotContain("合计", b.Html);
+		b.Post(new() { ["SearchYxZy1$drpyx"] = "S2Y" }, "$SearchYxZy1$drpyx");
+		b.Post(new() { ["drpSum"] = "mz", ["drpGroup"] = "py_xs.xsmc" }, "cmdQuery.x");	// 统丁 is no 学历生, 统戊 left
+		Assert.Matches("<td>统计测试院</td><td>[12]</td><td>[12]</td>", b.Html);
+		Assert.Contains("; 甲测族: 2", Alt(b.Html));
+		Assert.Contains("; 乙测族: 1", Alt(b.Html));
+		Assert.Matches("window.open\\('[^']*exportfile.aspx\\?url=[^']*信息统计表.csv", b.Post(new(), "$lnkToExcel"));
+		b = Menu("tdxlstotal.aspx");
+		b.Post(new() { ["SearchYxZy1$drpyx"] = "S2Y" }, "$SearchYxZy1$drpyx");
+		b.Post(new() { ["drpSum"] = "mz" }, "cmdQuery.x");
+		Assert.Contains("<td>乙测族</td>", b.Html);
+		Assert.DoesNotContain("甲测族", b.Html);
+		Assert.Contains("; 乙测族: 1", Alt(b.Html));
+	}
+
+	[Fact]
+	public void AssignsChosenProfessionalStudentsToAClass()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into dm_xslb (xslbm, xslb, xsfl) values ('S2E', N'分班硕士', '20')
+			insert into xj (xh, xm, yxsh, zydm, nj, xslb, xsfl, status) values ('S2F01', N'分班甲', 'C1', 'C185', '2031', 'S2E', '20', '3'), ('S2F02', N'分班乙', 'C1', 'C185', '2031', 'S2E', '20', '3')
+			insert into xj_zyxwbjxx (bjbh, bjmc, nj) values ('S2B1', N'分班一班', '2031'), ('S2B2', N'分班二班', '2031')");
+		var b = Menu("zyxwsfbxx.aspx");	// (status 3: not in other pages' lists)
+		b.Post(new() { ["DrpGrade"] = "2031", ["DrpDegreeType"] = "S2E" }, "Image2.x");
+		Assert.Contains(">分班乙</a>", b.Html);
+		b.Post(new(), "Image1.x");
+		Assert.Contains("alert('请选择学生!')", b.Html);
+		b.Post(new() { ["DrpClassGrade"] = "2031" }, "$DrpClassGrade");
+		b.Post(new() { [System.Text.RegularExpressions.Regex.Match(b.Html, @"name=""(dgData\$ctl\d+\$chkSel)"" /></td><td>S2F01<").Groups[1].Value] = "on", ["DrpClass"] = "S2B2" }, "Image1.x");
+		Assert.Contains("alert('分配成功')", b.Html);
+		Assert.Matches("S2F01</td><td>.*</td><td>2031</td><td>一院工程硕士</td><td>分班二班</td>", b.Html);
+		Assert.Matches("S2F02</td><td>.*</td><td>2031</td><td>一院工程硕士</td><td>&nbsp;</td>", b.Html);
 	}
 
 	static string Alt(string html) => System.Net.WebUtility.HtmlDecode(System.Text.RegularExpressions.Regex.Match(html, "<img src=\"data:image/png;base64,[^\"]+\" alt=\"([^\"]*)\"").Groups[1].Value);
