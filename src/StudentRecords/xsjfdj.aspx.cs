@@ -130,7 +130,7 @@ namespace Gmis.StudentRecords
             if (this.rdoxls.Checked == true)
                 sql += "and left(b.xsfl,1)='1'";
             if (this.rdozyxws.Checked == true)
-                sql += "and left(b.xsfl,1)='1'";
+                sql += "and left(b.xsfl,1)='2'";
             return sql;
         }
 		override protected void OnInit(EventArgs e)

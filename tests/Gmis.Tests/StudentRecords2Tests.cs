@@ -4,7 +4,8 @@ namespace Gmis.Tests;
 
 /// <summary>studentrecords-2: zyxwscdsearch (专业学位研究生查询), wjxstotal (学生违纪情况统计), xlsSearch (学历生查询),
 /// xlsSearch_yx (学生查询), zyxwsSearch (专业学位研究生查询(分页)), xlslist (学历生学籍管理), xlscdlist, xlscdsearch, tdxlcdlist,
-/// zyxwscdlist (学历生/同等学力/专业学位出档学生), xlstotal, tdxlstotal (学历生/同等学力人员信息统计), zyxwsfbxx (专业学位研究生分班).</summary>
+/// zyxwscdlist (学历生/同等学力/专业学位出档学生), xlstotal, tdxlstotal (学历生/同等学力人员信息统计), zyxwsfbxx (专业学位研究生分班),
+/// xsjfdj, xsjfdjedit (学生交费登记).</summary>
 [Collection("site")]
 public class StudentRecords2Tests
 {
@@ -158,6 +159,35 @@ public class StudentRecords2Tests
 		Assert.Contains("alert('分配成功')", b.Html);
 		Assert.Matches("S2F01</td><td>.*</td><td>2031</td><td>一院工程硕士</td><td>分班二班</td>", b.Html);
 		Assert.Matches("S2F02</td><td>.*</td><td>2031</td><td>一院工程硕士</td><td>&nbsp;</td>", b.Html);
+	}
+
+	[Fact]
+	public void RegistersEditsAndDeletesAFeePayment()
+	{
+		CoreTests.Codes();
+		Site.Sql("insert into dm_xffylb (dm, dmmc) values ('S21', N'测住宿费') insert into dm_fkfs (dm, dmmc) values ('S2', N'测转账')");
+		var b = Menu("xsjfdj.aspx");
+		b.Post(new(), "$cmdAdd");
+		b.Post(new() { ["txtxh"] = "NOPE" }, "$txtxh");
+		b.Post(new() { ["txtdjh"] = "S2DJ1", ["txtnd"] = "2026", ["txtjfje"] = "1" }, "$cmdAdd");
+		Assert.Contains("alert('没有此学号的学生!')", b.Html);
+		b.Post(new() { ["txtxh"] = "C0002" }, "$txtxh");
+		Assert.Contains("value=\"李二\"", b.Html);
+		b.Post(new() { ["drpfylb"] = "S21", ["drpfkfs"] = "S2", ["txtnd"] = "20x6", ["txtjfje"] = "3217" }, "$cmdAdd");
+		Assert.Contains("alert('请输入合法年度!')", b.Html);
+		b.Post(new() { ["txtnd"] = "2026" }, "$cmdAdd");
+		Assert.EndsWith("/xsjfdj.aspx", b.Url.AbsolutePath);
+		Assert.Contains("<td>C0002</td><td>李二</td><td>二院专业</td><td>&nbsp;</td><td>&nbsp;</td><td>3217.00</td><td>2026</td><td>测住宿费</td><td>否</td>", b.Html);
+		b.Get("StudentRecords/" + System.Text.RegularExpressions.Regex.Match(b.Html, @"3217.00.*?href=""(xsjfdjedit.aspx\?id=\d+)""", System.Text.RegularExpressions.RegexOptions.Singleline).Groups[1].Value);
+		Assert.Contains("readonly=\"ReadOnly\" name=\"txtdjh\"", b.Html);
+		b.Post(new() { ["txtjfje"] = "3218", ["drpbx"] = "1" }, "$cmdAdd");
+		Assert.Contains("<td>3218.00</td><td>2026</td><td>测住宿费</td><td>是</td>", b.Html);
+		Assert.Matches("window.open\\('[^']*exportfile.aspx\\?url=[^']*学生交费表.csv", b.Post(new(), "$lnkToExcel"));
+		b.Post(new() { ["xsfl"] = "rdozyxws" }, "$rdozyxws");	// C0002 is no professional degree student
+		Assert.DoesNotContain("3218.00", b.Html);
+		b.Post(new() { ["xsfl"] = "rdoxls" }, "$rdoxls");
+		b.Post(new(), "$" + RowButton(b.Html, "3218.00", "LinkButton1"));
+		Assert.DoesNotContain("3218.00", b.Html);
 	}
 
 	static string Alt(string html) => System.Net.WebUtility.HtmlDecode(System.Text.RegularExpressions.Regex.Match(html, "<img src=\"data:image/png;base64,[^\"]+\" alt=\"([^\"]*)\"").Groups[1].Value);
