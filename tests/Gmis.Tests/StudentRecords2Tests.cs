@@ -5,7 +5,7 @@ namespace Gmis.Tests;
 /// <summary>studentrecords-2: zyxwscdsearch (专业学位研究生查询), wjxstotal (学生违纪情况统计), xlsSearch (学历生查询),
 /// xlsSearch_yx (学生查询), zyxwsSearch (专业学位研究生查询(分页)), xlslist (学历生学籍管理), xlscdlist, xlscdsearch, tdxlcdlist,
 /// zyxwscdlist (学历生/同等学力/专业学位出档学生), xlstotal, tdxlstotal (学历生/同等学力人员信息统计), zyxwsfbxx (专业学位研究生分班),
-/// xsjfdj, xsjfdjedit (学生交费登记).</summary>
+/// xsjfdj, xsjfdjedit (学生交费登记), xjexp (学籍信息导出).</summary>
 [Collection("site")]
 public class StudentRecords2Tests
 {
@@ -188,6 +188,28 @@ public class StudentRecords2Tests
 		b.Post(new() { ["xsfl"] = "rdoxls" }, "$rdoxls");
 		b.Post(new(), "$" + RowButton(b.Html, "3218.00", "LinkButton1"));
 		Assert.DoesNotContain("3218.00", b.Html);
+	}
+
+	[Fact]
+	public void ExportsTheChosenFieldsOfTheChosenStudents()
+	{
+		var b = Menu("xjexp.aspx");
+		b.Post(new() { ["SearchYx1$drpyx"] = "C2" }, "cmdQuery.x");
+		Assert.Contains(";\">李二</td>", b.Html);	// cells: white-space:nowrap
+		Assert.Contains(";\">女</td>", b.Html);
+		Assert.DoesNotContain("张一", b.Html);
+		var xb = System.Text.RegularExpressions.Regex.Match(b.Html, @"name=""(chkSelField\$\d+)"" checked=""checked"" /><label for=""chkSelField_\d+"">性别<").Groups[1].Value;
+		b.Post(new() { [xb] = "" }, "cmdQuery.x");
+		Assert.Contains(";\">李二</td>", b.Html);
+		Assert.DoesNotContain(";\">女</td>", b.Html);
+		Assert.Contains("window.open('/out/xjexp.dbf')", b.Post(new(), "$lnkToExcel"));
+		var none = new Dictionary<string, string>();	// no field: nothing listed
+		foreach (System.Text.RegularExpressions.Match m in System.Text.RegularExpressions.Regex.Matches(b.Html, @"name=""(chkSelField\$\d+)"" checked")) none[m.Groups[1].Value] = "";
+		b.Post(none, "cmdQuery.x");
+		Assert.Contains("(共:0人)", b.Html);
+		Assert.DoesNotContain("李二", b.Html);
+		b.Post(new() { ["CheckBox1"] = "on" }, "$CheckBox1");
+		Assert.DoesNotMatch(@"name=""chkSelField\$\d+"" />", b.Html);	// all chosen
 	}
 
 	static string Alt(string html) => System.Net.WebUtility.HtmlDecode(System.Text.RegularExpressions.Regex.Match(html, "<img src=\"data:image/png;base64,[^\"]+\" alt=\"([^\"]*)\"").Groups[1].Value);
