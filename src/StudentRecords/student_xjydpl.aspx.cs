@@ -114,6 +114,7 @@ namespace Gmis.StudentRecords
                 {
                     for (int i = 0; i < ArrayID.Length; i++)
                     {
+                        strSQL = "0";
                         if(dlistyd.SelectedValue=="101")
                             nj=EnrollYearDropDown.SelectedValue;
                         if(dlistyd.SelectedValue=="102" && ArrayID[i].ToString()!="")

@@ -5,7 +5,7 @@ namespace Gmis.Tests;
 /// <summary>studentrecords-2: zyxwscdsearch (专业学位研究生查询), wjxstotal (学生违纪情况统计), xlsSearch (学历生查询),
 /// xlsSearch_yx (学生查询), zyxwsSearch (专业学位研究生查询(分页)), xlslist (学历生学籍管理), xlscdlist, xlscdsearch, tdxlcdlist,
 /// zyxwscdlist (学历生/同等学力/专业学位出档学生), xlstotal, tdxlstotal (学历生/同等学力人员信息统计), zyxwsfbxx (专业学位研究生分班),
-/// xsjfdj, xsjfdjedit (学生交费登记), xjexp (学籍信息导出).</summary>
+/// xsjfdj, xsjfdjedit (学生交费登记), xjexp (学籍信息导出), student_xjydpl (学籍批量异动).</summary>
 [Collection("site")]
 public class StudentRecords2Tests
 {
@@ -210,6 +210,41 @@ public class StudentRecords2Tests
 		Assert.DoesNotContain("李二", b.Html);
 		b.Post(new() { ["CheckBox1"] = "on" }, "$CheckBox1");
 		Assert.DoesNotMatch(@"name=""chkSelField\$\d+"" />", b.Html);	// all chosen
+	}
+
+	static string Check(string html, string xh) =>
+		System.Text.RegularExpressions.Regex.Match(html, "<td>" + xh + @"</td><td><input [^>]*name=""(dgData\$ctl\d+\$chkSel)""").Groups[1].Value;
+
+	[Fact]
+	public void ChangesTheStatusOfTheChosenStudents()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into dm_xjyd (ydlbm, ydlb) values ('S21', N'测退学')
+			if not exists (select * from dm_xjyd where ydlbm='109') insert into dm_xjyd (ydlbm, ydlb) values ('109', N'转院系')
+			insert into py_xs (xsbh, xsmc) values ('S2X', N'异动测试院')
+			insert into xj (xh, xm, yxsh, zydm, nj, xslb, xsfl, status) values ('S2Y01', N'异动甲', 'S2X', 'C101', '2030', 'C', '11', '1'),
+			('S2Y02', N'异动乙', 'S2X', 'C101', '2030', 'C', '11', '1'), ('S2Y03', N'异动丙', 'S2X', 'C101', '2030', 'C', '11', '1')");
+		var b = Menu("student_xjydpl.aspx");
+		b.Post(new() { ["SearchYxZy1$drpyx"] = "S2X" }, "$SearchYxZy1$drpyx");
+		b.Post(new(), "cmdQuery.x");
+		b.Post(new() { [Check(b.Html, "S2Y01")] = "on", [Check(b.Html, "S2Y02")] = "on", ["dlistyd"] = "S21" }, "$cmdAdd");
+		Assert.Contains("alert('请输入异动日期')", b.Html);
+		b.Post(new() { ["TransferDateEdit"] = "2026-10-01", ["TransferReasonBox"] = "退学" }, "$cmdAdd");
+		b.Post(new(), "cmdQuery.x");	// the list again, none chosen
+		b.Post(new() { ["dlistyd"] = "109" }, "$dlistyd");	// 转院系: the department list shows
+		b.Post(new() { [Check(b.Html, "S2Y03")] = "on", ["DeptDropDown"] = "C2" }, "$cmdAdd");
+		b.Post(new(), "cmdQuery.x");
+		Assert.DoesNotContain("S2Y03", b.Html);
+		Assert.Contains("S2Y01", b.Html);
+		b.Post(new() { ["SearchYxZy1$drpyx"] = "C2" }, "$SearchYxZy1$drpyx");
+		b.Post(new(), "cmdQuery.x");
+		Assert.Matches("S2Y03</td>.*</td><td>测试二院</td>", b.Html);
+		b.Get("StudentRecords/xlscdlist.aspx");	// both chosen students left: 出档
+		b.Post(new() { ["SearchYxZy1$drpyx"] = "S2X" }, "$SearchYxZy1$drpyx");	// (the department list keeps the last choice)
+		b.Post(new(), "cmdQuery.x");
+		Assert.Contains(">异动甲</a>", b.Html);
+		Assert.Contains(">异动乙</a>", b.Html);
+		Assert.DoesNotContain("异动丙", b.Html);
 	}
 
 	static string Alt(string html) => System.Net.WebUtility.HtmlDecode(System.Text.RegularExpressions.Regex.Match(html, "<img src=\"data:image/png;base64,[^\"]+\" alt=\"([^\"]*)\"").Groups[1].Value);
