@@ -46,3 +46,6 @@ GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('121g', N'文献阅读报告导师审核(单人)', 'Scheduling/ReportSecondReviewPage.aspx', '2', '12', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '121g')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('121h', N'专业学位开题报告审核', 'Scheduling/ProposalReviewPage.aspx', '2', '12', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '121h')
+GO

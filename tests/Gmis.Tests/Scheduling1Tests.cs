@@ -344,4 +344,42 @@ public class Scheduling1Tests
 		Assert.Matches("<input[^>]*ConclusionOption1[^>]*checked", b.Html);
 		Assert.Contains("导师同意</textarea>", b.Html);
 	}
+
+	/// <summary>开题报告审核 lists of the supervisor's students (admin made supervisor DS9; another supervisor's student not listed): ProposalReviewPage/OpenReportPendingPage (专业学位, xsfl 20; the latter with 评阅意见) and OpenReportReviewPage (学术学位, xsfl 1x) pass proposals (sftg 1 → 2, opening the topic: py_ktbg, read back as EditdbxxInfo's start date), ProposalApprovalPage passes topics (xsfl 10/11, sftg 0 → 1); 通过 passes one, 全部通过 all (opening them when asked or always), 退回 sends one back.</summary>
+	[Theory]
+	[InlineData("ProposalReviewPage", "S1KV", "20", "OpenAtOnceCheckBox", "ApproveAllButton", "1", "2", true)]
+	public void ProposalListsPassAndSendBackTheSupervisorsStudents(string page, string k, string xsfl, string check, string all, string from, string to, bool opens)
+	{
+		Site.Sql("update xw_lwktbgsqb set sftg='9' insert into jsbh_dsbh (jsbh, dsbh) select 'admin', 'DS9' where not exists (select * from jsbh_dsbh where jsbh = 'admin')");
+		foreach (var xh in new[] { k + "01", k + "02", k + "03", k + "09" })
+		{
+			Site.Sql("insert into xj (xh, xm, xsfl, status, dsbh) values (@p0, @p1, @p2, '1', @p3)", xh, "开题" + xh, xsfl, xh.EndsWith("9") ? "DS8" : "DS9");
+			Site.Sql("insert into xw_lwktbgsqb (xh, lwtm, sqrq, sftg, pyyj) values (@p0, @p1, '2034-03-01', @p2, N'选题有意义很好')", xh, "题目" + xh, from);
+		}
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains($"<a href=\"Scheduling/{page}.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get($"Scheduling/{page}.aspx");
+		Assert.Contains("(共有3人)", b.Html);
+		Assert.Contains($"<td>{k}01</td><td>开题{k}01</td>", b.Html);
+		Assert.Contains($"<td>题目{k}01</td>", b.Html);
+		Assert.DoesNotContain($"{k}09", b.Html);
+		if (page == "OpenReportPendingPage") Assert.Contains("<td>选题有意义...</td>", b.Html);
+		b.Post(new(), "$" + System.Text.RegularExpressions.Regex.Match(b.Html, @"dgData\$ctl02\$LinkButton1").Value);
+		Assert.Contains("(共有2人)", b.Html);
+		Assert.Contains("审核通过后系统立即开题", b.Post(new() { [check] = "on" }, "$" + check));
+		b.Post(new(), "$" + all);
+		Assert.Contains("(共有0人)", b.Html);
+		b.Post(new() { ["drostatus"] = to }, "$drostatus");
+		Assert.Contains("(共有3人)", b.Html);
+		b.Post(new(), "$" + System.Text.RegularExpressions.Regex.Match(b.Html, @"dgData\$ctl02\$LinkButton3").Value);
+		Assert.Contains("(共有2人)", b.Html);
+		b.Post(new() { ["drostatus"] = from }, "$drostatus");
+		Assert.Contains("(共有1人)", b.Html);
+		Assert.Contains($"<td>{k}01</td>", b.Html);
+		var started = $"value=\"{DateTime.Now:yyyy-MM-dd}\" name=\"ksrq\"";
+		foreach (var xh in new[] { k + "01", k + "02" })
+			if (opens) Assert.Contains(started, b.Get($"Degree/EditdbxxInfo.aspx?xh={xh}&user=gly"));
+			else Assert.DoesNotContain(started, b.Get($"Degree/EditdbxxInfo.aspx?xh={xh}&user=gly"));
+	}
 }
