@@ -49,3 +49,6 @@ GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('121h', N'专业学位开题报告审核', 'Scheduling/ProposalReviewPage.aspx', '2', '12', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '121h')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('121i', N'专业学位开题报告审核(评阅意见)', 'Scheduling/OpenReportPendingPage.aspx', '2', '12', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '121i')
+GO

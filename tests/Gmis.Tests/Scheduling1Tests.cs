@@ -348,6 +348,7 @@ public class Scheduling1Tests
 	/// <summary>开题报告审核 lists of the supervisor's students (admin made supervisor DS9; another supervisor's student not listed): ProposalReviewPage/OpenReportPendingPage (专业学位, xsfl 20; the latter with 评阅意见) and OpenReportReviewPage (学术学位, xsfl 1x) pass proposals (sftg 1 → 2, opening the topic: py_ktbg, read back as EditdbxxInfo's start date), ProposalApprovalPage passes topics (xsfl 10/11, sftg 0 → 1); 通过 passes one, 全部通过 all (opening them when asked or always), 退回 sends one back.</summary>
 	[Theory]
 	[InlineData("ProposalReviewPage", "S1KV", "20", "OpenAtOnceCheckBox", "ApproveAllButton", "1", "2", true)]
+	[InlineData("OpenReportPendingPage", "S1KP", "20", "OpenTopicCheck", "ApproveAllButton", "1", "2", true)]
 	public void ProposalListsPassAndSendBackTheSupervisorsStudents(string page, string k, string xsfl, string check, string all, string from, string to, bool opens)
 	{
 		Site.Sql("update xw_lwktbgsqb set sftg='9' insert into jsbh_dsbh (jsbh, dsbh) select 'admin', 'DS9' where not exists (select * from jsbh_dsbh where jsbh = 'admin')");
