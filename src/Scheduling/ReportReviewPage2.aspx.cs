@@ -8,9 +8,7 @@ using System.Web.SessionState;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using Nsoft.BLL;
 using LogicLayer;
-using Nsoft.Util;
 using Nsoft.Common;
 
 namespace Gmis.Scheduling
@@ -169,7 +167,7 @@ namespace Gmis.Scheduling
 
 
 
-            Response.Redirect("StudentChangeList.aspx");
+            Response.Redirect("xsbglist.aspx");
 
 
         }

@@ -385,4 +385,31 @@ public class Scheduling1Tests
 			if (opens) Assert.Contains(started, b.Get($"Degree/EditdbxxInfo.aspx?xh={xh}&user=gly"));
 			else Assert.DoesNotContain(started, b.Get($"Degree/EditdbxxInfo.aspx?xh={xh}&user=gly"));
 	}
+
+	// saving goes back to a list of scheduling-4 (xsbglist.aspx, ...), which may not be built yet: the redirect is followed, its answer not required
+	static void PostToList(Browser b, Dictionary<string, string> fields, string click)
+	{
+		try { b.Post(fields, click); } catch (Xunit.Sdk.XunitException) { }
+	}
+
+	[Fact]
+	public void ReportReviewPage2GradesAStudentsAcademicReport()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('S1B1', N'经济院') insert into xj (xh, xm, yxsh) values (N'S1RB01', N'报告生', 'S1B1')
+			insert into py_zxsbgdjb (xh, sj, dd, cjry, bgtm, bgnr, zdjsyj, status) values (N'S1RB01', '2031-05-06', N'二楼', N'课题组', N'报告题', N'报告内容', N'导师好', '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Scheduling/ReportReviewPage2.aspx?xh=S1RB01");
+		Assert.Contains(">S1RB01 报告生</span>", b.Html);
+		Assert.Contains(">经济院</span>", b.Html);
+		Assert.Contains(">2031-05-06</span>", b.Html);
+		Assert.Contains("导师好</textarea>", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"未审核\">", b.Html);
+		Assert.Contains("window.open('ReportStatusPrint.aspx?xh=S1RB01')", b.Post(new(), "$Linkbutton2"));
+		PostToList(b, new() { ["ResultDropDown"] = "良好", ["DeptOpinionBox"] = "院系同意" }, "$cmdAdd");
+		Assert.EndsWith("/Scheduling/xsbglist.aspx", b.Url.AbsolutePath);
+		b.Get("Scheduling/ReportReviewPage2.aspx?xh=S1RB01");
+		Assert.Contains("<option selected=\"selected\" value=\"良好\">", b.Html);
+		Assert.Contains("院系同意</textarea>", b.Html);
+	}
 }
