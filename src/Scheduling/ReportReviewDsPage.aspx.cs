@@ -8,10 +8,8 @@ using System.Web.SessionState;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using Nsoft.BLL;
 using LogicLayer;
 using GmisData;
-using Nsoft.Util;
 using Nsoft.Common;
 
 namespace Gmis.Scheduling
@@ -157,7 +155,7 @@ namespace Gmis.Scheduling
 
 
 
-            Response.Redirect("StudentChangeReviewList.aspx");
+            Response.Redirect("xsbglist_dssh.aspx");
         }
 
       

@@ -412,4 +412,22 @@ public class Scheduling1Tests
 		Assert.Contains("<option selected=\"selected\" value=\"良好\">", b.Html);
 		Assert.Contains("院系同意</textarea>", b.Html);
 	}
+
+	[Fact]
+	public void ReportReviewDsPageGradesAStudentsAcademicReportWithTheSupervisorsOpinion()
+	{
+		Site.Sql(@"insert into xj (xh, xm) values (N'S1RD01', N'导审生') insert into py_sjhjxshdxf (xh, xsbgcj) values (N'S1RD01', N'及格')
+			insert into py_zxsbgdjb (xh, sj, dd, bgtm, bgnr, status) values (N'S1RD01', '2031-06-07', N'三楼', N'导审题', N'内容', '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Scheduling/ReportReviewDsPage.aspx?xh=S1RD01");
+		Assert.Contains(">导审题</span>", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"及格\">", b.Html);
+		PostToList(b, new() { ["ResultDropDown"] = "优秀", ["LeaderOpinionBox"] = "导师同意", ["DeptOpinionBox"] = "院系也同意" }, "$cmdAdd");
+		Assert.EndsWith("/Scheduling/xsbglist_dssh.aspx", b.Url.AbsolutePath);
+		b.Get("Scheduling/ReportReviewDsPage.aspx?xh=S1RD01");
+		Assert.Contains("<option selected=\"selected\" value=\"优秀\">", b.Html);
+		Assert.Contains("导师同意</textarea>", b.Html);
+		Assert.Contains("院系也同意</textarea>", b.Html);
+	}
 }
