@@ -430,4 +430,28 @@ public class Scheduling1Tests
 		Assert.Contains("导师同意</textarea>", b.Html);
 		Assert.Contains("院系也同意</textarea>", b.Html);
 	}
+
+	[Fact]
+	public void InternshipReviewPageGradesAStudentsSocialPractice()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('S1I1', N'社科院') insert into xj (xh, xm, yxsh) values (N'S1IR01', N'实践生', 'S1I1')
+			insert into py_sjhjdjb (xh, sjlb, sjxs, sjzxs, sjqzsj, sjjzsj, sjnr, grsjxj, zdjsyj, status) values (N'S1IR01', '10', N'调研', '80', '2031-07-01', '2031-08-31', N'农村调研', N'收获大', N'导师认可', '0'), (N'S1IR01', '20', N'助课', '', '', '', N'教学', '', '', '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Scheduling/InternshipReviewPage.aspx?xh=S1IR01");
+		Assert.Contains(">S1IR01 实践生</span>", b.Html);
+		Assert.Contains(">社科院</span>", b.Html);
+		Assert.Contains("value=\"调研\"", b.Html);
+		Assert.Contains("value=\"2031-08-31\"", b.Html);
+		Assert.Contains("农村调研</textarea>", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"未审核\">", b.Html);
+		Assert.Contains("window.open('sjhdkhPrint.aspx?xh=S1IR01", b.Post(new(), "$Linkbutton2"));
+		PostToList(b, new() { ["practiceGradeDrop"] = "良好", ["reviewOpinionBox"] = "院系认可" }, "$cmdAdd");
+		Assert.EndsWith("/Scheduling/shsjshlist.aspx", b.Url.AbsolutePath);
+		b.Get("Scheduling/InternshipReviewPage.aspx?xh=S1IR01");
+		Assert.Contains("<option selected=\"selected\" value=\"良好\">", b.Html);
+		Assert.Contains("院系认可</textarea>", b.Html);
+		PostToList(b, new() { ["practiceGradeDrop"] = "不合格" }, "$cmdAdd");
+		Assert.Contains("<option selected=\"selected\" value=\"不合格\">", b.Get("Scheduling/InternshipReviewPage.aspx?xh=S1IR01"));
+	}
 }
