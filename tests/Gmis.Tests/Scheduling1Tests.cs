@@ -454,4 +454,26 @@ public class Scheduling1Tests
 		PostToList(b, new() { ["practiceGradeDrop"] = "不合格" }, "$cmdAdd");
 		Assert.Contains("<option selected=\"selected\" value=\"不合格\">", b.Get("Scheduling/InternshipReviewPage.aspx?xh=S1IR01"));
 	}
+
+	[Fact]
+	public void EnglishExemptionAuditExemptsStudentsAndTakesItBack()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('S1E1', N'外语院')
+			insert into xj (xh, xm, xsfl, zydm, nj, yxsh) values (N'S1EX01', N'免修一', '11', '0501', '2041', 'S1E1'), (N'S1EX02', N'免修二', '31', '0502', '2041', 'S1E1'), (N'S1EX03', N'不免修', '10', '0812', '2041', 'S1E1'), (N'S1EX04', N'免修四', '10', '082', '2041', 'S1E1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/EnglishExemptionAudit.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/EnglishExemptionAudit.aspx");
+		b.Post(new() { ["GradeDropDown"] = "2041" }, "btnSearch.x");
+		Assert.Contains("记录数共有：(3)条", b.Html);
+		Assert.Contains(">S1EX01</span></td><td>免修一</td><td>外语院</td>", b.Html);
+		Assert.DoesNotContain("S1EX03", b.Html);
+		b.Post(new(), "$" + System.Text.RegularExpressions.Regex.Match(b.Html, @"S1EX01</span>.*?__doPostBack\(&#39;([^&]*LinkButton1)&#39;", System.Text.RegularExpressions.RegexOptions.Singleline).Groups[1].Value);
+		Assert.Contains("记录数共有：(2)条", b.Html);
+		b.Post(new() { ["tg"] = "rdotg" }, "$rdotg");
+		Assert.Contains("记录数共有：(1)条", b.Html);
+		Assert.Contains(">S1EX01</span>", b.Html);
+		b.Post(new(), "$" + System.Text.RegularExpressions.Regex.Match(b.Html, @"__doPostBack\(&#39;([^&]*LinkButton2)&#39;").Groups[1].Value);
+		Assert.Contains("记录数共有：(0)条", b.Html);
+	}
 }
