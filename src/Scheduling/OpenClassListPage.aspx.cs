@@ -19,7 +19,7 @@ namespace Gmis.Scheduling
         protected System.Web.UI.WebControls.DataGrid dgData;
         protected System.Web.UI.WebControls.DropDownList TermDropDown;
         protected System.Web.UI.WebControls.CheckBox LimitCheckBox;
-        protected Gmis.UserControl.XsmsAdmin.SearchYx SearchYx1;
+        protected Gmis.SearchYx SearchYx1;
 
 
 

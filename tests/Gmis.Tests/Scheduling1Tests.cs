@@ -476,4 +476,34 @@ public class Scheduling1Tests
 		b.Post(new(), "$" + System.Text.RegularExpressions.Regex.Match(b.Html, @"__doPostBack\(&#39;([^&]*LinkButton2)&#39;").Groups[1].Value);
 		Assert.Contains("记录数共有：(0)条", b.Html);
 	}
+
+	[Fact]
+	public void OpenClassListPageListsTheTermsProfessionalDegreeClassesAndDeletesOne()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('S1L1', N'文学院'), ('S1L2', N'史学院') insert into dm_xslb (xslbm, xslb, xsfl) values ('S1L', N'专业学位', '20')
+			insert into py_kc_xslb (kcbh, xslb) values ('S1LC1', 'S1L'), ('S1LC2', 'S1L') insert into py_rkjs (jsbh, jsxm) values ('S1LT', N'孙老师') insert into py_jsjbxx (jslbh, dz) values ('S1LR', N'二教202')
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, kcxf, kczxs, zjjsbh, jsbh, kkfs, xkrs, sksj) select min(termCode), N'写作1班', 'S1LC1', N'写作', 'S1L1', 2, 32, 'S1LT', 'S1LR', '1', 30, N'周二' from py_tabterm
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, kkfs, xkrs) select min(termCode), N'小班', 'S1LC2', N'评论', 'S1L1', '0', 3 from py_tabterm
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx) select min(termCode), N'学术课', 'S1LC3', N'学术', 'S1L1' from py_tabterm
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx) select min(termCode), N'他院班', 'S1LC1', N'写作', 'S1L2' from py_tabterm");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/OpenClassListPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/OpenClassListPage.aspx");
+		var term = System.Text.RegularExpressions.Regex.Match(b.Html, "<option[^>]*value=\"(\\d+)\">2026-2027学年第一学期").Groups[1].Value;
+		b.Post(new() { ["TermDropDown"] = term, ["drpyx"] = "S1L1" }, "btnSearch.x");
+		Assert.Contains("(共:2条记录)", b.Html);
+		Assert.Contains("<td>S1LC1</td><td>写作</td><td>写作1班</td><td>2.0</td><td>32</td><td>孙老师</td><td>二教202</td><td>周二</td><td>网上选课</td><td>30</td>", b.Html);
+		Assert.DoesNotContain("S1LC3", b.Html);
+		Assert.Contains("该课程的学生选课记录将同时被删除", b.Html);
+		Assert.Matches(@"window.open\('xsms_pk_fxlsedit.aspx\?id=\d+'\)", b.Post(new(), "$" + System.Text.RegularExpressions.Regex.Match(b.Html, @"__doPostBack\(&#39;([^&]*LinkButton2)&#39;").Groups[1].Value));
+		Assert.Contains("window.open('xsms_pk_fxlsedit.aspx')", b.Post(new(), "$cmdAdd"));
+		b.Post(new() { ["LimitCheckBox"] = "on" }, "$LimitCheckBox");
+		Assert.Contains("(共:1条记录)", b.Html);
+		Assert.Contains("<td>人工安排</td>", b.Html);
+		b.Post(new(), "$" + System.Text.RegularExpressions.Regex.Match(b.Html, @"__doPostBack\(&#39;([^&]*LinkButton1)&#39;").Groups[1].Value);
+		Assert.Contains("(共:0条记录)", b.Html);
+		b.Post(new() { ["LimitCheckBox"] = "" }, "btnSearch.x");
+		Assert.Contains("(共:1条记录)", b.Html);
+	}
 }
