@@ -506,4 +506,27 @@ public class Scheduling1Tests
 		b.Post(new() { ["LimitCheckBox"] = "" }, "btnSearch.x");
 		Assert.Contains("(共:1条记录)", b.Html);
 	}
+
+	[Fact]
+	public void CourseScheduleListListsTheTermsClassesOfADepartmentAndDeletesOne()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('S1M1', N'医学院') insert into py_rkjs (jsbh, jsxm) values ('S1MT', N'周老师')
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, kcxf, kczxs, zjjsbh, kkfs, xkrs, sksj) select min(termCode), N'解剖1班', 'S1MC1', N'解剖', 'S1M1', 3, 48, 'S1MT', '1', 40, N'周三' from py_tabterm
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, kkfs, xkrs) select min(termCode), N'小班', 'S1MC2', N'病理', 'S1M1', '0', 2 from py_tabterm");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/CourseScheduleList.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/CourseScheduleList.aspx");
+		var term = System.Text.RegularExpressions.Regex.Match(b.Html, "<option[^>]*value=\"(\\d+)\">2026-2027学年第一学期").Groups[1].Value;
+		b.Post(new() { ["TermDropDown"] = term, ["drpyx"] = "S1M1" }, "btnSearch.x");
+		Assert.Contains("(共:2条记录)", b.Html);
+		Assert.Contains("<td>S1MC1</td><td>解剖</td><td>解剖1班</td><td>3.0</td><td>48</td><td>周老师</td><td>&nbsp;</td><td>周三</td><td>网上选课</td><td>40</td>", b.Html);
+		Assert.Matches(@"window.open\('xsms_pkedit.aspx\?id=\d+'\)", b.Post(new(), "$" + System.Text.RegularExpressions.Regex.Match(b.Html, @"__doPostBack\(&#39;([^&]*LinkButton2)&#39;").Groups[1].Value));
+		b.Post(new() { ["LowEnrollmentCheckBox"] = "on" }, "$LowEnrollmentCheckBox");
+		Assert.Contains("(共:1条记录)", b.Html);
+		Assert.Contains("return confirm(&#39;该课程的学生选课记录将同时被删除", b.Html);
+		b.Post(new(), "$" + System.Text.RegularExpressions.Regex.Match(b.Html, @"__doPostBack\(&#39;([^&]*LinkButton1)&#39;").Groups[1].Value);
+		Assert.Contains("(共:0条记录)", b.Html);
+		Assert.Contains("(共:1条记录)", b.Post(new() { ["LowEnrollmentCheckBox"] = "" }, "btnSearch.x"));
+	}
 }
