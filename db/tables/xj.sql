@@ -27,6 +27,7 @@ CREATE TABLE xj (
 	tc nvarchar(200) NULL,	-- 特长
 	yxsh nvarchar(10) NULL,	-- 院系(py_xs.xsbh)
 	zydm nvarchar(20) NULL,	-- 专业代码
+	zymc nvarchar(100) NULL,	-- 专业名称
 	xwzydm nvarchar(20) NULL,	-- 专业学位代码
 	yjfx nvarchar(200) NULL,	-- 研究方向
 	xslb nvarchar(10) NULL,	-- 学生类别(dm_xslb.xslbm)

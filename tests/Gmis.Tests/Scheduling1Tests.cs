@@ -529,4 +529,27 @@ public class Scheduling1Tests
 		Assert.Contains("(共:0条记录)", b.Html);
 		Assert.Contains("(共:1条记录)", b.Post(new() { ["LowEnrollmentCheckBox"] = "" }, "btnSearch.x"));
 	}
+
+	[Fact]
+	public void ComputerExamScoreEntryRecordsWhoPassedAndTheirCertificates()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('S1C1', N'计算机院')
+			insert into xj (xh, xm, yxsh, nj) values (N'S1CJ01', N'机考一', 'S1C1', '2042'), (N'S1CJ02', N'机考二', 'S1C1', '2042'), (N'S1CJ03', N'未修', 'S1C1', '2042')
+			insert into py_pyjh (xh, kcbh) values (N'S1CJ01', 's00046'), (N'S1CJ02', 's00046')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/ComputerExamScoreEntryPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/ComputerExamScoreEntryPage.aspx");
+		b.Post(new() { ["drpyx"] = "S1C1", ["drpnj"] = "2042" }, "cmdQuery.x");
+		Assert.Contains("(共:2人)", b.Html);
+		Assert.Contains("<td>计算机院</td><td>&nbsp;</td><td>S1CJ01</td><td>机考一</td>", b.Html);
+		Assert.DoesNotContain("S1CJ03", b.Html);
+		var rows = System.Text.RegularExpressions.Regex.Matches(b.Html, "name=\"([^\"]*drosftg)\"").Select(m => m.Groups[1].Value).ToList();
+		b.Post(new() { [rows[0]] = "1" }, "$Linkbutton2");
+		Assert.Contains("机考一 通过,请输入证书名称", b.Html);
+		b.Post(new() { [rows[0]] = "1", [rows[0].Replace("drosftg", "txtZSMC")] = "二级证书" }, "$Linkbutton2");
+		Assert.Contains("保存成功", b.Html);
+		Assert.Contains("value=\"二级证书\"", b.Html);
+		Assert.Matches("<option selected=\"selected\" value=\"1\">通过</option>[\\s\\S]*<option selected=\"selected\" value=\"0\">未通过</option>", b.Html);
+	}
 }
