@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>grades-3: xls_zycjdprint (课程成绩单).</summary>
+/// <summary>grades-3: xls_zycjdprint (课程成绩单), xls_zycjddy (its print).</summary>
 [Collection("site")]
 public class Grades3Tests
 {
@@ -29,5 +29,21 @@ public class Grades3Tests
 		b.Get("Grades/xls_zycjdprint.aspx");
 		Assert.Contains("alert('请输入课程编号！')", b.Post(new(), "Image2.x"));
 		Assert.Contains("alert('输入的课程编号不存在，请查实！')", b.Post(new() { ["txtkcbh"] = "NONE" }, "Image2.x"));
+	}
+
+	[Fact]
+	public void PrintsTheCourseScoresIntoTheCellReport()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into py_kc (kcbh, kcmc, sj, pybj, yxsh) values ('CK03', N'打印课程', '0', '1', 'C1')
+			insert into py_cj (xh, termcode, kcbh, cj, cjsx) values ('C0002', '1', 'CK03', 66.6, null)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Grades/xls_zycjdprint.aspx");
+		b.Post(new() { ["txtkcbh"] = "CK03" }, "$lnkToExcel");
+		b.Get("Grades/xls_zycjddy.aspx");
+		foreach (var s in new[] { "(2,2,0,'2026-2027学年第一学期  打印课程')", "(2,5,0,'测试二院')", "(6,5,0,'二院专业')", "(8,5,0,'C0002')", "(13,5,0,'李二')", "(17,5,0,'67')", "(15,5,0,'正常')" })
+			Assert.Contains("cWeb.SetCellString" + s, b.Html);
+		Assert.Contains("cWeb.PrintPreview(0,0);", b.Html);
 	}
 }
