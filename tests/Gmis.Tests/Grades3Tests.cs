@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>grades-3: xls_zycjdprint (课程成绩单), xls_zycjddy (its print).</summary>
+/// <summary>grades-3: xls_zycjdprint (课程成绩单), xls_zycjddy (its print), xscjcx (学生成绩查询).</summary>
 [Collection("site")]
 public class Grades3Tests
 {
@@ -45,5 +45,26 @@ public class Grades3Tests
 		foreach (var s in new[] { "(2,2,0,'2026-2027学年第一学期  打印课程')", "(2,5,0,'测试二院')", "(6,5,0,'二院专业')", "(8,5,0,'C0002')", "(13,5,0,'李二')", "(17,5,0,'67')", "(15,5,0,'正常')" })
 			Assert.Contains("cWeb.SetCellString" + s, b.Html);
 		Assert.Contains("cWeb.PrintPreview(0,0);", b.Html);
+	}
+
+	[Fact]
+	public void StudentSeesTheHistoryScoresWithTheRightPassword()
+	{
+		Site.Sql(@"insert into xj (xh, xm, passwd) values ('G3S01', N'查成绩', 'pw1')
+			insert into py_kc (kcbh, kcmc, sj) values ('G3K01', N'百分课', '0'), ('G3K02', N'等级课', '1')
+			insert into py_pyjh (xh, kcbh, xklx) values ('G3S01', 'G3K01', '1')
+			insert into py_hiscj (xh, kcbh, kcxf, xxxq, cj, pscj, qmcj, kslx) values ('G3S01', 'G3K01', 2, '1', 77.6, 80, 75, '1'), ('G3S01', 'G3K02', 1, '2', 80, null, null, '7')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Grades/xscjcx.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/xscjcx.aspx");
+		Assert.DoesNotContain("百分课", b.Html);
+		b.Post(new() { ["txtxh"] = "G3S01", ["txtpasswd"] = "pw1" }, "Image2.x");
+		Assert.Contains("<td>百分课</td><td>2.0</td><td>1</td><td>80.0</td><td>75.0</td><td>78</td><td>考试</td><td>正常</td>", b.Html);
+		Assert.Contains("<td>等级课</td><td>1.0</td><td>2</td><td>&nbsp;</td><td>&nbsp;</td><td>良</td><td>考查</td><td>补考</td>", b.Html);
+		b.Post(new() { ["txtxh"] = "G3S01", ["txtpasswd"] = "bad" }, "Image2.x");
+		Assert.Contains("alert('学号或密码不正确，请重新输入！')", b.Html);
+		Assert.DoesNotContain("百分课", b.Html);
+		Assert.Contains("alert('请输入学号！')", b.Post(new() { ["txtxh"] = "" }, "Image2.x"));
 	}
 }
