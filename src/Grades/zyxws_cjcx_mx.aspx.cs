@@ -28,7 +28,6 @@ namespace Gmis.Grades
 		protected System.Web.UI.WebControls.DataGrid dgData;
 		protected System.Web.UI.WebControls.Label lblxm;
 		protected System.Web.UI.WebControls.Label lblxh;
-		protected System.Web.UI.WebControls.LinkButton Linkbutton2;
 		protected System.Web.UI.WebControls.LinkButton LinkButton2;
 		protected System.Data.DataSet dsXsInfo;
 	

@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>grades-3: xls_zycjdprint (课程成绩单), xls_zycjddy (its print), xscjcx (学生成绩查询).</summary>
+/// <summary>grades-3: xls_zycjdprint (课程成绩单), xls_zycjddy (its print), xscjcx (学生成绩查询), zyxws_cjcx (专业学位生成绩查询) and its detail zyxws_cjcx_mx.</summary>
 [Collection("site")]
 public class Grades3Tests
 {
@@ -66,5 +66,32 @@ public class Grades3Tests
 		Assert.Contains("alert('学号或密码不正确，请重新输入！')", b.Html);
 		Assert.DoesNotContain("百分课", b.Html);
 		Assert.Contains("alert('请输入学号！')", b.Post(new() { ["txtxh"] = "" }, "Image2.x"));
+	}
+
+	[Fact]
+	public void ProfessionalDegreeScoreQueryListsAndOpensTheDetail()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into py_zy (zydm, mc, zxf) values ('G3Y', N'工程类', 6)
+			insert into xk_sbxwzy (xwzydm, xwzymc) values ('G3Y', N'工程硕士类')
+			insert into xj (xh, xm, xb, yxsh, zydm, nj, xsfl, status) values ('G3Z01', N'专一', N'男', 'C2', 'G3Y', '2019', '20', '1')
+			insert into py_kc (kcbh, kcmc, sj) values ('G3ZK1', N'学位一', '0'), ('G3ZK2', N'选修二', '0')
+			insert into py_cj (xh, termcode, xxxq, kcbh, cj, kcxf, xwk, kslx) values ('G3Z01', '1', '1', 'G3ZK1', 84.6, 3, '1', '1'), ('G3Z01', '1', '2', 'G3ZK2', 50, 2, '0', '7')
+			insert into py_ktbg (xh, ktrq) values ('G3Z01', '2025-03-04')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Grades/zyxws_cjcx.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/zyxws_cjcx.aspx");
+		b.Post(new() { ["txtbxh"] = "G3Z01", ["txtexh"] = "G3Z01" }, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains("<td>G3Z01</td><td>专一</td><td>男</td><td>2019</td><td>测试二院</td><td>工程硕士类</td><td>3.0</td><td>3.0</td><td>67.3</td>", b.Html);
+		Assert.Contains("window.open('zyxws_cjcx_mx.aspx?studentid=G3Z01&xsmc=%e6%b5%8b%e8%af%95%e4%ba%8c%e9%99%a2&zymc=%e5%b7%a5%e7%a8%8b%e7%a1%95%e5%a3%ab%e7%b1%bb&xm=%e4%b8%93%e4%b8%80')", b.Post(new(), "$dgData$ctl02$ctl00"));
+		b.Post(new() { ["txtbxh"] = "G3Z01", ["txtexh"] = "G3Z01" }, "$Linkbutton1");
+		Assert.Contains("专一", b.Get("NsoftReport/doPrint.aspx?reportID=wjxstjReport"));
+		b.Get("Grades/zyxws_cjcx_mx.aspx?studentid=G3Z01");
+		Assert.Contains("<td>G3ZK1</td><td>学位一</td><td>3.0</td><td>1</td><td>85</td><td>正常</td>", b.Html);
+		Assert.Contains("<td>G3ZK2</td><td>选修二</td><td>2.0</td><td>2</td><td>50</td><td>补考</td>", b.Html);
+		Assert.Contains("已开题,开题日期：  2025-03-04", b.Html);
+		Assert.Contains("学分未修完，还差 3.0 学分．", b.Html);	// a failed course counts no credit
 	}
 }
