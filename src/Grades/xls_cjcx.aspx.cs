@@ -288,7 +288,7 @@ namespace  Gmis.Grades
 			// xls_cjcx_mx.aspx.
 			if(SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select xxdm from syspara").ToString()=="10530")
 			{
-				str="xls_cjcx_mx1.aspx?studentid="+QueryValue(e.Item.Cells[0].Text)+"&xsmc="+QueryValue(xsmc)+"&zymc="+QueryValue(zymc)+"&xm="+QueryValue(xm);
+				str="xjgl_mx1.aspx?studentid="+QueryValue(e.Item.Cells[0].Text)+"&xsmc="+QueryValue(xsmc)+"&zymc="+QueryValue(zymc)+"&xm="+QueryValue(xm);
 			}
 			else
 			{

@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>grades-3: xls_zycjdprint (课程成绩单), xls_zycjddy (its print), xscjcx (学生成绩查询), zyxws_cjcx (专业学位生成绩查询) and its detail zyxws_cjcx_mx.</summary>
+/// <summary>grades-3: xls_zycjdprint (课程成绩单), xls_zycjddy (its print), xscjcx (学生成绩查询), zyxws_cjcx (专业学位生成绩查询) and its detail zyxws_cjcx_mx, xls_cjcx (学历生成绩查询) and its details xls_cjcx_mx, xjgl_mx1.</summary>
 [Collection("site")]
 public class Grades3Tests
 {
@@ -93,5 +93,56 @@ public class Grades3Tests
 		Assert.Contains("<td>G3ZK2</td><td>选修二</td><td>2.0</td><td>2</td><td>50</td><td>补考</td>", b.Html);
 		Assert.Contains("已开题,开题日期：  2025-03-04", b.Html);
 		Assert.Contains("学分未修完，还差 3.0 学分．", b.Html);	// a failed course counts no credit
+	}
+
+	[Fact]
+	public void DegreeStudentScoreQueryListsPrintsAndShowsTheDetail()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into py_zy (zydm, mc, zxf) values ('G3M', N'学历专业', 5)
+			insert into xj (xh, xm, xb, yxsh, zydm, nj, xsfl, status, dsbh) values ('G3X01', N'学一', N'女', 'C2', 'G3M', '2018', '11', '1', 'CD1')
+			insert into py_kc (kcbh, kcmc, sj) values ('G3XK1', N'学位甲', '0'), ('G3XK2', N'等级乙', '1')
+			insert into cjlrfs (lrcj, mc) values (83, N'良')
+			insert into py_cj (xh, termcode, xxxq, kcbh, cj, kcxf, xwk, kslx) values ('G3X01', '1', '1', 'G3XK1', 90, 3, '1', '3'), ('G3X01', '1', '2', 'G3XK2', 83, 2, '0', '1')
+			insert into py_sjhjxshdxf (xh, shsjcj, jxsjcj, xsbgcj) values ('G3X01', N'良', N'优', N'合格')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Grades/xls_cjcx.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/xls_cjcx.aspx");
+		var q = new Dictionary<string, string> { ["drpxsfl"] = "11", ["dronj"] = "2018" };
+		b.Post(q, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains("<td>G3X01</td><td>学一</td><td>女</td><td>2018</td><td>测试二院</td><td>学历专业</td><td>5.0</td>", b.Html);
+		Assert.Contains("window.open('xls_cjcx_mx.aspx?studentid=G3X01&", b.Post(new(), "$dgData$ctl02$ctl00"));
+		b.Post(q, "$Linkbutton1");
+		Assert.Contains("BelbedorReport/doPrint.aspx?reportID=wjxstjReport", b.Html);
+		Assert.Contains("<td>学一</td>", b.Get("BelbedorReport/doPrint.aspx?reportID=wjxstjReport"));
+		b.Get("Grades/xls_cjcx_mx.aspx?studentid=G3X01");
+		Assert.Contains("<td>G3XK1</td><td>学位甲</td><td>3.0</td><td>1</td><td>90</td><td>免考</td>", b.Html);
+		Assert.Contains("<td>G3XK2</td><td>等级乙</td><td>2.0</td><td>2</td><td>良</td><td>正常</td>", b.Html);
+		Assert.Contains("优</span>", b.Html);	// a doctoral student's practice rows are shown
+		Assert.Contains("未开题", b.Html);
+		Assert.Contains("学分已修完．", b.Html);
+	}
+
+	[Fact]
+	public void SchoolTenFiveThreeZeroOpensTheDetailWithMajorAndSupervisor()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into py_zy (zydm, mc, zxf) values ('G3N', N'另一专业', 5)
+			insert into xj (xh, xm, yxsh, zydm, nj, xsfl, status, dsbh) values ('G3X02', N'学二', 'C2', 'G3N', '2017', '10', '1', 'CD1')
+			insert into py_cj (xh, termcode, xxxq, kcbh, cj, kcxf, xwk, kslx) values ('G3X02', '1', '1', 'G3XK3', 70, 2, '1', '1')
+			insert into py_kc (kcbh, kcmc, sj) values ('G3XK3', N'学位丙', '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Grades/xls_cjcx.aspx");
+		b.Post(new() { ["drpxsfl"] = "10", ["dronj"] = "2017" }, "cmdQuery.x");
+		Site.Sql("update syspara set xxdm='10530'");
+		try { Assert.Contains("window.open('xjgl_mx1.aspx?studentid=G3X02&", b.Post(new(), "$dgData$ctl02$ctl00")); }
+		finally { Site.Sql("update syspara set xxdm='10000'"); }
+		b.Get("Grades/xjgl_mx1.aspx?studentid=G3X02");
+		Assert.Contains("另一专业</span> 导师:<span id=\"lblds\">王导师</span>", b.Html);
+		Assert.Contains("<td>G3XK3</td><td>学位丙</td><td>2.0</td><td>1</td><td>70</td><td>正常</td>", b.Html);
+		Assert.Contains("学分未修完，还差 3.0 学分．", b.Html);
 	}
 }
