@@ -1,8 +1,9 @@
--- 学生成绩明细(xls_cjcx_mx, zyxws_cjcx_mx, 成绩修改与成绩单页): 学号 @xh 的
+-- 学生成绩明细(xls_cjcx_mx, zyxws_cjcx_mx, 成绩修改与成绩单页): 学号 @xh 的(成绩单页另传类别 @lb, 不影响结果)
 -- 1) 学位课成绩 2) 非学位课成绩(课程名、学分、学时、修读学期、成绩(等级课取 cjlrfs 的等级名)、成绩属性(考试类型))
 -- 3) 学分一行: 应修总学分(专业 py_zy.zxf), 已修(cj>=60)学位课/非学位课/总学分, 教学实践、社会实践、学术报告成绩(py_sjhjxshdxf), 规格化成绩平均分
 create procedure p_xscjcx_proc
-	@xh varchar(20)
+	@xh varchar(20),
+	@lb varchar(10) = null
 as
 select a.kcbh,b.kcmc,a.kcxf,xs=b.kczxs,a.xxxq,
 	cj=case when b.sj='1' then (select mc from cjlrfs where lrcj=a.cj) else convert(varchar,convert(int,round(a.cj,0))) end,

@@ -2,7 +2,8 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>grades-3: xls_zycjdprint (课程成绩单), xls_zycjddy (its print), xscjcx (学生成绩查询), zyxws_cjcx (专业学位生成绩查询) and its detail zyxws_cjcx_mx, xls_cjcx (学历生成绩查询) and its details xls_cjcx_mx, xjgl_mx1.</summary>
+/// <summary>grades-3: xls_zycjdprint (课程成绩单), xls_zycjddy (its print), xscjcx (学生成绩查询), zyxws_cjcx (专业学位生成绩查询) and its detail zyxws_cjcx_mx, xls_cjcx (学历生成绩查询) and its details xls_cjcx_mx, xjgl_mx1,
+/// yx_ssscjdprint / yx_bsscjdprint (院系硕士/博士生成绩单) and their prints yx_ssscjdprint1 / yx_bsscjdprint1.</summary>
 [Collection("site")]
 public class Grades3Tests
 {
@@ -144,5 +145,31 @@ public class Grades3Tests
 		Assert.Contains("另一专业</span> 导师:<span id=\"lblds\">王导师</span>", b.Html);
 		Assert.Contains("<td>G3XK3</td><td>学位丙</td><td>2.0</td><td>1</td><td>70</td><td>正常</td>", b.Html);
 		Assert.Contains("学分未修完，还差 3.0 学分．", b.Html);
+	}
+
+	[Theory]
+	[InlineData("yx_ssscjdprint", "10", "drpnj", "yx_cjd_ss.cll", "硕士生学习成绩单", "3年")]
+	[InlineData("yx_bsscjdprint", "11", "GradeDropDown", "yx_cjd_bs.cll", "博士生学习成绩单", "4年")]
+	public void DepartmentTranscriptPrintsTheChosenStudents(string page, string xsfl, string grade, string template, string title, string years)
+	{
+		CoreTests.Codes();
+		var xh = "G3P" + xsfl;
+		Site.Sql(@"if not exists (select * from py_zy where zydm='G3P') insert into py_zy (zydm, mc, xz, xzb) values ('G3P', N'成绩单专业', '3', '4')
+			insert into xj (xh, xm, xb, yxsh, zydm, nj, xsfl, status, rxrq) values (@p0, N'单一', N'男', 'C2', 'G3P', '2016', @p1, '1', '2016-09-01')
+			insert into py_kc (kcbh, kcmc, sj) values (@p0, N'单课', '0')
+			insert into py_cj (xh, termcode, xxxq, kcbh, cj, kcxf, xwk, kslx) values (@p0, '1', '1', @p0, 88, 2, '1', '1')", xh, xsfl);
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains($"<a href=\"Grades/{page}.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get($"Grades/{page}.aspx");
+		b.Post(new() { [grade] = "2016" }, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains($"<td>{xh}</td><td>单一</td><td>男</td><td>2016</td><td>测试二院</td><td>成绩单专业</td><td>2.0</td><td>2.0</td>", b.Html);
+		Assert.Contains("alert('请选择要打印的学生!')", b.Post(new(), "$linkPrint"));
+		Assert.Contains($"window.open('{page}1.aspx')", b.Post(new() { ["dgData$ctl02$chkSel"] = "on" }, "$linkPrint"));
+		b.Get($"Grades/{page}1.aspx");
+		foreach (var c in new[] { $"OpenFile('/celltemplate/{template}'", $"SetCellString(2,3,0,'学号：{xh}    姓名：单一')", "SetCellString(6,3,0,'测试二院')", "SetCellString(6,4,0,'成绩单专业')", $"SetCellString(9,4,0,'{years}')",
+			"SetCellString(2,4,0,'入学年月：2016年09月')", "SetCellString(2,7,0,'单课')", "SetCellDouble(3,7,0,2.0)", "SetCellString(5,7,0,'88')", $"测试二院{title}'", "SetCellString(7,37,0,'0.0')" })
+			Assert.Contains(c, b.Html);
 	}
 }
