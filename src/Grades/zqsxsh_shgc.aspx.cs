@@ -9,8 +9,6 @@ namespace Gmis.Grades
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
 	using System.Linq;
-	using NsoftReport.Model.CustomModel;
-	using NsoftReport.Common;
 
 	public class zqsxsh_shgc : Nsoft.Common.PageBase
 	{

@@ -1,9 +1,11 @@
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Gmis.Tests;
 
 /// <summary>grades-3: xls_zycjdprint (课程成绩单), xls_zycjddy (its print), xscjcx (学生成绩查询), zyxws_cjcx (专业学位生成绩查询) and its detail zyxws_cjcx_mx, xls_cjcx (学历生成绩查询) and its details xls_cjcx_mx, xjgl_mx1,
-/// yx_ssscjdprint / yx_bsscjdprint (院系硕士/博士生成绩单) and their prints yx_ssscjdprint1 / yx_bsscjdprint1.</summary>
+/// yx_ssscjdprint / yx_bsscjdprint (院系硕士/博士生成绩单) and their prints yx_ssscjdprint1 / yx_bsscjdprint1,
+/// zqsxsh_dssh (中期筛选导师审核), zqsxsh_yjsy (中期筛选审核) and its form zqsxsh_shgc.</summary>
 [Collection("site")]
 public class Grades3Tests
 {
@@ -171,5 +173,43 @@ public class Grades3Tests
 		foreach (var c in new[] { $"OpenFile('/celltemplate/{template}'", $"SetCellString(2,3,0,'学号：{xh}    姓名：单一')", "SetCellString(6,3,0,'测试二院')", "SetCellString(6,4,0,'成绩单专业')", $"SetCellString(9,4,0,'{years}')",
 			"SetCellString(2,4,0,'入学年月：2016年09月')", "SetCellString(2,7,0,'单课')", "SetCellDouble(3,7,0,2.0)", "SetCellString(5,7,0,'88')", $"测试二院{title}'", "SetCellString(7,37,0,'0.0')" })
 			Assert.Contains(c, b.Html);
+	}
+
+	[Fact]
+	public void MidtermScreeningIsCommentedBySupervisorAndReviewed()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj (xh, xm, yxsh, zydm, nj, xsfl, status, dsbh, yjfx) values ('G3Q01', N'中一', 'C2', 'C201', '2015', '10', '1', 'CD1', N'方向甲')
+			insert into zqsxdjb (xh, jlcf) values ('G3Q01', N'无')
+			insert into py_kc (kcbh, kcmc, sj) values ('G3QK1', N'绩点课', '0')
+			insert into py_cj (xh, termcode, xxxq, kcbh, cj, kcxf, xwk, kslx) values ('G3Q01', '1', '1', 'G3QK1', 85, 2, '1', '1')
+			insert into py_pyjh (xh, kcbh, kcxf, xklx) values ('G3Q01', 'G3QK1', 2, '1'), ('G3Q01', 'G3QK2', 3, '1')
+			delete from jsbh_dsbh where jsbh='admin'");	// admin no supervisor (Scheduling1Tests make it one): the tutor's list shows every student
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Grades/zqsxsh_dssh.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/zqsxsh_dssh.aspx");
+		var row = Regex.Match(b.Html, @"<tr[^>]*>\s*<td>G3Q01</td>.*?</tr>", RegexOptions.Singleline).Value;
+		var box = Regex.Match(row, "name=\"([^\"]*txtdsyj)\"").Groups[1].Value;
+		Assert.Contains("alert('保存成功!')", b.Post(new() { [box] = "同意参加" }, "$cmdAdd"));
+		Assert.Contains("window.open('zqsxshView.aspx?xh=G3Q01')", b.Post(new(), "$" + box.Replace("txtdsyj", "ctl00")));
+		Assert.Contains("value=\"同意参加\"", b.Get("Grades/zqsxsh_dssh.aspx"));
+
+		Assert.Contains("<a href=\"Grades/zqsxsh_yjsy.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/zqsxsh_yjsy.aspx");
+		b.Post(new() { ["txtbxh"] = "G3Q01" }, "cmdQuery.x");
+		Assert.Contains("<td>G3Q01</td><td>中一</td><td>&nbsp;</td><td>测试二院</td><td>&nbsp;</td><td>未审</td>", b.Html);
+		Site.Sql("update syspara set xxdm='10856'");
+		try { b.Post(new(), "$dgData$ctl02$ctl00"); }
+		finally { Site.Sql("update syspara set xxdm='10000'"); }
+		Assert.EndsWith("zqsxsh_shgc.aspx?xh=G3Q01", b.Url.ToString());
+		Assert.Contains("<span id=\"lblds\">王导师</span>", b.Html);
+		Assert.Contains("<span id=\"lblxwkcjd\">3.50</span>", b.Html);	// (85-50)/10
+		Assert.Contains("<span id=\"lblwxxwxf\">3.0</span>", b.Html);	// the plan's 5 degree credits less the 2 passed
+		Assert.Contains("value=\"无\"", b.Html);
+		b.Post(new() { ["drpkhdj"] = "良好", ["txtjbyj"] = "考核通过" }, "$cmdAdd");
+		Assert.EndsWith("zqsxsh_yjsy.aspx", b.Url.ToString());
+		b.Post(new() { ["txtbxh"] = "G3Q01", ["sh"] = "rdosh" }, "cmdQuery.x");
+		Assert.Contains("<td>G3Q01</td><td>中一</td><td>&nbsp;</td><td>测试二院</td><td>考核通过</td><td>己审</td>", b.Html);
 	}
 }
