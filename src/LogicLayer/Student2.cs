@@ -17,7 +17,7 @@ namespace LogicLayer
 		{
 			xjDetails d = new xjDetails();
 			DataTable dt = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text,
-				"select xh,xm,sfzh,yxsh,zydm,xsfl,rxfsm,kslym from xj where xh=@xh",
+				"select xh,xm,sfzh,xb,yxsh,zydm,xsfl,rxfsm,kslym,nj,xz,yjfx,dsbh,rxrq,bysj,passwd from xj where xh=@xh",
 				new SqlParameter("@xh", xh)).Tables[0];
 			if (dt.Rows.Count > 0)
 			{
@@ -30,6 +30,14 @@ namespace LogicLayer
 				d.xsfl = dr["xsfl"].ToString();
 				d.rxfsm = dr["rxfsm"].ToString();
 				d.kslym = dr["kslym"].ToString();
+				d.xb = dr["xb"].ToString();
+				d.nj = dr["nj"].ToString();
+				d.xz = dr["xz"].ToString();
+				d.yjfx = dr["yjfx"].ToString();
+				d.dsbh = dr["dsbh"].ToString();
+				d.rxrq = dr["rxrq"].ToString();
+				d.bysj = dr["bysj"].ToString();
+				d.passwd = dr["passwd"].ToString();
 			}
 			return d;
 		}
