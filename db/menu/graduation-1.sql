@@ -2,3 +2,6 @@
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1501', N'盲审学生名单', 'Graduation/BlindReviewListPage.aspx', '2', '15', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1501')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1502', N'盲审结果录入', 'Graduation/BlindReviewEntryPage.aspx', '2', '15', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1502')
+GO

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>graduation-1: 盲审学生名单(BlindReviewListPage).</summary>
+/// <summary>graduation-1: 盲审学生名单(BlindReviewListPage), 盲审结果录入(BlindReviewEntryPage).</summary>
 [Collection("site")]
 public class Graduation1Tests
 {
@@ -31,5 +31,27 @@ public class Graduation1Tests
 		b.Post(new() { ["xsfl"] = "StudentTypeRadio3" }, "Image2.x");
 		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkButton1").Value);
 		Assert.DoesNotContain("<td>G1MS01</td>", b.Html);
+	}
+
+	/// <summary>BlindReviewEntryPage: lists the drawn students of the category and saves a result with its date; the date may not be empty.</summary>
+	[Fact]
+	public void BlindReviewEntrySavesTheResultAndDate()
+	{
+		Site.Sql("insert into xj (xh, xm, xsfl, nj) values ('G1JG01', N'结果生', '11', '2031')");
+		Site.Sql("insert into db_msxsxx (xh, mslb) values ('G1JG01', 'G1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/BlindReviewEntryPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/BlindReviewEntryPage.aspx");
+		b.Post(new() { ["xslb"] = "CategoryRadio3", ["StudentIdTextBox"] = "G1JG01" }, "Image2.x");
+		Assert.Contains("(共：1人)", b.Html);
+		Assert.Contains("<td>G1JG01</td><td>结果生</td>", b.Html);
+		var save = "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkButton1").Value;
+		var grid = Regex.Match(b.Html, @"dgData\$ctl\d+\$").Value;
+		Assert.Contains("alert('盲审日期不能为空!')", b.Post(new() { [grid + "drpMsjg"] = "1" }, save));
+		Assert.Contains("alert('保存成功!')", b.Post(new() { [grid + "drpMsjg"] = "1", [grid + "txtMsrq"] = "2031-05-06" }, save));
+		b.Post(new() { ["StudentIdTextBox"] = "G1JG01" }, "Image2.x");
+		Assert.Contains("value=\"2031-05-06\"", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"1\">通过</option>", b.Html);
 	}
 }
