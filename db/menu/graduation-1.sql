@@ -5,3 +5,6 @@ GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1502', N'盲审结果录入', 'Graduation/BlindReviewEntryPage.aspx', '2', '15', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1502')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1503', N'盲审论文登记', 'Graduation/BlindReviewRegistrationPage.aspx', '2', '15', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1503')
+GO

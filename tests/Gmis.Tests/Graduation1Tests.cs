@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>graduation-1: 盲审学生名单(BlindReviewListPage), 盲审结果录入(BlindReviewEntryPage).</summary>
+/// <summary>graduation-1: 盲审学生名单(BlindReviewListPage), 盲审结果录入(BlindReviewEntryPage), 盲审论文登记(BlindReviewRegistrationPage).</summary>
 [Collection("site")]
 public class Graduation1Tests
 {
@@ -53,5 +53,31 @@ public class Graduation1Tests
 		b.Post(new() { ["StudentIdTextBox"] = "G1JG01" }, "Image2.x");
 		Assert.Contains("value=\"2031-05-06\"", b.Html);
 		Assert.Contains("<option selected=\"selected\" value=\"1\">通过</option>", b.Html);
+	}
+
+	/// <summary>BlindReviewRegistrationPage: a drawn student whose fee is paid gets his paper numbers (2 copies for a master, 3 for a doctor), once; deletes a copy.</summary>
+	[Fact]
+	public void BlindReviewRegistrationNumbersThePapersOnceTheFeeIsPaid()
+	{
+		Site.Sql("insert into xj (xh, xm, xsfl) values ('G1DJ01', N'登记博', '11')");
+		Site.Sql("insert into db_msxsxx (xh, mslb) values ('G1DJ01', 'G1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/BlindReviewRegistrationPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/BlindReviewRegistrationPage.aspx");
+		b.Post(new() { ["StudentIdBox"] = "G1DJ01" }, "Image2.x");
+		Assert.Contains("信息共：(1条)", b.Html);
+		var row = Regex.Match(b.Html, @"dgData\$ctl\d+\$").Value;
+		Assert.Contains("alert('该学生必须交费!')", b.Post(new(), "$" + row + "LinkButton2"));
+		b.Post(new() { [row + "chkjf"] = "on" }, "$" + row + "LinkButton2");
+		Assert.Contains("信息共：(3条)", b.Html);
+		var no = Regex.Match(b.Html, @"<td>(B\d{8})-1</td>").Groups[1].Value;
+		Assert.Contains($"<td>{no}-3</td>", b.Html);
+		Assert.DoesNotContain("LinkButton2", b.Html);	// 已登记: 不再生成编号
+		b.Post(new() { ["StudentIdBox"] = "G1DJ01" }, "Image2.x");
+		Assert.Contains("该学生已登记", b.Html);
+		b.Post(new(), "$" + Regex.Match(b.Html.Substring(b.Html.IndexOf(no + "-2")), @"dgData\$ctl\d+\$LinkButton1").Value);
+		Assert.Contains("信息共：(2条)", b.Html);
+		Assert.DoesNotContain(no + "-2", b.Html);
 	}
 }

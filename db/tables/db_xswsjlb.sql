@@ -1,0 +1,9 @@
+-- 学生论文送审(盲审)成绩: 每份送审论文一行
+CREATE TABLE db_xswsjlb (
+	xh nvarchar(20) NULL,	-- 学号(xj.xh)
+	wslwbh nvarchar(30) NULL,	-- 送审论文编号(xw_xwlwmsdjb.wslwbh)
+	wsdwdm nvarchar(20) NULL,	-- 送审单位代码
+	wslwcj nvarchar(10) NULL,	-- 送审论文成绩
+	sftydb char(1) NULL,	-- 是否同意答辩
+	sfzcss char(1) NULL	-- 是否再次送审
+)
