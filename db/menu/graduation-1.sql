@@ -8,3 +8,6 @@ GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1503', N'盲审论文登记', 'Graduation/BlindReviewRegistrationPage.aspx', '2', '15', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1503')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1504', N'盲审抽检', 'Graduation/BlindReviewSamplePage.aspx', '2', '15', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1504')
+GO

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>graduation-1: 盲审学生名单(BlindReviewListPage), 盲审结果录入(BlindReviewEntryPage), 盲审论文登记(BlindReviewRegistrationPage).</summary>
+/// <summary>graduation-1: 盲审学生名单(BlindReviewListPage), 盲审结果录入(BlindReviewEntryPage), 盲审论文登记(BlindReviewRegistrationPage), 盲审抽检(BlindReviewSamplePage).</summary>
 [Collection("site")]
 public class Graduation1Tests
 {
@@ -79,5 +79,23 @@ public class Graduation1Tests
 		b.Post(new(), "$" + Regex.Match(b.Html.Substring(b.Html.IndexOf(no + "-2")), @"dgData\$ctl\d+\$LinkButton1").Value);
 		Assert.Contains("信息共：(2条)", b.Html);
 		Assert.DoesNotContain(no + "-2", b.Html);
+	}
+
+	/// <summary>BlindReviewSamplePage: draws the given share of the grade's enrolled, not yet drawn students of the category (p_mscj_proc), exports and saves them as drawn.</summary>
+	[Fact]
+	public void BlindReviewSampleDrawsTheShareOfTheGradeAndSavesIt()
+	{
+		Site.Sql("insert into xj (xh, xm, xsfl, nj, status) values ('G1CJ01', N'抽一', '30', '2091', '1'), ('G1CJ02', N'抽二', '30', '2091', '1'), ('G1CJ03', N'抽三', '30', '2091', '1'), ('G1CJ04', N'抽四', '30', '2091', '1'), ('G1CJ05', N'离校', '30', '2091', '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/BlindReviewSamplePage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/BlindReviewSamplePage.aspx");
+		b.Post(new() { ["xsfl"] = "StudentTypeRadio4", ["drpnj"] = "2091", ["SampleRatioText"] = "50" }, "Image2.x");
+		Assert.Contains("(未抽审总人数共有4人) 被抽出2人", b.Html);
+		Assert.Equal(2, Regex.Matches(b.Html, "<td>G1CJ0[1-4]</td>").Count);
+		Assert.Contains("/exportfile.aspx?url=/Gmis/zs/uploadfiles/temp/毕业答辩盲审抽检名单.csv", b.Post(new(), "$lnkToExcel"));
+		Assert.Contains("alert('保存成功')", b.Post(new(), "$cmdAdd"));
+		b.Post(new() { ["SampleRatioText"] = "100" }, "Image2.x");
+		Assert.Contains("(未抽审总人数共有2人) 被抽出2人", b.Html);
 	}
 }
