@@ -125,7 +125,7 @@ namespace Gmis.Graduation
 			Session["bydbmsfybPrint"]=GetTable();
 			Session["bydbmsfyb_ksrq"]=StartDateTextBox.Text;
 			Session["bydbmsfyb_jzrq"]=EndDateTextBox.Text;
-			this.Page.RegisterStartupScript("1","<script language=javascript>window.open('bydbmsfyb1.aspx','','height=10;width=10;');</script>");
+			this.Page.RegisterStartupScript("1","<script language=javascript>window.open('BlindReviewFeePrintPage.aspx','','height=10;width=10;');</script>");
 			}
 	}
 }

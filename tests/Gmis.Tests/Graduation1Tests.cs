@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>graduation-1: 盲审学生名单(BlindReviewListPage), 盲审结果录入(BlindReviewEntryPage), 盲审论文登记(BlindReviewRegistrationPage), 盲审抽检(BlindReviewSamplePage).</summary>
+/// <summary>graduation-1: 盲审学生名单(BlindReviewListPage), 盲审结果录入(BlindReviewEntryPage), 盲审论文登记(BlindReviewRegistrationPage), 盲审抽检(BlindReviewSamplePage), 盲审费用表(BlindReviewFeePage, BlindReviewFeePrintPage).</summary>
 [Collection("site")]
 public class Graduation1Tests
 {
@@ -97,5 +97,26 @@ public class Graduation1Tests
 		Assert.Contains("alert('保存成功')", b.Post(new(), "$cmdAdd"));
 		b.Post(new() { ["SampleRatioText"] = "100" }, "Image2.x");
 		Assert.Contains("(未抽审总人数共有2人) 被抽出2人", b.Html);
+	}
+
+	/// <summary>BlindReviewFeePage: per review unit the master's and doctoral papers registered in the date range, their fees and the remittance fee (p_xslwmsfyb_proc); 打印 hands the table to the print page.</summary>
+	[Fact]
+	public void BlindReviewFeeSumsThePapersOfEachUnitInTheDateRangeAndPrints()
+	{
+		Site.Sql("insert into xk_wsdwjbxx (dwdm, dwmc, psfbz, glfbz, bspsfbz, bsglfbz, dwbz) values ('G1FY', N'费用大学', 150, 10, 300, 20, '2')");
+		Site.Sql("insert into xj (xh, xm, xsfl) values ('G1FY01', N'费硕', '10'), ('G1FY02', N'费博', '11')");
+		Site.Sql("insert into xw_xwlwmsdjb (xh, wslwbh, wslwdjrq, sfjf) values ('G1FY01', 'G1FYS-1', '2093-03-01', '1'), ('G1FY02', 'G1FYB-1', '2093-03-02', '1'), ('G1FY02', 'G1FYB-2', '2093-05-02', '1')");
+		Site.Sql("insert into db_xswsjlb (xh, wslwbh, wsdwdm) values ('G1FY01', 'G1FYS-1', 'G1FY'), ('G1FY02', 'G1FYB-1', 'G1FY'), ('G1FY02', 'G1FYB-2', 'G1FY')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/BlindReviewFeePage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/BlindReviewFeePage.aspx");
+		b.Post(new() { ["StartDateTextBox"] = "2093-03-01", ["EndDateTextBox"] = "2093-03-31" }, "Image2.x");
+		Assert.Contains("(共：1条)", b.Html);
+		Assert.Contains("<td>G1FY</td><td>费用大学</td><td>1</td><td>1</td><td>480.00</td><td>7.8000</td>", b.Html);
+		Assert.Contains("window.open('BlindReviewFeePrintPage.aspx'", b.Post(new(), "$Linkbutton1"));
+		b.Get("Graduation/BlindReviewFeePrintPage.aspx");
+		Assert.Contains("cWeb.SetCellString(2,2,0,'2093-03-01至2093-03-31');", b.Html);
+		Assert.Contains("cWeb.SetCellString(2,5,0,'费用大学');", b.Html);
 	}
 }
