@@ -14,3 +14,6 @@ GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1505', N'盲审费用表', 'Graduation/BlindReviewFeePage.aspx', '2', '15', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1505')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1506', N'盲审单位维护', 'Graduation/ReviewUnitPage.aspx', '2', '15', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1506')
+GO

@@ -5,10 +5,10 @@ CREATE TABLE xk_wsdwjbxx (
 	yzbm nvarchar(10) NULL,	-- 邮政编码
 	skrxm nvarchar(50) NULL,	-- 收款人姓名
 	skrdz nvarchar(200) NULL,	-- 收款人地址
-	psfbz decimal(10,2) NULL,	-- 硕士论文评审费标准
-	glfbz decimal(10,2) NULL,	-- 硕士论文管理费标准
-	bspsfbz decimal(10,2) NULL,	-- 博士论文评审费标准
-	bsglfbz decimal(10,2) NULL,	-- 博士论文管理费标准
+	psfbz int NULL,	-- 硕士论文评审费标准(元)
+	glfbz int NULL,	-- 硕士论文管理费标准(元)
+	bspsfbz int NULL,	-- 博士论文评审费标准(元)
+	bsglfbz int NULL,	-- 博士论文管理费标准(元)
 	dwbz char(1) NOT NULL,	-- 单位标志
 	bz nvarchar(200) NULL,	-- 备注
 	PRIMARY KEY (dwdm, dwbz)

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>graduation-1: 盲审学生名单(BlindReviewListPage), 盲审结果录入(BlindReviewEntryPage), 盲审论文登记(BlindReviewRegistrationPage), 盲审抽检(BlindReviewSamplePage), 盲审费用表(BlindReviewFeePage, BlindReviewFeePrintPage).</summary>
+/// <summary>graduation-1: 盲审学生名单(BlindReviewListPage), 盲审结果录入(BlindReviewEntryPage), 盲审论文登记(BlindReviewRegistrationPage), 盲审抽检(BlindReviewSamplePage), 盲审费用表(BlindReviewFeePage, BlindReviewFeePrintPage), 盲审单位维护(ReviewUnitPage).</summary>
 [Collection("site")]
 public class Graduation1Tests
 {
@@ -113,10 +113,40 @@ public class Graduation1Tests
 		b.Get("Graduation/BlindReviewFeePage.aspx");
 		b.Post(new() { ["StartDateTextBox"] = "2093-03-01", ["EndDateTextBox"] = "2093-03-31" }, "Image2.x");
 		Assert.Contains("(共：1条)", b.Html);
-		Assert.Contains("<td>G1FY</td><td>费用大学</td><td>1</td><td>1</td><td>480.00</td><td>7.8000</td>", b.Html);
+		Assert.Contains("<td>G1FY</td><td>费用大学</td><td>1</td><td>1</td><td>480</td><td>7.80</td>", b.Html);
 		Assert.Contains("window.open('BlindReviewFeePrintPage.aspx'", b.Post(new(), "$Linkbutton1"));
 		b.Get("Graduation/BlindReviewFeePrintPage.aspx");
 		Assert.Contains("cWeb.SetCellString(2,2,0,'2093-03-01至2093-03-31');", b.Html);
 		Assert.Contains("cWeb.SetCellString(2,5,0,'费用大学');", b.Html);
 	}
+
+	/// <summary>ReviewUnitPage: adds a review unit (code and name required, code unique, fees numbers), finds, edits and deletes it; sets the fees of all units.</summary>
+	[Fact]
+	public void ReviewUnitsAreAddedEditedFoundAndDeleted()
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/ReviewUnitPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/ReviewUnitPage.aspx");
+		var add = new Dictionary<string, string> { ["txtdwdm"] = "G1DW", ["txtdwmc"] = "评审大学", ["txtskrxm"] = "收款人", ["txtpsfbz"] = "100", ["txtglfbz"] = "10", ["txtbspsfbz"] = "x", ["txtbsglfbz"] = "20" };
+		Assert.Contains("alert('评审费,管理费请输入正确的数值!')", b.Post(add, Cmd(b, "", "btnAdd")));
+		add["txtbspsfbz"] = "200";
+		b.Post(add, Cmd(b, "", "btnAdd"));
+		Assert.Contains("alert('外审单位代码不可重复，请确定后输入!')", b.Post(add, Cmd(b, "", "btnAdd")));
+		b.Post(new() { ["UnitSearchBox"] = "评审大" }, "Image2.x");
+		Assert.Contains("信息共：(1条)", b.Html);
+		Assert.Contains("G1DW</span></td><td>评审大学</td><td></td><td>收款人</td><td></td><td>100</td>", b.Html);
+		b.Post(new(), Cmd(b, "G1DW", "btnEdit"));
+		Assert.Contains("alert('单位名称不可为空!')", b.Post(new() { ["txtdwmc1"] = "" }, Cmd(b, "", "btnUpdate")));
+		b.Post(new() { ["txtdwdm1"] = "G1DX", ["txtdwmc1"] = "改名大学" }, Cmd(b, "", "btnUpdate"));
+		b.Post(new() { ["UnitSearchBox"] = "G1D" }, "Image2.x");
+		Assert.Contains("G1DX</span></td><td>改名大学</td>", b.Html);
+		Assert.Contains("alert('更新成功！')", b.Post(new() { ["MasterReviewFeeBox"] = "120", ["MasterAdminFeeBox"] = "12", ["DoctorReviewFeeBox"] = "220", ["DoctorAdminFeeBox"] = "22" }, "cmdUpDate.x"));
+		Assert.Contains("<td>120</td><td>12</td><td>220</td><td>22</td>", b.Html);
+		b.Post(new(), Cmd(b, "G1DX", "LinkButton1"));
+		Assert.Contains("信息共：(0条)", b.Html);
+	}
+
+	// the LinkButton id of the first grid row after the text after
+	static string Cmd(Browser b, string after, string id) => "$" + Regex.Match(b.Html, Regex.Escape(after) + ".*?__doPostBack\\(&#39;([^&]*\\$" + id + ")&#39;", RegexOptions.Singleline).Groups[1].Value;
 }
