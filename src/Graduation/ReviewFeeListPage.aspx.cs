@@ -8,7 +8,6 @@ using System.Web.UI.HtmlControls;
 using System.Data;
 using System.Data.SqlClient;
 using GmisData;
-using Nsoft.Login;
 using Nsoft.Common;
 using NsoftReport;
 
@@ -205,7 +204,7 @@ namespace Gmis.Graduation
 			this.BindData();
 			// The export starts at column 1 and leaves out the last two grid columns, which are
 			// the print column and the one after it.
-			Response.Write(Nsoft.Common.PageCtrl.ExportDvToCsvFile(this,this.dgData,1,this.dgData.Columns.Count-2,"外审单位汇费清单"));//去掉打印列
+			Response.Write(PageCtrl.ExportDvToCsvFile(this,this.dgData,1,this.dgData.Columns.Count-2,"外审单位汇费清单"));//去掉打印列
 		}
 	}
 }

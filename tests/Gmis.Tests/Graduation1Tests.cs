@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>graduation-1: 盲审学生名单(BlindReviewListPage), 盲审结果录入(BlindReviewEntryPage), 盲审论文登记(BlindReviewRegistrationPage), 盲审抽检(BlindReviewSamplePage), 盲审费用表(BlindReviewFeePage, BlindReviewFeePrintPage), 盲审单位维护(ReviewUnitPage).</summary>
+/// <summary>graduation-1: 盲审学生名单(BlindReviewListPage), 盲审结果录入(BlindReviewEntryPage), 盲审论文登记(BlindReviewRegistrationPage), 盲审抽检(BlindReviewSamplePage), 盲审费用表(BlindReviewFeePage, BlindReviewFeePrintPage), 盲审单位维护(ReviewUnitPage), 外审单位汇费清单(ReviewFeeListPage, PrintSettlementPage).</summary>
 [Collection("site")]
 public class Graduation1Tests
 {
@@ -145,6 +145,31 @@ public class Graduation1Tests
 		Assert.Contains("<td>120</td><td>12</td><td>220</td><td>22</td>", b.Html);
 		b.Post(new(), Cmd(b, "G1DX", "LinkButton1"));
 		Assert.Contains("信息共：(0条)", b.Html);
+	}
+
+	/// <summary>ReviewFeeListPage: the sum to remit to each review unit for the papers registered in the date range and its fee; exports; prints the settlement of the units ticked.</summary>
+	[Fact]
+	public void ReviewFeeListSumsTheUnitsAndPrintsTheSettlementOfTheTickedOnes()
+	{
+		Site.Sql("insert into xk_wsdwjbxx (dwdm, dwmc, skrxm, psfbz, glfbz, bspsfbz, bsglfbz, dwbz) values ('G1HF', N'汇费大学', N'会计', 100, 20, 200, 40, '2')");
+		Site.Sql("insert into xj (xh, xm, xsfl) values ('G1HF01', N'汇硕', '10'), ('G1HF02', N'汇博', '11')");
+		Site.Sql("insert into xw_xwlwmsdjb (xh, wslwbh, wslwdjrq, sfjf) values ('G1HF01', 'S-G1HF-1', '2094-04-01', '1'), ('G1HF02', 'B-G1HF-1', '2094-04-02', '1'), ('G1HF02', 'B-G1HF-2', '2094-04-02', '1')");
+		Site.Sql("insert into db_xswsjlb (xh, wslwbh, wsdwdm) values ('G1HF01', 'S-G1HF-1', 'G1HF'), ('G1HF02', 'B-G1HF-1', 'G1HF'), ('G1HF02', 'B-G1HF-2', 'G1HF')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/ReviewFeeListPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/ReviewFeeListPage.aspx");
+		b.Post(new() { ["StartDateTextBox"] = "2094-04-01", ["EndDateTextBox"] = "2094-04-30" }, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains("<td>1</td><td>汇费大学</td><td>会计</td><td>&nbsp;</td><td>&nbsp;</td><td>600</td><td>9.00</td><td>G1HF</td>", b.Html);
+		Assert.Contains("外审单位汇费清单.csv", b.Post(new(), "$lnkToExcel"));
+		Assert.Contains("alert('请选择要打印的单位信息!')", b.Post(new(), "$Linkbutton1"));
+		b.Post(new() { [Regex.Match(b.Html, @"dgData\$ctl\d+\$chkSel").Value] = "on" }, "$Linkbutton1");
+		Assert.Contains("window.open('PrintSettlementPage.aspx?time1=2094-04-01&time2=2094-04-30'", b.Html);
+		b.Get("Graduation/PrintSettlementPage.aspx?time1=2094-04-01&time2=2094-04-30");
+		Assert.Contains("cWeb.SetCellString(2,2,0,'汇费大学');", b.Html);
+		Assert.Contains("cWeb.SetCellString(4,22,0,'B-G1HF-1,B-G1HF-2');", b.Html);
+		Assert.Contains("cWeb.SetCellString(8,12,0,'合计：600元。');", b.Html);
 	}
 
 	// the LinkButton id of the first grid row after the text after
