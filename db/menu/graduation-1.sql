@@ -20,3 +20,6 @@ GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1507', N'外审单位汇费清单', 'Graduation/ReviewFeeListPage.aspx', '2', '15', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1507')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1508', N'盲审情况统计', 'Graduation/BlindReviewStatsPage.aspx', '2', '15', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1508')
+GO

@@ -5,5 +5,7 @@ CREATE TABLE db_xswsjlb (
 	wsdwdm nvarchar(20) NULL,	-- 送审单位代码
 	wslwcj nvarchar(10) NULL,	-- 送审论文成绩
 	sftydb char(1) NULL,	-- 是否同意答辩
-	sfzcss char(1) NULL	-- 是否再次送审
+	sfzcss char(1) NULL,	-- 是否再次送审
+	wcbj char(1) NULL,	-- 完成(成绩已返回)标记
+	nd nvarchar(10) NULL	-- 送审年度
 )

@@ -9,7 +9,6 @@ using System.Data;
 using System.Drawing;
 using System.Data.SqlClient;
 using GmisData;
-using Nsoft.Login;
 using Nsoft.Common;
 using NsoftReport;
 

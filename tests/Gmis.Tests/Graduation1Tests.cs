@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>graduation-1: 盲审学生名单(BlindReviewListPage), 盲审结果录入(BlindReviewEntryPage), 盲审论文登记(BlindReviewRegistrationPage), 盲审抽检(BlindReviewSamplePage), 盲审费用表(BlindReviewFeePage, BlindReviewFeePrintPage), 盲审单位维护(ReviewUnitPage), 外审单位汇费清单(ReviewFeeListPage, PrintSettlementPage).</summary>
+/// <summary>graduation-1: 盲审学生名单(BlindReviewListPage), 盲审结果录入(BlindReviewEntryPage), 盲审论文登记(BlindReviewRegistrationPage), 盲审抽检(BlindReviewSamplePage), 盲审费用表(BlindReviewFeePage, BlindReviewFeePrintPage), 盲审单位维护(ReviewUnitPage), 外审单位汇费清单(ReviewFeeListPage, PrintSettlementPage), 盲审情况统计(BlindReviewStatsPage).</summary>
 [Collection("site")]
 public class Graduation1Tests
 {
@@ -170,6 +170,26 @@ public class Graduation1Tests
 		Assert.Contains("cWeb.SetCellString(2,2,0,'汇费大学');", b.Html);
 		Assert.Contains("cWeb.SetCellString(4,22,0,'B-G1HF-1,B-G1HF-2');", b.Html);
 		Assert.Contains("cWeb.SetCellString(8,12,0,'合计：600元。');", b.Html);
+	}
+
+	/// <summary>BlindReviewStatsPage: the year's reviewed papers of the category by department with a total row (p_xwlwmsqktjb_proc); prints it.</summary>
+	[Fact]
+	public void BlindReviewStatsCountsTheYearsPapersByDepartmentAndPrints()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('G1TJ', N'统计学院')");
+		Site.Sql("insert into xj (xh, xm, xsfl, yxsh, nj) values ('G1TJ01', N'统一', '11', 'G1TJ', '2095'), ('G1TJ02', N'统二', '11', 'G1TJ', '2095'), ('G1TJ03', N'统三', '10', 'G1TJ', '2095')");
+		Site.Sql(@"insert into db_xswsjlb (xh, wslwbh, nd, wcbj, sftydb, sfzcss) values ('G1TJ01', 'G1TJ01-1', '2096', '1', '1', '0'), ('G1TJ01', 'G1TJ01-2', '2096', '1', '0', '1'),
+			('G1TJ02', 'G1TJ02-1', '2096', null, null, null), ('G1TJ03', 'G1TJ03-1', '2096', '1', '1', '0'), ('G1TJ02', 'G1TJ02-2', '2097', '1', '1', '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/BlindReviewStatsPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/BlindReviewStatsPage.aspx");
+		b.Post(new() { ["YearDropDown"] = "2096", ["xsfl"] = "DegreeTypeRadio3", ["drpyx"] = "G1TJ" }, "cmdQuery.x");
+		Assert.Contains("<td>统计学院</td><td>G1TJ</td><td>2</td><td>3</td><td>2</td><td>1</td><td>1</td><td>1</td>", b.Html);
+		Assert.Contains("<td>合计</td><td></td><td>2</td><td>3</td><td>2</td><td>1</td><td>1</td><td>1</td>", b.Html);
+		Assert.Contains("/NsoftReport/doPrint.aspx?reportID=lwwstjReport", b.Post(new(), "$Linkbutton1"));
+		b.Get("NsoftReport/doPrint.aspx?reportID=lwwstjReport");
+		Assert.Contains("统计学院", b.Html);
 	}
 
 	// the LinkButton id of the first grid row after the text after
