@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>graduation-1: 盲审学生名单(BlindReviewListPage), 盲审结果录入(BlindReviewEntryPage), 盲审论文登记(BlindReviewRegistrationPage), 盲审抽检(BlindReviewSamplePage), 盲审费用表(BlindReviewFeePage, BlindReviewFeePrintPage), 盲审单位维护(ReviewUnitPage), 外审单位汇费清单(ReviewFeeListPage, PrintSettlementPage), 盲审情况统计(BlindReviewStatsPage).</summary>
+/// <summary>graduation-1: 盲审学生名单(BlindReviewListPage), 盲审结果录入(BlindReviewEntryPage), 盲审论文登记(BlindReviewRegistrationPage), 盲审抽检(BlindReviewSamplePage), 盲审费用表(BlindReviewFeePage, BlindReviewFeePrintPage), 盲审单位维护(ReviewUnitPage), 外审单位汇费清单(ReviewFeeListPage, PrintSettlementPage), 盲审情况统计(BlindReviewStatsPage), 盲审报送表(ThesisBlindReviewListPage).</summary>
 [Collection("site")]
 public class Graduation1Tests
 {
@@ -190,6 +190,25 @@ public class Graduation1Tests
 		Assert.Contains("/NsoftReport/doPrint.aspx?reportID=lwwstjReport", b.Post(new(), "$Linkbutton1"));
 		b.Get("NsoftReport/doPrint.aspx?reportID=lwwstjReport");
 		Assert.Contains("统计学院", b.Html);
+	}
+
+	/// <summary>ThesisBlindReviewListPage: both dates are required; the papers registered between them (p_xwlwmsbsb_proc); prints them.</summary>
+	[Fact]
+	public void ThesisBlindReviewListShowsThePapersRegisteredBetweenTheDatesAndPrints()
+	{
+		Site.Sql("insert into xj (xh, xm, xsfl) values ('G1BS01', N'报送生', '10')");
+		Site.Sql("insert into xw_xwlwmsdjb (xh, wslwbh, wslwdjrq, sfjf) values ('G1BS01', 'G1BS-1', '2098-02-10', '1'), ('G1BS01', 'G1BS-2', '2098-03-10', '1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/ThesisBlindReviewListPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/ThesisBlindReviewListPage.aspx");
+		Assert.Contains("alert('截止日期不能为空！')", b.Post(new() { ["txtksrq"] = "2098-02-01" }, "Image2.x"));
+		b.Post(new() { ["txtksrq"] = "2098-02-01", ["txtjzrq"] = "2098-02-28" }, "Image2.x");
+		Assert.Contains("(共：1条)", b.Html);
+		Assert.Contains("<td>G1BS-1</td><td>G1BS01</td><td>报送生</td>", b.Html);
+		Assert.Contains("<td>2098-02-10</td>", b.Html);
+		Assert.Contains("/NsoftReport/doPrint.aspx?reportID=wjxstjReport", b.Post(new(), "$Linkbutton1"));
+		Assert.Contains("<td>G1BS-1</td><td>G1BS01</td>", b.Get("NsoftReport/doPrint.aspx?reportID=wjxstjReport"));
 	}
 
 	// the LinkButton id of the first grid row after the text after
