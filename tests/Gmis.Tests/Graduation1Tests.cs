@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>graduation-1: 盲审学生名单(BlindReviewListPage), 盲审结果录入(BlindReviewEntryPage), 盲审论文登记(BlindReviewRegistrationPage), 盲审抽检(BlindReviewSamplePage), 盲审费用表(BlindReviewFeePage, BlindReviewFeePrintPage), 盲审单位维护(ReviewUnitPage), 外审单位汇费清单(ReviewFeeListPage, PrintSettlementPage), 盲审情况统计(BlindReviewStatsPage), 盲审报送表(ThesisBlindReviewListPage).</summary>
+/// <summary>graduation-1: 盲审学生名单(BlindReviewListPage), 盲审结果录入(BlindReviewEntryPage), 盲审论文登记(BlindReviewRegistrationPage), 盲审抽检(BlindReviewSamplePage), 盲审费用表(BlindReviewFeePage, BlindReviewFeePrintPage), 盲审单位维护(ReviewUnitPage), 外审单位汇费清单(ReviewFeeListPage, PrintSettlementPage), 盲审情况统计(BlindReviewStatsPage), 盲审报送表(ThesisBlindReviewListPage), 专业学位论文答辩信息(ThesisDefenseListPage).</summary>
 [Collection("site")]
 public class Graduation1Tests
 {
@@ -209,6 +209,28 @@ public class Graduation1Tests
 		Assert.Contains("<td>2098-02-10</td>", b.Html);
 		Assert.Contains("/NsoftReport/doPrint.aspx?reportID=wjxstjReport", b.Post(new(), "$Linkbutton1"));
 		Assert.Contains("<td>G1BS-1</td><td>G1BS01</td>", b.Get("NsoftReport/doPrint.aspx?reportID=wjxstjReport"));
+	}
+
+	/// <summary>ThesisDefenseListPage: professional-degree students whose thesis is submitted and not yet defended, or those defended with their votes and result.</summary>
+	[Fact]
+	public void ThesisDefenseListShowsTheUndefendedOrTheDefendedWithTheirVotes()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('G1DB', N'答辩学院')");
+		Site.Sql("insert into py_zy (zydm, mc) values ('G1DBZ', N'答辩专业')");
+		Site.Sql("insert into dm_xslb (xslbm, xslb, xsfl) values ('G1DBL', N'工程硕士', '21')");
+		Site.Sql("insert into xj (xh, xm, xsfl, xslb, yxsh, zydm, nj) values ('G1DB01', N'未答辩', '21', 'G1DBL', 'G1DB', 'G1DBZ', '2099'), ('G1DB02', N'已答辩', '21', 'G1DBL', 'G1DB', 'G1DBZ', '2099')");
+		Site.Sql("insert into xj_dblwxxb (xh, lwtm, lwdbrq, status) values ('G1DB01', N'题目一', '2099-05-01', '1'), ('G1DB02', N'题目二', '2099-05-02', '4')");
+		Site.Sql("insert into xw_lwdbxx (xh, dbrq, cjbjs, tys, qqs, fds, dbjl) values ('G1DB02', '2099-05-03', 5, 4, 1, 0, '1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/ThesisDefenseListPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/ThesisDefenseListPage.aspx");
+		b.Post(new() { ["drpCode1"] = "like", ["txtxhValue"] = "G1DB" }, "Image2.x");
+		Assert.Contains("(共有1人)", b.Html);
+		Assert.Contains("<td>G1DB01</td><td>未答辩</td><td>工程硕士</td><td>题目一</td><td>2099/05/01</td>", b.Html);
+		b.Post(new() { ["droStatus"] = "1" }, "$droStatus");
+		Assert.Contains("(共有1人)", b.Html);
+		Assert.Contains("<td>G1DB02</td><td>已答辩</td><td>工程硕士</td><td>题目二</td><td>2099/05/03</td><td>5</td><td>4</td><td>1</td><td>0</td><td>通过</td>", b.Html);
 	}
 
 	// the LinkButton id of the first grid row after the text after
