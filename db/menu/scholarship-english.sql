@@ -1,0 +1,4 @@
+-- scholarship-english 部分的菜单: 奖助管理(16)下的奖学金类别代码维护
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1640', N'奖学金类别代码维护', 'Scholarship/ScholarshipCategoryPage.aspx', '2', '16', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1640')
+GO

@@ -1,0 +1,32 @@
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Gmis.Tests;
+
+/// <summary>scholarship-english: 奖学金类别代码维护(ScholarshipCategoryPage).</summary>
+[Collection("site")]
+public class ScholarshipEnglishTests
+{
+	[Fact]
+	public void ScholarshipCategoriesAreAddedEditedAndDeleted()
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scholarship/ScholarshipCategoryPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=16"));
+		b.Get("Scholarship/ScholarshipCategoryPage.aspx");
+		Assert.Contains("alert('请输入分配奖学金类别名称!')", b.Post(new() { ["txtlbdm"] = "C7" }, Cmd(b, "", "btnAdd")));
+		b.Get("Scholarship/ScholarshipCategoryPage.aspx");
+		b.Post(new() { ["txtlbdm"] = "C7", ["txtlbmc"] = "测试奖", ["txtbz"] = "备" }, Cmd(b, "", "btnAdd"));
+		Assert.Contains("lbllbdm\">C7</span></td><td>测试奖</td><td>备</td>", b.Html);
+		Assert.Contains("alert('不能输入重复的奖学金代码!')", b.Post(new() { ["txtlbdm"] = "C7", ["txtlbmc"] = "重复" }, Cmd(b, "", "btnAdd")));
+		b.Get("Scholarship/ScholarshipCategoryPage.aspx");
+		b.Post(new(), Cmd(b, ">C7<", "btnEdit"));
+		b.Post(new() { ["txtlbmc1"] = "改名奖", ["txtbz1"] = "" }, Cmd(b, "", "btnUpdate"));
+		Assert.Contains("lbllbdm\">C7</span></td><td>改名奖</td><td></td>", b.Html);
+		b.Post(new(), Cmd(b, ">C7<", "LinkButton1"));
+		Assert.DoesNotContain(">C7<", b.Html);
+	}
+
+	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
+	static string Cmd(Browser b, string after, string id) => "$" + Regex.Match(b.Html, Regex.Escape(after) + ".*?__doPostBack\\(&#39;([^&]*\\$" + id + ")&#39;", RegexOptions.Singleline).Groups[1].Value;
+}
