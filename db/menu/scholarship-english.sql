@@ -2,3 +2,6 @@
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1640', N'奖学金类别代码维护', 'Scholarship/ScholarshipCategoryPage.aspx', '2', '16', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1640')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1480', N'校区代码维护', 'DegreeEnglish/CampusCodePage.aspx', '2', '14', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1480')
+GO

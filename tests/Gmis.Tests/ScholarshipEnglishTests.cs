@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scholarship-english: 奖学金类别代码维护(ScholarshipCategoryPage).</summary>
+/// <summary>scholarship-english: 奖学金类别代码维护(ScholarshipCategoryPage); 学位英语: 校区代码维护(CampusCodePage).</summary>
 [Collection("site")]
 public class ScholarshipEnglishTests
 {
@@ -25,6 +25,26 @@ public class ScholarshipEnglishTests
 		Assert.Contains("lbllbdm\">C7</span></td><td>改名奖</td><td></td>", b.Html);
 		b.Post(new(), Cmd(b, ">C7<", "LinkButton1"));
 		Assert.DoesNotContain(">C7<", b.Html);
+	}
+
+	[Fact]
+	public void CampusesAreAddedRecodedAndDeleted()
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"DegreeEnglish/CampusCodePage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("DegreeEnglish/CampusCodePage.aspx");
+		Assert.Contains("alert('校区名称不可为空!')", b.Post(new() { ["txtdm"] = "X7" }, Cmd(b, "", "btnAdd")));
+		b.Get("DegreeEnglish/CampusCodePage.aspx");
+		b.Post(new() { ["txtdm"] = "X7", ["txtmc"] = "东校区" }, Cmd(b, "", "btnAdd"));
+		Assert.Contains("lbldm\">X7</span></td><td>东校区</td>", b.Html);
+		Assert.Contains("alert('代码不可重复，请确定后输入!')", b.Post(new() { ["txtdm"] = "X7", ["txtmc"] = "重复" }, Cmd(b, "", "btnAdd")));
+		b.Get("DegreeEnglish/CampusCodePage.aspx");
+		b.Post(new(), Cmd(b, ">X7<", "btnEdit"));
+		b.Post(new() { ["txtdm1"] = "X8", ["txtmc1"] = "西校区" }, Cmd(b, "", "btnUpdate"));
+		Assert.Contains("lbldm\">X8</span></td><td>西校区</td>", b.Html);
+		b.Post(new(), Cmd(b, ">X8<", "LinkButton1"));
+		Assert.DoesNotContain(">X8<", b.Html);
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
