@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scholarship-english: 奖学金类别代码维护(ScholarshipCategoryPage); 学位英语: 校区代码维护(CampusCodePage).</summary>
+/// <summary>scholarship-english: 奖学金类别代码维护(ScholarshipCategoryPage); 学位英语: 校区代码维护(CampusCodePage), 校内单位维护(CampusUnitMaintenance).</summary>
 [Collection("site")]
 public class ScholarshipEnglishTests
 {
@@ -45,6 +45,24 @@ public class ScholarshipEnglishTests
 		Assert.Contains("lbldm\">X8</span></td><td>西校区</td>", b.Html);
 		b.Post(new(), Cmd(b, ">X8<", "LinkButton1"));
 		Assert.DoesNotContain(">X8<", b.Html);
+	}
+
+	[Fact]
+	public void CampusUnitsAreAddedRecodedAndDeleted()
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"DegreeEnglish/CampusUnitMaintenance.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("DegreeEnglish/CampusUnitMaintenance.aspx");
+		Assert.Contains("alert('校内单位代码不可为空!')", b.Post(new() { ["txtmc"] = "无码" }, Cmd(b, "", "btnAdd")));
+		b.Get("DegreeEnglish/CampusUnitMaintenance.aspx");
+		b.Post(new() { ["txtdm"] = "U7", ["txtmc"] = "外语学院" }, Cmd(b, "", "btnAdd"));
+		Assert.Contains("lbldm\">U7</span></td><td>外语学院</td>", b.Html);
+		b.Post(new(), Cmd(b, ">U7<", "btnEdit"));
+		b.Post(new() { ["txtdm1"] = "U8", ["txtmc1"] = "文学院" }, Cmd(b, "", "btnUpdate"));
+		Assert.Contains("lbldm\">U8</span></td><td>文学院</td>", b.Html);
+		b.Post(new(), Cmd(b, ">U8<", "LinkButton1"));
+		Assert.DoesNotContain(">U8<", b.Html);
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
