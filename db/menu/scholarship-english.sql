@@ -8,3 +8,6 @@ GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1481', N'校内单位维护', 'DegreeEnglish/CampusUnitMaintenance.aspx', '2', '14', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1481')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1482', N'教学楼维护', 'DegreeEnglish/TeachingBuildingMaintenance.aspx', '2', '14', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1482')
+GO

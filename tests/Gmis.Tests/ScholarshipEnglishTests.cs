@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scholarship-english: 奖学金类别代码维护(ScholarshipCategoryPage); 学位英语: 校区代码维护(CampusCodePage), 校内单位维护(CampusUnitMaintenance).</summary>
+/// <summary>scholarship-english: 奖学金类别代码维护(ScholarshipCategoryPage); 学位英语: 校区代码维护(CampusCodePage), 校内单位维护(CampusUnitMaintenance), 教学楼维护(TeachingBuildingMaintenance).</summary>
 [Collection("site")]
 public class ScholarshipEnglishTests
 {
@@ -63,6 +63,28 @@ public class ScholarshipEnglishTests
 		Assert.Contains("lbldm\">U8</span></td><td>文学院</td>", b.Html);
 		b.Post(new(), Cmd(b, ">U8<", "LinkButton1"));
 		Assert.DoesNotContain(">U8<", b.Html);
+	}
+
+	[Fact]
+	public void TeachingBuildingsBelongToACampus()
+	{
+		Site.Sql("insert into dm_xq (dm, dmmc) values ('B1', N'南校区'), ('B2', N'北校区')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"DegreeEnglish/TeachingBuildingMaintenance.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("DegreeEnglish/TeachingBuildingMaintenance.aspx");
+		Assert.Contains("alert('教学楼名称不可为空!')", b.Post(new() { ["txtjxlbm"] = "J7", ["drpxqbm"] = "B1" }, Cmd(b, "", "btnAdd")));
+		b.Get("DegreeEnglish/TeachingBuildingMaintenance.aspx");
+		b.Post(new() { ["txtjxlbm"] = "J7", ["drpxqbm"] = "B1", ["txtmc"] = "一号楼" }, Cmd(b, "", "btnAdd"));
+		Assert.Matches("<td>南校区</td><td><span id=\"[^\"]*lbljxlbm1\">J7</span></td><td>一号楼</td>", b.Html);
+		Assert.Contains("alert('教学楼编码不可重复，请确定后输入!')", b.Post(new() { ["txtjxlbm"] = "J7", ["drpxqbm"] = "B1", ["txtmc"] = "又一" }, Cmd(b, "", "btnAdd")));
+		b.Get("DegreeEnglish/TeachingBuildingMaintenance.aspx");
+		b.Post(new(), Cmd(b, ">J7<", "btnEdit"));
+		Assert.Contains("<option selected=\"selected\" value=\"B1\">", b.Html);	// 编辑行选中原校区
+		b.Post(new() { ["drpxqbm1"] = "B2", ["txtjxlbm1"] = "J8", ["txtmc1"] = "二号楼" }, Cmd(b, "", "btnUpdate"));
+		Assert.Matches("<td>北校区</td><td><span id=\"[^\"]*lbljxlbm1\">J8</span></td><td>二号楼</td>", b.Html);
+		b.Post(new(), Cmd(b, ">J8<", "LinkButton1"));
+		Assert.DoesNotContain(">J8<", b.Html);
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
