@@ -11,3 +11,6 @@ GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1482', N'教学楼维护', 'DegreeEnglish/TeachingBuildingMaintenance.aspx', '2', '14', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1482')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1483', N'监考人员维护', 'DegreeEnglish/InvigilatorMaintenance.aspx', '2', '14', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1483')
+GO

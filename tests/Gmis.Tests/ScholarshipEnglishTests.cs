@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scholarship-english: 奖学金类别代码维护(ScholarshipCategoryPage); 学位英语: 校区代码维护(CampusCodePage), 校内单位维护(CampusUnitMaintenance), 教学楼维护(TeachingBuildingMaintenance).</summary>
+/// <summary>scholarship-english: 奖学金类别代码维护(ScholarshipCategoryPage); 学位英语: 校区代码维护(CampusCodePage), 校内单位维护(CampusUnitMaintenance), 教学楼维护(TeachingBuildingMaintenance), 监考人员维护(InvigilatorMaintenance).</summary>
 [Collection("site")]
 public class ScholarshipEnglishTests
 {
@@ -85,6 +85,25 @@ public class ScholarshipEnglishTests
 		Assert.Matches("<td>北校区</td><td><span id=\"[^\"]*lbljxlbm1\">J8</span></td><td>二号楼</td>", b.Html);
 		b.Post(new(), Cmd(b, ">J8<", "LinkButton1"));
 		Assert.DoesNotContain(">J8<", b.Html);
+	}
+
+	[Fact]
+	public void InvigilatorsAreAddedEditedAndDeleted()
+	{
+		Site.Sql("insert into dm_xndw (dm, dmmc) values ('V1', N'数学系'), ('V2', N'物理系')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"DegreeEnglish/InvigilatorMaintenance.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("DegreeEnglish/InvigilatorMaintenance.aspx");
+		Assert.Contains("alert('监考人员不可为空!')", b.Post(new() { ["drpxndw"] = "V1" }, Cmd(b, "", "btnAdd")));
+		b.Get("DegreeEnglish/InvigilatorMaintenance.aspx");
+		b.Post(new() { ["drpxndw"] = "V1", ["txtxm"] = "监考甲", ["txtbz"] = "主监" }, Cmd(b, "", "btnAdd"));
+		Assert.Contains("</span>数学系</td><td>监考甲</td><td>主监</td>", b.Html);
+		b.Post(new(), Cmd(b, "监考甲", "btnEdit"));
+		b.Post(new() { ["drpxndw1"] = "V2", ["txtxm1"] = "监考乙", ["txtbz1"] = "" }, Cmd(b, "", "btnUpdate"));
+		Assert.Contains("</span>物理系</td><td>监考乙</td><td></td>", b.Html);
+		b.Post(new(), Cmd(b, "监考乙", "LinkButton1"));
+		Assert.DoesNotContain("监考乙", b.Html);
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
