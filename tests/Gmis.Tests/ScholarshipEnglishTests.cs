@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scholarship-english: 奖学金类别代码维护(ScholarshipCategoryPage); 学位英语: 校区代码维护(CampusCodePage), 校内单位维护(CampusUnitMaintenance), 教学楼维护(TeachingBuildingMaintenance), 监考人员维护(InvigilatorMaintenance).</summary>
+/// <summary>scholarship-english: 奖学金类别代码维护(ScholarshipCategoryPage); 学位英语: 校区代码维护(CampusCodePage), 校内单位维护(CampusUnitMaintenance), 教学楼维护(TeachingBuildingMaintenance), 监考人员维护(InvigilatorMaintenance), 考期维护(ExamPeriodPage).</summary>
 [Collection("site")]
 public class ScholarshipEnglishTests
 {
@@ -104,6 +104,31 @@ public class ScholarshipEnglishTests
 		Assert.Contains("</span>物理系</td><td>监考乙</td><td></td>", b.Html);
 		b.Post(new(), Cmd(b, "监考乙", "LinkButton1"));
 		Assert.DoesNotContain("监考乙", b.Html);
+	}
+
+	[Fact]
+	public void ExamPeriodsAreAddedSearchedEditedAndDeleted()
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"DegreeEnglish/ExamPeriodPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("DegreeEnglish/ExamPeriodPage.aspx");
+		var kq = new Dictionary<string, string> { ["txtkqbh"] = "K71", ["txtkqmc"] = "七一考期", ["txttknf"] = "2031", ["txtksbkrq"] = "2031-03-10", ["txtjsbkrq"] = "2031-03-01", ["txtksrq"] = "2031-05-10", ["txtkssj"] = "09:00" };
+		Assert.Contains("alert('结束报名时间小于开始报名时间!')", b.Post(kq, Cmd(b, "", "btnAdd")));
+		b.Get("DegreeEnglish/ExamPeriodPage.aspx");
+		Assert.Contains("alert('考试时间不能为空!')", b.Post(new(kq) { ["txtkssj"] = "" }, Cmd(b, "", "btnAdd")));
+		b.Get("DegreeEnglish/ExamPeriodPage.aspx");
+		b.Post(new(kq) { ["txtjsbkrq"] = "2031-03-20" }, Cmd(b, "", "btnAdd"));
+		Assert.Contains("lblkqbh\">K71</span></td><td>七一考期</td><td>2031</td><td>2031-03-10</td><td>2031-03-20</td><td>2031-05-10</td><td>09:00</td>", b.Html);
+		Assert.Contains("alert('考期编号重复!')", b.Post(new(kq) { ["txtjsbkrq"] = "2031-03-20" }, Cmd(b, "", "btnAdd")));
+		b.Get("DegreeEnglish/ExamPeriodPage.aspx");
+		b.Post(new() { ["txtkqbhmc"] = "七一" }, "Image2.x");
+		Assert.Contains("信息共有：(1)条", b.Html);
+		b.Post(new(), Cmd(b, ">K71<", "btnEdit"));
+		b.Post(new() { ["txtkqbhmc"] = "", ["txtkqbh1"] = "K72", ["txtkqmc1"] = "七二考期" }, Cmd(b, "", "btnUpdate"));
+		Assert.Contains("lblkqbh\">K72</span></td><td>七二考期</td><td>2031</td>", b.Html);
+		b.Post(new(), Cmd(b, ">K72<", "LinkButton1"));
+		Assert.DoesNotContain(">K72<", b.Html);
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
