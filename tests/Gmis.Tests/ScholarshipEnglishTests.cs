@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scholarship-english: 奖学金类别代码维护(ScholarshipCategoryPage); 学位英语: 校区代码维护(CampusCodePage), 校内单位维护(CampusUnitMaintenance), 教学楼维护(TeachingBuildingMaintenance), 监考人员维护(InvigilatorMaintenance), 考期维护(ExamPeriodPage).</summary>
+/// <summary>scholarship-english: 奖学金类别代码维护(ScholarshipCategoryPage); 学位英语: 校区代码维护(CampusCodePage), 校内单位维护(CampusUnitMaintenance), 教学楼维护(TeachingBuildingMaintenance), 监考人员维护(InvigilatorMaintenance), 考期维护(ExamPeriodPage), 题型设置(QuestionTypeSettingsPage).</summary>
 [Collection("site")]
 public class ScholarshipEnglishTests
 {
@@ -129,6 +129,29 @@ public class ScholarshipEnglishTests
 		Assert.Contains("lblkqbh\">K72</span></td><td>七二考期</td><td>2031</td>", b.Html);
 		b.Post(new(), Cmd(b, ">K72<", "LinkButton1"));
 		Assert.DoesNotContain(">K72<", b.Html);
+	}
+
+	[Fact]
+	public void QuestionTypesAreAddedSearchedEditedAndDeleted()
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"DegreeEnglish/QuestionTypeSettingsPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("DegreeEnglish/QuestionTypeSettingsPage.aspx");
+		var tx = new Dictionary<string, string> { ["txttxbh"] = "T71", ["txttxmc"] = "阅读理解", ["txtksth"] = "1", ["txtjsth"] = "20", ["txtts"] = "20", ["txtzfs"] = "" };
+		Assert.Contains("alert('总分数不能为空!')", b.Post(tx, Cmd(b, "", "btnAdd")));
+		b.Get("DegreeEnglish/QuestionTypeSettingsPage.aspx");
+		b.Post(new(tx) { ["txtzfs"] = "40" }, Cmd(b, "", "btnAdd"));
+		Assert.Contains("lbltxbh\">T71</span></td><td>阅读理解</td><td>1</td><td>20</td><td>20</td><td>40", b.Html);
+		Assert.Contains("alert('题型编号重复!')", b.Post(new(tx) { ["txtzfs"] = "40" }, Cmd(b, "", "btnAdd")));
+		b.Get("DegreeEnglish/QuestionTypeSettingsPage.aspx");
+		b.Post(new() { ["SearchTextBox"] = "阅读" }, "Image2.x");
+		Assert.Contains("信息共有：(1)条", b.Html);
+		b.Post(new(), Cmd(b, ">T71<", "btnEdit"));
+		b.Post(new() { ["SearchTextBox"] = "", ["txttxbh1"] = "T72", ["txttxmc1"] = "完形填空", ["txtts1"] = "10" }, Cmd(b, "", "btnUpdate"));
+		Assert.Contains("lbltxbh\">T72</span></td><td>完形填空</td><td>1</td><td>20</td><td>10</td>", b.Html);
+		b.Post(new(), Cmd(b, ">T72<", "LinkButton1"));
+		Assert.DoesNotContain(">T72<", b.Html);
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
