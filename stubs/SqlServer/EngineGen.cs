@@ -508,6 +508,8 @@ namespace SqlServerStandIn
 						string x = X(c.FirstExpression, out var ta), y = X(c.SecondExpression, out var tb);
 						if (TFn.IsDate(ta) && !TFn.IsDate(tb)) y = DtWrap(c.SecondExpression, y);
 						else if (TFn.IsDate(tb) && !TFn.IsDate(ta)) x = DtWrap(c.FirstExpression, x);
+						else if (TFn.IsNum(ta) && TFn.IsStr(tb)) y = "CAST(" + y + " AS NUMERIC)";	// year(d)='2024': the string goes over to the number, as in SQL Server
+						else if (TFn.IsNum(tb) && TFn.IsStr(ta)) x = "CAST(" + x + " AS NUMERIC)";
 						string op;
 						switch (c.ComparisonType)
 						{
