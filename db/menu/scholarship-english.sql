@@ -20,3 +20,6 @@ GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1485', N'学位英语题型设置', 'DegreeEnglish/QuestionTypeSettingsPage.aspx', '2', '14', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1485')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1641', N'院系奖学金管理', 'Scholarship/FacultyScholarshipList.aspx', '2', '16', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1641')
+GO

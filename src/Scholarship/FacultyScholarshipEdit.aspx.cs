@@ -124,14 +124,14 @@ namespace Gmis.Scholarship
 					strSQL="update jxj_yxjxj set jldj='"+SqlEscape(this.AwardLevelList.SelectedValue)+"',jlmc='"+SqlEscape(this.AwardLevelList.SelectedItem.Text)+"',jlje='"+SqlEscape(AmountBox.Text)+"',jlsj='"+SqlEscape(AwardDateBox.Text)+"',bz='"+SqlEscape(RemarkBox.Text)+"',djr='"+SqlEscape(Convert.ToString(Session["Gmis_LoginUserId"]))+","+SqlEscape(Convert.ToString(Session["Gmis_LoginUserName"]))+"' ";
 					strSQL+="where id='"+SqlEscape(ts.IsNull(Request.QueryString["id"],"").ToString())+"'";
 					GmisData.SqlData.ExecuteNonQuery(GmisData.DbConfig.GetSetting(),CommandType.Text,strSQL);
-					Response.Redirect("yxjxjgl.aspx");
+					Response.Redirect("FacultyScholarshipList.aspx");
 				}
 				else
 				{
 					//新增(向jxj_yxjxj表插入记录)
 					strSQL="insert into jxj_yxjxj(xh,jldj,jlmc,jlje,jlsj,bz,djr) select '"+SqlEscape(StudentIdBox.Text)+"','"+SqlEscape(this.AwardLevelList.SelectedValue)+"','"+SqlEscape(this.AwardLevelList.SelectedItem.Text)+"','"+SqlEscape(AmountBox.Text)+"','"+SqlEscape(AwardDateBox.Text)+"','"+SqlEscape(RemarkBox.Text)+"','"+SqlEscape(Convert.ToString(Session["Gmis_LoginUserId"]))+","+SqlEscape(Convert.ToString(Session["Gmis_LoginUserName"]))+"'";
 					GmisData.SqlData.ExecuteNonQuery(GmisData.DbConfig.GetSetting(),CommandType.Text,strSQL);
-					Response.Redirect("yxjxjgl.aspx");
+					Response.Redirect("FacultyScholarshipList.aspx");
 				}
 			}
 		}

@@ -188,12 +188,12 @@ public class FacultyScholarshipList : PageBase
 	private void dgData_UpdateCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
 	{
 		SaveSelCookie();
-		Response.Redirect("yxjxjgledit.aspx?id="+dgData.DataKeys[e.Item.ItemIndex].ToString());
+		Response.Redirect("FacultyScholarshipEdit.aspx?id="+dgData.DataKeys[e.Item.ItemIndex].ToString());
 	}
 
 	private void cmdAdd_Click(object sender, System.EventArgs e)
 	{
-		Response.Redirect("yxjxjgledit.aspx");
+		Response.Redirect("FacultyScholarshipEdit.aspx");
 	}
 
 	private void dgData_DeleteCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)

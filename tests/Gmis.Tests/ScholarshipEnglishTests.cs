@@ -154,6 +154,38 @@ public class ScholarshipEnglishTests
 		Assert.DoesNotContain(">T72<", b.Html);
 	}
 
+	[Fact]
+	public void FacultyScholarshipsAreRecordedQueriedEditedAndDeleted()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('FS1', N'奖助学院')");
+		Site.Sql("insert into xj (xh, xm, yxsh, nj) values ('FS001', N'院奖生', 'FS1', '2093')");
+		Site.Sql("insert into dm_yxjxj (jldm, jlmc) values ('FJ1', N'院一等奖'), ('FJ2', N'院二等奖')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scholarship/FacultyScholarshipList.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=16"));
+		b.Get("Scholarship/FacultyScholarshipList.aspx");
+		b.Post(new(), "$cmdAdd");
+		Assert.EndsWith("/FacultyScholarshipEdit.aspx", b.Url.AbsolutePath);
+		Assert.Contains("alert('没有该学生的记录！')", b.Post(new() { ["StudentIdBox"] = "FS999" }, "$StudentIdBox"));
+		b.Post(new() { ["StudentIdBox"] = "FS001" }, "$StudentIdBox");
+		Assert.Contains("value=\"院奖生\"", b.Html);
+		Assert.Contains("value=\"奖助学院\"", b.Html);
+		Assert.Contains("alert('请填写获奖金额及获奖时间！')", b.Post(new() { ["AwardLevelList"] = "FJ1", ["AmountBox"] = "800" }, "$cmdAdd"));
+		b.Post(new() { ["AwardLevelList"] = "FJ1", ["AmountBox"] = "800", ["AwardDateBox"] = "2093-06-01", ["RemarkBox"] = "优秀" }, "$cmdAdd");
+		Assert.EndsWith("/FacultyScholarshipList.aspx", b.Url.AbsolutePath);
+		b.Post(new() { ["dronj"] = "2093", ["YearList"] = "2093" }, "cmdQuery.x");
+		Assert.Contains("信息列表：共1人", b.Html);
+		Assert.Matches("<td>FS001</td><td>院奖生</td><td>奖助学院</td><td>[^<]*</td><td>院一等奖</td><td>800(\\.00)?</td><td>2093-06-01</td><td>admin,", b.Html);
+		b.Post(new(), Cmd(b, "FS001", "btnEdit"));
+		Assert.Contains("FacultyScholarshipEdit.aspx?id=", b.Url.PathAndQuery);
+		Assert.Contains("<option selected=\"selected\" value=\"FJ1\">", b.Html);
+		b.Post(new() { ["AwardLevelList"] = "FJ2", ["AmountBox"] = "500" }, "$cmdAdd");
+		b.Post(new() { ["dronj"] = "2093" }, "cmdQuery.x");
+		Assert.Matches("<td>FS001</td><td>院奖生</td><td>奖助学院</td><td>[^<]*</td><td>院二等奖</td><td>500(\\.00)?</td>", b.Html);
+		b.Post(new(), Cmd(b, "FS001", "LinkButton1"));
+		Assert.Contains("信息列表：共0人", b.Html);
+	}
+
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
 	static string Cmd(Browser b, string after, string id) => "$" + Regex.Match(b.Html, Regex.Escape(after) + ".*?__doPostBack\\(&#39;([^&]*\\$" + id + ")&#39;", RegexOptions.Singleline).Groups[1].Value;
 }
