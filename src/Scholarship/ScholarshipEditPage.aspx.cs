@@ -101,14 +101,14 @@ namespace Gmis.Scholarship
                 strSql += "where id='" + SqlText(ts.IsNull(Request.QueryString["id"], "").ToString()) + "'";
 
                 GmisData.SqlData.ExecuteNonQuery(GmisData.DbConfig.GetSetting(), CommandType.Text, strSql);
-                Response.Redirect("zxjxjgl.aspx");
+                Response.Redirect("ScholarshipListPage.aspx");
             }
             else
             {
                 strSql = "insert into jxj_zxjxj(xh,jldj,jlmc,jlje,jlsj,bz,djr) select '" + SqlText(txtxh.Text) + "','" + SqlText(this.txtjldj.Text.Trim()) + "','" + SqlText(this.txtjlmc.Text.Trim()) + "','" + SqlText(this.txtjlje.Text) + "','" + SqlText(this.txtjlsj.Text) + "','" + SqlText(this.txtbz.Text) + "','" + SqlText(this.Session["Gmis_LoginUserId"] + "," + this.Session["Gmis_LoginUserName"]) + "'";
 
                 GmisData.SqlData.ExecuteNonQuery(GmisData.DbConfig.GetSetting(), CommandType.Text, strSql);
-                Response.Redirect("zxjxjgl.aspx");
+                Response.Redirect("ScholarshipListPage.aspx");
             }
 		}
 	}

@@ -165,12 +165,12 @@ namespace Gmis.Scholarship
 		private void dgData_UpdateCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
 		{
 			SaveSelCookie();
-			Response.Redirect("zxjxjgledit.aspx?id=" + dgData.DataKeys[e.Item.ItemIndex]);
+			Response.Redirect("ScholarshipEditPage.aspx?id=" + dgData.DataKeys[e.Item.ItemIndex]);
 		}
 
 		private void cmdAdd_Click(object sender, System.EventArgs e)
 		{
-			Response.Redirect("zxjxjgledit.aspx");
+			Response.Redirect("ScholarshipEditPage.aspx");
 		}
 
 		private void dgData_DeleteCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)

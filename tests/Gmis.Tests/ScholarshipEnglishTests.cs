@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scholarship-english: 奖学金类别代码维护(ScholarshipCategoryPage); 学位英语: 校区代码维护(CampusCodePage), 校内单位维护(CampusUnitMaintenance), 教学楼维护(TeachingBuildingMaintenance), 监考人员维护(InvigilatorMaintenance), 考期维护(ExamPeriodPage), 题型设置(QuestionTypeSettingsPage).</summary>
+/// <summary>scholarship-english: 奖学金类别代码维护(ScholarshipCategoryPage), 院系奖学金管理(FacultyScholarshipList, FacultyScholarshipEdit), 专项奖学金管理(ScholarshipListPage, ScholarshipEditPage); 学位英语: 校区代码维护(CampusCodePage), 校内单位维护(CampusUnitMaintenance), 教学楼维护(TeachingBuildingMaintenance), 监考人员维护(InvigilatorMaintenance), 考期维护(ExamPeriodPage), 题型设置(QuestionTypeSettingsPage).</summary>
 [Collection("site")]
 public class ScholarshipEnglishTests
 {
@@ -183,6 +183,33 @@ public class ScholarshipEnglishTests
 		b.Post(new() { ["dronj"] = "2093" }, "cmdQuery.x");
 		Assert.Matches("<td>FS001</td><td>院奖生</td><td>奖助学院</td><td>[^<]*</td><td>院二等奖</td><td>500(\\.00)?</td>", b.Html);
 		b.Post(new(), Cmd(b, "FS001", "LinkButton1"));
+		Assert.Contains("信息列表：共0人", b.Html);
+	}
+
+	[Fact]
+	public void SpecialScholarshipsAreRecordedQueriedEditedAndDeleted()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('ZS1', N'专项学院')");
+		Site.Sql("insert into xj (xh, xm, yxsh, nj) values ('ZS001', N'专项生', 'ZS1', '2094')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scholarship/ScholarshipListPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=16"));
+		b.Get("Scholarship/ScholarshipListPage.aspx");
+		b.Post(new(), "$cmdAdd");
+		Assert.EndsWith("/ScholarshipEditPage.aspx", b.Url.AbsolutePath);
+		b.Post(new() { ["txtxh"] = "ZS001" }, "$txtxh");
+		Assert.Contains("value=\"专项生\"", b.Html);
+		Assert.Contains("alert('请填写获奖名称、获奖等级、获奖金额及获奖时间！')", b.Post(new() { ["txtjlmc"] = "科技奖", ["txtjlje"] = "300", ["txtjlsj"] = "2094-05-01" }, "$cmdAdd"));
+		b.Post(new() { ["txtjlmc"] = "科技奖", ["txtjldj"] = "一等", ["txtjlje"] = "300", ["txtjlsj"] = "2094-05-01" }, "$cmdAdd");
+		Assert.EndsWith("/ScholarshipListPage.aspx", b.Url.AbsolutePath);
+		b.Post(new() { ["dronj"] = "2094" }, "cmdQuery.x");
+		Assert.Matches("<td>ZS001</td><td>专项生</td><td>专项学院</td><td>[^<]*</td><td>科技奖</td><td>一等</td><td>300(\\.00)?</td><td>2094-05-01</td>", b.Html);
+		b.Post(new(), Cmd(b, "ZS001", "btnEdit"));
+		Assert.Contains("value=\"科技奖\"", b.Html);
+		b.Post(new() { ["txtjldj"] = "特等", ["txtjlje"] = "600" }, "$cmdAdd");
+		b.Post(new() { ["dronj"] = "2094" }, "cmdQuery.x");
+		Assert.Matches("<td>科技奖</td><td>特等</td><td>600(\\.00)?</td>", b.Html);
+		b.Post(new(), Cmd(b, "ZS001", "LinkButton1"));
 		Assert.Contains("信息列表：共0人", b.Html);
 	}
 
