@@ -26,3 +26,6 @@ GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1642', N'专项奖学金管理', 'Scholarship/ScholarshipListPage.aspx', '2', '16', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1642')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1643', N'助研津贴审核', 'Scholarship/ScholarshipAuditPage.aspx', '2', '16', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1643')
+GO

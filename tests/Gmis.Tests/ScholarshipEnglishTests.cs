@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scholarship-english: 奖学金类别代码维护(ScholarshipCategoryPage), 院系奖学金管理(FacultyScholarshipList, FacultyScholarshipEdit), 专项奖学金管理(ScholarshipListPage, ScholarshipEditPage); 学位英语: 校区代码维护(CampusCodePage), 校内单位维护(CampusUnitMaintenance), 教学楼维护(TeachingBuildingMaintenance), 监考人员维护(InvigilatorMaintenance), 考期维护(ExamPeriodPage), 题型设置(QuestionTypeSettingsPage).</summary>
+/// <summary>scholarship-english: 奖学金类别代码维护(ScholarshipCategoryPage), 院系奖学金管理(FacultyScholarshipList, FacultyScholarshipEdit), 专项奖学金管理(ScholarshipListPage, ScholarshipEditPage), 助研津贴审核(ScholarshipAuditPage); 学位英语: 校区代码维护(CampusCodePage), 校内单位维护(CampusUnitMaintenance), 教学楼维护(TeachingBuildingMaintenance), 监考人员维护(InvigilatorMaintenance), 考期维护(ExamPeriodPage), 题型设置(QuestionTypeSettingsPage).</summary>
 [Collection("site")]
 public class ScholarshipEnglishTests
 {
@@ -210,6 +210,35 @@ public class ScholarshipEnglishTests
 		b.Post(new() { ["dronj"] = "2094" }, "cmdQuery.x");
 		Assert.Matches("<td>科技奖</td><td>特等</td><td>600(\\.00)?</td>", b.Html);
 		b.Post(new(), Cmd(b, "ZS001", "LinkButton1"));
+		Assert.Contains("信息列表：共0人", b.Html);
+	}
+
+	[Fact]
+	public void AllowancesAreAuditedAndUnaudited()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('SA1', N'津贴学院')");
+		Site.Sql("insert into xk_dsxx (dsbh, dsxm, yxsh) values ('SAD1', N'津贴导师', 'SA1')");
+		Site.Sql("insert into xj (xh, xm, yxsh, nj, dsbh) values ('SA001', N'津贴生', 'SA1', '2095', 'SAD1'), ('SA002', N'别的生', 'SA1', '2095', '')");
+		Site.Sql("insert into dm_zyjtlb (lbdm, lbmc) values ('SJ1', N'助研津贴')");
+		Site.Sql("insert into jxj_zyjt (xh, jtlb, kssj, jssj, yfcje, hjcje, kh, bz, shbj) values ('SA001', 'SJ1', '2095-03-01', '2095-12-31', 1200, 100, '6222', N'按月', '0'), ('SA002', 'SJ1', '2095-03-01', '2095-12-31', 900, 0, '6223', '', '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scholarship/ScholarshipAuditPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=16"));
+		b.Get("Scholarship/ScholarshipAuditPage.aspx");
+		b.Post(new() { ["TutorIdBox"] = "SAD" }, "$TutorIdBox");
+		Assert.Contains("<option value=\"SAD1\">SAD1 津贴导师</option>", b.Html);
+		b.Post(new() { ["GradeDrop"] = "2095", ["TutorDrop"] = "SAD1" }, "cmdQuery.x");
+		Assert.Contains("信息列表：共1人", b.Html);
+		Assert.Matches("<td>SA001</td><td>津贴生</td><td>津贴学院</td><td>[^<]*</td><td>助研津贴</td><td>2095年03月</td><td>2095年12月</td><td>1200(\\.00)?</td><td>100(\\.00)?</td><td>6222</td><td>按月</td><td>0</td>", b.Html);
+		b.Post(new(), Cmd(b, "SA001", "Linkbutton1"));
+		Assert.Contains("<td>按月</td><td>1</td>", b.Html);
+		Assert.Contains("取消审核", b.Html);
+		b.Post(new() { ["TutorIdBox"] = "", ["sh"] = "rdowsh" }, "$rdowsh");
+		Assert.Contains("信息列表：共1人", b.Html);	// 只剩未审核的 SA002
+		Assert.Contains("<td>SA002</td>", b.Html);
+		b.Post(new() { ["sh"] = "rdoysh" }, "$rdoysh");
+		Assert.Contains("<td>SA001</td>", b.Html);
+		b.Post(new(), Cmd(b, "SA001", "Linkbutton2"));
 		Assert.Contains("信息列表：共0人", b.Html);
 	}
 
