@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scholarship-english: 奖学金类别代码维护(ScholarshipCategoryPage), 院系奖学金管理(FacultyScholarshipList, FacultyScholarshipEdit), 专项奖学金管理(ScholarshipListPage, ScholarshipEditPage), 助研津贴审核(ScholarshipAuditPage); 学位英语: 校区代码维护(CampusCodePage), 校内单位维护(CampusUnitMaintenance), 教学楼维护(TeachingBuildingMaintenance), 监考人员维护(InvigilatorMaintenance), 考期维护(ExamPeriodPage), 题型设置(QuestionTypeSettingsPage).</summary>
+/// <summary>scholarship-english: 奖学金类别代码维护(ScholarshipCategoryPage), 院系奖学金管理(FacultyScholarshipList, FacultyScholarshipEdit), 专项奖学金管理(ScholarshipListPage, ScholarshipEditPage), 助研津贴审核(ScholarshipAuditPage); 学位英语: 校区代码维护(CampusCodePage), 校内单位维护(CampusUnitMaintenance), 教学楼维护(TeachingBuildingMaintenance), 监考人员维护(InvigilatorMaintenance), 考期维护(ExamPeriodPage), 题型设置(QuestionTypeSettingsPage), 证书编排与打印(AdmissionTicketPage, xwyyzkzdy_print).</summary>
 [Collection("site")]
 public class ScholarshipEnglishTests
 {
@@ -240,6 +240,37 @@ public class ScholarshipEnglishTests
 		Assert.Contains("<td>SA001</td>", b.Html);
 		b.Post(new(), Cmd(b, "SA001", "Linkbutton2"));
 		Assert.Contains("信息列表：共0人", b.Html);
+	}
+
+	[Fact]
+	public void CertificatesAreNumberedForPassedStudentsAndPrinted()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('AT1', N'证书学院')");
+		Site.Sql("insert into xj (xh, xm, xb, nj, yxsh, sfzh) values ('AT001', N'证书甲', N'男', '2096', 'AT1', '110'), ('AT002', N'证书乙', N'女', '2096', 'AT1', '120'), ('AT003', N'证书丙', N'男', '2096', 'AT1', '130')");
+		Site.Sql("insert into yytk_kq (kqbh, kqmc, tknf, ksbkrq, jsbkrq, ksrq, kssj) values ('K81', N'八一考期', '2096', '2096-03-01', '2096-03-20', '2096-05-10', '09:00')");
+		Site.Sql("insert into yytk_bxcj (kqbh, xh, xm, zkzh, kscj, cxcj) values ('K81', 'AT001', N'证书甲', 'Z1', 75, 75), ('K81', 'AT002', N'证书乙', 'Z2', 50, 50), ('K81', 'AT003', N'证书丙', 'Z3', 80, 80)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"DegreeEnglish/AdmissionTicketPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("DegreeEnglish/AdmissionTicketPage.aspx");
+		b.Post(new() { ["dlistxq"] = "K81" }, "BtnCancel.x");
+		Assert.Contains("记录数共有：(3)条", b.Html);
+		Assert.Contains("alert('编排成功')", b.Post(new() { ["dlistxq"] = "K81" }, "ArrangeButton"));
+		Assert.Matches("<td>AT001</td><td>证书甲</td><td>男</td><td>2096</td><td>证书学院</td><td>[^<]*</td><td>110</td><td>Z1</td><td>75</td><td>75</td><td>K810001</td>", b.Html);
+		Assert.Contains("<td>50</td><td>&nbsp;</td>", b.Html);	// 不及格者无证书号
+		Assert.Contains("<td>80</td><td>K810002</td>", b.Html);
+		b.Post(new() { ["PassedOnlyCheckBox"] = "on" }, "BtnCancel.x");
+		Assert.Contains("记录数共有：(2)条", b.Html);
+		Assert.Contains("alert('请选择要打印的学生!')", b.Post(new(), "$linkPrint"));
+		var chk = Regex.Match(b.Html, "AT003</td>.*?name=\"([^\"]*chkSel)\"", RegexOptions.Singleline).Groups[1].Value;
+		Assert.Contains("window.open('xwyyzkzdy_print.aspx')", b.Post(new() { [chk] = "on" }, "$linkPrint"));
+		b.Get("DegreeEnglish/xwyyzkzdy_print.aspx");
+		Assert.Contains("cWeb.SetCellString(7,14,0,'2096'); cWeb.SetCellString(9,14,0,'5'); cWeb.SetCellString(5,14,0,'证书丙'); cWeb.SetCellString(5,23,0,'K810002');", b.Html);
+		b.Get("DegreeEnglish/AdmissionTicketPage.aspx");
+		b.Post(new() { ["dlistxq"] = "K81" }, "BtnCancel.x");
+		b.Post(new(), Cmd(b, "AT002", "LinkButton1"));
+		Assert.Contains("记录数共有：(2)条", b.Html);
+		Assert.DoesNotContain("AT002", b.Html);
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
