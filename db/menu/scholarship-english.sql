@@ -32,3 +32,6 @@ GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1486', N'学位英语证书编排与打印', 'DegreeEnglish/AdmissionTicketPage.aspx', '2', '14', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1486')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1487', N'学位英语成绩查询', 'DegreeEnglish/DegreeEnglishScoreQueryPage.aspx', '2', '14', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1487')
+GO

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scholarship-english: 奖学金类别代码维护(ScholarshipCategoryPage), 院系奖学金管理(FacultyScholarshipList, FacultyScholarshipEdit), 专项奖学金管理(ScholarshipListPage, ScholarshipEditPage), 助研津贴审核(ScholarshipAuditPage); 学位英语: 校区代码维护(CampusCodePage), 校内单位维护(CampusUnitMaintenance), 教学楼维护(TeachingBuildingMaintenance), 监考人员维护(InvigilatorMaintenance), 考期维护(ExamPeriodPage), 题型设置(QuestionTypeSettingsPage), 证书编排与打印(AdmissionTicketPage, xwyyzkzdy_print).</summary>
+/// <summary>scholarship-english: 奖学金类别代码维护(ScholarshipCategoryPage), 院系奖学金管理(FacultyScholarshipList, FacultyScholarshipEdit), 专项奖学金管理(ScholarshipListPage, ScholarshipEditPage), 助研津贴审核(ScholarshipAuditPage); 学位英语: 校区代码维护(CampusCodePage), 校内单位维护(CampusUnitMaintenance), 教学楼维护(TeachingBuildingMaintenance), 监考人员维护(InvigilatorMaintenance), 考期维护(ExamPeriodPage), 题型设置(QuestionTypeSettingsPage), 证书编排与打印(AdmissionTicketPage, xwyyzkzdy_print), 成绩查询(DegreeEnglishScoreQueryPage).</summary>
 [Collection("site")]
 public class ScholarshipEnglishTests
 {
@@ -271,6 +271,30 @@ public class ScholarshipEnglishTests
 		b.Post(new(), Cmd(b, "AT002", "LinkButton1"));
 		Assert.Contains("记录数共有：(2)条", b.Html);
 		Assert.DoesNotContain("AT002", b.Html);
+	}
+
+	[Fact]
+	public void DegreeEnglishScoresAreQueriedExportedAndDeleted()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('EQ1', N'成绩学院'), ('EQ2', N'别的学院')");
+		Site.Sql("insert into xj (xh, xm, xb, nj, yxsh) values ('EQ001', N'查分甲', N'女', '2097', 'EQ1'), ('EQ002', N'查分乙', N'男', '2097', 'EQ2')");
+		Site.Sql("insert into yytk_kq (kqbh, kqmc, tknf) values ('K91', N'九一考期', '2097')");
+		Site.Sql("insert into yytk_bxcj (kqbh, xh, xm, zkzh, kscj, cxcj) values ('K91', 'EQ001', N'查分甲', 'Q1', 66, 66), ('K91', 'EQ002', N'查分乙', 'Q2', 58, 58)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"DegreeEnglish/DegreeEnglishScoreQueryPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("DegreeEnglish/DegreeEnglishScoreQueryPage.aspx");
+		Assert.Contains("<option value=\"EQ1\">成绩学院</option>", b.Html);	// 院系取自报名者
+		b.Post(new() { ["dlistxq"] = "K91" }, "BtnCancel.x");
+		Assert.Contains("记录数共有：(2)条", b.Html);
+		b.Post(new() { ["dlistxq"] = "K91", ["FacultyList"] = "EQ1" }, "BtnCancel.x");
+		Assert.Contains("记录数共有：(1)条", b.Html);
+		Assert.Matches("<td>EQ001</td><td>查分甲</td><td>女</td><td>2097</td><td>成绩学院</td><td>[^<]*</td><td>[^<]*</td><td>Q1</td><td>66</td><td>66</td>", b.Html);
+		Assert.Contains("/out/学位英语.dbf')", b.Post(new(), "$lnkToExcel"));
+		b.Post(new() { ["FacultyList"] = "" }, "BtnCancel.x");
+		b.Post(new(), Cmd(b, "EQ002", "LinkButton1"));
+		Assert.Contains("记录数共有：(1)条", b.Html);
+		Assert.DoesNotContain("EQ002", b.Html);
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
