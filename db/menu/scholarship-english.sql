@@ -35,3 +35,6 @@ GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1487', N'学位英语成绩查询', 'DegreeEnglish/DegreeEnglishScoreQueryPage.aspx', '2', '14', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1487')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1644', N'普通奖学金分配设置', 'Scholarship/AllocationStandardSettings.aspx', '2', '16', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1644')
+GO

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scholarship-english: 奖学金类别代码维护(ScholarshipCategoryPage), 院系奖学金管理(FacultyScholarshipList, FacultyScholarshipEdit), 专项奖学金管理(ScholarshipListPage, ScholarshipEditPage), 助研津贴审核(ScholarshipAuditPage); 学位英语: 校区代码维护(CampusCodePage), 校内单位维护(CampusUnitMaintenance), 教学楼维护(TeachingBuildingMaintenance), 监考人员维护(InvigilatorMaintenance), 考期维护(ExamPeriodPage), 题型设置(QuestionTypeSettingsPage), 证书编排与打印(AdmissionTicketPage, xwyyzkzdy_print), 成绩查询(DegreeEnglishScoreQueryPage).</summary>
+/// <summary>scholarship-english: 奖学金类别代码维护(ScholarshipCategoryPage), 院系奖学金管理(FacultyScholarshipList, FacultyScholarshipEdit), 专项奖学金管理(ScholarshipListPage, ScholarshipEditPage), 助研津贴审核(ScholarshipAuditPage); 学位英语: 校区代码维护(CampusCodePage), 校内单位维护(CampusUnitMaintenance), 教学楼维护(TeachingBuildingMaintenance), 监考人员维护(InvigilatorMaintenance), 考期维护(ExamPeriodPage), 题型设置(QuestionTypeSettingsPage), 证书编排与打印(AdmissionTicketPage, xwyyzkzdy_print), 成绩查询(DegreeEnglishScoreQueryPage), 普通奖学金分配设置(AllocationStandardSettings).</summary>
 [Collection("site")]
 public class ScholarshipEnglishTests
 {
@@ -295,6 +295,25 @@ public class ScholarshipEnglishTests
 		b.Post(new(), Cmd(b, "EQ002", "LinkButton1"));
 		Assert.Contains("记录数共有：(1)条", b.Html);
 		Assert.DoesNotContain("EQ002", b.Html);
+	}
+
+	[Fact]
+	public void GeneralScholarshipStandardsAreNumberedEditedAndDeleted()
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scholarship/AllocationStandardSettings.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=16"));
+		b.Get("Scholarship/AllocationStandardSettings.aspx");
+		Assert.Contains("alert('请输入工作年限开始日期!')", b.Post(new() { ["txtfpszmc"] = "标准甲", ["txtfped"] = "1000" }, Cmd(b, "", "btnAdd")));
+		b.Get("Scholarship/AllocationStandardSettings.aspx");
+		b.Post(new() { ["txtfpszmc"] = "标准甲", ["txtfped"] = "1000", ["txtgznxq"] = "1", ["txtgznxz"] = "3", ["txtbz"] = "一至三年" }, Cmd(b, "", "btnAdd"));
+		var m = Regex.Match(b.Html, "<td>(1\\d\\d+)</td><td>标准甲</td><td>1000(\\.00)?</td><td>1</td><td>3</td><td>一至三年</td>");
+		Assert.True(m.Success, b.Html);	// 代码自 101 起依次编
+		b.Post(new(), Cmd(b, "标准甲", "btnEdit"));
+		b.Post(new() { ["txtfpszmc1"] = "标准乙", ["txtfped1"] = "1500" }, Cmd(b, "", "btnUpdate"));
+		Assert.Matches("<td>" + m.Groups[1].Value + "</td><td>标准乙</td><td>1500(\\.00)?</td><td>1</td><td>3</td>", b.Html);
+		b.Post(new(), Cmd(b, "标准乙", "LinkButton1"));
+		Assert.DoesNotContain("标准乙", b.Html);
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
