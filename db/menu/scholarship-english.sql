@@ -38,3 +38,6 @@ GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1644', N'普通奖学金分配设置', 'Scholarship/AllocationStandardSettings.aspx', '2', '16', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1644')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1645', N'院系奖学金分配设置', 'Scholarship/AwardAllocationSettings.aspx', '2', '16', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1645')
+GO

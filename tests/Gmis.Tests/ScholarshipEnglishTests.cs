@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scholarship-english: 奖学金类别代码维护(ScholarshipCategoryPage), 院系奖学金管理(FacultyScholarshipList, FacultyScholarshipEdit), 专项奖学金管理(ScholarshipListPage, ScholarshipEditPage), 助研津贴审核(ScholarshipAuditPage); 学位英语: 校区代码维护(CampusCodePage), 校内单位维护(CampusUnitMaintenance), 教学楼维护(TeachingBuildingMaintenance), 监考人员维护(InvigilatorMaintenance), 考期维护(ExamPeriodPage), 题型设置(QuestionTypeSettingsPage), 证书编排与打印(AdmissionTicketPage, xwyyzkzdy_print), 成绩查询(DegreeEnglishScoreQueryPage), 普通奖学金分配设置(AllocationStandardSettings).</summary>
+/// <summary>scholarship-english: 奖学金类别代码维护(ScholarshipCategoryPage), 院系奖学金管理(FacultyScholarshipList, FacultyScholarshipEdit), 专项奖学金管理(ScholarshipListPage, ScholarshipEditPage), 助研津贴审核(ScholarshipAuditPage), 普通奖学金分配设置(AllocationStandardSettings), 院系奖学金分配设置(AwardAllocationSettings); 学位英语: 校区代码维护(CampusCodePage), 校内单位维护(CampusUnitMaintenance), 教学楼维护(TeachingBuildingMaintenance), 监考人员维护(InvigilatorMaintenance), 考期维护(ExamPeriodPage), 题型设置(QuestionTypeSettingsPage), 证书编排与打印(AdmissionTicketPage, xwyyzkzdy_print), 成绩查询(DegreeEnglishScoreQueryPage).</summary>
 [Collection("site")]
 public class ScholarshipEnglishTests
 {
@@ -314,6 +314,28 @@ public class ScholarshipEnglishTests
 		Assert.Matches("<td>" + m.Groups[1].Value + "</td><td>标准乙</td><td>1500(\\.00)?</td><td>1</td><td>3</td>", b.Html);
 		b.Post(new(), Cmd(b, "标准乙", "LinkButton1"));
 		Assert.DoesNotContain("标准乙", b.Html);
+	}
+
+	[Fact]
+	public void FacultyScholarshipQuotasAreNumberedWithinTheirCategory()
+	{
+		Site.Sql("insert into dm_jxjlbdmb (lbdm, lbmc, lb) values ('27', N'名额奖', '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scholarship/AwardAllocationSettings.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=16"));
+		b.Get("Scholarship/AwardAllocationSettings.aspx");
+		b.Post(new() { ["AwardCategoryList"] = "27" }, "cmdQuery.x");
+		Assert.Contains("alert('请输入要求人数!')", b.Post(new() { ["AwardCategoryList"] = "27", ["txtfpszmc"] = "名额甲", ["txtfped"] = "800" }, Cmd(b, "", "btnAdd")));
+		b.Post(new() { ["AwardCategoryList"] = "27" }, "cmdQuery.x");
+		b.Post(new() { ["txtfpszmc"] = "名额甲", ["txtfped"] = "800", ["txtyqrs"] = "5" }, Cmd(b, "", "btnAdd"));
+		b.Post(new() { ["txtfpszmc"] = "名额乙", ["txtfped"] = "500", ["txtyqrs"] = "9" }, Cmd(b, "", "btnAdd"));
+		Assert.Matches("<td>271</td><td>名额甲</td><td>800(\\.00)?</td><td>5</td>", b.Html);
+		Assert.Matches("<td>272</td><td>名额乙</td><td>500(\\.00)?</td><td>9</td>", b.Html);
+		b.Post(new(), Cmd(b, ">271<", "btnEdit"));
+		b.Post(new() { ["txtyqrs1"] = "6" }, Cmd(b, "", "btnUpdate"));
+		Assert.Matches("<td>271</td><td>名额甲</td><td>800(\\.00)?</td><td>6</td>", b.Html);
+		b.Post(new(), Cmd(b, ">272<", "LinkButton1"));
+		Assert.DoesNotContain("名额乙", b.Html);
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
