@@ -15,5 +15,13 @@ namespace LogicLayer
 		public string xsfl;
 		public string rxfsm;
 		public string kslym;
+		public string xb;
+		public string nj;
+		public string xz;
+		public string yjfx;
+		public string dsbh;
+		public string rxrq;
+		public string bysj;
+		public string passwd;
 	}
 }

@@ -344,4 +344,212 @@ public class Scheduling1Tests
 		Assert.Matches("<input[^>]*ConclusionOption1[^>]*checked", b.Html);
 		Assert.Contains("导师同意</textarea>", b.Html);
 	}
+
+	/// <summary>开题报告审核 lists of the supervisor's students (admin made supervisor DS9; another supervisor's student not listed): ProposalReviewPage/OpenReportPendingPage (专业学位, xsfl 20; the latter with 评阅意见) and OpenReportReviewPage (学术学位, xsfl 1x) pass proposals (sftg 1 → 2, opening the topic: py_ktbg, read back as EditdbxxInfo's start date), ProposalApprovalPage passes topics (xsfl 10/11, sftg 0 → 1); 通过 passes one, 全部通过 all (opening them when asked or always), 退回 sends one back.</summary>
+	[Theory]
+	[InlineData("ProposalReviewPage", "S1KV", "20", "OpenAtOnceCheckBox", "ApproveAllButton", "1", "2", true)]
+	[InlineData("OpenReportPendingPage", "S1KP", "20", "OpenTopicCheck", "ApproveAllButton", "1", "2", true)]
+	[InlineData("OpenReportReviewPage", "S1KO", "11", "OpenTopicCheck", "ApproveAllButton", "1", "2", true)]
+	[InlineData("ProposalApprovalPage", "S1KA", "10", "chkkt", "btnqbshtg", "0", "1", false)]
+	public void ProposalListsPassAndSendBackTheSupervisorsStudents(string page, string k, string xsfl, string check, string all, string from, string to, bool opens)
+	{
+		Site.Sql("update xw_lwktbgsqb set sftg='9' insert into jsbh_dsbh (jsbh, dsbh) select 'admin', 'DS9' where not exists (select * from jsbh_dsbh where jsbh = 'admin')");
+		foreach (var xh in new[] { k + "01", k + "02", k + "03", k + "09" })
+		{
+			Site.Sql("insert into xj (xh, xm, xsfl, status, dsbh) values (@p0, @p1, @p2, '1', @p3)", xh, "开题" + xh, xsfl, xh.EndsWith("9") ? "DS8" : "DS9");
+			Site.Sql("insert into xw_lwktbgsqb (xh, lwtm, sqrq, sftg, pyyj) values (@p0, @p1, '2034-03-01', @p2, N'选题有意义很好')", xh, "题目" + xh, from);
+		}
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains($"<a href=\"Scheduling/{page}.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get($"Scheduling/{page}.aspx");
+		Assert.Contains("(共有3人)", b.Html);
+		Assert.Contains($"<td>{k}01</td><td>开题{k}01</td>", b.Html);
+		Assert.Contains($"<td>题目{k}01</td>", b.Html);
+		Assert.DoesNotContain($"{k}09", b.Html);
+		if (page == "OpenReportPendingPage") Assert.Contains("<td>选题有意义...</td>", b.Html);
+		b.Post(new(), "$" + System.Text.RegularExpressions.Regex.Match(b.Html, @"dgData\$ctl02\$LinkButton1").Value);
+		Assert.Contains("(共有2人)", b.Html);
+		Assert.Contains("审核通过后系统立即开题", b.Post(new() { [check] = "on" }, "$" + check));
+		b.Post(new(), "$" + all);
+		Assert.Contains("(共有0人)", b.Html);
+		b.Post(new() { ["drostatus"] = to }, "$drostatus");
+		Assert.Contains("(共有3人)", b.Html);
+		b.Post(new(), "$" + System.Text.RegularExpressions.Regex.Match(b.Html, @"dgData\$ctl02\$LinkButton3").Value);
+		Assert.Contains("(共有2人)", b.Html);
+		b.Post(new() { ["drostatus"] = from }, "$drostatus");
+		Assert.Contains("(共有1人)", b.Html);
+		Assert.Contains($"<td>{k}01</td>", b.Html);
+		var started = $"value=\"{DateTime.Now:yyyy-MM-dd}\" name=\"ksrq\"";
+		foreach (var xh in new[] { k + "01", k + "02" })
+			if (opens) Assert.Contains(started, b.Get($"Degree/EditdbxxInfo.aspx?xh={xh}&user=gly"));
+			else Assert.DoesNotContain(started, b.Get($"Degree/EditdbxxInfo.aspx?xh={xh}&user=gly"));
+	}
+
+	// saving goes back to a list of scheduling-4 (xsbglist.aspx, ...), which may not be built yet: the redirect is followed, its answer not required
+	static void PostToList(Browser b, Dictionary<string, string> fields, string click)
+	{
+		try { b.Post(fields, click); } catch (Xunit.Sdk.XunitException) { }
+	}
+
+	[Fact]
+	public void ReportReviewPage2GradesAStudentsAcademicReport()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('S1B1', N'经济院') insert into xj (xh, xm, yxsh) values (N'S1RB01', N'报告生', 'S1B1')
+			insert into py_zxsbgdjb (xh, sj, dd, cjry, bgtm, bgnr, zdjsyj, status) values (N'S1RB01', '2031-05-06', N'二楼', N'课题组', N'报告题', N'报告内容', N'导师好', '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Scheduling/ReportReviewPage2.aspx?xh=S1RB01");
+		Assert.Contains(">S1RB01 报告生</span>", b.Html);
+		Assert.Contains(">经济院</span>", b.Html);
+		Assert.Contains(">2031-05-06</span>", b.Html);
+		Assert.Contains("导师好</textarea>", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"未审核\">", b.Html);
+		Assert.Contains("window.open('ReportStatusPrint.aspx?xh=S1RB01')", b.Post(new(), "$Linkbutton2"));
+		PostToList(b, new() { ["ResultDropDown"] = "良好", ["DeptOpinionBox"] = "院系同意" }, "$cmdAdd");
+		Assert.EndsWith("/Scheduling/xsbglist.aspx", b.Url.AbsolutePath);
+		b.Get("Scheduling/ReportReviewPage2.aspx?xh=S1RB01");
+		Assert.Contains("<option selected=\"selected\" value=\"良好\">", b.Html);
+		Assert.Contains("院系同意</textarea>", b.Html);
+	}
+
+	[Fact]
+	public void ReportReviewDsPageGradesAStudentsAcademicReportWithTheSupervisorsOpinion()
+	{
+		Site.Sql(@"insert into xj (xh, xm) values (N'S1RD01', N'导审生') insert into py_sjhjxshdxf (xh, xsbgcj) values (N'S1RD01', N'及格')
+			insert into py_zxsbgdjb (xh, sj, dd, bgtm, bgnr, status) values (N'S1RD01', '2031-06-07', N'三楼', N'导审题', N'内容', '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Scheduling/ReportReviewDsPage.aspx?xh=S1RD01");
+		Assert.Contains(">导审题</span>", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"及格\">", b.Html);
+		PostToList(b, new() { ["ResultDropDown"] = "优秀", ["LeaderOpinionBox"] = "导师同意", ["DeptOpinionBox"] = "院系也同意" }, "$cmdAdd");
+		Assert.EndsWith("/Scheduling/xsbglist_dssh.aspx", b.Url.AbsolutePath);
+		b.Get("Scheduling/ReportReviewDsPage.aspx?xh=S1RD01");
+		Assert.Contains("<option selected=\"selected\" value=\"优秀\">", b.Html);
+		Assert.Contains("导师同意</textarea>", b.Html);
+		Assert.Contains("院系也同意</textarea>", b.Html);
+	}
+
+	[Fact]
+	public void InternshipReviewPageGradesAStudentsSocialPractice()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('S1I1', N'社科院') insert into xj (xh, xm, yxsh) values (N'S1IR01', N'实践生', 'S1I1')
+			insert into py_sjhjdjb (xh, sjlb, sjxs, sjzxs, sjqzsj, sjjzsj, sjnr, grsjxj, zdjsyj, status) values (N'S1IR01', '10', N'调研', '80', '2031-07-01', '2031-08-31', N'农村调研', N'收获大', N'导师认可', '0'), (N'S1IR01', '20', N'助课', '', '', '', N'教学', '', '', '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Scheduling/InternshipReviewPage.aspx?xh=S1IR01");
+		Assert.Contains(">S1IR01 实践生</span>", b.Html);
+		Assert.Contains(">社科院</span>", b.Html);
+		Assert.Contains("value=\"调研\"", b.Html);
+		Assert.Contains("value=\"2031-08-31\"", b.Html);
+		Assert.Contains("农村调研</textarea>", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"未审核\">", b.Html);
+		Assert.Contains("window.open('sjhdkhPrint.aspx?xh=S1IR01", b.Post(new(), "$Linkbutton2"));
+		PostToList(b, new() { ["practiceGradeDrop"] = "良好", ["reviewOpinionBox"] = "院系认可" }, "$cmdAdd");
+		Assert.EndsWith("/Scheduling/shsjshlist.aspx", b.Url.AbsolutePath);
+		b.Get("Scheduling/InternshipReviewPage.aspx?xh=S1IR01");
+		Assert.Contains("<option selected=\"selected\" value=\"良好\">", b.Html);
+		Assert.Contains("院系认可</textarea>", b.Html);
+		PostToList(b, new() { ["practiceGradeDrop"] = "不合格" }, "$cmdAdd");
+		Assert.Contains("<option selected=\"selected\" value=\"不合格\">", b.Get("Scheduling/InternshipReviewPage.aspx?xh=S1IR01"));
+	}
+
+	[Fact]
+	public void EnglishExemptionAuditExemptsStudentsAndTakesItBack()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('S1E1', N'外语院')
+			insert into xj (xh, xm, xsfl, zydm, nj, yxsh) values (N'S1EX01', N'免修一', '11', '0501', '2041', 'S1E1'), (N'S1EX02', N'免修二', '31', '0502', '2041', 'S1E1'), (N'S1EX03', N'不免修', '10', '0812', '2041', 'S1E1'), (N'S1EX04', N'免修四', '10', '082', '2041', 'S1E1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/EnglishExemptionAudit.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/EnglishExemptionAudit.aspx");
+		b.Post(new() { ["GradeDropDown"] = "2041" }, "btnSearch.x");
+		Assert.Contains("记录数共有：(3)条", b.Html);
+		Assert.Contains(">S1EX01</span></td><td>免修一</td><td>外语院</td>", b.Html);
+		Assert.DoesNotContain("S1EX03", b.Html);
+		b.Post(new(), "$" + System.Text.RegularExpressions.Regex.Match(b.Html, @"S1EX01</span>.*?__doPostBack\(&#39;([^&]*LinkButton1)&#39;", System.Text.RegularExpressions.RegexOptions.Singleline).Groups[1].Value);
+		Assert.Contains("记录数共有：(2)条", b.Html);
+		b.Post(new() { ["tg"] = "rdotg" }, "$rdotg");
+		Assert.Contains("记录数共有：(1)条", b.Html);
+		Assert.Contains(">S1EX01</span>", b.Html);
+		b.Post(new(), "$" + System.Text.RegularExpressions.Regex.Match(b.Html, @"__doPostBack\(&#39;([^&]*LinkButton2)&#39;").Groups[1].Value);
+		Assert.Contains("记录数共有：(0)条", b.Html);
+	}
+
+	[Fact]
+	public void OpenClassListPageListsTheTermsProfessionalDegreeClassesAndDeletesOne()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('S1L1', N'文学院'), ('S1L2', N'史学院') insert into dm_xslb (xslbm, xslb, xsfl) values ('S1L', N'专业学位', '20')
+			insert into py_kc_xslb (kcbh, xslb) values ('S1LC1', 'S1L'), ('S1LC2', 'S1L') insert into py_rkjs (jsbh, jsxm) values ('S1LT', N'孙老师') insert into py_jsjbxx (jslbh, dz) values ('S1LR', N'二教202')
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, kcxf, kczxs, zjjsbh, jsbh, kkfs, xkrs, sksj) select min(termCode), N'写作1班', 'S1LC1', N'写作', 'S1L1', 2, 32, 'S1LT', 'S1LR', '1', 30, N'周二' from py_tabterm
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, kkfs, xkrs) select min(termCode), N'小班', 'S1LC2', N'评论', 'S1L1', '0', 3 from py_tabterm
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx) select min(termCode), N'学术课', 'S1LC3', N'学术', 'S1L1' from py_tabterm
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx) select min(termCode), N'他院班', 'S1LC1', N'写作', 'S1L2' from py_tabterm");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/OpenClassListPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/OpenClassListPage.aspx");
+		var term = System.Text.RegularExpressions.Regex.Match(b.Html, "<option[^>]*value=\"(\\d+)\">2026-2027学年第一学期").Groups[1].Value;
+		b.Post(new() { ["TermDropDown"] = term, ["drpyx"] = "S1L1" }, "btnSearch.x");
+		Assert.Contains("(共:2条记录)", b.Html);
+		Assert.Contains("<td>S1LC1</td><td>写作</td><td>写作1班</td><td>2.0</td><td>32</td><td>孙老师</td><td>二教202</td><td>周二</td><td>网上选课</td><td>30</td>", b.Html);
+		Assert.DoesNotContain("S1LC3", b.Html);
+		Assert.Contains("该课程的学生选课记录将同时被删除", b.Html);
+		Assert.Matches(@"window.open\('xsms_pk_fxlsedit.aspx\?id=\d+'\)", b.Post(new(), "$" + System.Text.RegularExpressions.Regex.Match(b.Html, @"__doPostBack\(&#39;([^&]*LinkButton2)&#39;").Groups[1].Value));
+		Assert.Contains("window.open('xsms_pk_fxlsedit.aspx')", b.Post(new(), "$cmdAdd"));
+		b.Post(new() { ["LimitCheckBox"] = "on" }, "$LimitCheckBox");
+		Assert.Contains("(共:1条记录)", b.Html);
+		Assert.Contains("<td>人工安排</td>", b.Html);
+		b.Post(new(), "$" + System.Text.RegularExpressions.Regex.Match(b.Html, @"__doPostBack\(&#39;([^&]*LinkButton1)&#39;").Groups[1].Value);
+		Assert.Contains("(共:0条记录)", b.Html);
+		b.Post(new() { ["LimitCheckBox"] = "" }, "btnSearch.x");
+		Assert.Contains("(共:1条记录)", b.Html);
+	}
+
+	[Fact]
+	public void CourseScheduleListListsTheTermsClassesOfADepartmentAndDeletesOne()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('S1M1', N'医学院') insert into py_rkjs (jsbh, jsxm) values ('S1MT', N'周老师')
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, kcxf, kczxs, zjjsbh, kkfs, xkrs, sksj) select min(termCode), N'解剖1班', 'S1MC1', N'解剖', 'S1M1', 3, 48, 'S1MT', '1', 40, N'周三' from py_tabterm
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, kkfs, xkrs) select min(termCode), N'小班', 'S1MC2', N'病理', 'S1M1', '0', 2 from py_tabterm");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/CourseScheduleList.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/CourseScheduleList.aspx");
+		var term = System.Text.RegularExpressions.Regex.Match(b.Html, "<option[^>]*value=\"(\\d+)\">2026-2027学年第一学期").Groups[1].Value;
+		b.Post(new() { ["TermDropDown"] = term, ["drpyx"] = "S1M1" }, "btnSearch.x");
+		Assert.Contains("(共:2条记录)", b.Html);
+		Assert.Contains("<td>S1MC1</td><td>解剖</td><td>解剖1班</td><td>3.0</td><td>48</td><td>周老师</td><td>&nbsp;</td><td>周三</td><td>网上选课</td><td>40</td>", b.Html);
+		Assert.Matches(@"window.open\('xsms_pkedit.aspx\?id=\d+'\)", b.Post(new(), "$" + System.Text.RegularExpressions.Regex.Match(b.Html, @"__doPostBack\(&#39;([^&]*LinkButton2)&#39;").Groups[1].Value));
+		b.Post(new() { ["LowEnrollmentCheckBox"] = "on" }, "$LowEnrollmentCheckBox");
+		Assert.Contains("(共:1条记录)", b.Html);
+		Assert.Contains("return confirm(&#39;该课程的学生选课记录将同时被删除", b.Html);
+		b.Post(new(), "$" + System.Text.RegularExpressions.Regex.Match(b.Html, @"__doPostBack\(&#39;([^&]*LinkButton1)&#39;").Groups[1].Value);
+		Assert.Contains("(共:0条记录)", b.Html);
+		Assert.Contains("(共:1条记录)", b.Post(new() { ["LowEnrollmentCheckBox"] = "" }, "btnSearch.x"));
+	}
+
+	[Fact]
+	public void ComputerExamScoreEntryRecordsWhoPassedAndTheirCertificates()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('S1C1', N'计算机院')
+			insert into xj (xh, xm, yxsh, nj) values (N'S1CJ01', N'机考一', 'S1C1', '2042'), (N'S1CJ02', N'机考二', 'S1C1', '2042'), (N'S1CJ03', N'未修', 'S1C1', '2042')
+			insert into py_pyjh (xh, kcbh) values (N'S1CJ01', 's00046'), (N'S1CJ02', 's00046')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/ComputerExamScoreEntryPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/ComputerExamScoreEntryPage.aspx");
+		b.Post(new() { ["drpyx"] = "S1C1", ["drpnj"] = "2042" }, "cmdQuery.x");
+		Assert.Contains("(共:2人)", b.Html);
+		Assert.Contains("<td>计算机院</td><td>&nbsp;</td><td>S1CJ01</td><td>机考一</td>", b.Html);
+		Assert.DoesNotContain("S1CJ03", b.Html);
+		var rows = System.Text.RegularExpressions.Regex.Matches(b.Html, "name=\"([^\"]*drosftg)\"").Select(m => m.Groups[1].Value).ToList();
+		b.Post(new() { [rows[0]] = "1" }, "$Linkbutton2");
+		Assert.Contains("机考一 通过,请输入证书名称", b.Html);
+		b.Post(new() { [rows[0]] = "1", [rows[0].Replace("drosftg", "txtZSMC")] = "二级证书" }, "$Linkbutton2");
+		Assert.Contains("保存成功", b.Html);
+		Assert.Contains("value=\"二级证书\"", b.Html);
+		Assert.Matches("<option selected=\"selected\" value=\"1\">通过</option>[\\s\\S]*<option selected=\"selected\" value=\"0\">未通过</option>", b.Html);
+	}
 }
