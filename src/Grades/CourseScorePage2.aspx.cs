@@ -4,15 +4,9 @@ using System.Drawing;
 using System.Web;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using Gmis.SystemManager;
 using Nsoft.Common;
-using Gmis.Util;
 using System.Data.SqlClient;
-using DundasWebChart;
 using ICSharpCode.SharpZipLib.Zip;
-using InputValidator;
-using JWSearch;
-using Gmis.ZPrint;
 using GmisData;
 
 

@@ -12,7 +12,7 @@ namespace Gmis.Tests;
 /// CourseGradeDetailPage (新增其他学期成绩), GradeReportPrintPage (学生成绩单打印),
 /// MajorDegreeGradeEditPage (专业学位学生成绩修改), EquivalentScoreEntry (同等学力生成绩修改),
 /// GradeEntryPage (按学生录入成绩), FailingStudentsPage (不及格学生名单),
-/// GradeEditPage (同等学力生成绩添加).</summary>
+/// GradeEditPage (同等学力生成绩添加), CourseScorePage2 (按培养方案录入成绩).</summary>
 [Collection("site")]
 public class Grades1Tests
 {
@@ -485,5 +485,27 @@ public class Grades1Tests
 		b.Post(new() { ["GradeTypeList"] = "1", ["ScoreBox"] = "59", ["CoreScoreBox"] = "62", ["TermList"] = "1", ["StudyTermList"] = "2", ["DegreeCourseCheckBox"] = "on" }, "$cmdAdd");
 		Assert.EndsWith("Grades/EquivalentScoreEntry.aspx", b.Url.AbsolutePath);
 		Check("exists (select * from py_cj where xh='C0801' and kcbh='K13' and cj=59 and kcxf=0 and xwk='1' and xxxq='2' and gghcj=62 and termcode='1')");	// 60 or under earns no credit
+	}
+
+	[Fact]
+	public void CourseScorePage2SavesThePlanStudentsScores()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj (xh, xm, yxsh, zydm, nj, xsfl, status) values ('C0901', N'孔二三', 'C1', 'C101', '2012', '11', '1'), ('C0902', N'曹二四', 'C1', 'C101', '2012', '11', '1'), ('C0903', N'严二五', 'C2', 'C201', '2012', '11', '1')
+			insert into py_kc (kcbh, kcmc, kcxf, sj, xwkjgcj) values ('K14', N'方案课', 3, '0', 60)
+			insert into py_pyfa (zydm, xsfl, nd, yxsh, kcbh, kcxf, xwk) values ('C101', '11', '2012', 'C1', 'K14', 3, '1')
+			insert into py_cj (xh, termcode, xxxq, kcbh, bjid, cj, kcxf, xwk) values ('C0901', '1', '1', 'K14', '0', 50, 0, '1')");
+		var b = Admin();
+		Assert.Contains("<a href=\"Grades/CourseScorePage2.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/CourseScorePage2.aspx");
+		Assert.Contains("alert('课程编号不能为空！')", b.Post(new(), "cmdQuery.x"));
+		b.Post(new() { ["CourseCodeBox"] = "K14", ["GradeYearList"] = "2012" }, "cmdQuery.x");
+		Assert.Contains("(共:2条)", b.Html);	// the plan's department and major only
+		Assert.DoesNotContain("C0903", b.Html);
+		b.Post(new() { ["dgData$ctl02$txtcj"] = "45", ["dgData$ctl03$txtcj"] = "70", ["dgData$ctl03$drpksxq"] = "1" }, "$Linkbutton2");
+		Assert.Contains("alert('保存成功!')", b.Html);
+		Check("exists (select * from py_cj where xh='C0901' and kcbh='K14' and termcode='1' and cj=45 and kcxf=0) and (select count(*) from py_cj where xh='C0901' and kcbh='K14')=1");
+		Check("exists (select * from py_cj where xh='C0902' and kcbh='K14' and termcode='1' and cj=70 and kcxf=3 and xwk='1')");
+		Check("exists (select * from py_cj_xgjl where xh='C0901' and kcbh='K14' and cj1='50.0' and cj2='45')");
 	}
 }

@@ -1,0 +1,14 @@
+-- 培养方案课程: 专业(zydm)、学生分类(xsfl)、年度(nd)、院系(yxsh)的计划课程
+CREATE TABLE py_pyfa (
+	id int IDENTITY(1,1) PRIMARY KEY,
+	zydm nvarchar(20) NULL,				-- 专业
+	xsfl nvarchar(10) NULL,				-- 学生分类
+	nd nvarchar(10) NULL,				-- 年度(年级)
+	yxsh nvarchar(10) NULL,				-- 院系
+	kcbh nvarchar(20) NULL,				-- 课程(py_kc.kcbh)
+	kcxf decimal(5,1) NULL,				-- 学分
+	xwk char(1) NULL,					-- '1' 学位课
+	kksj nvarchar(20) NULL,				-- 开课时间
+	kkfs nvarchar(20) NULL,				-- 开课方式
+	bz nvarchar(200) NULL
+)
