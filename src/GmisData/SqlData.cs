@@ -76,6 +76,19 @@ namespace GmisData
 			}
 		}
 
+		/// <summary>
+		/// 读取器关闭时连接随之关闭
+		/// </summary>
+		public static SqlDataReader ExecuteReader(string connectionString, CommandType commandType, string commandText, params SqlParameter[] commandParameters)
+		{
+			SqlConnection conn = new SqlConnection(connectionString);
+			conn.Open();
+			SqlCommand cmd = PrepareCommand(conn, commandType, commandText, commandParameters);
+			SqlDataReader dr = cmd.ExecuteReader(CommandBehavior.CloseConnection);
+			cmd.Parameters.Clear();
+			return dr;
+		}
+
 		public static int ExecuteNonQuery(string connectionString, CommandType commandType, string commandText, params SqlParameter[] commandParameters)
 		{
 			using (SqlConnection conn = new SqlConnection(connectionString))

@@ -100,7 +100,7 @@ namespace Gmis.Grades
 					SqlParameter[] parms = new SqlParameter[2];
 					parms[0] = new SqlParameter("@xh",SqlDbType.VarChar);
 					parms[1] = new SqlParameter("@lb",SqlDbType.VarChar);
-					parms[0].Value = ts.IsNull(Session["Gmis_LoginXh"],"").ToString();
+					parms[0].Value = xh;
 					parms[1].Value = "0";
 					DataTable dt = SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.StoredProcedure,"p_xscjcx_proc",parms).Tables[2];
                 

@@ -154,7 +154,7 @@ namespace Gmis.Grades
             if (Nsoft.Common.PageBase.xxdm().ToString() == "10856")
                 Response.Redirect("zqsxsh_shgc.aspx?xh=" + temp + "");
             else
-                Response.Redirect("zqsxsh.aspx?xh=" + temp + "");
+                Response.Redirect("CreditAuditPage.aspx?xh=" + temp + "");
 		}
 
 		private void rdosh_CheckedChanged(object sender, System.EventArgs e)

@@ -12,7 +12,8 @@ namespace Gmis.Tests;
 /// CourseGradeDetailPage (新增其他学期成绩), GradeReportPrintPage (学生成绩单打印),
 /// MajorDegreeGradeEditPage (专业学位学生成绩修改), EquivalentScoreEntry (同等学力生成绩修改),
 /// GradeEntryPage (按学生录入成绩), FailingStudentsPage (不及格学生名单),
-/// GradeEditPage (同等学力生成绩添加), CourseScorePage2 (按培养方案录入成绩).</summary>
+/// GradeEditPage (同等学力生成绩添加), CourseScorePage2 (按培养方案录入成绩),
+/// CreditAuditPage (中期筛选审核, opened by zqsxsh_yjsy).</summary>
 [Collection("site")]
 public class Grades1Tests
 {
@@ -507,5 +508,30 @@ public class Grades1Tests
 		Check("exists (select * from py_cj where xh='C0901' and kcbh='K14' and termcode='1' and cj=45 and kcxf=0) and (select count(*) from py_cj where xh='C0901' and kcbh='K14')=1");
 		Check("exists (select * from py_cj where xh='C0902' and kcbh='K14' and termcode='1' and cj=70 and kcxf=3 and xwk='1')");
 		Check("exists (select * from py_cj_xgjl where xh='C0901' and kcbh='K14' and cj1='50.0' and cj2='45')");
+	}
+
+	[Fact]
+	public void CreditAuditShowsTheStudentsCreditsAndSavesTheGrade()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj (xh, xm, yxsh, zydm, nj, xsfl, status, dsbh, yjfx) values ('C1001', N'华二六', 'C1', 'C101', '2010', '11', '1', 'CD1', N'方向乙')
+			insert into zqsxdjb (xh, jlcf, dsyj, khdj) values ('C1001', N'无处分', N'同意', N'良好')
+			insert into py_pyfa_m (zydm, xsfl, nd, yxsh, xwxf, zxf) values ('C101', '11', '2010', 'C1', 10, 30)
+			insert into py_sjhjxshdxf (xh, jxsjcj) values ('C1001', N'优秀')
+			insert into py_cj (xh, termcode, kcbh, cj, kcxf, xwk) values ('C1001', '1', 'A01', 80, 4, '1'), ('C1001', '1', 'A02', 70, 3, '0'), ('C1001', '1', 'A03', 50, 0, '1')");
+		var b = Admin();
+		b.Get("Grades/zqsxsh_yjsy.aspx");
+		b.Post(new() { ["txtbxh"] = "C1001" }, "cmdQuery.x");
+		b.Post(new(), "$dgData$ctl02$ctl00");
+		Assert.EndsWith("Grades/CreditAuditPage.aspx?xh=C1001", b.Url.ToString());
+		Assert.Contains("<span id=\"TutorLabel\">王导师</span>", b.Html);
+		Assert.Contains("value=\"无处分\"", b.Html);
+		Assert.Contains("value=\"优秀\"", b.Html);	// teaching practice
+		Assert.Contains("value=\"未审核\"", b.Html);
+		Assert.Contains("已修学位课学分:<span id=\"RequiredDegreeCreditsLabel\">4.0</span> 已修总学分:<span id=\"ElectiveCreditsLabel\">7.0</span> 未修学位课学分:<span id=\"MissingDegreeCreditsLabel\">6.0</span> 未修学分总数:<span id=\"MissingTotalCreditsLabel\">23.0</span>", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"良好\">", b.Html);
+		b.Post(new() { ["AssessmentGradeDropDown"] = "优秀", ["TxtTutorOpinion"] = "同意", ["TxtSupervisorOpinion"] = "考核优秀" }, "$cmdAdd");
+		Assert.EndsWith("Grades/zqsxsh_yjsy.aspx", b.Url.AbsolutePath);
+		Check("exists (select * from zqsxdjb where xh='C1001' and khdj=N'优秀' and ywkhzp=N'考核优秀' and dsyj=N'同意' and status='1')");
 	}
 }
