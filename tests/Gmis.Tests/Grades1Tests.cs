@@ -13,7 +13,7 @@ namespace Gmis.Tests;
 /// MajorDegreeGradeEditPage (专业学位学生成绩修改), EquivalentScoreEntry (同等学力生成绩修改),
 /// GradeEntryPage (按学生录入成绩), FailingStudentsPage (不及格学生名单),
 /// GradeEditPage (同等学力生成绩添加), CourseScorePage2 (按培养方案录入成绩),
-/// CreditAuditPage (中期筛选审核, opened by zqsxsh_yjsy).</summary>
+/// CreditAuditPage (中期筛选审核, opened by zqsxsh_yjsy), CombinedCourseScorePage (组合课程成绩生成).</summary>
 [Collection("site")]
 public class Grades1Tests
 {
@@ -533,5 +533,25 @@ public class Grades1Tests
 		b.Post(new() { ["AssessmentGradeDropDown"] = "优秀", ["TxtTutorOpinion"] = "同意", ["TxtSupervisorOpinion"] = "考核优秀" }, "$cmdAdd");
 		Assert.EndsWith("Grades/zqsxsh_yjsy.aspx", b.Url.AbsolutePath);
 		Check("exists (select * from zqsxdjb where xh='C1001' and khdj=N'优秀' and ywkhzp=N'考核优秀' and dsyj=N'同意' and status='1')");
+	}
+
+	[Fact]
+	public void CombinedCourseScoresAreWeightedSumsOfItsParts()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into py_kc (kcbh, kcmc, kcxf) values ('Z01', N'组合课', 4), ('Z01A', N'子课甲', 2), ('Z01B', N'子课乙', 2)
+			insert into py_kc_zkcsz (kcbh, zkkcbh, szcjbl) values ('Z01', 'Z01A', 0.6), ('Z01', 'Z01B', 0.4)
+			insert into py_cj (xh, termcode, kcbh, cj) values ('C0001', '2', 'Z01A', 80), ('C0001', '2', 'Z01B', 90), ('C0002', '2', 'Z01A', 50), ('C0002', '2', 'Z01B', 60), ('C0002', '1', 'Z01A', 99)");
+		var b = Admin();
+		Assert.Contains("<a href=\"Grades/CombinedCourseScorePage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/CombinedCourseScorePage.aspx");
+		b.Post(new() { ["CombinedCourseCodeTextBox"] = "Z01" }, "btnSearch.x");
+		Assert.Contains("(共:2条记录)", b.Html);
+		Assert.Contains("<span id=\"CombinedCourseNameLabel\">组合课</span>", b.Html);
+		Assert.Contains("<td>Z01</td><td>组合课</td><td>Z01A</td><td>子课甲</td><td>0.60</td>", b.Html);
+		Assert.Contains("alert('成绩生成成功！')", b.Post(new() { ["TermDropDown"] = "2" }, "GenerateButton"));
+		Check("exists (select * from py_cj where xh='C0001' and kcbh='Z01' and termcode='2' and cj=84 and kcxf=4) and exists (select * from py_cj where xh='C0002' and kcbh='Z01' and termcode='2' and cj=54 and kcxf=0)");	// 0.6 x 80 + 0.4 x 90; the other term's score is not counted
+		b.Post(new(), "$dgData$ctl02$LinkButton1");
+		Check("not exists (select * from py_kc where kcbh='Z01')");
 	}
 }
