@@ -411,7 +411,10 @@ namespace SqlServerStandIn
 					if (TFn.IsDate(ta) && TFn.IsNum(tb)) { t = ta; return "t_dateadd('dd', -(" + y + "), " + x + ")"; }
 					t = NumT(ta, tb); return "(" + x + " - " + y + ")";
 				case BinaryExpressionType.Multiply: t = NumT(ta, tb, '*'); return "(" + x + " * " + y + ")";
-				case BinaryExpressionType.Divide: t = NumT(ta, tb, '/'); return "(" + x + " / " + y + ")";
+				case BinaryExpressionType.Divide:
+					t = NumT(ta, tb, '/');
+					// decimal, float and money divide exactly; only integers divide as integers (whole decimals are stored as SQLite integers)
+					return TFn.Prec(t) > 5 ? "(CAST(" + x + " AS REAL) / " + y + ")" : "(" + x + " / " + y + ")";
 				case BinaryExpressionType.Modulo: t = NumT(ta, tb); return "(" + x + " % " + y + ")";
 				case BinaryExpressionType.BitwiseAnd: t = NumT(ta, tb); return "(" + x + " & " + y + ")";
 				case BinaryExpressionType.BitwiseOr: t = NumT(ta, tb); return "(" + x + " | " + y + ")";
