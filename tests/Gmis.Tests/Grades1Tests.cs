@@ -13,7 +13,8 @@ namespace Gmis.Tests;
 /// MajorDegreeGradeEditPage (专业学位学生成绩修改), EquivalentScoreEntry (同等学力生成绩修改),
 /// GradeEntryPage (按学生录入成绩), FailingStudentsPage (不及格学生名单),
 /// GradeEditPage (同等学力生成绩添加), CourseScorePage2 (按培养方案录入成绩),
-/// CreditAuditPage (中期筛选审核, opened by zqsxsh_yjsy), CombinedCourseScorePage (组合课程成绩生成).</summary>
+/// CreditAuditPage (中期筛选审核, opened by zqsxsh_yjsy), CombinedCourseScorePage (组合课程成绩生成),
+/// CourseGradeEntryPage3 (专业学位按开课班录入成绩).</summary>
 [Collection("site")]
 public class Grades1Tests
 {
@@ -553,5 +554,32 @@ public class Grades1Tests
 		Check("exists (select * from py_cj where xh='C0001' and kcbh='Z01' and termcode='2' and cj=84 and kcxf=4) and exists (select * from py_cj where xh='C0002' and kcbh='Z01' and termcode='2' and cj=54 and kcxf=0)");	// 0.6 x 80 + 0.4 x 90; the other term's score is not counted
 		b.Post(new(), "$dgData$ctl02$LinkButton1");
 		Check("not exists (select * from py_kc where kcbh='Z01')");
+	}
+
+	[Fact]
+	public void CourseGradeEntry3SavesAClassesScoresAndNormalizesThem()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into py_kc (kcbh, kcmc, kcxf, sj, xwkjgcj) values ('K15', N'专学课', 2, '0', 70)
+			insert into py_kc_xslb (kcbh, xslb) values ('K15', 'E')
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, kcxf) values (1, N'专学班', 'K15', N'专学课', 'C1', 2)
+			insert into py_kkbj_xkjg (xh, bjid, lb) select 'C0003', id, '0' from py_kkbj where bjmc=N'专学班'
+			insert into py_kkbj_xkjg (xh, bjid, lb) select 'C0004', id, '0' from py_kkbj where bjmc=N'专学班'
+			insert into py_pyjh (xh, kcbh, xklx, xxxq) values ('C0003', 'K15', '1', '2')
+			insert into py_cxxsjl (xh, kcbh, xqbh, bz) values ('C0004', 'K15', 1, '5')");
+		var b = Admin();
+		Assert.Contains("<a href=\"Grades/CourseGradeEntryPage3.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/CourseGradeEntryPage3.aspx");
+		b.Post(new() { ["drpDepartment"] = "C1" }, "$drpDepartment");
+		b.Post(new() { ["drpTerm"] = "1" }, "$drpTerm");
+		b.Post(new() { ["drpCourse"] = "K15" }, "$drpCourse");
+		Assert.Contains("(共:2人)", b.Html);
+		Assert.Contains("<td>C1</td><td>C185</td><td>C0003</td><td>赵三</td>", b.Html);
+		var boxes = System.Text.RegularExpressions.Regex.Matches(b.Html, "name=\"(dgData\\$ctl\\d+\\$txtCJ)\"").Select(m => m.Groups[1].Value).ToList();
+		Assert.Contains("alert('考核成绩出现非法数据(绿色标记部分)，请修正!')", b.Post(new() { [boxes[0]] = "120" }, "$Linkbutton2"));
+		Assert.Contains("平均成绩:72.5", b.Post(new() { [boxes[0]] = "65", [boxes[1]] = "80" }, "$Linkbutton1"));
+		Assert.Contains("alert('保存成功')", b.Post(new() { [boxes[0]] = "65", [boxes[1]] = "80" }, "$Linkbutton2"));
+		Check("exists (select * from py_cj where xh='C0003' and kcbh='K15' and termcode='1' and xxxq='2' and cj=65 and kcxf=0 and xwk='1' and gghcj=81.3)");	// under the degree course's 70; normalized to the best score
+		Check("exists (select * from py_cj where xh='C0004' and kcbh='K15' and termcode='1' and cj=80 and kcxf=2 and gghcj=100 and kslx='5')");	// a retake
 	}
 }
