@@ -10,7 +10,7 @@ namespace LogicLayer
 	/// </summary>
 	public class DbFileMapDataSet
 	{
-		public enum TableType { Dbf, DBF, dBaseIV, dBaseIII, dBASEⅢ }
+		public enum TableType { Dbf, DBF, dBaseIV, dBaseIII, dBASEⅢ, DBase, Xml, Access, Excel }
 
 		private string path;
 		private string tableName;
@@ -23,6 +23,46 @@ namespace LogicLayer
 			this.path = path;
 			this.tableName = tableName;
 			this.type = type;
+		}
+
+		/// <summary>
+		/// 读入文件(path 目录下的 tableName): dBASE 的 .dbf 或 DataSet 的 XML; Access、Excel 文件这里没有读取程序
+		/// </summary>
+		public DataSet Convert()
+		{
+			DataSet ds = new DataSet();
+			string file = Path.Combine(path, tableName);
+			if (type == TableType.Xml)
+			{
+				ds.ReadXml(file);
+				return ds;
+			}
+			if (type != TableType.DBase)
+				throw new NotSupportedException("不能读取" + type + "文件");
+			Encoding enc = Encoding.GetEncoding(936);
+			byte[] b = File.ReadAllBytes(file);
+			int rows = BitConverter.ToInt32(b, 4), head = BitConverter.ToInt16(b, 8), recLen = BitConverter.ToInt16(b, 10);
+			DataTable dt = ds.Tables.Add(Path.GetFileNameWithoutExtension(tableName));
+			var width = new System.Collections.Generic.List<int>();
+			for (int p = 32; b[p] != 0x0D; p += 32)
+			{
+				dt.Columns.Add(enc.GetString(b, p, 11).TrimEnd('\0', ' '));
+				width.Add(b[p + 16]);
+			}
+			for (int r = 0; r < rows; r++)
+			{
+				int p = head + r * recLen;
+				if (b[p] == (byte)'*') continue;	// 已删除的记录
+				p++;
+				DataRow dr = dt.NewRow();
+				for (int c = 0; c < width.Count; c++)
+				{
+					dr[c] = enc.GetString(b, p, width[c]).Trim();
+					p += width[c];
+				}
+				dt.Rows.Add(dr);
+			}
+			return ds;
 		}
 
 		/// <summary>

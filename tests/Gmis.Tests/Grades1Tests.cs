@@ -14,7 +14,7 @@ namespace Gmis.Tests;
 /// GradeEntryPage (按学生录入成绩), FailingStudentsPage (不及格学生名单),
 /// GradeEditPage (同等学力生成绩添加), CourseScorePage2 (按培养方案录入成绩),
 /// CreditAuditPage (中期筛选审核, opened by zqsxsh_yjsy), CombinedCourseScorePage (组合课程成绩生成),
-/// CourseGradeEntryPage3 (专业学位按开课班录入成绩).</summary>
+/// CourseGradeEntryPage3 (专业学位按开课班录入成绩), GradeDataImportPage (同等学力成绩导入).</summary>
 [Collection("site")]
 public class Grades1Tests
 {
@@ -581,5 +581,39 @@ public class Grades1Tests
 		Assert.Contains("alert('保存成功')", b.Post(new() { [boxes[0]] = "65", [boxes[1]] = "80" }, "$Linkbutton2"));
 		Check("exists (select * from py_cj where xh='C0003' and kcbh='K15' and termcode='1' and xxxq='2' and cj=65 and kcxf=0 and xwk='1' and gghcj=81.3)");	// under the degree course's 70; normalized to the best score
 		Check("exists (select * from py_cj where xh='C0004' and kcbh='K15' and termcode='1' and cj=80 and kcxf=2 and gghcj=100 and kslx='5')");	// a retake
+	}
+
+	/// <summary>Posts the page's form as multipart/form-data with one file (the browser's session and hidden fields).</summary>
+	static string Upload(Browser b, Dictionary<string, string> fields, string fileField, string fileName, string content, string button)
+	{
+		var http = (HttpClient)typeof(Browser).GetField("http", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(b);
+		var form = new MultipartFormDataContent();
+		foreach (System.Text.RegularExpressions.Match m in System.Text.RegularExpressions.Regex.Matches(b.Html, "<input type=\"hidden\" name=\"([^\"]*)\"[^>]*value=\"([^\"]*)\""))
+			if (!fields.ContainsKey(m.Groups[1].Value)) form.Add(new StringContent(System.Net.WebUtility.HtmlDecode(m.Groups[2].Value)), m.Groups[1].Value);
+		foreach (var f in fields) form.Add(new StringContent(f.Value), f.Key);
+		form.Add(new StringContent(button), button);
+		form.Add(new ByteArrayContent(System.Text.Encoding.UTF8.GetBytes(content)), fileField, fileName);
+		var resp = http.PostAsync(b.Url, form).Result;
+		b.Html = resp.Content.ReadAsStringAsync().Result;
+		Assert.True(resp.IsSuccessStatusCode, b.Html);
+		return b.Html;
+	}
+
+	[Fact]
+	public void GradeDataImportReadsScoresFromAnXmlFile()
+	{
+		CoreTests.Codes();
+		Site.Sql("insert into py_kc (kcbh, kcmc, kcxf) values ('K16', N'导入课', 3)");
+		var b = Admin();
+		Assert.Contains("<a href=\"Grades/GradeDataImportPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/GradeDataImportPage.aspx");
+		var q = new Dictionary<string, string> { ["YearTextBox"] = "2026", ["drptermcode"] = "2", ["ElectiveTermDropDown"] = "3", ["CourseCodeTextBox"] = "K16", ["xwk"] = "rdosh" };
+		const string xml = "<NewDataSet><Table><xh>C0001</xh><cj>88</cj><kcxf>3</kcxf></Table><Table><xh>C0002</xh><cj>59</cj><kcxf>0</kcxf></Table></NewDataSet>";
+		Assert.Contains("alert('请选择上传的数据文件!')", Upload(b, q, "upFile", "cj.xml", "", "Button1"));
+		Assert.Contains("alert('请选择正确的ACCESS/EXCEL/DBF/XML文件!')", Upload(b, q, "upFile", "cj.txt", xml, "Button1"));
+		Assert.Contains("alert('导入成功')", Upload(b, q, "upFile", "cj.xml", xml, "Button1"));
+		Assert.Contains("<td>C0002</td><td>2</td><td>3</td><td>K16</td><td>0</td><td>59.0</td>", b.Html);
+		Check("exists (select * from py_cj where xh='C0001' and kcbh='K16' and termcode='2' and xxxq='3' and cj=88 and kcxf=3 and xwk='1' and kslx='1' and bjid='0')");
+		Assert.Contains("alert('课程编号不能为空!')", Upload(b, new(q) { ["CourseCodeTextBox"] = "" }, "upFile", "cj.xml", xml, "Button1"));
 	}
 }
