@@ -14,7 +14,8 @@ namespace Gmis.Tests;
 /// GradeEntryPage (按学生录入成绩), FailingStudentsPage (不及格学生名单),
 /// GradeEditPage (同等学力生成绩添加), CourseScorePage2 (按培养方案录入成绩),
 /// CreditAuditPage (中期筛选审核, opened by zqsxsh_yjsy), CombinedCourseScorePage (组合课程成绩生成),
-/// CourseGradeEntryPage3 (专业学位按开课班录入成绩), GradeDataImportPage (同等学力成绩导入).</summary>
+/// CourseGradeEntryPage3 (专业学位按开课班录入成绩), GradeDataImportPage (同等学力成绩导入),
+/// bsscjdprint1_zgyk (博士研究生成绩单, opened by GradeReportPrintPage for school 10316).</summary>
 [Collection("site")]
 public class Grades1Tests
 {
@@ -615,5 +616,25 @@ public class Grades1Tests
 		Assert.Contains("<td>C0002</td><td>2</td><td>3</td><td>K16</td><td>0</td><td>59.0</td>", b.Html);
 		Check("exists (select * from py_cj where xh='C0001' and kcbh='K16' and termcode='2' and xxxq='3' and cj=88 and kcxf=3 and xwk='1' and kslx='1' and bjid='0')");
 		Assert.Contains("alert('课程编号不能为空!')", Upload(b, new(q) { ["CourseCodeTextBox"] = "" }, "upFile", "cj.xml", xml, "Button1"));
+	}
+
+	[Fact]
+	public void DoctoralTranscriptListsCoursesByCategory()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj (xh, xm, xb, yxsh, zydm, nj, xsfl, status, xz, rxrq, dsbh) values ('C1101', N'金二七', N'男', 'C1', 'C101', '2009', '11', '1', '3', '2009-09-01', 'CD1')
+			insert into py_kc (kcbh, kcmc, kczxs, sj, kclbm) values ('B01', N'博一', 40, '0', '1'), ('B02', N'博二', 30, '0', '2'), ('B03', N'博三', 20, '0', '3')
+			insert into py_cj (xh, termcode, xxxq, kcbh, cj, kcxf, xwk) values ('C1101', '1', '1', 'B01', 85, 3, '1'), ('C1101', '1', '2', 'B02', 78, 2, '0'), ('C1101', '1', '3', 'B03', 66, 1, '0')");
+		var b = Admin();
+		b.Get("Grades/GradeReportPrintPage.aspx");
+		b.Post(new() { ["CollegeList"] = "11", ["YearList"] = "2009" }, "cmdQuery.x");
+		Site.Sql("update syspara set xxdm='10316'");
+		try { Assert.Contains("window.open('bsscjdprint1_zgyk.aspx')", b.Post(new() { ["dgData$ctl02$chkSel"] = "on" }, "$linkPrint")); }
+		finally { Site.Sql("update syspara set xxdm='10000'"); }
+		b.Get("Grades/bsscjdprint1_zgyk.aspx");
+		foreach (var c in new[] { "cWeb.OpenFile('/celltemplate/cjd_bs_zgyk.cll','')", "SetCellString(2,2,0,'示范大学博士研究生成绩单')", "SetCellString(3,4,0,'C1101')", "SetCellString(7,4,0,'金二七')", "SetCellString(16,4,0,'3年')",
+			"SetCellString(3,5,0,'测试一院')", "SetCellString(5,6,0,'2009年09月')", "SetCellString(9,6,0,'王导师')", "SetCellString(3,8,0,'博一')", "SetCellDouble(8,8,0,3.0)", "SetCellString(10,8,0,'85')",
+			"SetCellString(3,12,0,'博二')", "SetCellString(9,12,0,'2')", "SetCellString(3,20,0,'博三')", "SetCellString(11,35,0,'6.0')", "cWeb.PrintPreview(0,0)" })
+			Assert.Contains(c, b.Html);
 	}
 }
