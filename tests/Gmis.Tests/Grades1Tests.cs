@@ -333,14 +333,14 @@ public class Grades1Tests
 	public void GradeReportPrintChecksBlindReviewAndCreditsBeforeTheDefenceReport()
 	{
 		CoreTests.Codes();
-		Site.Sql(@"insert into xj (xh, xm, yxsh, zydm, nj, xsfl, status) values ('C0501', N'韩十五', 'C1', 'C101', '2018', '11', '1'), ('C0502', N'杨十六', 'C2', 'C201', '2018', '11', '1')
+		Site.Sql(@"insert into xj (xh, xm, yxsh, zydm, nj, xsfl, status) values ('C0501', N'韩十五', 'C1', 'C101', '2029', '11', '1'), ('C0502', N'杨十六', 'C2', 'C201', '2029', '11', '1')
 			insert into py_cj (xh, termcode, kcbh, cj, kcxf, xwk) values ('C0501', '1', 'F01', 80, 3, '1')");
 		var b = Admin();
 		Assert.Contains("<a href=\"Grades/GradeReportPrintPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
 		b.Get("Grades/GradeReportPrintPage.aspx");
-		b.Post(new() { ["CollegeList"] = "11", ["YearList"] = "2018" }, "cmdQuery.x");
+		b.Post(new() { ["CollegeList"] = "11", ["YearList"] = "2029" }, "cmdQuery.x");
 		Assert.Contains("(共:2人)", b.Html);
-		Assert.Contains("<td>C0501</td><td>韩十五</td><td>&nbsp;</td><td>2018</td><td>测试一院</td><td>一院专业</td><td>3.0</td><td>3</td>", b.Html);
+		Assert.Contains("<td>C0501</td><td>韩十五</td><td>&nbsp;</td><td>2029</td><td>测试一院</td><td>一院专业</td><td>3.0</td><td>3</td>", b.Html);
 		Assert.Contains("alert('请选择要打印的学生!')", b.Post(new(), "$linkPrint"));
 		var c1 = new Dictionary<string, string> { ["dgData$ctl02$chkSel"] = "on", ["ReportTypeList"] = "答辩" };
 		Assert.Contains("alert('学号：C0501盲审结果未返回，答辩成绩单不能打印')", b.Post(c1, "$linkPrint"));
