@@ -11,7 +11,9 @@ namespace Gmis.Tests;
 /// CourseScorePage (按培养计划录入成绩), CourseGradeEntryPage (按课程录入成绩),
 /// CourseGradeDetailPage (新增其他学期成绩), GradeReportPrintPage (学生成绩单打印),
 /// MajorDegreeGradeEditPage (专业学位学生成绩修改), EquivalentScoreEntry (同等学力生成绩修改),
-/// GradeEntryPage (按学生录入成绩), FailingStudentsPage (不及格学生名单).</summary>
+/// GradeEntryPage (按学生录入成绩), FailingStudentsPage (不及格学生名单),
+/// GradeEditPage (同等学力生成绩添加), CourseScorePage2 (按培养方案录入成绩),
+/// CreditAuditPage (中期筛选审核, opened by zqsxsh_yjsy), CombinedCourseScorePage (组合课程成绩生成).</summary>
 [Collection("site")]
 public class Grades1Tests
 {
@@ -333,14 +335,14 @@ public class Grades1Tests
 	public void GradeReportPrintChecksBlindReviewAndCreditsBeforeTheDefenceReport()
 	{
 		CoreTests.Codes();
-		Site.Sql(@"insert into xj (xh, xm, yxsh, zydm, nj, xsfl, status) values ('C0501', N'韩十五', 'C1', 'C101', '2029', '11', '1'), ('C0502', N'杨十六', 'C2', 'C201', '2029', '11', '1')
+		Site.Sql(@"insert into xj (xh, xm, yxsh, zydm, nj, xsfl, status) values ('C0501', N'韩十五', 'C1', 'C101', '2011', '11', '1'), ('C0502', N'杨十六', 'C2', 'C201', '2011', '11', '1')
 			insert into py_cj (xh, termcode, kcbh, cj, kcxf, xwk) values ('C0501', '1', 'F01', 80, 3, '1')");
 		var b = Admin();
 		Assert.Contains("<a href=\"Grades/GradeReportPrintPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
 		b.Get("Grades/GradeReportPrintPage.aspx");
-		b.Post(new() { ["CollegeList"] = "11", ["YearList"] = "2029" }, "cmdQuery.x");
+		b.Post(new() { ["CollegeList"] = "11", ["YearList"] = "2011" }, "cmdQuery.x");
 		Assert.Contains("(共:2人)", b.Html);
-		Assert.Contains("<td>C0501</td><td>韩十五</td><td>&nbsp;</td><td>2029</td><td>测试一院</td><td>一院专业</td><td>3.0</td><td>3</td>", b.Html);
+		Assert.Contains("<td>C0501</td><td>韩十五</td><td>&nbsp;</td><td>2011</td><td>测试一院</td><td>一院专业</td><td>3.0</td><td>3</td>", b.Html);
 		Assert.Contains("alert('请选择要打印的学生!')", b.Post(new(), "$linkPrint"));
 		var c1 = new Dictionary<string, string> { ["dgData$ctl02$chkSel"] = "on", ["ReportTypeList"] = "答辩" };
 		Assert.Contains("alert('学号：C0501盲审结果未返回，答辩成绩单不能打印')", b.Post(c1, "$linkPrint"));
@@ -461,5 +463,95 @@ public class Grades1Tests
 		Assert.Contains("/out/bjgxsmd.DBF')", b.Post(new(), "$lnkToExcel"));
 		b.Post(new(), "$Linkbutton1");
 		Assert.Contains("吕二十", b.Get("NsoftReport/doPrint.aspx?reportID=wjxstjReport"));
+	}
+
+	[Fact]
+	public void GradeEditAddsAnEquivalentStudentsScore()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj (xh, xm, yxsh, zydm, nj, xsfl, status) values ('C0801', N'张二二', 'C1', 'C101', '2013', '30', '1')
+			insert into py_kc (kcbh, kcmc, kcxf) values ('K13', N'添加课', 3)
+			if not exists (select * from dm_cjsx where cjsxm='1') insert into dm_cjsx (cjsxm, cjsx) values ('1', N'正常')");
+		var b = Admin();
+		b.Get("Grades/EquivalentScoreEntry.aspx");
+		b.Post(new() { ["StudentIdBox"] = "C0801" }, "cmdQuery.x");
+		b.Post(new(), "$cmdAdd");
+		Assert.EndsWith("Grades/GradeEditPage.aspx", b.Url.AbsolutePath);
+		Assert.Contains("value=\"张二二\"", b.Post(new() { ["StudentIdBox"] = "C0801" }, "$StudentIdBox"));
+		Assert.Contains("alert('没有该课程信息，请确定后重新输入!')", b.Post(new() { ["CourseCodeBox"] = "NONE" }, "$CourseCodeBox"));
+		b.Post(new() { ["CourseCodeBox"] = "K13" }, "$CourseCodeBox");
+		Assert.Contains("value=\"添加课\"", b.Html);
+		Assert.Contains("value=\"3.0\"", b.Html);
+		Assert.Contains("保存出错!", b.Post(new() { ["GradeTypeList"] = "1", ["ScoreBox"] = "abc" }, "$cmdAdd"));
+		b.Post(new() { ["GradeTypeList"] = "1", ["ScoreBox"] = "59", ["CoreScoreBox"] = "62", ["TermList"] = "1", ["StudyTermList"] = "2", ["DegreeCourseCheckBox"] = "on" }, "$cmdAdd");
+		Assert.EndsWith("Grades/EquivalentScoreEntry.aspx", b.Url.AbsolutePath);
+		Check("exists (select * from py_cj where xh='C0801' and kcbh='K13' and cj=59 and kcxf=0 and xwk='1' and xxxq='2' and gghcj=62 and termcode='1')");	// 60 or under earns no credit
+	}
+
+	[Fact]
+	public void CourseScorePage2SavesThePlanStudentsScores()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj (xh, xm, yxsh, zydm, nj, xsfl, status) values ('C0901', N'孔二三', 'C1', 'C101', '2012', '11', '1'), ('C0902', N'曹二四', 'C1', 'C101', '2012', '11', '1'), ('C0903', N'严二五', 'C2', 'C201', '2012', '11', '1')
+			insert into py_kc (kcbh, kcmc, kcxf, sj, xwkjgcj) values ('K14', N'方案课', 3, '0', 60)
+			insert into py_pyfa (zydm, xsfl, nd, yxsh, kcbh, kcxf, xwk) values ('C101', '11', '2012', 'C1', 'K14', 3, '1')
+			insert into py_cj (xh, termcode, xxxq, kcbh, bjid, cj, kcxf, xwk) values ('C0901', '1', '1', 'K14', '0', 50, 0, '1')");
+		var b = Admin();
+		Assert.Contains("<a href=\"Grades/CourseScorePage2.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/CourseScorePage2.aspx");
+		Assert.Contains("alert('课程编号不能为空！')", b.Post(new(), "cmdQuery.x"));
+		b.Post(new() { ["CourseCodeBox"] = "K14", ["GradeYearList"] = "2012" }, "cmdQuery.x");
+		Assert.Contains("(共:2条)", b.Html);	// the plan's department and major only
+		Assert.DoesNotContain("C0903", b.Html);
+		b.Post(new() { ["dgData$ctl02$txtcj"] = "45", ["dgData$ctl03$txtcj"] = "70", ["dgData$ctl03$drpksxq"] = "1" }, "$Linkbutton2");
+		Assert.Contains("alert('保存成功!')", b.Html);
+		Check("exists (select * from py_cj where xh='C0901' and kcbh='K14' and termcode='1' and cj=45 and kcxf=0) and (select count(*) from py_cj where xh='C0901' and kcbh='K14')=1");
+		Check("exists (select * from py_cj where xh='C0902' and kcbh='K14' and termcode='1' and cj=70 and kcxf=3 and xwk='1')");
+		Check("exists (select * from py_cj_xgjl where xh='C0901' and kcbh='K14' and cj1='50.0' and cj2='45')");
+	}
+
+	[Fact]
+	public void CreditAuditShowsTheStudentsCreditsAndSavesTheGrade()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj (xh, xm, yxsh, zydm, nj, xsfl, status, dsbh, yjfx) values ('C1001', N'华二六', 'C1', 'C101', '2010', '11', '1', 'CD1', N'方向乙')
+			insert into zqsxdjb (xh, jlcf, dsyj, khdj) values ('C1001', N'无处分', N'同意', N'良好')
+			insert into py_pyfa_m (zydm, xsfl, nd, yxsh, xwxf, zxf) values ('C101', '11', '2010', 'C1', 10, 30)
+			insert into py_sjhjxshdxf (xh, jxsjcj) values ('C1001', N'优秀')
+			insert into py_cj (xh, termcode, kcbh, cj, kcxf, xwk) values ('C1001', '1', 'A01', 80, 4, '1'), ('C1001', '1', 'A02', 70, 3, '0'), ('C1001', '1', 'A03', 50, 0, '1')");
+		var b = Admin();
+		b.Get("Grades/zqsxsh_yjsy.aspx");
+		b.Post(new() { ["txtbxh"] = "C1001" }, "cmdQuery.x");
+		b.Post(new(), "$dgData$ctl02$ctl00");
+		Assert.EndsWith("Grades/CreditAuditPage.aspx?xh=C1001", b.Url.ToString());
+		Assert.Contains("<span id=\"TutorLabel\">王导师</span>", b.Html);
+		Assert.Contains("value=\"无处分\"", b.Html);
+		Assert.Contains("value=\"优秀\"", b.Html);	// teaching practice
+		Assert.Contains("value=\"未审核\"", b.Html);
+		Assert.Contains("已修学位课学分:<span id=\"RequiredDegreeCreditsLabel\">4.0</span> 已修总学分:<span id=\"ElectiveCreditsLabel\">7.0</span> 未修学位课学分:<span id=\"MissingDegreeCreditsLabel\">6.0</span> 未修学分总数:<span id=\"MissingTotalCreditsLabel\">23.0</span>", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"良好\">", b.Html);
+		b.Post(new() { ["AssessmentGradeDropDown"] = "优秀", ["TxtTutorOpinion"] = "同意", ["TxtSupervisorOpinion"] = "考核优秀" }, "$cmdAdd");
+		Assert.EndsWith("Grades/zqsxsh_yjsy.aspx", b.Url.AbsolutePath);
+		Check("exists (select * from zqsxdjb where xh='C1001' and khdj=N'优秀' and ywkhzp=N'考核优秀' and dsyj=N'同意' and status='1')");
+	}
+
+	[Fact]
+	public void CombinedCourseScoresAreWeightedSumsOfItsParts()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into py_kc (kcbh, kcmc, kcxf) values ('Z01', N'组合课', 4), ('Z01A', N'子课甲', 2), ('Z01B', N'子课乙', 2)
+			insert into py_kc_zkcsz (kcbh, zkkcbh, szcjbl) values ('Z01', 'Z01A', 0.6), ('Z01', 'Z01B', 0.4)
+			insert into py_cj (xh, termcode, kcbh, cj) values ('C0001', '2', 'Z01A', 80), ('C0001', '2', 'Z01B', 90), ('C0002', '2', 'Z01A', 50), ('C0002', '2', 'Z01B', 60), ('C0002', '1', 'Z01A', 99)");
+		var b = Admin();
+		Assert.Contains("<a href=\"Grades/CombinedCourseScorePage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/CombinedCourseScorePage.aspx");
+		b.Post(new() { ["CombinedCourseCodeTextBox"] = "Z01" }, "btnSearch.x");
+		Assert.Contains("(共:2条记录)", b.Html);
+		Assert.Contains("<span id=\"CombinedCourseNameLabel\">组合课</span>", b.Html);
+		Assert.Contains("<td>Z01</td><td>组合课</td><td>Z01A</td><td>子课甲</td><td>0.60</td>", b.Html);
+		Assert.Contains("alert('成绩生成成功！')", b.Post(new() { ["TermDropDown"] = "2" }, "GenerateButton"));
+		Check("exists (select * from py_cj where xh='C0001' and kcbh='Z01' and termcode='2' and cj=84 and kcxf=4) and exists (select * from py_cj where xh='C0002' and kcbh='Z01' and termcode='2' and cj=54 and kcxf=0)");	// 0.6 x 80 + 0.4 x 90; the other term's score is not counted
+		b.Post(new(), "$dgData$ctl02$LinkButton1");
+		Check("not exists (select * from py_kc where kcbh='Z01')");
 	}
 }
