@@ -17,5 +17,12 @@ CREATE TABLE xw_fwhxx_wtg (
 	xwhtyrs int NULL,	-- 同意
 	xwhbtyrs nvarchar(10) NULL,	-- 不同意
 	xwhqqrs nvarchar(10) NULL,	-- 弃权
-	xwhbjjg nvarchar(10) NULL	-- 校学位委员会表决结果(通过/不通过)
+	xwhbjjg nvarchar(10) NULL,	-- 校学位委员会表决结果(通过/不通过)
+	jsrs int NULL,	-- 答辩委员会: 教授数(xw_lwdbxx.dbjss)
+	bdrs int NULL,	-- 博导数
+	fjsrs int NULL,	-- 副教授数
+	yjyrs int NULL,	-- 硕导数(xw_lwdbxx.dbggs)
+	qtrs int NULL,	-- 其他
+	cjtprs int NULL,	-- 参加投票人数
+	lwdbcj nvarchar(20) NULL	-- 论文答辩成绩
 )

@@ -25,8 +25,8 @@
 <asp:BoundColumn DataField="cjbjs" HeaderText="参加表决" />
 <asp:BoundColumn DataField="tys" HeaderText="同意" />
 <asp:BoundColumn DataField="jl" HeaderText="审核" />
-<asp:HyperLinkColumn Text="审核" DataNavigateUrlField="id" DataNavigateUrlFormatString="dbtljgsh.aspx?id={0}&amp;exit=tdxls" />
-<asp:HyperLinkColumn Text="修改" DataNavigateUrlField="id" DataNavigateUrlFormatString="dbtljgxg.aspx?id={0}&amp;exit=tdxls" />
+<asp:HyperLinkColumn Text="审核" DataNavigateUrlField="xh" DataNavigateUrlFormatString="dbtljgsh.aspx?id={0}&amp;exit=tdxls" />
+<asp:HyperLinkColumn Text="修改" DataNavigateUrlField="xh" DataNavigateUrlFormatString="dbtljgxg.aspx?id={0}&amp;exit=tdxls" />
 </Columns>
 </asp:DataGrid>
 <webdiyer:AspNetPager id="pager" runat="server" />

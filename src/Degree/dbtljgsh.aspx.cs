@@ -360,12 +360,12 @@ namespace Gmis.Degree
 					// Returns to the listing page named by the exit parameter. With no matching
 					// value, the response stays on this page.
 					if(ts.IsNull(Request.QueryString["exit"],"").ToString()=="xls")
-						Response.Redirect("xls_dbtljgsh.aspx");
+						Response.Redirect("DefenseResultsPage.aspx");
 
 					if(ts.IsNull(Request.QueryString["exit"],"").ToString()=="zyxws")
 						Response.Redirect("zyxws_dbtljgsh.aspx");
 					if(ts.IsNull(Request.QueryString["exit"],"").ToString()=="tdxls")
-						Response.Redirect("tdxls_dbtljgsh.aspx");
+						Response.Redirect("ThesisDefenseResultReview.aspx");
 
 				}
 				catch(Exception ex)
@@ -576,12 +576,12 @@ namespace Gmis.Degree
 		private void cmdexit_Click(object sender, System.EventArgs e)
 		{
 			if(ts.IsNull(Request.QueryString["exit"],"").ToString()=="xls")
-				Response.Redirect("xls_dbtljgsh.aspx");
+				Response.Redirect("DefenseResultsPage.aspx");
 
 			if(ts.IsNull(Request.QueryString["exit"],"").ToString()=="zyxws")
 				Response.Redirect("zyxws_dbtljgsh.aspx");
 			if(ts.IsNull(Request.QueryString["exit"],"").ToString()=="tdxls")
-				Response.Redirect("tdxls_dbtljgsh.aspx");
+				Response.Redirect("ThesisDefenseResultReview.aspx");
 		}
 
 	}

@@ -202,7 +202,7 @@ namespace Gmis.Degree
                     SqlData.ExecuteNonQuery(DbConfig.GetSetting(), CommandType.Text, "update xw_fwhxx set jsrs=b.dbjss,bdrs=b.dbbds,fjsrs=b.dbfjss,yjyrs=b.dbggs,qtrs=b.dbqts,cjtprs=b.cjbjs,lwdbcj=b.dbcj from xw_fwhxx a,xw_lwdbxx b where a.xh=b.xh");
                     // The redirect happens only after every write has succeeded. Any exception in
                     // the block leaves the user on this page with the error text in an alert.
-                    base.Response.Redirect("bydbjgcxxg.aspx");
+                    base.Response.Redirect("DefenseResultPage.aspx");
                 }
                 catch (Exception exception)
                 {
@@ -215,7 +215,7 @@ namespace Gmis.Degree
 
         private void cmdexit_Click(object sender, EventArgs e)
         {
-            base.Response.Redirect("bydbjgcxxg.aspx");
+            base.Response.Redirect("DefenseResultPage.aspx");
         }
 
         private void dgData_CancelCommand(object source, DataGridCommandEventArgs e)

@@ -615,4 +615,72 @@ public class Degree1Tests
 		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkButton1").Value);
 		Assert.Contains("学生清单(共0人)", b.Html);
 	}
+	/// <summary>dbtljgsh (审核, from DefenseResultsPage): the defence committee's members are added, edited and removed (name and phone required, counts by title follow); the votes are submitted once (a 硕士 needs 3 members, no more voters than members, 2/3 agreeing), then locked.</summary>
+	[Fact]
+	public void DbtljgshKeepsTheCommitteeAndSubmitsTheVotesOnce()
+	{
+		Site.Sql("insert into dm_xslb (xslbm, xslb, xsfl) values ('DBL', N'审核类', '10')");
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('DBY', N'审核学院')");
+		Site.Sql("insert into py_zy (zydm, mc) values ('DBZ', N'审核专业')");
+		Site.Sql("insert into xj (xh, xm, xslb, xsfl, yxsh, zydm, status) values ('DB01', N'答辩甲', 'DBL', '10', 'DBY', 'DBZ', '1')");
+		Site.Sql("insert into xj_dblwxxb (xh, lwtm, status) values ('DB01', N'委员会论文', '1')");
+		Site.Sql("insert into xw_lwdbxx (xh, dbrq, dbwyhbh) values ('DB01', '2038-06-01', '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Degree/DefenseResultsPage.aspx");
+		b.Post(new() { ["drpxslb"] = "DBL" }, "Image2.x");
+		b.Get("Degree/" + WebUtility.HtmlDecode(Regex.Match(b.Html, @"dbtljgsh\.aspx\?id=DB01&amp;exit=xls").Value));
+		Assert.Contains("<span id=\"lbllwtm\">委员会论文</span>", b.Html);
+		Assert.Contains("value=\"2038-06-01\"", b.Html);
+		string Add(string mc, string zw, string lxdh) => b.Post(new() { ["txtmc"] = mc, ["drozw"] = zw, ["txtlxdh"] = lxdh, ["txtgzdw"] = "某大学" }, "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$lnkAdd").Value);
+		Assert.Contains("alert('请输入姓名!')", Add("", "1", "1"));
+		Assert.Contains("alert('请输入成员联系电话!')", Add("王委员", "1", ""));
+		Add("王委员", "1", "111");
+		Add("李委员", "2", "222");
+		Assert.Contains("<td>李委员</td><td>副高</td>", b.Html);
+		Assert.Contains("alert('硕士生答辩出席人数至少3人!')", b.Post(new() { ["txtcxrs"] = "2", ["txttyrs"] = "2", ["txtbtyrs"] = "0", ["txtqqrs"] = "0" }, "$cmdAdd"));
+		Add("赵委员", "3", "333");
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$lnkEdit").Value);
+		b.Post(new() { ["txtmc1"] = "王主席", ["chksfzx1"] = "on" }, "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$lnkUpdate").Value);
+		Assert.Contains("<td>王主席</td><td>正高</td>", b.Html);
+		Assert.Matches(@"value=""1""[^>]*name=""txtjsrs""", b.Html);
+		Assert.Contains("alert('参加表决人数不能大于总人数,请修改后保存！')", b.Post(new() { ["txtcxrs"] = "4", ["txttyrs"] = "4", ["txtbtyrs"] = "0", ["txtqqrs"] = "0" }, "$cmdAdd"));
+		Assert.Contains("alert('同意人数未超过总人数的2/3,不能提交保存!')", b.Post(new() { ["txtcxrs"] = "3", ["txttyrs"] = "1", ["txtbtyrs"] = "2", ["txtqqrs"] = "0" }, "$cmdAdd"));
+		b.Post(new() { ["txtcxrs"] = "3", ["txttyrs"] = "3", ["txtbtyrs"] = "0", ["txtqqrs"] = "0", ["drpdbcj"] = "良好" }, "$cmdAdd");
+		Assert.EndsWith("Degree/DefenseResultsPage.aspx", b.Url.ToString());
+		b.Get("Degree/dbtljgsh.aspx?id=DB01&exit=xls");
+		Assert.Contains("该信息己提交分委会，不可以修改", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"良好\">", b.Html);
+		Assert.DoesNotContain("lnkEdit", b.Html);
+		b.Get("Degree/dbtljgxg.aspx?id=DB01&exit=xls");
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkButton1").Value);
+		Assert.DoesNotContain("王主席", b.Html);
+		Assert.Contains("<td>李委员</td>", b.Html);
+	}
+	/// <summary>dbtljgxg (修改, from DefenseResultsPage): the submitted votes shown and saved again (2/3 agreeing), back to DefenseResultPage where the result shows.</summary>
+	[Fact]
+	public void DbtljgxgSavesTheVotesAgain()
+	{
+		Site.Sql("insert into dm_xslb (xslbm, xslb, xsfl) values ('DXL', N'修改类', '12')");
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('DXY', N'修改学院')");
+		Site.Sql("insert into py_zy (zydm, mc) values ('DXZ', N'修改专业')");
+		Site.Sql("insert into xj (xh, xm, xslb, xsfl, yxsh, zydm, status) values ('DX01', N'修改甲', 'DXL', '12', 'DXY', 'DXZ', '1')");
+		Site.Sql("insert into xj_dblwxxb (xh, lwtm, status, bydbtg) values ('DX01', N'修改论文', '2', '1')");
+		Site.Sql("insert into xw_lwdbxx (xh, dbrq, cjbjs, tys, fds, qqs, dbcj, dbwyhbh) values ('DX01', '2038-06-02', 3, 3, 0, 0, N'良好', '1')");
+		foreach (var m in new[] { "一", "二", "三" })
+			Site.Sql("insert into by_dbwyhxx (bh, zcry, zw) values ('DX01', @p0, '1')", "委员" + m);
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Degree/DefenseResultsPage.aspx");
+		b.Post(new() { ["drpxslb"] = "DXL", ["drostatus"] = "1" }, "$drostatus");
+		b.Get("Degree/" + WebUtility.HtmlDecode(Regex.Match(b.Html, @"dbtljgxg\.aspx\?id=DX01&amp;exit=xls").Value));
+		Assert.Contains("<span id=\"ThesisTitleLabel\">修改论文</span>", b.Html);
+		Assert.Contains("<td>委员三</td><td>正高</td>", b.Html);
+		Assert.Matches(@"value=""3""[^>]*name=""TeacherCount""", b.Html);
+		Assert.Contains("alert('同意人数未超过总人数的2/3,不能提交保存!')", b.Post(new() { ["txttyrs"] = "1", ["DisagreeCount"] = "2" }, "$cmdAdd"));
+		b.Post(new() { ["DefenseDateText"] = "2038-06-09", ["txttyrs"] = "2", ["DisagreeCount"] = "1" }, "$cmdAdd");
+		Assert.EndsWith("Degree/DefenseResultPage.aspx", b.Url.ToString());
+		b.Post(new() { ["txtxhValue"] = "DX01" }, "Image2.x");
+		Assert.Contains("<td>DX01</td><td>修改甲</td><td>&nbsp;</td><td>修改学院</td><td>修改论文</td><td>2038/06/09</td><td>3</td><td>2</td><td>1</td><td>修改专业</td><td>通过</td>", b.Html);
+	}
 }
