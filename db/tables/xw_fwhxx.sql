@@ -7,6 +7,7 @@ CREATE TABLE xw_fwhxx (
 	xwlx nvarchar(50) NULL,	-- 学位类型
 	dsxm nvarchar(50) NULL,	-- 导师姓名
 	zymc nvarchar(100) NULL,	-- 专业名称
+	lwtm nvarchar(200) NULL,	-- 学位论文题目
 	synd nvarchar(10) NULL,	-- 授予年度
 	pc nvarchar(20) NULL,	-- 批次
 	cxrs int NULL,	-- 出席人数

@@ -683,4 +683,28 @@ public class Degree1Tests
 		b.Post(new() { ["txtxhValue"] = "DX01" }, "Image2.x");
 		Assert.Contains("<td>DX01</td><td>修改甲</td><td>&nbsp;</td><td>修改学院</td><td>修改论文</td><td>2038/06/09</td><td>3</td><td>2</td><td>1</td><td>修改专业</td><td>通过</td>", b.Html);
 	}
+	/// <summary>DoctoralDegreeAnnouncement: the doctors (学位类型 2 or 4) a committee (..00: all of its committees) passed in a year's batch; printed and exported.</summary>
+	[Fact]
+	public void DoctoralDegreeAnnouncementListsTheDoctorsOfABatch()
+	{
+		Site.Sql("insert into xk_xwh (xwhbh, xwhmc, qybz) values ('B900', N'公示校委会', '1'), ('B901', N'公示分委会', '1')");
+		foreach (var (xh, lx, jg, pc) in new[] { ("BS01", "2", "1", "1"), ("BS02", "1", "1", "1"), ("BS03", "4", "1", "2"), ("BS04", "2", "0", "1") })
+			Site.Sql("insert into xw_fwhxx (xh, xm, xwhdm, xwlxm, xwlx, zymc, lwtm, synd, pc, shjg) values (@p0, @p1, 'B901', @p2, N'博士', N'公示专业', @p3, '2039', @p4, @p5)", xh, "公示" + xh, lx, "论文" + xh, pc, jg);
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Degree/DoctoralDegreeAnnouncement.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("Degree/DoctoralDegreeAnnouncement.aspx");
+		b.Post(new() { ["SubjectList"] = "B900", ["YearList"] = "2039" }, "Button1");
+		Assert.Contains("(共1人)", b.Html);
+		Assert.Contains("<td>BS01</td><td>公示BS01</td><td>博士</td><td>公示专业</td><td>论文BS01</td>", b.Html);
+		b.Post(new() { ["BatchList"] = "2" }, "Button1");
+		Assert.Contains("(共1人)", b.Html);
+		Assert.Contains("<td>BS03</td>", b.Html);
+		Assert.Contains("doPrint.aspx?reportID=bssxxgsReport", b.Post(new(), "$Linkbutton1"));
+		Assert.Contains("2039年2博士学位授予公示名单", b.Get("NsoftReport/doPrint.aspx?reportID=bssxxgsReport"));
+		Assert.Contains("公示BS03", b.Html);
+		b.Get("Degree/DoctoralDegreeAnnouncement.aspx");
+		b.Post(new() { ["SubjectList"] = "B901", ["YearList"] = "2039" }, "Button1");
+		Assert.Matches("window.open\\('[^']*博士生公示名单.csv", b.Post(new(), "$lnkToExcel"));
+	}
 }

@@ -27,6 +27,19 @@ namespace Nsoft.Common
 		public static string sPageSize = "20";
 
 		/// <summary>
+		/// 小列表每页行数
+		/// </summary>
+		public static string sPageSmallSize = "10";
+
+		/// <summary>
+		/// 下拉列表的空白首项(不限), 由调用者插入
+		/// </summary>
+		public static System.Web.UI.WebControls.ListItem newitem(System.Web.UI.WebControls.DropDownList drp)
+		{
+			return new System.Web.UI.WebControls.ListItem("", "");
+		}
+
+		/// <summary>
 		/// 应用程序根路径(不带末尾的 /)
 		/// </summary>
 		public static string UrlBase
