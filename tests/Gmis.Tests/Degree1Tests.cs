@@ -707,4 +707,36 @@ public class Degree1Tests
 		b.Post(new() { ["SubjectList"] = "B901", ["YearList"] = "2039" }, "Button1");
 		Assert.Matches("window.open\\('[^']*博士生公示名单.csv", b.Post(new(), "$lnkToExcel"));
 	}
+	/// <summary>DegreeRosterPrint: the students of a degree type holding a degree certificate, of a year's batch (xw_fwhxx), with their discipline (门类 of 学术学位 xwlx 1/2); printed and exported.</summary>
+	[Fact]
+	public void DegreeRosterPrintListsTheCertificatesOfABatch()
+	{
+		Site.Sql("insert into dm_xwlx (xwlxm, xwlx) values ('R1', N'名册硕士')");
+		Site.Sql("insert into dm_xslb (xslbm, xslb, xwlx) values ('RRL', N'名册类', 'R1')");
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('RRY', N'名册学院')");
+		Site.Sql("insert into py_zy (zydm, mc, jwzydm) values ('RRZ', N'名册专业', 'R70101')");
+		Site.Sql("insert into xk_ml (mldm, mlmc) values ('R7', N'名册门类')");
+		foreach (var (xh, zh, pc) in new[] { ("RR01", "ZS01", "1"), ("RR02", "", "1"), ("RR03", "ZS03", "2") })
+		{
+			Site.Sql("insert into xj (xh, xm, xslb, xsfl, zydm, yxsh, xwlx, xwzh, csrq, sxwrq) values (@p0, @p1, 'RRL', '11', 'RRZ', 'RRY', '1', @p2, '2000-01-02', '2040-06-30')", xh, "名册" + xh, zh);
+			Site.Sql("insert into xw_fwhxx (xh, synd, pc) values (@p0, '2040', @p1)", xh, pc);
+		}
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Degree/DegreeRosterPrint.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("Degree/DegreeRosterPrint.aspx");
+		b.Post(new() { ["cboXWLX"] = "R1", ["drond"] = "2040" }, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains("<td>RR01</td><td>名册RR01</td><td>2000-01-02</td><td>ZS01</td><td>&nbsp;</td><td>名册专业</td><td>名册门类</td><td>2040-06-30</td><td>名册学院</td>", b.Html);
+		b.Post(new() { ["dropc"] = "2" }, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains("<td>RR03</td>", b.Html);
+		Assert.DoesNotContain("RR02", b.Html);
+		Assert.Contains("doPrint.aspx?reportID=gxwzsmdReport", b.Post(new(), "$Linkbutton1"));
+		Assert.Contains("2040年2名册硕士学位证书名单", b.Get("NsoftReport/doPrint.aspx?reportID=gxwzsmdReport"));
+		Assert.Contains("名册RR03", b.Html);
+		b.Get("Degree/DegreeRosterPrint.aspx");
+		b.Post(new() { ["cboXWLX"] = "R1", ["drond"] = "2040" }, "cmdQuery.x");
+		Assert.Matches("window.open\\('[^']*名册硕士证书名单.csv", b.Post(new(), "$lnkToExcel"));
+	}
 }

@@ -1,0 +1,43 @@
+using System;
+using System.Data;
+using System.Data.SqlClient;
+using GmisData;
+
+namespace LogicLayer
+{
+	/// <summary>
+	/// 常用代码取名称
+	/// </summary>
+	public class CommonData
+	{
+		/// <summary>
+		/// 院系名称(py_xs); 无此院系时为空串
+		/// </summary>
+		public static string GetYx(string yxsh)
+		{
+			return Name("select xsmc from py_xs where xsbh=@dm", yxsh);
+		}
+
+		/// <summary>
+		/// 专业名称(py_zy); 无此专业时为空串
+		/// </summary>
+		public static string GetZy(string zydm)
+		{
+			return Name("select mc from py_zy where zydm=@dm", zydm);
+		}
+
+		/// <summary>
+		/// 门类名称(xk_ml); 无此门类时为空串
+		/// </summary>
+		public static string GetML(string mldm)
+		{
+			return Name("select mlmc from xk_ml where mldm=@dm", mldm);
+		}
+
+		private static string Name(string sql, string dm)
+		{
+			object o = SqlData.ExecuteScalar(DbConfig.GetSetting(), CommandType.Text, sql, new SqlParameter("@dm", (object)dm ?? DBNull.Value));
+			return o == null || o == DBNull.Value ? "" : o.ToString();
+		}
+	}
+}
