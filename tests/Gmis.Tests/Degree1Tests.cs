@@ -555,7 +555,7 @@ public class Degree1Tests
 		Site.Sql("insert into dm_xwlx (xwlxm, xwlx) values ('G1', N'结果硕士')");
 		Site.Sql("insert into dm_xslb (xslbm, xslb, xwlx) values ('GRL', N'结果类', 'G1')");
 		Site.Sql("insert into py_xs (xsbh, xsmc) values ('GRY', N'讨论学院')");
-		foreach (var (xh, jg) in new[] { ("GR01", "1"), ("GR02", "1"), ("GR03", "0") })
+		foreach (var (xh, jg) in new[] { ("SQ01", "1"), ("SQ02", "1"), ("SQ03", "0") })
 		{
 			Site.Sql("insert into xj (xh, xm, xslb, yxsh) values (@p0, @p1, 'GRL', 'GRY')", xh, "讨论" + xh);
 			Site.Sql("insert into xj_dblwxxb (xh, lwtm, status) values (@p0, @p1, '2')", xh, "论文" + xh);
@@ -569,15 +569,15 @@ public class Degree1Tests
 		b.Post(new() { ["YearDropDown"] = "2036" }, "$YearDropDown");
 		b.Post(new() { ["DegreeTypeDropDown"] = "G1" }, "cmdQuery.x");
 		Assert.Contains("(共2人)", b.Html);
-		Assert.Contains("<td>GR01</td><td>讨论GR01</td><td>讨论学院</td><td>讨论专业</td><td>郑导师</td><td>结果硕士</td><td>2036 1</td><td>通过</td>", b.Html);
+		Assert.Contains("<td>SQ01</td><td>讨论SQ01</td><td>讨论学院</td><td>讨论专业</td><td>郑导师</td><td>结果硕士</td><td>2036 1</td><td>通过</td>", b.Html);
 		b.Post(new() { ["droshjg"] = "0" }, "$droshjg");
 		Assert.Contains("(共1人)", b.Html);
-		Assert.Contains("<td>GR03</td><td>讨论GR03</td><td>讨论学院</td><td>讨论专业</td><td>郑导师</td><td>结果硕士</td><td>2036 1</td><td>未通过</td>", b.Html);
+		Assert.Contains("<td>SQ03</td><td>讨论SQ03</td><td>讨论学院</td><td>讨论专业</td><td>郑导师</td><td>结果硕士</td><td>2036 1</td><td>未通过</td>", b.Html);
 		b.Post(new() { ["droshjg"] = "1" }, "$droshjg");
 		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkButton1").Value);
 		Assert.Contains("(共1人)", b.Html);
-		Assert.DoesNotContain("GR01", b.Html);
-		Assert.Contains("<td>GR02</td>", b.Html);
+		Assert.DoesNotContain("SQ01", b.Html);
+		Assert.Contains("<td>SQ02</td>", b.Html);
 	}
 	/// <summary>DegreeCommitteeVotePage: the students a committee (a school committee, code ..00: all its committees) passed in a year's batch; the votes filled in for all (批量填入) and saved with their result, not more votes than members; 打回 sends one back.</summary>
 	[Fact]
@@ -716,7 +716,7 @@ public class Degree1Tests
 		Site.Sql("insert into py_xs (xsbh, xsmc) values ('RRY', N'名册学院')");
 		Site.Sql("insert into py_zy (zydm, mc, jwzydm) values ('RRZ', N'名册专业', 'R70101')");
 		Site.Sql("insert into xk_ml (mldm, mlmc) values ('R7', N'名册门类')");
-		foreach (var (xh, zh, pc) in new[] { ("RR01", "ZS01", "1"), ("RR02", "", "1"), ("RR03", "ZS03", "2") })
+		foreach (var (xh, zh, pc) in new[] { ("RM01", "ZS01", "1"), ("RM02", "", "1"), ("RM03", "ZS03", "2") })
 		{
 			Site.Sql("insert into xj (xh, xm, xslb, xsfl, zydm, yxsh, xwlx, xwzh, csrq, sxwrq) values (@p0, @p1, 'RRL', '11', 'RRZ', 'RRY', '1', @p2, '2000-01-02', '2040-06-30')", xh, "名册" + xh, zh);
 			Site.Sql("insert into xw_fwhxx (xh, synd, pc) values (@p0, '2040', @p1)", xh, pc);
@@ -727,14 +727,14 @@ public class Degree1Tests
 		b.Get("Degree/DegreeRosterPrint.aspx");
 		b.Post(new() { ["cboXWLX"] = "R1", ["drond"] = "2040" }, "cmdQuery.x");
 		Assert.Contains("(共:1人)", b.Html);
-		Assert.Contains("<td>RR01</td><td>名册RR01</td><td>2000-01-02</td><td>ZS01</td><td>&nbsp;</td><td>名册专业</td><td>名册门类</td><td>2040-06-30</td><td>名册学院</td>", b.Html);
+		Assert.Contains("<td>RM01</td><td>名册RM01</td><td>2000-01-02</td><td>ZS01</td><td>&nbsp;</td><td>名册专业</td><td>名册门类</td><td>2040-06-30</td><td>名册学院</td>", b.Html);
 		b.Post(new() { ["dropc"] = "2" }, "cmdQuery.x");
 		Assert.Contains("(共:1人)", b.Html);
-		Assert.Contains("<td>RR03</td>", b.Html);
-		Assert.DoesNotContain("RR02", b.Html);
+		Assert.Contains("<td>RM03</td>", b.Html);
+		Assert.DoesNotContain("RM02", b.Html);
 		Assert.Contains("doPrint.aspx?reportID=gxwzsmdReport", b.Post(new(), "$Linkbutton1"));
 		Assert.Contains("2040年2名册硕士学位证书名单", b.Get("NsoftReport/doPrint.aspx?reportID=gxwzsmdReport"));
-		Assert.Contains("名册RR03", b.Html);
+		Assert.Contains("名册RM03", b.Html);
 		b.Get("Degree/DegreeRosterPrint.aspx");
 		b.Post(new() { ["cboXWLX"] = "R1", ["drond"] = "2040" }, "cmdQuery.x");
 		Assert.Matches("window.open\\('[^']*名册硕士证书名单.csv", b.Post(new(), "$lnkToExcel"));
