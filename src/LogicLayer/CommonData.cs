@@ -26,6 +26,14 @@ namespace LogicLayer
 			return Name("select mc from py_zy where zydm=@dm", zydm);
 		}
 
+		/// <summary>
+		/// 门类名称(xk_ml); 无此门类时为空串
+		/// </summary>
+		public static string GetML(string mldm)
+		{
+			return Name("select mlmc from xk_ml where mldm=@dm", mldm);
+		}
+
 		private static string Name(string sql, string dm)
 		{
 			object o = SqlData.ExecuteScalar(DbConfig.GetSetting(), CommandType.Text, sql, new SqlParameter("@dm", (object)dm ?? DBNull.Value));

@@ -555,7 +555,7 @@ public class Degree1Tests
 		Site.Sql("insert into dm_xwlx (xwlxm, xwlx) values ('G1', N'结果硕士')");
 		Site.Sql("insert into dm_xslb (xslbm, xslb, xwlx) values ('GRL', N'结果类', 'G1')");
 		Site.Sql("insert into py_xs (xsbh, xsmc) values ('GRY', N'讨论学院')");
-		foreach (var (xh, jg) in new[] { ("GR01", "1"), ("GR02", "1"), ("GR03", "0") })
+		foreach (var (xh, jg) in new[] { ("SQ01", "1"), ("SQ02", "1"), ("SQ03", "0") })
 		{
 			Site.Sql("insert into xj (xh, xm, xslb, yxsh) values (@p0, @p1, 'GRL', 'GRY')", xh, "讨论" + xh);
 			Site.Sql("insert into xj_dblwxxb (xh, lwtm, status) values (@p0, @p1, '2')", xh, "论文" + xh);
@@ -569,15 +569,15 @@ public class Degree1Tests
 		b.Post(new() { ["YearDropDown"] = "2036" }, "$YearDropDown");
 		b.Post(new() { ["DegreeTypeDropDown"] = "G1" }, "cmdQuery.x");
 		Assert.Contains("(共2人)", b.Html);
-		Assert.Contains("<td>GR01</td><td>讨论GR01</td><td>讨论学院</td><td>讨论专业</td><td>郑导师</td><td>结果硕士</td><td>2036 1</td><td>通过</td>", b.Html);
+		Assert.Contains("<td>SQ01</td><td>讨论SQ01</td><td>讨论学院</td><td>讨论专业</td><td>郑导师</td><td>结果硕士</td><td>2036 1</td><td>通过</td>", b.Html);
 		b.Post(new() { ["droshjg"] = "0" }, "$droshjg");
 		Assert.Contains("(共1人)", b.Html);
-		Assert.Contains("<td>GR03</td><td>讨论GR03</td><td>讨论学院</td><td>讨论专业</td><td>郑导师</td><td>结果硕士</td><td>2036 1</td><td>未通过</td>", b.Html);
+		Assert.Contains("<td>SQ03</td><td>讨论SQ03</td><td>讨论学院</td><td>讨论专业</td><td>郑导师</td><td>结果硕士</td><td>2036 1</td><td>未通过</td>", b.Html);
 		b.Post(new() { ["droshjg"] = "1" }, "$droshjg");
 		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkButton1").Value);
 		Assert.Contains("(共1人)", b.Html);
-		Assert.DoesNotContain("GR01", b.Html);
-		Assert.Contains("<td>GR02</td>", b.Html);
+		Assert.DoesNotContain("SQ01", b.Html);
+		Assert.Contains("<td>SQ02</td>", b.Html);
 	}
 	/// <summary>DegreeCommitteeVotePage: the students a committee (a school committee, code ..00: all its committees) passed in a year's batch; the votes filled in for all (批量填入) and saved with their result, not more votes than members; 打回 sends one back.</summary>
 	[Fact]
@@ -614,5 +614,129 @@ public class Degree1Tests
 		Assert.Contains("学生清单(共1人)", b.Html);
 		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkButton1").Value);
 		Assert.Contains("学生清单(共0人)", b.Html);
+	}
+	/// <summary>dbtljgsh (审核, from DefenseResultsPage): the defence committee's members are added, edited and removed (name and phone required, counts by title follow); the votes are submitted once (a 硕士 needs 3 members, no more voters than members, 2/3 agreeing), then locked.</summary>
+	[Fact]
+	public void DbtljgshKeepsTheCommitteeAndSubmitsTheVotesOnce()
+	{
+		Site.Sql("insert into dm_xslb (xslbm, xslb, xsfl) values ('DBL', N'审核类', '10')");
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('DBY', N'审核学院')");
+		Site.Sql("insert into py_zy (zydm, mc) values ('DBZ', N'审核专业')");
+		Site.Sql("insert into xj (xh, xm, xslb, xsfl, yxsh, zydm, status) values ('DB01', N'答辩甲', 'DBL', '10', 'DBY', 'DBZ', '1')");
+		Site.Sql("insert into xj_dblwxxb (xh, lwtm, status) values ('DB01', N'委员会论文', '1')");
+		Site.Sql("insert into xw_lwdbxx (xh, dbrq, dbwyhbh) values ('DB01', '2038-06-01', '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Degree/DefenseResultsPage.aspx");
+		b.Post(new() { ["drpxslb"] = "DBL" }, "Image2.x");
+		b.Get("Degree/" + WebUtility.HtmlDecode(Regex.Match(b.Html, @"dbtljgsh\.aspx\?id=DB01&amp;exit=xls").Value));
+		Assert.Contains("<span id=\"lbllwtm\">委员会论文</span>", b.Html);
+		Assert.Contains("value=\"2038-06-01\"", b.Html);
+		string Add(string mc, string zw, string lxdh) => b.Post(new() { ["txtmc"] = mc, ["drozw"] = zw, ["txtlxdh"] = lxdh, ["txtgzdw"] = "某大学" }, "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$lnkAdd").Value);
+		Assert.Contains("alert('请输入姓名!')", Add("", "1", "1"));
+		Assert.Contains("alert('请输入成员联系电话!')", Add("王委员", "1", ""));
+		Add("王委员", "1", "111");
+		Add("李委员", "2", "222");
+		Assert.Contains("<td>李委员</td><td>副高</td>", b.Html);
+		Assert.Contains("alert('硕士生答辩出席人数至少3人!')", b.Post(new() { ["txtcxrs"] = "2", ["txttyrs"] = "2", ["txtbtyrs"] = "0", ["txtqqrs"] = "0" }, "$cmdAdd"));
+		Add("赵委员", "3", "333");
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$lnkEdit").Value);
+		b.Post(new() { ["txtmc1"] = "王主席", ["chksfzx1"] = "on" }, "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$lnkUpdate").Value);
+		Assert.Contains("<td>王主席</td><td>正高</td>", b.Html);
+		Assert.Matches(@"value=""1""[^>]*name=""txtjsrs""", b.Html);
+		Assert.Contains("alert('参加表决人数不能大于总人数,请修改后保存！')", b.Post(new() { ["txtcxrs"] = "4", ["txttyrs"] = "4", ["txtbtyrs"] = "0", ["txtqqrs"] = "0" }, "$cmdAdd"));
+		Assert.Contains("alert('同意人数未超过总人数的2/3,不能提交保存!')", b.Post(new() { ["txtcxrs"] = "3", ["txttyrs"] = "1", ["txtbtyrs"] = "2", ["txtqqrs"] = "0" }, "$cmdAdd"));
+		b.Post(new() { ["txtcxrs"] = "3", ["txttyrs"] = "3", ["txtbtyrs"] = "0", ["txtqqrs"] = "0", ["drpdbcj"] = "良好" }, "$cmdAdd");
+		Assert.EndsWith("Degree/DefenseResultsPage.aspx", b.Url.ToString());
+		b.Get("Degree/dbtljgsh.aspx?id=DB01&exit=xls");
+		Assert.Contains("该信息己提交分委会，不可以修改", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"良好\">", b.Html);
+		Assert.DoesNotContain("lnkEdit", b.Html);
+		b.Get("Degree/dbtljgxg.aspx?id=DB01&exit=xls");
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkButton1").Value);
+		Assert.DoesNotContain("王主席", b.Html);
+		Assert.Contains("<td>李委员</td>", b.Html);
+	}
+	/// <summary>dbtljgxg (修改, from DefenseResultsPage): the submitted votes shown and saved again (2/3 agreeing), back to DefenseResultPage where the result shows.</summary>
+	[Fact]
+	public void DbtljgxgSavesTheVotesAgain()
+	{
+		Site.Sql("insert into dm_xslb (xslbm, xslb, xsfl) values ('DXL', N'修改类', '12')");
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('DXY', N'修改学院')");
+		Site.Sql("insert into py_zy (zydm, mc) values ('DXZ', N'修改专业')");
+		Site.Sql("insert into xj (xh, xm, xslb, xsfl, yxsh, zydm, status) values ('DX01', N'修改甲', 'DXL', '12', 'DXY', 'DXZ', '1')");
+		Site.Sql("insert into xj_dblwxxb (xh, lwtm, status, bydbtg) values ('DX01', N'修改论文', '2', '1')");
+		Site.Sql("insert into xw_lwdbxx (xh, dbrq, cjbjs, tys, fds, qqs, dbcj, dbwyhbh) values ('DX01', '2038-06-02', 3, 3, 0, 0, N'良好', '1')");
+		foreach (var m in new[] { "一", "二", "三" })
+			Site.Sql("insert into by_dbwyhxx (bh, zcry, zw) values ('DX01', @p0, '1')", "委员" + m);
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Degree/DefenseResultsPage.aspx");
+		b.Post(new() { ["drpxslb"] = "DXL", ["drostatus"] = "1" }, "$drostatus");
+		b.Get("Degree/" + WebUtility.HtmlDecode(Regex.Match(b.Html, @"dbtljgxg\.aspx\?id=DX01&amp;exit=xls").Value));
+		Assert.Contains("<span id=\"ThesisTitleLabel\">修改论文</span>", b.Html);
+		Assert.Contains("<td>委员三</td><td>正高</td>", b.Html);
+		Assert.Matches(@"value=""3""[^>]*name=""TeacherCount""", b.Html);
+		Assert.Contains("alert('同意人数未超过总人数的2/3,不能提交保存!')", b.Post(new() { ["txttyrs"] = "1", ["DisagreeCount"] = "2" }, "$cmdAdd"));
+		b.Post(new() { ["DefenseDateText"] = "2038-06-09", ["txttyrs"] = "2", ["DisagreeCount"] = "1" }, "$cmdAdd");
+		Assert.EndsWith("Degree/DefenseResultPage.aspx", b.Url.ToString());
+		b.Post(new() { ["txtxhValue"] = "DX01" }, "Image2.x");
+		Assert.Contains("<td>DX01</td><td>修改甲</td><td>&nbsp;</td><td>修改学院</td><td>修改论文</td><td>2038/06/09</td><td>3</td><td>2</td><td>1</td><td>修改专业</td><td>通过</td>", b.Html);
+	}
+	/// <summary>DoctoralDegreeAnnouncement: the doctors (学位类型 2 or 4) a committee (..00: all of its committees) passed in a year's batch; printed and exported.</summary>
+	[Fact]
+	public void DoctoralDegreeAnnouncementListsTheDoctorsOfABatch()
+	{
+		Site.Sql("insert into xk_xwh (xwhbh, xwhmc, qybz) values ('B900', N'公示校委会', '1'), ('B901', N'公示分委会', '1')");
+		foreach (var (xh, lx, jg, pc) in new[] { ("BS01", "2", "1", "1"), ("BS02", "1", "1", "1"), ("BS03", "4", "1", "2"), ("BS04", "2", "0", "1") })
+			Site.Sql("insert into xw_fwhxx (xh, xm, xwhdm, xwlxm, xwlx, zymc, lwtm, synd, pc, shjg) values (@p0, @p1, 'B901', @p2, N'博士', N'公示专业', @p3, '2039', @p4, @p5)", xh, "公示" + xh, lx, "论文" + xh, pc, jg);
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Degree/DoctoralDegreeAnnouncement.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("Degree/DoctoralDegreeAnnouncement.aspx");
+		b.Post(new() { ["SubjectList"] = "B900", ["YearList"] = "2039" }, "Button1");
+		Assert.Contains("(共1人)", b.Html);
+		Assert.Contains("<td>BS01</td><td>公示BS01</td><td>博士</td><td>公示专业</td><td>论文BS01</td>", b.Html);
+		b.Post(new() { ["BatchList"] = "2" }, "Button1");
+		Assert.Contains("(共1人)", b.Html);
+		Assert.Contains("<td>BS03</td>", b.Html);
+		Assert.Contains("doPrint.aspx?reportID=bssxxgsReport", b.Post(new(), "$Linkbutton1"));
+		Assert.Contains("2039年2博士学位授予公示名单", b.Get("NsoftReport/doPrint.aspx?reportID=bssxxgsReport"));
+		Assert.Contains("公示BS03", b.Html);
+		b.Get("Degree/DoctoralDegreeAnnouncement.aspx");
+		b.Post(new() { ["SubjectList"] = "B901", ["YearList"] = "2039" }, "Button1");
+		Assert.Matches("window.open\\('[^']*博士生公示名单.csv", b.Post(new(), "$lnkToExcel"));
+	}
+	/// <summary>DegreeRosterPrint: the students of a degree type holding a degree certificate, of a year's batch (xw_fwhxx), with their discipline (门类 of 学术学位 xwlx 1/2); printed and exported.</summary>
+	[Fact]
+	public void DegreeRosterPrintListsTheCertificatesOfABatch()
+	{
+		Site.Sql("insert into dm_xwlx (xwlxm, xwlx) values ('R1', N'名册硕士')");
+		Site.Sql("insert into dm_xslb (xslbm, xslb, xwlx) values ('RRL', N'名册类', 'R1')");
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('RRY', N'名册学院')");
+		Site.Sql("insert into py_zy (zydm, mc, jwzydm) values ('RRZ', N'名册专业', 'R70101')");
+		Site.Sql("insert into xk_ml (mldm, mlmc) values ('R7', N'名册门类')");
+		foreach (var (xh, zh, pc) in new[] { ("RM01", "ZS01", "1"), ("RM02", "", "1"), ("RM03", "ZS03", "2") })
+		{
+			Site.Sql("insert into xj (xh, xm, xslb, xsfl, zydm, yxsh, xwlx, xwzh, csrq, sxwrq) values (@p0, @p1, 'RRL', '11', 'RRZ', 'RRY', '1', @p2, '2000-01-02', '2040-06-30')", xh, "名册" + xh, zh);
+			Site.Sql("insert into xw_fwhxx (xh, synd, pc) values (@p0, '2040', @p1)", xh, pc);
+		}
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Degree/DegreeRosterPrint.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("Degree/DegreeRosterPrint.aspx");
+		b.Post(new() { ["cboXWLX"] = "R1", ["drond"] = "2040" }, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains("<td>RM01</td><td>名册RM01</td><td>2000-01-02</td><td>ZS01</td><td>&nbsp;</td><td>名册专业</td><td>名册门类</td><td>2040-06-30</td><td>名册学院</td>", b.Html);
+		b.Post(new() { ["dropc"] = "2" }, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains("<td>RM03</td>", b.Html);
+		Assert.DoesNotContain("RM02", b.Html);
+		Assert.Contains("doPrint.aspx?reportID=gxwzsmdReport", b.Post(new(), "$Linkbutton1"));
+		Assert.Contains("2040年2名册硕士学位证书名单", b.Get("NsoftReport/doPrint.aspx?reportID=gxwzsmdReport"));
+		Assert.Contains("名册RM03", b.Html);
+		b.Get("Degree/DegreeRosterPrint.aspx");
+		b.Post(new() { ["cboXWLX"] = "R1", ["drond"] = "2040" }, "cmdQuery.x");
+		Assert.Matches("window.open\\('[^']*名册硕士证书名单.csv", b.Post(new(), "$lnkToExcel"));
 	}
 }
