@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit, sys_useEdit_norrator), 院系用户管理(sys_userManager1, sys_useEdit1), 院系代码维护(dmwh_yx), 专业学位专业维护(dmwh_sbxwzy, dmwh_sbxwzyedit), 工程领域代码维护(dmwh_gcly), 门类代码维护(dmwh_ml), 一级学科代码维护(dmwh_yjxk), 学位类型代码维护(dmwh_xwlx), 研究方向维护(dmwh_yjfx), 班级代码维护(dmwh_bj), 学号编排代码维护(dm_xhbp), 学期维护(dmwh_xq), 学生类别代码维护(dmwh_xslb), 短消息权限(msgqx), 通知公告(tzgglist, tzggedit), 站内短消息(msglist, sendmsg, msgdetail), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
+/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit, sys_useEdit_norrator), 院系用户管理(sys_userManager1, sys_useEdit1), 院系代码维护(dmwh_yx), 专业学位专业维护(dmwh_sbxwzy, dmwh_sbxwzyedit), 工程领域代码维护(dmwh_gcly), 门类代码维护(dmwh_ml), 一级学科代码维护(dmwh_yjxk), 学位类型代码维护(dmwh_xwlx), 研究方向维护(dmwh_yjfx), 班级代码维护(dmwh_bj), 学号编排代码维护(dm_xhbp), 学期维护(dmwh_xq), 学生类别代码维护(dmwh_xslb), 二级学科代码维护(SecondDisciplinePage), 短消息权限(msgqx), 通知公告(tzgglist, tzggedit), 站内短消息(msglist, sendmsg, msgdetail), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
 [Collection("site")]
 public class SysMsgTests
 {
@@ -688,6 +688,30 @@ public class SysMsgTests
 		Assert.Contains("lbldm\">LX1</span></td><td>类别Y</td><td>类别学位乙</td><td>否</td><td>同等学力硕士</td>", b.Html);
 		b.Post(new(), Cmd(b, ">LX1<", "LinkButton1"));
 		Assert.DoesNotContain(">LX1<", b.Html);
+	}
+
+	[Fact]
+	public void SecondLevelDisciplinesNeedTheirCategoryAndFirstLevelAndAreFilteredByIt()
+	{
+		Site.Sql("insert into xk_ml (mldm, mlmc) values ('93', N'二级门类') insert into xk_yjxk (xkdm, xkmc) values ('9301', N'二级上级甲'), ('9302', N'二级上级乙') insert into xk_xwzydm (jwzydm, jwzymc, yjxkdm, mldm) values ('930201', N'乙下学科', '9302', '93')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"SysMsg/SecondDisciplinePage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+		b.Get("SysMsg/SecondDisciplinePage.aspx");
+		b.Post(new() { ["DisciplineList"] = "9301" }, "Image2.x");
+		Assert.DoesNotContain(">930201<", b.Html);
+		Assert.Contains("alert('找不到相对应的门类代码,请确定后输入!')", b.Post(new() { ["txtdm"] = "920101", ["txtmc"] = "无门类" }, Cmd(b, "", "btnAdd")));
+		Assert.Contains("alert('找不到相对应的一类学科代码,请确定后输入!')", b.Post(new() { ["txtdm"] = "930901", ["txtmc"] = "无一级" }, Cmd(b, "", "btnAdd")));
+		Assert.Contains("alert('代码不可重复，请确定后输入!')", b.Post(new() { ["txtdm"] = "930201", ["txtmc"] = "重复" }, Cmd(b, "", "btnAdd")));
+		b.Post(new() { ["txtdm"] = "930101", ["txtmc"] = "甲下学科", ["txtbz"] = "注" }, Cmd(b, "", "btnAdd"));
+		Assert.Contains("lbldm\">930101</span></td><td>甲下学科</td><td>注</td>", b.Html);
+		b.Post(new(), Cmd(b, ">930101<", "btnEdit"));
+		b.Post(new() { ["txtdm1"] = "930202", ["txtmc1"] = "改到乙下" }, Cmd(b, "", "btnUpdate"));	// 改码即改属一级学科
+		Assert.DoesNotContain(">930202<", b.Html);
+		b.Post(new() { ["DisciplineList"] = "9302" }, "Image2.x");
+		Assert.Contains("lbldm\">930202</span></td><td>改到乙下</td>", b.Html);
+		b.Post(new(), Cmd(b, ">930202<", "LinkButton1"));
+		Assert.DoesNotContain(">930202<", b.Html);
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
