@@ -7,12 +7,16 @@ namespace Gmis.Tests;
 /// GradeCalculationPage (计算规格化成绩), CollegeAssessmentEntry (三段考核录入),
 /// EquivalentScoreQuery (同等学力生成绩查询), EquivalentScoreDetail (同等学力生成绩列表),
 /// CourseScoreRankingPage (课程成绩排名), CourseAssessmentDetailPage (中期考核筛选),
-/// GradeReportPage (中期考核筛选名单).</summary>
+/// GradeReportPage (中期考核筛选名单), CourseScoreQuery (专业学位课程成绩修改),
+/// CourseScorePage (按培养计划录入成绩), CourseGradeEntryPage (按课程录入成绩),
+/// CourseGradeDetailPage (新增其他学期成绩), GradeReportPrintPage (学生成绩单打印),
+/// MajorDegreeGradeEditPage (专业学位学生成绩修改), EquivalentScoreEntry (同等学力生成绩修改),
+/// GradeEntryPage (按学生录入成绩), FailingStudentsPage (不及格学生名单).</summary>
 [Collection("site")]
 public class Grades1Tests
 {
 	/// <summary>Fails when the SQL condition on the database does not hold.</summary>
-	static void Check(string cond) => Site.Sql($"if not ({cond}) raiserror('{cond.Replace("'", "''")}', 16, 1)");
+	static void Check(string cond) => Site.Sql($"if ({cond}) return else raiserror('{cond.Replace("'", "''")}', 16, 1)");
 
 	static string Grid(string html, string id) =>
 		System.Text.RegularExpressions.Regex.Match(html, "id=\"" + id + "\".*?</table>", System.Text.RegularExpressions.RegexOptions.Singleline).Value;
@@ -238,5 +242,224 @@ public class Grades1Tests
 		Assert.Contains("<td>C0402</td><td>蒋十四</td><td>测试二院</td><td>Q01</td><td>筛选一</td><td>40.0</td>", Grid(b.Html, "dgData7"));
 		b.Post(new() { ["RadioButtonList1"] = "3" }, "cmdQuery.x");
 		Assert.Contains("<td>C0401</td><td>卫十三</td><td>测试一院</td><td>一院专业</td><td>4.0</td><td>3.0</td><td>20.0</td><td>3.0</td><td>17.0</td>", Grid(b.Html, "dgData6"));
+	}
+
+	[Fact]
+	public void CourseScoreQueryEditsAndDeletesProfessionalStudentsScores()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into py_kc (kcbh, kcmc, kcxf, sj) values ('K01', N'修改课', 3, '0')
+			if not exists (select * from dm_cjsx where cjsxm='1') insert into dm_cjsx (cjsxm, cjsx) values ('1', N'正常')
+			insert into py_cj (xh, termcode, kcbh, cj, gghcj, kcxf, xwk, xxxq, kslx) values ('C0003', '1', 'K01', 80, 82, 3, '1', '1', '1'), ('C0004', '1', 'K01', 70, 71, 3, '0', '1', '1'), ('C0001', '1', 'K01', 90, 90, 3, '1', '1', '1')");
+		var b = Admin();
+		Assert.Contains("<a href=\"Grades/CourseScoreQuery.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/CourseScoreQuery.aspx");
+		Assert.Contains("alert('课程编号不可为空!')", b.Post(new() { ["TermDropDown"] = "1" }, "cmdQuery.x"));
+		b.Post(new() { ["TermDropDown"] = "1", ["CourseCodeBox"] = "K01" }, "cmdQuery.x");
+		Assert.Contains("(共:2人)", b.Html);	// professional-degree students only
+		Assert.Contains("修改课", b.Html);
+		Assert.DoesNotContain("C0001", Grid(b.Html, "dgData"));
+		b.Post(new(), "$dgData$ctl02$btnEdit");
+		Assert.Contains("alert('修改成绩不可为空!')", b.Post(new() { ["dgData$ctl02$txtcj"] = "" }, "$dgData$ctl02$btnUpdate"));
+		b.Post(new() { ["dgData$ctl02$txtcj"] = "55", ["dgData$ctl02$txtggcj"] = "58" }, "$dgData$ctl02$btnUpdate");
+		Check("(select cj from py_cj where xh='C0003' and kcbh='K01')=55 and (select kcxf from py_cj where xh='C0003' and kcbh='K01')=0 and (select gghcj from py_cj where xh='C0003' and kcbh='K01')=58");	// a failed score earns no credit
+		Check("exists (select * from py_cj_xgjl where xh='C0003' and kcbh='K01' and cj1='80' and cj2='55')");
+		Assert.Contains("<td>55</td>", Grid(b.Html, "dgData"));
+		b.Post(new(), "$dgData$ctl03$LinkButton1");
+		Assert.Contains("(共:1人)", b.Html);
+		Check("not exists (select * from py_cj where xh='C0004' and kcbh='K01')");
+	}
+
+	[Fact]
+	public void CourseScorePageSavesAndSubmitsThePlannedStudentsScores()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into py_kc (kcbh, kcmc, kcxf, sj, jsbh, xwkjgcj) values ('K02', N'计划课', 2, '0', 'admin', 70)
+			insert into py_pyjh (xh, kcbh, xklx) values ('C0001', 'K02', '1'), ('C0002', 'K02', '0')");
+		var b = Admin();
+		Assert.Contains("<a href=\"Grades/CourseScorePage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/CourseScorePage.aspx");
+		b.Post(new() { ["drpkc"] = "K02" }, "cmdQuery.x");
+		Assert.Contains("(共:2条)", b.Html);
+		Assert.Contains("alert('考核成绩出现非法数据(绿色标记部分)，请修正!')", b.Post(new() { ["dgData$ctl02$txtcj"] = "150" }, "$Linkbutton2"));
+		b.Post(new() { ["dgData$ctl02$txtcj"] = "65", ["dgData$ctl03$txtcj"] = "80" }, "$Linkbutton2");
+		Assert.Contains("alert('保存成功!')", b.Html);
+		Check("(select kcxf from py_cj where xh='C0001' and kcbh='K02' and termcode='1')=0 and (select kcxf from py_cj where xh='C0002' and kcbh='K02')=2");	// a degree course passes at 70
+		b.Post(new() { ["dgData$ctl03$txtcj"] = "85" }, "$Linkbutton6");
+		Check("(select cj from py_cj where xh='C0002' and kcbh='K02')=85 and (select count(*) from py_cj where kcbh='K02' and xwbj='1')=2");
+		Assert.Contains("disabled", System.Text.RegularExpressions.Regex.Match(b.Html, "<input[^>]*dgData\\$ctl03\\$txtcj[^>]*>").Value);	// submitted scores are locked
+	}
+
+	[Fact]
+	public void CourseGradeEntrySavesScoresOfTheCoursesStudents()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into py_kc (kcbh, kcmc, kcxf, sj, jlcs) values ('K03', N'课程录入', 2, '0', 2)
+			insert into py_pyjh (xh, kcbh, xklx) values ('C0001', 'K03', '1'), ('C0003', 'K03', '0')");
+		var b = Admin();
+		Assert.Contains("<a href=\"Grades/CourseGradeEntryPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/CourseGradeEntryPage.aspx");
+		Assert.Contains("alert('课程编号不能为空！')", b.Post(new(), "cmdQuery.x"));
+		Assert.Contains("alert('此课程编号不存在！')", b.Post(new() { ["CourseCodeBox"] = "NONE" }, "cmdQuery.x"));
+		b.Post(new() { ["CourseCodeBox"] = "K03" }, "cmdQuery.x");
+		Assert.Contains("(共:2条)", b.Html);
+		Assert.Contains("新增第二学期成绩", b.Html);	// a course over two terms
+		b.Post(new() { ["dgData$ctl02$txtcj"] = "59", ["dgData$ctl03$txtcj"] = "" }, "$Linkbutton2");
+		Assert.Contains("alert('保存成功!')", b.Html);
+		Check("(select cj from py_cj where xh='C0001' and kcbh='K03')=59 and (select kcxf from py_cj where xh='C0001' and kcbh='K03')=0 and not exists (select * from py_cj where xh='C0003' and kcbh='K03')");	// a blank score stores nothing
+		Assert.Contains("alert('考核成绩出现非法数据(绿色标记部分)，请修正!')", b.Post(new() { ["dgData$ctl03$txtcj"] = "abc" }, "$Linkbutton2"));
+	}
+
+	[Fact]
+	public void CourseGradeDetailAddsAnotherTermsScore()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into py_kc (kcbh, kcmc, kcxf, sj, jlcs) values ('K04', N'两学期课', 2, '0', 2)
+			insert into py_pyjh (xh, kcbh, xklx) values ('C0001', 'K04', '0')
+			insert into py_cj (xh, termcode, kcbh, cj, kcxf) values ('C0001', '1', 'K04', 50, 0)");
+		var b = Admin();
+		b.Get("Grades/CourseGradeEntryPage.aspx");
+		b.Post(new() { ["CourseCodeBox"] = "K04" }, "cmdQuery.x");
+		b.Post(new(), "$Linkbutton3");
+		Assert.EndsWith("Grades/CourseGradeDetailPage.aspx", b.Url.AbsolutePath);
+		Assert.Contains("<span id=\"lblkc\">两学期课</span>", b.Html);
+		Assert.Contains("(共:1条)", b.Html);
+		b.Post(new() { ["dgData$ctl02$drpxq"] = "2", ["dgData$ctl02$txtcj"] = "75" }, "$Linkbutton2");
+		Assert.EndsWith("Grades/CourseGradeEntryPage.aspx", b.Url.AbsolutePath);
+		Check("(select cj from py_cj where xh='C0001' and kcbh='K04' and termcode='2')=75 and (select kcxf from py_cj where xh='C0001' and kcbh='K04' and termcode='2')=2 and (select cj from py_cj where xh='C0001' and kcbh='K04' and termcode='1')=50");
+	}
+
+	[Fact]
+	public void GradeReportPrintChecksBlindReviewAndCreditsBeforeTheDefenceReport()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj (xh, xm, yxsh, zydm, nj, xsfl, status) values ('C0501', N'韩十五', 'C1', 'C101', '2018', '11', '1'), ('C0502', N'杨十六', 'C2', 'C201', '2018', '11', '1')
+			insert into py_cj (xh, termcode, kcbh, cj, kcxf, xwk) values ('C0501', '1', 'F01', 80, 3, '1')");
+		var b = Admin();
+		Assert.Contains("<a href=\"Grades/GradeReportPrintPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/GradeReportPrintPage.aspx");
+		b.Post(new() { ["CollegeList"] = "11", ["YearList"] = "2018" }, "cmdQuery.x");
+		Assert.Contains("(共:2人)", b.Html);
+		Assert.Contains("<td>C0501</td><td>韩十五</td><td>&nbsp;</td><td>2018</td><td>测试一院</td><td>一院专业</td><td>3.0</td><td>3</td>", b.Html);
+		Assert.Contains("alert('请选择要打印的学生!')", b.Post(new(), "$linkPrint"));
+		var c1 = new Dictionary<string, string> { ["dgData$ctl02$chkSel"] = "on", ["ReportTypeList"] = "答辩" };
+		Assert.Contains("alert('学号：C0501盲审结果未返回，答辩成绩单不能打印')", b.Post(c1, "$linkPrint"));
+		Site.Sql("insert into db_msxsxx (xh, msjg) values ('C0501', '1'), ('C0502', '1')");
+		Assert.Contains("window.open('bsscjdprint1.aspx')", b.Post(c1, "$linkPrint"));
+		b.Post(new(), "cmdQuery.x");	// unchecks the rows
+		Assert.Contains("alert('学号：C0502的学生己修学分不够或未开题，成绩单不能打印')", b.Post(new() { ["dgData$ctl03$chkSel"] = "on", ["ReportTypeList"] = "答辩" }, "$linkPrint"));
+		Assert.Contains("window.open('bsscjdprint1.aspx')", b.Post(new() { ["ReportTypeList"] = "在校" }, "$linkPrint"));
+		Assert.Contains("/out/xscjxxb.dbf')", b.Post(new(), "$Linkbutton1"));
+	}
+
+	[Fact]
+	public void MajorDegreeGradeEditChangesAndDeletesAStudentsScores()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into py_kc (kcbh, kcmc, kcxf, sj) values ('K05', N'专硕一', 3, '0'), ('K06', N'专硕二', 2, '0')
+			if not exists (select * from dm_cjsx where cjsxm='1') insert into dm_cjsx (cjsxm, cjsx) values ('1', N'正常')
+			insert into xj (xh, xm, yxsh, zydm, nj, xsfl, status) values ('C0601', N'秦十七', 'C1', 'C185', '2017', '20', '1')
+			insert into py_pyfa_m (zydm, xsfl, nd, yxsh, xwxf, zxf) values ('C185', '20', '2017', 'C1', 8, 30)
+			insert into db_msxsxx (xh, msjg, msrq) values ('C0601', '1', '2026-06-01')
+			insert into py_cj (xh, termcode, kcbh, cj, kcxf, xwk, xxxq, kslx) values ('C0601', '1', 'K05', 55, 0, '1', '1', '1'), ('C0601', '1', 'K06', 88, 2, '0', '2', '1')");
+		var b = Admin();
+		Assert.Contains("<a href=\"Grades/MajorDegreeGradeEditPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/MajorDegreeGradeEditPage.aspx");
+		b.Post(new() { ["StudentIdTextBox"] = "C0601" }, "cmdQuery.x");
+		Assert.Contains("(共:2条)", b.Html);
+		Assert.Contains("<span id=\"StudentNameLabel\">秦十七</span>", b.Html);
+		Assert.Contains("学位分:<font color=red>8.0</font> 总学分:<font color=red>30.0</font>", b.Html);
+		Assert.Contains("盲审结果己返回", b.Html);
+		b.Post(new(), "$dgData$ctl02$btnEdit");
+		Assert.Contains("alert('修改成绩不可为空!')", b.Post(new() { ["dgData$ctl02$txtcj"] = "" }, "$dgData$ctl02$btnUpdate"));
+		b.Post(new() { ["dgData$ctl02$txtcj"] = "75" }, "$dgData$ctl02$btnUpdate");
+		Check("(select cj from py_cj where xh='C0601' and kcbh='K05')=75 and (select xwk from py_cj where xh='C0601' and kcbh='K05')='1'");
+		Check("exists (select * from py_cj_xgjl where xh='C0601' and kcbh='K05' and cj1='55' and cj2='75')");
+		b.Post(new(), "$dgData$ctl03$LinkButton1");
+		Assert.Contains("(共:1条)", b.Html);
+		Check("not exists (select * from py_cj where xh='C0601' and kcbh='K06') and exists (select * from py_cj_temp where xh='C0601' and kcbh='K06' and cj=88)");
+	}
+
+	[Fact]
+	public void EquivalentScoreEntryChangesAndDeletesAnEquivalentStudentsScores()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj (xh, xm, yxsh, zydm, nj, xsfl, status) values ('C0602', N'许十八', 'C1', 'C101', '2016', '30', '1')
+			insert into py_kc (kcbh, kcmc, kcxf, sj, fxwkjgcj) values ('K07', N'同等修改一', 3, '0', 70), ('K08', N'同等修改二', 2, '0', null)
+			if not exists (select * from dm_cjsx where cjsxm='1') insert into dm_cjsx (cjsxm, cjsx) values ('1', N'正常')
+			insert into py_cj (xh, termcode, kcbh, cj, kcxf, xwk, xxxq, kslx) values ('C0602', '1', 'K07', 80, 3, '0', '1', '1'), ('C0602', '1', 'K08', 88, 2, '0', '2', '1')");
+		var b = Admin();
+		Assert.Contains("<a href=\"Grades/EquivalentScoreEntry.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/EquivalentScoreEntry.aspx");
+		Assert.Contains("alert('请输入学号!')", b.Post(new(), "cmdQuery.x"));
+		Assert.Contains("alert('请输入同等学力生学号!')", b.Post(new() { ["StudentIdBox"] = "C0001" }, "cmdQuery.x"));
+		b.Post(new() { ["StudentIdBox"] = "C0602" }, "cmdQuery.x");
+		Assert.Contains("(共:2条)", b.Html);
+		Assert.Contains("已修总学分：<font color=red>5.0</font>", b.Html);
+		b.Post(new(), "$dgData$ctl02$btnEdit");
+		b.Post(new() { ["dgData$ctl02$txtcj"] = "65" }, "$dgData$ctl02$btnUpdate");
+		Check("(select cj from py_cj where xh='C0602' and kcbh='K07')=65 and (select kcxf from py_cj where xh='C0602' and kcbh='K07')=0");	// under the course's pass mark of 70
+		Check("exists (select * from py_cj_xgjl where xh='C0602' and kcbh='K07' and cj1='80' and cj2='65')");
+		Assert.Contains("已修总学分：<font color=red>2.0</font>", b.Html);
+		b.Post(new(), "$dgData$ctl03$LinkButton1");
+		Assert.Contains("(共:1条)", b.Html);
+		Check("not exists (select * from py_cj where xh='C0602' and kcbh='K08') and exists (select * from py_cj_temp where xh='C0602' and kcbh='K08' and cj=88)");
+	}
+
+	[Fact]
+	public void GradeEntrySavesAStudentsFirstAndSecondTermScores()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj (xh, xm, yxsh, zydm, nj, xsfl, status) values ('C0603', N'何十九', 'C1', 'C101', '2015', '11', '1')
+			insert into py_kc (kcbh, kcmc, kcxf, sj, jlcs, xwkjgcj) values ('K09', N'一学期课', 2, '0', 1, 75), ('K10', N'两学期课程', 4, '0', 2, null)
+			insert into py_pyjh (xh, kcbh, xklx) values ('C0603', 'K09', '1'), ('C0603', 'K10', '0')
+			insert into py_cj (xh, termcode, xxxq, kcbh, cj, kcxf, xwk) values ('C0603', '1', '1', 'K10', 70, 4, '0')");
+		var b = Admin();
+		Assert.Contains("<a href=\"Grades/GradeEntryPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/GradeEntryPage.aspx");
+		Assert.Contains("alert('学号不能为空！')", b.Post(new(), "cmdQuery.x"));
+		Assert.Contains("alert('输入的学号不存在,请核对！')", b.Post(new() { ["StudentIdBox"] = "NONE" }, "cmdQuery.x"));
+		b.Post(new() { ["StudentIdBox"] = "C0603" }, "cmdQuery.x");
+		Assert.Contains("<span id=\"StudentNameLabel\">何十九</span>", b.Html);
+		Assert.Contains("(共:1条)", b.Html);
+		Assert.Contains("两学期课程", Grid(b.Html, "dgData1"));
+		Assert.DoesNotContain("一学期课", Grid(b.Html, "dgData1"));
+		Assert.Contains("alert('考核成绩出现非法数据(绿色标记部分)，请修正!')", b.Post(new() { ["txtcj"] = "101" }, "$Linkbutton2"));
+		b.Post(new() { ["txtcj"] = "72" }, "$Linkbutton2");
+		Assert.Contains("alert('保存成功!')", b.Html);
+		Check("exists (select * from py_cj where xh='C0603' and kcbh='K09' and cj=72 and kcxf=0)");	// under the degree course's pass mark of 75
+		b.Post(new() { ["drpxq1"] = "2", ["txtcj1"] = "85" }, "$Linkbutton1");	// its one row
+		Assert.Contains("alert('保存成功!')", b.Html);
+		Check("(select count(*) from py_cj where xh='C0603' and kcbh='K10')=2 and exists (select * from py_cj where xh='C0603' and kcbh='K10' and termcode='2' and cj=85)");
+		Assert.Contains("(共:3条)", b.Html);
+	}
+
+	[Fact]
+	public void FailingStudentsListsFailuresNotPassedOnRetake()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj (xh, xm, yxsh, zydm, nj, xslb, xsfl, status) values ('C0701', N'吕二十', 'C1', 'C101', '2014', 'C', '11', '1'), ('C0702', N'施二一', 'C2', 'C201', '2014', 'C', '11', '1')
+			insert into py_kc (kcbh, kcmc, kcxf, pybj, xwkjgcj, fxwkjgcj) values ('K11', N'补考课', 3, '1', 60, 60), ('K12', N'挂科课', 2, '1', 70, 70)
+			insert into py_cj (xh, termcode, kcbh, cj, kcxf, xwk) values ('C0701', '1', 'K11', 50, 0, '1'), ('C0701', '2', 'K11', 65, 3, '1'), ('C0701', '1', 'K12', 65, 0, '0'), ('C0702', '1', 'K11', 55, 0, '1')");
+		var b = Admin();
+		Assert.Contains("<a href=\"Grades/FailingStudentsPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/FailingStudentsPage.aspx");
+		Assert.Contains("alert('请选择学生类别和年级')", b.Post(new(), "cmdQuery.x"));
+		b.Get("Grades/FailingStudentsPage.aspx");
+		var q = new Dictionary<string, string> { ["StudentTypeList"] = "C", ["GradeList"] = "2014" };
+		b.Post(q, "cmdQuery.x");
+		Assert.Contains("(共:2人次)", b.Html);	// C0701 passed K11 on retake
+		Assert.Contains("<td>C0701</td><td>吕二十</td><td>测试一院</td><td>一院专业</td><td>K12</td><td>挂科课</td><td>0.0</td><td>65.0</td><td>2026-2027学年第一学期</td>", b.Html);	// under K12's pass mark of 70
+		Assert.Contains("<td>C0702</td><td>施二一</td><td>测试二院</td>", b.Html);
+		b.Post(new() { ["RetakeCheck"] = "on" }, "$RetakeCheck");
+		Assert.Contains("(共:3人次)", b.Html);
+		b.Post(new() { ["CollegeList"] = "C1" }, "$CollegeList");
+		Assert.Contains("K12 挂科课", CoreTests.Select(b.Html, "CourseList"));
+		b.Post(new() { ["CourseList"] = "K11" }, "cmdQuery.x");
+		Assert.Contains("(共:1人次)", b.Html);
+		Assert.Contains("<td>C0701</td><td>吕二十</td><td>测试一院</td><td>一院专业</td><td>K11</td>", b.Html);
+		Assert.Contains("/out/bjgxsmd.DBF')", b.Post(new(), "$lnkToExcel"));
+		b.Post(new(), "$Linkbutton1");
+		Assert.Contains("吕二十", b.Get("NsoftReport/doPrint.aspx?reportID=wjxstjReport"));
 	}
 }
