@@ -19,7 +19,7 @@ namespace Gmis.SysMsg
 		protected System.Web.UI.WebControls.Label lblNum;
 		protected System.Web.UI.WebControls.DropDownList drpksxq;
 		protected System.Web.UI.WebControls.TextBox txtjscx;
-		protected Gmis.SysMsg.SearchYx SearchYx1;
+		protected Gmis.SearchYx SearchYx1;
 		private void Page_Load(object sender, System.EventArgs e)
 		{
 			if(!this.Page.IsPostBack)

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit, sys_useEdit_norrator), 院系用户管理(sys_userManager1, sys_useEdit1), 院系代码维护(dmwh_yx), 专业学位专业维护(dmwh_sbxwzy, dmwh_sbxwzyedit), 工程领域代码维护(dmwh_gcly), 门类代码维护(dmwh_ml), 一级学科代码维护(dmwh_yjxk), 学位类型代码维护(dmwh_xwlx), 研究方向维护(dmwh_yjfx), 班级代码维护(dmwh_bj), 学号编排代码维护(dm_xhbp), 学期维护(dmwh_xq), 学生类别代码维护(dmwh_xslb), 二级学科代码维护(SecondDisciplinePage), 短消息权限(msgqx), 通知公告(tzgglist, tzggedit), 站内短消息(msglist, sendmsg, msgdetail), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
+/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit, sys_useEdit_norrator), 院系用户管理(sys_userManager1, sys_useEdit1), 院系代码维护(dmwh_yx), 专业学位专业维护(dmwh_sbxwzy, dmwh_sbxwzyedit), 工程领域代码维护(dmwh_gcly), 门类代码维护(dmwh_ml), 一级学科代码维护(dmwh_yjxk), 学位类型代码维护(dmwh_xwlx), 研究方向维护(dmwh_yjfx), 班级代码维护(dmwh_bj), 学号编排代码维护(dm_xhbp), 学期维护(dmwh_xq), 学生类别代码维护(dmwh_xslb), 二级学科代码维护(SecondDisciplinePage), 教室信息维护(ClassroomInfoPage), 短消息权限(msgqx), 通知公告(tzgglist, tzggedit), 站内短消息(msglist, sendmsg, msgdetail), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
 [Collection("site")]
 public class SysMsgTests
 {
@@ -712,6 +712,31 @@ public class SysMsgTests
 		Assert.Contains("lbldm\">930202</span></td><td>改到乙下</td>", b.Html);
 		b.Post(new(), Cmd(b, ">930202<", "LinkButton1"));
 		Assert.DoesNotContain(">930202<", b.Html);
+	}
+
+	[Fact]
+	public void ClassroomsAreAddedQueriedEditedExportedAndDeleted()
+	{
+		Site.Sql(@"insert into dm_xq (dm, dmmc) values ('JQ9', N'教室校区') insert into dm_jxl (dm, xqdm, dmmc) values ('JL9', 'JQ9', N'教室楼') insert into dm_jslx (jslxbm, jslxmc) values ('JX9', N'多媒体')
+			insert into py_xs (xsbh, xsmc) values ('JY9', N'教室院') insert into py_jsjbxx (jslbh, dz, xqdm) values ('RQ01', N'别处', 'B1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"SysMsg/ClassroomInfoPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+		b.Get("SysMsg/ClassroomInfoPage.aspx");
+		Assert.Contains("alert('教室编码不可为空!')", b.Post(new() { ["txtDZ"] = "无码" }, Cmd(b, "", "btnAdd")));
+		b.Get("SysMsg/ClassroomInfoPage.aspx");
+		b.Post(new() { ["txtdm"] = "RQ02", ["droJSLX"] = "JX9", ["droSSYX"] = "JY9", ["drpxq"] = "JQ9", ["drpjxl"] = "JL9", ["txtDZ"] = "三教301", ["txtSKRL"] = "60", ["txtKSRL"] = "30", ["txtMJ"] = "投影" }, Cmd(b, "", "btnAdd"));
+		Assert.Contains("alert('教室编号不能重复，请重新输入!')", b.Post(new() { ["txtdm"] = "RQ01" }, Cmd(b, "", "btnAdd")));
+		b.Post(new() { ["drpksxq"] = "JQ9", ["txtjscx"] = "三教" }, "btnSearch.x");
+		Assert.Contains("lbldm\">RQ02</span></td><td>多媒体</td><td>教室院</td><td>教室校区</td><td>教室楼</td><td>三教301</td><td>60</td><td>30</td><td>投影</td>", b.Html);
+		Assert.DoesNotContain(">RQ01<", b.Html);
+		b.Post(new(), Cmd(b, ">RQ02<", "btnEdit"));
+		Assert.Contains("<option selected=\"selected\" value=\"JL9\">", b.Html);
+		b.Post(new() { ["txtDZ1"] = "三教402", ["txtSKRL1"] = "80" }, Cmd(b, "", "btnUpdate"));
+		Assert.Contains("<td>三教402</td><td>80</td>", b.Html);
+		Assert.Contains("教室信息表.csv", b.Post(new(), "$lnkToExcel"));
+		b.Post(new(), Cmd(b, ">RQ02<", "LinkButton1"));
+		Assert.DoesNotContain(">RQ02<", b.Html);
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
