@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit, sys_useEdit_norrator), 院系用户管理(sys_userManager1, sys_useEdit1), 院系代码维护(dmwh_yx), 专业学位专业维护(dmwh_sbxwzy, dmwh_sbxwzyedit), 工程领域代码维护(dmwh_gcly), 门类代码维护(dmwh_ml), 一级学科代码维护(dmwh_yjxk), 学位类型代码维护(dmwh_xwlx), 研究方向维护(dmwh_yjfx), 班级代码维护(dmwh_bj), 学号编排代码维护(dm_xhbp), 学期维护(dmwh_xq), 学生类别代码维护(dmwh_xslb), 二级学科代码维护(SecondDisciplinePage), 教室信息维护(ClassroomInfoPage), 短消息权限(msgqx), 通知公告(tzgglist, tzggedit), 站内短消息(msglist, sendmsg, msgdetail), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
+/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit, sys_useEdit_norrator), 院系用户管理(sys_userManager1, sys_useEdit1), 院系代码维护(dmwh_yx), 专业学位专业维护(dmwh_sbxwzy, dmwh_sbxwzyedit), 工程领域代码维护(dmwh_gcly), 门类代码维护(dmwh_ml), 一级学科代码维护(dmwh_yjxk), 学位类型代码维护(dmwh_xwlx), 研究方向维护(dmwh_yjfx), 班级代码维护(dmwh_bj), 学号编排代码维护(dm_xhbp), 学期维护(dmwh_xq), 学生类别代码维护(dmwh_xslb), 二级学科代码维护(SecondDisciplinePage), 教室信息维护(ClassroomInfoPage), 课程库管理(dmwh_kc 即 CourseList, dmwh_kcedit), 短消息权限(msgqx), 通知公告(tzgglist, tzggedit), 站内短消息(msglist, sendmsg, msgdetail), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
 [Collection("site")]
 public class SysMsgTests
 {
@@ -594,7 +594,7 @@ public class SysMsgTests
 		Assert.Contains("<a href=\"SysMsg/dmwh_yjfx.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
 		b.Get("SysMsg/dmwh_yjfx.aspx");
 		b.Post(new() { ["drpyx"] = "YF1" }, "$drpyx");
-		b.Post(new() { ["drpzy"] = "YFZ1" }, "$drpzy");
+		b.Post(new() { ["drpzy"] = "YFZ1" }, "Image2.x");
 		Assert.DoesNotContain(">YF02<", b.Html);
 		Assert.Contains("alert('研究方向码不可为空!')", b.Post(new() { ["txtyjfx"] = "无码" }, Cmd(b, "", "btnAdd")));
 		b.Post(new() { ["txtyjfxm"] = "YF01", ["txtyjfx"] = "甲的方向" }, Cmd(b, "", "btnAdd"));
@@ -737,6 +737,34 @@ public class SysMsgTests
 		Assert.Contains("教室信息表.csv", b.Post(new(), "$lnkToExcel"));
 		b.Post(new(), Cmd(b, ">RQ02<", "LinkButton1"));
 		Assert.DoesNotContain(">RQ02<", b.Html);
+	}
+
+	[Fact]
+	public void CoursesAreAddedWithTheirStudentCategoriesFoundEditedAndDeleted()
+	{
+		Site.Sql("insert into dm_xslb (xslbm, xslb) values ('KLB', N'课程库类别') insert into py_xs (xsbh, xsmc) values ('KY9', N'课程库学院') insert into dm_kclb (kclbm, kclb) values ('KB9', N'课程库学位课')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"SysMsg/dmwh_kc.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+		b.Get("SysMsg/dmwh_kc.aspx");
+		b.Post(new(), "$cmdAdd");
+		var lb = Regex.Match(b.Html, "name=\"(chkxslb\\$\\d+)\"[^>]*><label[^>]*>课程库类别<").Groups[1].Value;
+		var course = new Dictionary<string, string> { ["txtKCBH"] = "KK901", ["txtKCMC"] = "课程库课", ["txtYXSH"] = "KY9", ["txtKCLBM"] = "KB9", ["txtKCXF"] = "2", ["txtKCZXS"] = "36", ["txtKKJJ"] = "1", ["txtxwkcj"] = "75", ["txtfxwkcj"] = "60", [lb] = "on" };
+		Assert.Contains("alert('保存成功！')", b.Post(course, "$cmdAdd"));
+		b.Get("SysMsg/dmwh_kcedit.aspx");
+		Assert.Contains("alert('保存出错!", b.Post(course, "$cmdAdd"));	// 课程编号重复
+		b.Get("SysMsg/dmwh_kc.aspx");
+		b.Post(new() { ["drpyx"] = "KY9", ["txtkcmc"] = "课程库" }, "btnSearch.x");
+		Assert.Contains("<td>KK901</td><td><a href=\"dmwh_kcedit.aspx?id=KK901\">课程库课</a></td><td>课程库学位课</td><td>2.0</td><td>36</td><td>秋季</td><td>开课</td>", b.Html);
+		b.Get("SysMsg/dmwh_kcedit.aspx?id=KK901");
+		Assert.Matches("checked=\"checked\" /><label[^>]*>课程库类别<", b.Html);
+		Assert.Contains("value=\"75.0\" name=\"txtxwkcj\"", b.Html);
+		Assert.Contains("alert('保存成功！')", b.Post(new() { ["txtKCMC"] = "改名课", ["txtSFKK"] = "0" }, "$cmdAdd"));
+		b.Get("SysMsg/dmwh_kc.aspx");
+		b.Post(new() { ["txtkcbh"] = "KK901", ["txtkcmc"] = "" }, "btnSearch.x");
+		Assert.Contains(">改名课</a></td><td>课程库学位课</td><td>2.0</td><td>36</td><td>秋季</td><td>不开课</td>", b.Html);
+		b.Post(new(), Cmd(b, "KK901", "LinkButton1"));
+		Assert.DoesNotContain("<td>KK901</td>", b.Html);
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
