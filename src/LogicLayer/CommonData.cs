@@ -26,6 +26,26 @@ namespace LogicLayer
 			return Name("select mc from py_zy where zydm=@dm", zydm);
 		}
 
+		/// <summary>
+		/// 查询结果
+		/// </summary>
+		public DataTable GetDataTable(string sql)
+		{
+			return SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, sql).Tables[0];
+		}
+
+		/// <summary>
+		/// 查询结果的第 pageIndex 页(从 1 起, 每页 pageSize 行)
+		/// </summary>
+		public DataTable GetDataTable(string sql, int pageSize, int pageIndex)
+		{
+			DataTable all = GetDataTable(sql);
+			DataTable page = all.Clone();
+			for (int i = Math.Max(pageIndex - 1, 0) * pageSize; i < all.Rows.Count && page.Rows.Count < pageSize; i++)
+				page.ImportRow(all.Rows[i]);
+			return page;
+		}
+
 		private static string Name(string sql, string dm)
 		{
 			object o = SqlData.ExecuteScalar(DbConfig.GetSetting(), CommandType.Text, sql, new SqlParameter("@dm", (object)dm ?? DBNull.Value));

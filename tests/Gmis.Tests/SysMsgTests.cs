@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit, sys_useEdit_norrator), 院系用户管理(sys_userManager1, sys_useEdit1), 院系代码维护(dmwh_yx), 专业学位专业维护(dmwh_sbxwzy, dmwh_sbxwzyedit), 工程领域代码维护(dmwh_gcly), 门类代码维护(dmwh_ml), 一级学科代码维护(dmwh_yjxk), 学位类型代码维护(dmwh_xwlx), 研究方向维护(dmwh_yjfx), 班级代码维护(dmwh_bj), 学号编排代码维护(dm_xhbp), 学期维护(dmwh_xq), 学生类别代码维护(dmwh_xslb), 二级学科代码维护(SecondDisciplinePage), 教室信息维护(ClassroomInfoPage), 课程库管理(dmwh_kc 即 CourseList, dmwh_kcedit), 短消息权限(msgqx), 通知公告(tzgglist, tzggedit), 站内短消息(msglist, sendmsg, msgdetail), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
+/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit, sys_useEdit_norrator), 院系用户管理(sys_userManager1, sys_useEdit1), 院系代码维护(dmwh_yx), 专业学位专业维护(dmwh_sbxwzy, dmwh_sbxwzyedit), 工程领域代码维护(dmwh_gcly), 门类代码维护(dmwh_ml), 一级学科代码维护(dmwh_yjxk), 学位类型代码维护(dmwh_xwlx), 研究方向维护(dmwh_yjfx), 班级代码维护(dmwh_bj), 学号编排代码维护(dm_xhbp), 学期维护(dmwh_xq), 学生类别代码维护(dmwh_xslb), 二级学科代码维护(SecondDisciplinePage), 教室信息维护(ClassroomInfoPage), 课程库管理(dmwh_kc 即 CourseList, dmwh_kcedit, 逐条修改 dmwh_kcedit1), 短消息权限(msgqx), 通知公告(tzgglist, tzggedit), 站内短消息(msglist, sendmsg, msgdetail), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
 [Collection("site")]
 public class SysMsgTests
 {
@@ -765,6 +765,26 @@ public class SysMsgTests
 		Assert.Contains(">改名课</a></td><td>课程库学位课</td><td>2.0</td><td>36</td><td>秋季</td><td>不开课</td>", b.Html);
 		b.Post(new(), Cmd(b, "KK901", "LinkButton1"));
 		Assert.DoesNotContain("<td>KK901</td>", b.Html);
+	}
+
+	[Fact]
+	public void CoursesOfTheQueryAreEditedOneAPage()
+	{
+		Site.Sql("insert into py_kc (kcbh, kcmc, kcxf, kczxs, pybj) values ('KE91', N'逐条课甲', 2, 36, '1'), ('KE92', N'逐条课乙', 3, 54, '1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("SysMsg/dmwh_kc.aspx");
+		b.Post(new() { ["txtkcbh"] = "", ["txtkcmc"] = "逐条课" }, "btnSearch.x");
+		b.Post(new(), Cmd(b, ">KE92<", "lnkEdit"));
+		Assert.EndsWith("dmwh_kcedit1.aspx", b.Url.AbsolutePath);
+		Assert.Contains("value=\"KE92\" readonly", b.Html);
+		Assert.Contains("课程总数共：<font color='blue'><b>2</b></font>条 当前是第：<font color='red'><b>2</b>", b.Html);
+		Assert.Contains("alert('保存成功！')", b.Post(new() { ["txtKCMC"] = "逐条课乙改", ["txtKCXF"] = "4" }, "$cmdAdd"));
+		b.Post(new() { ["__EVENTARGUMENT"] = "1" }, "$pager");
+		Assert.Contains("value=\"KE91\" readonly", b.Html);
+		b.Post(new(), "$LinkButton1");
+		b.Post(new() { ["txtkcbh"] = "KE92", ["txtkcmc"] = "" }, "btnSearch.x");
+		Assert.Contains(">逐条课乙改</a></td><td>&nbsp;</td><td>4.0</td><td>54</td>", b.Html);
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
