@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit, sys_useEdit_norrator), 院系用户管理(sys_userManager1, sys_useEdit1), 院系代码维护(dmwh_yx), 专业学位专业维护(dmwh_sbxwzy, dmwh_sbxwzyedit), 工程领域代码维护(dmwh_gcly), 门类代码维护(dmwh_ml), 一级学科代码维护(dmwh_yjxk), 学位类型代码维护(dmwh_xwlx), 研究方向维护(dmwh_yjfx), 班级代码维护(dmwh_bj), 学号编排代码维护(dm_xhbp), 学期维护(dmwh_xq), 学生类别代码维护(dmwh_xslb), 短消息权限(msgqx), 通知公告(tzgglist, tzggedit), 站内短消息(msglist, sendmsg, msgdetail), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
+/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit, sys_useEdit_norrator), 院系用户管理(sys_userManager1, sys_useEdit1), 院系代码维护(dmwh_yx), 专业学位专业维护(dmwh_sbxwzy, dmwh_sbxwzyedit), 工程领域代码维护(dmwh_gcly), 门类代码维护(dmwh_ml), 一级学科代码维护(dmwh_yjxk), 学位类型代码维护(dmwh_xwlx), 研究方向维护(dmwh_yjfx), 班级代码维护(dmwh_bj), 学号编排代码维护(dm_xhbp), 学期维护(dmwh_xq), 学生类别代码维护(dmwh_xslb), 二级学科代码维护(SecondDisciplinePage), 教室信息维护(ClassroomInfoPage), 课程库管理(dmwh_kc 即 CourseList, dmwh_kcedit, 逐条修改 dmwh_kcedit1), 短消息权限(msgqx), 通知公告(tzgglist, tzggedit), 站内短消息(msglist, sendmsg, msgdetail), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
 [Collection("site")]
 public class SysMsgTests
 {
@@ -594,7 +594,7 @@ public class SysMsgTests
 		Assert.Contains("<a href=\"SysMsg/dmwh_yjfx.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
 		b.Get("SysMsg/dmwh_yjfx.aspx");
 		b.Post(new() { ["drpyx"] = "YF1" }, "$drpyx");
-		b.Post(new() { ["drpzy"] = "YFZ1" }, "$drpzy");
+		b.Post(new() { ["drpzy"] = "YFZ1" }, "Image2.x");
 		Assert.DoesNotContain(">YF02<", b.Html);
 		Assert.Contains("alert('研究方向码不可为空!')", b.Post(new() { ["txtyjfx"] = "无码" }, Cmd(b, "", "btnAdd")));
 		b.Post(new() { ["txtyjfxm"] = "YF01", ["txtyjfx"] = "甲的方向" }, Cmd(b, "", "btnAdd"));
@@ -688,6 +688,103 @@ public class SysMsgTests
 		Assert.Contains("lbldm\">LX1</span></td><td>类别Y</td><td>类别学位乙</td><td>否</td><td>同等学力硕士</td>", b.Html);
 		b.Post(new(), Cmd(b, ">LX1<", "LinkButton1"));
 		Assert.DoesNotContain(">LX1<", b.Html);
+	}
+
+	[Fact]
+	public void SecondLevelDisciplinesNeedTheirCategoryAndFirstLevelAndAreFilteredByIt()
+	{
+		Site.Sql("insert into xk_ml (mldm, mlmc) values ('93', N'二级门类') insert into xk_yjxk (xkdm, xkmc) values ('9301', N'二级上级甲'), ('9302', N'二级上级乙') insert into xk_xwzydm (jwzydm, jwzymc, yjxkdm, mldm) values ('930201', N'乙下学科', '9302', '93')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"SysMsg/SecondDisciplinePage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+		b.Get("SysMsg/SecondDisciplinePage.aspx");
+		b.Post(new() { ["DisciplineList"] = "9301" }, "Image2.x");
+		Assert.DoesNotContain(">930201<", b.Html);
+		Assert.Contains("alert('找不到相对应的门类代码,请确定后输入!')", b.Post(new() { ["txtdm"] = "920101", ["txtmc"] = "无门类" }, Cmd(b, "", "btnAdd")));
+		Assert.Contains("alert('找不到相对应的一类学科代码,请确定后输入!')", b.Post(new() { ["txtdm"] = "930901", ["txtmc"] = "无一级" }, Cmd(b, "", "btnAdd")));
+		Assert.Contains("alert('代码不可重复，请确定后输入!')", b.Post(new() { ["txtdm"] = "930201", ["txtmc"] = "重复" }, Cmd(b, "", "btnAdd")));
+		b.Post(new() { ["txtdm"] = "930101", ["txtmc"] = "甲下学科", ["txtbz"] = "注" }, Cmd(b, "", "btnAdd"));
+		Assert.Contains("lbldm\">930101</span></td><td>甲下学科</td><td>注</td>", b.Html);
+		b.Post(new(), Cmd(b, ">930101<", "btnEdit"));
+		b.Post(new() { ["txtdm1"] = "930202", ["txtmc1"] = "改到乙下" }, Cmd(b, "", "btnUpdate"));	// 改码即改属一级学科
+		Assert.DoesNotContain(">930202<", b.Html);
+		b.Post(new() { ["DisciplineList"] = "9302" }, "Image2.x");
+		Assert.Contains("lbldm\">930202</span></td><td>改到乙下</td>", b.Html);
+		b.Post(new(), Cmd(b, ">930202<", "LinkButton1"));
+		Assert.DoesNotContain(">930202<", b.Html);
+	}
+
+	[Fact]
+	public void ClassroomsAreAddedQueriedEditedExportedAndDeleted()
+	{
+		Site.Sql(@"insert into dm_xq (dm, dmmc) values ('JQ9', N'教室校区') insert into dm_jxl (dm, xqdm, dmmc) values ('JL9', 'JQ9', N'教室楼') insert into dm_jslx (jslxbm, jslxmc) values ('JX9', N'多媒体')
+			insert into py_xs (xsbh, xsmc) values ('JY9', N'教室院') insert into py_jsjbxx (jslbh, dz, xqdm) values ('RQ01', N'别处', 'B1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"SysMsg/ClassroomInfoPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+		b.Get("SysMsg/ClassroomInfoPage.aspx");
+		Assert.Contains("alert('教室编码不可为空!')", b.Post(new() { ["txtDZ"] = "无码" }, Cmd(b, "", "btnAdd")));
+		b.Get("SysMsg/ClassroomInfoPage.aspx");
+		b.Post(new() { ["txtdm"] = "RQ02", ["droJSLX"] = "JX9", ["droSSYX"] = "JY9", ["drpxq"] = "JQ9", ["drpjxl"] = "JL9", ["txtDZ"] = "三教301", ["txtSKRL"] = "60", ["txtKSRL"] = "30", ["txtMJ"] = "投影" }, Cmd(b, "", "btnAdd"));
+		Assert.Contains("alert('教室编号不能重复，请重新输入!')", b.Post(new() { ["txtdm"] = "RQ01" }, Cmd(b, "", "btnAdd")));
+		b.Post(new() { ["drpksxq"] = "JQ9", ["txtjscx"] = "三教" }, "btnSearch.x");
+		Assert.Contains("lbldm\">RQ02</span></td><td>多媒体</td><td>教室院</td><td>教室校区</td><td>教室楼</td><td>三教301</td><td>60</td><td>30</td><td>投影</td>", b.Html);
+		Assert.DoesNotContain(">RQ01<", b.Html);
+		b.Post(new(), Cmd(b, ">RQ02<", "btnEdit"));
+		Assert.Contains("<option selected=\"selected\" value=\"JL9\">", b.Html);
+		b.Post(new() { ["txtDZ1"] = "三教402", ["txtSKRL1"] = "80" }, Cmd(b, "", "btnUpdate"));
+		Assert.Contains("<td>三教402</td><td>80</td>", b.Html);
+		Assert.Contains("教室信息表.csv", b.Post(new(), "$lnkToExcel"));
+		b.Post(new(), Cmd(b, ">RQ02<", "LinkButton1"));
+		Assert.DoesNotContain(">RQ02<", b.Html);
+	}
+
+	[Fact]
+	public void CoursesAreAddedWithTheirStudentCategoriesFoundEditedAndDeleted()
+	{
+		Site.Sql("insert into dm_xslb (xslbm, xslb) values ('KLB', N'课程库类别') insert into py_xs (xsbh, xsmc) values ('KY9', N'课程库学院') insert into dm_kclb (kclbm, kclb) values ('KB9', N'课程库学位课')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"SysMsg/dmwh_kc.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+		b.Get("SysMsg/dmwh_kc.aspx");
+		b.Post(new(), "$cmdAdd");
+		var lb = Regex.Match(b.Html, "name=\"(chkxslb\\$\\d+)\"[^>]*><label[^>]*>课程库类别<").Groups[1].Value;
+		var course = new Dictionary<string, string> { ["txtKCBH"] = "KK901", ["txtKCMC"] = "课程库课", ["txtYXSH"] = "KY9", ["txtKCLBM"] = "KB9", ["txtKCXF"] = "2", ["txtKCZXS"] = "36", ["txtKKJJ"] = "1", ["txtxwkcj"] = "75", ["txtfxwkcj"] = "60", [lb] = "on" };
+		Assert.Contains("alert('保存成功！')", b.Post(course, "$cmdAdd"));
+		b.Get("SysMsg/dmwh_kcedit.aspx");
+		Assert.Contains("alert('保存出错!", b.Post(course, "$cmdAdd"));	// 课程编号重复
+		b.Get("SysMsg/dmwh_kc.aspx");
+		b.Post(new() { ["drpyx"] = "KY9", ["txtkcmc"] = "课程库" }, "btnSearch.x");
+		Assert.Contains("<td>KK901</td><td><a href=\"dmwh_kcedit.aspx?id=KK901\">课程库课</a></td><td>课程库学位课</td><td>2.0</td><td>36</td><td>秋季</td><td>开课</td>", b.Html);
+		b.Get("SysMsg/dmwh_kcedit.aspx?id=KK901");
+		Assert.Matches("checked=\"checked\" /><label[^>]*>课程库类别<", b.Html);
+		Assert.Contains("value=\"75.0\" name=\"txtxwkcj\"", b.Html);
+		Assert.Contains("alert('保存成功！')", b.Post(new() { ["txtKCMC"] = "改名课", ["txtSFKK"] = "0" }, "$cmdAdd"));
+		b.Get("SysMsg/dmwh_kc.aspx");
+		b.Post(new() { ["txtkcbh"] = "KK901", ["txtkcmc"] = "" }, "btnSearch.x");
+		Assert.Contains(">改名课</a></td><td>课程库学位课</td><td>2.0</td><td>36</td><td>秋季</td><td>不开课</td>", b.Html);
+		b.Post(new(), Cmd(b, "KK901", "LinkButton1"));
+		Assert.DoesNotContain("<td>KK901</td>", b.Html);
+	}
+
+	[Fact]
+	public void CoursesOfTheQueryAreEditedOneAPage()
+	{
+		Site.Sql("insert into py_kc (kcbh, kcmc, kcxf, kczxs, pybj) values ('KE91', N'逐条课甲', 2, 36, '1'), ('KE92', N'逐条课乙', 3, 54, '1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("SysMsg/dmwh_kc.aspx");
+		b.Post(new() { ["txtkcbh"] = "", ["txtkcmc"] = "逐条课" }, "btnSearch.x");
+		b.Post(new(), Cmd(b, ">KE92<", "lnkEdit"));
+		Assert.EndsWith("dmwh_kcedit1.aspx", b.Url.AbsolutePath);
+		Assert.Contains("value=\"KE92\" readonly", b.Html);
+		Assert.Contains("课程总数共：<font color='blue'><b>2</b></font>条 当前是第：<font color='red'><b>2</b>", b.Html);
+		Assert.Contains("alert('保存成功！')", b.Post(new() { ["txtKCMC"] = "逐条课乙改", ["txtKCXF"] = "4" }, "$cmdAdd"));
+		b.Post(new() { ["__EVENTARGUMENT"] = "1" }, "$pager");
+		Assert.Contains("value=\"KE91\" readonly", b.Html);
+		b.Post(new(), "$LinkButton1");
+		b.Post(new() { ["txtkcbh"] = "KE92", ["txtkcmc"] = "" }, "btnSearch.x");
+		Assert.Contains(">逐条课乙改</a></td><td>&nbsp;</td><td>4.0</td><td>54</td>", b.Html);
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
