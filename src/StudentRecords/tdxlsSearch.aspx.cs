@@ -6,10 +6,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;   
 using System.Data.SqlClient;
-using Nsoft.Util;
 using Nsoft.Common;
-using Nsoft.Xml;
-using GuideLine.GuideLineManage;
 
 namespace Gmis.StudentRecords
 {

@@ -14,12 +14,12 @@ namespace Gmis.StudentRecords
 		protected System.Web.UI.WebControls.HyperLink lnkExit;
 		protected System.Web.UI.WebControls.DataGrid dgData;
 		protected System.Web.UI.HtmlControls.HtmlInputImage cmdQuery;
-		protected Gmis.StudentRecords.SeachSel SeachSel1;
-		protected Gmis.StudentRecords.SeachSel SeachSel2;
-		protected Gmis.StudentRecords.SeachSel SeachSel3;
-		protected Gmis.StudentRecords.SeachSel SeachSel4;
+		protected Gmis.SeachSel SeachSel1;
+		protected Gmis.SeachSel SeachSel2;
+		protected Gmis.SeachSel SeachSel3;
+		protected Gmis.SeachSel SeachSel4;
 		protected Wuqi.Webdiyer.AspNetPager pager;
-		protected Gmis.StudentRecords.SearchYxZy SearchYxZy1;
+		protected Gmis.SearchYxZy SearchYxZy1;
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{

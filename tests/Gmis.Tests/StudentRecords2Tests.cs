@@ -5,7 +5,8 @@ namespace Gmis.Tests;
 /// <summary>studentrecords-2: zyxwscdsearch (专业学位研究生查询), wjxstotal (学生违纪情况统计), xlsSearch (学历生查询),
 /// xlsSearch_yx (学生查询), zyxwsSearch (专业学位研究生查询(分页)), xlslist (学历生学籍管理), xlscdlist, xlscdsearch, tdxlcdlist,
 /// zyxwscdlist (学历生/同等学力/专业学位出档学生), xlstotal, tdxlstotal (学历生/同等学力人员信息统计), zyxwsfbxx (专业学位研究生分班),
-/// xsjfdj, xsjfdjedit (学生交费登记), xjexp (学籍信息导出), student_xjydpl (学籍批量异动).</summary>
+/// xsjfdj, xsjfdjedit (学生交费登记), xjexp (学籍信息导出), student_xjydpl (学籍批量异动),
+/// tdxlscdsearch, tdxlsSearch, tdxlslist (同等学力出档查询, 人员查询, 学籍管理).</summary>
 [Collection("site")]
 public class StudentRecords2Tests
 {
@@ -101,6 +102,7 @@ public class StudentRecords2Tests
 	[InlineData("xlscdsearch.aspx", "12", "C101")]
 	[InlineData("tdxlcdlist.aspx", "30", "C101")]
 	[InlineData("zyxwscdlist.aspx", "20", "C185")]
+	[InlineData("tdxlscdsearch.aspx", "31", "C101")]
 	public void ListsStudentsWhoseFilesLeft(string page, string xsfl, string zy)
 	{
 		CoreTests.Codes();
@@ -245,6 +247,23 @@ public class StudentRecords2Tests
 		Assert.Contains(">异动甲</a>", b.Html);
 		Assert.Contains(">异动乙</a>", b.Html);
 		Assert.DoesNotContain("异动丙", b.Html);
+	}
+
+	[Fact]
+	public void ListsAndDeletesEquivalentDegreeApplicants()
+	{
+		CoreTests.Codes();
+		Site.Sql("insert into xj (xh, xm, yxsh, zydm, nj, xslb, xsfl, status) values ('S2Q01', N'同等甲', 'C2', 'C201', '2033', 'C', '30', '1')");
+		var b = Menu("tdxlsSearch.aspx");
+		Assert.Contains(">同等甲</a>", b.Html);
+		Assert.DoesNotContain("张一", b.Html);	// xsfl 11
+		b.Post(new() { ["SearchYxZy1$drpyx"] = "C1" }, "$SearchYxZy1$drpyx");
+		b.Post(new(), "cmdQuery.x");
+		Assert.DoesNotContain("同等甲", b.Html);
+		b = Menu("tdxlslist.aspx");
+		b.Post(new(), "$" + RowButton(b.Html, "S2Q01", "LinkButton1"));
+		Assert.Contains("alert('删除成功！')", b.Html);
+		Assert.DoesNotContain("同等甲", b.Html);
 	}
 
 	static string Alt(string html) => System.Net.WebUtility.HtmlDecode(System.Text.RegularExpressions.Regex.Match(html, "<img src=\"data:image/png;base64,[^\"]+\" alt=\"([^\"]*)\"").Groups[1].Value);
