@@ -81,6 +81,7 @@ CREATE TABLE xj (
 	gzdwym nvarchar(20) NULL,
 	gzdwtxdz nvarchar(200) NULL,
 	ygzdw nvarchar(200) NULL,
+	dwdz nvarchar(200) NULL,	-- 单位地址
 	gznx nvarchar(10) NULL,	-- 工作年限
 	gzxzm nvarchar(10) NULL,
 	fpdw nvarchar(200) NULL,	-- 分配单位

@@ -106,7 +106,7 @@ namespace Gmis.StudentRecords
 		{
 			string sql="";
 			sql=" select xh,xb,"+
-				"'<a href=# onclick=javascript:window.open(''"+UrlBase+"/xjgl/tdxlsjbxx.aspx?xh='+xh+'&Action=view'','''','''') >'+xm+'</a>' xm, " +
+				"'<a href=# onclick=javascript:window.open(''"+UrlBase+"/StudentRecords/tdxlsjbxx.aspx?xh='+xh+'&Action=view'','''','''') >'+xm+'</a>' xm, " +
 				" rxrq=convert(varchar,rxrq,111),"+
 				"csrq=convert(varchar,csrq,111),"+
 				"xslb,xslbmc=(select xslb from dm_xslb where xslbm=xj.xslb),"+

@@ -6,7 +6,7 @@ namespace Gmis.Tests;
 /// xlsSearch_yx (学生查询), zyxwsSearch (专业学位研究生查询(分页)), xlslist (学历生学籍管理), xlscdlist, xlscdsearch, tdxlcdlist,
 /// zyxwscdlist (学历生/同等学力/专业学位出档学生), xlstotal, tdxlstotal (学历生/同等学力人员信息统计), zyxwsfbxx (专业学位研究生分班),
 /// xsjfdj, xsjfdjedit (学生交费登记), xjexp (学籍信息导出), student_xjydpl (学籍批量异动),
-/// tdxlscdsearch, tdxlsSearch, tdxlslist (同等学力出档查询, 人员查询, 学籍管理).</summary>
+/// tdxlscdsearch, tdxlsSearch, tdxlslist (同等学力出档查询, 人员查询, 学籍管理), tdxlsjbxx (同等学力人员基本信息).</summary>
 [Collection("site")]
 public class StudentRecords2Tests
 {
@@ -264,6 +264,33 @@ public class StudentRecords2Tests
 		b.Post(new(), "$" + RowButton(b.Html, "S2Q01", "LinkButton1"));
 		Assert.Contains("alert('删除成功！')", b.Html);
 		Assert.DoesNotContain("同等甲", b.Html);
+	}
+
+	[Fact]
+	public void AddsAndEditsAnEquivalentDegreeApplicant()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into dm_xslb (xslbm, xslb, xsfl, xwlx) values ('S2T', N'同等学力测', '30', 'S2W')
+			insert into dm_xwlx (xwlxm, xwlx) values ('S2W', N'测学位')
+			insert into dm_zgxw (xwm, xw) values ('S2Z1', N'测无'), ('S2Z2', N'测学士'), ('S2Z3', N'测硕士'), ('S2Z4', N'测博士')");
+		var b = Menu("tdxlslist.aspx");
+		b.Post(new(), "$cmdAdd");
+		b.Post(new() { ["drpyx"] = "C2" }, "$drpyx");
+		b.Post(new() { ["txtxh"] = "S2J01", ["txtxm"] = "同等乙", ["txtcsrq"] = "1990-02-03", ["txtsfzh"] = "110", ["drpxslb"] = "S2T", ["txtnj"] = "20x4", ["drprxrq"] = "2034-03-01" }, "$cmdAdd");
+		Assert.Contains("alert('请输入合法的年级!')", b.Html);
+		b.Post(new() { ["txtnj"] = "2034" }, "$cmdAdd");
+		Assert.Contains("<td>S2J01</td><td><a href=# onclick=javascript:window.open('/StudentRecords/tdxlsjbxx.aspx?xh=S2J01&Action=view','','') >同等乙</a></td><td>男</td><td>同等学力测</td><td>测试二院</td>", b.Html);
+		b.Get("StudentRecords/tdxlsjbxx.aspx?returnPage=tdxlslist.aspx");
+		b.Post(new() { ["txtxh"] = "S2J01", ["txtxm"] = "重号", ["txtcsrq"] = "1990-02-03", ["txtnj"] = "2034" }, "$cmdAdd");
+		Assert.Contains("alert('该学号已存在')", b.Html);
+		b.Get("StudentRecords/tdxlsjbxx.aspx?xh=S2J01");
+		b.Post(new() { ["txtxm"] = "同等乙改", ["txttkwyyz"] = "英语", ["drptkwysj"] = "2034-05-01", ["drpcj"] = "不合格" }, "$cmdAdd");
+		Assert.Contains(">同等乙改</a>", b.Html);
+		b.Get("StudentRecords/tdxlsjbxx.aspx?xh=S2J01&Action=view");	// shown, not to be saved
+		Assert.Contains("value=\"英语\" name=\"txttkwyyz\" disabled", b.Html);
+		Assert.Contains("value=\"2034-05-01\" disabled", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"不合格\">", b.Html);
+		Assert.DoesNotContain("cmdAdd", b.Html);
 	}
 
 	static string Alt(string html) => System.Net.WebUtility.HtmlDecode(System.Text.RegularExpressions.Regex.Match(html, "<img src=\"data:image/png;base64,[^\"]+\" alt=\"([^\"]*)\"").Groups[1].Value);

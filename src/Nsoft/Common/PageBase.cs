@@ -27,6 +27,11 @@ namespace Nsoft.Common
 		public static string sPageSize = "20";
 
 		/// <summary>
+		/// 小列表每页行数
+		/// </summary>
+		public static string sPageSmallSize = "10";
+
+		/// <summary>
 		/// 应用程序根路径(不带末尾的 /)
 		/// </summary>
 		public static string UrlBase

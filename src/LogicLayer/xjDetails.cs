@@ -1,0 +1,14 @@
+using System;
+
+namespace LogicLayer
+{
+	/// <summary>
+	/// 学籍(xj)的一行; 日期为 yyyy-MM-dd 文本
+	/// </summary>
+	public class xjDetails
+	{
+		public string xh, xm, xb, csrq, sfzh, jg, zzmmm, mzm, gbm, hyzkm;
+		public string yxsh, zydm, dsbh, yjfx, xslb, xsfl, nj, rxrq, xwlx, pylbm, status, passwd;
+		public string gzdw, ygzdw, dwdz, jtdz, jtdqm, ybyyx, ybyrq, hxszy, hxssj, whcdm, rxqxwm, rxfsm, rdrq, bz;
+	}
+}
