@@ -296,7 +296,7 @@ namespace Gmis.StudentRecords
 		#region 事件区
 		private void cmdExit_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
-			base.Response.Redirect("yx_tdxlslist.aspx", true);
+			base.Response.Redirect("StudentListPage.aspx", true);
 		}
 
 		private void LinkButton1_Click(object sender, System.EventArgs e)

@@ -6,7 +6,8 @@ namespace Gmis.Tests;
 /// xlsSearch_yx (学生查询), zyxwsSearch (专业学位研究生查询(分页)), xlslist (学历生学籍管理), xlscdlist, xlscdsearch, tdxlcdlist,
 /// zyxwscdlist (学历生/同等学力/专业学位出档学生), xlstotal, tdxlstotal (学历生/同等学力人员信息统计), zyxwsfbxx (专业学位研究生分班),
 /// xsjfdj, xsjfdjedit (学生交费登记), xjexp (学籍信息导出), student_xjydpl (学籍批量异动),
-/// tdxlscdsearch, tdxlsSearch, tdxlslist (同等学力出档查询, 人员查询, 学籍管理), tdxlsjbxx (同等学力人员基本信息).</summary>
+/// tdxlscdsearch, tdxlsSearch, tdxlslist (同等学力出档查询, 人员查询, 学籍管理), tdxlsjbxx (同等学力人员基本信息),
+/// yx_tdxlslist_add (院系录入同等学力人员).</summary>
 [Collection("site")]
 public class StudentRecords2Tests
 {
@@ -291,6 +292,30 @@ public class StudentRecords2Tests
 		Assert.Contains("value=\"2034-05-01\" disabled", b.Html);
 		Assert.Contains("<option selected=\"selected\" value=\"不合格\">", b.Html);
 		Assert.DoesNotContain("cmdAdd", b.Html);
+	}
+
+	[Fact]
+	public void ADepartmentSecretaryEntersAnApplicantOfTheDepartment()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into sys_user (userid, username, passwd, ssyx, role, status) values ('s2yx', N'二院测秘书', 'pw', 'C2', '', '0')
+			insert into t_comm_useringroup (userid, groupcode) values ('s2yx', 'system')
+			insert into dm_xslb (xslbm, xslb, xsfl, xwlx) values ('S2U', N'院同等类', '30', 'S2W')");
+		var b = new Browser();
+		b.Login("s2yx", "pw");
+		b.Get("StudentRecords/yx_tdxlslist_add.aspx?returnPage=tdxlslist.aspx&xsfl=30");
+		Assert.DoesNotContain("测试一院", b.Html);	// only the secretary's department
+		b.Post(new() { ["droyx"] = "C2" }, "$droyx");
+		b.Post(new() { ["txtxh"] = "S2K01", ["txtxm"] = "院同等", ["txtcsrq"] = "1991-04-05", ["droxslb"] = "S2U", ["drozy"] = "C201" }, "Imagebutton1.x");
+		Assert.Contains("alert('身份证号不可为空！')", b.Html);
+		b.Post(new() { ["txtsfzh"] = "220" }, "Imagebutton1.x");
+		b.Post(new(), "Imagebutton1.x");
+		Assert.Contains("alert('已存在该学号,请重新输入!')", b.Html);
+		b.Get("StudentRecords/yx_tdxlslist_add.aspx?studentid=S2K01");
+		Assert.Contains("<span id=\"status\">1</span>", b.Html);
+		b.Post(new() { ["txtxm"] = "院同等改" }, "Imagebutton1.x");
+		b = Menu("tdxlsSearch.aspx");
+		Assert.Contains("<td>S2K01</td><td><a href=# onclick=javascript:window.open('/StudentRecords/tdxlsjbxx.aspx?xh=S2K01&Action=view','','') >院同等改</a></td><td>男</td><td>院同等类</td><td>测试二院</td><td>二院专业</td>", b.Html);
 	}
 
 	static string Alt(string html) => System.Net.WebUtility.HtmlDecode(System.Text.RegularExpressions.Regex.Match(html, "<img src=\"data:image/png;base64,[^\"]+\" alt=\"([^\"]*)\"").Groups[1].Value);
