@@ -7,7 +7,7 @@ namespace Gmis.Tests;
 /// zyxwscdlist (学历生/同等学力/专业学位出档学生), xlstotal, tdxlstotal (学历生/同等学力人员信息统计), zyxwsfbxx (专业学位研究生分班),
 /// xsjfdj, xsjfdjedit (学生交费登记), xjexp (学籍信息导出), student_xjydpl (学籍批量异动),
 /// tdxlscdsearch, tdxlsSearch, tdxlslist (同等学力出档查询, 人员查询, 学籍管理), tdxlsjbxx (同等学力人员基本信息),
-/// yx_tdxlslist_add (院系录入同等学力人员).</summary>
+/// yx_tdxlslist_add (院系录入同等学力人员), student_zcinfo (学生注册信息).</summary>
 [Collection("site")]
 public class StudentRecords2Tests
 {
@@ -316,6 +316,22 @@ public class StudentRecords2Tests
 		b.Post(new() { ["txtxm"] = "院同等改" }, "Imagebutton1.x");
 		b = Menu("tdxlsSearch.aspx");
 		Assert.Contains("<td>S2K01</td><td><a href=# onclick=javascript:window.open('/StudentRecords/tdxlsjbxx.aspx?xh=S2K01&Action=view','','') >院同等改</a></td><td>男</td><td>院同等类</td><td>测试二院</td><td>二院专业</td>", b.Html);
+	}
+
+	[Fact]
+	public void ShowsAStudentWithHisRegistrations()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj_xszcxx (xh, termcode, zcrq, zcxq, zclx) select 'C0002', termCode, '2026-09-03', N'测秋季', '1' from py_tabterm where currentxq='1'
+			insert into xj_xszcxx (xh, termcode, zcrq, zcxq, zclx) values ('C0002', null, '2026-09-05', N'测秋季', '2')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("StudentRecords/student_zcinfo.aspx?xh=C0002&Action=view");
+		Assert.Contains("value=\"李二\" readonly=\"ReadOnly\" name=\"txtxm\"", b.Html);
+		Assert.Contains("value=\"2001-01-01\" readonly", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"C2\">测试二院</option>", b.Html);
+		Assert.Matches("<td>[^<]+</td><td>测秋季</td><td>2026-09-03</td><td>正常注册</td>", b.Html);
+		Assert.Contains("<td>&nbsp;</td><td>测秋季</td><td>2026-09-05</td><td>院系注册</td>", b.Html);
 	}
 
 	static string Alt(string html) => System.Net.WebUtility.HtmlDecode(System.Text.RegularExpressions.Regex.Match(html, "<img src=\"data:image/png;base64,[^\"]+\" alt=\"([^\"]*)\"").Groups[1].Value);
