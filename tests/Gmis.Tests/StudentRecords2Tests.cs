@@ -7,7 +7,8 @@ namespace Gmis.Tests;
 /// zyxwscdlist (学历生/同等学力/专业学位出档学生), xlstotal, tdxlstotal (学历生/同等学力人员信息统计), zyxwsfbxx (专业学位研究生分班),
 /// xsjfdj, xsjfdjedit (学生交费登记), xjexp (学籍信息导出), student_xjydpl (学籍批量异动),
 /// tdxlscdsearch, tdxlsSearch, tdxlslist (同等学力出档查询, 人员查询, 学籍管理), tdxlsjbxx (同等学力人员基本信息),
-/// yx_tdxlslist_add (院系录入同等学力人员), student_zcinfo (学生注册信息).</summary>
+/// yx_tdxlslist_add (院系录入同等学力人员), student_zcinfo (学生注册信息),
+/// student_yjyd, student_yjydAction (学籍异动).</summary>
 [Collection("site")]
 public class StudentRecords2Tests
 {
@@ -332,6 +333,44 @@ public class StudentRecords2Tests
 		Assert.Contains("<option selected=\"selected\" value=\"C2\">测试二院</option>", b.Html);
 		Assert.Matches("<td>[^<]+</td><td>测秋季</td><td>2026-09-03</td><td>正常注册</td>", b.Html);
 		Assert.Contains("<td>&nbsp;</td><td>测秋季</td><td>2026-09-05</td><td>院系注册</td>", b.Html);
+	}
+
+	[Fact]
+	public void RecordsEditsAndDeletesAStatusChange()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into dm_xjyd (ydlbm, ydlb) values ('S22', N'测休学')
+			if not exists (select * from dm_xjyd where ydlbm='102') insert into dm_xjyd (ydlbm, ydlb) values ('102', N'复学')
+			insert into xj (xh, xm, yxsh, zydm, nj, xslb, xsfl, status) values ('S2V01', N'异动丁', 'C1', 'C101', '2030', 'C', '11', '1')");
+		var b = Menu("student_yjyd.aspx");
+		b.Post(new(), "$cmdAdd");
+		b.Post(new() { ["txtxh"] = "NOPE", ["dlistyd"] = "S22", ["txtydrq"] = "2026-11-01" }, "$cmdAdd");
+		Assert.Contains("alert('不存在该学号的在校生，请重新输入!')", b.Html);
+		b.Post(new() { ["txtxh"] = "S2V01" }, "$txtxh");
+		Assert.Contains("value=\"异动丁\"", b.Html);
+		b.Post(new() { ["dlistyd"] = "S22", ["txtydrq"] = "2026-11-01", ["txtydyy"] = "因病", ["zt"] = "rdtocd" }, "$cmdAdd");
+		Assert.Contains("<td>S2V01</td><td>异动丁</td><td>测试一院</td><td>一院专业</td><td>测休学</td><td>2026-11-01</td><td>因病</td>", b.Html);
+		var id = System.Text.RegularExpressions.Regex.Match(b.Html, @"S2V01</td>.*?student_yjydAction.aspx\?Action=1&amp;id=(\d+)").Groups[1].Value;
+		b.Get("StudentRecords/student_yjydAction.aspx?Action=1&id=" + id);
+		Assert.Contains("<input id=\"rdtocd\" type=\"radio\" name=\"zt\" value=\"rdtocd\" checked", b.Html);	// 出档 now
+		b.Post(new() { ["txtydyy"] = "因病休学" }, "$cmdAdd");
+		Assert.Contains("<td>测休学</td><td>2026-11-01</td><td>因病休学</td>", b.Html);
+		b.Get("StudentRecords/student_yjydAction.aspx?Action=2&id=" + id);
+		Assert.Contains("value=\"因病休学\" readonly=\"ReadOnly\" name=\"txtydyy\"", b.Html);
+		b.Get("StudentRecords/student_yjyd.aspx");
+		b.Post(new() { ["txtxh"] = "S2V0" }, "btnSearch.x");
+		Assert.Contains("因病休学", b.Html);
+		Assert.Matches("window.open\\('[^']*exportfile.aspx\\?url=[^']*学生学籍异动信息.csv", b.Post(new(), "$lnkToExcel"));
+		b.Post(new(), "$" + RowButton(b.Html, "因病休学", "LinkButton1"));
+		Assert.DoesNotContain("因病休学", b.Html);
+		b.Get("StudentRecords/student_yjydAction.aspx?Action=0");	// 复学 under a new number
+		b.Post(new() { ["dlistyd"] = "102" }, "$dlistyd");
+		b.Post(new() { ["Chksfqy"] = "on" }, "$Chksfqy");
+		b.Post(new() { ["txtxh"] = "S2V01", ["txtnewxh"] = "S2V02", ["drpnj"] = "2030", ["txtrxsj"] = "2026-12-01", ["txtydrq"] = "2026-12-01" }, "$cmdAdd");
+		Assert.Contains("<td>S2V01</td><td>异动丁</td><td>测试一院</td><td>一院专业</td><td>复学</td>", b.Html);
+		b.Get("StudentRecords/student_zcinfo.aspx?xh=S2V02&Action=view");
+		Assert.Contains("value=\"异动丁\" readonly", b.Html);
+		Assert.Contains("<span id=\"status\">1</span>", b.Html);
 	}
 
 	static string Alt(string html) => System.Net.WebUtility.HtmlDecode(System.Text.RegularExpressions.Regex.Match(html, "<img src=\"data:image/png;base64,[^\"]+\" alt=\"([^\"]*)\"").Groups[1].Value);

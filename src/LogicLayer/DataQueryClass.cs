@@ -1,0 +1,76 @@
+using System;
+using System.Collections;
+using System.Collections.Specialized;
+using System.Data;
+using System.Data.SqlClient;
+using GmisData;
+
+namespace LogicLayer
+{
+	/// <summary>
+	/// 查询公用方法
+	/// </summary>
+	public class DataQueryClass
+	{
+		/// <summary>
+		/// 值为 null 或 DBNull 时返回缺省值, 否则返回其文本
+		/// </summary>
+		public static string IsNull(object value, string defaultValue)
+		{
+			return (value == null || value == DBNull.Value) ? defaultValue : value.ToString();
+		}
+
+		/// <summary>
+		/// 学生的学籍信息(xj 的各列, 列名为键, 不分大小写); 没有该学生时为空表
+		/// </summary>
+		public static Hashtable GetaStudentForAll(string xh)
+		{
+			return Row("select * from xj where xh=@p", xh);
+		}
+
+		/// <summary>
+		/// 异动记录(xj_xjyd.id)所属学生的学籍信息
+		/// </summary>
+		public static Hashtable GetaStudentForYD(string id)
+		{
+			return Row("select * from xj where xh=(select xh from xj_xjyd where id=@p)", id);
+		}
+
+		/// <summary>
+		/// 处分记录(xj_cfxx.id)所属学生的学籍信息
+		/// </summary>
+		public static Hashtable GetaStudentForCF(string id)
+		{
+			return Row("select * from xj where xh=(select xh from xj_cfxx where id=@p)", id);
+		}
+
+		/// <summary>
+		/// 学籍异动记录: 异动日期从 rq1 到 rq2, 院系、异动类别、学号(包含)、年限(bz), 空值不作条件
+		/// </summary>
+		public static DataView GetStudent_YDXX(string rq1, string rq2, string yx, string yd, string xh, string nx)
+		{
+			string sql = "select a.id,a.xh,b.xm,yxmc=(select xsmc from py_xs where xsbh=b.yxsh),zymc=(select zymc from v_zy where id=left(b.xsfl,1)+b.zydm),"
+				+ "ydlb=(select ydlb from dm_xjyd where ydlbm=a.ydm),ydrq=convert(varchar(10),a.ydrq,120),a.ydyy,a.ydwh,tfrq=convert(varchar(10),a.tfrq,120),a.bz"
+				+ " from xj_xjyd a,xj b where a.xh=b.xh";
+			if (rq1 != "") sql += " and a.ydrq>=@rq1";
+			if (rq2 != "") sql += " and a.ydrq<=@rq2";
+			if (yx != "") sql += " and b.yxsh=@yx";
+			if (yd != "") sql += " and a.ydm=@yd";
+			if (xh != "") sql += " and a.xh like '%'+@xh+'%'";
+			if (nx != "" && nx != null) sql += " and a.bz=@nx";
+			return SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, sql + " order by a.ydrq desc",
+				new SqlParameter("@rq1", rq1), new SqlParameter("@rq2", rq2), new SqlParameter("@yx", yx), new SqlParameter("@yd", yd),
+				new SqlParameter("@xh", xh), new SqlParameter("@nx", nx == null ? "" : nx)).Tables[0].DefaultView;
+		}
+
+		private static Hashtable Row(string sql, string value)
+		{
+			Hashtable ht = CollectionsUtil.CreateCaseInsensitiveHashtable();
+			DataTable dt = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, sql, new SqlParameter("@p", value)).Tables[0];
+			if (dt.Rows.Count > 0)
+				foreach (DataColumn c in dt.Columns)
+					ht[c.ColumnName] = dt.Rows[0][c];
+			return ht;
+		}
+	}
+}
