@@ -8,7 +8,7 @@ namespace Gmis.Tests;
 /// xsjfdj, xsjfdjedit (学生交费登记), xjexp (学籍信息导出), student_xjydpl (学籍批量异动),
 /// tdxlscdsearch, tdxlsSearch, tdxlslist (同等学力出档查询, 人员查询, 学籍管理), tdxlsjbxx (同等学力人员基本信息),
 /// yx_tdxlslist_add (院系录入同等学力人员), student_zcinfo (学生注册信息),
-/// student_yjyd, student_yjydAction (学籍异动).</summary>
+/// student_yjyd, student_yjydAction (学籍异动), student_ylbx, student_ylbxcx (学生医疗保险, 查询).</summary>
 [Collection("site")]
 public class StudentRecords2Tests
 {
@@ -371,6 +371,31 @@ public class StudentRecords2Tests
 		b.Get("StudentRecords/student_zcinfo.aspx?xh=S2V02&Action=view");
 		Assert.Contains("value=\"异动丁\" readonly", b.Html);
 		Assert.Contains("<span id=\"status\">1</span>", b.Html);
+	}
+
+	[Fact]
+	public void RecordsMedicalInsuranceOfChosenStudentsThenEditsAndDeletesIt()
+	{
+		CoreTests.Codes();
+		var b = Menu("student_ylbx.aspx");
+		b.Post(new() { ["drpyx"] = "C2" }, "$drpyx");
+		b.Post(new(), "ImageButton1.x");
+		Assert.Contains("alert('请输入年度！')", b.Html);
+		b.Post(new() { ["txtnd"] = "2041" }, "ImageButton1.x");
+		Assert.Contains("alert('请选择获奖学生!')", b.Html);
+		var chk = System.Text.RegularExpressions.Regex.Match(b.Html, @"name=""(dgData\$ctl\d+\$chkSel)"" /></td><td>C0002<").Groups[1].Value;
+		b.Post(new() { [chk] = "on", ["txtje1"] = "300", ["txtksny1"] = "2041-09-01", ["txtjzny1"] = "2042-08-31" }, "ImageButton1.x");
+		Assert.Contains("alert('保存成功!')", b.Html);
+		Assert.Contains("<td>C0002</td><td>李二</td><td>测试二院</td><td>&nbsp;</td><td>&nbsp;</td><td>2041-09-01</td><td>2042-08-31</td><td>300.00</td>", b.Html);
+		b = Menu("student_ylbxcx.aspx");
+		b.Post(new() { ["drpnd"] = "2041" }, "btnSearch.x");
+		Assert.Contains("记录数：1", b.Html);
+		b.Post(new() { [RowButton(b.Html, "C0002", "txtje")] = "350" }, "$LinkButton1");
+		Assert.Contains("alert('保存成功!')", b.Html);
+		Assert.Contains("value=\"350.00\"", b.Html);
+		Assert.Matches("window.open\\('[^']*exportfile.aspx\\?url=[^']*学生医疗保险情况统计.csv", b.Post(new(), "$lnkToExcel"));
+		b.Post(new(), "$" + RowButton(b.Html, "C0002", "LinkButton2"));
+		Assert.Contains("记录数：0", b.Html);
 	}
 
 	static string Alt(string html) => System.Net.WebUtility.HtmlDecode(System.Text.RegularExpressions.Regex.Match(html, "<img src=\"data:image/png;base64,[^\"]+\" alt=\"([^\"]*)\"").Groups[1].Value);
