@@ -63,6 +63,48 @@ namespace LogicLayer
 				new SqlParameter("@xh", xh), new SqlParameter("@nx", nx == null ? "" : nx)).Tables[0].DefaultView;
 		}
 
+		/// <summary>
+		/// 贷款记录(xj_dkxxb.id)所属学生的学籍信息
+		/// </summary>
+		public static Hashtable GetaStudentForDK(string id)
+		{
+			return Row("select * from xj where xh=(select xh from xj_dkxxb where id=@p)", id);
+		}
+
+		/// <summary>
+		/// 学生贷款记录: 贷款开始日期从 rq1 到 rq2, 院系、贷款类型、学号, 空值不作条件
+		/// </summary>
+		public static DataView GetStudent_DKXX(string rq1, string rq2, string yx, string dklx, string xh)
+		{
+			string sql = "select a.id,a.xh,b.xm,yxmc=(select xsmc from py_xs where xsbh=b.yxsh),a.dklx,a.dkje,a.dkyy,"
+				+ "dkksrq=convert(varchar(10),a.dkksrq,120),dkjzrq=convert(varchar(10),a.dkjzrq,120),a.bz from xj_dkxxb a,xj b where a.xh=b.xh";
+			if (rq1 != "") sql += " and a.dkksrq>=@rq1";
+			if (rq2 != "") sql += " and a.dkksrq<=@rq2";
+			if (yx != "") sql += " and b.yxsh=@yx";
+			if (dklx != "") sql += " and a.dklx=@dklx";
+			if (xh != "") sql += " and a.xh=@xh";
+			return SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, sql + " order by a.xh",
+				new SqlParameter("@rq1", rq1), new SqlParameter("@rq2", rq2), new SqlParameter("@yx", yx),
+				new SqlParameter("@dklx", dklx), new SqlParameter("@xh", xh)).Tables[0].DefaultView;
+		}
+
+		/// <summary>
+		/// 在籍学生的欠费标记(qfbj '1' 欠费): 年级 nj、院系、学号(包含)、欠费标记, 空值不作条件;
+		/// czmc 为可做的操作(转欠费/转正常)
+		/// </summary>
+		public static DataView GetaStudentForPayTask(string nj, string yx, string xh, string qf)
+		{
+			string sql = "select xh,xm,yxmc=(select xsmc from py_xs where xsbh=xj.yxsh),nj,"
+				+ "qfmc=case when qfbj='1' then '欠费' else '正常' end,czmc=case when qfbj='1' then '转正常' else '转欠费' end"
+				+ " from xj where isnull(status,'1')='1'";
+			if (nj != "") sql += " and nj=@nj";
+			if (yx != "") sql += " and yxsh=@yx";
+			if (xh != "") sql += " and xh like '%'+@xh+'%'";
+			if (qf != "") sql += " and isnull(qfbj,'0')=@qf";
+			return SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, sql + " order by xh",
+				new SqlParameter("@nj", nj), new SqlParameter("@yx", yx), new SqlParameter("@xh", xh), new SqlParameter("@qf", qf)).Tables[0].DefaultView;
+		}
+
 		private static Hashtable Row(string sql, string value)
 		{
 			Hashtable ht = CollectionsUtil.CreateCaseInsensitiveHashtable();

@@ -4,8 +4,6 @@ using System.Web;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 
-using Gmis.Web.UI;
-using Nsoft.Security;
 using GmisData;
 using Nsoft.Common;
 using LogicLayer;
@@ -24,7 +22,7 @@ namespace Gmis.StudentRecords
 		protected System.Web.UI.WebControls.DropDownList dlistdklx;
 		protected Infragistics.WebUI.WebDataInput.WebDateTimeEdit txtRq1;
 		protected Infragistics.WebUI.WebDataInput.WebDateTimeEdit txtRq2;
-		protected Gmis.Web.UI.SearchYx SearchYx1;
+		protected Gmis.SearchYx SearchYx1;
 	
 		private void Page_Load(object sender, System.EventArgs e)
 		{

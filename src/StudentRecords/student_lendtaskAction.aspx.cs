@@ -5,10 +5,8 @@ using System.Web;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using Nsoft.Common;
-using Gmis.Web.UI;
 using GmisData;
 using LogicLayer;
-using Nsoft.Security;
 using Infragistics.WebUI.WebDataInput;
 namespace Gmis.StudentRecords
 {
@@ -228,7 +226,7 @@ namespace Gmis.StudentRecords
 					}
 				}
 				string id=DataQueryClass.IsNull(Request.QueryString["App_no"],"");
-				Response.Redirect("student_lendtask.aspx?App_no="+id);
+				Response.Redirect("student_lendmoney.aspx?App_no="+id);
 			}
 		}
 		

@@ -3,7 +3,6 @@ using System.Data;
 using System.Web;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using Gmis.Web.UI;
 using Nsoft.Common;
 using GmisData;
 using LogicLayer;
@@ -21,7 +20,7 @@ namespace Gmis.StudentRecords
 		protected System.Web.UI.WebControls.DropDownList dlistqf;
 		protected System.Web.UI.WebControls.DataGrid dgData;
 		protected Wuqi.Webdiyer.AspNetPager pager;
-		protected Gmis.Web.UI.SearchYx SearchYx1;
+		protected Gmis.SearchYx SearchYx1;
 	
 		private void Page_Load(object sender, System.EventArgs e)
 		{

@@ -398,6 +398,42 @@ public class StudentRecords2Tests
 		Assert.Contains("记录数：0", b.Html);
 	}
 
+	[Fact]
+	public void RecordsEditsAndDeletesAStudentLoan()
+	{
+		var b = Menu("student_lendmoney.aspx");
+		b.Post(new(), "$cmdAdd");
+		b.Post(new() { ["txtxh"] = "C0003" }, "$txtxh");
+		Assert.Contains("value=\"赵三\"", b.Html);
+		b.Post(new() { ["txtje"] = "6000", ["txtnd1"] = "2026", ["txtnd1je"] = "3000", ["txtnd2"] = "2027", ["txtnd2je"] = "2000", ["txtksrq"] = "2026-09-01", ["txtjzrq"] = "2032-09-01", ["txtyy"] = "困难" }, "$cmdAdd");
+		Assert.Contains("alert('输入的年度1金额、年度2金额、年度3金额与总金额不相等')", b.Html);
+		b.Post(new() { ["txtnd3"] = "2028", ["txtnd3je"] = "1000" }, "$cmdAdd");
+		Assert.Contains("<td>C0003</td><td>赵三</td><td>测试一院</td><td>1</td><td>6000.00</td><td>2026-09-01</td><td>2032-09-01</td>", b.Html);
+		var id = System.Text.RegularExpressions.Regex.Match(b.Html, @"C0003</td>.*?student_lendtaskAction.aspx\?Action=1&amp;id=(\d+)").Groups[1].Value;
+		b.Get("StudentRecords/student_lendtaskAction.aspx?Action=1&id=" + id);
+		Assert.Contains("name=\"txtnd3je\" value=\"1000.00\"", b.Html);
+		b.Post(new() { ["txtje"] = "7000", ["txtnd3je"] = "2000" }, "$cmdAdd");
+		Assert.Contains("<td>赵三</td><td>测试一院</td><td>1</td><td>7000.00</td>", b.Html);
+		b.Post(new(), "$" + RowButton(b.Html, "7000.00", "LinkButton1"));
+		Assert.DoesNotContain("7000.00", b.Html);
+		b.Get("StudentRecords/student_lendtaskAction.aspx?Action=0");
+		b.Post(new() { ["txtxh"] = "NOPE", ["txtje"] = "1", ["txtnd1"] = "2026", ["txtnd1je"] = "1" }, "$cmdAdd");
+		Assert.Contains("alert('不存在该学号的在校生，请重新输入!')", b.Html);
+	}
+
+	[Fact]
+	public void MarksAStudentInArrearsAndBack()
+	{
+		var b = Menu("student_paytask.aspx");
+		b.Post(new() { ["txtxh"] = "C0004" }, "btnSearch.x");
+		Assert.Contains("<td>钱四</td><td>测试一院</td><td>2025</td><td>正常</td>", b.Html);
+		b.Post(new(), "$" + RowButton(b.Html, "C0004", "LinkButton1"));	// 转欠费
+		b.Post(new() { ["dlistqf"] = "1" }, "btnSearch.x");
+		Assert.Contains("<td>钱四</td><td>测试一院</td><td>2025</td><td>欠费</td>", b.Html);
+		b.Post(new(), "$" + RowButton(b.Html, "C0004", "LinkButton1"));	// 转正常
+		Assert.DoesNotContain("钱四", b.Html);
+	}
+
 	static string Alt(string html) => System.Net.WebUtility.HtmlDecode(System.Text.RegularExpressions.Regex.Match(html, "<img src=\"data:image/png;base64,[^\"]+\" alt=\"([^\"]*)\"").Groups[1].Value);
 
 	[Fact]
