@@ -434,6 +434,38 @@ public class StudentRecords2Tests
 		Assert.DoesNotContain("钱四", b.Html);
 	}
 
+	[Fact]
+	public void RecordsAndRevokesAPunishment()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into dm_cf (cfm, cf) values ('S2J', N'测严重警告')
+			set identity_insert xj_cfxx on
+			insert into xj_cfxx (id, xh, cfm, cfyy, cfwh, cfrq, bz, zfbz) values (92001, 'C0004', 'S2J', N'旷课', N'校发91号', '2036-03-01', '', '0')
+			set identity_insert xj_cfxx off");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("StudentRecords/student_jlxxAction.aspx?Action=2&id=92001");
+		Assert.Contains("value=\"钱四\"", b.Html);
+		Assert.Contains("value=\"旷课\" readonly=\"ReadOnly\" name=\"txtcfyy\"", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"S2J\">测严重警告</option>", b.Html);
+		b.Get("StudentRecords/student_jlxxAction.aspx?Action=0");
+		b.Post(new() { ["txtxh"] = "C0004" }, "$txtxh");
+		b.Post(new(), "$cmdAdd");
+		Assert.Contains("alert('请输入处理日期!')", b.Html);
+		b.Post(new() { ["txtxh"] = "NOPE", ["txtcfrq"] = "2036-05-01" }, "$cmdAdd");
+		Assert.Contains("alert('不存在该学号的在校生，请重新输入!')", b.Html);
+		b.Get("StudentRecords/student_jlxxAction.aspx?Action=1&id=92001");
+		b.Post(new() { ["zfbz"] = "on" }, "$zfbz");	// the revocation fields show
+		b.Post(new(), "$cmdAdd");
+		Assert.Contains("alert('请输入撤消日期!')", b.Html);
+		// saved, then sent back to the list student_cfxx.aspx (of studentrecords-1, not in the build yet)
+		Record.Exception(() => b.Post(new() { ["txtcxrq"] = "2036-06-01", ["txtcxwh"] = "校发92号" }, "$cmdAdd"));
+		b.Get("StudentRecords/student_jlxxAction.aspx?Action=2&id=92001");
+		Assert.Contains("name=\"zfbz\" checked", b.Html);
+		Assert.Contains("value=\"校发92号\"", b.Html);
+		Assert.Contains("value=\"2036-06-01\"", b.Html);
+	}
+
 	static string Alt(string html) => System.Net.WebUtility.HtmlDecode(System.Text.RegularExpressions.Regex.Match(html, "<img src=\"data:image/png;base64,[^\"]+\" alt=\"([^\"]*)\"").Groups[1].Value);
 
 	[Fact]
