@@ -17,12 +17,12 @@ namespace Gmis.Degree
         protected System.Web.UI.HtmlControls.HtmlInputImage Image2;
         protected System.Web.UI.WebControls.RadioButtonList drostatus;
         protected System.Web.UI.WebControls.TextBox StudentIdFrom;
-        protected Gmis.Degree.SearchYx SearchYx1;
+        protected Gmis.SearchYx SearchYx1;
         protected System.Web.UI.WebControls.TextBox StudentIdTo;
         protected System.Web.UI.WebControls.TextBox DateFrom;
         protected System.Web.UI.WebControls.TextBox DateTo;
         protected Wuqi.Webdiyer.AspNetPager pager;
-        protected Gmis.Degree.SearchNj SearchNj1;
+        protected Gmis.SearchNj SearchNj1;
 
         #region Web 窗体设计器生成的代码 {
         override protected void OnInit(EventArgs e)

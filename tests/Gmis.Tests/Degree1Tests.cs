@@ -739,4 +739,33 @@ public class Degree1Tests
 		b.Post(new() { ["cboXWLX"] = "R1", ["drond"] = "2040" }, "cmdQuery.x");
 		Assert.Matches("window.open\\('[^']*名册硕士证书名单.csv", b.Post(new(), "$lnkToExcel"));
 	}
+	/// <summary>ProposalReviewQueryPage: proposals by student number range, application date and status (题目未审核 0, 题目已审核 1, 开题通过 2); 删除 removes the application and its topic.</summary>
+	[Fact]
+	public void ProposalReviewQueryPageFindsAndDeletesProposals()
+	{
+		foreach (var (xh, st, rq) in new[] { ("KQ01", "2", "2041-03-01"), ("KQ02", "2", "2041-04-01"), ("KQ03", "0", "2041-03-01") })
+		{
+			Site.Sql("insert into xj (xh, xm, yxsh) values (@p0, @p1, 'KQY')", xh, "查询" + xh);
+			Site.Sql("insert into xw_lwktbgsqb (xh, lwtm, sqrq, sftg, cxrs, tgrs, btgrs) values (@p0, @p1, @p2, @p3, 5, 5, 0)", xh, "题目" + xh, rq, st);
+		}
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Degree/ProposalReviewQueryPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("Degree/ProposalReviewQueryPage.aspx");
+		b.Post(new() { ["StudentIdFrom"] = "KQ01", ["StudentIdTo"] = "KQ03" }, "Image2.x");
+		Assert.Contains("(共有2人)", b.Html);
+		Assert.Contains("<td>KQ01</td>", b.Html);
+		Assert.Contains("<td>题目KQ01</td><td>&nbsp;</td><td>2041-03-01</td><td>&nbsp;</td><td>5</td><td>5</td><td>0</td>", b.Html);
+		b.Post(new() { ["DateFrom"] = "2041-04-01" }, "Image2.x");
+		Assert.Contains("(共有1人)", b.Html);
+		Assert.Contains("<td>KQ02</td>", b.Html);
+		b.Post(new() { ["DateFrom"] = "2041-03-01", ["DateTo"] = "2041-03-31", ["drostatus"] = "0" }, "$drostatus");
+		Assert.Contains("(共有1人)", b.Html);
+		Assert.Contains("<td>KQ03</td>", b.Html);
+		b.Post(new() { ["DateFrom"] = "", ["DateTo"] = "", ["drostatus"] = "2" }, "$drostatus");
+		Assert.Contains("(共有2人)", b.Html);
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkButton2").Value);
+		Assert.Contains("(共有1人)", b.Html);
+		Assert.DoesNotContain("<td>KQ01</td>", b.Html);
+	}
 }
