@@ -552,4 +552,38 @@ public class Scheduling1Tests
 		Assert.Contains("value=\"二级证书\"", b.Html);
 		Assert.Matches("<option selected=\"selected\" value=\"1\">通过</option>[\\s\\S]*<option selected=\"selected\" value=\"0\">未通过</option>", b.Html);
 	}
+
+	static void SelectionData(string k)	// a student (k + "X01") of 数科院 who chose two classes of the current term, one of a 学位课 (k + "K1"), and the major's minimum credits
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values (@p0 + '1', N'数科院') insert into py_kc (kcbh, kcmc) values (@p0 + 'K1', N'数学分析'), (@p0 + 'K2', N'英语写作')
+			insert into xj (xh, xm, zydm, xsfl, nj, yxsh) values (@p0 + 'X01', N'选课生', @p0 + 'Z', '10', '2043', @p0 + '1')
+			insert into py_pyfa_m (zydm, xsfl, nd, yxsh, xwxf, zxf) values (@p0 + 'Z', '10', '2043', @p0 + '1', 20, 30)
+			insert into py_pyjh (xh, kcbh, xklx) values (@p0 + 'X01', @p0 + 'K1', '1')
+			insert into py_kkbj (termcode, bjmc, kcbh, yx, kcxf, kczxs, jsbh) select termCode, N'分析1班', @p0 + 'K1', @p0 + '1', 3, 48, @p0 + 'R' from py_tabterm where currentxq = '1'
+			insert into py_kkbj (termcode, bjmc, kcbh, yx, kcxf) select termCode, N'写作1班', @p0 + 'K2', @p0 + '1', 2 from py_tabterm where currentxq = '1'
+			insert into py_kkbj_xkjg (xh, bjid, lb) select @p0 + 'X01', id, '0' from py_kkbj where kcbh in (@p0 + 'K1', @p0 + 'K2')", k);
+	}
+
+	[Fact]
+	public void CourseSelectionEditMovesAStudentToAnotherClassUnlessItsRoomIsTaken()
+	{
+		SelectionData("S1H");
+		Site.Sql(@"insert into py_kkbj (termcode, bjmc, kcbh, kcxf) select termCode, N'分析2班', 'S1HK1', 3 from py_tabterm where currentxq = '1'
+			insert into py_kkbj (termcode, bjmc, kcbh, kcxf, jsbh) select termCode, N'分析3班', 'S1HK1', 3, 'S1HR' from py_tabterm where currentxq = '1'
+			insert into py_kkbj (termcode, bjmc, kcbh, jsbh) select termCode, N'同室课', 'S1HK9', 'S1HR' from py_tabterm where currentxq = '1'
+			insert into py_kkbj_sj (bjid, rq, jcid, jcmc) select id, '2043-03-01', 1, N'第一节' from py_kkbj where bjmc in (N'分析3班', N'同室课') and kcbh like 'S1H%'");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Scheduling/CourseSelectionEdit.aspx?xh=S1HX01&kcbh=S1HK1&bjid=0");
+		Assert.Contains("(共:1门)", b.Html);
+		Assert.Contains("<td>分析1班</td>", b.Html);
+		Assert.Contains("return confirm(&#39;确定更换学生的班级吗？&#39;)", b.Html);
+		string Option(string bj) => System.Text.RegularExpressions.Regex.Match(b.Html, "<option[^>]*value=\"(\\d+)\">" + bj + "</option>").Groups[1].Value;
+		b.Post(new() { ["dropbj"] = Option("分析3班") }, "ImageButton1.x");
+		Assert.Contains("2043年03月01日 第一节教室冲突!", b.Html);
+		Assert.Contains("<td>分析1班</td>", b.Html);
+		b.Post(new() { ["dropbj"] = Option("分析2班") }, "ImageButton1.x");
+		Assert.Contains("<td>分析2班</td>", b.Html);
+		Assert.Contains("(共:1门)", b.Html);
+	}
 }
