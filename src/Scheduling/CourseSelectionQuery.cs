@@ -228,7 +228,7 @@ namespace Gmis.Scheduling
         private void dgData_UpdateCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
         {
             string url;           
-            url = "pyxkcxedit.aspx?xh=" + e.Item.Cells[11].Text
+            url = "CourseSelectionEdit.aspx?xh=" + e.Item.Cells[11].Text
                 + "&kcbh=" + e.Item.Cells[4].Text+"&bjid="+e.Item.Cells[12].Text;
             Response.Redirect(url);
         }

@@ -565,6 +565,32 @@ public class Scheduling1Tests
 	}
 
 	[Fact]
+	public void CourseSelectionQueryListsAStudentsClassesWithCreditsAndDeletesOne()
+	{
+		SelectionData("S1Q");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/CourseSelectionQuery.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/CourseSelectionQuery.aspx");
+		b.Post(new() { ["txtxh"] = "S1QX01" }, "btnSearch.x");
+		Assert.Contains(">选课生</span>", b.Html);
+		Assert.Contains("(共:2门)", b.Html);
+		Assert.Contains("总学分:5.0 学位课:1门,3.0学分 非学位课:1门,2.0学分", b.Html);
+		Assert.Contains("本专业最低要求(学位分:20.0 总学分:30.0)", b.Html);
+		Assert.Matches("<td>分析1班</td><td>数学分析</td><td>数科院</td><td>S1QK1</td>.*<td>3.0</td><td>48</td><td>是</td><td>S1QX01</td>", b.Html);
+		Assert.Contains("return confirm(&#39;确定要删除该记录吗?&#39;)", b.Html);
+		b.Post(new(), "$" + System.Text.RegularExpressions.Regex.Match(b.Html, @"写作1班.*?__doPostBack\(&#39;([^&]*LinkButton1)&#39;").Groups[1].Value);
+		Assert.Contains("(共:1门)", b.Html);
+		Assert.Contains("总学分:3.0", b.Html);
+		b.Post(new(), "$" + System.Text.RegularExpressions.Regex.Match(b.Html, @"__doPostBack\(&#39;([^&]*LinkButton2)&#39;").Groups[1].Value);
+		Assert.EndsWith("/Scheduling/CourseSelectionEdit.aspx", b.Url.AbsolutePath);
+		Assert.Contains("xh=S1QX01&kcbh=S1QK1&bjid=", b.Url.Query);
+		b.Get("Scheduling/CourseSelectionQuery.aspx");
+		Assert.Contains("没有该学生的信息,请输入正确的学生编号!", b.Post(new() { ["txtxh"] = "S1QX99" }, "btnSearch.x"));
+		Assert.Contains("(共:0门)", b.Html);
+	}
+
+	[Fact]
 	public void CourseSelectionEditMovesAStudentToAnotherClassUnlessItsRoomIsTaken()
 	{
 		SelectionData("S1H");
