@@ -612,4 +612,33 @@ public class Scheduling1Tests
 		Assert.Contains("<td>分析2班</td>", b.Html);
 		Assert.Contains("(共:1门)", b.Html);
 	}
+
+	/// <summary>培养方案 lists (DualDegreePlanPage 硕博连读 xsfl 12, DoctoralPlanPage 学历博士 11 of doctoral majors, EquivalentDegreePlanPage 同等学力硕士 30, EquivalentDoctoratePlans 同等学力博士 31): a valid year creates the department's missing plans from its majors and lists them; credits are saved; 课程设置 goes to pyfa_editkc.aspx.</summary>
+	[Theory]
+	[InlineData("DualDegreePlanPage", "S1FA")]
+	public void PlanPagesCreateTheDepartmentsPlansOfAYearAndSaveTheirCredits(string page, string k)
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values (@p0, N'方案院')
+			insert into py_zy (zydm, mc, jwzydm, xwxf, zxf, sfbszy) values (@p0 + '1', N'方案一', '070101', 18, 32, '1'), (@p0 + '2', N'方案二', '070102', 16, 30, '1'), (@p0 + '9', N'他院专业', '', 0, 0, '1')
+			insert into py_xs_zy (xslb, xsbh, zydm) values ('0', @p0, @p0 + '1'), ('0', @p0, @p0 + '2')", k);
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains($"<a href=\"Scheduling/{page}.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get($"Scheduling/{page}.aspx");
+		Assert.Contains("alert('年度不可为空!')", b.Post(new() { ["drpyx"] = k, ["YearTextBox"] = "" }, "btnSearch.x"));
+		Assert.Contains("alert('请输入合法年度!')", b.Post(new() { ["YearTextBox"] = "20a4" }, "btnSearch.x"));
+		b.Post(new() { ["drpyx"] = k, ["YearTextBox"] = "2044" }, "btnSearch.x");
+		Assert.Contains("(共:2条记录)", b.Html);
+		Assert.Contains($"<td>{k}1</td><td>方案一</td><td>070101</td>", b.Html);
+		Assert.Contains("value=\"18.0\"", b.Html);
+		var xwxf = System.Text.RegularExpressions.Regex.Match(b.Html, "name=\"([^\"]*xwxf)\"").Groups[1].Value;
+		b.Post(new() { [xwxf] = "20", [xwxf.Replace("xwxf", "zgxf")] = "40" }, "$Linkbutton3");
+		Assert.Contains("保存成功", b.Html);
+		Assert.Contains("value=\"20.0\"", b.Html);
+		Assert.Contains("value=\"40.0\"", b.Html);
+		Assert.Contains("(共:2条记录)", b.Post(new() { ["drpyx"] = k, ["YearTextBox"] = "2044" }, "btnSearch.x"));
+		PostToList(b, new(), "$" + System.Text.RegularExpressions.Regex.Match(b.Html, @"__doPostBack\(&#39;([^&]*LinkButton2)&#39;").Groups[1].Value);
+		Assert.EndsWith("/Scheduling/pyfa_editkc.aspx", b.Url.AbsolutePath);
+		Assert.Contains($"zydm={k}1", b.Url.Query);
+	}
 }
