@@ -616,6 +616,7 @@ public class Scheduling1Tests
 	/// <summary>培养方案 lists (DualDegreePlanPage 硕博连读 xsfl 12, DoctoralPlanPage 学历博士 11 of doctoral majors, EquivalentDegreePlanPage 同等学力硕士 30, EquivalentDoctoratePlans 同等学力博士 31): a valid year creates the department's missing plans from its majors and lists them; credits are saved; 课程设置 goes to pyfa_editkc.aspx.</summary>
 	[Theory]
 	[InlineData("DualDegreePlanPage", "S1FA")]
+	[InlineData("DoctoralPlanPage", "S1FB")]
 	public void PlanPagesCreateTheDepartmentsPlansOfAYearAndSaveTheirCredits(string page, string k)
 	{
 		Site.Sql(@"insert into py_xs (xsbh, xsmc) values (@p0, N'方案院')
