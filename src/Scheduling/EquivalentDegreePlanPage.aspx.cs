@@ -10,7 +10,6 @@ using System.Web.UI.WebControls;
 using Belbedor.Common;
 using GmisData;
 using System.Data.SqlClient;
-using Belbedor.OBTETO;
 
 namespace Gmis.Scheduling
 {
