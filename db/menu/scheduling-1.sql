@@ -82,3 +82,6 @@ GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('121s', N'同等学力硕士培养方案', 'Scheduling/EquivalentDegreePlanPage.aspx', '2', '12', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '121s')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('121t', N'同等学力博士培养方案', 'Scheduling/EquivalentDoctoratePlans.aspx', '2', '12', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '121t')
+GO

@@ -618,6 +618,7 @@ public class Scheduling1Tests
 	[InlineData("DualDegreePlanPage", "S1FA")]
 	[InlineData("DoctoralPlanPage", "S1FB")]
 	[InlineData("EquivalentDegreePlanPage", "S1FC")]
+	[InlineData("EquivalentDoctoratePlans", "S1FD")]
 	public void PlanPagesCreateTheDepartmentsPlansOfAYearAndSaveTheirCredits(string page, string k)
 	{
 		Site.Sql(@"insert into py_xs (xsbh, xsmc) values (@p0, N'方案院')
