@@ -85,3 +85,6 @@ GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('121t', N'同等学力博士培养方案', 'Scheduling/EquivalentDoctoratePlans.aspx', '2', '12', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '121t')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('121u', N'学位英语准考证分配', 'Scheduling/DegreeEnglishCardAssignPage.aspx', '2', '12', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '121u')
+GO

@@ -644,4 +644,37 @@ public class Scheduling1Tests
 		Assert.EndsWith("/Scheduling/pyfa_editkc.aspx", b.Url.AbsolutePath);
 		Assert.Contains($"zydm={k}1", b.Url.Query);
 	}
+
+	[Fact]
+	public void DegreeEnglishCardAssignPageAssignsCardNumbersOneByOneOrAllAndTakesThemBack()
+	{
+		Site.Sql(@"insert into yytk_kq (kqbh, kqmc) values ('S1YK', N'英语考期') insert into py_zy (zydm, mc) values ('S1YZ', N'英语专业')
+			insert into xj (xh, xm, nj) values (N'S1YE01', N'英考一', '2045'), (N'S1YE02', N'英考二', '2045'), (N'S1YE03', N'别期', '2045')
+			insert into yytk_bxcj (kqbh, xh, xm, zydm, sfzh) values ('S1YK', N'S1YE01', N'英考一', 'S1YZ', '1'), ('S1YK', N'S1YE02', N'英考二', 'S1YZ', '2'), ('S1YJ', N'S1YE03', N'别期', 'S1YZ', '3')");
+		string Target(Browser b, string row, string id) => "$" + System.Text.RegularExpressions.Regex.Match(b.Html, row + @".*?__doPostBack\(&#39;([^&]*" + id + ")&#39;", System.Text.RegularExpressions.RegexOptions.Singleline).Groups[1].Value;
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/DegreeEnglishCardAssignPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/DegreeEnglishCardAssignPage.aspx");
+		b.Post(new() { ["dlistxq"] = "S1YK" }, "Image2.x");
+		Assert.Contains("(共:2人)", b.Html);
+		Assert.Contains("<td>S1YE01</td><td>英考一</td><td>&nbsp;</td><td>英语专业</td><td>2045</td>", b.Html);
+		Assert.Contains("value=\"103150001\"", b.Html);
+		b.Post(new(), Target(b, "S1YE01", "LinkButton1"));
+		Assert.Contains("(共:1人)", b.Html);
+		b.Post(new() { ["CardNumberText"] = "103150001" }, Target(b, "S1YE02", "LinkButton1"));
+		Assert.Contains("学号分配重复，请核对后重新分配", b.Html);
+		b.Get("Scheduling/DegreeEnglishCardAssignPage.aspx");
+		Assert.Contains("value=\"103150002\"", b.Post(new() { ["dlistxq"] = "S1YK" }, "Image2.x"));
+		b.Post(new(), "AutoAssignButton");
+		Assert.Contains("(共:0人)", b.Html);
+		b.Post(new() { ["fp"] = "rdoyp" }, "$rdoyp");
+		Assert.Contains("<td>S1YE01</td><td>英考一</td><td>103150001</td>", b.Html);
+		Assert.Contains("<td>S1YE02</td><td>英考二</td><td>103150002</td>", b.Html);
+		Assert.Contains("alert('请选择学生!')", b.Post(new(), "DeleteCardButton"));
+		var chk = System.Text.RegularExpressions.Regex.Match(b.Html, "name=\"([^\"]*chkSel)\"").Groups[1].Value;
+		b.Post(new() { [chk] = "on" }, "DeleteCardButton");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.DoesNotContain("S1YE01", b.Html);
+	}
 }
