@@ -8,5 +8,6 @@ CREATE TABLE py_jsjbxx (
 	ksrl int NULL,				-- 考试容量
 	mj decimal(8,2) NULL,		-- 面积
 	sb nvarchar(200) NULL,		-- 设备
-	jxldm nvarchar(10) NULL		-- 教学楼
+	jxldm nvarchar(10) NULL,	-- 教学楼
+	xqdm nvarchar(10) NULL		-- 校区(dm_xq.dm)
 )

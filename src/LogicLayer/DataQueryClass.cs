@@ -1,4 +1,8 @@
 using System;
+using System.Collections;
+using System.Data;
+using System.Data.SqlClient;
+using GmisData;
 
 namespace LogicLayer
 {
@@ -13,6 +17,20 @@ namespace LogicLayer
 		public static object IsNull(object value, object defaultValue)
 		{
 			return (value == null || value == DBNull.Value) ? defaultValue : value;
+		}
+
+		/// <summary>
+		/// 按学号取学生的学籍信息(列名 → 值); 不存在时为空表
+		/// </summary>
+		public static Hashtable GetaStudentForAll(string xh)
+		{
+			Hashtable ht = new Hashtable();
+			DataTable dt = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text,
+				"select * from xj where xh=@xh", new SqlParameter("@xh", xh)).Tables[0];
+			if (dt.Rows.Count > 0)
+				foreach (DataColumn dc in dt.Columns)
+					ht[dc.ColumnName] = dt.Rows[0][dc];
+			return ht;
 		}
 	}
 }

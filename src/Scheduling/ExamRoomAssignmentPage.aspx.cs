@@ -319,7 +319,7 @@ namespace Gmis.Scheduling
                 Session["kcbh"] = strID.ToString();
                 // The period goes on the query string while the room ids go through session; both
                 // must be set before the popup opens.
-                Page.RegisterStartupScript("1", "<script language=javascript>window.open('xwyykcbqprint.aspx?xq=" + HttpUtility.UrlEncode(dlistxq.SelectedValue) + "')</script>");  
+                Page.RegisterStartupScript("1", "<script language=javascript>window.open('ExamRoomPrintPage.aspx?xq=" + HttpUtility.UrlEncode(dlistxq.SelectedValue) + "')</script>");  
 			}
 			
 		

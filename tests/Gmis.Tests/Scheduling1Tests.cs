@@ -677,4 +677,24 @@ public class Scheduling1Tests
 		Assert.Contains("(共:1人)", b.Html);
 		Assert.DoesNotContain("S1YE01", b.Html);
 	}
+
+	[Fact]
+	public void ExamRoomAssignmentListsASessionsRoomsAndPrintsTheLabelsOfTheTickedOnes()
+	{
+		Site.Sql(@"insert into yytk_kq (kqbh, kqmc, ksrq, kssj) values ('S1XK', N'英语考期X', '2045-06-01', '09:00') insert into dm_xq (dm, dmmc) values ('S1X', N'东校区'), ('S1W', N'西校区')
+			insert into py_jsjbxx (jslbh, dz, xqdm) values ('S1XR1', N'三教301', 'S1X'), ('S1XR2', N'三教302', 'S1X'), ('S1XR3', N'西楼', 'S1W') insert into dm_jkry (xm) values (N'监考甲')
+			insert into py_xwyykcap (kqbh, xh, zkzh, jsbh, kch, zkls) select 'S1XK', N'S1XA01', '103159001', 'S1XR1', '01', id from dm_jkry where xm = N'监考甲'
+			insert into py_xwyykcap (kqbh, xh, zkzh, jsbh, kch) values ('S1XK', N'S1XA02', '103159002', 'S1XR1', '01'), ('S1XK', N'S1XA03', '103159003', 'S1XR2', '02'), ('S1XK', N'S1XA04', '103159004', 'S1XR3', '03')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/ExamRoomAssignmentPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/ExamRoomAssignmentPage.aspx");
+		b.Post(new() { ["dlistxq"] = "S1XK", ["CampusFilter"] = "S1X" }, "BtnCancel.x");
+		Assert.Contains("记录数共有：(2)条", b.Html);
+		Assert.Matches("<td>S1XR1</td><td>.*</td><td>英语考期X</td><td>东校区</td><td>01</td><td>三教301</td><td>2</td><td>103159001</td><td>103159002</td><td>监考甲</td>", b.Html);
+		Assert.DoesNotContain("S1XR3", b.Html);
+		Assert.Contains("alert('请选择要打印的项!')", b.Post(new(), "$linkPrint"));
+		var chk = System.Text.RegularExpressions.Regex.Match(b.Html, "name=\"([^\"]*chkSel)\"").Groups[1].Value;
+		Assert.Contains("window.open('ExamRoomPrintPage.aspx?xq=S1XK')", b.Post(new() { [chk] = "on" }, "$linkPrint"));
+	}
 }
