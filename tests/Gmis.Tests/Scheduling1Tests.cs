@@ -696,5 +696,9 @@ public class Scheduling1Tests
 		Assert.Contains("alert('请选择要打印的项!')", b.Post(new(), "$linkPrint"));
 		var chk = System.Text.RegularExpressions.Regex.Match(b.Html, "name=\"([^\"]*chkSel)\"").Groups[1].Value;
 		Assert.Contains("window.open('ExamRoomPrintPage.aspx?xq=S1XK')", b.Post(new() { [chk] = "on" }, "$linkPrint"));
+		b.Get("Scheduling/ExamRoomPrintPage.aspx?xq=S1XK");
+		foreach (var c in new[] { "(1,5,0,'东校区')", "(5,6,0,'三教301')", "(11,6,0,'01')", "(5,8,0,'103159001')", "(9,8,0,'103159002')" })
+			Assert.Contains("cWeb.SetCellString" + c, b.Html);
+		Assert.Contains("cWeb.PrintPreview(0,0);", b.Html);
 	}
 }
