@@ -701,4 +701,34 @@ public class Scheduling1Tests
 			Assert.Contains("cWeb.SetCellString" + c, b.Html);
 		Assert.Contains("cWeb.PrintPreview(0,0);", b.Html);
 	}
+
+	[Fact]
+	public void InvigilatorAssignmentPicksInvigilatorsForARoomSavesExportsAndClearsThem()
+	{
+		Site.Sql(@"insert into yytk_kq (kqbh, kqmc) values ('S1VK', N'监考考期') insert into dm_xq (dm, dmmc) values ('S1V', N'南校区') insert into py_jsjbxx (jslbh, dz, xqdm) values ('S1VR1', N'四教401', 'S1V')
+			insert into py_xwyykcap (kqbh, xh, zkzh, jsbh, kch) values ('S1VK', N'S1VA01', '103158001', 'S1VR1', '07') insert into dm_xndw (dm, dmmc) values ('S1VD', N'外语学院')
+			insert into dm_jkry (xndm, xm) values ('S1VD', N'监考乙'), ('S1VD', N'监考丙')");
+		string Target(Browser b, string row, string id) => "$" + System.Text.RegularExpressions.Regex.Match(b.Html, row + @".*?__doPostBack\(&#39;([^&]*" + id + ")&#39;", System.Text.RegularExpressions.RegexOptions.Singleline).Groups[1].Value;
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/InvigilatorAssignmentPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/InvigilatorAssignmentPage.aspx");
+		b.Post(new() { ["dlistxq"] = "S1VK", ["campusList"] = "S1V" }, "BtnCancel.x");
+		Assert.Contains("共有：(1)个考场", b.Html);
+		Assert.Contains("<td>S1VR1</td><td>监考考期</td><td>南校区</td><td>07</td><td>四教401</td><td>1</td><td>103158001</td>", b.Html);
+		b.Post(new(), Target(b, "S1VR1", "LinkButton2"));
+		b.Post(new() { ["invigilatorSearchBox"] = "外语" }, "$Linkbutton4");
+		b.Post(new(), Target(b, "监考乙", "LinkButton6"));
+		Assert.Matches("<input[^>]*jkls1[^>]*value=\"监考乙\"|<input[^>]*value=\"监考乙\"[^>]*jkls1", b.Html);
+		b.Post(new(), Target(b, "S1VR1", "LinkButton3"));
+		Assert.DoesNotContain("<td>监考乙</td>", b.Html);
+		b.Post(new(), Target(b, "监考丙", "LinkButton6"));
+		Assert.Contains("保存成功!", b.Post(new(), "$btnSave"));
+		b.Post(new() { ["dlistxq"] = "S1VK", ["campusList"] = "S1V" }, "BtnCancel.x");
+		Assert.Matches("value=\"监考乙\"[\\s\\S]*value=\"监考丙\"", b.Html);
+		Assert.Contains("/out/jsapb.dbf')", b.Post(new(), "$lnkToExcel"));
+		Assert.Contains("return confirm(&#39;确定取消吗?&#39;)", b.Html);
+		Assert.Contains("取消成功!", b.Post(new(), Target(b, "S1VR1", "LinkButton1")));
+		Assert.DoesNotContain("value=\"监考乙\"", b.Post(new() { ["dlistxq"] = "S1VK", ["campusList"] = "S1V" }, "BtnCancel.x"));
+	}
 }
