@@ -731,4 +731,30 @@ public class Scheduling1Tests
 		Assert.Contains("取消成功!", b.Post(new(), Target(b, "S1VR1", "LinkButton1")));
 		Assert.DoesNotContain("value=\"监考乙\"", b.Post(new() { ["dlistxq"] = "S1VK", ["campusList"] = "S1V" }, "BtnCancel.x"));
 	}
+
+	[Fact]
+	public void EnglishExamSignUpRegistersAStudentOnceAndCancels()
+	{
+		Site.Sql(@"insert into yytk_kq (kqbh, kqmc, ksbkrq, jsbkrq) values ('S1GK', N'报名考期', '2000-01-01', '2099-12-31') insert into dm_xq (dm, dmmc) values ('S1G', N'北校区')
+			insert into py_zy (zydm, mc) values ('S1GZ', N'报名专业') insert into py_xs_zy (xslb, xsbh, zydm) values ('0', 'S1G1', 'S1GZ')
+			insert into xj (xh, xm, xsfl, zydm, sfzh) values (N'S1GS01', N'报名生', '11', 'S1GZ', '110101200001010011')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/EnglishExamSignUpPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/EnglishExamSignUpPage.aspx");
+		Assert.Contains("此学号不存在！", b.Post(new() { ["StudentNoBox"] = "S1GS99" }, "$StudentNoBox"));
+		b.Post(new() { ["StudentNoBox"] = "S1GS01" }, "$StudentNoBox");
+		Assert.Contains("value=\"报名生\"", b.Html);
+		Assert.Contains("value=\"110101200001010011\"", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"S1GZ\">报名专业</option>", b.Html);
+		Assert.Contains("请选择校区", b.Post(new() { ["ExamList"] = "S1GK", ["CampusList"] = "" }, "Button1"));
+		b.Post(new() { ["ExamList"] = "S1GK", ["CampusList"] = "S1G" }, "Button1");
+		Assert.Contains("报名成功！", b.Html);
+		Assert.Contains("window.close();", b.Html);
+		Assert.Contains("此学生已报过名！", b.Post(new() { ["ExamList"] = "S1GK", ["CampusList"] = "S1G" }, "Button1"));
+		b.Post(new(), "btnDel");
+		Assert.Contains("取消成功！", b.Html);
+		Assert.Contains("未报名!", b.Html);
+		Assert.Contains("报名成功！", b.Post(new() { ["ExamList"] = "S1GK", ["CampusList"] = "S1G" }, "Button1"));
+	}
 }
