@@ -10,7 +10,7 @@ namespace LogicLayer
 	/// </summary>
 	public class DbFileMapDataSet
 	{
-		public enum TableType { Dbf, DBF, dBaseIV, JSApb }
+		public enum TableType { Dbf, DBF, dBaseIV, JSApb, FoxPro }
 
 		private string path;
 		private string tableName;

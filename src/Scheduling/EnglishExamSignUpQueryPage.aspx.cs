@@ -106,7 +106,7 @@ namespace Gmis.Scheduling
 		}
 		private void cmdAdd_Click(object sender, EventArgs e)
 		{
-			Page.RegisterStartupScript("1", "<script language=javascript>window.open('xwyybmadd.aspx')</script>");
+			Page.RegisterStartupScript("1", "<script language=javascript>window.open('EnglishExamSignUpPage.aspx')</script>");
 		}
 
 		private void BindTerm()
@@ -314,7 +314,7 @@ namespace Gmis.Scheduling
 		}
 		private void linkPrint_Click(object sender, System.EventArgs e)
 		{
-			Page.RegisterStartupScript("1", "<script language=javascript>window.open('xwyyzmbqprint.aspx')</script>");
+			Page.RegisterStartupScript("1", "<script language=javascript>window.open('../DegreeEnglish/applyPrint_zmb.aspx')</script>");
 		}
 
 		private void btnjc_Click(object sender, EventArgs e)

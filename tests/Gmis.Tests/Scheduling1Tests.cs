@@ -757,4 +757,30 @@ public class Scheduling1Tests
 		Assert.Contains("未报名!", b.Html);
 		Assert.Contains("报名成功！", b.Post(new() { ["ExamList"] = "S1GK", ["CampusList"] = "S1G" }, "Button1"));
 	}
+
+	[Fact]
+	public void EnglishExamSignUpQueryListsASessionsCandidatesExportsAndDeletesOne()
+	{
+		Site.Sql(@"insert into yytk_kq (kqbh, kqmc) values ('S1UK', N'查询考期'), ('S1UJ', N'别的考期') insert into dm_xq (dm, dmmc) values ('S1U', N'中校区') insert into py_xs (xsbh, xsmc) values ('S1U1', N'文院')
+			insert into xj (xh, xm, xb, nj, yxsh, sfzh) values (N'S1UB01', N'查询一', N'男', '2046', 'S1U1', '1101'), (N'S1UB02', N'查询二', N'女', '2046', 'S1U1', '1102')
+			insert into yytk_bxcj (kqbh, zkzh, xh, xm, ksdd) values ('S1UK', '103157001', N'S1UB01', N'查询一', 'S1U'), ('S1UK', null, N'S1UB02', N'查询二', 'S1U'), ('S1UJ', null, N'S1UB01', N'查询一', 'S1U')
+			insert into py_xwyykcap (kqbh, xh, zkzh) values ('S1UK', N'S1UB01', '103157001')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/EnglishExamSignUpQueryPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/EnglishExamSignUpQueryPage.aspx");
+		b.Post(new() { ["dlistxq"] = "S1UK", ["CampusFilterList"] = "S1U" }, "BtnCancel.x");
+		Assert.Contains("记录数共有：(2)条", b.Html);
+		Assert.Contains("<td>S1UB01</td><td>查询一</td><td>男</td><td>2046</td><td>文院</td><td>&nbsp;</td><td>1101</td><td>103157001</td><td>查询考期</td><td>中校区</td>", b.Html);
+		Assert.Contains("记录数共有：(1)条", b.Post(new() { ["StudentNoFilter"] = "S1UB02" }, "BtnCancel.x"));
+		Assert.Contains("(共:2人)", b.Post(new() { ["StudentNoFilter"] = "" }, "PhotoCheckButton"));
+		Assert.Contains("/out/学位英语.dbf')", b.Post(new(), "$lnkToExcel"));
+		Assert.Contains("window.open('EnglishExamSignUpPage.aspx')", b.Post(new(), "$cmdAdd"));
+		Assert.Contains("return confirm(&#39;确定要删除该记录吗?&#39;)", b.Html);
+		b.Post(new(), "$" + System.Text.RegularExpressions.Regex.Match(b.Html, @"S1UB01</td>.*?__doPostBack\(&#39;([^&]*LinkButton1)&#39;", System.Text.RegularExpressions.RegexOptions.Singleline).Groups[1].Value);
+		Assert.Contains("记录数共有：(1)条", b.Html);
+		Assert.DoesNotContain("S1UB01", b.Html);
+		b.Post(new() { ["dlistxq"] = "S1UJ" }, "BtnCancel.x");
+		Assert.Contains("记录数共有：(1)条", b.Html);
+	}
 }
