@@ -10,7 +10,7 @@ namespace LogicLayer
 	/// </summary>
 	public class DbFileMapDataSet
 	{
-		public enum TableType { Dbf, DBF, dBaseIV, JSApb, FoxPro }
+		public enum TableType { Dbf, DBF, dBaseIV, JSApb, FoxPro, PyXwyyk }
 
 		private string path;
 		private string tableName;

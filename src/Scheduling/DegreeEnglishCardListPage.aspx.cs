@@ -319,7 +319,7 @@ namespace Gmis.Scheduling
                 // The selected student numbers go to the print page through Session["xh"] as a
                 // comma-separated list, while the session is passed as xq in the query string.
                 Session["xh"] = strID.ToString();
-                this.Page.RegisterStartupScript("1","<script language=javascript>window.open('xwyyzkzprint.aspx?xq="+ExamSessionList.SelectedValue +"')</script>");
+                this.Page.RegisterStartupScript("1","<script language=javascript>window.open('applyPrint_zkz.aspx?xq="+ExamSessionList.SelectedValue +"')</script>");
             }
            
         }

@@ -783,4 +783,29 @@ public class Scheduling1Tests
 		b.Post(new() { ["dlistxq"] = "S1UJ" }, "BtnCancel.x");
 		Assert.Contains("记录数共有：(1)条", b.Html);
 	}
+
+	[Fact]
+	public void DegreeEnglishCardListPageListsCardsByRangePrintsExportsAndDeletes()
+	{
+		Site.Sql(@"insert into yytk_kq (kqbh, kqmc) values ('S1ZK', N'准考考期') insert into py_xs (xsbh, xsmc) values ('S1Z1', N'理院')
+			insert into xj (xh, xm, xb, nj, yxsh, sfzh) values (N'S1ZB01', N'准考一', N'男', '2047', 'S1Z1', '2201'), (N'S1ZB02', N'准考二', N'女', '2047', 'S1Z1', '2202'), (N'S1ZB03', N'准考三', N'女', '2047', 'S1Z1', '2203')
+			insert into yytk_bxcj (kqbh, zkzh, xh, xm) values ('S1ZK', '103156001', N'S1ZB01', N'准考一'), ('S1ZK', '103156002', N'S1ZB02', N'准考二'), ('S1ZK', '103156003', N'S1ZB03', N'准考三')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/DegreeEnglishCardListPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/DegreeEnglishCardListPage.aspx");
+		b.Post(new() { ["ExamSessionList"] = "S1ZK", ["CollegeList"] = "S1Z1" }, "BtnCancel.x");
+		Assert.Contains("记录数共有：(3)条", b.Html);
+		Assert.Matches("<td>S1ZB01</td><td>.*</td><td>准考一</td><td>男</td><td>2047</td><td>理院</td><td>&nbsp;</td><td>2201</td><td>103156001</td>", b.Html);
+		Assert.Contains("记录数共有：(2)条", b.Post(new() { ["StartCardText"] = "103156002", ["EndCardText"] = "103156003" }, "BtnCancel.x"));
+		Assert.DoesNotContain("S1ZB01", b.Html);
+		Assert.Contains("alert('请选择学生!')", b.Post(new(), "$linkPrint"));
+		var chk = System.Text.RegularExpressions.Regex.Match(b.Html, "name=\"([^\"]*chkSel)\"").Groups[1].Value;
+		Assert.Contains("window.open('applyPrint_zkz.aspx?xq=S1ZK')", b.Post(new() { [chk] = "on" }, "$linkPrint"));
+		Assert.Contains("/out/学位英语.dbf')", b.Post(new(), "$lnkToExcel"));
+		Assert.Contains("return confirm(&#39;确定要删除该记录吗?&#39;)", b.Html);
+		b.Post(new(), "$" + System.Text.RegularExpressions.Regex.Match(b.Html, @"S1ZB02</td>.*?__doPostBack\(&#39;([^&]*LinkButton1)&#39;", System.Text.RegularExpressions.RegexOptions.Singleline).Groups[1].Value);
+		Assert.Contains("记录数共有：(1)条", b.Html);
+		Assert.DoesNotContain("S1ZB02", b.Html);
+	}
 }
