@@ -103,3 +103,6 @@ GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('121z', N'学位英语准考证查询', 'Scheduling/DegreeEnglishCardListPage.aspx', '2', '12', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '121z')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('12k1', N'学位英语考场查询', 'Scheduling/DegreeEnglishRegistrationPage.aspx', '2', '12', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '12k1')
+GO

@@ -10,7 +10,7 @@ namespace LogicLayer
 	/// </summary>
 	public class DbFileMapDataSet
 	{
-		public enum TableType { Dbf, DBF, dBaseIV, JSApb, FoxPro, PyXwyyk }
+		public enum TableType { Dbf, DBF, dBaseIV, JSApb, FoxPro, PyXwyyk, dBASEⅢ }
 
 		private string path;
 		private string tableName;

@@ -278,7 +278,7 @@ namespace Gmis.Scheduling
 			this.Session.Add("zmdykq",dlistxq.SelectedItem.Value);
 			// A startup script opens the label page in a new window once this postback has
 			// rendered.
-			this.Page.RegisterStartupScript ("1","<script language=javascript>window.open('xwyyzmbqprint.aspx')</script>");
+			this.Page.RegisterStartupScript ("1","<script language=javascript>window.open('../DegreeEnglish/applyPrint_zmb.aspx')</script>");
 		}
 	}
 }

@@ -808,4 +808,26 @@ public class Scheduling1Tests
 		Assert.Contains("记录数共有：(1)条", b.Html);
 		Assert.DoesNotContain("S1ZB02", b.Html);
 	}
+
+	[Fact]
+	public void DegreeEnglishRegistrationPageListsCandidatesWithTheirRoomsPrintsExportsAndDeletes()
+	{
+		Site.Sql(@"insert into yytk_kq (kqbh, kqmc) values ('S1RK', N'考场考期') insert into py_xs (xsbh, xsmc) values ('S1J1', N'工院') insert into py_jsjbxx (jslbh, dz) values ('S1RR1', N'五教501')
+			insert into xj (xh, xm, xb, nj, yxsh, sfzh) values (N'S1RG01', N'考场一', N'男', '2048', 'S1J1', '3301'), (N'S1RG02', N'考场二', N'女', '2048', 'S1J1', '3302')
+			insert into yytk_bxcj (kqbh, zkzh, xh, xm) values ('S1RK', '103155001', N'S1RG01', N'考场一'), ('S1RK', '103155002', N'S1RG02', N'考场二')
+			insert into py_xwyykcap (kqbh, xh, zkzh, jsbh, kch) values ('S1RK', N'S1RG01', '103155001', 'S1RR1', '05')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/DegreeEnglishRegistrationPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/DegreeEnglishRegistrationPage.aspx");
+		b.Post(new() { ["dlistxq"] = "S1RK", ["FacultyList"] = "S1J1" }, "BtnCancel.x");
+		Assert.Contains("记录数共有：(2)条", b.Html);
+		Assert.Contains("<td>S1RG01</td><td>考场一</td><td>男</td><td>2048</td><td>工院</td><td>&nbsp;</td><td>3301</td><td>103155001</td><td>考场考期</td><td>五教501</td><td>05</td>", b.Html);
+		Assert.Contains("记录数共有：(1)条", b.Post(new() { ["StudentIdBox"] = "S1RG02" }, "BtnCancel.x"));
+		Assert.Contains("window.open('../DegreeEnglish/applyPrint_zmb.aspx')", b.Post(new(), "$linkPrint"));
+		Assert.Contains("/out/bkxxjg.dbf')", b.Post(new(), "$lnkToExcel"));
+		b.Post(new(), "$" + System.Text.RegularExpressions.Regex.Match(b.Html, @"__doPostBack\(&#39;([^&]*LinkButton1)&#39;").Groups[1].Value);
+		Assert.Contains("记录数共有：(0)条", b.Html);
+		Assert.Contains("记录数共有：(1)条", b.Post(new() { ["StudentIdBox"] = "" }, "BtnCancel.x"));
+	}
 }
