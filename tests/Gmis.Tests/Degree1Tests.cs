@@ -768,4 +768,29 @@ public class Degree1Tests
 		Assert.Contains("(共有1人)", b.Html);
 		Assert.DoesNotContain("<td>KQ01</td>", b.Html);
 	}
+	/// <summary>PublishedPaperRegistration (?xh=): a student's published papers added, edited (修改 loads one into the form) and deleted.</summary>
+	[Fact]
+	public void PublishedPaperRegistrationAddsEditsAndDeletesPapers()
+	{
+		Site.Sql("insert into xj (xh, xm) values ('PP01', N'论文作者')");
+		Site.Sql("insert into dm_lwfblb (fblbm, fblb) values ('PQ', N'登记期刊')");
+		Site.Sql("insert into dm_lwslqk (slqkm, slqk) values ('PQ', N'登记收录')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Degree/PublishedPaperRegistration.aspx?xh=PP01");
+		Assert.Contains("<span id=\"lblxm\">论文作者</span>", b.Html);
+		Assert.Contains("(共:0条记录)", b.Html);
+		Assert.Contains("alert('保存成功!')", b.Post(new() { ["txtlwmc"] = "登记论文", ["txtkwm"] = "登记学报", ["txtfbnh"] = "2042", ["txtfbqh"] = "3", ["txtzzpm"] = "1", ["txtksys"] = "10", ["txtjsys"] = "20", ["txtfbnb"] = "PQ", ["txtslqk"] = "PQ" }, "$cmdAdd"));
+		Assert.Contains("(共:1条记录)", b.Html);
+		Assert.Contains("<td>登记论文</td><td>登记学报</td><td>&nbsp;</td><td>2042</td><td>3</td><td>1</td><td>10</td><td>20</td><td>登记期刊</td><td>登记收录</td><td>发表</td>", b.Html);
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkButton1").Value);
+		Assert.Contains("value=\"登记学报\"", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"PQ\">登记期刊</option>", b.Html);
+		b.Post(new() { ["txtkwm"] = "改后学报", ["drofbqk"] = "录用通知" }, "$cmdAdd");
+		Assert.Contains("(共:1条记录)", b.Html);
+		Assert.Contains("<td>登记论文</td><td>改后学报</td>", b.Html);
+		Assert.Contains("<td>录用通知</td>", b.Html);
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkButton2").Value);
+		Assert.Contains("(共:0条记录)", b.Html);
+	}
 }
