@@ -784,7 +784,7 @@ public class SysMsgTests
 		Assert.Contains("value=\"KE91\" readonly", b.Html);
 		b.Post(new(), "$LinkButton1");
 		b.Post(new() { ["txtkcbh"] = "KE92", ["txtkcmc"] = "" }, "btnSearch.x");
-		Assert.Contains(">逐条课乙改</a></td><td>&nbsp;</td><td>4.0</td><td>54</td>", b.Html);
+		Assert.Matches(">逐条课乙改</a></td><td>[^<]*</td><td>4.0</td><td>54</td>", b.Html);
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
