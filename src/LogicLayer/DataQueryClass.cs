@@ -13,6 +13,14 @@ namespace LogicLayer
 	public class DataQueryClass
 	{
 		/// <summary>
+		/// 值为 null 或 DBNull 时返回缺省值
+		/// </summary>
+		public static object IsNull(object value, object defaultValue)
+		{
+			return (value == null || value == DBNull.Value) ? defaultValue : value;
+		}
+
+		/// <summary>
 		/// 值为 null 或 DBNull 时返回缺省值, 否则返回其文本
 		/// </summary>
 		public static string IsNull(object value, string defaultValue)

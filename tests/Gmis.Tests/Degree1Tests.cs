@@ -1,3 +1,4 @@
+using System.Net;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -377,5 +378,241 @@ public class Degree1Tests
 		Assert.Contains($"<td>{k}01</td>", b.Html);
 		Assert.Contains($"value=\"{DateTime.Now:yyyy-MM-dd}\" name=\"ksrq\"", b.Get($"Degree/EditdbxxInfo.aspx?xh={k}02&user=gly"));
 		Assert.Contains($"value=\"{DateTime.Now:yyyy-MM-dd}\" name=\"ksrq\"", b.Get($"Degree/EditdbxxInfo.aspx?xh={k}01&user=gly"));
+	}
+	/// <summary>ProposalReviewPage2: topics of 同等学力 proposals (xsfl 30/31) not yet reviewed (sftg 0) or reviewed (1); 通过 passes one, 全部通过 the page, 打回 (reviewed ones) sends one back.</summary>
+	[Fact]
+	public void ProposalReviewPage2PassesTopicsAndSendsOneBack()
+	{
+		Site.Sql("delete from jsbh_dsbh where jsbh='admin'");
+		foreach (var xh in new[] { "TM01", "TM02", "TM03" })
+		{
+			Site.Sql("insert into xj (xh, xm, xsfl, yxsh) values (@p0, @p1, '31', 'TMY')", xh, "题目" + xh);
+			Site.Sql("insert into xw_lwktbgsqb (xh, lwtm, sqrq, sftg) values (@p0, @p1, '2034-03-01', '0')", xh, "论文" + xh);
+		}
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Degree/ProposalReviewPage2.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("Degree/ProposalReviewPage2.aspx");
+		b.Post(new() { ["StudentIdFromBox"] = "TM01", ["StudentIdToBox"] = "TM03" }, "Image2.x");
+		Assert.Contains("(共有3人)", b.Html);
+		Assert.Contains("<td>TM01</td>", b.Html);
+		Assert.Contains("StudentBasicInfoPage.aspx?xh=TM01&amp;Action=view", b.Html);
+		Assert.Contains("<td>论文TM01</td>", b.Html);
+		Assert.DoesNotContain("打回", b.Html);
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl02\$LinkButton1").Value);
+		Assert.Contains("(共有2人)", b.Html);
+		Assert.DoesNotContain("<td>TM01</td>", b.Html);
+		b.Post(new(), "$ApproveAllButton");
+		Assert.Contains("(共有0人)", b.Html);
+		b.Post(new() { ["drostatus"] = "1" }, "$drostatus");
+		Assert.Contains("(共有3人)", b.Html);
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl02\$LinkButton3").Value);
+		Assert.Contains("(共有2人)", b.Html);
+		b.Post(new() { ["drostatus"] = "0" }, "$drostatus");
+		Assert.Contains("(共有1人)", b.Html);
+		Assert.Contains("<td>TM01</td>", b.Html);
+	}
+	/// <summary>ProposalReviewEditPage: where the school is 10462, ProposalReviewPage2 sends one here; the same review, and 详细 opens the proposal's detail.</summary>
+	[Fact]
+	public void ProposalReviewEditPageReviewsTopicsAndOpensTheDetail()
+	{
+		Site.Sql("delete from jsbh_dsbh where jsbh='admin'");
+		foreach (var xh in new[] { "TE01", "TE02" })
+		{
+			Site.Sql("insert into xj (xh, xm, xsfl) values (@p0, @p1, '30')", xh, "详细" + xh);
+			Site.Sql("insert into xw_lwktbgsqb (xh, lwtm, sftg) values (@p0, @p1, '0')", xh, "论文" + xh);
+		}
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		try
+		{
+			Site.Sql("update syspara set xxdm='10462'");
+			b.Get("Degree/ProposalReviewPage2.aspx");
+		}
+		finally { Site.Sql("update syspara set xxdm='10000'"); }
+		Assert.EndsWith("Degree/ProposalReviewEditPage.aspx", b.Url.ToString());
+		b.Post(new() { ["StudentIdFromBox"] = "TE01", ["StudentIdToBox"] = "TE02" }, "Image2.x");
+		Assert.Contains("(共有2人)", b.Html);
+		Assert.Contains("window.open('../Scheduling/ktbgshdetail.aspx?xh=TE01'", b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl02\$LinkButton2").Value));
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl02\$LinkButton1").Value);
+		Assert.Contains("(共有1人)", b.Html);
+		b.Post(new() { ["drostatus"] = "1" }, "$drostatus");
+		Assert.Contains("(共有1人)", b.Html);
+		Assert.Contains("<td>TE01</td>", b.Html);
+		Assert.Contains("打回", b.Html);
+	}
+	/// <summary>StudentBasicInfoPage: the student's record (department, major, supervisor, codes) and thesis, opened from a name in ProposalReviewPage2.</summary>
+	[Fact]
+	public void StudentBasicInfoPageShowsTheRecordAndThesisOfAStudent()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('SBY', N'基本学院')");
+		Site.Sql("insert into py_zy (zydm, mc) values ('SBZ1', N'基本专业')");
+		Site.Sql("insert into py_xs_zy (xslb, xsbh, zydm) values ('0', 'SBY', 'SBZ1')");
+		Site.Sql("insert into xk_dsxx (dsbh, dsxm, yxsh) values ('SBDS', N'吴导师', 'SBY')");
+		Site.Sql("insert into dm_zzmm (zzmmm, zzmm) values ('B1', N'党员')");
+		Site.Sql("insert into dm_mz (mzm, mz) values ('B1', N'汉族')");
+		Site.Sql("insert into dm_whcd (whcdm, whcd) values ('B1', N'本科')");
+		Site.Sql("insert into dm_zgxw (xwm, xw) values ('B1', N'博士'), ('B2', N'硕士'), ('B3', N'学士')");
+		Site.Sql("insert into xj (xh, xm, xb, yxsh, zydm, dsbh, zzmmm, mzm, whcdm, rxqxwm, csrq, jtdz, xsfl) values ('SB11', N'基本一', N'女', 'SBY', 'SBZ1', 'SBDS', 'B1', 'B1', 'B1', 'B2', '1990-02-03', N'三号路', '31')");
+		Site.Sql("insert into xj_dblwxxb (xh, lwtm, lwztc, lwksrq, lwzy) values ('SB11', N'基本论文', N'主题', '2034-01-02', N'摘要内容')");
+		Site.Sql("insert into xw_lwktbgsqb (xh, sftg) values ('SB11', '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Degree/ProposalReviewPage2.aspx");
+		b.Post(new() { ["StudentIdFromBox"] = "SB11" }, "Image2.x");
+		b.Get(WebUtility.HtmlDecode(Regex.Match(b.Html, @"Degree/StudentBasicInfoPage\.aspx\?xh=SB11&amp;Action=view").Value));
+		Assert.Contains("value=\"基本一\"", b.Html);
+		foreach (var o in new[] { "SBY\">基本学院", "SBZ1\">基本专业", "SBDS\">吴导师", "女\">女", "B1\">党员", "B1\">汉族", "B1\">本科", "B2\">硕士" })
+			Assert.Contains("<option selected=\"selected\" value=\"" + o, b.Html);
+		Assert.Contains("value=\"1990-02-03\"", b.Html);
+		Assert.Contains("value=\"三号路\"", b.Html);
+		Assert.Contains("value=\"基本论文\"", b.Html);
+		Assert.Contains("value=\"2034-01-02\"", b.Html);
+		Assert.Contains("摘要内容</textarea>", b.Html);
+		Assert.Contains("window.close()", b.Post(new(), "$lnkExit"));
+	}
+	/// <summary>DefenseResultPage: the defence votes of the chosen students with their result (通过 when the thesis passed, bydbtg 1), all, passed or failed, by name or date; 打印 prints the list.</summary>
+	[Fact]
+	public void DefenseResultPageListsTheResultsAndPrintsThem()
+	{
+		Site.Sql("insert into dm_xslb (xslbm, xslb, xsfl) values ('RSL', N'结果类', '11')");
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('RSY', N'结果学院')");
+		Site.Sql("insert into py_zy (zydm, mc) values ('RSZ', N'结果专业')");
+		foreach (var (xh, xm, st, tg, rq) in new[] { ("RP01", "甲结果", "3", "1", "2035-06-10"), ("RP02", "乙结果", "1", "0", "2035-06-20") })
+		{
+			Site.Sql("insert into xj (xh, xm, xslb, xsfl, yxsh, zydm, nj) values (@p0, @p1, 'RSL', '11', 'RSY', 'RSZ', '2032')", xh, xm);
+			Site.Sql("insert into xj_dblwxxb (xh, lwtm, status, bydbtg) values (@p0, @p1, @p2, @p3)", xh, "论文" + xh, st, tg);
+			Site.Sql("insert into xw_lwdbxx (xh, dbrq, cjbjs, tys, fds) values (@p0, @p1, 5, 4, 1)", xh, rq);
+		}
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Degree/DefenseResultPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("Degree/DefenseResultPage.aspx");
+		b.Post(new() { ["DrpStudentType"] = "RSL" }, "Image2.x");
+		Assert.Contains("(共有2人)", b.Html);
+		Assert.Contains("<td>RP01</td><td>甲结果</td><td>2032</td><td>结果学院</td><td>论文RP01</td><td>2035/06/10</td><td>5</td><td>4</td><td>1</td><td>结果专业</td><td>通过</td>", b.Html);
+		Assert.Contains("<td>RP02</td><td>乙结果</td><td>2032</td><td>结果学院</td><td>论文RP02</td><td>2035/06/20</td><td>5</td><td>4</td><td>1</td><td>结果专业</td><td>未通过</td>", b.Html);
+		b.Post(new() { ["jg"] = "RadioFailed" }, "$RadioFailed");
+		Assert.Contains("(共有1人)", b.Html);
+		Assert.Contains("<td>RP02</td>", b.Html);
+		b.Post(new() { ["jg"] = "rdotg" }, "$rdotg");
+		Assert.Contains("(共有1人)", b.Html);
+		Assert.Contains("<td>RP01</td>", b.Html);
+		b.Post(new() { ["jg"] = "RadioAll", ["drpCode2"] = "like", ["TxtStudentName"] = "乙" }, "Image2.x");
+		Assert.Contains("(共有1人)", b.Html);
+		Assert.Contains("<td>RP02</td>", b.Html);
+		b.Post(new() { ["TxtStudentName"] = "", ["TxtDate"] = "2035-06-01", ["TxtDateEnd"] = "2035-06-15" }, "Image2.x");
+		Assert.Contains("(共有1人)", b.Html);
+		Assert.Contains("<td>RP01</td>", b.Html);
+		Assert.Contains("doPrint.aspx?reportID=wjxstjReport", b.Post(new(), "$Linkbutton2"));
+		Assert.Contains("甲结果", b.Get("NsoftReport/doPrint.aspx?reportID=wjxstjReport"));
+		Assert.Contains("毕业答辩结果", b.Html);
+	}
+	/// <summary>SubcommitteeDiscussionListPage: the defended students of a committee's departments and degree type; 生成名单 puts the chosen ones on the year's batch (not one with a disciplinary record), 取消名单 takes one off (not one already discussed).</summary>
+	[Fact]
+	public void SubcommitteeDiscussionListPageGeneratesAndCancelsTheList()
+	{
+		Site.Sql("insert into xk_xwh (xwhbh, xwhmc, qybz) values ('F901', N'名单分委会', '1')");
+		Site.Sql("insert into xw_fwh_yx (fwhbh, yxsh) values ('F901', 'FMY')");
+		Site.Sql("insert into dm_xwlx (xwlxm, xwlx) values ('F1', N'名单硕士')");
+		Site.Sql("insert into dm_xslb (xslbm, xslb, xwlx) values ('FML', N'名单类', 'F1')");
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('FMY', N'名单学院')");
+		Site.Sql("insert into py_zy (zydm, mc) values ('FMZ', N'名单专业')");
+		Site.Sql("insert into dm_cf (cfm, cf) values ('5', N'留校察看')");
+		foreach (var xh in new[] { "FM01", "FM02", "FM03" })
+		{
+			Site.Sql("insert into xj (xh, xm, xsfl, zydm, yxsh, xslb) values (@p0, @p1, '11', 'FMZ', 'FMY', 'FML')", xh, "名单" + xh);
+			Site.Sql("insert into xj_dblwxxb (xh, lwtm, status) values (@p0, @p1, '2')", xh, "论文" + xh);
+		}
+		Site.Sql("insert into xw_fwhxx (xh) values ('FM02')");
+		Site.Sql("insert into xj_cfxx (xh, cfm, zfbz) values ('FM03', '5', '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Degree/SubcommitteeDiscussionListPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("Degree/SubcommitteeDiscussionListPage.aspx");
+		b.Post(new() { ["DegreeCommitteeList"] = "F901", ["DegreeTypeList"] = "F1" }, "cmdQuery.x");
+		Assert.Contains("(共3人)", b.Html);
+		Assert.Contains("<td>FM01</td><td>名单FM01</td><td>名单学院</td><td>名单专业</td><td>&nbsp;</td><td>名单硕士</td><td>&nbsp;</td><td>未讨论</td>", b.Html);
+		Assert.Contains("<td>FM02</td><td>名单FM02</td><td>名单学院</td><td>名单专业</td><td>&nbsp;</td><td>名单硕士</td><td>&nbsp;</td><td style=\"color:Blue;\">已讨论</td>", b.Html);
+		Assert.Contains("alert('请选择需要生成名单的学生!')", b.Post(new(), "GenerateImage.x"));
+		Assert.Contains("alert('姓名为名单FM03的学生有<<留校察看>>的违纪信息，不能生成上会讨论名单!')", b.Post(new() { ["dgData$ctl03$chkSel"] = "on" }, "GenerateImage.x"));
+		b.Get("Degree/SubcommitteeDiscussionListPage.aspx");
+		b.Post(new() { ["DegreeCommitteeList"] = "F901", ["DegreeTypeList"] = "F1", ["BatchList"] = "2" }, "cmdQuery.x");
+		b.Post(new() { ["dgData$ctl01$chkSel"] = "on", ["dgData$ctl02$chkSel"] = "on" }, "GenerateImage.x");
+		Assert.Contains($"<td>FM01</td><td>名单FM01</td><td>名单学院</td><td>名单专业</td><td>&nbsp;</td><td>名单硕士</td><td>{DateTime.Now:yyyy}年 2</td>", b.Html);
+		Assert.Contains($"<td>{DateTime.Now:yyyy}年 2</td><td style=\"color:Blue;\">已讨论</td>", b.Html);
+		Assert.Contains("alert('姓名为名单FM02的学生已经讨论过，不能取消分委会名单！')", b.Post(new() { ["dgData$ctl02$chkSel"] = "on" }, "CancelImage.x"));
+		b.Get("Degree/SubcommitteeDiscussionListPage.aspx");
+		b.Post(new() { ["DegreeCommitteeList"] = "F901", ["DegreeTypeList"] = "F1" }, "cmdQuery.x");
+		b.Post(new() { ["dgData$ctl01$chkSel"] = "on" }, "CancelImage.x");
+		Assert.Contains("<td>FM01</td><td>名单FM01</td><td>名单学院</td><td>名单专业</td><td>&nbsp;</td><td>名单硕士</td><td>&nbsp;</td>", b.Html);
+	}
+	/// <summary>SubcommitteeReviewPage: a committee's discussion results of a year's batch, passed or not, of a degree type; 打回 sends a student back to the next batch (its result moves to xw_fwhxx_wtg, off the list).</summary>
+	[Fact]
+	public void SubcommitteeReviewPageListsTheResultsAndSendsOneBack()
+	{
+		Site.Sql("insert into xk_xwh (xwhbh, xwhmc, qybz) values ('G901', N'结果分委会', '1')");
+		Site.Sql("insert into dm_xwlx (xwlxm, xwlx) values ('G1', N'结果硕士')");
+		Site.Sql("insert into dm_xslb (xslbm, xslb, xwlx) values ('GRL', N'结果类', 'G1')");
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('GRY', N'讨论学院')");
+		foreach (var (xh, jg) in new[] { ("GR01", "1"), ("GR02", "1"), ("GR03", "0") })
+		{
+			Site.Sql("insert into xj (xh, xm, xslb, yxsh) values (@p0, @p1, 'GRL', 'GRY')", xh, "讨论" + xh);
+			Site.Sql("insert into xj_dblwxxb (xh, lwtm, status) values (@p0, @p1, '2')", xh, "论文" + xh);
+			Site.Sql("insert into xw_fwhxx (xh, xm, xwhdm, xwlx, dsxm, zymc, synd, pc, shjg) values (@p0, @p1, 'G901', N'结果硕士', N'郑导师', N'讨论专业', '2036', '1', @p2)", xh, "讨论" + xh, jg);
+		}
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Degree/SubcommitteeReviewPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("Degree/SubcommitteeReviewPage.aspx");
+		b.Post(new() { ["DegreeDropDown"] = "G901" }, "$DegreeDropDown");
+		b.Post(new() { ["YearDropDown"] = "2036" }, "$YearDropDown");
+		b.Post(new() { ["DegreeTypeDropDown"] = "G1" }, "cmdQuery.x");
+		Assert.Contains("(共2人)", b.Html);
+		Assert.Contains("<td>GR01</td><td>讨论GR01</td><td>讨论学院</td><td>讨论专业</td><td>郑导师</td><td>结果硕士</td><td>2036 1</td><td>通过</td>", b.Html);
+		b.Post(new() { ["droshjg"] = "0" }, "$droshjg");
+		Assert.Contains("(共1人)", b.Html);
+		Assert.Contains("<td>GR03</td><td>讨论GR03</td><td>讨论学院</td><td>讨论专业</td><td>郑导师</td><td>结果硕士</td><td>2036 1</td><td>未通过</td>", b.Html);
+		b.Post(new() { ["droshjg"] = "1" }, "$droshjg");
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkButton1").Value);
+		Assert.Contains("(共1人)", b.Html);
+		Assert.DoesNotContain("GR01", b.Html);
+		Assert.Contains("<td>GR02</td>", b.Html);
+	}
+	/// <summary>DegreeCommitteeVotePage: the students a committee (a school committee, code ..00: all its committees) passed in a year's batch; the votes filled in for all (批量填入) and saved with their result, not more votes than members; 打回 sends one back.</summary>
+	[Fact]
+	public void DegreeCommitteeVotePageSavesTheVotesOfABatch()
+	{
+		Site.Sql("insert into xk_xwh (xwhbh, xwhmc, qybz, zrs) values ('H900', N'表决校委会', '1', 9), ('H901', N'表决分委会', '1', 5)");
+		Site.Sql("insert into dm_xwlx (xwlxm, xwlx) values ('H1', N'表决硕士')");
+		Site.Sql("insert into dm_xslb (xslbm, xslb, xwlx) values ('HVL', N'表决类', 'H1')");
+		foreach (var xh in new[] { "HV01", "HV02" })
+		{
+			Site.Sql("insert into xj (xh, xm, xslb) values (@p0, @p1, 'HVL')", xh, "表决" + xh);
+			Site.Sql("insert into xj_dblwxxb (xh, lwtm, status) values (@p0, @p1, '2')", xh, "论文" + xh);
+			Site.Sql("insert into xw_fwhxx (xh, xm, xwhdm, xwlx, synd, pc, shjg) values (@p0, @p1, 'H901', N'表决硕士', '2037', '1', '1')", xh, "表决" + xh);
+			Site.Sql("insert into xw_fwh_tlmdscb values ('2037', '1', @p0, 'H901')", xh);
+		}
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Degree/DegreeCommitteeVotePage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("Degree/DegreeCommitteeVotePage.aspx");
+		b.Post(new() { ["DegreeCommitteeDrop"] = "H900" }, "$DegreeCommitteeDrop");
+		b.Post(new() { ["YearDrop"] = "2037" }, "$YearDrop");
+		b.Post(new() { ["DegreeTypeDrop"] = "H1" }, "$DegreeTypeDrop");
+		Assert.Contains("学生清单(共2人)", b.Html);
+		Assert.Contains("<td>HV01</td><td>表决HV01</td><td>&nbsp;</td><td>&nbsp;</td><td>&nbsp;</td><td>表决硕士</td><td>2037 1</td>", b.Html);
+		b.Post(new() { ["CommitteeSizeBox"] = "9", ["txttyrs"] = "8", ["DisagreeCountBox"] = "1", ["AbsentCountBox"] = "0" }, "plsave");
+		Assert.Matches(@"value=""8""[^>]*name=""dgData\$ctl01\$TextBox1""", b.Html);
+		Assert.Contains("表决HV02表决票数与校委会人数不符", b.Post(new() { ["dgData$ctl02$TextBox1"] = "9" }, "$cmdRefresh"));
+		Assert.Contains("保存成功!", b.Post(new() { ["dgData$ctl02$TextBox1"] = "8", ["dgData$ctl02$drpbjjg"] = "不通过" }, "$cmdRefresh"));
+		b.Post(new() { ["bjjg"] = "rdotg" }, "$rdotg");
+		Assert.Contains("学生清单(共1人)", b.Html);
+		Assert.Contains("<td>HV01</td>", b.Html);
+		Assert.Contains("value=\"8\"", b.Html);
+		b.Post(new() { ["bjjg"] = "NotPassedRadio" }, "$NotPassedRadio");
+		Assert.Contains("学生清单(共1人)", b.Html);
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkButton1").Value);
+		Assert.Contains("学生清单(共0人)", b.Html);
 	}
 }

@@ -1,8 +1,11 @@
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>grades-3: xls_zycjdprint (课程成绩单).</summary>
+/// <summary>grades-3: xls_zycjdprint (课程成绩单), xls_zycjddy (its print), xscjcx (学生成绩查询), zyxws_cjcx (专业学位生成绩查询) and its detail zyxws_cjcx_mx, xls_cjcx (学历生成绩查询) and its details xls_cjcx_mx, xjgl_mx1,
+/// yx_ssscjdprint / yx_bsscjdprint (院系硕士/博士生成绩单) and their prints yx_ssscjdprint1 / yx_bsscjdprint1,
+/// zqsxsh_dssh (中期筛选导师审核), zqsxsh_yjsy (中期筛选审核) and its form zqsxsh_shgc.</summary>
 [Collection("site")]
 public class Grades3Tests
 {
@@ -29,5 +32,184 @@ public class Grades3Tests
 		b.Get("Grades/xls_zycjdprint.aspx");
 		Assert.Contains("alert('请输入课程编号！')", b.Post(new(), "Image2.x"));
 		Assert.Contains("alert('输入的课程编号不存在，请查实！')", b.Post(new() { ["txtkcbh"] = "NONE" }, "Image2.x"));
+	}
+
+	[Fact]
+	public void PrintsTheCourseScoresIntoTheCellReport()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into py_kc (kcbh, kcmc, sj, pybj, yxsh) values ('CK03', N'打印课程', '0', '1', 'C1')
+			insert into py_cj (xh, termcode, kcbh, cj, cjsx) values ('C0002', '1', 'CK03', 66.6, null)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Grades/xls_zycjdprint.aspx");
+		b.Post(new() { ["txtkcbh"] = "CK03" }, "$lnkToExcel");
+		b.Get("Grades/xls_zycjddy.aspx");
+		foreach (var s in new[] { "(2,2,0,'2026-2027学年第一学期  打印课程')", "(2,5,0,'测试二院')", "(6,5,0,'二院专业')", "(8,5,0,'C0002')", "(13,5,0,'李二')", "(17,5,0,'67')", "(15,5,0,'正常')" })
+			Assert.Contains("cWeb.SetCellString" + s, b.Html);
+		Assert.Contains("cWeb.PrintPreview(0,0);", b.Html);
+	}
+
+	[Fact]
+	public void StudentSeesTheHistoryScoresWithTheRightPassword()
+	{
+		Site.Sql(@"insert into xj (xh, xm, passwd) values ('G3S01', N'查成绩', 'pw1')
+			insert into py_kc (kcbh, kcmc, sj) values ('G3K01', N'百分课', '0'), ('G3K02', N'等级课', '1')
+			insert into py_pyjh (xh, kcbh, xklx) values ('G3S01', 'G3K01', '1')
+			insert into py_hiscj (xh, kcbh, kcxf, xxxq, cj, pscj, qmcj, kslx) values ('G3S01', 'G3K01', 2, '1', 77.6, 80, 75, '1'), ('G3S01', 'G3K02', 1, '2', 80, null, null, '7')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Grades/xscjcx.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/xscjcx.aspx");
+		Assert.DoesNotContain("百分课", b.Html);
+		b.Post(new() { ["txtxh"] = "G3S01", ["txtpasswd"] = "pw1" }, "Image2.x");
+		Assert.Contains("<td>百分课</td><td>2.0</td><td>1</td><td>80.0</td><td>75.0</td><td>78</td><td>考试</td><td>正常</td>", b.Html);
+		Assert.Contains("<td>等级课</td><td>1.0</td><td>2</td><td>&nbsp;</td><td>&nbsp;</td><td>良</td><td>考查</td><td>补考</td>", b.Html);
+		b.Post(new() { ["txtxh"] = "G3S01", ["txtpasswd"] = "bad" }, "Image2.x");
+		Assert.Contains("alert('学号或密码不正确，请重新输入！')", b.Html);
+		Assert.DoesNotContain("百分课", b.Html);
+		Assert.Contains("alert('请输入学号！')", b.Post(new() { ["txtxh"] = "" }, "Image2.x"));
+	}
+
+	[Fact]
+	public void ProfessionalDegreeScoreQueryListsAndOpensTheDetail()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into py_zy (zydm, mc, zxf) values ('G3Y', N'工程类', 6)
+			insert into xk_sbxwzy (xwzydm, xwzymc) values ('G3Y', N'工程硕士类')
+			insert into xj (xh, xm, xb, yxsh, zydm, nj, xsfl, status) values ('G3Z01', N'专一', N'男', 'C2', 'G3Y', '2019', '20', '1')
+			insert into py_kc (kcbh, kcmc, sj) values ('G3ZK1', N'学位一', '0'), ('G3ZK2', N'选修二', '0')
+			insert into py_cj (xh, termcode, xxxq, kcbh, cj, kcxf, xwk, kslx) values ('G3Z01', '1', '1', 'G3ZK1', 84.6, 3, '1', '1'), ('G3Z01', '1', '2', 'G3ZK2', 50, 2, '0', '7')
+			insert into py_ktbg (xh, ktrq) values ('G3Z01', '2025-03-04')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Grades/zyxws_cjcx.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/zyxws_cjcx.aspx");
+		b.Post(new() { ["txtbxh"] = "G3Z01", ["txtexh"] = "G3Z01" }, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains("<td>G3Z01</td><td>专一</td><td>男</td><td>2019</td><td>测试二院</td><td>工程硕士类</td><td>3.0</td><td>3.0</td><td>67.3</td>", b.Html);
+		Assert.Contains("window.open('zyxws_cjcx_mx.aspx?studentid=G3Z01&xsmc=%e6%b5%8b%e8%af%95%e4%ba%8c%e9%99%a2&zymc=%e5%b7%a5%e7%a8%8b%e7%a1%95%e5%a3%ab%e7%b1%bb&xm=%e4%b8%93%e4%b8%80')", b.Post(new(), "$dgData$ctl02$ctl00"));
+		b.Post(new() { ["txtbxh"] = "G3Z01", ["txtexh"] = "G3Z01" }, "$Linkbutton1");
+		Assert.Contains("专一", b.Get("NsoftReport/doPrint.aspx?reportID=wjxstjReport"));
+		b.Get("Grades/zyxws_cjcx_mx.aspx?studentid=G3Z01");
+		Assert.Contains("<td>G3ZK1</td><td>学位一</td><td>3.0</td><td>1</td><td>85</td><td>正常</td>", b.Html);
+		Assert.Contains("<td>G3ZK2</td><td>选修二</td><td>2.0</td><td>2</td><td>50</td><td>补考</td>", b.Html);
+		Assert.Contains("已开题,开题日期：  2025-03-04", b.Html);
+		Assert.Contains("学分未修完，还差 3.0 学分．", b.Html);	// a failed course counts no credit
+	}
+
+	[Fact]
+	public void DegreeStudentScoreQueryListsPrintsAndShowsTheDetail()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into py_zy (zydm, mc, zxf) values ('G3M', N'学历专业', 5)
+			insert into xj (xh, xm, xb, yxsh, zydm, nj, xsfl, status, dsbh) values ('G3X01', N'学一', N'女', 'C2', 'G3M', '2018', '11', '1', 'CD1')
+			insert into py_kc (kcbh, kcmc, sj) values ('G3XK1', N'学位甲', '0'), ('G3XK2', N'等级乙', '1')
+			insert into cjlrfs (lrcj, mc) values (83, N'良')
+			insert into py_cj (xh, termcode, xxxq, kcbh, cj, kcxf, xwk, kslx) values ('G3X01', '1', '1', 'G3XK1', 90, 3, '1', '3'), ('G3X01', '1', '2', 'G3XK2', 83, 2, '0', '1')
+			insert into py_sjhjxshdxf (xh, shsjcj, jxsjcj, xsbgcj) values ('G3X01', N'良', N'优', N'合格')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Grades/xls_cjcx.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/xls_cjcx.aspx");
+		var q = new Dictionary<string, string> { ["drpxsfl"] = "11", ["dronj"] = "2018" };
+		b.Post(q, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains("<td>G3X01</td><td>学一</td><td>女</td><td>2018</td><td>测试二院</td><td>学历专业</td><td>5.0</td>", b.Html);
+		Assert.Contains("window.open('xls_cjcx_mx.aspx?studentid=G3X01&", b.Post(new(), "$dgData$ctl02$ctl00"));
+		b.Post(q, "$Linkbutton1");
+		Assert.Contains("BelbedorReport/doPrint.aspx?reportID=wjxstjReport", b.Html);
+		Assert.Contains("<td>学一</td>", b.Get("BelbedorReport/doPrint.aspx?reportID=wjxstjReport"));
+		b.Get("Grades/xls_cjcx_mx.aspx?studentid=G3X01");
+		Assert.Contains("<td>G3XK1</td><td>学位甲</td><td>3.0</td><td>1</td><td>90</td><td>免考</td>", b.Html);
+		Assert.Contains("<td>G3XK2</td><td>等级乙</td><td>2.0</td><td>2</td><td>良</td><td>正常</td>", b.Html);
+		Assert.Contains("优</span>", b.Html);	// a doctoral student's practice rows are shown
+		Assert.Contains("未开题", b.Html);
+		Assert.Contains("学分已修完．", b.Html);
+	}
+
+	[Fact]
+	public void SchoolTenFiveThreeZeroOpensTheDetailWithMajorAndSupervisor()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into py_zy (zydm, mc, zxf) values ('G3N', N'另一专业', 5)
+			insert into xj (xh, xm, yxsh, zydm, nj, xsfl, status, dsbh) values ('G3X02', N'学二', 'C2', 'G3N', '2017', '10', '1', 'CD1')
+			insert into py_cj (xh, termcode, xxxq, kcbh, cj, kcxf, xwk, kslx) values ('G3X02', '1', '1', 'G3XK3', 70, 2, '1', '1')
+			insert into py_kc (kcbh, kcmc, sj) values ('G3XK3', N'学位丙', '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Grades/xls_cjcx.aspx");
+		b.Post(new() { ["drpxsfl"] = "10", ["dronj"] = "2017" }, "cmdQuery.x");
+		Site.Sql("update syspara set xxdm='10530'");
+		try { Assert.Contains("window.open('xjgl_mx1.aspx?studentid=G3X02&", b.Post(new(), "$dgData$ctl02$ctl00")); }
+		finally { Site.Sql("update syspara set xxdm='10000'"); }
+		b.Get("Grades/xjgl_mx1.aspx?studentid=G3X02");
+		Assert.Contains("另一专业</span> 导师:<span id=\"lblds\">王导师</span>", b.Html);
+		Assert.Contains("<td>G3XK3</td><td>学位丙</td><td>2.0</td><td>1</td><td>70</td><td>正常</td>", b.Html);
+		Assert.Contains("学分未修完，还差 3.0 学分．", b.Html);
+	}
+
+	[Theory]
+	[InlineData("yx_ssscjdprint", "10", "drpnj", "yx_cjd_ss.cll", "硕士生学习成绩单", "3年")]
+	[InlineData("yx_bsscjdprint", "11", "GradeDropDown", "yx_cjd_bs.cll", "博士生学习成绩单", "4年")]
+	public void DepartmentTranscriptPrintsTheChosenStudents(string page, string xsfl, string grade, string template, string title, string years)
+	{
+		CoreTests.Codes();
+		var xh = "G3P" + xsfl;
+		Site.Sql(@"if not exists (select * from py_zy where zydm='G3P') insert into py_zy (zydm, mc, xz, xzb) values ('G3P', N'成绩单专业', '3', '4')
+			insert into xj (xh, xm, xb, yxsh, zydm, nj, xsfl, status, rxrq) values (@p0, N'单一', N'男', 'C2', 'G3P', '2016', @p1, '1', '2016-09-01')
+			insert into py_kc (kcbh, kcmc, sj) values (@p0, N'单课', '0')
+			insert into py_cj (xh, termcode, xxxq, kcbh, cj, kcxf, xwk, kslx) values (@p0, '1', '1', @p0, 88, 2, '1', '1')", xh, xsfl);
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains($"<a href=\"Grades/{page}.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get($"Grades/{page}.aspx");
+		b.Post(new() { [grade] = "2016" }, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains($"<td>{xh}</td><td>单一</td><td>男</td><td>2016</td><td>测试二院</td><td>成绩单专业</td><td>2.0</td><td>2.0</td>", b.Html);
+		Assert.Contains("alert('请选择要打印的学生!')", b.Post(new(), "$linkPrint"));
+		Assert.Contains($"window.open('{page}1.aspx')", b.Post(new() { ["dgData$ctl02$chkSel"] = "on" }, "$linkPrint"));
+		b.Get($"Grades/{page}1.aspx");
+		foreach (var c in new[] { $"OpenFile('/celltemplate/{template}'", $"SetCellString(2,3,0,'学号：{xh}    姓名：单一')", "SetCellString(6,3,0,'测试二院')", "SetCellString(6,4,0,'成绩单专业')", $"SetCellString(9,4,0,'{years}')",
+			"SetCellString(2,4,0,'入学年月：2016年09月')", "SetCellString(2,7,0,'单课')", "SetCellDouble(3,7,0,2.0)", "SetCellString(5,7,0,'88')", $"测试二院{title}'", "SetCellString(7,37,0,'0.0')" })
+			Assert.Contains(c, b.Html);
+	}
+
+	[Fact]
+	public void MidtermScreeningIsCommentedBySupervisorAndReviewed()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj (xh, xm, yxsh, zydm, nj, xsfl, status, dsbh, yjfx) values ('G3Q01', N'中一', 'C2', 'C201', '2015', '10', '1', 'CD1', N'方向甲')
+			insert into zqsxdjb (xh, jlcf) values ('G3Q01', N'无')
+			insert into py_kc (kcbh, kcmc, sj) values ('G3QK1', N'绩点课', '0')
+			insert into py_cj (xh, termcode, xxxq, kcbh, cj, kcxf, xwk, kslx) values ('G3Q01', '1', '1', 'G3QK1', 85, 2, '1', '1')
+			insert into py_pyjh (xh, kcbh, kcxf, xklx) values ('G3Q01', 'G3QK1', 2, '1'), ('G3Q01', 'G3QK2', 3, '1')
+			delete from jsbh_dsbh where jsbh='admin'");	// admin no supervisor (Scheduling1Tests make it one): the tutor's list shows every student
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Grades/zqsxsh_dssh.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/zqsxsh_dssh.aspx");
+		var row = Regex.Match(b.Html, @"<tr[^>]*>\s*<td>G3Q01</td>.*?</tr>", RegexOptions.Singleline).Value;
+		var box = Regex.Match(row, "name=\"([^\"]*txtdsyj)\"").Groups[1].Value;
+		Assert.Contains("alert('保存成功!')", b.Post(new() { [box] = "同意参加" }, "$cmdAdd"));
+		Assert.Contains("window.open('zqsxshView.aspx?xh=G3Q01')", b.Post(new(), "$" + box.Replace("txtdsyj", "ctl00")));
+		Assert.Contains("value=\"同意参加\"", b.Get("Grades/zqsxsh_dssh.aspx"));
+
+		Assert.Contains("<a href=\"Grades/zqsxsh_yjsy.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/zqsxsh_yjsy.aspx");
+		b.Post(new() { ["txtbxh"] = "G3Q01" }, "cmdQuery.x");
+		Assert.Contains("<td>G3Q01</td><td>中一</td><td>&nbsp;</td><td>测试二院</td><td>&nbsp;</td><td>未审</td>", b.Html);
+		Site.Sql("update syspara set xxdm='10856'");
+		try { b.Post(new(), "$dgData$ctl02$ctl00"); }
+		finally { Site.Sql("update syspara set xxdm='10000'"); }
+		Assert.EndsWith("zqsxsh_shgc.aspx?xh=G3Q01", b.Url.ToString());
+		Assert.Contains("<span id=\"lblds\">王导师</span>", b.Html);
+		Assert.Contains("<span id=\"lblxwkcjd\">3.50</span>", b.Html);	// (85-50)/10
+		Assert.Contains("<span id=\"lblwxxwxf\">3.0</span>", b.Html);	// the plan's 5 degree credits less the 2 passed
+		Assert.Contains("value=\"无\"", b.Html);
+		b.Post(new() { ["drpkhdj"] = "良好", ["txtjbyj"] = "考核通过" }, "$cmdAdd");
+		Assert.EndsWith("zqsxsh_yjsy.aspx", b.Url.ToString());
+		b.Post(new() { ["txtbxh"] = "G3Q01", ["sh"] = "rdosh" }, "cmdQuery.x");
+		Assert.Contains("<td>G3Q01</td><td>中一</td><td>&nbsp;</td><td>测试二院</td><td>考核通过</td><td>己审</td>", b.Html);
 	}
 }

@@ -1,0 +1,43 @@
+-- scholarship-english 部分的菜单: 奖助管理(16)下的奖学金类别代码维护
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1640', N'奖学金类别代码维护', 'Scholarship/ScholarshipCategoryPage.aspx', '2', '16', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1640')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1480', N'校区代码维护', 'DegreeEnglish/CampusCodePage.aspx', '2', '14', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1480')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1481', N'校内单位维护', 'DegreeEnglish/CampusUnitMaintenance.aspx', '2', '14', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1481')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1482', N'教学楼维护', 'DegreeEnglish/TeachingBuildingMaintenance.aspx', '2', '14', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1482')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1483', N'监考人员维护', 'DegreeEnglish/InvigilatorMaintenance.aspx', '2', '14', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1483')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1484', N'学位英语考期维护', 'DegreeEnglish/ExamPeriodPage.aspx', '2', '14', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1484')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1485', N'学位英语题型设置', 'DegreeEnglish/QuestionTypeSettingsPage.aspx', '2', '14', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1485')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1641', N'院系奖学金管理', 'Scholarship/FacultyScholarshipList.aspx', '2', '16', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1641')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1642', N'专项奖学金管理', 'Scholarship/ScholarshipListPage.aspx', '2', '16', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1642')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1643', N'助研津贴审核', 'Scholarship/ScholarshipAuditPage.aspx', '2', '16', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1643')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1486', N'学位英语证书编排与打印', 'DegreeEnglish/AdmissionTicketPage.aspx', '2', '14', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1486')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1487', N'学位英语成绩查询', 'DegreeEnglish/DegreeEnglishScoreQueryPage.aspx', '2', '14', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1487')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1644', N'普通奖学金分配设置', 'Scholarship/AllocationStandardSettings.aspx', '2', '16', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1644')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1645', N'院系奖学金分配设置', 'Scholarship/AwardAllocationSettings.aspx', '2', '16', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1645')
+GO
