@@ -51,6 +51,19 @@ namespace GmisData
 			}
 		}
 
+		public static DataSet ExecuteDataset(string connectionString, string spName, params object[] parameterValues)
+		{
+			using (SqlConnection conn = new SqlConnection(connectionString))
+			{
+				conn.Open();
+				SqlCommand cmd = PrepareCommand(conn, CommandType.StoredProcedure, spName, ProcedureParameters(conn, spName, parameterValues));
+				DataSet ds = new DataSet();
+				new SqlDataAdapter(cmd).Fill(ds);
+				cmd.Parameters.Clear();
+				return ds;
+			}
+		}
+
 		public static DataSet ExecuteDataset(string connectionString, CommandType commandType, string commandText, params SqlParameter[] commandParameters)
 		{
 			using (SqlConnection conn = new SqlConnection(connectionString))

@@ -5,7 +5,8 @@ namespace Gmis.Tests;
 
 /// <summary>grades-3: xls_zycjdprint (课程成绩单), xls_zycjddy (its print), xscjcx (学生成绩查询), zyxws_cjcx (专业学位生成绩查询) and its detail zyxws_cjcx_mx, xls_cjcx (学历生成绩查询) and its details xls_cjcx_mx, xjgl_mx1,
 /// yx_ssscjdprint / yx_bsscjdprint (院系硕士/博士生成绩单) and their prints yx_ssscjdprint1 / yx_bsscjdprint1,
-/// zqsxsh_dssh (中期筛选导师审核), zqsxsh_yjsy (中期筛选审核) and its form zqsxsh_shgc.</summary>
+/// zqsxsh_dssh (中期筛选导师审核), zqsxsh_yjsy (中期筛选审核) and its form zqsxsh_shgc,
+/// zyxws_byxfbjgmd (专业学位毕业学分不合格名单).</summary>
 [Collection("site")]
 public class Grades3Tests
 {
@@ -211,5 +212,27 @@ public class Grades3Tests
 		Assert.EndsWith("zqsxsh_yjsy.aspx", b.Url.ToString());
 		b.Post(new() { ["txtbxh"] = "G3Q01", ["sh"] = "rdosh" }, "cmdQuery.x");
 		Assert.Contains("<td>G3Q01</td><td>中一</td><td>&nbsp;</td><td>测试二院</td><td>考核通过</td><td>己审</td>", b.Html);
+	}
+
+	[Fact]
+	public void ProfessionalDegreeCreditFailListsWhoLacksPlanCreditsInTheClass()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj_zyxwbjxx (bjbh, bjmc, nj) values ('G3BJ', N'工硕一班', '2014')
+			insert into xj (xh, xm, yxsh, zydm, nj, xslb, xsfl, status, bjbh) values ('G3W01', N'缺一', 'C1', 'C185', '2014', 'E', '21', '1', 'G3BJ'), ('G3W02', N'满二', 'C1', 'C185', '2014', 'E', '21', '1', 'G3BJ')
+			insert into py_pyfa_m (zydm, xsfl, nd, yxsh, xwxf, zxf) values ('C185', '21', '2014', 'C1', 4, 10)
+			insert into py_cj (xh, termcode, kcbh, cj, kcxf, xwk) values ('G3W01', '1', 'G3WK1', 80, 4, '1'), ('G3W01', '1', 'G3WK2', 40, 6, '0'), ('G3W02', '1', 'G3WK1', 90, 10, '1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Grades/zyxws_byxfbjgmd.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/zyxws_byxfbjgmd.aspx");
+		b.Post(new() { ["drpnj"] = "2014" });
+		Assert.Contains("<option value=\"G3BJ\">工硕一班</option>", b.Html);
+		var q = new Dictionary<string, string> { ["SearchZyxwsXslb1$drpxslb"] = "E", ["drpbj"] = "G3BJ" };
+		b.Post(q, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);	// a failed course counts no credit; G3W02 meets the plan
+		Assert.Contains("<td>G3W01</td><td>缺一</td><td>测试一院</td><td>一院工程硕士</td><td>10.0</td><td>4.0</td><td>6.0</td>", b.Html);
+		Assert.Contains("BelbedorReport/doPrint.aspx?reportID=wjxstjReport", b.Post(q, "$Linkbutton1"));
+		Assert.Contains("<td>缺一</td>", b.Get("BelbedorReport/doPrint.aspx?reportID=wjxstjReport"));
 	}
 }
