@@ -25,3 +25,6 @@ GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1389', N'专业学位毕业学分不合格名单', 'Grades/zyxws_byxfbjgmd.aspx', '2', '13', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1389')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1391', N'课程选修学生成绩表', 'Grades/xls_cjcx_kcbhprint.aspx', '2', '13', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1391')
+GO

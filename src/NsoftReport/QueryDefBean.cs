@@ -14,7 +14,7 @@ namespace NsoftReport
 		private string headerLeftText = "", headerCenterText = "";
 		private string footerLeftText = "", footerCenterText = "", footerRightText = "";
 		private string beginText = "", endText = "", groupItems = "", rowItems = "", colItems = "", tempUrl = "";
-		private int queryType, colNumber, pageSize, reportType;
+		private int queryType, colNumber, colSpace, pageSize, reportType;
 
 		public void setDataItems(ArrayList value) { dataItems = value; }
 		public ArrayList getDataItems() { return dataItems; }
@@ -36,6 +36,7 @@ namespace NsoftReport
 		public void setFooterRightText(string value) { footerRightText = value; }
 		public string getFooterRightText() { return footerRightText; }
 		public void setColNumber(int value) { colNumber = value; }
+		public void setColSpace(int value) { colSpace = value; }
 		public void setPageSize(int value) { pageSize = value; }
 		public void setBeginText(string value) { beginText = value; }
 		public string getBeginText() { return beginText; }

@@ -6,7 +6,7 @@ namespace Gmis.Tests;
 /// <summary>grades-3: xls_zycjdprint (课程成绩单), xls_zycjddy (its print), xscjcx (学生成绩查询), zyxws_cjcx (专业学位生成绩查询) and its detail zyxws_cjcx_mx, xls_cjcx (学历生成绩查询) and its details xls_cjcx_mx, xjgl_mx1,
 /// yx_ssscjdprint / yx_bsscjdprint (院系硕士/博士生成绩单) and their prints yx_ssscjdprint1 / yx_bsscjdprint1,
 /// zqsxsh_dssh (中期筛选导师审核), zqsxsh_yjsy (中期筛选审核) and its form zqsxsh_shgc,
-/// zyxws_byxfbjgmd (专业学位毕业学分不合格名单).</summary>
+/// zyxws_byxfbjgmd (专业学位毕业学分不合格名单), xls_cjcx_kcbhprint (课程选修学生成绩表).</summary>
 [Collection("site")]
 public class Grades3Tests
 {
@@ -234,5 +234,25 @@ public class Grades3Tests
 		Assert.Contains("<td>G3W01</td><td>缺一</td><td>测试一院</td><td>一院工程硕士</td><td>10.0</td><td>4.0</td><td>6.0</td>", b.Html);
 		Assert.Contains("BelbedorReport/doPrint.aspx?reportID=wjxstjReport", b.Post(q, "$Linkbutton1"));
 		Assert.Contains("<td>缺一</td>", b.Get("BelbedorReport/doPrint.aspx?reportID=wjxstjReport"));
+	}
+
+	[Fact]
+	public void CourseScoreSheetListsTheCoursesStudentsAndPrints()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into py_kkbj (termcode, kcbh, kcmc, yx) values (1, 'G3KB1', N'选修甲', '')
+			insert into py_kc (kcbh, kcmc, sj) values ('G3KB1', N'选修甲', '0')
+			insert into xj (xh, xm, yxsh, zydm, nj, xsfl, status) values ('G3V01', N'选一', 'C2', 'C201', '2012', '10', '1'), ('G3V02', N'专二', 'C2', 'C185', '2012', '21', '1')
+			insert into py_cj (xh, termcode, xxxq, kcbh, cj, kcxf, xwk, kslx) values ('G3V01', '1', '1', 'G3KB1', 76.5, 2, '0', '1'), ('G3V02', '1', '1', 'G3KB1', 90, 2, '0', '1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Grades/xls_cjcx_kcbhprint.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/xls_cjcx_kcbhprint.aspx");
+		Assert.Contains("value=\"G3KB1\">G3KB1 选修甲</option>", b.Html);	// the courses of the user's department
+		b.Post(new() { ["drpkc"] = "G3KB1" }, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);	// academic students only
+		Assert.Contains("<td>G3V01</td><td>选一</td><td>2.0</td><td>77</td><td>否</td><td>1</td>", b.Html);
+		Assert.Contains("doPrint.aspx?reportID=bjxscxReport", b.Post(new() { ["drpkc"] = "G3KB1" }, "$linkPrint"));
+		Assert.Contains("<td>选一</td>", b.Get("NsoftReport/doPrint.aspx?reportID=bjxscxReport"));
 	}
 }
