@@ -6,7 +6,8 @@ namespace Gmis.Tests;
 /// <summary>grades-3: xls_zycjdprint (课程成绩单), xls_zycjddy (its print), xscjcx (学生成绩查询), zyxws_cjcx (专业学位生成绩查询) and its detail zyxws_cjcx_mx, xls_cjcx (学历生成绩查询) and its details xls_cjcx_mx, xjgl_mx1,
 /// yx_ssscjdprint / yx_bsscjdprint (院系硕士/博士生成绩单) and their prints yx_ssscjdprint1 / yx_bsscjdprint1,
 /// zqsxsh_dssh (中期筛选导师审核), zqsxsh_yjsy (中期筛选审核) and its form zqsxsh_shgc,
-/// zyxws_byxfbjgmd (专业学位毕业学分不合格名单), xls_cjcx_kcbhprint (课程选修学生成绩表).</summary>
+/// zyxws_byxfbjgmd (专业学位毕业学分不合格名单), xls_cjcx_kcbhprint (课程选修学生成绩表),
+/// xls_cjcx_jsfw (任课课程学生成绩).</summary>
 [Collection("site")]
 public class Grades3Tests
 {
@@ -254,5 +255,30 @@ public class Grades3Tests
 		Assert.Contains("<td>G3V01</td><td>选一</td><td>2.0</td><td>77</td><td>否</td><td>1</td>", b.Html);
 		Assert.Contains("doPrint.aspx?reportID=bjxscxReport", b.Post(new() { ["drpkc"] = "G3KB1" }, "$linkPrint"));
 		Assert.Contains("<td>选一</td>", b.Get("NsoftReport/doPrint.aspx?reportID=bjxscxReport"));
+	}
+
+	[Fact]
+	public void TeacherSeesTheScoresOfTheCoursesTaught()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into py_kkbj (termcode, kcbh, kcmc, zjjsbh) values (2, 'G3JS1', N'任课甲', 'admin')
+			insert into py_kc (kcbh, kcmc, sj) values ('G3JS1', N'任课甲', '1')
+			insert into cjlrfs (lrcj, mc) values (72, N'中等')
+			insert into xj (xh, xm, yxsh, zydm, nj, xsfl, status) values ('G3T01', N'任一', 'C2', 'C201', '2011', '10', '1')
+			insert into py_cj (xh, termcode, xxxq, kcbh, cj, kcxf, xwk, kslx) values ('G3T01', '2', '2', 'G3JS1', 72, 1, '1', '1'), ('G3T01', '1', '1', 'G3JS1', 50, 1, '1', '1')");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			Assert.Contains("<a href=\"Grades/xls_cjcx_jsfw.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+			b.Get("Grades/xls_cjcx_jsfw.aspx");
+			Assert.Contains("value=\"G3JS1\">G3JS1 任课甲</option>", b.Html);	// the user's courses of the latest term
+			b.Post(new() { ["droxq"] = "2", ["drpkc"] = "G3JS1" }, "cmdQuery.x");
+			Assert.Contains("(共:1人)", b.Html);	// that term's scores only
+			Assert.Contains("<td>G3T01</td><td>任一</td><td>1.0</td><td>中等</td><td>是</td><td>2</td>", b.Html);
+			Assert.Contains("BelbedorReport/doPrint.aspx?reportID=bjxscxReport", b.Post(new() { ["droxq"] = "2", ["drpkc"] = "G3JS1" }, "$linkPrint"));
+			Assert.Contains("<td>中等</td>", b.Get("BelbedorReport/doPrint.aspx?reportID=bjxscxReport"));
+		}
+		finally { Site.Sql("delete from py_kkbj where kcbh='G3JS1'"); }	// admin teaches nothing for the other tests
 	}
 }
