@@ -7,7 +7,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using GmisData;
-using Gmis.Update;
 
 namespace Gmis.Grades
 {
@@ -21,9 +20,9 @@ namespace Gmis.Grades
 		protected System.Web.UI.WebControls.HyperLink lnkExit;
 		protected System.Web.UI.WebControls.DataGrid dgData;
 		protected System.Web.UI.HtmlControls.HtmlInputImage cmdQuery;
-		protected Gmis.Search.SearchYx SearchYx1;
+		protected Gmis.SearchYx SearchYx1;
 		protected Wuqi.Webdiyer.AspNetPager pager;
-		protected Gmis.Search.searchterm searchterm1;
+		protected Gmis.searchterm searchterm1;
 		private void Page_Load(object sender, System.EventArgs e)
 		{
 			// 在此处放置用户代码以初始化页面

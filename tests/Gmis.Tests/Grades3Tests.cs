@@ -7,7 +7,7 @@ namespace Gmis.Tests;
 /// yx_ssscjdprint / yx_bsscjdprint (院系硕士/博士生成绩单) and their prints yx_ssscjdprint1 / yx_bsscjdprint1,
 /// zqsxsh_dssh (中期筛选导师审核), zqsxsh_yjsy (中期筛选审核) and its form zqsxsh_shgc,
 /// zyxws_byxfbjgmd (专业学位毕业学分不合格名单), xls_cjcx_kcbhprint (课程选修学生成绩表),
-/// xls_cjcx_jsfw (任课课程学生成绩).</summary>
+/// xls_cjcx_jsfw (任课课程学生成绩), zyxws_kcpjcjcx (专业学位课程平均成绩).</summary>
 [Collection("site")]
 public class Grades3Tests
 {
@@ -280,5 +280,22 @@ public class Grades3Tests
 			Assert.Contains("<td>中等</td>", b.Get("BelbedorReport/doPrint.aspx?reportID=bjxscxReport"));
 		}
 		finally { Site.Sql("delete from py_kkbj where kcbh='G3JS1'"); }	// admin teaches nothing for the other tests
+	}
+
+	[Fact]
+	public void ProfessionalDegreeCourseAveragesPerCourse()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('G3Y', N'平均院')
+			insert into py_kc (kcbh, kcmc, yxsh) values ('G3PJ1', N'平均课', 'G3Y')
+			insert into xj (xh, xm, yxsh, zydm, nj, xsfl, status) values ('G3J01', N'均一', 'C1', 'C185', '2010', '21', '1'), ('G3J02', N'均二', 'C1', 'C185', '2010', '21', '1'), ('G3J03', N'学硕', 'C1', 'C101', '2010', '10', '1')
+			insert into py_cj (xh, termcode, kcbh, cj, kcxf) values ('G3J01', '1', 'G3PJ1', 90, 2), ('G3J02', '1', 'G3PJ1', 71, 2), ('G3J03', '1', 'G3PJ1', 10, 2), ('G3J01', '2', 'G3PJ1', 20, 2)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Grades/zyxws_kcpjcjcx.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/zyxws_kcpjcjcx.aspx");
+		b.Post(new() { ["searchterm1$drpxq"] = "1", ["SearchYx1$drpyx"] = "G3Y" }, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains("<td>G3PJ1</td><td>平均课</td><td>90</td><td>71</td><td>81</td>", b.Html);	// professional degree students of the term only
 	}
 }
