@@ -7,7 +7,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using GmisData;
-using Gmis.Update;
 
 namespace Gmis.Grades
 {
@@ -22,9 +21,9 @@ namespace Gmis.Grades
 		protected System.Web.UI.WebControls.HyperLink lnkExit;
 		protected System.Web.UI.WebControls.TextBox txtxh;
 		protected System.Web.UI.HtmlControls.HtmlInputImage cmdQuery;
-		protected Gmis.Search.SearchYxZy1 SearchYxZy1;
+		protected Gmis.SearchYxZy1 SearchYxZy1;
 		protected System.Web.UI.WebControls.LinkButton btnkt;
-		protected Gmis.Search.SearchNj SearchNj1;
+		protected Gmis.SearchNj SearchNj1;
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{

@@ -7,7 +7,8 @@ namespace Gmis.Tests;
 /// yx_ssscjdprint / yx_bsscjdprint (院系硕士/博士生成绩单) and their prints yx_ssscjdprint1 / yx_bsscjdprint1,
 /// zqsxsh_dssh (中期筛选导师审核), zqsxsh_yjsy (中期筛选审核) and its form zqsxsh_shgc,
 /// zyxws_byxfbjgmd (专业学位毕业学分不合格名单), xls_cjcx_kcbhprint (课程选修学生成绩表),
-/// xls_cjcx_jsfw (任课课程学生成绩), zyxws_kcpjcjcx (专业学位课程平均成绩).</summary>
+/// xls_cjcx_jsfw (任课课程学生成绩), zyxws_kcpjcjcx (专业学位课程平均成绩),
+/// zyxws_ktbg (专业学位开题登记).</summary>
 [Collection("site")]
 public class Grades3Tests
 {
@@ -297,5 +298,28 @@ public class Grades3Tests
 		b.Post(new() { ["searchterm1$drpxq"] = "1", ["SearchYx1$drpyx"] = "G3Y" }, "cmdQuery.x");
 		Assert.Contains("(共:1人)", b.Html);
 		Assert.Contains("<td>G3PJ1</td><td>平均课</td><td>90</td><td>71</td><td>81</td>", b.Html);	// professional degree students of the term only
+	}
+
+	[Fact]
+	public void ProfessionalDegreeProposalIsRegisteredDatedAndRemoved()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj (xh, xm, yxsh, zydm, nj, xsfl, status) values ('G3K01', N'开一', 'C1', 'C185', '2009', '21', '1')
+			insert into xw_lwktbgsqb (xh, lwtm) values ('G3K01', N'题目')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Grades/zyxws_ktbg.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/zyxws_ktbg.aspx");
+		var q = new Dictionary<string, string> { ["txtxh"] = "G3K01" };
+		b.Post(q, "cmdQuery.x");
+		Assert.Contains("<td>测试一院</td><td>一院工程硕士</td><td>G3K01</td><td>开一</td><td>未开题</td>", b.Html);
+		Assert.Contains("alert('请选择学生!')", b.Post(q, "$btnkt"));
+		b.Post(new() { ["txtxh"] = "G3K01", ["dgData$ctl02$chkSel"] = "on" }, "$btnkt");
+		Assert.Contains($"<td>G3K01</td><td>开一</td><td>己开题</td><td><input type=\"text\" value=\"{DateTime.Now:yyyy-MM-dd}\"", b.Html);
+		Assert.Contains("alert('请输入正确的日期格式,如(2005-01-01)')", b.Post(new() { ["dgData$ctl02$txtktrq"] = "2025年5月6日" }, "$dgData$ctl02$LinkButton2"));
+		Assert.Contains("alert('修改成功!')", b.Post(new() { ["dgData$ctl02$txtktrq"] = "2025-05-06" }, "$dgData$ctl02$LinkButton2"));
+		Assert.Contains("value=\"2025-05-06\"", b.Html);
+		b.Post(new(), "$dgData$ctl02$LinkButton1");
+		Assert.Contains("<td>开一</td><td>未开题</td>", b.Html);
 	}
 }
