@@ -7,7 +7,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using GmisData;
-using Gmis.Update;
 
 namespace Gmis.Grades
 {
@@ -24,11 +23,11 @@ namespace Gmis.Grades
 		protected System.Web.UI.WebControls.TextBox txtexh;
 		protected System.Web.UI.HtmlControls.HtmlInputImage cmdQuery;
 		protected System.Web.UI.WebControls.LinkButton linkPrint;
-		protected Gmis.Search.SearchYxZy1 SearchYxZy1;
+		protected Gmis.SearchYxZy1 SearchYxZy1;
 		protected System.Web.UI.WebControls.DropDownList drpcjdlb;
 		protected Wuqi.Webdiyer.AspNetPager pager;
 		protected System.Web.UI.WebControls.LinkButton Linkbutton1;
-		protected Gmis.Search.SearchZyxwsXslb SearchZyxwsXslb1;
+		protected Gmis.SearchZyxwsXslb SearchZyxwsXslb1;
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
@@ -185,7 +184,7 @@ namespace Gmis.Grades
 					this.Session["zyxwsxwlx"]=SearchZyxwsXslb1.xslbText;
 				else
 					this.Session["zyxwsxwlx"]="";
-				this.Page.RegisterStartupScript("1","<script language=javascript>window.open('zyxwsxscjdprint.aspx')</script>");
+				this.Page.RegisterStartupScript("1","<script language=javascript>window.open('GradeReportPrint.aspx')</script>");
 			}
 		}
 		private void pager_PageChanged(object src, Wuqi.Webdiyer.PageChangedEventArgs e)

@@ -8,7 +8,7 @@ namespace Gmis.Tests;
 /// zqsxsh_dssh (中期筛选导师审核), zqsxsh_yjsy (中期筛选审核) and its form zqsxsh_shgc,
 /// zyxws_byxfbjgmd (专业学位毕业学分不合格名单), xls_cjcx_kcbhprint (课程选修学生成绩表),
 /// xls_cjcx_jsfw (任课课程学生成绩), zyxws_kcpjcjcx (专业学位课程平均成绩),
-/// zyxws_ktbg (专业学位开题登记).</summary>
+/// zyxws_ktbg (专业学位开题登记), zyxws_xscjdprint (专业学位研究生成绩单).</summary>
 [Collection("site")]
 public class Grades3Tests
 {
@@ -321,5 +321,30 @@ public class Grades3Tests
 		Assert.Contains("value=\"2025-05-06\"", b.Html);
 		b.Post(new(), "$dgData$ctl02$LinkButton1");
 		Assert.Contains("<td>开一</td><td>未开题</td>", b.Html);
+	}
+
+	[Fact]
+	public void ProfessionalDegreeTranscriptListChoosesPrintsAndExports()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj (xh, xm, yxsh, zydm, nj, xslb, xsfl, status, rxrq) values ('G3D01', N'单专', 'C1', 'C185', '2008', 'E', '21', '1', '2008-09-01')
+			insert into py_kc (kcbh, kcmc) values ('G3DK1', N'单专课')
+			insert into py_cj (xh, termcode, xxxq, kcbh, cj, kcxf, xwk, kslx) values ('G3D01', '1', '1', 'G3DK1', 80, 3, '1', '1'), ('G3D01', '1', '1', 'G3DK2', 70, 2, '0', '1')
+			insert into db_msxsxx (xh, msjg) values ('G3D01', '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Grades/zyxws_xscjdprint.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/zyxws_xscjdprint.aspx");
+		Assert.Contains("alert('请输入查询条件!')", b.Post(new(), "cmdQuery.x"));
+		var q = new Dictionary<string, string> { ["txtbxh"] = "G3D01" };
+		b.Post(q, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains(">单专</a></td><td>测试一院</td><td>2008-09-01</td><td>5.0</td><td>3.0</td>", b.Html);
+		Assert.Contains("alert('请选择要打印的学生!')", b.Post(q, "$linkPrint"));
+		b.Post(new() { ["txtbxh"] = "G3D01", ["dgData$ctl02$chkSel"] = "on", ["drpcjdlb"] = "答辩" }, "$linkPrint");
+		Assert.Contains("学号：G3D01盲审结果未通过，答辩成绩单不能打印", b.Html);
+		Assert.DoesNotContain("GradeReportPrint", b.Html);	// the message takes the place of the print window
+		Assert.Contains("window.open('GradeReportPrint.aspx')", b.Post(new() { ["txtbxh"] = "G3D01", ["dgData$ctl02$chkSel"] = "on", ["drpcjdlb"] = "存档" }, "$linkPrint"));
+		Assert.Contains("/out/xscjxxb.dbf')", b.Post(new() { ["txtbxh"] = "G3D01", ["dgData$ctl02$chkSel"] = "on" }, "$Linkbutton1"));
 	}
 }
