@@ -8,7 +8,8 @@ namespace Gmis.Tests;
 /// zqsxsh_dssh (中期筛选导师审核), zqsxsh_yjsy (中期筛选审核) and its form zqsxsh_shgc,
 /// zyxws_byxfbjgmd (专业学位毕业学分不合格名单), xls_cjcx_kcbhprint (课程选修学生成绩表),
 /// xls_cjcx_jsfw (任课课程学生成绩), zyxws_kcpjcjcx (专业学位课程平均成绩),
-/// zyxws_ktbg (专业学位开题登记), zyxws_xscjdprint (专业学位研究生成绩单).</summary>
+/// zyxws_ktbg (专业学位开题登记), zyxws_xscjdprint (专业学位研究生成绩单),
+/// zyxws_gghcjjs_popwin (规格化成绩计算窗口, ?ctermcode=).</summary>
 [Collection("site")]
 public class Grades3Tests
 {
@@ -346,5 +347,17 @@ public class Grades3Tests
 		Assert.DoesNotContain("GradeReportPrint", b.Html);	// the message takes the place of the print window
 		Assert.Contains("window.open('GradeReportPrint.aspx')", b.Post(new() { ["txtbxh"] = "G3D01", ["dgData$ctl02$chkSel"] = "on", ["drpcjdlb"] = "存档" }, "$linkPrint"));
 		Assert.Contains("/out/xscjxxb.dbf')", b.Post(new() { ["txtbxh"] = "G3D01", ["dgData$ctl02$chkSel"] = "on" }, "$Linkbutton1"));
+	}
+
+	[Fact]
+	public void NormalizedScoreWindowRecalculatesTheTerm()
+	{
+		Site.Sql(@"insert into py_cj (xh, termcode, kcbh, cj, kcxf) values ('G3G01', '9', 'G3GK1', 80, 2), ('G3G02', '9', 'G3GK1', 40, 2)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("window.returnValue = '1'", b.Get("Grades/zyxws_gghcjjs_popwin.aspx?ctermcode=9"));
+		Assert.Contains("正在重新计算学生规格化成绩", b.Html);
+		Site.Sql("if (select gghcj from py_cj where xh='G3G02' and kcbh='G3GK1')<>50 raiserror('gghcj', 16, 1)");	// 40 of the best 80
+		Assert.Contains("alert('当前学期设置错误,请与管理员联系解决这个问题!')", b.Get("Grades/zyxws_gghcjjs_popwin.aspx?ctermcode=x"));
 	}
 }
