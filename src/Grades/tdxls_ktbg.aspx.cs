@@ -1,6 +1,5 @@
 namespace Gmis.Grades
 {
-    using Gmis.Common;
     using GmisData;
     using Nsoft.Common;
     using System;

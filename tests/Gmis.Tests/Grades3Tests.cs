@@ -9,7 +9,8 @@ namespace Gmis.Tests;
 /// zyxws_byxfbjgmd (专业学位毕业学分不合格名单), xls_cjcx_kcbhprint (课程选修学生成绩表),
 /// xls_cjcx_jsfw (任课课程学生成绩), zyxws_kcpjcjcx (专业学位课程平均成绩),
 /// zyxws_ktbg (专业学位开题登记), zyxws_xscjdprint (专业学位研究生成绩单),
-/// zyxws_gghcjjs_popwin (规格化成绩计算窗口, ?ctermcode=).</summary>
+/// zyxws_gghcjjs_popwin (规格化成绩计算窗口, ?ctermcode=),
+/// tdxls_ktbg (同等学力开题登记).</summary>
 [Collection("site")]
 public class Grades3Tests
 {
@@ -359,5 +360,28 @@ public class Grades3Tests
 		Assert.Contains("正在重新计算学生规格化成绩", b.Html);
 		Site.Sql("if (select gghcj from py_cj where xh='G3G02' and kcbh='G3GK1')<>50 raiserror('gghcj', 16, 1)");	// 40 of the best 80
 		Assert.Contains("alert('当前学期设置错误,请与管理员联系解决这个问题!')", b.Get("Grades/zyxws_gghcjjs_popwin.aspx?ctermcode=x"));
+	}
+
+	[Fact]
+	public void EquivalentEducationProposalIsRegisteredDatedAndRemoved()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj (xh, xm, yxsh, zydm, nj, xsfl, status) values ('G3E01', N'同开', 'C1', 'C101', '2007', '30', '1'), ('G3E02', N'未申请', 'C1', 'C101', '2007', '30', '1')
+			insert into xw_lwktbgsqb (xh, lwtm) values ('G3E01', N'题目')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Grades/tdxls_ktbg.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/tdxls_ktbg.aspx");
+		b.Post(new() { ["SearchNj1$drpnj"] = "2007" }, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);	// students with a proposal application only
+		Assert.Contains("<td>测试一院</td><td>&nbsp;</td><td>G3E01</td><td>同开</td><td>未开题</td>", b.Html);
+		Assert.Contains("alert('请选择学生!')", b.Post(new(), "$btnkt"));
+		b.Post(new() { ["dgData$ctl02$chkSel"] = "on" }, "$btnkt");
+		Assert.Contains("<td>同开</td><td>己开题</td>", b.Html);
+		Assert.Contains("alert('请输入正确的日期格式,如(2005-01-01)')", b.Post(new() { ["dgData$ctl02$txtktrq"] = "2024年1月2日" }, "$dgData$ctl02$LinkButton2"));
+		Assert.Contains("alert('修改成功!')", b.Post(new() { ["dgData$ctl02$txtktrq"] = "2024-01-02" }, "$dgData$ctl02$LinkButton2"));
+		Assert.Contains("value=\"2024-01-02\"", b.Html);
+		b.Post(new(), "$dgData$ctl02$LinkButton1");
+		Assert.Contains("<td>同开</td><td>未开题</td>", b.Html);
 	}
 }
