@@ -5,7 +5,12 @@ namespace Gmis.Tests;
 
 /// <summary>grades-3: xls_zycjdprint (课程成绩单), xls_zycjddy (its print), xscjcx (学生成绩查询), zyxws_cjcx (专业学位生成绩查询) and its detail zyxws_cjcx_mx, xls_cjcx (学历生成绩查询) and its details xls_cjcx_mx, xjgl_mx1,
 /// yx_ssscjdprint / yx_bsscjdprint (院系硕士/博士生成绩单) and their prints yx_ssscjdprint1 / yx_bsscjdprint1,
-/// zqsxsh_dssh (中期筛选导师审核), zqsxsh_yjsy (中期筛选审核) and its form zqsxsh_shgc.</summary>
+/// zqsxsh_dssh (中期筛选导师审核), zqsxsh_yjsy (中期筛选审核) and its form zqsxsh_shgc,
+/// zyxws_byxfbjgmd (专业学位毕业学分不合格名单), xls_cjcx_kcbhprint (课程选修学生成绩表),
+/// xls_cjcx_jsfw (任课课程学生成绩), zyxws_kcpjcjcx (专业学位课程平均成绩),
+/// zyxws_ktbg (专业学位开题登记), zyxws_xscjdprint (专业学位研究生成绩单),
+/// zyxws_gghcjjs_popwin (规格化成绩计算窗口, ?ctermcode=),
+/// tdxls_ktbg (同等学力开题登记).</summary>
 [Collection("site")]
 public class Grades3Tests
 {
@@ -211,5 +216,172 @@ public class Grades3Tests
 		Assert.EndsWith("zqsxsh_yjsy.aspx", b.Url.ToString());
 		b.Post(new() { ["txtbxh"] = "G3Q01", ["sh"] = "rdosh" }, "cmdQuery.x");
 		Assert.Contains("<td>G3Q01</td><td>中一</td><td>&nbsp;</td><td>测试二院</td><td>考核通过</td><td>己审</td>", b.Html);
+	}
+
+	[Fact]
+	public void ProfessionalDegreeCreditFailListsWhoLacksPlanCreditsInTheClass()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj_zyxwbjxx (bjbh, bjmc, nj) values ('G3BJ', N'工硕一班', '2014')
+			insert into xj (xh, xm, yxsh, zydm, nj, xslb, xsfl, status, bjbh) values ('G3W01', N'缺一', 'C1', 'C185', '2014', 'E', '21', '1', 'G3BJ'), ('G3W02', N'满二', 'C1', 'C185', '2014', 'E', '21', '1', 'G3BJ')
+			insert into py_pyfa_m (zydm, xsfl, nd, yxsh, xwxf, zxf) values ('C185', '21', '2014', 'C1', 4, 10)
+			insert into py_cj (xh, termcode, kcbh, cj, kcxf, xwk) values ('G3W01', '1', 'G3WK1', 80, 4, '1'), ('G3W01', '1', 'G3WK2', 40, 6, '0'), ('G3W02', '1', 'G3WK1', 90, 10, '1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Grades/zyxws_byxfbjgmd.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/zyxws_byxfbjgmd.aspx");
+		b.Post(new() { ["drpnj"] = "2014" });
+		Assert.Contains("<option value=\"G3BJ\">工硕一班</option>", b.Html);
+		var q = new Dictionary<string, string> { ["SearchZyxwsXslb1$drpxslb"] = "E", ["drpbj"] = "G3BJ" };
+		b.Post(q, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);	// a failed course counts no credit; G3W02 meets the plan
+		Assert.Contains("<td>G3W01</td><td>缺一</td><td>测试一院</td><td>一院工程硕士</td><td>10.0</td><td>4.0</td><td>6.0</td>", b.Html);
+		Assert.Contains("BelbedorReport/doPrint.aspx?reportID=wjxstjReport", b.Post(q, "$Linkbutton1"));
+		Assert.Contains("<td>缺一</td>", b.Get("BelbedorReport/doPrint.aspx?reportID=wjxstjReport"));
+	}
+
+	[Fact]
+	public void CourseScoreSheetListsTheCoursesStudentsAndPrints()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into py_kkbj (termcode, kcbh, kcmc, yx) values (1, 'G3KB1', N'选修甲', '')
+			insert into py_kc (kcbh, kcmc, sj) values ('G3KB1', N'选修甲', '0')
+			insert into xj (xh, xm, yxsh, zydm, nj, xsfl, status) values ('G3V01', N'选一', 'C2', 'C201', '2012', '10', '1'), ('G3V02', N'专二', 'C2', 'C185', '2012', '21', '1')
+			insert into py_cj (xh, termcode, xxxq, kcbh, cj, kcxf, xwk, kslx) values ('G3V01', '1', '1', 'G3KB1', 76.5, 2, '0', '1'), ('G3V02', '1', '1', 'G3KB1', 90, 2, '0', '1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Grades/xls_cjcx_kcbhprint.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/xls_cjcx_kcbhprint.aspx");
+		Assert.Contains("value=\"G3KB1\">G3KB1 选修甲</option>", b.Html);	// the courses of the user's department
+		b.Post(new() { ["drpkc"] = "G3KB1" }, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);	// academic students only
+		Assert.Contains("<td>G3V01</td><td>选一</td><td>2.0</td><td>77</td><td>否</td><td>1</td>", b.Html);
+		Assert.Contains("doPrint.aspx?reportID=bjxscxReport", b.Post(new() { ["drpkc"] = "G3KB1" }, "$linkPrint"));
+		Assert.Contains("<td>选一</td>", b.Get("NsoftReport/doPrint.aspx?reportID=bjxscxReport"));
+	}
+
+	[Fact]
+	public void TeacherSeesTheScoresOfTheCoursesTaught()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into py_kkbj (termcode, kcbh, kcmc, zjjsbh) values (2, 'G3JS1', N'任课甲', 'admin')
+			insert into py_kc (kcbh, kcmc, sj) values ('G3JS1', N'任课甲', '1')
+			insert into cjlrfs (lrcj, mc) values (72, N'中等')
+			insert into xj (xh, xm, yxsh, zydm, nj, xsfl, status) values ('G3T01', N'任一', 'C2', 'C201', '2011', '10', '1')
+			insert into py_cj (xh, termcode, xxxq, kcbh, cj, kcxf, xwk, kslx) values ('G3T01', '2', '2', 'G3JS1', 72, 1, '1', '1'), ('G3T01', '1', '1', 'G3JS1', 50, 1, '1', '1')");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			Assert.Contains("<a href=\"Grades/xls_cjcx_jsfw.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+			b.Get("Grades/xls_cjcx_jsfw.aspx");
+			Assert.Contains("value=\"G3JS1\">G3JS1 任课甲</option>", b.Html);	// the user's courses of the latest term
+			b.Post(new() { ["droxq"] = "2", ["drpkc"] = "G3JS1" }, "cmdQuery.x");
+			Assert.Contains("(共:1人)", b.Html);	// that term's scores only
+			Assert.Contains("<td>G3T01</td><td>任一</td><td>1.0</td><td>中等</td><td>是</td><td>2</td>", b.Html);
+			Assert.Contains("BelbedorReport/doPrint.aspx?reportID=bjxscxReport", b.Post(new() { ["droxq"] = "2", ["drpkc"] = "G3JS1" }, "$linkPrint"));
+			Assert.Contains("<td>中等</td>", b.Get("BelbedorReport/doPrint.aspx?reportID=bjxscxReport"));
+		}
+		finally { Site.Sql("delete from py_kkbj where kcbh='G3JS1'"); }	// admin teaches nothing for the other tests
+	}
+
+	[Fact]
+	public void ProfessionalDegreeCourseAveragesPerCourse()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('G3Y', N'平均院')
+			insert into py_kc (kcbh, kcmc, yxsh) values ('G3PJ1', N'平均课', 'G3Y')
+			insert into xj (xh, xm, yxsh, zydm, nj, xsfl, status) values ('G3J01', N'均一', 'C1', 'C185', '2010', '21', '1'), ('G3J02', N'均二', 'C1', 'C185', '2010', '21', '1'), ('G3J03', N'学硕', 'C1', 'C101', '2010', '10', '1')
+			insert into py_cj (xh, termcode, kcbh, cj, kcxf) values ('G3J01', '1', 'G3PJ1', 90, 2), ('G3J02', '1', 'G3PJ1', 71, 2), ('G3J03', '1', 'G3PJ1', 10, 2), ('G3J01', '2', 'G3PJ1', 20, 2)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Grades/zyxws_kcpjcjcx.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/zyxws_kcpjcjcx.aspx");
+		b.Post(new() { ["searchterm1$drpxq"] = "1", ["SearchYx1$drpyx"] = "G3Y" }, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains("<td>G3PJ1</td><td>平均课</td><td>90</td><td>71</td><td>81</td>", b.Html);	// professional degree students of the term only
+	}
+
+	[Fact]
+	public void ProfessionalDegreeProposalIsRegisteredDatedAndRemoved()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj (xh, xm, yxsh, zydm, nj, xsfl, status) values ('G3K01', N'开一', 'C1', 'C185', '2009', '21', '1')
+			insert into xw_lwktbgsqb (xh, lwtm) values ('G3K01', N'题目')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Grades/zyxws_ktbg.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/zyxws_ktbg.aspx");
+		var q = new Dictionary<string, string> { ["txtxh"] = "G3K01" };
+		b.Post(q, "cmdQuery.x");
+		Assert.Contains("<td>测试一院</td><td>一院工程硕士</td><td>G3K01</td><td>开一</td><td>未开题</td>", b.Html);
+		Assert.Contains("alert('请选择学生!')", b.Post(q, "$btnkt"));
+		b.Post(new() { ["txtxh"] = "G3K01", ["dgData$ctl02$chkSel"] = "on" }, "$btnkt");
+		Assert.Contains($"<td>G3K01</td><td>开一</td><td>己开题</td><td><input type=\"text\" value=\"{DateTime.Now:yyyy-MM-dd}\"", b.Html);
+		Assert.Contains("alert('请输入正确的日期格式,如(2005-01-01)')", b.Post(new() { ["dgData$ctl02$txtktrq"] = "2025年5月6日" }, "$dgData$ctl02$LinkButton2"));
+		Assert.Contains("alert('修改成功!')", b.Post(new() { ["dgData$ctl02$txtktrq"] = "2025-05-06" }, "$dgData$ctl02$LinkButton2"));
+		Assert.Contains("value=\"2025-05-06\"", b.Html);
+		b.Post(new(), "$dgData$ctl02$LinkButton1");
+		Assert.Contains("<td>开一</td><td>未开题</td>", b.Html);
+	}
+
+	[Fact]
+	public void ProfessionalDegreeTranscriptListChoosesPrintsAndExports()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj (xh, xm, yxsh, zydm, nj, xslb, xsfl, status, rxrq) values ('G3D01', N'单专', 'C1', 'C185', '2008', 'E', '21', '1', '2008-09-01')
+			insert into py_kc (kcbh, kcmc) values ('G3DK1', N'单专课')
+			insert into py_cj (xh, termcode, xxxq, kcbh, cj, kcxf, xwk, kslx) values ('G3D01', '1', '1', 'G3DK1', 80, 3, '1', '1'), ('G3D01', '1', '1', 'G3DK2', 70, 2, '0', '1')
+			insert into db_msxsxx (xh, msjg) values ('G3D01', '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Grades/zyxws_xscjdprint.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/zyxws_xscjdprint.aspx");
+		Assert.Contains("alert('请输入查询条件!')", b.Post(new(), "cmdQuery.x"));
+		var q = new Dictionary<string, string> { ["txtbxh"] = "G3D01" };
+		b.Post(q, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains(">单专</a></td><td>测试一院</td><td>2008-09-01</td><td>5.0</td><td>3.0</td>", b.Html);
+		Assert.Contains("alert('请选择要打印的学生!')", b.Post(q, "$linkPrint"));
+		b.Post(new() { ["txtbxh"] = "G3D01", ["dgData$ctl02$chkSel"] = "on", ["drpcjdlb"] = "答辩" }, "$linkPrint");
+		Assert.Contains("学号：G3D01盲审结果未通过，答辩成绩单不能打印", b.Html);
+		Assert.DoesNotContain("GradeReportPrint", b.Html);	// the message takes the place of the print window
+		Assert.Contains("window.open('GradeReportPrint.aspx')", b.Post(new() { ["txtbxh"] = "G3D01", ["dgData$ctl02$chkSel"] = "on", ["drpcjdlb"] = "存档" }, "$linkPrint"));
+		Assert.Contains("/out/xscjxxb.dbf')", b.Post(new() { ["txtbxh"] = "G3D01", ["dgData$ctl02$chkSel"] = "on" }, "$Linkbutton1"));
+	}
+
+	[Fact]
+	public void NormalizedScoreWindowRecalculatesTheTerm()
+	{
+		Site.Sql(@"insert into py_cj (xh, termcode, kcbh, cj, kcxf) values ('G3G01', '9', 'G3GK1', 80, 2), ('G3G02', '9', 'G3GK1', 40, 2)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("window.returnValue = '1'", b.Get("Grades/zyxws_gghcjjs_popwin.aspx?ctermcode=9"));
+		Assert.Contains("正在重新计算学生规格化成绩", b.Html);
+		Site.Sql("if (select gghcj from py_cj where xh='G3G02' and kcbh='G3GK1')<>50 raiserror('gghcj', 16, 1)");	// 40 of the best 80
+		Assert.Contains("alert('当前学期设置错误,请与管理员联系解决这个问题!')", b.Get("Grades/zyxws_gghcjjs_popwin.aspx?ctermcode=x"));
+	}
+
+	[Fact]
+	public void EquivalentEducationProposalIsRegisteredDatedAndRemoved()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj (xh, xm, yxsh, zydm, nj, xsfl, status) values ('G3E01', N'同开', 'C1', 'C101', '2007', '30', '1'), ('G3E02', N'未申请', 'C1', 'C101', '2007', '30', '1')
+			insert into xw_lwktbgsqb (xh, lwtm) values ('G3E01', N'题目')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Grades/tdxls_ktbg.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/tdxls_ktbg.aspx");
+		b.Post(new() { ["SearchNj1$drpnj"] = "2007" }, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);	// students with a proposal application only
+		Assert.Contains("<td>测试一院</td><td>&nbsp;</td><td>G3E01</td><td>同开</td><td>未开题</td>", b.Html);
+		Assert.Contains("alert('请选择学生!')", b.Post(new(), "$btnkt"));
+		b.Post(new() { ["dgData$ctl02$chkSel"] = "on" }, "$btnkt");
+		Assert.Contains("<td>同开</td><td>己开题</td>", b.Html);
+		Assert.Contains("alert('请输入正确的日期格式,如(2005-01-01)')", b.Post(new() { ["dgData$ctl02$txtktrq"] = "2024年1月2日" }, "$dgData$ctl02$LinkButton2"));
+		Assert.Contains("alert('修改成功!')", b.Post(new() { ["dgData$ctl02$txtktrq"] = "2024-01-02" }, "$dgData$ctl02$LinkButton2"));
+		Assert.Contains("value=\"2024-01-02\"", b.Html);
+		b.Post(new(), "$dgData$ctl02$LinkButton1");
+		Assert.Contains("<td>同开</td><td>未开题</td>", b.Html);
 	}
 }
