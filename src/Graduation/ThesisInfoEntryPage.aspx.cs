@@ -177,12 +177,12 @@ namespace Gmis.Graduation
 
 		private void dgData_UpdateCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)//修改
 		{
-			Response.Redirect("xsdbxxlredit.aspx?xh=" + e.Item.Cells[0].Text);
+			Response.Redirect("DefenseEntryPage.aspx?xh=" + e.Item.Cells[0].Text);
 		}
 
 		private void dgData_DeleteCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)//添加
 		{
-			Response.Redirect("xsdbxxlredit.aspx?xh=" + e.Item.Cells[0].Text);
+			Response.Redirect("DefenseEntryPage.aspx?xh=" + e.Item.Cells[0].Text);
 		}
 
 		private void pager_PageChanged(object src, Wuqi.Webdiyer.PageChangedEventArgs e)

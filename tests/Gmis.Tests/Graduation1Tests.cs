@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>graduation-1: 盲审学生名单(BlindReviewListPage), 盲审结果录入(BlindReviewEntryPage), 盲审论文登记(BlindReviewRegistrationPage), 盲审抽检(BlindReviewSamplePage), 盲审费用表(BlindReviewFeePage, BlindReviewFeePrintPage), 盲审单位维护(ReviewUnitPage), 外审单位汇费清单(ReviewFeeListPage, PrintSettlementPage), 盲审情况统计(BlindReviewStatsPage), 盲审报送表(ThesisBlindReviewListPage), 专业学位论文答辩信息(ThesisDefenseListPage).</summary>
+/// <summary>graduation-1: 盲审学生名单(BlindReviewListPage), 盲审结果录入(BlindReviewEntryPage), 盲审论文登记(BlindReviewRegistrationPage), 盲审抽检(BlindReviewSamplePage), 盲审费用表(BlindReviewFeePage, BlindReviewFeePrintPage), 盲审单位维护(ReviewUnitPage), 外审单位汇费清单(ReviewFeeListPage, PrintSettlementPage), 盲审情况统计(BlindReviewStatsPage), 盲审报送表(ThesisBlindReviewListPage), 专业学位论文答辩信息(ThesisDefenseListPage), 学生答辩信息录入(ThesisInfoEntryPage, DefenseEntryPage).</summary>
 [Collection("site")]
 public class Graduation1Tests
 {
@@ -231,6 +231,41 @@ public class Graduation1Tests
 		b.Post(new() { ["droStatus"] = "1" }, "$droStatus");
 		Assert.Contains("(共有1人)", b.Html);
 		Assert.Contains("<td>G1DB02</td><td>已答辩</td><td>工程硕士</td><td>题目二</td><td>2099/05/03</td><td>5</td><td>4</td><td>1</td><td>0</td><td>通过</td>", b.Html);
+	}
+
+	/// <summary>ThesisInfoEntryPage lists the submitted theses without a defence record and opens DefenseEntryPage, which keeps the committee and saves the defence: at least 3 members for a master, no more voters than members, 2/3 agreeing unless failed.</summary>
+	[Fact]
+	public void DefenseEntryKeepsTheCommitteeAndSavesTheDefenceOfAListedStudent()
+	{
+		Site.Sql("insert into xj (xh, xm, xsfl, status) values ('G1LR01', N'录入生', '10', '1')");
+		Site.Sql("insert into xj_dblwxxb (xh, lwtm, status) values ('G1LR01', N'录入论文', '1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/ThesisInfoEntryPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/ThesisInfoEntryPage.aspx");
+		b.Post(new() { ["txtksxhSearch"] = "G1LR01", ["txtjsxhSearch"] = "G1LR01" }, "Image2.x");
+		Assert.Contains("(共有1人)", b.Html);
+		Assert.Contains("<td>G1LR01</td><td>录入生</td>", b.Html);
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkButton1").Value);
+		Assert.EndsWith("Graduation/DefenseEntryPage.aspx?xh=G1LR01", b.Url.ToString());
+		Assert.Contains("未录入，请录入答辩讨论结果信息", b.Html);
+		Assert.Contains("录入论文", b.Html);
+		foreach (var (mc, zw) in new[] { ("甲委员", "1"), ("乙委员", "2") })
+			b.Post(new() { ["txtmc"] = mc, ["drozw"] = zw, ["drpdslb"] = "1" }, Cmd(b, "", "lnkAdd"));
+		Assert.Contains("<td>甲委员</td><td>正高</td><td>硕导</td>", b.Html);
+		var vote = new Dictionary<string, string> { ["DefenseDateBox"] = "2099-06-01", ["AttendeeCountBox"] = "3", ["txttyrs"] = "1", ["DisagreeCountBox"] = "1", ["AbstainCountBox"] = "1" };
+		Assert.Contains("alert('硕士生答辩出席人数至少3人!')", b.Post(vote, "$cmdAdd"));
+		b.Post(new() { ["txtmc"] = "丙委员", ["drozw"] = "3", ["drpdslb"] = "3" }, Cmd(b, "", "lnkAdd"));
+		Assert.Contains("value=\"1\" name=\"SeniorCountBox\"", b.Html);	// 成员的职称人数随之计出
+		Assert.Contains("alert('同意人数未超过总人数的2/3,请正确输入答辩成绩后,再提交保存!')", b.Post(vote, "$cmdAdd"));
+		vote["txttyrs"] = "3"; vote["DisagreeCountBox"] = "0"; vote["AbstainCountBox"] = "0";
+		Assert.Contains("alert('保存成功!')", b.Post(vote, "$cmdAdd"));
+		Assert.Contains("录入结果待审核(可以修改信息)", b.Get("Graduation/DefenseEntryPage.aspx?xh=G1LR01"));
+		b.Post(new(), Cmd(b, "丙委员", "LinkButton1"));
+		Assert.DoesNotContain("丙委员", b.Html);
+		b.Get("Graduation/ThesisInfoEntryPage.aspx");
+		b.Post(new() { ["drostatus"] = "1", ["txtksxhSearch"] = "G1LR01", ["txtjsxhSearch"] = "G1LR01" }, "Image2.x");
+		Assert.Contains("<td>G1LR01</td><td>录入生</td>", b.Html);
 	}
 
 	// the LinkButton id of the first grid row after the text after
