@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>graduation-1: 盲审学生名单(BlindReviewListPage), 盲审结果录入(BlindReviewEntryPage), 盲审论文登记(BlindReviewRegistrationPage), 盲审抽检(BlindReviewSamplePage), 盲审费用表(BlindReviewFeePage, BlindReviewFeePrintPage), 盲审单位维护(ReviewUnitPage), 外审单位汇费清单(ReviewFeeListPage, PrintSettlementPage), 盲审情况统计(BlindReviewStatsPage), 盲审报送表(ThesisBlindReviewListPage), 专业学位论文答辩信息(ThesisDefenseListPage), 学生答辩信息录入(ThesisInfoEntryPage, DefenseEntryPage).</summary>
+/// <summary>graduation-1: 盲审学生名单(BlindReviewListPage), 盲审结果录入(BlindReviewEntryPage), 盲审论文登记(BlindReviewRegistrationPage), 盲审抽检(BlindReviewSamplePage), 盲审费用表(BlindReviewFeePage, BlindReviewFeePrintPage), 盲审单位维护(ReviewUnitPage), 外审单位汇费清单(ReviewFeeListPage, PrintSettlementPage), 盲审情况统计(BlindReviewStatsPage), 盲审报送表(ThesisBlindReviewListPage), 专业学位论文答辩信息(ThesisDefenseListPage), 学生答辩信息录入(ThesisInfoEntryPage, DefenseEntryPage), 答辩委员会设置(DefenseCommitteePage).</summary>
 [Collection("site")]
 public class Graduation1Tests
 {
@@ -268,6 +268,30 @@ public class Graduation1Tests
 		Assert.Contains("<td>G1LR01</td><td>录入生</td>", b.Html);
 	}
 
+	/// <summary>DefenseCommitteePage: members of a committee numbered as typed (name, phone and workplace required), edited and deleted; opened with an id it shows that committee.</summary>
+	[Fact]
+	public void DefenseCommitteeKeepsTheMembersOfTheNumberedCommittee()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('G1WY', N'委员学院')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/DefenseCommitteePage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/DefenseCommitteePage.aspx");
+		var add = new Dictionary<string, string> { ["txtBH"] = "G1WYH1", ["txtMC"] = "一号委员会", ["DepartmentDrop"] = "G1WY", ["txtmc"] = "赵委员", ["drozw"] = "3", ["txtlxdh"] = "" , ["txtgzdw"] = "委员大学" };
+		Assert.Contains("alert('请输入成员联系电话!')", b.Post(add, Cmd(b, "", "lnkAdd")));
+		add["txtlxdh"] = "123";
+		b.Post(add, Cmd(b, "", "lnkAdd"));
+		Assert.Contains("<td>G1WYH1</td><td>一号委员会</td><td>赵委员</td><td>副教授</td><td>123</td><td>委员大学</td><td>G1WY</td><td>否</td>", b.Html);
+		b.Get("Graduation/DefenseCommitteePage.aspx?id=G1WYH1");
+		Assert.Contains("value=\"一号委员会\"", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"G1WY\">", b.Html);
+		b.Post(new(), Cmd(b, "赵委员", "lnkEdit"));
+		b.Post(new() { ["txtmc1"] = "钱委员", ["chksfzx1"] = "on" }, Cmd(b, "", "lnkUpdate"));
+		Assert.Contains("<td>钱委员</td><td>副教授</td><td>123</td><td>委员大学</td><td>G1WY</td><td>是</td>", b.Html);
+		b.Post(new(), Cmd(b, "钱委员", "LinkButton1"));
+		Assert.DoesNotContain("钱委员", b.Html);
+	}
+
 	// the LinkButton id of the first grid row after the text after
-	static string Cmd(Browser b, string after, string id) => "$" + Regex.Match(b.Html, Regex.Escape(after) + ".*?__doPostBack\\(&#39;([^&]*\\$" + id + ")&#39;", RegexOptions.Singleline).Groups[1].Value;
+	static string Cmd(Browser b, string after, string id) => "$" + Regex.Match(b.Html, Regex.Escape(after) + ".*?\\b(dgData\\$ctl\\d+\\$" + id + ")\\b", RegexOptions.Singleline).Groups[1].Value;
 }
