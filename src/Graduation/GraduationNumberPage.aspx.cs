@@ -122,7 +122,7 @@ namespace Gmis.Graduation
                 objStreamWriter.WriteLine(strLine);
             }
             objStreamWriter.Close();
-            strFileurl = "../Graduation/exportfile.aspx?url=" + strFileurl + "&filename=" + sFileName + ".csv";
+            strFileurl = "../exportfile.aspx?url=" + strFileurl + "&filename=" + sFileName + ".csv";
             strFileurl = "<script language=javascript>window.open('" + strFileurl + "')</script>";
             if (bll)
             {

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>graduation-1: 盲审学生名单(BlindReviewListPage), 盲审结果录入(BlindReviewEntryPage), 盲审论文登记(BlindReviewRegistrationPage), 盲审抽检(BlindReviewSamplePage), 盲审费用表(BlindReviewFeePage, BlindReviewFeePrintPage), 盲审单位维护(ReviewUnitPage), 外审单位汇费清单(ReviewFeeListPage, PrintSettlementPage), 盲审情况统计(BlindReviewStatsPage), 盲审报送表(ThesisBlindReviewListPage), 专业学位论文答辩信息(ThesisDefenseListPage), 学生答辩信息录入(ThesisInfoEntryPage, DefenseEntryPage), 答辩委员会设置(DefenseCommitteePage).</summary>
+/// <summary>graduation-1: 盲审学生名单(BlindReviewListPage), 盲审结果录入(BlindReviewEntryPage), 盲审论文登记(BlindReviewRegistrationPage), 盲审抽检(BlindReviewSamplePage), 盲审费用表(BlindReviewFeePage, BlindReviewFeePrintPage), 盲审单位维护(ReviewUnitPage), 外审单位汇费清单(ReviewFeeListPage, PrintSettlementPage), 盲审情况统计(BlindReviewStatsPage), 盲审报送表(ThesisBlindReviewListPage), 专业学位论文答辩信息(ThesisDefenseListPage), 学生答辩信息录入(ThesisInfoEntryPage, DefenseEntryPage), 答辩委员会设置(DefenseCommitteePage), 毕业证书号查询(GraduationNumberPage).</summary>
 [Collection("site")]
 public class Graduation1Tests
 {
@@ -290,6 +290,23 @@ public class Graduation1Tests
 		Assert.Contains("<td>钱委员</td><td>副教授</td><td>123</td><td>委员大学</td><td>G1WY</td><td>是</td>", b.Html);
 		b.Post(new(), Cmd(b, "钱委员", "LinkButton1"));
 		Assert.DoesNotContain("钱委员", b.Html);
+	}
+
+	/// <summary>GraduationNumberPage: the students of a category (and number range) who have a certificate number; exports them.</summary>
+	[Fact]
+	public void GraduationNumbersOfTheCategoryAreListedAndExported()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('G1ZS', N'证书学院')");
+		Site.Sql("insert into dm_xslb (xslbm, xslb, xsfl) values ('G1ZSL', N'证书硕士', '10')");
+		Site.Sql("insert into xj (xh, xm, xslb, yxsh, byzh) values ('G1ZS01', N'有证', 'G1ZSL', 'G1ZS', 'BY2099001'), ('G1ZS02', N'无证', 'G1ZSL', 'G1ZS', '')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/GraduationNumberPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/GraduationNumberPage.aspx");
+		b.Post(new() { ["drpxslb"] = "G1ZSL", ["txtksxhSearch"] = "G1ZS01", ["txtjsxhSearch"] = "G1ZS99" }, "Image2.x");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains("<td>BY2099001</td><td>G1ZS01</td><td>有证</td><td>证书学院</td>", b.Html);
+		Assert.Contains("window.open('../exportfile.aspx?url=/Gmis/Graduation/uploadfiles/证书硕士毕业证书号.csv", b.Post(new(), "$lnkToExcel"));
 	}
 
 	// the LinkButton id of the first grid row after the text after
