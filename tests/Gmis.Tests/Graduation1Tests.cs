@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>graduation-1: 盲审学生名单(BlindReviewListPage), 盲审结果录入(BlindReviewEntryPage), 盲审论文登记(BlindReviewRegistrationPage), 盲审抽检(BlindReviewSamplePage), 盲审费用表(BlindReviewFeePage, BlindReviewFeePrintPage), 盲审单位维护(ReviewUnitPage), 外审单位汇费清单(ReviewFeeListPage, PrintSettlementPage), 盲审情况统计(BlindReviewStatsPage), 盲审报送表(ThesisBlindReviewListPage), 专业学位论文答辩信息(ThesisDefenseListPage), 学生答辩信息录入(ThesisInfoEntryPage, DefenseEntryPage), 答辩委员会设置(DefenseCommitteePage), 毕业证书号查询(GraduationNumberPage).</summary>
+/// <summary>graduation-1: 盲审学生名单(BlindReviewListPage), 盲审结果录入(BlindReviewEntryPage), 盲审论文登记(BlindReviewRegistrationPage), 盲审抽检(BlindReviewSamplePage), 盲审费用表(BlindReviewFeePage, BlindReviewFeePrintPage), 盲审单位维护(ReviewUnitPage), 外审单位汇费清单(ReviewFeeListPage, PrintSettlementPage), 盲审情况统计(BlindReviewStatsPage), 盲审报送表(ThesisBlindReviewListPage), 专业学位论文答辩信息(ThesisDefenseListPage), 学生答辩信息录入(ThesisInfoEntryPage, DefenseEntryPage), 答辩委员会设置(DefenseCommitteePage), 毕业证书号查询(GraduationNumberPage), 学历博士毕业生名单(DoctoralGraduateListPage).</summary>
 [Collection("site")]
 public class Graduation1Tests
 {
@@ -307,6 +307,23 @@ public class Graduation1Tests
 		Assert.Contains("(共:1人)", b.Html);
 		Assert.Contains("<td>BY2099001</td><td>G1ZS01</td><td>有证</td><td>证书学院</td>", b.Html);
 		Assert.Contains("window.open('../exportfile.aspx?url=/Gmis/Graduation/uploadfiles/证书硕士毕业证书号.csv", b.Post(new(), "$lnkToExcel"));
+	}
+
+	/// <summary>DoctoralGraduateListPage: doctors (xsfl 11, 13) with a certificate number, by department; prints the list.</summary>
+	[Fact]
+	public void DoctoralGraduatesWithACertificateAreListedAndPrinted()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('G1BB', N'博毕学院')");
+		Site.Sql("insert into xj (xh, xm, xsfl, yxsh, byzh, bysj) values ('G1BB01', N'博毕一', '11', 'G1BB', 'XX2099000011', '2099-07-01'), ('G1BB02', N'博未毕', '11', 'G1BB', null, null), ('G1BB03', N'硕毕', '10', 'G1BB', 'XX2099000013', '2099-07-01')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/DoctoralGraduateListPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/DoctoralGraduateListPage.aspx");
+		b.Post(new() { ["SearchYxZy1$drpyx"] = "G1BB" }, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains("<td>G1BB01</td><td>博毕一</td><td>博毕学院</td><td>&nbsp;</td><td>2099-07-01</td><td>2099000011</td>", b.Html);
+		Assert.Contains("/NsoftReport/doPrint.aspx?reportID=wjxstjReport", b.Post(new(), "$cmdAdd"));
+		Assert.Contains("<td>G1BB01</td><td>博毕一</td>", b.Get("NsoftReport/doPrint.aspx?reportID=wjxstjReport"));
 	}
 
 	// the LinkButton id of the first grid row after the text after
