@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>graduation-1: 盲审学生名单(BlindReviewListPage), 盲审结果录入(BlindReviewEntryPage), 盲审论文登记(BlindReviewRegistrationPage), 盲审抽检(BlindReviewSamplePage), 盲审费用表(BlindReviewFeePage, BlindReviewFeePrintPage), 盲审单位维护(ReviewUnitPage), 外审单位汇费清单(ReviewFeeListPage, PrintSettlementPage), 盲审情况统计(BlindReviewStatsPage), 盲审报送表(ThesisBlindReviewListPage), 专业学位论文答辩信息(ThesisDefenseListPage), 学生答辩信息录入(ThesisInfoEntryPage, DefenseEntryPage), 答辩委员会设置(DefenseCommitteePage), 毕业证书号查询(GraduationNumberPage), 学历博士毕业生名单(DoctoralGraduateListPage).</summary>
+/// <summary>graduation-1: 盲审学生名单(BlindReviewListPage), 盲审结果录入(BlindReviewEntryPage), 盲审论文登记(BlindReviewRegistrationPage), 盲审抽检(BlindReviewSamplePage), 盲审费用表(BlindReviewFeePage, BlindReviewFeePrintPage), 盲审单位维护(ReviewUnitPage), 外审单位汇费清单(ReviewFeeListPage, PrintSettlementPage), 盲审情况统计(BlindReviewStatsPage), 盲审报送表(ThesisBlindReviewListPage), 专业学位论文答辩信息(ThesisDefenseListPage), 学生答辩信息录入(ThesisInfoEntryPage, DefenseEntryPage), 答辩委员会设置(DefenseCommitteePage), 毕业证书号查询(GraduationNumberPage), 学历博士毕业生名单(DoctoralGraduateListPage), 博士生论文成果审核(ThesisAchievementPage).</summary>
 [Collection("site")]
 public class Graduation1Tests
 {
@@ -324,6 +324,28 @@ public class Graduation1Tests
 		Assert.Contains("<td>G1BB01</td><td>博毕一</td><td>博毕学院</td><td>&nbsp;</td><td>2099-07-01</td><td>2099000011</td>", b.Html);
 		Assert.Contains("/NsoftReport/doPrint.aspx?reportID=wjxstjReport", b.Post(new(), "$cmdAdd"));
 		Assert.Contains("<td>G1BB01</td><td>博毕一</td>", b.Get("NsoftReport/doPrint.aspx?reportID=wjxstjReport"));
+	}
+
+	/// <summary>ThesisAchievementPage: the papers of doctors whose thesis is not yet approved; 通过 approves it and moves them to the approved list.</summary>
+	[Fact]
+	public void ThesisAchievementsOfUnapprovedDoctorsAreApproved()
+	{
+		Site.Sql("insert into dm_lwfblb (fblbm, fblb) values ('G1', N'核心期刊')");
+		Site.Sql("insert into xj (xh, xm, xb, xsfl) values ('G1CG01', N'成果博', N'男', '11'), ('G1CG02', N'成果硕', N'女', '10')");
+		Site.Sql("insert into xj_dblwxxb (xh, lwtm, status) values ('G1CG01', N'博论', '0'), ('G1CG02', N'硕论', '0')");
+		Site.Sql("insert into xw_lwcg (xh, lwmc, kwm, fbnb) values ('G1CG01', N'成果论文甲', N'学报', 'G1'), ('G1CG02', N'成果论文乙', N'学报', 'G1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/ThesisAchievementPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/ThesisAchievementPage.aspx");
+		Assert.Contains("成果博</a></td><td>男</td><td>成果论文甲</td><td>学报</td>", b.Html);
+		Assert.Contains("<td>核心期刊</td>", b.Html);
+		Assert.DoesNotContain("成果论文乙", b.Html);
+		b.Post(new(), Cmd(b, "成果论文甲", "Linkbutton2"));
+		Assert.DoesNotContain("成果论文甲", b.Html);
+		b.Post(new() { ["zt"] = "PassedRadio" }, "$PassedRadio");
+		Assert.Contains("成果论文甲", b.Html);
+		Assert.DoesNotContain("Linkbutton2", b.Html);
 	}
 
 	// the LinkButton id of the first grid row after the text after
