@@ -3,6 +3,7 @@ CREATE TABLE xj_dblwxxb (
 	xh nvarchar(20) NOT NULL PRIMARY KEY,	-- 学号(xj.xh)
 	lwtm nvarchar(200) NULL,	-- 论文题目
 	lwlx nvarchar(50) NULL,	-- 论文类型
+	lwxtly nvarchar(10) NULL,	-- 选题来源(dm_lwxtly.lwxtlym)
 	lwztc nvarchar(200) NULL,	-- 主题词
 	lwzy ntext NULL,	-- 论文摘要
 	lwksrq datetime NULL,	-- 论文开始日期

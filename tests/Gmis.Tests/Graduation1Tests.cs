@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>graduation-1: 盲审学生名单(BlindReviewListPage), 盲审结果录入(BlindReviewEntryPage), 盲审论文登记(BlindReviewRegistrationPage), 盲审抽检(BlindReviewSamplePage), 盲审费用表(BlindReviewFeePage, BlindReviewFeePrintPage), 盲审单位维护(ReviewUnitPage), 外审单位汇费清单(ReviewFeeListPage, PrintSettlementPage), 盲审情况统计(BlindReviewStatsPage), 盲审报送表(ThesisBlindReviewListPage), 专业学位论文答辩信息(ThesisDefenseListPage), 学生答辩信息录入(ThesisInfoEntryPage, DefenseEntryPage), 答辩委员会设置(DefenseCommitteePage), 毕业证书号查询(GraduationNumberPage), 学历博士毕业生名单(DoctoralGraduateListPage), 博士生论文成果审核(ThesisAchievementPage).</summary>
+/// <summary>graduation-1: 盲审学生名单(BlindReviewListPage), 盲审结果录入(BlindReviewEntryPage), 盲审论文登记(BlindReviewRegistrationPage), 盲审抽检(BlindReviewSamplePage), 盲审费用表(BlindReviewFeePage, BlindReviewFeePrintPage), 盲审单位维护(ReviewUnitPage), 外审单位汇费清单(ReviewFeeListPage, PrintSettlementPage), 盲审情况统计(BlindReviewStatsPage), 盲审报送表(ThesisBlindReviewListPage), 专业学位论文答辩信息(ThesisDefenseListPage), 学生答辩信息录入(ThesisInfoEntryPage, DefenseEntryPage), 答辩委员会设置(DefenseCommitteePage), 毕业证书号查询(GraduationNumberPage), 学历博士毕业生名单(DoctoralGraduateListPage), 博士生论文成果审核(ThesisAchievementPage), 学历生答辩申请审核(ThesisReviewPage).</summary>
 [Collection("site")]
 public class Graduation1Tests
 {
@@ -346,6 +346,30 @@ public class Graduation1Tests
 		b.Post(new() { ["zt"] = "PassedRadio" }, "$PassedRadio");
 		Assert.Contains("成果论文甲", b.Html);
 		Assert.DoesNotContain("Linkbutton2", b.Html);
+	}
+
+	/// <summary>ThesisReviewPage: the defence applications of academic students of a department, to approve (status 0 to 1) or, once approved, to send back; read by an administrator who is no supervisor.</summary>
+	[Fact]
+	public void ThesisReviewApprovesAndSendsBackTheApplicationsOfTheDepartment()
+	{
+		Site.Sql("delete from jsbh_dsbh where jsbh='admin'");
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('G1SQ', N'申请学院')");
+		Site.Sql("insert into dm_lwxtly (lwxtlym, lwxtly) values ('G1', N'纵向课题')");
+		Site.Sql("insert into xj (xh, xm, xb, xsfl, yxsh) values ('G1SQ01', N'申请生', N'女', '11', 'G1SQ')");
+		Site.Sql("insert into xj_dblwxxb (xh, lwtm, lwxtly, dbdd, lwdbrq, status) values ('G1SQ01', N'申请论文', 'G1', N'三号楼', '2099-06-09', '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/ThesisReviewPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/ThesisReviewPage.aspx");
+		b.Post(new() { ["SearchYxZy1$drpyx"] = "G1SQ" }, "$SearchButton");
+		Assert.Contains("(共有1条)", b.Html);
+		Assert.Contains("申请生</a></td><td>女</td><td>&nbsp;</td><td>纵向课题</td><td>申请论文</td><td>&nbsp;</td><td>三号楼</td><td>2099-06-09</td>", b.Html);
+		b.Post(new(), Cmd(b, "申请论文", "LinkButton1"));
+		Assert.Contains("(共有0条)", b.Html);
+		b.Post(new() { ["drostatus"] = "1" }, "$drostatus");
+		Assert.Contains("申请论文", b.Html);
+		b.Post(new(), Cmd(b, "申请论文", "LinkButton2"));
+		Assert.Contains("(共有0条)", b.Html);
 	}
 
 	// the LinkButton id of the first grid row after the text after
