@@ -96,5 +96,15 @@ namespace GmisData
 			cmd.Parameters.Clear();
 			return result;
 		}
+
+		public static DataSet ExecuteDataset(SqlTransaction transaction, CommandType commandType, string commandText, params SqlParameter[] commandParameters)
+		{
+			SqlCommand cmd = PrepareCommand(transaction.Connection, commandType, commandText, commandParameters);
+			cmd.Transaction = transaction;
+			DataSet ds = new DataSet();
+			new SqlDataAdapter(cmd).Fill(ds);
+			cmd.Parameters.Clear();
+			return ds;
+		}
 	}
 }

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>graduation-1: 盲审学生名单(BlindReviewListPage), 盲审结果录入(BlindReviewEntryPage), 盲审论文登记(BlindReviewRegistrationPage), 盲审抽检(BlindReviewSamplePage), 盲审费用表(BlindReviewFeePage, BlindReviewFeePrintPage), 盲审单位维护(ReviewUnitPage), 外审单位汇费清单(ReviewFeeListPage, PrintSettlementPage), 盲审情况统计(BlindReviewStatsPage), 盲审报送表(ThesisBlindReviewListPage), 专业学位论文答辩信息(ThesisDefenseListPage), 学生答辩信息录入(ThesisInfoEntryPage, DefenseEntryPage), 答辩委员会设置(DefenseCommitteePage), 毕业证书号查询(GraduationNumberPage), 学历博士毕业生名单(DoctoralGraduateListPage), 博士生论文成果审核(ThesisAchievementPage), 学历生答辩申请审核(ThesisReviewPage).</summary>
+/// <summary>graduation-1: 盲审学生名单(BlindReviewListPage), 盲审结果录入(BlindReviewEntryPage), 盲审论文登记(BlindReviewRegistrationPage), 盲审抽检(BlindReviewSamplePage), 盲审费用表(BlindReviewFeePage, BlindReviewFeePrintPage), 盲审单位维护(ReviewUnitPage), 外审单位汇费清单(ReviewFeeListPage, PrintSettlementPage), 盲审情况统计(BlindReviewStatsPage), 盲审报送表(ThesisBlindReviewListPage), 专业学位论文答辩信息(ThesisDefenseListPage), 学生答辩信息录入(ThesisInfoEntryPage, DefenseEntryPage), 答辩委员会设置(DefenseCommitteePage), 毕业证书号查询(GraduationNumberPage), 学历博士毕业生名单(DoctoralGraduateListPage), 博士生论文成果审核(ThesisAchievementPage), 学历生答辩申请审核(ThesisReviewPage), 在校生转为毕业生(StudentListPage).</summary>
 [Collection("site")]
 public class Graduation1Tests
 {
@@ -370,6 +370,27 @@ public class Graduation1Tests
 		Assert.Contains("申请论文", b.Html);
 		b.Post(new(), Cmd(b, "申请论文", "LinkButton2"));
 		Assert.Contains("(共有0条)", b.Html);
+	}
+
+	/// <summary>StudentListPage: the enrolled students of a department; the ticked ones become graduates (status 2) and leave the list.</summary>
+	[Fact]
+	public void StudentListTurnsTheTickedStudentsIntoGraduates()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('G1ZC', N'转出学院')");
+		Site.Sql("insert into xj (xh, xm, xb, nj, yxsh, status) values ('G1ZC01', N'转出一', N'男', '2099', 'G1ZC', '1'), ('G1ZC02', N'转出二', N'女', '2099', 'G1ZC', '1'), ('G1ZC03', N'已毕业', N'女', '2099', 'G1ZC', '2')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/StudentListPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/StudentListPage.aspx");
+		b.Post(new() { ["SearchYxZy1$drpyx"] = "G1ZC" }, "cmdQuery.x");
+		Assert.Contains("(共:2人)", b.Html);
+		Assert.Contains("<td>G1ZC01</td><td><a href=# onclick=javascript:window.open(", b.Html);
+		Assert.Contains(">转出一</a></td><td>男</td><td>2099</td>", b.Html);
+		var row = Regex.Match(b.Html.Substring(b.Html.IndexOf("G1ZC02")), @"dgData\$ctl\d+\$chkSel").Value;
+		b.Post(new() { [row] = "on" }, "$LinkButton2");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains("<td>G1ZC01</td>", b.Html);
+		Assert.DoesNotContain("G1ZC02", b.Html);
 	}
 
 	// the LinkButton id of the first grid row after the text after
