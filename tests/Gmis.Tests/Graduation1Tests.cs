@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>graduation-1: 盲审学生名单(BlindReviewListPage), 盲审结果录入(BlindReviewEntryPage), 盲审论文登记(BlindReviewRegistrationPage), 盲审抽检(BlindReviewSamplePage), 盲审费用表(BlindReviewFeePage, BlindReviewFeePrintPage), 盲审单位维护(ReviewUnitPage), 外审单位汇费清单(ReviewFeeListPage, PrintSettlementPage), 盲审情况统计(BlindReviewStatsPage), 盲审报送表(ThesisBlindReviewListPage), 专业学位论文答辩信息(ThesisDefenseListPage), 学生答辩信息录入(ThesisInfoEntryPage, DefenseEntryPage), 答辩委员会设置(DefenseCommitteePage), 毕业证书号查询(GraduationNumberPage), 学历博士毕业生名单(DoctoralGraduateListPage), 博士生论文成果审核(ThesisAchievementPage), 学历生答辩申请审核(ThesisReviewPage), 在校生转为毕业生(StudentListPage).</summary>
+/// <summary>graduation-1: 盲审学生名单(BlindReviewListPage), 盲审结果录入(BlindReviewEntryPage), 盲审论文登记(BlindReviewRegistrationPage), 盲审抽检(BlindReviewSamplePage), 盲审费用表(BlindReviewFeePage, BlindReviewFeePrintPage), 盲审单位维护(ReviewUnitPage), 外审单位汇费清单(ReviewFeeListPage, PrintSettlementPage), 盲审情况统计(BlindReviewStatsPage), 盲审报送表(ThesisBlindReviewListPage), 专业学位论文答辩信息(ThesisDefenseListPage), 学生答辩信息录入(ThesisInfoEntryPage, DefenseEntryPage), 答辩委员会设置(DefenseCommitteePage), 毕业证书号查询(GraduationNumberPage), 学历博士毕业生名单(DoctoralGraduateListPage), 博士生论文成果审核(ThesisAchievementPage), 学历生答辩申请审核(ThesisReviewPage), 在校生转为毕业生(StudentListPage), 结业生处理(GraduationTransferPage).</summary>
 [Collection("site")]
 public class Graduation1Tests
 {
@@ -391,6 +391,32 @@ public class Graduation1Tests
 		Assert.Contains("(共:1人)", b.Html);
 		Assert.Contains("<td>G1ZC01</td>", b.Html);
 		Assert.DoesNotContain("G1ZC02", b.Html);
+	}
+
+	/// <summary>GraduationTransferPage: enrolled students are made completers one by one (a certificate number goes into the remark, else only the status changes); one is taken back.</summary>
+	[Fact]
+	public void GraduationTransferMakesCompletersAndTakesOneBack()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('G1JY', N'结业学院'), ('G1JX', N'结业核对')");
+		Site.Sql("insert into xj (xh, xm, xb, yxsh, status, bz) values ('G1JY01', N'结业一', N'男', 'G1JY', '1', N'备'), ('G1JY02', N'结业二', N'女', 'G1JY', '1', null)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/GraduationTransferPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/GraduationTransferPage.aspx");
+		b.Post(new() { ["SearchYxZy1$drpyx"] = "G1JY" }, "cmdQuery.x");
+		Assert.Contains("(共:2人)", b.Html);
+		var row = Regex.Match(b.Html.Substring(b.Html.IndexOf("G1JY01")), @"dgData\$ctl\d+\$").Value;
+		b.Post(new() { [row + "txtjyzh"] = "JY001" }, "$" + row + "LinkButton1");
+		Assert.Contains("(共:1人)", b.Html);
+		b.Post(new(), Cmd(b, "G1JY02", "LinkButton1"));
+		Assert.Contains("(共:0人)", b.Html);
+		b.Post(new() { ["zt"] = "rdocds" }, "$rdocds");
+		Assert.Contains("(共:2人)", b.Html);
+		b.Post(new(), Cmd(b, "G1JY02", "LinkButton3"));
+		Assert.Contains("(共:1人)", b.Html);
+		Site.Sql("update xj set yxsh='G1JX' where xh='G1JY01' and bz=N'备结业证号:JY001' and jsxym='1'");
+		b.Post(new() { ["SearchYxZy1$drpyx"] = "G1JX" }, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);	// 结业证号记入备注
 	}
 
 	// the LinkButton id of the first grid row after the text after
