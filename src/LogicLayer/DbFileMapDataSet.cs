@@ -10,7 +10,7 @@ namespace LogicLayer
 	/// </summary>
 	public class DbFileMapDataSet
 	{
-		public enum TableType { Dbf, DBF, dBaseIV }
+		public enum TableType { Dbf, DBF, dBaseIV, dBaseIII, dBASEⅢ, dBase3 }
 
 		private string path;
 		private string tableName;

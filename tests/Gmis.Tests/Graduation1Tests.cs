@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>graduation-1: 盲审学生名单(BlindReviewListPage), 盲审结果录入(BlindReviewEntryPage), 盲审论文登记(BlindReviewRegistrationPage), 盲审抽检(BlindReviewSamplePage), 盲审费用表(BlindReviewFeePage, BlindReviewFeePrintPage), 盲审单位维护(ReviewUnitPage), 外审单位汇费清单(ReviewFeeListPage, PrintSettlementPage), 盲审情况统计(BlindReviewStatsPage), 盲审报送表(ThesisBlindReviewListPage), 专业学位论文答辩信息(ThesisDefenseListPage), 学生答辩信息录入(ThesisInfoEntryPage, DefenseEntryPage), 答辩委员会设置(DefenseCommitteePage), 毕业证书号查询(GraduationNumberPage), 学历博士毕业生名单(DoctoralGraduateListPage), 博士生论文成果审核(ThesisAchievementPage), 学历生答辩申请审核(ThesisReviewPage), 在校生转为毕业生(StudentListPage), 结业生处理(GraduationTransferPage).</summary>
+/// <summary>graduation-1: 盲审学生名单(BlindReviewListPage), 盲审结果录入(BlindReviewEntryPage), 盲审论文登记(BlindReviewRegistrationPage), 盲审抽检(BlindReviewSamplePage), 盲审费用表(BlindReviewFeePage, BlindReviewFeePrintPage), 盲审单位维护(ReviewUnitPage), 外审单位汇费清单(ReviewFeeListPage, PrintSettlementPage), 盲审情况统计(BlindReviewStatsPage), 盲审报送表(ThesisBlindReviewListPage), 专业学位论文答辩信息(ThesisDefenseListPage), 学生答辩信息录入(ThesisInfoEntryPage, DefenseEntryPage), 答辩委员会设置(DefenseCommitteePage), 毕业证书号查询(GraduationNumberPage), 学历博士毕业生名单(DoctoralGraduateListPage), 博士生论文成果审核(ThesisAchievementPage), 学历生答辩申请审核(ThesisReviewPage), 在校生转为毕业生(StudentListPage), 结业生处理(GraduationTransferPage), 学生发表论文审核(StudentPublicationReview), 学生科研成果审核(StudentResearchReview).</summary>
 [Collection("site")]
 public class Graduation1Tests
 {
@@ -417,6 +417,52 @@ public class Graduation1Tests
 		Site.Sql("update xj set yxsh='G1JX' where xh='G1JY01' and bz=N'备结业证号:JY001' and jsxym='1'");
 		b.Post(new() { ["SearchYxZy1$drpyx"] = "G1JX" }, "cmdQuery.x");
 		Assert.Contains("(共:1人)", b.Html);	// 结业证号记入备注
+	}
+
+	/// <summary>StudentPublicationReview: a student's papers waiting for review are approved, exported, and the approval taken back.</summary>
+	[Fact]
+	public void StudentPublicationsAreApprovedExportedAndTakenBack()
+	{
+		Site.Sql("insert into xj (xh, xm, xb, nj, status) values ('G1FB01', N'发表生', N'男', '2099', '1')");
+		Site.Sql("insert into xw_lwcg (xh, lwmc, kwm, fbnb) values ('G1FB01', N'发表论文甲', N'科学', 'G1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/StudentPublicationReview.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/StudentPublicationReview.aspx");
+		b.Post(new() { ["StudentIdBox"] = "G1FB01" }, "Linkbutton3.x");
+		Assert.Contains("(共有1条)", b.Html);
+		Assert.Contains("发表生</a></td><td>男</td><td>2099</td><td>&nbsp;</td><td>发表论文甲</td><td>科学</td>", b.Html);
+		b.Post(new(), Cmd(b, "发表论文甲", "LinkButton1"));
+		Assert.Contains("(共有0条)", b.Html);
+		b.Post(new() { ["zt"] = "RadioButton1" }, "$RadioButton1");
+		Assert.Contains("(共有1条)", b.Html);
+		Assert.Contains("window.open('/out/xskycg.dbf')", b.Post(new(), "$lnkToExcel"));
+		b.Post(new(), Cmd(b, "发表论文甲", "LinkButton2"));
+		Assert.Contains("(共有0条)", b.Html);
+	}
+
+	/// <summary>StudentResearchReview: a student's awards waiting for review are approved, exported, and the approval taken back.</summary>
+	[Fact]
+	public void StudentResearchAwardsAreApprovedExportedAndTakenBack()
+	{
+		Site.Sql("insert into dm_lwhjjb (lwhjjbm, lwhjjb) values ('G1', N'省部级')");
+		Site.Sql("insert into dm_lwhjdc (lwhjdcm, lwhjdc) values ('G1', N'一等奖')");
+		Site.Sql("insert into xj (xh, xm, xb, nj, status) values ('G1KY01', N'科研生', N'女', '2099', '1')");
+		Site.Sql("insert into xw_lwcghjqk (xh, hjsj, pm, cgmc, hjjb, hjdc, sfhzl) values ('G1KY01', '2099-04-05', '1', N'科研成果甲', 'G1', 'G1', '1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/StudentResearchReview.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/StudentResearchReview.aspx");
+		b.Post(new() { ["StudentIdBox"] = "G1KY01" }, "Linkbutton3.x");
+		Assert.Contains("(共有1条)", b.Html);
+		Assert.Contains("<td>科研成果甲</td><td>2099-04-05</td><td>省部级</td><td>一等奖</td><td>1</td><td>是</td>", b.Html);
+		b.Post(new(), Cmd(b, "科研成果甲", "LinkButton1"));
+		Assert.Contains("(共有0条)", b.Html);
+		b.Post(new() { ["zt"] = "RadioButton1" }, "$RadioButton1");
+		Assert.Contains("(共有1条)", b.Html);
+		Assert.Contains("window.open('/out/xskycg.dbf')", b.Post(new(), "$lnkToExcel"));
+		b.Post(new(), Cmd(b, "科研成果甲", "LinkButton2"));
+		Assert.Contains("(共有0条)", b.Html);
 	}
 
 	// the LinkButton id of the first grid row after the text after
