@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>graduation-1: 盲审学生名单(BlindReviewListPage), 盲审结果录入(BlindReviewEntryPage), 盲审论文登记(BlindReviewRegistrationPage), 盲审抽检(BlindReviewSamplePage), 盲审费用表(BlindReviewFeePage, BlindReviewFeePrintPage), 盲审单位维护(ReviewUnitPage), 外审单位汇费清单(ReviewFeeListPage, PrintSettlementPage), 盲审情况统计(BlindReviewStatsPage), 盲审报送表(ThesisBlindReviewListPage), 专业学位论文答辩信息(ThesisDefenseListPage).</summary>
+/// <summary>graduation-1: 盲审学生名单(BlindReviewListPage), 盲审结果录入(BlindReviewEntryPage), 盲审论文登记(BlindReviewRegistrationPage), 盲审抽检(BlindReviewSamplePage), 盲审费用表(BlindReviewFeePage, BlindReviewFeePrintPage), 盲审单位维护(ReviewUnitPage), 外审单位汇费清单(ReviewFeeListPage, PrintSettlementPage), 盲审情况统计(BlindReviewStatsPage), 盲审报送表(ThesisBlindReviewListPage), 专业学位论文答辩信息(ThesisDefenseListPage), 学生答辩信息录入(ThesisInfoEntryPage, DefenseEntryPage), 答辩委员会设置(DefenseCommitteePage), 毕业证书号查询(GraduationNumberPage), 学历博士毕业生名单(DoctoralGraduateListPage), 博士生论文成果审核(ThesisAchievementPage), 学历生答辩申请审核(ThesisReviewPage), 在校生转为毕业生(StudentListPage), 结业生处理(GraduationTransferPage), 学生发表论文审核(StudentPublicationReview), 学生科研成果审核(StudentResearchReview).</summary>
 [Collection("site")]
 public class Graduation1Tests
 {
@@ -233,6 +233,238 @@ public class Graduation1Tests
 		Assert.Contains("<td>G1DB02</td><td>已答辩</td><td>工程硕士</td><td>题目二</td><td>2099/05/03</td><td>5</td><td>4</td><td>1</td><td>0</td><td>通过</td>", b.Html);
 	}
 
+	/// <summary>ThesisInfoEntryPage lists the submitted theses without a defence record and opens DefenseEntryPage, which keeps the committee and saves the defence: at least 3 members for a master, no more voters than members, 2/3 agreeing unless failed.</summary>
+	[Fact]
+	public void DefenseEntryKeepsTheCommitteeAndSavesTheDefenceOfAListedStudent()
+	{
+		Site.Sql("insert into xj (xh, xm, xsfl, status) values ('G1LR01', N'录入生', '10', '1')");
+		Site.Sql("insert into xj_dblwxxb (xh, lwtm, status) values ('G1LR01', N'录入论文', '1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/ThesisInfoEntryPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/ThesisInfoEntryPage.aspx");
+		b.Post(new() { ["txtksxhSearch"] = "G1LR01", ["txtjsxhSearch"] = "G1LR01" }, "Image2.x");
+		Assert.Contains("(共有1人)", b.Html);
+		Assert.Contains("<td>G1LR01</td><td>录入生</td>", b.Html);
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkButton1").Value);
+		Assert.EndsWith("Graduation/DefenseEntryPage.aspx?xh=G1LR01", b.Url.ToString());
+		Assert.Contains("未录入，请录入答辩讨论结果信息", b.Html);
+		Assert.Contains("录入论文", b.Html);
+		foreach (var (mc, zw) in new[] { ("甲委员", "1"), ("乙委员", "2") })
+			b.Post(new() { ["txtmc"] = mc, ["drozw"] = zw, ["drpdslb"] = "1" }, Cmd(b, "", "lnkAdd"));
+		Assert.Contains("<td>甲委员</td><td>正高</td><td>硕导</td>", b.Html);
+		var vote = new Dictionary<string, string> { ["DefenseDateBox"] = "2099-06-01", ["AttendeeCountBox"] = "3", ["txttyrs"] = "1", ["DisagreeCountBox"] = "1", ["AbstainCountBox"] = "1" };
+		Assert.Contains("alert('硕士生答辩出席人数至少3人!')", b.Post(vote, "$cmdAdd"));
+		b.Post(new() { ["txtmc"] = "丙委员", ["drozw"] = "3", ["drpdslb"] = "3" }, Cmd(b, "", "lnkAdd"));
+		Assert.Contains("value=\"1\" name=\"SeniorCountBox\"", b.Html);	// 成员的职称人数随之计出
+		Assert.Contains("alert('同意人数未超过总人数的2/3,请正确输入答辩成绩后,再提交保存!')", b.Post(vote, "$cmdAdd"));
+		vote["txttyrs"] = "3"; vote["DisagreeCountBox"] = "0"; vote["AbstainCountBox"] = "0";
+		Assert.Contains("alert('保存成功!')", b.Post(vote, "$cmdAdd"));
+		Assert.Contains("录入结果待审核(可以修改信息)", b.Get("Graduation/DefenseEntryPage.aspx?xh=G1LR01"));
+		b.Post(new(), Cmd(b, "丙委员", "LinkButton1"));
+		Assert.DoesNotContain("丙委员", b.Html);
+		b.Get("Graduation/ThesisInfoEntryPage.aspx");
+		b.Post(new() { ["drostatus"] = "1", ["txtksxhSearch"] = "G1LR01", ["txtjsxhSearch"] = "G1LR01" }, "Image2.x");
+		Assert.Contains("<td>G1LR01</td><td>录入生</td>", b.Html);
+	}
+
+	/// <summary>DefenseCommitteePage: members of a committee numbered as typed (name, phone and workplace required), edited and deleted; opened with an id it shows that committee.</summary>
+	[Fact]
+	public void DefenseCommitteeKeepsTheMembersOfTheNumberedCommittee()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('G1WY', N'委员学院')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/DefenseCommitteePage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/DefenseCommitteePage.aspx");
+		var add = new Dictionary<string, string> { ["txtBH"] = "G1WYH1", ["txtMC"] = "一号委员会", ["DepartmentDrop"] = "G1WY", ["txtmc"] = "赵委员", ["drozw"] = "3", ["txtlxdh"] = "" , ["txtgzdw"] = "委员大学" };
+		Assert.Contains("alert('请输入成员联系电话!')", b.Post(add, Cmd(b, "", "lnkAdd")));
+		add["txtlxdh"] = "123";
+		b.Post(add, Cmd(b, "", "lnkAdd"));
+		Assert.Contains("<td>G1WYH1</td><td>一号委员会</td><td>赵委员</td><td>副教授</td><td>123</td><td>委员大学</td><td>G1WY</td><td>否</td>", b.Html);
+		b.Get("Graduation/DefenseCommitteePage.aspx?id=G1WYH1");
+		Assert.Contains("value=\"一号委员会\"", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"G1WY\">", b.Html);
+		b.Post(new(), Cmd(b, "赵委员", "lnkEdit"));
+		b.Post(new() { ["txtmc1"] = "钱委员", ["chksfzx1"] = "on" }, Cmd(b, "", "lnkUpdate"));
+		Assert.Contains("<td>钱委员</td><td>副教授</td><td>123</td><td>委员大学</td><td>G1WY</td><td>是</td>", b.Html);
+		b.Post(new(), Cmd(b, "钱委员", "LinkButton1"));
+		Assert.DoesNotContain("钱委员", b.Html);
+	}
+
+	/// <summary>GraduationNumberPage: the students of a category (and number range) who have a certificate number; exports them.</summary>
+	[Fact]
+	public void GraduationNumbersOfTheCategoryAreListedAndExported()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('G1ZS', N'证书学院')");
+		Site.Sql("insert into dm_xslb (xslbm, xslb, xsfl) values ('G1ZSL', N'证书硕士', '10')");
+		Site.Sql("insert into xj (xh, xm, xslb, yxsh, byzh) values ('G1ZS01', N'有证', 'G1ZSL', 'G1ZS', 'BY2099001'), ('G1ZS02', N'无证', 'G1ZSL', 'G1ZS', '')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/GraduationNumberPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/GraduationNumberPage.aspx");
+		b.Post(new() { ["drpxslb"] = "G1ZSL", ["txtksxhSearch"] = "G1ZS01", ["txtjsxhSearch"] = "G1ZS99" }, "Image2.x");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains("<td>BY2099001</td><td>G1ZS01</td><td>有证</td><td>证书学院</td>", b.Html);
+		Assert.Contains("window.open('../exportfile.aspx?url=/Gmis/Graduation/uploadfiles/证书硕士毕业证书号.csv", b.Post(new(), "$lnkToExcel"));
+	}
+
+	/// <summary>DoctoralGraduateListPage: doctors (xsfl 11, 13) with a certificate number, by department; prints the list.</summary>
+	[Fact]
+	public void DoctoralGraduatesWithACertificateAreListedAndPrinted()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('G1BB', N'博毕学院')");
+		Site.Sql("insert into xj (xh, xm, xsfl, yxsh, byzh, bysj) values ('G1BB01', N'博毕一', '11', 'G1BB', 'XX2099000011', '2099-07-01'), ('G1BB02', N'博未毕', '11', 'G1BB', null, null), ('G1BB03', N'硕毕', '10', 'G1BB', 'XX2099000013', '2099-07-01')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/DoctoralGraduateListPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/DoctoralGraduateListPage.aspx");
+		b.Post(new() { ["SearchYxZy1$drpyx"] = "G1BB" }, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains("<td>G1BB01</td><td>博毕一</td><td>博毕学院</td><td>&nbsp;</td><td>2099-07-01</td><td>2099000011</td>", b.Html);
+		Assert.Contains("/NsoftReport/doPrint.aspx?reportID=wjxstjReport", b.Post(new(), "$cmdAdd"));
+		Assert.Contains("<td>G1BB01</td><td>博毕一</td>", b.Get("NsoftReport/doPrint.aspx?reportID=wjxstjReport"));
+	}
+
+	/// <summary>ThesisAchievementPage: the papers of doctors whose thesis is not yet approved; 通过 approves it and moves them to the approved list.</summary>
+	[Fact]
+	public void ThesisAchievementsOfUnapprovedDoctorsAreApproved()
+	{
+		Site.Sql("insert into dm_lwfblb (fblbm, fblb) values ('G1', N'核心期刊')");
+		Site.Sql("insert into xj (xh, xm, xb, xsfl) values ('G1CG01', N'成果博', N'男', '11'), ('G1CG02', N'成果硕', N'女', '10')");
+		Site.Sql("insert into xj_dblwxxb (xh, lwtm, status) values ('G1CG01', N'博论', '0'), ('G1CG02', N'硕论', '0')");
+		Site.Sql("insert into xw_lwcg (xh, lwmc, kwm, fbnb) values ('G1CG01', N'成果论文甲', N'学报', 'G1'), ('G1CG02', N'成果论文乙', N'学报', 'G1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/ThesisAchievementPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/ThesisAchievementPage.aspx");
+		Assert.Contains("成果博</a></td><td>男</td><td>成果论文甲</td><td>学报</td>", b.Html);
+		Assert.Contains("<td>核心期刊</td>", b.Html);
+		Assert.DoesNotContain("成果论文乙", b.Html);
+		b.Post(new(), Cmd(b, "成果论文甲", "Linkbutton2"));
+		Assert.DoesNotContain("成果论文甲", b.Html);
+		b.Post(new() { ["zt"] = "PassedRadio" }, "$PassedRadio");
+		Assert.Contains("成果论文甲", b.Html);
+		Assert.DoesNotContain("Linkbutton2", b.Html);
+	}
+
+	/// <summary>ThesisReviewPage: the defence applications of academic students of a department, to approve (status 0 to 1) or, once approved, to send back; read by an administrator who is no supervisor.</summary>
+	[Fact]
+	public void ThesisReviewApprovesAndSendsBackTheApplicationsOfTheDepartment()
+	{
+		Site.Sql("delete from jsbh_dsbh where jsbh='admin'");
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('G1SQ', N'申请学院')");
+		Site.Sql("insert into dm_lwxtly (lwxtlym, lwxtly) values ('G1', N'纵向课题')");
+		Site.Sql("insert into xj (xh, xm, xb, xsfl, yxsh) values ('G1SQ01', N'申请生', N'女', '11', 'G1SQ')");
+		Site.Sql("insert into xj_dblwxxb (xh, lwtm, lwxtly, dbdd, lwdbrq, status) values ('G1SQ01', N'申请论文', 'G1', N'三号楼', '2099-06-09', '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/ThesisReviewPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/ThesisReviewPage.aspx");
+		b.Post(new() { ["SearchYxZy1$drpyx"] = "G1SQ" }, "$SearchButton");
+		Assert.Contains("(共有1条)", b.Html);
+		Assert.Contains("申请生</a></td><td>女</td><td>&nbsp;</td><td>纵向课题</td><td>申请论文</td><td>&nbsp;</td><td>三号楼</td><td>2099-06-09</td>", b.Html);
+		b.Post(new(), Cmd(b, "申请论文", "LinkButton1"));
+		Assert.Contains("(共有0条)", b.Html);
+		b.Post(new() { ["drostatus"] = "1" }, "$drostatus");
+		Assert.Contains("申请论文", b.Html);
+		b.Post(new(), Cmd(b, "申请论文", "LinkButton2"));
+		Assert.Contains("(共有0条)", b.Html);
+	}
+
+	/// <summary>StudentListPage: the enrolled students of a department; the ticked ones become graduates (status 2) and leave the list.</summary>
+	[Fact]
+	public void StudentListTurnsTheTickedStudentsIntoGraduates()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('G1ZC', N'转出学院')");
+		Site.Sql("insert into xj (xh, xm, xb, nj, yxsh, status) values ('G1ZC01', N'转出一', N'男', '2099', 'G1ZC', '1'), ('G1ZC02', N'转出二', N'女', '2099', 'G1ZC', '1'), ('G1ZC03', N'已毕业', N'女', '2099', 'G1ZC', '2')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/StudentListPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/StudentListPage.aspx");
+		b.Post(new() { ["SearchYxZy1$drpyx"] = "G1ZC" }, "cmdQuery.x");
+		Assert.Contains("(共:2人)", b.Html);
+		Assert.Contains("<td>G1ZC01</td><td><a href=# onclick=javascript:window.open(", b.Html);
+		Assert.Contains(">转出一</a></td><td>男</td><td>2099</td>", b.Html);
+		var row = Regex.Match(b.Html.Substring(b.Html.IndexOf("G1ZC02")), @"dgData\$ctl\d+\$chkSel").Value;
+		b.Post(new() { [row] = "on" }, "$LinkButton2");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains("<td>G1ZC01</td>", b.Html);
+		Assert.DoesNotContain("G1ZC02", b.Html);
+	}
+
+	/// <summary>GraduationTransferPage: enrolled students are made completers one by one (a certificate number goes into the remark, else only the status changes); one is taken back.</summary>
+	[Fact]
+	public void GraduationTransferMakesCompletersAndTakesOneBack()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('G1JY', N'结业学院'), ('G1JX', N'结业核对')");
+		Site.Sql("insert into xj (xh, xm, xb, yxsh, status, bz) values ('G1JY01', N'结业一', N'男', 'G1JY', '1', N'备'), ('G1JY02', N'结业二', N'女', 'G1JY', '1', null)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/GraduationTransferPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/GraduationTransferPage.aspx");
+		b.Post(new() { ["SearchYxZy1$drpyx"] = "G1JY" }, "cmdQuery.x");
+		Assert.Contains("(共:2人)", b.Html);
+		var row = Regex.Match(b.Html.Substring(b.Html.IndexOf("G1JY01")), @"dgData\$ctl\d+\$").Value;
+		b.Post(new() { [row + "txtjyzh"] = "JY001" }, "$" + row + "LinkButton1");
+		Assert.Contains("(共:1人)", b.Html);
+		b.Post(new(), Cmd(b, "G1JY02", "LinkButton1"));
+		Assert.Contains("(共:0人)", b.Html);
+		b.Post(new() { ["zt"] = "rdocds" }, "$rdocds");
+		Assert.Contains("(共:2人)", b.Html);
+		b.Post(new(), Cmd(b, "G1JY02", "LinkButton3"));
+		Assert.Contains("(共:1人)", b.Html);
+		Site.Sql("update xj set yxsh='G1JX' where xh='G1JY01' and bz=N'备结业证号:JY001' and jsxym='1'");
+		b.Post(new() { ["SearchYxZy1$drpyx"] = "G1JX" }, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);	// 结业证号记入备注
+	}
+
+	/// <summary>StudentPublicationReview: a student's papers waiting for review are approved, exported, and the approval taken back.</summary>
+	[Fact]
+	public void StudentPublicationsAreApprovedExportedAndTakenBack()
+	{
+		Site.Sql("insert into xj (xh, xm, xb, nj, status) values ('G1FB01', N'发表生', N'男', '2099', '1')");
+		Site.Sql("insert into xw_lwcg (xh, lwmc, kwm, fbnb) values ('G1FB01', N'发表论文甲', N'科学', 'G1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/StudentPublicationReview.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/StudentPublicationReview.aspx");
+		b.Post(new() { ["StudentIdBox"] = "G1FB01" }, "Linkbutton3.x");
+		Assert.Contains("(共有1条)", b.Html);
+		Assert.Contains("发表生</a></td><td>男</td><td>2099</td><td>&nbsp;</td><td>发表论文甲</td><td>科学</td>", b.Html);
+		b.Post(new(), Cmd(b, "发表论文甲", "LinkButton1"));
+		Assert.Contains("(共有0条)", b.Html);
+		b.Post(new() { ["zt"] = "RadioButton1" }, "$RadioButton1");
+		Assert.Contains("(共有1条)", b.Html);
+		Assert.Contains("window.open('/out/xskycg.dbf')", b.Post(new(), "$lnkToExcel"));
+		b.Post(new(), Cmd(b, "发表论文甲", "LinkButton2"));
+		Assert.Contains("(共有0条)", b.Html);
+	}
+
+	/// <summary>StudentResearchReview: a student's awards waiting for review are approved, exported, and the approval taken back.</summary>
+	[Fact]
+	public void StudentResearchAwardsAreApprovedExportedAndTakenBack()
+	{
+		Site.Sql("insert into dm_lwhjjb (lwhjjbm, lwhjjb) values ('G1', N'省部级')");
+		Site.Sql("insert into dm_lwhjdc (lwhjdcm, lwhjdc) values ('G1', N'一等奖')");
+		Site.Sql("insert into xj (xh, xm, xb, nj, status) values ('G1KY01', N'科研生', N'女', '2099', '1')");
+		Site.Sql("insert into xw_lwcghjqk (xh, hjsj, pm, cgmc, hjjb, hjdc, sfhzl) values ('G1KY01', '2099-04-05', '1', N'科研成果甲', 'G1', 'G1', '1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/StudentResearchReview.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/StudentResearchReview.aspx");
+		b.Post(new() { ["StudentIdBox"] = "G1KY01" }, "Linkbutton3.x");
+		Assert.Contains("(共有1条)", b.Html);
+		Assert.Contains("<td>科研成果甲</td><td>2099-04-05</td><td>省部级</td><td>一等奖</td><td>1</td><td>是</td>", b.Html);
+		b.Post(new(), Cmd(b, "科研成果甲", "LinkButton1"));
+		Assert.Contains("(共有0条)", b.Html);
+		b.Post(new() { ["zt"] = "RadioButton1" }, "$RadioButton1");
+		Assert.Contains("(共有1条)", b.Html);
+		Assert.Contains("window.open('/out/xskycg.dbf')", b.Post(new(), "$lnkToExcel"));
+		b.Post(new(), Cmd(b, "科研成果甲", "LinkButton2"));
+		Assert.Contains("(共有0条)", b.Html);
+	}
+
 	// the LinkButton id of the first grid row after the text after
-	static string Cmd(Browser b, string after, string id) => "$" + Regex.Match(b.Html, Regex.Escape(after) + ".*?__doPostBack\\(&#39;([^&]*\\$" + id + ")&#39;", RegexOptions.Singleline).Groups[1].Value;
+	static string Cmd(Browser b, string after, string id) => "$" + Regex.Match(b.Html, Regex.Escape(after) + ".*?\\b(dgData\\$ctl\\d+\\$" + id + ")\\b", RegexOptions.Singleline).Groups[1].Value;
 }
