@@ -1,6 +1,5 @@
 namespace Gmis.Grades
 {
-    using Gmis.Common;
     using GmisData;
     using Nsoft.Common;
     using System;
@@ -245,11 +244,11 @@ namespace Gmis.Grades
                 }
                 if (PageCtrl.ExecuteScalar("select xxdm from syspara ") == "10058")
                 {
-                    base.RegisterStartupScript("1", "<script language=javascript>window.open('tdxlsxscjdprint_talraro.aspx')</script>");
+                    base.RegisterStartupScript("1", "<script language=javascript>window.open('TranscriptPrintPage3.aspx')</script>");
                 }
                 else
                 {
-                    base.RegisterStartupScript("1", "<script language=javascript>window.open('tdxlsxscjdprint.aspx')</script>");
+                    base.RegisterStartupScript("1", "<script language=javascript>window.open('TranscriptPrintPage2.aspx')</script>");
                 }
             }
         }

@@ -10,7 +10,7 @@ namespace Gmis.Tests;
 /// xls_cjcx_jsfw (任课课程学生成绩), zyxws_kcpjcjcx (专业学位课程平均成绩),
 /// zyxws_ktbg (专业学位开题登记), zyxws_xscjdprint (专业学位研究生成绩单),
 /// zyxws_gghcjjs_popwin (规格化成绩计算窗口, ?ctermcode=),
-/// tdxls_ktbg (同等学力开题登记).</summary>
+/// tdxls_ktbg (同等学力开题登记), tdxls_xscjdprint (同等学力研究生成绩单).</summary>
 [Collection("site")]
 public class Grades3Tests
 {
@@ -383,5 +383,28 @@ public class Grades3Tests
 		Assert.Contains("value=\"2024-01-02\"", b.Html);
 		b.Post(new(), "$dgData$ctl02$LinkButton1");
 		Assert.Contains("<td>同开</td><td>未开题</td>", b.Html);
+	}
+
+	[Fact]
+	public void EquivalentEducationTranscriptListChoosesPrintsAndExports()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj (xh, xm, yxsh, zydm, nj, xsfl, status, rxrq) values ('G3F01', N'同单', 'C2', 'C201', '2006', '30', '1', '2006-03-01')
+			insert into py_cj (xh, termcode, xxxq, kcbh, cj, kcxf, xwk, kslx) values ('G3F01', '1', '1', 'G3FK1', 66, 2, '1', '1')
+			insert into db_msxsxx (xh) values ('G3F01')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Grades/tdxls_xscjdprint.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/tdxls_xscjdprint.aspx");
+		Assert.Contains("alert('请输入查询条件!')", b.Post(new(), "cmdQuery.x"));
+		var q = new Dictionary<string, string> { ["txtbxh"] = "G3F01" };
+		b.Post(q, "cmdQuery.x");
+		Assert.Contains(">同单</a></td><td>测试二院</td><td>2006-03-01</td><td>2.0</td><td>2.0</td>", b.Html);
+		Assert.Contains("alert('请选择要打印的学生!')", b.Post(q, "$linkPrint"));
+		var chosen = new Dictionary<string, string> { ["txtbxh"] = "G3F01", ["dgData$ctl02$chkSel"] = "on", ["drpcjdlb"] = "答辩" };
+		Assert.Contains("学号：G3F01盲审结果未返回，答辩成绩单不能打印", b.Post(chosen, "$linkPrint"));
+		chosen["drpcjdlb"] = "存档";
+		Assert.Contains("window.open('TranscriptPrintPage2.aspx')", b.Post(chosen, "$linkPrint"));
+		Assert.Contains("/out/xscjxxb.dbf')", b.Post(chosen, "$Linkbutton1"));
 	}
 }
