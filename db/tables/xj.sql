@@ -27,6 +27,7 @@ CREATE TABLE xj (
 	tc nvarchar(200) NULL,	-- 特长
 	yxsh nvarchar(10) NULL,	-- 院系(py_xs.xsbh)
 	zydm nvarchar(20) NULL,	-- 专业代码
+	zymc nvarchar(100) NULL,	-- 专业名称
 	xwzydm nvarchar(20) NULL,	-- 专业学位代码
 	yjfx nvarchar(200) NULL,	-- 研究方向
 	xslb nvarchar(10) NULL,	-- 学生类别(dm_xslb.xslbm)
@@ -81,6 +82,7 @@ CREATE TABLE xj (
 	gzdwym nvarchar(20) NULL,
 	gzdwtxdz nvarchar(200) NULL,
 	ygzdw nvarchar(200) NULL,
+	dwdz nvarchar(200) NULL,	-- 单位地址
 	gznx nvarchar(10) NULL,	-- 工作年限
 	gzxzm nvarchar(10) NULL,
 	fpdw nvarchar(200) NULL,	-- 分配单位

@@ -89,6 +89,19 @@ namespace GmisData
 			}
 		}
 
+		/// <summary>
+		/// 读取器关闭时连接随之关闭
+		/// </summary>
+		public static SqlDataReader ExecuteReader(string connectionString, CommandType commandType, string commandText, params SqlParameter[] commandParameters)
+		{
+			SqlConnection conn = new SqlConnection(connectionString);
+			conn.Open();
+			SqlCommand cmd = PrepareCommand(conn, commandType, commandText, commandParameters);
+			SqlDataReader dr = cmd.ExecuteReader(CommandBehavior.CloseConnection);
+			cmd.Parameters.Clear();
+			return dr;
+		}
+
 		public static int ExecuteNonQuery(string connectionString, CommandType commandType, string commandText, params SqlParameter[] commandParameters)
 		{
 			using (SqlConnection conn = new SqlConnection(connectionString))
@@ -108,6 +121,16 @@ namespace GmisData
 			int result = cmd.ExecuteNonQuery();
 			cmd.Parameters.Clear();
 			return result;
+		}
+
+		public static DataSet ExecuteDataset(SqlTransaction transaction, CommandType commandType, string commandText, params SqlParameter[] commandParameters)
+		{
+			SqlCommand cmd = PrepareCommand(transaction.Connection, commandType, commandText, commandParameters);
+			cmd.Transaction = transaction;
+			DataSet ds = new DataSet();
+			new SqlDataAdapter(cmd).Fill(ds);
+			cmd.Parameters.Clear();
+			return ds;
 		}
 	}
 }

@@ -344,4 +344,490 @@ public class Scheduling1Tests
 		Assert.Matches("<input[^>]*ConclusionOption1[^>]*checked", b.Html);
 		Assert.Contains("导师同意</textarea>", b.Html);
 	}
+
+	/// <summary>开题报告审核 lists of the supervisor's students (admin made supervisor DS9; another supervisor's student not listed): ProposalReviewPage/OpenReportPendingPage (专业学位, xsfl 20; the latter with 评阅意见) and OpenReportReviewPage (学术学位, xsfl 1x) pass proposals (sftg 1 → 2, opening the topic: py_ktbg, read back as EditdbxxInfo's start date), ProposalApprovalPage passes topics (xsfl 10/11, sftg 0 → 1); 通过 passes one, 全部通过 all (opening them when asked or always), 退回 sends one back.</summary>
+	[Theory]
+	[InlineData("ProposalReviewPage", "S1KV", "20", "OpenAtOnceCheckBox", "ApproveAllButton", "1", "2", true)]
+	[InlineData("OpenReportPendingPage", "S1KP", "20", "OpenTopicCheck", "ApproveAllButton", "1", "2", true)]
+	[InlineData("OpenReportReviewPage", "S1KO", "11", "OpenTopicCheck", "ApproveAllButton", "1", "2", true)]
+	[InlineData("ProposalApprovalPage", "S1KA", "10", "chkkt", "btnqbshtg", "0", "1", false)]
+	public void ProposalListsPassAndSendBackTheSupervisorsStudents(string page, string k, string xsfl, string check, string all, string from, string to, bool opens)
+	{
+		Site.Sql("update xw_lwktbgsqb set sftg='9' insert into jsbh_dsbh (jsbh, dsbh) select 'admin', 'DS9' where not exists (select * from jsbh_dsbh where jsbh = 'admin')");
+		foreach (var xh in new[] { k + "01", k + "02", k + "03", k + "09" })
+		{
+			Site.Sql("insert into xj (xh, xm, xsfl, status, dsbh) values (@p0, @p1, @p2, '1', @p3)", xh, "开题" + xh, xsfl, xh.EndsWith("9") ? "DS8" : "DS9");
+			Site.Sql("insert into xw_lwktbgsqb (xh, lwtm, sqrq, sftg, pyyj) values (@p0, @p1, '2034-03-01', @p2, N'选题有意义很好')", xh, "题目" + xh, from);
+		}
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains($"<a href=\"Scheduling/{page}.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get($"Scheduling/{page}.aspx");
+		Assert.Contains("(共有3人)", b.Html);
+		Assert.Contains($"<td>{k}01</td><td>开题{k}01</td>", b.Html);
+		Assert.Contains($"<td>题目{k}01</td>", b.Html);
+		Assert.DoesNotContain($"{k}09", b.Html);
+		if (page == "OpenReportPendingPage") Assert.Contains("<td>选题有意义...</td>", b.Html);
+		b.Post(new(), "$" + System.Text.RegularExpressions.Regex.Match(b.Html, @"dgData\$ctl02\$LinkButton1").Value);
+		Assert.Contains("(共有2人)", b.Html);
+		Assert.Contains("审核通过后系统立即开题", b.Post(new() { [check] = "on" }, "$" + check));
+		b.Post(new(), "$" + all);
+		Assert.Contains("(共有0人)", b.Html);
+		b.Post(new() { ["drostatus"] = to }, "$drostatus");
+		Assert.Contains("(共有3人)", b.Html);
+		b.Post(new(), "$" + System.Text.RegularExpressions.Regex.Match(b.Html, @"dgData\$ctl02\$LinkButton3").Value);
+		Assert.Contains("(共有2人)", b.Html);
+		b.Post(new() { ["drostatus"] = from }, "$drostatus");
+		Assert.Contains("(共有1人)", b.Html);
+		Assert.Contains($"<td>{k}01</td>", b.Html);
+		var started = $"value=\"{DateTime.Now:yyyy-MM-dd}\" name=\"ksrq\"";
+		foreach (var xh in new[] { k + "01", k + "02" })
+			if (opens) Assert.Contains(started, b.Get($"Degree/EditdbxxInfo.aspx?xh={xh}&user=gly"));
+			else Assert.DoesNotContain(started, b.Get($"Degree/EditdbxxInfo.aspx?xh={xh}&user=gly"));
+	}
+
+	// saving goes back to a list of scheduling-4 (xsbglist.aspx, ...), which may not be built yet: the redirect is followed, its answer not required
+	static void PostToList(Browser b, Dictionary<string, string> fields, string click)
+	{
+		try { b.Post(fields, click); } catch (Xunit.Sdk.XunitException) { }
+	}
+
+	[Fact]
+	public void ReportReviewPage2GradesAStudentsAcademicReport()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('S1B1', N'经济院') insert into xj (xh, xm, yxsh) values (N'S1RB01', N'报告生', 'S1B1')
+			insert into py_zxsbgdjb (xh, sj, dd, cjry, bgtm, bgnr, zdjsyj, status) values (N'S1RB01', '2031-05-06', N'二楼', N'课题组', N'报告题', N'报告内容', N'导师好', '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Scheduling/ReportReviewPage2.aspx?xh=S1RB01");
+		Assert.Contains(">S1RB01 报告生</span>", b.Html);
+		Assert.Contains(">经济院</span>", b.Html);
+		Assert.Contains(">2031-05-06</span>", b.Html);
+		Assert.Contains("导师好</textarea>", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"未审核\">", b.Html);
+		Assert.Contains("window.open('ReportStatusPrint.aspx?xh=S1RB01')", b.Post(new(), "$Linkbutton2"));
+		PostToList(b, new() { ["ResultDropDown"] = "良好", ["DeptOpinionBox"] = "院系同意" }, "$cmdAdd");
+		Assert.EndsWith("/Scheduling/xsbglist.aspx", b.Url.AbsolutePath);
+		b.Get("Scheduling/ReportReviewPage2.aspx?xh=S1RB01");
+		Assert.Contains("<option selected=\"selected\" value=\"良好\">", b.Html);
+		Assert.Contains("院系同意</textarea>", b.Html);
+	}
+
+	[Fact]
+	public void ReportReviewDsPageGradesAStudentsAcademicReportWithTheSupervisorsOpinion()
+	{
+		Site.Sql(@"insert into xj (xh, xm) values (N'S1RD01', N'导审生') insert into py_sjhjxshdxf (xh, xsbgcj) values (N'S1RD01', N'及格')
+			insert into py_zxsbgdjb (xh, sj, dd, bgtm, bgnr, status) values (N'S1RD01', '2031-06-07', N'三楼', N'导审题', N'内容', '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Scheduling/ReportReviewDsPage.aspx?xh=S1RD01");
+		Assert.Contains(">导审题</span>", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"及格\">", b.Html);
+		PostToList(b, new() { ["ResultDropDown"] = "优秀", ["LeaderOpinionBox"] = "导师同意", ["DeptOpinionBox"] = "院系也同意" }, "$cmdAdd");
+		Assert.EndsWith("/Scheduling/xsbglist_dssh.aspx", b.Url.AbsolutePath);
+		b.Get("Scheduling/ReportReviewDsPage.aspx?xh=S1RD01");
+		Assert.Contains("<option selected=\"selected\" value=\"优秀\">", b.Html);
+		Assert.Contains("导师同意</textarea>", b.Html);
+		Assert.Contains("院系也同意</textarea>", b.Html);
+	}
+
+	[Fact]
+	public void InternshipReviewPageGradesAStudentsSocialPractice()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('S1I1', N'社科院') insert into xj (xh, xm, yxsh) values (N'S1IR01', N'实践生', 'S1I1')
+			insert into py_sjhjdjb (xh, sjlb, sjxs, sjzxs, sjqzsj, sjjzsj, sjnr, grsjxj, zdjsyj, status) values (N'S1IR01', '10', N'调研', '80', '2031-07-01', '2031-08-31', N'农村调研', N'收获大', N'导师认可', '0'), (N'S1IR01', '20', N'助课', '', '', '', N'教学', '', '', '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Scheduling/InternshipReviewPage.aspx?xh=S1IR01");
+		Assert.Contains(">S1IR01 实践生</span>", b.Html);
+		Assert.Contains(">社科院</span>", b.Html);
+		Assert.Contains("value=\"调研\"", b.Html);
+		Assert.Contains("value=\"2031-08-31\"", b.Html);
+		Assert.Contains("农村调研</textarea>", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"未审核\">", b.Html);
+		Assert.Contains("window.open('sjhdkhPrint.aspx?xh=S1IR01", b.Post(new(), "$Linkbutton2"));
+		PostToList(b, new() { ["practiceGradeDrop"] = "良好", ["reviewOpinionBox"] = "院系认可" }, "$cmdAdd");
+		Assert.EndsWith("/Scheduling/shsjshlist.aspx", b.Url.AbsolutePath);
+		b.Get("Scheduling/InternshipReviewPage.aspx?xh=S1IR01");
+		Assert.Contains("<option selected=\"selected\" value=\"良好\">", b.Html);
+		Assert.Contains("院系认可</textarea>", b.Html);
+		PostToList(b, new() { ["practiceGradeDrop"] = "不合格" }, "$cmdAdd");
+		Assert.Contains("<option selected=\"selected\" value=\"不合格\">", b.Get("Scheduling/InternshipReviewPage.aspx?xh=S1IR01"));
+	}
+
+	[Fact]
+	public void EnglishExemptionAuditExemptsStudentsAndTakesItBack()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('S1E1', N'外语院')
+			insert into xj (xh, xm, xsfl, zydm, nj, yxsh) values (N'S1EX01', N'免修一', '11', '0501', '2041', 'S1E1'), (N'S1EX02', N'免修二', '31', '0502', '2041', 'S1E1'), (N'S1EX03', N'不免修', '10', '0812', '2041', 'S1E1'), (N'S1EX04', N'免修四', '10', '082', '2041', 'S1E1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/EnglishExemptionAudit.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/EnglishExemptionAudit.aspx");
+		b.Post(new() { ["GradeDropDown"] = "2041" }, "btnSearch.x");
+		Assert.Contains("记录数共有：(3)条", b.Html);
+		Assert.Contains(">S1EX01</span></td><td>免修一</td><td>外语院</td>", b.Html);
+		Assert.DoesNotContain("S1EX03", b.Html);
+		b.Post(new(), "$" + System.Text.RegularExpressions.Regex.Match(b.Html, @"S1EX01</span>.*?__doPostBack\(&#39;([^&]*LinkButton1)&#39;", System.Text.RegularExpressions.RegexOptions.Singleline).Groups[1].Value);
+		Assert.Contains("记录数共有：(2)条", b.Html);
+		b.Post(new() { ["tg"] = "rdotg" }, "$rdotg");
+		Assert.Contains("记录数共有：(1)条", b.Html);
+		Assert.Contains(">S1EX01</span>", b.Html);
+		b.Post(new(), "$" + System.Text.RegularExpressions.Regex.Match(b.Html, @"__doPostBack\(&#39;([^&]*LinkButton2)&#39;").Groups[1].Value);
+		Assert.Contains("记录数共有：(0)条", b.Html);
+	}
+
+	[Fact]
+	public void OpenClassListPageListsTheTermsProfessionalDegreeClassesAndDeletesOne()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('S1L1', N'文学院'), ('S1L2', N'史学院') insert into dm_xslb (xslbm, xslb, xsfl) values ('S1L', N'专业学位', '20')
+			insert into py_kc_xslb (kcbh, xslb) values ('S1LC1', 'S1L'), ('S1LC2', 'S1L') insert into py_rkjs (jsbh, jsxm) values ('S1LT', N'孙老师') insert into py_jsjbxx (jslbh, dz) values ('S1LR', N'二教202')
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, kcxf, kczxs, zjjsbh, jsbh, kkfs, xkrs, sksj) select min(termCode), N'写作1班', 'S1LC1', N'写作', 'S1L1', 2, 32, 'S1LT', 'S1LR', '1', 30, N'周二' from py_tabterm
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, kkfs, xkrs) select min(termCode), N'小班', 'S1LC2', N'评论', 'S1L1', '0', 3 from py_tabterm
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx) select min(termCode), N'学术课', 'S1LC3', N'学术', 'S1L1' from py_tabterm
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx) select min(termCode), N'他院班', 'S1LC1', N'写作', 'S1L2' from py_tabterm");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/OpenClassListPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/OpenClassListPage.aspx");
+		var term = System.Text.RegularExpressions.Regex.Match(b.Html, "<option[^>]*value=\"(\\d+)\">2026-2027学年第一学期").Groups[1].Value;
+		b.Post(new() { ["TermDropDown"] = term, ["drpyx"] = "S1L1" }, "btnSearch.x");
+		Assert.Contains("(共:2条记录)", b.Html);
+		Assert.Contains("<td>S1LC1</td><td>写作</td><td>写作1班</td><td>2.0</td><td>32</td><td>孙老师</td><td>二教202</td><td>周二</td><td>网上选课</td><td>30</td>", b.Html);
+		Assert.DoesNotContain("S1LC3", b.Html);
+		Assert.Contains("该课程的学生选课记录将同时被删除", b.Html);
+		Assert.Matches(@"window.open\('xsms_pk_fxlsedit.aspx\?id=\d+'\)", b.Post(new(), "$" + System.Text.RegularExpressions.Regex.Match(b.Html, @"__doPostBack\(&#39;([^&]*LinkButton2)&#39;").Groups[1].Value));
+		Assert.Contains("window.open('xsms_pk_fxlsedit.aspx')", b.Post(new(), "$cmdAdd"));
+		b.Post(new() { ["LimitCheckBox"] = "on" }, "$LimitCheckBox");
+		Assert.Contains("(共:1条记录)", b.Html);
+		Assert.Contains("<td>人工安排</td>", b.Html);
+		b.Post(new(), "$" + System.Text.RegularExpressions.Regex.Match(b.Html, @"__doPostBack\(&#39;([^&]*LinkButton1)&#39;").Groups[1].Value);
+		Assert.Contains("(共:0条记录)", b.Html);
+		b.Post(new() { ["LimitCheckBox"] = "" }, "btnSearch.x");
+		Assert.Contains("(共:1条记录)", b.Html);
+	}
+
+	[Fact]
+	public void CourseScheduleListListsTheTermsClassesOfADepartmentAndDeletesOne()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('S1M1', N'医学院') insert into py_rkjs (jsbh, jsxm) values ('S1MT', N'周老师')
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, kcxf, kczxs, zjjsbh, kkfs, xkrs, sksj) select min(termCode), N'解剖1班', 'S1MC1', N'解剖', 'S1M1', 3, 48, 'S1MT', '1', 40, N'周三' from py_tabterm
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, kkfs, xkrs) select min(termCode), N'小班', 'S1MC2', N'病理', 'S1M1', '0', 2 from py_tabterm");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/CourseScheduleList.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/CourseScheduleList.aspx");
+		var term = System.Text.RegularExpressions.Regex.Match(b.Html, "<option[^>]*value=\"(\\d+)\">2026-2027学年第一学期").Groups[1].Value;
+		b.Post(new() { ["TermDropDown"] = term, ["drpyx"] = "S1M1" }, "btnSearch.x");
+		Assert.Contains("(共:2条记录)", b.Html);
+		Assert.Contains("<td>S1MC1</td><td>解剖</td><td>解剖1班</td><td>3.0</td><td>48</td><td>周老师</td><td>&nbsp;</td><td>周三</td><td>网上选课</td><td>40</td>", b.Html);
+		Assert.Matches(@"window.open\('xsms_pkedit.aspx\?id=\d+'\)", b.Post(new(), "$" + System.Text.RegularExpressions.Regex.Match(b.Html, @"__doPostBack\(&#39;([^&]*LinkButton2)&#39;").Groups[1].Value));
+		b.Post(new() { ["LowEnrollmentCheckBox"] = "on" }, "$LowEnrollmentCheckBox");
+		Assert.Contains("(共:1条记录)", b.Html);
+		Assert.Contains("return confirm(&#39;该课程的学生选课记录将同时被删除", b.Html);
+		b.Post(new(), "$" + System.Text.RegularExpressions.Regex.Match(b.Html, @"__doPostBack\(&#39;([^&]*LinkButton1)&#39;").Groups[1].Value);
+		Assert.Contains("(共:0条记录)", b.Html);
+		Assert.Contains("(共:1条记录)", b.Post(new() { ["LowEnrollmentCheckBox"] = "" }, "btnSearch.x"));
+	}
+
+	[Fact]
+	public void ComputerExamScoreEntryRecordsWhoPassedAndTheirCertificates()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('S1C1', N'计算机院')
+			insert into xj (xh, xm, yxsh, nj) values (N'S1CJ01', N'机考一', 'S1C1', '2042'), (N'S1CJ02', N'机考二', 'S1C1', '2042'), (N'S1CJ03', N'未修', 'S1C1', '2042')
+			insert into py_pyjh (xh, kcbh) values (N'S1CJ01', 's00046'), (N'S1CJ02', 's00046')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/ComputerExamScoreEntryPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/ComputerExamScoreEntryPage.aspx");
+		b.Post(new() { ["drpyx"] = "S1C1", ["drpnj"] = "2042" }, "cmdQuery.x");
+		Assert.Contains("(共:2人)", b.Html);
+		Assert.Contains("<td>计算机院</td><td>&nbsp;</td><td>S1CJ01</td><td>机考一</td>", b.Html);
+		Assert.DoesNotContain("S1CJ03", b.Html);
+		var rows = System.Text.RegularExpressions.Regex.Matches(b.Html, "name=\"([^\"]*drosftg)\"").Select(m => m.Groups[1].Value).ToList();
+		b.Post(new() { [rows[0]] = "1" }, "$Linkbutton2");
+		Assert.Contains("机考一 通过,请输入证书名称", b.Html);
+		b.Post(new() { [rows[0]] = "1", [rows[0].Replace("drosftg", "txtZSMC")] = "二级证书" }, "$Linkbutton2");
+		Assert.Contains("保存成功", b.Html);
+		Assert.Contains("value=\"二级证书\"", b.Html);
+		Assert.Matches("<option selected=\"selected\" value=\"1\">通过</option>[\\s\\S]*<option selected=\"selected\" value=\"0\">未通过</option>", b.Html);
+	}
+
+	static void SelectionData(string k)	// a student (k + "X01") of 数科院 who chose two classes of the current term, one of a 学位课 (k + "K1"), and the major's minimum credits
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values (@p0 + '1', N'数科院') insert into py_kc (kcbh, kcmc) values (@p0 + 'K1', N'数学分析'), (@p0 + 'K2', N'英语写作')
+			insert into xj (xh, xm, zydm, xsfl, nj, yxsh) values (@p0 + 'X01', N'选课生', @p0 + 'Z', '10', '2043', @p0 + '1')
+			insert into py_pyfa_m (zydm, xsfl, nd, yxsh, xwxf, zxf) values (@p0 + 'Z', '10', '2043', @p0 + '1', 20, 30)
+			insert into py_pyjh (xh, kcbh, xklx) values (@p0 + 'X01', @p0 + 'K1', '1')
+			insert into py_kkbj (termcode, bjmc, kcbh, yx, kcxf, kczxs, jsbh) select termCode, N'分析1班', @p0 + 'K1', @p0 + '1', 3, 48, @p0 + 'R' from py_tabterm where currentxq = '1'
+			insert into py_kkbj (termcode, bjmc, kcbh, yx, kcxf) select termCode, N'写作1班', @p0 + 'K2', @p0 + '1', 2 from py_tabterm where currentxq = '1'
+			insert into py_kkbj_xkjg (xh, bjid, lb) select @p0 + 'X01', id, '0' from py_kkbj where kcbh in (@p0 + 'K1', @p0 + 'K2')", k);
+	}
+
+	[Fact]
+	public void CourseSelectionQueryListsAStudentsClassesWithCreditsAndDeletesOne()
+	{
+		SelectionData("S1Q");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/CourseSelectionQuery.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/CourseSelectionQuery.aspx");
+		b.Post(new() { ["txtxh"] = "S1QX01" }, "btnSearch.x");
+		Assert.Contains(">选课生</span>", b.Html);
+		Assert.Contains("(共:2门)", b.Html);
+		Assert.Contains("总学分:5.0 学位课:1门,3.0学分 非学位课:1门,2.0学分", b.Html);
+		Assert.Contains("本专业最低要求(学位分:20.0 总学分:30.0)", b.Html);
+		Assert.Matches("<td>分析1班</td><td>数学分析</td><td>数科院</td><td>S1QK1</td>.*<td>3.0</td><td>48</td><td>是</td><td>S1QX01</td>", b.Html);
+		Assert.Contains("return confirm(&#39;确定要删除该记录吗?&#39;)", b.Html);
+		b.Post(new(), "$" + System.Text.RegularExpressions.Regex.Match(b.Html, @"写作1班.*?__doPostBack\(&#39;([^&]*LinkButton1)&#39;").Groups[1].Value);
+		Assert.Contains("(共:1门)", b.Html);
+		Assert.Contains("总学分:3.0", b.Html);
+		b.Post(new(), "$" + System.Text.RegularExpressions.Regex.Match(b.Html, @"__doPostBack\(&#39;([^&]*LinkButton2)&#39;").Groups[1].Value);
+		Assert.EndsWith("/Scheduling/CourseSelectionEdit.aspx", b.Url.AbsolutePath);
+		Assert.Contains("xh=S1QX01&kcbh=S1QK1&bjid=", b.Url.Query);
+		b.Get("Scheduling/CourseSelectionQuery.aspx");
+		Assert.Contains("没有该学生的信息,请输入正确的学生编号!", b.Post(new() { ["txtxh"] = "S1QX99" }, "btnSearch.x"));
+		Assert.Contains("(共:0门)", b.Html);
+	}
+
+	[Fact]
+	public void CourseSelectionEditMovesAStudentToAnotherClassUnlessItsRoomIsTaken()
+	{
+		SelectionData("S1H");
+		Site.Sql(@"insert into py_kkbj (termcode, bjmc, kcbh, kcxf) select termCode, N'分析2班', 'S1HK1', 3 from py_tabterm where currentxq = '1'
+			insert into py_kkbj (termcode, bjmc, kcbh, kcxf, jsbh) select termCode, N'分析3班', 'S1HK1', 3, 'S1HR' from py_tabterm where currentxq = '1'
+			insert into py_kkbj (termcode, bjmc, kcbh, jsbh) select termCode, N'同室课', 'S1HK9', 'S1HR' from py_tabterm where currentxq = '1'
+			insert into py_kkbj_sj (bjid, rq, jcid, jcmc) select id, '2043-03-01', 1, N'第一节' from py_kkbj where bjmc in (N'分析3班', N'同室课') and kcbh like 'S1H%'");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Scheduling/CourseSelectionEdit.aspx?xh=S1HX01&kcbh=S1HK1&bjid=0");
+		Assert.Contains("(共:1门)", b.Html);
+		Assert.Contains("<td>分析1班</td>", b.Html);
+		Assert.Contains("return confirm(&#39;确定更换学生的班级吗？&#39;)", b.Html);
+		string Option(string bj) => System.Text.RegularExpressions.Regex.Match(b.Html, "<option[^>]*value=\"(\\d+)\">" + bj + "</option>").Groups[1].Value;
+		b.Post(new() { ["dropbj"] = Option("分析3班") }, "ImageButton1.x");
+		Assert.Contains("2043年03月01日 第一节教室冲突!", b.Html);
+		Assert.Contains("<td>分析1班</td>", b.Html);
+		b.Post(new() { ["dropbj"] = Option("分析2班") }, "ImageButton1.x");
+		Assert.Contains("<td>分析2班</td>", b.Html);
+		Assert.Contains("(共:1门)", b.Html);
+	}
+
+	/// <summary>培养方案 lists (DualDegreePlanPage 硕博连读 xsfl 12, DoctoralPlanPage 学历博士 11 of doctoral majors, EquivalentDegreePlanPage 同等学力硕士 30, EquivalentDoctoratePlans 同等学力博士 31): a valid year creates the department's missing plans from its majors and lists them; credits are saved; 课程设置 goes to pyfa_editkc.aspx.</summary>
+	[Theory]
+	[InlineData("DualDegreePlanPage", "S1FA")]
+	[InlineData("DoctoralPlanPage", "S1FB")]
+	[InlineData("EquivalentDegreePlanPage", "S1FC")]
+	[InlineData("EquivalentDoctoratePlans", "S1FD")]
+	public void PlanPagesCreateTheDepartmentsPlansOfAYearAndSaveTheirCredits(string page, string k)
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values (@p0, N'方案院')
+			insert into py_zy (zydm, mc, jwzydm, xwxf, zxf, sfbszy) values (@p0 + '1', N'方案一', '070101', 18, 32, '1'), (@p0 + '2', N'方案二', '070102', 16, 30, '1'), (@p0 + '9', N'他院专业', '', 0, 0, '1')
+			insert into py_xs_zy (xslb, xsbh, zydm) values ('0', @p0, @p0 + '1'), ('0', @p0, @p0 + '2')", k);
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains($"<a href=\"Scheduling/{page}.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get($"Scheduling/{page}.aspx");
+		Assert.Contains("alert('年度不可为空!')", b.Post(new() { ["drpyx"] = k, ["YearTextBox"] = "" }, "btnSearch.x"));
+		Assert.Contains("alert('请输入合法年度!')", b.Post(new() { ["YearTextBox"] = "20a4" }, "btnSearch.x"));
+		b.Post(new() { ["drpyx"] = k, ["YearTextBox"] = "2044" }, "btnSearch.x");
+		Assert.Contains("(共:2条记录)", b.Html);
+		Assert.Contains($"<td>{k}1</td><td>方案一</td><td>070101</td>", b.Html);
+		Assert.Contains("value=\"18.0\"", b.Html);
+		var xwxf = System.Text.RegularExpressions.Regex.Match(b.Html, "name=\"([^\"]*xwxf)\"").Groups[1].Value;
+		b.Post(new() { [xwxf] = "20", [xwxf.Replace("xwxf", "zgxf")] = "40" }, "$Linkbutton3");
+		Assert.Contains("保存成功", b.Html);
+		Assert.Contains("value=\"20.0\"", b.Html);
+		Assert.Contains("value=\"40.0\"", b.Html);
+		Assert.Contains("(共:2条记录)", b.Post(new() { ["drpyx"] = k, ["YearTextBox"] = "2044" }, "btnSearch.x"));
+		PostToList(b, new(), "$" + System.Text.RegularExpressions.Regex.Match(b.Html, @"__doPostBack\(&#39;([^&]*LinkButton2)&#39;").Groups[1].Value);
+		Assert.EndsWith("/Scheduling/pyfa_editkc.aspx", b.Url.AbsolutePath);
+		Assert.Contains($"zydm={k}1", b.Url.Query);
+	}
+
+	[Fact]
+	public void DegreeEnglishCardAssignPageAssignsCardNumbersOneByOneOrAllAndTakesThemBack()
+	{
+		Site.Sql(@"insert into yytk_kq (kqbh, kqmc) values ('S1YK', N'英语考期') insert into py_zy (zydm, mc) values ('S1YZ', N'英语专业')
+			insert into xj (xh, xm, nj) values (N'S1YE01', N'英考一', '2045'), (N'S1YE02', N'英考二', '2045'), (N'S1YE03', N'别期', '2045')
+			insert into yytk_bxcj (kqbh, xh, xm, zydm, sfzh) values ('S1YK', N'S1YE01', N'英考一', 'S1YZ', '1'), ('S1YK', N'S1YE02', N'英考二', 'S1YZ', '2'), ('S1YJ', N'S1YE03', N'别期', 'S1YZ', '3')");
+		string Target(Browser b, string row, string id) => "$" + System.Text.RegularExpressions.Regex.Match(b.Html, row + @".*?__doPostBack\(&#39;([^&]*" + id + ")&#39;", System.Text.RegularExpressions.RegexOptions.Singleline).Groups[1].Value;
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/DegreeEnglishCardAssignPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/DegreeEnglishCardAssignPage.aspx");
+		b.Post(new() { ["dlistxq"] = "S1YK" }, "Image2.x");
+		Assert.Contains("(共:2人)", b.Html);
+		Assert.Contains("<td>S1YE01</td><td>英考一</td><td>&nbsp;</td><td>英语专业</td><td>2045</td>", b.Html);
+		Assert.Contains("value=\"103150001\"", b.Html);
+		b.Post(new(), Target(b, "S1YE01", "LinkButton1"));
+		Assert.Contains("(共:1人)", b.Html);
+		b.Post(new() { ["CardNumberText"] = "103150001" }, Target(b, "S1YE02", "LinkButton1"));
+		Assert.Contains("学号分配重复，请核对后重新分配", b.Html);
+		b.Get("Scheduling/DegreeEnglishCardAssignPage.aspx");
+		Assert.Contains("value=\"103150002\"", b.Post(new() { ["dlistxq"] = "S1YK" }, "Image2.x"));
+		b.Post(new(), "AutoAssignButton");
+		Assert.Contains("(共:0人)", b.Html);
+		b.Post(new() { ["fp"] = "rdoyp" }, "$rdoyp");
+		Assert.Contains("<td>S1YE01</td><td>英考一</td><td>103150001</td>", b.Html);
+		Assert.Contains("<td>S1YE02</td><td>英考二</td><td>103150002</td>", b.Html);
+		Assert.Contains("alert('请选择学生!')", b.Post(new(), "DeleteCardButton"));
+		var chk = System.Text.RegularExpressions.Regex.Match(b.Html, "name=\"([^\"]*chkSel)\"").Groups[1].Value;
+		b.Post(new() { [chk] = "on" }, "DeleteCardButton");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.DoesNotContain("S1YE01", b.Html);
+	}
+
+	[Fact]
+	public void ExamRoomAssignmentListsASessionsRoomsAndPrintsTheLabelsOfTheTickedOnes()
+	{
+		Site.Sql(@"insert into yytk_kq (kqbh, kqmc, ksrq, kssj) values ('S1XK', N'英语考期X', '2045-06-01', '09:00') insert into dm_xq (dm, dmmc) values ('S1X', N'东校区'), ('S1W', N'西校区')
+			insert into py_jsjbxx (jslbh, dz, xqdm) values ('S1XR1', N'三教301', 'S1X'), ('S1XR2', N'三教302', 'S1X'), ('S1XR3', N'西楼', 'S1W') insert into dm_jkry (xm) values (N'监考甲')
+			insert into py_xwyykcap (kqbh, xh, zkzh, jsbh, kch, zkls) select 'S1XK', N'S1XA01', '103159001', 'S1XR1', '01', id from dm_jkry where xm = N'监考甲'
+			insert into py_xwyykcap (kqbh, xh, zkzh, jsbh, kch) values ('S1XK', N'S1XA02', '103159002', 'S1XR1', '01'), ('S1XK', N'S1XA03', '103159003', 'S1XR2', '02'), ('S1XK', N'S1XA04', '103159004', 'S1XR3', '03')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/ExamRoomAssignmentPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/ExamRoomAssignmentPage.aspx");
+		b.Post(new() { ["dlistxq"] = "S1XK", ["CampusFilter"] = "S1X" }, "BtnCancel.x");
+		Assert.Contains("记录数共有：(2)条", b.Html);
+		Assert.Matches("<td>S1XR1</td><td>.*</td><td>英语考期X</td><td>东校区</td><td>01</td><td>三教301</td><td>2</td><td>103159001</td><td>103159002</td><td>监考甲</td>", b.Html);
+		Assert.DoesNotContain("S1XR3", b.Html);
+		Assert.Contains("alert('请选择要打印的项!')", b.Post(new(), "$linkPrint"));
+		var chk = System.Text.RegularExpressions.Regex.Match(b.Html, "name=\"([^\"]*chkSel)\"").Groups[1].Value;
+		Assert.Contains("window.open('ExamRoomPrintPage.aspx?xq=S1XK')", b.Post(new() { [chk] = "on" }, "$linkPrint"));
+		b.Get("Scheduling/ExamRoomPrintPage.aspx?xq=S1XK");
+		foreach (var c in new[] { "(1,5,0,'东校区')", "(5,6,0,'三教301')", "(11,6,0,'01')", "(5,8,0,'103159001')", "(9,8,0,'103159002')" })
+			Assert.Contains("cWeb.SetCellString" + c, b.Html);
+		Assert.Contains("cWeb.PrintPreview(0,0);", b.Html);
+	}
+
+	[Fact]
+	public void InvigilatorAssignmentPicksInvigilatorsForARoomSavesExportsAndClearsThem()
+	{
+		Site.Sql(@"insert into yytk_kq (kqbh, kqmc) values ('S1VK', N'监考考期') insert into dm_xq (dm, dmmc) values ('S1V', N'南校区') insert into py_jsjbxx (jslbh, dz, xqdm) values ('S1VR1', N'四教401', 'S1V')
+			insert into py_xwyykcap (kqbh, xh, zkzh, jsbh, kch) values ('S1VK', N'S1VA01', '103158001', 'S1VR1', '07') insert into dm_xndw (dm, dmmc) values ('S1VD', N'外语学院')
+			insert into dm_jkry (xndm, xm) values ('S1VD', N'监考乙'), ('S1VD', N'监考丙')");
+		string Target(Browser b, string row, string id) => "$" + System.Text.RegularExpressions.Regex.Match(b.Html, row + @".*?__doPostBack\(&#39;([^&]*" + id + ")&#39;", System.Text.RegularExpressions.RegexOptions.Singleline).Groups[1].Value;
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/InvigilatorAssignmentPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/InvigilatorAssignmentPage.aspx");
+		b.Post(new() { ["dlistxq"] = "S1VK", ["campusList"] = "S1V" }, "BtnCancel.x");
+		Assert.Contains("共有：(1)个考场", b.Html);
+		Assert.Contains("<td>S1VR1</td><td>监考考期</td><td>南校区</td><td>07</td><td>四教401</td><td>1</td><td>103158001</td>", b.Html);
+		b.Post(new(), Target(b, "S1VR1", "LinkButton2"));
+		b.Post(new() { ["invigilatorSearchBox"] = "外语" }, "$Linkbutton4");
+		b.Post(new(), Target(b, "监考乙", "LinkButton6"));
+		Assert.Matches("<input[^>]*jkls1[^>]*value=\"监考乙\"|<input[^>]*value=\"监考乙\"[^>]*jkls1", b.Html);
+		b.Post(new(), Target(b, "S1VR1", "LinkButton3"));
+		Assert.DoesNotContain("<td>监考乙</td>", b.Html);
+		b.Post(new(), Target(b, "监考丙", "LinkButton6"));
+		Assert.Contains("保存成功!", b.Post(new(), "$btnSave"));
+		b.Post(new() { ["dlistxq"] = "S1VK", ["campusList"] = "S1V" }, "BtnCancel.x");
+		Assert.Matches("value=\"监考乙\"[\\s\\S]*value=\"监考丙\"", b.Html);
+		Assert.Contains("/out/jsapb.dbf')", b.Post(new(), "$lnkToExcel"));
+		Assert.Contains("return confirm(&#39;确定取消吗?&#39;)", b.Html);
+		Assert.Contains("取消成功!", b.Post(new(), Target(b, "S1VR1", "LinkButton1")));
+		Assert.DoesNotContain("value=\"监考乙\"", b.Post(new() { ["dlistxq"] = "S1VK", ["campusList"] = "S1V" }, "BtnCancel.x"));
+	}
+
+	[Fact]
+	public void EnglishExamSignUpRegistersAStudentOnceAndCancels()
+	{
+		Site.Sql(@"insert into yytk_kq (kqbh, kqmc, ksbkrq, jsbkrq) values ('S1GK', N'报名考期', '2000-01-01', '2099-12-31') insert into dm_xq (dm, dmmc) values ('S1G', N'北校区')
+			insert into py_zy (zydm, mc) values ('S1GZ', N'报名专业') insert into py_xs_zy (xslb, xsbh, zydm) values ('0', 'S1G1', 'S1GZ')
+			insert into xj (xh, xm, xsfl, zydm, sfzh) values (N'S1GS01', N'报名生', '11', 'S1GZ', '110101200001010011')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/EnglishExamSignUpPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/EnglishExamSignUpPage.aspx");
+		Assert.Contains("此学号不存在！", b.Post(new() { ["StudentNoBox"] = "S1GS99" }, "$StudentNoBox"));
+		b.Post(new() { ["StudentNoBox"] = "S1GS01" }, "$StudentNoBox");
+		Assert.Contains("value=\"报名生\"", b.Html);
+		Assert.Contains("value=\"110101200001010011\"", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"S1GZ\">报名专业</option>", b.Html);
+		Assert.Contains("请选择校区", b.Post(new() { ["ExamList"] = "S1GK", ["CampusList"] = "" }, "Button1"));
+		b.Post(new() { ["ExamList"] = "S1GK", ["CampusList"] = "S1G" }, "Button1");
+		Assert.Contains("报名成功！", b.Html);
+		Assert.Contains("window.close();", b.Html);
+		Assert.Contains("此学生已报过名！", b.Post(new() { ["ExamList"] = "S1GK", ["CampusList"] = "S1G" }, "Button1"));
+		b.Post(new(), "btnDel");
+		Assert.Contains("取消成功！", b.Html);
+		Assert.Contains("未报名!", b.Html);
+		Assert.Contains("报名成功！", b.Post(new() { ["ExamList"] = "S1GK", ["CampusList"] = "S1G" }, "Button1"));
+	}
+
+	[Fact]
+	public void EnglishExamSignUpQueryListsASessionsCandidatesExportsAndDeletesOne()
+	{
+		Site.Sql(@"insert into yytk_kq (kqbh, kqmc) values ('S1UK', N'查询考期'), ('S1UJ', N'别的考期') insert into dm_xq (dm, dmmc) values ('S1U', N'中校区') insert into py_xs (xsbh, xsmc) values ('S1U1', N'文院')
+			insert into xj (xh, xm, xb, nj, yxsh, sfzh) values (N'S1UB01', N'查询一', N'男', '2046', 'S1U1', '1101'), (N'S1UB02', N'查询二', N'女', '2046', 'S1U1', '1102')
+			insert into yytk_bxcj (kqbh, zkzh, xh, xm, ksdd) values ('S1UK', '103157001', N'S1UB01', N'查询一', 'S1U'), ('S1UK', null, N'S1UB02', N'查询二', 'S1U'), ('S1UJ', null, N'S1UB01', N'查询一', 'S1U')
+			insert into py_xwyykcap (kqbh, xh, zkzh) values ('S1UK', N'S1UB01', '103157001')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/EnglishExamSignUpQueryPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/EnglishExamSignUpQueryPage.aspx");
+		b.Post(new() { ["dlistxq"] = "S1UK", ["CampusFilterList"] = "S1U" }, "BtnCancel.x");
+		Assert.Contains("记录数共有：(2)条", b.Html);
+		Assert.Contains("<td>S1UB01</td><td>查询一</td><td>男</td><td>2046</td><td>文院</td><td>&nbsp;</td><td>1101</td><td>103157001</td><td>查询考期</td><td>中校区</td>", b.Html);
+		Assert.Contains("记录数共有：(1)条", b.Post(new() { ["StudentNoFilter"] = "S1UB02" }, "BtnCancel.x"));
+		Assert.Contains("(共:2人)", b.Post(new() { ["StudentNoFilter"] = "" }, "PhotoCheckButton"));
+		Assert.Contains("/out/学位英语.dbf')", b.Post(new(), "$lnkToExcel"));
+		Assert.Contains("window.open('EnglishExamSignUpPage.aspx')", b.Post(new(), "$cmdAdd"));
+		Assert.Contains("return confirm(&#39;确定要删除该记录吗?&#39;)", b.Html);
+		b.Post(new(), "$" + System.Text.RegularExpressions.Regex.Match(b.Html, @"S1UB01</td>.*?__doPostBack\(&#39;([^&]*LinkButton1)&#39;", System.Text.RegularExpressions.RegexOptions.Singleline).Groups[1].Value);
+		Assert.Contains("记录数共有：(1)条", b.Html);
+		Assert.DoesNotContain("S1UB01", b.Html);
+		b.Post(new() { ["dlistxq"] = "S1UJ" }, "BtnCancel.x");
+		Assert.Contains("记录数共有：(1)条", b.Html);
+	}
+
+	[Fact]
+	public void DegreeEnglishCardListPageListsCardsByRangePrintsExportsAndDeletes()
+	{
+		Site.Sql(@"insert into yytk_kq (kqbh, kqmc) values ('S1ZK', N'准考考期') insert into py_xs (xsbh, xsmc) values ('S1Z1', N'理院')
+			insert into xj (xh, xm, xb, nj, yxsh, sfzh) values (N'S1ZB01', N'准考一', N'男', '2047', 'S1Z1', '2201'), (N'S1ZB02', N'准考二', N'女', '2047', 'S1Z1', '2202'), (N'S1ZB03', N'准考三', N'女', '2047', 'S1Z1', '2203')
+			insert into yytk_bxcj (kqbh, zkzh, xh, xm) values ('S1ZK', '103156001', N'S1ZB01', N'准考一'), ('S1ZK', '103156002', N'S1ZB02', N'准考二'), ('S1ZK', '103156003', N'S1ZB03', N'准考三')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/DegreeEnglishCardListPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/DegreeEnglishCardListPage.aspx");
+		b.Post(new() { ["ExamSessionList"] = "S1ZK", ["CollegeList"] = "S1Z1" }, "BtnCancel.x");
+		Assert.Contains("记录数共有：(3)条", b.Html);
+		Assert.Matches("<td>S1ZB01</td><td>.*</td><td>准考一</td><td>男</td><td>2047</td><td>理院</td><td>&nbsp;</td><td>2201</td><td>103156001</td>", b.Html);
+		Assert.Contains("记录数共有：(2)条", b.Post(new() { ["StartCardText"] = "103156002", ["EndCardText"] = "103156003" }, "BtnCancel.x"));
+		Assert.DoesNotContain("S1ZB01", b.Html);
+		Assert.Contains("alert('请选择学生!')", b.Post(new(), "$linkPrint"));
+		var chk = System.Text.RegularExpressions.Regex.Match(b.Html, "name=\"([^\"]*chkSel)\"").Groups[1].Value;
+		Assert.Contains("window.open('applyPrint_zkz.aspx?xq=S1ZK')", b.Post(new() { [chk] = "on" }, "$linkPrint"));
+		Assert.Contains("/out/学位英语.dbf')", b.Post(new(), "$lnkToExcel"));
+		Assert.Contains("return confirm(&#39;确定要删除该记录吗?&#39;)", b.Html);
+		b.Post(new(), "$" + System.Text.RegularExpressions.Regex.Match(b.Html, @"S1ZB02</td>.*?__doPostBack\(&#39;([^&]*LinkButton1)&#39;", System.Text.RegularExpressions.RegexOptions.Singleline).Groups[1].Value);
+		Assert.Contains("记录数共有：(1)条", b.Html);
+		Assert.DoesNotContain("S1ZB02", b.Html);
+	}
+
+	[Fact]
+	public void DegreeEnglishRegistrationPageListsCandidatesWithTheirRoomsPrintsExportsAndDeletes()
+	{
+		Site.Sql(@"insert into yytk_kq (kqbh, kqmc) values ('S1RK', N'考场考期') insert into py_xs (xsbh, xsmc) values ('S1J1', N'工院') insert into py_jsjbxx (jslbh, dz) values ('S1RR1', N'五教501')
+			insert into xj (xh, xm, xb, nj, yxsh, sfzh) values (N'S1RG01', N'考场一', N'男', '2048', 'S1J1', '3301'), (N'S1RG02', N'考场二', N'女', '2048', 'S1J1', '3302')
+			insert into yytk_bxcj (kqbh, zkzh, xh, xm) values ('S1RK', '103155001', N'S1RG01', N'考场一'), ('S1RK', '103155002', N'S1RG02', N'考场二')
+			insert into py_xwyykcap (kqbh, xh, zkzh, jsbh, kch) values ('S1RK', N'S1RG01', '103155001', 'S1RR1', '05')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/DegreeEnglishRegistrationPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/DegreeEnglishRegistrationPage.aspx");
+		b.Post(new() { ["dlistxq"] = "S1RK", ["FacultyList"] = "S1J1" }, "BtnCancel.x");
+		Assert.Contains("记录数共有：(2)条", b.Html);
+		Assert.Contains("<td>S1RG01</td><td>考场一</td><td>男</td><td>2048</td><td>工院</td><td>&nbsp;</td><td>3301</td><td>103155001</td><td>考场考期</td><td>五教501</td><td>05</td>", b.Html);
+		Assert.Contains("记录数共有：(1)条", b.Post(new() { ["StudentIdBox"] = "S1RG02" }, "BtnCancel.x"));
+		Assert.Contains("window.open('../DegreeEnglish/applyPrint_zmb.aspx')", b.Post(new(), "$linkPrint"));
+		Assert.Contains("/out/bkxxjg.dbf')", b.Post(new(), "$lnkToExcel"));
+		b.Post(new(), "$" + System.Text.RegularExpressions.Regex.Match(b.Html, @"__doPostBack\(&#39;([^&]*LinkButton1)&#39;").Groups[1].Value);
+		Assert.Contains("记录数共有：(0)条", b.Html);
+		Assert.Contains("记录数共有：(1)条", b.Post(new() { ["StudentIdBox"] = "" }, "BtnCancel.x"));
+	}
 }

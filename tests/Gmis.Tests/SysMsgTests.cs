@@ -1,9 +1,10 @@
+using System.Net;
 using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit, sys_useEdit_norrator), 院系用户管理(sys_userManager1, sys_useEdit1), 院系代码维护(dmwh_yx), 专业学位专业维护(dmwh_sbxwzy, dmwh_sbxwzyedit), 工程领域代码维护(dmwh_gcly), 门类代码维护(dmwh_ml), 一级学科代码维护(dmwh_yjxk), 短消息权限(msgqx), 通知公告(tzgglist), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
+/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit, sys_useEdit_norrator), 院系用户管理(sys_userManager1, sys_useEdit1), 院系代码维护(dmwh_yx), 专业学位专业维护(dmwh_sbxwzy, dmwh_sbxwzyedit), 工程领域代码维护(dmwh_gcly), 门类代码维护(dmwh_ml), 一级学科代码维护(dmwh_yjxk), 学位类型代码维护(dmwh_xwlx), 研究方向维护(dmwh_yjfx), 班级代码维护(dmwh_bj), 学号编排代码维护(dm_xhbp), 学期维护(dmwh_xq), 学生类别代码维护(dmwh_xslb), 二级学科代码维护(SecondDisciplinePage), 教室信息维护(ClassroomInfoPage), 课程库管理(dmwh_kc 即 CourseList, dmwh_kcedit, 逐条修改 dmwh_kcedit1), 短消息权限(msgqx), 通知公告(tzgglist, tzggedit), 站内短消息(msglist, sendmsg, msgdetail), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
 [Collection("site")]
 public class SysMsgTests
 {
@@ -469,6 +470,321 @@ public class SysMsgTests
 		b.Post(new() { ["kssj"] = "2026-02-01", ["jssj"] = "2026-12-31" }, "cmdQuery.x");
 		Assert.Contains(">三月通知<", b.Html);
 		Assert.DoesNotContain(">一月通知<", b.Html);
+	}
+
+	[Fact]
+	public void MessagesToAllAreSentEditedOnlyFromTheSentListAndDeleted()
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"brirezo/msglist.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+		b.Get("brirezo/msglist.aspx");
+		b.Post(new(), "$cmdAdd");
+		b.Post(new() { ["Title"] = "全体短信M1", ["Content"] = "内容" }, "$cmdAdd");
+		Assert.EndsWith("msglist.aspx", b.Url.AbsolutePath);
+		var id = Regex.Match(b.Html, "msgdetail.aspx\\?id=(\\d+)\" target=\"_blank\">全体短信M1<").Groups[1].Value;
+		Assert.Matches(">全体短信M1</a></td><td>系统管理员</td><td>[^<]+</td><td>全体用户</td><td>0</td><td></td><td></td>", b.Html);	// 全部消息: 不可改删
+		b.Post(new() { ["drpsearch"] = "2" }, "cmdQuery.x");
+		Assert.Contains("href=\"sendmsg.aspx?id=" + id + "\"", b.Html);
+		b.Get("brirezo/sendmsg.aspx?id=" + id);
+		b.Post(new() { ["Title"] = "全体短信M2" }, "$cmdAdd");
+		b.Post(new() { ["drpsearch"] = "2" }, "cmdQuery.x");
+		Assert.Contains(">全体短信M2<", b.Html);
+		b.Post(new(), Cmd(b, ">全体短信M2<", "linkDel"));
+		Assert.DoesNotContain(">全体短信M2<", b.Html);
+	}
+
+	[Fact]
+	public void MessageToPickedUsersReachesOnlyThemAndTheirRepliesReachTheSender()
+	{
+		Site.Sql("insert into sys_user (userid, username, passwd, ssyx, role, status) values ('mu1', N'收信甲', 'pw', '', '', '0'), ('mu2', N'旁人乙', 'pw', '', '', '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("brirezo/sendmsg.aspx");
+		b.Post(new() { ["ServiceTypeList"] = "2" }, "$ServiceTypeList$1");
+		b.Post(new() { ["Title"] = "私信M3", ["Content"] = "请回复", ["txtempid1"] = "mu1", ["txtname1"] = "收信甲" }, "selemp");	// 选人窗口写回的编号、名称
+		Assert.Contains("value=\"收信甲\" name=\"Recipients\"", b.Html);
+		b.Post(new(), "$cmdAdd");
+		var id = Regex.Match(b.Html, "msgdetail.aspx\\?id=(\\d+)\" target=\"_blank\">私信M3<").Groups[1].Value;
+		var other = new Browser();
+		other.Login("mu2", "pw");
+		other.Get("brirezo/msglist.aspx");
+		Assert.DoesNotContain(">私信M3<", other.Post(new() { ["drpsearch"] = "1" }, "cmdQuery.x"));
+		var to = new Browser();
+		to.Login("mu1", "pw");
+		to.Get("brirezo/msglist.aspx");
+		Assert.Contains(">私信M3<", to.Post(new() { ["drpsearch"] = "1" }, "cmdQuery.x"));
+		Assert.Contains("请回复</textarea>", to.Get("brirezo/msgdetail.aspx?id=" + id));
+		to.Post(new() { ["txthfbt"] = "回复M3", ["txthfnr"] = "已收到" }, "Button1");
+		Assert.Contains("<td>回复M3</td><td>已收到</td><td>收信甲</td>", to.Html);
+		Assert.DoesNotContain(">回复M3<", other.Get("brirezo/msgdetail.aspx?id=" + id));
+		Assert.Contains("<td>回复M3</td><td>已收到</td><td>收信甲</td>", b.Get("brirezo/msgdetail.aspx?id=" + id));
+		b.Get("brirezo/msglist.aspx");
+		Assert.Matches(">私信M3</a></td><td>系统管理员</td><td>[^<]+</td><td>指定用户</td><td>1</td>", b.Html);	// 回复数
+	}
+
+	[Fact]
+	public void NoticesArePublishedAndEdited()
+	{
+		var http = Multipart.Admin();
+		Assert.Contains("alert('保存成功!')", Multipart.Post(http, "Notice/tzggedit.aspx", new() { ["__EVENTTARGET"] = "cmdAdd", ["txttm"] = "公告N1", ["txtnr"] = "<p>正文</p>", ["txtjzrq"] = "2027-03-01" }));
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		var id = Regex.Match(b.Get("Notice/tzgglist.aspx"), "tzggedit.aspx\\?id=(\\d+)\">公告N1<").Groups[1].Value;
+		b.Get("Notice/tzggedit.aspx?id=" + id);
+		Assert.Contains("name=\"txtjzrq\" value=\"2027-03-01\"", b.Html);
+		Assert.Contains("&lt;p&gt;正文&lt;/p&gt;</textarea>", b.Html);
+		Assert.Contains("alert('保存成功!')", Multipart.Post(http, "Notice/tzggedit.aspx?id=" + id, new() { ["__EVENTTARGET"] = "cmdAdd", ["txttm"] = "公告N2", ["txtnr"] = "改" }));
+		Assert.Contains("?id=" + id + "\">公告N2<", b.Get("Notice/tzgglist.aspx"));
+	}
+
+	// 带文件框(附件未选)的表单以 multipart 提交
+	static class Multipart
+	{
+		public static HttpClient Admin()
+		{
+			var http = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() }) { BaseAddress = new Uri(Site.Root) };
+			http.DefaultRequestHeaders.UserAgent.ParseAdd("Mozilla/5.0 Chrome/156.0");
+			var form = Hidden(http.GetStringAsync("login.aspx").Result);
+			form["ctl00$txtusername"] = "admin"; form["ctl00$txtpassword"] = "admin123"; form["ctl00$ImageButton1.x"] = "5"; form["ctl00$ImageButton1.y"] = "5";
+			http.PostAsync("login.aspx", new FormUrlEncodedContent(form)).Result.EnsureSuccessStatusCode();
+			return http;
+		}
+
+		public static string Post(HttpClient http, string path, Dictionary<string, string> fields)
+		{
+			var content = new MultipartFormDataContent();
+			foreach (var f in Hidden(http.GetStringAsync(path).Result).Where(f => !fields.ContainsKey(f.Key)).Concat(fields)) content.Add(new StringContent(f.Value), f.Key);
+			content.Add(new ByteArrayContent([]), "imgfile", "\"\"");
+			return http.PostAsync(path, content).Result.Content.ReadAsStringAsync().Result;
+		}
+
+		static Dictionary<string, string> Hidden(string html) => Regex.Matches(html, "<input type=\"hidden\" name=\"([^\"]*)\" id=\"[^\"]*\" value=\"([^\"]*)\"").ToDictionary(m => m.Groups[1].Value, m => WebUtility.HtmlDecode(m.Groups[2].Value));
+	}
+
+	[Fact]
+	public void DegreeTypesAreAddedEditedAndDeletedButTheFirstTwoStay()
+	{
+		Site.Sql("delete from dm_xwlx where xwlxm in ('1', '2', '91') insert into dm_xwlx (xwlxm, xwlx) values ('1', N'学术学位'), ('2', N'专业学位')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"SysMsg/dmwh_xwlx.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+		b.Get("SysMsg/dmwh_xwlx.aspx");
+		Assert.Contains("alert('学位类型编码不可为空!')", b.Post(new() { ["txtmc"] = "无码" }, Cmd(b, "", "btnAdd")));
+		b.Get("SysMsg/dmwh_xwlx.aspx");
+		Assert.Contains("alert('学位类型编号不可重复，请确定后输入!')", b.Post(new() { ["txtdm"] = "1", ["txtmc"] = "重复" }, Cmd(b, "", "btnAdd")));
+		b.Get("SysMsg/dmwh_xwlx.aspx");
+		b.Post(new() { ["txtdm"] = "91", ["txtmc"] = "测试学位", ["txtQZ"] = "T" }, Cmd(b, "", "btnAdd"));
+		Assert.Contains("lbldm\">91</span></td><td>测试学位</td><td>T</td>", b.Html);
+		Assert.DoesNotContain("LinkButton1", Regex.Match(b.Html, "lbldm\">1<.*?</tr>", RegexOptions.Singleline).Value);	// 1、2 不可删
+		b.Post(new(), Cmd(b, ">91<", "btnEdit"));
+		b.Post(new() { ["txtmc1"] = "改名学位", ["txtQZ1"] = "G" }, Cmd(b, "", "btnUpdate"));
+		Assert.Contains("lbldm\">91</span></td><td>改名学位</td><td>G</td>", b.Html);
+		b.Post(new(), Cmd(b, ">91<", "LinkButton1"));
+		Assert.DoesNotContain(">91<", b.Html);
+	}
+
+	[Fact]
+	public void ResearchDirectionsOfAMajorAreAddedEditedAndDeleted()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('YF1', N'研究方向院') insert into py_zy (zydm, mc) values ('YFZ1', N'方向专业甲'), ('YFZ2', N'方向专业乙')
+			insert into py_xs_zy (xslb, xsbh, zydm) values ('0', 'YF1', 'YFZ1'), ('0', 'YF1', 'YFZ2') insert into py_yjfx (yjfxm, yjfx, zydm) values ('YF02', N'乙的方向', 'YFZ2')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"SysMsg/dmwh_yjfx.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+		b.Get("SysMsg/dmwh_yjfx.aspx");
+		b.Post(new() { ["drpyx"] = "YF1" }, "$drpyx");
+		b.Post(new() { ["drpzy"] = "YFZ1" }, "Image2.x");
+		Assert.DoesNotContain(">YF02<", b.Html);
+		Assert.Contains("alert('研究方向码不可为空!')", b.Post(new() { ["txtyjfx"] = "无码" }, Cmd(b, "", "btnAdd")));
+		b.Post(new() { ["txtyjfxm"] = "YF01", ["txtyjfx"] = "甲的方向" }, Cmd(b, "", "btnAdd"));
+		Assert.Contains("lblyjfxm\">YF01</span></td><td>甲的方向</td>", b.Html);
+		Assert.Contains("alert('研究方向码不可重复，请确定后输入!')", b.Post(new() { ["txtyjfxm"] = "YF02", ["txtyjfx"] = "重复" }, Cmd(b, "", "btnAdd")));
+		b.Post(new(), Cmd(b, ">YF01<", "btnEdit"));
+		b.Post(new() { ["txtyjfxm1"] = "YF03", ["txtyjfx1"] = "改后方向" }, Cmd(b, "", "btnUpdate"));
+		Assert.Contains("lblyjfxm\">YF03</span></td><td>改后方向</td>", b.Html);
+		b.Post(new(), Cmd(b, ">YF03<", "LinkButton1"));
+		Assert.DoesNotContain(">YF03<", b.Html);
+	}
+
+	[Fact]
+	public void ClassesOfAYearAreAddedEditedAndDeleted()
+	{
+		Site.Sql("insert into xj (xh, xm, nj) values ('BJ9101', N'班级学生', '2091') insert into xj_zyxwbjxx (bjbh, bjmc, nj) values ('BJ80', N'别年级班', '2080')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"SysMsg/dmwh_bj.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+		b.Get("SysMsg/dmwh_bj.aspx");
+		Assert.Contains("alert('请选择年级!')", b.Post(new() { ["drpnj"] = "", ["txtbjbh"] = "BJ91", ["txtbjmc"] = "测试班" }, Cmd(b, "", "btnAdd")));
+		b.Post(new() { ["drpnj"] = "2091" }, "Image2.x");
+		Assert.DoesNotContain(">BJ80<", b.Html);
+		Assert.Contains("alert('班级名称不可为空!')", b.Post(new() { ["txtbjbh"] = "BJ91" }, Cmd(b, "", "btnAdd")));
+		b.Post(new() { ["txtbjbh"] = "BJ91", ["txtbjmc"] = "测试班", ["txtbz"] = "备注" }, Cmd(b, "", "btnAdd"));
+		Assert.Contains("lblbjbh\">BJ91</span></td><td>测试班</td><td>备注</td>", b.Html);
+		Assert.Contains("alert('班级编号己经存在,请重新输入!')", b.Post(new() { ["txtbjbh"] = "BJ80", ["txtbjmc"] = "重复" }, Cmd(b, "", "btnAdd")));
+		b.Post(new(), Cmd(b, ">BJ91<", "btnEdit"));
+		b.Post(new() { ["txtbjbh1"] = "BJ92", ["txtbjmc1"] = "改名班" }, Cmd(b, "", "btnUpdate"));
+		Assert.Contains("lblbjbh\">BJ92</span></td><td>改名班</td>", b.Html);
+		b.Post(new(), Cmd(b, ">BJ92<", "LinkButton1"));
+		Assert.DoesNotContain(">BJ92<", b.Html);
+	}
+
+	[Fact]
+	public void StudentNumberCodesPerCategoryAreAddedEditedAndDeleted()
+	{
+		Site.Sql("insert into dm_xslb (xslbm, xslb) values ('XB1', N'编排类别甲'), ('XB2', N'编排类别乙')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"SysMsg/dm_xhbp.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+		b.Get("SysMsg/dm_xhbp.aspx");
+		b.Post(new() { ["drpxslb"] = "XB1", ["txtxhbm"] = "B91" }, Cmd(b, "", "btnAdd"));
+		Assert.Contains(">XB1</span>编排类别甲</td><td>B91</td>", b.Html);
+		Assert.Contains("alert(", b.Post(new() { ["drpxslb"] = "XB1", ["txtxhbm"] = "B99" }, Cmd(b, "", "btnAdd")));	// 一个类别一个编码
+		Assert.DoesNotContain("<td>B99</td>", b.Html);
+		b.Post(new(), Cmd(b, "编排类别甲", "btnEdit"));
+		Assert.Matches("<option selected=\"selected\" value=\"XB1\">", b.Html);
+		b.Post(new() { ["drpxslb1"] = "XB2", ["txtxhbm1"] = "B92" }, Cmd(b, "", "btnUpdate"));
+		Assert.Contains(">XB2</span>编排类别乙</td><td>B92</td>", b.Html);
+		b.Post(new(), Cmd(b, "编排类别乙", "LinkButton1"));
+		Assert.DoesNotContain("</span>编排类别乙", b.Html);
+	}
+
+	[Fact]
+	public void TermsAreAddedEditedAndDeleted()
+	{
+		CoreTests.Codes();	// 其学期先取得学期代码 2
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"SysMsg/dmwh_xq.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+		b.Get("SysMsg/dmwh_xq.aspx");
+		Assert.Contains("alert('学期名称不可为空!')", b.Post(new() { ["txtyear"] = "2091" }, Cmd(b, "", "btnAdd")));
+		b.Get("SysMsg/dmwh_xq.aspx");
+		b.Post(new() { ["txtmc"] = "学期X91", ["txtyear"] = "2091", ["droXQ"] = "2", ["drpxxxq"] = "0", ["txtweeks"] = "18", ["txtBeginDate"] = "2092-02-20", ["txtendDate"] = "2092-07-10" }, Cmd(b, "", "btnAdd"));
+		Assert.Contains("</span></td><td>学期X91</td><td>2091</td><td>下半学期</td><td>春学期</td><td>18</td><td></td><td></td><td></td><td></td><td>2092-02-20</td><td>2092-07-10</td>", b.Html);
+		b.Post(new(), Cmd(b, "学期X91", "btnEdit"));
+		Assert.Contains("<option selected=\"selected\" value=\"2\">下半学期</option>", b.Html);
+		b.Post(new() { ["txtmc1"] = "学期X92", ["drpxxxq1"] = "1" }, Cmd(b, "", "btnUpdate"));
+		Assert.Contains("<td>学期X92</td><td>2091</td><td>下半学期</td><td>秋学期</td>", b.Html);
+		b.Post(new(), Cmd(b, "学期X92", "LinkButton1"));
+		Assert.DoesNotContain("学期X92", b.Html);
+	}
+
+	[Fact]
+	public void StudentCategoriesAreAddedEditedAndDeleted()
+	{
+		Site.Sql("insert into dm_xwlx (xwlxm, xwlx) values ('LB1', N'类别学位甲'), ('LB2', N'类别学位乙')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"SysMsg/dmwh_xslb.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+		b.Get("SysMsg/dmwh_xslb.aspx");
+		Assert.Contains("alert('学生类别编码不可为空!')", b.Post(new() { ["txtmc"] = "无码" }, Cmd(b, "", "btnAdd")));
+		b.Get("SysMsg/dmwh_xslb.aspx");
+		b.Post(new() { ["txtdm"] = "LX1", ["txtmc"] = "类别X", ["droxwlx"] = "LB1", ["rdoby"] = "1", ["droxslx"] = "20", ["txtbyzh"] = "BZ" }, Cmd(b, "", "btnAdd"));
+		Assert.Contains("lbldm\">LX1</span></td><td>类别X</td><td>类别学位甲</td><td>是</td><td>专业学位生</td><td>BZ</td>", b.Html);
+		Assert.Contains("alert('学生类别编码不可重复，请确定后输入!')", b.Post(new() { ["txtdm"] = "LX1", ["txtmc"] = "重复" }, Cmd(b, "", "btnAdd")));
+		b.Post(new(), Cmd(b, ">LX1<", "btnEdit"));
+		Assert.Contains("<option selected=\"selected\" value=\"LB1\">", b.Html);
+		b.Post(new() { ["txtmc1"] = "类别Y", ["droxwlx1"] = "LB2", ["rdoby1"] = "0", ["droxslx1"] = "30" }, Cmd(b, "", "btnUpdate"));
+		Assert.Contains("lbldm\">LX1</span></td><td>类别Y</td><td>类别学位乙</td><td>否</td><td>同等学力硕士</td>", b.Html);
+		b.Post(new(), Cmd(b, ">LX1<", "LinkButton1"));
+		Assert.DoesNotContain(">LX1<", b.Html);
+	}
+
+	[Fact]
+	public void SecondLevelDisciplinesNeedTheirCategoryAndFirstLevelAndAreFilteredByIt()
+	{
+		Site.Sql("insert into xk_ml (mldm, mlmc) values ('93', N'二级门类') insert into xk_yjxk (xkdm, xkmc) values ('9301', N'二级上级甲'), ('9302', N'二级上级乙') insert into xk_xwzydm (jwzydm, jwzymc, yjxkdm, mldm) values ('930201', N'乙下学科', '9302', '93')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"SysMsg/SecondDisciplinePage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+		b.Get("SysMsg/SecondDisciplinePage.aspx");
+		b.Post(new() { ["DisciplineList"] = "9301" }, "Image2.x");
+		Assert.DoesNotContain(">930201<", b.Html);
+		Assert.Contains("alert('找不到相对应的门类代码,请确定后输入!')", b.Post(new() { ["txtdm"] = "920101", ["txtmc"] = "无门类" }, Cmd(b, "", "btnAdd")));
+		Assert.Contains("alert('找不到相对应的一类学科代码,请确定后输入!')", b.Post(new() { ["txtdm"] = "930901", ["txtmc"] = "无一级" }, Cmd(b, "", "btnAdd")));
+		Assert.Contains("alert('代码不可重复，请确定后输入!')", b.Post(new() { ["txtdm"] = "930201", ["txtmc"] = "重复" }, Cmd(b, "", "btnAdd")));
+		b.Post(new() { ["txtdm"] = "930101", ["txtmc"] = "甲下学科", ["txtbz"] = "注" }, Cmd(b, "", "btnAdd"));
+		Assert.Contains("lbldm\">930101</span></td><td>甲下学科</td><td>注</td>", b.Html);
+		b.Post(new(), Cmd(b, ">930101<", "btnEdit"));
+		b.Post(new() { ["txtdm1"] = "930202", ["txtmc1"] = "改到乙下" }, Cmd(b, "", "btnUpdate"));	// 改码即改属一级学科
+		Assert.DoesNotContain(">930202<", b.Html);
+		b.Post(new() { ["DisciplineList"] = "9302" }, "Image2.x");
+		Assert.Contains("lbldm\">930202</span></td><td>改到乙下</td>", b.Html);
+		b.Post(new(), Cmd(b, ">930202<", "LinkButton1"));
+		Assert.DoesNotContain(">930202<", b.Html);
+	}
+
+	[Fact]
+	public void ClassroomsAreAddedQueriedEditedExportedAndDeleted()
+	{
+		Site.Sql(@"insert into dm_xq (dm, dmmc) values ('JQ9', N'教室校区') insert into dm_jxl (dm, xqdm, dmmc) values ('JL9', 'JQ9', N'教室楼') insert into dm_jslx (jslxbm, jslxmc) values ('JX9', N'多媒体')
+			insert into py_xs (xsbh, xsmc) values ('JY9', N'教室院') insert into py_jsjbxx (jslbh, dz, xqdm) values ('RQ01', N'别处', 'B1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"SysMsg/ClassroomInfoPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+		b.Get("SysMsg/ClassroomInfoPage.aspx");
+		Assert.Contains("alert('教室编码不可为空!')", b.Post(new() { ["txtDZ"] = "无码" }, Cmd(b, "", "btnAdd")));
+		b.Get("SysMsg/ClassroomInfoPage.aspx");
+		b.Post(new() { ["txtdm"] = "RQ02", ["droJSLX"] = "JX9", ["droSSYX"] = "JY9", ["drpxq"] = "JQ9", ["drpjxl"] = "JL9", ["txtDZ"] = "三教301", ["txtSKRL"] = "60", ["txtKSRL"] = "30", ["txtMJ"] = "投影" }, Cmd(b, "", "btnAdd"));
+		Assert.Contains("alert('教室编号不能重复，请重新输入!')", b.Post(new() { ["txtdm"] = "RQ01" }, Cmd(b, "", "btnAdd")));
+		b.Post(new() { ["drpksxq"] = "JQ9", ["txtjscx"] = "三教" }, "btnSearch.x");
+		Assert.Contains("lbldm\">RQ02</span></td><td>多媒体</td><td>教室院</td><td>教室校区</td><td>教室楼</td><td>三教301</td><td>60</td><td>30</td><td>投影</td>", b.Html);
+		Assert.DoesNotContain(">RQ01<", b.Html);
+		b.Post(new(), Cmd(b, ">RQ02<", "btnEdit"));
+		Assert.Contains("<option selected=\"selected\" value=\"JL9\">", b.Html);
+		b.Post(new() { ["txtDZ1"] = "三教402", ["txtSKRL1"] = "80" }, Cmd(b, "", "btnUpdate"));
+		Assert.Contains("<td>三教402</td><td>80</td>", b.Html);
+		Assert.Contains("教室信息表.csv", b.Post(new(), "$lnkToExcel"));
+		b.Post(new(), Cmd(b, ">RQ02<", "LinkButton1"));
+		Assert.DoesNotContain(">RQ02<", b.Html);
+	}
+
+	[Fact]
+	public void CoursesAreAddedWithTheirStudentCategoriesFoundEditedAndDeleted()
+	{
+		Site.Sql("insert into dm_xslb (xslbm, xslb) values ('KLB', N'课程库类别') insert into py_xs (xsbh, xsmc) values ('KY9', N'课程库学院') insert into dm_kclb (kclbm, kclb) values ('KB9', N'课程库学位课')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"SysMsg/dmwh_kc.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+		b.Get("SysMsg/dmwh_kc.aspx");
+		b.Post(new(), "$cmdAdd");
+		var lb = Regex.Match(b.Html, "name=\"(chkxslb\\$\\d+)\"[^>]*><label[^>]*>课程库类别<").Groups[1].Value;
+		var course = new Dictionary<string, string> { ["txtKCBH"] = "KK901", ["txtKCMC"] = "课程库课", ["txtYXSH"] = "KY9", ["txtKCLBM"] = "KB9", ["txtKCXF"] = "2", ["txtKCZXS"] = "36", ["txtKKJJ"] = "1", ["txtxwkcj"] = "75", ["txtfxwkcj"] = "60", [lb] = "on" };
+		Assert.Contains("alert('保存成功！')", b.Post(course, "$cmdAdd"));
+		b.Get("SysMsg/dmwh_kcedit.aspx");
+		Assert.Contains("alert('保存出错!", b.Post(course, "$cmdAdd"));	// 课程编号重复
+		b.Get("SysMsg/dmwh_kc.aspx");
+		b.Post(new() { ["drpyx"] = "KY9", ["txtkcmc"] = "课程库" }, "btnSearch.x");
+		Assert.Contains("<td>KK901</td><td><a href=\"dmwh_kcedit.aspx?id=KK901\">课程库课</a></td><td>课程库学位课</td><td>2.0</td><td>36</td><td>秋季</td><td>开课</td>", b.Html);
+		b.Get("SysMsg/dmwh_kcedit.aspx?id=KK901");
+		Assert.Matches("checked=\"checked\" /><label[^>]*>课程库类别<", b.Html);
+		Assert.Contains("value=\"75.0\" name=\"txtxwkcj\"", b.Html);
+		Assert.Contains("alert('保存成功！')", b.Post(new() { ["txtKCMC"] = "改名课", ["txtSFKK"] = "0" }, "$cmdAdd"));
+		b.Get("SysMsg/dmwh_kc.aspx");
+		b.Post(new() { ["txtkcbh"] = "KK901", ["txtkcmc"] = "" }, "btnSearch.x");
+		Assert.Contains(">改名课</a></td><td>课程库学位课</td><td>2.0</td><td>36</td><td>秋季</td><td>不开课</td>", b.Html);
+		b.Post(new(), Cmd(b, "KK901", "LinkButton1"));
+		Assert.DoesNotContain("<td>KK901</td>", b.Html);
+	}
+
+	[Fact]
+	public void CoursesOfTheQueryAreEditedOneAPage()
+	{
+		Site.Sql("insert into py_kc (kcbh, kcmc, kcxf, kczxs, pybj) values ('KE91', N'逐条课甲', 2, 36, '1'), ('KE92', N'逐条课乙', 3, 54, '1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("SysMsg/dmwh_kc.aspx");
+		b.Post(new() { ["txtkcbh"] = "", ["txtkcmc"] = "逐条课" }, "btnSearch.x");
+		b.Post(new(), Cmd(b, ">KE92<", "lnkEdit"));
+		Assert.EndsWith("dmwh_kcedit1.aspx", b.Url.AbsolutePath);
+		Assert.Contains("value=\"KE92\" readonly", b.Html);
+		Assert.Contains("课程总数共：<font color='blue'><b>2</b></font>条 当前是第：<font color='red'><b>2</b>", b.Html);
+		Assert.Contains("alert('保存成功！')", b.Post(new() { ["txtKCMC"] = "逐条课乙改", ["txtKCXF"] = "4" }, "$cmdAdd"));
+		b.Post(new() { ["__EVENTARGUMENT"] = "1" }, "$pager");
+		Assert.Contains("value=\"KE91\" readonly", b.Html);
+		b.Post(new(), "$LinkButton1");
+		b.Post(new() { ["txtkcbh"] = "KE92", ["txtkcmc"] = "" }, "btnSearch.x");
+		Assert.Matches(">逐条课乙改</a></td><td>[^<]*</td><td>4.0</td><td>54</td>", b.Html);
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET

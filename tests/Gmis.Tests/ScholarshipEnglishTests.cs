@@ -1,0 +1,343 @@
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Gmis.Tests;
+
+/// <summary>scholarship-english: 奖学金类别代码维护(ScholarshipCategoryPage), 院系奖学金管理(FacultyScholarshipList, FacultyScholarshipEdit), 专项奖学金管理(ScholarshipListPage, ScholarshipEditPage), 助研津贴审核(ScholarshipAuditPage), 普通奖学金分配设置(AllocationStandardSettings), 院系奖学金分配设置(AwardAllocationSettings); 学位英语: 校区代码维护(CampusCodePage), 校内单位维护(CampusUnitMaintenance), 教学楼维护(TeachingBuildingMaintenance), 监考人员维护(InvigilatorMaintenance), 考期维护(ExamPeriodPage), 题型设置(QuestionTypeSettingsPage), 证书编排与打印(AdmissionTicketPage, xwyyzkzdy_print), 成绩查询(DegreeEnglishScoreQueryPage).</summary>
+[Collection("site")]
+public class ScholarshipEnglishTests
+{
+	[Fact]
+	public void ScholarshipCategoriesAreAddedEditedAndDeleted()
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scholarship/ScholarshipCategoryPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=16"));
+		b.Get("Scholarship/ScholarshipCategoryPage.aspx");
+		Assert.Contains("alert('请输入分配奖学金类别名称!')", b.Post(new() { ["txtlbdm"] = "C7" }, Cmd(b, "", "btnAdd")));
+		b.Get("Scholarship/ScholarshipCategoryPage.aspx");
+		b.Post(new() { ["txtlbdm"] = "C7", ["txtlbmc"] = "测试奖", ["txtbz"] = "备" }, Cmd(b, "", "btnAdd"));
+		Assert.Contains("lbllbdm\">C7</span></td><td>测试奖</td><td>备</td>", b.Html);
+		Assert.Contains("alert('不能输入重复的奖学金代码!')", b.Post(new() { ["txtlbdm"] = "C7", ["txtlbmc"] = "重复" }, Cmd(b, "", "btnAdd")));
+		b.Get("Scholarship/ScholarshipCategoryPage.aspx");
+		b.Post(new(), Cmd(b, ">C7<", "btnEdit"));
+		b.Post(new() { ["txtlbmc1"] = "改名奖", ["txtbz1"] = "" }, Cmd(b, "", "btnUpdate"));
+		Assert.Contains("lbllbdm\">C7</span></td><td>改名奖</td><td></td>", b.Html);
+		b.Post(new(), Cmd(b, ">C7<", "LinkButton1"));
+		Assert.DoesNotContain(">C7<", b.Html);
+	}
+
+	[Fact]
+	public void CampusesAreAddedRecodedAndDeleted()
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"DegreeEnglish/CampusCodePage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("DegreeEnglish/CampusCodePage.aspx");
+		Assert.Contains("alert('校区名称不可为空!')", b.Post(new() { ["txtdm"] = "X7" }, Cmd(b, "", "btnAdd")));
+		b.Get("DegreeEnglish/CampusCodePage.aspx");
+		b.Post(new() { ["txtdm"] = "X7", ["txtmc"] = "东校区" }, Cmd(b, "", "btnAdd"));
+		Assert.Contains("lbldm\">X7</span></td><td>东校区</td>", b.Html);
+		Assert.Contains("alert('代码不可重复，请确定后输入!')", b.Post(new() { ["txtdm"] = "X7", ["txtmc"] = "重复" }, Cmd(b, "", "btnAdd")));
+		b.Get("DegreeEnglish/CampusCodePage.aspx");
+		b.Post(new(), Cmd(b, ">X7<", "btnEdit"));
+		b.Post(new() { ["txtdm1"] = "X8", ["txtmc1"] = "西校区" }, Cmd(b, "", "btnUpdate"));
+		Assert.Contains("lbldm\">X8</span></td><td>西校区</td>", b.Html);
+		b.Post(new(), Cmd(b, ">X8<", "LinkButton1"));
+		Assert.DoesNotContain(">X8<", b.Html);
+	}
+
+	[Fact]
+	public void CampusUnitsAreAddedRecodedAndDeleted()
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"DegreeEnglish/CampusUnitMaintenance.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("DegreeEnglish/CampusUnitMaintenance.aspx");
+		Assert.Contains("alert('校内单位代码不可为空!')", b.Post(new() { ["txtmc"] = "无码" }, Cmd(b, "", "btnAdd")));
+		b.Get("DegreeEnglish/CampusUnitMaintenance.aspx");
+		b.Post(new() { ["txtdm"] = "U7", ["txtmc"] = "外语学院" }, Cmd(b, "", "btnAdd"));
+		Assert.Contains("lbldm\">U7</span></td><td>外语学院</td>", b.Html);
+		b.Post(new(), Cmd(b, ">U7<", "btnEdit"));
+		b.Post(new() { ["txtdm1"] = "U8", ["txtmc1"] = "文学院" }, Cmd(b, "", "btnUpdate"));
+		Assert.Contains("lbldm\">U8</span></td><td>文学院</td>", b.Html);
+		b.Post(new(), Cmd(b, ">U8<", "LinkButton1"));
+		Assert.DoesNotContain(">U8<", b.Html);
+	}
+
+	[Fact]
+	public void TeachingBuildingsBelongToACampus()
+	{
+		Site.Sql("insert into dm_xq (dm, dmmc) values ('B1', N'南校区'), ('B2', N'北校区')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"DegreeEnglish/TeachingBuildingMaintenance.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("DegreeEnglish/TeachingBuildingMaintenance.aspx");
+		Assert.Contains("alert('教学楼名称不可为空!')", b.Post(new() { ["txtjxlbm"] = "J7", ["drpxqbm"] = "B1" }, Cmd(b, "", "btnAdd")));
+		b.Get("DegreeEnglish/TeachingBuildingMaintenance.aspx");
+		b.Post(new() { ["txtjxlbm"] = "J7", ["drpxqbm"] = "B1", ["txtmc"] = "一号楼" }, Cmd(b, "", "btnAdd"));
+		Assert.Matches("<td>南校区</td><td><span id=\"[^\"]*lbljxlbm1\">J7</span></td><td>一号楼</td>", b.Html);
+		Assert.Contains("alert('教学楼编码不可重复，请确定后输入!')", b.Post(new() { ["txtjxlbm"] = "J7", ["drpxqbm"] = "B1", ["txtmc"] = "又一" }, Cmd(b, "", "btnAdd")));
+		b.Get("DegreeEnglish/TeachingBuildingMaintenance.aspx");
+		b.Post(new(), Cmd(b, ">J7<", "btnEdit"));
+		Assert.Contains("<option selected=\"selected\" value=\"B1\">", b.Html);	// 编辑行选中原校区
+		b.Post(new() { ["drpxqbm1"] = "B2", ["txtjxlbm1"] = "J8", ["txtmc1"] = "二号楼" }, Cmd(b, "", "btnUpdate"));
+		Assert.Matches("<td>北校区</td><td><span id=\"[^\"]*lbljxlbm1\">J8</span></td><td>二号楼</td>", b.Html);
+		b.Post(new(), Cmd(b, ">J8<", "LinkButton1"));
+		Assert.DoesNotContain(">J8<", b.Html);
+	}
+
+	[Fact]
+	public void InvigilatorsAreAddedEditedAndDeleted()
+	{
+		Site.Sql("insert into dm_xndw (dm, dmmc) values ('V1', N'数学系'), ('V2', N'物理系')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"DegreeEnglish/InvigilatorMaintenance.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("DegreeEnglish/InvigilatorMaintenance.aspx");
+		Assert.Contains("alert('监考人员不可为空!')", b.Post(new() { ["drpxndw"] = "V1" }, Cmd(b, "", "btnAdd")));
+		b.Get("DegreeEnglish/InvigilatorMaintenance.aspx");
+		b.Post(new() { ["drpxndw"] = "V1", ["txtxm"] = "监考甲", ["txtbz"] = "主监" }, Cmd(b, "", "btnAdd"));
+		Assert.Contains("</span>数学系</td><td>监考甲</td><td>主监</td>", b.Html);
+		b.Post(new(), Cmd(b, "监考甲", "btnEdit"));
+		b.Post(new() { ["drpxndw1"] = "V2", ["txtxm1"] = "监考乙", ["txtbz1"] = "" }, Cmd(b, "", "btnUpdate"));
+		Assert.Contains("</span>物理系</td><td>监考乙</td><td></td>", b.Html);
+		b.Post(new(), Cmd(b, "监考乙", "LinkButton1"));
+		Assert.DoesNotContain("监考乙", b.Html);
+	}
+
+	[Fact]
+	public void ExamPeriodsAreAddedSearchedEditedAndDeleted()
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"DegreeEnglish/ExamPeriodPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("DegreeEnglish/ExamPeriodPage.aspx");
+		var kq = new Dictionary<string, string> { ["txtkqbh"] = "K71", ["txtkqmc"] = "七一考期", ["txttknf"] = "2031", ["txtksbkrq"] = "2031-03-10", ["txtjsbkrq"] = "2031-03-01", ["txtksrq"] = "2031-05-10", ["txtkssj"] = "09:00" };
+		Assert.Contains("alert('结束报名时间小于开始报名时间!')", b.Post(kq, Cmd(b, "", "btnAdd")));
+		b.Get("DegreeEnglish/ExamPeriodPage.aspx");
+		Assert.Contains("alert('考试时间不能为空!')", b.Post(new(kq) { ["txtkssj"] = "" }, Cmd(b, "", "btnAdd")));
+		b.Get("DegreeEnglish/ExamPeriodPage.aspx");
+		b.Post(new(kq) { ["txtjsbkrq"] = "2031-03-20" }, Cmd(b, "", "btnAdd"));
+		Assert.Contains("lblkqbh\">K71</span></td><td>七一考期</td><td>2031</td><td>2031-03-10</td><td>2031-03-20</td><td>2031-05-10</td><td>09:00</td>", b.Html);
+		Assert.Contains("alert('考期编号重复!')", b.Post(new(kq) { ["txtjsbkrq"] = "2031-03-20" }, Cmd(b, "", "btnAdd")));
+		b.Get("DegreeEnglish/ExamPeriodPage.aspx");
+		b.Post(new() { ["txtkqbhmc"] = "七一" }, "Image2.x");
+		Assert.Contains("信息共有：(1)条", b.Html);
+		b.Post(new(), Cmd(b, ">K71<", "btnEdit"));
+		b.Post(new() { ["txtkqbhmc"] = "", ["txtkqbh1"] = "K72", ["txtkqmc1"] = "七二考期" }, Cmd(b, "", "btnUpdate"));
+		Assert.Contains("lblkqbh\">K72</span></td><td>七二考期</td><td>2031</td>", b.Html);
+		b.Post(new(), Cmd(b, ">K72<", "LinkButton1"));
+		Assert.DoesNotContain(">K72<", b.Html);
+	}
+
+	[Fact]
+	public void QuestionTypesAreAddedSearchedEditedAndDeleted()
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"DegreeEnglish/QuestionTypeSettingsPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("DegreeEnglish/QuestionTypeSettingsPage.aspx");
+		var tx = new Dictionary<string, string> { ["txttxbh"] = "T71", ["txttxmc"] = "阅读理解", ["txtksth"] = "1", ["txtjsth"] = "20", ["txtts"] = "20", ["txtzfs"] = "" };
+		Assert.Contains("alert('总分数不能为空!')", b.Post(tx, Cmd(b, "", "btnAdd")));
+		b.Get("DegreeEnglish/QuestionTypeSettingsPage.aspx");
+		b.Post(new(tx) { ["txtzfs"] = "40" }, Cmd(b, "", "btnAdd"));
+		Assert.Contains("lbltxbh\">T71</span></td><td>阅读理解</td><td>1</td><td>20</td><td>20</td><td>40", b.Html);
+		Assert.Contains("alert('题型编号重复!')", b.Post(new(tx) { ["txtzfs"] = "40" }, Cmd(b, "", "btnAdd")));
+		b.Get("DegreeEnglish/QuestionTypeSettingsPage.aspx");
+		b.Post(new() { ["SearchTextBox"] = "阅读" }, "Image2.x");
+		Assert.Contains("信息共有：(1)条", b.Html);
+		b.Post(new(), Cmd(b, ">T71<", "btnEdit"));
+		b.Post(new() { ["SearchTextBox"] = "", ["txttxbh1"] = "T72", ["txttxmc1"] = "完形填空", ["txtts1"] = "10" }, Cmd(b, "", "btnUpdate"));
+		Assert.Contains("lbltxbh\">T72</span></td><td>完形填空</td><td>1</td><td>20</td><td>10</td>", b.Html);
+		b.Post(new(), Cmd(b, ">T72<", "LinkButton1"));
+		Assert.DoesNotContain(">T72<", b.Html);
+	}
+
+	[Fact]
+	public void FacultyScholarshipsAreRecordedQueriedEditedAndDeleted()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('FS1', N'奖助学院')");
+		Site.Sql("insert into xj (xh, xm, yxsh, nj) values ('FS001', N'院奖生', 'FS1', '2093')");
+		Site.Sql("insert into dm_yxjxj (jldm, jlmc) values ('FJ1', N'院一等奖'), ('FJ2', N'院二等奖')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scholarship/FacultyScholarshipList.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=16"));
+		b.Get("Scholarship/FacultyScholarshipList.aspx");
+		b.Post(new(), "$cmdAdd");
+		Assert.EndsWith("/FacultyScholarshipEdit.aspx", b.Url.AbsolutePath);
+		Assert.Contains("alert('没有该学生的记录！')", b.Post(new() { ["StudentIdBox"] = "FS999" }, "$StudentIdBox"));
+		b.Post(new() { ["StudentIdBox"] = "FS001" }, "$StudentIdBox");
+		Assert.Contains("value=\"院奖生\"", b.Html);
+		Assert.Contains("value=\"奖助学院\"", b.Html);
+		Assert.Contains("alert('请填写获奖金额及获奖时间！')", b.Post(new() { ["AwardLevelList"] = "FJ1", ["AmountBox"] = "800" }, "$cmdAdd"));
+		b.Post(new() { ["AwardLevelList"] = "FJ1", ["AmountBox"] = "800", ["AwardDateBox"] = "2093-06-01", ["RemarkBox"] = "优秀" }, "$cmdAdd");
+		Assert.EndsWith("/FacultyScholarshipList.aspx", b.Url.AbsolutePath);
+		b.Post(new() { ["dronj"] = "2093", ["YearList"] = "2093" }, "cmdQuery.x");
+		Assert.Contains("信息列表：共1人", b.Html);
+		Assert.Matches("<td>FS001</td><td>院奖生</td><td>奖助学院</td><td>[^<]*</td><td>院一等奖</td><td>800(\\.00)?</td><td>2093-06-01</td><td>admin,", b.Html);
+		b.Post(new(), Cmd(b, "FS001", "btnEdit"));
+		Assert.Contains("FacultyScholarshipEdit.aspx?id=", b.Url.PathAndQuery);
+		Assert.Contains("<option selected=\"selected\" value=\"FJ1\">", b.Html);
+		b.Post(new() { ["AwardLevelList"] = "FJ2", ["AmountBox"] = "500" }, "$cmdAdd");
+		b.Post(new() { ["dronj"] = "2093" }, "cmdQuery.x");
+		Assert.Matches("<td>FS001</td><td>院奖生</td><td>奖助学院</td><td>[^<]*</td><td>院二等奖</td><td>500(\\.00)?</td>", b.Html);
+		b.Post(new(), Cmd(b, "FS001", "LinkButton1"));
+		Assert.Contains("信息列表：共0人", b.Html);
+	}
+
+	[Fact]
+	public void SpecialScholarshipsAreRecordedQueriedEditedAndDeleted()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('ZS1', N'专项学院')");
+		Site.Sql("insert into xj (xh, xm, yxsh, nj) values ('ZS001', N'专项生', 'ZS1', '2094')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scholarship/ScholarshipListPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=16"));
+		b.Get("Scholarship/ScholarshipListPage.aspx");
+		b.Post(new(), "$cmdAdd");
+		Assert.EndsWith("/ScholarshipEditPage.aspx", b.Url.AbsolutePath);
+		b.Post(new() { ["txtxh"] = "ZS001" }, "$txtxh");
+		Assert.Contains("value=\"专项生\"", b.Html);
+		Assert.Contains("alert('请填写获奖名称、获奖等级、获奖金额及获奖时间！')", b.Post(new() { ["txtjlmc"] = "科技奖", ["txtjlje"] = "300", ["txtjlsj"] = "2094-05-01" }, "$cmdAdd"));
+		b.Post(new() { ["txtjlmc"] = "科技奖", ["txtjldj"] = "一等", ["txtjlje"] = "300", ["txtjlsj"] = "2094-05-01" }, "$cmdAdd");
+		Assert.EndsWith("/ScholarshipListPage.aspx", b.Url.AbsolutePath);
+		b.Post(new() { ["dronj"] = "2094" }, "cmdQuery.x");
+		Assert.Matches("<td>ZS001</td><td>专项生</td><td>专项学院</td><td>[^<]*</td><td>科技奖</td><td>一等</td><td>300(\\.00)?</td><td>2094-05-01</td>", b.Html);
+		b.Post(new(), Cmd(b, "ZS001", "btnEdit"));
+		Assert.Contains("value=\"科技奖\"", b.Html);
+		b.Post(new() { ["txtjldj"] = "特等", ["txtjlje"] = "600" }, "$cmdAdd");
+		b.Post(new() { ["dronj"] = "2094" }, "cmdQuery.x");
+		Assert.Matches("<td>科技奖</td><td>特等</td><td>600(\\.00)?</td>", b.Html);
+		b.Post(new(), Cmd(b, "ZS001", "LinkButton1"));
+		Assert.Contains("信息列表：共0人", b.Html);
+	}
+
+	[Fact]
+	public void AllowancesAreAuditedAndUnaudited()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('SA1', N'津贴学院')");
+		Site.Sql("insert into xk_dsxx (dsbh, dsxm, yxsh) values ('SAD1', N'津贴导师', 'SA1')");
+		Site.Sql("insert into xj (xh, xm, yxsh, nj, dsbh) values ('SA001', N'津贴生', 'SA1', '2095', 'SAD1'), ('SA002', N'别的生', 'SA1', '2095', '')");
+		Site.Sql("insert into dm_zyjtlb (lbdm, lbmc) values ('SJ1', N'助研津贴')");
+		Site.Sql("insert into jxj_zyjt (xh, jtlb, kssj, jssj, yfcje, hjcje, kh, bz, shbj) values ('SA001', 'SJ1', '2095-03-01', '2095-12-31', 1200, 100, '6222', N'按月', '0'), ('SA002', 'SJ1', '2095-03-01', '2095-12-31', 900, 0, '6223', '', '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scholarship/ScholarshipAuditPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=16"));
+		b.Get("Scholarship/ScholarshipAuditPage.aspx");
+		b.Post(new() { ["TutorIdBox"] = "SAD" }, "$TutorIdBox");
+		Assert.Contains("<option value=\"SAD1\">SAD1 津贴导师</option>", b.Html);
+		b.Post(new() { ["GradeDrop"] = "2095", ["TutorDrop"] = "SAD1" }, "cmdQuery.x");
+		Assert.Contains("信息列表：共1人", b.Html);
+		Assert.Matches("<td>SA001</td><td>津贴生</td><td>津贴学院</td><td>[^<]*</td><td>助研津贴</td><td>2095年03月</td><td>2095年12月</td><td>1200(\\.00)?</td><td>100(\\.00)?</td><td>6222</td><td>按月</td><td>0</td>", b.Html);
+		b.Post(new(), Cmd(b, "SA001", "Linkbutton1"));
+		Assert.Contains("<td>按月</td><td>1</td>", b.Html);
+		Assert.Contains("取消审核", b.Html);
+		b.Post(new() { ["TutorIdBox"] = "", ["sh"] = "rdowsh" }, "$rdowsh");
+		Assert.Contains("信息列表：共1人", b.Html);	// 只剩未审核的 SA002
+		Assert.Contains("<td>SA002</td>", b.Html);
+		b.Post(new() { ["sh"] = "rdoysh" }, "$rdoysh");
+		Assert.Contains("<td>SA001</td>", b.Html);
+		b.Post(new(), Cmd(b, "SA001", "Linkbutton2"));
+		Assert.Contains("信息列表：共0人", b.Html);
+	}
+
+	[Fact]
+	public void CertificatesAreNumberedForPassedStudentsAndPrinted()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('AT1', N'证书学院')");
+		Site.Sql("insert into xj (xh, xm, xb, nj, yxsh, sfzh) values ('AT001', N'证书甲', N'男', '2096', 'AT1', '110'), ('AT002', N'证书乙', N'女', '2096', 'AT1', '120'), ('AT003', N'证书丙', N'男', '2096', 'AT1', '130')");
+		Site.Sql("insert into yytk_kq (kqbh, kqmc, tknf, ksbkrq, jsbkrq, ksrq, kssj) values ('K81', N'八一考期', '2096', '2096-03-01', '2096-03-20', '2096-05-10', '09:00')");
+		Site.Sql("insert into yytk_bxcj (kqbh, xh, xm, zkzh, kscj, cxcj) values ('K81', 'AT001', N'证书甲', 'Z1', 75, 75), ('K81', 'AT002', N'证书乙', 'Z2', 50, 50), ('K81', 'AT003', N'证书丙', 'Z3', 80, 80)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"DegreeEnglish/AdmissionTicketPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("DegreeEnglish/AdmissionTicketPage.aspx");
+		b.Post(new() { ["dlistxq"] = "K81" }, "BtnCancel.x");
+		Assert.Contains("记录数共有：(3)条", b.Html);
+		Assert.Contains("alert('编排成功')", b.Post(new() { ["dlistxq"] = "K81" }, "ArrangeButton"));
+		Assert.Matches("<td>AT001</td><td>证书甲</td><td>男</td><td>2096</td><td>证书学院</td><td>[^<]*</td><td>110</td><td>Z1</td><td>75</td><td>75</td><td>K810001</td>", b.Html);
+		Assert.Contains("<td>50</td><td>&nbsp;</td>", b.Html);	// 不及格者无证书号
+		Assert.Contains("<td>80</td><td>K810002</td>", b.Html);
+		b.Post(new() { ["PassedOnlyCheckBox"] = "on" }, "BtnCancel.x");
+		Assert.Contains("记录数共有：(2)条", b.Html);
+		Assert.Contains("alert('请选择要打印的学生!')", b.Post(new(), "$linkPrint"));
+		var chk = Regex.Match(b.Html, "AT003</td>.*?name=\"([^\"]*chkSel)\"", RegexOptions.Singleline).Groups[1].Value;
+		Assert.Contains("window.open('xwyyzkzdy_print.aspx')", b.Post(new() { [chk] = "on" }, "$linkPrint"));
+		b.Get("DegreeEnglish/xwyyzkzdy_print.aspx");
+		Assert.Contains("cWeb.SetCellString(7,14,0,'2096'); cWeb.SetCellString(9,14,0,'5'); cWeb.SetCellString(5,14,0,'证书丙'); cWeb.SetCellString(5,23,0,'K810002');", b.Html);
+		b.Get("DegreeEnglish/AdmissionTicketPage.aspx");
+		b.Post(new() { ["dlistxq"] = "K81" }, "BtnCancel.x");
+		b.Post(new(), Cmd(b, "AT002", "LinkButton1"));
+		Assert.Contains("记录数共有：(2)条", b.Html);
+		Assert.DoesNotContain("AT002", b.Html);
+	}
+
+	[Fact]
+	public void DegreeEnglishScoresAreQueriedExportedAndDeleted()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('EQ1', N'成绩学院'), ('EQ2', N'别的学院')");
+		Site.Sql("insert into xj (xh, xm, xb, nj, yxsh) values ('EQ001', N'查分甲', N'女', '2097', 'EQ1'), ('EQ002', N'查分乙', N'男', '2097', 'EQ2')");
+		Site.Sql("insert into yytk_kq (kqbh, kqmc, tknf) values ('K91', N'九一考期', '2097')");
+		Site.Sql("insert into yytk_bxcj (kqbh, xh, xm, zkzh, kscj, cxcj) values ('K91', 'EQ001', N'查分甲', 'Q1', 66, 66), ('K91', 'EQ002', N'查分乙', 'Q2', 58, 58)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"DegreeEnglish/DegreeEnglishScoreQueryPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("DegreeEnglish/DegreeEnglishScoreQueryPage.aspx");
+		Assert.Contains("<option value=\"EQ1\">成绩学院</option>", b.Html);	// 院系取自报名者
+		b.Post(new() { ["dlistxq"] = "K91" }, "BtnCancel.x");
+		Assert.Contains("记录数共有：(2)条", b.Html);
+		b.Post(new() { ["dlistxq"] = "K91", ["FacultyList"] = "EQ1" }, "BtnCancel.x");
+		Assert.Contains("记录数共有：(1)条", b.Html);
+		Assert.Matches("<td>EQ001</td><td>查分甲</td><td>女</td><td>2097</td><td>成绩学院</td><td>[^<]*</td><td>[^<]*</td><td>Q1</td><td>66</td><td>66</td>", b.Html);
+		Assert.Contains("/out/学位英语.dbf')", b.Post(new(), "$lnkToExcel"));
+		b.Post(new() { ["FacultyList"] = "" }, "BtnCancel.x");
+		b.Post(new(), Cmd(b, "EQ002", "LinkButton1"));
+		Assert.Contains("记录数共有：(1)条", b.Html);
+		Assert.DoesNotContain("EQ002", b.Html);
+	}
+
+	[Fact]
+	public void GeneralScholarshipStandardsAreNumberedEditedAndDeleted()
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scholarship/AllocationStandardSettings.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=16"));
+		b.Get("Scholarship/AllocationStandardSettings.aspx");
+		Assert.Contains("alert('请输入工作年限开始日期!')", b.Post(new() { ["txtfpszmc"] = "标准甲", ["txtfped"] = "1000" }, Cmd(b, "", "btnAdd")));
+		b.Get("Scholarship/AllocationStandardSettings.aspx");
+		b.Post(new() { ["txtfpszmc"] = "标准甲", ["txtfped"] = "1000", ["txtgznxq"] = "1", ["txtgznxz"] = "3", ["txtbz"] = "一至三年" }, Cmd(b, "", "btnAdd"));
+		var m = Regex.Match(b.Html, "<td>(1\\d\\d+)</td><td>标准甲</td><td>1000(\\.00)?</td><td>1</td><td>3</td><td>一至三年</td>");
+		Assert.True(m.Success, b.Html);	// 代码自 101 起依次编
+		b.Post(new(), Cmd(b, "标准甲", "btnEdit"));
+		b.Post(new() { ["txtfpszmc1"] = "标准乙", ["txtfped1"] = "1500" }, Cmd(b, "", "btnUpdate"));
+		Assert.Matches("<td>" + m.Groups[1].Value + "</td><td>标准乙</td><td>1500(\\.00)?</td><td>1</td><td>3</td>", b.Html);
+		b.Post(new(), Cmd(b, "标准乙", "LinkButton1"));
+		Assert.DoesNotContain("标准乙", b.Html);
+	}
+
+	[Fact]
+	public void FacultyScholarshipQuotasAreNumberedWithinTheirCategory()
+	{
+		Site.Sql("insert into dm_jxjlbdmb (lbdm, lbmc, lb) values ('27', N'名额奖', '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scholarship/AwardAllocationSettings.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=16"));
+		b.Get("Scholarship/AwardAllocationSettings.aspx");
+		b.Post(new() { ["AwardCategoryList"] = "27" }, "cmdQuery.x");
+		Assert.Contains("alert('请输入要求人数!')", b.Post(new() { ["AwardCategoryList"] = "27", ["txtfpszmc"] = "名额甲", ["txtfped"] = "800" }, Cmd(b, "", "btnAdd")));
+		b.Post(new() { ["AwardCategoryList"] = "27" }, "cmdQuery.x");
+		b.Post(new() { ["txtfpszmc"] = "名额甲", ["txtfped"] = "800", ["txtyqrs"] = "5" }, Cmd(b, "", "btnAdd"));
+		b.Post(new() { ["txtfpszmc"] = "名额乙", ["txtfped"] = "500", ["txtyqrs"] = "9" }, Cmd(b, "", "btnAdd"));
+		Assert.Matches("<td>271</td><td>名额甲</td><td>800(\\.00)?</td><td>5</td>", b.Html);
+		Assert.Matches("<td>272</td><td>名额乙</td><td>500(\\.00)?</td><td>9</td>", b.Html);
+		b.Post(new(), Cmd(b, ">271<", "btnEdit"));
+		b.Post(new() { ["txtyqrs1"] = "6" }, Cmd(b, "", "btnUpdate"));
+		Assert.Matches("<td>271</td><td>名额甲</td><td>800(\\.00)?</td><td>6</td>", b.Html);
+		b.Post(new(), Cmd(b, ">272<", "LinkButton1"));
+		Assert.DoesNotContain("名额乙", b.Html);
+	}
+
+	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
+	static string Cmd(Browser b, string after, string id) => "$" + Regex.Match(b.Html, Regex.Escape(after) + ".*?__doPostBack\\(&#39;([^&]*\\$" + id + ")&#39;", RegexOptions.Singleline).Groups[1].Value;
+}
