@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scholarship-english: 奖学金类别代码维护(ScholarshipCategoryPage), 院系奖学金管理(FacultyScholarshipList, FacultyScholarshipEdit), 专项奖学金管理(ScholarshipListPage, ScholarshipEditPage), 助研津贴审核(ScholarshipAuditPage), 普通奖学金分配设置(AllocationStandardSettings), 院系奖学金分配设置(AwardAllocationSettings); 学位英语: 校区代码维护(CampusCodePage), 校内单位维护(CampusUnitMaintenance), 教学楼维护(TeachingBuildingMaintenance), 监考人员维护(InvigilatorMaintenance), 考期维护(ExamPeriodPage), 题型设置(QuestionTypeSettingsPage), 证书编排与打印(AdmissionTicketPage, xwyyzkzdy_print), 成绩查询(DegreeEnglishScoreQueryPage).</summary>
+/// <summary>scholarship-english: 奖学金类别代码维护(ScholarshipCategoryPage), 院系奖学金管理(FacultyScholarshipList, FacultyScholarshipEdit), 专项奖学金管理(ScholarshipListPage, ScholarshipEditPage), 助研津贴审核(ScholarshipAuditPage), 普通奖学金分配设置(AllocationStandardSettings), 院系奖学金分配设置(AwardAllocationSettings); 学位英语: 校区代码维护(CampusCodePage), 校内单位维护(CampusUnitMaintenance), 教学楼维护(TeachingBuildingMaintenance), 监考人员维护(InvigilatorMaintenance), 考期维护(ExamPeriodPage), 题型设置(QuestionTypeSettingsPage), 证书编排与打印(AdmissionTicketPage, xwyyzkzdy_print), 成绩查询(DegreeEnglishScoreQueryPage), 专项奖学金分配标准(zxjxjyxfp).</summary>
 [Collection("site")]
 public class ScholarshipEnglishTests
 {
@@ -336,6 +336,26 @@ public class ScholarshipEnglishTests
 		Assert.Matches("<td>271</td><td>名额甲</td><td>800(\\.00)?</td><td>6</td>", b.Html);
 		b.Post(new(), Cmd(b, ">272<", "LinkButton1"));
 		Assert.DoesNotContain("名额乙", b.Html);
+	}
+
+	[Fact]
+	public void SpecialScholarshipStandardsAreAddedEditedAndDeleted()
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scholarship/zxjxjyxfp.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=16"));
+		b.Get("Scholarship/zxjxjyxfp.aspx");
+		var bz = new Dictionary<string, string> { ["txtfpszmc"] = "科研专项", ["txtslz"] = "校友会", ["txtyqrs"] = "10", ["txtfpzed"] = "10000", ["txtssbzed"] = "1000", ["txtbsbzed"] = "2000", ["txtsb"] = "", ["txtbz"] = "" };
+		Assert.Contains("alert('请输入硕博额度!')", b.Post(bz, Cmd(b, "", "btnAdd")));
+		b.Get("Scholarship/zxjxjyxfp.aspx");
+		b.Post(new(bz) { ["txtsb"] = "1500" }, Cmd(b, "", "btnAdd"));
+		var m = Regex.Match(b.Html, "<td>(4\\d+)</td><td>科研专项</td><td>校友会</td><td>10</td><td>10000(\\.00)?</td><td>1000(\\.00)?</td><td>2000(\\.00)?</td><td>1500(\\.00)?</td>");
+		Assert.True(m.Success, b.Html);
+		b.Post(new(), Cmd(b, "科研专项", "btnEdit"));
+		b.Post(new() { ["txtfpzed1"] = "12000" }, Cmd(b, "", "btnUpdate"));
+		Assert.Matches("<td>" + m.Groups[1].Value + "</td><td>科研专项</td><td>校友会</td><td>10</td><td>12000(\\.00)?</td>", b.Html);
+		b.Post(new(), Cmd(b, "科研专项", "LinkButton1"));
+		Assert.DoesNotContain("科研专项", b.Html);
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
