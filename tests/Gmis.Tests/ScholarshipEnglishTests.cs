@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scholarship-english: 奖学金类别代码维护(ScholarshipCategoryPage), 院系奖学金管理(FacultyScholarshipList, FacultyScholarshipEdit), 专项奖学金管理(ScholarshipListPage, ScholarshipEditPage), 助研津贴审核(ScholarshipAuditPage), 普通奖学金分配设置(AllocationStandardSettings), 院系奖学金分配设置(AwardAllocationSettings); 学位英语: 校区代码维护(CampusCodePage), 校内单位维护(CampusUnitMaintenance), 教学楼维护(TeachingBuildingMaintenance), 监考人员维护(InvigilatorMaintenance), 考期维护(ExamPeriodPage), 题型设置(QuestionTypeSettingsPage), 证书编排与打印(AdmissionTicketPage, xwyyzkzdy_print), 成绩查询(DegreeEnglishScoreQueryPage), 专项奖学金分配标准(zxjxjyxfp).</summary>
+/// <summary>scholarship-english: 奖学金类别代码维护(ScholarshipCategoryPage), 院系奖学金管理(FacultyScholarshipList, FacultyScholarshipEdit), 专项奖学金管理(ScholarshipListPage, ScholarshipEditPage), 助研津贴审核(ScholarshipAuditPage), 普通奖学金分配设置(AllocationStandardSettings), 院系奖学金分配设置(AwardAllocationSettings), 专项奖学金分配标准(zxjxjyxfp), 专项奖学金院系分配(zxjxjsblr); 学位英语: 校区代码维护(CampusCodePage), 校内单位维护(CampusUnitMaintenance), 教学楼维护(TeachingBuildingMaintenance), 监考人员维护(InvigilatorMaintenance), 考期维护(ExamPeriodPage), 题型设置(QuestionTypeSettingsPage), 证书编排与打印(AdmissionTicketPage, xwyyzkzdy_print), 成绩查询(DegreeEnglishScoreQueryPage).</summary>
 [Collection("site")]
 public class ScholarshipEnglishTests
 {
@@ -356,6 +356,29 @@ public class ScholarshipEnglishTests
 		Assert.Matches("<td>" + m.Groups[1].Value + "</td><td>科研专项</td><td>校友会</td><td>10</td><td>12000(\\.00)?</td>", b.Html);
 		b.Post(new(), Cmd(b, "科研专项", "LinkButton1"));
 		Assert.DoesNotContain("科研专项", b.Html);
+	}
+
+	[Fact]
+	public void SpecialScholarshipQuotasAreSharedOutToCollegesWithinTheTotal()
+	{
+		Site.Sql("insert into dm_zxjxjfpbzszb (fpszdm, fpszmc, yqrs, fpzed, ssbzed, bsbzed, sbbzed) values ('4801', N'院系专项', 5, 5000, 1000, 2000, 1500)");
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('CA1', N'分配学院')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scholarship/zxjxjsblr.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=16"));
+		b.Get("Scholarship/zxjxjsblr.aspx");
+		Assert.Contains("alert('分配年度不可为空!')", b.Post(new() { ["TypeSelector"] = "4801" }, "$add"));
+		b.Post(new() { ["TypeSelector"] = "4801", ["YearInput"] = "2098" }, "$add");
+		Assert.Matches("奖学金项目金额共：5000(\\.00)?<font color=red>元</font>分配标准：博士2000(\\.00)?<font color=red>元/人</font>硕士1000(\\.00)?", b.Html);
+		Assert.Contains("alert('输入的博士金额、硕士金额、硕博金额与总金额不符，请重新输入!')", b.Post(new() { ["droyxsh"] = "CA1", ["txtssrs"] = "5", ["txtbsrs"] = "1" }, Cmd(b, "", "btnAdd")));
+		b.Post(new() { ["TypeSelector"] = "4801", ["YearInput"] = "2098" }, "$add");
+		b.Post(new() { ["droyxsh"] = "CA1", ["txtssrs"] = "2", ["txtbsrs"] = "1", ["txtsbrs"] = "" }, Cmd(b, "", "btnAdd"));
+		Assert.Matches("<td>2098</td><td><span id=\"[^\"]*\">分配学院</span></td><td>2</td><td>1</td><td></td><td>2000(\\.00)?</td><td>2000(\\.00)?</td><td>&nbsp;</td><td>4000(\\.00)?</td>", b.Html);
+		b.Post(new(), Cmd(b, "分配学院</span></td>", "btnEdit"));
+		b.Post(new() { ["droyxsh1"] = "CA1", ["txtssrs1"] = "1", ["txtbsrs1"] = "0", ["txtsbrs1"] = "2" }, Cmd(b, "", "btnUpdate"));
+		Assert.Matches("<td>2098</td><td><span id=\"[^\"]*\">分配学院</span></td><td>1</td><td>0</td><td>2</td><td>1000(\\.00)?</td><td>0(\\.00)?</td><td>3000(\\.00)?</td><td>4000(\\.00)?</td>", b.Html);
+		b.Post(new(), Cmd(b, "分配学院</span></td>", "LinkButton1"));
+		Assert.DoesNotContain(">分配学院</span>", b.Html);
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
