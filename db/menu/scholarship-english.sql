@@ -47,3 +47,6 @@ GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1647', N'专项奖学金院系分配', 'Scholarship/zxjxjsblr.aspx', '2', '16', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1647')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1648', N'奖学金申报录入', 'Scholarship/ScholarshipAwardListPage.aspx', '2', '16', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1648')
+GO

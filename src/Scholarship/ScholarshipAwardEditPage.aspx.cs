@@ -205,12 +205,12 @@ namespace Gmis.Scholarship
 					if(ts.IsNull(Request.QueryString["id"],"").ToString()!="")
 					{
 						jxjxsfpjlb.Update(details);
-						Response.Redirect("jxjsblr.aspx");
+						Response.Redirect("ScholarshipAwardListPage.aspx");
 					}
 					else
 					{
 						jxjxsfpjlb.Add(details);
-						Response.Redirect("jxjsblr.aspx"); 
+						Response.Redirect("ScholarshipAwardListPage.aspx"); 
 					}
 				}
 			}

@@ -192,7 +192,7 @@ namespace Gmis.Scholarship
 		private void cmdAdd_Click(object sender, System.EventArgs e)
 		{
 			// Carries the chosen year and category group so the edit page preselects them.
-			Response.Redirect("jxjsblredit.aspx?fpnd="+drofpnd.SelectedValue+"&&jxjfl="+drojxjfl.SelectedValue+"");
+			Response.Redirect("ScholarshipAwardEditPage.aspx?fpnd="+drofpnd.SelectedValue+"&&jxjfl="+drojxjfl.SelectedValue+"");
 		}
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
@@ -209,7 +209,7 @@ namespace Gmis.Scholarship
 
 			// Editing happens on a separate page; the category group is passed so the award-type
 			// list there is built for the same group.
-			Response.Redirect("jxjsblredit.aspx?id="+id+"&&jxjfl="+drojxjfl.SelectedValue+"");
+			Response.Redirect("ScholarshipAwardEditPage.aspx?id="+id+"&&jxjfl="+drojxjfl.SelectedValue+"");
 			
 		}
 

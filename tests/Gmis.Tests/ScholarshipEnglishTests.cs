@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scholarship-english: 奖学金类别代码维护(ScholarshipCategoryPage), 院系奖学金管理(FacultyScholarshipList, FacultyScholarshipEdit), 专项奖学金管理(ScholarshipListPage, ScholarshipEditPage), 助研津贴审核(ScholarshipAuditPage), 普通奖学金分配设置(AllocationStandardSettings), 院系奖学金分配设置(AwardAllocationSettings), 专项奖学金分配标准(zxjxjyxfp), 专项奖学金院系分配(zxjxjsblr); 学位英语: 校区代码维护(CampusCodePage), 校内单位维护(CampusUnitMaintenance), 教学楼维护(TeachingBuildingMaintenance), 监考人员维护(InvigilatorMaintenance), 考期维护(ExamPeriodPage), 题型设置(QuestionTypeSettingsPage), 证书编排与打印(AdmissionTicketPage, xwyyzkzdy_print), 成绩查询(DegreeEnglishScoreQueryPage).</summary>
+/// <summary>scholarship-english: 奖学金类别代码维护(ScholarshipCategoryPage), 院系奖学金管理(FacultyScholarshipList, FacultyScholarshipEdit), 专项奖学金管理(ScholarshipListPage, ScholarshipEditPage), 助研津贴审核(ScholarshipAuditPage), 普通奖学金分配设置(AllocationStandardSettings), 院系奖学金分配设置(AwardAllocationSettings), 专项奖学金分配标准(zxjxjyxfp), 专项奖学金院系分配(zxjxjsblr); 学位英语: 校区代码维护(CampusCodePage), 校内单位维护(CampusUnitMaintenance), 教学楼维护(TeachingBuildingMaintenance), 监考人员维护(InvigilatorMaintenance), 考期维护(ExamPeriodPage), 题型设置(QuestionTypeSettingsPage), 证书编排与打印(AdmissionTicketPage, xwyyzkzdy_print), 成绩查询(DegreeEnglishScoreQueryPage), 奖学金申报录入(ScholarshipAwardListPage, ScholarshipAwardEditPage).</summary>
 [Collection("site")]
 public class ScholarshipEnglishTests
 {
@@ -379,6 +379,45 @@ public class ScholarshipEnglishTests
 		Assert.Matches("<td>2098</td><td><span id=\"[^\"]*\">分配学院</span></td><td>1</td><td>0</td><td>2</td><td>1000(\\.00)?</td><td>0(\\.00)?</td><td>3000(\\.00)?</td><td>4000(\\.00)?</td>", b.Html);
 		b.Post(new(), Cmd(b, "分配学院</span></td>", "LinkButton1"));
 		Assert.DoesNotContain(">分配学院</span>", b.Html);
+	}
+
+	[Fact]
+	public void ScholarshipAwardsAreEnteredWithinTheCollegeQuota()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('AW1', N'申报学院')");
+		for (int i = 1; i <= 10; i++) Site.Sql("insert into xj (xh, xm, yxsh, nj, zydm) values (@p0, @p1, 'AW1', '2099', '0101')", $"AW{i:000}", i == 1 ? "申报甲" : "申报" + i);
+		Site.Sql("insert into dm_jxjlbdmb (lbdm, lbmc, lb) values ('20', N'院系奖学金', '0')");
+		Site.Sql("insert into dm_yxjxjfpszb (fpszdm, fpszmc, fped, yqrs, sjdm) values ('201', N'院一等', 3000, 2, '20')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scholarship/ScholarshipAwardListPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=16"));
+		b.Get("Scholarship/ScholarshipAwardListPage.aspx");
+		b.Post(new() { ["drojxjfl"] = "20" }, "$cmdAdd");
+		Assert.Contains("ScholarshipAwardEditPage.aspx?fpnd=", b.Url.PathAndQuery);
+		b.Post(new() { ["txtxh"] = "AW001" }, "$txtxh");
+		Assert.Contains("value=\"申报甲\"", b.Html);
+		Assert.Contains("alert('请选择奖学金类别!')", b.Post(new() { ["txtfpnd"] = "2099" }, "$cmdAdd"));
+		b.Post(new() { ["drojxjlb"] = "201" }, "$drojxjlb");
+		Assert.Matches("value=\"3000(\\.00)?\" name=\"txtjxjje\"", b.Html);	// 金额取分配设置的额度
+		b.Post(new() { ["txtfpnd"] = "2099", ["drojxjlb"] = "201", ["txtbz"] = "首次" }, "$cmdAdd");
+		Assert.EndsWith("/ScholarshipAwardListPage.aspx", b.Url.AbsolutePath);
+		b.Post(new() { ["drojxjfl"] = "20", ["drofpnd"] = "2099" }, "$Linkbutton6");
+		Assert.Matches("<td>AW001</td><td>申报甲</td><td>申报学院</td><td>[^<]*</td><td>201</td><td>3000(\\.00)?</td><td>首次</td>", b.Html);
+		b.Post(new(), Cmd(b, "AW001", "btnEdit"));
+		Assert.Contains("ScholarshipAwardEditPage.aspx?id=", b.Url.PathAndQuery);
+		b.Post(new() { ["txtxh"] = "AW002" }, "$txtxh");
+		b.Post(new() { ["txtxh"] = "AW001", ["txtjxjje"] = "2500" }, "$txtxh");	// 名额按学号框取来的院系年级算: 改学号后才有
+		b.Post(new() { ["drojxjlb"] = "201", ["txtjxjje"] = "2500" }, "$cmdAdd");
+		b.Post(new() { ["drojxjfl"] = "20", ["drofpnd"] = "2099" }, "$Linkbutton6");
+		Assert.Matches("<td>AW001</td><td>申报甲</td><td>申报学院</td><td>[^<]*</td><td>201</td><td>2500(\\.00)?</td>", b.Html);
+		Site.Sql("insert into xj_jxjxsfpjlb (xh, xm, fpnd, ssyx, jxjlb, jxjje) values ('AW003', N'申报3', '2099', 'AW1', '201', 3000)");
+		b.Get("Scholarship/ScholarshipAwardEditPage.aspx?fpnd=2099&&jxjfl=20");
+		b.Post(new() { ["txtxh"] = "AW002" }, "$txtxh");
+		Assert.Contains("alert('分配名额以满!')", b.Post(new() { ["drojxjlb"] = "201", ["txtjxjje"] = "3000" }, "$cmdAdd"));	// 十人的一成为 1, 已有两人
+		b.Get("Scholarship/ScholarshipAwardListPage.aspx");
+		b.Post(new() { ["drojxjfl"] = "20", ["drofpnd"] = "2099" }, "$Linkbutton6");
+		b.Post(new(), Cmd(b, "AW001", "LinkButton1"));
+		Assert.DoesNotContain("AW001", b.Html);
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
