@@ -50,3 +50,6 @@ GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1648', N'奖学金申报录入', 'Scholarship/ScholarshipAwardListPage.aspx', '2', '16', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1648')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1649', N'普通奖学金分配', 'Scholarship/GeneralScholarshipAllocation.aspx', '2', '16', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1649')
+GO

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scholarship-english: 奖学金类别代码维护(ScholarshipCategoryPage), 院系奖学金管理(FacultyScholarshipList, FacultyScholarshipEdit), 专项奖学金管理(ScholarshipListPage, ScholarshipEditPage), 助研津贴审核(ScholarshipAuditPage), 普通奖学金分配设置(AllocationStandardSettings), 院系奖学金分配设置(AwardAllocationSettings), 专项奖学金分配标准(zxjxjyxfp), 专项奖学金院系分配(zxjxjsblr); 学位英语: 校区代码维护(CampusCodePage), 校内单位维护(CampusUnitMaintenance), 教学楼维护(TeachingBuildingMaintenance), 监考人员维护(InvigilatorMaintenance), 考期维护(ExamPeriodPage), 题型设置(QuestionTypeSettingsPage), 证书编排与打印(AdmissionTicketPage, xwyyzkzdy_print), 成绩查询(DegreeEnglishScoreQueryPage), 奖学金申报录入(ScholarshipAwardListPage, ScholarshipAwardEditPage).</summary>
+/// <summary>scholarship-english: 奖学金类别代码维护(ScholarshipCategoryPage), 院系奖学金管理(FacultyScholarshipList, FacultyScholarshipEdit), 专项奖学金管理(ScholarshipListPage, ScholarshipEditPage), 助研津贴审核(ScholarshipAuditPage), 普通奖学金分配设置(AllocationStandardSettings), 院系奖学金分配设置(AwardAllocationSettings), 专项奖学金分配标准(zxjxjyxfp), 专项奖学金院系分配(zxjxjsblr); 学位英语: 校区代码维护(CampusCodePage), 校内单位维护(CampusUnitMaintenance), 教学楼维护(TeachingBuildingMaintenance), 监考人员维护(InvigilatorMaintenance), 考期维护(ExamPeriodPage), 题型设置(QuestionTypeSettingsPage), 证书编排与打印(AdmissionTicketPage, xwyyzkzdy_print), 成绩查询(DegreeEnglishScoreQueryPage), 奖学金申报录入(ScholarshipAwardListPage, ScholarshipAwardEditPage), 普通奖学金分配(GeneralScholarshipAllocation).</summary>
 [Collection("site")]
 public class ScholarshipEnglishTests
 {
@@ -418,6 +418,28 @@ public class ScholarshipEnglishTests
 		b.Post(new() { ["drojxjfl"] = "20", ["drofpnd"] = "2099" }, "$Linkbutton6");
 		b.Post(new(), Cmd(b, "AW001", "LinkButton1"));
 		Assert.DoesNotContain("AW001", b.Html);
+	}
+
+	[Fact]
+	public void GeneralScholarshipsAreAllocatedByEnrolmentDate()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('GA1', N'普奖学院')");
+		Site.Sql("insert into xj (xh, xm, yxsh, nj, xsfl, rxrq) values ('GA001', N'普奖甲', 'GA1', '2088', '10', '2088-09-01'), ('GA002', N'普奖乙', 'GA1', '2088', '10', '2087-09-01'), ('GA003', N'普奖丙', 'GA1', '2088', '11', '2088-09-01')");
+		Site.Sql("insert into xj_ptjxjfpszb (fpszdm, fpszmc, fped, gznxq, gznxz) values ('1081', N'新生标准', 1000, '2088-01-01', '2088-12-31'), ('1082', N'老生标准', 800, '2087-01-01', '2087-12-31')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scholarship/GeneralScholarshipAllocation.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=16"));
+		b.Get("Scholarship/GeneralScholarshipAllocation.aspx");
+		Assert.Contains("alert('分配年度不可能为空')", b.Post(new() { ["dronj"] = "2088" }, "Image1.x"));
+		b.Get("Scholarship/GeneralScholarshipAllocation.aspx");
+		b.Post(new() { ["YearBox"] = "2089", ["dronj"] = "2088", ["StudentTypeDrop"] = "10" }, "Image1.x");
+		Assert.Matches("信息列表：共2人统计金额：1800(\\.00)?元", b.Html);
+		Assert.Contains("<td>GA001</td><td>普奖甲</td><td>2089</td><td>普奖学院</td><td>1</td><td>新生标准</td>", b.Html);
+		Assert.Contains("<td>GA002</td><td>普奖乙</td><td>2089</td><td>普奖学院</td><td>2</td><td>老生标准</td>", b.Html);
+		b.Post(new(), "Image1.x");	// 再分配一次: 替换, 不重复
+		Assert.Matches("信息列表：共2人统计金额：1800(\\.00)?元", b.Html);
+		b.Post(new() { ["StudentTypeDrop"] = "11" }, "cmdQuery.x");
+		Assert.Contains("信息列表：共0人", b.Html);
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
