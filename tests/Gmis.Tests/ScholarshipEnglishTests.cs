@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scholarship-english: 奖学金类别代码维护(ScholarshipCategoryPage), 院系奖学金管理(FacultyScholarshipList, FacultyScholarshipEdit), 专项奖学金管理(ScholarshipListPage, ScholarshipEditPage), 助研津贴审核(ScholarshipAuditPage), 普通奖学金分配设置(AllocationStandardSettings), 院系奖学金分配设置(AwardAllocationSettings), 专项奖学金分配标准(zxjxjyxfp), 专项奖学金院系分配(zxjxjsblr); 学位英语: 校区代码维护(CampusCodePage), 校内单位维护(CampusUnitMaintenance), 教学楼维护(TeachingBuildingMaintenance), 监考人员维护(InvigilatorMaintenance), 考期维护(ExamPeriodPage), 题型设置(QuestionTypeSettingsPage), 证书编排与打印(AdmissionTicketPage, xwyyzkzdy_print), 成绩查询(DegreeEnglishScoreQueryPage), 奖学金申报录入(ScholarshipAwardListPage, ScholarshipAwardEditPage), 普通奖学金分配(GeneralScholarshipAllocation).</summary>
+/// <summary>scholarship-english: 奖学金类别代码维护(ScholarshipCategoryPage), 院系奖学金管理(FacultyScholarshipList, FacultyScholarshipEdit), 专项奖学金管理(ScholarshipListPage, ScholarshipEditPage), 助研津贴审核(ScholarshipAuditPage), 普通奖学金分配设置(AllocationStandardSettings), 院系奖学金分配设置(AwardAllocationSettings), 专项奖学金分配标准(zxjxjyxfp), 专项奖学金院系分配(zxjxjsblr); 学位英语: 校区代码维护(CampusCodePage), 校内单位维护(CampusUnitMaintenance), 教学楼维护(TeachingBuildingMaintenance), 监考人员维护(InvigilatorMaintenance), 考期维护(ExamPeriodPage), 题型设置(QuestionTypeSettingsPage), 证书编排与打印(AdmissionTicketPage, xwyyzkzdy_print), 成绩查询(DegreeEnglishScoreQueryPage), 奖学金申报录入(ScholarshipAwardListPage, ScholarshipAwardEditPage), 普通奖学金分配(GeneralScholarshipAllocation), 普通奖学金查询(GeneralScholarshipSearch).</summary>
 [Collection("site")]
 public class ScholarshipEnglishTests
 {
@@ -440,6 +440,34 @@ public class ScholarshipEnglishTests
 		Assert.Matches("信息列表：共2人统计金额：1800(\\.00)?元", b.Html);
 		b.Post(new() { ["StudentTypeDrop"] = "11" }, "cmdQuery.x");
 		Assert.Contains("信息列表：共0人", b.Html);
+	}
+
+	[Fact]
+	public void GeneralScholarshipsAreSearchedExportedAndDeleted()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('GS1', N'查询学院')");
+		Site.Sql("insert into xj (xh, xm, yxsh, nj, xsfl) values ('GS001', N'查询甲', 'GS1', '2086', '10'), ('GS002', N'查询乙', 'GS1', '2086', '11'), ('GS003', N'查询丙', 'GS1', '2086', '10')");
+		Site.Sql("insert into dm_jxjlbdmb (lbdm, lbmc) values ('10', N'普通奖学金')");
+		Site.Sql("insert into xj_ptjxjfpszb (fpszdm, fpszmc, fped) values ('1071', N'查询标准', 600)");
+		Site.Sql("insert into xj_jxjxsfpjlb (xh, xm, fpnd, ssyx, jxjlb, gznx, jxjje) values ('GS001', N'查询甲', '2090', 'GS1', '1071', 2, 600), ('GS002', N'查询乙', '2090', 'GS1', '1071', 2, 700), ('GS003', N'查询丙', '2090', 'GS1', '1071', 2, 500)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scholarship/GeneralScholarshipSearch.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=16"));
+		b.Get("Scholarship/GeneralScholarshipSearch.aspx");
+		var q = new Dictionary<string, string> { ["dronj"] = "2086", ["drofpnd"] = "2090" };
+		b.Post(q, "cmdQuery.x");
+		Assert.Matches("信息列表共：3人奖学金额统计：1800(\\.00)?元", b.Html);
+		Assert.Contains("<td>GS001</td><td>查询甲</td><td>查询学院</td><td>&nbsp;</td><td>查询标准</td><td>2</td>", b.Html);
+		b.Post(new(q) { ["drpCode2"] = "like", ["txtxmvalue"] = "乙" }, "cmdQuery.x");
+		Assert.Matches("信息列表共：1人奖学金额统计：700(\\.00)?元", b.Html);
+		Assert.Contains("普通奖学金名单.csv", b.Post(new(), "$lnkToExcel"));
+		b.Post(new(q) { ["txtxmvalue"] = "" }, "cmdQuery.x");
+		b.Post(new(), Cmd(b, "GS003", "LinkButton1"));
+		Assert.Matches("信息列表共：2人", b.Html);
+		b.Post(new() { ["droxslb"] = "10" }, "$delete");	// 删去 2086 级硕士 2090 年度的普通奖学金
+		b.Post(new() { ["droxslb"] = "" }, "cmdQuery.x");
+		Assert.Matches("信息列表共：1人奖学金额统计：700(\\.00)?元", b.Html);
+		Assert.Contains("<td>GS002</td>", b.Html);
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
