@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scholarship-english: 奖学金类别代码维护(ScholarshipCategoryPage), 院系奖学金管理(FacultyScholarshipList, FacultyScholarshipEdit), 专项奖学金管理(ScholarshipListPage, ScholarshipEditPage), 助研津贴审核(ScholarshipAuditPage), 普通奖学金分配设置(AllocationStandardSettings), 院系奖学金分配设置(AwardAllocationSettings), 专项奖学金分配标准(zxjxjyxfp), 专项奖学金院系分配(zxjxjsblr); 学位英语: 校区代码维护(CampusCodePage), 校内单位维护(CampusUnitMaintenance), 教学楼维护(TeachingBuildingMaintenance), 监考人员维护(InvigilatorMaintenance), 考期维护(ExamPeriodPage), 题型设置(QuestionTypeSettingsPage), 证书编排与打印(AdmissionTicketPage, xwyyzkzdy_print), 成绩查询(DegreeEnglishScoreQueryPage), 奖学金申报录入(ScholarshipAwardListPage, ScholarshipAwardEditPage), 普通奖学金分配(GeneralScholarshipAllocation), 普通奖学金查询(GeneralScholarshipSearch).</summary>
+/// <summary>scholarship-english: 奖学金类别代码维护(ScholarshipCategoryPage), 院系奖学金管理(FacultyScholarshipList, FacultyScholarshipEdit), 专项奖学金管理(ScholarshipListPage, ScholarshipEditPage), 助研津贴审核(ScholarshipAuditPage), 普通奖学金分配设置(AllocationStandardSettings), 院系奖学金分配设置(AwardAllocationSettings), 专项奖学金分配标准(zxjxjyxfp), 专项奖学金院系分配(zxjxjsblr), 奖学金申报录入(ScholarshipAwardListPage, ScholarshipAwardEditPage), 普通奖学金分配(GeneralScholarshipAllocation), 普通奖学金查询(GeneralScholarshipSearch), 其它奖学金查询(OtherScholarshipSearch); 学位英语: 校区代码维护(CampusCodePage), 校内单位维护(CampusUnitMaintenance), 教学楼维护(TeachingBuildingMaintenance), 监考人员维护(InvigilatorMaintenance), 考期维护(ExamPeriodPage), 题型设置(QuestionTypeSettingsPage), 证书编排与打印(AdmissionTicketPage, xwyyzkzdy_print), 成绩查询(DegreeEnglishScoreQueryPage).</summary>
 [Collection("site")]
 public class ScholarshipEnglishTests
 {
@@ -468,6 +468,27 @@ public class ScholarshipEnglishTests
 		b.Post(new() { ["droxslb"] = "" }, "cmdQuery.x");
 		Assert.Matches("信息列表共：1人奖学金额统计：700(\\.00)?元", b.Html);
 		Assert.Contains("<td>GS002</td>", b.Html);
+	}
+
+	[Fact]
+	public void OtherScholarshipsAreSearchedAndDeleted()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('OS1', N'其它学院')");
+		Site.Sql("insert into xj (xh, xm, yxsh, nj) values ('OS001', N'其它甲', 'OS1', '2085'), ('OS002', N'其它乙', 'OS1', '2085')");
+		Site.Sql("insert into dm_jxjlbdmb (lbdm, lbmc) values ('60', N'其它奖')");
+		Site.Sql("insert into dm_yxjxjfpszb (fpszdm, fpszmc, fped, sjdm) values ('601', N'其它一等', 900, '60')");
+		Site.Sql("insert into xj_jxjxsfpjlb (xh, xm, fpnd, ssyx, jxjlb, jxjje) values ('OS001', N'其它甲', '2091', 'OS1', '601', 900), ('OS002', N'其它乙', '2091', 'OS1', '601', 900)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scholarship/OtherScholarshipSearch.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=16"));
+		b.Get("Scholarship/OtherScholarshipSearch.aspx");
+		var q = new Dictionary<string, string> { ["drojxjfl"] = "60", ["dronj"] = "2085", ["drofpnd"] = "2091" };
+		b.Post(q, "$Linkbutton6");
+		Assert.Matches("奖学金金额统计共：1800(\\.00)?元", b.Html);
+		Assert.Contains("<td>OS001</td><td>其它甲</td><td>其它学院</td><td>&nbsp;</td><td>其它一等</td>", b.Html);
+		b.Post(new(), Cmd(b, "OS001", "LinkButton1"));
+		Assert.Matches("奖学金金额统计共：900(\\.00)?元", b.Html);
+		Assert.DoesNotContain("OS001", b.Html);
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
