@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scholarship-english: 奖学金类别代码维护(ScholarshipCategoryPage), 院系奖学金管理(FacultyScholarshipList, FacultyScholarshipEdit), 专项奖学金管理(ScholarshipListPage, ScholarshipEditPage), 助研津贴审核(ScholarshipAuditPage), 普通奖学金分配设置(AllocationStandardSettings), 院系奖学金分配设置(AwardAllocationSettings), 专项奖学金分配标准(zxjxjyxfp), 专项奖学金院系分配(zxjxjsblr), 奖学金申报录入(ScholarshipAwardListPage, ScholarshipAwardEditPage), 普通奖学金分配(GeneralScholarshipAllocation), 普通奖学金查询(GeneralScholarshipSearch), 其它奖学金查询(OtherScholarshipSearch); 学位英语: 校区代码维护(CampusCodePage), 校内单位维护(CampusUnitMaintenance), 教学楼维护(TeachingBuildingMaintenance), 监考人员维护(InvigilatorMaintenance), 考期维护(ExamPeriodPage), 题型设置(QuestionTypeSettingsPage), 证书编排与打印(AdmissionTicketPage, xwyyzkzdy_print), 成绩查询(DegreeEnglishScoreQueryPage).</summary>
+/// <summary>scholarship-english: 奖学金类别代码维护(ScholarshipCategoryPage), 院系奖学金管理(FacultyScholarshipList, FacultyScholarshipEdit), 专项奖学金管理(ScholarshipListPage, ScholarshipEditPage), 助研津贴审核(ScholarshipAuditPage), 普通奖学金分配设置(AllocationStandardSettings), 院系奖学金分配设置(AwardAllocationSettings), 专项奖学金分配标准(zxjxjyxfp), 专项奖学金院系分配(zxjxjsblr), 奖学金申报录入(ScholarshipAwardListPage, ScholarshipAwardEditPage), 普通奖学金分配(GeneralScholarshipAllocation), 普通奖学金查询(GeneralScholarshipSearch), 其它奖学金查询(OtherScholarshipSearch), 奖学金申报审核(ScholarshipReview); 学位英语: 校区代码维护(CampusCodePage), 校内单位维护(CampusUnitMaintenance), 教学楼维护(TeachingBuildingMaintenance), 监考人员维护(InvigilatorMaintenance), 考期维护(ExamPeriodPage), 题型设置(QuestionTypeSettingsPage), 证书编排与打印(AdmissionTicketPage, xwyyzkzdy_print), 成绩查询(DegreeEnglishScoreQueryPage).</summary>
 [Collection("site")]
 public class ScholarshipEnglishTests
 {
@@ -336,6 +336,7 @@ public class ScholarshipEnglishTests
 		Assert.Matches("<td>271</td><td>名额甲</td><td>800(\\.00)?</td><td>6</td>", b.Html);
 		b.Post(new(), Cmd(b, ">272<", "LinkButton1"));
 		Assert.DoesNotContain("名额乙", b.Html);
+		Site.Sql("delete from dm_jxjlbdmb where lbdm='27'");	// 奖学金分类的下拉框以第一类为默认
 	}
 
 	[Fact]
@@ -386,7 +387,7 @@ public class ScholarshipEnglishTests
 	{
 		Site.Sql("insert into py_xs (xsbh, xsmc) values ('AW1', N'申报学院')");
 		for (int i = 1; i <= 10; i++) Site.Sql("insert into xj (xh, xm, yxsh, nj, zydm) values (@p0, @p1, 'AW1', '2099', '0101')", $"AW{i:000}", i == 1 ? "申报甲" : "申报" + i);
-		Site.Sql("insert into dm_jxjlbdmb (lbdm, lbmc, lb) values ('20', N'院系奖学金', '0')");
+		Site.Sql("if not exists (select * from dm_jxjlbdmb where lbdm='20') insert into dm_jxjlbdmb (lbdm, lbmc, lb) values ('20', N'院系奖学金', '0')");
 		Site.Sql("insert into dm_yxjxjfpszb (fpszdm, fpszmc, fped, yqrs, sjdm) values ('201', N'院一等', 3000, 2, '20')");
 		var b = new Browser();
 		b.Login("admin", "admin123");
@@ -489,6 +490,33 @@ public class ScholarshipEnglishTests
 		b.Post(new(), Cmd(b, "OS001", "LinkButton1"));
 		Assert.Matches("奖学金金额统计共：900(\\.00)?元", b.Html);
 		Assert.DoesNotContain("OS001", b.Html);
+		Site.Sql("delete from dm_jxjlbdmb where lbdm='60'");
+	}
+
+	[Fact]
+	public void ScholarshipAwardsArePassedAndFailedInReview()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('RV1', N'审核学院')");
+		Site.Sql("insert into xj (xh, xm, yxsh, nj) values ('RV001', N'审核甲', 'RV1', '2084'), ('RV002', N'审核乙', 'RV1', '2084')");
+		Site.Sql("if not exists (select * from dm_jxjlbdmb where lbdm='20') insert into dm_jxjlbdmb (lbdm, lbmc, lb) values ('20', N'院系奖学金', '0')");
+		Site.Sql("insert into dm_yxjxjfpszb (fpszdm, fpszmc, fped, sjdm) values ('2081', N'审核一等', 800, '20')");
+		Site.Sql("insert into xj_jxjxsfpjlb (xh, xm, fpnd, ssyx, jxjlb, jxjje, shjg) values ('RV001', N'审核甲', '2092', 'RV1', '2081', 800, '0'), ('RV002', N'审核乙', '2092', 'RV1', '2081', 800, '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scholarship/ScholarshipReview.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=16"));
+		b.Get("Scholarship/ScholarshipReview.aspx");
+		var q = new Dictionary<string, string> { ["AwardTypeDrop"] = "20", ["YearDrop"] = "2092", ["SearchYx1$drpyx"] = "RV1" };
+		b.Post(q, "btnSearch.x");
+		Assert.Contains("(共:2条记录)", b.Html);
+		Assert.Contains("<td>RV001</td><td>审核甲</td><td>审核学院</td><td>&nbsp;</td><td>审核一等</td>", b.Html);
+		b.Post(new(), Cmd(b, "RV001", "LinkButton1"));
+		Assert.Matches("RV001</td>.*?<td>己审核</td>.*?>未通过</font>", b.Html);
+		b.Post(new(q) { ["rdoState"] = "0" }, "$rdoState");
+		Assert.Contains("(共:1条记录)", b.Html);
+		Assert.Contains("<td>RV002</td>", b.Html);
+		b.Post(new(q) { ["rdoState"] = "1" }, "$rdoState");
+		b.Post(new(), Cmd(b, "RV001", "LinkButton1"));	// 再点一次: 撤回
+		Assert.Contains("(共:0条记录)", b.Html);
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
