@@ -7,8 +7,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
 using GmisData;
-using AspNetPager;
-using Nsoft.Pager;
 
 namespace Gmis.Scholarship
 {

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scholarship-english: 奖学金类别代码维护(ScholarshipCategoryPage), 院系奖学金管理(FacultyScholarshipList, FacultyScholarshipEdit), 专项奖学金管理(ScholarshipListPage, ScholarshipEditPage), 助研津贴审核(ScholarshipAuditPage), 普通奖学金分配设置(AllocationStandardSettings), 院系奖学金分配设置(AwardAllocationSettings), 专项奖学金分配标准(zxjxjyxfp), 专项奖学金院系分配(zxjxjsblr), 奖学金申报录入(ScholarshipAwardListPage, ScholarshipAwardEditPage), 普通奖学金分配(GeneralScholarshipAllocation), 普通奖学金查询(GeneralScholarshipSearch), 其它奖学金查询(OtherScholarshipSearch), 奖学金申报审核(ScholarshipReview); 学位英语: 校区代码维护(CampusCodePage), 校内单位维护(CampusUnitMaintenance), 教学楼维护(TeachingBuildingMaintenance), 监考人员维护(InvigilatorMaintenance), 考期维护(ExamPeriodPage), 题型设置(QuestionTypeSettingsPage), 证书编排与打印(AdmissionTicketPage, xwyyzkzdy_print), 成绩查询(DegreeEnglishScoreQueryPage).</summary>
+/// <summary>scholarship-english: 奖学金类别代码维护(ScholarshipCategoryPage), 院系奖学金管理(FacultyScholarshipList, FacultyScholarshipEdit), 专项奖学金管理(ScholarshipListPage, ScholarshipEditPage), 助研津贴审核(ScholarshipAuditPage), 普通奖学金分配设置(AllocationStandardSettings), 院系奖学金分配设置(AwardAllocationSettings), 专项奖学金分配标准(zxjxjyxfp), 专项奖学金院系分配(zxjxjsblr), 奖学金申报录入(ScholarshipAwardListPage, ScholarshipAwardEditPage), 普通奖学金分配(GeneralScholarshipAllocation), 普通奖学金查询(GeneralScholarshipSearch), 其它奖学金查询(OtherScholarshipSearch), 奖学金申报审核(ScholarshipReview), 基础生活津贴(jcshjt, jcshjt_ydxx); 学位英语: 校区代码维护(CampusCodePage), 校内单位维护(CampusUnitMaintenance), 教学楼维护(TeachingBuildingMaintenance), 监考人员维护(InvigilatorMaintenance), 考期维护(ExamPeriodPage), 题型设置(QuestionTypeSettingsPage), 证书编排与打印(AdmissionTicketPage, xwyyzkzdy_print), 成绩查询(DegreeEnglishScoreQueryPage).</summary>
 [Collection("site")]
 public class ScholarshipEnglishTests
 {
@@ -517,6 +517,42 @@ public class ScholarshipEnglishTests
 		b.Post(new(q) { ["rdoState"] = "1" }, "$rdoState");
 		b.Post(new(), Cmd(b, "RV001", "LinkButton1"));	// 再点一次: 撤回
 		Assert.Contains("(共:0条记录)", b.Html);
+	}
+
+	[Fact]
+	public void LivingAllowancesAreSetInBatchAndTheirStopsRecorded()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('JT1', N'津贴二院')");
+		Site.Sql("insert into xj (xh, xm, yxsh, nj) values ('JT001', N'生活甲', 'JT1', '2083'), ('JT002', N'生活乙', 'JT1', '2083')");
+		Site.Sql("insert into dm_jcshjttfyy (tfdm, tfmc) values ('T1', N'休学')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scholarship/jcshjt.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=16"));
+		b.Get("Scholarship/jcshjt.aspx");
+		b.Post(new() { ["SearchYx1$drpyx"] = "JT1", ["dronj"] = "2083" }, "cmdQuery.x");
+		Assert.Contains("信息列表：共2人", b.Html);
+		Assert.Contains("alert('请选择学生！')", b.Post(new() { ["txtjebz1"] = "600" }, "btnplbz"));
+		var chk = Regex.Match(b.Html, "name=\"([^\"]*chkSel)\"[^<]*</td><td>JT001</td>").Groups[1].Value;
+		Assert.Contains("alert('批量更新成功！')", b.Post(new() { [chk] = "on", ["txtjebz1"] = "600" }, "btnplbz"));
+		Assert.Matches("<td>JT001</td><td>生活甲</td><td>津贴二院</td><td>&nbsp;</td><td><input type=\"text\" value=\"600(\\.00)?\"", b.Html);
+		var qf = Regex.Match(b.Html, "JT002</td>.*?name=\"([^\"]*txtqfsj)\"", RegexOptions.Singleline).Groups[1].Value;
+		Assert.Contains("alert('保存成功！')", b.Post(new() { [qf] = "2083-09" }, "$cmdAdd"));
+		Assert.Matches("JT002</td>.*?value=\"2083-09\" name=\"[^\"]*txtqfsj\"", b.Html);
+		b.Post(new(), Cmd(b, "JT001", "lnkydxx"));
+		Assert.Contains("jcshjt_ydxx.aspx?xh=JT001", b.Url.PathAndQuery);
+		Assert.Contains(">生活甲</span>", b.Html);
+		b.Post(new() { ["txttfsj"] = "2084-01", ["drptfyy"] = "T1", ["txthfsj"] = "", ["txtbz"] = "因病" }, Cmd(b, "", "btnAdd"));
+		Assert.Contains("JT001</td><td>生活甲</td><td>2084-01</td><td>休学</td><td></td><td>因病</td>", b.Html);
+		b.Post(new(), Cmd(b, "因病", "btnEdit"));
+		b.Post(new() { ["txthfsj1"] = "2084-06" }, Cmd(b, "", "btnUpdate"));
+		Assert.Contains("JT001</td><td>生活甲</td><td>2084-01</td><td>休学</td><td>2084-06</td><td>因病</td>", b.Html);
+		b.Get("Scholarship/jcshjt.aspx");
+		b.Post(new() { ["SearchYx1$drpyx"] = "JT1", ["dronj"] = "2083", ["drpydxx"] = "1" }, "cmdQuery.x");
+		Assert.Contains("信息列表：共1人", b.Html);	// 有异动信息的只 JT001
+		Assert.Contains("<td>有</td>", b.Html);
+		b.Get("Scholarship/jcshjt_ydxx.aspx?xh=JT001");
+		b.Post(new(), Cmd(b, "因病", "LinkButton1"));
+		Assert.Contains("记录共有：(0)条", b.Html);
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
