@@ -65,3 +65,6 @@ GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('164d', N'基础生活津贴', 'Scholarship/jcshjt.aspx', '2', '16', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '164d')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1080', N'硕士初试成绩查询', 'Admissions2/cjSearch.aspx?lb=sscs', '2', '10', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1080')
+GO

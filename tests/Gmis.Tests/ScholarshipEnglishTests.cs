@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scholarship-english: 奖学金类别代码维护(ScholarshipCategoryPage), 院系奖学金管理(FacultyScholarshipList, FacultyScholarshipEdit), 专项奖学金管理(ScholarshipListPage, ScholarshipEditPage), 助研津贴审核(ScholarshipAuditPage), 普通奖学金分配设置(AllocationStandardSettings), 院系奖学金分配设置(AwardAllocationSettings), 专项奖学金分配标准(zxjxjyxfp), 专项奖学金院系分配(zxjxjsblr), 奖学金申报录入(ScholarshipAwardListPage, ScholarshipAwardEditPage), 普通奖学金分配(GeneralScholarshipAllocation), 普通奖学金查询(GeneralScholarshipSearch), 其它奖学金查询(OtherScholarshipSearch), 奖学金申报审核(ScholarshipReview), 基础生活津贴(jcshjt, jcshjt_ydxx); 学位英语: 校区代码维护(CampusCodePage), 校内单位维护(CampusUnitMaintenance), 教学楼维护(TeachingBuildingMaintenance), 监考人员维护(InvigilatorMaintenance), 考期维护(ExamPeriodPage), 题型设置(QuestionTypeSettingsPage), 证书编排与打印(AdmissionTicketPage, xwyyzkzdy_print), 成绩查询(DegreeEnglishScoreQueryPage).</summary>
+/// <summary>scholarship-english: 奖学金类别代码维护(ScholarshipCategoryPage), 院系奖学金管理(FacultyScholarshipList, FacultyScholarshipEdit), 专项奖学金管理(ScholarshipListPage, ScholarshipEditPage), 助研津贴审核(ScholarshipAuditPage), 普通奖学金分配设置(AllocationStandardSettings), 院系奖学金分配设置(AwardAllocationSettings), 专项奖学金分配标准(zxjxjyxfp), 专项奖学金院系分配(zxjxjsblr), 奖学金申报录入(ScholarshipAwardListPage, ScholarshipAwardEditPage), 普通奖学金分配(GeneralScholarshipAllocation), 普通奖学金查询(GeneralScholarshipSearch), 其它奖学金查询(OtherScholarshipSearch), 奖学金申报审核(ScholarshipReview), 基础生活津贴(jcshjt, jcshjt_ydxx); 学位英语: 校区代码维护(CampusCodePage), 校内单位维护(CampusUnitMaintenance), 教学楼维护(TeachingBuildingMaintenance), 监考人员维护(InvigilatorMaintenance), 考期维护(ExamPeriodPage), 题型设置(QuestionTypeSettingsPage), 证书编排与打印(AdmissionTicketPage, xwyyzkzdy_print), 成绩查询(DegreeEnglishScoreQueryPage); 招生: 入学考试成绩查询(Admissions2/cjSearch).</summary>
 [Collection("site")]
 public class ScholarshipEnglishTests
 {
@@ -553,6 +553,27 @@ public class ScholarshipEnglishTests
 		b.Get("Scholarship/jcshjt_ydxx.aspx?xh=JT001");
 		b.Post(new(), Cmd(b, "因病", "LinkButton1"));
 		Assert.Contains("记录共有：(0)条", b.Html);
+	}
+
+	[Fact]
+	public void ApplicantsLookUpTheirExamScoresByNumberAndId()
+	{
+		Site.Sql("insert into py_zy (zydm, mc) values ('CJ01', N'成绩专业')");
+		Site.Sql("insert into dm_lqlb (lqlbm, lqlb) values ('C9', N'非定向')");
+		Site.Sql("insert into zs_rxcjjlb (ksbh, zjhm, xm, zydm, zzll, wgy, ywk1, ywk2, zf, bmrs, zypm, tzjsdz, sflq, lqlbm, cjlb) values ('K9001', '110101', N'考生甲', 'CJ01', '70', '65', '120', '110', '365', '40', '3', N'北京', N'是', 'C9', '1'), ('K9001', '110101', N'考生甲', 'CJ01', '80', '', '', '', '80', '', '', '', '', '', '2')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Admissions2/cjSearch.aspx?lb=sscs\" target=\"main\">", b.Get("leftmenu.aspx?ma=10"));
+		b.Get("Admissions2/cjSearch.aspx?lb=sscs");
+		Assert.DoesNotContain("lblksbh", b.Html);	// 先只有查询框
+		Assert.Contains("alert('考生编号不存在!')", b.Post(new() { ["txtksbh"] = "K9999", ["txtzjhm"] = "110101" }, "btnLogin.x"));
+		Assert.Contains("alert('证件号码不正确!')", b.Post(new() { ["txtksbh"] = "K9001", ["txtzjhm"] = "999" }, "btnLogin.x"));
+		b.Post(new() { ["txtksbh"] = "K9001", ["txtzjhm"] = "110101" }, "btnLogin.x");
+		Assert.Contains("<span id=\"lblxm\">考生甲</span>", b.Html);
+		Assert.Contains("<span id=\"lblzy\">成绩专业</span>", b.Html);
+		Assert.Contains("<span id=\"lblzf\">365</span>", b.Html);	// 初试(成绩类别 1)的成绩
+		Assert.Contains("<span id=\"lbllqlb\">非定向</span>", b.Html);
+		Assert.DoesNotContain("txtksbh", b.Html);
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
