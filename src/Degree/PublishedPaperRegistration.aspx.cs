@@ -311,7 +311,7 @@ namespace Gmis.Degree
 
         private void LinkButton3_Click(object sender, System.EventArgs e)
         {
-            Response.Write("<script language=javascript>window.open('PublishedPaperRegistrationPrint.aspx?xh="+HttpUtility.UrlEncode(HttpUtility.HtmlDecode(lblxh.Text))+"');</script>");
+            Response.Write("<script language=javascript>window.open('../Pyxx/Personal/PublishedPaperRegistrationPrint.aspx?xh="+HttpUtility.UrlEncode(HttpUtility.HtmlDecode(lblxh.Text))+"');</script>");
         }
 
 	

@@ -242,7 +242,7 @@ namespace Gmis.Degree
 
         private void LinkButton3_Click(object sender, EventArgs e)
         {
-            base.Response.Write("<script language=javascript>window.open('xskycgdjprint.aspx?xh=" + this.lblxh.Text + "');</script>");
+            base.Response.Write("<script language=javascript>window.open('../Pyxx/Personal/StudentTechEntryPrint.aspx?xh=" + this.lblxh.Text + "');</script>");
         }
 
         private void Page_Load(object sender, EventArgs e)

@@ -768,7 +768,7 @@ public class Degree1Tests
 		Assert.Contains("(共有1人)", b.Html);
 		Assert.DoesNotContain("<td>KQ01</td>", b.Html);
 	}
-	/// <summary>PublishedPaperRegistration (?xh=): a student's published papers added, edited (修改 loads one into the form) and deleted.</summary>
+	/// <summary>PublishedPaperRegistration (?xh=): a student's published papers added, edited (修改 loads one into the form) and deleted; 打印 opens the print page.</summary>
 	[Fact]
 	public void PublishedPaperRegistrationAddsEditsAndDeletesPapers()
 	{
@@ -790,6 +790,30 @@ public class Degree1Tests
 		Assert.Contains("(共:1条记录)", b.Html);
 		Assert.Contains("<td>登记论文</td><td>改后学报</td>", b.Html);
 		Assert.Contains("<td>录用通知</td>", b.Html);
+		Assert.Contains("window.open('../Pyxx/Personal/PublishedPaperRegistrationPrint.aspx?xh=PP01')", b.Post(new(), "$LinkButton3"));
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkButton2").Value);
+		Assert.Contains("(共:0条记录)", b.Html);
+	}
+	/// <summary>StudentTechEntry (?xh=): a student's research awards, edited (修改 loads one into the form, its name fixed) and deleted; 打印 opens the print page.</summary>
+	[Fact]
+	public void StudentTechEntryEditsAndDeletesAwards()
+	{
+		Site.Sql("insert into xj (xh, xm) values ('TQ01', N'成果作者')");
+		Site.Sql("insert into dm_lwhjjb (lwhjjbm, lwhjjb) values ('TQ', N'登记省级')");
+		Site.Sql("insert into dm_lwhjdc (lwhjdcm, lwhjdc) values ('TQ1', N'登记一等'), ('TQ2', N'登记二等')");
+		Site.Sql("insert into xw_lwcghjqk (xh, hjsj, pm, cgmc, hjjb, hjdc, sfhzl) values ('TQ01', '2042-05-06', '1', N'登记成果', 'TQ', 'TQ1', '1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Degree/StudentTechEntry.aspx?xh=TQ01");
+		Assert.Contains("<span id=\"lblxm\">成果作者</span>", b.Html);
+		Assert.Contains("(共:1条记录)", b.Html);
+		Assert.Contains("<td>登记成果</td><td>2042-05-06</td><td>1</td><td>登记省级</td><td>登记一等</td><td>是</td>", b.Html);
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkButton1").Value);
+		Assert.Contains("value=\"登记成果\"", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"TQ1\">", b.Html);
+		Assert.Contains("alert('保存成功!')", b.Post(new() { ["txthjdc"] = "TQ2", ["txtbz"] = "改等次" }, "$cmdAdd"));
+		Assert.Contains("<td>登记成果</td><td>2042-05-06</td><td>1</td><td>登记省级</td><td>登记二等</td><td>是</td><td>改等次</td>", b.Html);
+		Assert.Contains("window.open('../Pyxx/Personal/StudentTechEntryPrint.aspx?xh=TQ01')", b.Post(new(), "$LinkButton3"));
 		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkButton2").Value);
 		Assert.Contains("(共:0条记录)", b.Html);
 	}

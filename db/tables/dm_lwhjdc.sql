@@ -1,0 +1,5 @@
+-- 论文(科技成果)获奖等次代码
+CREATE TABLE dm_lwhjdc (
+	lwhjdcm nvarchar(10) NOT NULL PRIMARY KEY,	-- 获奖等次码
+	lwhjdc nvarchar(50) NULL	-- 获奖等次(一等奖, ...)
+)

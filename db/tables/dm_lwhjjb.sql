@@ -1,0 +1,5 @@
+-- 论文(科技成果)获奖级别代码
+CREATE TABLE dm_lwhjjb (
+	lwhjjbm nvarchar(10) NOT NULL PRIMARY KEY,	-- 获奖级别码
+	lwhjjb nvarchar(50) NULL	-- 获奖级别(国家级, 省部级, ...)
+)
