@@ -181,7 +181,7 @@ namespace Gmis.Graduation
 			else
 			{
 				this.Session["zyxwslxtzdprintid"]=s;
-				Page.RegisterStartupScript("1", "<script language=javascript>window.open('zyxwslxtzdprint1.aspx')</script>");
+				Page.RegisterStartupScript("1", "<script language=javascript>window.open('ContactNoticePrintSheetPage.aspx')</script>");
 			}						
 		}
 

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>graduation-1: 盲审学生名单(BlindReviewListPage), 盲审结果录入(BlindReviewEntryPage), 盲审论文登记(BlindReviewRegistrationPage), 盲审抽检(BlindReviewSamplePage), 盲审费用表(BlindReviewFeePage, BlindReviewFeePrintPage), 盲审单位维护(ReviewUnitPage), 外审单位汇费清单(ReviewFeeListPage, PrintSettlementPage), 盲审情况统计(BlindReviewStatsPage), 盲审报送表(ThesisBlindReviewListPage), 专业学位论文答辩信息(ThesisDefenseListPage), 学生答辩信息录入(ThesisInfoEntryPage, DefenseEntryPage), 答辩委员会设置(DefenseCommitteePage), 毕业证书号查询(GraduationNumberPage), 学历博士毕业生名单(DoctoralGraduateListPage), 博士生论文成果审核(ThesisAchievementPage), 学历生答辩申请审核(ThesisReviewPage), 在校生转为毕业生(StudentListPage), 结业生处理(GraduationTransferPage), 学生发表论文审核(StudentPublicationReview), 学生科研成果审核(StudentResearchReview).</summary>
+/// <summary>graduation-1: 盲审学生名单(BlindReviewListPage), 盲审结果录入(BlindReviewEntryPage), 盲审论文登记(BlindReviewRegistrationPage), 盲审抽检(BlindReviewSamplePage), 盲审费用表(BlindReviewFeePage, BlindReviewFeePrintPage), 盲审单位维护(ReviewUnitPage), 外审单位汇费清单(ReviewFeeListPage, PrintSettlementPage), 盲审情况统计(BlindReviewStatsPage), 盲审报送表(ThesisBlindReviewListPage), 专业学位论文答辩信息(ThesisDefenseListPage), 学生答辩信息录入(ThesisInfoEntryPage, DefenseEntryPage), 答辩委员会设置(DefenseCommitteePage), 毕业证书号查询(GraduationNumberPage), 学历博士毕业生名单(DoctoralGraduateListPage), 博士生论文成果审核(ThesisAchievementPage), 学历生答辩申请审核(ThesisReviewPage), 在校生转为毕业生(StudentListPage), 结业生处理(GraduationTransferPage), 学生发表论文审核(StudentPublicationReview), 学生科研成果审核(StudentResearchReview), 专业学位联系通知单(ContactNoticePrintPage, ContactNoticePrintSheetPage).</summary>
 [Collection("site")]
 public class Graduation1Tests
 {
@@ -463,6 +463,30 @@ public class Graduation1Tests
 		Assert.Contains("window.open('/out/xskycg.dbf')", b.Post(new(), "$lnkToExcel"));
 		b.Post(new(), Cmd(b, "科研成果甲", "LinkButton2"));
 		Assert.Contains("(共有0条)", b.Html);
+	}
+
+	/// <summary>ContactNoticePrintPage: professional-degree students of a number range; the ticked ones' contact notices are printed (ContactNoticePrintSheetPage) with their major and admission type.</summary>
+	[Fact]
+	public void ContactNoticesOfTheTickedStudentsArePrinted()
+	{
+		Site.Sql("insert into xk_sbxwzy (xwzydm, xwzymc) values ('G1LXZ', N'工程管理')");
+		Site.Sql("insert into dm_lqlb (lqlbm, lqlb) values ('G1', N'在职')");
+		Site.Sql("insert into xj (xh, xm, xsfl, zydm, pylbm, rxrq) values ('G1LX01', N'通知一', '21', 'G1LXZ', 'G1', '2099-09-01'), ('G1LX02', N'通知二', '21', 'G1LXZ', 'G1', '2099-09-01')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/ContactNoticePrintPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/ContactNoticePrintPage.aspx");
+		b.Post(new() { ["txtbxh"] = "G1LX01", ["txtexh"] = "G1LX02" }, "cmdQuery.x");
+		Assert.Contains("(共:2人)", b.Html);
+		Assert.Contains("<td>G1LX01</td><td>通知一</td><td>&nbsp;</td><td>工程管理</td><td>&nbsp;</td><td>2099-09-01</td>", b.Html);
+		Assert.Contains("alert('请选择要打印的学生!')", b.Post(new(), "$linkPrint"));
+		var row = Regex.Match(b.Html.Substring(b.Html.IndexOf("<td>G1LX02</td>")), @"dgData\$ctl\d+\$chkSel").Value;
+		Assert.Contains("window.open('ContactNoticePrintSheetPage.aspx')", b.Post(new() { [row] = "on" }, "$linkPrint"));
+		b.Get("Graduation/ContactNoticePrintSheetPage.aspx");
+		Assert.Contains("stmp.replace('[xm]','通知二')", b.Html);
+		Assert.Contains("stmp.replace('[zy]','工程管理')", b.Html);
+		Assert.Contains("stmp.replace('[lqlb]','在职')", b.Html);
+		Assert.DoesNotContain("通知一", b.Html);
 	}
 
 	// the LinkButton id of the first grid row after the text after

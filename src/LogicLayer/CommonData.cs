@@ -1,0 +1,51 @@
+using System;
+using System.Data;
+using System.Data.SqlClient;
+using GmisData;
+
+namespace LogicLayer
+{
+	/// <summary>
+	/// 常用代码取名称
+	/// </summary>
+	public class CommonData
+	{
+		/// <summary>
+		/// 院系名称(py_xs); 无此院系时为空串
+		/// </summary>
+		public static string GetYx(string yxsh)
+		{
+			return Name("select xsmc from py_xs where xsbh=@dm", yxsh);
+		}
+
+		/// <summary>
+		/// 专业名称(py_zy); 无此专业时为空串
+		/// </summary>
+		public static string GetZy(string zydm)
+		{
+			return Name("select mc from py_zy where zydm=@dm", zydm);
+		}
+
+		/// <summary>
+		/// 专业学位专业名称(xk_sbxwzy); 无此专业时为空串
+		/// </summary>
+		public static string GetSbxwzy(string xwzydm)
+		{
+			return Name("select xwzymc from xk_sbxwzy where xwzydm=@dm", xwzydm);
+		}
+
+		/// <summary>
+		/// 录取(培养)类别名称(dm_lqlb); 无此类别时为空串
+		/// </summary>
+		public static string GetLqlb(string lqlbm)
+		{
+			return Name("select lqlb from dm_lqlb where lqlbm=@dm", lqlbm);
+		}
+
+		private static string Name(string sql, string dm)
+		{
+			object o = SqlData.ExecuteScalar(DbConfig.GetSetting(), CommandType.Text, sql, new SqlParameter("@dm", (object)dm ?? DBNull.Value));
+			return o == null || o == DBNull.Value ? "" : o.ToString();
+		}
+	}
+}
