@@ -198,7 +198,7 @@ namespace Gmis.Degree
 				}
 				// The redirect is inside the try block, so only errors raised before it are shown
 				// as an alert.
-				Response.Redirect("xkpdwyhInfo.aspx");
+				Response.Redirect("DegreeCommitteeInfo.aspx");
 			}
 			catch(Exception err)
 			{

@@ -18,6 +18,7 @@
 <asp:BoundColumn DataField="msxm1" HeaderText="秘书" />
 <asp:BoundColumn DataField="zrs" HeaderText="总人数" />
 <asp:TemplateColumn HeaderText="删除"><ItemTemplate><asp:LinkButton id="LinkButton1" runat="server" CommandName="Delete">删除</asp:LinkButton></ItemTemplate></asp:TemplateColumn>
+<asp:HyperLinkColumn Text="修改" DataNavigateUrlField="xwhbh" DataNavigateUrlFormatString="DegreeCommitteeAdd.aspx?id={0}&amp;Action=edit" />
 </Columns>
 </asp:DataGrid>
 </form>

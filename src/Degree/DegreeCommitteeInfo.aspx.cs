@@ -136,7 +136,7 @@ namespace Gmis.Degree
 				maxcode= ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(), CommandType.Text, "select convert(varchar(4),right(max('1'+right(xwhbh,2))+1,2)) from xk_xwh where left(xwhbh,2)=@prefix", new SqlParameter("@prefix",degreeUnitDropDown.SelectedValue.Substring(0,2))),"0").ToString();
 
 			string newcode=degreeUnitDropDown.SelectedValue.Substring(0,2).ToString()+maxcode.ToString();
-			Response.Redirect("xkpdwyhInfoAdd.aspx?MaxBH=" + newcode.ToString());
+			Response.Redirect("DegreeCommitteeAdd.aspx?MaxBH=" + newcode.ToString());
 		}
 	
 		//列表控件翻页

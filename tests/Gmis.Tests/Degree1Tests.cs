@@ -817,4 +817,35 @@ public class Degree1Tests
 		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkButton2").Value);
 		Assert.Contains("(共:0条记录)", b.Html);
 	}
+	/// <summary>DegreeCommitteeAdd (新增 and 修改 from DegreeCommitteeInfo): a committee takes the next code of the term, its departments (xw_fwh_yx) and members; saving enables the term's committees (the others' 启用 is put back after).</summary>
+	[Fact]
+	public void DegreeCommitteeAddAddsAndEditsACommittee()
+	{
+		Site.Sql("select xwhbh into d1_qybz from xk_xwh where qybz='1'");
+		try
+		{
+			Site.Sql("insert into xk_xwh (xwhbh, xwhmc) values ('A900', N'新增校委会')");
+			Site.Sql("insert into py_xs (xsbh, xsmc) values ('CAY', N'委员会学院')");
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			b.Get("Degree/DegreeCommitteeInfo.aspx");
+			b.Post(new() { ["degreeUnitDropDown"] = "A900" }, "$cmdAdd");
+			Assert.EndsWith("Degree/DegreeCommitteeAdd.aspx?MaxBH=A901", b.Url.ToString());
+			Assert.Contains("value=\"A901\"", b.Html);
+			Assert.Contains("alert('请选取院系！')", b.Post(new() { ["listYx"] = "" }, "Button1"));
+			b.Post(new() { ["listYx"] = "CAY" }, "Button1");
+			Assert.Contains("<option value=\"CAY\">CAY 委员会学院</option>", Regex.Match(b.Html, "<select[^>]*listYx1.*?</select>", RegexOptions.Singleline).Value);
+			b.Post(new() { ["txtMC"] = "新增分委会", ["txtZX"] = "孔主席", ["txtzrs"] = "7" }, "$cmdAdd");
+			Assert.EndsWith("Degree/DegreeCommitteeInfo.aspx", b.Url.ToString());
+			b.Post(new() { ["degreeUnitDropDown"] = "A900" }, "cmdQuery.x");
+			Assert.Contains("<td>A901</td><td>新增分委会</td><td>孔主席</td><td>&nbsp;</td><td>&nbsp;</td><td>7</td>", b.Html);
+			b.Get("Degree/" + WebUtility.HtmlDecode(Regex.Match(b.Html, @"DegreeCommitteeAdd\.aspx\?id=A901&amp;Action=edit").Value));
+			Assert.Contains("value=\"孔主席\"", b.Html);
+			Assert.Contains("<option value=\"CAY\">CAY 委员会学院</option>", Regex.Match(b.Html, "<select[^>]*listYx1.*?</select>", RegexOptions.Singleline).Value);
+			b.Post(new() { ["txtZX"] = "曾主席" }, "$cmdAdd");
+			b.Post(new() { ["degreeUnitDropDown"] = "A900" }, "cmdQuery.x");
+			Assert.Contains("<td>A901</td><td>新增分委会</td><td>曾主席</td>", b.Html);
+		}
+		finally { Site.Sql("update xk_xwh set qybz='1' where xwhbh in (select xwhbh from d1_qybz) drop table d1_qybz"); }
+	}
 }
