@@ -411,7 +411,10 @@ namespace SqlServerStandIn
 					if (TFn.IsDate(ta) && TFn.IsNum(tb)) { t = ta; return "t_dateadd('dd', -(" + y + "), " + x + ")"; }
 					t = NumT(ta, tb); return "(" + x + " - " + y + ")";
 				case BinaryExpressionType.Multiply: t = NumT(ta, tb, '*'); return "(" + x + " * " + y + ")";
-				case BinaryExpressionType.Divide: t = NumT(ta, tb, '/'); return "(" + x + " / " + y + ")";
+				case BinaryExpressionType.Divide:
+					t = NumT(ta, tb, '/');
+					// decimal, float and money divide exactly; only integers divide as integers (whole decimals are stored as SQLite integers)
+					return TFn.Prec(t) > 5 ? "(CAST(" + x + " AS REAL) / " + y + ")" : "(" + x + " / " + y + ")";
 				case BinaryExpressionType.Modulo: t = NumT(ta, tb); return "(" + x + " % " + y + ")";
 				case BinaryExpressionType.BitwiseAnd: t = NumT(ta, tb); return "(" + x + " & " + y + ")";
 				case BinaryExpressionType.BitwiseOr: t = NumT(ta, tb); return "(" + x + " | " + y + ")";
@@ -508,6 +511,8 @@ namespace SqlServerStandIn
 						string x = X(c.FirstExpression, out var ta), y = X(c.SecondExpression, out var tb);
 						if (TFn.IsDate(ta) && !TFn.IsDate(tb)) y = DtWrap(c.SecondExpression, y);
 						else if (TFn.IsDate(tb) && !TFn.IsDate(ta)) x = DtWrap(c.FirstExpression, x);
+						else if (TFn.IsNum(ta) && TFn.IsStr(tb)) y = "CAST(" + y + " AS NUMERIC)";	// the string side converts to the number (len(x)='3')
+						else if (TFn.IsNum(tb) && TFn.IsStr(ta)) x = "CAST(" + x + " AS NUMERIC)";
 						string op;
 						switch (c.ComparisonType)
 						{
