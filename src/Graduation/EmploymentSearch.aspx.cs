@@ -6,7 +6,6 @@ namespace Gmis.Graduation
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
 	using GmisData;
-	using Belbedor.YszyController;
 
 	/// <summary>
 	///		EmploymentSearch 的摘要说明。

@@ -7,7 +7,6 @@ namespace Gmis.Graduation
 	using System.Web.UI.HtmlControls;
 	using GmisData;
 	using System.Data.SqlClient;
-	using Belbedor.YszyController;
 
 	/// <summary>
 	///		StudentEvaluation 的摘要说明。

@@ -6,7 +6,6 @@ namespace Gmis.Graduation
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
 	using GmisData;
-	using Belbedor.YszyController;
 
 	/// <summary>
 	/// Read-only listing of evaluation scores with faculty name, filtered like the entry page and

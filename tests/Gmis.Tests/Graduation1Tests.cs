@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>graduation-1: 盲审学生名单(BlindReviewListPage), 盲审结果录入(BlindReviewEntryPage), 盲审论文登记(BlindReviewRegistrationPage), 盲审抽检(BlindReviewSamplePage), 盲审费用表(BlindReviewFeePage, BlindReviewFeePrintPage), 盲审单位维护(ReviewUnitPage), 外审单位汇费清单(ReviewFeeListPage, PrintSettlementPage), 盲审情况统计(BlindReviewStatsPage), 盲审报送表(ThesisBlindReviewListPage), 专业学位论文答辩信息(ThesisDefenseListPage), 学生答辩信息录入(ThesisInfoEntryPage, DefenseEntryPage), 答辩委员会设置(DefenseCommitteePage), 毕业证书号查询(GraduationNumberPage), 学历博士毕业生名单(DoctoralGraduateListPage), 博士生论文成果审核(ThesisAchievementPage), 学历生答辩申请审核(ThesisReviewPage), 在校生转为毕业生(StudentListPage), 结业生处理(GraduationTransferPage), 学生发表论文审核(StudentPublicationReview), 学生科研成果审核(StudentResearchReview), 专业学位联系通知单(ContactNoticePrintPage, ContactNoticePrintSheetPage).</summary>
+/// <summary>graduation-1: 盲审学生名单(BlindReviewListPage), 盲审结果录入(BlindReviewEntryPage), 盲审论文登记(BlindReviewRegistrationPage), 盲审抽检(BlindReviewSamplePage), 盲审费用表(BlindReviewFeePage, BlindReviewFeePrintPage), 盲审单位维护(ReviewUnitPage), 外审单位汇费清单(ReviewFeeListPage, PrintSettlementPage), 盲审情况统计(BlindReviewStatsPage), 盲审报送表(ThesisBlindReviewListPage), 专业学位论文答辩信息(ThesisDefenseListPage), 学生答辩信息录入(ThesisInfoEntryPage, DefenseEntryPage), 答辩委员会设置(DefenseCommitteePage), 毕业证书号查询(GraduationNumberPage), 学历博士毕业生名单(DoctoralGraduateListPage), 博士生论文成果审核(ThesisAchievementPage), 学历生答辩申请审核(ThesisReviewPage), 在校生转为毕业生(StudentListPage), 结业生处理(GraduationTransferPage), 学生发表论文审核(StudentPublicationReview), 学生科研成果审核(StudentResearchReview), 专业学位联系通知单(ContactNoticePrintPage, ContactNoticePrintSheetPage), 学生综合测评录入(StudentEvaluation), 学生综合测评查询(StudentEvaluationSearch), 应毕业生查询(GraduationQuery), 研究生就业信息查询(EmploymentSearch).</summary>
 [Collection("site")]
 public class Graduation1Tests
 {
@@ -487,6 +487,74 @@ public class Graduation1Tests
 		Assert.Contains("stmp.replace('[zy]','工程管理')", b.Html);
 		Assert.Contains("stmp.replace('[lqlb]','在职')", b.Html);
 		Assert.DoesNotContain("通知一", b.Html);
+	}
+
+	/// <summary>StudentEvaluation: the grade's students with their scores; a row with all seven scores is saved with its weighted total, a row with a gap is left alone.</summary>
+	[Fact]
+	public void StudentEvaluationSavesTheScoresOfCompleteRowsWithTheirTotal()
+	{
+		Site.Sql("insert into xj (xh, xm, nj) values ('G1CP01', N'测评一', '2098'), ('G1CP02', N'测评二', '2098')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/StudentEvaluation.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/StudentEvaluation.aspx");
+		b.Post(new() { ["txtBxh"] = "G1CP01", ["txtExh"] = "G1CP02" }, "cmdQuery.x");
+		Assert.Contains("(共:2人)", b.Html);
+		var f = new Dictionary<string, string>();
+		var r1 = Regex.Match(b.Html.Substring(b.Html.IndexOf("<td>G1CP01</td>")), @"dgData\$ctl\d+\$").Value;
+		var r2 = Regex.Match(b.Html.Substring(b.Html.IndexOf("<td>G1CP02</td>")), @"dgData\$ctl\d+\$").Value;
+		foreach (var (id, v) in new[] { ("txtdyf1", "80"), ("txtdyf2", "90"), ("zyf1", "70"), ("zyf2", "80"), ("tyf", "100"), ("shhdf1", "50"), ("shhdf2", "50") }) { f[r1 + id] = v; f[r2 + id] = v; }
+		f[r2 + "tyf"] = "";
+		Assert.Contains("alert('保存成功!')", b.Post(f, "$cmdRefresh"));
+		Assert.Contains("<td>G1CP01</td><td>测评一</td>", b.Html);
+		Assert.Contains("value=\"100.00\"", b.Html);
+		Assert.Contains("<td>139.00</td>", b.Html);	// (80+90)*0.2+(70+80)*0.5+100*0.12+(50+50)*0.18
+		Assert.Matches("测评二</td>(<td><input[^>]*/></td>){7}<td>&nbsp;</td>", b.Html);
+	}
+
+	/// <summary>StudentEvaluationSearch: exports the scores of the students of the number range.</summary>
+	[Fact]
+	public void StudentEvaluationSearchExportsTheScores()
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/StudentEvaluationSearch.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/StudentEvaluationSearch.aspx");
+		Assert.Contains("window.open('/out/yjsjyxx.DBF')", b.Post(new() { ["txtBxh"] = "G1CP01" }, "$lnkToExcel"));
+	}
+
+	/// <summary>GraduationQuery: enrolled academic students registered to graduate (xw_ybydj), by category; exports them.</summary>
+	[Fact]
+	public void GraduationQueryListsTheRegisteredGraduatesOfTheCategory()
+	{
+		Site.Sql("insert into dm_xslb (xslbm, xslb, xsfl) values ('G1YB', N'应毕硕士', '10')");
+		Site.Sql("insert into xj (xh, xm, xb, sfzh, xsfl, xslb, status) values ('G1YB01', N'应毕一', N'男', 'S01', '10', 'G1YB', '1'), ('G1YB02', N'未登记', N'男', 'S02', '10', 'G1YB', '1')");
+		Site.Sql("insert into xw_ybydj (xh) values ('G1YB01')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/GraduationQuery.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/GraduationQuery.aspx");
+		b.Post(new() { ["drpxslb"] = "G1YB" }, "Image2.x");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains("<td>G1YB01</td><td>应毕一</td><td>男</td><td>S01</td><td>&nbsp;</td><td>&nbsp;</td><td>应毕硕士</td>", b.Html);
+		Assert.Contains("window.open('/out/ybytj.dbf')", b.Post(new(), "$lnkToExcel"));
+	}
+
+	/// <summary>EmploymentSearch: the employment records of a department's students; exports them.</summary>
+	[Fact]
+	public void EmploymentSearchListsTheRecordsOfTheDepartment()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('G1JE', N'就业学院')");
+		Site.Sql("insert into xj (xh, xm, yxsh) values ('G1JE01', N'就业生', 'G1JE')");
+		Site.Sql("insert into xj_xsjydjb (xh, gzdw, lxdh, djrq) values ('G1JE01', N'某公司', '5550', '2099-07-07')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/EmploymentSearch.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/EmploymentSearch.aspx");
+		b.Post(new() { ["SearchYxZy1$drpyx"] = "G1JE" }, "$LinkButton1");
+		Assert.Contains("(共有1人)", b.Html);
+		Assert.Contains("<td>G1JE01</td><td>就业生</td><td>某公司</td><td>&nbsp;</td><td>&nbsp;</td><td>5550</td><td>&nbsp;</td><td>2099-07-07</td>", b.Html);
+		Assert.Contains("window.open('/out/xszhcp.DBF')", b.Post(new(), "$lnkToExcel"));
 	}
 
 	// the LinkButton id of the first grid row after the text after
