@@ -68,3 +68,6 @@ GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1080', N'硕士初试成绩查询', 'Admissions2/cjSearch.aspx?lb=sscs', '2', '10', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1080')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1488', N'学位英语成绩录入', 'DegreeEnglish/ScoreEntryPage.aspx', '2', '14', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1488')
+GO

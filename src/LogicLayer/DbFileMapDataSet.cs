@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Data;
 using System.IO;
 using System.Text;
@@ -10,7 +11,7 @@ namespace LogicLayer
 	/// </summary>
 	public class DbFileMapDataSet
 	{
-		public enum TableType { Dbf, DBF, dBaseIV, dBaseIII, dBASEⅢ }
+		public enum TableType { Dbf, DBF, dBaseIV, dBaseIII, dBASEⅢ, MDB, Excel, XML }
 
 		private string path;
 		private string tableName;
@@ -92,6 +93,51 @@ namespace LogicLayer
 			{
 				return false;
 			}
+		}
+
+		/// <summary>
+		/// 读入文件(path 目录下的 tableName; .dbf 与 .xml), 返回一个表的 DataSet, 各列为字符型;
+		/// Access(.mdb) 与 Excel(.xls) 文件在此读不了
+		/// </summary>
+		public DataSet Convert()
+		{
+			DataSet ds = new DataSet();
+			string file = Path.Combine(path, tableName);
+			if (type == TableType.XML)
+				ds.ReadXml(file);
+			else if (type == TableType.MDB || type == TableType.Excel)
+				throw new NotSupportedException("不能读取 " + type + " 文件: " + tableName);
+			else
+				ds.Tables.Add(ReadDbf(File.Exists(file) ? file : file + ".dbf"));
+			return ds;
+		}
+
+		private static DataTable ReadDbf(string file)
+		{
+			Encoding enc = Encoding.GetEncoding(936);
+			byte[] b = File.ReadAllBytes(file);
+			int rows = BitConverter.ToInt32(b, 4), headLen = BitConverter.ToInt16(b, 8), recLen = BitConverter.ToInt16(b, 10);
+			DataTable dt = new DataTable(Path.GetFileNameWithoutExtension(file));
+			ArrayList width = new ArrayList();
+			for (int f = 32; f + 32 <= headLen && b[f] != 0x0D; f += 32)
+			{
+				dt.Columns.Add(enc.GetString(b, f, 11).TrimEnd('\0', ' '), typeof(string));
+				width.Add((int)b[f + 16]);
+			}
+			for (int r = 0; r < rows; r++)
+			{
+				int pos = headLen + r * recLen;
+				if (b[pos] == '*') continue;	// 已删除的记录
+				pos++;
+				DataRow dr = dt.NewRow();
+				for (int c = 0; c < width.Count; c++)
+				{
+					dr[c] = enc.GetString(b, pos, (int)width[c]).Trim();
+					pos += (int)width[c];
+				}
+				dt.Rows.Add(dr);
+			}
+			return dt;
 		}
 	}
 }

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scholarship-english: 奖学金类别代码维护(ScholarshipCategoryPage), 院系奖学金管理(FacultyScholarshipList, FacultyScholarshipEdit), 专项奖学金管理(ScholarshipListPage, ScholarshipEditPage), 助研津贴审核(ScholarshipAuditPage), 普通奖学金分配设置(AllocationStandardSettings), 院系奖学金分配设置(AwardAllocationSettings), 专项奖学金分配标准(zxjxjyxfp), 专项奖学金院系分配(zxjxjsblr), 奖学金申报录入(ScholarshipAwardListPage, ScholarshipAwardEditPage), 普通奖学金分配(GeneralScholarshipAllocation), 普通奖学金查询(GeneralScholarshipSearch), 其它奖学金查询(OtherScholarshipSearch), 奖学金申报审核(ScholarshipReview), 基础生活津贴(jcshjt, jcshjt_ydxx); 学位英语: 校区代码维护(CampusCodePage), 校内单位维护(CampusUnitMaintenance), 教学楼维护(TeachingBuildingMaintenance), 监考人员维护(InvigilatorMaintenance), 考期维护(ExamPeriodPage), 题型设置(QuestionTypeSettingsPage), 证书编排与打印(AdmissionTicketPage, xwyyzkzdy_print), 成绩查询(DegreeEnglishScoreQueryPage); 招生: 入学考试成绩查询(Admissions2/cjSearch).</summary>
+/// <summary>scholarship-english: 奖学金类别代码维护(ScholarshipCategoryPage), 院系奖学金管理(FacultyScholarshipList, FacultyScholarshipEdit), 专项奖学金管理(ScholarshipListPage, ScholarshipEditPage), 助研津贴审核(ScholarshipAuditPage), 普通奖学金分配设置(AllocationStandardSettings), 院系奖学金分配设置(AwardAllocationSettings), 专项奖学金分配标准(zxjxjyxfp), 专项奖学金院系分配(zxjxjsblr), 奖学金申报录入(ScholarshipAwardListPage, ScholarshipAwardEditPage), 普通奖学金分配(GeneralScholarshipAllocation), 普通奖学金查询(GeneralScholarshipSearch), 其它奖学金查询(OtherScholarshipSearch), 奖学金申报审核(ScholarshipReview), 基础生活津贴(jcshjt, jcshjt_ydxx); 学位英语: 校区代码维护(CampusCodePage), 校内单位维护(CampusUnitMaintenance), 教学楼维护(TeachingBuildingMaintenance), 监考人员维护(InvigilatorMaintenance), 考期维护(ExamPeriodPage), 题型设置(QuestionTypeSettingsPage), 证书编排与打印(AdmissionTicketPage, xwyyzkzdy_print), 成绩查询(DegreeEnglishScoreQueryPage), 成绩录入(ScoreEntryPage); 招生: 入学考试成绩查询(Admissions2/cjSearch).</summary>
 [Collection("site")]
 public class ScholarshipEnglishTests
 {
@@ -574,6 +574,47 @@ public class ScholarshipEnglishTests
 		Assert.Contains("<span id=\"lblzf\">365</span>", b.Html);	// 初试(成绩类别 1)的成绩
 		Assert.Contains("<span id=\"lbllqlb\">非定向</span>", b.Html);
 		Assert.DoesNotContain("txtksbh", b.Html);
+	}
+
+	[Fact]
+	public void DegreeEnglishScoresAreEnteredAndImported()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('SE1', N'录分学院')");
+		Site.Sql("insert into xj (xh, xm, yxsh, nj) values ('SE001', N'录分甲', 'SE1', '2082'), ('SE002', N'录分乙', 'SE1', '2082')");
+		Site.Sql("insert into yytk_kq (kqbh, kqmc, tknf) values ('K61', N'六一考期', '2082')");
+		Site.Sql("insert into yytk_bxcj (kqbh, xh, xm, zkzh) values ('K61', 'SE001', N'录分甲', 'E1'), ('K61', 'SE002', N'录分乙', 'E2')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"DegreeEnglish/ScoreEntryPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("DegreeEnglish/ScoreEntryPage.aspx");
+		b.Post(new() { ["dlistxq"] = "K61" }, "BtnCancel.x");
+		Assert.Contains("记录数共有：(2)条", b.Html);
+		var cj = Regex.Match(b.Html, "SE001</td>.*?name=\"([^\"]*txtcj)\"", RegexOptions.Singleline).Groups[1].Value;
+		Assert.Contains("alert('保存成功！')", b.Post(new() { [cj] = "72" }, "$btnSave"));
+		b.Post(new(), "BtnCancel.x");
+		Assert.Matches("SE001</td>.*?value=\"72\" name=\"[^\"]*txtcj\"", b.Html);
+		b.Post(new(), "$cmdAdd");
+		Assert.Contains("alert('请选择正确的ACCESS/EXCEL/DBF/XML文件!')", Upload(b, "btnInsert", "cj.txt", "SE002,81"u8.ToArray()));
+		Assert.Contains("alert('导入成功')", Upload(b, "btnInsert", "cj.xml", "<NewDataSet><row><xh>SE002</xh><cj>81</cj></row></NewDataSet>"u8.ToArray()));
+		Assert.Matches("SE002</td>.*?value=\"81\" name=\"[^\"]*txtcj\"", b.Html);
+	}
+
+	// 上传文件: 以 b 当前页的表单(隐藏字段与下拉框)加文件 upFile 提交, 点图片按钮 click
+	static string Upload(Browser b, string click, string name, byte[] data)
+	{
+		var http = (HttpClient)typeof(Browser).GetField("http", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(b);
+		var form = new MultipartFormDataContent();
+		foreach (Match m in Regex.Matches(b.Html, "<input type=\"hidden\" name=\"([^\"]*)\" id=\"[^\"]*\" value=\"([^\"]*)\""))
+			form.Add(new StringContent(System.Net.WebUtility.HtmlDecode(m.Groups[2].Value)), m.Groups[1].Value);
+		foreach (Match m in Regex.Matches(b.Html, "<select name=\"([^\"]*)\"[^>]*>\\s*<option selected=\"selected\" value=\"([^\"]*)\""))
+			form.Add(new StringContent(m.Groups[2].Value), m.Groups[1].Value);
+		form.Add(new StringContent("5"), click + ".x");
+		form.Add(new StringContent("5"), click + ".y");
+		form.Add(new ByteArrayContent(data), "upFile", name);
+		var resp = http.PostAsync(b.Url, form).Result;
+		b.Html = resp.Content.ReadAsStringAsync().Result;
+		Assert.True(resp.IsSuccessStatusCode, b.Html);
+		return b.Html;
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
