@@ -26,6 +26,50 @@ namespace LogicLayer
 			return Name("select mc from py_zy where zydm=@dm", zydm);
 		}
 
+		/// <summary>
+		/// 门类名称(xk_ml); 无此门类时为空串
+		/// </summary>
+		public static string GetML(string mldm)
+		{
+			return Name("select mlmc from xk_ml where mldm=@dm", mldm);
+		}
+
+		/// <summary>
+		/// 查询结果
+		/// </summary>
+		public DataTable GetDataTable(string sql)
+		{
+			return SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, sql).Tables[0];
+		}
+
+		/// <summary>
+		/// 查询结果的第 pageIndex 页(从 1 起, 每页 pageSize 行)
+		/// </summary>
+		public DataTable GetDataTable(string sql, int pageSize, int pageIndex)
+		{
+			DataTable all = GetDataTable(sql);
+			DataTable page = all.Clone();
+			for (int i = Math.Max(pageIndex - 1, 0) * pageSize; i < all.Rows.Count && page.Rows.Count < pageSize; i++)
+				page.ImportRow(all.Rows[i]);
+			return page;
+		}
+
+		/// <summary>
+		/// 专业学位专业名称(xk_sbxwzy); 无此专业时为空串
+		/// </summary>
+		public static string GetSbxwzy(string xwzydm)
+		{
+			return Name("select xwzymc from xk_sbxwzy where xwzydm=@dm", xwzydm);
+		}
+
+		/// <summary>
+		/// 录取(培养)类别名称(dm_lqlb); 无此类别时为空串
+		/// </summary>
+		public static string GetLqlb(string lqlbm)
+		{
+			return Name("select lqlb from dm_lqlb where lqlbm=@dm", lqlbm);
+		}
+
 		private static string Name(string sql, string dm)
 		{
 			object o = SqlData.ExecuteScalar(DbConfig.GetSetting(), CommandType.Text, sql, new SqlParameter("@dm", (object)dm ?? DBNull.Value));

@@ -3,25 +3,13 @@ using System;
 namespace LogicLayer
 {
 	/// <summary>
-	/// 学籍(xj)的一行
+	/// 学籍(xj)的一行; 日期为 yyyy-MM-dd 文本
 	/// </summary>
 	public class xjDetails
 	{
-		public string xh;
-		public string xm;
-		public string sfzh;
-		public string yxsh;
-		public string zydm;
-		public string xsfl;
-		public string rxfsm;
-		public string kslym;
-		public string xb;
-		public string nj;
-		public string xz;
-		public string yjfx;
-		public string dsbh;
-		public string rxrq;
-		public string bysj;
-		public string passwd;
+		public string xh, xm, xb, csrq, sfzh, jg, zzmmm, mzm, gbm, hyzkm;
+		public string yxsh, zydm, dsbh, yjfx, xslb, xsfl, nj, rxrq, xwlx, pylbm, status, passwd;
+		public string gzdw, ygzdw, dwdz, jtdz, jtdqm, ybyyx, ybyrq, hxszy, hxssj, whcdm, rxqxwm, rxfsm, rdrq, bz;
+		public string kslym, xz, bysj;
 	}
 }

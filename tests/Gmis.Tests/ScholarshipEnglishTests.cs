@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scholarship-english: 奖学金类别代码维护(ScholarshipCategoryPage), 院系奖学金管理(FacultyScholarshipList, FacultyScholarshipEdit), 专项奖学金管理(ScholarshipListPage, ScholarshipEditPage), 助研津贴审核(ScholarshipAuditPage), 普通奖学金分配设置(AllocationStandardSettings), 院系奖学金分配设置(AwardAllocationSettings); 学位英语: 校区代码维护(CampusCodePage), 校内单位维护(CampusUnitMaintenance), 教学楼维护(TeachingBuildingMaintenance), 监考人员维护(InvigilatorMaintenance), 考期维护(ExamPeriodPage), 题型设置(QuestionTypeSettingsPage), 证书编排与打印(AdmissionTicketPage, xwyyzkzdy_print), 成绩查询(DegreeEnglishScoreQueryPage).</summary>
+/// <summary>scholarship-english: 奖学金类别代码维护(ScholarshipCategoryPage), 院系奖学金管理(FacultyScholarshipList, FacultyScholarshipEdit), 专项奖学金管理(ScholarshipListPage, ScholarshipEditPage), 助研津贴审核(ScholarshipAuditPage), 普通奖学金分配设置(AllocationStandardSettings), 院系奖学金分配设置(AwardAllocationSettings), 专项奖学金分配标准(zxjxjyxfp), 专项奖学金院系分配(zxjxjsblr), 奖学金申报录入(ScholarshipAwardListPage, ScholarshipAwardEditPage), 普通奖学金分配(GeneralScholarshipAllocation), 普通奖学金查询(GeneralScholarshipSearch), 其它奖学金查询(OtherScholarshipSearch), 奖学金申报审核(ScholarshipReview), 基础生活津贴(jcshjt, jcshjt_ydxx); 学位英语: 校区代码维护(CampusCodePage), 校内单位维护(CampusUnitMaintenance), 教学楼维护(TeachingBuildingMaintenance), 监考人员维护(InvigilatorMaintenance), 考期维护(ExamPeriodPage), 题型设置(QuestionTypeSettingsPage), 证书编排与打印(AdmissionTicketPage, xwyyzkzdy_print), 成绩查询(DegreeEnglishScoreQueryPage), 成绩录入(ScoreEntryPage); 招生: 入学考试成绩查询(Admissions2/cjSearch).</summary>
 [Collection("site")]
 public class ScholarshipEnglishTests
 {
@@ -336,6 +336,285 @@ public class ScholarshipEnglishTests
 		Assert.Matches("<td>271</td><td>名额甲</td><td>800(\\.00)?</td><td>6</td>", b.Html);
 		b.Post(new(), Cmd(b, ">272<", "LinkButton1"));
 		Assert.DoesNotContain("名额乙", b.Html);
+		Site.Sql("delete from dm_jxjlbdmb where lbdm='27'");	// 奖学金分类的下拉框以第一类为默认
+	}
+
+	[Fact]
+	public void SpecialScholarshipStandardsAreAddedEditedAndDeleted()
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scholarship/zxjxjyxfp.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=16"));
+		b.Get("Scholarship/zxjxjyxfp.aspx");
+		var bz = new Dictionary<string, string> { ["txtfpszmc"] = "科研专项", ["txtslz"] = "校友会", ["txtyqrs"] = "10", ["txtfpzed"] = "10000", ["txtssbzed"] = "1000", ["txtbsbzed"] = "2000", ["txtsb"] = "", ["txtbz"] = "" };
+		Assert.Contains("alert('请输入硕博额度!')", b.Post(bz, Cmd(b, "", "btnAdd")));
+		b.Get("Scholarship/zxjxjyxfp.aspx");
+		b.Post(new(bz) { ["txtsb"] = "1500" }, Cmd(b, "", "btnAdd"));
+		var m = Regex.Match(b.Html, "<td>(4\\d+)</td><td>科研专项</td><td>校友会</td><td>10</td><td>10000(\\.00)?</td><td>1000(\\.00)?</td><td>2000(\\.00)?</td><td>1500(\\.00)?</td>");
+		Assert.True(m.Success, b.Html);
+		b.Post(new(), Cmd(b, "科研专项", "btnEdit"));
+		b.Post(new() { ["txtfpzed1"] = "12000" }, Cmd(b, "", "btnUpdate"));
+		Assert.Matches("<td>" + m.Groups[1].Value + "</td><td>科研专项</td><td>校友会</td><td>10</td><td>12000(\\.00)?</td>", b.Html);
+		b.Post(new(), Cmd(b, "科研专项", "LinkButton1"));
+		Assert.DoesNotContain("科研专项", b.Html);
+	}
+
+	[Fact]
+	public void SpecialScholarshipQuotasAreSharedOutToCollegesWithinTheTotal()
+	{
+		Site.Sql("insert into dm_zxjxjfpbzszb (fpszdm, fpszmc, yqrs, fpzed, ssbzed, bsbzed, sbbzed) values ('4801', N'院系专项', 5, 5000, 1000, 2000, 1500)");
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('CA1', N'分配学院')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scholarship/zxjxjsblr.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=16"));
+		b.Get("Scholarship/zxjxjsblr.aspx");
+		Assert.Contains("alert('分配年度不可为空!')", b.Post(new() { ["TypeSelector"] = "4801" }, "$add"));
+		b.Post(new() { ["TypeSelector"] = "4801", ["YearInput"] = "2098" }, "$add");
+		Assert.Matches("奖学金项目金额共：5000(\\.00)?<font color=red>元</font>分配标准：博士2000(\\.00)?<font color=red>元/人</font>硕士1000(\\.00)?", b.Html);
+		Assert.Contains("alert('输入的博士金额、硕士金额、硕博金额与总金额不符，请重新输入!')", b.Post(new() { ["droyxsh"] = "CA1", ["txtssrs"] = "5", ["txtbsrs"] = "1" }, Cmd(b, "", "btnAdd")));
+		b.Post(new() { ["TypeSelector"] = "4801", ["YearInput"] = "2098" }, "$add");
+		b.Post(new() { ["droyxsh"] = "CA1", ["txtssrs"] = "2", ["txtbsrs"] = "1", ["txtsbrs"] = "" }, Cmd(b, "", "btnAdd"));
+		Assert.Matches("<td>2098</td><td><span id=\"[^\"]*\">分配学院</span></td><td>2</td><td>1</td><td></td><td>2000(\\.00)?</td><td>2000(\\.00)?</td><td>&nbsp;</td><td>4000(\\.00)?</td>", b.Html);
+		b.Post(new(), Cmd(b, "分配学院</span></td>", "btnEdit"));
+		b.Post(new() { ["droyxsh1"] = "CA1", ["txtssrs1"] = "1", ["txtbsrs1"] = "0", ["txtsbrs1"] = "2" }, Cmd(b, "", "btnUpdate"));
+		Assert.Matches("<td>2098</td><td><span id=\"[^\"]*\">分配学院</span></td><td>1</td><td>0</td><td>2</td><td>1000(\\.00)?</td><td>0(\\.00)?</td><td>3000(\\.00)?</td><td>4000(\\.00)?</td>", b.Html);
+		b.Post(new(), Cmd(b, "分配学院</span></td>", "LinkButton1"));
+		Assert.DoesNotContain(">分配学院</span>", b.Html);
+	}
+
+	[Fact]
+	public void ScholarshipAwardsAreEnteredWithinTheCollegeQuota()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('AW1', N'申报学院')");
+		for (int i = 1; i <= 10; i++) Site.Sql("insert into xj (xh, xm, yxsh, nj, zydm) values (@p0, @p1, 'AW1', '2099', '0101')", $"AW{i:000}", i == 1 ? "申报甲" : "申报" + i);
+		Site.Sql("if not exists (select * from dm_jxjlbdmb where lbdm='20') insert into dm_jxjlbdmb (lbdm, lbmc, lb) values ('20', N'院系奖学金', '0')");
+		Site.Sql("insert into dm_yxjxjfpszb (fpszdm, fpszmc, fped, yqrs, sjdm) values ('201', N'院一等', 3000, 2, '20')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scholarship/ScholarshipAwardListPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=16"));
+		b.Get("Scholarship/ScholarshipAwardListPage.aspx");
+		b.Post(new() { ["drojxjfl"] = "20" }, "$cmdAdd");
+		Assert.Contains("ScholarshipAwardEditPage.aspx?fpnd=", b.Url.PathAndQuery);
+		b.Post(new() { ["txtxh"] = "AW001" }, "$txtxh");
+		Assert.Contains("value=\"申报甲\"", b.Html);
+		Assert.Contains("alert('请选择奖学金类别!')", b.Post(new() { ["txtfpnd"] = "2099" }, "$cmdAdd"));
+		b.Post(new() { ["drojxjlb"] = "201" }, "$drojxjlb");
+		Assert.Matches("value=\"3000(\\.00)?\" name=\"txtjxjje\"", b.Html);	// 金额取分配设置的额度
+		b.Post(new() { ["txtfpnd"] = "2099", ["drojxjlb"] = "201", ["txtbz"] = "首次" }, "$cmdAdd");
+		Assert.EndsWith("/ScholarshipAwardListPage.aspx", b.Url.AbsolutePath);
+		b.Post(new() { ["drojxjfl"] = "20", ["drofpnd"] = "2099" }, "$Linkbutton6");
+		Assert.Matches("<td>AW001</td><td>申报甲</td><td>申报学院</td><td>[^<]*</td><td>201</td><td>3000(\\.00)?</td><td>首次</td>", b.Html);
+		b.Post(new(), Cmd(b, "AW001", "btnEdit"));
+		Assert.Contains("ScholarshipAwardEditPage.aspx?id=", b.Url.PathAndQuery);
+		b.Post(new() { ["txtxh"] = "AW002" }, "$txtxh");
+		b.Post(new() { ["txtxh"] = "AW001", ["txtjxjje"] = "2500" }, "$txtxh");	// 名额按学号框取来的院系年级算: 改学号后才有
+		b.Post(new() { ["drojxjlb"] = "201", ["txtjxjje"] = "2500" }, "$cmdAdd");
+		b.Post(new() { ["drojxjfl"] = "20", ["drofpnd"] = "2099" }, "$Linkbutton6");
+		Assert.Matches("<td>AW001</td><td>申报甲</td><td>申报学院</td><td>[^<]*</td><td>201</td><td>2500(\\.00)?</td>", b.Html);
+		Site.Sql("insert into xj_jxjxsfpjlb (xh, xm, fpnd, ssyx, jxjlb, jxjje) values ('AW003', N'申报3', '2099', 'AW1', '201', 3000)");
+		b.Get("Scholarship/ScholarshipAwardEditPage.aspx?fpnd=2099&&jxjfl=20");
+		b.Post(new() { ["txtxh"] = "AW002" }, "$txtxh");
+		Assert.Contains("alert('分配名额以满!')", b.Post(new() { ["drojxjlb"] = "201", ["txtjxjje"] = "3000" }, "$cmdAdd"));	// 十人的一成为 1, 已有两人
+		b.Get("Scholarship/ScholarshipAwardListPage.aspx");
+		b.Post(new() { ["drojxjfl"] = "20", ["drofpnd"] = "2099" }, "$Linkbutton6");
+		b.Post(new(), Cmd(b, "AW001", "LinkButton1"));
+		Assert.DoesNotContain("AW001", b.Html);
+	}
+
+	[Fact]
+	public void GeneralScholarshipsAreAllocatedByEnrolmentDate()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('GA1', N'普奖学院')");
+		Site.Sql("insert into xj (xh, xm, yxsh, nj, xsfl, rxrq) values ('GA001', N'普奖甲', 'GA1', '2088', '10', '2088-09-01'), ('GA002', N'普奖乙', 'GA1', '2088', '10', '2087-09-01'), ('GA003', N'普奖丙', 'GA1', '2088', '11', '2088-09-01')");
+		Site.Sql("insert into xj_ptjxjfpszb (fpszdm, fpszmc, fped, gznxq, gznxz) values ('1081', N'新生标准', 1000, '2088-01-01', '2088-12-31'), ('1082', N'老生标准', 800, '2087-01-01', '2087-12-31')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scholarship/GeneralScholarshipAllocation.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=16"));
+		b.Get("Scholarship/GeneralScholarshipAllocation.aspx");
+		Assert.Contains("alert('分配年度不可能为空')", b.Post(new() { ["dronj"] = "2088" }, "Image1.x"));
+		b.Get("Scholarship/GeneralScholarshipAllocation.aspx");
+		b.Post(new() { ["YearBox"] = "2089", ["dronj"] = "2088", ["StudentTypeDrop"] = "10" }, "Image1.x");
+		Assert.Matches("信息列表：共2人统计金额：1800(\\.00)?元", b.Html);
+		Assert.Contains("<td>GA001</td><td>普奖甲</td><td>2089</td><td>普奖学院</td><td>1</td><td>新生标准</td>", b.Html);
+		Assert.Contains("<td>GA002</td><td>普奖乙</td><td>2089</td><td>普奖学院</td><td>2</td><td>老生标准</td>", b.Html);
+		b.Post(new(), "Image1.x");	// 再分配一次: 替换, 不重复
+		Assert.Matches("信息列表：共2人统计金额：1800(\\.00)?元", b.Html);
+		b.Post(new() { ["StudentTypeDrop"] = "11" }, "cmdQuery.x");
+		Assert.Contains("信息列表：共0人", b.Html);
+	}
+
+	[Fact]
+	public void GeneralScholarshipsAreSearchedExportedAndDeleted()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('GS1', N'查询学院')");
+		Site.Sql("insert into xj (xh, xm, yxsh, nj, xsfl) values ('GS001', N'查询甲', 'GS1', '2086', '10'), ('GS002', N'查询乙', 'GS1', '2086', '11'), ('GS003', N'查询丙', 'GS1', '2086', '10')");
+		Site.Sql("insert into dm_jxjlbdmb (lbdm, lbmc) values ('10', N'普通奖学金')");
+		Site.Sql("insert into xj_ptjxjfpszb (fpszdm, fpszmc, fped) values ('1071', N'查询标准', 600)");
+		Site.Sql("insert into xj_jxjxsfpjlb (xh, xm, fpnd, ssyx, jxjlb, gznx, jxjje) values ('GS001', N'查询甲', '2090', 'GS1', '1071', 2, 600), ('GS002', N'查询乙', '2090', 'GS1', '1071', 2, 700), ('GS003', N'查询丙', '2090', 'GS1', '1071', 2, 500)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scholarship/GeneralScholarshipSearch.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=16"));
+		b.Get("Scholarship/GeneralScholarshipSearch.aspx");
+		var q = new Dictionary<string, string> { ["dronj"] = "2086", ["drofpnd"] = "2090" };
+		b.Post(q, "cmdQuery.x");
+		Assert.Matches("信息列表共：3人奖学金额统计：1800(\\.00)?元", b.Html);
+		Assert.Contains("<td>GS001</td><td>查询甲</td><td>查询学院</td><td>&nbsp;</td><td>查询标准</td><td>2</td>", b.Html);
+		b.Post(new(q) { ["drpCode2"] = "like", ["txtxmvalue"] = "乙" }, "cmdQuery.x");
+		Assert.Matches("信息列表共：1人奖学金额统计：700(\\.00)?元", b.Html);
+		Assert.Contains("普通奖学金名单.csv", b.Post(new(), "$lnkToExcel"));
+		b.Post(new(q) { ["txtxmvalue"] = "" }, "cmdQuery.x");
+		b.Post(new(), Cmd(b, "GS003", "LinkButton1"));
+		Assert.Matches("信息列表共：2人", b.Html);
+		b.Post(new() { ["droxslb"] = "10" }, "$delete");	// 删去 2086 级硕士 2090 年度的普通奖学金
+		b.Post(new() { ["droxslb"] = "" }, "cmdQuery.x");
+		Assert.Matches("信息列表共：1人奖学金额统计：700(\\.00)?元", b.Html);
+		Assert.Contains("<td>GS002</td>", b.Html);
+	}
+
+	[Fact]
+	public void OtherScholarshipsAreSearchedAndDeleted()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('OS1', N'其它学院')");
+		Site.Sql("insert into xj (xh, xm, yxsh, nj) values ('OS001', N'其它甲', 'OS1', '2085'), ('OS002', N'其它乙', 'OS1', '2085')");
+		Site.Sql("insert into dm_jxjlbdmb (lbdm, lbmc) values ('60', N'其它奖')");
+		Site.Sql("insert into dm_yxjxjfpszb (fpszdm, fpszmc, fped, sjdm) values ('601', N'其它一等', 900, '60')");
+		Site.Sql("insert into xj_jxjxsfpjlb (xh, xm, fpnd, ssyx, jxjlb, jxjje) values ('OS001', N'其它甲', '2091', 'OS1', '601', 900), ('OS002', N'其它乙', '2091', 'OS1', '601', 900)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scholarship/OtherScholarshipSearch.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=16"));
+		b.Get("Scholarship/OtherScholarshipSearch.aspx");
+		var q = new Dictionary<string, string> { ["drojxjfl"] = "60", ["dronj"] = "2085", ["drofpnd"] = "2091" };
+		b.Post(q, "$Linkbutton6");
+		Assert.Matches("奖学金金额统计共：1800(\\.00)?元", b.Html);
+		Assert.Contains("<td>OS001</td><td>其它甲</td><td>其它学院</td><td>&nbsp;</td><td>其它一等</td>", b.Html);
+		b.Post(new(), Cmd(b, "OS001", "LinkButton1"));
+		Assert.Matches("奖学金金额统计共：900(\\.00)?元", b.Html);
+		Assert.DoesNotContain("OS001", b.Html);
+		Site.Sql("delete from dm_jxjlbdmb where lbdm='60'");
+	}
+
+	[Fact]
+	public void ScholarshipAwardsArePassedAndFailedInReview()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('RV1', N'审核学院')");
+		Site.Sql("insert into xj (xh, xm, yxsh, nj) values ('RV001', N'审核甲', 'RV1', '2084'), ('RV002', N'审核乙', 'RV1', '2084')");
+		Site.Sql("if not exists (select * from dm_jxjlbdmb where lbdm='20') insert into dm_jxjlbdmb (lbdm, lbmc, lb) values ('20', N'院系奖学金', '0')");
+		Site.Sql("insert into dm_yxjxjfpszb (fpszdm, fpszmc, fped, sjdm) values ('2081', N'审核一等', 800, '20')");
+		Site.Sql("insert into xj_jxjxsfpjlb (xh, xm, fpnd, ssyx, jxjlb, jxjje, shjg) values ('RV001', N'审核甲', '2092', 'RV1', '2081', 800, '0'), ('RV002', N'审核乙', '2092', 'RV1', '2081', 800, '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scholarship/ScholarshipReview.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=16"));
+		b.Get("Scholarship/ScholarshipReview.aspx");
+		var q = new Dictionary<string, string> { ["AwardTypeDrop"] = "20", ["YearDrop"] = "2092", ["SearchYx1$drpyx"] = "RV1" };
+		b.Post(q, "btnSearch.x");
+		Assert.Contains("(共:2条记录)", b.Html);
+		Assert.Contains("<td>RV001</td><td>审核甲</td><td>审核学院</td><td>&nbsp;</td><td>审核一等</td>", b.Html);
+		b.Post(new(), Cmd(b, "RV001", "LinkButton1"));
+		Assert.Matches("RV001</td>.*?<td>己审核</td>.*?>未通过</font>", b.Html);
+		b.Post(new(q) { ["rdoState"] = "0" }, "$rdoState");
+		Assert.Contains("(共:1条记录)", b.Html);
+		Assert.Contains("<td>RV002</td>", b.Html);
+		b.Post(new(q) { ["rdoState"] = "1" }, "$rdoState");
+		b.Post(new(), Cmd(b, "RV001", "LinkButton1"));	// 再点一次: 撤回
+		Assert.Contains("(共:0条记录)", b.Html);
+	}
+
+	[Fact]
+	public void LivingAllowancesAreSetInBatchAndTheirStopsRecorded()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('JT1', N'津贴二院')");
+		Site.Sql("insert into xj (xh, xm, yxsh, nj) values ('JT001', N'生活甲', 'JT1', '2083'), ('JT002', N'生活乙', 'JT1', '2083')");
+		Site.Sql("insert into dm_jcshjttfyy (tfdm, tfmc) values ('T1', N'休学')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scholarship/jcshjt.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=16"));
+		b.Get("Scholarship/jcshjt.aspx");
+		b.Post(new() { ["SearchYx1$drpyx"] = "JT1", ["dronj"] = "2083" }, "cmdQuery.x");
+		Assert.Contains("信息列表：共2人", b.Html);
+		Assert.Contains("alert('请选择学生！')", b.Post(new() { ["txtjebz1"] = "600" }, "btnplbz"));
+		var chk = Regex.Match(b.Html, "name=\"([^\"]*chkSel)\"[^<]*</td><td>JT001</td>").Groups[1].Value;
+		Assert.Contains("alert('批量更新成功！')", b.Post(new() { [chk] = "on", ["txtjebz1"] = "600" }, "btnplbz"));
+		Assert.Matches("<td>JT001</td><td>生活甲</td><td>津贴二院</td><td>&nbsp;</td><td><input type=\"text\" value=\"600(\\.00)?\"", b.Html);
+		var qf = Regex.Match(b.Html, "JT002</td>.*?name=\"([^\"]*txtqfsj)\"", RegexOptions.Singleline).Groups[1].Value;
+		Assert.Contains("alert('保存成功！')", b.Post(new() { [qf] = "2083-09" }, "$cmdAdd"));
+		Assert.Matches("JT002</td>.*?value=\"2083-09\" name=\"[^\"]*txtqfsj\"", b.Html);
+		b.Post(new(), Cmd(b, "JT001", "lnkydxx"));
+		Assert.Contains("jcshjt_ydxx.aspx?xh=JT001", b.Url.PathAndQuery);
+		Assert.Contains(">生活甲</span>", b.Html);
+		b.Post(new() { ["txttfsj"] = "2084-01", ["drptfyy"] = "T1", ["txthfsj"] = "", ["txtbz"] = "因病" }, Cmd(b, "", "btnAdd"));
+		Assert.Contains("JT001</td><td>生活甲</td><td>2084-01</td><td>休学</td><td></td><td>因病</td>", b.Html);
+		b.Post(new(), Cmd(b, "因病", "btnEdit"));
+		b.Post(new() { ["txthfsj1"] = "2084-06" }, Cmd(b, "", "btnUpdate"));
+		Assert.Contains("JT001</td><td>生活甲</td><td>2084-01</td><td>休学</td><td>2084-06</td><td>因病</td>", b.Html);
+		b.Get("Scholarship/jcshjt.aspx");
+		b.Post(new() { ["SearchYx1$drpyx"] = "JT1", ["dronj"] = "2083", ["drpydxx"] = "1" }, "cmdQuery.x");
+		Assert.Contains("信息列表：共1人", b.Html);	// 有异动信息的只 JT001
+		Assert.Contains("<td>有</td>", b.Html);
+		b.Get("Scholarship/jcshjt_ydxx.aspx?xh=JT001");
+		b.Post(new(), Cmd(b, "因病", "LinkButton1"));
+		Assert.Contains("记录共有：(0)条", b.Html);
+	}
+
+	[Fact]
+	public void ApplicantsLookUpTheirExamScoresByNumberAndId()
+	{
+		Site.Sql("insert into py_zy (zydm, mc) values ('CJ01', N'成绩专业')");
+		Site.Sql("insert into dm_lqlb (lqlbm, lqlb) values ('C9', N'非定向')");
+		Site.Sql("insert into zs_rxcjjlb (ksbh, zjhm, xm, zydm, zzll, wgy, ywk1, ywk2, zf, bmrs, zypm, tzjsdz, sflq, lqlbm, cjlb) values ('K9001', '110101', N'考生甲', 'CJ01', '70', '65', '120', '110', '365', '40', '3', N'北京', N'是', 'C9', '1'), ('K9001', '110101', N'考生甲', 'CJ01', '80', '', '', '', '80', '', '', '', '', '', '2')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Admissions2/cjSearch.aspx?lb=sscs\" target=\"main\">", b.Get("leftmenu.aspx?ma=10"));
+		b.Get("Admissions2/cjSearch.aspx?lb=sscs");
+		Assert.DoesNotContain("lblksbh", b.Html);	// 先只有查询框
+		Assert.Contains("alert('考生编号不存在!')", b.Post(new() { ["txtksbh"] = "K9999", ["txtzjhm"] = "110101" }, "btnLogin.x"));
+		Assert.Contains("alert('证件号码不正确!')", b.Post(new() { ["txtksbh"] = "K9001", ["txtzjhm"] = "999" }, "btnLogin.x"));
+		b.Post(new() { ["txtksbh"] = "K9001", ["txtzjhm"] = "110101" }, "btnLogin.x");
+		Assert.Contains("<span id=\"lblxm\">考生甲</span>", b.Html);
+		Assert.Contains("<span id=\"lblzy\">成绩专业</span>", b.Html);
+		Assert.Contains("<span id=\"lblzf\">365</span>", b.Html);	// 初试(成绩类别 1)的成绩
+		Assert.Contains("<span id=\"lbllqlb\">非定向</span>", b.Html);
+		Assert.DoesNotContain("txtksbh", b.Html);
+	}
+
+	[Fact]
+	public void DegreeEnglishScoresAreEnteredAndImported()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('SE1', N'录分学院')");
+		Site.Sql("insert into xj (xh, xm, yxsh, nj) values ('SE001', N'录分甲', 'SE1', '2082'), ('SE002', N'录分乙', 'SE1', '2082')");
+		Site.Sql("insert into yytk_kq (kqbh, kqmc, tknf) values ('K61', N'六一考期', '2082')");
+		Site.Sql("insert into yytk_bxcj (kqbh, xh, xm, zkzh) values ('K61', 'SE001', N'录分甲', 'E1'), ('K61', 'SE002', N'录分乙', 'E2')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"DegreeEnglish/ScoreEntryPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("DegreeEnglish/ScoreEntryPage.aspx");
+		b.Post(new() { ["dlistxq"] = "K61" }, "BtnCancel.x");
+		Assert.Contains("记录数共有：(2)条", b.Html);
+		var cj = Regex.Match(b.Html, "SE001</td>.*?name=\"([^\"]*txtcj)\"", RegexOptions.Singleline).Groups[1].Value;
+		Assert.Contains("alert('保存成功！')", b.Post(new() { [cj] = "72" }, "$btnSave"));
+		b.Post(new(), "BtnCancel.x");
+		Assert.Matches("SE001</td>.*?value=\"72\" name=\"[^\"]*txtcj\"", b.Html);
+		b.Post(new(), "$cmdAdd");
+		Assert.Contains("alert('请选择正确的ACCESS/EXCEL/DBF/XML文件!')", Upload(b, "btnInsert", "cj.txt", "SE002,81"u8.ToArray()));
+		Assert.Contains("alert('导入成功')", Upload(b, "btnInsert", "cj.xml", "<NewDataSet><row><xh>SE002</xh><cj>81</cj></row></NewDataSet>"u8.ToArray()));
+		Assert.Matches("SE002</td>.*?value=\"81\" name=\"[^\"]*txtcj\"", b.Html);
+	}
+
+	// 上传文件: 以 b 当前页的表单(隐藏字段与下拉框)加文件 upFile 提交, 点图片按钮 click
+	static string Upload(Browser b, string click, string name, byte[] data)
+	{
+		var http = (HttpClient)typeof(Browser).GetField("http", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(b);
+		var form = new MultipartFormDataContent();
+		foreach (Match m in Regex.Matches(b.Html, "<input type=\"hidden\" name=\"([^\"]*)\" id=\"[^\"]*\" value=\"([^\"]*)\""))
+			form.Add(new StringContent(System.Net.WebUtility.HtmlDecode(m.Groups[2].Value)), m.Groups[1].Value);
+		foreach (Match m in Regex.Matches(b.Html, "<select name=\"([^\"]*)\"[^>]*>\\s*<option selected=\"selected\" value=\"([^\"]*)\""))
+			form.Add(new StringContent(m.Groups[2].Value), m.Groups[1].Value);
+		form.Add(new StringContent("5"), click + ".x");
+		form.Add(new StringContent("5"), click + ".y");
+		form.Add(new ByteArrayContent(data), "upFile", name);
+		var resp = http.PostAsync(b.Url, form).Result;
+		b.Html = resp.Content.ReadAsStringAsync().Result;
+		Assert.True(resp.IsSuccessStatusCode, b.Html);
+		return b.Html;
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET

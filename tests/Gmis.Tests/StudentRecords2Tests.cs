@@ -5,7 +5,10 @@ namespace Gmis.Tests;
 /// <summary>studentrecords-2: zyxwscdsearch (专业学位研究生查询), wjxstotal (学生违纪情况统计), xlsSearch (学历生查询),
 /// xlsSearch_yx (学生查询), zyxwsSearch (专业学位研究生查询(分页)), xlslist (学历生学籍管理), xlscdlist, xlscdsearch, tdxlcdlist,
 /// zyxwscdlist (学历生/同等学力/专业学位出档学生), xlstotal, tdxlstotal (学历生/同等学力人员信息统计), zyxwsfbxx (专业学位研究生分班),
-/// xsjfdj, xsjfdjedit (学生交费登记), xjexp (学籍信息导出), student_xjydpl (学籍批量异动).</summary>
+/// xsjfdj, xsjfdjedit (学生交费登记), xjexp (学籍信息导出), student_xjydpl (学籍批量异动),
+/// tdxlscdsearch, tdxlsSearch, tdxlslist (同等学力出档查询, 人员查询, 学籍管理), tdxlsjbxx (同等学力人员基本信息),
+/// yx_tdxlslist_add (院系录入同等学力人员), student_zcinfo (学生注册信息),
+/// student_yjyd, student_yjydAction (学籍异动), student_ylbx, student_ylbxcx (学生医疗保险, 查询).</summary>
 [Collection("site")]
 public class StudentRecords2Tests
 {
@@ -101,6 +104,7 @@ public class StudentRecords2Tests
 	[InlineData("xlscdsearch.aspx", "12", "C101")]
 	[InlineData("tdxlcdlist.aspx", "30", "C101")]
 	[InlineData("zyxwscdlist.aspx", "20", "C185")]
+	[InlineData("tdxlscdsearch.aspx", "31", "C101")]
 	public void ListsStudentsWhoseFilesLeft(string page, string xsfl, string zy)
 	{
 		CoreTests.Codes();
@@ -245,6 +249,221 @@ public class StudentRecords2Tests
 		Assert.Contains(">异动甲</a>", b.Html);
 		Assert.Contains(">异动乙</a>", b.Html);
 		Assert.DoesNotContain("异动丙", b.Html);
+	}
+
+	[Fact]
+	public void ListsAndDeletesEquivalentDegreeApplicants()
+	{
+		CoreTests.Codes();
+		Site.Sql("insert into xj (xh, xm, yxsh, zydm, nj, xslb, xsfl, status) values ('S2Q01', N'同等甲', 'C2', 'C201', '2033', 'C', '30', '1')");
+		var b = Menu("tdxlsSearch.aspx");
+		Assert.Contains(">同等甲</a>", b.Html);
+		Assert.DoesNotContain("张一", b.Html);	// xsfl 11
+		b.Post(new() { ["SearchYxZy1$drpyx"] = "C1" }, "$SearchYxZy1$drpyx");
+		b.Post(new(), "cmdQuery.x");
+		Assert.DoesNotContain("同等甲", b.Html);
+		b = Menu("tdxlslist.aspx");
+		b.Post(new(), "$" + RowButton(b.Html, "S2Q01", "LinkButton1"));
+		Assert.Contains("alert('删除成功！')", b.Html);
+		Assert.DoesNotContain("同等甲", b.Html);
+	}
+
+	[Fact]
+	public void AddsAndEditsAnEquivalentDegreeApplicant()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into dm_xslb (xslbm, xslb, xsfl, xwlx) values ('S2T', N'同等学力测', '30', 'S2W')
+			insert into dm_xwlx (xwlxm, xwlx) values ('S2W', N'测学位')
+			insert into dm_zgxw (xwm, xw) values ('S2Z1', N'测无'), ('S2Z2', N'测学士'), ('S2Z3', N'测硕士'), ('S2Z4', N'测博士')");
+		var b = Menu("tdxlslist.aspx");
+		b.Post(new(), "$cmdAdd");
+		b.Post(new() { ["drpyx"] = "C2" }, "$drpyx");
+		b.Post(new() { ["txtxh"] = "S2J01", ["txtxm"] = "同等乙", ["txtcsrq"] = "1990-02-03", ["txtsfzh"] = "110", ["drpxslb"] = "S2T", ["txtnj"] = "20x4", ["drprxrq"] = "2034-03-01" }, "$cmdAdd");
+		Assert.Contains("alert('请输入合法的年级!')", b.Html);
+		b.Post(new() { ["txtnj"] = "2034" }, "$cmdAdd");
+		Assert.Contains("<td>S2J01</td><td><a href=# onclick=javascript:window.open('/StudentRecords/tdxlsjbxx.aspx?xh=S2J01&Action=view','','') >同等乙</a></td><td>男</td><td>同等学力测</td><td>测试二院</td>", b.Html);
+		b.Get("StudentRecords/tdxlsjbxx.aspx?returnPage=tdxlslist.aspx");
+		b.Post(new() { ["txtxh"] = "S2J01", ["txtxm"] = "重号", ["txtcsrq"] = "1990-02-03", ["txtnj"] = "2034" }, "$cmdAdd");
+		Assert.Contains("alert('该学号已存在')", b.Html);
+		b.Get("StudentRecords/tdxlsjbxx.aspx?xh=S2J01");
+		b.Post(new() { ["txtxm"] = "同等乙改", ["txttkwyyz"] = "英语", ["drptkwysj"] = "2034-05-01", ["drpcj"] = "不合格" }, "$cmdAdd");
+		Assert.Contains(">同等乙改</a>", b.Html);
+		b.Get("StudentRecords/tdxlsjbxx.aspx?xh=S2J01&Action=view");	// shown, not to be saved
+		Assert.Contains("value=\"英语\" name=\"txttkwyyz\" disabled", b.Html);
+		Assert.Contains("value=\"2034-05-01\" disabled", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"不合格\">", b.Html);
+		Assert.DoesNotContain("cmdAdd", b.Html);
+	}
+
+	[Fact]
+	public void ADepartmentSecretaryEntersAnApplicantOfTheDepartment()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into sys_user (userid, username, passwd, ssyx, role, status) values ('s2yx', N'二院测秘书', 'pw', 'C2', '', '0')
+			insert into t_comm_useringroup (userid, groupcode) values ('s2yx', 'system')
+			insert into dm_xslb (xslbm, xslb, xsfl, xwlx) values ('S2U', N'院同等类', '30', 'S2W')");
+		var b = new Browser();
+		b.Login("s2yx", "pw");
+		b.Get("StudentRecords/yx_tdxlslist_add.aspx?returnPage=tdxlslist.aspx&xsfl=30");
+		Assert.DoesNotContain("测试一院", b.Html);	// only the secretary's department
+		b.Post(new() { ["droyx"] = "C2" }, "$droyx");
+		b.Post(new() { ["txtxh"] = "S2K01", ["txtxm"] = "院同等", ["txtcsrq"] = "1991-04-05", ["droxslb"] = "S2U", ["drozy"] = "C201" }, "Imagebutton1.x");
+		Assert.Contains("alert('身份证号不可为空！')", b.Html);
+		b.Post(new() { ["txtsfzh"] = "220" }, "Imagebutton1.x");
+		b.Post(new(), "Imagebutton1.x");
+		Assert.Contains("alert('已存在该学号,请重新输入!')", b.Html);
+		b.Get("StudentRecords/yx_tdxlslist_add.aspx?studentid=S2K01");
+		Assert.Contains("<span id=\"status\">1</span>", b.Html);
+		b.Post(new() { ["txtxm"] = "院同等改" }, "Imagebutton1.x");
+		b = Menu("tdxlsSearch.aspx");
+		Assert.Contains("<td>S2K01</td><td><a href=# onclick=javascript:window.open('/StudentRecords/tdxlsjbxx.aspx?xh=S2K01&Action=view','','') >院同等改</a></td><td>男</td><td>院同等类</td><td>测试二院</td><td>二院专业</td>", b.Html);
+	}
+
+	[Fact]
+	public void ShowsAStudentWithHisRegistrations()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj_xszcxx (xh, termcode, zcrq, zcxq, zclx) select 'C0002', termCode, '2026-09-03', N'测秋季', '1' from py_tabterm where currentxq='1'
+			insert into xj_xszcxx (xh, termcode, zcrq, zcxq, zclx) values ('C0002', null, '2026-09-05', N'测秋季', '2')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("StudentRecords/student_zcinfo.aspx?xh=C0002&Action=view");
+		Assert.Contains("value=\"李二\" readonly=\"ReadOnly\" name=\"txtxm\"", b.Html);
+		Assert.Contains("value=\"2001-01-01\" readonly", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"C2\">测试二院</option>", b.Html);
+		Assert.Matches("<td>[^<]+</td><td>测秋季</td><td>2026-09-03</td><td>正常注册</td>", b.Html);
+		Assert.Contains("<td>&nbsp;</td><td>测秋季</td><td>2026-09-05</td><td>院系注册</td>", b.Html);
+	}
+
+	[Fact]
+	public void RecordsEditsAndDeletesAStatusChange()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into dm_xjyd (ydlbm, ydlb) values ('S22', N'测休学')
+			if not exists (select * from dm_xjyd where ydlbm='102') insert into dm_xjyd (ydlbm, ydlb) values ('102', N'复学')
+			insert into xj (xh, xm, yxsh, zydm, nj, xslb, xsfl, status) values ('S2V01', N'异动丁', 'C1', 'C101', '2030', 'C', '11', '1')");
+		var b = Menu("student_yjyd.aspx");
+		b.Post(new(), "$cmdAdd");
+		b.Post(new() { ["txtxh"] = "NOPE", ["dlistyd"] = "S22", ["txtydrq"] = "2026-11-01" }, "$cmdAdd");
+		Assert.Contains("alert('不存在该学号的在校生，请重新输入!')", b.Html);
+		b.Post(new() { ["txtxh"] = "S2V01" }, "$txtxh");
+		Assert.Contains("value=\"异动丁\"", b.Html);
+		b.Post(new() { ["dlistyd"] = "S22", ["txtydrq"] = "2026-11-01", ["txtydyy"] = "因病", ["zt"] = "rdtocd" }, "$cmdAdd");
+		Assert.Contains("<td>S2V01</td><td>异动丁</td><td>测试一院</td><td>一院专业</td><td>测休学</td><td>2026-11-01</td><td>因病</td>", b.Html);
+		var id = System.Text.RegularExpressions.Regex.Match(b.Html, @"S2V01</td>.*?student_yjydAction.aspx\?Action=1&amp;id=(\d+)").Groups[1].Value;
+		b.Get("StudentRecords/student_yjydAction.aspx?Action=1&id=" + id);
+		Assert.Contains("<input id=\"rdtocd\" type=\"radio\" name=\"zt\" value=\"rdtocd\" checked", b.Html);	// 出档 now
+		b.Post(new() { ["txtydyy"] = "因病休学" }, "$cmdAdd");
+		Assert.Contains("<td>测休学</td><td>2026-11-01</td><td>因病休学</td>", b.Html);
+		b.Get("StudentRecords/student_yjydAction.aspx?Action=2&id=" + id);
+		Assert.Contains("value=\"因病休学\" readonly=\"ReadOnly\" name=\"txtydyy\"", b.Html);
+		b.Get("StudentRecords/student_yjyd.aspx");
+		b.Post(new() { ["txtxh"] = "S2V0" }, "btnSearch.x");
+		Assert.Contains("因病休学", b.Html);
+		Assert.Matches("window.open\\('[^']*exportfile.aspx\\?url=[^']*学生学籍异动信息.csv", b.Post(new(), "$lnkToExcel"));
+		b.Post(new(), "$" + RowButton(b.Html, "因病休学", "LinkButton1"));
+		Assert.DoesNotContain("因病休学", b.Html);
+		b.Get("StudentRecords/student_yjydAction.aspx?Action=0");	// 复学 under a new number
+		b.Post(new() { ["dlistyd"] = "102" }, "$dlistyd");
+		b.Post(new() { ["Chksfqy"] = "on" }, "$Chksfqy");
+		b.Post(new() { ["txtxh"] = "S2V01", ["txtnewxh"] = "S2V02", ["drpnj"] = "2030", ["txtrxsj"] = "2026-12-01", ["txtydrq"] = "2026-12-01" }, "$cmdAdd");
+		Assert.Contains("<td>S2V01</td><td>异动丁</td><td>测试一院</td><td>一院专业</td><td>复学</td>", b.Html);
+		b.Get("StudentRecords/student_zcinfo.aspx?xh=S2V02&Action=view");
+		Assert.Contains("value=\"异动丁\" readonly", b.Html);
+		Assert.Contains("<span id=\"status\">1</span>", b.Html);
+	}
+
+	[Fact]
+	public void RecordsMedicalInsuranceOfChosenStudentsThenEditsAndDeletesIt()
+	{
+		CoreTests.Codes();
+		var b = Menu("student_ylbx.aspx");
+		b.Post(new() { ["drpyx"] = "C2" }, "$drpyx");
+		b.Post(new(), "ImageButton1.x");
+		Assert.Contains("alert('请输入年度！')", b.Html);
+		b.Post(new() { ["txtnd"] = "2041" }, "ImageButton1.x");
+		Assert.Contains("alert('请选择获奖学生!')", b.Html);
+		var chk = System.Text.RegularExpressions.Regex.Match(b.Html, @"name=""(dgData\$ctl\d+\$chkSel)"" /></td><td>C0002<").Groups[1].Value;
+		b.Post(new() { [chk] = "on", ["txtje1"] = "300", ["txtksny1"] = "2041-09-01", ["txtjzny1"] = "2042-08-31" }, "ImageButton1.x");
+		Assert.Contains("alert('保存成功!')", b.Html);
+		Assert.Contains("<td>C0002</td><td>李二</td><td>测试二院</td><td>&nbsp;</td><td>&nbsp;</td><td>2041-09-01</td><td>2042-08-31</td><td>300.00</td>", b.Html);
+		b = Menu("student_ylbxcx.aspx");
+		b.Post(new() { ["drpnd"] = "2041" }, "btnSearch.x");
+		Assert.Contains("记录数：1", b.Html);
+		b.Post(new() { [RowButton(b.Html, "C0002", "txtje")] = "350" }, "$LinkButton1");
+		Assert.Contains("alert('保存成功!')", b.Html);
+		Assert.Contains("value=\"350.00\"", b.Html);
+		Assert.Matches("window.open\\('[^']*exportfile.aspx\\?url=[^']*学生医疗保险情况统计.csv", b.Post(new(), "$lnkToExcel"));
+		b.Post(new(), "$" + RowButton(b.Html, "C0002", "LinkButton2"));
+		Assert.Contains("记录数：0", b.Html);
+	}
+
+	[Fact]
+	public void RecordsEditsAndDeletesAStudentLoan()
+	{
+		var b = Menu("student_lendmoney.aspx");
+		b.Post(new(), "$cmdAdd");
+		b.Post(new() { ["txtxh"] = "C0003" }, "$txtxh");
+		Assert.Contains("value=\"赵三\"", b.Html);
+		b.Post(new() { ["txtje"] = "6000", ["txtnd1"] = "2026", ["txtnd1je"] = "3000", ["txtnd2"] = "2027", ["txtnd2je"] = "2000", ["txtksrq"] = "2026-09-01", ["txtjzrq"] = "2032-09-01", ["txtyy"] = "困难" }, "$cmdAdd");
+		Assert.Contains("alert('输入的年度1金额、年度2金额、年度3金额与总金额不相等')", b.Html);
+		b.Post(new() { ["txtnd3"] = "2028", ["txtnd3je"] = "1000" }, "$cmdAdd");
+		Assert.Contains("<td>C0003</td><td>赵三</td><td>测试一院</td><td>1</td><td>6000.00</td><td>2026-09-01</td><td>2032-09-01</td>", b.Html);
+		var id = System.Text.RegularExpressions.Regex.Match(b.Html, @"C0003</td>.*?student_lendtaskAction.aspx\?Action=1&amp;id=(\d+)").Groups[1].Value;
+		b.Get("StudentRecords/student_lendtaskAction.aspx?Action=1&id=" + id);
+		Assert.Contains("name=\"txtnd3je\" value=\"1000.00\"", b.Html);
+		b.Post(new() { ["txtje"] = "7000", ["txtnd3je"] = "2000" }, "$cmdAdd");
+		Assert.Contains("<td>赵三</td><td>测试一院</td><td>1</td><td>7000.00</td>", b.Html);
+		b.Post(new(), "$" + RowButton(b.Html, "7000.00", "LinkButton1"));
+		Assert.DoesNotContain("7000.00", b.Html);
+		b.Get("StudentRecords/student_lendtaskAction.aspx?Action=0");
+		b.Post(new() { ["txtxh"] = "NOPE", ["txtje"] = "1", ["txtnd1"] = "2026", ["txtnd1je"] = "1" }, "$cmdAdd");
+		Assert.Contains("alert('不存在该学号的在校生，请重新输入!')", b.Html);
+	}
+
+	[Fact]
+	public void MarksAStudentInArrearsAndBack()
+	{
+		var b = Menu("student_paytask.aspx");
+		b.Post(new() { ["txtxh"] = "C0004" }, "btnSearch.x");
+		Assert.Contains("<td>钱四</td><td>测试一院</td><td>2025</td><td>正常</td>", b.Html);
+		b.Post(new(), "$" + RowButton(b.Html, "C0004", "LinkButton1"));	// 转欠费
+		b.Post(new() { ["dlistqf"] = "1" }, "btnSearch.x");
+		Assert.Contains("<td>钱四</td><td>测试一院</td><td>2025</td><td>欠费</td>", b.Html);
+		b.Post(new(), "$" + RowButton(b.Html, "C0004", "LinkButton1"));	// 转正常
+		Assert.DoesNotContain("钱四", b.Html);
+	}
+
+	[Fact]
+	public void RecordsAndRevokesAPunishment()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into dm_cf (cfm, cf) values ('S2J', N'测严重警告')
+			set identity_insert xj_cfxx on
+			insert into xj_cfxx (id, xh, cfm, cfyy, cfwh, cfrq, bz, zfbz) values (92001, 'C0004', 'S2J', N'旷课', N'校发91号', '2036-03-01', '', '0')
+			set identity_insert xj_cfxx off");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("StudentRecords/student_jlxxAction.aspx?Action=2&id=92001");
+		Assert.Contains("value=\"钱四\"", b.Html);
+		Assert.Contains("value=\"旷课\" readonly=\"ReadOnly\" name=\"txtcfyy\"", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"S2J\">测严重警告</option>", b.Html);
+		b.Get("StudentRecords/student_jlxxAction.aspx?Action=0");
+		b.Post(new() { ["txtxh"] = "C0004" }, "$txtxh");
+		b.Post(new(), "$cmdAdd");
+		Assert.Contains("alert('请输入处理日期!')", b.Html);
+		b.Post(new() { ["txtxh"] = "NOPE", ["txtcfrq"] = "2036-05-01" }, "$cmdAdd");
+		Assert.Contains("alert('不存在该学号的在校生，请重新输入!')", b.Html);
+		b.Get("StudentRecords/student_jlxxAction.aspx?Action=1&id=92001");
+		b.Post(new() { ["zfbz"] = "on" }, "$zfbz");	// the revocation fields show
+		b.Post(new(), "$cmdAdd");
+		Assert.Contains("alert('请输入撤消日期!')", b.Html);
+		// saved, then sent back to the list student_cfxx.aspx (of studentrecords-1, not in the build yet)
+		Record.Exception(() => b.Post(new() { ["txtcxrq"] = "2036-06-01", ["txtcxwh"] = "校发92号" }, "$cmdAdd"));
+		b.Get("StudentRecords/student_jlxxAction.aspx?Action=2&id=92001");
+		Assert.Contains("name=\"zfbz\" checked", b.Html);
+		Assert.Contains("value=\"校发92号\"", b.Html);
+		Assert.Contains("value=\"2036-06-01\"", b.Html);
 	}
 
 	static string Alt(string html) => System.Net.WebUtility.HtmlDecode(System.Text.RegularExpressions.Regex.Match(html, "<img src=\"data:image/png;base64,[^\"]+\" alt=\"([^\"]*)\"").Groups[1].Value);
