@@ -3,7 +3,6 @@ using System.Data;
 using LogicLayer;
 using System.Text;
 using GmisData;
-using Gmis.login;
 
 namespace Gmis.Grades
 {

@@ -15,7 +15,8 @@ namespace Gmis.Tests;
 /// GradeEditPage (同等学力生成绩添加), CourseScorePage2 (按培养方案录入成绩),
 /// CreditAuditPage (中期筛选审核, opened by zqsxsh_yjsy), CombinedCourseScorePage (组合课程成绩生成),
 /// CourseGradeEntryPage3 (专业学位按开课班录入成绩), GradeDataImportPage (同等学力成绩导入),
-/// bsscjdprint1_zgyk (博士研究生成绩单, opened by GradeReportPrintPage for school 10316).</summary>
+/// bsscjdprint1_zgyk (博士研究生成绩单, opened by GradeReportPrintPage for school 10316),
+/// GradeReportPrint (专业学位研究生成绩单, opened by zyxws_xscjdprint).</summary>
 [Collection("site")]
 public class Grades1Tests
 {
@@ -636,5 +637,25 @@ public class Grades1Tests
 			"SetCellString(3,5,0,'测试一院')", "SetCellString(5,6,0,'2009年09月')", "SetCellString(9,6,0,'王导师')", "SetCellString(3,8,0,'博一')", "SetCellDouble(8,8,0,3.0)", "SetCellString(10,8,0,'85')",
 			"SetCellString(3,12,0,'博二')", "SetCellString(9,12,0,'2')", "SetCellString(3,20,0,'博三')", "SetCellString(11,35,0,'6.0')", "cWeb.PrintPreview(0,0)" })
 			Assert.Contains(c, b.Html);
+	}
+
+	[Fact]
+	public void ProfessionalTranscriptListsDegreeAndOtherCourses()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj (xh, xm, xb, yxsh, zydm, nj, xslb, xsfl, status, rxrq) values ('C1201', N'孟二八', N'女', 'C1', 'C185', '2011', 'E', '21', '1', '2011-09-01')
+			insert into py_kc (kcbh, kcmc, kclbm) values ('M01', N'专位一', '1'), ('M02', N'专选二', '2'), ('M03', N'专挂三', '2')
+			insert into py_pyfa_m (zydm, xsfl, nd, yxsh, xwxf, zxf) values ('C185', '21', '2011', 'C1', 10, 32)
+			insert into py_cj (xh, termcode, xxxq, kcbh, cj, kcxf, xwk, kslx) values ('C1201', '1', '1', 'M01', 84.6, 3, '1', '1'), ('C1201', '1', '2', 'M02', 70, 2, '0', '1'), ('C1201', '1', '2', 'M03', 50, 0, '0', '1')");
+		var b = Admin();
+		b.Get("Grades/zyxws_xscjdprint.aspx");
+		b.Post(new() { ["txtbxh"] = "C1201" }, "cmdQuery.x");
+		Assert.Contains("window.open('GradeReportPrint.aspx')", b.Post(new() { ["txtbxh"] = "C1201", ["dgData$ctl02$chkSel"] = "on", ["drpcjdlb"] = "存档" }, "$linkPrint"));
+		b.Get("Grades/GradeReportPrint.aspx");
+		foreach (var c in new[] { "cWeb.OpenFile('/celltemplate/cjd_zyxws.cll','')", "SetCellString(2,3,0,'学号：C1201    姓名：孟二八')", "SetCellString(2,2,0,'成绩单（存档）')", "SetCellString(9,3,0,'女')",
+			"SetCellString(6,3,0,'测试一院')", "SetCellString(6,4,0,'一院工程硕士')", "SetCellString(2,4,0,'入学年月：2011年09月')", "SetCellString(2,7,0,'专位一')", "SetCellString(5,7,0,'85')",
+			"SetCellString(6,7,0,'专选二')", "SetCellDouble(7,7,0,2.0)", "SetCellString(3,37,0,'3.0')", "SetCellString(7,37,0,'2.0')", "SetCellString(3,38,0,'未通过')", "SetCellString(3,39,0,'32.0')", "SetCellString(3,40,0,'5.0')", "cWeb.PrintPreview(0,0)" })
+			Assert.Contains(c, b.Html);
+		Assert.DoesNotContain("专挂三", b.Html);	// failed courses are left off
 	}
 }
