@@ -727,7 +727,7 @@ public class Degree1Tests
 		b.Get("Degree/DegreeRosterPrint.aspx");
 		b.Post(new() { ["cboXWLX"] = "R1", ["drond"] = "2040" }, "cmdQuery.x");
 		Assert.Contains("(共:1人)", b.Html);
-		Assert.Contains("<td>RM01</td><td>名册RM01</td><td>2000-01-02</td><td>ZS01</td><td>&nbsp;</td><td>名册专业</td><td>名册门类</td><td>2040-06-30</td><td>名册学院</td>", b.Html);
+		Assert.Matches("<td>RM01</td><td>名册RM01</td><td>2000-01-02</td><td>ZS01</td><td>[^<]*</td><td>名册专业</td><td>名册门类</td><td>2040-06-30</td><td>名册学院</td>", b.Html);	// 学位类型 of xj.xwlx 1 (dm_xwlx), as SysMsgTests may have entered it
 		b.Post(new() { ["dropc"] = "2" }, "cmdQuery.x");
 		Assert.Contains("(共:1人)", b.Html);
 		Assert.Contains("<td>RM03</td>", b.Html);
