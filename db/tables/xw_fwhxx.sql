@@ -11,7 +11,7 @@ CREATE TABLE xw_fwhxx (
 	synd nvarchar(10) NULL,	-- 授予年度
 	pc nvarchar(20) NULL,	-- 批次
 	cxrs int NULL,	-- 出席人数
-	tyrs int NULL,	-- 同意人数
+	tyrs decimal(5,0) NULL,	-- 同意人数
 	xwsyyf nvarchar(20) NULL,	-- 学位授予与否(建议/不建议)
 	shjg char(1) NULL,	-- 审核结果('1' 通过, '0' 未通过)
 	xwhcxrs int NULL,	-- 校学位委员会出席人数
@@ -24,6 +24,6 @@ CREATE TABLE xw_fwhxx (
 	fjsrs int NULL,	-- 副教授数
 	yjyrs int NULL,	-- 硕导数(xw_lwdbxx.dbggs)
 	qtrs int NULL,	-- 其他
-	cjtprs int NULL,	-- 参加投票人数
+	cjtprs decimal(5,0) NULL,	-- 参加投票人数(tyrs/cjtprs 为同意比例)
 	lwdbcj nvarchar(20) NULL	-- 论文答辩成绩
 )

@@ -848,4 +848,25 @@ public class Degree1Tests
 		}
 		finally { Site.Sql("update xk_xwh set qybz='1' where xwhbh in (select xwhbh from d1_qybz) drop table d1_qybz"); }
 	}
+	/// <summary>DegreeAwardList: the masters (学位类型 not 2/4) a committee passed in a year's batch with 2/3 of the votes (tyrs/cjtprs); printed and exported.</summary>
+	[Fact]
+	public void DegreeAwardListListsTheMastersWithTwoThirdsOfTheVotes()
+	{
+		Site.Sql("insert into xk_xwh (xwhbh, xwhmc, qybz) values ('M901', N'公示硕士分委会', '1')");
+		foreach (var (xh, lx, ty) in new[] { ("MA01", "1", 5), ("MA02", "1", 3), ("MA03", "2", 6) })
+			Site.Sql("insert into xw_fwhxx (xh, xm, xwhdm, xwlxm, xwlx, zymc, lwtm, synd, pc, shjg, cjtprs, tyrs) values (@p0, @p1, 'M901', @p2, N'硕士', N'公示专业', @p3, '2043', '1', '1', 6, @p4)", xh, "授予" + xh, lx, "论文" + xh, ty);
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Degree/DegreeAwardList.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("Degree/DegreeAwardList.aspx");
+		b.Post(new() { ["CommitteeList"] = "M901", ["YearList"] = "2043" }, "Button1");
+		Assert.Contains("(共1人)", b.Html);
+		Assert.Contains("<td>MA01</td><td>授予MA01</td><td>硕士</td><td>公示专业</td><td>论文MA01</td>", b.Html);
+		Assert.Contains("doPrint.aspx?reportID=sssxxgsReport", b.Post(new(), "$Linkbutton1"));
+		Assert.Contains("2043年1硕士学位授予公示名单", b.Get("NsoftReport/doPrint.aspx?reportID=sssxxgsReport"));
+		Assert.Contains("授予MA01", b.Html);
+		b.Get("Degree/DegreeAwardList.aspx");
+		b.Post(new() { ["CommitteeList"] = "M901", ["YearList"] = "2043" }, "Button1");
+		Assert.Matches("window.open\\('[^']*--请选择--公示名单.csv", b.Post(new(), "$lnkToExcel"));
+	}
 }
