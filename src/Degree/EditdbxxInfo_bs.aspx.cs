@@ -11,8 +11,6 @@ using Nsoft.Common;
 using System.Data.SqlClient;
 using GmisData;
 
-using Gmis.comm;
-using Gmis.xj;
 namespace Gmis.Degree
 {
 	public class EditdbxxInfo_bs : PageBase

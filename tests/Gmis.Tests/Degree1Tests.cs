@@ -869,4 +869,44 @@ public class Degree1Tests
 		b.Post(new() { ["CommitteeList"] = "M901", ["YearList"] = "2043" }, "Button1");
 		Assert.Matches("window.open\\('[^']*--请选择--公示名单.csv", b.Post(new(), "$lnkToExcel"));
 	}
+	/// <summary>EditdbxxInfo_bs (修改 of a doctor's application in Edit_lwdbxx): the application's conditions (p_xsdbsqcheck), 3-5 representative papers before the thesis saves, the academic reports and conferences added, edited and removed.</summary>
+	[Fact]
+	public void EditdbxxInfoBsKeepsADoctorsApplication()
+	{
+		Site.Sql("insert into dm_lwlx (lwlxm, lwlx) values ('BL', N'博士应用')");
+		Site.Sql("insert into xj (xh, xm, xsfl) values ('BD01', N'博士甲', '11')");
+		Site.Sql("insert into xj_dblwxxb (xh, lwtm, lwlx, lwdbrq) values ('BD01', N'博士论文', 'BL', '2044-06-01')");
+		Site.Sql("insert into py_ktbg (xh, ktrq) values ('BD01', '2043-01-02')");
+		foreach (var n in new[] { "一", "二", "三", "四" })
+			Site.Sql("insert into xw_lwcg (xh, lwmc) values ('BD01', @p0)", "代表作" + n);
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Degree/Edit_lwdbxx.aspx");
+		b.Post(new() { ["StudentIdBox"] = "BD01" }, "cmdQuery.x");
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkButton1").Value);
+		Assert.Contains("EditdbxxInfo_bs.aspx?xh=BD01&user=gly", b.Url.ToString());
+		Assert.Contains("value=\"博士论文\"", b.Html);
+		Assert.Contains("<td>代表作品</td><td>3-5篇</td><td>0篇</td>", b.Html);
+		Assert.Contains("alert('代表作品必须选择3-5篇')", b.Post(new() { ["txttm"] = "博士新题目" }, "$cmdAdd"));
+		foreach (var n in new[] { "一", "二", "三" })
+			b.Post(new() { ["listLw"] = Regex.Match(b.Html, "<option[^>]*value=\"(\\d+)\">代表作" + n).Groups[1].Value }, "btnAdd");
+		Assert.Contains("代表作三</option>", Regex.Match(b.Html, "<select[^>]*ListLw1.*?</select>", RegexOptions.Singleline).Value);
+		Assert.Contains("alert('保存成功!')", b.Post(new() { ["txttm"] = "博士新题目" }, "$cmdAdd"));
+		string Xstl(string sj) => b.Post(new() { ["txtzbdw"] = "研究院", ["txtxsltsj"] = sj, [Regex.Match(b.Html, @"dgDataXstl\$ctl\d+\$txtdd").Value] = "报告厅", ["txtbgr"] = "周教授", ["txtbgzt"] = "前沿" }, "$" + Regex.Match(b.Html, @"dgDataXstl\$ctl\d+\$lnkXstlAdd").Value);
+		Assert.Contains("alert('时间必须输入!')", Xstl(""));
+		Assert.Contains("<td>研究院</td><td>2044-03-04</td><td>报告厅</td><td>周教授</td><td>前沿</td>", Xstl("2044-03-04"));
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgDataXstl\$ctl\d+\$lnkXstlEdit").Value);
+		b.Post(new() { ["txtbgr1"] = "吴教授" }, "$" + Regex.Match(b.Html, @"dgDataXstl\$ctl\d+\$lnkXstlUpdate").Value);
+		Assert.Contains("<td>吴教授</td>", b.Html);
+		string Xshy(string brbg, string tm) => b.Post(new() { ["txthymc"] = "年会", ["txtxshysj"] = "2044-04-05", ["txtxshydd"] = "北京", ["drpsfbrbg"] = brbg, ["txtbrbgtm"] = tm }, "$" + Regex.Match(b.Html, @"dgDataXshy\$ctl\d+\$lnkXshyAdd").Value);
+		Assert.Contains("alert('本人报告题目必须输入!')", Xshy("是", ""));
+		Assert.Contains("<td>年会</td><td>2044-04-05</td><td>北京</td><td>是</td><td>我的报告</td>", Xshy("是", "我的报告"));
+		b.Get("Degree/EditdbxxInfo_bs.aspx?xh=BD01&user=gly");
+		Assert.Contains("value=\"博士新题目\"", b.Html);
+		Assert.Contains("value=\"2043-01-02\"", b.Html);
+		Assert.Contains("<td>代表作品</td><td>3-5篇</td><td>3篇</td>", b.Html);
+		Assert.Contains("<td>学术会议</td><td>至少1次</td><td>1次</td>", b.Html);
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgDataXstl\$ctl\d+\$LinkDel").Value);
+		Assert.DoesNotContain("吴教授", b.Html);
+	}
 }
