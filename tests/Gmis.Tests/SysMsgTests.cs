@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit, sys_useEdit_norrator), 院系用户管理(sys_userManager1, sys_useEdit1), 院系代码维护(dmwh_yx), 专业学位专业维护(dmwh_sbxwzy, dmwh_sbxwzyedit), 工程领域代码维护(dmwh_gcly), 门类代码维护(dmwh_ml), 一级学科代码维护(dmwh_yjxk), 学位类型代码维护(dmwh_xwlx), 研究方向维护(dmwh_yjfx), 班级代码维护(dmwh_bj), 学号编排代码维护(dm_xhbp), 学期维护(dmwh_xq), 学生类别代码维护(dmwh_xslb), 二级学科代码维护(SecondDisciplinePage), 教室信息维护(ClassroomInfoPage), 课程库管理(dmwh_kc 即 CourseList, dmwh_kcedit, 逐条修改 dmwh_kcedit1), 短消息权限(msgqx), 通知公告(tzgglist, tzggedit), 站内短消息(msglist, sendmsg, msgdetail), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
+/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit, sys_useEdit_norrator), 院系用户管理(sys_userManager1, sys_useEdit1), 院系代码维护(dmwh_yx), 专业学位专业维护(dmwh_sbxwzy, dmwh_sbxwzyedit), 工程领域代码维护(dmwh_gcly), 门类代码维护(dmwh_ml), 一级学科代码维护(dmwh_yjxk), 学位类型代码维护(dmwh_xwlx), 研究方向维护(dmwh_yjfx), 班级代码维护(dmwh_bj), 学号编排代码维护(dm_xhbp), 学期维护(dmwh_xq), 学生类别代码维护(dmwh_xslb), 二级学科代码维护(SecondDisciplinePage), 教室信息维护(ClassroomInfoPage), 课程库管理(dmwh_kc 即 CourseList, dmwh_kcedit, 逐条修改 dmwh_kcedit1), 子课程设置(SubCourseSetupPage), 短消息权限(msgqx), 通知公告(tzgglist, tzggedit), 站内短消息(msglist, sendmsg, msgdetail), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
 [Collection("site")]
 public class SysMsgTests
 {
@@ -566,22 +566,26 @@ public class SysMsgTests
 	public void DegreeTypesAreAddedEditedAndDeletedButTheFirstTwoStay()
 	{
 		Site.Sql("delete from dm_xwlx where xwlxm in ('1', '2', '91') insert into dm_xwlx (xwlxm, xwlx) values ('1', N'学术学位'), ('2', N'专业学位')");
-		var b = new Browser();
-		b.Login("admin", "admin123");
-		Assert.Contains("<a href=\"SysMsg/dmwh_xwlx.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
-		b.Get("SysMsg/dmwh_xwlx.aspx");
-		Assert.Contains("alert('学位类型编码不可为空!')", b.Post(new() { ["txtmc"] = "无码" }, Cmd(b, "", "btnAdd")));
-		b.Get("SysMsg/dmwh_xwlx.aspx");
-		Assert.Contains("alert('学位类型编号不可重复，请确定后输入!')", b.Post(new() { ["txtdm"] = "1", ["txtmc"] = "重复" }, Cmd(b, "", "btnAdd")));
-		b.Get("SysMsg/dmwh_xwlx.aspx");
-		b.Post(new() { ["txtdm"] = "91", ["txtmc"] = "测试学位", ["txtQZ"] = "T" }, Cmd(b, "", "btnAdd"));
-		Assert.Contains("lbldm\">91</span></td><td>测试学位</td><td>T</td>", b.Html);
-		Assert.DoesNotContain("LinkButton1", Regex.Match(b.Html, "lbldm\">1<.*?</tr>", RegexOptions.Singleline).Value);	// 1、2 不可删
-		b.Post(new(), Cmd(b, ">91<", "btnEdit"));
-		b.Post(new() { ["txtmc1"] = "改名学位", ["txtQZ1"] = "G" }, Cmd(b, "", "btnUpdate"));
-		Assert.Contains("lbldm\">91</span></td><td>改名学位</td><td>G</td>", b.Html);
-		b.Post(new(), Cmd(b, ">91<", "LinkButton1"));
-		Assert.DoesNotContain(">91<", b.Html);
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			Assert.Contains("<a href=\"SysMsg/dmwh_xwlx.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+			b.Get("SysMsg/dmwh_xwlx.aspx");
+			Assert.Contains("alert('学位类型编码不可为空!')", b.Post(new() { ["txtmc"] = "无码" }, Cmd(b, "", "btnAdd")));
+			b.Get("SysMsg/dmwh_xwlx.aspx");
+			Assert.Contains("alert('学位类型编号不可重复，请确定后输入!')", b.Post(new() { ["txtdm"] = "1", ["txtmc"] = "重复" }, Cmd(b, "", "btnAdd")));
+			b.Get("SysMsg/dmwh_xwlx.aspx");
+			b.Post(new() { ["txtdm"] = "91", ["txtmc"] = "测试学位", ["txtQZ"] = "T" }, Cmd(b, "", "btnAdd"));
+			Assert.Contains("lbldm\">91</span></td><td>测试学位</td><td>T</td>", b.Html);
+			Assert.DoesNotContain("LinkButton1", Regex.Match(b.Html, "lbldm\">1<.*?</tr>", RegexOptions.Singleline).Value);	// 1、2 不可删
+			b.Post(new(), Cmd(b, ">91<", "btnEdit"));
+			b.Post(new() { ["txtmc1"] = "改名学位", ["txtQZ1"] = "G" }, Cmd(b, "", "btnUpdate"));
+			Assert.Contains("lbldm\">91</span></td><td>改名学位</td><td>G</td>", b.Html);
+			b.Post(new(), Cmd(b, ">91<", "LinkButton1"));
+			Assert.DoesNotContain(">91<", b.Html);
+		}
+		finally { Site.Sql("delete from dm_xwlx where xwlxm in ('1', '2')"); }	// 其他部分的测试学生以 xwlx '1' 为无名类型
 	}
 
 	[Fact]
@@ -785,6 +789,25 @@ public class SysMsgTests
 		b.Post(new(), "$LinkButton1");
 		b.Post(new() { ["txtkcbh"] = "KE92", ["txtkcmc"] = "" }, "btnSearch.x");
 		Assert.Matches(">逐条课乙改</a></td><td>[^<]*</td><td>4.0</td><td>54</td>", b.Html);
+	}
+
+	[Fact]
+	public void SubCoursesAreSetWithWeightsUpToTheWholeAndDeleted()
+	{
+		Site.Sql("insert into py_kc (kcbh, kcmc) values ('ZK90', N'合成主课'), ('ZK91', N'子课甲'), ('ZK92', N'子课乙')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"SysMsg/SubCourseSetupPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+		b.Get("SysMsg/SubCourseSetupPage.aspx");
+		Assert.Contains("alert('您填写的主课程不存在,无法添加其子课程,请核实！')", b.Post(new() { ["txtzkcbh"] = "ZK99", ["txtkcbh"] = "ZK91", ["txtcjqz"] = "60" }, "btnadd"));
+		Assert.Contains("alert('子课程编号不能与主课程编号相同！')", b.Post(new() { ["txtzkcbh"] = "ZK90", ["txtkcbh"] = "ZK90" }, "btnadd"));
+		Assert.Contains("alert('设置成功！')", b.Post(new() { ["txtkcbh"] = "ZK91", ["txtcjqz"] = "60" }, "btnadd"));
+		Assert.Contains("alert('权重已经超过允许值！')", b.Post(new() { ["txtkcbh"] = "ZK92", ["txtcjqz"] = "50" }, "btnadd"));
+		Assert.Contains("alert('设置成功！')", b.Post(new() { ["txtkcbh"] = "ZK92", ["txtcjqz"] = "40" }, "btnadd"));
+		Assert.Contains("<td>ZK90</td><td>合成主课</td><td>ZK91</td><td>子课甲</td>", b.Html);
+		Assert.Contains("<td>ZK90</td><td>合成主课</td><td>ZK92</td><td>子课乙</td>", b.Html);
+		b.Post(new(), Cmd(b, "<td>ZK91</td>", "LinkButton1"));
+		Assert.DoesNotContain("<td>ZK91</td>", b.Html);
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
