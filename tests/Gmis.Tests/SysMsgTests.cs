@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit, sys_useEdit_norrator), 院系用户管理(sys_userManager1, sys_useEdit1), 院系代码维护(dmwh_yx), 专业学位专业维护(dmwh_sbxwzy, dmwh_sbxwzyedit), 工程领域代码维护(dmwh_gcly), 门类代码维护(dmwh_ml), 一级学科代码维护(dmwh_yjxk), 学位类型代码维护(dmwh_xwlx), 研究方向维护(dmwh_yjfx), 班级代码维护(dmwh_bj), 学号编排代码维护(dm_xhbp), 学期维护(dmwh_xq), 学生类别代码维护(dmwh_xslb), 二级学科代码维护(SecondDisciplinePage), 教室信息维护(ClassroomInfoPage), 课程库管理(dmwh_kc 即 CourseList, dmwh_kcedit, 逐条修改 dmwh_kcedit1), 子课程设置(SubCourseSetupPage), 短消息权限(msgqx), 通知公告(tzgglist, tzggedit), 站内短消息(msglist, sendmsg, msgdetail), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
+/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit, sys_useEdit_norrator), 院系用户管理(sys_userManager1, sys_useEdit1), 院系代码维护(dmwh_yx), 专业学位专业维护(dmwh_sbxwzy, dmwh_sbxwzyedit), 工程领域代码维护(dmwh_gcly), 门类代码维护(dmwh_ml), 一级学科代码维护(dmwh_yjxk), 学位类型代码维护(dmwh_xwlx), 研究方向维护(dmwh_yjfx), 班级代码维护(dmwh_bj), 学号编排代码维护(dm_xhbp), 学期维护(dmwh_xq), 学生类别代码维护(dmwh_xslb), 二级学科代码维护(SecondDisciplinePage), 教室信息维护(ClassroomInfoPage), 课程库管理(dmwh_kc 即 CourseList, dmwh_kcedit, 逐条修改 dmwh_kcedit1), 子课程设置(SubCourseSetupPage), 菜单重组(sys_menusz), 短消息权限(msgqx), 通知公告(tzgglist, tzggedit), 站内短消息(msglist, sendmsg, msgdetail), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
 [Collection("site")]
 public class SysMsgTests
 {
@@ -808,6 +808,30 @@ public class SysMsgTests
 		Assert.Contains("<td>ZK90</td><td>合成主课</td><td>ZK92</td><td>子课乙</td>", b.Html);
 		b.Post(new(), Cmd(b, "<td>ZK91</td>", "LinkButton1"));
 		Assert.DoesNotContain("<td>ZK91</td>", b.Html);
+	}
+
+	[Fact]
+	public void MenuItemsAreMovedBetweenTopMenus()
+	{
+		// 一级菜单的 toplevelid 为其自身代码: 移入的功能项取所选一级菜单的 toplevelid
+		Site.Sql(@"insert into t_comm_module (modulecode, moduledesc, levelid, toplevelid, visible) values ('T8', N'重组甲', '1', 'T8', '1'), ('T9', N'重组乙', '1', 'T9', '1'),
+			('T801', N'甲下功能', '2', 'T8', '1'), ('T901', N'乙下功能', '2', 'T9', '1')");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			Assert.Contains("<a href=\"SysMsg/sys_menusz.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+			b.Get("SysMsg/sys_menusz.aspx");
+			b.Post(new() { ["drpleftmenu"] = "T8" }, "$drpleftmenu");
+			b.Post(new() { ["drprightmenu"] = "T9" }, "$drprightmenu");
+			Assert.Contains("<option value=\"T801\">甲下功能</option>", b.Html);
+			Assert.Contains("<option value=\"T901\">乙下功能</option>", b.Html);
+			Assert.Contains("alert('重组成功！')", b.Post(new() { ["ListBoxLeft"] = "T801" }, "BtnLeft"));
+			Assert.Matches("id=\"ListboxRight\"[^>]*>[^/]*<option value=\"T801\">", b.Html);
+			Assert.Contains("alert('重组成功！')", b.Post(new() { ["ListboxRight"] = "T901" }, "BtnRight"));
+			Assert.Matches("id=\"ListBoxLeft\"[^>]*>\\s*<option value=\"T901\">乙下功能</option>\\s*</select>", b.Html);
+		}
+		finally { Site.Sql("delete from t_comm_module where modulecode in ('T8', 'T9', 'T801', 'T901')"); }
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
