@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit, sys_useEdit_norrator), 院系用户管理(sys_userManager1, sys_useEdit1), 院系代码维护(dmwh_yx), 专业学位专业维护(dmwh_sbxwzy, dmwh_sbxwzyedit), 工程领域代码维护(dmwh_gcly), 门类代码维护(dmwh_ml), 一级学科代码维护(dmwh_yjxk), 学位类型代码维护(dmwh_xwlx), 研究方向维护(dmwh_yjfx), 班级代码维护(dmwh_bj), 学号编排代码维护(dm_xhbp), 学期维护(dmwh_xq), 学生类别代码维护(dmwh_xslb), 二级学科代码维护(SecondDisciplinePage), 教室信息维护(ClassroomInfoPage), 课程库管理(dmwh_kc 即 CourseList, dmwh_kcedit, 逐条修改 dmwh_kcedit1), 子课程设置(SubCourseSetupPage), 菜单重组(sys_menusz), 短消息权限(msgqx), 通知公告(tzgglist, tzggedit), 站内短消息(msglist, sendmsg, msgdetail), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
+/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit, sys_useEdit_norrator), 院系用户管理(sys_userManager1, sys_useEdit1), 院系代码维护(dmwh_yx), 专业学位专业维护(dmwh_sbxwzy, dmwh_sbxwzyedit), 工程领域代码维护(dmwh_gcly), 门类代码维护(dmwh_ml), 一级学科代码维护(dmwh_yjxk), 学位类型代码维护(dmwh_xwlx), 研究方向维护(dmwh_yjfx), 班级代码维护(dmwh_bj), 学号编排代码维护(dm_xhbp), 学期维护(dmwh_xq), 学生类别代码维护(dmwh_xslb), 二级学科代码维护(SecondDisciplinePage), 教室信息维护(ClassroomInfoPage), 课程库管理(dmwh_kc 即 CourseList, dmwh_kcedit, 逐条修改 dmwh_kcedit1), 子课程设置(SubCourseSetupPage), 菜单重组(sys_menusz), 数据导入对照表(dataimpdzb 即 DataImportPage), 短消息权限(msgqx), 通知公告(tzgglist, tzggedit), 站内短消息(msglist, sendmsg, msgdetail), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
 [Collection("site")]
 public class SysMsgTests
 {
@@ -832,6 +832,27 @@ public class SysMsgTests
 			Assert.Matches("id=\"ListBoxLeft\"[^>]*>\\s*<option value=\"T901\">乙下功能</option>\\s*</select>", b.Html);
 		}
 		finally { Site.Sql("delete from t_comm_module where modulecode in ('T8', 'T9', 'T801', 'T901')"); }
+	}
+
+	[Fact]
+	public void ImportMappingsOfAnImportAreAddedEditedAndDeleted()
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"SysMsg/dataimpdzb.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+		b.Get("SysMsg/dataimpdzb.aspx");
+		b.Post(new() { ["dropKeyword"] = "imppyfa_tmp" }, "$dropKeyword");
+		b.Post(new() { ["drpstablename1"] = "导入时选择", ["txtsfield1"] = "学号", ["drpsfieldtype1"] = "字符型", ["txtttablename1"] = "py_pyfa_tmp", ["txttfield1"] = "xh", ["drptfieldtype1"] = "字符型", ["txtdesc1"] = "对照D1" }, Cmd(b, "", "linkAdd"));
+		Assert.Contains("<td>导入时选择</td><td>学号</td><td>字符型</td><td>py_pyfa_tmp</td><td>xh</td><td>字符型</td><td>对照D1</td>", b.Html);
+		b.Post(new() { ["dropKeyword"] = "impxscj_tmp" }, "$dropKeyword");
+		Assert.DoesNotContain("对照D1", b.Html);
+		b.Post(new() { ["dropKeyword"] = "imppyfa_tmp" }, "$dropKeyword");
+		b.Post(new(), Cmd(b, "对照D1", "linkEdit"));
+		Assert.Contains("<option selected=\"selected\" value=\"导入时选择\">", b.Html);
+		b.Post(new() { ["drpstablename"] = "常量", ["txtsfield"] = "2026", ["drptfieldtype"] = "数值型", ["txttfield"] = "nd" }, Cmd(b, "", "linkSave"));
+		Assert.Contains("<td>常量</td><td>2026</td><td>字符型</td><td>py_pyfa_tmp</td><td>nd</td><td>数值型</td><td>对照D1</td>", b.Html);
+		b.Post(new(), Cmd(b, "对照D1", "linkDel"));
+		Assert.DoesNotContain("对照D1", b.Html);
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
