@@ -241,7 +241,7 @@ namespace SqlServerStandIn
 		}
 		void Throw() { var p = pending; pending = null; if (p != null) throw p; }
 
-		public void BeginTransaction() { if (tran++ == 0) Raw("BEGIN IMMEDIATE"); }
+		public void BeginTransaction() { if (tran++ == 0) Raw("BEGIN"); }	// deferred: as in SQL Server, an open transaction locks nothing until it reads or writes
 		public void CommitTransaction() { if (tran > 0 && --tran == 0) Raw("COMMIT"); }
 		public void RollbackTransaction() { if (tran > 0) { tran = 0; Raw("ROLLBACK"); } }
 		public bool InTransaction => tran > 0;
