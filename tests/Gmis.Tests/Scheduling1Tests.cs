@@ -830,4 +830,35 @@ public class Scheduling1Tests
 		Assert.Contains("记录数共有：(0)条", b.Html);
 		Assert.Contains("记录数共有：(1)条", b.Post(new() { ["StudentIdBox"] = "" }, "BtnCancel.x"));
 	}
+
+	[Fact]
+	public void ClassroomAllocationSeatsTheTickedCandidatesRoomByRoomAndRemovesSeatings()
+	{
+		Site.Sql(@"insert into yytk_kq (kqbh, kqmc) values ('S1AK', N'编排考期') insert into dm_xq (dm, dmmc) values ('S1A', N'编排校区') insert into dm_jxl (dm, dmmc, xqdm) values ('S1AL', N'一号楼', 'S1A')
+			insert into py_jsjbxx (jslbh, dz, xqdm, jxldm, ksrl) values ('S1AR1', N'六教601', 'S1A', 'S1AL', 2), ('S1AR2', N'六教602', 'S1A', 'S1AL', 30)
+			insert into yytk_bxcj (kqbh, zkzh, xh, xm, ksdd) values ('S1AK', '102860001', N'S1AC01', N'编排一', 'S1A'), ('S1AK', '102860002', N'S1AC02', N'编排二', 'S1A'), ('S1AK', '102860003', N'S1AC03', N'编排三', 'S1A')");
+		string Names(Browser b, string id) => string.Join(",", System.Text.RegularExpressions.Regex.Matches(b.Html, "name=\"([^\"]*[$]" + id + ")\"").Select(m => m.Groups[1].Value));
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/ClassroomAllocationPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/ClassroomAllocationPage.aspx");
+		b.Post(new() { ["dlistxq"] = "S1AK", ["CampusList"] = "S1A" }, "$CampusList");
+		b.Post(new() { ["dlistxq"] = "S1AK" }, "Image2.x");
+		Assert.Contains("(共:3人)", b.Html);
+		Assert.Contains("(共:2教室)", b.Html);
+		Assert.Contains("<td>S1AR1</td><td>&nbsp;</td><td>编排校区</td><td>一号楼</td><td>六教601</td><td>2</td><td>0</td>", b.Html);
+		Assert.Contains("alert('请选择学生!')", b.Post(new(), "AutoArrangeButton"));
+		var f = Names(b, "chkSel").Split(',').Concat(Names(b, "JSchkSel").Split(',')).ToDictionary(n => n, n => "on");
+		Assert.Contains("alert('请选择教室!')", b.Post(Names(b, "chkSel").Split(',').ToDictionary(n => n, n => "on"), "AutoArrangeButton"));
+		b.Post(f, "AutoArrangeButton");
+		Assert.Contains("(共:0人)", b.Html);
+		b.Post(new() { ["ap"] = "rdoyp" }, "$rdoyp");
+		Assert.Contains("(共:3人)", b.Html);
+		Assert.Contains("<td>S1AC01</td><td>编排一</td><td>102860001</td><td>S1AR1</td><td>1</td>", b.Html);
+		Assert.Contains("<td>S1AC02</td><td>编排二</td><td>102860002</td><td>S1AR1</td><td>1</td>", b.Html);
+		Assert.Contains("<td>S1AC03</td><td>编排三</td><td>102860003</td><td>S1AR2</td><td>2</td>", b.Html);
+		b.Post(new() { [Names(b, "chkSel").Split(',')[2]] = "on" }, "RemoveSeatingButton");
+		Assert.Contains("(共:2人)", b.Html);
+		Assert.DoesNotContain("S1AC03", b.Html);
+	}
 }
