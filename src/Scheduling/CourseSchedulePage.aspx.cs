@@ -6,7 +6,6 @@ using System.Data;
 using System.Collections;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using CheckedListBox;
 using NsoftReport;
 namespace Gmis.Scheduling
 {

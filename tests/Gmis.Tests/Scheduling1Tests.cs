@@ -861,4 +861,24 @@ public class Scheduling1Tests
 		Assert.Contains("(共:2人)", b.Html);
 		Assert.DoesNotContain("S1AC03", b.Html);
 	}
+
+	[Fact]
+	public void CourseSchedulePageListsADepartmentsClassesOfATermAndPrintsThem()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('S1N1', N'药学院') insert into py_rkjs (jsbh, jsxm) values ('S1NT', N'吴老师')
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, kcxf, kczxs, zjjsbh, kkfs, xkrs, sksj) select min(termCode), N'药理1班', 'S1NC1', N'药理', 'S1N1', 2, 32, 'S1NT', '1', 25, N'周四' from py_tabterm
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, kkfs) select min(termCode), N'药化1班', 'S1NC2', N'药化', 'S1N1', '0' from py_tabterm");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/CourseSchedulePage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/CourseSchedulePage.aspx");
+		var term = System.Text.RegularExpressions.Regex.Match(b.Html, "<option[^>]*value=\"(\\d+)\">2026-2027学年第一学期").Groups[1].Value;
+		b.Post(new() { ["TermDropDown"] = term, ["drpyx"] = "S1N1" }, "btnSearch.x");
+		Assert.Contains("(共:2条记录)", b.Html);
+		Assert.Contains("<td>S1NC1</td><td>药理</td><td>药理1班</td><td>2.0</td><td>32</td><td>吴老师</td><td>&nbsp;</td><td>周四</td><td>网上选课</td><td>25</td>", b.Html);
+		Assert.Contains("(共:1条记录)", b.Post(new() { ["CourseCodeBox"] = "S1NC2" }, "btnSearch.x"));
+		Assert.Contains("<td>人工安排</td>", b.Html);
+		Assert.Contains("/NsoftReport/doPrint.aspx?reportID=pkqkReport", b.Post(new(), "$Linkbutton2"));
+		Assert.Contains("药化1班", b.Get("NsoftReport/doPrint.aspx?reportID=pkqkReport"));
+	}
 }
