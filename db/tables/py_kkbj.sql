@@ -18,5 +18,6 @@ CREATE TABLE py_kkbj (
 	rnxxrs int NULL,
 	xkrs int NULL,						-- 选课人数
 	sksj varchar(200) NULL,				-- 上课时间
-	bz varchar(500) NULL
+	bz varchar(500) NULL,
+	sfjzpk char(1) NULL				-- 是否集中排课 '1' 是
 )

@@ -469,14 +469,14 @@ namespace Gmis.Scheduling
 		private void dgData_EditCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
 		{
 			string id=dgData.DataKeys[e.Item.ItemIndex].ToString();
-			string url="ClassEnrollmentSettings.aspx?bjid=" + id;
+			string url="xkxzsz.aspx?bjid=" + id;
 			Response.Write("<script language=javascript>window.open('" +url+"')</script>"); 	
 		}
 
 		private void dgData1_EditCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
 		{
 			string id=dgData1.DataKeys[e.Item.ItemIndex].ToString();
-			string url="ClassEnrollmentSettings.aspx?bjid=" + id;
+			string url="xkxzsz.aspx?bjid=" + id;
 			Response.Write("<script language=javascript>window.open('" +url+"')</script>"); 
 		}
 

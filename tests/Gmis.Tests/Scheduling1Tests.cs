@@ -881,4 +881,34 @@ public class Scheduling1Tests
 		Assert.Contains("/NsoftReport/doPrint.aspx?reportID=pkqkReport", b.Post(new(), "$Linkbutton2"));
 		Assert.Contains("药化1班", b.Get("NsoftReport/doPrint.aspx?reportID=pkqkReport"));
 	}
+
+	[Fact]
+	public void ClassScheduleListPageListsManualAndCentralizedClassesPrintsAndDeletes()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('S1T1', N'排课院') insert into dm_xslb (xslbm, xslb, xsfl) values ('S1T', N'专业学位T', '20') insert into py_kc_xslb (kcbh, xslb) values ('S1TC1', 'S1T'), ('S1TC2', 'S1T')
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, kcxf, kkfs, xkrs) select min(termCode), N'分散班', 'S1TC1', N'分散课', 'S1T1', 2, '1', 12 from py_tabterm
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, kcxf, kkfs, sfjzpk) select min(termCode), N'集中班', 'S1TC2', N'集中课', 'S1T1', 1, '0', '1' from py_tabterm
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx) select min(termCode), N'学术班', 'S1TC3', N'学术课', 'S1T1' from py_tabterm");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/ClassScheduleListPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/ClassScheduleListPage.aspx");
+		var term = System.Text.RegularExpressions.Regex.Match(b.Html, "<option[^>]*value=\"(\\d+)\">2026-2027学年第一学期").Groups[1].Value;
+		b.Post(new() { ["TermDropDown"] = term, ["drpyx"] = "S1T1" }, "btnSearch.x");
+		Assert.Contains("(共:1条记录)", b.Html);
+		Assert.Contains("<td>S1TC1</td><td>分散课</td><td>分散班</td><td>2.0</td><td>&nbsp;</td><td>&nbsp;</td><td>&nbsp;</td><td>&nbsp;</td><td>网上选课</td><td>12</td>", b.Html);
+		Assert.Matches(@"window.open\('xkxzsz.aspx\?bjid=\d+'\)", b.Post(new(), "$" + System.Text.RegularExpressions.Regex.Match(b.Html, @"__doPostBack\(&#39;([^&]*Linkbutton6)&#39;").Groups[1].Value));
+		b.Post(new() { ["pk"] = "RadioCentralized" }, "$RadioCentralized");
+		Assert.Contains("(共:1条记录)", b.Html);
+		Assert.Contains("<td>S1TC2</td><td>集中课</td><td>集中班</td>", b.Html);
+		Assert.Contains("/NsoftReport/doPrint.aspx?reportID=fxlspkqkReport", b.Post(new(), "$Linkbutton2"));
+		Assert.Contains("集中班", b.Get("NsoftReport/doPrint.aspx?reportID=fxlspkqkReport"));
+		b.Get("Scheduling/ClassScheduleListPage.aspx");
+		b.Post(new() { ["TermDropDown"] = term, ["drpyx"] = "S1T1", ["pk"] = "RadioCentralized" }, "btnSearch.x");
+		Assert.Contains("该课程的学生选课记录将同时被删除", b.Html);
+		b.Post(new(), "$" + System.Text.RegularExpressions.Regex.Match(b.Html, @"__doPostBack\(&#39;([^&]*LinkButton1)&#39;").Groups[1].Value);
+		Assert.Contains("(共:0条记录)", b.Html);
+		PostToList(b, new(), "$Linkbutton5");
+		Assert.EndsWith("/Scheduling/jzsk_pkedit_fxls.aspx", b.Url.AbsolutePath);
+	}
 }
