@@ -911,4 +911,31 @@ public class Scheduling1Tests
 		PostToList(b, new(), "$Linkbutton5");
 		Assert.EndsWith("/Scheduling/jzsk_pkedit_fxls.aspx", b.Url.AbsolutePath);
 	}
+
+	[Fact]
+	public void CourseScheduleSettingSetsACoursesTeacherSessionsStartAndRoom()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('S1S1', N'课程院') insert into py_rkjs (jsbh, jsxm, yxsh) values ('S1ST1', N'郑老师', 'S1S1') insert into py_jsjbxx (jslbh, dz, yxsh) values ('S1SR1', N'七教701', 'S1S1')
+			insert into py_kc (kcbh, kcmc, yxsh, pybj) values ('S1SK1', N'课甲', 'S1S1', '1'), ('S1SK2', N'停用课', 'S1S1', '2'), ('ZS1SK', N'Z课', 'S1S1', '1')");
+		string F(Browser b, string id) => System.Text.RegularExpressions.Regex.Match(b.Html, "name=\"([^\"]*[$]" + id + ")\"").Groups[1].Value;
+		string T(Browser b, string id) => "$" + System.Text.RegularExpressions.Regex.Match(b.Html, @"__doPostBack\(&#39;([^&]*" + id + ")&#39;").Groups[1].Value;
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/CourseScheduleSetting.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/CourseScheduleSetting.aspx");
+		b.Post(new() { ["drpyx"] = "S1S1" }, "Image2.x");
+		Assert.Contains(">S1SK1</span></td><td>课甲</td>", b.Html);
+		Assert.DoesNotContain("S1SK2", b.Html);
+		Assert.DoesNotContain("ZS1SK", b.Html);
+		b.Post(new(), T(b, "cmdEdit"));
+		Assert.Contains("<option value=\"S1ST1\">郑老师</option>", b.Html);
+		Assert.Contains("<option value=\"S1SR1\">七教701</option>", b.Html);
+		Assert.Contains("alert(", b.Post(new() { [F(b, "txtcs")] = "三", [F(b, "txtjs")] = "2" }, T(b, "cmdSave")));
+		b.Post(new() { [F(b, "drpjsbh")] = "S1ST1", [F(b, "txtcs")] = "3", [F(b, "txtjs")] = "2", [F(b, "txtksrq")] = "2049-03-01", [F(b, "drpskjsbh")] = "S1SR1" }, T(b, "cmdSave"));
+		Assert.Matches(">S1SK1</span></td><td>课甲</td><td><span[^>]*>郑老师</span></td><td>3</td><td>2</td><td><span[^>]*>2049-03-01</span></td><td><span[^>]*>七教701</span></td>", b.Html);
+		b.Post(new(), T(b, "cmdEdit"));
+		Assert.Contains("<option selected=\"selected\" value=\"S1ST1\">郑老师</option>", b.Html);
+		Assert.Contains("value=\"2049-03-01\"", b.Html);
+		Assert.Contains(">郑老师</span>", b.Post(new(), T(b, "cmdCancel")));
+	}
 }
