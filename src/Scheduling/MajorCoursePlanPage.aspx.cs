@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Web.UI.WebControls;
-using Nsoft.Util;
 using Nsoft.Common;
 using GmisData;
 using System.Data.SqlClient;

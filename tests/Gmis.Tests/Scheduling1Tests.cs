@@ -938,4 +938,42 @@ public class Scheduling1Tests
 		Assert.Contains("value=\"2049-03-01\"", b.Html);
 		Assert.Contains(">郑老师</span>", b.Post(new(), T(b, "cmdCancel")));
 	}
+
+	[Fact]
+	public void MajorCoursePlanPageChecksGroupsAndCreditsAndSavesThePlanWithACatalogueCourse()
+	{
+		Site.Sql(@"insert into xk_sbxwzy (xwzydm, xwzymc) values ('S1MZ', N'工程管理') insert into xj (xh, xm, xsfl, nj, zydm) values (N'S1MP01', N'计划生', '20', '2049', 'S1MZ')
+			insert into py_pyfa_m (zydm, xsfl, nd, xwxf, zxf) values ('S1MZ', '20', '2049', 4, 6)
+			insert into py_kc (kcbh, kcmc, kcxf, kczxs, pybj, kkjj) values ('S1MK1', N'学位课甲', 2, 32, '1', '1'), ('S1MK2', N'学位课乙', 2, 32, '1', '1'), ('S1MK3', N'选修丙', 1, 16, '1', '1'), ('S1MK4', N'选修丁', 1, 16, '1', '1'), ('S1MK5', N'库中课', 2, 32, '1', '0')
+			insert into py_pyfa (zydm, xsfl, nd, kcbh, xwk, kcxf, kcxs, kksj, zu, zunum1, zunum2, sm) values ('S1MZ', '20', '2049', 'S1MK1', '1', 2, 32, '1', '', 0, 0, ''), ('S1MZ', '20', '2049', 'S1MK2', '1', 2, 32, '9', '', 0, 0, ''),
+				('S1MZ', '20', '2049', 'S1MK3', '0', 1, 16, '2', '1', 1, 0, ''), ('S1MZ', '20', '2049', 'S1MK4', '0', 1, 16, '2', '1', 1, 0, '')");
+		string C(Browser b, string row) => System.Text.RegularExpressions.Regex.Match(b.Html, "name=\"([^\"]*[$]chkSel)\"[^>]*/></td>(<td>[^<]*</td>){4}<td>" + row + "</td>").Groups[1].Value;
+		string T(Browser b, string row, string id) => "$" + System.Text.RegularExpressions.Regex.Match(b.Html, row + @"</td>.*?__doPostBack\(&#39;([^&]*" + id + ")&#39;", System.Text.RegularExpressions.RegexOptions.Singleline).Groups[1].Value;
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/MajorCoursePlanPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/MajorCoursePlanPage.aspx");
+		b.Post(new() { ["GradeDropDown"] = "2049" }, "$GradeDropDown");
+		b.Post(new() { ["MajorDropDown"] = "S1MZ" }, "cmdQuery.x");
+		Assert.Contains("当前学位课:2门,4.0学分 非学位课:2门,2.0学分", b.Html);
+		Assert.Contains("本专业最低要求(学位分:4.0 总学分:6.0)", b.Html);
+		Assert.Contains("<td>第1组，选1门</td><td>1</td><td>1</td><td>0</td><td>S1MK3</td><td>选修丙</td><td>非学位课</td><td>1.0</td><td>16</td>", b.Html);
+		Assert.Contains("第1组，选1门,你选择了0门", b.Post(new(), "$cmdAdd"));
+		Assert.Contains("总学分5.0分小于本专业最低要求总学分6.0分", b.Post(new() { [C(b, "S1MK3")] = "on" }, "$cmdAdd"));
+		b.Post(new(), "$choosekc");
+		b.Post(new() { ["txtYXSH"] = "", ["txtSeachkc"] = "S1MK5" }, "$cmdSeachEmp");
+		Assert.Contains("<td>S1MK5</td><td>库中课</td><td>2.0</td><td>32</td><td>春季</td>", b.Html);
+		b.Post(new() { [C(b, "S1MK3")] = "on" }, T(b, "S1MK5", "LinkButton2"));
+		Assert.Contains("<td>S1MK5</td><td>库中课</td><td>非学位课</td>", b.Html);
+		b.Post(new() { [C(b, "S1MK3")] = "on" }, "$cmdAdd");
+		Assert.Contains("保存成功!", b.Html);
+		b.Get("Scheduling/MajorCoursePlanPage.aspx");
+		b.Post(new() { ["GradeDropDown"] = "2049" }, "$GradeDropDown");
+		b.Post(new() { ["MajorDropDown"] = "S1MZ" }, "cmdQuery.x");
+		Assert.Matches("checked=\"checked\" /></td><td>第1组，选1门</td><td>1</td><td>1</td><td>0</td><td>S1MK3</td>", b.Html);
+		Assert.Matches("chkSel\" /></td><td>第1组，选1门</td><td>1</td><td>1</td><td>0</td><td>S1MK4</td>", b.Html);
+		Assert.Contains("return confirm(&#39;确定要删除该记录吗?&#39;)", b.Html);
+		b.Post(new(), T(b, "S1MK5", "LinkButton1"));
+		Assert.DoesNotContain("S1MK5", b.Html);
+	}
 }
