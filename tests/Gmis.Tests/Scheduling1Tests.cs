@@ -830,4 +830,150 @@ public class Scheduling1Tests
 		Assert.Contains("记录数共有：(0)条", b.Html);
 		Assert.Contains("记录数共有：(1)条", b.Post(new() { ["StudentIdBox"] = "" }, "BtnCancel.x"));
 	}
+
+	[Fact]
+	public void ClassroomAllocationSeatsTheTickedCandidatesRoomByRoomAndRemovesSeatings()
+	{
+		Site.Sql(@"insert into yytk_kq (kqbh, kqmc) values ('S1AK', N'编排考期') insert into dm_xq (dm, dmmc) values ('S1A', N'编排校区') insert into dm_jxl (dm, dmmc, xqdm) values ('S1AL', N'一号楼', 'S1A')
+			insert into py_jsjbxx (jslbh, dz, xqdm, jxldm, ksrl) values ('S1AR1', N'六教601', 'S1A', 'S1AL', 2), ('S1AR2', N'六教602', 'S1A', 'S1AL', 30)
+			insert into yytk_bxcj (kqbh, zkzh, xh, xm, ksdd) values ('S1AK', '102860001', N'S1AC01', N'编排一', 'S1A'), ('S1AK', '102860002', N'S1AC02', N'编排二', 'S1A'), ('S1AK', '102860003', N'S1AC03', N'编排三', 'S1A')");
+		string Names(Browser b, string id) => string.Join(",", System.Text.RegularExpressions.Regex.Matches(b.Html, "name=\"([^\"]*[$]" + id + ")\"").Select(m => m.Groups[1].Value));
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/ClassroomAllocationPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/ClassroomAllocationPage.aspx");
+		b.Post(new() { ["dlistxq"] = "S1AK", ["CampusList"] = "S1A" }, "$CampusList");
+		b.Post(new() { ["dlistxq"] = "S1AK" }, "Image2.x");
+		Assert.Contains("(共:3人)", b.Html);
+		Assert.Contains("(共:2教室)", b.Html);
+		Assert.Contains("<td>S1AR1</td><td>&nbsp;</td><td>编排校区</td><td>一号楼</td><td>六教601</td><td>2</td><td>0</td>", b.Html);
+		Assert.Contains("alert('请选择学生!')", b.Post(new(), "AutoArrangeButton"));
+		var f = Names(b, "chkSel").Split(',').Concat(Names(b, "JSchkSel").Split(',')).ToDictionary(n => n, n => "on");
+		Assert.Contains("alert('请选择教室!')", b.Post(Names(b, "chkSel").Split(',').ToDictionary(n => n, n => "on"), "AutoArrangeButton"));
+		b.Post(f, "AutoArrangeButton");
+		Assert.Contains("(共:0人)", b.Html);
+		b.Post(new() { ["ap"] = "rdoyp" }, "$rdoyp");
+		Assert.Contains("(共:3人)", b.Html);
+		Assert.Contains("<td>S1AC01</td><td>编排一</td><td>102860001</td><td>S1AR1</td><td>1</td>", b.Html);
+		Assert.Contains("<td>S1AC02</td><td>编排二</td><td>102860002</td><td>S1AR1</td><td>1</td>", b.Html);
+		Assert.Contains("<td>S1AC03</td><td>编排三</td><td>102860003</td><td>S1AR2</td><td>2</td>", b.Html);
+		b.Post(new() { [Names(b, "chkSel").Split(',')[2]] = "on" }, "RemoveSeatingButton");
+		Assert.Contains("(共:2人)", b.Html);
+		Assert.DoesNotContain("S1AC03", b.Html);
+	}
+
+	[Fact]
+	public void CourseSchedulePageListsADepartmentsClassesOfATermAndPrintsThem()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('S1N1', N'药学院') insert into py_rkjs (jsbh, jsxm) values ('S1NT', N'吴老师')
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, kcxf, kczxs, zjjsbh, kkfs, xkrs, sksj) select min(termCode), N'药理1班', 'S1NC1', N'药理', 'S1N1', 2, 32, 'S1NT', '1', 25, N'周四' from py_tabterm
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, kkfs) select min(termCode), N'药化1班', 'S1NC2', N'药化', 'S1N1', '0' from py_tabterm");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/CourseSchedulePage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/CourseSchedulePage.aspx");
+		var term = System.Text.RegularExpressions.Regex.Match(b.Html, "<option[^>]*value=\"(\\d+)\">2026-2027学年第一学期").Groups[1].Value;
+		b.Post(new() { ["TermDropDown"] = term, ["drpyx"] = "S1N1" }, "btnSearch.x");
+		Assert.Contains("(共:2条记录)", b.Html);
+		Assert.Contains("<td>S1NC1</td><td>药理</td><td>药理1班</td><td>2.0</td><td>32</td><td>吴老师</td><td>&nbsp;</td><td>周四</td><td>网上选课</td><td>25</td>", b.Html);
+		Assert.Contains("(共:1条记录)", b.Post(new() { ["CourseCodeBox"] = "S1NC2" }, "btnSearch.x"));
+		Assert.Contains("<td>人工安排</td>", b.Html);
+		Assert.Contains("/NsoftReport/doPrint.aspx?reportID=pkqkReport", b.Post(new(), "$Linkbutton2"));
+		Assert.Contains("药化1班", b.Get("NsoftReport/doPrint.aspx?reportID=pkqkReport"));
+	}
+
+	[Fact]
+	public void ClassScheduleListPageListsManualAndCentralizedClassesPrintsAndDeletes()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('S1T1', N'排课院') insert into dm_xslb (xslbm, xslb, xsfl) values ('S1T', N'专业学位T', '20') insert into py_kc_xslb (kcbh, xslb) values ('S1TC1', 'S1T'), ('S1TC2', 'S1T')
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, kcxf, kkfs, xkrs) select min(termCode), N'分散班', 'S1TC1', N'分散课', 'S1T1', 2, '1', 12 from py_tabterm
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, kcxf, kkfs, sfjzpk) select min(termCode), N'集中班', 'S1TC2', N'集中课', 'S1T1', 1, '0', '1' from py_tabterm
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx) select min(termCode), N'学术班', 'S1TC3', N'学术课', 'S1T1' from py_tabterm");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/ClassScheduleListPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/ClassScheduleListPage.aspx");
+		var term = System.Text.RegularExpressions.Regex.Match(b.Html, "<option[^>]*value=\"(\\d+)\">2026-2027学年第一学期").Groups[1].Value;
+		b.Post(new() { ["TermDropDown"] = term, ["drpyx"] = "S1T1" }, "btnSearch.x");
+		Assert.Contains("(共:1条记录)", b.Html);
+		Assert.Contains("<td>S1TC1</td><td>分散课</td><td>分散班</td><td>2.0</td><td>&nbsp;</td><td>&nbsp;</td><td>&nbsp;</td><td>&nbsp;</td><td>网上选课</td><td>12</td>", b.Html);
+		Assert.Matches(@"window.open\('xkxzsz.aspx\?bjid=\d+'\)", b.Post(new(), "$" + System.Text.RegularExpressions.Regex.Match(b.Html, @"__doPostBack\(&#39;([^&]*Linkbutton6)&#39;").Groups[1].Value));
+		b.Post(new() { ["pk"] = "RadioCentralized" }, "$RadioCentralized");
+		Assert.Contains("(共:1条记录)", b.Html);
+		Assert.Contains("<td>S1TC2</td><td>集中课</td><td>集中班</td>", b.Html);
+		Assert.Contains("/NsoftReport/doPrint.aspx?reportID=fxlspkqkReport", b.Post(new(), "$Linkbutton2"));
+		Assert.Contains("集中班", b.Get("NsoftReport/doPrint.aspx?reportID=fxlspkqkReport"));
+		b.Get("Scheduling/ClassScheduleListPage.aspx");
+		b.Post(new() { ["TermDropDown"] = term, ["drpyx"] = "S1T1", ["pk"] = "RadioCentralized" }, "btnSearch.x");
+		Assert.Contains("该课程的学生选课记录将同时被删除", b.Html);
+		b.Post(new(), "$" + System.Text.RegularExpressions.Regex.Match(b.Html, @"__doPostBack\(&#39;([^&]*LinkButton1)&#39;").Groups[1].Value);
+		Assert.Contains("(共:0条记录)", b.Html);
+		PostToList(b, new(), "$Linkbutton5");
+		Assert.EndsWith("/Scheduling/jzsk_pkedit_fxls.aspx", b.Url.AbsolutePath);
+	}
+
+	[Fact]
+	public void CourseScheduleSettingSetsACoursesTeacherSessionsStartAndRoom()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('S1S1', N'课程院') insert into py_rkjs (jsbh, jsxm, yxsh) values ('S1ST1', N'郑老师', 'S1S1') insert into py_jsjbxx (jslbh, dz, yxsh) values ('S1SR1', N'七教701', 'S1S1')
+			insert into py_kc (kcbh, kcmc, yxsh, pybj) values ('S1SK1', N'课甲', 'S1S1', '1'), ('S1SK2', N'停用课', 'S1S1', '2'), ('ZS1SK', N'Z课', 'S1S1', '1')");
+		string F(Browser b, string id) => System.Text.RegularExpressions.Regex.Match(b.Html, "name=\"([^\"]*[$]" + id + ")\"").Groups[1].Value;
+		string T(Browser b, string id) => "$" + System.Text.RegularExpressions.Regex.Match(b.Html, @"__doPostBack\(&#39;([^&]*" + id + ")&#39;").Groups[1].Value;
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/CourseScheduleSetting.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/CourseScheduleSetting.aspx");
+		b.Post(new() { ["drpyx"] = "S1S1" }, "Image2.x");
+		Assert.Contains(">S1SK1</span></td><td>课甲</td>", b.Html);
+		Assert.DoesNotContain("S1SK2", b.Html);
+		Assert.DoesNotContain("ZS1SK", b.Html);
+		b.Post(new(), T(b, "cmdEdit"));
+		Assert.Contains("<option value=\"S1ST1\">郑老师</option>", b.Html);
+		Assert.Contains("<option value=\"S1SR1\">七教701</option>", b.Html);
+		Assert.Contains("alert(", b.Post(new() { [F(b, "txtcs")] = "三", [F(b, "txtjs")] = "2" }, T(b, "cmdSave")));
+		b.Post(new() { [F(b, "drpjsbh")] = "S1ST1", [F(b, "txtcs")] = "3", [F(b, "txtjs")] = "2", [F(b, "txtksrq")] = "2049-03-01", [F(b, "drpskjsbh")] = "S1SR1" }, T(b, "cmdSave"));
+		Assert.Matches(">S1SK1</span></td><td>课甲</td><td><span[^>]*>郑老师</span></td><td>3</td><td>2</td><td><span[^>]*>2049-03-01</span></td><td><span[^>]*>七教701</span></td>", b.Html);
+		b.Post(new(), T(b, "cmdEdit"));
+		Assert.Contains("<option selected=\"selected\" value=\"S1ST1\">郑老师</option>", b.Html);
+		Assert.Contains("value=\"2049-03-01\"", b.Html);
+		Assert.Contains(">郑老师</span>", b.Post(new(), T(b, "cmdCancel")));
+	}
+
+	[Fact]
+	public void MajorCoursePlanPageChecksGroupsAndCreditsAndSavesThePlanWithACatalogueCourse()
+	{
+		Site.Sql(@"insert into xk_sbxwzy (xwzydm, xwzymc) values ('S1MZ', N'工程管理') insert into xj (xh, xm, xsfl, nj, zydm) values (N'S1MP01', N'计划生', '20', '2049', 'S1MZ')
+			insert into py_pyfa_m (zydm, xsfl, nd, xwxf, zxf) values ('S1MZ', '20', '2049', 4, 6)
+			insert into py_kc (kcbh, kcmc, kcxf, kczxs, pybj, kkjj) values ('S1MK1', N'学位课甲', 2, 32, '1', '1'), ('S1MK2', N'学位课乙', 2, 32, '1', '1'), ('S1MK3', N'选修丙', 1, 16, '1', '1'), ('S1MK4', N'选修丁', 1, 16, '1', '1'), ('S1MK5', N'库中课', 2, 32, '1', '0')
+			insert into py_pyfa (zydm, xsfl, nd, kcbh, xwk, kcxf, kcxs, kksj, zu, zunum1, zunum2, sm) values ('S1MZ', '20', '2049', 'S1MK1', '1', 2, 32, '1', '', 0, 0, ''), ('S1MZ', '20', '2049', 'S1MK2', '1', 2, 32, '9', '', 0, 0, ''),
+				('S1MZ', '20', '2049', 'S1MK3', '0', 1, 16, '2', '1', 1, 0, ''), ('S1MZ', '20', '2049', 'S1MK4', '0', 1, 16, '2', '1', 1, 0, '')");
+		string C(Browser b, string row) => System.Text.RegularExpressions.Regex.Match(b.Html, "name=\"([^\"]*[$]chkSel)\"[^>]*/></td>(<td>[^<]*</td>){4}<td>" + row + "</td>").Groups[1].Value;
+		string T(Browser b, string row, string id) => "$" + System.Text.RegularExpressions.Regex.Match(b.Html, row + @"</td>.*?__doPostBack\(&#39;([^&]*" + id + ")&#39;", System.Text.RegularExpressions.RegexOptions.Singleline).Groups[1].Value;
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/MajorCoursePlanPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/MajorCoursePlanPage.aspx");
+		b.Post(new() { ["GradeDropDown"] = "2049" }, "$GradeDropDown");
+		b.Post(new() { ["MajorDropDown"] = "S1MZ" }, "cmdQuery.x");
+		Assert.Contains("当前学位课:2门,4.0学分 非学位课:2门,2.0学分", b.Html);
+		Assert.Contains("本专业最低要求(学位分:4.0 总学分:6.0)", b.Html);
+		Assert.Contains("<td>第1组，选1门</td><td>1</td><td>1</td><td>0</td><td>S1MK3</td><td>选修丙</td><td>非学位课</td><td>1.0</td><td>16</td>", b.Html);
+		Assert.Contains("第1组，选1门,你选择了0门", b.Post(new(), "$cmdAdd"));
+		Assert.Contains("总学分5.0分小于本专业最低要求总学分6.0分", b.Post(new() { [C(b, "S1MK3")] = "on" }, "$cmdAdd"));
+		b.Post(new(), "$choosekc");
+		b.Post(new() { ["txtYXSH"] = "", ["txtSeachkc"] = "S1MK5" }, "$cmdSeachEmp");
+		Assert.Contains("<td>S1MK5</td><td>库中课</td><td>2.0</td><td>32</td><td>春季</td>", b.Html);
+		b.Post(new() { [C(b, "S1MK3")] = "on" }, T(b, "S1MK5", "LinkButton2"));
+		Assert.Contains("<td>S1MK5</td><td>库中课</td><td>非学位课</td>", b.Html);
+		b.Post(new() { [C(b, "S1MK3")] = "on" }, "$cmdAdd");
+		Assert.Contains("保存成功!", b.Html);
+		b.Get("Scheduling/MajorCoursePlanPage.aspx");
+		b.Post(new() { ["GradeDropDown"] = "2049" }, "$GradeDropDown");
+		b.Post(new() { ["MajorDropDown"] = "S1MZ" }, "cmdQuery.x");
+		Assert.Matches("checked=\"checked\" /></td><td>第1组，选1门</td><td>1</td><td>1</td><td>0</td><td>S1MK3</td>", b.Html);
+		Assert.Matches("chkSel\" /></td><td>第1组，选1门</td><td>1</td><td>1</td><td>0</td><td>S1MK4</td>", b.Html);
+		Assert.Contains("return confirm(&#39;确定要删除该记录吗?&#39;)", b.Html);
+		b.Post(new(), T(b, "S1MK5", "LinkButton1"));
+		Assert.DoesNotContain("S1MK5", b.Html);
+	}
 }
