@@ -711,7 +711,7 @@ public class Degree1Tests
 	[Fact]
 	public void DegreeRosterPrintListsTheCertificatesOfABatch()
 	{
-		Site.Sql("insert into dm_xwlx (xwlxm, xwlx) values ('R1', N'名册硕士')");
+		Site.Sql("delete from dm_xwlx where xwlxm='1' insert into dm_xwlx (xwlxm, xwlx) values ('R1', N'名册硕士')");	// no name for xwlx 1 (SysMsgTests give it one)
 		Site.Sql("insert into dm_xslb (xslbm, xslb, xwlx) values ('RRL', N'名册类', 'R1')");
 		Site.Sql("insert into py_xs (xsbh, xsmc) values ('RRY', N'名册学院')");
 		Site.Sql("insert into py_zy (zydm, mc, jwzydm) values ('RRZ', N'名册专业', 'R70101')");
