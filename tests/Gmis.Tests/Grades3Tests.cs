@@ -10,7 +10,8 @@ namespace Gmis.Tests;
 /// xls_cjcx_jsfw (任课课程学生成绩), zyxws_kcpjcjcx (专业学位课程平均成绩),
 /// zyxws_ktbg (专业学位开题登记), zyxws_xscjdprint (专业学位研究生成绩单),
 /// zyxws_gghcjjs_popwin (规格化成绩计算窗口, ?ctermcode=),
-/// tdxls_ktbg (同等学力开题登记), tdxls_xscjdprint (同等学力研究生成绩单).</summary>
+/// tdxls_ktbg (同等学力开题登记), tdxls_xscjdprint (同等学力研究生成绩单),
+/// xls_cjlr_kc (按开课班录入成绩) and its print xls_cjlr_kc1.</summary>
 [Collection("site")]
 public class Grades3Tests
 {
@@ -406,5 +407,39 @@ public class Grades3Tests
 		chosen["drpcjdlb"] = "存档";
 		Assert.Contains("window.open('TranscriptPrintPage2.aspx')", b.Post(chosen, "$linkPrint"));
 		Assert.Contains("/out/xscjxxb.dbf')", b.Post(chosen, "$Linkbutton1"));
+	}
+
+	[Fact]
+	public void ClassScoresAreEnteredAveragedPrintedAndDeleted()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('G3C', N'录入院')
+			insert into py_kc (kcbh, kcmc, sj) values ('G3LK1', N'录入课', '0')
+			insert into py_kc_xslb (kcbh, xslb) values ('G3LK1', 'C')
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, kcxf) values (1, N'录入一班', 'G3LK1', N'录入课', 'G3C', 3)
+			insert into xj (xh, xm, yxsh, zydm, nj, xsfl, status, rxrq) values ('G3L01', N'录一', 'G3C', 'C101', '2005', '10', '1', '2025-09-01'), ('G3L02', N'录二', 'G3C', 'C101', '2005', '10', '1', '2025-09-01')
+			insert into py_kkbj_xkjg (xh, bjid, lb) select xh, (select id from py_kkbj where kcbh='G3LK1'), '0' from xj where xh in ('G3L01', 'G3L02')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Grades/xls_cjlr_kc.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/xls_cjlr_kc.aspx");
+		b.Post(new() { ["drpyx"] = "G3C" });
+		Assert.Contains("G3LK1 录入课</option>", b.Html);
+		b.Post(new(), "cmdQuery.x");
+		Assert.Contains("(共:2人)", b.Html);
+		Assert.Contains("alert('考核成绩出现非法数据(绿色标记部分)，请修正!')", b.Post(new() { ["dgData$ctl02$txtCJ"] = "abc" }, "$Linkbutton2"));
+		var scores = new Dictionary<string, string> { ["dgData$ctl02$txtCJ"] = "84.6", ["dgData$ctl03$txtCJ"] = "0" };
+		Assert.Contains("平均成绩:84.6分", b.Post(scores, "$Linkbutton1"));	// an absent student (0) is left out
+		Assert.Contains("alert('保存成功')", b.Post(scores, "$Linkbutton2"));
+		Assert.Contains("<td>G3L01</td><td>录一</td><td>&nbsp;</td><td><input type=\"text\" value=\"85.0\"", b.Html);	// saved, rounded
+		Assert.Contains("<td>G3L02</td><td>录二</td><td>&nbsp;</td><td><input type=\"text\" value=\"0.0\"", b.Html);
+		Assert.Contains("window.open('xls_cjlr_kc1.aspx')", b.Post(new(), "$linkPrint"));
+		b.Get("Grades/xls_cjlr_kc1.aspx");
+		Assert.Contains("2026-2027学年第一学期  录入院  录入课", b.Html);
+		Assert.Contains("<td>G3L01</td><td>录一</td><td>录入院</td><td>一院专业</td><td>85.0</td>", b.Html);
+		b.Get("Grades/xls_cjlr_kc.aspx");
+		b.Post(new() { ["drpyx"] = "G3C" });
+		Assert.Contains("alert('删除成功！')", b.Post(new(), "Image1.x"));
+		Assert.DoesNotContain("value=\"85.0\"", b.Html);
 	}
 }

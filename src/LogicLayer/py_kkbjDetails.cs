@@ -1,0 +1,13 @@
+using System;
+
+namespace LogicLayer
+{
+	/// <summary>
+	/// 开课班级(py_kkbj)的一行
+	/// </summary>
+	public class py_kkbjDetails
+	{
+		public string kcbh;
+		public string kcxf;
+	}
+}
