@@ -11,7 +11,8 @@ namespace Gmis.Tests;
 /// zyxws_ktbg (专业学位开题登记), zyxws_xscjdprint (专业学位研究生成绩单),
 /// zyxws_gghcjjs_popwin (规格化成绩计算窗口, ?ctermcode=),
 /// tdxls_ktbg (同等学力开题登记), tdxls_xscjdprint (同等学力研究生成绩单),
-/// xls_cjlr_kc (按开课班录入成绩) and its print xls_cjlr_kc1.</summary>
+/// xls_cjlr_kc (按开课班录入成绩) and its print xls_cjlr_kc1,
+/// xscjxg (学生成绩修改) and xsscsearch (已删除成绩还原).</summary>
 [Collection("site")]
 public class Grades3Tests
 {
@@ -441,5 +442,40 @@ public class Grades3Tests
 		b.Post(new() { ["drpyx"] = "G3C" });
 		Assert.Contains("alert('删除成功！')", b.Post(new(), "Image1.x"));
 		Assert.DoesNotContain("value=\"85.0\"", b.Html);
+	}
+
+	[Fact]
+	public void StudentScoreIsEditedDeletedAndRestored()
+	{
+		Site.Sql(@"if not exists (select * from dm_cjsx where cjsxm='1') insert into dm_cjsx (cjsxm, cjsx) values ('1', N'正常')
+			insert into xj (xh, xm, nj, xsfl, status) values ('G3M01', N'改成绩', '2004', '10', '1')
+			insert into py_kc (kcbh, kcmc, sj, kcxf) values ('G3MK1', N'修改课', '0', 3)
+			insert into py_cj (xh, termcode, xxxq, kcbh, cj, kcxf, xwk, kslx) values ('G3M01', '1', '1', 'G3MK1', 70, 3, '1', '1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Grades/xscjxg.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/xscjxg.aspx");
+		Assert.Contains("alert('请输入学号或者姓名!')", b.Post(new(), "cmdQuery.x"));
+		Assert.Contains("alert('输入的数据错误，请重新输入!')", b.Post(new() { ["txtxm"] = "G3NONE" }, "cmdQuery.x"));
+		b.Post(new() { ["txtxm"] = "G3M01" }, "cmdQuery.x");
+		Assert.Contains("已修总学分：<font color=red>3.0</font>", b.Html);
+		Assert.Contains("修改课</td><td>3.0</td><td>是</td>", b.Html);
+		b.Post(new(), "$dgData$ctl02$LinkButton2");
+		Assert.Contains("value=\"70\"", b.Html);
+		b.Post(new() { ["dgData$ctl02$txtcj"] = "50", ["dgData$ctl02$txtbz"] = "复核" }, "$dgData$ctl02$LinkButton3");
+		Assert.Contains("修改课</td><td>0.0</td><td>是</td>", b.Html);	// a failed degree course earns no credit
+		Assert.Contains("<td>50</td>", b.Html);
+		Site.Sql("if not exists (select * from py_cj_xgjl where xh='G3M01' and kcbh='G3MK1' and cj1='70' and cj2='50' and xgr=N'系统管理员') raiserror('xgjl', 16, 1)");
+		b.Post(new(), "$dgData$ctl02$LinkButton1");
+		Assert.Contains("(共:0条)", b.Html);
+
+		Assert.Contains("<a href=\"Grades/xsscsearch.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/xsscsearch.aspx");	// the student last chosen on xscjxg
+		Assert.Contains("<td>改成绩</td><td>G3MK1</td><td>修改课</td><td>0.0</td><td>是</td>", b.Html);
+		b.Post(new(), "$dgData$ctl02$LinkButton3");
+		b.Get("Grades/xscjxg.aspx");
+		b.Post(new() { ["txtxm"] = "G3M01" }, "cmdQuery.x");
+		Assert.Contains("(共:1条)", b.Html);
+		Assert.Contains("复核", b.Html);
 	}
 }
