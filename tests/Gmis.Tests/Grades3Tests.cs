@@ -12,7 +12,8 @@ namespace Gmis.Tests;
 /// zyxws_gghcjjs_popwin (规格化成绩计算窗口, ?ctermcode=),
 /// tdxls_ktbg (同等学力开题登记), tdxls_xscjdprint (同等学力研究生成绩单),
 /// xls_cjlr_kc (按开课班录入成绩) and its print xls_cjlr_kc1,
-/// xscjxg (学生成绩修改) and xsscsearch (已删除成绩还原).</summary>
+/// xscjxg (学生成绩修改) and xsscsearch (已删除成绩还原),
+/// xscjxgadd (按培养计划补录成绩, from xscjxg).</summary>
 [Collection("site")]
 public class Grades3Tests
 {
@@ -477,5 +478,29 @@ public class Grades3Tests
 		b.Post(new() { ["txtxm"] = "G3M01" }, "cmdQuery.x");
 		Assert.Contains("(共:1条)", b.Html);
 		Assert.Contains("复核", b.Html);
+	}
+
+	[Fact]
+	public void PlanCourseScoresAreEnteredFromTheRevisePage()
+	{
+		Site.Sql(@"insert into xj (xh, xm, nj, xsfl, status) values ('G3A01', N'补录', '2003', '10', '1')
+			insert into py_kc (kcbh, kcmc, sj, kcxf) values ('G3AK1', N'计划一', '0', 2), ('G3AK2', N'计划二', '0', 1)
+			insert into py_pyjh (xh, kcbh, kcxf, xklx, xxxq) values ('G3A01', 'G3AK1', 2, '1', '1'), ('G3A01', 'G3AK2', 1, '0', '2')
+			insert into py_cj (xh, termcode, xxxq, kcbh, cj, kcxf, xwk, kslx) values ('G3A01', '1', '1', 'G3AK1', 61, 2, '1', '1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Grades/xscjxg.aspx");
+		b.Post(new() { ["txtxm"] = "G3A01" }, "cmdQuery.x");
+		b.Post(new(), "$cmdAdd");
+		Assert.EndsWith("xscjxgadd.aspx?exit=xls", b.Url.ToString());
+		Assert.Contains("value=\"G3A01\"", b.Html);	// the student chosen on xscjxg
+		b.Post(new(), "cmdQuery.x");
+		Assert.Contains("(共:2条)", b.Html);
+		Assert.Contains("已修总学分：<font color=red>2.0</font>", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"1\">2026-2027学年第一学期</option>", b.Html);	// the exam term of the saved score
+		Assert.Contains("alert('保存成功!')", b.Post(new() { ["dgData$ctl02$txtcj"] = "75" }, "$Linkbutton2"));
+		Assert.Contains("value=\"75.0\"", b.Html);
+		Site.Sql("if not exists (select * from py_cj where xh='G3A01' and kcbh='G3AK1' and cj=75 and kcxf=2 and termcode='1') or exists (select * from py_cj where xh='G3A01' and kcbh='G3AK2') raiserror('py_cj', 16, 1)");	// an empty score saves nothing
+		Site.Sql("if not exists (select * from py_cj_xgjl where xh='G3A01' and kcbh='G3AK1' and cj1='61.0' and cj2='75') raiserror('xgjl', 16, 1)");
 	}
 }

@@ -1,0 +1,31 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Gmis.Grades.GradeRevisePage" %>
+<html><head><title>按培养计划补录成绩</title></head>
+<body>
+<form id="Form1" method="post" runat="server">
+学号:<asp:TextBox id="txtxh" runat="server" Width="100" /> <input id="cmdQuery" type="image" alt="查询" runat="server" /> <asp:Label id="lblxm" runat="server" />
+<asp:TextBox id="txtkcbh" runat="server" Visible="False" /><asp:DropDownList id="droxq" runat="server" Visible="False" /><asp:Label id="lblkcmc" runat="server" />
+<asp:LinkButton id="Linkbutton2" runat="server">保存</asp:LinkButton> <asp:LinkButton id="cmdAdd" runat="server">添加</asp:LinkButton> <asp:LinkButton id="cmdRefresh" runat="server">刷新</asp:LinkButton>
+<asp:Label id="lblNum" runat="server" /> <asp:HyperLink id="lnkExit" runat="server" NavigateUrl="xscjxg.aspx">返回</asp:HyperLink><br>
+<asp:Label id="lblxwxf" runat="server" /> <asp:Label id="lblxf" runat="server" /> <asp:Label id="lblzxf" runat="server" /> <asp:Label id="lblmsjg" runat="server" />
+<asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False" AllowPaging="True">
+<Columns>
+<asp:TemplateColumn HeaderText="课程编号"><ItemTemplate><asp:Label id="lblid" runat="server" Visible="False" Text='<%# DataBinder.Eval(Container.DataItem, "id") %>' /><asp:Label id="lblxh" runat="server" Visible="False" Text='<%# DataBinder.Eval(Container.DataItem, "xh") %>' /><asp:Label id="lblkcbh" runat="server" Text='<%# DataBinder.Eval(Container.DataItem, "kcbh") %>' /></ItemTemplate>
+<EditItemTemplate><asp:Label id="lblid" runat="server" Visible="False" Text='<%# DataBinder.Eval(Container.DataItem, "id") %>' /><asp:Label id="lblxh" runat="server" Visible="False" Text='<%# DataBinder.Eval(Container.DataItem, "xh") %>' /><asp:Label id="lblkcbh" runat="server" Text='<%# DataBinder.Eval(Container.DataItem, "kcbh") %>' /></EditItemTemplate></asp:TemplateColumn>
+<asp:BoundColumn DataField="kcmc" HeaderText="课程名称" ReadOnly="True" />
+<asp:BoundColumn DataField="kcxf" HeaderText="学分" ReadOnly="True" />
+<asp:TemplateColumn HeaderText="学位课"><ItemTemplate><asp:Label id="lblxwk1" runat="server" Visible="False" Text='<%# DataBinder.Eval(Container.DataItem, "xklx") %>' /><asp:DropDownList id="droxwk1" runat="server"><asp:ListItem Value="1">是</asp:ListItem><asp:ListItem Value="0">否</asp:ListItem></asp:DropDownList></ItemTemplate>
+<EditItemTemplate><asp:Label id="lblxwk1" runat="server" Visible="False" Text='<%# DataBinder.Eval(Container.DataItem, "xklx") %>' /><asp:DropDownList id="droxwk1" runat="server"><asp:ListItem Value="1">是</asp:ListItem><asp:ListItem Value="0">否</asp:ListItem></asp:DropDownList></EditItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="修读学期(原/新)"><ItemTemplate><asp:Label id="lblxxxq1" runat="server" Visible="False" Text='<%# DataBinder.Eval(Container.DataItem, "xxxq") %>' /><asp:DropDownList id="droxxxq1" runat="server" Enabled="False"><asp:ListItem></asp:ListItem><asp:ListItem>1</asp:ListItem><asp:ListItem>2</asp:ListItem><asp:ListItem>3</asp:ListItem><asp:ListItem>4</asp:ListItem><asp:ListItem>5</asp:ListItem><asp:ListItem>6</asp:ListItem></asp:DropDownList><asp:DropDownList id="droxxxq" runat="server"><asp:ListItem>1</asp:ListItem><asp:ListItem>2</asp:ListItem><asp:ListItem>3</asp:ListItem><asp:ListItem>4</asp:ListItem><asp:ListItem>5</asp:ListItem><asp:ListItem>6</asp:ListItem></asp:DropDownList></ItemTemplate>
+<EditItemTemplate><asp:Label id="lblxxxq1" runat="server" Visible="False" Text='<%# DataBinder.Eval(Container.DataItem, "xxxq") %>' /><asp:DropDownList id="droxxxq1" runat="server" Enabled="False"><asp:ListItem></asp:ListItem><asp:ListItem>1</asp:ListItem><asp:ListItem>2</asp:ListItem><asp:ListItem>3</asp:ListItem><asp:ListItem>4</asp:ListItem><asp:ListItem>5</asp:ListItem><asp:ListItem>6</asp:ListItem></asp:DropDownList><asp:DropDownList id="droxxxq" runat="server"><asp:ListItem>1</asp:ListItem><asp:ListItem>2</asp:ListItem><asp:ListItem>3</asp:ListItem><asp:ListItem>4</asp:ListItem><asp:ListItem>5</asp:ListItem><asp:ListItem>6</asp:ListItem></asp:DropDownList></EditItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="考试学期"><ItemTemplate><asp:Label id="lblksxq1" runat="server" Visible="False" Text='<%# DataBinder.Eval(Container.DataItem, "termcode") %>' /><asp:DropDownList id="drpksxq" runat="server" /></ItemTemplate>
+<EditItemTemplate><asp:Label id="lblksxq1" runat="server" Visible="False" Text='<%# DataBinder.Eval(Container.DataItem, "termcode") %>' /><asp:DropDownList id="drpksxq" runat="server" /></EditItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="成绩"><ItemTemplate><asp:Label id="lblbjid" runat="server" Visible="False" Text='<%# DataBinder.Eval(Container.DataItem, "bjid") %>' /><asp:TextBox id="txtycj" runat="server" Visible="False" Text='<%# DataBinder.Eval(Container.DataItem, "cj") %>' /><asp:TextBox id="txtcj" runat="server" Width="50" Text='<%# DataBinder.Eval(Container.DataItem, "cj") %>' /><asp:DropDownList id="drpCJ" runat="server" /><asp:DropDownList id="drpCJ1" runat="server" Visible="False" /></ItemTemplate>
+<EditItemTemplate><asp:Label id="lblbjid" runat="server" Visible="False" Text='<%# DataBinder.Eval(Container.DataItem, "bjid") %>' /><asp:TextBox id="txtycj" runat="server" Visible="False" Text='<%# DataBinder.Eval(Container.DataItem, "cj") %>' /><asp:TextBox id="txtcj" runat="server" Width="50" Text='<%# DataBinder.Eval(Container.DataItem, "cj") %>' /><asp:DropDownList id="drpCJ" runat="server" /><asp:DropDownList id="drpCJ1" runat="server" Visible="False" /></EditItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="备注"><ItemTemplate><asp:TextBox id="txtbz" runat="server" Width="80" Text='<%# DataBinder.Eval(Container.DataItem, "bz") %>' /></ItemTemplate>
+<EditItemTemplate><asp:TextBox id="txtbz" runat="server" Width="80" Text='<%# DataBinder.Eval(Container.DataItem, "bz") %>' /></EditItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><ItemTemplate><asp:LinkButton id="LinkButton1" runat="server" CommandName="Delete">删除</asp:LinkButton></ItemTemplate>
+<EditItemTemplate><asp:LinkButton id="LinkButton1" runat="server" CommandName="Delete">删除</asp:LinkButton></EditItemTemplate></asp:TemplateColumn>
+</Columns>
+</asp:DataGrid>
+</form>
+</body></html>
