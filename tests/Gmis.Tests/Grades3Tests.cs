@@ -10,7 +10,10 @@ namespace Gmis.Tests;
 /// xls_cjcx_jsfw (任课课程学生成绩), zyxws_kcpjcjcx (专业学位课程平均成绩),
 /// zyxws_ktbg (专业学位开题登记), zyxws_xscjdprint (专业学位研究生成绩单),
 /// zyxws_gghcjjs_popwin (规格化成绩计算窗口, ?ctermcode=),
-/// tdxls_ktbg (同等学力开题登记), tdxls_xscjdprint (同等学力研究生成绩单).</summary>
+/// tdxls_ktbg (同等学力开题登记), tdxls_xscjdprint (同等学力研究生成绩单),
+/// xls_cjlr_kc (按开课班录入成绩) and its print xls_cjlr_kc1,
+/// xscjxg (学生成绩修改) and xsscsearch (已删除成绩还原),
+/// xscjxgadd (按培养计划补录成绩, from xscjxg).</summary>
 [Collection("site")]
 public class Grades3Tests
 {
@@ -406,5 +409,98 @@ public class Grades3Tests
 		chosen["drpcjdlb"] = "存档";
 		Assert.Contains("window.open('TranscriptPrintPage2.aspx')", b.Post(chosen, "$linkPrint"));
 		Assert.Contains("/out/xscjxxb.dbf')", b.Post(chosen, "$Linkbutton1"));
+	}
+
+	[Fact]
+	public void ClassScoresAreEnteredAveragedPrintedAndDeleted()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('G3C', N'录入院')
+			insert into py_kc (kcbh, kcmc, sj) values ('G3LK1', N'录入课', '0')
+			insert into py_kc_xslb (kcbh, xslb) values ('G3LK1', 'C')
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, kcxf) values (1, N'录入一班', 'G3LK1', N'录入课', 'G3C', 3)
+			insert into xj (xh, xm, yxsh, zydm, nj, xsfl, status, rxrq) values ('G3L01', N'录一', 'G3C', 'C101', '2005', '10', '1', '2025-09-01'), ('G3L02', N'录二', 'G3C', 'C101', '2005', '10', '1', '2025-09-01')
+			insert into py_kkbj_xkjg (xh, bjid, lb) select xh, (select id from py_kkbj where kcbh='G3LK1'), '0' from xj where xh in ('G3L01', 'G3L02')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Grades/xls_cjlr_kc.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/xls_cjlr_kc.aspx");
+		b.Post(new() { ["drpyx"] = "G3C" });
+		Assert.Contains("G3LK1 录入课</option>", b.Html);
+		b.Post(new(), "cmdQuery.x");
+		Assert.Contains("(共:2人)", b.Html);
+		Assert.Contains("alert('考核成绩出现非法数据(绿色标记部分)，请修正!')", b.Post(new() { ["dgData$ctl02$txtCJ"] = "abc" }, "$Linkbutton2"));
+		var scores = new Dictionary<string, string> { ["dgData$ctl02$txtCJ"] = "84.6", ["dgData$ctl03$txtCJ"] = "0" };
+		Assert.Contains("平均成绩:84.6分", b.Post(scores, "$Linkbutton1"));	// an absent student (0) is left out
+		Assert.Contains("alert('保存成功')", b.Post(scores, "$Linkbutton2"));
+		Assert.Contains("<td>G3L01</td><td>录一</td><td>&nbsp;</td><td><input type=\"text\" value=\"85.0\"", b.Html);	// saved, rounded
+		Assert.Contains("<td>G3L02</td><td>录二</td><td>&nbsp;</td><td><input type=\"text\" value=\"0.0\"", b.Html);
+		Assert.Contains("window.open('xls_cjlr_kc1.aspx')", b.Post(new(), "$linkPrint"));
+		b.Get("Grades/xls_cjlr_kc1.aspx");
+		Assert.Contains("2026-2027学年第一学期  录入院  录入课", b.Html);
+		Assert.Contains("<td>G3L01</td><td>录一</td><td>录入院</td><td>一院专业</td><td>85.0</td>", b.Html);
+		b.Get("Grades/xls_cjlr_kc.aspx");
+		b.Post(new() { ["drpyx"] = "G3C" });
+		Assert.Contains("alert('删除成功！')", b.Post(new(), "Image1.x"));
+		Assert.DoesNotContain("value=\"85.0\"", b.Html);
+	}
+
+	[Fact]
+	public void StudentScoreIsEditedDeletedAndRestored()
+	{
+		Site.Sql(@"if not exists (select * from dm_cjsx where cjsxm='1') insert into dm_cjsx (cjsxm, cjsx) values ('1', N'正常')
+			insert into xj (xh, xm, nj, xsfl, status) values ('G3M01', N'改成绩', '2004', '10', '1')
+			insert into py_kc (kcbh, kcmc, sj, kcxf) values ('G3MK1', N'修改课', '0', 3)
+			insert into py_cj (xh, termcode, xxxq, kcbh, cj, kcxf, xwk, kslx) values ('G3M01', '1', '1', 'G3MK1', 70, 3, '1', '1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Grades/xscjxg.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/xscjxg.aspx");
+		Assert.Contains("alert('请输入学号或者姓名!')", b.Post(new(), "cmdQuery.x"));
+		Assert.Contains("alert('输入的数据错误，请重新输入!')", b.Post(new() { ["txtxm"] = "G3NONE" }, "cmdQuery.x"));
+		b.Post(new() { ["txtxm"] = "G3M01" }, "cmdQuery.x");
+		Assert.Contains("已修总学分：<font color=red>3.0</font>", b.Html);
+		Assert.Contains("修改课</td><td>3.0</td><td>是</td>", b.Html);
+		b.Post(new(), "$dgData$ctl02$LinkButton2");
+		Assert.Contains("value=\"70\"", b.Html);
+		b.Post(new() { ["dgData$ctl02$txtcj"] = "50", ["dgData$ctl02$txtbz"] = "复核" }, "$dgData$ctl02$LinkButton3");
+		Assert.Contains("修改课</td><td>0.0</td><td>是</td>", b.Html);	// a failed degree course earns no credit
+		Assert.Contains("<td>50</td>", b.Html);
+		Site.Sql("if not exists (select * from py_cj_xgjl where xh='G3M01' and kcbh='G3MK1' and cj1='70' and cj2='50' and xgr=N'系统管理员') raiserror('xgjl', 16, 1)");
+		b.Post(new(), "$dgData$ctl02$LinkButton1");
+		Assert.Contains("(共:0条)", b.Html);
+
+		Assert.Contains("<a href=\"Grades/xsscsearch.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/xsscsearch.aspx");	// the student last chosen on xscjxg
+		Assert.Contains("<td>改成绩</td><td>G3MK1</td><td>修改课</td><td>0.0</td><td>是</td>", b.Html);
+		b.Post(new(), "$dgData$ctl02$LinkButton3");
+		b.Get("Grades/xscjxg.aspx");
+		b.Post(new() { ["txtxm"] = "G3M01" }, "cmdQuery.x");
+		Assert.Contains("(共:1条)", b.Html);
+		Assert.Contains("复核", b.Html);
+	}
+
+	[Fact]
+	public void PlanCourseScoresAreEnteredFromTheRevisePage()
+	{
+		Site.Sql(@"insert into xj (xh, xm, nj, xsfl, status) values ('G3A01', N'补录', '2003', '10', '1')
+			insert into py_kc (kcbh, kcmc, sj, kcxf) values ('G3AK1', N'计划一', '0', 2), ('G3AK2', N'计划二', '0', 1)
+			insert into py_pyjh (xh, kcbh, kcxf, xklx, xxxq) values ('G3A01', 'G3AK1', 2, '1', '1'), ('G3A01', 'G3AK2', 1, '0', '2')
+			insert into py_cj (xh, termcode, xxxq, kcbh, cj, kcxf, xwk, kslx) values ('G3A01', '1', '1', 'G3AK1', 61, 2, '1', '1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Grades/xscjxg.aspx");
+		b.Post(new() { ["txtxm"] = "G3A01" }, "cmdQuery.x");
+		b.Post(new(), "$cmdAdd");
+		Assert.EndsWith("xscjxgadd.aspx?exit=xls", b.Url.ToString());
+		Assert.Contains("value=\"G3A01\"", b.Html);	// the student chosen on xscjxg
+		b.Post(new(), "cmdQuery.x");
+		Assert.Contains("(共:2条)", b.Html);
+		Assert.Contains("已修总学分：<font color=red>2.0</font>", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"1\">2026-2027学年第一学期</option>", b.Html);	// the exam term of the saved score
+		Assert.Contains("alert('保存成功!')", b.Post(new() { ["dgData$ctl02$txtcj"] = "75" }, "$Linkbutton2"));
+		Assert.Contains("value=\"75.0\"", b.Html);
+		Site.Sql("if not exists (select * from py_cj where xh='G3A01' and kcbh='G3AK1' and cj=75 and kcxf=2 and termcode='1') or exists (select * from py_cj where xh='G3A01' and kcbh='G3AK2') raiserror('py_cj', 16, 1)");	// an empty score saves nothing
+		Site.Sql("if not exists (select * from py_cj_xgjl where xh='G3A01' and kcbh='G3AK1' and cj1='61.0' and cj2='75') raiserror('xgjl', 16, 1)");
 	}
 }
