@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>graduation-1: 盲审学生名单(BlindReviewListPage), 盲审结果录入(BlindReviewEntryPage), 盲审论文登记(BlindReviewRegistrationPage), 盲审抽检(BlindReviewSamplePage), 盲审费用表(BlindReviewFeePage, BlindReviewFeePrintPage), 盲审单位维护(ReviewUnitPage), 外审单位汇费清单(ReviewFeeListPage, PrintSettlementPage), 盲审情况统计(BlindReviewStatsPage), 盲审报送表(ThesisBlindReviewListPage), 专业学位论文答辩信息(ThesisDefenseListPage), 学生答辩信息录入(ThesisInfoEntryPage, DefenseEntryPage), 答辩委员会设置(DefenseCommitteePage), 毕业证书号查询(GraduationNumberPage), 学历博士毕业生名单(DoctoralGraduateListPage), 博士生论文成果审核(ThesisAchievementPage), 学历生答辩申请审核(ThesisReviewPage), 在校生转为毕业生(StudentListPage), 结业生处理(GraduationTransferPage), 学生发表论文审核(StudentPublicationReview), 学生科研成果审核(StudentResearchReview), 专业学位联系通知单(ContactNoticePrintPage, ContactNoticePrintSheetPage), 学生综合测评录入(StudentEvaluation), 学生综合测评查询(StudentEvaluationSearch), 应毕业生查询(GraduationQuery), 研究生就业信息查询(EmploymentSearch).</summary>
+/// <summary>graduation-1: 盲审学生名单(BlindReviewListPage), 盲审结果录入(BlindReviewEntryPage), 盲审论文登记(BlindReviewRegistrationPage), 盲审抽检(BlindReviewSamplePage), 盲审费用表(BlindReviewFeePage, BlindReviewFeePrintPage), 盲审单位维护(ReviewUnitPage), 外审单位汇费清单(ReviewFeeListPage, PrintSettlementPage), 盲审情况统计(BlindReviewStatsPage), 盲审报送表(ThesisBlindReviewListPage), 专业学位论文答辩信息(ThesisDefenseListPage), 学生答辩信息录入(ThesisInfoEntryPage, DefenseEntryPage), 答辩委员会设置(DefenseCommitteePage), 毕业证书号查询(GraduationNumberPage), 学历博士毕业生名单(DoctoralGraduateListPage), 博士生论文成果审核(ThesisAchievementPage), 学历生答辩申请审核(ThesisReviewPage), 在校生转为毕业生(StudentListPage), 结业生处理(GraduationTransferPage), 学生发表论文审核(StudentPublicationReview), 学生科研成果审核(StudentResearchReview), 专业学位联系通知单(ContactNoticePrintPage, ContactNoticePrintSheetPage), 学生综合测评录入(StudentEvaluation), 学生综合测评查询(StudentEvaluationSearch), 应毕业生查询(GraduationQuery), 研究生就业信息查询(EmploymentSearch), 答辩通知发布(NoticeEditPage), 论文要求发布(ArticleEditPage), 毕业信息发布(PublishInfoEntryPage).</summary>
 [Collection("site")]
 public class Graduation1Tests
 {
@@ -555,6 +555,45 @@ public class Graduation1Tests
 		Assert.Contains("(共有1人)", b.Html);
 		Assert.Contains("<td>G1JE01</td><td>就业生</td><td>某公司</td><td>&nbsp;</td><td>&nbsp;</td><td>5550</td><td>&nbsp;</td><td>2099-07-07</td>", b.Html);
 		Assert.Contains("window.open('/out/xszhcp.DBF')", b.Post(new(), "$lnkToExcel"));
+	}
+
+/// <summary>NoticeEditPage, ArticleEditPage, PublishInfoEntryPage: each publishes the notice of its type with an attachment, then shows it and changes it in place.</summary>
+	[Theory]
+	[InlineData("NoticeEditPage", "txtTitle", "txtPublishUnit", "txtDeadline", "linkAttachment")]
+	[InlineData("ArticleEditPage", "txtTitle", "txtPublishUnit", "txtDeadline", "linkAttachment")]
+	[InlineData("PublishInfoEntryPage", "txtbt", "txtfbdw", "txtJZRQ", "linkfj")]
+	public void NoticePagesPublishTheirNoticeWithAnAttachmentAndChangeIt(string page, string title, string unit, string deadline, string link)
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains($"<a href=\"Graduation/{page}.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get($"Graduation/{page}.aspx");
+		PostWithFile(b, new() { [title] = "通知" + page, [unit] = "研究生院", [deadline] = "2099-05-31", ["message"] = "五月答辩" }, "cmdAdd", page + ".txt");
+		b.Get($"Graduation/{page}.aspx");
+		Assert.Contains("value=\"2099-05-31\"", b.Html);
+		Assert.Contains(">五月答辩</textarea>", b.Html);
+		Assert.Contains($"href=\"UploadFiles/{page}.txt\">点击查看附件:{page}.txt</a>", b.Html);
+		PostWithFile(b, new() { [title] = "改后" + page, ["message"] = "六月答辩" }, "cmdAdd", null);
+		Assert.Contains(">六月答辩</textarea>", b.Get($"Graduation/{page}.aspx"));
+	}
+
+	// posts the form as multipart/form-data (the pages read their file input), with a small file in filefj when fileName is given
+	static void PostWithFile(Browser b, Dictionary<string, string> fields, string target, string fileName)
+	{
+		var form = new Dictionary<string, string>();
+		foreach (Match m in Regex.Matches(b.Html, @"<input\b[^>]*\bname=""([^""]*)""[^>]*>"))
+			if (!Regex.IsMatch(m.Value, @"type=""(submit|image|button|file|checkbox|radio)""")) form[m.Groups[1].Value] = System.Net.WebUtility.HtmlDecode(Regex.Match(m.Value, @"value=""([^""]*)""").Groups[1].Value);
+		foreach (Match m in Regex.Matches(b.Html, @"<textarea\b[^>]*\bname=""([^""]*)""[^>]*>(.*?)</textarea>", RegexOptions.Singleline)) form[m.Groups[1].Value] = System.Net.WebUtility.HtmlDecode(m.Groups[2].Value);
+		foreach (var f in fields) form[f.Key] = f.Value;
+		form["__EVENTTARGET"] = target;
+		var content = new MultipartFormDataContent();
+		foreach (var f in form) content.Add(new StringContent(f.Value), f.Key);
+		var file = new ByteArrayContent(fileName == null ? new byte[0] : new byte[] { 65, 66 });
+		file.Headers.ContentDisposition = new System.Net.Http.Headers.ContentDispositionHeaderValue("form-data") { Name = "\"filefj\"", FileName = "\"" + fileName + "\"" };
+		content.Add(file);
+		var http = (HttpClient)typeof(Browser).GetField("http", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(b);
+		var resp = http.PostAsync(b.Url, content).Result;
+		Assert.True(resp.IsSuccessStatusCode, resp.Content.ReadAsStringAsync().Result);
 	}
 
 	// the LinkButton id of the first grid row after the text after
