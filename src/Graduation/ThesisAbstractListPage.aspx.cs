@@ -121,7 +121,7 @@ namespace Gmis.Graduation
 				StrmWrtrExcelCsv.Close();
 			}
 
-			sPath="../Byyxwgl/exportfile.aspx?url=" + sFilePath + "&filename=" + sFileName + ".csv";
+			sPath="../exportfile.aspx?url=" + sFilePath + "&filename=" + sFileName + ".csv";
 		
 			sPath = "<script language=javascript>window.open('"+sPath+"')</script>";
 			//恢复分页状态。

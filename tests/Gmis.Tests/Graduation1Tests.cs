@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>graduation-1: 盲审学生名单(BlindReviewListPage), 盲审结果录入(BlindReviewEntryPage), 盲审论文登记(BlindReviewRegistrationPage), 盲审抽检(BlindReviewSamplePage), 盲审费用表(BlindReviewFeePage, BlindReviewFeePrintPage), 盲审单位维护(ReviewUnitPage), 外审单位汇费清单(ReviewFeeListPage, PrintSettlementPage), 盲审情况统计(BlindReviewStatsPage), 盲审报送表(ThesisBlindReviewListPage), 专业学位论文答辩信息(ThesisDefenseListPage), 学生答辩信息录入(ThesisInfoEntryPage, DefenseEntryPage), 答辩委员会设置(DefenseCommitteePage), 毕业证书号查询(GraduationNumberPage), 学历博士毕业生名单(DoctoralGraduateListPage), 博士生论文成果审核(ThesisAchievementPage), 学历生答辩申请审核(ThesisReviewPage), 在校生转为毕业生(StudentListPage), 结业生处理(GraduationTransferPage), 学生发表论文审核(StudentPublicationReview), 学生科研成果审核(StudentResearchReview), 专业学位联系通知单(ContactNoticePrintPage, ContactNoticePrintSheetPage), 学生综合测评录入(StudentEvaluation), 学生综合测评查询(StudentEvaluationSearch), 应毕业生查询(GraduationQuery), 研究生就业信息查询(EmploymentSearch), 答辩通知发布(NoticeEditPage), 论文要求发布(ArticleEditPage), 毕业信息发布(PublishInfoEntryPage).</summary>
+/// <summary>graduation-1: 盲审学生名单(BlindReviewListPage), 盲审结果录入(BlindReviewEntryPage), 盲审论文登记(BlindReviewRegistrationPage), 盲审抽检(BlindReviewSamplePage), 盲审费用表(BlindReviewFeePage, BlindReviewFeePrintPage), 盲审单位维护(ReviewUnitPage), 外审单位汇费清单(ReviewFeeListPage, PrintSettlementPage), 盲审情况统计(BlindReviewStatsPage), 盲审报送表(ThesisBlindReviewListPage), 专业学位论文答辩信息(ThesisDefenseListPage), 学生答辩信息录入(ThesisInfoEntryPage, DefenseEntryPage), 答辩委员会设置(DefenseCommitteePage), 毕业证书号查询(GraduationNumberPage), 学历博士毕业生名单(DoctoralGraduateListPage), 博士生论文成果审核(ThesisAchievementPage), 学历生答辩申请审核(ThesisReviewPage), 在校生转为毕业生(StudentListPage), 结业生处理(GraduationTransferPage), 学生发表论文审核(StudentPublicationReview), 学生科研成果审核(StudentResearchReview), 专业学位联系通知单(ContactNoticePrintPage, ContactNoticePrintSheetPage), 学生综合测评录入(StudentEvaluation), 学生综合测评查询(StudentEvaluationSearch), 应毕业生查询(GraduationQuery), 研究生就业信息查询(EmploymentSearch), 答辩通知发布(NoticeEditPage), 论文要求发布(ArticleEditPage), 毕业信息发布(PublishInfoEntryPage), 硕士学位论文摘要(ThesisAbstractListPage).</summary>
 [Collection("site")]
 public class Graduation1Tests
 {
@@ -594,6 +594,22 @@ public class Graduation1Tests
 		var http = (HttpClient)typeof(Browser).GetField("http", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(b);
 		var resp = http.PostAsync(b.Url, content).Result;
 		Assert.True(resp.IsSuccessStatusCode, resp.Content.ReadAsStringAsync().Result);
+	}
+
+	/// <summary>ThesisAbstractListPage: the abstracts of masters (xsfl 10, 12) whose defence passed, by number; exports them.</summary>
+	[Fact]
+	public void ThesisAbstractsOfDefendedMastersAreListedAndExported()
+	{
+		Site.Sql("insert into xj (xh, xm, nj, xsfl) values ('G1ZY01', N'摘要一', '2097', '10'), ('G1ZY02', N'摘要二', '2097', '10')");
+		Site.Sql("insert into xj_dblwxxb (xh, lwtm, lwztc, lwzy, bydbtg) values ('G1ZY01', N'摘要论文', N'主题', N'摘要内容', '1'), ('G1ZY02', N'未过论文', N'主题', N'摘要', '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/ThesisAbstractListPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/ThesisAbstractListPage.aspx");
+		b.Post(new() { ["drpCode1"] = "like", ["txtxhValue"] = "G1ZY" }, "Image2.x");
+		Assert.Contains("(共有1人)", b.Html);
+		Assert.Contains("<td>G1ZY01</td><td>摘要一</td><td>2097</td><td>&nbsp;</td><td>&nbsp;</td><td>摘要论文</td><td>主题</td><td>摘要内容</td>", b.Html);
+		Assert.Contains("window.open('../exportfile.aspx?url=/Gmis/Byyxwgl/uploadfiles/temp学历硕士生学位论文摘要.csv", b.Post(new(), "$lnkToExcel"));
 	}
 
 	// the LinkButton id of the first grid row after the text after
