@@ -5,9 +5,7 @@ using System.Web.SessionState;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using Gmis.SystemFrame;
 using Nsoft.Common;
-using Nsoft.Control;
 using Gmis;
 using System.Data.SqlClient;
 using GmisData;
@@ -140,7 +138,7 @@ namespace Gmis.Graduation
         private void cmdAdd_Click(object sender, System.EventArgs e)
         {
 
-            Response.Redirect("dbwyhwh.aspx");
+            Response.Redirect("DefenseCommitteePage.aspx");
         }
 
 

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>graduation-1: 盲审学生名单(BlindReviewListPage), 盲审结果录入(BlindReviewEntryPage), 盲审论文登记(BlindReviewRegistrationPage), 盲审抽检(BlindReviewSamplePage), 盲审费用表(BlindReviewFeePage, BlindReviewFeePrintPage), 盲审单位维护(ReviewUnitPage), 外审单位汇费清单(ReviewFeeListPage, PrintSettlementPage), 盲审情况统计(BlindReviewStatsPage), 盲审报送表(ThesisBlindReviewListPage), 专业学位论文答辩信息(ThesisDefenseListPage), 学生答辩信息录入(ThesisInfoEntryPage, DefenseEntryPage), 答辩委员会设置(DefenseCommitteePage), 毕业证书号查询(GraduationNumberPage), 学历博士毕业生名单(DoctoralGraduateListPage), 博士生论文成果审核(ThesisAchievementPage), 学历生答辩申请审核(ThesisReviewPage), 在校生转为毕业生(StudentListPage), 结业生处理(GraduationTransferPage), 学生发表论文审核(StudentPublicationReview), 学生科研成果审核(StudentResearchReview), 专业学位联系通知单(ContactNoticePrintPage, ContactNoticePrintSheetPage), 学生综合测评录入(StudentEvaluation), 学生综合测评查询(StudentEvaluationSearch), 应毕业生查询(GraduationQuery), 研究生就业信息查询(EmploymentSearch), 答辩通知发布(NoticeEditPage), 论文要求发布(ArticleEditPage), 毕业信息发布(PublishInfoEntryPage), 硕士学位论文摘要(ThesisAbstractListPage).</summary>
+/// <summary>graduation-1: 盲审学生名单(BlindReviewListPage), 盲审结果录入(BlindReviewEntryPage), 盲审论文登记(BlindReviewRegistrationPage), 盲审抽检(BlindReviewSamplePage), 盲审费用表(BlindReviewFeePage, BlindReviewFeePrintPage), 盲审单位维护(ReviewUnitPage), 外审单位汇费清单(ReviewFeeListPage, PrintSettlementPage), 盲审情况统计(BlindReviewStatsPage), 盲审报送表(ThesisBlindReviewListPage), 专业学位论文答辩信息(ThesisDefenseListPage), 学生答辩信息录入(ThesisInfoEntryPage, DefenseEntryPage), 答辩委员会设置(DefenseCommitteePage), 毕业证书号查询(GraduationNumberPage), 学历博士毕业生名单(DoctoralGraduateListPage), 博士生论文成果审核(ThesisAchievementPage), 学历生答辩申请审核(ThesisReviewPage), 在校生转为毕业生(StudentListPage), 结业生处理(GraduationTransferPage), 学生发表论文审核(StudentPublicationReview), 学生科研成果审核(StudentResearchReview), 专业学位联系通知单(ContactNoticePrintPage, ContactNoticePrintSheetPage), 学生综合测评录入(StudentEvaluation), 学生综合测评查询(StudentEvaluationSearch), 应毕业生查询(GraduationQuery), 研究生就业信息查询(EmploymentSearch), 答辩通知发布(NoticeEditPage), 论文要求发布(ArticleEditPage), 毕业信息发布(PublishInfoEntryPage), 硕士学位论文摘要(ThesisAbstractListPage), 答辩委员会列表(CampusUnitListPage).</summary>
 [Collection("site")]
 public class Graduation1Tests
 {
@@ -610,6 +610,25 @@ public class Graduation1Tests
 		Assert.Contains("(共有1人)", b.Html);
 		Assert.Contains("<td>G1ZY01</td><td>摘要一</td><td>2097</td><td>&nbsp;</td><td>&nbsp;</td><td>摘要论文</td><td>主题</td><td>摘要内容</td>", b.Html);
 		Assert.Contains("window.open('../exportfile.aspx?url=/Gmis/Byyxwgl/uploadfiles/temp学历硕士生学位论文摘要.csv", b.Post(new(), "$lnkToExcel"));
+	}
+
+	/// <summary>CampusUnitListPage: the committees of a department, each opening its member page; 添加 opens an empty one; deletes a committee with its members.</summary>
+	[Fact]
+	public void CommitteeListShowsTheDepartmentsCommitteesAndDeletesOne()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('G1WL', N'列表学院')");
+		Site.Sql("insert into by_dbwyhxx (bh, mc, zcry, ssyx) values ('G1WL1', N'列表委员会', N'甲', 'G1WL'), ('G1WL1', N'列表委员会', N'乙', 'G1WL')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/CampusUnitListPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/CampusUnitListPage.aspx");
+		b.Post(new() { ["dlistDept"] = "G1WL" }, "$LinkButton1");
+		Assert.Contains("(共有1条)", b.Html);
+		Assert.Contains("<a href=\"DefenseCommitteePage.aspx?id=G1WL1\">G1WL1</a></td><td>列表委员会</td><td>列表学院</td>", b.Html);
+		b.Post(new(), Cmd(b, "G1WL1", "LinkButton3"));
+		Assert.Contains("(共有0条)", b.Html);
+		b.Post(new(), "$cmdAdd");
+		Assert.EndsWith("Graduation/DefenseCommitteePage.aspx", b.Url.ToString());
 	}
 
 	// the LinkButton id of the first grid row after the text after
