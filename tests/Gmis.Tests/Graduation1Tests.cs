@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>graduation-1: 盲审学生名单(BlindReviewListPage), 盲审结果录入(BlindReviewEntryPage), 盲审论文登记(BlindReviewRegistrationPage), 盲审抽检(BlindReviewSamplePage), 盲审费用表(BlindReviewFeePage, BlindReviewFeePrintPage), 盲审单位维护(ReviewUnitPage), 外审单位汇费清单(ReviewFeeListPage, PrintSettlementPage), 盲审情况统计(BlindReviewStatsPage), 盲审报送表(ThesisBlindReviewListPage), 专业学位论文答辩信息(ThesisDefenseListPage), 学生答辩信息录入(ThesisInfoEntryPage, DefenseEntryPage), 答辩委员会设置(DefenseCommitteePage), 毕业证书号查询(GraduationNumberPage), 学历博士毕业生名单(DoctoralGraduateListPage), 博士生论文成果审核(ThesisAchievementPage), 学历生答辩申请审核(ThesisReviewPage), 在校生转为毕业生(StudentListPage), 结业生处理(GraduationTransferPage), 学生发表论文审核(StudentPublicationReview), 学生科研成果审核(StudentResearchReview), 专业学位联系通知单(ContactNoticePrintPage, ContactNoticePrintSheetPage), 学生综合测评录入(StudentEvaluation), 学生综合测评查询(StudentEvaluationSearch), 应毕业生查询(GraduationQuery), 研究生就业信息查询(EmploymentSearch), 答辩通知发布(NoticeEditPage), 论文要求发布(ArticleEditPage), 毕业信息发布(PublishInfoEntryPage), 硕士学位论文摘要(ThesisAbstractListPage), 答辩委员会列表(CampusUnitListPage).</summary>
+/// <summary>graduation-1: 盲审学生名单(BlindReviewListPage), 盲审结果录入(BlindReviewEntryPage), 盲审论文登记(BlindReviewRegistrationPage), 盲审抽检(BlindReviewSamplePage), 盲审费用表(BlindReviewFeePage, BlindReviewFeePrintPage), 盲审单位维护(ReviewUnitPage), 外审单位汇费清单(ReviewFeeListPage, PrintSettlementPage), 盲审情况统计(BlindReviewStatsPage), 盲审报送表(ThesisBlindReviewListPage), 专业学位论文答辩信息(ThesisDefenseListPage), 学生答辩信息录入(ThesisInfoEntryPage, DefenseEntryPage), 答辩委员会设置(DefenseCommitteePage), 毕业证书号查询(GraduationNumberPage), 学历博士毕业生名单(DoctoralGraduateListPage), 博士生论文成果审核(ThesisAchievementPage), 学历生答辩申请审核(ThesisReviewPage), 在校生转为毕业生(StudentListPage), 结业生处理(GraduationTransferPage), 学生发表论文审核(StudentPublicationReview), 学生科研成果审核(StudentResearchReview), 专业学位联系通知单(ContactNoticePrintPage, ContactNoticePrintSheetPage), 学生综合测评录入(StudentEvaluation), 学生综合测评查询(StudentEvaluationSearch), 应毕业生查询(GraduationQuery), 研究生就业信息查询(EmploymentSearch), 答辩通知发布(NoticeEditPage), 论文要求发布(ArticleEditPage), 毕业信息发布(PublishInfoEntryPage), 硕士学位论文摘要(ThesisAbstractListPage), 答辩委员会列表(CampusUnitListPage), 毕业证书号名单(CertificateNoListPage).</summary>
 [Collection("site")]
 public class Graduation1Tests
 {
@@ -629,6 +629,22 @@ public class Graduation1Tests
 		Assert.Contains("(共有0条)", b.Html);
 		b.Post(new(), "$cmdAdd");
 		Assert.EndsWith("Graduation/DefenseCommitteePage.aspx", b.Url.ToString());
+	}
+
+	/// <summary>CertificateNoListPage: the students with a certificate number in a number range; prints the list.</summary>
+	[Fact]
+	public void CertificateNumbersOfTheRangeAreListedAndPrinted()
+	{
+		Site.Sql("insert into xj (xh, xm, byzh, bysj) values ('G1ZH01', N'证号一', 'ZH0001', '2099-06-30'), ('G1ZH02', N'无证号', null, null)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/CertificateNoListPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/CertificateNoListPage.aspx");
+		b.Post(new() { ["StartNumberBox"] = "G1ZH01", ["txtexh"] = "G1ZH02" }, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains("<td>G1ZH01</td><td>证号一</td><td>&nbsp;</td><td>&nbsp;</td><td>&nbsp;</td><td>&nbsp;</td><td>2099-06-30</td><td>ZH0001</td>", b.Html);
+		Assert.Contains("/NsoftReport/doPrint.aspx?reportID=wjxstjReport", b.Post(new(), "$cmdAdd"));
+		Assert.Contains("<td>G1ZH01</td><td>证号一</td>", b.Get("NsoftReport/doPrint.aspx?reportID=wjxstjReport"));
 	}
 
 	// the LinkButton id of the first grid row after the text after
