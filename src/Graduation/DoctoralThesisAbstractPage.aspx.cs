@@ -8,7 +8,6 @@ using System.Web.UI.HtmlControls;
 using System.Text;
 using System.Data.SqlClient;
 using System.IO;
-using Gmis.ManageClass;
 using GmisData;
 using Nsoft.Common;
 
@@ -226,7 +225,7 @@ namespace Gmis.Graduation
 				streamWriter.Close();
 			}
 
-			strToExcel = "../Byyxwgl/exportfile.aspx?url="+sURLFile+"&filename="+sFileName+".csv";
+			strToExcel = "../exportfile.aspx?url="+sURLFile+"&filename="+sFileName+".csv";
 			strToExcel = "<script language=javascript>window.open('" + strToExcel + "')</script>";
 
 			if (bIsPaging)		//恢复成打开时的状况

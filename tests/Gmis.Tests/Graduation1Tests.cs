@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>graduation-1: 盲审学生名单(BlindReviewListPage), 盲审结果录入(BlindReviewEntryPage), 盲审论文登记(BlindReviewRegistrationPage), 盲审抽检(BlindReviewSamplePage), 盲审费用表(BlindReviewFeePage, BlindReviewFeePrintPage), 盲审单位维护(ReviewUnitPage), 外审单位汇费清单(ReviewFeeListPage, PrintSettlementPage), 盲审情况统计(BlindReviewStatsPage), 盲审报送表(ThesisBlindReviewListPage), 专业学位论文答辩信息(ThesisDefenseListPage), 学生答辩信息录入(ThesisInfoEntryPage, DefenseEntryPage), 答辩委员会设置(DefenseCommitteePage), 毕业证书号查询(GraduationNumberPage), 学历博士毕业生名单(DoctoralGraduateListPage), 博士生论文成果审核(ThesisAchievementPage), 学历生答辩申请审核(ThesisReviewPage), 在校生转为毕业生(StudentListPage), 结业生处理(GraduationTransferPage), 学生发表论文审核(StudentPublicationReview), 学生科研成果审核(StudentResearchReview), 专业学位联系通知单(ContactNoticePrintPage, ContactNoticePrintSheetPage), 学生综合测评录入(StudentEvaluation), 学生综合测评查询(StudentEvaluationSearch), 应毕业生查询(GraduationQuery), 研究生就业信息查询(EmploymentSearch), 答辩通知发布(NoticeEditPage), 论文要求发布(ArticleEditPage), 毕业信息发布(PublishInfoEntryPage), 硕士学位论文摘要(ThesisAbstractListPage), 答辩委员会列表(CampusUnitListPage), 毕业证书号名单(CertificateNoListPage).</summary>
+/// <summary>graduation-1: 盲审学生名单(BlindReviewListPage), 盲审结果录入(BlindReviewEntryPage), 盲审论文登记(BlindReviewRegistrationPage), 盲审抽检(BlindReviewSamplePage), 盲审费用表(BlindReviewFeePage, BlindReviewFeePrintPage), 盲审单位维护(ReviewUnitPage), 外审单位汇费清单(ReviewFeeListPage, PrintSettlementPage), 盲审情况统计(BlindReviewStatsPage), 盲审报送表(ThesisBlindReviewListPage), 专业学位论文答辩信息(ThesisDefenseListPage), 学生答辩信息录入(ThesisInfoEntryPage, DefenseEntryPage), 答辩委员会设置(DefenseCommitteePage), 毕业证书号查询(GraduationNumberPage), 学历博士毕业生名单(DoctoralGraduateListPage), 博士生论文成果审核(ThesisAchievementPage), 学历生答辩申请审核(ThesisReviewPage), 在校生转为毕业生(StudentListPage), 结业生处理(GraduationTransferPage), 学生发表论文审核(StudentPublicationReview), 学生科研成果审核(StudentResearchReview), 专业学位联系通知单(ContactNoticePrintPage, ContactNoticePrintSheetPage), 学生综合测评录入(StudentEvaluation), 学生综合测评查询(StudentEvaluationSearch), 应毕业生查询(GraduationQuery), 研究生就业信息查询(EmploymentSearch), 答辩通知发布(NoticeEditPage), 论文要求发布(ArticleEditPage), 毕业信息发布(PublishInfoEntryPage), 硕士学位论文摘要(ThesisAbstractListPage), 答辩委员会列表(CampusUnitListPage), 毕业证书号名单(CertificateNoListPage), 博士学位论文摘要(DoctoralThesisAbstractPage).</summary>
 [Collection("site")]
 public class Graduation1Tests
 {
@@ -645,6 +645,22 @@ public class Graduation1Tests
 		Assert.Contains("<td>G1ZH01</td><td>证号一</td><td>&nbsp;</td><td>&nbsp;</td><td>&nbsp;</td><td>&nbsp;</td><td>2099-06-30</td><td>ZH0001</td>", b.Html);
 		Assert.Contains("/NsoftReport/doPrint.aspx?reportID=wjxstjReport", b.Post(new(), "$cmdAdd"));
 		Assert.Contains("<td>G1ZH01</td><td>证号一</td>", b.Get("NsoftReport/doPrint.aspx?reportID=wjxstjReport"));
+	}
+
+	/// <summary>DoctoralThesisAbstractPage: the abstracts of doctors (xsfl 11, 13) whose defence passed, by name; exports them.</summary>
+	[Fact]
+	public void DoctoralThesisAbstractsAreListedAndExported()
+	{
+		Site.Sql("insert into xj (xh, xm, nj, xsfl) values ('G1BZ01', N'博摘一', '2097', '13'), ('G1BZ02', N'博摘二', '2097', '10')");
+		Site.Sql("insert into xj_dblwxxb (xh, lwtm, bydbtg) values ('G1BZ01', N'博士摘要论文', '1'), ('G1BZ02', N'硕士论文', '1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/DoctoralThesisAbstractPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/DoctoralThesisAbstractPage.aspx");
+		b.Post(new() { ["drpCode2"] = "like", ["txtxmvalue"] = "博摘" }, "Image2.x");
+		Assert.Contains("(共有1人)", b.Html);
+		Assert.Contains("<td>G1BZ01</td><td>博摘一</td><td>2097</td><td>&nbsp;</td><td>&nbsp;</td><td>博士摘要论文</td>", b.Html);
+		Assert.Contains("window.open('../exportfile.aspx?url=/Gmis/Byyxwgl/uploadfiles/temp/学历博士生学位论文摘要.csv", b.Post(new(), "$lnkToExcel"));
 	}
 
 	// the LinkButton id of the first grid row after the text after
