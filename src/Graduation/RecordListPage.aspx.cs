@@ -98,7 +98,7 @@ namespace Gmis.Graduation
 
 		private void cmdAdd_Click(object sender, System.EventArgs e)
 		{
-			Response.Redirect("lxtgxxlradd.aspx");
+			Response.Redirect("TrainingRecordAddPage.aspx");
 		}
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)

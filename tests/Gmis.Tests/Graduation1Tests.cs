@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>graduation-1: 盲审学生名单(BlindReviewListPage), 盲审结果录入(BlindReviewEntryPage), 盲审论文登记(BlindReviewRegistrationPage), 盲审抽检(BlindReviewSamplePage), 盲审费用表(BlindReviewFeePage, BlindReviewFeePrintPage), 盲审单位维护(ReviewUnitPage), 外审单位汇费清单(ReviewFeeListPage, PrintSettlementPage), 盲审情况统计(BlindReviewStatsPage), 盲审报送表(ThesisBlindReviewListPage), 专业学位论文答辩信息(ThesisDefenseListPage), 学生答辩信息录入(ThesisInfoEntryPage, DefenseEntryPage), 答辩委员会设置(DefenseCommitteePage), 毕业证书号查询(GraduationNumberPage), 学历博士毕业生名单(DoctoralGraduateListPage), 博士生论文成果审核(ThesisAchievementPage), 学历生答辩申请审核(ThesisReviewPage), 在校生转为毕业生(StudentListPage), 结业生处理(GraduationTransferPage), 学生发表论文审核(StudentPublicationReview), 学生科研成果审核(StudentResearchReview), 专业学位联系通知单(ContactNoticePrintPage, ContactNoticePrintSheetPage), 学生综合测评录入(StudentEvaluation), 学生综合测评查询(StudentEvaluationSearch), 应毕业生查询(GraduationQuery), 研究生就业信息查询(EmploymentSearch), 答辩通知发布(NoticeEditPage), 论文要求发布(ArticleEditPage), 毕业信息发布(PublishInfoEntryPage), 硕士学位论文摘要(ThesisAbstractListPage), 答辩委员会列表(CampusUnitListPage), 毕业证书号名单(CertificateNoListPage), 博士学位论文摘要(DoctoralThesisAbstractPage).</summary>
+/// <summary>graduation-1: 盲审学生名单(BlindReviewListPage), 盲审结果录入(BlindReviewEntryPage), 盲审论文登记(BlindReviewRegistrationPage), 盲审抽检(BlindReviewSamplePage), 盲审费用表(BlindReviewFeePage, BlindReviewFeePrintPage), 盲审单位维护(ReviewUnitPage), 外审单位汇费清单(ReviewFeeListPage, PrintSettlementPage), 盲审情况统计(BlindReviewStatsPage), 盲审报送表(ThesisBlindReviewListPage), 专业学位论文答辩信息(ThesisDefenseListPage), 学生答辩信息录入(ThesisInfoEntryPage, DefenseEntryPage), 答辩委员会设置(DefenseCommitteePage), 毕业证书号查询(GraduationNumberPage), 学历博士毕业生名单(DoctoralGraduateListPage), 博士生论文成果审核(ThesisAchievementPage), 学历生答辩申请审核(ThesisReviewPage), 在校生转为毕业生(StudentListPage), 结业生处理(GraduationTransferPage), 学生发表论文审核(StudentPublicationReview), 学生科研成果审核(StudentResearchReview), 专业学位联系通知单(ContactNoticePrintPage, ContactNoticePrintSheetPage), 学生综合测评录入(StudentEvaluation), 学生综合测评查询(StudentEvaluationSearch), 应毕业生查询(GraduationQuery), 研究生就业信息查询(EmploymentSearch), 答辩通知发布(NoticeEditPage), 论文要求发布(ArticleEditPage), 毕业信息发布(PublishInfoEntryPage), 硕士学位论文摘要(ThesisAbstractListPage), 答辩委员会列表(CampusUnitListPage), 毕业证书号名单(CertificateNoListPage), 博士学位论文摘要(DoctoralThesisAbstractPage), 留学过程信息(RecordListPage).</summary>
 [Collection("site")]
 public class Graduation1Tests
 {
@@ -661,6 +661,26 @@ public class Graduation1Tests
 		Assert.Contains("(共有1人)", b.Html);
 		Assert.Contains("<td>G1BZ01</td><td>博摘一</td><td>2097</td><td>&nbsp;</td><td>&nbsp;</td><td>博士摘要论文</td>", b.Html);
 		Assert.Contains("window.open('../exportfile.aspx?url=/Gmis/Byyxwgl/uploadfiles/temp/学历博士生学位论文摘要.csv", b.Post(new(), "$lnkToExcel"));
+	}
+
+	/// <summary>RecordListPage: the records of a date range or with a number or title containing the keyword; deletes one.</summary>
+	[Fact]
+	public void RecordListFindsTheRecordsAndDeletesOne()
+	{
+		Site.Sql("insert into LXGCXXB (XH, XM, DW, KTMC, SJ) values ('G1LX1', N'留学一', N'某大学', N'访学课题', '2099-03-01'), ('G1LX2', N'留学二', N'某所', N'合作课题', '2099-08-01')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/RecordListPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/RecordListPage.aspx");
+		Assert.Contains(">G1LX2</a>", b.Html);
+		b.Post(new() { ["txtFDate"] = "2099-01-01", ["txtTDate"] = "2099-06-30", ["dropKeyword"] = "1", ["txtKeyword"] = "G1LX" }, "cmdQuery.x");
+		Assert.Contains("<a href=\"TrainingRecordEditPage.aspx?id=G1LX1\">G1LX1</a></td><td>留学一</td><td>某大学</td><td>访学课题</td><td>&nbsp;</td><td>2099-03-01</td>", b.Html);
+		Assert.DoesNotContain("G1LX2", b.Html);
+		b.Post(new() { ["txtFDate"] = "", ["txtTDate"] = "", ["dropKeyword"] = "2", ["txtKeyword"] = "合作" }, "cmdQuery.x");
+		Assert.Contains(">G1LX2</a>", b.Html);
+		Assert.DoesNotContain("G1LX1", b.Html);
+		b.Post(new(), Cmd(b, "G1LX2", "LinkButton1"));
+		Assert.DoesNotContain("G1LX2", b.Html);
 	}
 
 	// the LinkButton id of the first grid row after the text after
