@@ -147,11 +147,11 @@ namespace Gmis.Graduation
 						
 					}
 					if (Nsoft.Common.PageBase.ts.IsNull(Request.QueryString["exit"],"").ToString()=="xls") 
-						cmdexit.NavigateUrl="xls_dbtljgsh.aspx";
+						cmdexit.NavigateUrl="../Degree/DefenseResultsPage.aspx";
 					if (Nsoft.Common.PageBase.ts.IsNull(Request.QueryString["exit"],"").ToString()=="zyxws") 
-						cmdexit.NavigateUrl="zyxws_dbtljgsh.aspx";
+						cmdexit.NavigateUrl="../Degree/zyxws_dbtljgsh.aspx";
 					 if (Nsoft.Common.PageBase.ts.IsNull(Request.QueryString["exit"],"").ToString()=="tdxls") 
-						cmdexit.NavigateUrl="tdxls_dbtljgsh.aspx";
+						cmdexit.NavigateUrl="../Degree/ThesisDefenseResultReview.aspx";
                     //加载答辩委员会
                     s = "";
                     // Counts members by zw (1, 2, 3) and by dslb (2, 1) for this student. The same

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>graduation-1: 盲审学生名单(BlindReviewListPage), 盲审结果录入(BlindReviewEntryPage), 盲审论文登记(BlindReviewRegistrationPage), 盲审抽检(BlindReviewSamplePage), 盲审费用表(BlindReviewFeePage, BlindReviewFeePrintPage), 盲审单位维护(ReviewUnitPage), 外审单位汇费清单(ReviewFeeListPage, PrintSettlementPage), 盲审情况统计(BlindReviewStatsPage), 盲审报送表(ThesisBlindReviewListPage), 专业学位论文答辩信息(ThesisDefenseListPage), 学生答辩信息录入(ThesisInfoEntryPage, DefenseEntryPage), 答辩委员会设置(DefenseCommitteePage), 毕业证书号查询(GraduationNumberPage), 学历博士毕业生名单(DoctoralGraduateListPage), 博士生论文成果审核(ThesisAchievementPage), 学历生答辩申请审核(ThesisReviewPage), 在校生转为毕业生(StudentListPage), 结业生处理(GraduationTransferPage), 学生发表论文审核(StudentPublicationReview), 学生科研成果审核(StudentResearchReview), 专业学位联系通知单(ContactNoticePrintPage, ContactNoticePrintSheetPage), 学生综合测评录入(StudentEvaluation), 学生综合测评查询(StudentEvaluationSearch), 应毕业生查询(GraduationQuery), 研究生就业信息查询(EmploymentSearch), 答辩通知发布(NoticeEditPage), 论文要求发布(ArticleEditPage), 毕业信息发布(PublishInfoEntryPage), 硕士学位论文摘要(ThesisAbstractListPage), 答辩委员会列表(CampusUnitListPage), 毕业证书号名单(CertificateNoListPage), 博士学位论文摘要(DoctoralThesisAbstractPage), 留学过程信息(RecordListPage).</summary>
+/// <summary>graduation-1: 盲审学生名单(BlindReviewListPage), 盲审结果录入(BlindReviewEntryPage), 盲审论文登记(BlindReviewRegistrationPage), 盲审抽检(BlindReviewSamplePage), 盲审费用表(BlindReviewFeePage, BlindReviewFeePrintPage), 盲审单位维护(ReviewUnitPage), 外审单位汇费清单(ReviewFeeListPage, PrintSettlementPage), 盲审情况统计(BlindReviewStatsPage), 盲审报送表(ThesisBlindReviewListPage), 专业学位论文答辩信息(ThesisDefenseListPage), 学生答辩信息录入(ThesisInfoEntryPage, DefenseEntryPage), 答辩委员会设置(DefenseCommitteePage), 毕业证书号查询(GraduationNumberPage), 学历博士毕业生名单(DoctoralGraduateListPage), 博士生论文成果审核(ThesisAchievementPage), 学历生答辩申请审核(ThesisReviewPage), 在校生转为毕业生(StudentListPage), 结业生处理(GraduationTransferPage), 学生发表论文审核(StudentPublicationReview), 学生科研成果审核(StudentResearchReview), 专业学位联系通知单(ContactNoticePrintPage, ContactNoticePrintSheetPage), 学生综合测评录入(StudentEvaluation), 学生综合测评查询(StudentEvaluationSearch), 应毕业生查询(GraduationQuery), 研究生就业信息查询(EmploymentSearch), 答辩通知发布(NoticeEditPage), 论文要求发布(ArticleEditPage), 毕业信息发布(PublishInfoEntryPage), 硕士学位论文摘要(ThesisAbstractListPage), 答辩委员会列表(CampusUnitListPage), 毕业证书号名单(CertificateNoListPage), 博士学位论文摘要(DoctoralThesisAbstractPage), 留学过程信息(RecordListPage), 答辩委员会成员(DefenseCommitteeEditPage).</summary>
 [Collection("site")]
 public class Graduation1Tests
 {
@@ -681,6 +681,33 @@ public class Graduation1Tests
 		Assert.DoesNotContain("G1LX1", b.Html);
 		b.Post(new(), Cmd(b, "G1LX2", "LinkButton1"));
 		Assert.DoesNotContain("G1LX2", b.Html);
+	}
+
+	/// <summary>DefenseCommitteeEditPage (opened with a student's number from the defence review lists): shows the defence and keeps the committee (name, phone and workplace required), counting the members by title.</summary>
+	[Fact]
+	public void DefenseCommitteeEditKeepsTheStudentsCommittee()
+	{
+		Site.Sql("insert into xj (xh, xm, xsfl) values ('G1WE01', N'委员会生', '11')");
+		Site.Sql("insert into xj_dblwxxb (xh, lwtm) values ('G1WE01', N'委员会论文')");
+		Site.Sql("insert into xw_lwdbxx (xh, dbrq, cjbjs, tys, qqs, fds, dbcj, dbwyhbh) values ('G1WE01', '2099-06-06', 5, 5, 0, 0, N'良好', '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Graduation/DefenseCommitteeEditPage.aspx?id=G1WE01&exit=tdxls");
+		Assert.Contains("委员会论文", b.Html);
+		Assert.Contains("value=\"2099-06-06\"", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"良好\">", b.Html);
+		Assert.Contains("href=\"../Degree/ThesisDefenseResultReview.aspx\"", b.Html);
+		var add = new Dictionary<string, string> { ["txtmc"] = "孙委员", ["drozw"] = "1", ["drpdslb"] = "2", ["txtlxdh"] = "", ["txtgzdw"] = "某大学" };
+		Assert.Contains("alert('请输入成员联系电话!')", b.Post(add, Cmd(b, "", "lnkAdd")));
+		add["txtlxdh"] = "777";
+		b.Post(add, Cmd(b, "", "lnkAdd"));
+		Assert.Contains("<td>孙委员</td><td>正高</td><td>博导</td><td>777</td><td>某大学</td>", b.Html);
+		Assert.Contains("value=\"1\" name=\"txtjsrs\"", b.Html);
+		b.Post(new(), Cmd(b, "孙委员", "lnkEdit"));
+		b.Post(new() { ["chksfzx1"] = "on" }, Cmd(b, "", "lnkUpdate"));
+		Assert.Contains("<td>孙委员</td><td>正高</td><td>博导</td><td>777</td><td>某大学</td><td>&nbsp;</td><td>是</td>", b.Html);
+		b.Post(new(), Cmd(b, "孙委员", "LinkButton1"));
+		Assert.DoesNotContain("孙委员", b.Html);
 	}
 
 	// the LinkButton id of the first grid row after the text after
