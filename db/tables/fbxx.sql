@@ -7,5 +7,5 @@ CREATE TABLE fbxx (
 	jzrq datetime NULL,	-- 截止日期
 	fbdw nvarchar(100) NULL,	-- 发布单位
 	xxnr ntext NULL,	-- 信息内容
-	fj nvarchar(200) NULL	-- 附件文件名(Graduation/Uploadfiles 下)
+	fj nvarchar(200) NULL	-- 附件文件名(Graduation/UploadFiles 下)
 )

@@ -129,7 +129,7 @@ namespace Gmis.Graduation
 				filename=filen[filen.Length-1];
 				
 				//文件保存目录路径
-				string savePath = "./Uploadfiles/";
+				string savePath = "./UploadFiles/";
 				savePath = Server.MapPath(savePath);
 				
 				//保存文件，并且写入服务器上自定义储存路径下

@@ -137,7 +137,7 @@ namespace Gmis.Graduation
 				int nFileLen = filefj.PostedFile.ContentLength;
 				string strFileType = filefj.PostedFile.ContentType;
 				string sSaveDir ;
-				sSaveDir = "./Uploadfiles/";
+				sSaveDir = "./UploadFiles/";
 
 				sSaveDir = Server.MapPath(sSaveDir);
 				filefj.PostedFile.SaveAs(sSaveDir+"/"+strFileName);

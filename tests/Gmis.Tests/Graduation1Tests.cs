@@ -573,6 +573,8 @@ public class Graduation1Tests
 		Assert.Contains("value=\"2099-05-31\"", b.Html);
 		Assert.Contains(">五月答辩</textarea>", b.Html);
 		Assert.Contains($"href=\"UploadFiles/{page}.txt\">点击查看附件:{page}.txt</a>", b.Html);
+		Assert.Equal("AB", b.Get($"Graduation/UploadFiles/{page}.txt"));
+		b.Get($"Graduation/{page}.aspx");
 		PostWithFile(b, new() { [title] = "改后" + page, ["message"] = "六月答辩" }, "cmdAdd", null);
 		Assert.Contains(">六月答辩</textarea>", b.Get($"Graduation/{page}.aspx"));
 	}
