@@ -976,4 +976,36 @@ public class Scheduling1Tests
 		b.Post(new(), T(b, "S1MK5", "LinkButton1"));
 		Assert.DoesNotContain("S1MK5", b.Html);
 	}
+
+	[Fact]
+	public void CourseQueryByMajorListsAndTimetablesTheClassesAMajorsStudentsChose()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('S1O1', N'史院') insert into py_zy (zydm, mc) values ('S1OZ', N'历史学') insert into py_xs_zy (xslb, xsbh, zydm) values ('0', 'S1O1', 'S1OZ')
+			insert into xj (xh, xm, zydm) values (N'S1OX01', N'史生', 'S1OZ') insert into py_rkjs (jsbh, jsxm) values ('S1OT', N'冯老师') insert into py_jsjbxx (jslbh, dz) values ('S1OR', N'八教801')
+			insert into py_kcjc (mc, sortid, sjbz, btime, etime) values ('S1O', 1, '1', '08:00', '08:45')
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, kcxf, zjjsbh, jsbh, kkfs, sksj) select min(termCode), N'史学1班', 'S1OC1', N'史学概论', 'S1O1', 2, 'S1OT', 'S1OR', '1', N'星期三1节' from py_tabterm
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, kkfs) select min(termCode), N'史料班', 'S1OC2', N'史料', 'S1O1', '0' from py_tabterm
+			insert into py_kkbj_xkjg (xh, bjid, lb) select N'S1OX01', id, '0' from py_kkbj where kcbh in ('S1OC1', 'S1OC2')
+			insert into py_kkbj_sj (bjid, rq, jcid, jcmc) select k.id, '2049-03-03', c.id, N'第一节' from py_kkbj k, py_kcjc c where k.kcbh = 'S1OC1' and c.mc = 'S1O'");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/CourseQueryByMajor.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/CourseQueryByMajor.aspx");
+		var term = System.Text.RegularExpressions.Regex.Match(b.Html, "<option[^>]*value=\"(\\d+)\">2026-2027学年第一学期").Groups[1].Value;
+		Assert.Contains("请选择院系！", b.Post(new() { ["TermDropDown"] = term, ["drpyx"] = "" }, "btnSearch.x"));
+		b.Post(new() { ["drpyx"] = "S1O1" }, "$drpyx");
+		b.Post(new() { ["drpzy"] = "S1OZ" }, "btnSearch.x");
+		Assert.Contains("<td>S1OC1</td><td>史学概论</td><td>史学1班</td><td>2.0</td><td>&nbsp;</td><td>冯老师</td><td>八教801</td><td>星期三1节</td><td>网上选课</td>", b.Html);
+		Assert.Contains("<td>S1OC2</td><td>史料</td><td>史料班</td>", b.Html);
+		Assert.Contains("/NsoftReport/doPrint.aspx?reportID=pkqkReport", b.Post(new(), "$Linkbutton2"));
+		Assert.Contains("史料班", b.Get("NsoftReport/doPrint.aspx?reportID=pkqkReport"));
+		b.Get("Scheduling/CourseQueryByMajor.aspx");
+		b.Post(new() { ["TermDropDown"] = term, ["drpyx"] = "S1O1" }, "$drpyx");
+		b.Post(new() { ["drpzy"] = "S1OZ", ["view"] = "GridViewRadio" }, "$GridViewRadio");
+		Assert.Contains("史学1班<br>(八教801)(冯老师)期三1节<br>", b.Html);
+		Assert.Contains("未排上课时间的班级", b.Html);
+		Assert.Contains("<td>史料班</td><td>史料</td>", b.Html);
+		Assert.Contains("window.open('kbcx_zyPrint.aspx?xq=" + term, b.Post(new(), "$Linkbutton1"));
+		Site.Sql("delete from py_kcjc where mc = 'S1O'");	// CourseSectionsAddsEditsAndDeletesPeriods counts the periods
+	}
 }
