@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scholarship-english: 奖学金类别代码维护(ScholarshipCategoryPage), 院系奖学金管理(FacultyScholarshipList, FacultyScholarshipEdit), 专项奖学金管理(ScholarshipListPage, ScholarshipEditPage), 助研津贴审核(ScholarshipAuditPage), 普通奖学金分配设置(AllocationStandardSettings), 院系奖学金分配设置(AwardAllocationSettings), 专项奖学金分配标准(zxjxjyxfp), 专项奖学金院系分配(zxjxjsblr), 奖学金申报录入(ScholarshipAwardListPage, ScholarshipAwardEditPage), 普通奖学金分配(GeneralScholarshipAllocation), 普通奖学金查询(GeneralScholarshipSearch), 其它奖学金查询(OtherScholarshipSearch), 奖学金申报审核(ScholarshipReview), 基础生活津贴(jcshjt, jcshjt_ydxx); 学位英语: 校区代码维护(CampusCodePage), 校内单位维护(CampusUnitMaintenance), 教学楼维护(TeachingBuildingMaintenance), 监考人员维护(InvigilatorMaintenance), 考期维护(ExamPeriodPage), 题型设置(QuestionTypeSettingsPage), 证书编排与打印(AdmissionTicketPage, xwyyzkzdy_print), 成绩查询(DegreeEnglishScoreQueryPage), 成绩录入(ScoreEntryPage); 招生: 入学考试成绩查询(Admissions2/cjSearch).</summary>
+/// <summary>scholarship-english: 奖学金类别代码维护(ScholarshipCategoryPage), 院系奖学金管理(FacultyScholarshipList, FacultyScholarshipEdit), 专项奖学金管理(ScholarshipListPage, ScholarshipEditPage), 助研津贴审核(ScholarshipAuditPage), 普通奖学金分配设置(AllocationStandardSettings), 院系奖学金分配设置(AwardAllocationSettings), 专项奖学金分配标准(zxjxjyxfp), 专项奖学金院系分配(zxjxjsblr), 奖学金申报录入(ScholarshipAwardListPage, ScholarshipAwardEditPage), 普通奖学金分配(GeneralScholarshipAllocation), 普通奖学金查询(GeneralScholarshipSearch), 其它奖学金查询(OtherScholarshipSearch), 奖学金申报审核(ScholarshipReview), 基础生活津贴(jcshjt, jcshjt_ydxx); 学位英语: 校区代码维护(CampusCodePage), 校内单位维护(CampusUnitMaintenance), 教学楼维护(TeachingBuildingMaintenance), 监考人员维护(InvigilatorMaintenance), 考期维护(ExamPeriodPage), 题型设置(QuestionTypeSettingsPage), 证书编排与打印(AdmissionTicketPage, xwyyzkzdy_print), 成绩查询(DegreeEnglishScoreQueryPage), 成绩录入(ScoreEntryPage); 招生: 入学考试成绩查询(Admissions2/cjSearch), 数据导入字段对照(DataImportManagePage).</summary>
 [Collection("site")]
 public class ScholarshipEnglishTests
 {
@@ -615,6 +615,25 @@ public class ScholarshipEnglishTests
 		b.Html = resp.Content.ReadAsStringAsync().Result;
 		Assert.True(resp.IsSuccessStatusCode, b.Html);
 		return b.Html;
+	}
+
+	[Fact]
+	public void ImportFieldMappingsAreAddedEditedAndDeleted()
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Admissions2/DataImportManagePage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=10"));
+		b.Get("Admissions2/DataImportManagePage.aspx");
+		b.Post(new() { ["dropKeyword"] = "imptdxlbs" }, "$dropKeyword");
+		b.Post(new() { ["drpstablename1"] = "导入时选择", ["txtsfield1"] = "ksh", ["drpsfieldtype1"] = "字符型", ["txtttablename1"] = "xj", ["txttfield1"] = "xh", ["drptfieldtype1"] = "字符型", ["txtdesc1"] = "考生号", ["txtsformat1"] = "" }, Cmd(b, "", "linkAdd"));
+		Assert.Contains("<td>导入时选择</td><td>ksh</td><td>字符型</td><td>xj</td><td>xh</td><td>字符型</td><td>考生号</td>", b.Html);
+		b.Post(new(), Cmd(b, "考生号", "linkEdit"));
+		b.Post(new() { ["txtdesc"] = "学号", ["drptfieldtype"] = "字符型" }, Cmd(b, "", "linkSave"));
+		Assert.Contains("<td>xh</td><td>字符型</td><td>学号</td>", b.Html);
+		b.Post(new() { ["ZsXjCheck"] = "on" }, "$ZsXjCheck");	// 目标表改为招生学籍
+		Assert.Contains("<td>zs_xj</td><td>xh</td>", b.Html);
+		b.Post(new(), Cmd(b, "学号", "linkDel"));
+		Assert.DoesNotContain("<td>ksh</td>", b.Html);
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
