@@ -8,10 +8,8 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using GmisData;
 using Nsoft.Common;
-using AspNetPager;
 using LogicLayer;
 using NsoftReport;
-using CheckedListBox;
 using Infragistics.WebUI.UltraWebGrid;
 
 namespace Gmis.Admissions2

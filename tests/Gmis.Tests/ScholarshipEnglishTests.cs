@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scholarship-english: 奖学金类别代码维护(ScholarshipCategoryPage), 院系奖学金管理(FacultyScholarshipList, FacultyScholarshipEdit), 专项奖学金管理(ScholarshipListPage, ScholarshipEditPage), 助研津贴审核(ScholarshipAuditPage), 普通奖学金分配设置(AllocationStandardSettings), 院系奖学金分配设置(AwardAllocationSettings), 专项奖学金分配标准(zxjxjyxfp), 专项奖学金院系分配(zxjxjsblr), 奖学金申报录入(ScholarshipAwardListPage, ScholarshipAwardEditPage), 普通奖学金分配(GeneralScholarshipAllocation), 普通奖学金查询(GeneralScholarshipSearch), 其它奖学金查询(OtherScholarshipSearch), 奖学金申报审核(ScholarshipReview), 基础生活津贴(jcshjt, jcshjt_ydxx); 学位英语: 校区代码维护(CampusCodePage), 校内单位维护(CampusUnitMaintenance), 教学楼维护(TeachingBuildingMaintenance), 监考人员维护(InvigilatorMaintenance), 考期维护(ExamPeriodPage), 题型设置(QuestionTypeSettingsPage), 证书编排与打印(AdmissionTicketPage, xwyyzkzdy_print), 成绩查询(DegreeEnglishScoreQueryPage), 成绩录入(ScoreEntryPage); 招生: 入学考试成绩查询(Admissions2/cjSearch), 数据导入字段对照(DataImportManagePage).</summary>
+/// <summary>scholarship-english: 奖学金类别代码维护(ScholarshipCategoryPage), 院系奖学金管理(FacultyScholarshipList, FacultyScholarshipEdit), 专项奖学金管理(ScholarshipListPage, ScholarshipEditPage), 助研津贴审核(ScholarshipAuditPage), 普通奖学金分配设置(AllocationStandardSettings), 院系奖学金分配设置(AwardAllocationSettings), 专项奖学金分配标准(zxjxjyxfp), 专项奖学金院系分配(zxjxjsblr), 奖学金申报录入(ScholarshipAwardListPage, ScholarshipAwardEditPage), 普通奖学金分配(GeneralScholarshipAllocation), 普通奖学金查询(GeneralScholarshipSearch), 其它奖学金查询(OtherScholarshipSearch), 奖学金申报审核(ScholarshipReview), 基础生活津贴(jcshjt, jcshjt_ydxx); 学位英语: 校区代码维护(CampusCodePage), 校内单位维护(CampusUnitMaintenance), 教学楼维护(TeachingBuildingMaintenance), 监考人员维护(InvigilatorMaintenance), 考期维护(ExamPeriodPage), 题型设置(QuestionTypeSettingsPage), 证书编排与打印(AdmissionTicketPage, xwyyzkzdy_print), 成绩查询(DegreeEnglishScoreQueryPage), 成绩录入(ScoreEntryPage); 招生: 入学考试成绩查询(Admissions2/cjSearch), 数据导入字段对照(DataImportManagePage), 专业学位新生导入(dataimpzyxws), 全日制专业学位新生导入(dataimpzyxws_qrz).</summary>
 [Collection("site")]
 public class ScholarshipEnglishTests
 {
@@ -599,14 +599,16 @@ public class ScholarshipEnglishTests
 		Assert.Matches("SE002</td>.*?value=\"81\" name=\"[^\"]*txtcj\"", b.Html);
 	}
 
-	// 上传文件: 以 b 当前页的表单(隐藏字段与下拉框)加文件 upFile 提交, 点图片按钮 click
+	// 上传文件: 以 b 当前页的表单(隐藏字段、文本框与下拉框)加文件 upFile 提交, 点图片按钮 click
 	static string Upload(Browser b, string click, string name, byte[] data)
 	{
 		var http = (HttpClient)typeof(Browser).GetField("http", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(b);
 		var form = new MultipartFormDataContent();
 		foreach (Match m in Regex.Matches(b.Html, "<input type=\"hidden\" name=\"([^\"]*)\" id=\"[^\"]*\" value=\"([^\"]*)\""))
 			form.Add(new StringContent(System.Net.WebUtility.HtmlDecode(m.Groups[2].Value)), m.Groups[1].Value);
-		foreach (Match m in Regex.Matches(b.Html, "<select name=\"([^\"]*)\"[^>]*>\\s*<option selected=\"selected\" value=\"([^\"]*)\""))
+		foreach (Match m in Regex.Matches(b.Html, "<input type=\"text\"[^>]*>"))
+			form.Add(new StringContent(System.Net.WebUtility.HtmlDecode(Regex.Match(m.Value, "value=\"([^\"]*)\"").Groups[1].Value)), Regex.Match(m.Value, "name=\"([^\"]*)\"").Groups[1].Value);
+		foreach (Match m in Regex.Matches(b.Html, "<select name=\"([^\"]*)\"[^>]*>(?:(?!</select>).)*?<option selected=\"selected\" value=\"([^\"]*)\"", RegexOptions.Singleline))
 			form.Add(new StringContent(m.Groups[2].Value), m.Groups[1].Value);
 		form.Add(new StringContent("5"), click + ".x");
 		form.Add(new StringContent("5"), click + ".y");
@@ -634,6 +636,48 @@ public class ScholarshipEnglishTests
 		Assert.Contains("<td>zs_xj</td><td>xh</td>", b.Html);
 		b.Post(new(), Cmd(b, "学号", "linkDel"));
 		Assert.DoesNotContain("<td>ksh</td>", b.Html);
+	}
+
+	[Fact]
+	public void ProfessionalDegreeFreshmenAreImportedAndCleared()
+	{
+		Site.Sql("insert into dm_xwlx (xwlxm, xwlx) values ('Z9', N'导入硕士')");
+		Site.Sql("insert into dm_xslb (xslbm, xslb, xsfl) values ('Z91', N'导入在职', '20')");
+		foreach (var (sf, tf, st, tt, desc) in new[] { ("xh", "xh", "导入时选择", "字符型", "学号"), ("xm", "xm", "导入时选择", "字符型", "姓名"), ("@nj", "nj", "指定值", "字符型", "年级"), ("@rxrq", "rxrq", "指定值", "日期型", "入学日期"), ("@xsfl", "xsfl", "指定值", "字符型", "分类"), ("@xslb", "xslb", "指定值", "字符型", "类别"), ("@xwlx", "xwlx", "指定值", "字符型", "学位类型") })
+			Site.Sql("insert into dataimpexp (actionid, stablename, sfield, sfieldtype, ttablename, tfield, tfieldtype, [desc], sformat) values ('impzyxws', @p0, @p1, N'字符型', 'xj', @p2, @p3, @p4, '')", st, sf, tf, tt, desc);
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Admissions2/dataimpzyxws.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=10"));
+		b.Get("Admissions2/dataimpzyxws.aspx");
+		b.Html = b.Html.Replace("value=\"" + DateTime.Now.ToString("yyyy") + "\" name=\"nd\"", "value=\"2081\" name=\"nd\"").Replace("value=\"" + DateTime.Now.ToString("yyyy-MM-dd") + "\" name=\"rxrq\"", "value=\"2081-09-01\" name=\"rxrq\"");
+		b.Html = Regex.Replace(b.Html, "<option (selected=\"selected\" )?value=\"Z9\">", "<option selected=\"selected\" value=\"Z9\">");
+		b.Html = Regex.Replace(b.Html, "<option (selected=\"selected\" )?value=\"Z91\">", "<option selected=\"selected\" value=\"Z91\">");
+		Assert.Contains("alert('导入成功')", Upload(b, "btnInsert", "xs.xml", "<NewDataSet><r><xh>ZY001</xh><xm>专甲</xm></r><r><xh>ZY002</xh><xm>专乙</xm></r></NewDataSet>"u8.ToArray()));
+		Assert.Contains("<th>学号</th><th>姓名</th>", b.Html);	// 列名换成对照的说明
+		Assert.Contains("<td>ZY001</td><td>专甲</td>", b.Html);
+		Assert.Contains("2081</td>", b.Html);
+		Assert.Contains("<td>ZY002</td><td>专乙</td>", b.Html);
+		b.Post(new(), "btnClear.x");
+		Assert.DoesNotContain("ZY001", b.Html);
+	}
+
+	[Fact]
+	public void FullTimeProfessionalDegreeFreshmenAreImportedAndClearedByCategory()
+	{
+		Site.Sql("insert into dm_xwlx (xwlxm, xwlx) values ('Q9', N'全日制导入')");
+		Site.Sql("insert into dm_xslb (xslbm, xslb, xsfl) values ('Q91', N'全日制类', '20')");
+		foreach (var (sf, tf, st, desc) in new[] { ("xh", "xh", "导入时选择", "学号"), ("xm", "xm", "导入时选择", "姓名"), ("@nj", "nj", "指定值", "年级"), ("@rxrq", "rxrq", "指定值", "入学日期"), ("@xsfl", "xsfl", "指定值", "分类"), ("@xslb", "xslb", "指定值", "类别"), ("@xwlx", "xwlx", "指定值", "学位类型") })
+			Site.Sql("insert into dataimpexp (actionid, stablename, sfield, sfieldtype, ttablename, tfield, tfieldtype, [desc], sformat) values ('impqrzzyxws', @p0, @p1, N'字符型', 'xj', @p2, N'字符型', @p3, '')", st, sf, tf, desc);
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Admissions2/dataimpzyxws_qrz.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=10"));
+		b.Get("Admissions2/dataimpzyxws_qrz.aspx");
+		b.Post(new() { ["nd"] = "2079", ["rxrq"] = "2079-09-01", ["xwlx"] = "Q9", ["xslb"] = "Q91" }, "$xwlx");
+		Assert.Contains("alert('导入成功')", Upload(b, "btnInsert", "qrz.xml", "<NewDataSet><r><xh>QZ001</xh><xm>全甲</xm></r></NewDataSet>"u8.ToArray()));
+		Assert.Contains("<td>QZ001</td><td>全甲</td>", b.Html);
+		Assert.Contains("alert('请选择学生类别')", b.Post(new() { ["xslb"] = "" }, "btnClear.x"));
+		b.Post(new() { ["xslb"] = "Q91" }, "btnClear.x");
+		Assert.DoesNotContain("QZ001", b.Html);
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
