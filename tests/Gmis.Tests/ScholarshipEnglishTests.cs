@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scholarship-english: 奖学金类别代码维护(ScholarshipCategoryPage), 院系奖学金管理(FacultyScholarshipList, FacultyScholarshipEdit), 专项奖学金管理(ScholarshipListPage, ScholarshipEditPage), 助研津贴审核(ScholarshipAuditPage), 普通奖学金分配设置(AllocationStandardSettings), 院系奖学金分配设置(AwardAllocationSettings), 专项奖学金分配标准(zxjxjyxfp), 专项奖学金院系分配(zxjxjsblr), 奖学金申报录入(ScholarshipAwardListPage, ScholarshipAwardEditPage), 普通奖学金分配(GeneralScholarshipAllocation), 普通奖学金查询(GeneralScholarshipSearch), 其它奖学金查询(OtherScholarshipSearch), 奖学金申报审核(ScholarshipReview), 基础生活津贴(jcshjt, jcshjt_ydxx); 学位英语: 校区代码维护(CampusCodePage), 校内单位维护(CampusUnitMaintenance), 教学楼维护(TeachingBuildingMaintenance), 监考人员维护(InvigilatorMaintenance), 考期维护(ExamPeriodPage), 题型设置(QuestionTypeSettingsPage), 证书编排与打印(AdmissionTicketPage, xwyyzkzdy_print), 成绩查询(DegreeEnglishScoreQueryPage), 成绩录入(ScoreEntryPage); 招生: 入学考试成绩查询(Admissions2/cjSearch), 数据导入字段对照(DataImportManagePage), 专业学位新生导入(dataimpzyxws), 全日制专业学位新生导入(dataimpzyxws_qrz).</summary>
+/// <summary>scholarship-english: 奖学金类别代码维护(ScholarshipCategoryPage), 院系奖学金管理(FacultyScholarshipList, FacultyScholarshipEdit), 专项奖学金管理(ScholarshipListPage, ScholarshipEditPage), 助研津贴审核(ScholarshipAuditPage), 普通奖学金分配设置(AllocationStandardSettings), 院系奖学金分配设置(AwardAllocationSettings), 专项奖学金分配标准(zxjxjyxfp), 专项奖学金院系分配(zxjxjsblr), 奖学金申报录入(ScholarshipAwardListPage, ScholarshipAwardEditPage), 普通奖学金分配(GeneralScholarshipAllocation), 普通奖学金查询(GeneralScholarshipSearch), 其它奖学金查询(OtherScholarshipSearch), 奖学金申报审核(ScholarshipReview), 基础生活津贴(jcshjt, jcshjt_ydxx); 学位英语: 校区代码维护(CampusCodePage), 校内单位维护(CampusUnitMaintenance), 教学楼维护(TeachingBuildingMaintenance), 监考人员维护(InvigilatorMaintenance), 考期维护(ExamPeriodPage), 题型设置(QuestionTypeSettingsPage), 证书编排与打印(AdmissionTicketPage, xwyyzkzdy_print), 成绩查询(DegreeEnglishScoreQueryPage), 成绩录入(ScoreEntryPage); 招生: 入学考试成绩查询(Admissions2/cjSearch), 数据导入字段对照(DataImportManagePage), 专业学位新生导入(dataimpzyxws), 全日制专业学位新生导入(dataimpzyxws_qrz), 入学考试成绩导入(dataimpcscj).</summary>
 [Collection("site")]
 public class ScholarshipEnglishTests
 {
@@ -678,6 +678,27 @@ public class ScholarshipEnglishTests
 		Assert.Contains("alert('请选择学生类别')", b.Post(new() { ["xslb"] = "" }, "btnClear.x"));
 		b.Post(new() { ["xslb"] = "Q91" }, "btnClear.x");
 		Assert.DoesNotContain("QZ001", b.Html);
+	}
+
+	[Fact]
+	public void ExamScoresAreImportedForAYearAndKindAndCleared()
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Admissions2/dataimpcscj.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=10"));
+		b.Get("Admissions2/dataimpcscj.aspx");
+		b.Post(new() { ["nd"] = "2078", ["drplb"] = "2" }, "$drplb");
+		var row = "<ksbh>K78{0}</ksbh><zjhm>78{0}</zjhm><xm>复试{0}</xm><lqlbm></lqlbm><ksfsm></ksfsm><zydm></zydm><zzll>60</zzll><wgy>55</wgy><ywk1>100</ywk1><ywk2>90</ywk2><zf>305</zf><sflq>是</sflq><fscj>8{0}</fscj><js1mc></js1mc><js1cj></js1cj><js2mc></js2mc><js2cj></js2cj><zypm>{0}</zypm><bmrs>20</bmrs><tzjsdz></tzjsdz>";
+		var xml = "<NewDataSet><r>" + string.Format(row, 1) + "</r><r>" + string.Format(row, 2) + "</r></NewDataSet>";
+		Assert.Contains("alert('请选择正确的ACCESS/EXCEL/DBF/XML文件!')", Upload(b, "btnInsert", "cj.csv", System.Text.Encoding.UTF8.GetBytes(xml)));
+		Assert.Contains("alert('导入成功')", Upload(b, "btnInsert", "cj.xml", System.Text.Encoding.UTF8.GetBytes(xml)));
+		Assert.Contains("<th>考生编号</th><th>证件号码</th><th>姓名</th><th>年度</th>", b.Html);	// 列名为中文说明
+		Assert.Contains("<td>K781</td><td>781</td><td>复试1</td><td>2078</td>", b.Html);
+		Assert.Contains("<td>K782</td><td>782</td><td>复试2</td><td>2078</td>", b.Html);
+		b.Post(new() { ["drplb"] = "1" }, "$drplb");
+		Assert.DoesNotContain("K781", b.Html);	// 初试成绩里没有
+		b.Post(new() { ["drplb"] = "2" }, "btnClear.x");
+		Assert.DoesNotContain("K781", b.Html);
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
