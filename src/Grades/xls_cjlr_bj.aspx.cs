@@ -6,7 +6,6 @@ using System.Web;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 
-using Gmis.AcademicWork;
 using GmisData;
 using LogicLayer;
 using Nsoft.Common;
@@ -760,7 +759,7 @@ namespace Gmis.Grades
 			else
 				Session["sfdypscj"] = "0";
 			string sjr;
-			sjr = "xls_cjlr_bj1.aspx?bj="+bjid.ToString()+"&kcbh="+kch;
+			sjr = "cjlr_bj1.aspx?bj="+bjid.ToString()+"&kcbh="+kch;
 			// The grade sheet opens in a new browser window through a script written into the
 			// response.
 			Response.Write("<script language=javascript>window.open('"+sjr+"')</script>");

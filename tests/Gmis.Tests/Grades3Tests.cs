@@ -13,7 +13,8 @@ namespace Gmis.Tests;
 /// tdxls_ktbg (同等学力开题登记), tdxls_xscjdprint (同等学力研究生成绩单),
 /// xls_cjlr_kc (按开课班录入成绩) and its print xls_cjlr_kc1,
 /// xscjxg (学生成绩修改) and xsscsearch (已删除成绩还原),
-/// xscjxgadd (按培养计划补录成绩, from xscjxg).</summary>
+/// xscjxgadd (按培养计划补录成绩, from xscjxg),
+/// xls_cjlr_bj (任课教师录入成绩).</summary>
 [Collection("site")]
 public class Grades3Tests
 {
@@ -502,5 +503,34 @@ public class Grades3Tests
 		Assert.Contains("value=\"75.0\"", b.Html);
 		Site.Sql("if not exists (select * from py_cj where xh='G3A01' and kcbh='G3AK1' and cj=75 and kcxf=2 and termcode='1') or exists (select * from py_cj where xh='G3A01' and kcbh='G3AK2') raiserror('py_cj', 16, 1)");	// an empty score saves nothing
 		Site.Sql("if not exists (select * from py_cj_xgjl where xh='G3A01' and kcbh='G3AK1' and cj1='61.0' and cj2='75') raiserror('xgjl', 16, 1)");
+	}
+
+	[Fact]
+	public void TeacherEntersSavesAndSubmitsTheClassScores()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into py_kc (kcbh, kcmc, sj) values ('G3BK1', N'教师课', '0')
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, zjjsbh, kcxf) values (2, 'BJ1', 'G3BK1', N'教师课', 'admin', 2)
+			insert into xj (xh, xm, nj, xsfl, status, rxrq) values ('G3B01', N'教一', '2002', '10', '1', '2026-03-01'), ('G3B02', N'教二', '2002', '10', '1', '2026-03-01')
+			insert into py_kkbj_xkjg (xh, bjid, lb) select xh, (select id from py_kkbj where kcbh='G3BK1'), '0' from xj where xh in ('G3B01', 'G3B02')");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			Assert.Contains("<a href=\"Grades/xls_cjlr_bj.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+			b.Get("Grades/xls_cjlr_bj.aspx");
+			Assert.Contains("(共:2人)", b.Html);	// the user's class of the latest term
+			Assert.Contains("<span id=\"CourseTitleLabel\">教师课</span>", b.Html);
+			Assert.Contains("alert('考核成绩出现非法数据(绿色标记部分)，请修正!')", b.Post(new() { ["dgData$ctl02$txtCJ"] = "abc" }, "$Linkbutton2"));
+			b.Post(new() { ["dgData$ctl02$txtCJ"] = "88", ["dgData$ctl03$txtCJ"] = "55" }, "$Linkbutton2");
+			Assert.Contains("alert('保存成功')", b.Html);
+			Assert.Contains("平均成绩:71.5分", b.Html);
+			Site.Sql("if (select count(*) from py_cj where kcbh='G3BK1' and termcode='2' and ((xh='G3B01' and cj=88 and kcxf=2) or (xh='G3B02' and cj=55 and kcxf=0)))<>2 raiserror('py_cj', 16, 1)");	// a failed score earns no credit
+			Assert.Contains("cjlr_bj1.aspx?bj=", b.Post(new(), "$linkPrint"));
+			b.Get("Grades/xls_cjlr_bj.aspx");
+			Assert.Contains("alert('提交成功')", b.Post(new(), "$Linkbutton1"));
+			Assert.Contains("disabled=\"disabled\"", Regex.Match(b.Html, "<input[^>]*dgData\\$ctl02\\$txtCJ[^>]*>").Value);	// submitted scores are locked
+		}
+		finally { Site.Sql("delete from py_kkbj where kcbh='G3BK1'"); }	// admin teaches nothing for the other tests
 	}
 }
