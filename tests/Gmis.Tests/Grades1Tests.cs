@@ -586,15 +586,17 @@ public class Grades1Tests
 	}
 
 	/// <summary>Posts the page's form as multipart/form-data with one file (the browser's session and hidden fields).</summary>
-	static string Upload(Browser b, Dictionary<string, string> fields, string fileField, string fileName, string content, string button)
+	static HttpClient Http(Browser b) => (HttpClient)typeof(Browser).GetField("http", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(b);
+
+	static string Upload(Browser b, Dictionary<string, string> fields, string fileField, string fileName, byte[] content, string button)
 	{
-		var http = (HttpClient)typeof(Browser).GetField("http", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(b);
+		var http = Http(b);
 		var form = new MultipartFormDataContent();
 		foreach (System.Text.RegularExpressions.Match m in System.Text.RegularExpressions.Regex.Matches(b.Html, "<input type=\"hidden\" name=\"([^\"]*)\"[^>]*value=\"([^\"]*)\""))
 			if (!fields.ContainsKey(m.Groups[1].Value)) form.Add(new StringContent(System.Net.WebUtility.HtmlDecode(m.Groups[2].Value)), m.Groups[1].Value);
 		foreach (var f in fields) form.Add(new StringContent(f.Value), f.Key);
 		form.Add(new StringContent(button), button);
-		form.Add(new ByteArrayContent(System.Text.Encoding.UTF8.GetBytes(content)), fileField, fileName);
+		form.Add(new ByteArrayContent(content), fileField, fileName);
 		var resp = http.PostAsync(b.Url, form).Result;
 		b.Html = resp.Content.ReadAsStringAsync().Result;
 		Assert.True(resp.IsSuccessStatusCode, b.Html);
@@ -602,7 +604,7 @@ public class Grades1Tests
 	}
 
 	[Fact]
-	public void GradeDataImportReadsScoresFromAnXmlFile()
+	public void GradeDataImportReadsScoresFromXmlAndDbfFiles()
 	{
 		CoreTests.Codes();
 		Site.Sql("insert into py_kc (kcbh, kcmc, kcxf) values ('K16', N'导入课', 3)");
@@ -610,13 +612,24 @@ public class Grades1Tests
 		Assert.Contains("<a href=\"Grades/GradeDataImportPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
 		b.Get("Grades/GradeDataImportPage.aspx");
 		var q = new Dictionary<string, string> { ["YearTextBox"] = "2026", ["drptermcode"] = "2", ["ElectiveTermDropDown"] = "3", ["CourseCodeTextBox"] = "K16", ["xwk"] = "rdosh" };
-		const string xml = "<NewDataSet><Table><xh>C0001</xh><cj>88</cj><kcxf>3</kcxf></Table><Table><xh>C0002</xh><cj>59</cj><kcxf>0</kcxf></Table></NewDataSet>";
-		Assert.Contains("alert('请选择上传的数据文件!')", Upload(b, q, "upFile", "cj.xml", "", "Button1"));
+		var xml = System.Text.Encoding.UTF8.GetBytes("<NewDataSet><Table><xh>C0001</xh><cj>88</cj><kcxf>3</kcxf></Table><Table><xh>C0002</xh><cj>59</cj><kcxf>0</kcxf></Table></NewDataSet>");
+		Assert.Contains("alert('请选择上传的数据文件!')", Upload(b, q, "upFile", "cj.xml", new byte[0], "Button1"));
 		Assert.Contains("alert('请选择正确的ACCESS/EXCEL/DBF/XML文件!')", Upload(b, q, "upFile", "cj.txt", xml, "Button1"));
 		Assert.Contains("alert('导入成功')", Upload(b, q, "upFile", "cj.xml", xml, "Button1"));
 		Assert.Contains("<td>C0002</td><td>2</td><td>3</td><td>K16</td><td>0</td><td>59.0</td>", b.Html);
 		Check("exists (select * from py_cj where xh='C0001' and kcbh='K16' and termcode='2' and xxxq='3' and cj=88 and kcxf=3 and xwk='1' and kslx='1' and bjid='0')");
 		Assert.Contains("alert('课程编号不能为空!')", Upload(b, new(q) { ["CourseCodeTextBox"] = "" }, "upFile", "cj.xml", xml, "Button1"));
+		// a dBASE file the program writes (GradeReportPrintPage's export) reads back
+		Site.Sql(@"insert into xj (xh, xm, yxsh, zydm, nj, xsfl, status) values ('C1301', N'沈二九', 'C1', 'C101', '2006', '11', '1')
+			insert into py_kc (kcbh, kcmc, sj) values ('K17', N'导出课', '0')
+			insert into py_cj (xh, termcode, kcbh, cj, kcxf, xwk, kslx) values ('C1301', '1', 'K17', 77, 2, '1', '1')");
+		var e = Admin();
+		e.Get("Grades/GradeReportPrintPage.aspx");
+		e.Post(new() { ["CollegeList"] = "11", ["YearList"] = "2006" }, "cmdQuery.x");
+		Assert.Contains("/out/xscjxxb.dbf')", e.Post(new() { ["dgData$ctl02$chkSel"] = "on" }, "$Linkbutton1"));
+		var dbf = Http(e).GetByteArrayAsync(Site.Root + "out/xscjxxb.dbf").Result;
+		Assert.Contains("alert('导入成功')", Upload(b, new(q) { ["drptermcode"] = "1" }, "upFile", "cj.dbf", dbf, "Button1"));
+		Check("exists (select * from py_cj where xh='C1301' and kcbh='K16' and termcode='1' and cj=77 and kcxf=2)");
 	}
 
 	[Fact]
