@@ -11,7 +11,6 @@ using GmisData;
 using ICSharpCode.SharpZipLib.Zip;
 using System.Text;
 using Gmis;
-using Gmis.Report;
 namespace Gmis.Degree 
 {
 	public class DegreeReportPage : Nsoft.Common.PageBase

@@ -909,4 +909,23 @@ public class Degree1Tests
 		b.Post(new(), "$" + Regex.Match(b.Html, @"dgDataXstl\$ctl\d+\$LinkDel").Value);
 		Assert.DoesNotContain("吴教授", b.Html);
 	}
+	/// <summary>DegreeReportPage: the 学历 doctors (xsfl 11) given their degree in the date range (p_xwsb_xlbs_proc1), exported as dBase; no photos to export for an empty range.</summary>
+	[Fact]
+	public void DegreeReportPageListsTheDoctorsOfTheDateRangeAndExports()
+	{
+		Site.Sql("insert into xj (xh, xm, xb, xsfl, sfzh, xwzh, sxwrq) values ('XB01', N'博报一', N'男', '11', 'IDB1', 'XWB1', '2045-06-30'), ('XB02', N'博报二', N'女', '12', 'IDB2', 'XWB2', '2045-06-30')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Degree/DegreeReportPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("Degree/DegreeReportPage.aspx");
+		b.Post(new() { ["StartDateEdit"] = "2045-06-01", ["EndDateEdit"] = "2045-07-01" }, "$cmdQuery");
+		Assert.Contains("共1条信息", b.Html);
+		Assert.Contains("<td>XB01</td><td>博报一</td><td>男</td><td>IDB1</td>", b.Html);
+		Assert.DoesNotContain("XB02", b.Html);
+		Assert.Contains("/out/sb_xlbs.dbf')", b.Post(new(), "$lnkToExcel"));
+		Assert.Contains("/out/sb_xlbs.dbf')", b.Post(new(), "$Linkbutton1"));
+		b.Post(new() { ["StartDateEdit"] = "2046-01-01", ["EndDateEdit"] = "2046-12-31" }, "$cmdQuery");
+		Assert.Contains("共0条信息", b.Html);
+		Assert.Contains("alert('没有学生照片可以导出！')", b.Post(new(), "$Linkbutton2"));
+	}
 }
