@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit, sys_useEdit_norrator), 院系用户管理(sys_userManager1, sys_useEdit1), 院系代码维护(dmwh_yx), 专业学位专业维护(dmwh_sbxwzy, dmwh_sbxwzyedit), 工程领域代码维护(dmwh_gcly), 门类代码维护(dmwh_ml), 一级学科代码维护(dmwh_yjxk), 学位类型代码维护(dmwh_xwlx), 研究方向维护(dmwh_yjfx), 班级代码维护(dmwh_bj), 学号编排代码维护(dm_xhbp), 学期维护(dmwh_xq), 学生类别代码维护(dmwh_xslb), 二级学科代码维护(SecondDisciplinePage), 教室信息维护(ClassroomInfoPage), 课程库管理(dmwh_kc 即 CourseList, dmwh_kcedit, 逐条修改 dmwh_kcedit1), 子课程设置(SubCourseSetupPage), 菜单重组(sys_menusz), 数据导入对照表(dataimpdzb 即 DataImportPage), 短消息权限(msgqx), 通知公告(tzgglist, tzggedit), 站内短消息(msglist, sendmsg, msgdetail), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
+/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit, sys_useEdit_norrator), 院系用户管理(sys_userManager1, sys_useEdit1), 院系代码维护(dmwh_yx), 专业学位专业维护(dmwh_sbxwzy, dmwh_sbxwzyedit), 工程领域代码维护(dmwh_gcly), 门类代码维护(dmwh_ml), 一级学科代码维护(dmwh_yjxk), 学位类型代码维护(dmwh_xwlx), 研究方向维护(dmwh_yjfx), 班级代码维护(dmwh_bj), 学号编排代码维护(dm_xhbp), 学期维护(dmwh_xq), 学生类别代码维护(dmwh_xslb), 二级学科代码维护(SecondDisciplinePage), 教室信息维护(ClassroomInfoPage), 课程库管理(dmwh_kc 即 CourseList, dmwh_kcedit, 逐条修改 dmwh_kcedit1), 子课程设置(SubCourseSetupPage), 菜单重组(sys_menusz), 数据导入对照表(dataimpdzb 即 DataImportPage), SQL执行(SqlZx), 短消息权限(msgqx), 通知公告(tzgglist, tzggedit), 站内短消息(msglist, sendmsg, msgdetail), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
 [Collection("site")]
 public class SysMsgTests
 {
@@ -853,6 +853,26 @@ public class SysMsgTests
 		Assert.Contains("<td>常量</td><td>2026</td><td>字符型</td><td>py_pyfa_tmp</td><td>nd</td><td>数值型</td><td>对照D1</td>", b.Html);
 		b.Post(new(), Cmd(b, "对照D1", "linkDel"));
 		Assert.DoesNotContain("对照D1", b.Html);
+	}
+
+	[Fact]
+	public void SqlConsoleOpensWithItsUnlockCodeRunsStatementsAndQueriesAndLocks()
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"SysMsg/SqlZx.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+		b.Get("SysMsg/SqlZx.aspx");
+		Assert.DoesNotContain("txtsqlyj", b.Html);
+		Assert.Contains("alert('解锁码错误！')", b.Post(new() { ["txtyzm"] = "wrong" }, "btn"));
+		Assert.DoesNotContain("txtsqlyj", b.Html);
+		b.Post(new() { ["txtyzm"] = "UNLOCK_CODE_PLACEHOLDER" }, "btn");
+		Assert.Contains("alert('执行成功!')", b.Post(new() { ["txtsqlyj"] = "insert into zs_dwxx (dwdm, dwmc) values ('SQ9', N'控制台单位')" }, "btnqdfs.x"));
+		b.Post(new() { ["txtSqlCxyj"] = "select dwdm, dwmc from zs_dwxx where dwdm='SQ9'" }, "Image1.x");
+		Assert.Contains("<td>SQ9</td><td>控制台单位</td>", b.Html);
+		Assert.Contains("window.open('../dbf/SQ9sjb.dbf')", b.Post(new(), "$lnkToExcel"));	// 文件名取招生单位代码
+		Assert.Contains("alert('已加锁！')", b.Post(new(), "btnsd"));
+		Assert.DoesNotContain("txtsqlyj", b.Html);
+		Site.Sql("delete from zs_dwxx where dwdm='SQ9'");
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
