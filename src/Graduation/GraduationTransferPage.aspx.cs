@@ -141,6 +141,7 @@ namespace Gmis.Graduation
 			this.radioInSchool.CheckedChanged += new System.EventHandler(this.rdozx_CheckedChanged);
 			this.rdocds.CheckedChanged += new System.EventHandler(this.rdocds_CheckedChanged);
 			this.cmdRefresh.Click += new System.EventHandler(this.cmdRefresh_Click);
+			this.LinkButton2.Click += new System.EventHandler(this.LinkButton2_Click);
 			this.dgData.ItemCreated += new System.Web.UI.WebControls.DataGridItemEventHandler(this.dgData_ItemCreated);
 			this.dgData.PageIndexChanged += new System.Web.UI.WebControls.DataGridPageChangedEventHandler(this.dgData_PageIndexChanged);
 			this.dgData.SortCommand += new System.Web.UI.WebControls.DataGridSortCommandEventHandler(this.dgData_SortCommand);

@@ -116,6 +116,7 @@ namespace Gmis.Graduation
 			this.dgData.PageIndexChanged += new DataGridPageChangedEventHandler(dgData_PageIndexChanged);
 			this.dgData.SortCommand +=new DataGridSortCommandEventHandler(dgData_SortCommand);
 			this.lnkToExcel.Click += new System.EventHandler(this.lnkToExcel_Click);
+			this.cmdQuery.ServerClick += new System.Web.UI.ImageClickEventHandler(this.cmdQuery_ServerClick);
 			this.Load += new System.EventHandler(this.Page_Load);
 
 		}

@@ -414,6 +414,10 @@ public class Graduation1Tests
 		Assert.Contains("(共:2人)", b.Html);
 		b.Post(new(), Cmd(b, "G1JY02", "LinkButton3"));
 		Assert.Contains("(共:1人)", b.Html);
+		b.Post(new() { ["zt"] = "radioInSchool" }, "$radioInSchool");
+		b.Post(new() { ["SearchYxZy1$drpyx"] = "G1JY" }, "cmdQuery.x");
+		b.Post(new() { [Regex.Match(b.Html.Substring(b.Html.IndexOf("G1JY02")), @"dgData\$ctl\d+\$").Value + "chkSel"] = "on" }, "$LinkButton2");
+		Assert.Contains("(共:0人)", b.Html);	// 勾选的转为结业生
 		Site.Sql("update xj set yxsh='G1JX' where xh='G1JY01' and bz=N'备结业证号:JY001' and jsxym='1'");
 		b.Post(new() { ["SearchYxZy1$drpyx"] = "G1JX" }, "cmdQuery.x");
 		Assert.Contains("(共:1人)", b.Html);	// 结业证号记入备注
@@ -519,7 +523,10 @@ public class Graduation1Tests
 		var b = new Browser();
 		b.Login("admin", "admin123");
 		Assert.Contains("<a href=\"Graduation/StudentEvaluationSearch.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		Site.Sql("insert into xj (xh, xm) values ('G1CS01', N'查一'), ('G1CS02', N'查二')");
 		b.Get("Graduation/StudentEvaluationSearch.aspx");
+		Assert.Contains("(共:2人)", b.Post(new() { ["txtBxh"] = "G1CS01", ["txtExh"] = "G1CS02" }, "cmdQuery.x"));
+		Assert.Contains("(共:1人)", b.Post(new() { ["txtBxh"] = "G1CS02", ["txtExh"] = "" }, "cmdQuery.x"));
 		Assert.Contains("window.open('/out/yjsjyxx.DBF')", b.Post(new() { ["txtBxh"] = "G1CP01" }, "$lnkToExcel"));
 	}
 
