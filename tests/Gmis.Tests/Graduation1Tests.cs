@@ -414,13 +414,13 @@ public class Graduation1Tests
 		Assert.Contains("(共:2人)", b.Html);
 		b.Post(new(), Cmd(b, "G1JY02", "LinkButton3"));
 		Assert.Contains("(共:1人)", b.Html);
+		Site.Sql("update xj set yxsh='G1JX' where xh='G1JY01' and bz=N'备结业证号:JY001' and jsxym='1'");
+		b.Post(new() { ["SearchYxZy1$drpyx"] = "G1JX" }, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);	// 结业证号记入备注
 		b.Post(new() { ["zt"] = "radioInSchool" }, "$radioInSchool");
 		b.Post(new() { ["SearchYxZy1$drpyx"] = "G1JY" }, "cmdQuery.x");
 		b.Post(new() { [Regex.Match(b.Html.Substring(b.Html.IndexOf("G1JY02")), @"dgData\$ctl\d+\$").Value + "chkSel"] = "on" }, "$LinkButton2");
 		Assert.Contains("(共:0人)", b.Html);	// 勾选的转为结业生
-		Site.Sql("update xj set yxsh='G1JX' where xh='G1JY01' and bz=N'备结业证号:JY001' and jsxym='1'");
-		b.Post(new() { ["SearchYxZy1$drpyx"] = "G1JX" }, "cmdQuery.x");
-		Assert.Contains("(共:1人)", b.Html);	// 结业证号记入备注
 	}
 
 	/// <summary>StudentPublicationReview: a student's papers waiting for review are approved, exported, and the approval taken back.</summary>
