@@ -8,7 +8,6 @@ namespace Gmis.Degree
 	using GmisData;
 	using BelbedorReport;
 	using Belbedor.Common;
-	using CheckedListBox;
 
 	/// <summary>
 	///		byzInfoListDel 的摘要说明。
@@ -97,7 +96,7 @@ namespace Gmis.Degree
 			{
 				if(dr["xm"]==DBNull.Value || dr["xh"]==DBNull.Value)
 					continue;
-				string url=UrlBase+"/xjgl/student_info1.aspx?studentid="+HttpUtility.UrlEncode(Convert.ToString(dr["xh"]))+"&Action=view";
+				string url=UrlBase+"/Student/student_info1.aspx?studentid="+HttpUtility.UrlEncode(Convert.ToString(dr["xh"]))+"&Action=view";
 				string script="javascript:window.open('"+url+"','','toolbar=yes,scrollbar=yes;status=yes,resizable=yes')";
 				dr["xm"]="<a href=# onclick=\""+HttpUtility.HtmlAttributeEncode(script)+"\" >"+HttpUtility.HtmlEncode(Convert.ToString(dr["xm"]))+"</a>";
 			}

@@ -928,4 +928,31 @@ public class Degree1Tests
 		Assert.Contains("共0条信息", b.Html);
 		Assert.Contains("alert('没有学生照片可以导出！')", b.Post(new(), "$Linkbutton2"));
 	}
+	/// <summary>byzInfoListDel: the degree certificate numbers of a degree type, by student and certificate number; 删除 clears one (and its degree date), 全部删除 those listed.</summary>
+	[Fact]
+	public void ByzInfoListDelClearsCertificateNumbers()
+	{
+		Site.Sql("insert into dm_xwlx (xwlxm, xwlx) values ('ZQ', N'证号学位')");
+		Site.Sql("insert into dm_xslb (xslbm, xslb, xwlx) values ('ZDL', N'证号类', 'ZQ')");
+		foreach (var (xh, zh) in new[] { ("ZD01", "XZ001"), ("ZD02", "XZ002"), ("ZD03", "") })
+			Site.Sql("insert into xj (xh, xm, xb, nj, xslb, xwzh, sxwrq) values (@p0, @p1, N'男', '2040', 'ZDL', @p2, '2045-06-30')", xh, "证号" + xh, zh);
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Degree/byzInfoListDel.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("Degree/byzInfoListDel.aspx");
+		b.Post(new() { ["droXWLX"] = "ZQ" }, "$Linkbutton2");
+		Assert.Contains("(共:2人)", b.Html);
+		Assert.Contains("Student/student_info1.aspx?studentid=ZD01", b.Html);
+		Assert.Matches("value=\"XZ001\"", b.Html);
+		b.Post(new() { ["txtxwzh1"] = "XZ002" }, "$Linkbutton2");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains("<td>ZD02</td>", b.Html);
+		b.Post(new() { ["txtxwzh1"] = "" }, "$Linkbutton2");
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkButton3").Value);
+		Assert.DoesNotContain("value=\"XZ001\"", b.Html);
+		b.Post(new(), "$Linkbutton2");
+		Assert.Contains("(共:1人)", b.Html);
+		b.Post(new(), "btnDel");
+		Assert.Contains("(共:0人)", b.Html);
+	}
 }
