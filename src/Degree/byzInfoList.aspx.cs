@@ -5,14 +5,8 @@ using System.Web;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Text;
-using Nsoft.Util;
-using Nsoft.Web;
-using Nsoft.Web.Controls; 
 using GmisData;
-using GmisData.xj;
 using Nsoft.Common;
-using Nsoft.NFTT.BLL;
-using Nsoft.NFTT.DBUtility; 
 
 
 
@@ -126,7 +120,7 @@ namespace Gmis.Degree
 		{
 			// The student id is URL-encoded, and a quote becomes %27 so it cannot close the
 			// JavaScript string literal around the URL.
-			string url = PageBase.UrlBase + "/xjgl/student_info1.aspx?studentid=" + HttpUtility.UrlEncode(Convert.ToString(xh)).Replace("'", "%27") + "&Action=view";
+			string url = PageBase.UrlBase + "/Student/student_info1.aspx?studentid=" + HttpUtility.UrlEncode(Convert.ToString(xh)).Replace("'", "%27") + "&Action=view";
 			string script = "javascript:window.open('" + url + "','','toolbar=yes,scrollbar=yes;status=yes,resizable=yes')";
 			// The script is attribute-encoded and the name HTML-encoded because the result is
 			// written into the grid cell as raw markup.

@@ -955,4 +955,41 @@ public class Degree1Tests
 		b.Post(new(), "btnDel");
 		Assert.Contains("(共:0人)", b.Html);
 	}
+	/// <summary>byzInfoList: the discussed students (xwtltg 1) of a year's batch and degree type without a certificate; the next number after the type's prefix (YYYY the year) and its highest one, 分配 gives one student a number, 自动编排 all listed (not before a query).</summary>
+	[Fact]
+	public void ByzInfoListNumbersTheCertificates()
+	{
+		Site.Sql("insert into dm_xwlx (xwlxm, xwlx, xwzhqz) values ('ZP', N'编排学位', '100002YYYY')");
+		Site.Sql("insert into dm_xslb (xslbm, xslb, xwlx) values ('ZPL', N'编排类', 'ZP')");
+		Site.Sql("insert into xj (xh, xm, xslb, xwzh) values ('ZP00', N'编排零', 'ZPL', '1000022047000005')");
+		foreach (var xh in new[] { "ZP01", "ZP02" })
+		{
+			Site.Sql("insert into xj (xh, xm, xb, nj, xslb) values (@p0, @p1, N'女', '2044', 'ZPL')", xh, "编排" + xh);
+			Site.Sql("insert into xj_dblwxxb (xh, lwtm, xwtltg) values (@p0, N'论文', '1')", xh);
+			Site.Sql("insert into xw_fwhxx (xh, synd, pc) values (@p0, '2047', '1')", xh);
+		}
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Degree/byzInfoList.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("Degree/byzInfoList.aspx");
+		Assert.Contains("alert('请先查询，再自动编排！')", b.Post(new(), "Button2"));
+		b.Post(new() { ["drpnf"] = "2047" }, "$drpnf");
+		b.Post(new() { ["droXWLX"] = "ZP", ["txtBYSJ"] = "2047-06-30" }, "Image1.x");
+		Assert.Contains("(共:2人)", b.Html);
+		Assert.Matches("value=\"1000022047000006\"[^>]*name=\"txtxwzh\"", b.Html);
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkButton1").Value);
+		Assert.Matches("value=\"1000022047000007\"[^>]*name=\"txtxwzh\"", b.Html);
+		b.Post(new(), "Image1.x");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains("<td>ZP02</td>", b.Html);
+		b.Post(new(), "Button2");
+		b.Post(new(), "Image1.x");
+		Assert.Contains("(共:0人)", b.Html);
+		Assert.Matches("value=\"1000022047000008\"[^>]*name=\"txtxwzh\"", b.Html);
+		b.Get("Degree/byzInfoListDel.aspx");
+		b.Post(new() { ["droXWLX"] = "ZP", ["txtksxhSearch"] = "ZP01", ["txtjsxhSearch"] = "ZP02" }, "$Linkbutton2");
+		Assert.Contains("(共:2人)", b.Html);
+		Assert.Contains("value=\"1000022047000006\"", b.Html);
+		Assert.Contains("value=\"1000022047000007\"", b.Html);
+	}
 }
