@@ -10,6 +10,8 @@ CREATE TABLE xj_dblwxxb (
 	lwjsrq datetime NULL,	-- 论文结束日期
 	lwdbrq datetime NULL,	-- 答辩日期
 	dbdd nvarchar(100) NULL,	-- 答辩地点
+	lwzs nvarchar(20) NULL,	-- 论文字数
+	lwqzrq datetime NULL,	-- 论文签字日期
 	ywlwtm nvarchar(400) NULL,	-- 英文题目
 	ywztc nvarchar(400) NULL,	-- 英文主题词
 	ywzy ntext NULL,	-- 英文摘要

@@ -7,8 +7,6 @@ using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
 using Nsoft.Common;
 using GmisData;
-using GmisData.SqlClient;
-using Gmis.BaseClass;
 using LogicLayer;
 namespace Gmis.Degree
 {

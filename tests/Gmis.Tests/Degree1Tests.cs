@@ -992,4 +992,30 @@ public class Degree1Tests
 		Assert.Contains("value=\"1000022047000006\"", b.Html);
 		Assert.Contains("value=\"1000022047000007\"", b.Html);
 	}
+	/// <summary>DegreeApplicationView (?xh=): a student's degree application: the record's codes, the thesis and the counts of papers and awards (p_xwlwinfo_proc).</summary>
+	[Fact]
+	public void DegreeApplicationViewShowsTheRecordThesisAndCounts()
+	{
+		Site.Sql("insert into dm_xxfs (xxfsm, xxfs) values ('DA', N'申请全日制')");
+		Site.Sql("insert into dm_gdyxdw (yxdm, yxmc) values ('DAU', N'申请大学')");
+		Site.Sql("insert into xk_ml (mldm, mlmc) values ('DM', N'申请门类')");
+		Site.Sql("insert into dm_lwfblb (fblbm, fblb) values ('DAK', N'国内刊物')");
+		Site.Sql("insert into dm_lwslqk (slqkm, slqk) values ('DAS', 'SCI')");
+		Site.Sql("insert into dm_lwhjjb (lwhjjbm, lwhjjb) values ('DAJ', N'国家级')");
+		Site.Sql("insert into dm_lwhjdc (lwhjdcm, lwhjdc) values ('DAD', N'二等奖')");
+		Site.Sql("insert into xj (xh, xm, xb, sfzh, xxfsm, ybyyxm, hxsxkmlm, xwzh, sxwrq) values ('DV01', N'申请人', N'女', 'IDDV01', 'DA', 'DAU', 'DM', 'DVZ1', '2048-06-30')");
+		Site.Sql("insert into xj_dblwxxb (xh, lwtm, lwztc, lwdbrq, lwzs) values ('DV01', N'申请论文', N'主题甲', '2048-05-20', N'五万')");
+		Site.Sql("insert into xw_lwcg (xh, lwmc, fbnb, slqk) values ('DV01', N'论文一', 'DAK', 'DAS'), ('DV01', N'论文二', '', '')");
+		Site.Sql("insert into xw_lwcghjqk (xh, cgmc, hjjb, hjdc) values ('DV01', N'成果一', 'DAJ', 'DAD')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Degree/DegreeApplicationView.aspx?xh=DV01");
+		foreach (var (id, v) in new[] { ("StudentName", "申请人"), ("Gender", "女"), ("IdCardNumber", "IDDV01"), ("DegreeCertificateNo", "DVZ1"), ("ThesisTitle", "申请论文"), ("ThesisWordCount", "主题甲"),
+			("ThesisPageCount", "五万"), ("DefenseDate", "2048-05-20"), ("AchievementTotal", "2"), ("DomesticJournalPaperCount", "1"), ("ForeignJournalPaperCount", "0"), ("lblsci", "1"), ("NationalSecondPrizeCount", "1"), ("NationalFirstPrizeCount", "0") })
+			Assert.Contains($"<span id=\"{id}\">{v}</span>", b.Html);
+		Assert.Contains("value=\"2048-06-30\"", b.Html);
+		foreach (var o in new[] { "DA\">申请全日制", "DAU\">申请大学", "DM\">申请门类" })
+			Assert.Contains("<option selected=\"selected\" value=\"" + o, b.Html);
+		Assert.Contains("window.close()", b.Post(new(), "$linkExit"));
+	}
 }
