@@ -12,5 +12,6 @@ namespace LogicLayer
 		public string gzdw, ygzdw, dwdz, jtdz, jtdqm, ybyyx, ybyrq, hxszy, hxssj, whcdm, rxqxwm, rxfsm, rdrq, bz;
 		public string kslym, xz, bysj;
 		public string xxfsm, hxsxkmlm, ybyyxm, sxsxwdwm, hsszym, hssxwrq, sxwrq, xwzh, fpdwlb;
+		public string zyjszcm, gbzwm, gznx, gzdwtxdz, gzdwym;
 	}
 }

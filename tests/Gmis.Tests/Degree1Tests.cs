@@ -1018,4 +1018,30 @@ public class Degree1Tests
 			Assert.Contains("<option selected=\"selected\" value=\"" + o, b.Html);
 		Assert.Contains("window.close()", b.Post(new(), "$linkExit"));
 	}
+	/// <summary>EquivalentEducationDegreeView (?xh=): a 同等学力 applicant's record, work, recommenders, exams (xj_tkxxb), credits (p_xscjcx_proc) and thesis counts (p_xwlwinfo_proc).</summary>
+	[Fact]
+	public void EquivalentEducationDegreeViewShowsTheApplication()
+	{
+		Site.Sql("insert into dm_zyjszw (zyjszwm, zyjszw) values ('EQ', N'同等副教授')");
+		Site.Sql("insert into dm_gbzwmc (gbzwm, gbzw) values ('EQ', N'同等处长')");
+		Site.Sql("insert into py_zy (zydm, mc, jwzydm) values ('EQZ', N'同等专业', 'EQ0100')");
+		Site.Sql("insert into xk_dsxx (dsbh, dsxm, jszcm) values ('EQDS', N'同等导师', 'EQ')");
+		Site.Sql("insert into xj (xh, xm, xb, xsfl, zydm, dsbh, zyjszcm, gbzwm, gznx, gzdw, gzdwtxdz, gzdwym, xwzh, rxrq, bz) values ('EQ01', N'同等甲', N'男', '31', 'EQZ', 'EQDS', 'EQ', 'EQ', '6', N'同等单位', N'同等路1号', '100081', 'EQZS', '2040-03-01', N'同等备注')");
+		Site.Sql("insert into xj_tdxlsb_fjxx (xh, tjr1, tjr1dw, tjr1zw, tjr2) values ('EQ01', N'推荐甲', N'推荐单位', 'EQ', N'推荐乙')");
+		Site.Sql("insert into xj_tkxxb (xh, tkwymc, tkwycj, tkwyrq) values ('EQ01', N'英语', '72', '2041-05-06')");
+		Site.Sql("insert into xj_dblwxxb (xh, lwtm, lwztc) values ('EQ01', N'同等论文', N'同等主题')");
+		Site.Sql("insert into py_cj (xh, kcbh, kcxf, cj) values ('EQ01', 'EQK1', 3, 80), ('EQ01', 'EQK2', 2, 50)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Degree/EquivalentEducationDegreeView.aspx?xh=EQ01");
+		foreach (var (id, v) in new[] { ("NameLabel", "同等甲"), ("GenderLabel", "男"), ("ApplyDateLabel", "2040-03-01"), ("SupervisorNameLabel", "同等导师"), ("SupervisorTitleLabel", "同等副教授"),
+			("ForeignLangNameLabel", "英语"), ("ForeignLangScoreLabel", "72"), ("ForeignLangDateLabel", "2041-05-06"), ("ThesisTitleLabel", "同等论文"), ("ThesisKeywordsLabel", "同等主题"), ("RemarkLabel", "同等备注") })
+			Assert.Contains($"<span id=\"{id}\">{v}</span>", b.Html);
+		Assert.Matches("<span id=\"CreditsLabel\">3(\\.0+)?</span>", b.Html);
+		foreach (var v in new[] { "6", "同等单位", "同等路1号", "100081", "EQZS", "推荐甲", "推荐单位", "推荐乙" })
+			Assert.Contains($"value=\"{v}\"", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"EQ\">同等副教授</option>", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"EQ\">同等处长</option>", b.Html);
+		Assert.Matches("<input id=\"PrimaryDisciplineCheckBox\" type=\"checkbox\" name=\"PrimaryDisciplineCheckBox\" checked=\"checked\"", b.Html);
+	}
 }
