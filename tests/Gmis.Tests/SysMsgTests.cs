@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit, sys_useEdit_norrator), 院系用户管理(sys_userManager1, sys_useEdit1), 院系代码维护(dmwh_yx), 专业学位专业维护(dmwh_sbxwzy, dmwh_sbxwzyedit), 工程领域代码维护(dmwh_gcly), 门类代码维护(dmwh_ml), 一级学科代码维护(dmwh_yjxk), 学位类型代码维护(dmwh_xwlx), 研究方向维护(dmwh_yjfx), 班级代码维护(dmwh_bj), 学号编排代码维护(dm_xhbp), 学期维护(dmwh_xq), 学生类别代码维护(dmwh_xslb), 二级学科代码维护(SecondDisciplinePage), 教室信息维护(ClassroomInfoPage), 课程库管理(dmwh_kc 即 CourseList, dmwh_kcedit, 逐条修改 dmwh_kcedit1), 子课程设置(SubCourseSetupPage), 菜单重组(sys_menusz), 数据导入对照表(dataimpdzb 即 DataImportPage), SQL执行(SqlZx), 短消息权限(msgqx), 通知公告(tzgglist, tzggedit), 站内短消息(msglist, sendmsg, msgdetail), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
+/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit, sys_useEdit_norrator), 院系用户管理(sys_userManager1, sys_useEdit1), 院系代码维护(dmwh_yx), 专业学位专业维护(dmwh_sbxwzy, dmwh_sbxwzyedit), 工程领域代码维护(dmwh_gcly), 门类代码维护(dmwh_ml), 一级学科代码维护(dmwh_yjxk), 学位类型代码维护(dmwh_xwlx), 研究方向维护(dmwh_yjfx), 班级代码维护(dmwh_bj), 学号编排代码维护(dm_xhbp), 学期维护(dmwh_xq), 学生类别代码维护(dmwh_xslb), 二级学科代码维护(SecondDisciplinePage), 教室信息维护(ClassroomInfoPage), 课程库管理(dmwh_kc 即 CourseList, dmwh_kcedit, 逐条修改 dmwh_kcedit1), 子课程设置(SubCourseSetupPage), 菜单重组(sys_menusz), 数据导入对照表(dataimpdzb 即 DataImportPage), SQL执行(SqlZx), 设置当前学期(setcurrterm), 短消息权限(msgqx), 通知公告(tzgglist, tzggedit), 站内短消息(msglist, sendmsg, msgdetail), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
 [Collection("site")]
 public class SysMsgTests
 {
@@ -873,6 +873,37 @@ public class SysMsgTests
 		Assert.Contains("alert('已加锁！')", b.Post(new(), "btnsd"));
 		Assert.DoesNotContain("txtsqlyj", b.Html);
 		Site.Sql("delete from zs_dwxx where dwdm='SQ9'");
+	}
+
+	[Fact]
+	public void SettingTheCurrentTermReopensCoursesOfItsSeason()
+	{
+		CoreTests.Codes();	// 其学期先取得学期代码 2
+		// 设置当前学期改动全部课程的开课标记与学生的注册状态: 先存下, 测完复原
+		Site.Sql(@"select kcbh, pybj into zz_setterm_kc from py_kc select xh into zz_setterm_xj from xj where zczt='1'
+			insert into py_kc (kcbh, kcmc, kkjj, pybj) values ('ST1', N'设学期春课', '0', '0'), ('ST2', N'设学期秋课', '1', '1'), ('ST3', N'设学期停课', '0', '2')
+			insert into py_tabterm (termName, year, term, currentxq) values (N'设学期春', '2090', '2', '0')");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			Assert.Contains("<a href=\"SysMsg/setcurrterm.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+			b.Get("SysMsg/setcurrterm.aspx");
+			Assert.Contains("<span id=\"lbldqxq\">2026-2027学年第一学期</span>", b.Html);
+			var term = Regex.Match(b.Html, "value=\"(\\d+)\">设学期春<").Groups[1].Value;
+			Assert.Contains("alert('设置成功')", b.Post(new() { ["drpterm"] = term }, "btnSearch.x"));
+			Assert.Contains("<span id=\"lbldqxq\">设学期春</span>", b.Get("SysMsg/setcurrterm.aspx"));
+			b.Get("SysMsg/dmwh_kc.aspx");
+			b.Post(new() { ["txtkcbh"] = "", ["txtkcmc"] = "设学期" }, "btnSearch.x");
+			Assert.Matches(">设学期春课</a></td>(<td>[^<]*</td>){4}<td>开课</td>", b.Html);
+			Assert.Matches(">设学期秋课</a></td>(<td>[^<]*</td>){4}<td>不开课</td>", b.Html);
+			Assert.Matches(">设学期停课</a></td>(<td>[^<]*</td>){4}<td>永不开课</td>", b.Html);
+		}
+		finally
+		{
+			Site.Sql(@"update py_tabterm set currentxq=case when termCode=1 then '1' else '0' end delete from py_tabterm where termName=N'设学期春' delete from py_kc where kcbh in ('ST1', 'ST2', 'ST3')
+				update py_kc set pybj=(select pybj from zz_setterm_kc b where b.kcbh=py_kc.kcbh) update xj set zczt='1' where xh in (select xh from zz_setterm_xj) drop table zz_setterm_kc drop table zz_setterm_xj");
+		}
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
