@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>graduation-1: 盲审学生名单(BlindReviewListPage), 盲审结果录入(BlindReviewEntryPage), 盲审论文登记(BlindReviewRegistrationPage), 盲审抽检(BlindReviewSamplePage), 盲审费用表(BlindReviewFeePage, BlindReviewFeePrintPage), 盲审单位维护(ReviewUnitPage), 外审单位汇费清单(ReviewFeeListPage, PrintSettlementPage), 盲审情况统计(BlindReviewStatsPage), 盲审报送表(ThesisBlindReviewListPage), 专业学位论文答辩信息(ThesisDefenseListPage), 学生答辩信息录入(ThesisInfoEntryPage, DefenseEntryPage), 答辩委员会设置(DefenseCommitteePage), 毕业证书号查询(GraduationNumberPage), 学历博士毕业生名单(DoctoralGraduateListPage), 博士生论文成果审核(ThesisAchievementPage), 学历生答辩申请审核(ThesisReviewPage), 在校生转为毕业生(StudentListPage), 结业生处理(GraduationTransferPage), 学生发表论文审核(StudentPublicationReview), 学生科研成果审核(StudentResearchReview).</summary>
+/// <summary>graduation-1: 盲审学生名单(BlindReviewListPage), 盲审结果录入(BlindReviewEntryPage), 盲审论文登记(BlindReviewRegistrationPage), 盲审抽检(BlindReviewSamplePage), 盲审费用表(BlindReviewFeePage, BlindReviewFeePrintPage), 盲审单位维护(ReviewUnitPage), 外审单位汇费清单(ReviewFeeListPage, PrintSettlementPage), 盲审情况统计(BlindReviewStatsPage), 盲审报送表(ThesisBlindReviewListPage), 专业学位论文答辩信息(ThesisDefenseListPage), 学生答辩信息录入(ThesisInfoEntryPage, DefenseEntryPage), 答辩委员会设置(DefenseCommitteePage), 毕业证书号查询(GraduationNumberPage), 学历博士毕业生名单(DoctoralGraduateListPage), 博士生论文成果审核(ThesisAchievementPage), 学历生答辩申请审核(ThesisReviewPage), 在校生转为毕业生(StudentListPage), 结业生处理(GraduationTransferPage), 学生发表论文审核(StudentPublicationReview), 学生科研成果审核(StudentResearchReview), 专业学位联系通知单(ContactNoticePrintPage, ContactNoticePrintSheetPage), 学生综合测评录入(StudentEvaluation), 学生综合测评查询(StudentEvaluationSearch), 应毕业生查询(GraduationQuery), 研究生就业信息查询(EmploymentSearch), 答辩通知发布(NoticeEditPage), 论文要求发布(ArticleEditPage), 毕业信息发布(PublishInfoEntryPage), 硕士学位论文摘要(ThesisAbstractListPage), 答辩委员会列表(CampusUnitListPage), 毕业证书号名单(CertificateNoListPage), 博士学位论文摘要(DoctoralThesisAbstractPage), 留学过程信息(RecordListPage), 答辩委员会成员(DefenseCommitteeEditPage).</summary>
 [Collection("site")]
 public class Graduation1Tests
 {
@@ -463,6 +463,253 @@ public class Graduation1Tests
 		Assert.Contains("window.open('/out/xskycg.dbf')", b.Post(new(), "$lnkToExcel"));
 		b.Post(new(), Cmd(b, "科研成果甲", "LinkButton2"));
 		Assert.Contains("(共有0条)", b.Html);
+	}
+
+	/// <summary>ContactNoticePrintPage: professional-degree students of a number range; the ticked ones' contact notices are printed (ContactNoticePrintSheetPage) with their major and admission type.</summary>
+	[Fact]
+	public void ContactNoticesOfTheTickedStudentsArePrinted()
+	{
+		Site.Sql("insert into xk_sbxwzy (xwzydm, xwzymc) values ('G1LXZ', N'工程管理')");
+		Site.Sql("insert into dm_lqlb (lqlbm, lqlb) values ('G1', N'在职')");
+		Site.Sql("insert into xj (xh, xm, xsfl, zydm, pylbm, rxrq) values ('G1LX01', N'通知一', '21', 'G1LXZ', 'G1', '2099-09-01'), ('G1LX02', N'通知二', '21', 'G1LXZ', 'G1', '2099-09-01')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/ContactNoticePrintPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/ContactNoticePrintPage.aspx");
+		b.Post(new() { ["txtbxh"] = "G1LX01", ["txtexh"] = "G1LX02" }, "cmdQuery.x");
+		Assert.Contains("(共:2人)", b.Html);
+		Assert.Contains("<td>G1LX01</td><td>通知一</td><td>&nbsp;</td><td>工程管理</td><td>&nbsp;</td><td>2099-09-01</td>", b.Html);
+		Assert.Contains("alert('请选择要打印的学生!')", b.Post(new(), "$linkPrint"));
+		var row = Regex.Match(b.Html.Substring(b.Html.IndexOf("<td>G1LX02</td>")), @"dgData\$ctl\d+\$chkSel").Value;
+		Assert.Contains("window.open('ContactNoticePrintSheetPage.aspx')", b.Post(new() { [row] = "on" }, "$linkPrint"));
+		b.Get("Graduation/ContactNoticePrintSheetPage.aspx");
+		Assert.Contains("stmp.replace('[xm]','通知二')", b.Html);
+		Assert.Contains("stmp.replace('[zy]','工程管理')", b.Html);
+		Assert.Contains("stmp.replace('[lqlb]','在职')", b.Html);
+		Assert.DoesNotContain("通知一", b.Html);
+	}
+
+	/// <summary>StudentEvaluation: the grade's students with their scores; a row with all seven scores is saved with its weighted total, a row with a gap is left alone.</summary>
+	[Fact]
+	public void StudentEvaluationSavesTheScoresOfCompleteRowsWithTheirTotal()
+	{
+		Site.Sql("insert into xj (xh, xm, nj) values ('G1CP01', N'测评一', '2098'), ('G1CP02', N'测评二', '2098')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/StudentEvaluation.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/StudentEvaluation.aspx");
+		b.Post(new() { ["txtBxh"] = "G1CP01", ["txtExh"] = "G1CP02" }, "cmdQuery.x");
+		Assert.Contains("(共:2人)", b.Html);
+		var f = new Dictionary<string, string>();
+		var r1 = Regex.Match(b.Html.Substring(b.Html.IndexOf("<td>G1CP01</td>")), @"dgData\$ctl\d+\$").Value;
+		var r2 = Regex.Match(b.Html.Substring(b.Html.IndexOf("<td>G1CP02</td>")), @"dgData\$ctl\d+\$").Value;
+		foreach (var (id, v) in new[] { ("txtdyf1", "80"), ("txtdyf2", "90"), ("zyf1", "70"), ("zyf2", "80"), ("tyf", "100"), ("shhdf1", "50"), ("shhdf2", "50") }) { f[r1 + id] = v; f[r2 + id] = v; }
+		f[r2 + "tyf"] = "";
+		Assert.Contains("alert('保存成功!')", b.Post(f, "$cmdRefresh"));
+		Assert.Contains("<td>G1CP01</td><td>测评一</td>", b.Html);
+		Assert.Contains("value=\"100.00\"", b.Html);
+		Assert.Contains("<td>139.00</td>", b.Html);	// (80+90)*0.2+(70+80)*0.5+100*0.12+(50+50)*0.18
+		Assert.Matches("测评二</td>(<td><input[^>]*/></td>){7}<td>&nbsp;</td>", b.Html);
+	}
+
+	/// <summary>StudentEvaluationSearch: exports the scores of the students of the number range.</summary>
+	[Fact]
+	public void StudentEvaluationSearchExportsTheScores()
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/StudentEvaluationSearch.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/StudentEvaluationSearch.aspx");
+		Assert.Contains("window.open('/out/yjsjyxx.DBF')", b.Post(new() { ["txtBxh"] = "G1CP01" }, "$lnkToExcel"));
+	}
+
+	/// <summary>GraduationQuery: enrolled academic students registered to graduate (xw_ybydj), by category; exports them.</summary>
+	[Fact]
+	public void GraduationQueryListsTheRegisteredGraduatesOfTheCategory()
+	{
+		Site.Sql("insert into dm_xslb (xslbm, xslb, xsfl) values ('G1YB', N'应毕硕士', '10')");
+		Site.Sql("insert into xj (xh, xm, xb, sfzh, xsfl, xslb, status) values ('G1YB01', N'应毕一', N'男', 'S01', '10', 'G1YB', '1'), ('G1YB02', N'未登记', N'男', 'S02', '10', 'G1YB', '1')");
+		Site.Sql("insert into xw_ybydj (xh) values ('G1YB01')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/GraduationQuery.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/GraduationQuery.aspx");
+		b.Post(new() { ["drpxslb"] = "G1YB" }, "Image2.x");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains("<td>G1YB01</td><td>应毕一</td><td>男</td><td>S01</td><td>&nbsp;</td><td>&nbsp;</td><td>应毕硕士</td>", b.Html);
+		Assert.Contains("window.open('/out/ybytj.dbf')", b.Post(new(), "$lnkToExcel"));
+	}
+
+	/// <summary>EmploymentSearch: the employment records of a department's students; exports them.</summary>
+	[Fact]
+	public void EmploymentSearchListsTheRecordsOfTheDepartment()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('G1JE', N'就业学院')");
+		Site.Sql("insert into xj (xh, xm, yxsh) values ('G1JE01', N'就业生', 'G1JE')");
+		Site.Sql("insert into xj_xsjydjb (xh, gzdw, lxdh, djrq) values ('G1JE01', N'某公司', '5550', '2099-07-07')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/EmploymentSearch.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/EmploymentSearch.aspx");
+		b.Post(new() { ["SearchYxZy1$drpyx"] = "G1JE" }, "$LinkButton1");
+		Assert.Contains("(共有1人)", b.Html);
+		Assert.Contains("<td>G1JE01</td><td>就业生</td><td>某公司</td><td>&nbsp;</td><td>&nbsp;</td><td>5550</td><td>&nbsp;</td><td>2099-07-07</td>", b.Html);
+		Assert.Contains("window.open('/out/xszhcp.DBF')", b.Post(new(), "$lnkToExcel"));
+	}
+
+/// <summary>NoticeEditPage, ArticleEditPage, PublishInfoEntryPage: each publishes the notice of its type with an attachment, then shows it and changes it in place.</summary>
+	[Theory]
+	[InlineData("NoticeEditPage", "txtTitle", "txtPublishUnit", "txtDeadline", "linkAttachment")]
+	[InlineData("ArticleEditPage", "txtTitle", "txtPublishUnit", "txtDeadline", "linkAttachment")]
+	[InlineData("PublishInfoEntryPage", "txtbt", "txtfbdw", "txtJZRQ", "linkfj")]
+	public void NoticePagesPublishTheirNoticeWithAnAttachmentAndChangeIt(string page, string title, string unit, string deadline, string link)
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains($"<a href=\"Graduation/{page}.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get($"Graduation/{page}.aspx");
+		PostWithFile(b, new() { [title] = "通知" + page, [unit] = "研究生院", [deadline] = "2099-05-31", ["message"] = "五月答辩" }, "cmdAdd", page + ".txt");
+		b.Get($"Graduation/{page}.aspx");
+		Assert.Contains("value=\"2099-05-31\"", b.Html);
+		Assert.Contains(">五月答辩</textarea>", b.Html);
+		Assert.Contains($"href=\"UploadFiles/{page}.txt\">点击查看附件:{page}.txt</a>", b.Html);
+		Assert.Equal("AB", b.Get($"Graduation/UploadFiles/{page}.txt"));
+		b.Get($"Graduation/{page}.aspx");
+		PostWithFile(b, new() { [title] = "改后" + page, ["message"] = "六月答辩" }, "cmdAdd", null);
+		Assert.Contains(">六月答辩</textarea>", b.Get($"Graduation/{page}.aspx"));
+	}
+
+	// posts the form as multipart/form-data (the pages read their file input), with a small file in filefj when fileName is given
+	static void PostWithFile(Browser b, Dictionary<string, string> fields, string target, string fileName)
+	{
+		var form = new Dictionary<string, string>();
+		foreach (Match m in Regex.Matches(b.Html, @"<input\b[^>]*\bname=""([^""]*)""[^>]*>"))
+			if (!Regex.IsMatch(m.Value, @"type=""(submit|image|button|file|checkbox|radio)""")) form[m.Groups[1].Value] = System.Net.WebUtility.HtmlDecode(Regex.Match(m.Value, @"value=""([^""]*)""").Groups[1].Value);
+		foreach (Match m in Regex.Matches(b.Html, @"<textarea\b[^>]*\bname=""([^""]*)""[^>]*>(.*?)</textarea>", RegexOptions.Singleline)) form[m.Groups[1].Value] = System.Net.WebUtility.HtmlDecode(m.Groups[2].Value);
+		foreach (var f in fields) form[f.Key] = f.Value;
+		form["__EVENTTARGET"] = target;
+		var content = new MultipartFormDataContent();
+		foreach (var f in form) content.Add(new StringContent(f.Value), f.Key);
+		var file = new ByteArrayContent(fileName == null ? new byte[0] : new byte[] { 65, 66 });
+		file.Headers.ContentDisposition = new System.Net.Http.Headers.ContentDispositionHeaderValue("form-data") { Name = "\"filefj\"", FileName = "\"" + fileName + "\"" };
+		content.Add(file);
+		var http = (HttpClient)typeof(Browser).GetField("http", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(b);
+		var resp = http.PostAsync(b.Url, content).Result;
+		Assert.True(resp.IsSuccessStatusCode, resp.Content.ReadAsStringAsync().Result);
+	}
+
+	/// <summary>ThesisAbstractListPage: the abstracts of masters (xsfl 10, 12) whose defence passed, by number; exports them.</summary>
+	[Fact]
+	public void ThesisAbstractsOfDefendedMastersAreListedAndExported()
+	{
+		Site.Sql("insert into xj (xh, xm, nj, xsfl) values ('G1ZY01', N'摘要一', '2097', '10'), ('G1ZY02', N'摘要二', '2097', '10')");
+		Site.Sql("insert into xj_dblwxxb (xh, lwtm, lwztc, lwzy, bydbtg) values ('G1ZY01', N'摘要论文', N'主题', N'摘要内容', '1'), ('G1ZY02', N'未过论文', N'主题', N'摘要', '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/ThesisAbstractListPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/ThesisAbstractListPage.aspx");
+		b.Post(new() { ["drpCode1"] = "like", ["txtxhValue"] = "G1ZY" }, "Image2.x");
+		Assert.Contains("(共有1人)", b.Html);
+		Assert.Contains("<td>G1ZY01</td><td>摘要一</td><td>2097</td><td>&nbsp;</td><td>&nbsp;</td><td>摘要论文</td><td>主题</td><td>摘要内容</td>", b.Html);
+		Assert.Contains("window.open('../exportfile.aspx?url=/Gmis/Byyxwgl/uploadfiles/temp学历硕士生学位论文摘要.csv", b.Post(new(), "$lnkToExcel"));
+	}
+
+	/// <summary>CampusUnitListPage: the committees of a department, each opening its member page; 添加 opens an empty one; deletes a committee with its members.</summary>
+	[Fact]
+	public void CommitteeListShowsTheDepartmentsCommitteesAndDeletesOne()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('G1WL', N'列表学院')");
+		Site.Sql("insert into by_dbwyhxx (bh, mc, zcry, ssyx) values ('G1WL1', N'列表委员会', N'甲', 'G1WL'), ('G1WL1', N'列表委员会', N'乙', 'G1WL')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/CampusUnitListPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/CampusUnitListPage.aspx");
+		b.Post(new() { ["dlistDept"] = "G1WL" }, "$LinkButton1");
+		Assert.Contains("(共有1条)", b.Html);
+		Assert.Contains("<a href=\"DefenseCommitteePage.aspx?id=G1WL1\">G1WL1</a></td><td>列表委员会</td><td>列表学院</td>", b.Html);
+		b.Post(new(), Cmd(b, "G1WL1", "LinkButton3"));
+		Assert.Contains("(共有0条)", b.Html);
+		b.Post(new(), "$cmdAdd");
+		Assert.EndsWith("Graduation/DefenseCommitteePage.aspx", b.Url.ToString());
+	}
+
+	/// <summary>CertificateNoListPage: the students with a certificate number in a number range; prints the list.</summary>
+	[Fact]
+	public void CertificateNumbersOfTheRangeAreListedAndPrinted()
+	{
+		Site.Sql("insert into xj (xh, xm, byzh, bysj) values ('G1ZH01', N'证号一', 'ZH0001', '2099-06-30'), ('G1ZH02', N'无证号', null, null)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/CertificateNoListPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/CertificateNoListPage.aspx");
+		b.Post(new() { ["StartNumberBox"] = "G1ZH01", ["txtexh"] = "G1ZH02" }, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains("<td>G1ZH01</td><td>证号一</td><td>&nbsp;</td><td>&nbsp;</td><td>&nbsp;</td><td>&nbsp;</td><td>2099-06-30</td><td>ZH0001</td>", b.Html);
+		Assert.Contains("/NsoftReport/doPrint.aspx?reportID=wjxstjReport", b.Post(new(), "$cmdAdd"));
+		Assert.Contains("<td>G1ZH01</td><td>证号一</td>", b.Get("NsoftReport/doPrint.aspx?reportID=wjxstjReport"));
+	}
+
+	/// <summary>DoctoralThesisAbstractPage: the abstracts of doctors (xsfl 11, 13) whose defence passed, by name; exports them.</summary>
+	[Fact]
+	public void DoctoralThesisAbstractsAreListedAndExported()
+	{
+		Site.Sql("insert into xj (xh, xm, nj, xsfl) values ('G1BZ01', N'博摘一', '2097', '13'), ('G1BZ02', N'博摘二', '2097', '10')");
+		Site.Sql("insert into xj_dblwxxb (xh, lwtm, bydbtg) values ('G1BZ01', N'博士摘要论文', '1'), ('G1BZ02', N'硕士论文', '1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/DoctoralThesisAbstractPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/DoctoralThesisAbstractPage.aspx");
+		b.Post(new() { ["drpCode2"] = "like", ["txtxmvalue"] = "博摘" }, "Image2.x");
+		Assert.Contains("(共有1人)", b.Html);
+		Assert.Contains("<td>G1BZ01</td><td>博摘一</td><td>2097</td><td>&nbsp;</td><td>&nbsp;</td><td>博士摘要论文</td>", b.Html);
+		Assert.Contains("window.open('../exportfile.aspx?url=/Gmis/Byyxwgl/uploadfiles/temp/学历博士生学位论文摘要.csv", b.Post(new(), "$lnkToExcel"));
+	}
+
+	/// <summary>RecordListPage: the records of a date range or with a number or title containing the keyword; deletes one.</summary>
+	[Fact]
+	public void RecordListFindsTheRecordsAndDeletesOne()
+	{
+		Site.Sql("insert into LXGCXXB (XH, XM, DW, KTMC, SJ) values ('G1LX1', N'留学一', N'某大学', N'访学课题', '2099-03-01'), ('G1LX2', N'留学二', N'某所', N'合作课题', '2099-08-01')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/RecordListPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/RecordListPage.aspx");
+		Assert.Contains(">G1LX2</a>", b.Html);
+		b.Post(new() { ["txtFDate"] = "2099-01-01", ["txtTDate"] = "2099-06-30", ["dropKeyword"] = "1", ["txtKeyword"] = "G1LX" }, "cmdQuery.x");
+		Assert.Contains("<a href=\"TrainingRecordEditPage.aspx?id=G1LX1\">G1LX1</a></td><td>留学一</td><td>某大学</td><td>访学课题</td><td>&nbsp;</td><td>2099-03-01</td>", b.Html);
+		Assert.DoesNotContain("G1LX2", b.Html);
+		b.Post(new() { ["txtFDate"] = "", ["txtTDate"] = "", ["dropKeyword"] = "2", ["txtKeyword"] = "合作" }, "cmdQuery.x");
+		Assert.Contains(">G1LX2</a>", b.Html);
+		Assert.DoesNotContain("G1LX1", b.Html);
+		b.Post(new(), Cmd(b, "G1LX2", "LinkButton1"));
+		Assert.DoesNotContain("G1LX2", b.Html);
+	}
+
+	/// <summary>DefenseCommitteeEditPage (opened with a student's number from the defence review lists): shows the defence and keeps the committee (name, phone and workplace required), counting the members by title.</summary>
+	[Fact]
+	public void DefenseCommitteeEditKeepsTheStudentsCommittee()
+	{
+		Site.Sql("insert into xj (xh, xm, xsfl) values ('G1WE01', N'委员会生', '11')");
+		Site.Sql("insert into xj_dblwxxb (xh, lwtm) values ('G1WE01', N'委员会论文')");
+		Site.Sql("insert into xw_lwdbxx (xh, dbrq, cjbjs, tys, qqs, fds, dbcj, dbwyhbh) values ('G1WE01', '2099-06-06', 5, 5, 0, 0, N'良好', '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Graduation/DefenseCommitteeEditPage.aspx?id=G1WE01&exit=tdxls");
+		Assert.Contains("委员会论文", b.Html);
+		Assert.Contains("value=\"2099-06-06\"", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"良好\">", b.Html);
+		Assert.Contains("href=\"../Degree/ThesisDefenseResultReview.aspx\"", b.Html);
+		var add = new Dictionary<string, string> { ["txtmc"] = "孙委员", ["drozw"] = "1", ["drpdslb"] = "2", ["txtlxdh"] = "", ["txtgzdw"] = "某大学" };
+		Assert.Contains("alert('请输入成员联系电话!')", b.Post(add, Cmd(b, "", "lnkAdd")));
+		add["txtlxdh"] = "777";
+		b.Post(add, Cmd(b, "", "lnkAdd"));
+		Assert.Contains("<td>孙委员</td><td>正高</td><td>博导</td><td>777</td><td>某大学</td>", b.Html);
+		Assert.Contains("value=\"1\" name=\"txtjsrs\"", b.Html);
+		b.Post(new(), Cmd(b, "孙委员", "lnkEdit"));
+		b.Post(new() { ["chksfzx1"] = "on" }, Cmd(b, "", "lnkUpdate"));
+		Assert.Contains("<td>孙委员</td><td>正高</td><td>博导</td><td>777</td><td>某大学</td><td>&nbsp;</td><td>是</td>", b.Html);
+		b.Post(new(), Cmd(b, "孙委员", "LinkButton1"));
+		Assert.DoesNotContain("孙委员", b.Html);
 	}
 
 	// the LinkButton id of the first grid row after the text after
