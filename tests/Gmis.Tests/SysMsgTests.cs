@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit, sys_useEdit_norrator), 院系用户管理(sys_userManager1, sys_useEdit1), 院系代码维护(dmwh_yx), 专业学位专业维护(dmwh_sbxwzy, dmwh_sbxwzyedit), 工程领域代码维护(dmwh_gcly), 门类代码维护(dmwh_ml), 一级学科代码维护(dmwh_yjxk), 学位类型代码维护(dmwh_xwlx), 研究方向维护(dmwh_yjfx), 班级代码维护(dmwh_bj), 学号编排代码维护(dm_xhbp), 学期维护(dmwh_xq), 学生类别代码维护(dmwh_xslb), 二级学科代码维护(SecondDisciplinePage), 教室信息维护(ClassroomInfoPage), 课程库管理(dmwh_kc 即 CourseList, dmwh_kcedit, 逐条修改 dmwh_kcedit1), 子课程设置(SubCourseSetupPage), 菜单重组(sys_menusz), 数据导入对照表(dataimpdzb 即 DataImportPage), SQL执行(SqlZx), 设置当前学期(setcurrterm), 短消息权限(msgqx), 通知公告(tzgglist, tzggedit), 站内短消息(msglist, sendmsg, msgdetail), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
+/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit, sys_useEdit_norrator), 院系用户管理(sys_userManager1, sys_useEdit1), 院系代码维护(dmwh_yx), 专业学位专业维护(dmwh_sbxwzy, dmwh_sbxwzyedit), 工程领域代码维护(dmwh_gcly), 门类代码维护(dmwh_ml), 一级学科代码维护(dmwh_yjxk), 学位类型代码维护(dmwh_xwlx), 研究方向维护(dmwh_yjfx), 班级代码维护(dmwh_bj), 学号编排代码维护(dm_xhbp), 学期维护(dmwh_xq), 学生类别代码维护(dmwh_xslb), 二级学科代码维护(SecondDisciplinePage), 教室信息维护(ClassroomInfoPage), 课程库管理(dmwh_kc 即 CourseList, dmwh_kcedit, 逐条修改 dmwh_kcedit1), 子课程设置(SubCourseSetupPage), 菜单重组(sys_menusz), 数据导入对照表(dataimpdzb 即 DataImportPage), SQL执行(SqlZx), 设置当前学期(setcurrterm), 课程库导入(kckemp), 短消息权限(msgqx), 通知公告(tzgglist, tzggedit), 站内短消息(msglist, sendmsg, msgdetail), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
 [Collection("site")]
 public class SysMsgTests
 {
@@ -551,11 +551,11 @@ public class SysMsgTests
 			return http;
 		}
 
-		public static string Post(HttpClient http, string path, Dictionary<string, string> fields)
+		public static string Post(HttpClient http, string path, Dictionary<string, string> fields, string file = "imgfile", string fileName = "\"\"", string data = "")
 		{
 			var content = new MultipartFormDataContent();
 			foreach (var f in Hidden(http.GetStringAsync(path).Result).Where(f => !fields.ContainsKey(f.Key)).Concat(fields)) content.Add(new StringContent(f.Value), f.Key);
-			content.Add(new ByteArrayContent([]), "imgfile", "\"\"");
+			content.Add(new ByteArrayContent(System.Text.Encoding.UTF8.GetBytes(data)), file, fileName);
 			return http.PostAsync(path, content).Result.Content.ReadAsStringAsync().Result;
 		}
 
@@ -904,6 +904,40 @@ public class SysMsgTests
 			Site.Sql(@"update py_tabterm set currentxq=case when termCode=1 then '1' else '0' end delete from py_tabterm where termName=N'设学期春' delete from py_kc where kcbh in ('ST1', 'ST2', 'ST3')
 				update py_kc set pybj=(select pybj from zz_setterm_kc b where b.kcbh=py_kc.kcbh) update xj set zczt='1' where xh in (select xh from zz_setterm_xj) drop table zz_setterm_kc drop table zz_setterm_xj");
 		}
+	}
+
+	[Fact]
+	public void CoursesAreImportedFromAFileVerifiedAndTransferred()
+	{
+		Site.Sql(@"insert into py_kc (kcbh, kcmc) values ('KI00', N'库中已有')
+			insert into dataimpetable (actionid, stablename, sfield, ttablename, tfield, tfieldtype, [desc]) values ('impkck_tmp', N'导入时选择', N'课程编号', 'py_kc_dataimp', 'kcbh', N'字符型', N'课程编号'),
+			('impkck_tmp', N'导入时选择', N'课程名称', 'py_kc_dataimp', 'kcmc', N'字符型', N'课程名称'), ('impkck_tmp', N'导入时选择', N'学分', 'py_kc_dataimp', 'kcxf', N'数值型', N'学分'), ('impkck_tmp', N'常量', '1', 'py_kc_dataimp', 'pybj', N'字符型', N'开课')");
+		static string Xml(params string[] codes) => "<NewDataSet>" + string.Concat(codes.Select(c => $"<kc><课程编号>{c}</课程编号><课程名称>导入课{c}</课程名称><学分>2</学分></kc>")) + "</NewDataSet>";
+		var http = Multipart.Admin();
+		var import = new Dictionary<string, string> { ["btnInsert.x"] = "5", ["btnInsert.y"] = "5" };
+		Assert.Contains("alert('请选择上传的数据文件!')", Multipart.Post(http, "SysMsg/kckemp.aspx", import, "upFile"));
+		Assert.Contains("alert('请选择正确的ACCESS/EXCEL/DBF/XML文件!')", Multipart.Post(http, "SysMsg/kckemp.aspx", import, "upFile", "kc.txt", "x"));
+		var html = Multipart.Post(http, "SysMsg/kckemp.aspx", import, "upFile", "kc.xml", Xml("KI01", "KI00"));
+		Assert.Contains("alert('导入成功')", html);
+		Assert.Contains("课程编号", html);
+		Assert.Contains("导入课KI01", html);
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"SysMsg/kckemp.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+		b.Get("SysMsg/kckemp.aspx");
+		b.Post(new(), "BtnVerifyData");
+		Assert.Contains("<td>KI00</td><td>导入课KI00</td><td>课程库中已有此课程</td>", b.Html);
+		Assert.Matches("name=\"BtnTransferToCourse\"[^>]*disabled", b.Html);
+		Assert.Contains("alert('导入成功')", Multipart.Post(http, "SysMsg/kckemp.aspx", import, "upFile", "kc.xml", Xml("KI01", "KI02")));
+		b.Get("SysMsg/kckemp.aspx");
+		b.Post(new(), "BtnVerifyData");
+		Assert.DoesNotContain("KI01", b.Html.Substring(b.Html.IndexOf("dgData\"")));
+		Assert.Contains("alert('转入课程库成功！')", b.Post(new(), "BtnTransferToCourse"));
+		Assert.Contains("alert('临时数据清除成功！')", b.Post(new(), "btnClear.x"));
+		b.Get("SysMsg/dmwh_kc.aspx");
+		b.Post(new() { ["txtkcbh"] = "", ["txtkcmc"] = "导入课KI" }, "btnSearch.x");
+		Assert.Matches("<td>KI01</td><td><a[^>]*>导入课KI01</a></td><td>[^<]*</td><td>2.0</td>", b.Html);
+		Assert.Contains("<td>KI02</td>", b.Html);
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET

@@ -1,0 +1,11 @@
+-- 导入数据验证(各导入页的"验证数据"): 列出临时表中转不进正式表的行, 无行时方可转入; @lx 为导入项目:
+-- '9' 课程库(kckemp, py_kc_dataimp → py_kc): 课程编号为空、已在课程库中或在导入数据中重复的行
+create procedure p_dataimpyz_proc
+	@lx varchar(10)
+as
+if @lx='9'
+	select kcbh [课程编号], kcmc [课程名称],
+		case when isnull(kcbh,'')='' then N'课程编号为空' when exists(select 1 from py_kc where kcbh=a.kcbh) then N'课程库中已有此课程' else N'导入数据中课程编号重复' end [问题]
+	from py_kc_dataimp a
+	where isnull(kcbh,'')='' or exists(select 1 from py_kc where kcbh=a.kcbh) or (select count(*) from py_kc_dataimp b where b.kcbh=a.kcbh)>1
+	order by kcbh
