@@ -1,4 +1,5 @@
 -- 导入数据验证(各导入页的"验证数据"): 列出临时表中转不进正式表的行, 无行时方可转入; @lx 为导入项目:
+-- '6' 教师(jsemp, py_rkjs_dataimp → py_rkjs): 教师编号为空、已在教师库中或在导入数据中重复的行;
 -- '9' 课程库(kckemp, py_kc_dataimp → py_kc): 课程编号为空、已在课程库中或在导入数据中重复的行
 create procedure p_dataimpyz_proc
 	@lx varchar(10)
@@ -9,3 +10,9 @@ if @lx='9'
 	from py_kc_dataimp a
 	where isnull(kcbh,'')='' or exists(select 1 from py_kc where kcbh=a.kcbh) or (select count(*) from py_kc_dataimp b where b.kcbh=a.kcbh)>1
 	order by kcbh
+if @lx='6'
+	select jsbh [教师编号], jsxm [姓名],
+		case when isnull(jsbh,'')='' then N'教师编号为空' when exists(select 1 from py_rkjs where jsbh=a.jsbh) then N'教师库中已有此教师' else N'导入数据中教师编号重复' end [问题]
+	from py_rkjs_dataimp a
+	where isnull(jsbh,'')='' or exists(select 1 from py_rkjs where jsbh=a.jsbh) or (select count(*) from py_rkjs_dataimp b where b.jsbh=a.jsbh)>1
+	order by jsbh

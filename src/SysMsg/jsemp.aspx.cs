@@ -10,7 +10,6 @@ using Nsoft.Common;
 using Infragistics.WebUI.UltraWebGrid;
 using System.Data.SqlClient;
 using System.IO;
-using Gmis.PageProc;
 namespace Gmis.SysMsg
 {
 	public class jsemp : PageBase

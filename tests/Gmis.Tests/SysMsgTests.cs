@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit, sys_useEdit_norrator), 院系用户管理(sys_userManager1, sys_useEdit1), 院系代码维护(dmwh_yx), 专业学位专业维护(dmwh_sbxwzy, dmwh_sbxwzyedit), 工程领域代码维护(dmwh_gcly), 门类代码维护(dmwh_ml), 一级学科代码维护(dmwh_yjxk), 学位类型代码维护(dmwh_xwlx), 研究方向维护(dmwh_yjfx), 班级代码维护(dmwh_bj), 学号编排代码维护(dm_xhbp), 学期维护(dmwh_xq), 学生类别代码维护(dmwh_xslb), 二级学科代码维护(SecondDisciplinePage), 教室信息维护(ClassroomInfoPage), 课程库管理(dmwh_kc 即 CourseList, dmwh_kcedit, 逐条修改 dmwh_kcedit1), 子课程设置(SubCourseSetupPage), 菜单重组(sys_menusz), 数据导入对照表(dataimpdzb 即 DataImportPage), SQL执行(SqlZx), 设置当前学期(setcurrterm), 课程库导入(kckemp), 短消息权限(msgqx), 通知公告(tzgglist, tzggedit), 站内短消息(msglist, sendmsg, msgdetail), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
+/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit, sys_useEdit_norrator), 院系用户管理(sys_userManager1, sys_useEdit1), 院系代码维护(dmwh_yx), 专业学位专业维护(dmwh_sbxwzy, dmwh_sbxwzyedit), 工程领域代码维护(dmwh_gcly), 门类代码维护(dmwh_ml), 一级学科代码维护(dmwh_yjxk), 学位类型代码维护(dmwh_xwlx), 研究方向维护(dmwh_yjfx), 班级代码维护(dmwh_bj), 学号编排代码维护(dm_xhbp), 学期维护(dmwh_xq), 学生类别代码维护(dmwh_xslb), 二级学科代码维护(SecondDisciplinePage), 教室信息维护(ClassroomInfoPage), 课程库管理(dmwh_kc 即 CourseList, dmwh_kcedit, 逐条修改 dmwh_kcedit1), 子课程设置(SubCourseSetupPage), 菜单重组(sys_menusz), 数据导入对照表(dataimpdzb 即 DataImportPage), SQL执行(SqlZx), 设置当前学期(setcurrterm), 课程库导入(kckemp), 教师信息导入(jsemp), 短消息权限(msgqx), 通知公告(tzgglist, tzggedit), 站内短消息(msglist, sendmsg, msgdetail), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
 [Collection("site")]
 public class SysMsgTests
 {
@@ -938,6 +938,34 @@ public class SysMsgTests
 		b.Post(new() { ["txtkcbh"] = "", ["txtkcmc"] = "导入课KI" }, "btnSearch.x");
 		Assert.Matches("<td>KI01</td><td><a[^>]*>导入课KI01</a></td><td>[^<]*</td><td>2.0</td>", b.Html);
 		Assert.Contains("<td>KI02</td>", b.Html);
+	}
+
+	[Fact]
+	public void TeachersAreImportedFromAFileVerifiedAndTransferred()
+	{
+		Site.Sql(@"insert into py_rkjs (jsbh, jsxm) values ('JI00', N'库中教师')
+			insert into dataimpetable (actionid, stablename, sfield, ttablename, tfield, tfieldtype, [desc]) values ('impjsxx_tmp', N'导入时选择', N'工号', 'py_rkjs_dataimp', 'jsbh', N'字符型', N'教师编号'),
+			('impjsxx_tmp', N'导入时选择', N'姓名', 'py_rkjs_dataimp', 'jsxm', N'字符型', N'姓名'), ('impjsxx_tmp', N'常量', 'JIY', 'py_rkjs_dataimp', 'yxsh', N'字符型', N'院系')");
+		static string Xml(params string[] codes) => "<NewDataSet>" + string.Concat(codes.Select(c => $"<js><工号>{c}</工号><姓名>导入教师{c}</姓名></js>")) + "</NewDataSet>";
+		var http = Multipart.Admin();
+		var import = new Dictionary<string, string> { ["btnInsert.x"] = "5", ["btnInsert.y"] = "5" };
+		Assert.Contains("alert('请选择上传的数据文件!')", Multipart.Post(http, "SysMsg/jsemp.aspx", import, "upFile"));
+		Assert.Contains("导入教师JI01", Multipart.Post(http, "SysMsg/jsemp.aspx", import, "upFile", "js.xml", Xml("JI01", "JI01")));
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"SysMsg/jsemp.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+		b.Get("SysMsg/jsemp.aspx");
+		Assert.Contains("<td>JI01</td><td>导入教师JI01</td><td>导入数据中教师编号重复</td>", b.Post(new(), "btnyzsjwzx"));
+		Assert.Matches("name=\"btnzzsb\"[^>]*disabled", b.Html);
+		Assert.Contains("alert('导入成功')", Multipart.Post(http, "SysMsg/jsemp.aspx", import, "upFile", "js.xml", Xml("JI01", "JI02")));
+		b.Get("SysMsg/jsemp.aspx");
+		b.Post(new(), "btnyzsjwzx");
+		Assert.Contains("alert('转入教师库成功！')", b.Post(new(), "btnzzsb"));
+		Assert.Contains("alert('临时数据清除成功！')", b.Post(new(), "btnClear.x"));
+		Multipart.Post(http, "SysMsg/jsemp.aspx", import, "upFile", "js.xml", Xml("JI01"));	// 转入后再导入即为已有
+		b.Get("SysMsg/jsemp.aspx");
+		Assert.Contains("<td>JI01</td><td>导入教师JI01</td><td>教师库中已有此教师</td>", b.Post(new(), "btnyzsjwzx"));
+		Multipart.Post(http, "SysMsg/jsemp.aspx", new() { ["btnClear.x"] = "5", ["btnClear.y"] = "5" });
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
