@@ -58,3 +58,6 @@ GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('13a2', N'任课教师录入成绩', 'Grades/xls_cjlr_bj.aspx', '2', '13', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '13a2')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('13a3', N'专业学位不及格学生名单', 'Grades/zyxws_bjgxsmd.aspx', '2', '13', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '13a3')
+GO

@@ -14,7 +14,7 @@ namespace Gmis.Tests;
 /// xls_cjlr_kc (按开课班录入成绩) and its print xls_cjlr_kc1,
 /// xscjxg (学生成绩修改) and xsscsearch (已删除成绩还原),
 /// xscjxgadd (按培养计划补录成绩, from xscjxg),
-/// xls_cjlr_bj (任课教师录入成绩).</summary>
+/// xls_cjlr_bj (任课教师录入成绩), zyxws_bjgxsmd (专业学位不及格学生名单).</summary>
 [Collection("site")]
 public class Grades3Tests
 {
@@ -532,5 +532,28 @@ public class Grades3Tests
 			Assert.Contains("disabled=\"disabled\"", Regex.Match(b.Html, "<input[^>]*dgData\\$ctl02\\$txtCJ[^>]*>").Value);	// submitted scores are locked
 		}
 		finally { Site.Sql("delete from py_kkbj where kcbh='G3BK1'"); }	// admin teaches nothing for the other tests
+	}
+
+	[Fact]
+	public void ProfessionalDegreeFailListShowsTheFailedScores()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into py_kc (kcbh, kcmc, pybj, xwkjgcj, fxwkjgcj) values ('G3HK1', N'不及格课', '1', 60, 60)
+			insert into xj (xh, xm, yxsh, zydm, nj, xslb, xsfl, status) values ('G3H01', N'挂一', 'C1', 'C185', '2001', 'E', '21', '1'), ('G3H02', N'过二', 'C1', 'C185', '2001', 'E', '21', '1')
+			insert into py_cj (xh, termcode, kcbh, cj, kcxf, xwk) values ('G3H01', '1', 'G3HK1', 40, 0, '0'), ('G3H02', '1', 'G3HK1', 80, 2, '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Grades/zyxws_bjgxsmd.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/zyxws_bjgxsmd.aspx");
+		Assert.Contains("G3HK1 不及格课</option>", b.Html);	// the courses professional degree students failed
+		Assert.Contains("alert('请选择学生类别和年级')", b.Post(new(), "cmdQuery.x"));
+		var q = new Dictionary<string, string> { ["drpxslb"] = "E", ["drpnj"] = "2001" };
+		b.Post(q, "cmdQuery.x");
+		Assert.Contains("(共:1人次)", b.Html);
+		Assert.Contains("<td>G3H01</td><td>挂一</td><td>测试一院</td><td>&nbsp;</td><td>G3HK1</td><td>不及格课</td><td>0.0</td><td>40.0</td><td>2026-2027学年第一学期</td>", b.Html);
+		Assert.Contains("BelbedorReport/doPrint.aspx?reportID=wjxstjReport", b.Post(q, "$Linkbutton1"));
+		Assert.Contains("<td>挂一</td>", b.Get("BelbedorReport/doPrint.aspx?reportID=wjxstjReport"));
+		b.Get("Grades/zyxws_bjgxsmd.aspx");
+		Assert.Contains("/out/bjgxsmd.DBF')", b.Post(q, "$lnkToExcel"));
 	}
 }
