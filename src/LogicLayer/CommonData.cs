@@ -54,6 +54,22 @@ namespace LogicLayer
 			return page;
 		}
 
+		/// <summary>
+		/// 专业学位专业名称(xk_sbxwzy); 无此专业时为空串
+		/// </summary>
+		public static string GetSbxwzy(string xwzydm)
+		{
+			return Name("select xwzymc from xk_sbxwzy where xwzydm=@dm", xwzydm);
+		}
+
+		/// <summary>
+		/// 录取(培养)类别名称(dm_lqlb); 无此类别时为空串
+		/// </summary>
+		public static string GetLqlb(string lqlbm)
+		{
+			return Name("select lqlb from dm_lqlb where lqlbm=@dm", lqlbm);
+		}
+
 		private static string Name(string sql, string dm)
 		{
 			object o = SqlData.ExecuteScalar(DbConfig.GetSetting(), CommandType.Text, sql, new SqlParameter("@dm", (object)dm ?? DBNull.Value));

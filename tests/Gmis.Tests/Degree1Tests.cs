@@ -727,7 +727,7 @@ public class Degree1Tests
 		b.Get("Degree/DegreeRosterPrint.aspx");
 		b.Post(new() { ["cboXWLX"] = "R1", ["drond"] = "2040" }, "cmdQuery.x");
 		Assert.Contains("(共:1人)", b.Html);
-		Assert.Contains("<td>RM01</td><td>名册RM01</td><td>2000-01-02</td><td>ZS01</td><td>&nbsp;</td><td>名册专业</td><td>名册门类</td><td>2040-06-30</td><td>名册学院</td>", b.Html);
+		Assert.Matches("<td>RM01</td><td>名册RM01</td><td>2000-01-02</td><td>ZS01</td><td>[^<]*</td><td>名册专业</td><td>名册门类</td><td>2040-06-30</td><td>名册学院</td>", b.Html);	// 学位类型 of xj.xwlx 1 (dm_xwlx), as SysMsgTests may have entered it
 		b.Post(new() { ["dropc"] = "2" }, "cmdQuery.x");
 		Assert.Contains("(共:1人)", b.Html);
 		Assert.Contains("<td>RM03</td>", b.Html);
@@ -768,7 +768,7 @@ public class Degree1Tests
 		Assert.Contains("(共有1人)", b.Html);
 		Assert.DoesNotContain("<td>KQ01</td>", b.Html);
 	}
-	/// <summary>PublishedPaperRegistration (?xh=): a student's published papers added, edited (修改 loads one into the form) and deleted.</summary>
+	/// <summary>PublishedPaperRegistration (?xh=): a student's published papers added, edited (修改 loads one into the form) and deleted; 打印 opens the print page.</summary>
 	[Fact]
 	public void PublishedPaperRegistrationAddsEditsAndDeletesPapers()
 	{
@@ -790,7 +790,142 @@ public class Degree1Tests
 		Assert.Contains("(共:1条记录)", b.Html);
 		Assert.Contains("<td>登记论文</td><td>改后学报</td>", b.Html);
 		Assert.Contains("<td>录用通知</td>", b.Html);
+		Assert.Contains("window.open('../Pyxx/Personal/PublishedPaperRegistrationPrint.aspx?xh=PP01')", b.Post(new(), "$LinkButton3"));
 		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkButton2").Value);
 		Assert.Contains("(共:0条记录)", b.Html);
+	}
+	/// <summary>StudentTechEntry (?xh=): a student's research awards, edited (修改 loads one into the form, its name fixed) and deleted; 打印 opens the print page.</summary>
+	[Fact]
+	public void StudentTechEntryEditsAndDeletesAwards()
+	{
+		Site.Sql("insert into xj (xh, xm) values ('TQ01', N'成果作者')");
+		Site.Sql("insert into dm_lwhjjb (lwhjjbm, lwhjjb) values ('TQ', N'登记省级')");
+		Site.Sql("insert into dm_lwhjdc (lwhjdcm, lwhjdc) values ('TQ1', N'登记一等'), ('TQ2', N'登记二等')");
+		Site.Sql("insert into xw_lwcghjqk (xh, hjsj, pm, cgmc, hjjb, hjdc, sfhzl) values ('TQ01', '2042-05-06', '1', N'登记成果', 'TQ', 'TQ1', '1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Degree/StudentTechEntry.aspx?xh=TQ01");
+		Assert.Contains("<span id=\"lblxm\">成果作者</span>", b.Html);
+		Assert.Contains("(共:1条记录)", b.Html);
+		Assert.Contains("<td>登记成果</td><td>2042-05-06</td><td>1</td><td>登记省级</td><td>登记一等</td><td>是</td>", b.Html);
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkButton1").Value);
+		Assert.Contains("value=\"登记成果\"", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"TQ1\">", b.Html);
+		Assert.Contains("alert('保存成功!')", b.Post(new() { ["txthjdc"] = "TQ2", ["txtbz"] = "改等次" }, "$cmdAdd"));
+		Assert.Contains("<td>登记成果</td><td>2042-05-06</td><td>1</td><td>登记省级</td><td>登记二等</td><td>是</td><td>改等次</td>", b.Html);
+		Assert.Contains("window.open('../Pyxx/Personal/StudentTechEntryPrint.aspx?xh=TQ01')", b.Post(new(), "$LinkButton3"));
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkButton2").Value);
+		Assert.Contains("(共:0条记录)", b.Html);
+	}
+	/// <summary>DegreeCommitteeAdd (新增 and 修改 from DegreeCommitteeInfo): a committee takes the next code of the term, its departments (xw_fwh_yx) and members; saving enables the term's committees (the others' 启用 is put back after).</summary>
+	[Fact]
+	public void DegreeCommitteeAddAddsAndEditsACommittee()
+	{
+		Site.Sql("select xwhbh into d1_qybz from xk_xwh where qybz='1'");
+		try
+		{
+			Site.Sql("insert into xk_xwh (xwhbh, xwhmc) values ('A900', N'新增校委会')");
+			Site.Sql("insert into py_xs (xsbh, xsmc) values ('CAY', N'委员会学院')");
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			b.Get("Degree/DegreeCommitteeInfo.aspx");
+			b.Post(new() { ["degreeUnitDropDown"] = "A900" }, "$cmdAdd");
+			Assert.EndsWith("Degree/DegreeCommitteeAdd.aspx?MaxBH=A901", b.Url.ToString());
+			Assert.Contains("value=\"A901\"", b.Html);
+			Assert.Contains("alert('请选取院系！')", b.Post(new() { ["listYx"] = "" }, "Button1"));
+			b.Post(new() { ["listYx"] = "CAY" }, "Button1");
+			Assert.Contains("<option value=\"CAY\">CAY 委员会学院</option>", Regex.Match(b.Html, "<select[^>]*listYx1.*?</select>", RegexOptions.Singleline).Value);
+			b.Post(new() { ["txtMC"] = "新增分委会", ["txtZX"] = "孔主席", ["txtzrs"] = "7" }, "$cmdAdd");
+			Assert.EndsWith("Degree/DegreeCommitteeInfo.aspx", b.Url.ToString());
+			b.Post(new() { ["degreeUnitDropDown"] = "A900" }, "cmdQuery.x");
+			Assert.Contains("<td>A901</td><td>新增分委会</td><td>孔主席</td><td>&nbsp;</td><td>&nbsp;</td><td>7</td>", b.Html);
+			b.Get("Degree/" + WebUtility.HtmlDecode(Regex.Match(b.Html, @"DegreeCommitteeAdd\.aspx\?id=A901&amp;Action=edit").Value));
+			Assert.Contains("value=\"孔主席\"", b.Html);
+			Assert.Contains("<option value=\"CAY\">CAY 委员会学院</option>", Regex.Match(b.Html, "<select[^>]*listYx1.*?</select>", RegexOptions.Singleline).Value);
+			b.Post(new() { ["txtZX"] = "曾主席" }, "$cmdAdd");
+			b.Post(new() { ["degreeUnitDropDown"] = "A900" }, "cmdQuery.x");
+			Assert.Contains("<td>A901</td><td>新增分委会</td><td>曾主席</td>", b.Html);
+		}
+		finally { Site.Sql("update xk_xwh set qybz='1' where xwhbh in (select xwhbh from d1_qybz) drop table d1_qybz"); }
+	}
+	/// <summary>DegreeAwardList: the masters (学位类型 not 2/4) a committee passed in a year's batch with 2/3 of the votes (tyrs/cjtprs); printed and exported.</summary>
+	[Fact]
+	public void DegreeAwardListListsTheMastersWithTwoThirdsOfTheVotes()
+	{
+		Site.Sql("insert into xk_xwh (xwhbh, xwhmc, qybz) values ('M901', N'公示硕士分委会', '1')");
+		foreach (var (xh, lx, ty) in new[] { ("MA01", "1", 5), ("MA02", "1", 3), ("MA03", "2", 6) })
+			Site.Sql("insert into xw_fwhxx (xh, xm, xwhdm, xwlxm, xwlx, zymc, lwtm, synd, pc, shjg, cjtprs, tyrs) values (@p0, @p1, 'M901', @p2, N'硕士', N'公示专业', @p3, '2043', '1', '1', 6, @p4)", xh, "授予" + xh, lx, "论文" + xh, ty);
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Degree/DegreeAwardList.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("Degree/DegreeAwardList.aspx");
+		b.Post(new() { ["CommitteeList"] = "M901", ["YearList"] = "2043" }, "Button1");
+		Assert.Contains("(共1人)", b.Html);
+		Assert.Contains("<td>MA01</td><td>授予MA01</td><td>硕士</td><td>公示专业</td><td>论文MA01</td>", b.Html);
+		Assert.Contains("doPrint.aspx?reportID=sssxxgsReport", b.Post(new(), "$Linkbutton1"));
+		Assert.Contains("2043年1硕士学位授予公示名单", b.Get("NsoftReport/doPrint.aspx?reportID=sssxxgsReport"));
+		Assert.Contains("授予MA01", b.Html);
+		b.Get("Degree/DegreeAwardList.aspx");
+		b.Post(new() { ["CommitteeList"] = "M901", ["YearList"] = "2043" }, "Button1");
+		Assert.Matches("window.open\\('[^']*--请选择--公示名单.csv", b.Post(new(), "$lnkToExcel"));
+	}
+	/// <summary>EditdbxxInfo_bs (修改 of a doctor's application in Edit_lwdbxx): the application's conditions (p_xsdbsqcheck), 3-5 representative papers before the thesis saves, the academic reports and conferences added, edited and removed.</summary>
+	[Fact]
+	public void EditdbxxInfoBsKeepsADoctorsApplication()
+	{
+		Site.Sql("insert into dm_lwlx (lwlxm, lwlx) values ('BL', N'博士应用')");
+		Site.Sql("insert into xj (xh, xm, xsfl) values ('BD01', N'博士甲', '11')");
+		Site.Sql("insert into xj_dblwxxb (xh, lwtm, lwlx, lwdbrq) values ('BD01', N'博士论文', 'BL', '2044-06-01')");
+		Site.Sql("insert into py_ktbg (xh, ktrq) values ('BD01', '2043-01-02')");
+		foreach (var n in new[] { "一", "二", "三", "四" })
+			Site.Sql("insert into xw_lwcg (xh, lwmc) values ('BD01', @p0)", "代表作" + n);
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Degree/Edit_lwdbxx.aspx");
+		b.Post(new() { ["StudentIdBox"] = "BD01" }, "cmdQuery.x");
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkButton1").Value);
+		Assert.Contains("EditdbxxInfo_bs.aspx?xh=BD01&user=gly", b.Url.ToString());
+		Assert.Contains("value=\"博士论文\"", b.Html);
+		Assert.Contains("<td>代表作品</td><td>3-5篇</td><td>0篇</td>", b.Html);
+		Assert.Contains("alert('代表作品必须选择3-5篇')", b.Post(new() { ["txttm"] = "博士新题目" }, "$cmdAdd"));
+		foreach (var n in new[] { "一", "二", "三" })
+			b.Post(new() { ["listLw"] = Regex.Match(b.Html, "<option[^>]*value=\"(\\d+)\">代表作" + n).Groups[1].Value }, "btnAdd");
+		Assert.Contains("代表作三</option>", Regex.Match(b.Html, "<select[^>]*ListLw1.*?</select>", RegexOptions.Singleline).Value);
+		Assert.Contains("alert('保存成功!')", b.Post(new() { ["txttm"] = "博士新题目" }, "$cmdAdd"));
+		string Xstl(string sj) => b.Post(new() { ["txtzbdw"] = "研究院", ["txtxsltsj"] = sj, [Regex.Match(b.Html, @"dgDataXstl\$ctl\d+\$txtdd").Value] = "报告厅", ["txtbgr"] = "周教授", ["txtbgzt"] = "前沿" }, "$" + Regex.Match(b.Html, @"dgDataXstl\$ctl\d+\$lnkXstlAdd").Value);
+		Assert.Contains("alert('时间必须输入!')", Xstl(""));
+		Assert.Contains("<td>研究院</td><td>2044-03-04</td><td>报告厅</td><td>周教授</td><td>前沿</td>", Xstl("2044-03-04"));
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgDataXstl\$ctl\d+\$lnkXstlEdit").Value);
+		b.Post(new() { ["txtbgr1"] = "吴教授" }, "$" + Regex.Match(b.Html, @"dgDataXstl\$ctl\d+\$lnkXstlUpdate").Value);
+		Assert.Contains("<td>吴教授</td>", b.Html);
+		string Xshy(string brbg, string tm) => b.Post(new() { ["txthymc"] = "年会", ["txtxshysj"] = "2044-04-05", ["txtxshydd"] = "北京", ["drpsfbrbg"] = brbg, ["txtbrbgtm"] = tm }, "$" + Regex.Match(b.Html, @"dgDataXshy\$ctl\d+\$lnkXshyAdd").Value);
+		Assert.Contains("alert('本人报告题目必须输入!')", Xshy("是", ""));
+		Assert.Contains("<td>年会</td><td>2044-04-05</td><td>北京</td><td>是</td><td>我的报告</td>", Xshy("是", "我的报告"));
+		b.Get("Degree/EditdbxxInfo_bs.aspx?xh=BD01&user=gly");
+		Assert.Contains("value=\"博士新题目\"", b.Html);
+		Assert.Contains("value=\"2043-01-02\"", b.Html);
+		Assert.Contains("<td>代表作品</td><td>3-5篇</td><td>3篇</td>", b.Html);
+		Assert.Contains("<td>学术会议</td><td>至少1次</td><td>1次</td>", b.Html);
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgDataXstl\$ctl\d+\$LinkDel").Value);
+		Assert.DoesNotContain("吴教授", b.Html);
+	}
+	/// <summary>DegreeReportPage: the 学历 doctors (xsfl 11) given their degree in the date range (p_xwsb_xlbs_proc1), exported as dBase; no photos to export for an empty range.</summary>
+	[Fact]
+	public void DegreeReportPageListsTheDoctorsOfTheDateRangeAndExports()
+	{
+		Site.Sql("insert into xj (xh, xm, xb, xsfl, sfzh, xwzh, sxwrq) values ('XB01', N'博报一', N'男', '11', 'IDB1', 'XWB1', '2045-06-30'), ('XB02', N'博报二', N'女', '12', 'IDB2', 'XWB2', '2045-06-30')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Degree/DegreeReportPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("Degree/DegreeReportPage.aspx");
+		b.Post(new() { ["StartDateEdit"] = "2045-06-01", ["EndDateEdit"] = "2045-07-01" }, "$cmdQuery");
+		Assert.Contains("共1条信息", b.Html);
+		Assert.Contains("<td>XB01</td><td>博报一</td><td>男</td><td>IDB1</td>", b.Html);
+		Assert.DoesNotContain("XB02", b.Html);
+		Assert.Contains("/out/sb_xlbs.dbf')", b.Post(new(), "$lnkToExcel"));
+		Assert.Contains("/out/sb_xlbs.dbf')", b.Post(new(), "$Linkbutton1"));
+		b.Post(new() { ["StartDateEdit"] = "2046-01-01", ["EndDateEdit"] = "2046-12-31" }, "$cmdQuery");
+		Assert.Contains("共0条信息", b.Html);
+		Assert.Contains("alert('没有学生照片可以导出！')", b.Post(new(), "$Linkbutton2"));
 	}
 }

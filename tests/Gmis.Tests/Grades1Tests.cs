@@ -13,7 +13,10 @@ namespace Gmis.Tests;
 /// MajorDegreeGradeEditPage (专业学位学生成绩修改), EquivalentScoreEntry (同等学力生成绩修改),
 /// GradeEntryPage (按学生录入成绩), FailingStudentsPage (不及格学生名单),
 /// GradeEditPage (同等学力生成绩添加), CourseScorePage2 (按培养方案录入成绩),
-/// CreditAuditPage (中期筛选审核, opened by zqsxsh_yjsy), CombinedCourseScorePage (组合课程成绩生成).</summary>
+/// CreditAuditPage (中期筛选审核, opened by zqsxsh_yjsy), CombinedCourseScorePage (组合课程成绩生成),
+/// CourseGradeEntryPage3 (专业学位按开课班录入成绩), GradeDataImportPage (同等学力成绩导入),
+/// bsscjdprint1_zgyk (博士研究生成绩单, opened by GradeReportPrintPage for school 10316),
+/// GradeReportPrint (专业学位研究生成绩单, opened by zyxws_xscjdprint).</summary>
 [Collection("site")]
 public class Grades1Tests
 {
@@ -553,5 +556,119 @@ public class Grades1Tests
 		Check("exists (select * from py_cj where xh='C0001' and kcbh='Z01' and termcode='2' and cj=84 and kcxf=4) and exists (select * from py_cj where xh='C0002' and kcbh='Z01' and termcode='2' and cj=54 and kcxf=0)");	// 0.6 x 80 + 0.4 x 90; the other term's score is not counted
 		b.Post(new(), "$dgData$ctl02$LinkButton1");
 		Check("not exists (select * from py_kc where kcbh='Z01')");
+	}
+
+	[Fact]
+	public void CourseGradeEntry3SavesAClassesScoresAndNormalizesThem()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into py_kc (kcbh, kcmc, kcxf, sj, xwkjgcj) values ('K15', N'专学课', 2, '0', 70)
+			insert into py_kc_xslb (kcbh, xslb) values ('K15', 'E')
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, kcxf) values (1, N'专学班', 'K15', N'专学课', 'C1', 2)
+			insert into py_kkbj_xkjg (xh, bjid, lb) select 'C0003', id, '0' from py_kkbj where bjmc=N'专学班'
+			insert into py_kkbj_xkjg (xh, bjid, lb) select 'C0004', id, '0' from py_kkbj where bjmc=N'专学班'
+			insert into py_pyjh (xh, kcbh, xklx, xxxq) values ('C0003', 'K15', '1', '2')
+			insert into py_cxxsjl (xh, kcbh, xqbh, bz) values ('C0004', 'K15', 1, '5')");
+		var b = Admin();
+		Assert.Contains("<a href=\"Grades/CourseGradeEntryPage3.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/CourseGradeEntryPage3.aspx");
+		b.Post(new() { ["drpDepartment"] = "C1" }, "$drpDepartment");
+		b.Post(new() { ["drpTerm"] = "1" }, "$drpTerm");
+		b.Post(new() { ["drpCourse"] = "K15" }, "$drpCourse");
+		Assert.Contains("(共:2人)", b.Html);
+		Assert.Contains("<td>C1</td><td>C185</td><td>C0003</td><td>赵三</td>", b.Html);
+		var boxes = System.Text.RegularExpressions.Regex.Matches(b.Html, "name=\"(dgData\\$ctl\\d+\\$txtCJ)\"").Select(m => m.Groups[1].Value).ToList();
+		Assert.Contains("alert('考核成绩出现非法数据(绿色标记部分)，请修正!')", b.Post(new() { [boxes[0]] = "120" }, "$Linkbutton2"));
+		Assert.Contains("平均成绩:72.5", b.Post(new() { [boxes[0]] = "65", [boxes[1]] = "80" }, "$Linkbutton1"));
+		Assert.Contains("alert('保存成功')", b.Post(new() { [boxes[0]] = "65", [boxes[1]] = "80" }, "$Linkbutton2"));
+		Check("exists (select * from py_cj where xh='C0003' and kcbh='K15' and termcode='1' and xxxq='2' and cj=65 and kcxf=0 and xwk='1' and gghcj=81.3)");	// under the degree course's 70; normalized to the best score
+		Check("exists (select * from py_cj where xh='C0004' and kcbh='K15' and termcode='1' and cj=80 and kcxf=2 and gghcj=100 and kslx='5')");	// a retake
+	}
+
+	/// <summary>Posts the page's form as multipart/form-data with one file (the browser's session and hidden fields).</summary>
+	static HttpClient Http(Browser b) => (HttpClient)typeof(Browser).GetField("http", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(b);
+
+	static string Upload(Browser b, Dictionary<string, string> fields, string fileField, string fileName, byte[] content, string button)
+	{
+		var http = Http(b);
+		var form = new MultipartFormDataContent();
+		foreach (System.Text.RegularExpressions.Match m in System.Text.RegularExpressions.Regex.Matches(b.Html, "<input type=\"hidden\" name=\"([^\"]*)\"[^>]*value=\"([^\"]*)\""))
+			if (!fields.ContainsKey(m.Groups[1].Value)) form.Add(new StringContent(System.Net.WebUtility.HtmlDecode(m.Groups[2].Value)), m.Groups[1].Value);
+		foreach (var f in fields) form.Add(new StringContent(f.Value), f.Key);
+		form.Add(new StringContent(button), button);
+		form.Add(new ByteArrayContent(content), fileField, fileName);
+		var resp = http.PostAsync(b.Url, form).Result;
+		b.Html = resp.Content.ReadAsStringAsync().Result;
+		Assert.True(resp.IsSuccessStatusCode, b.Html);
+		return b.Html;
+	}
+
+	[Fact]
+	public void GradeDataImportReadsScoresFromXmlAndDbfFiles()
+	{
+		CoreTests.Codes();
+		Site.Sql("insert into py_kc (kcbh, kcmc, kcxf) values ('K16', N'导入课', 3)");
+		var b = Admin();
+		Assert.Contains("<a href=\"Grades/GradeDataImportPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/GradeDataImportPage.aspx");
+		var q = new Dictionary<string, string> { ["YearTextBox"] = "2026", ["drptermcode"] = "2", ["ElectiveTermDropDown"] = "3", ["CourseCodeTextBox"] = "K16", ["xwk"] = "rdosh" };
+		var xml = System.Text.Encoding.UTF8.GetBytes("<NewDataSet><Table><xh>C0001</xh><cj>88</cj><kcxf>3</kcxf></Table><Table><xh>C0002</xh><cj>59</cj><kcxf>0</kcxf></Table></NewDataSet>");
+		Assert.Contains("alert('请选择上传的数据文件!')", Upload(b, q, "upFile", "cj.xml", new byte[0], "Button1"));
+		Assert.Contains("alert('请选择正确的ACCESS/EXCEL/DBF/XML文件!')", Upload(b, q, "upFile", "cj.txt", xml, "Button1"));
+		Assert.Contains("alert('导入成功')", Upload(b, q, "upFile", "cj.xml", xml, "Button1"));
+		Assert.Contains("<td>C0002</td><td>2</td><td>3</td><td>K16</td><td>0</td><td>59.0</td>", b.Html);
+		Check("exists (select * from py_cj where xh='C0001' and kcbh='K16' and termcode='2' and xxxq='3' and cj=88 and kcxf=3 and xwk='1' and kslx='1' and bjid='0')");
+		Assert.Contains("alert('课程编号不能为空!')", Upload(b, new(q) { ["CourseCodeTextBox"] = "" }, "upFile", "cj.xml", xml, "Button1"));
+		// a dBASE file the program writes (GradeReportPrintPage's export) reads back
+		Site.Sql(@"insert into xj (xh, xm, yxsh, zydm, nj, xsfl, status) values ('C1301', N'沈二九', 'C1', 'C101', '2006', '11', '1')
+			insert into py_kc (kcbh, kcmc, sj) values ('K17', N'导出课', '0')
+			insert into py_cj (xh, termcode, kcbh, cj, kcxf, xwk, kslx) values ('C1301', '1', 'K17', 77, 2, '1', '1')");
+		var e = Admin();
+		e.Get("Grades/GradeReportPrintPage.aspx");
+		e.Post(new() { ["CollegeList"] = "11", ["YearList"] = "2006" }, "cmdQuery.x");
+		Assert.Contains("/out/xscjxxb.dbf')", e.Post(new() { ["dgData$ctl02$chkSel"] = "on" }, "$Linkbutton1"));
+		var dbf = Http(e).GetByteArrayAsync(Site.Root + "out/xscjxxb.dbf").Result;
+		Assert.Contains("alert('导入成功')", Upload(b, new(q) { ["drptermcode"] = "1" }, "upFile", "cj.dbf", dbf, "Button1"));
+		Check("exists (select * from py_cj where xh='C1301' and kcbh='K16' and termcode='1' and cj=77 and kcxf=2)");
+	}
+
+	[Fact]
+	public void DoctoralTranscriptListsCoursesByCategory()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj (xh, xm, xb, yxsh, zydm, nj, xsfl, status, xz, rxrq, dsbh) values ('C1101', N'金二七', N'男', 'C1', 'C101', '2009', '11', '1', '3', '2009-09-01', 'CD1')
+			insert into py_kc (kcbh, kcmc, kczxs, sj, kclbm) values ('B01', N'博一', 40, '0', '1'), ('B02', N'博二', 30, '0', '2'), ('B03', N'博三', 20, '0', '3')
+			insert into py_cj (xh, termcode, xxxq, kcbh, cj, kcxf, xwk) values ('C1101', '1', '1', 'B01', 85, 3, '1'), ('C1101', '1', '2', 'B02', 78, 2, '0'), ('C1101', '1', '3', 'B03', 66, 1, '0')");
+		var b = Admin();
+		b.Get("Grades/GradeReportPrintPage.aspx");
+		b.Post(new() { ["CollegeList"] = "11", ["YearList"] = "2009" }, "cmdQuery.x");
+		Site.Sql("update syspara set xxdm='10316'");
+		try { Assert.Contains("window.open('bsscjdprint1_zgyk.aspx')", b.Post(new() { ["dgData$ctl02$chkSel"] = "on" }, "$linkPrint")); }
+		finally { Site.Sql("update syspara set xxdm='10000'"); }
+		b.Get("Grades/bsscjdprint1_zgyk.aspx");
+		foreach (var c in new[] { "cWeb.OpenFile('/celltemplate/cjd_bs_zgyk.cll','')", "SetCellString(2,2,0,'示范大学博士研究生成绩单')", "SetCellString(3,4,0,'C1101')", "SetCellString(7,4,0,'金二七')", "SetCellString(16,4,0,'3年')",
+			"SetCellString(3,5,0,'测试一院')", "SetCellString(5,6,0,'2009年09月')", "SetCellString(9,6,0,'王导师')", "SetCellString(3,8,0,'博一')", "SetCellDouble(8,8,0,3.0)", "SetCellString(10,8,0,'85')",
+			"SetCellString(3,12,0,'博二')", "SetCellString(9,12,0,'2')", "SetCellString(3,20,0,'博三')", "SetCellString(11,35,0,'6.0')", "cWeb.PrintPreview(0,0)" })
+			Assert.Contains(c, b.Html);
+	}
+
+	[Fact]
+	public void ProfessionalTranscriptListsDegreeAndOtherCourses()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj (xh, xm, xb, yxsh, zydm, nj, xslb, xsfl, status, rxrq) values ('C1201', N'孟二八', N'女', 'C1', 'C185', '2011', 'E', '21', '1', '2011-09-01')
+			insert into py_kc (kcbh, kcmc, kclbm) values ('M01', N'专位一', '1'), ('M02', N'专选二', '2'), ('M03', N'专挂三', '2')
+			insert into py_pyfa_m (zydm, xsfl, nd, yxsh, xwxf, zxf) values ('C185', '21', '2011', 'C1', 10, 32)
+			insert into py_cj (xh, termcode, xxxq, kcbh, cj, kcxf, xwk, kslx) values ('C1201', '1', '1', 'M01', 84.6, 3, '1', '1'), ('C1201', '1', '2', 'M02', 70, 2, '0', '1'), ('C1201', '1', '2', 'M03', 50, 0, '0', '1')");
+		var b = Admin();
+		b.Get("Grades/zyxws_xscjdprint.aspx");
+		b.Post(new() { ["txtbxh"] = "C1201" }, "cmdQuery.x");
+		Assert.Contains("window.open('GradeReportPrint.aspx')", b.Post(new() { ["txtbxh"] = "C1201", ["dgData$ctl02$chkSel"] = "on", ["drpcjdlb"] = "存档" }, "$linkPrint"));
+		b.Get("Grades/GradeReportPrint.aspx");
+		foreach (var c in new[] { "cWeb.OpenFile('/celltemplate/cjd_zyxws.cll','')", "SetCellString(2,3,0,'学号：C1201    姓名：孟二八')", "SetCellString(2,2,0,'成绩单（存档）')", "SetCellString(9,3,0,'女')",
+			"SetCellString(6,3,0,'测试一院')", "SetCellString(6,4,0,'一院工程硕士')", "SetCellString(2,4,0,'入学年月：2011年09月')", "SetCellString(2,7,0,'专位一')", "SetCellString(5,7,0,'85')",
+			"SetCellString(6,7,0,'专选二')", "SetCellDouble(7,7,0,2.0)", "SetCellString(3,37,0,'3.0')", "SetCellString(7,37,0,'2.0')", "SetCellString(3,38,0,'未通过')", "SetCellString(3,39,0,'32.0')", "SetCellString(3,40,0,'5.0')", "cWeb.PrintPreview(0,0)" })
+			Assert.Contains(c, b.Html);
+		Assert.DoesNotContain("专挂三", b.Html);	// failed courses are left off
 	}
 }
