@@ -27,6 +27,14 @@ namespace LogicLayer
 		}
 
 		/// <summary>
+		/// 导师姓名及职称(xk_dsxx, dm_zyjszw), 如“王导师 教授”; 无此导师时为空串
+		/// </summary>
+		public static string GetDsxmZc(string dsbh)
+		{
+			return Name("select dsxm+' '+isnull((select zyjszw from dm_zyjszw where zyjszwm=a.jszcm),'') from xk_dsxx a where dsbh=@dm", dsbh);
+		}
+
+		/// <summary>
 		/// 门类名称(xk_ml); 无此门类时为空串
 		/// </summary>
 		public static string GetML(string mldm)

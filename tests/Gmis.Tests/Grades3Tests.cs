@@ -14,7 +14,8 @@ namespace Gmis.Tests;
 /// xls_cjlr_kc (按开课班录入成绩) and its print xls_cjlr_kc1,
 /// xscjxg (学生成绩修改) and xsscsearch (已删除成绩还原),
 /// xscjxgadd (按培养计划补录成绩, from xscjxg),
-/// xls_cjlr_bj (任课教师录入成绩), zyxws_bjgxsmd (专业学位不及格学生名单).</summary>
+/// xls_cjlr_bj (任课教师录入成绩), zyxws_bjgxsmd (专业学位不及格学生名单),
+/// ssscjdprintshz (school 10759's transcript, from GradeReportPrintPage).</summary>
 [Collection("site")]
 public class Grades3Tests
 {
@@ -555,5 +556,29 @@ public class Grades3Tests
 		Assert.Contains("<td>挂一</td>", b.Get("BelbedorReport/doPrint.aspx?reportID=wjxstjReport"));
 		b.Get("Grades/zyxws_bjgxsmd.aspx");
 		Assert.Contains("/out/bjgxsmd.DBF')", b.Post(q, "$lnkToExcel"));
+	}
+
+	[Fact]
+	public void SchoolTenSevenFiveNineTranscriptFillsTheCellSheets()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj (xh, xm, xb, yxsh, zydm, nj, xsfl, status, dsbh, xz, yjfx, rxrq, bysj) values ('G3R01', N'单张', N'女', 'C1', 'C101', '2000', '11', '1', 'CD1', '3', N'方向乙', '2000-09-01', '2003-07-01')
+			insert into py_kc (kcbh, kcmc, sj) values ('G3RK1', N'学位课甲', '0'), ('G3RK2', N'选修课乙', '0')
+			insert into py_cj (xh, termcode, xxxq, kcbh, cj, kcxf, xwk, kslx) values ('G3R01', '1', '1', 'G3RK1', 91, 3, '1', '1'), ('G3R01', '1', '2', 'G3RK2', 66, 2, '0', '1')
+			insert into py_pyfa_m (zydm, xsfl, nd, yxsh, xwxf, zxf) values ('C101', '11', '2000', 'C1', 3, 30)
+			insert into xw_lwktbgsqb (xh, lwtm) values ('G3R01', N'论文题目甲')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Grades/GradeReportPrintPage.aspx");
+		b.Post(new() { ["CollegeList"] = "11", ["YearList"] = "2000" }, "cmdQuery.x");
+		Site.Sql("update syspara set xxdm='10759'");
+		try { Assert.Contains("window.open('ssscjdprintshz.aspx')", b.Post(new() { ["dgData$ctl02$chkSel"] = "on", ["ReportTypeList"] = "在校" }, "$linkPrint")); }
+		finally { Site.Sql("update syspara set xxdm='10000'"); }
+		b.Get("Grades/ssscjdprintshz.aspx");
+		foreach (var c in new[] { "(3,4,0,'G3R01')", "(7,4,0,'单张')", "(10,4,0,'女')", "(16,4,0,'3年')", "(3,5,0,'测试一院')", "(9,5,0,'一院专业')", "(4,6,0,'方向乙')", "(9,6,0,'王导师 ')",
+			"(4,7,0,'2000年09月')", "(9,7,0,'2003年07月')", "(5,37,0,'论文题目甲')", "(3,9,0,'学位课甲')", "(10,9,0,'91')", "(3,21,0,'选修课乙')", "(9,21,0,'2')", "(5,36,0,'30.0')", "(9,36,0,'5.0')" })
+			Assert.Contains("cWeb.SetCellString" + c, b.Html);
+		Assert.Contains("cWeb.SetCellDouble(8,9,0,3.0)", b.Html);
+		Assert.Contains("cWeb.PrintPreview(0,0);", b.Html);
 	}
 }
