@@ -61,3 +61,6 @@ GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('13a3', N'专业学位不及格学生名单', 'Grades/zyxws_bjgxsmd.aspx', '2', '13', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '13a3')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('13a4', N'按开课班修改成绩', 'Grades/xls_cjcx_kcbh.aspx', '2', '13', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '13a4')
+GO

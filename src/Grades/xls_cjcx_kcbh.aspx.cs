@@ -8,7 +8,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using GmisData;
-using Gmis.utilClass;
 namespace Gmis.Grades
 {
 	public class xls_cjcx_kcbh : Nsoft.Common.PageBase
@@ -112,7 +111,7 @@ namespace Gmis.Grades
                 sSQL += " and 1=2 ";
             sSQL += " and (c.xsfl like '1%' or c.xsfl like '4%')";
 
-            return sSQL + " order by a.zymc,a.xh";   
+            return sSQL + " order by zymc,a.xh";   
         }
 	
 
@@ -169,8 +168,8 @@ namespace Gmis.Grades
 		{
 			if(e.Item.ItemIndex>=0)
 			{
-				((WebControl)e.Item).Attributes.Add("onMouseOver","javascript:this.bgColor='#C7F8AE';");
-				((WebControl)e.Item).Attributes.Add("onMouseOut","javascript:this.bgColor='#ffffff';");
+				((System.Web.UI.WebControls.WebControl)e.Item).Attributes.Add("onMouseOver","javascript:this.bgColor='#C7F8AE';");
+				((System.Web.UI.WebControls.WebControl)e.Item).Attributes.Add("onMouseOut","javascript:this.bgColor='#ffffff';");
 			}
 			LinkButton lc=(LinkButton)e.Item.FindControl("LinkButton1");
 			if(lc!=null)
@@ -326,10 +325,10 @@ namespace Gmis.Grades
 
 
             if (txtId.Text == "")
-                this.PageCtrl.ShowMessage(this, "修改成绩不可为空!");
+                PageCtrl.ShowMessage(this, "修改成绩不可为空!");
             else if (txtggchj.Text == "")
                 
-                this.PageCtrl.ShowMessage(this, "规格化成绩不可为空!");
+                PageCtrl.ShowMessage(this, "规格化成绩不可为空!");
             else
             {
                 try
@@ -415,7 +414,7 @@ namespace Gmis.Grades
                         catch
                         {
                             tran.Rollback();
-                            this.PageCtrl.ShowMessage(this, "修改出错！");
+                            PageCtrl.ShowMessage(this, "修改出错！");
                         }
                         finally { conn.Close(); }
                     }
@@ -500,7 +499,7 @@ namespace Gmis.Grades
                 Session["sfdypscj"] = "1";
             else
                 Session["sfdypscj"] = "0";
-			  string url="ClassGradeSheetPrint.aspx?bj="+ drpbj.SelectedValue+"&kcbh="+drpkc.SelectedValue;
+			  string url="cjlr_bj1.aspx?bj="+ drpbj.SelectedValue+"&kcbh="+drpkc.SelectedValue;
 			 Response.Write("<script language=javascript>window.open('"+url+"')</script>"); 
 
         }

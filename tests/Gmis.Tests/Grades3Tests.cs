@@ -15,7 +15,8 @@ namespace Gmis.Tests;
 /// xscjxg (学生成绩修改) and xsscsearch (已删除成绩还原),
 /// xscjxgadd (按培养计划补录成绩, from xscjxg),
 /// xls_cjlr_bj (任课教师录入成绩), zyxws_bjgxsmd (专业学位不及格学生名单),
-/// ssscjdprintshz (school 10759's transcript, from GradeReportPrintPage).</summary>
+/// ssscjdprintshz (school 10759's transcript, from GradeReportPrintPage),
+/// xls_cjcx_kcbh (按开课班修改成绩).</summary>
 [Collection("site")]
 public class Grades3Tests
 {
@@ -580,5 +581,32 @@ public class Grades3Tests
 			Assert.Contains("cWeb.SetCellString" + c, b.Html);
 		Assert.Contains("cWeb.SetCellDouble(8,9,0,3.0)", b.Html);
 		Assert.Contains("cWeb.PrintPreview(0,0);", b.Html);
+	}
+
+	[Fact]
+	public void ClassScoreIsChangedAndDeleted()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"if not exists (select * from dm_cjsx where cjsxm='1') insert into dm_cjsx (cjsxm, cjsx) values ('1', N'正常')
+			insert into py_xs (xsbh, xsmc) values ('G3W', N'修改院')
+			insert into py_kc (kcbh, kcmc, sj, kcxf) values ('G3WK1', N'班修改课', '0', 2)
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, kcxf) values (1, N'修改一班', 'G3WK1', N'班修改课', 'G3W', 2)
+			insert into xj (xh, xm, yxsh, zydm, nj, xsfl, status) values ('G3U01', N'班改', 'G3W', 'C101', '1999', '10', '1')
+			insert into py_cj (xh, termcode, xxxq, kcbh, bjid, cj, gghcj, kcxf, xwk, kslx) select 'G3U01', '1', '1', 'G3WK1', convert(varchar, id), 80, 90, 2, '1', '1' from py_kkbj where kcbh='G3WK1'");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Grades/xls_cjcx_kcbh.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/xls_cjcx_kcbh.aspx");
+		b.Post(new() { ["drpyx"] = "G3W" });
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains("<td>班改</td><td>一院专业</td><td>2.0</td><td>80</td><td>90.0</td><td>是</td><td>1</td><td>正常</td>", b.Html);
+		Assert.Contains("cjlr_bj1.aspx?bj=", b.Post(new(), "$linkPrint"));
+		b.Post(new(), "$dgData$ctl02$LinkButton2");
+		Assert.Contains("alert('规格化成绩不可为空!')", b.Post(new() { ["dgData$ctl02$txtggcj"] = "" }, "$dgData$ctl02$LinkButton3"));
+		b.Post(new() { ["dgData$ctl02$txtcj"] = "58", ["dgData$ctl02$txtggcj"] = "90" }, "$dgData$ctl02$LinkButton3");
+		Assert.Contains("<td>班改</td><td>一院专业</td><td>0.0</td><td>58</td>", b.Html);	// a failed degree course earns no credit
+		Site.Sql("if not exists (select * from py_cj_xgjl where xh='G3U01' and kcbh='G3WK1' and cj1='80' and cj2='58') raiserror('xgjl', 16, 1)");
+		b.Post(new(), "$dgData$ctl02$LinkButton1");
+		Assert.Contains("(共:0人)", b.Html);
 	}
 }
