@@ -14,7 +14,9 @@ namespace Gmis.Tests;
 /// xls_cjlr_kc (按开课班录入成绩) and its print xls_cjlr_kc1,
 /// xscjxg (学生成绩修改) and xsscsearch (已删除成绩还原),
 /// xscjxgadd (按培养计划补录成绩, from xscjxg),
-/// xls_cjlr_bj (任课教师录入成绩).</summary>
+/// xls_cjlr_bj (任课教师录入成绩), zyxws_bjgxsmd (专业学位不及格学生名单),
+/// ssscjdprintshz (school 10759's transcript, from GradeReportPrintPage),
+/// xls_cjcx_kcbh (按开课班修改成绩).</summary>
 [Collection("site")]
 public class Grades3Tests
 {
@@ -532,5 +534,79 @@ public class Grades3Tests
 			Assert.Contains("disabled=\"disabled\"", Regex.Match(b.Html, "<input[^>]*dgData\\$ctl02\\$txtCJ[^>]*>").Value);	// submitted scores are locked
 		}
 		finally { Site.Sql("delete from py_kkbj where kcbh='G3BK1'"); }	// admin teaches nothing for the other tests
+	}
+
+	[Fact]
+	public void ProfessionalDegreeFailListShowsTheFailedScores()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into py_kc (kcbh, kcmc, pybj, xwkjgcj, fxwkjgcj) values ('G3HK1', N'不及格课', '1', 60, 60)
+			insert into xj (xh, xm, yxsh, zydm, nj, xslb, xsfl, status) values ('G3H01', N'挂一', 'C1', 'C185', '2001', 'E', '21', '1'), ('G3H02', N'过二', 'C1', 'C185', '2001', 'E', '21', '1')
+			insert into py_cj (xh, termcode, kcbh, cj, kcxf, xwk) values ('G3H01', '1', 'G3HK1', 40, 0, '0'), ('G3H02', '1', 'G3HK1', 80, 2, '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Grades/zyxws_bjgxsmd.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/zyxws_bjgxsmd.aspx");
+		Assert.Contains("G3HK1 不及格课</option>", b.Html);	// the courses professional degree students failed
+		Assert.Contains("alert('请选择学生类别和年级')", b.Post(new(), "cmdQuery.x"));
+		var q = new Dictionary<string, string> { ["drpxslb"] = "E", ["drpnj"] = "2001" };
+		b.Post(q, "cmdQuery.x");
+		Assert.Contains("(共:1人次)", b.Html);
+		Assert.Contains("<td>G3H01</td><td>挂一</td><td>测试一院</td><td>&nbsp;</td><td>G3HK1</td><td>不及格课</td><td>0.0</td><td>40.0</td><td>2026-2027学年第一学期</td>", b.Html);
+		Assert.Contains("BelbedorReport/doPrint.aspx?reportID=wjxstjReport", b.Post(q, "$Linkbutton1"));
+		Assert.Contains("<td>挂一</td>", b.Get("BelbedorReport/doPrint.aspx?reportID=wjxstjReport"));
+		b.Get("Grades/zyxws_bjgxsmd.aspx");
+		Assert.Contains("/out/bjgxsmd.DBF')", b.Post(q, "$lnkToExcel"));
+	}
+
+	[Fact]
+	public void SchoolTenSevenFiveNineTranscriptFillsTheCellSheets()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj (xh, xm, xb, yxsh, zydm, nj, xsfl, status, dsbh, xz, yjfx, rxrq, bysj) values ('G3R01', N'单张', N'女', 'C1', 'C101', '2000', '11', '1', 'CD1', '3', N'方向乙', '2000-09-01', '2003-07-01')
+			insert into py_kc (kcbh, kcmc, sj) values ('G3RK1', N'学位课甲', '0'), ('G3RK2', N'选修课乙', '0')
+			insert into py_cj (xh, termcode, xxxq, kcbh, cj, kcxf, xwk, kslx) values ('G3R01', '1', '1', 'G3RK1', 91, 3, '1', '1'), ('G3R01', '1', '2', 'G3RK2', 66, 2, '0', '1')
+			insert into py_pyfa_m (zydm, xsfl, nd, yxsh, xwxf, zxf) values ('C101', '11', '2000', 'C1', 3, 30)
+			insert into xw_lwktbgsqb (xh, lwtm) values ('G3R01', N'论文题目甲')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Grades/GradeReportPrintPage.aspx");
+		b.Post(new() { ["CollegeList"] = "11", ["YearList"] = "2000" }, "cmdQuery.x");
+		Site.Sql("update syspara set xxdm='10759'");
+		try { Assert.Contains("window.open('ssscjdprintshz.aspx')", b.Post(new() { ["dgData$ctl02$chkSel"] = "on", ["ReportTypeList"] = "在校" }, "$linkPrint")); }
+		finally { Site.Sql("update syspara set xxdm='10000'"); }
+		b.Get("Grades/ssscjdprintshz.aspx");
+		foreach (var c in new[] { "(3,4,0,'G3R01')", "(7,4,0,'单张')", "(10,4,0,'女')", "(16,4,0,'3年')", "(3,5,0,'测试一院')", "(9,5,0,'一院专业')", "(4,6,0,'方向乙')", "(9,6,0,'王导师 ')",
+			"(4,7,0,'2000年09月')", "(9,7,0,'2003年07月')", "(5,37,0,'论文题目甲')", "(3,9,0,'学位课甲')", "(10,9,0,'91')", "(3,21,0,'选修课乙')", "(9,21,0,'2')", "(5,36,0,'30.0')", "(9,36,0,'5.0')" })
+			Assert.Contains("cWeb.SetCellString" + c, b.Html);
+		Assert.Contains("cWeb.SetCellDouble(8,9,0,3.0)", b.Html);
+		Assert.Contains("cWeb.PrintPreview(0,0);", b.Html);
+	}
+
+	[Fact]
+	public void ClassScoreIsChangedAndDeleted()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"if not exists (select * from dm_cjsx where cjsxm='1') insert into dm_cjsx (cjsxm, cjsx) values ('1', N'正常')
+			insert into py_xs (xsbh, xsmc) values ('G3W', N'修改院')
+			insert into py_kc (kcbh, kcmc, sj, kcxf) values ('G3WK1', N'班修改课', '0', 2)
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, kcxf) values (1, N'修改一班', 'G3WK1', N'班修改课', 'G3W', 2)
+			insert into xj (xh, xm, yxsh, zydm, nj, xsfl, status) values ('G3U01', N'班改', 'G3W', 'C101', '1999', '10', '1')
+			insert into py_cj (xh, termcode, xxxq, kcbh, bjid, cj, gghcj, kcxf, xwk, kslx) select 'G3U01', '1', '1', 'G3WK1', convert(varchar, id), 80, 90, 2, '1', '1' from py_kkbj where kcbh='G3WK1'");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Grades/xls_cjcx_kcbh.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/xls_cjcx_kcbh.aspx");
+		b.Post(new() { ["drpyx"] = "G3W" });
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains("<td>班改</td><td>一院专业</td><td>2.0</td><td>80</td><td>90.0</td><td>是</td><td>1</td><td>正常</td>", b.Html);
+		Assert.Contains("cjlr_bj1.aspx?bj=", b.Post(new(), "$linkPrint"));
+		b.Post(new(), "$dgData$ctl02$LinkButton2");
+		Assert.Contains("alert('规格化成绩不可为空!')", b.Post(new() { ["dgData$ctl02$txtggcj"] = "" }, "$dgData$ctl02$LinkButton3"));
+		b.Post(new() { ["dgData$ctl02$txtcj"] = "58", ["dgData$ctl02$txtggcj"] = "90" }, "$dgData$ctl02$LinkButton3");
+		Assert.Contains("<td>班改</td><td>一院专业</td><td>0.0</td><td>58</td>", b.Html);	// a failed degree course earns no credit
+		Site.Sql("if not exists (select * from py_cj_xgjl where xh='G3U01' and kcbh='G3WK1' and cj1='80' and cj2='58') raiserror('xgjl', 16, 1)");
+		b.Post(new(), "$dgData$ctl02$LinkButton1");
+		Assert.Contains("(共:0人)", b.Html);
 	}
 }
