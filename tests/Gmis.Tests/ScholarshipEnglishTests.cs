@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scholarship-english: 奖学金类别代码维护(ScholarshipCategoryPage), 院系奖学金管理(FacultyScholarshipList, FacultyScholarshipEdit), 专项奖学金管理(ScholarshipListPage, ScholarshipEditPage), 助研津贴审核(ScholarshipAuditPage), 普通奖学金分配设置(AllocationStandardSettings), 院系奖学金分配设置(AwardAllocationSettings), 专项奖学金分配标准(zxjxjyxfp), 专项奖学金院系分配(zxjxjsblr), 奖学金申报录入(ScholarshipAwardListPage, ScholarshipAwardEditPage), 普通奖学金分配(GeneralScholarshipAllocation), 普通奖学金查询(GeneralScholarshipSearch), 其它奖学金查询(OtherScholarshipSearch), 奖学金申报审核(ScholarshipReview), 基础生活津贴(jcshjt, jcshjt_ydxx); 学位英语: 校区代码维护(CampusCodePage), 校内单位维护(CampusUnitMaintenance), 教学楼维护(TeachingBuildingMaintenance), 监考人员维护(InvigilatorMaintenance), 考期维护(ExamPeriodPage), 题型设置(QuestionTypeSettingsPage), 证书编排与打印(AdmissionTicketPage, xwyyzkzdy_print), 成绩查询(DegreeEnglishScoreQueryPage), 成绩录入(ScoreEntryPage); 招生: 入学考试成绩查询(Admissions2/cjSearch), 数据导入字段对照(DataImportManagePage), 专业学位新生导入(dataimpzyxws), 全日制专业学位新生导入(dataimpzyxws_qrz), 入学考试成绩导入(dataimpcscj), 学历硕士新生导入(dataimpxlss).</summary>
+/// <summary>scholarship-english: 奖学金类别代码维护(ScholarshipCategoryPage), 院系奖学金管理(FacultyScholarshipList, FacultyScholarshipEdit), 专项奖学金管理(ScholarshipListPage, ScholarshipEditPage), 助研津贴审核(ScholarshipAuditPage), 普通奖学金分配设置(AllocationStandardSettings), 院系奖学金分配设置(AwardAllocationSettings), 专项奖学金分配标准(zxjxjyxfp), 专项奖学金院系分配(zxjxjsblr), 奖学金申报录入(ScholarshipAwardListPage, ScholarshipAwardEditPage), 普通奖学金分配(GeneralScholarshipAllocation), 普通奖学金查询(GeneralScholarshipSearch), 其它奖学金查询(OtherScholarshipSearch), 奖学金申报审核(ScholarshipReview), 基础生活津贴(jcshjt, jcshjt_ydxx); 学位英语: 校区代码维护(CampusCodePage), 校内单位维护(CampusUnitMaintenance), 教学楼维护(TeachingBuildingMaintenance), 监考人员维护(InvigilatorMaintenance), 考期维护(ExamPeriodPage), 题型设置(QuestionTypeSettingsPage), 证书编排与打印(AdmissionTicketPage, xwyyzkzdy_print), 成绩查询(DegreeEnglishScoreQueryPage), 成绩录入(ScoreEntryPage); 招生: 入学考试成绩查询(Admissions2/cjSearch), 数据导入字段对照(DataImportManagePage), 专业学位新生导入(dataimpzyxws), 全日制专业学位新生导入(dataimpzyxws_qrz), 入学考试成绩导入(dataimpcscj), 学历硕士新生导入(dataimpxlss), 学历博士新生导入(dataimpxlbs).</summary>
 [Collection("site")]
 public class ScholarshipEnglishTests
 {
@@ -717,6 +717,23 @@ public class ScholarshipEnglishTests
 		Assert.Contains("<td>XS001</td><td>硕甲</td>", b.Html);
 		b.Post(new(), "btnClear.x");
 		Assert.DoesNotContain("XS001", b.Html);
+	}
+
+	[Fact]
+	public void DoctoralFreshmenAreImportedAndCleared()
+	{
+		foreach (var (sf, tf, st, desc) in new[] { ("xh", "xh", "导入时选择", "学号"), ("xm", "xm", "导入时选择", "姓名"), ("@nj", "nj", "指定值", "年级"), ("@rxrq", "rxrq", "指定值", "入学日期"), ("@xsfl", "xsfl", "指定值", "分类"), ("@xslb", "xslb", "指定值", "类别"), ("@xwlx", "xwlx", "指定值", "学位类型") })
+			Site.Sql("insert into dataimpexp (actionid, stablename, sfield, sfieldtype, ttablename, tfield, tfieldtype, [desc], sformat) values ('impxlbs', @p0, @p1, N'字符型', 'xj', @p2, N'字符型', @p3, '')", st, sf, tf, desc);
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Admissions2/dataimpxlbs.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=10"));
+		b.Get("Admissions2/dataimpxlbs.aspx");
+		b.Html = Regex.Replace(b.Html, "value=\"[^\"]*\" name=\"YearTextBox\"", "value=\"2076\" name=\"YearTextBox\"");
+		b.Html = Regex.Replace(b.Html, "value=\"[^\"]*\" name=\"EnrollDateTextBox\"", "value=\"2076-09-01\" name=\"EnrollDateTextBox\"");
+		Assert.Contains("alert('导入成功')", Upload(b, "btnInsert", "bs.xml", "<NewDataSet><r><xh>XB001</xh><xm>博甲</xm></r></NewDataSet>"u8.ToArray()));
+		Assert.Contains("<td>XB001</td><td>博甲</td>", b.Html);
+		b.Post(new(), "btnClear.x");
+		Assert.DoesNotContain("XB001", b.Html);
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
