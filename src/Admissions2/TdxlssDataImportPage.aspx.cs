@@ -61,6 +61,8 @@ namespace Gmis.Admissions2
 		/// </summary>
 		private void InitializeComponent()
 		{    
+			this.Button1.Click += new System.EventHandler(this.Button1_Click);
+			this.btnClear.Click += new System.EventHandler(this.btnClear_Click);
 			this.cmdExit.Click += new System.EventHandler(this.cmdExit_Click);
 			this.Load += new System.EventHandler(this.Page_Load);
 

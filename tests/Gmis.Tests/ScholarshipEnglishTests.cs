@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scholarship-english: 奖学金类别代码维护(ScholarshipCategoryPage), 院系奖学金管理(FacultyScholarshipList, FacultyScholarshipEdit), 专项奖学金管理(ScholarshipListPage, ScholarshipEditPage), 助研津贴审核(ScholarshipAuditPage), 普通奖学金分配设置(AllocationStandardSettings), 院系奖学金分配设置(AwardAllocationSettings), 专项奖学金分配标准(zxjxjyxfp), 专项奖学金院系分配(zxjxjsblr), 奖学金申报录入(ScholarshipAwardListPage, ScholarshipAwardEditPage), 普通奖学金分配(GeneralScholarshipAllocation), 普通奖学金查询(GeneralScholarshipSearch), 其它奖学金查询(OtherScholarshipSearch), 奖学金申报审核(ScholarshipReview), 基础生活津贴(jcshjt, jcshjt_ydxx); 学位英语: 校区代码维护(CampusCodePage), 校内单位维护(CampusUnitMaintenance), 教学楼维护(TeachingBuildingMaintenance), 监考人员维护(InvigilatorMaintenance), 考期维护(ExamPeriodPage), 题型设置(QuestionTypeSettingsPage), 证书编排与打印(AdmissionTicketPage, xwyyzkzdy_print), 成绩查询(DegreeEnglishScoreQueryPage), 成绩录入(ScoreEntryPage); 招生: 入学考试成绩查询(Admissions2/cjSearch), 数据导入字段对照(DataImportManagePage), 专业学位新生导入(dataimpzyxws), 全日制专业学位新生导入(dataimpzyxws_qrz), 入学考试成绩导入(dataimpcscj), 学历硕士新生导入(dataimpxlss), 学历博士新生导入(dataimpxlbs).</summary>
+/// <summary>scholarship-english: 奖学金类别代码维护(ScholarshipCategoryPage), 院系奖学金管理(FacultyScholarshipList, FacultyScholarshipEdit), 专项奖学金管理(ScholarshipListPage, ScholarshipEditPage), 助研津贴审核(ScholarshipAuditPage), 普通奖学金分配设置(AllocationStandardSettings), 院系奖学金分配设置(AwardAllocationSettings), 专项奖学金分配标准(zxjxjyxfp), 专项奖学金院系分配(zxjxjsblr), 奖学金申报录入(ScholarshipAwardListPage, ScholarshipAwardEditPage), 普通奖学金分配(GeneralScholarshipAllocation), 普通奖学金查询(GeneralScholarshipSearch), 其它奖学金查询(OtherScholarshipSearch), 奖学金申报审核(ScholarshipReview), 基础生活津贴(jcshjt, jcshjt_ydxx); 学位英语: 校区代码维护(CampusCodePage), 校内单位维护(CampusUnitMaintenance), 教学楼维护(TeachingBuildingMaintenance), 监考人员维护(InvigilatorMaintenance), 考期维护(ExamPeriodPage), 题型设置(QuestionTypeSettingsPage), 证书编排与打印(AdmissionTicketPage, xwyyzkzdy_print), 成绩查询(DegreeEnglishScoreQueryPage), 成绩录入(ScoreEntryPage); 招生: 入学考试成绩查询(Admissions2/cjSearch), 数据导入字段对照(DataImportManagePage), 专业学位新生导入(dataimpzyxws), 全日制专业学位新生导入(dataimpzyxws_qrz), 入学考试成绩导入(dataimpcscj), 学历硕士新生导入(dataimpxlss), 学历博士新生导入(dataimpxlbs), 同等学力硕士导入(TdxlssDataImportPage), 同等学力博士导入(UploadImportPage).</summary>
 [Collection("site")]
 public class ScholarshipEnglishTests
 {
@@ -599,8 +599,10 @@ public class ScholarshipEnglishTests
 		Assert.Matches("SE002</td>.*?value=\"81\" name=\"[^\"]*txtcj\"", b.Html);
 	}
 
-	// 上传文件: 以 b 当前页的表单(隐藏字段、文本框与下拉框)加文件 upFile 提交, 点图片按钮 click
-	static string Upload(Browser b, string click, string name, byte[] data)
+	static string UploadButton(Browser b, string click, string name, byte[] data) => Upload(b, click, name, data, true);
+
+	// 上传文件: 以 b 当前页的表单(隐藏字段、文本框与下拉框)加文件 upFile 提交, 点图片按钮(或按钮) click
+	static string Upload(Browser b, string click, string name, byte[] data, bool button = false)
 	{
 		var http = (HttpClient)typeof(Browser).GetField("http", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(b);
 		var form = new MultipartFormDataContent();
@@ -610,8 +612,8 @@ public class ScholarshipEnglishTests
 			form.Add(new StringContent(System.Net.WebUtility.HtmlDecode(Regex.Match(m.Value, "value=\"([^\"]*)\"").Groups[1].Value)), Regex.Match(m.Value, "name=\"([^\"]*)\"").Groups[1].Value);
 		foreach (Match m in Regex.Matches(b.Html, "<select name=\"([^\"]*)\"[^>]*>(?:(?!</select>).)*?<option selected=\"selected\" value=\"([^\"]*)\"", RegexOptions.Singleline))
 			form.Add(new StringContent(m.Groups[2].Value), m.Groups[1].Value);
-		form.Add(new StringContent("5"), click + ".x");
-		form.Add(new StringContent("5"), click + ".y");
+		if (button) form.Add(new StringContent(""), click);
+		else { form.Add(new StringContent("5"), click + ".x"); form.Add(new StringContent("5"), click + ".y"); }
 		form.Add(new ByteArrayContent(data), "upFile", name);
 		var resp = http.PostAsync(b.Url, form).Result;
 		b.Html = resp.Content.ReadAsStringAsync().Result;
@@ -626,7 +628,7 @@ public class ScholarshipEnglishTests
 		b.Login("admin", "admin123");
 		Assert.Contains("<a href=\"Admissions2/DataImportManagePage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=10"));
 		b.Get("Admissions2/DataImportManagePage.aspx");
-		b.Post(new() { ["dropKeyword"] = "imptdxlbs" }, "$dropKeyword");
+		b.Post(new() { ["dropKeyword"] = "impssyyrxcj" }, "$dropKeyword");	// 别的测试不用的动作
 		b.Post(new() { ["drpstablename1"] = "导入时选择", ["txtsfield1"] = "ksh", ["drpsfieldtype1"] = "字符型", ["txtttablename1"] = "xj", ["txttfield1"] = "xh", ["drptfieldtype1"] = "字符型", ["txtdesc1"] = "考生号", ["txtsformat1"] = "" }, Cmd(b, "", "linkAdd"));
 		Assert.Contains("<td>导入时选择</td><td>ksh</td><td>字符型</td><td>xj</td><td>xh</td><td>字符型</td><td>考生号</td>", b.Html);
 		b.Post(new(), Cmd(b, "考生号", "linkEdit"));
@@ -734,6 +736,43 @@ public class ScholarshipEnglishTests
 		Assert.Contains("<td>XB001</td><td>博甲</td>", b.Html);
 		b.Post(new(), "btnClear.x");
 		Assert.DoesNotContain("XB001", b.Html);
+	}
+
+	[Fact]
+	public void EquivalentMasterCandidatesAreImportedAndCleared()
+	{
+		Site.Sql("if not exists (select * from dm_xwlx where xwlxm='3') insert into dm_xwlx (xwlxm, xwlx) values ('3', N'同等学力')");
+		foreach (var (sf, tf, st, desc) in new[] { ("xh", "xh", "导入时选择", "学号"), ("xm", "xm", "导入时选择", "姓名"), ("@nj", "nj", "指定值", "年级"), ("@rxrq", "rxrq", "指定值", "入学日期"), ("@xsfl", "xsfl", "指定值", "分类"), ("@xslb", "xslb", "指定值", "类别"), ("@xwlx", "xwlx", "指定值", "学位类型") })
+			Site.Sql("insert into dataimpexp (actionid, stablename, sfield, sfieldtype, ttablename, tfield, tfieldtype, [desc], sformat) values ('imptdxlss', @p0, @p1, N'字符型', 'xj', @p2, N'字符型', @p3, '')", st, sf, tf, desc);
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Admissions2/TdxlssDataImportPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=10"));
+		b.Get("Admissions2/TdxlssDataImportPage.aspx");
+		Assert.Matches("<option (selected=\"selected\" )?value=\"3\">", b.Html);	// 学位类型不列 1、2
+		b.Html = Regex.Replace(b.Html, "value=\"[^\"]*\" name=\"YearTextBox\"", "value=\"2075\" name=\"YearTextBox\"");
+		b.Html = Regex.Replace(b.Html, "value=\"[^\"]*\" name=\"EnrollDateTextBox\"", "value=\"2075-09-01\" name=\"EnrollDateTextBox\"");
+		b.Html = Regex.Replace(b.Html, "<option (selected=\"selected\" )?value=\"3\">", "<option selected=\"selected\" value=\"3\">");	// 导入时学位类型为 3
+		Assert.Contains("alert('导入成功')", UploadButton(b, "Button1", "td.xml", "<NewDataSet><r><xh>TD001</xh><xm>同甲</xm></r></NewDataSet>"u8.ToArray()));
+		Assert.Contains("<td>TD001</td><td>同甲</td>", b.Html);
+		b.Post(new() { ["StudentTypeDropDown"] = "3" }, "btnClear");
+		Assert.DoesNotContain("TD001", b.Html);
+	}
+
+	[Fact]
+	public void EquivalentDoctoralCandidatesAreImportedAndCleared()
+	{
+		foreach (var (sf, tf, st, desc) in new[] { ("xh", "xh", "导入时选择", "学号"), ("xm", "xm", "导入时选择", "姓名"), ("@nj", "nj", "指定值", "年级"), ("@rxrq", "rxrq", "指定值", "入学日期"), ("@xsfl", "xsfl", "指定值", "分类"), ("@xslb", "xslb", "指定值", "类别"), ("@xwlx", "xwlx", "指定值", "学位类型") })
+			Site.Sql("insert into dataimpexp (actionid, stablename, sfield, sfieldtype, ttablename, tfield, tfieldtype, [desc], sformat) values ('imptdxlbs', @p0, @p1, N'字符型', 'xj', @p2, N'字符型', @p3, '')", st, sf, tf, desc);
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Admissions2/UploadImportPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=10"));
+		b.Get("Admissions2/UploadImportPage.aspx");
+		b.Html = Regex.Replace(b.Html, "value=\"[^\"]*\" name=\"Year\"", "value=\"2074\" name=\"Year\"");
+		b.Html = Regex.Replace(b.Html, "value=\"[^\"]*\" name=\"EnrollDate\"", "value=\"2074-09-01\" name=\"EnrollDate\"");
+		Assert.Contains("alert('导入成功')", UploadButton(b, "Button1", "tb.xml", "<NewDataSet><r><xh>TB001</xh><xm>同博甲</xm></r></NewDataSet>"u8.ToArray()));
+		Assert.Contains("<td>TB001</td><td>同博甲</td>", b.Html);
+		b.Post(new(), "btnClear");
+		Assert.DoesNotContain("TB001", b.Html);
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
