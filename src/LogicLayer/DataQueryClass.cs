@@ -72,6 +72,24 @@ namespace LogicLayer
 		}
 
 		/// <summary>
+		/// 学生处分记录: 处分日期从 rq1 到 rq2, 院系、处分码、学号(包含), 空值不作条件
+		/// </summary>
+		public static DataView GetStudent_CFXX(string rq1, string rq2, string yx, string cf, string xh)
+		{
+			string sql = "select a.id,a.xh,b.xm,yxmc=(select xsmc from py_xs where xsbh=b.yxsh),cf=(select cf from dm_cf where cfm=a.cfm),"
+				+ "cfrq=convert(varchar(10),a.cfrq,120),a.cfyy,a.cfwh,zfmc=case when a.zfbz='1' then '已撤消' else '' end,"
+				+ "cxrq=convert(varchar(10),a.cxrq,120),a.cxwh from xj_cfxx a,xj b where a.xh=b.xh";
+			if (rq1 != "") sql += " and a.cfrq>=@rq1";
+			if (rq2 != "") sql += " and a.cfrq<=@rq2";
+			if (yx != "") sql += " and b.yxsh=@yx";
+			if (cf != "") sql += " and a.cfm=@cf";
+			if (xh != "") sql += " and a.xh like '%'+@xh+'%'";
+			return SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, sql + " order by a.cfrq desc",
+				new SqlParameter("@rq1", rq1), new SqlParameter("@rq2", rq2), new SqlParameter("@yx", yx),
+				new SqlParameter("@cf", cf), new SqlParameter("@xh", xh)).Tables[0].DefaultView;
+		}
+
+		/// <summary>
 		/// 贷款记录(xj_dkxxb.id)所属学生的学籍信息
 		/// </summary>
 		public static Hashtable GetaStudentForDK(string id)

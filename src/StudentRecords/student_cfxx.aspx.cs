@@ -127,7 +127,7 @@ namespace Gmis.StudentRecords
 
         private void cmdAdd_Click(object sender, EventArgs e)
         {
-            Response.Redirect("student_cfxxAction.aspx?Action=0");
+            Response.Redirect("student_jlxxAction.aspx?Action=0");
         }
 
         private void dgData_ItemCreated(object sender, DataGridItemEventArgs e)

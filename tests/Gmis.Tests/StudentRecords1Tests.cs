@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>studentrecords-1: StudentLoanPage, SupervisorTaskNotice.</summary>
+/// <summary>studentrecords-1: StudentLoanPage, SupervisorTaskNotice, student_cfxx (学生处分).</summary>
 [Collection("site")]
 public class StudentRecords1Tests
 {
@@ -67,5 +67,37 @@ public class StudentRecords1Tests
 			Assert.Contains("<td>CP15</td><td>翻页15</td>", b.Html);
 		}
 		finally { Site.Sql("delete from xj where xh like 'CP%'"); }
+	}
+
+	// the form name of a grid row's control, the row found by a text in it
+	static string RowButton(string html, string key, string id) =>
+		Regex.Match(html, Regex.Escape(key) + @".*?(dgData\$ctl\d+\$" + id + ")", RegexOptions.Singleline).Groups[1].Value;
+
+	[Fact]
+	public void ListsRecordsAndDeletesPunishments()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into dm_cf (cfm, cf) values ('R1J', N'测警告一')
+			insert into xj (xh, xm, yxsh, zydm, nj, xslb, xsfl, status) values ('R1C01', N'处分甲', 'C2', 'C201', '2026', 'C', '11', '1')
+			insert into xj_cfxx (xh, cfm, cfyy, cfwh, cfrq, zfbz) values ('R1C01', 'R1J', N'作弊', N'校发1号', '2037-03-01', '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"StudentRecords/student_cfxx.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=11"));
+		b.Get("StudentRecords/student_cfxx.aspx");
+		Assert.Contains("<td>R1C01</td><td>处分甲</td><td>测试二院</td><td>测警告一</td><td>2037-03-01</td><td>作弊</td><td>校发1号</td>", b.Html);
+		b.Post(new() { ["SearchYx1$drpyx"] = "C1", ["txtxh"] = "R1C" }, "btnSearch.x");
+		Assert.Contains("记录数：0", b.Html);
+		b.Post(new() { ["SearchYx1$drpyx"] = "C2", ["dlistcf"] = "R1J", ["txtRq1"] = "2037-02-01" }, "btnSearch.x");
+		Assert.Contains("记录数：1", b.Html);
+		Assert.Matches("window.open\\('[^']*exportfile.aspx\\?url=[^']*奖惩情况统计.csv", b.Post(new(), "$lnkToExcel"));
+		b.Post(new(), "$cmdAdd");	// 添加: the entry page, back to the list when saved
+		Assert.EndsWith("student_jlxxAction.aspx?Action=0", b.Url.PathAndQuery);
+		b.Post(new() { ["txtxh"] = "R1C01" }, "$txtxh");
+		b.Post(new() { ["dlistcf"] = "R1J", ["txtcfrq"] = "2037-04-01", ["txtcfyy"] = "旷课", ["txtcfwh"] = "校发2号" }, "$cmdAdd");
+		Assert.Contains("student_cfxx.aspx", b.Url.PathAndQuery);
+		Assert.Contains("<td>R1C01</td><td>处分甲</td><td>测试二院</td><td>测警告一</td><td>2037-04-01</td><td>旷课</td>", b.Html);
+		b.Post(new(), "$" + RowButton(b.Html, "旷课", "LinkButton1"));
+		Assert.DoesNotContain("旷课", b.Html);
+		Assert.Contains("作弊", b.Html);
 	}
 }
