@@ -3,7 +3,8 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>studentrecords-1: StudentLoanPage, SupervisorTaskNotice, student_cfxx (学生处分).</summary>
+/// <summary>studentrecords-1: StudentLoanPage, SupervisorTaskNotice, student_cfxx (学生处分),
+/// StudentRosterPrint (学历生名单打印) with xlsmddy1 (its print page, of studentrecords-2).</summary>
 [Collection("site")]
 public class StudentRecords1Tests
 {
@@ -99,5 +100,30 @@ public class StudentRecords1Tests
 		b.Post(new(), "$" + RowButton(b.Html, "旷课", "LinkButton1"));
 		Assert.DoesNotContain("旷课", b.Html);
 		Assert.Contains("作弊", b.Html);
+	}
+
+	[Fact]
+	public void ListsTheRosterOfAGradeAndCategoryAndPrintsIt()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into dm_xslb (xslbm, xslb, xsfl) values ('9', N'名单博士', '13')
+			insert into xj (xh, xm, xb, yxsh, zydm, nj, xslb, xsfl, status, dsbh, rxrq) values
+			('R1M01', N'名单甲', N'男', 'C1', 'C101', '2038', '9', '13', '1', 'CD1', '2038-09-01'),
+			('R1M02', N'名单乙', N'女', 'C2', 'C201', '2038', '9', '13', '1', null, '2038-09-01'),
+			('R1M03', N'名单丙', N'女', 'C2', 'C201', '2038', '9', '13', '2', null, '2038-09-01')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"StudentRecords/StudentRosterPrint.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=11"));
+		b.Get("StudentRecords/StudentRosterPrint.aspx");
+		Assert.Contains("alert('请选择年级!')", b.Post(new(), "$lnkToExcel"));
+		b.Post(new() { ["SearchNj1$drpnj"] = "2038", ["CategoryFilter$drpxslb"] = "9" }, "Image2.x");
+		Assert.Contains("(共:2人)", b.Html);	// 名单丙 left (status 2)
+		Assert.Contains("<td>R1M01</td><td>名单甲</td><td>男</td><td>一院专业</td><td>王导师</td><td>3</td><td>2038-09-01--2041-09-01</td>", b.Html);
+		Assert.Contains("window.open('xlsmddy1.aspx?xslb=9&nj=2038 ')", b.Post(new(), "$lnkToExcel"));
+		b.Get("StudentRecords/xlsmddy1.aspx?xslb=9&nj=2038");
+		Assert.Contains("cWeb.SetCellString(2,2,0,'示范学院2038级名单博士研究生名单');", b.Html);
+		Assert.Contains("cWeb.SetCellString(3,5,0,'R1M01'); cWeb.SetCellString(4,5,0,'名单甲');", b.Html);
+		Assert.Contains("cWeb.SetCellString(2,6,0,'2'); cWeb.SetCellString(3,6,0,'R1M02');", b.Html);
+		Assert.Contains("cWeb.PrintPreview(0,0);", b.Html);
 	}
 }
