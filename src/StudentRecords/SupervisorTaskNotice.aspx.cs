@@ -140,7 +140,7 @@ namespace Gmis.StudentRecords
             else
             {
                 Session["dsrwlistprintsid"]=sid;
-                Page.RegisterStartupScript("1","<script language=javascript>window.open('dsrwtzsdy1.aspx','','height=10;width=10;');</script>");
+                Page.RegisterStartupScript("1","<script language=javascript>window.open('SupervisorTaskNoticePrint.aspx','','height=10;width=10;');</script>");
             }
         }
         private void  pager_PageChanged (object src,Wuqi.Webdiyer.PageChangedEventArgs e)

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>studentrecords-1: StudentLoanPage, SupervisorTaskNotice, student_cfxx (学生处分),
+/// <summary>studentrecords-1: StudentLoanPage, SupervisorTaskNotice with SupervisorTaskNoticePrint, student_cfxx (学生处分),
 /// StudentRosterPrint (学历生名单打印) with xlsmddy1 (its print page, of studentrecords-2).</summary>
 [Collection("site")]
 public class StudentRecords1Tests
@@ -43,7 +43,9 @@ public class StudentRecords1Tests
 		Assert.Contains("<td>C0003</td><td>赵三</td><td>女</td><td>2024-09-01</td><td>测试一院</td>", b.Html);
 		Assert.Contains("alert('请选择要打印的学生信息!')", b.Post(new(), "$Linkbutton1"));
 		b.Post(new() { ["chkSel"] = "on" }, "$Linkbutton1");
-		Assert.Contains("window.open('dsrwtzsdy1.aspx'", b.Html);
+		Assert.Contains("window.open('SupervisorTaskNoticePrint.aspx'", b.Html);
+		b.Get("StudentRecords/SupervisorTaskNoticePrint.aspx");	// the notice of the chosen student
+		Assert.Contains("cWeb.SetCellString(2,2,0,'王导师');  cWeb.SetCellString(2,4,0,'2024');  cWeb.SetCellString(6,4,0,'赵三'); cWeb.PrintPreview(0,0);", b.Html);
 	}
 
 	[Fact]
@@ -126,4 +128,5 @@ public class StudentRecords1Tests
 		Assert.Contains("cWeb.SetCellString(2,6,0,'2'); cWeb.SetCellString(3,6,0,'R1M02');", b.Html);
 		Assert.Contains("cWeb.PrintPreview(0,0);", b.Html);
 	}
+
 }
