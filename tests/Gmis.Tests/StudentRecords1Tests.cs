@@ -4,7 +4,7 @@ using Xunit;
 namespace Gmis.Tests;
 
 /// <summary>studentrecords-1: StudentLoanPage, SupervisorTaskNotice with SupervisorTaskNoticePrint, student_cfxx (学生处分),
-/// StudentRosterPrint (学历生名单打印) with xlsmddy1 (its print page, of studentrecords-2).</summary>
+/// VisitingStudentQueryPage (进修生查询), StudentRosterPrint (学历生名单打印) with xlsmddy1 (its print page, of studentrecords-2).</summary>
 [Collection("site")]
 public class StudentRecords1Tests
 {
@@ -129,4 +129,23 @@ public class StudentRecords1Tests
 		Assert.Contains("cWeb.PrintPreview(0,0);", b.Html);
 	}
 
+	[Fact]
+	public void ListsVisitingStudentsWithTheirOtherRecords()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj (xh, xm, yxsh, zydm, nj, xslb, xsfl, status, sfzh) values
+			('R1V01', N'进修甲', 'C1', 'C101', '2039', '22', '11', '1', 'R1SF1'), ('R1V02', N'在校甲', 'C2', 'C201', '2036', 'C', '11', '1', 'R1SF1'),
+			('R1V03', N'进修乙', 'C1', 'C101', '2039', '22', '11', '1', 'R1SF2'), ('R1V04', N'在校乙', 'C1', 'C101', '2035', 'C', '11', '1', 'R1SF2')
+			insert into xj_jxs_zy values ('R1V03', 'R1V04')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"StudentRecords/VisitingStudentQueryPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=11"));
+		b.Get("StudentRecords/VisitingStudentQueryPage.aspx");
+		b.Post(new() { ["dronj"] = "2039" }, "cmdQuery.x");
+		Assert.Contains("(共:2人)", b.Html);
+		Assert.Contains("<td>R1V01</td><td>进修甲</td><td>测试一院</td><td>一院专业</td><td>R1SF1</td><td>&nbsp;</td><td>2039</td><td>R1V02</td><td>在校甲</td><td>测试二院</td><td>二院专业</td><td>R1SF1</td><td>测试硕士</td><td>2036</td><td>未转</td>", b.Html);
+		Assert.Contains("<td>R1V04</td><td>在校乙</td><td>测试一院</td><td>一院专业</td><td>R1SF2</td><td>测试硕士</td><td>2035</td><td>已转</td>", b.Html);
+		b.Post(new() { ["SearchYxZy1$drpyx"] = "C2" }, "cmdQuery.x");	// the visiting student's department
+		Assert.Contains("(共:0人)", b.Html);
+	}
 }
