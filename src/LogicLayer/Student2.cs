@@ -52,6 +52,14 @@ namespace LogicLayer
 			SqlData.ExecuteNonQuery(DbConfig.GetSetting(), CommandType.Text, "update xj set " + sets + " where xh=@xh", Parms(d));
 		}
 
+		/// <summary>
+		/// 按学号删除学生
+		/// </summary>
+		public void Delete(string xh)
+		{
+			SqlData.ExecuteNonQuery(DbConfig.GetSetting(), CommandType.Text, "delete from xj where xh=@xh", new SqlParameter("@xh", xh));
+		}
+
 		// 空值存为 null
 		private static SqlParameter[] Parms(xjDetails d)
 		{

@@ -10,6 +10,6 @@ namespace LogicLayer
 		public string xh, xm, xb, csrq, sfzh, jg, zzmmm, mzm, gbm, hyzkm;
 		public string yxsh, zydm, dsbh, yjfx, xslb, xsfl, nj, rxrq, xwlx, pylbm, status, passwd;
 		public string gzdw, ygzdw, dwdz, jtdz, jtdqm, ybyyx, ybyrq, hxszy, hxssj, whcdm, rxqxwm, rxfsm, rdrq, bz;
-		public string kslym, xz, bysj;
+		public string kslym, xz, bysj, lxdh;
 	}
 }

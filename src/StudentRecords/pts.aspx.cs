@@ -59,7 +59,7 @@ namespace Gmis.StudentRecords
 			if(!Page.IsPostBack)
 			{
 				txtdjrq.Text = System.DateTime.Now.ToString("yyyy-MM-dd");
-				drpxslb.DataSource=Gmis.GmisData.SqlData.ExecuteDataset(Gmis.GmisData.DbConfig.GetSetting(),System.Data.CommandType.Text,"select xslb,xslbm from dm_xslb where xsfl='40'");
+				drpxslb.DataSource=GmisData.SqlData.ExecuteDataset(GmisData.DbConfig.GetSetting(),System.Data.CommandType.Text,"select xslb,xslbm from dm_xslb where xsfl='40'");
 				drpxslb.DataTextField="xslb";
 				drpxslb.DataValueField="xslbm";
 				drpxslb.DataBind();
@@ -112,7 +112,7 @@ namespace Gmis.StudentRecords
 					sql=sql+" '"+SqlEscape(this.txtxh.Text)+"','"+SqlEscape(this.txtxm.Text)+"','"+SqlEscape(this.droxb.SelectedValue)+"','"+SqlEscape(this.txtsfzh.Text)+"','"+SqlEscape(this.txtdjrq.Text)+"',";
 					sql=sql+"'"+SqlEscape(this.drpxslb.SelectedValue)+"','40',";
 					sql=sql+"'"+SqlEscape(this.txtgzdw.Text)+"','"+SqlEscape(this.txtlxdh.Text)+"','"+SqlEscape(this.txtnj.Text)+"','1'";
-					Gmis.GmisData.SqlData.ExecuteNonQuery(Gmis.GmisData.DbConfig.GetSetting(), System.Data.CommandType.Text,sql);
+					GmisData.SqlData.ExecuteNonQuery(GmisData.DbConfig.GetSetting(), System.Data.CommandType.Text,sql);
 					Response.Redirect("ptslist.aspx");
 				}
 			}
@@ -122,7 +122,7 @@ namespace Gmis.StudentRecords
 				{
 					sql="update xj set xh='"+SqlEscape(this.txtxh.Text)+"',xm='"+SqlEscape(this.txtxm.Text)+"',xb='"+SqlEscape(this.droxb.SelectedValue)+"',sfzh='"+SqlEscape(this.txtsfzh.Text)+"',rxrq='"+SqlEscape(this.txtdjrq.Text)+"',";
 					sql=sql+"gzdw='"+SqlEscape(this.txtgzdw.Text)+"',lxdh='"+SqlEscape(this.txtlxdh.Text)+"',nj='"+SqlEscape(this.txtnj.Text)+"' where xh='"+SqlEscape(Label1.Text)+"' and xsfl='40'";
-					Gmis.GmisData.SqlData.ExecuteNonQuery(Gmis.GmisData.DbConfig.GetSetting(), System.Data.CommandType.Text,sql);
+					GmisData.SqlData.ExecuteNonQuery(GmisData.DbConfig.GetSetting(), System.Data.CommandType.Text,sql);
 					Response.Redirect("ptslist.aspx");
 				}
 				catch

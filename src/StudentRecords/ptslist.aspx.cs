@@ -101,7 +101,7 @@ namespace Gmis.StudentRecords
 
         void cmdAdd_Click(object sender, EventArgs e)
         {
-            Response.Redirect("ptsedit.aspx");
+            Response.Redirect("pts.aspx");
         }
         private void dgData_PageIndexChanged(object source, DataGridPageChangedEventArgs e)
         {
@@ -140,7 +140,7 @@ namespace Gmis.StudentRecords
         private void dgData_DeleteCommand(object source, DataGridCommandEventArgs e)
         {
             string id = e.Item.Cells[0].Text;
-            new Student2().Delete(id);
+            new LogicLayer.Student2().Delete(id);
             BindData();
         }
     }

@@ -4,7 +4,7 @@ using Xunit;
 namespace Gmis.Tests;
 
 /// <summary>studentrecords-1: StudentLoanPage, SupervisorTaskNotice with SupervisorTaskNoticePrint, student_cfxx (学生处分),
-/// VisitingStudentQueryPage (进修生查询), StudentRosterPrint (学历生名单打印) with xlsmddy1 (its print page, of studentrecords-2).</summary>
+/// VisitingStudentQueryPage (进修生查询), ptslist, pts (进修生管理, 登记), StudentRosterPrint (学历生名单打印) with xlsmddy1 (its print page, of studentrecords-2).</summary>
 [Collection("site")]
 public class StudentRecords1Tests
 {
@@ -148,4 +148,30 @@ public class StudentRecords1Tests
 		b.Post(new() { ["SearchYxZy1$drpyx"] = "C2" }, "cmdQuery.x");	// the visiting student's department
 		Assert.Contains("(共:0人)", b.Html);
 	}
+
+	[Fact]
+	public void AddsEditsFindsAndDeletesAnAdvancedStudent()
+	{
+		Site.Sql("insert into dm_xslb (xslbm, xslb, xsfl) values ('R1P', N'测进修生', '40')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"StudentRecords/ptslist.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=11"));
+		b.Get("StudentRecords/ptslist.aspx");
+		b.Post(new(), "$cmdAdd");
+		Assert.Contains("<option value=\"R1P\">测进修生</option>", b.Html);
+		b.Post(new() { ["txtxh"] = "R1P01", ["txtxm"] = "进修丁", ["droxb"] = "女", ["txtsfzh"] = "R1S", ["drpxslb"] = "R1P", ["txtnj"] = "2040", ["txtdjrq"] = "2040-03-01", ["txtgzdw"] = "某医院", ["txtlxdh"] = "139" }, "$cmdAdd");
+		Assert.Contains("<td>R1P01</td><td>进修丁</td><td>女</td><td>2040-03-01</td><td>某医院</td><td>139</td>", b.Html);
+		b.Get("StudentRecords/pts.aspx");
+		b.Post(new() { ["txtxh"] = "R1P01", ["txtxm"] = "重号", ["txtnj"] = "2040" }, "$cmdAdd");
+		Assert.Contains("alert('已存在该学号,请重新输入!')", b.Html);
+		b.Get("StudentRecords/pts.aspx?id=R1P01");
+		Assert.Contains("value=\"2040-03-01\"", b.Html);
+		b.Post(new() { ["txtxm"] = "进修丁改", ["txtlxdh"] = "138" }, "$cmdAdd");
+		Assert.Contains("<td>R1P01</td><td>进修丁改</td><td>女</td><td>2040-03-01</td><td>某医院</td><td>138</td>", b.Html);
+		b.Post(new() { ["drpCode2"] = "like", ["txtxmvalue"] = "修丁" }, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);
+		b.Post(new(), "$" + RowButton(b.Html, "R1P01", "LinkButton1"));
+		Assert.DoesNotContain("R1P01", b.Html);
+	}
+
 }
