@@ -4,7 +4,7 @@ using Xunit;
 namespace Gmis.Tests;
 
 /// <summary>studentrecords-1: StudentLoanPage, SupervisorTaskNotice with SupervisorTaskNoticePrint, student_cfxx (学生处分),
-/// VisitingStudentQueryPage (进修生查询), ptslist, pts (进修生管理, 登记), StudentRosterPrint (学历生名单打印) with xlsmddy1 (its print page, of studentrecords-2).</summary>
+/// VisitingStudentQueryPage (进修生查询), ptslist, pts (进修生管理, 登记), RegistrationFieldControl (信息录入字段控制), StudentRosterPrint (学历生名单打印) with xlsmddy1 (its print page, of studentrecords-2).</summary>
 [Collection("site")]
 public class StudentRecords1Tests
 {
@@ -174,4 +174,18 @@ public class StudentRecords1Tests
 		Assert.DoesNotContain("R1P01", b.Html);
 	}
 
+	[Fact]
+	public void SavesWhichFieldsStudentsMayEnterAndMustFill()
+	{
+		Site.Sql("insert into xxlr_zdkz (xh, zdm, zdmc, sfyx, sfbt) values ('R1F1', 'mzm', N'测民族', '1', '0'), ('R1F2', 'jg', N'测籍贯', '0', '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"StudentRecords/RegistrationFieldControl.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=11"));
+		b.Get("StudentRecords/RegistrationFieldControl.aspx");
+		Assert.Matches("R1F1.*?测民族.*?value=\"1\" checked.*?value=\"0\" checked", b.Html);
+		b.Post(new() { [RowButton(b.Html, "R1F2", "rdozt")] = "1", [RowButton(b.Html, "R1F2", "rdozt1")] = "1" }, "$cmdAdd");
+		Assert.Contains("alert('保存成功！')", b.Html);
+		b.Get("StudentRecords/RegistrationFieldControl.aspx");
+		Assert.Matches("R1F2.*?测籍贯.*?value=\"1\" checked.*?value=\"0\".*?value=\"1\" checked", b.Html);
+	}
 }
