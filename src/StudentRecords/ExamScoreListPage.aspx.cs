@@ -78,8 +78,8 @@ namespace Gmis.StudentRecords
 				+" left join py_xs on xj.yxsh=py_xs.xsbh left join py_zy on xj.zydm=py_zy.zydm where xsfl='2'";
 			if (this.SearchYxZy1.yxValue!="") SQL=SQL + " and xj.yxsh='" + this.SearchYxZy1.yxValue.Replace("'","''") +"'";
 			if (this.SearchYxZy1.zyValue != "") SQL = SQL + " and xj.zydm='" + this.SearchYxZy1.zyValue.Replace("'","''") + "'";
-			if(this.SeachSel1.QuerySql!="") Query1 = this.SeachSel1.QuerySql.Replace("and","and xj.");
-			if(this.SeachSel2.QuerySql!="") Query2 = this.SeachSel2.QuerySql.Replace("and","and xj.");
+			if(this.SeachSel1.QuerySql!="") Query1 = this.SeachSel1.QuerySql;
+			if(this.SeachSel2.QuerySql!="") Query2 = this.SeachSel2.QuerySql;
 		
 			SQL = SQL+Query1.ToString() +Query2.ToString(); 
 			

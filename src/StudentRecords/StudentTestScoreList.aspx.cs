@@ -109,9 +109,9 @@ namespace Gmis.StudentRecords
       if (SearchYxZy1.zyValue!="")
           strSql = strSql + " and xj.zydm='" + SearchYxZy1.zyValue.Replace("'", "''") + "'";
       if (SeachSel1.QuerySql != "")
-        strWhere1 = SeachSel1.QuerySql.Replace("and","and xj."); 
+        strWhere1 = SeachSel1.QuerySql;
       if (SeachSel2.QuerySql != "" )
-        strWhere2 = SeachSel2.QuerySql.Replace("and","and xj."); 
+        strWhere2 = SeachSel2.QuerySql;
       strSql = strSql + strWhere1.ToString() + strWhere2.ToString();
       return strSql;
     }

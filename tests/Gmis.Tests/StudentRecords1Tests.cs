@@ -4,7 +4,7 @@ using Xunit;
 namespace Gmis.Tests;
 
 /// <summary>studentrecords-1: StudentLoanPage, SupervisorTaskNotice with SupervisorTaskNoticePrint, student_cfxx (学生处分),
-/// VisitingStudentQueryPage (进修生查询), ptslist, pts (进修生管理, 登记), RegistrationFieldControl (信息录入字段控制), StudentRosterPrint (学历生名单打印) with xlsmddy1 (its print page, of studentrecords-2).</summary>
+/// VisitingStudentQueryPage (进修生查询), ptslist, pts (进修生管理, 登记), RegistrationFieldControl (信息录入字段控制), ExamScoreListPage, StudentTestScoreList (统考成绩), StudentRosterPrint (学历生名单打印) with xlsmddy1 (its print page, of studentrecords-2).</summary>
 [Collection("site")]
 public class StudentRecords1Tests
 {
@@ -187,5 +187,29 @@ public class StudentRecords1Tests
 		Assert.Contains("alert('保存成功！')", b.Html);
 		b.Get("StudentRecords/RegistrationFieldControl.aspx");
 		Assert.Matches("R1F2.*?测籍贯.*?value=\"1\" checked.*?value=\"0\".*?value=\"1\" checked", b.Html);
+	}
+
+	[Theory]
+	[InlineData("ExamScoreListPage.aspx", "2")]
+	[InlineData("StudentTestScoreList.aspx", "3")]
+	public void ListsTheUnifiedExamScoresOfAStudentKind(string page, string xsfl)
+	{
+		CoreTests.Codes();
+		var xh = "R1T" + xsfl;
+		Site.Sql(@"insert into xj (xh, xm, yxsh, zydm, nj, xslb, xsfl, status) values (@p0, N'统考' + @p1, 'C2', 'C201', '2030', 'C', @p1, '1'), (@p0 + 'X', N'统考别' + @p1, 'C2', 'C201', '2030', 'C', @p1, '1')
+			insert into xj_tkxxb (xh, tkwymc, tkwycj, tkwyrq, tkwyzh, zhksmc, zhksrq, zhkscj, zhkshgzh) values (@p0, N'英语', '72', '2030-05-01', 'W1', N'综合', '2030-06-01', '65', 'Z1'), (@p0 + 'X', N'日语', '60', null, '', '', null, '', '')", xh, xsfl);
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains($"<a href=\"StudentRecords/{page}\" target=\"main\">", b.Get("leftmenu.aspx?ma=11"));
+		b.Get("StudentRecords/" + page);
+		Assert.Contains($"<td>{xh}</td><td><a href=student_info1.aspx?studentid={xh}&Action=view target=_blank>统考{xsfl}</a></td><td>测试二院</td><td>二院专业</td><td>&nbsp;</td><td>英语</td><td>72</td><td>2030/05/01</td><td>W1</td><td>综合</td><td>2030/06/01</td><td>65</td><td>Z1</td>", b.Html);
+		Assert.Contains("统考别" + xsfl, b.Html);
+		Assert.DoesNotContain(xsfl == "2" ? "R1T3" : "R1T2", b.Html);
+		b.Post(new() { ["SeachSel1$drpField"] = "xm" }, "$SeachSel1$drpField");
+		b.Post(new() { ["SeachSel1$txtValue"] = "统考" + xsfl }, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);
+		b.Post(new() { ["SearchYxZy1$drpyx"] = "C1" }, "$SearchYxZy1$drpyx");
+		b.Post(new(), "cmdQuery.x");
+		Assert.Contains("(共:0人)", b.Html);
 	}
 }
