@@ -13,5 +13,6 @@ namespace LogicLayer
 		public string kslym, xz, bysj;
 		public string xxfsm, hxsxkmlm, ybyyxm, sxsxwdwm, hsszym, hssxwrq, sxwrq, xwzh, fpdwlb;
 		public string zyjszcm, gbzwm, gznx, gzdwtxdz, gzdwym;
+		public string lxdh;
 	}
 }

@@ -3,7 +3,8 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>studentrecords-1: StudentLoanPage, SupervisorTaskNotice.</summary>
+/// <summary>studentrecords-1: StudentLoanPage, SupervisorTaskNotice with SupervisorTaskNoticePrint, student_cfxx (学生处分),
+/// VisitingStudentQueryPage (进修生查询), ptslist, pts (进修生管理, 登记), RegistrationFieldControl (信息录入字段控制), ExamScoreListPage, StudentTestScoreList (统考成绩), StudentRosterPrint (学历生名单打印) with xlsmddy1 (its print page, of studentrecords-2).</summary>
 [Collection("site")]
 public class StudentRecords1Tests
 {
@@ -42,7 +43,9 @@ public class StudentRecords1Tests
 		Assert.Contains("<td>C0003</td><td>赵三</td><td>女</td><td>2024-09-01</td><td>测试一院</td>", b.Html);
 		Assert.Contains("alert('请选择要打印的学生信息!')", b.Post(new(), "$Linkbutton1"));
 		b.Post(new() { ["chkSel"] = "on" }, "$Linkbutton1");
-		Assert.Contains("window.open('dsrwtzsdy1.aspx'", b.Html);
+		Assert.Contains("window.open('SupervisorTaskNoticePrint.aspx'", b.Html);
+		b.Get("StudentRecords/SupervisorTaskNoticePrint.aspx");	// the notice of the chosen student
+		Assert.Contains("cWeb.SetCellString(2,2,0,'王导师');  cWeb.SetCellString(2,4,0,'2024');  cWeb.SetCellString(6,4,0,'赵三'); cWeb.PrintPreview(0,0);", b.Html);
 	}
 
 	[Fact]
@@ -67,5 +70,146 @@ public class StudentRecords1Tests
 			Assert.Contains("<td>CP15</td><td>翻页15</td>", b.Html);
 		}
 		finally { Site.Sql("delete from xj where xh like 'CP%'"); }
+	}
+
+	// the form name of a grid row's control, the row found by a text in it
+	static string RowButton(string html, string key, string id) =>
+		Regex.Match(html, Regex.Escape(key) + @".*?(dgData\$ctl\d+\$" + id + ")", RegexOptions.Singleline).Groups[1].Value;
+
+	[Fact]
+	public void ListsRecordsAndDeletesPunishments()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into dm_cf (cfm, cf) values ('R1J', N'测警告一')
+			insert into xj (xh, xm, yxsh, zydm, nj, xslb, xsfl, status) values ('R1C01', N'处分甲', 'C2', 'C201', '2026', 'C', '11', '1')
+			insert into xj_cfxx (xh, cfm, cfyy, cfwh, cfrq, zfbz) values ('R1C01', 'R1J', N'作弊', N'校发1号', '2037-03-01', '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"StudentRecords/student_cfxx.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=11"));
+		b.Get("StudentRecords/student_cfxx.aspx");
+		Assert.Contains("<td>R1C01</td><td>处分甲</td><td>测试二院</td><td>测警告一</td><td>2037-03-01</td><td>作弊</td><td>校发1号</td>", b.Html);
+		b.Post(new() { ["SearchYx1$drpyx"] = "C1", ["txtxh"] = "R1C" }, "btnSearch.x");
+		Assert.Contains("记录数：0", b.Html);
+		b.Post(new() { ["SearchYx1$drpyx"] = "C2", ["dlistcf"] = "R1J", ["txtRq1"] = "2037-02-01" }, "btnSearch.x");
+		Assert.Contains("记录数：1", b.Html);
+		Assert.Matches("window.open\\('[^']*exportfile.aspx\\?url=[^']*奖惩情况统计.csv", b.Post(new(), "$lnkToExcel"));
+		b.Post(new(), "$cmdAdd");	// 添加: the entry page, back to the list when saved
+		Assert.EndsWith("student_jlxxAction.aspx?Action=0", b.Url.PathAndQuery);
+		b.Post(new() { ["txtxh"] = "R1C01" }, "$txtxh");
+		b.Post(new() { ["dlistcf"] = "R1J", ["txtcfrq"] = "2037-04-01", ["txtcfyy"] = "旷课", ["txtcfwh"] = "校发2号" }, "$cmdAdd");
+		Assert.Contains("student_cfxx.aspx", b.Url.PathAndQuery);
+		Assert.Contains("<td>R1C01</td><td>处分甲</td><td>测试二院</td><td>测警告一</td><td>2037-04-01</td><td>旷课</td>", b.Html);
+		b.Post(new(), "$" + RowButton(b.Html, "旷课", "LinkButton1"));
+		Assert.DoesNotContain("旷课", b.Html);
+		Assert.Contains("作弊", b.Html);
+	}
+
+	[Fact]
+	public void ListsTheRosterOfAGradeAndCategoryAndPrintsIt()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into dm_xslb (xslbm, xslb, xsfl) values ('9', N'名单博士', '13')
+			insert into xj (xh, xm, xb, yxsh, zydm, nj, xslb, xsfl, status, dsbh, rxrq) values
+			('R1M01', N'名单甲', N'男', 'C1', 'C101', '2038', '9', '13', '1', 'CD1', '2038-09-01'),
+			('R1M02', N'名单乙', N'女', 'C2', 'C201', '2038', '9', '13', '1', null, '2038-09-01'),
+			('R1M03', N'名单丙', N'女', 'C2', 'C201', '2038', '9', '13', '2', null, '2038-09-01')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"StudentRecords/StudentRosterPrint.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=11"));
+		b.Get("StudentRecords/StudentRosterPrint.aspx");
+		Assert.Contains("alert('请选择年级!')", b.Post(new(), "$lnkToExcel"));
+		b.Post(new() { ["SearchNj1$drpnj"] = "2038", ["CategoryFilter$drpxslb"] = "9" }, "Image2.x");
+		Assert.Contains("(共:2人)", b.Html);	// 名单丙 left (status 2)
+		Assert.Contains("<td>R1M01</td><td>名单甲</td><td>男</td><td>一院专业</td><td>王导师</td><td>3</td><td>2038-09-01--2041-09-01</td>", b.Html);
+		Assert.Contains("window.open('xlsmddy1.aspx?xslb=9&nj=2038 ')", b.Post(new(), "$lnkToExcel"));
+		b.Get("StudentRecords/xlsmddy1.aspx?xslb=9&nj=2038");
+		Assert.Contains("cWeb.SetCellString(2,2,0,'示范学院2038级名单博士研究生名单');", b.Html);
+		Assert.Contains("cWeb.SetCellString(3,5,0,'R1M01'); cWeb.SetCellString(4,5,0,'名单甲');", b.Html);
+		Assert.Contains("cWeb.SetCellString(2,6,0,'2'); cWeb.SetCellString(3,6,0,'R1M02');", b.Html);
+		Assert.Contains("cWeb.PrintPreview(0,0);", b.Html);
+	}
+
+	[Fact]
+	public void ListsVisitingStudentsWithTheirOtherRecords()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj (xh, xm, yxsh, zydm, nj, xslb, xsfl, status, sfzh) values
+			('R1V01', N'进修甲', 'C1', 'C101', '2039', '22', '11', '1', 'R1SF1'), ('R1V02', N'在校甲', 'C2', 'C201', '2036', 'C', '11', '1', 'R1SF1'),
+			('R1V03', N'进修乙', 'C1', 'C101', '2039', '22', '11', '1', 'R1SF2'), ('R1V04', N'在校乙', 'C1', 'C101', '2035', 'C', '11', '1', 'R1SF2')
+			insert into xj_jxs_zy values ('R1V03', 'R1V04')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"StudentRecords/VisitingStudentQueryPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=11"));
+		b.Get("StudentRecords/VisitingStudentQueryPage.aspx");
+		b.Post(new() { ["dronj"] = "2039" }, "cmdQuery.x");
+		Assert.Contains("(共:2人)", b.Html);
+		Assert.Contains("<td>R1V01</td><td>进修甲</td><td>测试一院</td><td>一院专业</td><td>R1SF1</td><td>&nbsp;</td><td>2039</td><td>R1V02</td><td>在校甲</td><td>测试二院</td><td>二院专业</td><td>R1SF1</td><td>测试硕士</td><td>2036</td><td>未转</td>", b.Html);
+		Assert.Contains("<td>R1V04</td><td>在校乙</td><td>测试一院</td><td>一院专业</td><td>R1SF2</td><td>测试硕士</td><td>2035</td><td>已转</td>", b.Html);
+		b.Post(new() { ["SearchYxZy1$drpyx"] = "C2" }, "cmdQuery.x");	// the visiting student's department
+		Assert.Contains("(共:0人)", b.Html);
+	}
+
+	[Fact]
+	public void AddsEditsFindsAndDeletesAnAdvancedStudent()
+	{
+		Site.Sql("insert into dm_xslb (xslbm, xslb, xsfl) values ('R1P', N'测进修生', '40')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"StudentRecords/ptslist.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=11"));
+		b.Get("StudentRecords/ptslist.aspx");
+		b.Post(new(), "$cmdAdd");
+		Assert.Contains("<option value=\"R1P\">测进修生</option>", b.Html);
+		b.Post(new() { ["txtxh"] = "R1P01", ["txtxm"] = "进修丁", ["droxb"] = "女", ["txtsfzh"] = "R1S", ["drpxslb"] = "R1P", ["txtnj"] = "2040", ["txtdjrq"] = "2040-03-01", ["txtgzdw"] = "某医院", ["txtlxdh"] = "139" }, "$cmdAdd");
+		Assert.Contains("<td>R1P01</td><td>进修丁</td><td>女</td><td>2040-03-01</td><td>某医院</td><td>139</td>", b.Html);
+		b.Get("StudentRecords/pts.aspx");
+		b.Post(new() { ["txtxh"] = "R1P01", ["txtxm"] = "重号", ["txtnj"] = "2040" }, "$cmdAdd");
+		Assert.Contains("alert('已存在该学号,请重新输入!')", b.Html);
+		b.Get("StudentRecords/pts.aspx?id=R1P01");
+		Assert.Contains("value=\"2040-03-01\"", b.Html);
+		b.Post(new() { ["txtxm"] = "进修丁改", ["txtlxdh"] = "138" }, "$cmdAdd");
+		Assert.Contains("<td>R1P01</td><td>进修丁改</td><td>女</td><td>2040-03-01</td><td>某医院</td><td>138</td>", b.Html);
+		b.Post(new() { ["drpCode2"] = "like", ["txtxmvalue"] = "修丁" }, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);
+		b.Post(new(), "$" + RowButton(b.Html, "R1P01", "LinkButton1"));
+		Assert.DoesNotContain("R1P01", b.Html);
+	}
+
+	[Fact]
+	public void SavesWhichFieldsStudentsMayEnterAndMustFill()
+	{
+		Site.Sql("insert into xxlr_zdkz (xh, zdm, zdmc, sfyx, sfbt) values ('R1F1', 'mzm', N'测民族', '1', '0'), ('R1F2', 'jg', N'测籍贯', '0', '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"StudentRecords/RegistrationFieldControl.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=11"));
+		b.Get("StudentRecords/RegistrationFieldControl.aspx");
+		Assert.Matches("R1F1.*?测民族.*?value=\"1\" checked.*?value=\"0\" checked", b.Html);
+		b.Post(new() { [RowButton(b.Html, "R1F2", "rdozt")] = "1", [RowButton(b.Html, "R1F2", "rdozt1")] = "1" }, "$cmdAdd");
+		Assert.Contains("alert('保存成功！')", b.Html);
+		b.Get("StudentRecords/RegistrationFieldControl.aspx");
+		Assert.Matches("R1F2.*?测籍贯.*?value=\"1\" checked.*?value=\"0\".*?value=\"1\" checked", b.Html);
+	}
+
+	[Theory]
+	[InlineData("ExamScoreListPage.aspx", "2")]
+	[InlineData("StudentTestScoreList.aspx", "3")]
+	public void ListsTheUnifiedExamScoresOfAStudentKind(string page, string xsfl)
+	{
+		CoreTests.Codes();
+		var xh = "R1T" + xsfl;
+		Site.Sql(@"insert into xj (xh, xm, yxsh, zydm, nj, xslb, xsfl, status) values (@p0, N'统考' + @p1, 'C2', 'C201', '2030', 'C', @p1, '1'), (@p0 + 'X', N'统考别' + @p1, 'C2', 'C201', '2030', 'C', @p1, '1')
+			insert into xj_tkxxb (xh, tkwymc, tkwycj, tkwyrq, tkwyzh, zhksmc, zhksrq, zhkscj, zhkshgzh) values (@p0, N'英语', '72', '2030-05-01', 'W1', N'综合', '2030-06-01', '65', 'Z1'), (@p0 + 'X', N'日语', '60', null, '', '', null, '', '')", xh, xsfl);
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains($"<a href=\"StudentRecords/{page}\" target=\"main\">", b.Get("leftmenu.aspx?ma=11"));
+		b.Get("StudentRecords/" + page);
+		Assert.Contains($"<td>{xh}</td><td><a href=student_info1.aspx?studentid={xh}&Action=view target=_blank>统考{xsfl}</a></td><td>测试二院</td><td>二院专业</td><td>&nbsp;</td><td>英语</td><td>72</td><td>2030/05/01</td><td>W1</td><td>综合</td><td>2030/06/01</td><td>65</td><td>Z1</td>", b.Html);
+		Assert.Contains("统考别" + xsfl, b.Html);
+		Assert.DoesNotContain(xsfl == "2" ? "R1T3" : "R1T2", b.Html);
+		b.Post(new() { ["SeachSel1$drpField"] = "xm" }, "$SeachSel1$drpField");
+		b.Post(new() { ["SeachSel1$txtValue"] = "统考" + xsfl }, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);
+		b.Post(new() { ["SearchYxZy1$drpyx"] = "C1" }, "$SearchYxZy1$drpyx");
+		b.Post(new(), "cmdQuery.x");
+		Assert.Contains("(共:0人)", b.Html);
 	}
 }
