@@ -3,9 +3,6 @@ using System.Text;
 using System.Web.SessionState;
 using Nsoft;
 using Nsoft.Common;
-using Nsoft.DBase;
-using Nsoft.Config;
-using Nsoft.xml;
 using System.Data;
 using System.Web;
 namespace Gmis.Grades

@@ -1,8 +1,10 @@
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>grades-2: MajorDegreePrint (专业学位成绩单打印).</summary>
+/// <summary>grades-2: MajorDegreePrint (专业学位成绩单打印),
+/// cjlr_bj1 (开课班成绩单, the print of xls_cjlr_bj).</summary>
 [Collection("site")]
 public class Grades2Tests
 {
@@ -21,5 +23,36 @@ public class Grades2Tests
 		Assert.Contains("alert('请选择要打印的学生!')", b.Post(new(), "$linkPrint"));
 		b.Post(new() { ["chkSel"] = "on" }, "$linkPrint");
 		Assert.Contains("window.open('yx_zyxwscjdprint1.aspx')", b.Html);
+	}
+
+	[Fact]
+	public void PrintsTheClassScoresWithOrWithoutTheDailyScores()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into py_kc (kcbh, kcmc, sj) values ('G2BK1', N'班级课', '0')
+			insert into py_rkjs (jsbh, jsxm, zcbm) values ('admin', N'管老师', 'G2Z')
+			insert into dm_zyjszw (zyjszwm, zyjszw) values ('G2Z', N'教授')
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, zjjsbh, kcxf, kczxs, yx) values (2, 'BJ2', 'G2BK1', N'班级课', 'admin', 2, 36, 'C1')
+			insert into py_pyjh (xh, kcbh, xklx) values ('C0001', 'G2BK1', '1')
+			insert into py_cj (xh, termcode, kcbh, bjid, cj, pscj, qmcj, kslx) select 'C0001', '2', 'G2BK1', id, 84.6, 90, 80, '1' from py_kkbj where kcbh='G2BK1'
+			insert into py_cj (xh, termcode, kcbh, bjid, cj, kslx) select 'C0002', '2', 'G2BK1', id, 50, '7' from py_kkbj where kcbh='G2BK1'");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			b.Get("Grades/xls_cjlr_bj.aspx");
+			var url = Regex.Match(b.Post(new(), "$linkPrint"), @"cjlr_bj1\.aspx\?bj=\d+&kcbh=G2BK1").Value;
+			b.Get("Grades/" + url);
+			foreach (var s in new[] { "(3,4,0,'G2BK1')", "(7,4,0,'班级课')", "(15,4,0,'36')", "(3,5,0,'测试一院')", "(9,5,0,'管老师')", "(16,5,0,'教授')", "(3,6,0,'BJ2')",
+				"(2,8,0,'一院专业')", "(6,8,0,'C0001')", "(8,8,0,'张一')", "(13,8,0,'考试')", "(15,8,0,'85')", "(17,8,0,'正常')", "(6,9,0,'C0002')", "(13,9,0,'考查')", "(17,9,0,'补考')" })
+				Assert.Contains("cWeb.SetCellString" + s, b.Html);
+			Assert.Contains("/celltemplate/bjcjddy.cll", b.Html);
+			b.Get("Grades/xls_cjlr_bj.aspx");
+			b.Get("Grades/" + Regex.Match(b.Post(new() { ["DailyScoreCheckBox"] = "on" }, "$linkPrint"), @"cjlr_bj1\.aspx\?bj=\d+&kcbh=G2BK1").Value);
+			Assert.Contains("/celltemplate/bjcjddy1.cll", b.Html);
+			foreach (var s in new[] { "(14,8,0,'90.0')", "(15,8,0,'80.0')", "(16,8,0,'85')", "(18,8,0,'正常')" })
+				Assert.Contains("cWeb.SetCellString" + s, b.Html);
+		}
+		finally { Site.Sql("delete from py_kkbj where kcbh='G2BK1' delete from py_rkjs where jsbh='admin'"); }	// admin teaches nothing for the other tests
 	}
 }
