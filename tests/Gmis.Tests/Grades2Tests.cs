@@ -4,7 +4,7 @@ using Xunit;
 namespace Gmis.Tests;
 
 /// <summary>grades-2: MajorDegreePrint (专业学位成绩单打印),
-/// cjlr_bj1 (开课班成绩单, the print of xls_cjlr_bj).</summary>
+/// cjlr_bj1 (开课班成绩单, the print of xls_cjlr_bj), cWeb_az (安装打印控件, from xls_cjlr_bj) and its install page cWeb_azym.</summary>
 [Collection("site")]
 public class Grades2Tests
 {
@@ -54,5 +54,20 @@ public class Grades2Tests
 				Assert.Contains("cWeb.SetCellString" + s, b.Html);
 		}
 		finally { Site.Sql("delete from py_kkbj where kcbh='G2BK1' delete from py_rkjs where jsbh='admin'"); }	// admin teaches nothing for the other tests
+	}
+
+	[Fact]
+	public void PrintControlInstallOpensItsPageOrGoesBack()
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Grades/xls_cjlr_bj.aspx");
+		b.Post(new(), "BackToHomeButton");
+		Assert.EndsWith("Grades/cWeb_az.aspx", b.Url.ToString());
+		Assert.StartsWith("<script language=javascript>window.open('cWeb_azym.aspx')</script>", b.Post(new(), "btnazdykj"));
+		Assert.Contains("打印控件安装完成后", b.Get("Grades/cWeb_azym.aspx"));
+		b.Get("Grades/cWeb_az.aspx");
+		b.Post(new(), "btnqx");
+		Assert.EndsWith("Grades/xls_cjlr_bj.aspx", b.Url.ToString());
 	}
 }
