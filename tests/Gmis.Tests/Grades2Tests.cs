@@ -4,7 +4,8 @@ using Xunit;
 namespace Gmis.Tests;
 
 /// <summary>grades-2: MajorDegreePrint (专业学位成绩单打印),
-/// cjlr_bj1 (开课班成绩单, the print of xls_cjlr_bj), cWeb_az (安装打印控件, from xls_cjlr_bj) and its install page cWeb_azym.</summary>
+/// cjlr_bj1 (开课班成绩单, the print of xls_cjlr_bj), cWeb_az (安装打印控件, from xls_cjlr_bj) and its install page cWeb_azym,
+/// gghcjjs_popwin (规格化成绩计算窗口, ?ctermcode=).</summary>
 [Collection("site")]
 public class Grades2Tests
 {
@@ -69,5 +70,17 @@ public class Grades2Tests
 		b.Get("Grades/cWeb_az.aspx");
 		b.Post(new(), "btnqx");
 		Assert.EndsWith("Grades/xls_cjlr_bj.aspx", b.Url.ToString());
+	}
+
+	[Fact]
+	public void RecomputesTheNormalizedScoresOfTheTerm()
+	{
+		Site.Sql("insert into py_cj (xh, termcode, kcbh, cj, kcxf) values ('G2G01', '8', 'G2GK1', 90, 2), ('G2G02', '8', 'G2GK1', 45, 2)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("window.returnValue = '1'", b.Get("Grades/gghcjjs_popwin.aspx?ctermcode=8"));
+		Assert.Contains("正在重新计算学生规格化成绩", b.Html);
+		Site.Sql("if (select gghcj from py_cj where xh='G2G02' and kcbh='G2GK1')<>50 raiserror('gghcj', 16, 1)");	// 45 of the best 90
+		Assert.Contains("alert('当前学期设置错误,请与管理员联系解决这个问题!')", b.Get("Grades/gghcjjs_popwin.aspx"));
 	}
 }
