@@ -106,7 +106,7 @@ namespace Gmis.Graduation
 				try
 				{
 					lxgcxxb.Update(details);
-					Response.Redirect("lxtgxxlrlist.aspx");
+					Response.Redirect("RecordListPage.aspx");
 				}
 				catch(Exception ee)
 				{
@@ -126,7 +126,7 @@ namespace Gmis.Graduation
 				int nFileLen = filefj.PostedFile.ContentLength;
 				string strFileType = filefj.PostedFile.ContentType;
 				string sSaveDir ;
-				sSaveDir = "./Uploadfiles/";
+				sSaveDir = "./UploadFiles/";
 
 				sSaveDir = Server.MapPath(sSaveDir);
 				filefj.PostedFile.SaveAs(sSaveDir+"/"+strFileName);

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>graduation-2: 留学过程信息添加(TrainingRecordAddPage).</summary>
+/// <summary>graduation-2: 留学过程信息添加(TrainingRecordAddPage), 留学过程信息修改(TrainingRecordEditPage).</summary>
 [Collection("site")]
 public class Graduation2Tests
 {
@@ -24,6 +24,25 @@ public class Graduation2Tests
 		b.Get("Graduation/TrainingRecordAddPage.aspx");
 		PostWithFile(b, fields, "cmdAdd", null);
 		Assert.Contains("编号不可重复!", b.Html);
+	}
+
+	/// <summary>TrainingRecordEditPage (the number's link in 留学过程信息): shows the record with its attachment link, saves changes keeping the attachment.</summary>
+	[Fact]
+	public void TrainingRecordEditShowsAndSavesTheRecord()
+	{
+		Site.Sql("insert into LXGCXXB (XH, XM, DW, KTMC, LXLB, FJ, SJ, JZRQ) values ('G2LX2', N'留学乙', N'乙所', N'旧课题', N'进修', 'G2LX2.doc', '2098-05-01', '2098-06-01')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Graduation/TrainingRecordEditPage.aspx?id=G2LX2");
+		Assert.Contains("value=\"旧课题\"", b.Html);
+		Assert.Contains("value=\"2098-06-01\"", b.Html);
+		Assert.Contains("href=\"UploadFiles/G2LX2.doc\"", b.Html);
+		PostWithFile(b, new() { ["txtKTMC"] = "新课题", ["txtJZRQ"] = "2098-12-31" }, "cmdAdd", null);
+		Assert.Contains("RecordListPage.aspx", b.Url.AbsolutePath);
+		Assert.Contains("<td>新课题</td><td>进修</td><td>2098-05-01</td>", b.Html);
+		b.Get("Graduation/TrainingRecordEditPage.aspx?id=G2LX2");
+		Assert.Contains("value=\"2098-12-31\"", b.Html);
+		Assert.Contains("点击查看附件:G2LX2.doc", b.Html);
 	}
 
 	// posts the form as multipart/form-data (the pages read their file input), with a small file in filefj when fileName is given
