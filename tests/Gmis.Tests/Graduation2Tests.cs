@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>graduation-2: 留学过程信息添加(TrainingRecordAddPage), 留学过程信息修改(TrainingRecordEditPage).</summary>
+/// <summary>graduation-2: 留学过程信息添加(TrainingRecordAddPage), 留学过程信息修改(TrainingRecordEditPage), 研究生综合考核(StudentAssessmentList yjszhkhlist, StudentAssessmentEdit yjszhkh, StudentAssessmentPrint yjszhkhprint).</summary>
 [Collection("site")]
 public class Graduation2Tests
 {
@@ -43,6 +43,30 @@ public class Graduation2Tests
 		b.Get("Graduation/TrainingRecordEditPage.aspx?id=G2LX2");
 		Assert.Contains("value=\"2098-12-31\"", b.Html);
 		Assert.Contains("点击查看附件:G2LX2.doc", b.Html);
+	}
+
+	/// <summary>yjszhkhlist: the students of a number range with their assessment; 考核 opens yjszhkh, which saves the grades and goes back; 打印 needs a chosen student and hands him to yjszhkhprint.</summary>
+	[Fact]
+	public void StudentAssessmentIsEnteredListedAndPrinted()
+	{
+		Site.Sql("insert into xj (xh, xm, nj) values ('G2KH01', N'考核甲', '2096'), ('G2KH02', N'考核乙', '2096')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/yjszhkhlist.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/yjszhkhlist.aspx");
+		b.Post(new() { ["txtbxh"] = "G2KH01", ["txtexh"] = "G2KH02" }, "cmdQuery.x");
+		Assert.Contains("(共:2人)", b.Html);
+		Assert.Contains("alert('请选择要打印的学生!')", b.Post(new(), "$linkPrint"));
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$lnkEdit").Value);
+		Assert.Contains("value=\"考核甲\"", b.Html);
+		b.Post(new() { ["drpsxzzkh"] = "优秀", ["drpxxcjkh"] = "良好", ["drpkynlkh"] = "合格", ["drpzhkh"] = "良好", ["txtkhjl"] = "通过考核" }, "$cmdAdd");
+		Assert.Contains("<td>G2KH01</td><td>考核甲</td><td>&nbsp;</td><td>优秀</td><td>良好</td><td>合格</td><td>良好</td>", b.Html);
+		Assert.Contains("<td>G2KH02</td><td>考核乙</td><td>&nbsp;</td><td>&nbsp;</td>", b.Html);
+		var sel = Regex.Match(b.Html, @"dgData\$ctl\d+\$chkSel").Value;
+		Assert.Contains("window.open('yjszhkhprint.aspx')", b.Post(new() { [sel] = "on" }, "$linkPrint"));
+		b.Get("Graduation/yjszhkhprint.aspx");
+		Assert.Contains("cWeb.SetCellString(3,5,0,'考核甲');", b.Html);
+		Assert.Contains("cWeb.SetCellString(6,7,0,'通过考核');", b.Html);
 	}
 
 	// posts the form as multipart/form-data (the pages read their file input), with a small file in filefj when fileName is given
