@@ -4,7 +4,6 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using Gmis.action;
 using GmisData;
 using LogicLayer;
 
@@ -155,7 +154,7 @@ namespace Gmis.Graduation2
 		{
 			// The student number is read from the second cell, Cells[1], so reordering the grid's
 			// columns changes which value is passed.
-			Response.Redirect("jyxxdjEdit.aspx?xh="+e.Item.Cells[1].Text+"&returnvalue=jyxxdj.aspx");
+			Response.Redirect("jyxxdjEdit.aspx?xh="+e.Item.Cells[1].Text+"&returnvalue=EmploymentList.aspx");
 		}
 
 		private void rdoxsfl_CheckedChanged(object sender, System.EventArgs e)

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>graduation-2: 留学过程信息添加(TrainingRecordAddPage), 留学过程信息修改(TrainingRecordEditPage), 研究生综合考核(StudentAssessmentList yjszhkhlist, StudentAssessmentEdit yjszhkh, StudentAssessmentPrint yjszhkhprint).</summary>
+/// <summary>graduation-2: 留学过程信息添加(TrainingRecordAddPage), 留学过程信息修改(TrainingRecordEditPage), 研究生综合考核(StudentAssessmentList yjszhkhlist, StudentAssessmentEdit yjszhkh, StudentAssessmentPrint yjszhkhprint), 就业信息登记(EmploymentList, jyxxdjEdit).</summary>
 [Collection("site")]
 public class Graduation2Tests
 {
@@ -67,6 +67,34 @@ public class Graduation2Tests
 		b.Get("Graduation/yjszhkhprint.aspx");
 		Assert.Contains("cWeb.SetCellString(3,5,0,'考核甲');", b.Html);
 		Assert.Contains("cWeb.SetCellString(6,7,0,'通过考核');", b.Html);
+	}
+
+	/// <summary>EmploymentList: the masters registered for the chosen graduation year; 登记 opens jyxxdjEdit, which shows the student and saves his employment.</summary>
+	[Fact]
+	public void EmploymentIsListedByYearAndRegistered()
+	{
+		Site.Sql("insert into dm_gxbyqx (gxbyqxm, gxbyqx) values ('G2', N'签就业协议')");
+		Site.Sql("insert into xj (xh, xm, xb, xsfl, sfzh) values ('G2JY01', N'就业甲', N'男', '10', 'G2SFZ01'), ('G2JY02', N'就业博', N'女', '11', 'G2SFZ02')");
+		Site.Sql("insert into jy_jyxxb (nd, xh, xm, rxnf) values ('2095', 'G2JY01', N'就业甲', '2092'), ('2095', 'G2JY02', N'就业博', '2091')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation2/EmploymentList.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation2/EmploymentList.aspx");
+		b.Post(new() { ["YearDropDown"] = "2095" }, "Image2.x");
+		Assert.Contains("(共有1人)", b.Html);
+		Assert.Contains("<td>G2JY01</td><td>就业甲</td><td>男</td>", b.Html);
+		Assert.DoesNotContain("G2JY02", b.Html);
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$lnkEdit").Value);
+		Assert.Contains("value=\"G2SFZ01\"", b.Html);
+		Assert.Contains("href=\"EmploymentList.aspx\"", b.Html);
+		Assert.Contains("alert('保存成功！')", b.Post(new() { ["drpbyqx"] = "G2", ["txtjsdw"] = "甲公司", ["txtxyzsh"] = "G2XY01", ["chksfycjy"] = "on" }, "$cmdAdd"));
+		b.Get("Graduation2/jyxxdjEdit.aspx?xh=G2JY01");
+		Assert.Contains("<option selected=\"selected\" value=\"G2\">签就业协议</option>", b.Html);
+		Assert.Contains("value=\"甲公司\"", b.Html);
+		Assert.Matches("id=\"chksfycjy\"[^>]*checked", b.Html);
+		b.Get("Graduation2/EmploymentList.aspx");
+		b.Post(new() { ["YearDropDown"] = "2095" }, "Image2.x");
+		Assert.Contains("<td>G2XY01</td>", b.Html);
 	}
 
 	// posts the form as multipart/form-data (the pages read their file input), with a small file in filefj when fileName is given
