@@ -1,5 +1,5 @@
--- 单位类别代码
+-- 单位类别(性质)代码(Graduation2/jyxxdjEdit, EmploymentExport)
 CREATE TABLE dm_dwlb (
-	dwlbm nvarchar(10) NOT NULL PRIMARY KEY,	-- 单位类别码
-	dwlb nvarchar(50) NULL	-- 单位类别
+	dwlbm nvarchar(10) NOT NULL PRIMARY KEY,
+	dwlb nvarchar(100) NULL
 )
