@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scholarship-english: 奖学金类别代码维护(ScholarshipCategoryPage), 院系奖学金管理(FacultyScholarshipList, FacultyScholarshipEdit), 专项奖学金管理(ScholarshipListPage, ScholarshipEditPage), 助研津贴审核(ScholarshipAuditPage), 普通奖学金分配设置(AllocationStandardSettings), 院系奖学金分配设置(AwardAllocationSettings), 专项奖学金分配标准(zxjxjyxfp), 专项奖学金院系分配(zxjxjsblr), 奖学金申报录入(ScholarshipAwardListPage, ScholarshipAwardEditPage), 普通奖学金分配(GeneralScholarshipAllocation), 普通奖学金查询(GeneralScholarshipSearch), 其它奖学金查询(OtherScholarshipSearch), 奖学金申报审核(ScholarshipReview), 基础生活津贴(jcshjt, jcshjt_ydxx); 学位英语: 校区代码维护(CampusCodePage), 校内单位维护(CampusUnitMaintenance), 教学楼维护(TeachingBuildingMaintenance), 监考人员维护(InvigilatorMaintenance), 考期维护(ExamPeriodPage), 题型设置(QuestionTypeSettingsPage), 证书编排与打印(AdmissionTicketPage, xwyyzkzdy_print), 成绩查询(DegreeEnglishScoreQueryPage), 成绩录入(ScoreEntryPage); 招生: 入学考试成绩查询(Admissions2/cjSearch), 数据导入字段对照(DataImportManagePage), 专业学位新生导入(dataimpzyxws), 全日制专业学位新生导入(dataimpzyxws_qrz), 入学考试成绩导入(dataimpcscj), 学历硕士新生导入(dataimpxlss), 学历博士新生导入(dataimpxlbs), 同等学力硕士导入(TdxlssDataImportPage), 同等学力博士导入(UploadImportPage).</summary>
+/// <summary>scholarship-english: 奖学金类别代码维护(ScholarshipCategoryPage), 院系奖学金管理(FacultyScholarshipList, FacultyScholarshipEdit), 专项奖学金管理(ScholarshipListPage, ScholarshipEditPage), 助研津贴审核(ScholarshipAuditPage), 普通奖学金分配设置(AllocationStandardSettings), 院系奖学金分配设置(AwardAllocationSettings), 专项奖学金分配标准(zxjxjyxfp), 专项奖学金院系分配(zxjxjsblr), 奖学金申报录入(ScholarshipAwardListPage, ScholarshipAwardEditPage), 普通奖学金分配(GeneralScholarshipAllocation), 普通奖学金查询(GeneralScholarshipSearch), 其它奖学金查询(OtherScholarshipSearch), 奖学金申报审核(ScholarshipReview), 基础生活津贴(jcshjt, jcshjt_ydxx); 学位英语: 校区代码维护(CampusCodePage), 校内单位维护(CampusUnitMaintenance), 教学楼维护(TeachingBuildingMaintenance), 监考人员维护(InvigilatorMaintenance), 考期维护(ExamPeriodPage), 题型设置(QuestionTypeSettingsPage), 证书编排与打印(AdmissionTicketPage, xwyyzkzdy_print), 成绩查询(DegreeEnglishScoreQueryPage), 成绩录入(ScoreEntryPage); 招生: 入学考试成绩查询(Admissions2/cjSearch), 数据导入字段对照(DataImportManagePage), 专业学位新生导入(dataimpzyxws), 全日制专业学位新生导入(dataimpzyxws_qrz), 入学考试成绩导入(dataimpcscj), 学历硕士新生导入(dataimpxlss), 学历博士新生导入(dataimpxlbs), 同等学力硕士导入(TdxlssDataImportPage), 同等学力博士导入(UploadImportPage), 硕士入学英语成绩导入(ScoreImportPage).</summary>
 [Collection("site")]
 public class ScholarshipEnglishTests
 {
@@ -628,7 +628,7 @@ public class ScholarshipEnglishTests
 		b.Login("admin", "admin123");
 		Assert.Contains("<a href=\"Admissions2/DataImportManagePage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=10"));
 		b.Get("Admissions2/DataImportManagePage.aspx");
-		b.Post(new() { ["dropKeyword"] = "impssyyrxcj" }, "$dropKeyword");	// 别的测试不用的动作
+		b.Post(new() { ["dropKeyword"] = "impssyyrxcj" }, "$dropKeyword");
 		b.Post(new() { ["drpstablename1"] = "导入时选择", ["txtsfield1"] = "ksh", ["drpsfieldtype1"] = "字符型", ["txtttablename1"] = "xj", ["txttfield1"] = "xh", ["drptfieldtype1"] = "字符型", ["txtdesc1"] = "考生号", ["txtsformat1"] = "" }, Cmd(b, "", "linkAdd"));
 		Assert.Contains("<td>导入时选择</td><td>ksh</td><td>字符型</td><td>xj</td><td>xh</td><td>字符型</td><td>考生号</td>", b.Html);
 		b.Post(new(), Cmd(b, "考生号", "linkEdit"));
@@ -773,6 +773,22 @@ public class ScholarshipEnglishTests
 		Assert.Contains("<td>TB001</td><td>同博甲</td>", b.Html);
 		b.Post(new(), "btnClear");
 		Assert.DoesNotContain("TB001", b.Html);
+	}
+
+	[Fact]
+	public void EntranceEnglishScoresAreImportedForATerm()
+	{
+		foreach (var (sf, tf, st, desc) in new[] { ("xh", "xh", "导入时选择", "学号"), ("xm", "xm", "导入时选择", "姓名"), ("cj", "cj", "导入时选择", "成绩"), ("@xq", "xqbh", "指定值", "学期") })
+			Site.Sql("insert into dataimpexp (actionid, stablename, sfield, sfieldtype, ttablename, tfield, tfieldtype, [desc], sformat) values ('impssyyrxcj', @p0, @p1, N'字符型', 'py_ssrxyycj', @p2, N'字符型', @p3, '')", st, sf, tf, desc);
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Admissions2/ScoreImportPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=10"));
+		b.Get("Admissions2/ScoreImportPage.aspx");
+		Assert.Contains("alert('请选择正确的ACCESS/EXCEL/DBF/XML文件!')", Upload(b, "btnInsert", "yy.doc", "x"u8.ToArray()));
+		Assert.Contains("alert('导入成功')", Upload(b, "btnInsert", "yy.xml", "<NewDataSet><r><xh>YY001</xh><xm>英甲</xm><cj>66</cj></r></NewDataSet>"u8.ToArray()));
+		Assert.Contains("<th>学号</th><th>姓名</th>", b.Html);	// 列名换成对照的说明
+		Assert.Matches("<td>YY001</td><td>英甲</td><td>[^<]*</td><td>66</td>", b.Html);
+		Site.Sql("delete from dataimpexp where actionid='impssyyrxcj'");	// 字段对照的测试也用这个动作
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
