@@ -5,7 +5,7 @@ namespace Gmis.Tests;
 
 /// <summary>grades-2: MajorDegreePrint (专业学位成绩单打印),
 /// cjlr_bj1 (开课班成绩单, the print of xls_cjlr_bj), cWeb_az (安装打印控件, from xls_cjlr_bj) and its install page cWeb_azym,
-/// gghcjjs_popwin (规格化成绩计算窗口, ?ctermcode=).</summary>
+/// gghcjjs_popwin (规格化成绩计算窗口, ?ctermcode=), sscj_bscj (硕博连读生成绩转入).</summary>
 [Collection("site")]
 public class Grades2Tests
 {
@@ -82,5 +82,21 @@ public class Grades2Tests
 		Assert.Contains("正在重新计算学生规格化成绩", b.Html);
 		Site.Sql("if (select gghcj from py_cj where xh='G2G02' and kcbh='G2GK1')<>50 raiserror('gghcj', 16, 1)");	// 45 of the best 90
 		Assert.Contains("alert('当前学期设置错误,请与管理员联系解决这个问题!')", b.Get("Grades/gghcjjs_popwin.aspx"));
+	}
+
+	[Fact]
+	public void MovesTheMasterScoresOfASuccessiveStudentToTheDoctoralNumber()
+	{
+		Site.Sql(@"insert into xj (xh, xm, zydm) values ('G2S01', N'连读硕', '012'), ('G2D01', N'连读博', '012'), ('G2N01', N'普通生', '011')
+			insert into py_cj (xh, termcode, kcbh, cj, kcxf) values ('G2S01', '1', 'G2SK1', 81, 2), ('G2S01', '1', 'G2SK2', 70, 1), ('G2D01', '1', 'G2SK2', 90, 1)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Grades/sscj_bscj.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/sscj_bscj.aspx");
+		Assert.Contains("alert('成绩转入成功！')", b.Post(new() { ["txtssxh"] = "G2S01", ["txtbsxh"] = "G2D01" }, "btnSearch.x"));
+		Site.Sql("if (select count(*) from py_cj where xh='G2D01' and ((kcbh='G2SK1' and cj=81 and kcxf=2) or (kcbh='G2SK2' and cj=90)))<>2 raiserror('py_cj', 16, 1)");	// a course the doctoral number has stays
+		Assert.Contains("alert('请输入正确的硕士生学号！')", b.Post(new() { ["txtssxh"] = "NONE", ["txtbsxh"] = "G2D01" }, "btnSearch.x"));
+		Assert.Contains("alert('请输入正确的博士生学号！')", b.Post(new() { ["txtssxh"] = "G2S01", ["txtbsxh"] = "" }, "btnSearch.x"));
+		Assert.Contains("alert('学号为G2N01的博士学生不是硕博连读生')", b.Post(new() { ["txtssxh"] = "G2S01", ["txtbsxh"] = "G2N01" }, "btnSearch.x"));
 	}
 }
