@@ -5,7 +5,7 @@ namespace Gmis.Tests;
 
 /// <summary>grades-2: MajorDegreePrint (专业学位成绩单打印),
 /// cjlr_bj1 (开课班成绩单, the print of xls_cjlr_bj), cWeb_az (安装打印控件, from xls_cjlr_bj) and its install page cWeb_azym,
-/// gghcjjs_popwin (规格化成绩计算窗口, ?ctermcode=), sscj_bscj (硕博连读生成绩转入).</summary>
+/// gghcjjs_popwin (规格化成绩计算窗口, ?ctermcode=), sscj_bscj (硕博连读生成绩转入), kcpjcjcx (课程平均成绩查询).</summary>
 [Collection("site")]
 public class Grades2Tests
 {
@@ -98,5 +98,21 @@ public class Grades2Tests
 		Assert.Contains("alert('请输入正确的硕士生学号！')", b.Post(new() { ["txtssxh"] = "NONE", ["txtbsxh"] = "G2D01" }, "btnSearch.x"));
 		Assert.Contains("alert('请输入正确的博士生学号！')", b.Post(new() { ["txtssxh"] = "G2S01", ["txtbsxh"] = "" }, "btnSearch.x"));
 		Assert.Contains("alert('学号为G2N01的博士学生不是硕博连读生')", b.Post(new() { ["txtssxh"] = "G2S01", ["txtbsxh"] = "G2N01" }, "btnSearch.x"));
+	}
+
+	[Fact]
+	public void CourseAveragesOfTheAcademicStudents()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('G2Y', N'均分院')
+			insert into py_kc (kcbh, kcmc, yxsh) values ('G2PJ1', N'均分课', 'G2Y')
+			insert into xj (xh, xm, xsfl) values ('G2J01', N'学一', '10'), ('G2J02', N'学二', '11'), ('G2J03', N'专硕', '21')
+			insert into py_cj (xh, termcode, kcbh, cj, kcxf) values ('G2J01', '1', 'G2PJ1', 92, 2), ('G2J02', '1', 'G2PJ1', 75, 2), ('G2J03', '1', 'G2PJ1', 10, 2), ('G2J01', '2', 'G2PJ1', 20, 2), ('G2J02', '1', 'G2PJ1', 0, 2)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Grades/kcpjcjcx.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/kcpjcjcx.aspx");
+		b.Post(new() { ["searchterm1$drpxq"] = "1", ["SearchYx1$drpyx"] = "G2Y" }, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains("<td>G2PJ1</td><td>均分课</td><td>92</td><td>75</td><td>84</td>", b.Html);	// academic students of the term with a score above 0
 	}
 }
