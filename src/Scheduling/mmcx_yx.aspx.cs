@@ -5,7 +5,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using GmisData;
 using Nsoft.Common;
-using Gmis.sysman;
 namespace Gmis.Scheduling
 {
 	public class mmcx_yx : PageBase
