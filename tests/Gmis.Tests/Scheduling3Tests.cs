@@ -1,8 +1,9 @@
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scheduling-3: Scheduling pages (学生密码查询, 院系学生密码查询, ...).</summary>
+/// <summary>scheduling-3: Scheduling pages (学生密码查询, 院系学生密码查询, 课程类别统计, ...).</summary>
 [Collection("site")]
 public class Scheduling3Tests
 {
@@ -33,5 +34,25 @@ public class Scheduling3Tests
 		Assert.Contains("<td>SMY01</td><td>郑一</td><td>ypw1</td><td>码学院</td>", b.Html);
 		b.Post(new() { ["txtxh"] = "SMY99" }, "btnSearch.x");
 		Assert.Contains("输入的学号不正确或该学生不在本院系", b.Html);
+	}
+
+	[Fact]
+	public void CourseCategoryCountCountsTheCoursesOfTheDepartmentAndListsThem()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'SL1', N'类学院') insert into dm_kclb (kclbm, kclb) values ('SL', N'类别甲') insert into py_rkjs (jsbh, jsxm, yxsh) values ('SLJ1', N'冯老师', 'SL1')");
+		Site.Sql("insert into py_kc (kcbh, kcmc, kclbm, yxsh, kkjj, pybj, jsbh) values ('SLK1', N'课一', 'SL', 'SL1', '1', '1', 'SLJ1'), ('SLK2', N'课二', 'SL', 'SL1', '0', '0', null), ('SLK3', N'课三', 'SL', '999', '0', '1', null)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/kclbtj.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/kclbtj.aspx");
+		b.Post(new() { ["drpyx"] = "SL1" }, "btnSearch.x");
+		Assert.Contains("<td>SL</td><td>类别甲</td><td>2</td>", b.Html);
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$lnkMc").Value);
+		Assert.Contains("kclbtj_mc.aspx", b.Url.ToString());
+		Assert.Contains("类别甲", b.Html);
+		Assert.Contains("<td>SLK1</td><td>课一</td>", b.Html);
+		Assert.Contains("<td>秋季</td><td>开课</td><td>冯老师</td>", b.Html);
+		Assert.Contains("<td>不开课</td>", b.Html);
+		Assert.DoesNotContain("SLK3", b.Html);
 	}
 }
