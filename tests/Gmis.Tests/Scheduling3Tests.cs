@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scheduling-3: Scheduling pages (学生密码查询, 院系学生密码查询, 课程类别统计, ...).</summary>
+/// <summary>scheduling-3: Scheduling pages (学生密码查询, 院系学生密码查询, 课程类别统计, 教师课程信息维护, ...).</summary>
 [Collection("site")]
 public class Scheduling3Tests
 {
@@ -54,5 +54,29 @@ public class Scheduling3Tests
 		Assert.Contains("<td>秋季</td><td>开课</td><td>冯老师</td>", b.Html);
 		Assert.Contains("<td>不开课</td>", b.Html);
 		Assert.DoesNotContain("SLK3", b.Html);
+	}
+
+	[Fact]
+	public void TeacherCourseInfoListsTheTeachersCoursesAndSavesTheirTexts()
+	{
+		Site.Sql("insert into py_kc (kcbh, kcmc, kcxf, kczxs, syzxs, kkjj, yxsh, jsbh) values ('SCK1', N'教师课一', 2, 36, 4, '2', '', 'admin'), ('SCK2', N'他人课', 2, 36, 0, '0', '', 'nobody')");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			Assert.Contains("<a href=\"Scheduling/kcxxwh_jslist.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+			b.Get("Scheduling/kcxxwh_jslist.aspx");
+			Assert.Contains("<td>SCK1</td><td>教师课一</td><td>2.0</td><td>36</td><td>春秋季</td>", b.Html);
+			Assert.DoesNotContain("SCK2", b.Html);
+			b.Get("Scheduling/kcxxwh_jsedit.aspx?kcbh=SCK1");
+			Assert.Contains("value=\"4/36\"", b.Html);
+			b.Post(new() { ["ObjectiveTextBox"] = "要求甲", ["ContentTextBox"] = "简介乙", ["ReferenceHoursTextBox"] = "文献丙" }, "$cmdAdd");
+			Assert.Contains("kcxxwh_jslist.aspx", b.Url.ToString());
+			b.Get("Scheduling/kcxxwh_jsedit.aspx?kcbh=SCK1");
+			Assert.Contains("要求甲</textarea>", b.Html);
+			Assert.Contains("简介乙</textarea>", b.Html);
+			Assert.Contains("文献丙</textarea>", b.Html);
+		}
+		finally { Site.Sql("delete from py_kc where kcbh in ('SCK1', 'SCK2')"); }
 	}
 }
