@@ -1,5 +1,6 @@
 -- 导入数据验证(各导入页的"验证数据"): 列出临时表中转不进正式表的行, 无行时方可转入; @lx 为导入项目:
 -- '6' 教师(jsemp, py_rkjs_dataimp → py_rkjs): 教师编号为空、已在教师库中或在导入数据中重复的行;
+-- '7' 导师(dsxxemp, xk_dsxx_dataimp → xk_dsxx): 导师编号为空、已在导师库中或在导入数据中重复的行;
 -- '9' 课程库(kckemp, py_kc_dataimp → py_kc): 课程编号为空、已在课程库中或在导入数据中重复的行
 create procedure p_dataimpyz_proc
 	@lx varchar(10)
@@ -16,3 +17,9 @@ if @lx='6'
 	from py_rkjs_dataimp a
 	where isnull(jsbh,'')='' or exists(select 1 from py_rkjs where jsbh=a.jsbh) or (select count(*) from py_rkjs_dataimp b where b.jsbh=a.jsbh)>1
 	order by jsbh
+if @lx='7'
+	select dsbh [导师编号], dsxm [姓名],
+		case when isnull(dsbh,'')='' then N'导师编号为空' when exists(select 1 from xk_dsxx where dsbh=a.dsbh) then N'导师库中已有此导师' else N'导入数据中导师编号重复' end [问题]
+	from xk_dsxx_dataimp a
+	where isnull(dsbh,'')='' or exists(select 1 from xk_dsxx where dsbh=a.dsbh) or (select count(*) from xk_dsxx_dataimp b where b.dsbh=a.dsbh)>1
+	order by dsbh

@@ -8,8 +8,6 @@ using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
 using GmisData;
 using LogicLayer;
-using Gmis.WorkFlow;
-using Gmis.Common;
 using Nsoft.Common;
 
 namespace Gmis.SysMsg

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit, sys_useEdit_norrator), 院系用户管理(sys_userManager1, sys_useEdit1), 院系代码维护(dmwh_yx), 专业学位专业维护(dmwh_sbxwzy, dmwh_sbxwzyedit), 工程领域代码维护(dmwh_gcly), 门类代码维护(dmwh_ml), 一级学科代码维护(dmwh_yjxk), 学位类型代码维护(dmwh_xwlx), 研究方向维护(dmwh_yjfx), 班级代码维护(dmwh_bj), 学号编排代码维护(dm_xhbp), 学期维护(dmwh_xq), 学生类别代码维护(dmwh_xslb), 二级学科代码维护(SecondDisciplinePage), 教室信息维护(ClassroomInfoPage), 课程库管理(dmwh_kc 即 CourseList, dmwh_kcedit, 逐条修改 dmwh_kcedit1), 子课程设置(SubCourseSetupPage), 菜单重组(sys_menusz), 数据导入对照表(dataimpdzb 即 DataImportPage), SQL执行(SqlZx), 设置当前学期(setcurrterm), 课程库导入(kckemp), 教师信息导入(jsemp), 短消息权限(msgqx), 通知公告(tzgglist, tzggedit), 站内短消息(msglist, sendmsg, msgdetail), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
+/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit, sys_useEdit_norrator), 院系用户管理(sys_userManager1, sys_useEdit1), 院系代码维护(dmwh_yx), 专业学位专业维护(dmwh_sbxwzy, dmwh_sbxwzyedit), 工程领域代码维护(dmwh_gcly), 门类代码维护(dmwh_ml), 一级学科代码维护(dmwh_yjxk), 学位类型代码维护(dmwh_xwlx), 研究方向维护(dmwh_yjfx), 班级代码维护(dmwh_bj), 学号编排代码维护(dm_xhbp), 学期维护(dmwh_xq), 学生类别代码维护(dmwh_xslb), 二级学科代码维护(SecondDisciplinePage), 教室信息维护(ClassroomInfoPage), 课程库管理(dmwh_kc 即 CourseList, dmwh_kcedit, 逐条修改 dmwh_kcedit1), 子课程设置(SubCourseSetupPage), 菜单重组(sys_menusz), 数据导入对照表(dataimpdzb 即 DataImportPage), SQL执行(SqlZx), 设置当前学期(setcurrterm), 课程库导入(kckemp), 教师信息导入(jsemp), 导师信息导入(dsxxemp), 短消息权限(msgqx), 通知公告(tzgglist, tzggedit), 站内短消息(msglist, sendmsg, msgdetail), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
 [Collection("site")]
 public class SysMsgTests
 {
@@ -966,6 +966,33 @@ public class SysMsgTests
 		b.Get("SysMsg/jsemp.aspx");
 		Assert.Contains("<td>JI01</td><td>导入教师JI01</td><td>教师库中已有此教师</td>", b.Post(new(), "btnyzsjwzx"));
 		Multipart.Post(http, "SysMsg/jsemp.aspx", new() { ["btnClear.x"] = "5", ["btnClear.y"] = "5" });
+	}
+
+	[Fact]
+	public void SupervisorsAreImportedFromAFileVerifiedAndTransferred()
+	{
+		Site.Sql(@"insert into dataimpetable (actionid, stablename, sfield, ttablename, tfield, tfieldtype, [desc]) values ('impdsxx_tmp', N'导入时选择', N'编号', 'xk_dsxx_dataimp', 'dsbh', N'字符型', N'导师编号'),
+			('impdsxx_tmp', N'导入时选择', N'姓名', 'xk_dsxx_dataimp', 'dsxm', N'字符型', N'姓名'), ('impdsxx_tmp', N'常量', 'DIY', 'xk_dsxx_dataimp', 'yxsh', N'字符型', N'院系')");
+		static string Xml(params string[] codes) => "<NewDataSet>" + string.Concat(codes.Select(c => $"<ds><编号>{c}</编号><姓名>导入导师{c}</姓名></ds>")) + "</NewDataSet>";
+		var http = Multipart.Admin();
+		var import = new Dictionary<string, string> { ["btnInsert.x"] = "5", ["btnInsert.y"] = "5" };
+		Assert.Contains("alert('请选择正确的ACCESS/EXCEL/DBF/XML文件!')", Multipart.Post(http, "SysMsg/dsxxemp.aspx", import, "upFile", "ds.doc", "x"));
+		Assert.Contains("导入导师DI01", Multipart.Post(http, "SysMsg/dsxxemp.aspx", import, "upFile", "ds.xml", Xml("DI01", "")));
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"SysMsg/dsxxemp.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+		b.Get("SysMsg/dsxxemp.aspx");
+		Assert.Contains("<td>导入导师</td><td>导师编号为空</td>", b.Post(new(), "btnyzsjwzx"));
+		Assert.Matches("name=\"btnzzsb\"[^>]*disabled", b.Html);
+		Multipart.Post(http, "SysMsg/dsxxemp.aspx", import, "upFile", "ds.xml", Xml("DI01"));
+		b.Get("SysMsg/dsxxemp.aspx");
+		b.Post(new(), "btnyzsjwzx");
+		Assert.Contains("alert('转入导师库成功！')", b.Post(new(), "btnzzsb"));
+		Assert.Contains("alert('临时数据清除成功！')", b.Post(new(), "btnClear.x"));
+		Multipart.Post(http, "SysMsg/dsxxemp.aspx", import, "upFile", "ds.xml", Xml("DI01"));
+		b.Get("SysMsg/dsxxemp.aspx");
+		Assert.Contains("<td>DI01</td><td>导入导师DI01</td><td>导师库中已有此导师</td>", b.Post(new(), "btnyzsjwzx"));
+		Multipart.Post(http, "SysMsg/dsxxemp.aspx", new() { ["btnClear.x"] = "5", ["btnClear.y"] = "5" });
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
