@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scholarship-english: 奖学金类别代码维护(ScholarshipCategoryPage), 院系奖学金管理(FacultyScholarshipList, FacultyScholarshipEdit), 专项奖学金管理(ScholarshipListPage, ScholarshipEditPage), 助研津贴审核(ScholarshipAuditPage), 普通奖学金分配设置(AllocationStandardSettings), 院系奖学金分配设置(AwardAllocationSettings), 专项奖学金分配标准(zxjxjyxfp), 专项奖学金院系分配(zxjxjsblr), 奖学金申报录入(ScholarshipAwardListPage, ScholarshipAwardEditPage), 普通奖学金分配(GeneralScholarshipAllocation), 普通奖学金查询(GeneralScholarshipSearch), 其它奖学金查询(OtherScholarshipSearch), 奖学金申报审核(ScholarshipReview), 基础生活津贴(jcshjt, jcshjt_ydxx); 学位英语: 校区代码维护(CampusCodePage), 校内单位维护(CampusUnitMaintenance), 教学楼维护(TeachingBuildingMaintenance), 监考人员维护(InvigilatorMaintenance), 考期维护(ExamPeriodPage), 题型设置(QuestionTypeSettingsPage), 证书编排与打印(AdmissionTicketPage, xwyyzkzdy_print), 成绩查询(DegreeEnglishScoreQueryPage), 成绩录入(ScoreEntryPage); 招生: 入学考试成绩查询(Admissions2/cjSearch), 数据导入字段对照(DataImportManagePage), 专业学位新生导入(dataimpzyxws), 全日制专业学位新生导入(dataimpzyxws_qrz), 入学考试成绩导入(dataimpcscj), 学历硕士新生导入(dataimpxlss), 学历博士新生导入(dataimpxlbs), 同等学力硕士导入(TdxlssDataImportPage), 同等学力博士导入(UploadImportPage), 硕士入学英语成绩导入(ScoreImportPage).</summary>
+/// <summary>scholarship-english: 奖学金类别代码维护(ScholarshipCategoryPage), 院系奖学金管理(FacultyScholarshipList, FacultyScholarshipEdit), 专项奖学金管理(ScholarshipListPage, ScholarshipEditPage), 助研津贴审核(ScholarshipAuditPage), 普通奖学金分配设置(AllocationStandardSettings), 院系奖学金分配设置(AwardAllocationSettings), 专项奖学金分配标准(zxjxjyxfp), 专项奖学金院系分配(zxjxjsblr), 奖学金申报录入(ScholarshipAwardListPage, ScholarshipAwardEditPage), 普通奖学金分配(GeneralScholarshipAllocation), 普通奖学金查询(GeneralScholarshipSearch), 其它奖学金查询(OtherScholarshipSearch), 奖学金申报审核(ScholarshipReview), 基础生活津贴(jcshjt, jcshjt_ydxx); 学位英语: 校区代码维护(CampusCodePage), 校内单位维护(CampusUnitMaintenance), 教学楼维护(TeachingBuildingMaintenance), 监考人员维护(InvigilatorMaintenance), 考期维护(ExamPeriodPage), 题型设置(QuestionTypeSettingsPage), 证书编排与打印(AdmissionTicketPage, xwyyzkzdy_print), 成绩查询(DegreeEnglishScoreQueryPage), 成绩录入(ScoreEntryPage), 桌面标签打印(applyPrint_zmb, 由报名结果页打开); 招生: 入学考试成绩查询(Admissions2/cjSearch), 数据导入字段对照(DataImportManagePage), 专业学位新生导入(dataimpzyxws), 全日制专业学位新生导入(dataimpzyxws_qrz), 入学考试成绩导入(dataimpcscj), 学历硕士新生导入(dataimpxlss), 学历博士新生导入(dataimpxlbs), 同等学力硕士导入(TdxlssDataImportPage), 同等学力博士导入(UploadImportPage), 硕士入学英语成绩导入(ScoreImportPage).</summary>
 [Collection("site")]
 public class ScholarshipEnglishTests
 {
@@ -789,6 +789,23 @@ public class ScholarshipEnglishTests
 		Assert.Contains("<th>学号</th><th>姓名</th>", b.Html);	// 列名换成对照的说明
 		Assert.Matches("<td>YY001</td><td>英甲</td><td>[^<]*</td><td>66</td>", b.Html);
 		Site.Sql("delete from dataimpexp where actionid='impssyyrxcj'");	// 字段对照的测试也用这个动作
+	}
+
+	[Fact]
+	public void DeskLabelsArePrintedForTheCandidatesListedOnTheRegistrationPage()
+	{
+		Site.Sql(@"insert into yytk_kq (kqbh, kqmc, ksrq, kssj) values ('K51', N'标签考期', '2073-05-10', ' 09:00') insert into py_xs (xsbh, xsmc) values ('ZB1', N'标签学院')
+			insert into xj (xh, xm, nj, yxsh) values (N'ZB001', N'标签甲', '2073', 'ZB1')
+			insert into yytk_bxcj (kqbh, zkzh, xh, xm) values ('K51', '107301', N'ZB001', N'标签甲')
+			insert into py_xwyykcap (kqbh, xh, zkzh, jsbh, kch) values ('K51', N'ZB001', '107301', 'ZBR1', '07')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Scheduling/DegreeEnglishRegistrationPage.aspx");
+		b.Post(new() { ["dlistxq"] = "K51", ["FacultyList"] = "ZB1" }, "BtnCancel.x");
+		Assert.Contains("window.open('../DegreeEnglish/applyPrint_zmb.aspx')", b.Post(new(), "$linkPrint"));
+		b.Get("DegreeEnglish/applyPrint_zmb.aspx");
+		Assert.Contains("cWeb.SetCellString(5,2,0,'07'); cWeb.SetCellString(7,2,0,'2073-05-10 09:00'); cWeb.SetCellString(2,3,0,'107301'); cWeb.SetCellString(7,3,0,'标签甲');", b.Html);
+		Assert.Contains("cWeb.PrintSheet(0,0);", b.Html);
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
