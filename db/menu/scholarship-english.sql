@@ -1,4 +1,4 @@
--- scholarship-english 部分的菜单: 奖助管理(16)下的奖学金类别代码维护
+-- scholarship-english 部分的菜单: 奖助管理(16)下的奖学金类别代码维护、院系奖学金管理、专项奖学金管理、助研津贴审核、普通奖学金分配设置、院系奖学金分配设置、专项奖学金分配标准、专项奖学金院系分配、奖学金申报录入、普通奖学金分配、普通奖学金查询、其它奖学金查询、奖学金申报审核、基础生活津贴; 学位管理(14)下的校区代码维护、校内单位维护、教学楼维护、监考人员维护、学位英语考期维护、学位英语题型设置、学位英语证书编排与打印、学位英语成绩查询、学位英语成绩录入; 招生管理(10)下的硕士初试成绩查询、数据导入字段对照、专业学位新生导入、全日制专业学位新生导入、入学考试成绩导入、学历硕士新生导入、学历博士新生导入、同等学力硕士导入、同等学力博士导入、硕士入学英语成绩导入
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1640', N'奖学金类别代码维护', 'Scholarship/ScholarshipCategoryPage.aspx', '2', '16', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1640')
 GO
