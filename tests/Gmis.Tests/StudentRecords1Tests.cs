@@ -4,7 +4,7 @@ using Xunit;
 namespace Gmis.Tests;
 
 /// <summary>studentrecords-1: StudentLoanPage, SupervisorTaskNotice with SupervisorTaskNoticePrint, student_cfxx (学生处分),
-/// VisitingStudentQueryPage (进修生查询), ptslist, pts (进修生管理, 登记), RegistrationFieldControl (信息录入字段控制), ExamScoreListPage, StudentTestScoreList (统考成绩), StudentRosterPrint (学历生名单打印) with xlsmddy1 (its print page, of studentrecords-2).</summary>
+/// VisitingStudentQueryPage (进修生查询), ptslist, pts (进修生管理, 登记), RegistrationFieldControl (信息录入字段控制), ExamScoreListPage, StudentTestScoreList (统考成绩), changeds, changedsView (导师变更, 变更记录), StudentRosterPrint (学历生名单打印) with xlsmddy1 (its print page, of studentrecords-2).</summary>
 [Collection("site")]
 public class StudentRecords1Tests
 {
@@ -211,5 +211,31 @@ public class StudentRecords1Tests
 		b.Post(new() { ["SearchYxZy1$drpyx"] = "C1" }, "$SearchYxZy1$drpyx");
 		b.Post(new(), "cmdQuery.x");
 		Assert.Contains("(共:0人)", b.Html);
+	}
+
+	[Fact]
+	public void ChangesTheSupervisorOfChosenStudentsAndKeepsARecord()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xk_dsxx (dsbh, dsxm, yxsh) values ('R1DS', N'新导师甲', 'C2')
+			insert into xj (xh, xm, yxsh, zydm, nj, xslb, xsfl, status, dsbh) values ('R1D01', N'换导甲', 'C2', 'C201', '2030', 'C', '11', '1', 'CD1'), ('R1D02', N'换导乙', 'C2', 'C201', '2030', 'C', '11', '1', 'CD1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"StudentRecords/changeds.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=11"));
+		b.Get("StudentRecords/changeds.aspx");
+		b.Post(new() { ["SearchYx1$drpyx"] = "C2" }, "cmdQuery.x");
+		Assert.DoesNotContain("张一", b.Html);
+		Assert.Contains("alert('请选择导师!')", b.Post(new(), "ImageButton1.x"));
+		Assert.Contains("alert('请选择要更改导师的学生信息!')", b.Post(new() { ["txtdsbh"] = "R1DS" }, "ImageButton1.x"));
+		b.Post(new() { ["txtdsbh"] = "R1DS", ["TextBox1"] = "导师调离", [RowButton(b.Html, "R1D01", "chkSel")] = "on", [RowButton(b.Html, "R1D02", "chkSel")] = "on" }, "ImageButton1.x");
+		Assert.Matches("R1D01</td><td>.*?换导甲.*?新导师甲</a>", b.Html);
+		Assert.Matches("R1D02</td><td>.*?换导乙.*?新导师甲</a>", b.Html);
+		b.Get("StudentRecords/changedsView.aspx");
+		b.Post(new() { ["drpCode1"] = "like", ["txtxhValue"] = "R1D0" }, "cmdQuery.x");
+		Assert.Contains("(共:2人)", b.Html);
+		Assert.Matches($"<td>R1D01</td><td>换导甲</td><td>测试二院</td><td>[^<]*</td><td>王导师</td><td>新导师甲</td><td>{DateTime.Now:yyyy-MM-dd}</td><td>导师调离</td>", b.Html);
+		b.Post(new(), "$" + RowButton(b.Html, "R1D01", "LinkButton2"));
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.DoesNotContain("换导甲", b.Html);
 	}
 }
