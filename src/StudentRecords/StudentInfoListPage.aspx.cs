@@ -18,11 +18,11 @@ namespace Gmis.StudentRecords
 		protected System.Web.UI.WebControls.HyperLink lnkExit;
 		protected System.Web.UI.WebControls.DataGrid dgData;
 		protected System.Web.UI.HtmlControls.HtmlInputImage cmdQuery;
-		protected Gmis.StudentRecords.SeachSel SeachSel1;
-		protected Gmis.StudentRecords.SeachSel SeachSel2;
-		protected Gmis.StudentRecords.SeachSel SeachSel3;
-		protected Gmis.StudentRecords.SeachSel SeachSel4;
-		protected Gmis.StudentRecords.SearchYx SearchYx1;
+		protected Gmis.SeachSel SeachSel1;
+		protected Gmis.SeachSel SeachSel2;
+		protected Gmis.SeachSel SeachSel3;
+		protected Gmis.SeachSel SeachSel4;
+		protected Gmis.SearchYx SearchYx1;
 	
 		private void Page_Load(object sender, System.EventArgs e)
 		{
@@ -162,7 +162,7 @@ namespace Gmis.StudentRecords
 				// The print page reads its selection from Session["xh"], so that key must be set
 				// before the page opens.
 				Session["xh"]=pl.ToString();
-				this.Page.RegisterStartupScript("1","<script language=javascript>window.open('xsxjkprint.aspx')</script>");
+				this.Page.RegisterStartupScript("1","<script language=javascript>window.open('StudentInfoPrintPage.aspx')</script>");
 			};
 		}
 		/// <summary>

@@ -4,7 +4,7 @@ using Xunit;
 namespace Gmis.Tests;
 
 /// <summary>studentrecords-1: StudentLoanPage, SupervisorTaskNotice with SupervisorTaskNoticePrint, student_cfxx (学生处分),
-/// VisitingStudentQueryPage (进修生查询), ptslist, pts (进修生管理, 登记), RegistrationFieldControl (信息录入字段控制), ExamScoreListPage, StudentTestScoreList (统考成绩), changeds, changedsView (导师变更, 变更记录), StudentRosterPrint (学历生名单打印) with xlsmddy1 (its print page, of studentrecords-2).</summary>
+/// VisitingStudentQueryPage (进修生查询), ptslist, pts (进修生管理, 登记), RegistrationFieldControl (信息录入字段控制), ExamScoreListPage, StudentTestScoreList (统考成绩), changeds, changedsView (导师变更, 变更记录), StudentInfoListPage with StudentInfoPrintPage (学籍卡打印), StudentRosterPrint (学历生名单打印) with xlsmddy1 (its print page, of studentrecords-2).</summary>
 [Collection("site")]
 public class StudentRecords1Tests
 {
@@ -238,4 +238,26 @@ public class StudentRecords1Tests
 		Assert.Contains("(共:1人)", b.Html);
 		Assert.DoesNotContain("换导甲", b.Html);
 	}
+
+	[Fact]
+	public void PrintsTheRecordCardsOfChosenStudents()
+	{
+		CoreTests.Codes();
+		Site.Sql("insert into xj (xh, xm, xb, yxsh, zydm, nj, xslb, xsfl, status, dsbh, csrq, rxrq, sfzh) values ('R1K01', N'学籍甲', N'男', 'C2', 'C201', '2031', 'C', '11', '1', 'CD1', '1998-02-03', '2031-09-01', 'R1KS')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"StudentRecords/StudentInfoListPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=11"));
+		b.Get("StudentRecords/StudentInfoListPage.aspx");
+		b.Post(new() { ["SearchYx1$drpyx"] = "C2" }, "cmdQuery.x");
+		Assert.Matches("<td>R1K01</td><td><a [^>]*>学籍甲</a></td><td>男</td><td>1998/02/03</td><td>测试二院</td><td>王导师</td>", b.Html);
+		Assert.DoesNotContain("张一", b.Html);
+		Assert.Contains("alert('请选择学生!')", b.Post(new(), "$linkPrint"));
+		b.Post(new() { [RowButton(b.Html, "R1K01", "chkSel")] = "on" }, "$linkPrint");
+		Assert.Contains("window.open('StudentInfoPrintPage.aspx')", b.Html);
+		b.Get("StudentRecords/StudentInfoPrintPage.aspx");
+		foreach (var c in new[] { "(4,4,0,'R1K01')", "(4,5,0,'学籍甲')", "(4,9,0,'R1KS')", "(4,10,0,'测试二院')", "(4,11,0,'二院专业')", "(4,12,0,'测试硕士')", "(4,14,0,'1998/02/03')", "(4,16,0,'王导师')" })
+			Assert.Contains("cWeb.SetCellString" + c, b.Html);
+		Assert.Contains("cWeb.PrintPreview(0,0);", b.Html);
+	}
+
 }
