@@ -118,7 +118,7 @@ namespace Gmis.Grades
             if (Nsoft.Common.PageBase.xxdm().ToString() == "10856")
                 Response.Write("<script language=javascript>window.open('zqsxshView_shgc.aspx?xh=" + temp + "')</script>");
                         else
-                            Response.Write("<script language=javascript>window.open('zqsxshView.aspx?xh=" + temp + "')</script>");
+                            Response.Write("<script language=javascript>window.open('ReviewViewPage.aspx?xh=" + temp + "')</script>");
 		}
     
 		private void cmdAdd_Click(object sender, System.EventArgs e)

@@ -196,7 +196,7 @@ namespace Gmis.Grades
         private void linkPrint_Click(object sender, System.EventArgs e)
         {
             Session["zqsxshxh"] = lblxh.Text.Trim();
-            Page.RegisterStartupScript("1", "<script language=javascript>window.open('zqsxshdy.aspx')</script>");     
+            Page.RegisterStartupScript("1", "<script language=javascript>window.open('ReviewPrintPage.aspx')</script>");     
         }
 	}
 }

@@ -5,7 +5,8 @@ namespace Gmis.Tests;
 
 /// <summary>grades-2: MajorDegreePrint (专业学位成绩单打印),
 /// cjlr_bj1 (开课班成绩单, the print of xls_cjlr_bj), cWeb_az (安装打印控件, from xls_cjlr_bj) and its install page cWeb_azym,
-/// gghcjjs_popwin (规格化成绩计算窗口, ?ctermcode=), sscj_bscj (硕博连读生成绩转入), kcpjcjcx (课程平均成绩查询).</summary>
+/// gghcjjs_popwin (规格化成绩计算窗口, ?ctermcode=), sscj_bscj (硕博连读生成绩转入), kcpjcjcx (课程平均成绩查询),
+/// ReviewViewPage (中期筛选登记表, from zqsxsh_dssh), ReviewPrintPage (中期筛选考核表, the print of zqsxsh_shgc).</summary>
 [Collection("site")]
 public class Grades2Tests
 {
@@ -114,5 +115,29 @@ public class Grades2Tests
 		b.Post(new() { ["searchterm1$drpxq"] = "1", ["SearchYx1$drpyx"] = "G2Y" }, "cmdQuery.x");
 		Assert.Contains("(共:1人)", b.Html);
 		Assert.Contains("<td>G2PJ1</td><td>均分课</td><td>92</td><td>75</td><td>84</td>", b.Html);	// academic students of the term with a score above 0
+	}
+
+	[Fact]
+	public void ShowsAndPrintsTheMidtermReviewOfAStudent()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj (xh, xm, yxsh, zydm, xsfl, dsbh, yjfx) values ('G2R01', N'中期生', 'C1', 'C101', '10', 'CD1', N'方向甲')
+			insert into zqsxdjb (xh, jlcf, zzsxbx, bxkccj, dsyj, ywkhzp, khdj, fwhjg, xwkpjjd) values ('G2R01', N'无处分', N'表现好', N'良好', N'同意', N'通过', N'优秀', '1', '0')
+			insert into py_cj (xh, termcode, kcbh, cj, kcxf, xwk) values ('G2R01', '1', 'G2RK1', 85, 2, '1'), ('G2R01', '1', 'G2RK2', 70, 1, '0')
+			insert into py_pyjh (xh, kcbh, kcxf, xklx) values ('G2R01', 'G2RK1', 2, '1'), ('G2R01', 'G2RK3', 3, '1'), ('G2R01', 'G2RK2', 1, '0')
+			insert into xw_lwktbgsqb (xh, lwtm, sftg) values ('G2R01', N'题目', '2')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Grades/ReviewViewPage.aspx?xh=G2R01");
+		foreach (var s in new[] { "<span id=\"lblxm\">中期生</span>", "<span id=\"lblds\">王导师</span>", "<span id=\"lblzy\">一院专业</span>", "<span id=\"lblyjfx\">方向甲</span>",
+			"<span id=\"lblyxxwxf\">2.0</span>", "<span id=\"lblyxzxf\">3.0</span>", "<span id=\"lblwxxfzs\">1.0</span>", "无处分</textarea>", "通过</textarea>" })
+			Assert.Contains(s, b.Html);
+		Assert.Contains("<script>window.close();</script>", b.Post(new(), "$linkClose"));
+		b.Get("Grades/zqsxsh_shgc.aspx?xh=G2R01");
+		Assert.Contains("window.open('ReviewPrintPage.aspx')", b.Post(new(), "$linkPrint"));
+		b.Get("Grades/ReviewPrintPage.aspx");
+		foreach (var s in new[] { "(3,5,0,'G2R01')", "(7,5,0,'中期生')", "(10,5,0,'王导师')", "(3,6,0,'测试一院')", "(4,8,0,'表现好')", "(7,23,0,'优秀√')", "(6,24,0,'警告√')", "(2,27,0,'同意√')",
+			"(4,12,0,'3.50')", "(4,11,0,'2.0')", "(6,11,0,'3.0')", "(8,11,0,'3.0')", "(10,11,0,'3.0')", "(5,21,0,'通过√')" })
+			Assert.Contains("cWeb.SetCellString" + s, b.Html);
 	}
 }

@@ -203,7 +203,7 @@ public class Grades3Tests
 		var row = Regex.Match(b.Html, @"<tr[^>]*>\s*<td>G3Q01</td>.*?</tr>", RegexOptions.Singleline).Value;
 		var box = Regex.Match(row, "name=\"([^\"]*txtdsyj)\"").Groups[1].Value;
 		Assert.Contains("alert('保存成功!')", b.Post(new() { [box] = "同意参加" }, "$cmdAdd"));
-		Assert.Contains("window.open('zqsxshView.aspx?xh=G3Q01')", b.Post(new(), "$" + box.Replace("txtdsyj", "ctl00")));
+		Assert.Contains("window.open('ReviewViewPage.aspx?xh=G3Q01')", b.Post(new(), "$" + box.Replace("txtdsyj", "ctl00")));
 		Assert.Contains("value=\"同意参加\"", b.Get("Grades/zqsxsh_dssh.aspx"));
 
 		Assert.Contains("<a href=\"Grades/zqsxsh_yjsy.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
