@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>graduation-2: 留学过程信息添加(TrainingRecordAddPage), 留学过程信息修改(TrainingRecordEditPage), 研究生综合考核(StudentAssessmentList yjszhkhlist, StudentAssessmentEdit yjszhkh, StudentAssessmentPrint yjszhkhprint), 就业信息登记(EmploymentList, jyxxdjEdit).</summary>
+/// <summary>graduation-2: 留学过程信息添加(TrainingRecordAddPage), 留学过程信息修改(TrainingRecordEditPage), 研究生综合考核(StudentAssessmentList yjszhkhlist, StudentAssessmentEdit yjszhkh, StudentAssessmentPrint yjszhkhprint), 就业信息登记(EmploymentList, jyxxdjEdit), 就业信息导出(EmploymentExport).</summary>
 [Collection("site")]
 public class Graduation2Tests
 {
@@ -96,6 +96,30 @@ public class Graduation2Tests
 		b.Post(new() { ["YearDropDown"] = "2095" }, "Image2.x");
 		Assert.Contains("<td>G2XY01</td>", b.Html);
 	}
+
+	/// <summary>EmploymentExport: lists a year's registered masters and writes the report file (统招 students, xslb 2) and the full file as dBASE files named by the school code.</summary>
+	[Fact]
+	public void EmploymentExportWritesTheYearsFiles()
+	{
+		Site.Sql("insert into xj (xh, xm, xb, xsfl, xslb) values ('G2DC01', N'导出甲', N'女', '10', '2'), ('G2DC02', N'导出乙', N'男', '10', '9')");
+		Site.Sql("insert into jy_jyxxb (nd, xh, xm, jsdw) values ('2094', 'G2DC01', N'导出甲', N'导出公司'), ('2094', 'G2DC02', N'导出乙', N'乙公司')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation2/EmploymentExport.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation2/EmploymentExport.aspx");
+		b.Post(new() { ["YearDropDown"] = "2094" }, "Image2.x");
+		Assert.Contains("(共有2人)", b.Html);
+		Assert.Contains("window.open('/out/ss10000.DBF')", b.Post(new() { ["YearDropDown"] = "2094" }, "$cmdAdd"));
+		var dbf = Dbf(b, "out/ss10000.dbf");
+		Assert.Contains("\xb5\xbc\xb3\xf6\xb9\xab\xcb\xbe", dbf);	// 导出公司 in GBK
+		Assert.DoesNotContain("\xd2\xd2\xb9\xab\xcb\xbe", dbf);	// 乙公司: the 单证 student (xslb 9) is not in it
+		Assert.Contains("window.open('/out/ss10000.DBF')", b.Post(new() { ["YearDropDown"] = "2094" }, "$Linkbutton1"));
+		Assert.Contains("G2DC01", Dbf(b, "out/ss10000.dbf"));
+		Assert.DoesNotContain("G2DC02", Dbf(b, "out/ss10000.dbf"));
+	}
+
+	// a file the program wrote, its bytes as Latin-1 text
+	static string Dbf(Browser b, string path) => System.Text.Encoding.Latin1.GetString(((HttpClient)typeof(Browser).GetField("http", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(b)).GetByteArrayAsync(Site.Root + path).Result);
 
 	// posts the form as multipart/form-data (the pages read their file input), with a small file in filefj when fileName is given
 	static void PostWithFile(Browser b, Dictionary<string, string> fields, string target, string fileName)
