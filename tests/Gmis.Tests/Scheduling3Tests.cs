@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scheduling-3: Scheduling pages (学生密码查询, 院系学生密码查询, 课程类别统计, 教师课程信息维护, ...).</summary>
+/// <summary>scheduling-3: Scheduling pages (学生密码查询, 院系学生密码查询, 课程类别统计, 教师课程信息维护, 排课结果查询, ...).</summary>
 [Collection("site")]
 public class Scheduling3Tests
 {
@@ -78,5 +78,25 @@ public class Scheduling3Tests
 			Assert.Contains("文献丙</textarea>", b.Html);
 		}
 		finally { Site.Sql("delete from py_kc where kcbh in ('SCK1', 'SCK2')"); }
+	}
+
+	[Fact]
+	public void ScheduleQueryListsTheDepartmentsClassesOfTheTermAndExportsThem()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('SP1', N'排学院') insert into py_rkjs (jsbh, jsxm) values ('SPT1', N'褚老师') insert into py_jsjbxx (jslbh, dz) values ('SPR1', N'二教202')");
+		Site.Sql(@"insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, kcxf, kczxs, zjjsbh, jsbh, kkfs, rnrs, xkrs, sksj) select max(termCode), N'排1班', 'SPK1', N'排课一', 'SP1', 3, 54, 'SPT1', 'SPR1', '1', 40, 12, N'周二' from py_tabterm
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, kkfs) select max(termCode), N'排2班', 'SPK2', N'排课二', 'SP1', '0' from py_tabterm
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx) select min(termCode), N'旧班', 'SPK3', N'旧课', 'SP1' from py_tabterm where termCode < (select max(termCode) from py_tabterm)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/pkjlcx.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/pkjlcx.aspx");
+		b.Post(new() { ["drpyx"] = "SP1" }, "btnSearch.x");
+		Assert.Contains("(共:2条记录)", b.Html);
+		Assert.Contains("<td>SPK1</td><td>排课一</td><td>排1班</td><td>3.0</td><td>54</td><td>网上选课</td><td>褚老师</td><td>&nbsp;</td><td>40</td><td>12</td><td>周二</td><td>二教202</td>", b.Html);
+		Assert.Contains("<td>人工安排</td>", b.Html);
+		Assert.DoesNotContain("SPK3", b.Html);
+		Assert.Contains("(共:1条记录)", b.Post(new() { ["txtkcbh"] = "SPK2" }, "btnSearch.x"));
+		Assert.Matches("window.open\\('[^']*排学院.csv", b.Post(new(), "$lnkToExcel"));
 	}
 }
