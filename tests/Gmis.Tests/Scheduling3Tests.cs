@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scheduling-3: Scheduling pages (学生密码查询, 院系学生密码查询, 课程类别统计, 教师课程信息维护, 排课结果查询, ...).</summary>
+/// <summary>scheduling-3: Scheduling pages (学生密码查询, 院系学生密码查询, 课程类别统计, 教师课程信息维护, 排课结果查询, 课程成绩录入情况查询, ...).</summary>
 [Collection("site")]
 public class Scheduling3Tests
 {
@@ -98,5 +98,25 @@ public class Scheduling3Tests
 		Assert.DoesNotContain("SPK3", b.Html);
 		Assert.Contains("(共:1条记录)", b.Post(new() { ["txtkcbh"] = "SPK2" }, "btnSearch.x"));
 		Assert.Matches("window.open\\('[^']*排学院.csv", b.Post(new(), "$lnkToExcel"));
+	}
+
+	[Fact]
+	public void GradeEntryQueryListsTheClassesWithoutGradesElseThoseWithGrades()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('SQ1', N'录学院')");
+		Site.Sql(@"insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx) select max(termCode), N'录1班', 'SQK1', N'已录课', 'SQ1' from py_tabterm
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx) select max(termCode), N'录2班', 'SQK2', N'未录课', 'SQ1' from py_tabterm
+			insert into py_cj (xh, kcbh, bjid, cj) select 'SQX1', 'SQK1', id, 80 from py_kkbj where kcbh = 'SQK1'");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/kclrqkc.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/kclrqkc.aspx");
+		b.Post(new() { ["drpyx"] = "SQ1" }, "btnSearch.x");
+		Assert.Contains("(共:1条记录)", b.Html);
+		Assert.Contains("<td>SQK2</td><td>未录课</td><td>录2班</td>", b.Html);
+		b.Post(new() { ["tl"] = "rdoytl" }, "btnSearch.x");
+		Assert.Contains("<td>SQK1</td><td>已录课</td><td>录1班</td>", b.Html);
+		Assert.DoesNotContain("SQK2", b.Html);
+		Assert.Matches("window.open\\('[^']*录学院.csv", b.Post(new(), "$lnkToExcel"));
 	}
 }
