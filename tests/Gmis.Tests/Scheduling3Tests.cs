@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scheduling-3: Scheduling pages (学生密码查询, 院系学生密码查询, 课程类别统计, 教师课程信息维护, 排课结果查询, 课程成绩录入情况查询, ...).</summary>
+/// <summary>scheduling-3: Scheduling pages (学生密码查询, 院系学生密码查询, 课程类别统计, 教师课程信息维护, 排课结果查询, 课程成绩录入情况查询, 课程开课设置, ...).</summary>
 [Collection("site")]
 public class Scheduling3Tests
 {
@@ -118,5 +118,23 @@ public class Scheduling3Tests
 		Assert.Contains("<td>SQK1</td><td>已录课</td><td>录1班</td>", b.Html);
 		Assert.DoesNotContain("SQK2", b.Html);
 		Assert.Matches("window.open\\('[^']*录学院.csv", b.Post(new(), "$lnkToExcel"));
+	}
+
+	[Fact]
+	public void CourseOpeningSettingTurnsACourseOffAndListsByState()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('SZ1', N'设学院') insert into py_kc (kcbh, kcmc, yxsh, kkjj, pybj) values ('SZK1', N'开课甲', 'SZ1', '0', '1'), ('SZK2', N'开课乙', 'SZ1', '1', '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/kckksz.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/kckksz.aspx");
+		b.Post(new() { ["drpyx"] = "SZ1" }, "btnSearch.x");
+		Assert.Contains("(共:2条记录)", b.Html);
+		Assert.Matches("SZK1</td>.*开课甲.*<td>春季</td><td>开课</td>", b.Html);
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkButton1").Value);
+		Assert.Matches("SZK1</td>.*开课甲.*<td>春季</td><td>不开课</td>", b.Html);
+		Assert.Contains("(共:0条记录)", b.Post(new() { ["rdoState"] = "1" }, "$rdoState"));
+		Assert.Contains("(共:2条记录)", b.Post(new() { ["rdoState"] = "0" }, "$rdoState"));
+		Assert.Matches("window.open\\('[^']*课程开课目录信息表.csv", b.Post(new(), "$lnkToExcel"));
 	}
 }
