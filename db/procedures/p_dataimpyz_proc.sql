@@ -1,5 +1,5 @@
 -- 导入数据验证(各导入页的"验证数据"): 列出临时表中转不进正式表的行, 无行时方可转入; @lx 为导入项目:
--- '1' 学历硕士(xlssemp)、'3' 专业学位(ImportStudentPage)、'4' 同等学力(StudentDataImportPage)新生(xj_dataimp → xj): 学号为空、已在学籍中或在导入数据中重复的行;
+-- '1' 学历硕士(xlssemp)、'3' 专业学位(ImportStudentPage)、'4' 同等学力(StudentDataImportPage)、'2' 学历博士(StudentDataImportPage2)新生(xj_dataimp → xj): 学号为空、已在学籍中或在导入数据中重复的行;
 -- '6' 教师(jsemp, py_rkjs_dataimp → py_rkjs): 教师编号为空、已在教师库中或在导入数据中重复的行;
 -- '7' 导师(dsxxemp, xk_dsxx_dataimp → xk_dsxx): 导师编号为空、已在导师库中或在导入数据中重复的行;
 -- '9' 课程库(kckemp, py_kc_dataimp → py_kc): 课程编号为空、已在课程库中或在导入数据中重复的行
@@ -24,7 +24,7 @@ if @lx='7'
 	from xk_dsxx_dataimp a
 	where isnull(dsbh,'')='' or exists(select 1 from xk_dsxx where dsbh=a.dsbh) or (select count(*) from xk_dsxx_dataimp b where b.dsbh=a.dsbh)>1
 	order by dsbh
-if @lx='1' or @lx='3' or @lx='4'
+if @lx='1' or @lx='2' or @lx='3' or @lx='4'
 	select xh [学号], xm [姓名],
 		case when isnull(xh,'')='' then N'学号为空' when exists(select 1 from xj where xh=a.xh) then N'学籍中已有此学号' else N'导入数据中学号重复' end [问题]
 	from xj_dataimp a

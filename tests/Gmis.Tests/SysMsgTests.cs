@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit, sys_useEdit_norrator), 院系用户管理(sys_userManager1, sys_useEdit1), 院系代码维护(dmwh_yx), 专业学位专业维护(dmwh_sbxwzy, dmwh_sbxwzyedit), 工程领域代码维护(dmwh_gcly), 门类代码维护(dmwh_ml), 一级学科代码维护(dmwh_yjxk), 学位类型代码维护(dmwh_xwlx), 研究方向维护(dmwh_yjfx), 班级代码维护(dmwh_bj), 学号编排代码维护(dm_xhbp), 学期维护(dmwh_xq), 学生类别代码维护(dmwh_xslb), 二级学科代码维护(SecondDisciplinePage), 教室信息维护(ClassroomInfoPage), 课程库管理(dmwh_kc 即 CourseList, dmwh_kcedit, 逐条修改 dmwh_kcedit1), 子课程设置(SubCourseSetupPage), 菜单重组(sys_menusz), 数据导入对照表(dataimpdzb 即 DataImportPage), SQL执行(SqlZx), 设置当前学期(setcurrterm), 课程库导入(kckemp), 教师信息导入(jsemp), 导师信息导入(dsxxemp), 学历硕士新生导入(xlssemp), 专业学位新生导入(ImportStudentPage), 同等学力新生导入(StudentDataImportPage), 短消息权限(msgqx), 通知公告(tzgglist, tzggedit), 站内短消息(msglist, sendmsg, msgdetail), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
+/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit, sys_useEdit_norrator), 院系用户管理(sys_userManager1, sys_useEdit1), 院系代码维护(dmwh_yx), 专业学位专业维护(dmwh_sbxwzy, dmwh_sbxwzyedit), 工程领域代码维护(dmwh_gcly), 门类代码维护(dmwh_ml), 一级学科代码维护(dmwh_yjxk), 学位类型代码维护(dmwh_xwlx), 研究方向维护(dmwh_yjfx), 班级代码维护(dmwh_bj), 学号编排代码维护(dm_xhbp), 学期维护(dmwh_xq), 学生类别代码维护(dmwh_xslb), 二级学科代码维护(SecondDisciplinePage), 教室信息维护(ClassroomInfoPage), 课程库管理(dmwh_kc 即 CourseList, dmwh_kcedit, 逐条修改 dmwh_kcedit1), 子课程设置(SubCourseSetupPage), 菜单重组(sys_menusz), 数据导入对照表(dataimpdzb 即 DataImportPage), SQL执行(SqlZx), 设置当前学期(setcurrterm), 课程库导入(kckemp), 教师信息导入(jsemp), 导师信息导入(dsxxemp), 学历硕士新生导入(xlssemp), 专业学位新生导入(ImportStudentPage), 同等学力新生导入(StudentDataImportPage), 学历博士新生导入(StudentDataImportPage2), 短消息权限(msgqx), 通知公告(tzgglist, tzggedit), 站内短消息(msglist, sendmsg, msgdetail), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
 [Collection("site")]
 public class SysMsgTests
 {
@@ -1077,6 +1077,31 @@ public class SysMsgTests
 		Assert.Contains("alert('转入学籍库成功！')", b.Post(new(), "TransferButton"));
 		Assert.Contains("alert('临时数据清除成功！')", b.Post(new() { ["YearBox"] = "2092", ["EnrollDateBox"] = "2092-03-01" }, "btnClear.x"));
 		Site.Sql("delete from xj where xh in ('TI00', 'TI01')");
+	}
+
+	[Fact]
+	public void DoctoralFreshmenAreImportedVerifiedAndTransferred()
+	{
+		Site.Sql(@"insert into dataimpetable (actionid, stablename, sfield, ttablename, tfield, tfieldtype, [desc]) values ('impxlbs_tmp', N'导入时选择', N'学号', 'xj_dataimp', 'xh', N'字符型', N'学号'),
+			('impxlbs_tmp', N'导入时选择', N'姓名', 'xj_dataimp', 'xm', N'字符型', N'姓名'), ('impxlbs_tmp', N'常量', '@nj', 'xj_dataimp', 'nj', N'字符型', N'年级'), ('impxlbs_tmp', N'常量', '@rxrq', 'xj_dataimp', 'rxrq', N'日期型', N'入学日期'),
+			('impxlbs_tmp', N'常量', '@xsfl', 'xj_dataimp', 'xsfl', N'字符型', N'学生分类'), ('impxlbs_tmp', N'常量', '@xslb', 'xj_dataimp', 'xslb', N'字符型', N'学生类别'), ('impxlbs_tmp', N'常量', '@xwlx', 'xj_dataimp', 'xwlx', N'字符型', N'学位类型')");
+		static string Xml(params string[] codes) => "<NewDataSet>" + string.Concat(codes.Select(c => $"<xs><学号>{c}</学号><姓名>博士{c}</姓名></xs>")) + "</NewDataSet>";
+		var http = Multipart.Admin();
+		var import = new Dictionary<string, string> { ["YearTextBox"] = "2093", ["EnrollDateTextBox"] = "2093-09-01", ["btnInsert.x"] = "5", ["btnInsert.y"] = "5" };
+		var html = Multipart.Post(http, "SysMsg/StudentDataImportPage2.aspx", import, "upFile", "xs.xml", Xml("BI01", "BI01"));
+		Assert.Contains("alert('导入成功')", html);
+		Assert.Contains("博士BI01", html);
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"SysMsg/StudentDataImportPage2.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+		b.Get("SysMsg/StudentDataImportPage2.aspx");
+		Assert.Contains("<td>BI01</td><td>博士BI01</td><td>导入数据中学号重复</td>", b.Post(new(), "ShowStagingButton"));
+		Multipart.Post(http, "SysMsg/StudentDataImportPage2.aspx", import, "upFile", "xs.xml", Xml("BI01"));
+		b.Get("SysMsg/StudentDataImportPage2.aspx");
+		b.Post(new(), "ShowStagingButton");
+		Assert.Contains("alert('转入学籍库成功！')", b.Post(new(), "TransferButton"));
+		Assert.Contains("alert('临时数据清除成功！')", b.Post(new() { ["YearTextBox"] = "2093", ["EnrollDateTextBox"] = "2093-09-01" }, "btnClear.x"));
+		Site.Sql("delete from xj where xh='BI01'");
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
