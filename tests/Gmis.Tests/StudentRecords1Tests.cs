@@ -4,7 +4,7 @@ using Xunit;
 namespace Gmis.Tests;
 
 /// <summary>studentrecords-1: StudentLoanPage, SupervisorTaskNotice with SupervisorTaskNoticePrint, student_cfxx (学生处分),
-/// VisitingStudentQueryPage (进修生查询), ptslist, pts (进修生管理, 登记), RegistrationFieldControl (信息录入字段控制), ExamScoreListPage, StudentTestScoreList (统考成绩), changeds, changedsView (导师变更, 变更记录), StudentInfoListPage with StudentInfoPrintPage (学籍卡打印), StudentRosterPrint (学历生名单打印) with xlsmddy1 (its print page, of studentrecords-2).</summary>
+/// VisitingStudentQueryPage (进修生查询), ptslist, pts (进修生管理, 登记), RegistrationFieldControl (信息录入字段控制), ExamScoreListPage, StudentTestScoreList (统考成绩), changeds, changedsView (导师变更, 变更记录), StudentInfoListPage with StudentInfoPrintPage (学籍卡打印), PoliticalStatusPage (政治面貌修改), StudentRosterPrint (学历生名单打印) with xlsmddy1 (its print page, of studentrecords-2).</summary>
 [Collection("site")]
 public class StudentRecords1Tests
 {
@@ -260,4 +260,23 @@ public class StudentRecords1Tests
 		Assert.Contains("cWeb.PrintPreview(0,0);", b.Html);
 	}
 
+	[Fact]
+	public void ChangesTheStudentsPoliticalStatus()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into dm_zzmm (zzmmm, zzmm) values ('R1Z1', N'测团员'), ('R1Z2', N'测党员')
+			insert into xj (xh, xm, yxsh, zydm, nj, xslb, xsfl, status, zzmmm) values ('R1Z01', N'政治甲', 'C2', 'C201', '2031', 'C', '11', '1', 'R1Z1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"StudentRecords/PoliticalStatusPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=11"));
+		b.Get("StudentRecords/PoliticalStatusPage.aspx");
+		Assert.Contains("(共:0人)", b.Html);
+		b.Post(new() { ["txtxh"] = "R1Z01" }, "cmdQuery.x");
+		Assert.Contains("姓名：政治甲", b.Html);
+		Assert.Contains("<td>R1Z01</td><td>政治甲</td><td>测试二院</td>", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"R1Z1\">测团员</option>", b.Html);
+		b.Post(new() { [RowButton(b.Html, "R1Z01", "drozzmm")] = "R1Z2" }, "$Linkbutton2");
+		Assert.Contains("alert('保存成功')", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"R1Z2\">测党员</option>", b.Html);
+	}
 }
