@@ -711,7 +711,7 @@ public class Degree1Tests
 	[Fact]
 	public void DegreeRosterPrintListsTheCertificatesOfABatch()
 	{
-		Site.Sql("insert into dm_xwlx (xwlxm, xwlx) values ('R1', N'名册硕士')");
+		Site.Sql("delete from dm_xwlx where xwlxm='1' insert into dm_xwlx (xwlxm, xwlx) values ('R1', N'名册硕士')");	// no name for xwlx 1 (SysMsgTests give it one)
 		Site.Sql("insert into dm_xslb (xslbm, xslb, xwlx) values ('RRL', N'名册类', 'R1')");
 		Site.Sql("insert into py_xs (xsbh, xsmc) values ('RRY', N'名册学院')");
 		Site.Sql("insert into py_zy (zydm, mc, jwzydm) values ('RRZ', N'名册专业', 'R70101')");
@@ -727,7 +727,7 @@ public class Degree1Tests
 		b.Get("Degree/DegreeRosterPrint.aspx");
 		b.Post(new() { ["cboXWLX"] = "R1", ["drond"] = "2040" }, "cmdQuery.x");
 		Assert.Contains("(共:1人)", b.Html);
-		Assert.Matches("<td>RM01</td><td>名册RM01</td><td>2000-01-02</td><td>ZS01</td><td>[^<]*</td><td>名册专业</td><td>名册门类</td><td>2040-06-30</td><td>名册学院</td>", b.Html);
+		Assert.Matches("<td>RM01</td><td>名册RM01</td><td>2000-01-02</td><td>ZS01</td><td>[^<]*</td><td>名册专业</td><td>名册门类</td><td>2040-06-30</td><td>名册学院</td>", b.Html);	// 学位类型 of xj.xwlx 1 (dm_xwlx), as SysMsgTests may have entered it
 		b.Post(new() { ["dropc"] = "2" }, "cmdQuery.x");
 		Assert.Contains("(共:1人)", b.Html);
 		Assert.Contains("<td>RM03</td>", b.Html);
@@ -847,5 +847,201 @@ public class Degree1Tests
 			Assert.Contains("<td>A901</td><td>新增分委会</td><td>曾主席</td>", b.Html);
 		}
 		finally { Site.Sql("update xk_xwh set qybz='1' where xwhbh in (select xwhbh from d1_qybz) drop table d1_qybz"); }
+	}
+	/// <summary>DegreeAwardList: the masters (学位类型 not 2/4) a committee passed in a year's batch with 2/3 of the votes (tyrs/cjtprs); printed and exported.</summary>
+	[Fact]
+	public void DegreeAwardListListsTheMastersWithTwoThirdsOfTheVotes()
+	{
+		Site.Sql("insert into xk_xwh (xwhbh, xwhmc, qybz) values ('M901', N'公示硕士分委会', '1')");
+		foreach (var (xh, lx, ty) in new[] { ("MA01", "1", 5), ("MA02", "1", 3), ("MA03", "2", 6) })
+			Site.Sql("insert into xw_fwhxx (xh, xm, xwhdm, xwlxm, xwlx, zymc, lwtm, synd, pc, shjg, cjtprs, tyrs) values (@p0, @p1, 'M901', @p2, N'硕士', N'公示专业', @p3, '2043', '1', '1', 6, @p4)", xh, "授予" + xh, lx, "论文" + xh, ty);
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Degree/DegreeAwardList.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("Degree/DegreeAwardList.aspx");
+		b.Post(new() { ["CommitteeList"] = "M901", ["YearList"] = "2043" }, "Button1");
+		Assert.Contains("(共1人)", b.Html);
+		Assert.Contains("<td>MA01</td><td>授予MA01</td><td>硕士</td><td>公示专业</td><td>论文MA01</td>", b.Html);
+		Assert.Contains("doPrint.aspx?reportID=sssxxgsReport", b.Post(new(), "$Linkbutton1"));
+		Assert.Contains("2043年1硕士学位授予公示名单", b.Get("NsoftReport/doPrint.aspx?reportID=sssxxgsReport"));
+		Assert.Contains("授予MA01", b.Html);
+		b.Get("Degree/DegreeAwardList.aspx");
+		b.Post(new() { ["CommitteeList"] = "M901", ["YearList"] = "2043" }, "Button1");
+		Assert.Matches("window.open\\('[^']*--请选择--公示名单.csv", b.Post(new(), "$lnkToExcel"));
+	}
+	/// <summary>EditdbxxInfo_bs (修改 of a doctor's application in Edit_lwdbxx): the application's conditions (p_xsdbsqcheck), 3-5 representative papers before the thesis saves, the academic reports and conferences added, edited and removed.</summary>
+	[Fact]
+	public void EditdbxxInfoBsKeepsADoctorsApplication()
+	{
+		Site.Sql("insert into dm_lwlx (lwlxm, lwlx) values ('BL', N'博士应用')");
+		Site.Sql("insert into xj (xh, xm, xsfl) values ('BD01', N'博士甲', '11')");
+		Site.Sql("insert into xj_dblwxxb (xh, lwtm, lwlx, lwdbrq) values ('BD01', N'博士论文', 'BL', '2044-06-01')");
+		Site.Sql("insert into py_ktbg (xh, ktrq) values ('BD01', '2043-01-02')");
+		foreach (var n in new[] { "一", "二", "三", "四" })
+			Site.Sql("insert into xw_lwcg (xh, lwmc) values ('BD01', @p0)", "代表作" + n);
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Degree/Edit_lwdbxx.aspx");
+		b.Post(new() { ["StudentIdBox"] = "BD01" }, "cmdQuery.x");
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkButton1").Value);
+		Assert.Contains("EditdbxxInfo_bs.aspx?xh=BD01&user=gly", b.Url.ToString());
+		Assert.Contains("value=\"博士论文\"", b.Html);
+		Assert.Contains("<td>代表作品</td><td>3-5篇</td><td>0篇</td>", b.Html);
+		Assert.Contains("alert('代表作品必须选择3-5篇')", b.Post(new() { ["txttm"] = "博士新题目" }, "$cmdAdd"));
+		foreach (var n in new[] { "一", "二", "三" })
+			b.Post(new() { ["listLw"] = Regex.Match(b.Html, "<option[^>]*value=\"(\\d+)\">代表作" + n).Groups[1].Value }, "btnAdd");
+		Assert.Contains("代表作三</option>", Regex.Match(b.Html, "<select[^>]*ListLw1.*?</select>", RegexOptions.Singleline).Value);
+		Assert.Contains("alert('保存成功!')", b.Post(new() { ["txttm"] = "博士新题目" }, "$cmdAdd"));
+		string Xstl(string sj) => b.Post(new() { ["txtzbdw"] = "研究院", ["txtxsltsj"] = sj, [Regex.Match(b.Html, @"dgDataXstl\$ctl\d+\$txtdd").Value] = "报告厅", ["txtbgr"] = "周教授", ["txtbgzt"] = "前沿" }, "$" + Regex.Match(b.Html, @"dgDataXstl\$ctl\d+\$lnkXstlAdd").Value);
+		Assert.Contains("alert('时间必须输入!')", Xstl(""));
+		Assert.Contains("<td>研究院</td><td>2044-03-04</td><td>报告厅</td><td>周教授</td><td>前沿</td>", Xstl("2044-03-04"));
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgDataXstl\$ctl\d+\$lnkXstlEdit").Value);
+		b.Post(new() { ["txtbgr1"] = "吴教授" }, "$" + Regex.Match(b.Html, @"dgDataXstl\$ctl\d+\$lnkXstlUpdate").Value);
+		Assert.Contains("<td>吴教授</td>", b.Html);
+		string Xshy(string brbg, string tm) => b.Post(new() { ["txthymc"] = "年会", ["txtxshysj"] = "2044-04-05", ["txtxshydd"] = "北京", ["drpsfbrbg"] = brbg, ["txtbrbgtm"] = tm }, "$" + Regex.Match(b.Html, @"dgDataXshy\$ctl\d+\$lnkXshyAdd").Value);
+		Assert.Contains("alert('本人报告题目必须输入!')", Xshy("是", ""));
+		Assert.Contains("<td>年会</td><td>2044-04-05</td><td>北京</td><td>是</td><td>我的报告</td>", Xshy("是", "我的报告"));
+		b.Get("Degree/EditdbxxInfo_bs.aspx?xh=BD01&user=gly");
+		Assert.Contains("value=\"博士新题目\"", b.Html);
+		Assert.Contains("value=\"2043-01-02\"", b.Html);
+		Assert.Contains("<td>代表作品</td><td>3-5篇</td><td>3篇</td>", b.Html);
+		Assert.Contains("<td>学术会议</td><td>至少1次</td><td>1次</td>", b.Html);
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgDataXstl\$ctl\d+\$LinkDel").Value);
+		Assert.DoesNotContain("吴教授", b.Html);
+	}
+	/// <summary>DegreeReportPage: the 学历 doctors (xsfl 11) given their degree in the date range (p_xwsb_xlbs_proc1), exported as dBase; no photos to export for an empty range.</summary>
+	[Fact]
+	public void DegreeReportPageListsTheDoctorsOfTheDateRangeAndExports()
+	{
+		Site.Sql("insert into xj (xh, xm, xb, xsfl, sfzh, xwzh, sxwrq) values ('XB01', N'博报一', N'男', '11', 'IDB1', 'XWB1', '2045-06-30'), ('XB02', N'博报二', N'女', '12', 'IDB2', 'XWB2', '2045-06-30')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Degree/DegreeReportPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("Degree/DegreeReportPage.aspx");
+		b.Post(new() { ["StartDateEdit"] = "2045-06-01", ["EndDateEdit"] = "2045-07-01" }, "$cmdQuery");
+		Assert.Contains("共1条信息", b.Html);
+		Assert.Contains("<td>XB01</td><td>博报一</td><td>男</td><td>IDB1</td>", b.Html);
+		Assert.DoesNotContain("XB02", b.Html);
+		Assert.Contains("/out/sb_xlbs.dbf')", b.Post(new(), "$lnkToExcel"));
+		Assert.Contains("/out/sb_xlbs.dbf')", b.Post(new(), "$Linkbutton1"));
+		b.Post(new() { ["StartDateEdit"] = "2046-01-01", ["EndDateEdit"] = "2046-12-31" }, "$cmdQuery");
+		Assert.Contains("共0条信息", b.Html);
+		Assert.Contains("alert('没有学生照片可以导出！')", b.Post(new(), "$Linkbutton2"));
+	}
+	/// <summary>byzInfoListDel: the degree certificate numbers of a degree type, by student and certificate number; 删除 clears one (and its degree date), 全部删除 those listed.</summary>
+	[Fact]
+	public void ByzInfoListDelClearsCertificateNumbers()
+	{
+		Site.Sql("insert into dm_xwlx (xwlxm, xwlx) values ('ZQ', N'证号学位')");
+		Site.Sql("insert into dm_xslb (xslbm, xslb, xwlx) values ('ZDL', N'证号类', 'ZQ')");
+		foreach (var (xh, zh) in new[] { ("ZD01", "XZ001"), ("ZD02", "XZ002"), ("ZD03", "") })
+			Site.Sql("insert into xj (xh, xm, xb, nj, xslb, xwzh, sxwrq) values (@p0, @p1, N'男', '2040', 'ZDL', @p2, '2045-06-30')", xh, "证号" + xh, zh);
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Degree/byzInfoListDel.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("Degree/byzInfoListDel.aspx");
+		b.Post(new() { ["droXWLX"] = "ZQ" }, "$Linkbutton2");
+		Assert.Contains("(共:2人)", b.Html);
+		Assert.Contains("Student/student_info1.aspx?studentid=ZD01", b.Html);
+		Assert.Matches("value=\"XZ001\"", b.Html);
+		b.Post(new() { ["txtxwzh1"] = "XZ002" }, "$Linkbutton2");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains("<td>ZD02</td>", b.Html);
+		b.Post(new() { ["txtxwzh1"] = "" }, "$Linkbutton2");
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkButton3").Value);
+		Assert.DoesNotContain("value=\"XZ001\"", b.Html);
+		b.Post(new(), "$Linkbutton2");
+		Assert.Contains("(共:1人)", b.Html);
+		b.Post(new(), "btnDel");
+		Assert.Contains("(共:0人)", b.Html);
+	}
+	/// <summary>byzInfoList: the discussed students (xwtltg 1) of a year's batch and degree type without a certificate; the next number after the type's prefix (YYYY the year) and its highest one, 分配 gives one student a number, 自动编排 all listed (not before a query).</summary>
+	[Fact]
+	public void ByzInfoListNumbersTheCertificates()
+	{
+		Site.Sql("insert into dm_xwlx (xwlxm, xwlx, xwzhqz) values ('ZP', N'编排学位', '100002YYYY')");
+		Site.Sql("insert into dm_xslb (xslbm, xslb, xwlx) values ('ZPL', N'编排类', 'ZP')");
+		Site.Sql("insert into xj (xh, xm, xslb, xwzh) values ('ZP00', N'编排零', 'ZPL', '1000022047000005')");
+		foreach (var xh in new[] { "ZP01", "ZP02" })
+		{
+			Site.Sql("insert into xj (xh, xm, xb, nj, xslb) values (@p0, @p1, N'女', '2044', 'ZPL')", xh, "编排" + xh);
+			Site.Sql("insert into xj_dblwxxb (xh, lwtm, xwtltg) values (@p0, N'论文', '1')", xh);
+			Site.Sql("insert into xw_fwhxx (xh, synd, pc) values (@p0, '2047', '1')", xh);
+		}
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Degree/byzInfoList.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("Degree/byzInfoList.aspx");
+		Assert.Contains("alert('请先查询，再自动编排！')", b.Post(new(), "Button2"));
+		b.Post(new() { ["drpnf"] = "2047" }, "$drpnf");
+		b.Post(new() { ["droXWLX"] = "ZP", ["txtBYSJ"] = "2047-06-30" }, "Image1.x");
+		Assert.Contains("(共:2人)", b.Html);
+		Assert.Matches("value=\"1000022047000006\"[^>]*name=\"txtxwzh\"", b.Html);
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkButton1").Value);
+		Assert.Matches("value=\"1000022047000007\"[^>]*name=\"txtxwzh\"", b.Html);
+		b.Post(new(), "Image1.x");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains("<td>ZP02</td>", b.Html);
+		b.Post(new(), "Button2");
+		b.Post(new(), "Image1.x");
+		Assert.Contains("(共:0人)", b.Html);
+		Assert.Matches("value=\"1000022047000008\"[^>]*name=\"txtxwzh\"", b.Html);
+		b.Get("Degree/byzInfoListDel.aspx");
+		b.Post(new() { ["droXWLX"] = "ZP", ["txtksxhSearch"] = "ZP01", ["txtjsxhSearch"] = "ZP02" }, "$Linkbutton2");
+		Assert.Contains("(共:2人)", b.Html);
+		Assert.Contains("value=\"1000022047000006\"", b.Html);
+		Assert.Contains("value=\"1000022047000007\"", b.Html);
+	}
+	/// <summary>DegreeApplicationView (?xh=): a student's degree application: the record's codes, the thesis and the counts of papers and awards (p_xwlwinfo_proc).</summary>
+	[Fact]
+	public void DegreeApplicationViewShowsTheRecordThesisAndCounts()
+	{
+		Site.Sql("insert into dm_xxfs (xxfsm, xxfs) values ('DA', N'申请全日制')");
+		Site.Sql("insert into dm_gdyxdw (yxdm, yxmc) values ('DAU', N'申请大学')");
+		Site.Sql("insert into xk_ml (mldm, mlmc) values ('DM', N'申请门类')");
+		Site.Sql("insert into dm_lwfblb (fblbm, fblb) values ('DAK', N'国内刊物')");
+		Site.Sql("insert into dm_lwslqk (slqkm, slqk) values ('DAS', 'SCI')");
+		Site.Sql("insert into dm_lwhjjb (lwhjjbm, lwhjjb) values ('DAJ', N'国家级')");
+		Site.Sql("insert into dm_lwhjdc (lwhjdcm, lwhjdc) values ('DAD', N'二等奖')");
+		Site.Sql("insert into xj (xh, xm, xb, sfzh, xxfsm, ybyyxm, hxsxkmlm, xwzh, sxwrq) values ('DV01', N'申请人', N'女', 'IDDV01', 'DA', 'DAU', 'DM', 'DVZ1', '2048-06-30')");
+		Site.Sql("insert into xj_dblwxxb (xh, lwtm, lwztc, lwdbrq, lwzs) values ('DV01', N'申请论文', N'主题甲', '2048-05-20', N'五万')");
+		Site.Sql("insert into xw_lwcg (xh, lwmc, fbnb, slqk) values ('DV01', N'论文一', 'DAK', 'DAS'), ('DV01', N'论文二', '', '')");
+		Site.Sql("insert into xw_lwcghjqk (xh, cgmc, hjjb, hjdc) values ('DV01', N'成果一', 'DAJ', 'DAD')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Degree/DegreeApplicationView.aspx?xh=DV01");
+		foreach (var (id, v) in new[] { ("StudentName", "申请人"), ("Gender", "女"), ("IdCardNumber", "IDDV01"), ("DegreeCertificateNo", "DVZ1"), ("ThesisTitle", "申请论文"), ("ThesisWordCount", "主题甲"),
+			("ThesisPageCount", "五万"), ("DefenseDate", "2048-05-20"), ("AchievementTotal", "2"), ("DomesticJournalPaperCount", "1"), ("ForeignJournalPaperCount", "0"), ("lblsci", "1"), ("NationalSecondPrizeCount", "1"), ("NationalFirstPrizeCount", "0") })
+			Assert.Contains($"<span id=\"{id}\">{v}</span>", b.Html);
+		Assert.Contains("value=\"2048-06-30\"", b.Html);
+		foreach (var o in new[] { "DA\">申请全日制", "DAU\">申请大学", "DM\">申请门类" })
+			Assert.Contains("<option selected=\"selected\" value=\"" + o, b.Html);
+		Assert.Contains("window.close()", b.Post(new(), "$linkExit"));
+	}
+	/// <summary>EquivalentEducationDegreeView (?xh=): a 同等学力 applicant's record, work, recommenders, exams (xj_tkxxb), credits (p_xscjcx_proc) and thesis counts (p_xwlwinfo_proc).</summary>
+	[Fact]
+	public void EquivalentEducationDegreeViewShowsTheApplication()
+	{
+		Site.Sql("insert into dm_zyjszw (zyjszwm, zyjszw) values ('EQ', N'同等副教授')");
+		Site.Sql("insert into dm_gbzwmc (gbzwm, gbzw) values ('EQ', N'同等处长')");
+		Site.Sql("insert into py_zy (zydm, mc, jwzydm) values ('EQZ', N'同等专业', 'EQ0100')");
+		Site.Sql("insert into xk_dsxx (dsbh, dsxm, jszcm) values ('EQDS', N'同等导师', 'EQ')");
+		Site.Sql("insert into xj (xh, xm, xb, xsfl, zydm, dsbh, zyjszcm, gbzwm, gznx, gzdw, gzdwtxdz, gzdwym, xwzh, rxrq, bz) values ('EQ01', N'同等甲', N'男', '31', 'EQZ', 'EQDS', 'EQ', 'EQ', '6', N'同等单位', N'同等路1号', '100081', 'EQZS', '2040-03-01', N'同等备注')");
+		Site.Sql("insert into xj_tdxlsb_fjxx (xh, tjr1, tjr1dw, tjr1zw, tjr2) values ('EQ01', N'推荐甲', N'推荐单位', 'EQ', N'推荐乙')");
+		Site.Sql("insert into xj_tkxxb (xh, tkwymc, tkwycj, tkwyrq) values ('EQ01', N'英语', '72', '2041-05-06')");
+		Site.Sql("insert into xj_dblwxxb (xh, lwtm, lwztc) values ('EQ01', N'同等论文', N'同等主题')");
+		Site.Sql("insert into py_cj (xh, kcbh, kcxf, cj) values ('EQ01', 'EQK1', 3, 80), ('EQ01', 'EQK2', 2, 50)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Degree/EquivalentEducationDegreeView.aspx?xh=EQ01");
+		foreach (var (id, v) in new[] { ("NameLabel", "同等甲"), ("GenderLabel", "男"), ("ApplyDateLabel", "2040-03-01"), ("SupervisorNameLabel", "同等导师"), ("SupervisorTitleLabel", "同等副教授"),
+			("ForeignLangNameLabel", "英语"), ("ForeignLangScoreLabel", "72"), ("ForeignLangDateLabel", "2041-05-06"), ("ThesisTitleLabel", "同等论文"), ("ThesisKeywordsLabel", "同等主题"), ("RemarkLabel", "同等备注") })
+			Assert.Contains($"<span id=\"{id}\">{v}</span>", b.Html);
+		Assert.Matches("<span id=\"CreditsLabel\">3(\\.0+)?</span>", b.Html);
+		foreach (var v in new[] { "6", "同等单位", "同等路1号", "100081", "EQZS", "推荐甲", "推荐单位", "推荐乙" })
+			Assert.Contains($"value=\"{v}\"", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"EQ\">同等副教授</option>", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"EQ\">同等处长</option>", b.Html);
+		Assert.Matches("<input id=\"PrimaryDisciplineCheckBox\" type=\"checkbox\" name=\"PrimaryDisciplineCheckBox\" checked=\"checked\"", b.Html);
 	}
 }

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scholarship-english: 奖学金类别代码维护(ScholarshipCategoryPage), 院系奖学金管理(FacultyScholarshipList, FacultyScholarshipEdit), 专项奖学金管理(ScholarshipListPage, ScholarshipEditPage), 助研津贴审核(ScholarshipAuditPage), 普通奖学金分配设置(AllocationStandardSettings), 院系奖学金分配设置(AwardAllocationSettings), 专项奖学金分配标准(zxjxjyxfp), 专项奖学金院系分配(zxjxjsblr), 奖学金申报录入(ScholarshipAwardListPage, ScholarshipAwardEditPage), 普通奖学金分配(GeneralScholarshipAllocation), 普通奖学金查询(GeneralScholarshipSearch), 其它奖学金查询(OtherScholarshipSearch), 奖学金申报审核(ScholarshipReview), 基础生活津贴(jcshjt, jcshjt_ydxx); 学位英语: 校区代码维护(CampusCodePage), 校内单位维护(CampusUnitMaintenance), 教学楼维护(TeachingBuildingMaintenance), 监考人员维护(InvigilatorMaintenance), 考期维护(ExamPeriodPage), 题型设置(QuestionTypeSettingsPage), 证书编排与打印(AdmissionTicketPage, xwyyzkzdy_print), 成绩查询(DegreeEnglishScoreQueryPage), 成绩录入(ScoreEntryPage); 招生: 入学考试成绩查询(Admissions2/cjSearch).</summary>
+/// <summary>scholarship-english: 奖学金类别代码维护(ScholarshipCategoryPage), 院系奖学金管理(FacultyScholarshipList, FacultyScholarshipEdit), 专项奖学金管理(ScholarshipListPage, ScholarshipEditPage), 助研津贴审核(ScholarshipAuditPage), 普通奖学金分配设置(AllocationStandardSettings), 院系奖学金分配设置(AwardAllocationSettings), 专项奖学金分配标准(zxjxjyxfp), 专项奖学金院系分配(zxjxjsblr), 奖学金申报录入(ScholarshipAwardListPage, ScholarshipAwardEditPage), 普通奖学金分配(GeneralScholarshipAllocation), 普通奖学金查询(GeneralScholarshipSearch), 其它奖学金查询(OtherScholarshipSearch), 奖学金申报审核(ScholarshipReview), 基础生活津贴(jcshjt, jcshjt_ydxx); 学位英语: 校区代码维护(CampusCodePage), 校内单位维护(CampusUnitMaintenance), 教学楼维护(TeachingBuildingMaintenance), 监考人员维护(InvigilatorMaintenance), 考期维护(ExamPeriodPage), 题型设置(QuestionTypeSettingsPage), 证书编排与打印(AdmissionTicketPage, xwyyzkzdy_print), 成绩查询(DegreeEnglishScoreQueryPage), 成绩录入(ScoreEntryPage), 桌面标签打印(applyPrint_zmb, 由报名结果页打开); 招生: 入学考试成绩查询(Admissions2/cjSearch), 数据导入字段对照(DataImportManagePage), 专业学位新生导入(dataimpzyxws), 全日制专业学位新生导入(dataimpzyxws_qrz), 入学考试成绩导入(dataimpcscj), 学历硕士新生导入(dataimpxlss), 学历博士新生导入(dataimpxlbs), 同等学力硕士导入(TdxlssDataImportPage), 同等学力博士导入(UploadImportPage), 硕士入学英语成绩导入(ScoreImportPage).</summary>
 [Collection("site")]
 public class ScholarshipEnglishTests
 {
@@ -599,22 +599,213 @@ public class ScholarshipEnglishTests
 		Assert.Matches("SE002</td>.*?value=\"81\" name=\"[^\"]*txtcj\"", b.Html);
 	}
 
-	// 上传文件: 以 b 当前页的表单(隐藏字段与下拉框)加文件 upFile 提交, 点图片按钮 click
-	static string Upload(Browser b, string click, string name, byte[] data)
+	static string UploadButton(Browser b, string click, string name, byte[] data) => Upload(b, click, name, data, true);
+
+	// 上传文件: 以 b 当前页的表单(隐藏字段、文本框与下拉框)加文件 upFile 提交, 点图片按钮(或按钮) click
+	static string Upload(Browser b, string click, string name, byte[] data, bool button = false)
 	{
 		var http = (HttpClient)typeof(Browser).GetField("http", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(b);
 		var form = new MultipartFormDataContent();
 		foreach (Match m in Regex.Matches(b.Html, "<input type=\"hidden\" name=\"([^\"]*)\" id=\"[^\"]*\" value=\"([^\"]*)\""))
 			form.Add(new StringContent(System.Net.WebUtility.HtmlDecode(m.Groups[2].Value)), m.Groups[1].Value);
-		foreach (Match m in Regex.Matches(b.Html, "<select name=\"([^\"]*)\"[^>]*>\\s*<option selected=\"selected\" value=\"([^\"]*)\""))
+		foreach (Match m in Regex.Matches(b.Html, "<input type=\"text\"[^>]*>"))
+			form.Add(new StringContent(System.Net.WebUtility.HtmlDecode(Regex.Match(m.Value, "value=\"([^\"]*)\"").Groups[1].Value)), Regex.Match(m.Value, "name=\"([^\"]*)\"").Groups[1].Value);
+		foreach (Match m in Regex.Matches(b.Html, "<select name=\"([^\"]*)\"[^>]*>(?:(?!</select>).)*?<option selected=\"selected\" value=\"([^\"]*)\"", RegexOptions.Singleline))
 			form.Add(new StringContent(m.Groups[2].Value), m.Groups[1].Value);
-		form.Add(new StringContent("5"), click + ".x");
-		form.Add(new StringContent("5"), click + ".y");
+		if (button) form.Add(new StringContent(""), click);
+		else { form.Add(new StringContent("5"), click + ".x"); form.Add(new StringContent("5"), click + ".y"); }
 		form.Add(new ByteArrayContent(data), "upFile", name);
 		var resp = http.PostAsync(b.Url, form).Result;
 		b.Html = resp.Content.ReadAsStringAsync().Result;
 		Assert.True(resp.IsSuccessStatusCode, b.Html);
 		return b.Html;
+	}
+
+	[Fact]
+	public void ImportFieldMappingsAreAddedEditedAndDeleted()
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Admissions2/DataImportManagePage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=10"));
+		b.Get("Admissions2/DataImportManagePage.aspx");
+		b.Post(new() { ["dropKeyword"] = "impssyyrxcj" }, "$dropKeyword");
+		b.Post(new() { ["drpstablename1"] = "导入时选择", ["txtsfield1"] = "ksh", ["drpsfieldtype1"] = "字符型", ["txtttablename1"] = "xj", ["txttfield1"] = "xh", ["drptfieldtype1"] = "字符型", ["txtdesc1"] = "考生号", ["txtsformat1"] = "" }, Cmd(b, "", "linkAdd"));
+		Assert.Contains("<td>导入时选择</td><td>ksh</td><td>字符型</td><td>xj</td><td>xh</td><td>字符型</td><td>考生号</td>", b.Html);
+		b.Post(new(), Cmd(b, "考生号", "linkEdit"));
+		b.Post(new() { ["txtdesc"] = "学号", ["drptfieldtype"] = "字符型" }, Cmd(b, "", "linkSave"));
+		Assert.Contains("<td>xh</td><td>字符型</td><td>学号</td>", b.Html);
+		b.Post(new() { ["ZsXjCheck"] = "on" }, "$ZsXjCheck");	// 目标表改为招生学籍
+		Assert.Contains("<td>zs_xj</td><td>xh</td>", b.Html);
+		b.Post(new(), Cmd(b, "学号", "linkDel"));
+		Assert.DoesNotContain("<td>ksh</td>", b.Html);
+	}
+
+	[Fact]
+	public void ProfessionalDegreeFreshmenAreImportedAndCleared()
+	{
+		Site.Sql("insert into dm_xwlx (xwlxm, xwlx) values ('Z9', N'导入硕士')");
+		Site.Sql("insert into dm_xslb (xslbm, xslb, xsfl) values ('Z91', N'导入在职', '20')");
+		foreach (var (sf, tf, st, tt, desc) in new[] { ("xh", "xh", "导入时选择", "字符型", "学号"), ("xm", "xm", "导入时选择", "字符型", "姓名"), ("@nj", "nj", "指定值", "字符型", "年级"), ("@rxrq", "rxrq", "指定值", "日期型", "入学日期"), ("@xsfl", "xsfl", "指定值", "字符型", "分类"), ("@xslb", "xslb", "指定值", "字符型", "类别"), ("@xwlx", "xwlx", "指定值", "字符型", "学位类型") })
+			Site.Sql("insert into dataimpexp (actionid, stablename, sfield, sfieldtype, ttablename, tfield, tfieldtype, [desc], sformat) values ('impzyxws', @p0, @p1, N'字符型', 'xj', @p2, @p3, @p4, '')", st, sf, tf, tt, desc);
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Admissions2/dataimpzyxws.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=10"));
+		b.Get("Admissions2/dataimpzyxws.aspx");
+		b.Html = b.Html.Replace("value=\"" + DateTime.Now.ToString("yyyy") + "\" name=\"nd\"", "value=\"2081\" name=\"nd\"").Replace("value=\"" + DateTime.Now.ToString("yyyy-MM-dd") + "\" name=\"rxrq\"", "value=\"2081-09-01\" name=\"rxrq\"");
+		b.Html = Regex.Replace(b.Html, "<option (selected=\"selected\" )?value=\"Z9\">", "<option selected=\"selected\" value=\"Z9\">");
+		b.Html = Regex.Replace(b.Html, "<option (selected=\"selected\" )?value=\"Z91\">", "<option selected=\"selected\" value=\"Z91\">");
+		Assert.Contains("alert('导入成功')", Upload(b, "btnInsert", "xs.xml", "<NewDataSet><r><xh>ZY001</xh><xm>专甲</xm></r><r><xh>ZY002</xh><xm>专乙</xm></r></NewDataSet>"u8.ToArray()));
+		Assert.Contains("<th>学号</th><th>姓名</th>", b.Html);	// 列名换成对照的说明
+		Assert.Contains("<td>ZY001</td><td>专甲</td>", b.Html);
+		Assert.Contains("2081</td>", b.Html);
+		Assert.Contains("<td>ZY002</td><td>专乙</td>", b.Html);
+		b.Post(new(), "btnClear.x");
+		Assert.DoesNotContain("ZY001", b.Html);
+	}
+
+	[Fact]
+	public void FullTimeProfessionalDegreeFreshmenAreImportedAndClearedByCategory()
+	{
+		Site.Sql("insert into dm_xwlx (xwlxm, xwlx) values ('Q9', N'全日制导入')");
+		Site.Sql("insert into dm_xslb (xslbm, xslb, xsfl) values ('Q91', N'全日制类', '20')");
+		foreach (var (sf, tf, st, desc) in new[] { ("xh", "xh", "导入时选择", "学号"), ("xm", "xm", "导入时选择", "姓名"), ("@nj", "nj", "指定值", "年级"), ("@rxrq", "rxrq", "指定值", "入学日期"), ("@xsfl", "xsfl", "指定值", "分类"), ("@xslb", "xslb", "指定值", "类别"), ("@xwlx", "xwlx", "指定值", "学位类型") })
+			Site.Sql("insert into dataimpexp (actionid, stablename, sfield, sfieldtype, ttablename, tfield, tfieldtype, [desc], sformat) values ('impqrzzyxws', @p0, @p1, N'字符型', 'xj', @p2, N'字符型', @p3, '')", st, sf, tf, desc);
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Admissions2/dataimpzyxws_qrz.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=10"));
+		b.Get("Admissions2/dataimpzyxws_qrz.aspx");
+		b.Post(new() { ["nd"] = "2079", ["rxrq"] = "2079-09-01", ["xwlx"] = "Q9", ["xslb"] = "Q91" }, "$xwlx");
+		Assert.Contains("alert('导入成功')", Upload(b, "btnInsert", "qrz.xml", "<NewDataSet><r><xh>QZ001</xh><xm>全甲</xm></r></NewDataSet>"u8.ToArray()));
+		Assert.Contains("<td>QZ001</td><td>全甲</td>", b.Html);
+		Assert.Contains("alert('请选择学生类别')", b.Post(new() { ["xslb"] = "" }, "btnClear.x"));
+		b.Post(new() { ["xslb"] = "Q91" }, "btnClear.x");
+		Assert.DoesNotContain("QZ001", b.Html);
+	}
+
+	[Fact]
+	public void ExamScoresAreImportedForAYearAndKindAndCleared()
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Admissions2/dataimpcscj.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=10"));
+		b.Get("Admissions2/dataimpcscj.aspx");
+		b.Post(new() { ["nd"] = "2078", ["drplb"] = "2" }, "$drplb");
+		var row = "<ksbh>K78{0}</ksbh><zjhm>78{0}</zjhm><xm>复试{0}</xm><lqlbm></lqlbm><ksfsm></ksfsm><zydm></zydm><zzll>60</zzll><wgy>55</wgy><ywk1>100</ywk1><ywk2>90</ywk2><zf>305</zf><sflq>是</sflq><fscj>8{0}</fscj><js1mc></js1mc><js1cj></js1cj><js2mc></js2mc><js2cj></js2cj><zypm>{0}</zypm><bmrs>20</bmrs><tzjsdz></tzjsdz>";
+		var xml = "<NewDataSet><r>" + string.Format(row, 1) + "</r><r>" + string.Format(row, 2) + "</r></NewDataSet>";
+		Assert.Contains("alert('请选择正确的ACCESS/EXCEL/DBF/XML文件!')", Upload(b, "btnInsert", "cj.csv", System.Text.Encoding.UTF8.GetBytes(xml)));
+		Assert.Contains("alert('导入成功')", Upload(b, "btnInsert", "cj.xml", System.Text.Encoding.UTF8.GetBytes(xml)));
+		Assert.Contains("<th>考生编号</th><th>证件号码</th><th>姓名</th><th>年度</th>", b.Html);	// 列名为中文说明
+		Assert.Contains("<td>K781</td><td>781</td><td>复试1</td><td>2078</td>", b.Html);
+		Assert.Contains("<td>K782</td><td>782</td><td>复试2</td><td>2078</td>", b.Html);
+		b.Post(new() { ["drplb"] = "1" }, "$drplb");
+		Assert.DoesNotContain("K781", b.Html);	// 初试成绩里没有
+		b.Post(new() { ["drplb"] = "2" }, "btnClear.x");
+		Assert.DoesNotContain("K781", b.Html);
+	}
+
+	[Fact]
+	public void MasterFreshmenAreImportedAndCleared()
+	{
+		foreach (var (sf, tf, st, desc) in new[] { ("xh", "xh", "导入时选择", "学号"), ("xm", "xm", "导入时选择", "姓名"), ("@nj", "nj", "指定值", "年级"), ("@rxrq", "rxrq", "指定值", "入学日期"), ("@xsfl", "xsfl", "指定值", "分类"), ("@xslb", "xslb", "指定值", "类别"), ("@xwlx", "xwlx", "指定值", "学位类型") })
+			Site.Sql("insert into dataimpexp (actionid, stablename, sfield, sfieldtype, ttablename, tfield, tfieldtype, [desc], sformat) values ('impxlss', @p0, @p1, N'字符型', 'xj', @p2, N'字符型', @p3, '')", st, sf, tf, desc);
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Admissions2/dataimpxlss.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=10"));
+		b.Get("Admissions2/dataimpxlss.aspx");
+		b.Html = Regex.Replace(b.Html, "value=\"[^\"]*\" name=\"YearBox\"", "value=\"2077\" name=\"YearBox\"");
+		b.Html = Regex.Replace(b.Html, "value=\"[^\"]*\" name=\"EnrollDateBox\"", "value=\"2077-09-01\" name=\"EnrollDateBox\"");
+		Assert.Contains("alert('导入成功')", Upload(b, "btnInsert", "ss.xml", "<NewDataSet><r><xh>XS001</xh><xm>硕甲</xm></r></NewDataSet>"u8.ToArray()));
+		Assert.Contains("<th>学号</th><th>姓名</th>", b.Html);
+		Assert.Contains("<td>XS001</td><td>硕甲</td>", b.Html);
+		b.Post(new(), "btnClear.x");
+		Assert.DoesNotContain("XS001", b.Html);
+	}
+
+	[Fact]
+	public void DoctoralFreshmenAreImportedAndCleared()
+	{
+		foreach (var (sf, tf, st, desc) in new[] { ("xh", "xh", "导入时选择", "学号"), ("xm", "xm", "导入时选择", "姓名"), ("@nj", "nj", "指定值", "年级"), ("@rxrq", "rxrq", "指定值", "入学日期"), ("@xsfl", "xsfl", "指定值", "分类"), ("@xslb", "xslb", "指定值", "类别"), ("@xwlx", "xwlx", "指定值", "学位类型") })
+			Site.Sql("insert into dataimpexp (actionid, stablename, sfield, sfieldtype, ttablename, tfield, tfieldtype, [desc], sformat) values ('impxlbs', @p0, @p1, N'字符型', 'xj', @p2, N'字符型', @p3, '')", st, sf, tf, desc);
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Admissions2/dataimpxlbs.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=10"));
+		b.Get("Admissions2/dataimpxlbs.aspx");
+		b.Html = Regex.Replace(b.Html, "value=\"[^\"]*\" name=\"YearTextBox\"", "value=\"2076\" name=\"YearTextBox\"");
+		b.Html = Regex.Replace(b.Html, "value=\"[^\"]*\" name=\"EnrollDateTextBox\"", "value=\"2076-09-01\" name=\"EnrollDateTextBox\"");
+		Assert.Contains("alert('导入成功')", Upload(b, "btnInsert", "bs.xml", "<NewDataSet><r><xh>XB001</xh><xm>博甲</xm></r></NewDataSet>"u8.ToArray()));
+		Assert.Contains("<td>XB001</td><td>博甲</td>", b.Html);
+		b.Post(new(), "btnClear.x");
+		Assert.DoesNotContain("XB001", b.Html);
+	}
+
+	[Fact]
+	public void EquivalentMasterCandidatesAreImportedAndCleared()
+	{
+		Site.Sql("if not exists (select * from dm_xwlx where xwlxm='3') insert into dm_xwlx (xwlxm, xwlx) values ('3', N'同等学力')");
+		foreach (var (sf, tf, st, desc) in new[] { ("xh", "xh", "导入时选择", "学号"), ("xm", "xm", "导入时选择", "姓名"), ("@nj", "nj", "指定值", "年级"), ("@rxrq", "rxrq", "指定值", "入学日期"), ("@xsfl", "xsfl", "指定值", "分类"), ("@xslb", "xslb", "指定值", "类别"), ("@xwlx", "xwlx", "指定值", "学位类型") })
+			Site.Sql("insert into dataimpexp (actionid, stablename, sfield, sfieldtype, ttablename, tfield, tfieldtype, [desc], sformat) values ('imptdxlss', @p0, @p1, N'字符型', 'xj', @p2, N'字符型', @p3, '')", st, sf, tf, desc);
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Admissions2/TdxlssDataImportPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=10"));
+		b.Get("Admissions2/TdxlssDataImportPage.aspx");
+		Assert.Matches("<option (selected=\"selected\" )?value=\"3\">", b.Html);	// 学位类型不列 1、2
+		b.Html = Regex.Replace(b.Html, "value=\"[^\"]*\" name=\"YearTextBox\"", "value=\"2075\" name=\"YearTextBox\"");
+		b.Html = Regex.Replace(b.Html, "value=\"[^\"]*\" name=\"EnrollDateTextBox\"", "value=\"2075-09-01\" name=\"EnrollDateTextBox\"");
+		b.Html = Regex.Replace(b.Html, "<option (selected=\"selected\" )?value=\"3\">", "<option selected=\"selected\" value=\"3\">");	// 导入时学位类型为 3
+		Assert.Contains("alert('导入成功')", UploadButton(b, "Button1", "td.xml", "<NewDataSet><r><xh>TD001</xh><xm>同甲</xm></r></NewDataSet>"u8.ToArray()));
+		Assert.Contains("<td>TD001</td><td>同甲</td>", b.Html);
+		b.Post(new() { ["StudentTypeDropDown"] = "3" }, "btnClear");
+		Assert.DoesNotContain("TD001", b.Html);
+	}
+
+	[Fact]
+	public void EquivalentDoctoralCandidatesAreImportedAndCleared()
+	{
+		foreach (var (sf, tf, st, desc) in new[] { ("xh", "xh", "导入时选择", "学号"), ("xm", "xm", "导入时选择", "姓名"), ("@nj", "nj", "指定值", "年级"), ("@rxrq", "rxrq", "指定值", "入学日期"), ("@xsfl", "xsfl", "指定值", "分类"), ("@xslb", "xslb", "指定值", "类别"), ("@xwlx", "xwlx", "指定值", "学位类型") })
+			Site.Sql("insert into dataimpexp (actionid, stablename, sfield, sfieldtype, ttablename, tfield, tfieldtype, [desc], sformat) values ('imptdxlbs', @p0, @p1, N'字符型', 'xj', @p2, N'字符型', @p3, '')", st, sf, tf, desc);
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Admissions2/UploadImportPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=10"));
+		b.Get("Admissions2/UploadImportPage.aspx");
+		b.Html = Regex.Replace(b.Html, "value=\"[^\"]*\" name=\"Year\"", "value=\"2074\" name=\"Year\"");
+		b.Html = Regex.Replace(b.Html, "value=\"[^\"]*\" name=\"EnrollDate\"", "value=\"2074-09-01\" name=\"EnrollDate\"");
+		Assert.Contains("alert('导入成功')", UploadButton(b, "Button1", "tb.xml", "<NewDataSet><r><xh>TB001</xh><xm>同博甲</xm></r></NewDataSet>"u8.ToArray()));
+		Assert.Contains("<td>TB001</td><td>同博甲</td>", b.Html);
+		b.Post(new(), "btnClear");
+		Assert.DoesNotContain("TB001", b.Html);
+	}
+
+	[Fact]
+	public void EntranceEnglishScoresAreImportedForATerm()
+	{
+		foreach (var (sf, tf, st, desc) in new[] { ("xh", "xh", "导入时选择", "学号"), ("xm", "xm", "导入时选择", "姓名"), ("cj", "cj", "导入时选择", "成绩"), ("@xq", "xqbh", "指定值", "学期") })
+			Site.Sql("insert into dataimpexp (actionid, stablename, sfield, sfieldtype, ttablename, tfield, tfieldtype, [desc], sformat) values ('impssyyrxcj', @p0, @p1, N'字符型', 'py_ssrxyycj', @p2, N'字符型', @p3, '')", st, sf, tf, desc);
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Admissions2/ScoreImportPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=10"));
+		b.Get("Admissions2/ScoreImportPage.aspx");
+		Assert.Contains("alert('请选择正确的ACCESS/EXCEL/DBF/XML文件!')", Upload(b, "btnInsert", "yy.doc", "x"u8.ToArray()));
+		Assert.Contains("alert('导入成功')", Upload(b, "btnInsert", "yy.xml", "<NewDataSet><r><xh>YY001</xh><xm>英甲</xm><cj>66</cj></r></NewDataSet>"u8.ToArray()));
+		Assert.Contains("<th>学号</th><th>姓名</th>", b.Html);	// 列名换成对照的说明
+		Assert.Matches("<td>YY001</td><td>英甲</td><td>[^<]*</td><td>66</td>", b.Html);
+		Site.Sql("delete from dataimpexp where actionid='impssyyrxcj'");	// 字段对照的测试也用这个动作
+	}
+
+	[Fact]
+	public void DeskLabelsArePrintedForTheCandidatesListedOnTheRegistrationPage()
+	{
+		Site.Sql(@"insert into yytk_kq (kqbh, kqmc, ksrq, kssj) values ('K51', N'标签考期', '2073-05-10', ' 09:00') insert into py_xs (xsbh, xsmc) values ('ZB1', N'标签学院')
+			insert into xj (xh, xm, nj, yxsh) values (N'ZB001', N'标签甲', '2073', 'ZB1')
+			insert into yytk_bxcj (kqbh, zkzh, xh, xm) values ('K51', '107301', N'ZB001', N'标签甲')
+			insert into py_xwyykcap (kqbh, xh, zkzh, jsbh, kch) values ('K51', N'ZB001', '107301', 'ZBR1', '07')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Scheduling/DegreeEnglishRegistrationPage.aspx");
+		b.Post(new() { ["dlistxq"] = "K51", ["FacultyList"] = "ZB1" }, "BtnCancel.x");
+		Assert.Contains("window.open('../DegreeEnglish/applyPrint_zmb.aspx')", b.Post(new(), "$linkPrint"));
+		b.Get("DegreeEnglish/applyPrint_zmb.aspx");
+		Assert.Contains("cWeb.SetCellString(5,2,0,'07'); cWeb.SetCellString(7,2,0,'2073-05-10 09:00'); cWeb.SetCellString(2,3,0,'107301'); cWeb.SetCellString(7,3,0,'标签甲');", b.Html);
+		Assert.Contains("cWeb.PrintSheet(0,0);", b.Html);
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET

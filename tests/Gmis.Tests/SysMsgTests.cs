@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit, sys_useEdit_norrator), 院系用户管理(sys_userManager1, sys_useEdit1), 院系代码维护(dmwh_yx), 专业学位专业维护(dmwh_sbxwzy, dmwh_sbxwzyedit), 工程领域代码维护(dmwh_gcly), 门类代码维护(dmwh_ml), 一级学科代码维护(dmwh_yjxk), 学位类型代码维护(dmwh_xwlx), 研究方向维护(dmwh_yjfx), 班级代码维护(dmwh_bj), 学号编排代码维护(dm_xhbp), 学期维护(dmwh_xq), 学生类别代码维护(dmwh_xslb), 二级学科代码维护(SecondDisciplinePage), 教室信息维护(ClassroomInfoPage), 课程库管理(dmwh_kc 即 CourseList, dmwh_kcedit, 逐条修改 dmwh_kcedit1), 短消息权限(msgqx), 通知公告(tzgglist, tzggedit), 站内短消息(msglist, sendmsg, msgdetail), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
+/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit, sys_useEdit_norrator), 院系用户管理(sys_userManager1, sys_useEdit1), 院系代码维护(dmwh_yx), 专业学位专业维护(dmwh_sbxwzy, dmwh_sbxwzyedit), 工程领域代码维护(dmwh_gcly), 门类代码维护(dmwh_ml), 一级学科代码维护(dmwh_yjxk), 学位类型代码维护(dmwh_xwlx), 研究方向维护(dmwh_yjfx), 班级代码维护(dmwh_bj), 学号编排代码维护(dm_xhbp), 学期维护(dmwh_xq), 学生类别代码维护(dmwh_xslb), 二级学科代码维护(SecondDisciplinePage), 教室信息维护(ClassroomInfoPage), 课程库管理(dmwh_kc 即 CourseList, dmwh_kcedit, 逐条修改 dmwh_kcedit1), 子课程设置(SubCourseSetupPage), 菜单重组(sys_menusz), 数据导入对照表(dataimpdzb 即 DataImportPage), SQL执行(SqlZx), 设置当前学期(setcurrterm), 课程库导入(kckemp), 教师信息导入(jsemp), 导师信息导入(dsxxemp), 学历硕士新生导入(xlssemp), 短消息权限(msgqx), 通知公告(tzgglist, tzggedit), 站内短消息(msglist, sendmsg, msgdetail), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
 [Collection("site")]
 public class SysMsgTests
 {
@@ -551,11 +551,11 @@ public class SysMsgTests
 			return http;
 		}
 
-		public static string Post(HttpClient http, string path, Dictionary<string, string> fields)
+		public static string Post(HttpClient http, string path, Dictionary<string, string> fields, string file = "imgfile", string fileName = "\"\"", string data = "")
 		{
 			var content = new MultipartFormDataContent();
 			foreach (var f in Hidden(http.GetStringAsync(path).Result).Where(f => !fields.ContainsKey(f.Key)).Concat(fields)) content.Add(new StringContent(f.Value), f.Key);
-			content.Add(new ByteArrayContent([]), "imgfile", "\"\"");
+			content.Add(new ByteArrayContent(System.Text.Encoding.UTF8.GetBytes(data)), file, fileName);
 			return http.PostAsync(path, content).Result.Content.ReadAsStringAsync().Result;
 		}
 
@@ -566,22 +566,26 @@ public class SysMsgTests
 	public void DegreeTypesAreAddedEditedAndDeletedButTheFirstTwoStay()
 	{
 		Site.Sql("delete from dm_xwlx where xwlxm in ('1', '2', '91') insert into dm_xwlx (xwlxm, xwlx) values ('1', N'学术学位'), ('2', N'专业学位')");
-		var b = new Browser();
-		b.Login("admin", "admin123");
-		Assert.Contains("<a href=\"SysMsg/dmwh_xwlx.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
-		b.Get("SysMsg/dmwh_xwlx.aspx");
-		Assert.Contains("alert('学位类型编码不可为空!')", b.Post(new() { ["txtmc"] = "无码" }, Cmd(b, "", "btnAdd")));
-		b.Get("SysMsg/dmwh_xwlx.aspx");
-		Assert.Contains("alert('学位类型编号不可重复，请确定后输入!')", b.Post(new() { ["txtdm"] = "1", ["txtmc"] = "重复" }, Cmd(b, "", "btnAdd")));
-		b.Get("SysMsg/dmwh_xwlx.aspx");
-		b.Post(new() { ["txtdm"] = "91", ["txtmc"] = "测试学位", ["txtQZ"] = "T" }, Cmd(b, "", "btnAdd"));
-		Assert.Contains("lbldm\">91</span></td><td>测试学位</td><td>T</td>", b.Html);
-		Assert.DoesNotContain("LinkButton1", Regex.Match(b.Html, "lbldm\">1<.*?</tr>", RegexOptions.Singleline).Value);	// 1、2 不可删
-		b.Post(new(), Cmd(b, ">91<", "btnEdit"));
-		b.Post(new() { ["txtmc1"] = "改名学位", ["txtQZ1"] = "G" }, Cmd(b, "", "btnUpdate"));
-		Assert.Contains("lbldm\">91</span></td><td>改名学位</td><td>G</td>", b.Html);
-		b.Post(new(), Cmd(b, ">91<", "LinkButton1"));
-		Assert.DoesNotContain(">91<", b.Html);
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			Assert.Contains("<a href=\"SysMsg/dmwh_xwlx.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+			b.Get("SysMsg/dmwh_xwlx.aspx");
+			Assert.Contains("alert('学位类型编码不可为空!')", b.Post(new() { ["txtmc"] = "无码" }, Cmd(b, "", "btnAdd")));
+			b.Get("SysMsg/dmwh_xwlx.aspx");
+			Assert.Contains("alert('学位类型编号不可重复，请确定后输入!')", b.Post(new() { ["txtdm"] = "1", ["txtmc"] = "重复" }, Cmd(b, "", "btnAdd")));
+			b.Get("SysMsg/dmwh_xwlx.aspx");
+			b.Post(new() { ["txtdm"] = "91", ["txtmc"] = "测试学位", ["txtQZ"] = "T" }, Cmd(b, "", "btnAdd"));
+			Assert.Contains("lbldm\">91</span></td><td>测试学位</td><td>T</td>", b.Html);
+			Assert.DoesNotContain("LinkButton1", Regex.Match(b.Html, "lbldm\">1<.*?</tr>", RegexOptions.Singleline).Value);	// 1、2 不可删
+			b.Post(new(), Cmd(b, ">91<", "btnEdit"));
+			b.Post(new() { ["txtmc1"] = "改名学位", ["txtQZ1"] = "G" }, Cmd(b, "", "btnUpdate"));
+			Assert.Contains("lbldm\">91</span></td><td>改名学位</td><td>G</td>", b.Html);
+			b.Post(new(), Cmd(b, ">91<", "LinkButton1"));
+			Assert.DoesNotContain(">91<", b.Html);
+		}
+		finally { Site.Sql("delete from dm_xwlx where xwlxm in ('1', '2')"); }	// 其他部分的测试学生以 xwlx '1' 为无名类型
 	}
 
 	[Fact]
@@ -785,6 +789,241 @@ public class SysMsgTests
 		b.Post(new(), "$LinkButton1");
 		b.Post(new() { ["txtkcbh"] = "KE92", ["txtkcmc"] = "" }, "btnSearch.x");
 		Assert.Matches(">逐条课乙改</a></td><td>[^<]*</td><td>4.0</td><td>54</td>", b.Html);
+	}
+
+	[Fact]
+	public void SubCoursesAreSetWithWeightsUpToTheWholeAndDeleted()
+	{
+		Site.Sql("insert into py_kc (kcbh, kcmc) values ('ZK90', N'合成主课'), ('ZK91', N'子课甲'), ('ZK92', N'子课乙')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"SysMsg/SubCourseSetupPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+		b.Get("SysMsg/SubCourseSetupPage.aspx");
+		Assert.Contains("alert('您填写的主课程不存在,无法添加其子课程,请核实！')", b.Post(new() { ["txtzkcbh"] = "ZK99", ["txtkcbh"] = "ZK91", ["txtcjqz"] = "60" }, "btnadd"));
+		Assert.Contains("alert('子课程编号不能与主课程编号相同！')", b.Post(new() { ["txtzkcbh"] = "ZK90", ["txtkcbh"] = "ZK90" }, "btnadd"));
+		Assert.Contains("alert('设置成功！')", b.Post(new() { ["txtkcbh"] = "ZK91", ["txtcjqz"] = "60" }, "btnadd"));
+		Assert.Contains("alert('权重已经超过允许值！')", b.Post(new() { ["txtkcbh"] = "ZK92", ["txtcjqz"] = "50" }, "btnadd"));
+		Assert.Contains("alert('设置成功！')", b.Post(new() { ["txtkcbh"] = "ZK92", ["txtcjqz"] = "40" }, "btnadd"));
+		Assert.Contains("<td>ZK90</td><td>合成主课</td><td>ZK91</td><td>子课甲</td>", b.Html);
+		Assert.Contains("<td>ZK90</td><td>合成主课</td><td>ZK92</td><td>子课乙</td>", b.Html);
+		b.Post(new(), Cmd(b, "<td>ZK91</td>", "LinkButton1"));
+		Assert.DoesNotContain("<td>ZK91</td>", b.Html);
+	}
+
+	[Fact]
+	public void MenuItemsAreMovedBetweenTopMenus()
+	{
+		// 一级菜单的 toplevelid 为其自身代码: 移入的功能项取所选一级菜单的 toplevelid
+		Site.Sql(@"insert into t_comm_module (modulecode, moduledesc, levelid, toplevelid, visible) values ('T8', N'重组甲', '1', 'T8', '1'), ('T9', N'重组乙', '1', 'T9', '1'),
+			('T801', N'甲下功能', '2', 'T8', '1'), ('T901', N'乙下功能', '2', 'T9', '1')");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			Assert.Contains("<a href=\"SysMsg/sys_menusz.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+			b.Get("SysMsg/sys_menusz.aspx");
+			b.Post(new() { ["drpleftmenu"] = "T8" }, "$drpleftmenu");
+			b.Post(new() { ["drprightmenu"] = "T9" }, "$drprightmenu");
+			Assert.Contains("<option value=\"T801\">甲下功能</option>", b.Html);
+			Assert.Contains("<option value=\"T901\">乙下功能</option>", b.Html);
+			Assert.Contains("alert('重组成功！')", b.Post(new() { ["ListBoxLeft"] = "T801" }, "BtnLeft"));
+			Assert.Matches("id=\"ListboxRight\"[^>]*>[^/]*<option value=\"T801\">", b.Html);
+			Assert.Contains("alert('重组成功！')", b.Post(new() { ["ListboxRight"] = "T901" }, "BtnRight"));
+			Assert.Matches("id=\"ListBoxLeft\"[^>]*>\\s*<option value=\"T901\">乙下功能</option>\\s*</select>", b.Html);
+		}
+		finally { Site.Sql("delete from t_comm_module where modulecode in ('T8', 'T9', 'T801', 'T901')"); }
+	}
+
+	[Fact]
+	public void ImportMappingsOfAnImportAreAddedEditedAndDeleted()
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"SysMsg/dataimpdzb.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+		b.Get("SysMsg/dataimpdzb.aspx");
+		b.Post(new() { ["dropKeyword"] = "imppyfa_tmp" }, "$dropKeyword");
+		b.Post(new() { ["drpstablename1"] = "导入时选择", ["txtsfield1"] = "学号", ["drpsfieldtype1"] = "字符型", ["txtttablename1"] = "py_pyfa_tmp", ["txttfield1"] = "xh", ["drptfieldtype1"] = "字符型", ["txtdesc1"] = "对照D1" }, Cmd(b, "", "linkAdd"));
+		Assert.Contains("<td>导入时选择</td><td>学号</td><td>字符型</td><td>py_pyfa_tmp</td><td>xh</td><td>字符型</td><td>对照D1</td>", b.Html);
+		b.Post(new() { ["dropKeyword"] = "impxscj_tmp" }, "$dropKeyword");
+		Assert.DoesNotContain("对照D1", b.Html);
+		b.Post(new() { ["dropKeyword"] = "imppyfa_tmp" }, "$dropKeyword");
+		b.Post(new(), Cmd(b, "对照D1", "linkEdit"));
+		Assert.Contains("<option selected=\"selected\" value=\"导入时选择\">", b.Html);
+		b.Post(new() { ["drpstablename"] = "常量", ["txtsfield"] = "2026", ["drptfieldtype"] = "数值型", ["txttfield"] = "nd" }, Cmd(b, "", "linkSave"));
+		Assert.Contains("<td>常量</td><td>2026</td><td>字符型</td><td>py_pyfa_tmp</td><td>nd</td><td>数值型</td><td>对照D1</td>", b.Html);
+		b.Post(new(), Cmd(b, "对照D1", "linkDel"));
+		Assert.DoesNotContain("对照D1", b.Html);
+	}
+
+	[Fact]
+	public void SqlConsoleOpensWithItsUnlockCodeRunsStatementsAndQueriesAndLocks()
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"SysMsg/SqlZx.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+		b.Get("SysMsg/SqlZx.aspx");
+		Assert.DoesNotContain("txtsqlyj", b.Html);
+		Assert.Contains("alert('解锁码错误！')", b.Post(new() { ["txtyzm"] = "wrong" }, "btn"));
+		Assert.DoesNotContain("txtsqlyj", b.Html);
+		b.Post(new() { ["txtyzm"] = "UNLOCK_CODE_PLACEHOLDER" }, "btn");
+		Assert.Contains("alert('执行成功!')", b.Post(new() { ["txtsqlyj"] = "insert into zs_dwxx (dwdm, dwmc) values ('SQ9', N'控制台单位')" }, "btnqdfs.x"));
+		b.Post(new() { ["txtSqlCxyj"] = "select dwdm, dwmc from zs_dwxx where dwdm='SQ9'" }, "Image1.x");
+		Assert.Contains("<td>SQ9</td><td>控制台单位</td>", b.Html);
+		Assert.Contains("window.open('../dbf/SQ9sjb.dbf')", b.Post(new(), "$lnkToExcel"));	// 文件名取招生单位代码
+		Assert.Contains("alert('已加锁！')", b.Post(new(), "btnsd"));
+		Assert.DoesNotContain("txtsqlyj", b.Html);
+		Site.Sql("delete from zs_dwxx where dwdm='SQ9'");
+	}
+
+	[Fact]
+	public void SettingTheCurrentTermReopensCoursesOfItsSeason()
+	{
+		CoreTests.Codes();	// 其学期先取得学期代码 2
+		// 设置当前学期改动全部课程的开课标记与学生的注册状态: 先存下, 测完复原
+		Site.Sql(@"select kcbh, pybj into zz_setterm_kc from py_kc select xh into zz_setterm_xj from xj where zczt='1'
+			insert into py_kc (kcbh, kcmc, kkjj, pybj) values ('ST1', N'设学期春课', '0', '0'), ('ST2', N'设学期秋课', '1', '1'), ('ST3', N'设学期停课', '0', '2')
+			insert into py_tabterm (termName, year, term, currentxq) values (N'设学期春', '2090', '2', '0')");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			Assert.Contains("<a href=\"SysMsg/setcurrterm.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+			b.Get("SysMsg/setcurrterm.aspx");
+			Assert.Contains("<span id=\"lbldqxq\">2026-2027学年第一学期</span>", b.Html);
+			var term = Regex.Match(b.Html, "value=\"(\\d+)\">设学期春<").Groups[1].Value;
+			Assert.Contains("alert('设置成功')", b.Post(new() { ["drpterm"] = term }, "btnSearch.x"));
+			Assert.Contains("<span id=\"lbldqxq\">设学期春</span>", b.Get("SysMsg/setcurrterm.aspx"));
+			b.Get("SysMsg/dmwh_kc.aspx");
+			b.Post(new() { ["txtkcbh"] = "", ["txtkcmc"] = "设学期" }, "btnSearch.x");
+			Assert.Matches(">设学期春课</a></td>(<td>[^<]*</td>){4}<td>开课</td>", b.Html);
+			Assert.Matches(">设学期秋课</a></td>(<td>[^<]*</td>){4}<td>不开课</td>", b.Html);
+			Assert.Matches(">设学期停课</a></td>(<td>[^<]*</td>){4}<td>永不开课</td>", b.Html);
+		}
+		finally
+		{
+			Site.Sql(@"update py_tabterm set currentxq=case when termCode=1 then '1' else '0' end delete from py_tabterm where termName=N'设学期春' delete from py_kc where kcbh in ('ST1', 'ST2', 'ST3')
+				update py_kc set pybj=(select pybj from zz_setterm_kc b where b.kcbh=py_kc.kcbh) update xj set zczt='1' where xh in (select xh from zz_setterm_xj) drop table zz_setterm_kc drop table zz_setterm_xj");
+		}
+	}
+
+	[Fact]
+	public void CoursesAreImportedFromAFileVerifiedAndTransferred()
+	{
+		Site.Sql(@"insert into py_kc (kcbh, kcmc) values ('KI00', N'库中已有')
+			insert into dataimpetable (actionid, stablename, sfield, ttablename, tfield, tfieldtype, [desc]) values ('impkck_tmp', N'导入时选择', N'课程编号', 'py_kc_dataimp', 'kcbh', N'字符型', N'课程编号'),
+			('impkck_tmp', N'导入时选择', N'课程名称', 'py_kc_dataimp', 'kcmc', N'字符型', N'课程名称'), ('impkck_tmp', N'导入时选择', N'学分', 'py_kc_dataimp', 'kcxf', N'数值型', N'学分'), ('impkck_tmp', N'常量', '1', 'py_kc_dataimp', 'pybj', N'字符型', N'开课')");
+		static string Xml(params string[] codes) => "<NewDataSet>" + string.Concat(codes.Select(c => $"<kc><课程编号>{c}</课程编号><课程名称>导入课{c}</课程名称><学分>2</学分></kc>")) + "</NewDataSet>";
+		var http = Multipart.Admin();
+		var import = new Dictionary<string, string> { ["btnInsert.x"] = "5", ["btnInsert.y"] = "5" };
+		Assert.Contains("alert('请选择上传的数据文件!')", Multipart.Post(http, "SysMsg/kckemp.aspx", import, "upFile"));
+		Assert.Contains("alert('请选择正确的ACCESS/EXCEL/DBF/XML文件!')", Multipart.Post(http, "SysMsg/kckemp.aspx", import, "upFile", "kc.txt", "x"));
+		var html = Multipart.Post(http, "SysMsg/kckemp.aspx", import, "upFile", "kc.xml", Xml("KI01", "KI00"));
+		Assert.Contains("alert('导入成功')", html);
+		Assert.Contains("课程编号", html);
+		Assert.Contains("导入课KI01", html);
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"SysMsg/kckemp.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+		b.Get("SysMsg/kckemp.aspx");
+		b.Post(new(), "BtnVerifyData");
+		Assert.Contains("<td>KI00</td><td>导入课KI00</td><td>课程库中已有此课程</td>", b.Html);
+		Assert.Matches("name=\"BtnTransferToCourse\"[^>]*disabled", b.Html);
+		Assert.Contains("alert('导入成功')", Multipart.Post(http, "SysMsg/kckemp.aspx", import, "upFile", "kc.xml", Xml("KI01", "KI02")));
+		b.Get("SysMsg/kckemp.aspx");
+		b.Post(new(), "BtnVerifyData");
+		Assert.DoesNotContain("KI01", b.Html.Substring(b.Html.IndexOf("dgData\"")));
+		Assert.Contains("alert('转入课程库成功！')", b.Post(new(), "BtnTransferToCourse"));
+		Assert.Contains("alert('临时数据清除成功！')", b.Post(new(), "btnClear.x"));
+		b.Get("SysMsg/dmwh_kc.aspx");
+		b.Post(new() { ["txtkcbh"] = "", ["txtkcmc"] = "导入课KI" }, "btnSearch.x");
+		Assert.Matches("<td>KI01</td><td><a[^>]*>导入课KI01</a></td><td>[^<]*</td><td>2.0</td>", b.Html);
+		Assert.Contains("<td>KI02</td>", b.Html);
+	}
+
+	[Fact]
+	public void TeachersAreImportedFromAFileVerifiedAndTransferred()
+	{
+		Site.Sql(@"insert into py_rkjs (jsbh, jsxm) values ('JI00', N'库中教师')
+			insert into dataimpetable (actionid, stablename, sfield, ttablename, tfield, tfieldtype, [desc]) values ('impjsxx_tmp', N'导入时选择', N'工号', 'py_rkjs_dataimp', 'jsbh', N'字符型', N'教师编号'),
+			('impjsxx_tmp', N'导入时选择', N'姓名', 'py_rkjs_dataimp', 'jsxm', N'字符型', N'姓名'), ('impjsxx_tmp', N'常量', 'JIY', 'py_rkjs_dataimp', 'yxsh', N'字符型', N'院系')");
+		static string Xml(params string[] codes) => "<NewDataSet>" + string.Concat(codes.Select(c => $"<js><工号>{c}</工号><姓名>导入教师{c}</姓名></js>")) + "</NewDataSet>";
+		var http = Multipart.Admin();
+		var import = new Dictionary<string, string> { ["btnInsert.x"] = "5", ["btnInsert.y"] = "5" };
+		Assert.Contains("alert('请选择上传的数据文件!')", Multipart.Post(http, "SysMsg/jsemp.aspx", import, "upFile"));
+		Assert.Contains("导入教师JI01", Multipart.Post(http, "SysMsg/jsemp.aspx", import, "upFile", "js.xml", Xml("JI01", "JI01")));
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"SysMsg/jsemp.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+		b.Get("SysMsg/jsemp.aspx");
+		Assert.Contains("<td>JI01</td><td>导入教师JI01</td><td>导入数据中教师编号重复</td>", b.Post(new(), "btnyzsjwzx"));
+		Assert.Matches("name=\"btnzzsb\"[^>]*disabled", b.Html);
+		Assert.Contains("alert('导入成功')", Multipart.Post(http, "SysMsg/jsemp.aspx", import, "upFile", "js.xml", Xml("JI01", "JI02")));
+		b.Get("SysMsg/jsemp.aspx");
+		b.Post(new(), "btnyzsjwzx");
+		Assert.Contains("alert('转入教师库成功！')", b.Post(new(), "btnzzsb"));
+		Assert.Contains("alert('临时数据清除成功！')", b.Post(new(), "btnClear.x"));
+		Multipart.Post(http, "SysMsg/jsemp.aspx", import, "upFile", "js.xml", Xml("JI01"));	// 转入后再导入即为已有
+		b.Get("SysMsg/jsemp.aspx");
+		Assert.Contains("<td>JI01</td><td>导入教师JI01</td><td>教师库中已有此教师</td>", b.Post(new(), "btnyzsjwzx"));
+		Multipart.Post(http, "SysMsg/jsemp.aspx", new() { ["btnClear.x"] = "5", ["btnClear.y"] = "5" });
+	}
+
+	[Fact]
+	public void SupervisorsAreImportedFromAFileVerifiedAndTransferred()
+	{
+		Site.Sql(@"insert into dataimpetable (actionid, stablename, sfield, ttablename, tfield, tfieldtype, [desc]) values ('impdsxx_tmp', N'导入时选择', N'编号', 'xk_dsxx_dataimp', 'dsbh', N'字符型', N'导师编号'),
+			('impdsxx_tmp', N'导入时选择', N'姓名', 'xk_dsxx_dataimp', 'dsxm', N'字符型', N'姓名'), ('impdsxx_tmp', N'常量', 'DIY', 'xk_dsxx_dataimp', 'yxsh', N'字符型', N'院系')");
+		static string Xml(params string[] codes) => "<NewDataSet>" + string.Concat(codes.Select(c => $"<ds><编号>{c}</编号><姓名>导入导师{c}</姓名></ds>")) + "</NewDataSet>";
+		var http = Multipart.Admin();
+		var import = new Dictionary<string, string> { ["btnInsert.x"] = "5", ["btnInsert.y"] = "5" };
+		Assert.Contains("alert('请选择正确的ACCESS/EXCEL/DBF/XML文件!')", Multipart.Post(http, "SysMsg/dsxxemp.aspx", import, "upFile", "ds.doc", "x"));
+		Assert.Contains("导入导师DI01", Multipart.Post(http, "SysMsg/dsxxemp.aspx", import, "upFile", "ds.xml", Xml("DI01", "")));
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"SysMsg/dsxxemp.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+		b.Get("SysMsg/dsxxemp.aspx");
+		Assert.Contains("<td>导入导师</td><td>导师编号为空</td>", b.Post(new(), "btnyzsjwzx"));
+		Assert.Matches("name=\"btnzzsb\"[^>]*disabled", b.Html);
+		Multipart.Post(http, "SysMsg/dsxxemp.aspx", import, "upFile", "ds.xml", Xml("DI01"));
+		b.Get("SysMsg/dsxxemp.aspx");
+		b.Post(new(), "btnyzsjwzx");
+		Assert.Contains("alert('转入导师库成功！')", b.Post(new(), "btnzzsb"));
+		Assert.Contains("alert('临时数据清除成功！')", b.Post(new(), "btnClear.x"));
+		Multipart.Post(http, "SysMsg/dsxxemp.aspx", import, "upFile", "ds.xml", Xml("DI01"));
+		b.Get("SysMsg/dsxxemp.aspx");
+		Assert.Contains("<td>DI01</td><td>导入导师DI01</td><td>导师库中已有此导师</td>", b.Post(new(), "btnyzsjwzx"));
+		Multipart.Post(http, "SysMsg/dsxxemp.aspx", new() { ["btnClear.x"] = "5", ["btnClear.y"] = "5" });
+	}
+
+	[Fact]
+	public void MastersFreshmenAreImportedForAYearVerifiedAndTransferred()
+	{
+		Site.Sql(@"insert into xj (xh, xm) values ('XI00', N'学籍已有')
+			insert into dataimpetable (actionid, stablename, sfield, ttablename, tfield, tfieldtype, [desc]) values ('impxlss_tmp', N'导入时选择', N'学号', 'xj_dataimp', 'xh', N'字符型', N'学号'),
+			('impxlss_tmp', N'导入时选择', N'姓名', 'xj_dataimp', 'xm', N'字符型', N'姓名'), ('impxlss_tmp', N'常量', '@nj', 'xj_dataimp', 'nj', N'字符型', N'年级'), ('impxlss_tmp', N'常量', '@rxrq', 'xj_dataimp', 'rxrq', N'日期型', N'入学日期'),
+			('impxlss_tmp', N'常量', '@xsfl', 'xj_dataimp', 'xsfl', N'字符型', N'学生分类'), ('impxlss_tmp', N'常量', '@xslb', 'xj_dataimp', 'xslb', N'字符型', N'学生类别'), ('impxlss_tmp', N'常量', '@xwlx', 'xj_dataimp', 'xwlx', N'字符型', N'学位类型')");
+		static string Xml(params string[] codes) => "<NewDataSet>" + string.Concat(codes.Select(c => $"<xs><学号>{c}</学号><姓名>新生{c}</姓名></xs>")) + "</NewDataSet>";
+		var http = Multipart.Admin();
+		var import = new Dictionary<string, string> { ["YearBox"] = "2090", ["EnrollDateBox"] = "2090-09-01", ["btnInsert.x"] = "5", ["btnInsert.y"] = "5" };
+		var html = Multipart.Post(http, "SysMsg/xlssemp.aspx", import, "upFile", "xs.xml", Xml("XI01", "XI00"));
+		Assert.Contains("alert('导入成功')", html);
+		Assert.Contains("新生XI01", html);
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"SysMsg/xlssemp.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+		b.Get("SysMsg/xlssemp.aspx");
+		Assert.Contains("<td>XI00</td><td>新生XI00</td><td>学籍中已有此学号</td>", b.Post(new(), "VerifyDataButton"));
+		Assert.Matches("name=\"TransferRecordsButton\"[^>]*disabled", b.Html);
+		Multipart.Post(http, "SysMsg/xlssemp.aspx", import, "upFile", "xs.xml", Xml("XI01", "XI02"));	// 再导入即替换这一批
+		b.Get("SysMsg/xlssemp.aspx");
+		b.Post(new(), "VerifyDataButton");
+		Assert.Contains("alert('转入学籍库成功！')", b.Post(new(), "TransferRecordsButton"));
+		Assert.Contains("alert('临时数据清除成功！')", b.Post(new() { ["YearBox"] = "2090", ["EnrollDateBox"] = "2090-09-01" }, "btnClear.x"));
+		Multipart.Post(http, "SysMsg/xlssemp.aspx", import, "upFile", "xs.xml", Xml("XI02"));
+		b.Get("SysMsg/xlssemp.aspx");
+		Assert.Contains("<td>XI02</td><td>新生XI02</td><td>学籍中已有此学号</td>", b.Post(new(), "VerifyDataButton"));
+		Multipart.Post(http, "SysMsg/xlssemp.aspx", new() { ["YearBox"] = "2090", ["EnrollDateBox"] = "2090-09-01", ["btnClear.x"] = "5", ["btnClear.y"] = "5" });
+		Site.Sql("delete from xj where xh in ('XI00', 'XI01', 'XI02')");
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
