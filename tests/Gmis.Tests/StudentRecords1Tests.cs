@@ -4,7 +4,7 @@ using Xunit;
 namespace Gmis.Tests;
 
 /// <summary>studentrecords-1: StudentLoanPage, SupervisorTaskNotice with SupervisorTaskNoticePrint, student_cfxx (学生处分),
-/// VisitingStudentQueryPage (进修生查询), ptslist, pts (进修生管理, 登记), RegistrationFieldControl (信息录入字段控制), ExamScoreListPage, StudentTestScoreList (统考成绩), changeds, changedsView (导师变更, 变更记录), StudentInfoListPage with StudentInfoPrintPage (学籍卡打印), PoliticalStatusPage (政治面貌修改), StudentRosterPrint (学历生名单打印) with xlsmddy1 (its print page, of studentrecords-2).</summary>
+/// VisitingStudentQueryPage (进修生查询), ptslist, pts (进修生管理, 登记), RegistrationFieldControl (信息录入字段控制), ExamScoreListPage, StudentTestScoreList (统考成绩), changeds, changedsView (导师变更, 变更记录), StudentInfoListPage with StudentInfoPrintPage (学籍卡打印), PoliticalStatusPage (政治面貌修改), dabsgl with dabsprint (档案报送管理, 信封打印), StudentRosterPrint (学历生名单打印) with xlsmddy1 (its print page, of studentrecords-2).</summary>
 [Collection("site")]
 public class StudentRecords1Tests
 {
@@ -278,5 +278,31 @@ public class StudentRecords1Tests
 		b.Post(new() { [RowButton(b.Html, "R1Z01", "drozzmm")] = "R1Z2" }, "$Linkbutton2");
 		Assert.Contains("alert('保存成功')", b.Html);
 		Assert.Contains("<option selected=\"selected\" value=\"R1Z2\">测党员</option>", b.Html);
+	}
+
+	[Fact]
+	public void RecordsWhereTheFilesGoAndPrintsTheEnvelopes()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj (xh, xm, yxsh, zydm, nj, xslb, xsfl, status, pylbm, ygzdw) values ('R1B01', N'档案甲', 'C2', 'C201', '2032', 'C', '11', '1', '12', N'原单位甲'),
+			('R1B02', N'档案乙', 'C2', 'C201', '2032', 'C', '11', '1', '11', N'原单位乙')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"StudentRecords/dabsgl.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=11"));
+		b.Get("StudentRecords/dabsgl.aspx");
+		b.Post(new() { ["SearchYxZy1$drpyx"] = "C2" }, "$SearchYxZy1$drpyx");
+		b.Post(new(), "cmdQuery.x");
+		Assert.Contains("原单位甲", b.Html);
+		Assert.DoesNotContain("档案乙", b.Html);	// 非定向/委培(pylbm 11)
+		b.Post(new(), "$" + RowButton(b.Html, "R1B01", "lnkEdit"));
+		b.Post(new() { [RowButton(b.Html, "R1B01", "txtdwdz")] = "某路1号", [RowButton(b.Html, "R1B01", "txtjyh")] = "JY01", [RowButton(b.Html, "R1B01", "txtjcsj")] = "2040-03-01" }, "$" + RowButton(b.Html, "R1B01", "lnkUpdate"));
+		Assert.Matches("<td>\\s*某路1号\\s*</td><td>\\s*JY01\\s*</td><td>\\s*20400301\\s*</td>", b.Html);
+		Assert.Contains("alert('请选择需要打印的记录！')", b.Post(new(), "$linkPrint"));
+		b.Post(new() { [Regex.Match(b.Html, @"dgData\$ctl\d+\$chkSel").Value] = "on" }, "$linkPrint");	// the one row's box (before its number)
+		Assert.Contains("window.open('dabsprint.aspx')", b.Html);
+		b.Get("StudentRecords/dabsprint.aspx");
+		Assert.Contains("cWeb.SetCellString(1,2,0,'某路1号');  cWeb.SetCellString(1,4,0,'原单位甲');  cWeb.SetCellString(4,6,0,'档案甲');  cWeb.SetCellString(7,6,0,'R1B01'); cWeb.PrintPreview(0,0);", b.Html);
+		b.Get("StudentRecords/dabsgl.aspx");
+		Assert.Contains("/out/档案报送.dbf')", b.Post(new(), "$lnkToExcel"));
 	}
 }
