@@ -4,7 +4,7 @@ using Xunit;
 namespace Gmis.Tests;
 
 /// <summary>studentrecords-1: StudentLoanPage, SupervisorTaskNotice with SupervisorTaskNoticePrint, student_cfxx (学生处分),
-/// VisitingStudentQueryPage (进修生查询), ptslist, pts (进修生管理, 登记), RegistrationFieldControl (信息录入字段控制), ExamScoreListPage, StudentTestScoreList (统考成绩), changeds, changedsView (导师变更, 变更记录), StudentInfoListPage with StudentInfoPrintPage (学籍卡打印), PoliticalStatusPage (政治面貌修改), dabsgl with dabsprint (档案报送管理, 信封打印), StudentRosterPrint (学历生名单打印) with xlsmddy1 (its print page, of studentrecords-2).</summary>
+/// VisitingStudentQueryPage (进修生查询), ptslist, pts (进修生管理, 登记), RegistrationFieldControl (信息录入字段控制), ExamScoreListPage, StudentTestScoreList (统考成绩), changeds, changedsView (导师变更, 变更记录), StudentInfoListPage with StudentInfoPrintPage (学籍卡打印), PoliticalStatusPage (政治面貌修改), dabsgl with dabsprint (档案报送管理, 信封打印) and student_dadj (档案材料登记), StudentRosterPrint (学历生名单打印) with xlsmddy1 (its print page, of studentrecords-2).</summary>
 [Collection("site")]
 public class StudentRecords1Tests
 {
@@ -298,11 +298,33 @@ public class StudentRecords1Tests
 		b.Post(new() { [RowButton(b.Html, "R1B01", "txtdwdz")] = "某路1号", [RowButton(b.Html, "R1B01", "txtjyh")] = "JY01", [RowButton(b.Html, "R1B01", "txtjcsj")] = "2040-03-01" }, "$" + RowButton(b.Html, "R1B01", "lnkUpdate"));
 		Assert.Matches("<td>\\s*某路1号\\s*</td><td>\\s*JY01\\s*</td><td>\\s*20400301\\s*</td>", b.Html);
 		Assert.Contains("alert('请选择需要打印的记录！')", b.Post(new(), "$linkPrint"));
-		b.Post(new() { [Regex.Match(b.Html, @"dgData\$ctl\d+\$chkSel").Value] = "on" }, "$linkPrint");	// the one row's box (before its number)
+		b.Post(new() { [Regex.Match(b.Html, @"(dgData\$ctl\d+\$chkSel)""[^<]*<span[^>]*>R1B01<").Groups[1].Value] = "on" }, "$linkPrint");	// the box before the number
 		Assert.Contains("window.open('dabsprint.aspx')", b.Html);
 		b.Get("StudentRecords/dabsprint.aspx");
 		Assert.Contains("cWeb.SetCellString(1,2,0,'某路1号');  cWeb.SetCellString(1,4,0,'原单位甲');  cWeb.SetCellString(4,6,0,'档案甲');  cWeb.SetCellString(7,6,0,'R1B01'); cWeb.PrintPreview(0,0);", b.Html);
 		b.Get("StudentRecords/dabsgl.aspx");
 		Assert.Contains("/out/档案报送.dbf')", b.Post(new(), "$lnkToExcel"));
+	}
+
+	[Fact]
+	public void RegistersTheFileMaterialsOfAStudentAndSubmitsThem()
+	{
+		CoreTests.Codes();
+		Site.Sql("insert into xj (xh, xm, yxsh, zydm, nj, xslb, xsfl, status, pylbm) values ('R1G01', N'材料甲', 'C2', 'C201', '2032', 'C', '11', '1', '12')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("StudentRecords/student_dadj.aspx?studentid=R1G01&Action=view");	// 定向: the certificates, not the file
+		Assert.Contains("name=\"CheckBox10\"", b.Html);
+		Assert.DoesNotContain("name=\"CheckBox12\"", b.Html);
+		b.Post(new() { ["CheckBox1"] = "on", ["CheckBox5"] = "on", ["txtbz"] = "缺报到证" }, "$cmdAdd");
+		Assert.Contains("alert('保存成功！')", b.Html);
+		b.Get("StudentRecords/student_dadj.aspx?studentid=R1G01&Action=view");
+		Assert.Contains("name=\"CheckBox1\" checked", b.Html);
+		Assert.Contains("value=\"缺报到证\"", b.Html);
+		b.Post(new(), "$Linkbutton1");
+		Assert.Contains("授予学位决定书未接收", b.Html);
+		Assert.Contains("不可以提交！", b.Html);
+		b.Post(new() { ["CheckBox6"] = "on", ["CheckBox7"] = "on", ["CheckBox8"] = "on", ["CheckBox9"] = "on", ["CheckBox10"] = "on", ["CheckBox11"] = "on" }, "$Linkbutton1");
+		Assert.Contains("alert('提交成功！')", b.Html);
 	}
 }
