@@ -7,7 +7,6 @@ using System.Web.SessionState;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using Gmis.comm;
 using GmisData;
 using Nsoft.Common;
 namespace Gmis.Grades

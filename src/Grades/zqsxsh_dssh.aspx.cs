@@ -116,7 +116,7 @@ namespace Gmis.Grades
 		{
 				string temp=e.Item.Cells[0].Text;
             if (Nsoft.Common.PageBase.xxdm().ToString() == "10856")
-                Response.Write("<script language=javascript>window.open('zqsxshView_shgc.aspx?xh=" + temp + "')</script>");
+                Response.Write("<script language=javascript>window.open('ReviewAuditPage.aspx?xh=" + temp + "')</script>");
                         else
                             Response.Write("<script language=javascript>window.open('ReviewViewPage.aspx?xh=" + temp + "')</script>");
 		}

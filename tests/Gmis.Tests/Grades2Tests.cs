@@ -6,7 +6,8 @@ namespace Gmis.Tests;
 /// <summary>grades-2: MajorDegreePrint (专业学位成绩单打印),
 /// cjlr_bj1 (开课班成绩单, the print of xls_cjlr_bj), cWeb_az (安装打印控件, from xls_cjlr_bj) and its install page cWeb_azym,
 /// gghcjjs_popwin (规格化成绩计算窗口, ?ctermcode=), sscj_bscj (硕博连读生成绩转入), kcpjcjcx (课程平均成绩查询),
-/// ReviewViewPage (中期筛选登记表, from zqsxsh_dssh), ReviewPrintPage (中期筛选考核表, the print of zqsxsh_shgc).</summary>
+/// ReviewViewPage (中期筛选登记表, from zqsxsh_dssh), ReviewPrintPage (中期筛选考核表, the print of zqsxsh_shgc),
+/// ReviewAuditPage (中期筛选考核查看, from zqsxsh_dssh for school 10856).</summary>
 [Collection("site")]
 public class Grades2Tests
 {
@@ -139,5 +140,23 @@ public class Grades2Tests
 		foreach (var s in new[] { "(3,5,0,'G2R01')", "(7,5,0,'中期生')", "(10,5,0,'王导师')", "(3,6,0,'测试一院')", "(4,8,0,'表现好')", "(7,23,0,'优秀√')", "(6,24,0,'警告√')", "(2,27,0,'同意√')",
 			"(4,12,0,'3.50')", "(4,11,0,'2.0')", "(6,11,0,'3.0')", "(8,11,0,'3.0')", "(10,11,0,'3.0')", "(5,21,0,'通过√')" })
 			Assert.Contains("cWeb.SetCellString" + s, b.Html);
+	}
+
+	[Fact]
+	public void ShowsTheMidtermReviewAndItsCreditsReadOnly()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj (xh, xm, yxsh, zydm, xsfl, dsbh) values ('G2A01', N'查看生', 'C1', 'C101', '10', 'CD1')
+			insert into zqsxdjb (xh, jlcf, ywkhzp, khdj, fwhjg, lwjkyxx) values ('G2A01', N'无', N'考核好', N'合格', '1', N'论文一篇')
+			insert into py_sjhjxshdxf (xh, jxsjcj) values ('G2A01', N'良')
+			insert into py_cj (xh, termcode, kcbh, cj, kcxf, xwk) values ('G2A01', '1', 'G2AK1', 75, 2, '1')
+			insert into py_pyjh (xh, kcbh, kcxf, xklx) values ('G2A01', 'G2AK1', 2, '1'), ('G2A01', 'G2AK2', 4, '1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Grades/ReviewAuditPage.aspx?xh=G2A01");
+		foreach (var s in new[] { "<span id=\"lblyx\">测试一院</span>", "<span id=\"lblds\">王导师</span>", "<span id=\"lblxwkcjd\">2.50</span>", "<span id=\"lblwxxwxf\">4.0</span>", "<span id=\"lblwxxfzs\">4.0</span>",
+			"value=\"良\"", "value=\"未审核\"", "value=\"论文一篇\"", "<option selected=\"selected\" value=\"合格\">", "<option selected=\"selected\" value=\"1\">同意</option>" })
+			Assert.Contains(s, b.Html);
+		Assert.Contains("<script>window.close();</script>", b.Post(new(), "$LinkExit"));
 	}
 }
