@@ -8,7 +8,6 @@ using System.Web.UI.HtmlControls;
 using System.Text;
 using GmisData;
 using Nsoft.Common;
-using Nsoft.Utility;
 
 
 namespace Gmis.Grades

@@ -7,7 +7,7 @@ namespace Gmis.Tests;
 /// cjlr_bj1 (开课班成绩单, the print of xls_cjlr_bj), cWeb_az (安装打印控件, from xls_cjlr_bj) and its install page cWeb_azym,
 /// gghcjjs_popwin (规格化成绩计算窗口, ?ctermcode=), sscj_bscj (硕博连读生成绩转入), kcpjcjcx (课程平均成绩查询),
 /// ReviewViewPage (中期筛选登记表, from zqsxsh_dssh), ReviewPrintPage (中期筛选考核表, the print of zqsxsh_shgc),
-/// ReviewAuditPage (中期筛选考核查看, from zqsxsh_dssh for school 10856).</summary>
+/// ReviewAuditPage (中期筛选考核查看, from zqsxsh_dssh for school 10856), akcjhlrcj_dsprint (按培养计划录入成绩的打印, from CourseScorePage).</summary>
 [Collection("site")]
 public class Grades2Tests
 {
@@ -158,5 +158,28 @@ public class Grades2Tests
 			"value=\"良\"", "value=\"未审核\"", "value=\"论文一篇\"", "<option selected=\"selected\" value=\"合格\">", "<option selected=\"selected\" value=\"1\">同意</option>" })
 			Assert.Contains(s, b.Html);
 		Assert.Contains("<script>window.close();</script>", b.Post(new(), "$LinkExit"));
+	}
+
+	[Fact]
+	public void PrintsTheTeachersPlannedCourseScores()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into py_kc (kcbh, kcmc, kcxf, sj, jsbh) values ('G2K05', N'打印计划课', 2, '0', 'admin')
+			insert into py_rkjs (jsbh, jsxm) values ('admin', N'管老师')
+			insert into py_pyjh (xh, kcbh, kcxf, xklx) values ('C0001', 'G2K05', 2, '1'), ('C0002', 'G2K05', 2, '0')
+			insert into py_cj (xh, termcode, kcbh, cj, kcxf) values ('C0001', '1', 'G2K05', 88, 2)");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			b.Get("Grades/CourseScorePage.aspx");
+			b.Post(new() { ["drpkc"] = "G2K05" }, "cmdQuery.x");
+			Assert.Contains("window.open('akcjhlrcj_dsprint.aspx')", b.Post(new() { ["drpkc"] = "G2K05" }, "$linkPrint"));
+			b.Get("Grades/akcjhlrcj_dsprint.aspx");
+			foreach (var s in new[] { "(3,4,0,'G2K05')", "(13,4,0,'打印计划课')", "(3,5,0,'2')", "(13,5,0,'管老师')", "(2,7,0,'C0001')", "(6,7,0,'张一')", "(8,7,0,'2.0')", "(13,7,0,'88.0')", "(14,7,0,'1')", "(2,8,0,'C0002')", "(14,8,0,'0')" })
+				Assert.Contains("cWeb.SetCellString" + s, b.Html);
+			Assert.Contains("/celltemplate/akcjhlrcj_ds.cll", b.Html);
+		}
+		finally { Site.Sql("delete from py_kc where kcbh='G2K05' delete from py_rkjs where jsbh='admin'"); }	// admin teaches nothing for the other tests
 	}
 }
