@@ -170,7 +170,7 @@ namespace Gmis.Grades
 			this.Session["yx_zyxwscjdprintid"]=sysids;
 			if(this.SearchZyxwsXslb1.xslbValue!="")
 				this.Session["yx_zyxwsxwlx"]=this.SearchZyxwsXslb1.xslbText;
-			this.Page.RegisterStartupScript("1","<script language=javascript>window.open('yx_zyxwscjdprint1.aspx')</script>");
+			this.Page.RegisterStartupScript("1","<script language=javascript>window.open('MasterTranscriptPrintPage.aspx')</script>");
 		}
 		
 

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>grades-2: MajorDegreePrint (专业学位成绩单打印),
+/// <summary>grades-2: MajorDegreePrint (专业学位成绩单打印) and its print MasterTranscriptPrintPage,
 /// cjlr_bj1 (开课班成绩单, the print of xls_cjlr_bj), cWeb_az (安装打印控件, from xls_cjlr_bj) and its install page cWeb_azym,
 /// gghcjjs_popwin (规格化成绩计算窗口, ?ctermcode=), sscj_bscj (硕博连读生成绩转入), kcpjcjcx (课程平均成绩查询),
 /// ReviewViewPage (中期筛选登记表, from zqsxsh_dssh), ReviewPrintPage (中期筛选考核表, the print of zqsxsh_shgc),
@@ -25,7 +25,12 @@ public class Grades2Tests
 		Assert.Contains("<td>测试一院</td><td>2024-09-01</td><td>4.0</td><td>3.0</td>", b.Html);
 		Assert.Contains("alert('请选择要打印的学生!')", b.Post(new(), "$linkPrint"));
 		b.Post(new() { ["chkSel"] = "on" }, "$linkPrint");
-		Assert.Contains("window.open('yx_zyxwscjdprint1.aspx')", b.Html);
+		Assert.Contains("window.open('MasterTranscriptPrintPage.aspx')", b.Html);
+		b.Get("Grades/MasterTranscriptPrintPage.aspx");
+		foreach (var s in new[] { "(2,3,0,'学号：C0003    姓名：赵三')", "(9,3,0,'女')", "(6,3,0,'测试一院')", "(6,4,0,'一院工程硕士')", "(3,4,0,'专业：')", "(2,4,0,'入学年月：2024年09月')",
+			"(2,7,0,'')", "(5,7,0,'90')", "(9,7,0,'80')", "(3,37,0,'3.0')", "(7,37,0,'1.0')", "(3,40,0,'4.0')", "(2,2,0,'硕士生学习成绩单')" })
+			Assert.Contains("cWeb.SetCellString" + s, b.Html);
+		Assert.Contains("cWeb.SetCellDouble(3,7,0,3.0);", b.Html);
 	}
 
 	[Fact]
