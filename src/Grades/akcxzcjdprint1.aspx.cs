@@ -9,7 +9,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Xml.Linq;
 using Infragistics.WebUI.UltraWebGrid;
-using Gmis.webdat.utils;
 using Nsoft;
 using Nsoft.Common;
 using GmisData ;

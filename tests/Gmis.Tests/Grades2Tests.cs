@@ -7,7 +7,8 @@ namespace Gmis.Tests;
 /// cjlr_bj1 (开课班成绩单, the print of xls_cjlr_bj), cWeb_az (安装打印控件, from xls_cjlr_bj) and its install page cWeb_azym,
 /// gghcjjs_popwin (规格化成绩计算窗口, ?ctermcode=), sscj_bscj (硕博连读生成绩转入), kcpjcjcx (课程平均成绩查询),
 /// ReviewViewPage (中期筛选登记表, from zqsxsh_dssh), ReviewPrintPage (中期筛选考核表, the print of zqsxsh_shgc),
-/// ReviewAuditPage (中期筛选考核查看, from zqsxsh_dssh for school 10856), akcjhlrcj_dsprint (按培养计划录入成绩的打印, from CourseScorePage).</summary>
+/// ReviewAuditPage (中期筛选考核查看, from zqsxsh_dssh for school 10856), akcjhlrcj_dsprint (按培养计划录入成绩的打印, from CourseScorePage),
+/// akcxzcjdprint (选择成绩登记表, CourseScorePage's print for school 10344) and its print akcxzcjdprint1 (class CourseGradeSheetPage).</summary>
 [Collection("site")]
 public class Grades2Tests
 {
@@ -186,5 +187,31 @@ public class Grades2Tests
 			Assert.Contains("/celltemplate/akcjhlrcj_ds.cll", b.Html);
 		}
 		finally { Site.Sql("delete from py_kc where kcbh='G2K05' delete from py_rkjs where jsbh='admin'"); }	// admin teaches nothing for the other tests
+	}
+
+	[Fact]
+	public void PrintsTheCourseGradeSheetOfTheChosenKindForSchool10344()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('G2X', N'登记院')
+			insert into py_kc (kcbh, kcmc, kcxf, sj, jsbh, yxsh) values ('G2K06', N'登记课', 3, '0', 'admin', 'G2X')
+			insert into xj (xh, xm, nj, xslb, status) values ('G2C01', N'登一', '2031', '2', '1'), ('G2C02', N'登二', '2031', '9', '1')
+			insert into py_pyjh (xh, kcbh, kcxf, xklx) values ('G2C01', 'G2K06', 3, '1'), ('G2C02', 'G2K06', 3, '1')
+			insert into py_cj (xh, termcode, kcbh, cj, kcxf) values ('G2C01', '1', 'G2K06', 91, 3)
+			update syspara set xxdm='10344'");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			b.Get("Grades/CourseScorePage.aspx");
+			b.Post(new() { ["drpkc"] = "G2K06" }, "cmdQuery.x");
+			Assert.Contains("window.open('akcxzcjdprint.aspx')", b.Post(new() { ["drpkc"] = "G2K06" }, "$linkPrint"));
+			b.Get("Grades/akcxzcjdprint.aspx");
+			Assert.Contains("window.open('akcxzcjdprint1.aspx')", b.Post(new(), "$ssxwk"));
+			b.Get("Grades/akcxzcjdprint1.aspx");
+			foreach (var s in new[] { "(2,2,0,'示例大学硕士研究生课程成绩登记表')", "(2,3,0,'2026-2027学年第一学期')", "(4,6,0,'学位课')", "(9,6,0,'考试')", "(4,5,0,'登记院')", "(7,5,0,'登记课')", "(6,6,0,'3.0')", "(11,6,0,'1')",
+				"(3,8,0,'G2C01')", "(5,8,0,'登一')", "(7,8,0,'91.0')", "(2,8,0,'1')" })	// the master's degree course students only
+				Assert.Contains("cWeb.SetCellString" + s, b.Html);
+		}
+		finally { Site.Sql("update syspara set xxdm='10000' delete from py_kc where kcbh='G2K06'"); }
 	}
 }
