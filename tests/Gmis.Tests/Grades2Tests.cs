@@ -8,7 +8,7 @@ namespace Gmis.Tests;
 /// gghcjjs_popwin (规格化成绩计算窗口, ?ctermcode=), sscj_bscj (硕博连读生成绩转入), kcpjcjcx (课程平均成绩查询),
 /// ReviewViewPage (中期筛选登记表, from zqsxsh_dssh), ReviewPrintPage (中期筛选考核表, the print of zqsxsh_shgc),
 /// ReviewAuditPage (中期筛选考核查看, from zqsxsh_dssh for school 10856), akcjhlrcj_dsprint (按培养计划录入成绩的打印, from CourseScorePage),
-/// akcxzcjdprint (选择成绩登记表, CourseScorePage's print for school 10344) and its print akcxzcjdprint1 (class CourseGradeSheetPage).</summary>
+/// akcxzcjdprint (选择成绩登记表, CourseScorePage's print for school 10344) and its print akcxzcjdprint1 (class CourseGradeSheetPage), akcjhlrcjprint (the print of CourseGradeEntryPage).</summary>
 [Collection("site")]
 public class Grades2Tests
 {
@@ -213,5 +213,22 @@ public class Grades2Tests
 				Assert.Contains("cWeb.SetCellString" + s, b.Html);
 		}
 		finally { Site.Sql("update syspara set xxdm='10000' delete from py_kc where kcbh='G2K06'"); }
+	}
+
+	[Fact]
+	public void PrintsTheCourseScoresOfTheTermFromTheCourseEntry()
+	{
+		Site.Sql(@"insert into py_kc (kcbh, kcmc, kcxf, sj) values ('G2K07', N'录入打印课', 2, '0')
+			insert into xj (xh, xm, nj, status) values ('G2E01', N'录一', '2032', '1'), ('G2E02', N'录二', '2032', '1')
+			insert into py_pyjh (xh, kcbh, kcxf, xklx) values ('G2E01', 'G2K07', 2, '1'), ('G2E02', 'G2K07', 2, '0')
+			insert into py_cj (xh, termcode, kcbh, cj, kcxf) values ('G2E01', '1', 'G2K07', 77, 2), ('G2E02', '1', 'G2K07', 66, 2)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Grades/CourseGradeEntryPage.aspx");
+		b.Post(new() { ["CourseCodeBox"] = "G2K07" }, "cmdQuery.x");
+		Assert.Contains("window.open('akcjhlrcjprint.aspx')", b.Post(new() { ["CourseCodeBox"] = "G2K07" }, "$linkPrint"));
+		b.Get("Grades/akcjhlrcjprint.aspx");
+		foreach (var s in new[] { "(3,4,0,'G2K07')", "(13,4,0,'录入打印课')", "(3,5,0,'2')", "(2,7,0,'G2E01')", "(6,7,0,'录一')", "(8,7,0,'2.0')", "(13,7,0,'77.0')", "(14,7,0,'是')", "(2,8,0,'G2E02')", "(14,8,0,'否')" })
+			Assert.Contains("cWeb.SetCellString" + s, b.Html);
 	}
 }
