@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>graduation-2: 留学过程信息添加(TrainingRecordAddPage), 留学过程信息修改(TrainingRecordEditPage), 研究生综合考核(StudentAssessmentList yjszhkhlist, StudentAssessmentEdit yjszhkh, StudentAssessmentPrint yjszhkhprint), 就业信息登记(EmploymentList, jyxxdjEdit), 就业信息导出(EmploymentExport).</summary>
+/// <summary>graduation-2: 留学过程信息添加(TrainingRecordAddPage), 留学过程信息修改(TrainingRecordEditPage), 研究生综合考核(StudentAssessmentList yjszhkhlist, StudentAssessmentEdit yjszhkh, StudentAssessmentPrint yjszhkhprint), 就业信息登记(EmploymentList, jyxxdjEdit), 就业信息导出(EmploymentExport), 拟毕业名单确定(GraduateListPage nbymdqd).</summary>
 [Collection("site")]
 public class Graduation2Tests
 {
@@ -120,6 +120,32 @@ public class Graduation2Tests
 
 	// a file the program wrote, its bytes as Latin-1 text
 	static string Dbf(Browser b, string path) => System.Text.Encoding.Latin1.GetString(((HttpClient)typeof(Browser).GetField("http", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(b)).GetByteArrayAsync(Site.Root + path).Result);
+
+	/// <summary>nbymdqd: the students who entered three years before the graduation year; the chosen ones, or one by number, go into the year's employment list; 撤消 takes one out. The year is required.</summary>
+	[Fact]
+	public void GraduateListPutsTheChosenStudentsIntoTheYearsList()
+	{
+		Site.Sql("insert into xj (xh, xm, xsfl, rxrq, xz) values ('G2NB01', N'拟毕甲', '10', '2089-09-01', '3'), ('G2NB02', N'拟毕乙', '10', '2089-09-01', '3'), ('G2NB03', N'晚入学', '10', '2090-09-01', '3')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation2/nbymdqd.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation2/nbymdqd.aspx");
+		Assert.Contains("alert('请输入毕业时间！')", b.Post(new(), "Image2.x"));
+		b.Post(new() { ["GraduationYearBox"] = "2092" }, "Image2.x");
+		Assert.Contains("(共有2人)", b.Html);
+		Assert.Contains("<td>G2NB01</td><td>拟毕甲</td>", b.Html);
+		Assert.DoesNotContain("G2NB03", b.Html);
+		var row = Regex.Match(b.Html, @"dgData\$ctl\d+\$(?=chkSel""[^>]*>\s*</td><td>G2NB01)").Value;
+		Assert.Contains("alert('保存成功！')", b.Post(new() { [row + "chkSel"] = "on" }, "Image1.x"));
+		Assert.Contains("(共有1人)", b.Html);
+		Assert.Contains("alert('保存成功！')", b.Post(new() { ["StudentIdBox"] = "G2NB02" }, "AddStudentButton"));
+		Assert.Contains("(共有0人)", b.Html);
+		b.Post(new() { ["qd"] = "SignedRadio" }, "$SignedRadio");
+		Assert.Contains("(共有2人)", b.Html);
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$lnkDel").Value);
+		Assert.Contains("alert('撤消成功！')", b.Html);
+		Assert.Contains("(共有1人)", b.Html);
+	}
 
 	// posts the form as multipart/form-data (the pages read their file input), with a small file in filefj when fileName is given
 	static void PostWithFile(Browser b, Dictionary<string, string> fields, string target, string fileName)
