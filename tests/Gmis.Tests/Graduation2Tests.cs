@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>graduation-2: 留学过程信息添加(TrainingRecordAddPage), 留学过程信息修改(TrainingRecordEditPage), 研究生综合考核(StudentAssessmentList yjszhkhlist, StudentAssessmentEdit yjszhkh, StudentAssessmentPrint yjszhkhprint), 就业信息登记(EmploymentList, jyxxdjEdit), 就业信息导出(EmploymentExport), 拟毕业名单确定(GraduateListPage nbymdqd).</summary>
+/// <summary>graduation-2: 留学过程信息添加(TrainingRecordAddPage), 留学过程信息修改(TrainingRecordEditPage), 研究生综合考核(StudentAssessmentList yjszhkhlist, StudentAssessmentEdit yjszhkh, StudentAssessmentPrint yjszhkhprint), 就业信息登记(EmploymentList, jyxxdjEdit), 就业信息导出(EmploymentExport), 拟毕业名单确定(GraduateListPage nbymdqd), 拟毕业生添加(pqzssc_add).</summary>
 [Collection("site")]
 public class Graduation2Tests
 {
@@ -145,6 +145,26 @@ public class Graduation2Tests
 		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$lnkDel").Value);
 		Assert.Contains("alert('撤消成功！')", b.Html);
 		Assert.Contains("(共有1人)", b.Html);
+	}
+
+	/// <summary>pqzssc_add: a graduate student's number shows him; 保存 puts him into the graduation year's list once. The number must exist and the year be a year.</summary>
+	[Fact]
+	public void GraduateAddPutsOneStudentIntoTheYearsListOnce()
+	{
+		Site.Sql("insert into dm_jylsfs (jylsfsm, jylsfs) values ('G2', N'非定向')");
+		Site.Sql("insert into xj (xh, xm, xsfl, rxrq, xz) values ('G2ZS01', N'增加甲', '10', '2090-09-01', '3')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation2/pqzssc_add.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation2/pqzssc_add.aspx");
+		Assert.Contains("alert('请输入正确的学号！')", b.Post(new() { ["StudentIdBox"] = "G2ZS99" }, "$StudentIdBox"));
+		b.Post(new() { ["StudentIdBox"] = "G2ZS01" }, "$StudentIdBox");
+		Assert.Contains("value=\"增加甲\"", b.Html);
+		Assert.Contains(">硕士</span>", b.Html);
+		Assert.Contains("alert('请输入正确的毕业时间！')", b.Post(new() { ["GraduationYearBox"] = "明年" }, "$cmdAdd"));
+		Assert.Contains("alert('保存成功！')", b.Post(new() { ["GraduationYearBox"] = "2093", ["TrainingModeDropDown"] = "G2" }, "$cmdAdd"));
+		Assert.Contains("value=\"2093\"", b.Html);
+		Assert.Contains("alert('该学生拟毕业名单已确定!')", b.Post(new() { ["GraduationYearBox"] = "2093" }, "$cmdAdd"));
 	}
 
 	// posts the form as multipart/form-data (the pages read their file input), with a small file in filefj when fileName is given
