@@ -1,8 +1,12 @@
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>grades-2: MajorDegreePrint (专业学位成绩单打印).</summary>
+/// <summary>grades-2: MajorDegreePrint (专业学位成绩单打印),
+/// cjlr_bj1 (开课班成绩单, the print of xls_cjlr_bj), cWeb_az (安装打印控件, from xls_cjlr_bj) and its install page cWeb_azym,
+/// gghcjjs_popwin (规格化成绩计算窗口, ?ctermcode=), sscj_bscj (硕博连读生成绩转入), kcpjcjcx (课程平均成绩查询),
+/// ReviewViewPage (中期筛选登记表, from zqsxsh_dssh), ReviewPrintPage (中期筛选考核表, the print of zqsxsh_shgc).</summary>
 [Collection("site")]
 public class Grades2Tests
 {
@@ -21,5 +25,119 @@ public class Grades2Tests
 		Assert.Contains("alert('请选择要打印的学生!')", b.Post(new(), "$linkPrint"));
 		b.Post(new() { ["chkSel"] = "on" }, "$linkPrint");
 		Assert.Contains("window.open('yx_zyxwscjdprint1.aspx')", b.Html);
+	}
+
+	[Fact]
+	public void PrintsTheClassScoresWithOrWithoutTheDailyScores()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into py_kc (kcbh, kcmc, sj) values ('G2BK1', N'班级课', '0')
+			insert into py_rkjs (jsbh, jsxm, zcbm) values ('admin', N'管老师', 'G2Z')
+			insert into dm_zyjszw (zyjszwm, zyjszw) values ('G2Z', N'教授')
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, zjjsbh, kcxf, kczxs, yx) values (2, 'BJ2', 'G2BK1', N'班级课', 'admin', 2, 36, 'C1')
+			insert into py_pyjh (xh, kcbh, xklx) values ('C0001', 'G2BK1', '1')
+			insert into py_cj (xh, termcode, kcbh, bjid, cj, pscj, qmcj, kslx) select 'C0001', '2', 'G2BK1', id, 84.6, 90, 80, '1' from py_kkbj where kcbh='G2BK1'
+			insert into py_cj (xh, termcode, kcbh, bjid, cj, kslx) select 'C0002', '2', 'G2BK1', id, 50, '7' from py_kkbj where kcbh='G2BK1'");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			b.Get("Grades/xls_cjlr_bj.aspx");
+			var url = Regex.Match(b.Post(new(), "$linkPrint"), @"cjlr_bj1\.aspx\?bj=\d+&kcbh=G2BK1").Value;
+			b.Get("Grades/" + url);
+			foreach (var s in new[] { "(3,4,0,'G2BK1')", "(7,4,0,'班级课')", "(15,4,0,'36')", "(3,5,0,'测试一院')", "(9,5,0,'管老师')", "(16,5,0,'教授')", "(3,6,0,'BJ2')",
+				"(2,8,0,'一院专业')", "(6,8,0,'C0001')", "(8,8,0,'张一')", "(13,8,0,'考试')", "(15,8,0,'85')", "(17,8,0,'正常')", "(6,9,0,'C0002')", "(13,9,0,'考查')", "(17,9,0,'补考')" })
+				Assert.Contains("cWeb.SetCellString" + s, b.Html);
+			Assert.Contains("/celltemplate/bjcjddy.cll", b.Html);
+			b.Get("Grades/xls_cjlr_bj.aspx");
+			b.Get("Grades/" + Regex.Match(b.Post(new() { ["DailyScoreCheckBox"] = "on" }, "$linkPrint"), @"cjlr_bj1\.aspx\?bj=\d+&kcbh=G2BK1").Value);
+			Assert.Contains("/celltemplate/bjcjddy1.cll", b.Html);
+			foreach (var s in new[] { "(14,8,0,'90.0')", "(15,8,0,'80.0')", "(16,8,0,'85')", "(18,8,0,'正常')" })
+				Assert.Contains("cWeb.SetCellString" + s, b.Html);
+		}
+		finally { Site.Sql("delete from py_kkbj where kcbh='G2BK1' delete from py_rkjs where jsbh='admin'"); }	// admin teaches nothing for the other tests
+	}
+
+	[Fact]
+	public void PrintControlInstallOpensItsPageOrGoesBack()
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Grades/xls_cjlr_bj.aspx");
+		b.Post(new(), "BackToHomeButton");
+		Assert.EndsWith("Grades/cWeb_az.aspx", b.Url.ToString());
+		Assert.StartsWith("<script language=javascript>window.open('cWeb_azym.aspx')</script>", b.Post(new(), "btnazdykj"));
+		Assert.Contains("打印控件安装完成后", b.Get("Grades/cWeb_azym.aspx"));
+		b.Get("Grades/cWeb_az.aspx");
+		b.Post(new(), "btnqx");
+		Assert.EndsWith("Grades/xls_cjlr_bj.aspx", b.Url.ToString());
+	}
+
+	[Fact]
+	public void RecomputesTheNormalizedScoresOfTheTerm()
+	{
+		Site.Sql("insert into py_cj (xh, termcode, kcbh, cj, kcxf) values ('G2G01', '8', 'G2GK1', 90, 2), ('G2G02', '8', 'G2GK1', 45, 2)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("window.returnValue = '1'", b.Get("Grades/gghcjjs_popwin.aspx?ctermcode=8"));
+		Assert.Contains("正在重新计算学生规格化成绩", b.Html);
+		Site.Sql("if (select gghcj from py_cj where xh='G2G02' and kcbh='G2GK1')<>50 raiserror('gghcj', 16, 1)");	// 45 of the best 90
+		Assert.Contains("alert('当前学期设置错误,请与管理员联系解决这个问题!')", b.Get("Grades/gghcjjs_popwin.aspx"));
+	}
+
+	[Fact]
+	public void MovesTheMasterScoresOfASuccessiveStudentToTheDoctoralNumber()
+	{
+		Site.Sql(@"insert into xj (xh, xm, zydm) values ('G2S01', N'连读硕', '012'), ('G2D01', N'连读博', '012'), ('G2N01', N'普通生', '011')
+			insert into py_cj (xh, termcode, kcbh, cj, kcxf) values ('G2S01', '1', 'G2SK1', 81, 2), ('G2S01', '1', 'G2SK2', 70, 1), ('G2D01', '1', 'G2SK2', 90, 1)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Grades/sscj_bscj.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/sscj_bscj.aspx");
+		Assert.Contains("alert('成绩转入成功！')", b.Post(new() { ["txtssxh"] = "G2S01", ["txtbsxh"] = "G2D01" }, "btnSearch.x"));
+		Site.Sql("if (select count(*) from py_cj where xh='G2D01' and ((kcbh='G2SK1' and cj=81 and kcxf=2) or (kcbh='G2SK2' and cj=90)))<>2 raiserror('py_cj', 16, 1)");	// a course the doctoral number has stays
+		Assert.Contains("alert('请输入正确的硕士生学号！')", b.Post(new() { ["txtssxh"] = "NONE", ["txtbsxh"] = "G2D01" }, "btnSearch.x"));
+		Assert.Contains("alert('请输入正确的博士生学号！')", b.Post(new() { ["txtssxh"] = "G2S01", ["txtbsxh"] = "" }, "btnSearch.x"));
+		Assert.Contains("alert('学号为G2N01的博士学生不是硕博连读生')", b.Post(new() { ["txtssxh"] = "G2S01", ["txtbsxh"] = "G2N01" }, "btnSearch.x"));
+	}
+
+	[Fact]
+	public void CourseAveragesOfTheAcademicStudents()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('G2Y', N'均分院')
+			insert into py_kc (kcbh, kcmc, yxsh) values ('G2PJ1', N'均分课', 'G2Y')
+			insert into xj (xh, xm, xsfl) values ('G2J01', N'学一', '10'), ('G2J02', N'学二', '11'), ('G2J03', N'专硕', '21')
+			insert into py_cj (xh, termcode, kcbh, cj, kcxf) values ('G2J01', '1', 'G2PJ1', 92, 2), ('G2J02', '1', 'G2PJ1', 75, 2), ('G2J03', '1', 'G2PJ1', 10, 2), ('G2J01', '2', 'G2PJ1', 20, 2), ('G2J02', '1', 'G2PJ1', 0, 2)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Grades/kcpjcjcx.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/kcpjcjcx.aspx");
+		b.Post(new() { ["searchterm1$drpxq"] = "1", ["SearchYx1$drpyx"] = "G2Y" }, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains("<td>G2PJ1</td><td>均分课</td><td>92</td><td>75</td><td>84</td>", b.Html);	// academic students of the term with a score above 0
+	}
+
+	[Fact]
+	public void ShowsAndPrintsTheMidtermReviewOfAStudent()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj (xh, xm, yxsh, zydm, xsfl, dsbh, yjfx) values ('G2R01', N'中期生', 'C1', 'C101', '10', 'CD1', N'方向甲')
+			insert into zqsxdjb (xh, jlcf, zzsxbx, bxkccj, dsyj, ywkhzp, khdj, fwhjg, xwkpjjd) values ('G2R01', N'无处分', N'表现好', N'良好', N'同意', N'通过', N'优秀', '1', '0')
+			insert into py_cj (xh, termcode, kcbh, cj, kcxf, xwk) values ('G2R01', '1', 'G2RK1', 85, 2, '1'), ('G2R01', '1', 'G2RK2', 70, 1, '0')
+			insert into py_pyjh (xh, kcbh, kcxf, xklx) values ('G2R01', 'G2RK1', 2, '1'), ('G2R01', 'G2RK3', 3, '1'), ('G2R01', 'G2RK2', 1, '0')
+			insert into xw_lwktbgsqb (xh, lwtm, sftg) values ('G2R01', N'题目', '2')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Grades/ReviewViewPage.aspx?xh=G2R01");
+		foreach (var s in new[] { "<span id=\"lblxm\">中期生</span>", "<span id=\"lblds\">王导师</span>", "<span id=\"lblzy\">一院专业</span>", "<span id=\"lblyjfx\">方向甲</span>",
+			"<span id=\"lblyxxwxf\">2.0</span>", "<span id=\"lblyxzxf\">3.0</span>", "<span id=\"lblwxxfzs\">1.0</span>", "无处分</textarea>", "通过</textarea>" })
+			Assert.Contains(s, b.Html);
+		Assert.Contains("<script>window.close();</script>", b.Post(new(), "$linkClose"));
+		b.Get("Grades/zqsxsh_shgc.aspx?xh=G2R01");
+		Assert.Contains("window.open('ReviewPrintPage.aspx')", b.Post(new(), "$linkPrint"));
+		b.Get("Grades/ReviewPrintPage.aspx");
+		foreach (var s in new[] { "(3,5,0,'G2R01')", "(7,5,0,'中期生')", "(10,5,0,'王导师')", "(3,6,0,'测试一院')", "(4,8,0,'表现好')", "(7,23,0,'优秀√')", "(6,24,0,'警告√')", "(2,27,0,'同意√')",
+			"(4,12,0,'3.50')", "(4,11,0,'2.0')", "(6,11,0,'3.0')", "(8,11,0,'3.0')", "(10,11,0,'3.0')", "(5,21,0,'通过√')" })
+			Assert.Contains("cWeb.SetCellString" + s, b.Html);
 	}
 }
