@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>graduation-2: 留学过程信息添加(TrainingRecordAddPage), 留学过程信息修改(TrainingRecordEditPage), 研究生综合考核(StudentAssessmentList yjszhkhlist, StudentAssessmentEdit yjszhkh, StudentAssessmentPrint yjszhkhprint), 就业信息登记(EmploymentList, jyxxdjEdit), 就业信息导出(EmploymentExport), 拟毕业名单确定(GraduateListPage nbymdqd), 拟毕业生添加(pqzssc_add).</summary>
+/// <summary>graduation-2: 留学过程信息添加(TrainingRecordAddPage), 留学过程信息修改(TrainingRecordEditPage), 研究生综合考核(StudentAssessmentList yjszhkhlist, StudentAssessmentEdit yjszhkh, StudentAssessmentPrint yjszhkhprint), 就业信息登记(EmploymentList, jyxxdjEdit), 就业信息导出(EmploymentExport), 拟毕业名单确定(GraduateListPage nbymdqd), 拟毕业生添加(pqzssc_add), 拟毕业名单维护(GraduateListPage2 pqzgsc).</summary>
 [Collection("site")]
 public class Graduation2Tests
 {
@@ -165,6 +165,28 @@ public class Graduation2Tests
 		Assert.Contains("alert('保存成功！')", b.Post(new() { ["GraduationYearBox"] = "2093", ["TrainingModeDropDown"] = "G2" }, "$cmdAdd"));
 		Assert.Contains("value=\"2093\"", b.Html);
 		Assert.Contains("alert('该学生拟毕业名单已确定!')", b.Post(new() { ["GraduationYearBox"] = "2093" }, "$cmdAdd"));
+	}
+
+	/// <summary>pqzgsc: the year's listed masters, by number; 添加 opens pqzssc_add; deletes one from the list.</summary>
+	[Fact]
+	public void GraduateListMaintenanceListsAndDeletes()
+	{
+		Site.Sql("insert into xj (xh, xm, xsfl) values ('G2WH01', N'维护甲', '10'), ('G2WH02', N'维护乙', '10')");
+		Site.Sql("insert into jy_jyxxb (nd, xh, xm, xysh) values ('2093', 'G2WH01', N'维护甲', 'G2XY11'), ('2093', 'G2WH02', N'维护乙', null)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation2/pqzgsc.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation2/pqzgsc.aspx");
+		b.Post(new() { ["YearDropDown"] = "2093", ["txtSearch"] = "G2WH01" }, "Image2.x");
+		Assert.Contains("(共有1人)", b.Html);
+		Assert.Contains("<td>G2WH01</td><td>维护甲</td>", b.Html);
+		Assert.Contains("<td>G2XY11</td>", b.Html);
+		Assert.Contains("alert('删除成功!')", b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkDel").Value));
+		Assert.Contains("(共有0人)", b.Html);
+		b.Post(new() { ["txtSearch"] = "" }, "Image2.x");
+		Assert.Contains("<td>G2WH02</td>", b.Html);
+		b.Post(new(), "$cmdAdd");
+		Assert.EndsWith("Graduation2/pqzssc_add.aspx", b.Url.AbsolutePath);
 	}
 
 	// posts the form as multipart/form-data (the pages read their file input), with a small file in filefj when fileName is given
