@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>graduation-2: 留学过程信息添加(TrainingRecordAddPage), 留学过程信息修改(TrainingRecordEditPage), 研究生综合考核(StudentAssessmentList yjszhkhlist, StudentAssessmentEdit yjszhkh, StudentAssessmentPrint yjszhkhprint), 就业信息登记(EmploymentList, jyxxdjEdit), 就业信息导出(EmploymentExport), 拟毕业名单确定(GraduateListPage nbymdqd), 拟毕业生添加(pqzssc_add), 拟毕业名单维护(GraduateListPage2 pqzgsc).</summary>
+/// <summary>graduation-2: 留学过程信息添加(TrainingRecordAddPage), 留学过程信息修改(TrainingRecordEditPage), 研究生综合考核(StudentAssessmentList yjszhkhlist, StudentAssessmentEdit yjszhkh, StudentAssessmentPrint yjszhkhprint), 就业信息登记(EmploymentList, jyxxdjEdit), 就业信息导出(EmploymentExport), 拟毕业名单确定(GraduateListPage nbymdqd), 拟毕业生添加(pqzssc_add), 拟毕业名单维护(GraduateListPage2 pqzgsc), 协议书号编排(AgreementNumberPage xyshbp).</summary>
 [Collection("site")]
 public class Graduation2Tests
 {
@@ -187,6 +187,30 @@ public class Graduation2Tests
 		Assert.Contains("<td>G2WH02</td>", b.Html);
 		b.Post(new(), "$cmdAdd");
 		Assert.EndsWith("Graduation2/pqzssc_add.aspx", b.Url.AbsolutePath);
+	}
+
+	/// <summary>xyshbp: numbers the year's listed masters' agreements (10, the year's last two digits, the school code, a running number) and saves them; 分配 keeps one number, which may be neither empty nor another's.</summary>
+	[Fact]
+	public void AgreementNumbersAreNumberedAndSaved()
+	{
+		Site.Sql("insert into xj (xh, xm, xsfl, zkzh) values ('G2BH01', N'编号甲', '10', '1'), ('G2BH02', N'编号乙', '10', '2')");
+		Site.Sql("insert into jy_jyxxb (nd, xh, xm) values ('2088', 'G2BH01', N'编号甲'), ('2088', 'G2BH02', N'编号乙')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation2/xyshbp.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation2/xyshbp.aspx");
+		b.Post(new() { ["YearDropDown"] = "2088" }, "Image1.x");
+		Assert.Contains("(共有2人)", b.Html);
+		b.Post(new(), "Image2.x");
+		Assert.Contains("value=\"0881000000001\"", b.Html);
+		Assert.Contains("value=\"0881000000002\"", b.Html);
+		Assert.Contains("alert('保存成功')", b.Post(new(), "$cmdAdd"));
+		var rows = Regex.Matches(b.Html, @"dgData\$ctl\d+\$").Select(m => m.Value).Distinct().ToList();
+		Assert.Contains("alert('协议书号不可为空!')", b.Post(new() { [rows[0] + "txtxyzsbh"] = "" }, "$" + rows[0] + "lnkSave"));
+		Assert.Contains("alert('协议书号不可重复!')", b.Post(new() { [rows[0] + "txtxyzsbh"] = "0881000000002" }, "$" + rows[0] + "lnkSave"));
+		Assert.Contains("alert('分配成功!')", b.Post(new() { [rows[0] + "txtxyzsbh"] = "G2XY99" }, "$" + rows[0] + "lnkSave"));
+		Assert.Contains("value=\"G2XY99\"", b.Html);
+		Assert.Contains("value=\"0881000000002\"", b.Html);
 	}
 
 	// posts the form as multipart/form-data (the pages read their file input), with a small file in filefj when fileName is given
