@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>graduation-2: 留学过程信息添加(TrainingRecordAddPage), 留学过程信息修改(TrainingRecordEditPage), 研究生综合考核(StudentAssessmentList yjszhkhlist, StudentAssessmentEdit yjszhkh, StudentAssessmentPrint yjszhkhprint), 就业信息登记(EmploymentList, jyxxdjEdit), 就业信息导出(EmploymentExport), 拟毕业名单确定(GraduateListPage nbymdqd), 拟毕业生添加(pqzssc_add), 拟毕业名单维护(GraduateListPage2 pqzgsc), 协议书号编排(AgreementNumberPage xyshbp).</summary>
+/// <summary>graduation-2: 留学过程信息添加(TrainingRecordAddPage), 留学过程信息修改(TrainingRecordEditPage), 研究生综合考核(StudentAssessmentList yjszhkhlist, StudentAssessmentEdit yjszhkh, StudentAssessmentPrint yjszhkhprint), 就业信息登记(EmploymentList, jyxxdjEdit), 就业信息导出(EmploymentExport), 拟毕业名单确定(GraduateListPage nbymdqd), 拟毕业生添加(pqzssc_add), 拟毕业名单维护(GraduateListPage2 pqzgsc), 协议书号编排(AgreementNumberPage xyshbp), 派遣资格库上报(QualificationListPage pqzgksb).</summary>
 [Collection("site")]
 public class Graduation2Tests
 {
@@ -211,6 +211,26 @@ public class Graduation2Tests
 		Assert.Contains("alert('分配成功!')", b.Post(new() { [rows[0] + "txtxyzsbh"] = "G2XY99" }, "$" + rows[0] + "lnkSave"));
 		Assert.Contains("value=\"G2XY99\"", b.Html);
 		Assert.Contains("value=\"0881000000002\"", b.Html);
+	}
+
+	/// <summary>pqzgksb: the year's listed masters; 登记 opens jyxxdjEdit coming back here; 导出上报库 writes the 统招 students' file named by the school code.</summary>
+	[Fact]
+	public void QualificationListExportsTheYearsFile()
+	{
+		Site.Sql("insert into xj (xh, xm, xsfl, xslb) values ('G2ZG01', N'资格甲', '10', '2'), ('G2ZG02', N'资格乙', '10', '9')");
+		Site.Sql("insert into jy_jyxxb (nd, xh, xm) values ('2087', 'G2ZG01', N'资格甲'), ('2087', 'G2ZG02', N'资格乙')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation2/pqzgksb.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation2/pqzgksb.aspx");
+		b.Post(new() { ["YearDropDown"] = "2087" }, "Image2.x");
+		Assert.Contains("(共有2人)", b.Html);
+		Assert.Contains("window.open('/out/ss10000.DBF')", b.Post(new() { ["YearDropDown"] = "2087" }, "$cmdAdd"));
+		Assert.Contains("G2ZG01", Dbf(b, "out/ss10000.dbf"));
+		Assert.DoesNotContain("G2ZG02", Dbf(b, "out/ss10000.dbf"));
+		b.Post(new() { ["YearDropDown"] = "2087" }, "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$lnkEdit").Value);
+		Assert.Contains("jyxxdjEdit.aspx", b.Url.AbsolutePath);
+		Assert.Contains("href=\"pqzgksb.aspx\"", b.Html);
 	}
 
 	// posts the form as multipart/form-data (the pages read their file input), with a small file in filefj when fileName is given
