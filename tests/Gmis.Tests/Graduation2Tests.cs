@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>graduation-2: 留学过程信息添加(TrainingRecordAddPage), 留学过程信息修改(TrainingRecordEditPage), 研究生综合考核(StudentAssessmentList yjszhkhlist, StudentAssessmentEdit yjszhkh, StudentAssessmentPrint yjszhkhprint), 就业信息登记(EmploymentList, jyxxdjEdit), 就业信息导出(EmploymentExport).</summary>
+/// <summary>graduation-2: 留学过程信息添加(TrainingRecordAddPage), 留学过程信息修改(TrainingRecordEditPage), 研究生综合考核(StudentAssessmentList yjszhkhlist, StudentAssessmentEdit yjszhkh, StudentAssessmentPrint yjszhkhprint), 就业信息登记(EmploymentList, jyxxdjEdit), 就业信息导出(EmploymentExport), 拟毕业名单确定(GraduateListPage nbymdqd), 拟毕业生添加(pqzssc_add), 拟毕业名单维护(GraduateListPage2 pqzgsc), 协议书号编排(AgreementNumberPage xyshbp), 派遣资格库上报(QualificationListPage pqzgksb).</summary>
 [Collection("site")]
 public class Graduation2Tests
 {
@@ -120,6 +120,118 @@ public class Graduation2Tests
 
 	// a file the program wrote, its bytes as Latin-1 text
 	static string Dbf(Browser b, string path) => System.Text.Encoding.Latin1.GetString(((HttpClient)typeof(Browser).GetField("http", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(b)).GetByteArrayAsync(Site.Root + path).Result);
+
+	/// <summary>nbymdqd: the students who entered three years before the graduation year; the chosen ones, or one by number, go into the year's employment list; 撤消 takes one out. The year is required.</summary>
+	[Fact]
+	public void GraduateListPutsTheChosenStudentsIntoTheYearsList()
+	{
+		Site.Sql("insert into xj (xh, xm, xsfl, rxrq, xz) values ('G2NB01', N'拟毕甲', '10', '2089-09-01', '3'), ('G2NB02', N'拟毕乙', '10', '2089-09-01', '3'), ('G2NB03', N'晚入学', '10', '2090-09-01', '3')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation2/nbymdqd.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation2/nbymdqd.aspx");
+		Assert.Contains("alert('请输入毕业时间！')", b.Post(new(), "Image2.x"));
+		b.Post(new() { ["GraduationYearBox"] = "2092" }, "Image2.x");
+		Assert.Contains("(共有2人)", b.Html);
+		Assert.Contains("<td>G2NB01</td><td>拟毕甲</td>", b.Html);
+		Assert.DoesNotContain("G2NB03", b.Html);
+		var row = Regex.Match(b.Html, @"dgData\$ctl\d+\$(?=chkSel""[^>]*>\s*</td><td>G2NB01)").Value;
+		Assert.Contains("alert('保存成功！')", b.Post(new() { [row + "chkSel"] = "on" }, "Image1.x"));
+		Assert.Contains("(共有1人)", b.Html);
+		Assert.Contains("alert('保存成功！')", b.Post(new() { ["StudentIdBox"] = "G2NB02" }, "AddStudentButton"));
+		Assert.Contains("(共有0人)", b.Html);
+		b.Post(new() { ["qd"] = "SignedRadio" }, "$SignedRadio");
+		Assert.Contains("(共有2人)", b.Html);
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$lnkDel").Value);
+		Assert.Contains("alert('撤消成功！')", b.Html);
+		Assert.Contains("(共有1人)", b.Html);
+	}
+
+	/// <summary>pqzssc_add: a graduate student's number shows him; 保存 puts him into the graduation year's list once. The number must exist and the year be a year.</summary>
+	[Fact]
+	public void GraduateAddPutsOneStudentIntoTheYearsListOnce()
+	{
+		Site.Sql("insert into dm_jylsfs (jylsfsm, jylsfs) values ('G2', N'非定向')");
+		Site.Sql("insert into xj (xh, xm, xsfl, rxrq, xz) values ('G2ZS01', N'增加甲', '10', '2090-09-01', '3')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation2/pqzssc_add.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation2/pqzssc_add.aspx");
+		Assert.Contains("alert('请输入正确的学号！')", b.Post(new() { ["StudentIdBox"] = "G2ZS99" }, "$StudentIdBox"));
+		b.Post(new() { ["StudentIdBox"] = "G2ZS01" }, "$StudentIdBox");
+		Assert.Contains("value=\"增加甲\"", b.Html);
+		Assert.Contains(">硕士</span>", b.Html);
+		Assert.Contains("alert('请输入正确的毕业时间！')", b.Post(new() { ["GraduationYearBox"] = "明年" }, "$cmdAdd"));
+		Assert.Contains("alert('保存成功！')", b.Post(new() { ["GraduationYearBox"] = "2093", ["TrainingModeDropDown"] = "G2" }, "$cmdAdd"));
+		Assert.Contains("value=\"2093\"", b.Html);
+		Assert.Contains("alert('该学生拟毕业名单已确定!')", b.Post(new() { ["GraduationYearBox"] = "2093" }, "$cmdAdd"));
+	}
+
+	/// <summary>pqzgsc: the year's listed masters, by number; 添加 opens pqzssc_add; deletes one from the list.</summary>
+	[Fact]
+	public void GraduateListMaintenanceListsAndDeletes()
+	{
+		Site.Sql("insert into xj (xh, xm, xsfl) values ('G2WH01', N'维护甲', '10'), ('G2WH02', N'维护乙', '10')");
+		Site.Sql("insert into jy_jyxxb (nd, xh, xm, xysh) values ('2093', 'G2WH01', N'维护甲', 'G2XY11'), ('2093', 'G2WH02', N'维护乙', null)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation2/pqzgsc.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation2/pqzgsc.aspx");
+		b.Post(new() { ["YearDropDown"] = "2093", ["txtSearch"] = "G2WH01" }, "Image2.x");
+		Assert.Contains("(共有1人)", b.Html);
+		Assert.Contains("<td>G2WH01</td><td>维护甲</td>", b.Html);
+		Assert.Contains("<td>G2XY11</td>", b.Html);
+		Assert.Contains("alert('删除成功!')", b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkDel").Value));
+		Assert.Contains("(共有0人)", b.Html);
+		b.Post(new() { ["txtSearch"] = "" }, "Image2.x");
+		Assert.Contains("<td>G2WH02</td>", b.Html);
+		b.Post(new(), "$cmdAdd");
+		Assert.EndsWith("Graduation2/pqzssc_add.aspx", b.Url.AbsolutePath);
+	}
+
+	/// <summary>xyshbp: numbers the year's listed masters' agreements (10, the year's last two digits, the school code, a running number) and saves them; 分配 keeps one number, which may be neither empty nor another's.</summary>
+	[Fact]
+	public void AgreementNumbersAreNumberedAndSaved()
+	{
+		Site.Sql("insert into xj (xh, xm, xsfl, zkzh) values ('G2BH01', N'编号甲', '10', '1'), ('G2BH02', N'编号乙', '10', '2')");
+		Site.Sql("insert into jy_jyxxb (nd, xh, xm) values ('2088', 'G2BH01', N'编号甲'), ('2088', 'G2BH02', N'编号乙')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation2/xyshbp.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation2/xyshbp.aspx");
+		b.Post(new() { ["YearDropDown"] = "2088" }, "Image1.x");
+		Assert.Contains("(共有2人)", b.Html);
+		b.Post(new(), "Image2.x");
+		Assert.Contains("value=\"0881000000001\"", b.Html);
+		Assert.Contains("value=\"0881000000002\"", b.Html);
+		Assert.Contains("alert('保存成功')", b.Post(new(), "$cmdAdd"));
+		var rows = Regex.Matches(b.Html, @"dgData\$ctl\d+\$").Select(m => m.Value).Distinct().ToList();
+		Assert.Contains("alert('协议书号不可为空!')", b.Post(new() { [rows[0] + "txtxyzsbh"] = "" }, "$" + rows[0] + "lnkSave"));
+		Assert.Contains("alert('协议书号不可重复!')", b.Post(new() { [rows[0] + "txtxyzsbh"] = "0881000000002" }, "$" + rows[0] + "lnkSave"));
+		Assert.Contains("alert('分配成功!')", b.Post(new() { [rows[0] + "txtxyzsbh"] = "G2XY99" }, "$" + rows[0] + "lnkSave"));
+		Assert.Contains("value=\"G2XY99\"", b.Html);
+		Assert.Contains("value=\"0881000000002\"", b.Html);
+	}
+
+	/// <summary>pqzgksb: the year's listed masters; 登记 opens jyxxdjEdit coming back here; 导出上报库 writes the 统招 students' file named by the school code.</summary>
+	[Fact]
+	public void QualificationListExportsTheYearsFile()
+	{
+		Site.Sql("insert into xj (xh, xm, xsfl, xslb) values ('G2ZG01', N'资格甲', '10', '2'), ('G2ZG02', N'资格乙', '10', '9')");
+		Site.Sql("insert into jy_jyxxb (nd, xh, xm) values ('2087', 'G2ZG01', N'资格甲'), ('2087', 'G2ZG02', N'资格乙')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation2/pqzgksb.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation2/pqzgksb.aspx");
+		b.Post(new() { ["YearDropDown"] = "2087" }, "Image2.x");
+		Assert.Contains("(共有2人)", b.Html);
+		Assert.Contains("window.open('/out/ss10000.DBF')", b.Post(new() { ["YearDropDown"] = "2087" }, "$cmdAdd"));
+		Assert.Contains("G2ZG01", Dbf(b, "out/ss10000.dbf"));
+		Assert.DoesNotContain("G2ZG02", Dbf(b, "out/ss10000.dbf"));
+		b.Post(new() { ["YearDropDown"] = "2087" }, "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$lnkEdit").Value);
+		Assert.Contains("jyxxdjEdit.aspx", b.Url.AbsolutePath);
+		Assert.Contains("href=\"pqzgksb.aspx\"", b.Html);
+	}
 
 	// posts the form as multipart/form-data (the pages read their file input), with a small file in filefj when fileName is given
 	static void PostWithFile(Browser b, Dictionary<string, string> fields, string target, string fileName)
