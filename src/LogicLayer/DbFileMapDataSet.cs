@@ -11,7 +11,7 @@ namespace LogicLayer
 	/// </summary>
 	public class DbFileMapDataSet
 	{
-		public enum TableType { Dbf, DBF, dBaseIV, dBaseIII, JSApb, FoxPro, PyXwyyk, dBASEⅢ, dBase3, DBase, Xml, XML, Access, MDB, Excel, ACCESS, AccessTableType, Dbase, DbaseTableType, ExcelTableType, xmlTableType }
+		public enum TableType { Dbf, DBF, dBaseIV, dBaseIII, JSApb, FoxPro, PyXwyyk, dBASEⅢ, dBase3, DBase, Xml, XML, Access, MDB, Excel, ACCESS, AccessTableType, Dbase, DbaseTableType, ExcelTableType, xmlTableType, Dbase5 }
 
 		private string path;
 		private string tableName;

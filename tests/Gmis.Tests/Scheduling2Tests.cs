@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scheduling-2: Scheduling pages (英语归档成绩查询, 教师密码查询, ...).</summary>
+/// <summary>scheduling-2: Scheduling pages (英语归档成绩查询, 教师密码查询, 教学实践院系审核 jxsjshlist/jxsjsh, ...).</summary>
 [Collection("site")]
 public class Scheduling2Tests
 {
@@ -29,5 +29,32 @@ public class Scheduling2Tests
 		Assert.Contains("<td>MMJ01</td><td>钱一</td><td>pw1</td><td>密码学院</td>", b.Html);
 		Assert.DoesNotContain("孙二", b.Html);
 		Assert.DoesNotContain("MMJ03", b.Html);
+	}
+
+	[Fact]
+	public void DepartmentReviewsATeachingPracticeWithItsGrade()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'SJ1', N'实践学院')");
+		Site.Sql("insert into xj (xh, xm, yxsh) values (N'SJY01', N'周一', N'SJ1'), (N'SJY02', N'吴二', N'SJ1')");
+		Site.Sql("insert into py_sjhjdjb (xh, sjlb, sjxs, sjzxs, zdjsyj, status) values (N'SJY01', '20', N'助教', '32', N'认真', '0'), (N'SJY02', '20', N'辅导', '16', '', '1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/jxsjshlist.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/jxsjshlist.aspx");
+		b.Post(new() { ["txtbxh"] = "SJY01", ["txtexh"] = "SJY02" }, "cmdQuery.x");
+		Assert.Contains("<td>SJY01</td><td>周一</td><td>实践学院</td><td>助教</td><td>未审</td>", b.Html);
+		Assert.DoesNotContain("<td>SJY02<", b.Html);
+		Assert.Contains("/out/jxsjxx.dbf')", b.Post(new(), "$lnkToExcel"));
+		b.Post(new() { ["txtbxh"] = "SJY01", ["txtexh"] = "" }, "$dgData$ctl02$lnkSh");
+		Assert.Contains("SJY01 周一", b.Html);
+		Assert.Contains("认真", b.Html);
+		b.Post(new() { ["drpsjcj"] = "良好", ["txtsjxzyj"] = "同意" }, "$cmdAdd");
+		Assert.EndsWith("jxsjshlist.aspx", b.Url.AbsolutePath);
+		b.Get("Scheduling/jxsjsh.aspx?xh=SJY01");
+		Assert.Contains("<option selected=\"selected\" value=\"良好\">", b.Html);
+		Assert.Contains("同意</textarea>", b.Html);
+		b.Get("Scheduling/jxsjshlist.aspx");
+		b.Post(new() { ["txtbxh"] = "SJY01", ["sh"] = "rdoys" }, "cmdQuery.x");
+		Assert.Contains("<td>助教</td><td>己审</td>", b.Html);
 	}
 }
