@@ -5,9 +5,7 @@ using System.Web.SessionState;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using Gmis.Fpgl;
 using Nsoft.Common;
-using Nsoft.Util;
 using GmisData;
 
 namespace Gmis.Scheduling

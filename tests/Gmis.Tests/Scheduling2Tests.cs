@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scheduling-2: Scheduling pages (英语归档成绩查询, 教师密码查询, 教学实践院系审核 jxsjshlist/jxsjsh, ...).</summary>
+/// <summary>scheduling-2: Scheduling pages (英语归档成绩查询, 教师密码查询, 教学实践院系审核 jxsjshlist/jxsjsh, 教学实践导师审核 jxsjshlist_dssh/jxsjsh_ds, ...).</summary>
 [Collection("site")]
 public class Scheduling2Tests
 {
@@ -56,5 +56,33 @@ public class Scheduling2Tests
 		b.Get("Scheduling/jxsjshlist.aspx");
 		b.Post(new() { ["txtbxh"] = "SJY01", ["sh"] = "rdoys" }, "cmdQuery.x");
 		Assert.Contains("<td>助教</td><td>己审</td>", b.Html);
+	}
+
+	[Fact]
+	public void SupervisorReviewsOnlyTheTeachingPracticesOfHisStudents()
+	{
+		Site.Sql("insert into jsbh_dsbh (jsbh, dsbh) values ('admin', 'DSSJ1')");
+		try
+		{
+			Site.Sql("insert into xj (xh, xm, dsbh) values (N'SJD01', N'郑一', 'DSSJ1'), (N'SJD02', N'王二', 'DSSJ2')");
+			Site.Sql("insert into py_sjhjdjb (xh, sjlb, sjxs, status) values (N'SJD01', '20', N'讲课', '0'), (N'SJD02', '20', N'讲课', '0')");
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			Assert.Contains("<a href=\"Scheduling/jxsjshlist_dssh.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+			b.Get("Scheduling/jxsjshlist_dssh.aspx");
+			Assert.Contains("<td>SJD01</td><td>郑一</td>", b.Html);
+			Assert.DoesNotContain("<td>SJD02<", b.Html);
+			b.Post(new() { ["txtbxh"] = "SJD01" }, "$dgData$ctl02$lnkSh");
+			b.Post(new() { ["drpsjcj"] = "不合格", ["txtzdjsyj"] = "欠缺" }, "$cmdAdd");
+			Assert.EndsWith("jxsjshlist_dssh.aspx", b.Url.AbsolutePath);
+			Assert.DoesNotContain("<td>SJD01<", b.Html);
+			b.Post(new() { ["sh"] = "rdoys" }, "$rdoys");
+			Assert.Contains("<td>SJD01</td><td>郑一</td>", b.Html);
+			Assert.Contains(">修改</a>", b.Html);
+			b.Post(new() { }, "$dgData$ctl02$lnkXg");
+			Assert.Contains("欠缺</textarea>", b.Html);
+			Assert.Contains("<option selected=\"selected\" value=\"不合格\">", b.Html);
+		}
+		finally { Site.Sql("delete from jsbh_dsbh where jsbh = 'admin'"); }
 	}
 }
