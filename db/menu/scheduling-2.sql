@@ -10,3 +10,6 @@ GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('12t4', N'教学实践导师审核', 'Scheduling/jxsjshlist_dssh.aspx', '2', '12', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '12t4')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('12t5', N'任课教师排课冲突', 'Scheduling/TeacherTimetablePage2.aspx', '2', '12', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '12t5')
+GO

@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scheduling-2: Scheduling pages (英语归档成绩查询, 教师密码查询, 教学实践院系审核 jxsjshlist/jxsjsh, 教学实践导师审核 jxsjshlist_dssh/jxsjsh_ds, ...).</summary>
+/// <summary>scheduling-2: Scheduling pages (英语归档成绩查询, 教师密码查询, 教学实践院系审核 jxsjshlist/jxsjsh, 教学实践导师审核 jxsjshlist_dssh/jxsjsh_ds, 任课教师排课冲突 TeacherTimetablePage2/TeacherTimetableEditPage, ...).</summary>
 [Collection("site")]
 public class Scheduling2Tests
 {
@@ -84,5 +84,34 @@ public class Scheduling2Tests
 			Assert.Contains("<option selected=\"selected\" value=\"不合格\">", b.Html);
 		}
 		finally { Site.Sql("delete from jsbh_dsbh where jsbh = 'admin'"); }
+	}
+
+	[Fact]
+	public void TeacherTimetableStoresTheTeachersBlockedPeriodsAndMarksTheConflict()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'PC1', N'冲突学院')");
+		Site.Sql("insert into py_rkjs (jsbh, jsxm, xbm, yxsh) values ('PCJ01', N'冯一', '1', 'PC1'), ('PCJ02', N'陈二', '2', 'PC1')");
+		Site.Sql("insert into py_kcjc (mc, sortid, sjbz) values (N'PC第一节', 901, '1'), (N'PC第二节', 902, '1')");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			Assert.Contains("<a href=\"Scheduling/TeacherTimetablePage2.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+			b.Get("Scheduling/TeacherTimetablePage2.aspx");
+			b.Post(new() { ["SearchYx1$drpyx"] = "PC1" }, "Image2.x");
+			Assert.Contains("(共:2人)", b.Html);
+			Assert.Contains("<td>PCJ01</td><td>冯一</td><td>1</td><td>冲突学院</td><td>&nbsp;</td><td></td><td><a href=\"TeacherTimetableEditPage.aspx?jsbh=PCJ01\">设置</a></td>", b.Html);
+			b.Get("Scheduling/TeacherTimetableEditPage.aspx?jsbh=PCJ01");
+			Assert.Contains("value=\"冯一\"", b.Html);
+			var i = System.Text.RegularExpressions.Regex.Match(b.Html, "WeekdaySlots2_(\\d+)\">上午PC第二节<").Groups[1].Value;
+			b.Post(new() { ["WeekdaySlots2$" + i] = "on" }, "$cmdRefresh");
+			Assert.EndsWith("TeacherTimetablePage2.aspx", b.Url.AbsolutePath);
+			Assert.Contains("<td>PCJ01</td><td>冯一</td><td>1</td><td>冲突学院</td><td>&nbsp;</td><td>有冲突</td>", b.Html);
+			Assert.Contains("<td>PCJ02</td><td>陈二</td><td>2</td><td>冲突学院</td><td>&nbsp;</td><td></td>", b.Html);
+			b.Get("Scheduling/TeacherTimetableEditPage.aspx?jsbh=PCJ01");
+			Assert.Matches("id=\"WeekdaySlots2_" + i + "\" type=\"checkbox\" name=\"WeekdaySlots2\\$" + i + "\" checked", b.Html);
+			Assert.DoesNotMatch("id=\"WeekdaySlots1_" + i + "\" type=\"checkbox\" name=\"WeekdaySlots1\\$" + i + "\" checked", b.Html);
+		}
+		finally { Site.Sql("delete from py_kcjc where sortid in (901, 902)"); }
 	}
 }
