@@ -928,4 +928,120 @@ public class Degree1Tests
 		Assert.Contains("共0条信息", b.Html);
 		Assert.Contains("alert('没有学生照片可以导出！')", b.Post(new(), "$Linkbutton2"));
 	}
+	/// <summary>byzInfoListDel: the degree certificate numbers of a degree type, by student and certificate number; 删除 clears one (and its degree date), 全部删除 those listed.</summary>
+	[Fact]
+	public void ByzInfoListDelClearsCertificateNumbers()
+	{
+		Site.Sql("insert into dm_xwlx (xwlxm, xwlx) values ('ZQ', N'证号学位')");
+		Site.Sql("insert into dm_xslb (xslbm, xslb, xwlx) values ('ZDL', N'证号类', 'ZQ')");
+		foreach (var (xh, zh) in new[] { ("ZD01", "XZ001"), ("ZD02", "XZ002"), ("ZD03", "") })
+			Site.Sql("insert into xj (xh, xm, xb, nj, xslb, xwzh, sxwrq) values (@p0, @p1, N'男', '2040', 'ZDL', @p2, '2045-06-30')", xh, "证号" + xh, zh);
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Degree/byzInfoListDel.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("Degree/byzInfoListDel.aspx");
+		b.Post(new() { ["droXWLX"] = "ZQ" }, "$Linkbutton2");
+		Assert.Contains("(共:2人)", b.Html);
+		Assert.Contains("Student/student_info1.aspx?studentid=ZD01", b.Html);
+		Assert.Matches("value=\"XZ001\"", b.Html);
+		b.Post(new() { ["txtxwzh1"] = "XZ002" }, "$Linkbutton2");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains("<td>ZD02</td>", b.Html);
+		b.Post(new() { ["txtxwzh1"] = "" }, "$Linkbutton2");
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkButton3").Value);
+		Assert.DoesNotContain("value=\"XZ001\"", b.Html);
+		b.Post(new(), "$Linkbutton2");
+		Assert.Contains("(共:1人)", b.Html);
+		b.Post(new(), "btnDel");
+		Assert.Contains("(共:0人)", b.Html);
+	}
+	/// <summary>byzInfoList: the discussed students (xwtltg 1) of a year's batch and degree type without a certificate; the next number after the type's prefix (YYYY the year) and its highest one, 分配 gives one student a number, 自动编排 all listed (not before a query).</summary>
+	[Fact]
+	public void ByzInfoListNumbersTheCertificates()
+	{
+		Site.Sql("insert into dm_xwlx (xwlxm, xwlx, xwzhqz) values ('ZP', N'编排学位', '100002YYYY')");
+		Site.Sql("insert into dm_xslb (xslbm, xslb, xwlx) values ('ZPL', N'编排类', 'ZP')");
+		Site.Sql("insert into xj (xh, xm, xslb, xwzh) values ('ZP00', N'编排零', 'ZPL', '1000022047000005')");
+		foreach (var xh in new[] { "ZP01", "ZP02" })
+		{
+			Site.Sql("insert into xj (xh, xm, xb, nj, xslb) values (@p0, @p1, N'女', '2044', 'ZPL')", xh, "编排" + xh);
+			Site.Sql("insert into xj_dblwxxb (xh, lwtm, xwtltg) values (@p0, N'论文', '1')", xh);
+			Site.Sql("insert into xw_fwhxx (xh, synd, pc) values (@p0, '2047', '1')", xh);
+		}
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Degree/byzInfoList.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("Degree/byzInfoList.aspx");
+		Assert.Contains("alert('请先查询，再自动编排！')", b.Post(new(), "Button2"));
+		b.Post(new() { ["drpnf"] = "2047" }, "$drpnf");
+		b.Post(new() { ["droXWLX"] = "ZP", ["txtBYSJ"] = "2047-06-30" }, "Image1.x");
+		Assert.Contains("(共:2人)", b.Html);
+		Assert.Matches("value=\"1000022047000006\"[^>]*name=\"txtxwzh\"", b.Html);
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkButton1").Value);
+		Assert.Matches("value=\"1000022047000007\"[^>]*name=\"txtxwzh\"", b.Html);
+		b.Post(new(), "Image1.x");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains("<td>ZP02</td>", b.Html);
+		b.Post(new(), "Button2");
+		b.Post(new(), "Image1.x");
+		Assert.Contains("(共:0人)", b.Html);
+		Assert.Matches("value=\"1000022047000008\"[^>]*name=\"txtxwzh\"", b.Html);
+		b.Get("Degree/byzInfoListDel.aspx");
+		b.Post(new() { ["droXWLX"] = "ZP", ["txtksxhSearch"] = "ZP01", ["txtjsxhSearch"] = "ZP02" }, "$Linkbutton2");
+		Assert.Contains("(共:2人)", b.Html);
+		Assert.Contains("value=\"1000022047000006\"", b.Html);
+		Assert.Contains("value=\"1000022047000007\"", b.Html);
+	}
+	/// <summary>DegreeApplicationView (?xh=): a student's degree application: the record's codes, the thesis and the counts of papers and awards (p_xwlwinfo_proc).</summary>
+	[Fact]
+	public void DegreeApplicationViewShowsTheRecordThesisAndCounts()
+	{
+		Site.Sql("insert into dm_xxfs (xxfsm, xxfs) values ('DA', N'申请全日制')");
+		Site.Sql("insert into dm_gdyxdw (yxdm, yxmc) values ('DAU', N'申请大学')");
+		Site.Sql("insert into xk_ml (mldm, mlmc) values ('DM', N'申请门类')");
+		Site.Sql("insert into dm_lwfblb (fblbm, fblb) values ('DAK', N'国内刊物')");
+		Site.Sql("insert into dm_lwslqk (slqkm, slqk) values ('DAS', 'SCI')");
+		Site.Sql("insert into dm_lwhjjb (lwhjjbm, lwhjjb) values ('DAJ', N'国家级')");
+		Site.Sql("insert into dm_lwhjdc (lwhjdcm, lwhjdc) values ('DAD', N'二等奖')");
+		Site.Sql("insert into xj (xh, xm, xb, sfzh, xxfsm, ybyyxm, hxsxkmlm, xwzh, sxwrq) values ('DV01', N'申请人', N'女', 'IDDV01', 'DA', 'DAU', 'DM', 'DVZ1', '2048-06-30')");
+		Site.Sql("insert into xj_dblwxxb (xh, lwtm, lwztc, lwdbrq, lwzs) values ('DV01', N'申请论文', N'主题甲', '2048-05-20', N'五万')");
+		Site.Sql("insert into xw_lwcg (xh, lwmc, fbnb, slqk) values ('DV01', N'论文一', 'DAK', 'DAS'), ('DV01', N'论文二', '', '')");
+		Site.Sql("insert into xw_lwcghjqk (xh, cgmc, hjjb, hjdc) values ('DV01', N'成果一', 'DAJ', 'DAD')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Degree/DegreeApplicationView.aspx?xh=DV01");
+		foreach (var (id, v) in new[] { ("StudentName", "申请人"), ("Gender", "女"), ("IdCardNumber", "IDDV01"), ("DegreeCertificateNo", "DVZ1"), ("ThesisTitle", "申请论文"), ("ThesisWordCount", "主题甲"),
+			("ThesisPageCount", "五万"), ("DefenseDate", "2048-05-20"), ("AchievementTotal", "2"), ("DomesticJournalPaperCount", "1"), ("ForeignJournalPaperCount", "0"), ("lblsci", "1"), ("NationalSecondPrizeCount", "1"), ("NationalFirstPrizeCount", "0") })
+			Assert.Contains($"<span id=\"{id}\">{v}</span>", b.Html);
+		Assert.Contains("value=\"2048-06-30\"", b.Html);
+		foreach (var o in new[] { "DA\">申请全日制", "DAU\">申请大学", "DM\">申请门类" })
+			Assert.Contains("<option selected=\"selected\" value=\"" + o, b.Html);
+		Assert.Contains("window.close()", b.Post(new(), "$linkExit"));
+	}
+	/// <summary>EquivalentEducationDegreeView (?xh=): a 同等学力 applicant's record, work, recommenders, exams (xj_tkxxb), credits (p_xscjcx_proc) and thesis counts (p_xwlwinfo_proc).</summary>
+	[Fact]
+	public void EquivalentEducationDegreeViewShowsTheApplication()
+	{
+		Site.Sql("insert into dm_zyjszw (zyjszwm, zyjszw) values ('EQ', N'同等副教授')");
+		Site.Sql("insert into dm_gbzwmc (gbzwm, gbzw) values ('EQ', N'同等处长')");
+		Site.Sql("insert into py_zy (zydm, mc, jwzydm) values ('EQZ', N'同等专业', 'EQ0100')");
+		Site.Sql("insert into xk_dsxx (dsbh, dsxm, jszcm) values ('EQDS', N'同等导师', 'EQ')");
+		Site.Sql("insert into xj (xh, xm, xb, xsfl, zydm, dsbh, zyjszcm, gbzwm, gznx, gzdw, gzdwtxdz, gzdwym, xwzh, rxrq, bz) values ('EQ01', N'同等甲', N'男', '31', 'EQZ', 'EQDS', 'EQ', 'EQ', '6', N'同等单位', N'同等路1号', '100081', 'EQZS', '2040-03-01', N'同等备注')");
+		Site.Sql("insert into xj_tdxlsb_fjxx (xh, tjr1, tjr1dw, tjr1zw, tjr2) values ('EQ01', N'推荐甲', N'推荐单位', 'EQ', N'推荐乙')");
+		Site.Sql("insert into xj_tkxxb (xh, tkwymc, tkwycj, tkwyrq) values ('EQ01', N'英语', '72', '2041-05-06')");
+		Site.Sql("insert into xj_dblwxxb (xh, lwtm, lwztc) values ('EQ01', N'同等论文', N'同等主题')");
+		Site.Sql("insert into py_cj (xh, kcbh, kcxf, cj) values ('EQ01', 'EQK1', 3, 80), ('EQ01', 'EQK2', 2, 50)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Degree/EquivalentEducationDegreeView.aspx?xh=EQ01");
+		foreach (var (id, v) in new[] { ("NameLabel", "同等甲"), ("GenderLabel", "男"), ("ApplyDateLabel", "2040-03-01"), ("SupervisorNameLabel", "同等导师"), ("SupervisorTitleLabel", "同等副教授"),
+			("ForeignLangNameLabel", "英语"), ("ForeignLangScoreLabel", "72"), ("ForeignLangDateLabel", "2041-05-06"), ("ThesisTitleLabel", "同等论文"), ("ThesisKeywordsLabel", "同等主题"), ("RemarkLabel", "同等备注") })
+			Assert.Contains($"<span id=\"{id}\">{v}</span>", b.Html);
+		Assert.Matches("<span id=\"CreditsLabel\">3(\\.0+)?</span>", b.Html);
+		foreach (var v in new[] { "6", "同等单位", "同等路1号", "100081", "EQZS", "推荐甲", "推荐单位", "推荐乙" })
+			Assert.Contains($"value=\"{v}\"", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"EQ\">同等副教授</option>", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"EQ\">同等处长</option>", b.Html);
+		Assert.Matches("<input id=\"PrimaryDisciplineCheckBox\" type=\"checkbox\" name=\"PrimaryDisciplineCheckBox\" checked=\"checked\"", b.Html);
+	}
 }
