@@ -25,5 +25,14 @@ namespace LogicLayer
 			}
 			return d;
 		}
+
+		/// <summary>
+		/// 删除一个教师
+		/// </summary>
+		public void Delete(string jsbh)
+		{
+			SqlData.ExecuteNonQuery(DbConfig.GetSetting(), CommandType.Text,
+				"delete from py_rkjs where jsbh=@jsbh", new SqlParameter("@jsbh", jsbh));
+		}
 	}
 }

@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scheduling-2: Scheduling pages (英语归档成绩查询, 教师密码查询, 教学实践院系审核 jxsjshlist/jxsjsh, 教学实践导师审核 jxsjshlist_dssh/jxsjsh_ds, 任课教师排课冲突 TeacherTimetablePage2/TeacherTimetableEditPage, ...).</summary>
+/// <summary>scheduling-2: Scheduling pages (英语归档成绩查询, 教师密码查询, 教学实践院系审核 jxsjshlist/jxsjsh, 教学实践导师审核 jxsjshlist_dssh/jxsjsh_ds, 任课教师排课冲突 TeacherTimetablePage2/TeacherTimetableEditPage, 任课教师信息 StaffEntryPage, ...).</summary>
 [Collection("site")]
 public class Scheduling2Tests
 {
@@ -18,8 +18,8 @@ public class Scheduling2Tests
 	[Fact]
 	public void TeacherPasswordQueryListsTheTeachersByCodeAndName()
 	{
-		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'MM1', N'密码学院')");
-		Site.Sql("insert into py_rkjs (jsbh, jsxm, yxsh) values ('MMJ01', N'钱一', 'MM1'), ('MMJ02', N'孙二', 'MM1'), ('MMJ03', N'钱三', 'MM1')");
+		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'S2MM', N'密码学院')");
+		Site.Sql("insert into py_rkjs (jsbh, jsxm, yxsh) values ('MMJ01', N'钱一', 'S2MM'), ('MMJ02', N'孙二', 'S2MM'), ('MMJ03', N'钱三', 'S2MM')");
 		Site.Sql("insert into sys_user (userid, username, passwd) values ('MMJ01', N'钱一', 'pw1'), ('MMJ02', N'孙二', 'pw2')");
 		var b = new Browser();
 		b.Login("admin", "admin123");
@@ -34,8 +34,8 @@ public class Scheduling2Tests
 	[Fact]
 	public void DepartmentReviewsATeachingPracticeWithItsGrade()
 	{
-		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'SJ1', N'实践学院')");
-		Site.Sql("insert into xj (xh, xm, yxsh) values (N'SJY01', N'周一', N'SJ1'), (N'SJY02', N'吴二', N'SJ1')");
+		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'S2SJ', N'实践学院')");
+		Site.Sql("insert into xj (xh, xm, yxsh) values (N'SJY01', N'周一', N'S2SJ'), (N'SJY02', N'吴二', N'S2SJ')");
 		Site.Sql("insert into py_sjhjdjb (xh, sjlb, sjxs, sjzxs, zdjsyj, status) values (N'SJY01', '20', N'助教', '32', N'认真', '0'), (N'SJY02', '20', N'辅导', '16', '', '1')");
 		var b = new Browser();
 		b.Login("admin", "admin123");
@@ -89,8 +89,8 @@ public class Scheduling2Tests
 	[Fact]
 	public void TeacherTimetableStoresTheTeachersBlockedPeriodsAndMarksTheConflict()
 	{
-		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'PC1', N'冲突学院')");
-		Site.Sql("insert into py_rkjs (jsbh, jsxm, xbm, yxsh) values ('PCJ01', N'冯一', '1', 'PC1'), ('PCJ02', N'陈二', '2', 'PC1')");
+		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'S2PC', N'冲突学院')");
+		Site.Sql("insert into py_rkjs (jsbh, jsxm, xbm, yxsh) values ('PCJ01', N'冯一', '1', 'S2PC'), ('PCJ02', N'陈二', '2', 'S2PC')");
 		Site.Sql("insert into py_kcjc (mc, sortid, sjbz) values (N'PC第一节', 901, '1'), (N'PC第二节', 902, '1')");
 		try
 		{
@@ -98,7 +98,7 @@ public class Scheduling2Tests
 			b.Login("admin", "admin123");
 			Assert.Contains("<a href=\"Scheduling/TeacherTimetablePage2.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
 			b.Get("Scheduling/TeacherTimetablePage2.aspx");
-			b.Post(new() { ["SearchYx1$drpyx"] = "PC1" }, "Image2.x");
+			b.Post(new() { ["SearchYx1$drpyx"] = "S2PC" }, "Image2.x");
 			Assert.Contains("(共:2人)", b.Html);
 			Assert.Contains("<td>PCJ01</td><td>冯一</td><td>1</td><td>冲突学院</td><td>&nbsp;</td><td></td><td><a href=\"TeacherTimetableEditPage.aspx?jsbh=PCJ01\">设置</a></td>", b.Html);
 			b.Get("Scheduling/TeacherTimetableEditPage.aspx?jsbh=PCJ01");
@@ -113,5 +113,28 @@ public class Scheduling2Tests
 			Assert.DoesNotMatch("id=\"WeekdaySlots1_" + i + "\" type=\"checkbox\" name=\"WeekdaySlots1\\$" + i + "\" checked", b.Html);
 		}
 		finally { Site.Sql("delete from py_kcjc where sortid in (901, 902)"); }
+	}
+
+	[Fact]
+	public void StaffEntryPageQueriesExportsAndDeletesTeachers()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'S2SE', N'师资学院')");
+		Site.Sql("insert into dm_gbzwmc (gbzwm, gbzw) values (N'S2G9', N'系主任')");
+		Site.Sql("insert into dm_zyjszw (zyjszwm, zyjszw) values ('S2Z8', N'副教授')");
+		Site.Sql("insert into py_rkjs (jsbh, jsxm, xbm, csrq, yxsh, zwbm, zcbm, email) values ('SEJ01', N'蒋一', '1', '1970-02-03', 'S2SE', 'S2G9', 'S2Z8', 'j@a.b'), ('SEJ02', N'沈二', '2', null, 'S2SE', null, null, null)");
+		Site.Sql("insert into jsbh_dsbh (jsbh, dsbh) values ('SEJ01', 'SED01')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/StaffEntryPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/StaffEntryPage.aspx");
+		b.Post(new() { ["SearchYx1$drpyx"] = "S2SE", ["txtSearch"] = "蒋" }, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains("<td>SEJ01</td><td>蒋一</td><td>1</td><td>1970/02/03</td><td>师资学院</td><td>系主任</td><td>副教授</td><td>j@a.b</td><td>SED01</td><td><a href=\"rkjsedit.aspx?jsbh=SEJ01\">修改</a></td>", b.Html);
+		Assert.Contains("return confirm(&#39;确定要删除该记录吗?&#39;)", b.Html);
+		Assert.Contains("/out/jsxxb.dbf')", b.Post(new(), "$lnkToExcel"));
+		Assert.Contains("(共:0人)", b.Post(new(), "$" + System.Text.RegularExpressions.Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkButton1").Value));
+		b.Post(new() { ["txtSearch"] = "" }, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains("<td>SEJ02</td><td>沈二</td>", b.Html);
 	}
 }

@@ -1,0 +1,30 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Gmis.Scheduling.StaffEntryPage" %>
+<%@ Register TagPrefix="uc1" TagName="SearchYx" Src="../SearchYx.ascx" %>
+<html>
+<head><title>任课教师信息</title></head>
+<body>
+<form id="Form1" method="post" runat="server">
+<uc1:SearchYx id="SearchYx1" runat="server" /> 编号或姓名:<asp:TextBox id="txtSearch" runat="server" />
+<input id="cmdQuery" type="image" alt="查询" runat="server" />
+<asp:LinkButton id="cmdRefresh" runat="server">刷新</asp:LinkButton>
+<asp:LinkButton id="cmdAdd" runat="server">增加</asp:LinkButton>
+<asp:LinkButton id="lnkToExcel" runat="server">导出</asp:LinkButton>
+<asp:Label id="lblNum" runat="server" /> <asp:HyperLink id="lnkExit" runat="server" NavigateUrl="javascript:history.back()">返回</asp:HyperLink>
+<asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False" DataKeyField="jsbh">
+	<Columns>
+		<asp:BoundColumn DataField="jsbh" HeaderText="教师编号" />
+		<asp:BoundColumn DataField="jsxm" HeaderText="姓名" />
+		<asp:BoundColumn DataField="xbm" HeaderText="性别" />
+		<asp:BoundColumn DataField="csrq" HeaderText="出生日期" />
+		<asp:BoundColumn DataField="xsmc" HeaderText="院系" />
+		<asp:BoundColumn DataField="gbzw" HeaderText="职务" />
+		<asp:BoundColumn DataField="zyjszw" HeaderText="职称" />
+		<asp:BoundColumn DataField="email" HeaderText="Email" />
+		<asp:BoundColumn DataField="dsbh" HeaderText="导师编号" />
+		<asp:HyperLinkColumn Text="修改" DataNavigateUrlField="jsbh" DataNavigateUrlFormatString="rkjsedit.aspx?jsbh={0}" />
+		<asp:TemplateColumn><ItemTemplate><asp:LinkButton id="LinkButton1" runat="server" CommandName="Delete">删除</asp:LinkButton></ItemTemplate></asp:TemplateColumn>
+	</Columns>
+</asp:DataGrid>
+</form>
+</body>
+</html>
