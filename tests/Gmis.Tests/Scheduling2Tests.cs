@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scheduling-2: Scheduling pages (英语归档成绩查询, 教师密码查询, 教学实践院系审核 jxsjshlist/jxsjsh, 教学实践导师审核 jxsjshlist_dssh/jxsjsh_ds, 任课教师排课冲突 TeacherTimetablePage2/TeacherTimetableEditPage, 任课教师信息 StaffEntryPage, ...).</summary>
+/// <summary>scheduling-2: Scheduling pages (英语归档成绩查询, 教师密码查询, 教学实践院系审核 jxsjshlist/jxsjsh, 教学实践导师审核 jxsjshlist_dssh/jxsjsh_ds, 任课教师排课冲突 TeacherTimetablePage2/TeacherTimetableEditPage, 任课教师信息 StaffEntryPage, 导师所带学生信息 dssdXsInfor, ...).</summary>
 [Collection("site")]
 public class Scheduling2Tests
 {
@@ -136,5 +136,29 @@ public class Scheduling2Tests
 		b.Post(new() { ["txtSearch"] = "" }, "cmdQuery.x");
 		Assert.Contains("(共:1人)", b.Html);
 		Assert.Contains("<td>SEJ02</td><td>沈二</td>", b.Html);
+	}
+
+	[Fact]
+	public void SupervisorStudentInfoListsTheSupervisorsStudentsByStatus()
+	{
+		Site.Sql("insert into py_zy (zydm, mc) values (N'SDZ1', N'导师专业')");
+		Site.Sql("insert into xj (xh, xm, xsfl, zydm, dsbh, status, byzh, fpdw) values (N'SDX01', N'韩一', N'1', N'SDZ1', 'DSSD1', '1', null, null), (N'SDX02', N'杨二', N'1', N'SDZ1', 'DSSD1', '2', N'BY9', N'某厂'), (N'SDX03', N'朱三', N'1', N'SDZ1', 'DSSD2', '1', null, null)");
+		Site.Sql("insert into xj_dblwxxb (xh, lwtm) values (N'SDX02', N'论文甲')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/dssdXsInfor.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		Assert.Contains("(共:0人)", b.Get("Scheduling/dssdXsInfor.aspx"));
+		Site.Sql("insert into jsbh_dsbh (jsbh, dsbh) values ('admin', 'DSSD1')");
+		try
+		{
+			b.Get("Scheduling/dssdXsInfor.aspx");
+			Assert.Contains("(共:2人)", b.Html);
+			Assert.Contains("student_info1.aspx?studentid=SDX02&Action=view','','toolbar=yes,scrollbar=yes;status=yes,resizable=yes') >杨二</a></td><td>导师专业</td><td>BY9</td><td>&nbsp;</td><td>某厂</td><td>论文甲</td>", b.Html);
+			Assert.DoesNotContain("SDX03", b.Html);
+			b.Post(new() { ["StatusRadioList"] = "2" }, "$StatusRadioList");
+			Assert.Contains("(共:1人)", b.Html);
+			Assert.DoesNotContain("<td>SDX01</td>", b.Html);
+		}
+		finally { Site.Sql("delete from jsbh_dsbh where jsbh = 'admin'"); }
 	}
 }
