@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scheduling-2: Scheduling pages (英语归档成绩查询, 教师密码查询, 教学实践院系审核 jxsjshlist/jxsjsh, 教学实践导师审核 jxsjshlist_dssh/jxsjsh_ds, 任课教师排课冲突 TeacherTimetablePage2/TeacherTimetableEditPage, 任课教师信息 StaffEntryPage, 导师所带学生信息 dssdXsInfor, ...).</summary>
+/// <summary>scheduling-2: Scheduling pages (英语归档成绩查询, 教师密码查询, 教学实践院系审核 jxsjshlist/jxsjsh, 教学实践导师审核 jxsjshlist_dssh/jxsjsh_ds, 任课教师排课冲突 TeacherTimetablePage2/TeacherTimetableEditPage, 任课教师信息 StaffEntryPage, 导师所带学生信息 dssdXsInfor, 教师任务书 jsrws, ...).</summary>
 [Collection("site")]
 public class Scheduling2Tests
 {
@@ -160,5 +160,24 @@ public class Scheduling2Tests
 			Assert.DoesNotContain("<td>SDX01</td>", b.Html);
 		}
 		finally { Site.Sql("delete from jsbh_dsbh where jsbh = 'admin'"); }
+	}
+
+	[Fact]
+	public void TeacherTaskListListsTheTermsLecturersAndPrintsTheChosenOnes()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'S2RW', N'任务学院')");
+		Site.Sql("insert into py_rkjs (jsbh, jsxm, yxsh) values ('RWJ01', N'秦一', 'S2RW'), ('RWJ02', N'尤二', 'S2RW'), ('RWJ03', N'许三', 'S2RW')");
+		Site.Sql("insert into py_kkbj (termcode, bjmc, kcmc, zjjsbh) values (1, N'RW班1', N'课一', 'RWJ01'), (1, N'RW班2', N'课二', 'RWJ02'), (99, N'RW班3', N'课三', 'RWJ03')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/jsrws.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/jsrws.aspx");
+		b.Post(new() { ["dlistxq"] = "1", ["drpyx"] = "S2RW" }, "BtnCancel.x");
+		Assert.Contains("记录数共有：(2)条", b.Html);
+		Assert.Contains("<td>RWJ01</td><td>秦一</td>", b.Html);
+		Assert.DoesNotContain("RWJ03", b.Html);
+		Assert.Contains("alert('请选择要打印的项!')", b.Post(new(), "$linkPrint"));
+		var chk = System.Text.RegularExpressions.Regex.Match(b.Html, @"RWJ02</td>.*?name=""(dgData\$ctl\d+\$chkSel)""", System.Text.RegularExpressions.RegexOptions.Singleline).Groups[1].Value;
+		Assert.Contains("window.open('jsrwsprint.aspx?xq=1')", b.Post(new() { [chk] = "on" }, "$linkPrint"));
 	}
 }
