@@ -7,7 +7,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Text;
 using Nsoft.Common;
-using Gmis.SysManager;
 using GmisData;
 namespace Gmis.Degree
 {

@@ -5,7 +5,6 @@ using System.Web.SessionState;
 using System.Web.UI; 
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using Gmis.SysManager;
 using Nsoft.Common;
 using GmisData;
 
@@ -23,7 +22,7 @@ namespace Gmis.Degree
 		protected System.Web.UI.HtmlControls.HtmlInputImage cmdQuery;
 		protected System.Web.UI.WebControls.RadioButton rdogg;
 		protected System.Web.UI.WebControls.RadioButton rdowgg;
-		protected Gmis.SysManager.SearchYxZy SearchYxZy1;
+		protected Gmis.SearchYxZy SearchYxZy1;
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
@@ -64,7 +63,7 @@ namespace Gmis.Degree
 				dgData.Columns[7].Visible=false;
 			else
 				dgData.Columns[7].Visible=true;
-			string strSql=" select xh,'<a href=# onclick=javascript:window.open(''"+UrlBase+"/xw/yxlwsq.aspx?studentid='+xh+'&Action=view'','''',''toolbar=no,scrollbar=yes;status=yes,resizable=yes'') >'+xm+'</a>' xm,zymc,yjfx,xwjb,dsxm,xsmc ";
+			string strSql=" select xh,'<a href=# onclick=javascript:window.open(''"+UrlBase+"/Degree/yxlwsq.aspx?studentid='+xh+'&Action=view'','''',''toolbar=no,scrollbar=yes;status=yes,resizable=yes'') >'+xm+'</a>' xm,zymc,yjfx,xwjb,dsxm,xsmc ";
 			strSql+=" from yxlwsqb  where xwjb='学历博士'";
 			
 			if(SearchYxZy1.yxValue!="")
