@@ -1,5 +1,6 @@
 namespace Gmis.Degree
 {
+    using LogicLayer;
     using Nsoft.Common;
     using System;
     using System.Data;

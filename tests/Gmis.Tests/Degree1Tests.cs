@@ -1044,4 +1044,17 @@ public class Degree1Tests
 		Assert.Contains("<option selected=\"selected\" value=\"EQ\">同等处长</option>", b.Html);
 		Assert.Matches("<input id=\"PrimaryDisciplineCheckBox\" type=\"checkbox\" name=\"PrimaryDisciplineCheckBox\" checked=\"checked\"", b.Html);
 	}
+
+	/// <summary>StudentTechQueryList lists the SQL of Session["xskjcgglsql"], which no page sets: it opens from the menu with no list.</summary>
+	[Fact]
+	public void StudentTechQueryListOpensWithoutAList()
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Degree/StudentTechQueryList.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("Degree/StudentTechQueryList.aspx");
+		Assert.Contains("lnkExit", b.Html);
+		Assert.DoesNotContain("记录总数", b.Html);
+		Assert.DoesNotContain("是否获专利", b.Html);
+	}
 }
