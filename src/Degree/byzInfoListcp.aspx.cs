@@ -6,15 +6,9 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Text;
 
-using Nsoft.Util;
-using Nsoft.Web;
-using Nsoft.Web.Controls;
 using GmisData;
-using GmisData.xj;
 using LogicLayer;
 using Nsoft.Common;
-using Nsoft.NFTT.BLL;
-using Nsoft.NFTT.DBUtility; 
 
 
 
@@ -181,10 +175,6 @@ namespace Gmis.Degree
 					try
 					{
  
-								// Each row first appends txtzh to txtxwzh. This part sits inside
-								// the per-row try, so a parse failure shows a message and the loop
-								// goes on to the next row.
-								txtxwzh.Text=txtxwzh.Text+ txtzh.Text ; 
 
 								 
 

@@ -1057,4 +1057,32 @@ public class Degree1Tests
 		Assert.DoesNotContain("记录总数", b.Html);
 		Assert.DoesNotContain("是否获专利", b.Html);
 	}
+
+	/// <summary>byzInfoListcp lists the numbered students of a year, batch, degree type and award date from prefix + txtzh on, and renumbers them from txtxwzh in order; a start number shorter than prefix + sequence gives a message.</summary>
+	[Fact]
+	public void DegreeNumberRenumberingListsFromTheStartNumberAndRenumbersInOrder()
+	{
+		Site.Sql("insert into dm_xwlx (xwlxm, xwlx, xwzhqz) values ('LCP', N'重排学位', 'yyyy77')");
+		Site.Sql("insert into dm_xslb (xslbm, xslb, xwlx) values ('LCP', N'重排类别', 'LCP')");
+		foreach (var (xh, xwzh) in new[] { ("LCP01", "2093770000000009"), ("LCP02", "2093770000000005"), ("LCP03", "2093770000000001") })
+		{
+			Site.Sql("insert into xj (xh, xm, xslb, xwzh, sxwrq) values (@p0, @p1, 'LCP', @p2, '2093-06-30')", xh, "重排" + xh, xwzh);
+			Site.Sql("insert into xw_fwhxx (xh, synd, pc) values (@p0, '2093', 'LCP')", xh);
+		}
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Degree/byzInfoListcp.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("Degree/byzInfoListcp.aspx");
+		b.Post(new() { ["drpnf"] = "2093" }, "$drpnf");
+		b.Post(new() { ["dropc"] = "LCP", ["droXWLX"] = "LCP", ["txtBYSJ"] = "2093-06-30", ["txtzh"] = "0000000003" }, "Image2.x");
+		Assert.Contains("(共:2人)", b.Html);
+		Assert.Contains("value=\"2093770000000003\"", b.Html);
+		Assert.Matches("LCP02(.|\n)*LCP01", b.Html);
+		b.Post(new(), "Button1");
+		Assert.DoesNotContain("分配出错", b.Html);
+		Assert.Contains("value=\"2093770000000004\"", b.Html);
+		Site.Sql("if (select xwzh from xj where xh='LCP02') = '2093770000000003' and (select xwzh from xj where xh='LCP01') = '2093770000000004' return else raiserror('renumbered', 16, 1)");
+		b.Post(new() { ["txtxwzh"] = "2093", ["txtzh"] = "" }, "Button1");
+		Assert.Contains("分配出错", b.Html);
+	}
 }
