@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scholarship-english: 奖学金类别代码维护(ScholarshipCategoryPage), 院系奖学金管理(FacultyScholarshipList, FacultyScholarshipEdit), 专项奖学金管理(ScholarshipListPage, ScholarshipEditPage), 助研津贴审核(ScholarshipAuditPage), 普通奖学金分配设置(AllocationStandardSettings), 院系奖学金分配设置(AwardAllocationSettings), 专项奖学金分配标准(zxjxjyxfp), 专项奖学金院系分配(zxjxjsblr), 奖学金申报录入(ScholarshipAwardListPage, ScholarshipAwardEditPage), 普通奖学金分配(GeneralScholarshipAllocation), 普通奖学金查询(GeneralScholarshipSearch), 其它奖学金查询(OtherScholarshipSearch), 奖学金申报审核(ScholarshipReview), 基础生活津贴(jcshjt, jcshjt_ydxx); 学位英语: 校区代码维护(CampusCodePage), 校内单位维护(CampusUnitMaintenance), 教学楼维护(TeachingBuildingMaintenance), 监考人员维护(InvigilatorMaintenance), 考期维护(ExamPeriodPage), 题型设置(QuestionTypeSettingsPage), 证书编排与打印(AdmissionTicketPage, xwyyzkzdy_print), 成绩查询(DegreeEnglishScoreQueryPage), 成绩录入(ScoreEntryPage), 桌面标签打印(applyPrint_zmb, 由报名结果页打开); 招生: 入学考试成绩查询(Admissions2/cjSearch), 数据导入字段对照(DataImportManagePage), 专业学位新生导入(dataimpzyxws), 全日制专业学位新生导入(dataimpzyxws_qrz), 入学考试成绩导入(dataimpcscj), 学历硕士新生导入(dataimpxlss), 学历博士新生导入(dataimpxlbs), 同等学力硕士导入(TdxlssDataImportPage), 同等学力博士导入(UploadImportPage), 硕士入学英语成绩导入(ScoreImportPage).</summary>
+/// <summary>scholarship-english: 奖学金类别代码维护(ScholarshipCategoryPage), 院系奖学金管理(FacultyScholarshipList, FacultyScholarshipEdit), 专项奖学金管理(ScholarshipListPage, ScholarshipEditPage), 助研津贴审核(ScholarshipAuditPage), 普通奖学金分配设置(AllocationStandardSettings), 院系奖学金分配设置(AwardAllocationSettings), 专项奖学金分配标准(zxjxjyxfp), 专项奖学金院系分配(zxjxjsblr), 奖学金申报录入(ScholarshipAwardListPage, ScholarshipAwardEditPage), 普通奖学金分配(GeneralScholarshipAllocation), 普通奖学金查询(GeneralScholarshipSearch), 其它奖学金查询(OtherScholarshipSearch), 奖学金申报审核(ScholarshipReview), 基础生活津贴(jcshjt, jcshjt_ydxx); 学位英语: 校区代码维护(CampusCodePage), 校内单位维护(CampusUnitMaintenance), 教学楼维护(TeachingBuildingMaintenance), 监考人员维护(InvigilatorMaintenance), 考期维护(ExamPeriodPage), 题型设置(QuestionTypeSettingsPage), 证书编排与打印(AdmissionTicketPage, xwyyzkzdy_print), 成绩查询(DegreeEnglishScoreQueryPage), 成绩录入(ScoreEntryPage), 桌面标签打印(applyPrint_zmb, 由报名结果页打开); 招生: 入学考试成绩查询(Admissions2/cjSearch), 数据导入字段对照(DataImportManagePage), 专业学位新生导入(dataimpzyxws), 全日制专业学位新生导入(dataimpzyxws_qrz), 入学考试成绩导入(dataimpcscj), 学历硕士新生导入(dataimpxlss), 学历博士新生导入(dataimpxlbs), 同等学力硕士导入(TdxlssDataImportPage), 同等学力博士导入(UploadImportPage), 硕士入学英语成绩导入(ScoreImportPage), 照片批量上传(zpplsc).</summary>
 [Collection("site")]
 public class ScholarshipEnglishTests
 {
@@ -810,4 +810,25 @@ public class ScholarshipEnglishTests
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
 	static string Cmd(Browser b, string after, string id) => "$" + Regex.Match(b.Html, Regex.Escape(after) + ".*?__doPostBack\\(&#39;([^&]*\\$" + id + ")&#39;", RegexOptions.Singleline).Groups[1].Value;
+
+	/// <summary>zpplsc (照片批量上传): for each file in the folder of the chosen file's path (up to its last '\'; Mono on Linux takes '\' as a separator too), saves the uploaded file under that file's name into StudentPhotoa/.</summary>
+	[Fact]
+	public void PhotoBatchUploadSavesTheFileUnderTheNamesOfItsFolder()
+	{
+		var dir = Path.Combine(Path.GetTempPath(), "zpplsc" + Guid.NewGuid().ToString("N")[..8]);
+		Directory.CreateDirectory(dir);
+		File.WriteAllText(Path.Combine(dir, "ZP01.jpg"), "");
+		File.WriteAllText(Path.Combine(dir, "ZP02.jpg"), "");
+		var photos = Path.Combine(Path.GetDirectoryName(typeof(Site).Assembly.Location)[..^"tests/Gmis.Tests/bin/Debug/net10.0".Length], "src", "StudentPhotoa");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Admissions2/zpplsc.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=10"));
+		b.Get("Admissions2/zpplsc.aspx");
+		Assert.Contains("上传成功", Upload(b, "btnInsert", dir + "\\ZP01.jpg", "photo"u8.ToArray()));
+		Assert.Equal("photo", File.ReadAllText(Path.Combine(photos, "ZP01.jpg")));
+		Assert.Equal("photo", File.ReadAllText(Path.Combine(photos, "ZP02.jpg")));
+		File.Delete(Path.Combine(photos, "ZP01.jpg"));
+		File.Delete(Path.Combine(photos, "ZP02.jpg"));
+		Directory.Delete(dir, true);
+	}
 }
