@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scheduling-3: Scheduling pages (学生密码查询, 院系学生密码查询, 课程类别统计, 教师课程信息维护, 排课结果查询, 课程成绩录入情况查询, 课程开课设置, ...).</summary>
+/// <summary>scheduling-3: Scheduling pages (学生密码查询, 院系学生密码查询, 课程类别统计, 教师课程信息维护, 排课结果查询, 课程成绩录入情况查询, 课程开课设置, 公共课分班情况, ...).</summary>
 [Collection("site")]
 public class Scheduling3Tests
 {
@@ -136,5 +136,27 @@ public class Scheduling3Tests
 		Assert.Contains("(共:0条记录)", b.Post(new() { ["rdoState"] = "1" }, "$rdoState"));
 		Assert.Contains("(共:2条记录)", b.Post(new() { ["rdoState"] = "0" }, "$rdoState"));
 		Assert.Matches("window.open\\('[^']*课程开课目录信息表.csv", b.Post(new(), "$lnkToExcel"));
+	}
+
+	[Fact]
+	public void PublicCourseClassesListsTheClassesOfTheCourseInTheTerm()
+	{
+		Site.Sql("insert into py_kc (kcbh, kcmc) values ('M1020001', N'公共英语一')");
+		try
+		{
+			Site.Sql(@"insert into py_rkjs (jsbh, jsxm) values ('SGT1', N'卫老师')
+				insert into py_kkbj (termcode, bjmc, kcbh, kcmc, zjjsbh, rnrs, sksj) select max(termCode), N'公英1班', 'M1020001', N'公共英语一', 'SGT1', 60, N'周三' from py_tabterm
+				insert into py_kkbj_xkjg (xh, bjid, lb) select 'SGX1', id, '0' from py_kkbj where bjmc = N'公英1班'
+				insert into py_kkbj_xkjg (xh, bjid, lb) select 'SGX2', id, '0' from py_kkbj where bjmc = N'公英1班'");
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			Assert.Contains("<a href=\"Scheduling/py_ggkfb.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+			b.Get("Scheduling/py_ggkfb.aspx");
+			Assert.Contains("(共:0条记录)", b.Html);
+			b.Post(new() { ["drpkcmc"] = "M1020001" }, "btnSearch.x");
+			Assert.Contains("(共:1条记录)", b.Html);
+			Assert.Contains("<td>公英1班</td><td>公共英语一</td><td>卫老师</td><td>周三</td><td>&nbsp;</td><td>60</td><td>2</td>", b.Html);
+		}
+		finally { Site.Sql("delete from py_kkbj_xkjg where xh in ('SGX1', 'SGX2') delete from py_kkbj where kcbh = 'M1020001' delete from py_kc where kcbh = 'M1020001'"); }
 	}
 }
