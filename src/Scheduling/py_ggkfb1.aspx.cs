@@ -6,7 +6,6 @@ using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
 using Belbedor.Common;
 using GmisData;
-using BelbedorPage.DataGridPage;
 
 namespace Gmis.Scheduling
 {

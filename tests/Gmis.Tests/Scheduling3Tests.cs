@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scheduling-3: Scheduling pages (学生密码查询, 院系学生密码查询, 课程类别统计, 教师课程信息维护, 排课结果查询, 课程成绩录入情况查询, 课程开课设置, 公共课分班情况, ...).</summary>
+/// <summary>scheduling-3: Scheduling pages (学生密码查询, 院系学生密码查询, 课程类别统计, 教师课程信息维护, 排课结果查询, 课程成绩录入情况查询, 课程开课设置, 公共课分班情况, 公共课分班查询, ...).</summary>
 [Collection("site")]
 public class Scheduling3Tests
 {
@@ -158,5 +158,22 @@ public class Scheduling3Tests
 			Assert.Contains("<td>公英1班</td><td>公共英语一</td><td>卫老师</td><td>周三</td><td>&nbsp;</td><td>60</td><td>2</td>", b.Html);
 		}
 		finally { Site.Sql("delete from py_kkbj_xkjg where xh in ('SGX1', 'SGX2') delete from py_kkbj where kcbh = 'M1020001' delete from py_kc where kcbh = 'M1020001'"); }
+	}
+
+	[Fact]
+	public void PublicCourseClassQueryListsTheClassesOfTheDepartment999CourseInTheTerm()
+	{
+		Site.Sql(@"insert into py_kc (kcbh, kcmc, yxsh) values ('SGK9', N'公共政治', '999')
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, rnrs) select max(termCode), N'公政1班', 'SGK9', N'公共政治', 80 from py_tabterm
+			insert into py_kkbj_xkjg (xh, bjid, lb) select 'SGX9', id, '0' from py_kkbj where bjmc = N'公政1班'");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/py_ggkfb1.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/py_ggkfb1.aspx");
+		var term = Regex.Match(b.Html, "<option value=\"(\\d+)\">").Groups[1].Value;
+		b.Post(new() { ["drpxq"] = term, ["drpkcmc"] = "SGK9" }, "btnSearch.x");
+		Assert.Contains("(共:1条记录)", b.Html);
+		Assert.Contains("<td>公政1班</td><td>公共政治</td><td>&nbsp;</td><td>&nbsp;</td><td>&nbsp;</td><td>80</td><td>1</td>", b.Html);
+		Assert.Contains("(共:0条记录)", b.Post(new() { ["drpxq"] = "" }, "btnSearch.x"));
 	}
 }
