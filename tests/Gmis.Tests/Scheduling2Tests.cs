@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scheduling-2: Scheduling pages (英语归档成绩查询, 教师密码查询, 教学实践院系审核 jxsjshlist/jxsjsh, 教学实践导师审核 jxsjshlist_dssh/jxsjsh_ds, 任课教师排课冲突 TeacherTimetablePage2/TeacherTimetableEditPage, 任课教师信息 StaffEntryPage, 导师所带学生信息 dssdXsInfor, 教师任务书 jsrws, ...).</summary>
+/// <summary>scheduling-2: Scheduling pages (英语归档成绩查询, 教师密码查询, 教学实践院系审核 jxsjshlist/jxsjsh, 教学实践导师审核 jxsjshlist_dssh/jxsjsh_ds, 任课教师排课冲突 TeacherTimetablePage2/TeacherTimetableEditPage, 任课教师信息 StaffEntryPage, 导师所带学生信息 dssdXsInfor, 教师任务书 jsrws/jsrwsprint, ...).</summary>
 [Collection("site")]
 public class Scheduling2Tests
 {
@@ -167,7 +167,7 @@ public class Scheduling2Tests
 	{
 		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'S2RW', N'任务学院')");
 		Site.Sql("insert into py_rkjs (jsbh, jsxm, yxsh) values ('RWJ01', N'秦一', 'S2RW'), ('RWJ02', N'尤二', 'S2RW'), ('RWJ03', N'许三', 'S2RW')");
-		Site.Sql("insert into py_kkbj (termcode, bjmc, kcmc, zjjsbh) values (1, N'RW班1', N'课一', 'RWJ01'), (1, N'RW班2', N'课二', 'RWJ02'), (99, N'RW班3', N'课三', 'RWJ03')");
+		Site.Sql("insert into py_kkbj (termcode, bjmc, kcmc, zjjsbh, xkrs, kczxs, kcxf) values (1, N'RW班1', N'课一', 'RWJ01', 5, 30, 2), (1, N'RW班2', N'课二', 'RWJ02', 12, 40, 2.5), (99, N'RW班3', N'课三', 'RWJ03', 1, 1, 1)");
 		var b = new Browser();
 		b.Login("admin", "admin123");
 		Assert.Contains("<a href=\"Scheduling/jsrws.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
@@ -179,5 +179,9 @@ public class Scheduling2Tests
 		Assert.Contains("alert('请选择要打印的项!')", b.Post(new(), "$linkPrint"));
 		var chk = System.Text.RegularExpressions.Regex.Match(b.Html, @"RWJ02</td>.*?name=""(dgData\$ctl\d+\$chkSel)""", System.Text.RegularExpressions.RegexOptions.Singleline).Groups[1].Value;
 		Assert.Contains("window.open('jsrwsprint.aspx?xq=1')", b.Post(new() { [chk] = "on" }, "$linkPrint"));
+		b.Get("Scheduling/jsrwsprint.aspx?xq=1");
+		foreach (var c in new[] { "(3,'4',0,'尤二')", "(4,'6',0,'2026')", "(6,'6',0,'2027')", "(8,'6',0,'1')", "(3,10,0,'课二')", "(5,10,0,'RW班2  12')", "(10,10,0,'40')", "(13,10,0,'2.5')" })
+			Assert.Contains("cWeb.SetCellString" + c, b.Html);
+		Assert.DoesNotContain("课一", b.Html);
 	}
 }
