@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scheduling-2: Scheduling pages (英语归档成绩查询, 教师密码查询, 教学实践院系审核 jxsjshlist/jxsjsh, 教学实践导师审核 jxsjshlist_dssh/jxsjsh_ds, 任课教师排课冲突 TeacherTimetablePage2/TeacherTimetableEditPage, 任课教师信息 StaffEntryPage, 导师所带学生信息 dssdXsInfor, 教师任务书 jsrws/jsrwsprint, ...).</summary>
+/// <summary>scheduling-2: Scheduling pages (英语归档成绩查询, 教师密码查询, 教学实践院系审核 jxsjshlist/jxsjsh, 教学实践导师审核 jxsjshlist_dssh/jxsjsh_ds, 任课教师排课冲突 TeacherTimetablePage2/TeacherTimetableEditPage, 任课教师信息 StaffEntryPage, 导师所带学生信息 dssdXsInfor, 教师任务书 jsrws/jsrwsprint, 培养计划学生(30类) TrainingPlanCategory30Page, ...).</summary>
 [Collection("site")]
 public class Scheduling2Tests
 {
@@ -183,5 +183,21 @@ public class Scheduling2Tests
 		foreach (var c in new[] { "(3,'4',0,'尤二')", "(4,'6',0,'2026')", "(6,'6',0,'2027')", "(8,'6',0,'1')", "(3,10,0,'课二')", "(5,10,0,'RW班2  12')", "(10,10,0,'40')", "(13,10,0,'2.5')" })
 			Assert.Contains("cWeb.SetCellString" + c, b.Html);
 		Assert.DoesNotContain("课一", b.Html);
+	}
+
+	[Fact]
+	public void TrainingPlanCategory30ListsTheDepartmentsStudentsOfCategory30InSchool()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'S2TP', N'三十学院')");
+		Site.Sql("insert into xj (xh, xm, xb, xsfl, yxsh, status, rxrq) values (N'TPX01', N'甲三十', N'男', '30', N'S2TP', '1', '2030-09-01'), (N'TPX02', N'乙三十', N'女', '30', N'S2TP', '2', null), (N'TPX03', N'丙十一', N'男', '11', N'S2TP', '1', null)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/TrainingPlanCategory30Page.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/TrainingPlanCategory30Page.aspx");
+		b.Post(new() { ["SearchYxZy1$drpyx"] = "S2TP" }, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains("studentid=TPX01&Action=view','','toolbar=yes,scrollbar=yes;status=yes,resizable=yes') >甲三十</a></td><td>男</td><td>&nbsp;</td><td>2030/09/01</td>", b.Html);
+		Assert.DoesNotContain("TPX02", b.Html);
+		Assert.DoesNotContain("TPX03", b.Html);
 	}
 }
