@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scheduling-2: Scheduling pages (英语归档成绩查询, 教师密码查询, 教学实践院系审核 jxsjshlist/jxsjsh, 教学实践导师审核 jxsjshlist_dssh/jxsjsh_ds, 任课教师排课冲突 TeacherTimetablePage2/TeacherTimetableEditPage, 任课教师信息 StaffEntryPage, 导师所带学生信息 dssdXsInfor, 教师任务书 jsrws/jsrwsprint, 培养计划学生(30类) TrainingPlanCategory30Page, ...).</summary>
+/// <summary>scheduling-2: Scheduling pages (英语归档成绩查询, 教师密码查询, 教学实践院系审核 jxsjshlist/jxsjsh, 教学实践导师审核 jxsjshlist_dssh/jxsjsh_ds, 任课教师排课冲突 TeacherTimetablePage2/TeacherTimetableEditPage, 任课教师信息 StaffEntryPage, 导师所带学生信息 dssdXsInfor, 教师任务书 jsrws/jsrwsprint, 培养计划学生(30类) TrainingPlanCategory30Page, 培养计划学生(20类) TrainingPlanCategory20Page, ...).</summary>
 [Collection("site")]
 public class Scheduling2Tests
 {
@@ -199,5 +199,27 @@ public class Scheduling2Tests
 		Assert.Contains("studentid=TPX01&Action=view','','toolbar=yes,scrollbar=yes;status=yes,resizable=yes') >甲三十</a></td><td>男</td><td>&nbsp;</td><td>2030/09/01</td>", b.Html);
 		Assert.DoesNotContain("TPX02", b.Html);
 		Assert.DoesNotContain("TPX03", b.Html);
+	}
+
+	[Fact]
+	public void TrainingPlanCategory20ListsStudentsByPlanAndExportsTheChosenPlans()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'S2TQ', N'二十学院')");
+		Site.Sql("insert into xj (xh, xm, xsfl, yxsh, status) values (N'TQX01', N'甲二十', '20', N'S2TQ', '1'), (N'TQX02', N'乙二十', '20', N'S2TQ', '1')");
+		Site.Sql("insert into py_pyjh (xh, kcbh, xklx, kcxf) values (N'TQX01', 'TQK1', '1', 2)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/TrainingPlanCategory20Page.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/TrainingPlanCategory20Page.aspx");
+		b.Post(new() { ["SearchYxZy11$drpyx"] = "S2TQ" }, "cmdQuery.x");
+		Assert.Contains("(共:2人)", b.Html);
+		b.Post(new() { ["tj"] = "RadioNotPlanned" }, "$RadioNotPlanned");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains("<td>TQX02</td>", b.Html);
+		b.Post(new() { ["tj"] = "RadioPlanned" }, "$RadioPlanned");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains("<td>TQX01</td>", b.Html);
+		Assert.Contains("alert('请选择导出学生！')", b.Post(new(), "$Linkbutton1"));
+		Assert.Contains("/out/pyjhxxb.dbf')", b.Post(new() { ["dgData$ctl02$chkSel"] = "on" }, "$Linkbutton1"));
 	}
 }
