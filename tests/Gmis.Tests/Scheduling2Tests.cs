@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scheduling-2: Scheduling pages (英语归档成绩查询, 教师密码查询, 教学实践院系审核 jxsjshlist/jxsjsh, 教学实践导师审核 jxsjshlist_dssh/jxsjsh_ds, 任课教师排课冲突 TeacherTimetablePage2/TeacherTimetableEditPage, 任课教师信息 StaffEntryPage, 导师所带学生信息 dssdXsInfor, 教师任务书 jsrws/jsrwsprint, 培养计划学生(30类) TrainingPlanCategory30Page, 培养计划学生(20类) TrainingPlanCategory20Page, ...).</summary>
+/// <summary>scheduling-2: Scheduling pages (英语归档成绩查询, 教师密码查询, 教学实践院系审核 jxsjshlist/jxsjsh, 教学实践导师审核 jxsjshlist_dssh/jxsjsh_ds, 任课教师排课冲突 TeacherTimetablePage2/TeacherTimetableEditPage, 任课教师信息 StaffEntryPage, 导师所带学生信息 dssdXsInfor, 教师任务书 jsrws/jsrwsprint, 培养计划学生(30类) TrainingPlanCategory30Page, 培养计划学生(20类) TrainingPlanCategory20Page, 培养计划学生(12、13类) TrainingPlanCategory12Page, ...).</summary>
 [Collection("site")]
 public class Scheduling2Tests
 {
@@ -221,5 +221,23 @@ public class Scheduling2Tests
 		Assert.Contains("<td>TQX01</td>", b.Html);
 		Assert.Contains("alert('请选择导出学生！')", b.Post(new(), "$Linkbutton1"));
 		Assert.Contains("/out/pyjhxxb.dbf')", b.Post(new() { ["dgData$ctl02$chkSel"] = "on" }, "$Linkbutton1"));
+	}
+
+	[Fact]
+	public void TrainingPlanCategory12ListsCategory12And13StudentsWithoutAPlan()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'S2TR', N'十二学院')");
+		Site.Sql("insert into xj (xh, xm, xsfl, yxsh, status) values (N'TRX01', N'甲十二', '12', N'S2TR', '1'), (N'TRX02', N'乙十三', '13', N'S2TR', '1'), (N'TRX03', N'丙二十', '20', N'S2TR', '1')");
+		Site.Sql("insert into py_pyjh (xh, kcbh, xklx, kcxf) values (N'TRX01', 'TRK1', '1', 2)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/TrainingPlanCategory12Page.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/TrainingPlanCategory12Page.aspx");
+		b.Post(new() { ["SearchYxZy1$drpyx"] = "S2TR" }, "cmdQuery.x");
+		Assert.Contains("(共:2人)", b.Html);
+		Assert.DoesNotContain("TRX03", b.Html);
+		b.Post(new() { ["tj"] = "RadioNotPlanned" }, "$RadioNotPlanned");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains("<td>TRX02</td>", b.Html);
 	}
 }
