@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using Nsoft.Common;
-using PageCtrl = Nsoft.Common.PageCtrl;
 using System.Web.UI.WebControls;
 using GmisData;
 using System.Web;
@@ -16,8 +15,8 @@ namespace  Gmis.StudentRecords {
         protected System.Web.UI.WebControls.DataGrid dgData;
         protected Wuqi.Webdiyer.AspNetPager pager;
         protected System.Web.UI.HtmlControls.HtmlInputImage cmdQuery;
-        protected Gmis.StudentRecords.SeachSel SeachSel1;
-        protected Gmis.StudentRecords.SeachSel SeachSel2;
+        protected Gmis.SeachSel SeachSel1;
+        protected Gmis.SeachSel SeachSel2;
         protected System.Web.UI.WebControls.RadioButton rdow;
         protected System.Web.UI.WebControls.RadioButton rdoy;
         protected System.Web.UI.WebControls.RadioButton rdowtj;
@@ -25,7 +24,7 @@ namespace  Gmis.StudentRecords {
         protected System.Web.UI.WebControls.RadioButton rdotj;
         protected System.Web.UI.WebControls.RadioButton rdodx;
         protected System.Web.UI.WebControls.Button Button1;
-        protected Gmis.StudentRecords.SearchYxZy SearchYxZy1;
+        protected Gmis.SearchYxZy SearchYxZy1;
   
         private void Page_Load(object sender, System.EventArgs e) {
             if (!Page.IsPostBack) {

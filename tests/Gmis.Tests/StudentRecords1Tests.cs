@@ -4,7 +4,7 @@ using Xunit;
 namespace Gmis.Tests;
 
 /// <summary>studentrecords-1: StudentLoanPage, SupervisorTaskNotice with SupervisorTaskNoticePrint, student_cfxx (学生处分),
-/// VisitingStudentQueryPage (进修生查询), ptslist, pts (进修生管理, 登记), RegistrationFieldControl (信息录入字段控制), ExamScoreListPage, StudentTestScoreList (统考成绩), changeds, changedsView (导师变更, 变更记录), StudentInfoListPage with StudentInfoPrintPage (学籍卡打印), PoliticalStatusPage (政治面貌修改), dabsgl with dabsprint (档案报送管理, 信封打印) and student_dadj (档案材料登记), StudentRosterPrint (学历生名单打印) with xlsmddy1 (its print page, of studentrecords-2).</summary>
+/// VisitingStudentQueryPage (进修生查询), ptslist, pts (进修生管理, 登记), RegistrationFieldControl (信息录入字段控制), ExamScoreListPage, StudentTestScoreList (统考成绩), changeds, changedsView (导师变更, 变更记录), StudentInfoListPage with StudentInfoPrintPage (学籍卡打印), PoliticalStatusPage (政治面貌修改), dabsgl with dabsprint (档案报送管理, 信封打印) and student_dadj (档案材料登记), DadjGl with student_dadj1 (档案登记管理, 批量登记), StudentRosterPrint (学历生名单打印) with xlsmddy1 (its print page, of studentrecords-2).</summary>
 [Collection("site")]
 public class StudentRecords1Tests
 {
@@ -326,5 +326,39 @@ public class StudentRecords1Tests
 		Assert.Contains("不可以提交！", b.Html);
 		b.Post(new() { ["CheckBox6"] = "on", ["CheckBox7"] = "on", ["CheckBox8"] = "on", ["CheckBox9"] = "on", ["CheckBox10"] = "on", ["CheckBox11"] = "on" }, "$Linkbutton1");
 		Assert.Contains("alert('提交成功！')", b.Html);
+	}
+
+	[Fact]
+	public void RegistersAndSubmitsTheFileMaterialsOfChosenStudents()
+	{
+		CoreTests.Codes();
+		Site.Sql("insert into xj (xh, xm, yxsh, zydm, nj, xslb, xsfl, status, pylbm) values ('R1H01', N'登记甲', 'C2', 'C201', '2033', 'C', '11', '1', '11'), ('R1H02', N'登记乙', 'C2', 'C201', '2033', 'C', '11', '1', '11'), ('R1H03', N'登记丙', 'C2', 'C201', '2033', 'C', '11', '1', '12')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"StudentRecords/DadjGl.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=11"));
+		b.Get("StudentRecords/DadjGl.aspx");
+		Assert.Contains("alert('请选择培养类别!')", b.Post(new(), "Button1"));
+		b.Post(new() { ["pylb"] = "rdofdx" }, "$rdofdx");
+		b.Post(new() { ["zt"] = "rdow" }, "$rdow");	// 非定向, not registered yet
+		Assert.Contains("<td>R1H01</td>", b.Html);
+		Assert.DoesNotContain("R1H03", b.Html);
+		Assert.Contains("alert('请选择学生!')", b.Post(new(), "Button1"));
+		string Box(string xh) => Regex.Match(b.Html, @"(dgData\$ctl\d+\$chkSel)"" /></td><td>" + xh + "<").Groups[1].Value;
+		b.Post(new() { [Box("R1H01")] = "on", [Box("R1H02")] = "on" }, "Button1");
+		Assert.Contains("student_dadj1.aspx?pylbm=11", b.Url.PathAndQuery);
+		Assert.Contains("name=\"CheckBox12\"", b.Html);	// 非定向: the file itself
+		b.Post(new() { ["CheckBox1"] = "on", ["RemarkTextBox"] = "批量" }, "$cmdAdd");
+		Assert.Contains("alert('保存成功!')", b.Html);
+		b.Post(new() { ["CheckBox5"] = "on", ["CheckBox6"] = "on", ["CheckBox7"] = "on", ["CheckBox8"] = "on", ["CheckBox9"] = "on" }, "$Linkbutton1");
+		Assert.Contains("档案未接收", b.Html);
+		Assert.Contains("不可以提交！", b.Html);
+		b.Post(new() { ["CheckBox1"] = "on", ["CheckBox5"] = "on", ["CheckBox6"] = "on", ["CheckBox7"] = "on", ["CheckBox8"] = "on", ["CheckBox9"] = "on", ["CheckBox12"] = "on" }, "$Linkbutton1");
+		Assert.Contains("alert('提交成功!')", b.Html);
+		b.Get("StudentRecords/DadjGl.aspx");
+		b.Post(new() { ["pylb"] = "rdofdx" }, "$rdofdx");
+		b.Post(new() { ["zt"] = "rdotj" }, "$rdotj");	// submitted
+		Assert.Matches("<td>R1H01</td><td><a [^>]*>登记甲</a></td>", b.Html);
+		Assert.Contains($"<td>{DateTime.Now:yyyy-MM-dd}</td>", b.Html);
+		Assert.Contains("<td>R1H02</td>", b.Html);
 	}
 }
