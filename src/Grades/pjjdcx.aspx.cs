@@ -29,7 +29,7 @@ namespace Gmis.Grades
 		protected SearchNj SearchNj1;
 		protected SearchYxZy SearchYxZy1;
 		protected System.Web.UI.WebControls.LinkButton lnkToExcel;
-		protected CourseTypeSearch StudentTypeSearch;
+		protected SearchStudentCategory StudentTypeSearch;
 
 
 		private void Page_Load(object sender, System.EventArgs e)

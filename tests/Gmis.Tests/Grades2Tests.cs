@@ -8,7 +8,8 @@ namespace Gmis.Tests;
 /// gghcjjs_popwin (规格化成绩计算窗口, ?ctermcode=), sscj_bscj (硕博连读生成绩转入), kcpjcjcx (课程平均成绩查询),
 /// ReviewViewPage (中期筛选登记表, from zqsxsh_dssh), ReviewPrintPage (中期筛选考核表, the print of zqsxsh_shgc),
 /// ReviewAuditPage (中期筛选考核查看, from zqsxsh_dssh for school 10856), akcjhlrcj_dsprint (按培养计划录入成绩的打印, from CourseScorePage),
-/// akcxzcjdprint (选择成绩登记表, CourseScorePage's print for school 10344) and its print akcxzcjdprint1 (class CourseGradeSheetPage), akcjhlrcjprint (the print of CourseGradeEntryPage).</summary>
+/// akcxzcjdprint (选择成绩登记表, CourseScorePage's print for school 10344) and its print akcxzcjdprint1 (class CourseGradeSheetPage), akcjhlrcjprint (the print of CourseGradeEntryPage),
+/// pjjdcx (class GpaQueryPage: 学位课平均绩点查询).</summary>
 [Collection("site")]
 public class Grades2Tests
 {
@@ -230,5 +231,23 @@ public class Grades2Tests
 		b.Get("Grades/akcjhlrcjprint.aspx");
 		foreach (var s in new[] { "(3,4,0,'G2K07')", "(13,4,0,'录入打印课')", "(3,5,0,'2')", "(2,7,0,'G2E01')", "(6,7,0,'录一')", "(8,7,0,'2.0')", "(13,7,0,'77.0')", "(14,7,0,'是')", "(2,8,0,'G2E02')", "(14,8,0,'否')" })
 			Assert.Contains("cWeb.SetCellString" + s, b.Html);
+	}
+
+	[Fact]
+	public void DegreeCourseGradePointsOfTheChosenStudentsAndTheirExport()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj (xh, xm, yxsh, zydm, nj, xslb, xsfl, status) values ('G2P01', N'绩点一', 'C1', 'C101', '2061', 'C', '11', '1'), ('G2P02', N'绩点二', 'C2', 'C201', '2061', 'C', '11', '1')
+			insert into py_cj (xh, termcode, kcbh, cj, kcxf, xwk) values ('G2P01', '1', 'G2PK1', 90, 2, '1'), ('G2P01', '1', 'G2PK2', 55, 2, '1'), ('G2P01', '1', 'G2PK3', 99, 2, '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Grades/pjjdcx.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/pjjdcx.aspx");
+		b.Post(new() { ["SearchNj1$drpnj"] = "2061" }, "Image2.x");
+		Assert.Contains("(共有2人)", b.Html);
+		Assert.Contains("<td>G2P01</td><td>绩点一</td><td>测试一院</td><td>一院专业</td><td>2.00</td>", b.Html);	// (4*2 + 0*2) / 4 over the degree courses
+		b.Post(new() { ["SearchNj1$drpnj"] = "2061", ["StudentIdTextBox"] = "G2P02" }, "Image2.x");
+		Assert.Contains("(共有1人)", b.Html);
+		Assert.Contains("/out/xwkcjd.dbf')", b.Post(new() { ["SearchNj1$drpnj"] = "2061" }, "$lnkToExcel"));
 	}
 }
