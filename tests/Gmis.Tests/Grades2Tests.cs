@@ -9,7 +9,7 @@ namespace Gmis.Tests;
 /// ReviewViewPage (中期筛选登记表, from zqsxsh_dssh), ReviewPrintPage (中期筛选考核表, the print of zqsxsh_shgc),
 /// ReviewAuditPage (中期筛选考核查看, from zqsxsh_dssh for school 10856), akcjhlrcj_dsprint (按培养计划录入成绩的打印, from CourseScorePage),
 /// akcxzcjdprint (选择成绩登记表, CourseScorePage's print for school 10344) and its print akcxzcjdprint1 (class CourseGradeSheetPage), akcjhlrcjprint (the print of CourseGradeEntryPage),
-/// pjjdcx (class GpaQueryPage: 学位课平均绩点查询).</summary>
+/// pjjdcx (class GpaQueryPage: 学位课平均绩点查询), TranscriptPrintPage (硕士研究生成绩单打印).</summary>
 [Collection("site")]
 public class Grades2Tests
 {
@@ -249,5 +249,27 @@ public class Grades2Tests
 		b.Post(new() { ["SearchNj1$drpnj"] = "2061", ["StudentIdTextBox"] = "G2P02" }, "Image2.x");
 		Assert.Contains("(共有1人)", b.Html);
 		Assert.Contains("/out/xwkcjd.dbf')", b.Post(new() { ["SearchNj1$drpnj"] = "2061" }, "$lnkToExcel"));
+	}
+
+	[Fact]
+	public void MasterTranscriptPrintChecksCreditsBeforeTheDefenceReport()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj (xh, xm, yxsh, zydm, nj, xsfl, status) values ('G2T01', N'成一', 'C1', 'C101', '2062', '10', '1'), ('G2T02', N'成二', 'C2', 'C201', '2062', '10', '1')
+			insert into db_msxsxx (xh, msjg) values ('G2T01', '1'), ('G2T02', '1')
+			insert into py_cj (xh, termcode, kcbh, cj, kcxf, xwk) values ('G2T01', '1', 'G2TK1', 80, 3, '1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Grades/TranscriptPrintPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/TranscriptPrintPage.aspx");
+		b.Post(new() { ["StudentTypeDropDown"] = "10", ["GradeDropDown"] = "2062" }, "cmdQuery.x");
+		Assert.Contains("(共:2人)", b.Html);
+		Assert.Contains("<td>G2T01</td><td>成一</td><td>&nbsp;</td><td>2062</td><td>测试一院</td><td>一院专业</td><td>3.0</td><td>80.0</td><td>&nbsp;</td><td>3</td>", b.Html);
+		Assert.Contains("alert('请选择要打印的学生!')", b.Post(new(), "$linkPrint"));
+		Assert.Contains("window.open('ssscjdprint1.aspx')", b.Post(new() { ["dgData$ctl02$chkSel"] = "on", ["ReportTypeDropDown"] = "答辩" }, "$linkPrint"));
+		b.Post(new(), "cmdQuery.x");	// unchecks the rows
+		Assert.Contains("alert('学号：G2T02的学生己修学分不够或未开题，成绩单不能打印')", b.Post(new() { ["dgData$ctl03$chkSel"] = "on" }, "$linkPrint"));
+		Assert.Contains("window.open('ssscjdprint1_qrz.aspx')", b.Post(new() { ["ReportTypeDropDown"] = "在校", ["CheckBox1"] = "on" }, "$linkPrint"));
+		Assert.Contains("/out/xscjxxb.dbf')", b.Post(new() { ["dgData$ctl02$chkSel"] = "on" }, "$Linkbutton1"));
 	}
 }
