@@ -6,7 +6,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using GmisData;
 using Nsoft.Common;
-using Gmis.AspNetPager;
 
 namespace Gmis.Grades
 {

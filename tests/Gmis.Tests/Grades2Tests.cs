@@ -9,7 +9,8 @@ namespace Gmis.Tests;
 /// ReviewViewPage (中期筛选登记表, from zqsxsh_dssh), ReviewPrintPage (中期筛选考核表, the print of zqsxsh_shgc),
 /// ReviewAuditPage (中期筛选考核查看, from zqsxsh_dssh for school 10856), akcjhlrcj_dsprint (按培养计划录入成绩的打印, from CourseScorePage),
 /// akcxzcjdprint (选择成绩登记表, CourseScorePage's print for school 10344) and its print akcxzcjdprint1 (class CourseGradeSheetPage), akcjhlrcjprint (the print of CourseGradeEntryPage),
-/// pjjdcx (class GpaQueryPage: 学位课平均绩点查询), TranscriptPrintPage (硕士研究生成绩单打印).</summary>
+/// pjjdcx (class GpaQueryPage: 学位课平均绩点查询), TranscriptPrintPage (硕士研究生成绩单打印),
+/// pjjdxswh (绩点系数维护).</summary>
 [Collection("site")]
 public class Grades2Tests
 {
@@ -271,5 +272,25 @@ public class Grades2Tests
 		Assert.Contains("alert('学号：G2T02的学生己修学分不够或未开题，成绩单不能打印')", b.Post(new() { ["dgData$ctl03$chkSel"] = "on" }, "$linkPrint"));
 		Assert.Contains("window.open('ssscjdprint1_qrz.aspx')", b.Post(new() { ["ReportTypeDropDown"] = "在校", ["CheckBox1"] = "on" }, "$linkPrint"));
 		Assert.Contains("/out/xscjxxb.dbf')", b.Post(new() { ["dgData$ctl02$chkSel"] = "on" }, "$Linkbutton1"));
+	}
+
+	[Fact]
+	public void GradePointBandsAreAddedEditedAndDeleted()
+	{
+		Site.Sql("delete from py_jdxs");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Grades/pjjdxswh.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/pjjdxswh.aspx");
+		Assert.Contains("系数信息共有：(0)条", b.Html);
+		Assert.Contains("alert('成绩上限不可为空!')", b.Post(new() { ["dgData$ctl01$txtcjxx"] = "90" }, "$dgData$ctl01$btnAdd"));
+		Assert.Contains("alert('成绩下限不可大与成绩上限!')", b.Post(new() { ["dgData$ctl01$txtcjxx"] = "90", ["dgData$ctl01$txtcjsx"] = "80", ["dgData$ctl01$txtjd"] = "4" }, "$dgData$ctl01$btnAdd"));
+		b.Post(new() { ["dgData$ctl01$txtcjxx"] = "90", ["dgData$ctl01$txtcjsx"] = "100", ["dgData$ctl01$txtjd"] = "4" }, "$dgData$ctl01$btnAdd");
+		Assert.Contains("系数信息共有：(1)条", b.Html);
+		b.Post(new(), "$dgData$ctl01$btnEdit");
+		b.Post(new() { ["dgData$ctl01$txtjd1"] = "3.8" }, "$dgData$ctl01$btnUpdate");
+		Site.Sql("if not exists (select * from py_jdxs where cjxx=90 and cjsx=100 and jd=3.8) raiserror('py_jdxs', 16, 1)");
+		b.Post(new(), "$dgData$ctl01$LinkButton1");
+		Assert.Contains("系数信息共有：(0)条", b.Html);
 	}
 }
