@@ -148,7 +148,7 @@ namespace Gmis.Graduation
 		private void Linkbutton2_Click(object sender, System.EventArgs e)
 		{this.Session["bydbmsfdwpsqdprint"]=GetDataTable();
 			this.Session["bydbmsfdwpsqd_wsdwdm"]=SubmitUnitDropDown.SelectedItem.Text;
-		this.Page.RegisterStartupScript("1","<script language=javascript>window.open('bydbmsfdwpsqd1.aspx','','height=10;width=10;');</script>");
+		this.Page.RegisterStartupScript("1","<script language=javascript>window.open('ThesisReviewRequestPrintPage.aspx','','height=10;width=10;');</script>");
 
 		}
 	}

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>graduation-2: 留学过程信息添加(TrainingRecordAddPage), 留学过程信息修改(TrainingRecordEditPage), 研究生综合考核(StudentAssessmentList yjszhkhlist, StudentAssessmentEdit yjszhkh, StudentAssessmentPrint yjszhkhprint), 就业信息登记(EmploymentList, jyxxdjEdit), 就业信息导出(EmploymentExport), 拟毕业名单确定(GraduateListPage nbymdqd), 拟毕业生添加(pqzssc_add), 拟毕业名单维护(GraduateListPage2 pqzgsc), 协议书号编排(AgreementNumberPage xyshbp), 派遣资格库上报(QualificationListPage pqzgksb).</summary>
+/// <summary>graduation-2: 留学过程信息添加(TrainingRecordAddPage), 留学过程信息修改(TrainingRecordEditPage), 研究生综合考核(StudentAssessmentList yjszhkhlist, StudentAssessmentEdit yjszhkh, StudentAssessmentPrint yjszhkhprint), 就业信息登记(EmploymentList, jyxxdjEdit), 就业信息导出(EmploymentExport), 拟毕业名单确定(GraduateListPage nbymdqd), 拟毕业生添加(pqzssc_add), 拟毕业名单维护(GraduateListPage2 pqzgsc), 协议书号编排(AgreementNumberPage xyshbp), 派遣资格库上报(QualificationListPage pqzgksb), 论文评审清单(ThesisReviewRequestPage, ThesisReviewRequestPrintPage).</summary>
 [Collection("site")]
 public class Graduation2Tests
 {
@@ -231,6 +231,32 @@ public class Graduation2Tests
 		b.Post(new() { ["YearDropDown"] = "2087" }, "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$lnkEdit").Value);
 		Assert.Contains("jyxxdjEdit.aspx", b.Url.AbsolutePath);
 		Assert.Contains("href=\"pqzgksb.aspx\"", b.Html);
+	}
+
+	/// <summary>ThesisReviewRequestPage: the papers sent to a review unit, registered in the date range or at any date (p_lwmswsqd_proc); 打印 hands them to ThesisReviewRequestPrintPage.</summary>
+	[Fact]
+	public void ThesisReviewRequestListsTheUnitsPapersAndPrints()
+	{
+		Site.Sql("insert into xk_wsdwjbxx (dwdm, dwmc, dwbz) values ('G2QD', N'清单大学', '2')");
+		Site.Sql("insert into py_zy (zydm, mc) values ('G2QD01', N'清单专业')");
+		Site.Sql("insert into xj (xh, xm, xsfl, zydm) values ('G2QD01', N'清单甲', '10', 'G2QD01')");
+		Site.Sql("insert into xj_dblwxxb (xh, lwtm) values ('G2QD01', N'清单论文')");
+		Site.Sql("insert into xw_xwlwmsdjb (xh, wslwbh, wslwdjrq) values ('G2QD01', 'G2QDS-1', '2086-03-01'), ('G2QD01', 'G2QDS-2', '2086-06-01')");
+		Site.Sql("insert into db_xswsjlb (xh, wslwbh, wsdwdm) values ('G2QD01', 'G2QDS-1', 'G2QD'), ('G2QD01', 'G2QDS-2', 'G2QD')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/ThesisReviewRequestPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/ThesisReviewRequestPage.aspx");
+		b.Post(new() { ["SubmitUnitDropDown"] = "G2QD", ["StartDateTextBox"] = "2086-01-01", ["EndDateTextBox"] = "2086-04-30" }, "cmdQuery.x");
+		Assert.Contains("共:1篇", b.Html);
+		Assert.Contains("<td>1</td><td>G2QDS-1</td><td>清单专业</td><td>清单论文</td>", b.Html);
+		b.Post(new() { ["SubmitUnitDropDown"] = "G2QD", ["DateRangeCheckBox"] = "on" }, "$DateRangeCheckBox");
+		Assert.Contains("共:2篇", b.Html);
+		Assert.Contains("<td>2</td><td>G2QDS-2</td>", b.Html);
+		Assert.Contains("window.open('ThesisReviewRequestPrintPage.aspx'", b.Post(new() { ["SubmitUnitDropDown"] = "G2QD", ["DateRangeCheckBox"] = "on" }, "$Linkbutton2"));
+		b.Get("Graduation/ThesisReviewRequestPrintPage.aspx");
+		Assert.Contains("cWeb.SetCellString(2,2,0,'报送清单大学学位论文评审清单' );", b.Html);
+		Assert.Contains("cWeb.SetCellString(2,6,0,'G2QDS-2');", b.Html);
 	}
 
 	// posts the form as multipart/form-data (the pages read their file input), with a small file in filefj when fileName is given
