@@ -25,5 +25,13 @@ CREATE TABLE xw_fwhxx_wtg (
 	yjyrs int NULL,	-- 硕导数(xw_lwdbxx.dbggs)
 	qtrs int NULL,	-- 其他
 	cjtprs decimal(5,0) NULL,	-- 参加投票人数(tyrs/cjtprs 为同意比例)
-	lwdbcj nvarchar(20) NULL	-- 论文答辩成绩
+	lwdbcj nvarchar(20) NULL,	-- 论文答辩成绩
+	yxxf decimal(6,1) NULL,	-- 有效学分
+	yxxf1 decimal(6,1) NULL,	-- 总学分
+	zgf decimal(6,1) NULL,	-- 课程最高分
+	zdf decimal(6,1) NULL,	-- 课程最低分
+	pjf decimal(6,1) NULL,	-- 课程平均分
+	qqrs int NULL,	-- 分委员会弃权人数
+	btyrs int NULL,	-- 分委员会不同意人数
+	xwsyyf1 char(1) NULL	-- 分委员会是否建议授予学位('1' 建议, '0' 不建议)
 )

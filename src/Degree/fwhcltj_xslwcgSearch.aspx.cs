@@ -4,11 +4,8 @@ using System.Data.SqlClient;
 using System.Web;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using Nsoft.Util;
 using Nsoft.Common;
 using GmisData;
-using GmisUtil;
-using WuqiLogic;
 using LogicLayer;
 
 namespace Gmis.Degree

@@ -1,8 +1,9 @@
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>degree-2: xwsb_gxjszzjs (高校教师在职硕士学位上报, an UltraWebGrid that pages, DBF export); yxxwlw_ss, yxxwlw_bs (优秀硕士/博士学位论文审核), yxlwsq, yxlwsqPrint (an application and its print).</summary>
+/// <summary>degree-2: xwsb_gxjszzjs (高校教师在职硕士学位上报, an UltraWebGrid that pages, DBF export); yxxwlw_ss, yxxwlw_bs (优秀硕士/博士学位论文审核), yxlwsq, yxlwsqPrint (an application and its print); fwhcltj, fwhcltjprint (分委员会讨论材料统计 and its print); fwhcltj_xslwcgSearch (a student's papers and awards); dyxwsbPrint (DegreeDeclarationPage's print); xslwkgl (学生论文库管理); hzgjpPrint, hzgjpPrint1 (汇总表决票打印); xw_syjdsprint, xw_syjdsprint1 (学位授予决定书打印).</summary>
 [Collection("site")]
 public class Degree2Tests
 {
@@ -57,5 +58,45 @@ public class Degree2Tests
 		Assert.Contains("论文简介</textarea>", b.Html);
 		Assert.Contains("window.open('yxlwsqPrint.aspx?xh=YX01')", b.Post(new(), "$Linkbutton2"));
 		Assert.Contains("cWeb.SetCellString(3,5,0,'图像识别');", b.Get("Degree/yxlwsqPrint.aspx?xh=YX01"));
+	}
+
+	[Fact]
+	public void CountsTheDiscussionMaterialsOfACommitteeYearAndBatchAndPrintsThem()
+	{
+		Site.Sql("insert into xk_xwh (xwhbh, xwhmc, zrs, qybz) values ('D2T1', N'测试分委会', 9, '1')");
+		foreach (var (xh, synd) in new[] { ("D2C01", "2031"), ("D2C02", "2031"), ("D2C03", "2030"), ("D2C04", "2031") })
+			Site.Sql("insert into xw_fwhxx (xh, xm, xwhdm, synd, pc, zgf, cxrs, tyrs, xwsyyf, xwsyyf1) values (@p0, @p1, 'D2T1', @p2, '1', 90.4, 7, 6, '1', '0')", xh, "讨" + xh, synd);
+		foreach (var xh in new[] { "D2C01", "D2C02", "D2C03" })
+			Site.Sql("insert into xw_lwdbxx (xh, tys, dbcj) values (@p0, 5, N'优秀')", xh);
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Degree/fwhcltj.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("Degree/fwhcltj.aspx");
+		b.Post(new() { ["DegreeUnitDrop"] = "D2T1" }, "$DegreeUnitDrop");
+		Assert.Contains("<td>D2C03</td>", b.Html);
+		b.Post(new() { ["YearDrop"] = "2031" }, "$YearDrop");
+		Assert.Contains("讨论信息清单(共2人)", b.Html);
+		Assert.Contains("<td>90</td>", b.Html);
+		Assert.Contains("<td>建议</td><td>9</td><td>7</td><td>6</td>", b.Html);
+		Assert.DoesNotContain("D2C04", b.Html);
+		Assert.Contains("window.open('fwhcltjprint.aspx')", b.Post(new(), "$Linkbutton2"));
+		Assert.Contains("测试分委会2031年度1讨论材料统计表", b.Get("Degree/fwhcltjprint.aspx"));
+		Assert.Contains("<td>D2C02</td>", b.Html);
+		Assert.DoesNotContain("D2C02", b.Get("Degree/fwhcltjprint.aspx"));
+	}
+
+	[Fact]
+	public void ShowsAStudentsPapersWithOrWithoutTheirIndexingAndOnlyAwardsWithBothCodes()
+	{
+		Site.Sql("insert into dm_lwfblb (fblbm, fblb) values ('D2F', N'核心期刊D2')");
+		Site.Sql("insert into xw_lwcg (xh, lwmc, fbnb, slqk) values ('D2P01', N'论文甲', 'D2F', 'D2none')");
+		Site.Sql("insert into xw_lwcghjqk (xh, cgmc, hjjb, hjdc) values ('D2P01', N'成果乙', 'D2none', 'D2none')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Degree/fwhcltj_xslwcgSearch.aspx?studentid=D2P01&Action=view");
+		Assert.Contains("<td>论文甲</td>", b.Html);
+		Assert.Contains("<td>核心期刊D2</td>", b.Html);
+		Assert.DoesNotContain("成果乙", b.Html);
+		Assert.Contains("window.close()", b.Post(new(), "cmdExit.x"));
 	}
 }
