@@ -99,4 +99,20 @@ public class Degree2Tests
 		Assert.DoesNotContain("成果乙", b.Html);
 		Assert.Contains("window.close()", b.Post(new(), "cmdExit.x"));
 	}
+
+	[Fact]
+	public void PrintsTheDeclarationListThatDegreeDeclarationPageHandsOnOnce()
+	{
+		Site.Sql("insert into xk_xwh (xwhbh, xwhmc, qybz) values ('D2S1', N'打印分委会', '1')");
+		Site.Sql("insert into xj (xh, xm, xb) values ('D2S01', N'打印甲', N'女')");
+		Site.Sql("insert into xw_fwh_tlmdscb values ('2093', '2', 'D2S01', 'D2S1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Degree/DegreeDeclarationPage.aspx");
+		b.Post(new() { ["DisciplineDrop"] = "D2S1" }, "$DisciplineDrop");
+		b.Post(new(), "$Linkbutton2");
+		Assert.Contains("打印分委会2093年度2讨论学位申报表", b.Get("Degree/dyxwsbPrint.aspx"));
+		Assert.Contains("<tr><td>D2S01</td><td>打印甲</td><td>女</td>", b.Html);
+		Assert.DoesNotContain("D2S01", b.Get("Degree/dyxwsbPrint.aspx"));
+	}
 }
