@@ -187,7 +187,7 @@ namespace Gmis.Degree
 
 		private void dgData_UpdateCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
 		{
-			Response.Redirect("xsfblwdj.aspx?xh="+e.Item.Cells[0].Text);
+			Response.Redirect("PublishedPaperRegistration.aspx?xh="+e.Item.Cells[0].Text);
 		}
 
 

@@ -115,4 +115,31 @@ public class Degree2Tests
 		Assert.Contains("<tr><td>D2S01</td><td>打印甲</td><td>女</td>", b.Html);
 		Assert.DoesNotContain("D2S01", b.Get("Degree/dyxwsbPrint.aspx"));
 	}
+
+	[Fact]
+	public void ListsACollegesStudentPapersMarksDefencePapersAndDeletesOne()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('D2Y', N'论文库学院')");
+		Site.Sql("insert into dm_xwlx (xwlxm, xwlx) values ('D2K', N'论文库类型')");
+		Site.Sql("insert into dm_xslb (xslbm, xwlx) values ('D2KL', 'D2K')");
+		foreach (var xh in new[] { "D2L01", "D2L02" })
+		{
+			Site.Sql("insert into xj (xh, xm, yxsh, nj, xslb) values (@p0, @p1, 'D2Y', '2031', 'D2KL')", xh, "库" + xh);
+			Site.Sql("insert into xw_lwcg (xh, lwmc, kwm) values (@p0, @p1, N'学报')", xh, "文" + xh);
+		}
+		Site.Sql("insert into xw_bslwdbzp (xh, lwid) select xh, id from xw_lwcg where xh = 'D2L01'");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Degree/xslwkgl.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("Degree/xslwkgl.aspx");
+		b.Post(new() { ["drpyx"] = "D2Y", ["drpnj"] = "", ["droxwlx"] = "D2K" }, "$cmdQuery");
+		Assert.Contains("共2条信息", b.Html);
+		Assert.Matches("<tr[^>]*color:Red[^>]*>\\s*<td>D2L01</td>", b.Html);
+		Assert.Contains("<td>D2L02</td><td>库D2L02</td><td>&nbsp;</td><td>学报</td><td>文D2L02</td><td>0</td>", b.Html);
+		b.Post(new(), "$dgData$ctl02$Linkbutton2");
+		Assert.Contains("共1条信息", b.Html);
+		Assert.DoesNotContain("D2L02", b.Html);
+		b.Post(new(), "$dgData$ctl01$Linkbutton1");
+		Assert.Contains("PublishedPaperRegistration.aspx?xh=D2L01", b.Url.ToString());
+	}
 }
