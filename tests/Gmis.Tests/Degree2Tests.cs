@@ -142,4 +142,24 @@ public class Degree2Tests
 		b.Post(new(), "$dgData$ctl01$Linkbutton1");
 		Assert.Contains("PublishedPaperRegistration.aspx?xh=D2L01", b.Url.ToString());
 	}
+
+	[Fact]
+	public void ListsAYearsBatchForTheSummaryBallotAndPrintsItOnce()
+	{
+		foreach (var (xh, pc) in new[] { ("D2H01", "D2甲"), ("D2H02", "D2乙") })
+			Site.Sql("insert into xw_fwhxx (xh, xm, synd, pc, lwtm) values (@p0, @p1, '2094', @p2, N'汇总论文')", xh, "汇" + xh, pc);
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Degree/hzgjpPrint.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("Degree/hzgjpPrint.aspx");
+		b.Post(new() { ["DropYear"] = "2094" }, "$DropYear");
+		b.Post(new() { ["DropPc"] = "D2乙" }, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains("<td>D2H02</td>", b.Html);
+		Assert.DoesNotContain("D2H01", b.Html);
+		Assert.Contains("window.open('hzgjpPrint1.aspx')", b.Post(new(), "$Linkbutton1"));
+		Assert.Contains("2094年度D2乙--请选择--汇总表决票", b.Get("Degree/hzgjpPrint1.aspx"));
+		Assert.Contains("<tr><td>D2H02</td><td>汇D2H02</td>", b.Html);
+		Assert.DoesNotContain("D2H02", b.Get("Degree/hzgjpPrint1.aspx"));
+	}
 }
