@@ -162,4 +162,33 @@ public class Degree2Tests
 		Assert.Contains("<tr><td>D2H02</td><td>汇D2H02</td>", b.Html);
 		Assert.DoesNotContain("D2H02", b.Get("Degree/hzgjpPrint1.aspx"));
 	}
+
+	[Fact]
+	public void PrintsTheDegreeDecisionsOfTheTickedStudentsInADegreeNumberRange()
+	{
+		Site.Sql("insert into dm_xwlx (xwlxm, xwlx) values ('D2W', N'决定类型')");
+		Site.Sql("insert into dm_xslb (xslbm, xwlx) values ('D2WL', 'D2W')");
+		for (int i = 1; i <= 3; i++)
+		{
+			Site.Sql("insert into xj (xh, xm, jg, xslb, xwzh, sxwrq) values (@p0, @p1, N'江苏', 'D2WL', @p2, '2031-07-05')", $"D2G0{i}", $"决{i}", $"D2ZH00{i}");
+			Site.Sql("insert into xj_dblwxxb (xh, lwdbrq) values (@p0, '2031-05-20')", $"D2G0{i}");
+		}
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Degree/xw_syjdsprint.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("Degree/xw_syjdsprint.aspx");
+		b.Post(new() { ["cboXWLX"] = "D2W", ["txtxwzh1"] = "D2ZH001", ["txtxwzh2"] = "D2ZH002" }, "cmdQuery.x");
+		Assert.Contains("(共:2人)", b.Html);
+		Assert.Contains("<td>D2G02</td><td>决2</td>", b.Html);
+		Assert.DoesNotContain("D2G03", b.Html);
+		Assert.Contains("alert('请选择要打印的学生信息!')", b.Post(new(), "$Linkbutton1"));
+		b.Post(new() { [Regex.Matches(b.Html, @"dgData\$ctl\d+\$chkSel")[1].Value] = "on" }, "$Linkbutton1");
+		Assert.Contains("window.open('xw_syjdsprint1.aspx?zsmb=1&", b.Html);
+		b.Get("Degree/xw_syjdsprint1.aspx?zsmb=1&xwlx=D2W");
+		Assert.Contains("学位证号: D2ZH002", b.Html);
+		Assert.Contains("于2031年05月通过论文答辩", b.Html);
+		Assert.Contains("授予日期: 2031年07月05日 (2031年06月)", b.Html);
+		Assert.DoesNotContain("D2ZH001", b.Html);
+		Assert.DoesNotContain("学位证号:", b.Get("Degree/xw_syjdsprint1.aspx?zsmb=1&xwlx=D2W"));
+	}
 }
