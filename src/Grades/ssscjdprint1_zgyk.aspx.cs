@@ -11,7 +11,6 @@ using System.Text;
 using Infragistics.WebUI.WebDataInput;
 using Infragistics.WebUI.UltraWebGrid;
 using Microsoft.Web.UI.WebControls;
-using Gmis.jhtj;
 using System.Data.SqlClient;
 using Belbedor.Common;
 #endregion

@@ -16,6 +16,7 @@ namespace Gmis.Tests;
 /// xscjxgadd (按培养计划补录成绩, from xscjxg),
 /// xls_cjlr_bj (任课教师录入成绩), zyxws_bjgxsmd (专业学位不及格学生名单),
 /// ssscjdprintshz (school 10759's transcript, from GradeReportPrintPage),
+/// ssscjdprint1_zgyk (硕士研究生成绩单, opened by TranscriptPrintPage),
 /// xls_cjcx_kcbh (按开课班修改成绩).</summary>
 [Collection("site")]
 public class Grades3Tests
@@ -608,5 +609,36 @@ public class Grades3Tests
 		Site.Sql("if not exists (select * from py_cj_xgjl where xh='G3U01' and kcbh='G3WK1' and cj1='80' and cj2='58') raiserror('xgjl', 16, 1)");
 		b.Post(new(), "$dgData$ctl02$LinkButton1");
 		Assert.Contains("(共:0人)", b.Html);
+	}
+
+	/// <summary>ssscjdprint1_zgyk (opened by TranscriptPrintPage, here by URL with the selection GradeReportPrintPage keeps) fills the master's transcript from p_xscjcx_proc: courses of categories 1, 2, 3 and, for school 10488, the degree-course average xwkpjcj; for school 10107 the credit-weighted averages of p_xscjcx_xfj.</summary>
+	[Fact]
+	public void MasterTranscriptZgykListsCoursesByCategoryAndTheDegreeCourseAverage()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj (xh, xm, xb, yxsh, zydm, nj, xsfl, xslb, status, xz, rxrq, dsbh) values ('G3Z01', N'硕单', N'男', 'C1', 'C101', '1998', '10', 'A', '1', '3', '1998-09-01', 'CD1')
+			insert into py_kc (kcbh, kcmc, kczxs, sj, kclbm) values ('G3Z1', N'硕类一', 40, '0', '1'), ('G3Z2', N'硕类二', 30, '0', '2'), ('G3Z3', N'硕类三', 20, '0', '3')
+			insert into py_cj (xh, termcode, xxxq, kcbh, cj, kcxf, xwk) values ('G3Z01', '1', '1', 'G3Z1', 85, 3, '1'), ('G3Z01', '1', '2', 'G3Z2', 76, 2, '1'), ('G3Z01', '1', '3', 'G3Z3', 66, 1, '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		string Print(string xxdm)	// the print page takes the selection out of the session
+		{
+			b.Get("Grades/GradeReportPrintPage.aspx");
+			b.Post(new() { ["CollegeList"] = "10", ["YearList"] = "1998" }, "cmdQuery.x");
+			Site.Sql("update syspara set xxdm='10759'");
+			try
+			{
+				b.Post(new() { ["dgData$ctl02$chkSel"] = "on", ["ReportTypeList"] = "在校" }, "$linkPrint");
+				Site.Sql("update syspara set xxdm=@p0", xxdm);
+				return b.Get("Grades/ssscjdprint1_zgyk.aspx");
+			}
+			finally { Site.Sql("update syspara set xxdm='10000'"); }
+		}
+		Print("10488");
+		foreach (var c in new[] { "cWeb.OpenFile('../celltemplate/cjd_ss_zgyk.cll','')", "SetCellString(3,4,0,'G3Z01')", "SetCellString(7,4,0,'硕单')", "SetCellString(3,5,0,'测试一院')", "SetCellString(9,6,0,'王导师')",
+			"SetCellString(3,8,0,'硕类一')", "SetCellDouble(8,8,0,3.0)", "SetCellString(10,8,0,'85')", "硕类二", "硕类三", "SetCellString(9,41,0,'80.5')", "cWeb.PrintPreview(0,0)" })
+			Assert.Contains(c, b.Html);
+		Assert.Contains("SetCellString(9,41,0,'81.4')", Print("10107"));	// credit-weighted averages of p_xscjcx_xfj
+		Assert.Contains("SetCellString(11,41,0,'78.8')", b.Html);
 	}
 }
