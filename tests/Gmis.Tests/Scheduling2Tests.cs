@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scheduling-2: Scheduling pages (英语归档成绩查询, 教师密码查询, ...).</summary>
+/// <summary>scheduling-2: Scheduling pages (英语归档成绩查询, 教师密码查询, 教学实践院系审核 jxsjshlist/jxsjsh, 教学实践导师审核 jxsjshlist_dssh/jxsjsh_ds, 任课教师排课冲突 TeacherTimetablePage2/TeacherTimetableEditPage, 任课教师信息 StaffEntryPage, 导师所带学生信息 dssdXsInfor, 教师任务书 jsrws, ...).</summary>
 [Collection("site")]
 public class Scheduling2Tests
 {
@@ -18,8 +18,8 @@ public class Scheduling2Tests
 	[Fact]
 	public void TeacherPasswordQueryListsTheTeachersByCodeAndName()
 	{
-		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'MM1', N'密码学院')");
-		Site.Sql("insert into py_rkjs (jsbh, jsxm, yxsh) values ('MMJ01', N'钱一', 'MM1'), ('MMJ02', N'孙二', 'MM1'), ('MMJ03', N'钱三', 'MM1')");
+		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'S2MM', N'密码学院')");
+		Site.Sql("insert into py_rkjs (jsbh, jsxm, yxsh) values ('MMJ01', N'钱一', 'S2MM'), ('MMJ02', N'孙二', 'S2MM'), ('MMJ03', N'钱三', 'S2MM')");
 		Site.Sql("insert into sys_user (userid, username, passwd) values ('MMJ01', N'钱一', 'pw1'), ('MMJ02', N'孙二', 'pw2')");
 		var b = new Browser();
 		b.Login("admin", "admin123");
@@ -29,5 +29,155 @@ public class Scheduling2Tests
 		Assert.Contains("<td>MMJ01</td><td>钱一</td><td>pw1</td><td>密码学院</td>", b.Html);
 		Assert.DoesNotContain("孙二", b.Html);
 		Assert.DoesNotContain("MMJ03", b.Html);
+	}
+
+	[Fact]
+	public void DepartmentReviewsATeachingPracticeWithItsGrade()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'S2SJ', N'实践学院')");
+		Site.Sql("insert into xj (xh, xm, yxsh) values (N'SJY01', N'周一', N'S2SJ'), (N'SJY02', N'吴二', N'S2SJ')");
+		Site.Sql("insert into py_sjhjdjb (xh, sjlb, sjxs, sjzxs, zdjsyj, status) values (N'SJY01', '20', N'助教', '32', N'认真', '0'), (N'SJY02', '20', N'辅导', '16', '', '1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/jxsjshlist.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/jxsjshlist.aspx");
+		b.Post(new() { ["txtbxh"] = "SJY01", ["txtexh"] = "SJY02" }, "cmdQuery.x");
+		Assert.Contains("<td>SJY01</td><td>周一</td><td>实践学院</td><td>助教</td><td>未审</td>", b.Html);
+		Assert.DoesNotContain("<td>SJY02<", b.Html);
+		Assert.Contains("/out/jxsjxx.dbf')", b.Post(new(), "$lnkToExcel"));
+		b.Post(new() { ["txtbxh"] = "SJY01", ["txtexh"] = "" }, "$dgData$ctl02$lnkSh");
+		Assert.Contains("SJY01 周一", b.Html);
+		Assert.Contains("认真", b.Html);
+		b.Post(new() { ["drpsjcj"] = "良好", ["txtsjxzyj"] = "同意" }, "$cmdAdd");
+		Assert.EndsWith("jxsjshlist.aspx", b.Url.AbsolutePath);
+		b.Get("Scheduling/jxsjsh.aspx?xh=SJY01");
+		Assert.Contains("<option selected=\"selected\" value=\"良好\">", b.Html);
+		Assert.Contains("同意</textarea>", b.Html);
+		b.Get("Scheduling/jxsjshlist.aspx");
+		b.Post(new() { ["txtbxh"] = "SJY01", ["sh"] = "rdoys" }, "cmdQuery.x");
+		Assert.Contains("<td>助教</td><td>己审</td>", b.Html);
+	}
+
+	[Fact]
+	public void SupervisorReviewsOnlyTheTeachingPracticesOfHisStudents()
+	{
+		Site.Sql("insert into jsbh_dsbh (jsbh, dsbh) values ('admin', 'DSSJ1')");
+		try
+		{
+			Site.Sql("insert into xj (xh, xm, dsbh) values (N'SJD01', N'郑一', 'DSSJ1'), (N'SJD02', N'王二', 'DSSJ2')");
+			Site.Sql("insert into py_sjhjdjb (xh, sjlb, sjxs, status) values (N'SJD01', '20', N'讲课', '0'), (N'SJD02', '20', N'讲课', '0')");
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			Assert.Contains("<a href=\"Scheduling/jxsjshlist_dssh.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+			b.Get("Scheduling/jxsjshlist_dssh.aspx");
+			Assert.Contains("<td>SJD01</td><td>郑一</td>", b.Html);
+			Assert.DoesNotContain("<td>SJD02<", b.Html);
+			b.Post(new() { ["txtbxh"] = "SJD01" }, "$dgData$ctl02$lnkSh");
+			b.Post(new() { ["drpsjcj"] = "不合格", ["txtzdjsyj"] = "欠缺" }, "$cmdAdd");
+			Assert.EndsWith("jxsjshlist_dssh.aspx", b.Url.AbsolutePath);
+			Assert.DoesNotContain("<td>SJD01<", b.Html);
+			b.Post(new() { ["sh"] = "rdoys" }, "$rdoys");
+			Assert.Contains("<td>SJD01</td><td>郑一</td>", b.Html);
+			Assert.Contains(">修改</a>", b.Html);
+			b.Post(new() { }, "$dgData$ctl02$lnkXg");
+			Assert.Contains("欠缺</textarea>", b.Html);
+			Assert.Contains("<option selected=\"selected\" value=\"不合格\">", b.Html);
+		}
+		finally { Site.Sql("delete from jsbh_dsbh where jsbh = 'admin'"); }
+	}
+
+	[Fact]
+	public void TeacherTimetableStoresTheTeachersBlockedPeriodsAndMarksTheConflict()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'S2PC', N'冲突学院')");
+		Site.Sql("insert into py_rkjs (jsbh, jsxm, xbm, yxsh) values ('PCJ01', N'冯一', '1', 'S2PC'), ('PCJ02', N'陈二', '2', 'S2PC')");
+		Site.Sql("insert into py_kcjc (mc, sortid, sjbz) values (N'PC第一节', 901, '1'), (N'PC第二节', 902, '1')");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			Assert.Contains("<a href=\"Scheduling/TeacherTimetablePage2.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+			b.Get("Scheduling/TeacherTimetablePage2.aspx");
+			b.Post(new() { ["SearchYx1$drpyx"] = "S2PC" }, "Image2.x");
+			Assert.Contains("(共:2人)", b.Html);
+			Assert.Contains("<td>PCJ01</td><td>冯一</td><td>1</td><td>冲突学院</td><td>&nbsp;</td><td></td><td><a href=\"TeacherTimetableEditPage.aspx?jsbh=PCJ01\">设置</a></td>", b.Html);
+			b.Get("Scheduling/TeacherTimetableEditPage.aspx?jsbh=PCJ01");
+			Assert.Contains("value=\"冯一\"", b.Html);
+			var i = System.Text.RegularExpressions.Regex.Match(b.Html, "WeekdaySlots2_(\\d+)\">上午PC第二节<").Groups[1].Value;
+			b.Post(new() { ["WeekdaySlots2$" + i] = "on" }, "$cmdRefresh");
+			Assert.EndsWith("TeacherTimetablePage2.aspx", b.Url.AbsolutePath);
+			Assert.Contains("<td>PCJ01</td><td>冯一</td><td>1</td><td>冲突学院</td><td>&nbsp;</td><td>有冲突</td>", b.Html);
+			Assert.Contains("<td>PCJ02</td><td>陈二</td><td>2</td><td>冲突学院</td><td>&nbsp;</td><td></td>", b.Html);
+			b.Get("Scheduling/TeacherTimetableEditPage.aspx?jsbh=PCJ01");
+			Assert.Matches("id=\"WeekdaySlots2_" + i + "\" type=\"checkbox\" name=\"WeekdaySlots2\\$" + i + "\" checked", b.Html);
+			Assert.DoesNotMatch("id=\"WeekdaySlots1_" + i + "\" type=\"checkbox\" name=\"WeekdaySlots1\\$" + i + "\" checked", b.Html);
+		}
+		finally { Site.Sql("delete from py_kcjc where sortid in (901, 902)"); }
+	}
+
+	[Fact]
+	public void StaffEntryPageQueriesExportsAndDeletesTeachers()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'S2SE', N'师资学院')");
+		Site.Sql("insert into dm_gbzwmc (gbzwm, gbzw) values (N'S2G9', N'系主任')");
+		Site.Sql("insert into dm_zyjszw (zyjszwm, zyjszw) values ('S2Z8', N'副教授')");
+		Site.Sql("insert into py_rkjs (jsbh, jsxm, xbm, csrq, yxsh, zwbm, zcbm, email) values ('SEJ01', N'蒋一', '1', '1970-02-03', 'S2SE', 'S2G9', 'S2Z8', 'j@a.b'), ('SEJ02', N'沈二', '2', null, 'S2SE', null, null, null)");
+		Site.Sql("insert into jsbh_dsbh (jsbh, dsbh) values ('SEJ01', 'SED01')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/StaffEntryPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/StaffEntryPage.aspx");
+		b.Post(new() { ["SearchYx1$drpyx"] = "S2SE", ["txtSearch"] = "蒋" }, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains("<td>SEJ01</td><td>蒋一</td><td>1</td><td>1970/02/03</td><td>师资学院</td><td>系主任</td><td>副教授</td><td>j@a.b</td><td>SED01</td><td><a href=\"rkjsedit.aspx?jsbh=SEJ01\">修改</a></td>", b.Html);
+		Assert.Contains("return confirm(&#39;确定要删除该记录吗?&#39;)", b.Html);
+		Assert.Contains("/out/jsxxb.dbf')", b.Post(new(), "$lnkToExcel"));
+		Assert.Contains("(共:0人)", b.Post(new(), "$" + System.Text.RegularExpressions.Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkButton1").Value));
+		b.Post(new() { ["txtSearch"] = "" }, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains("<td>SEJ02</td><td>沈二</td>", b.Html);
+	}
+
+	[Fact]
+	public void SupervisorStudentInfoListsTheSupervisorsStudentsByStatus()
+	{
+		Site.Sql("insert into py_zy (zydm, mc) values (N'SDZ1', N'导师专业')");
+		Site.Sql("insert into xj (xh, xm, xsfl, zydm, dsbh, status, byzh, fpdw) values (N'SDX01', N'韩一', N'1', N'SDZ1', 'DSSD1', '1', null, null), (N'SDX02', N'杨二', N'1', N'SDZ1', 'DSSD1', '2', N'BY9', N'某厂'), (N'SDX03', N'朱三', N'1', N'SDZ1', 'DSSD2', '1', null, null)");
+		Site.Sql("insert into xj_dblwxxb (xh, lwtm) values (N'SDX02', N'论文甲')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/dssdXsInfor.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		Assert.Contains("(共:0人)", b.Get("Scheduling/dssdXsInfor.aspx"));
+		Site.Sql("insert into jsbh_dsbh (jsbh, dsbh) values ('admin', 'DSSD1')");
+		try
+		{
+			b.Get("Scheduling/dssdXsInfor.aspx");
+			Assert.Contains("(共:2人)", b.Html);
+			Assert.Contains("student_info1.aspx?studentid=SDX02&Action=view','','toolbar=yes,scrollbar=yes;status=yes,resizable=yes') >杨二</a></td><td>导师专业</td><td>BY9</td><td>&nbsp;</td><td>某厂</td><td>论文甲</td>", b.Html);
+			Assert.DoesNotContain("SDX03", b.Html);
+			b.Post(new() { ["StatusRadioList"] = "2" }, "$StatusRadioList");
+			Assert.Contains("(共:1人)", b.Html);
+			Assert.DoesNotContain("<td>SDX01</td>", b.Html);
+		}
+		finally { Site.Sql("delete from jsbh_dsbh where jsbh = 'admin'"); }
+	}
+
+	[Fact]
+	public void TeacherTaskListListsTheTermsLecturersAndPrintsTheChosenOnes()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'S2RW', N'任务学院')");
+		Site.Sql("insert into py_rkjs (jsbh, jsxm, yxsh) values ('RWJ01', N'秦一', 'S2RW'), ('RWJ02', N'尤二', 'S2RW'), ('RWJ03', N'许三', 'S2RW')");
+		Site.Sql("insert into py_kkbj (termcode, bjmc, kcmc, zjjsbh) values (1, N'RW班1', N'课一', 'RWJ01'), (1, N'RW班2', N'课二', 'RWJ02'), (99, N'RW班3', N'课三', 'RWJ03')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/jsrws.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/jsrws.aspx");
+		b.Post(new() { ["dlistxq"] = "1", ["drpyx"] = "S2RW" }, "BtnCancel.x");
+		Assert.Contains("记录数共有：(2)条", b.Html);
+		Assert.Contains("<td>RWJ01</td><td>秦一</td>", b.Html);
+		Assert.DoesNotContain("RWJ03", b.Html);
+		Assert.Contains("alert('请选择要打印的项!')", b.Post(new(), "$linkPrint"));
+		var chk = System.Text.RegularExpressions.Regex.Match(b.Html, @"RWJ02</td>.*?name=""(dgData\$ctl\d+\$chkSel)""", System.Text.RegularExpressions.RegexOptions.Singleline).Groups[1].Value;
+		Assert.Contains("window.open('jsrwsprint.aspx?xq=1')", b.Post(new() { [chk] = "on" }, "$linkPrint"));
 	}
 }
