@@ -76,6 +76,8 @@ http {
 			fastcgi_param PATH_INFO "";
 			fastcgi_pass 127.0.0.1:$FCGI_PORT;
 		}
+		# 导出文件写作 .dbf, 有的页面链接 .DBF (Windows 上不分大小写)
+		location ~ ^(/out/.*)\.DBF$ { try_files \$1.dbf =404; }
 	}
 }
 EOF

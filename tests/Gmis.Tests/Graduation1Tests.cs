@@ -528,6 +528,7 @@ public class Graduation1Tests
 		Assert.Contains("(共:2人)", b.Post(new() { ["txtBxh"] = "G1CS01", ["txtExh"] = "G1CS02" }, "cmdQuery.x"));
 		Assert.Contains("(共:1人)", b.Post(new() { ["txtBxh"] = "G1CS02", ["txtExh"] = "" }, "cmdQuery.x"));
 		Assert.Contains("window.open('/out/yjsjyxx.DBF')", b.Post(new() { ["txtBxh"] = "G1CP01" }, "$lnkToExcel"));
+		b.Get("out/yjsjyxx.DBF");	// 链接的 .DBF 取到写出的 .dbf
 	}
 
 	/// <summary>GraduationQuery: enrolled academic students registered to graduate (xw_ybydj), by category; exports them.</summary>
