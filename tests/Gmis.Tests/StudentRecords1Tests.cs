@@ -4,7 +4,7 @@ using Xunit;
 namespace Gmis.Tests;
 
 /// <summary>studentrecords-1: StudentLoanPage, SupervisorTaskNotice with SupervisorTaskNoticePrint, student_cfxx (学生处分),
-/// VisitingStudentQueryPage (进修生查询), ptslist, pts (进修生管理, 登记), RegistrationFieldControl (信息录入字段控制), ExamScoreListPage, StudentTestScoreList (统考成绩), changeds, changedsView (导师变更, 变更记录), StudentInfoListPage with StudentInfoPrintPage (学籍卡打印), PoliticalStatusPage (政治面貌修改), dabsgl with dabsprint (档案报送管理, 信封打印) and student_dadj (档案材料登记), DadjGl with student_dadj1 (档案登记管理, 批量登记), StudentRosterPrint (学历生名单打印) with xlsmddy1 (its print page, of studentrecords-2).</summary>
+/// VisitingStudentQueryPage (进修生查询), ptslist, pts (进修生管理, 登记), RegistrationFieldControl (信息录入字段控制), ExamScoreListPage, StudentTestScoreList (统考成绩), changeds, changedsView (导师变更, 变更记录), StudentInfoListPage with StudentInfoPrintPage (学籍卡打印), PoliticalStatusPage (政治面貌修改), dabsgl with dabsprint (档案报送管理, 信封打印) and student_dadj (档案材料登记), DadjGl with student_dadj1 (档案登记管理, 批量登记), exportfile (下载导出的 xj.dbf), StudentRosterPrint (学历生名单打印) with xlsmddy1 (its print page, of studentrecords-2).</summary>
 [Collection("site")]
 public class StudentRecords1Tests
 {
@@ -360,5 +360,20 @@ public class StudentRecords1Tests
 		Assert.Matches("<td>R1H01</td><td><a [^>]*>登记甲</a></td>", b.Html);
 		Assert.Contains($"<td>{DateTime.Now:yyyy-MM-dd}</td>", b.Html);
 		Assert.Contains("<td>R1H02</td>", b.Html);
+	}
+
+	[Fact]
+	public void HandsOverTheExportedFileOfAFolder()
+	{
+		var src = AppContext.BaseDirectory;
+		while (!File.Exists(Path.Combine(src, "start.sh"))) src = Path.GetDirectoryName(src);
+		var dir = Path.Combine(src, "src", "out", "r1exp");
+		Directory.CreateDirectory(dir);
+		File.WriteAllText(Path.Combine(dir, "xj.dbf"), "R1DBF-CONTENT");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Equal("R1DBF-CONTENT", b.Get("StudentRecords/exportfile.aspx?url=/out/r1exp&filename=xj.dbf"));
+		Assert.Contains("alert('未找到相关的文件！该文件可能已被移动或删除。')", b.Get("StudentRecords/exportfile.aspx?url=/out/r1none&filename=xj.dbf"));
+		Directory.Delete(dir, true);
 	}
 }
