@@ -10,7 +10,7 @@ namespace Gmis.Tests;
 /// ReviewAuditPage (中期筛选考核查看, from zqsxsh_dssh for school 10856), akcjhlrcj_dsprint (按培养计划录入成绩的打印, from CourseScorePage),
 /// akcxzcjdprint (选择成绩登记表, CourseScorePage's print for school 10344) and its print akcxzcjdprint1 (class CourseGradeSheetPage), akcjhlrcjprint (the print of CourseGradeEntryPage),
 /// pjjdcx (class GpaQueryPage: 学位课平均绩点查询), TranscriptPrintPage (硕士研究生成绩单打印),
-/// pjjdxswh (绩点系数维护).</summary>
+/// pjjdxswh (绩点系数维护), StudentAverageScores (学生平均成绩查询).</summary>
 [Collection("site")]
 public class Grades2Tests
 {
@@ -292,5 +292,24 @@ public class Grades2Tests
 		Site.Sql("if not exists (select * from py_jdxs where cjxx=90 and cjsx=100 and jd=3.8) raiserror('py_jdxs', 16, 1)");
 		b.Post(new(), "$dgData$ctl01$LinkButton1");
 		Assert.Contains("系数信息共有：(0)条", b.Html);
+	}
+
+	[Fact]
+	public void AverageScoresOfTheDepartmentsStudentsAndTheirExport()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('G2V', N'平均院')
+			insert into py_zy (zydm, mc) values ('G2Z1', N'平均专业')
+			insert into py_xs_zy (xslb, xsbh, zydm) values ('0', 'G2V', 'G2Z1')
+			insert into xj (xh, xm, yxsh, zydm, xsfl) values ('G2V01', N'均甲', 'G2V', 'G2Z1', '11'), ('G2V02', N'均乙', 'G2V', 'G2Z1', '21')
+			insert into py_cj (xh, termcode, kcbh, cj) values ('G2V01', '1', 'G2VK1', 80), ('G2V01', '1', 'G2VK2', 85), ('G2V01', '1', 'G2VK3', 0), ('G2V01', '2', 'G2VK4', 50), ('G2V02', '1', 'G2VK1', 70)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Grades/StudentAverageScores.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/StudentAverageScores.aspx");
+		b.Post(new() { ["DepartmentDropDown"] = "G2V" }, "$DepartmentDropDown");
+		b.Post(new() { ["TermDropDown"] = "1" }, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);	// academic students only, scores above 0 of the term
+		Assert.Contains("<td>G2V01</td><td>均甲</td><td>82.50</td><td>165</td><td>2</td>", b.Html);
+		Assert.Contains("/out/xspjcj.dbf')", b.Post(new(), "$lnkToExcel"));
 	}
 }
