@@ -27,7 +27,7 @@ namespace Gmis.Grades
         protected SearchYxZy SearchYxZy1;
         protected System.Web.UI.WebControls.LinkButton lnkToExcel;
 
-        protected CourseTypeSearch CourseTypeSearchControl;
+        protected SearchStudentCategory CourseTypeSearchControl;
 
         private void Page_Load(object sender, System.EventArgs e)
         {

@@ -10,7 +10,8 @@ namespace Gmis.Tests;
 /// ReviewAuditPage (中期筛选考核查看, from zqsxsh_dssh for school 10856), akcjhlrcj_dsprint (按培养计划录入成绩的打印, from CourseScorePage),
 /// akcxzcjdprint (选择成绩登记表, CourseScorePage's print for school 10344) and its print akcxzcjdprint1 (class CourseGradeSheetPage), akcjhlrcjprint (the print of CourseGradeEntryPage),
 /// pjjdcx (class GpaQueryPage: 学位课平均绩点查询), TranscriptPrintPage (硕士研究生成绩单打印),
-/// pjjdxswh (绩点系数维护), StudentAverageScores (学生平均成绩查询).</summary>
+/// pjjdxswh (绩点系数维护), StudentAverageScores (学生平均成绩查询),
+/// NormalizedGradeReportPage (规格化成绩查询).</summary>
 [Collection("site")]
 public class Grades2Tests
 {
@@ -311,5 +312,20 @@ public class Grades2Tests
 		Assert.Contains("(共:1人)", b.Html);	// academic students only, scores above 0 of the term
 		Assert.Contains("<td>G2V01</td><td>均甲</td><td>82.50</td><td>165</td><td>2</td>", b.Html);
 		Assert.Contains("/out/xspjcj.dbf')", b.Post(new(), "$lnkToExcel"));
+	}
+
+	[Fact]
+	public void NormalizedScoresOfTheYearsAcademicStudentsAndTheirExport()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj (xh, xm, yxsh, zydm, nj, xslb, xsfl, status, gghcj) values ('G2H01', N'规一', 'C1', 'C101', '2063', 'C', '11', '1', 87.5), ('G2H02', N'规二', 'C1', 'C101', '2063', 'C', '21', '1', 70), ('G2H03', N'规三', 'C1', 'C101', '2063', 'C', '11', '0', 60)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Grades/NormalizedGradeReportPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/NormalizedGradeReportPage.aspx");
+		b.Post(new() { ["SearchNj1$drpnj"] = "2063" }, "Image2.x");
+		Assert.Contains("(共有1人)", b.Html);	// academic students at school only
+		Assert.Contains("<td>G2H01</td><td>规一</td><td>&nbsp;</td><td>测试一院</td><td>一院专业</td><td>87.5</td>", b.Html);
+		Assert.Contains("/out/gghcj.dbf')", b.Post(new() { ["SearchNj1$drpnj"] = "2063" }, "$lnkToExcel"));
 	}
 }
