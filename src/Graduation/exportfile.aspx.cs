@@ -11,7 +11,7 @@ namespace Gmis.Graduation
 			string filepath = Server.MapPath(Request.QueryString["url"]);
 			try
 			{
-				string baseDir = Path.GetFullPath(Server.MapPath("./Uploadfiles/"));
+				string baseDir = Path.GetFullPath(Server.MapPath("./UploadFiles/"));
 				if(!baseDir.EndsWith(Path.DirectorySeparatorChar.ToString()))
 					baseDir += Path.DirectorySeparatorChar;
 				filepath = Path.GetFullPath(filepath);

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>graduation-2: 留学过程信息添加(TrainingRecordAddPage), 留学过程信息修改(TrainingRecordEditPage), 研究生综合考核(StudentAssessmentList yjszhkhlist, StudentAssessmentEdit yjszhkh, StudentAssessmentPrint yjszhkhprint), 就业信息登记(EmploymentList, jyxxdjEdit), 就业信息导出(EmploymentExport), 拟毕业名单确定(GraduateListPage nbymdqd), 拟毕业生添加(pqzssc_add), 拟毕业名单维护(GraduateListPage2 pqzgsc), 协议书号编排(AgreementNumberPage xyshbp), 派遣资格库上报(QualificationListPage pqzgksb), 论文评审清单(ThesisReviewRequestPage, ThesisReviewRequestPrintPage).</summary>
+/// <summary>graduation-2: 留学过程信息添加(TrainingRecordAddPage), 留学过程信息修改(TrainingRecordEditPage), 研究生综合考核(StudentAssessmentList yjszhkhlist, StudentAssessmentEdit yjszhkh, StudentAssessmentPrint yjszhkhprint), 就业信息登记(EmploymentList, jyxxdjEdit), 就业信息导出(EmploymentExport), 拟毕业名单确定(GraduateListPage nbymdqd), 拟毕业生添加(pqzssc_add), 拟毕业名单维护(GraduateListPage2 pqzgsc), 协议书号编排(AgreementNumberPage xyshbp), 派遣资格库上报(QualificationListPage pqzgksb), 论文评审清单(ThesisReviewRequestPage, ThesisReviewRequestPrintPage), Graduation/exportfile (download of an uploaded file).</summary>
 [Collection("site")]
 public class Graduation2Tests
 {
@@ -257,6 +257,21 @@ public class Graduation2Tests
 		b.Get("Graduation/ThesisReviewRequestPrintPage.aspx");
 		Assert.Contains("cWeb.SetCellString(2,2,0,'报送清单大学学位论文评审清单' );", b.Html);
 		Assert.Contains("cWeb.SetCellString(2,6,0,'G2QDS-2');", b.Html);
+	}
+
+	/// <summary>Graduation/exportfile: sends a file of UploadFiles as an attachment under the given name; refuses a file outside that folder.</summary>
+	[Fact]
+	public void ExportFileSendsAnUploadedFileOnly()
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Graduation/TrainingRecordAddPage.aspx");
+		PostWithFile(b, new() { ["txtBH"] = "G2XZ1", ["txtXM"] = "下载", ["txtKTMC"] = "下载课题", ["txtfbrq"] = "2098-04-01" }, "cmdAdd", "G2XZ1.txt");
+		var http = (HttpClient)typeof(Browser).GetField("http", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(b);
+		var resp = http.GetAsync("Graduation/exportfile.aspx?url=UploadFiles/G2XZ1.txt&filename=a.txt").Result;
+		Assert.Equal("AB", resp.Content.ReadAsStringAsync().Result);
+		Assert.Equal("a.txt", resp.Content.Headers.ContentDisposition.FileName);
+		Assert.Contains("alert('未找到相关的文件！该文件可能已被移动或删除。')", b.Get("Graduation/exportfile.aspx?url=../web.config&filename=a.txt"));
 	}
 
 	// posts the form as multipart/form-data (the pages read their file input), with a small file in filefj when fileName is given
