@@ -16,7 +16,7 @@ namespace Gmis.Degree
 		protected System.Web.UI.WebControls.LinkButton cmdRefresh;
 		protected System.Web.UI.WebControls.HyperLink lnkExit;
 		protected System.Web.UI.WebControls.DataGrid dgData;
-		protected Gmis.Common.SearchYxZy SearchYxZy1;
+		protected Gmis.SearchYxZy SearchYxZy1;
 
 		private static string SqlEscape(string value)
 		{
@@ -113,7 +113,7 @@ namespace Gmis.Degree
 
 		private string StudentLink(string xh, string xm)
 		{
-			return "<a href=# onclick=javascript:window.open('" + UrlBase + "/xjgl/student_info1.aspx?studentid=" + HttpUtility.UrlEncode(xh) + "&Action=view','','toolbar=yes,scrollbar=yes;status=yes,resizable=yes') >" + HttpUtility.HtmlEncode(xm) + "</a>";
+			return "<a href=# onclick=javascript:window.open('" + UrlBase + "/Student/student_info1.aspx?studentid=" + HttpUtility.UrlEncode(xh) + "&Action=view','','toolbar=yes,scrollbar=yes;status=yes,resizable=yes') >" + HttpUtility.HtmlEncode(xm) + "</a>";
 		}
 
 		private void cmdAdd_Click(object sender, System.EventArgs e)

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>degree-2: xwsb_gxjszzjs (高校教师在职硕士学位上报, an UltraWebGrid that pages, DBF export); yxxwlw_ss, yxxwlw_bs (优秀硕士/博士学位论文审核), yxlwsq, yxlwsqPrint (an application and its print); fwhcltj, fwhcltjprint (分委员会讨论材料统计 and its print); fwhcltj_xslwcgSearch (a student's papers and awards); dyxwsbPrint (DegreeDeclarationPage's print); xslwkgl (学生论文库管理); hzgjpPrint, hzgjpPrint1 (汇总表决票打印); xw_syjdsprint, xw_syjdsprint1 (学位授予决定书打印).</summary>
+/// <summary>degree-2: xwsb_gxjszzjs (高校教师在职硕士学位上报, an UltraWebGrid that pages, DBF export); yxxwlw_ss, yxxwlw_bs (优秀硕士/博士学位论文审核), yxlwsq, yxlwsqPrint (an application and its print); fwhcltj, fwhcltjprint (分委员会讨论材料统计 and its print); fwhcltj_xslwcgSearch (a student's papers and awards); dyxwsbPrint (DegreeDeclarationPage's print); xslwkgl (学生论文库管理); hzgjpPrint, hzgjpPrint1 (汇总表决票打印); xw_syjdsprint, xw_syjdsprint1 (学位授予决定书打印); fxlsxwsh (专业学位论文审核).</summary>
 [Collection("site")]
 public class Degree2Tests
 {
@@ -190,5 +190,26 @@ public class Degree2Tests
 		Assert.Contains("授予日期: 2031年07月05日 (2031年06月)", b.Html);
 		Assert.DoesNotContain("D2ZH001", b.Html);
 		Assert.DoesNotContain("学位证号:", b.Get("Degree/xw_syjdsprint1.aspx?zsmb=1&xwlx=D2W"));
+	}
+
+	[Fact]
+	public void ListsTheThesesOfAProfessionalDegreeCategoryNotYetApprovedAndApprovesOne()
+	{
+		Site.Sql("insert into dm_xslb (xslbm, xslb, xsfl) values ('D2AL', N'审核类别', '20')");
+		foreach (var (xh, status) in new[] { ("D2A01", "1"), ("D2A02", "3") })
+		{
+			Site.Sql("insert into xj (xh, xm, xb, xslb) values (@p0, @p1, N'男', 'D2AL')", xh, "审" + xh);
+			Site.Sql("insert into xj_dblwxxb (xh, lwtm, status) values (@p0, N'专业论文', @p1)", xh, status);
+		}
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Degree/fxlsxwsh.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("Degree/fxlsxwsh.aspx");
+		b.Post(new() { ["StudentTypeDropDown"] = "D2AL" }, "$LinkButton1");
+		Assert.Contains("(共有1条)", b.Html);
+		Assert.Contains("/Student/student_info1.aspx?studentid=D2A01&Action=view", b.Html);
+		Assert.DoesNotContain("D2A02", b.Html);
+		b.Post(new(), "$dgData$ctl01$LinkButton1");
+		Assert.Contains("(共有0条)", b.Html);
 	}
 }
