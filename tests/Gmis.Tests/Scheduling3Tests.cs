@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scheduling-3: Scheduling pages (学生密码查询, 院系学生密码查询, 课程类别统计, 教师课程信息维护, ...).</summary>
+/// <summary>scheduling-3: Scheduling pages (学生密码查询, 院系学生密码查询, 课程类别统计, 教师课程信息维护, 排课结果查询, 课程成绩录入情况查询, 课程开课设置, ...).</summary>
 [Collection("site")]
 public class Scheduling3Tests
 {
@@ -78,5 +78,63 @@ public class Scheduling3Tests
 			Assert.Contains("文献丙</textarea>", b.Html);
 		}
 		finally { Site.Sql("delete from py_kc where kcbh in ('SCK1', 'SCK2')"); }
+	}
+
+	[Fact]
+	public void ScheduleQueryListsTheDepartmentsClassesOfTheTermAndExportsThem()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('SP1', N'排学院') insert into py_rkjs (jsbh, jsxm) values ('SPT1', N'褚老师') insert into py_jsjbxx (jslbh, dz) values ('SPR1', N'二教202')");
+		Site.Sql(@"insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, kcxf, kczxs, zjjsbh, jsbh, kkfs, rnrs, xkrs, sksj) select max(termCode), N'排1班', 'SPK1', N'排课一', 'SP1', 3, 54, 'SPT1', 'SPR1', '1', 40, 12, N'周二' from py_tabterm
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, kkfs) select max(termCode), N'排2班', 'SPK2', N'排课二', 'SP1', '0' from py_tabterm
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx) select min(termCode), N'旧班', 'SPK3', N'旧课', 'SP1' from py_tabterm where termCode < (select max(termCode) from py_tabterm)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/pkjlcx.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/pkjlcx.aspx");
+		b.Post(new() { ["drpyx"] = "SP1" }, "btnSearch.x");
+		Assert.Contains("(共:2条记录)", b.Html);
+		Assert.Contains("<td>SPK1</td><td>排课一</td><td>排1班</td><td>3.0</td><td>54</td><td>网上选课</td><td>褚老师</td><td>&nbsp;</td><td>40</td><td>12</td><td>周二</td><td>二教202</td>", b.Html);
+		Assert.Contains("<td>人工安排</td>", b.Html);
+		Assert.DoesNotContain("SPK3", b.Html);
+		Assert.Contains("(共:1条记录)", b.Post(new() { ["txtkcbh"] = "SPK2" }, "btnSearch.x"));
+		Assert.Matches("window.open\\('[^']*排学院.csv", b.Post(new(), "$lnkToExcel"));
+	}
+
+	[Fact]
+	public void GradeEntryQueryListsTheClassesWithoutGradesElseThoseWithGrades()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('SQ1', N'录学院')");
+		Site.Sql(@"insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx) select max(termCode), N'录1班', 'SQK1', N'已录课', 'SQ1' from py_tabterm
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx) select max(termCode), N'录2班', 'SQK2', N'未录课', 'SQ1' from py_tabterm
+			insert into py_cj (xh, kcbh, bjid, cj) select 'SQX1', 'SQK1', id, 80 from py_kkbj where kcbh = 'SQK1'");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/kclrqkc.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/kclrqkc.aspx");
+		b.Post(new() { ["drpyx"] = "SQ1" }, "btnSearch.x");
+		Assert.Contains("(共:1条记录)", b.Html);
+		Assert.Contains("<td>SQK2</td><td>未录课</td><td>录2班</td>", b.Html);
+		b.Post(new() { ["tl"] = "rdoytl" }, "btnSearch.x");
+		Assert.Contains("<td>SQK1</td><td>已录课</td><td>录1班</td>", b.Html);
+		Assert.DoesNotContain("SQK2", b.Html);
+		Assert.Matches("window.open\\('[^']*录学院.csv", b.Post(new(), "$lnkToExcel"));
+	}
+
+	[Fact]
+	public void CourseOpeningSettingTurnsACourseOffAndListsByState()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('SZ1', N'设学院') insert into py_kc (kcbh, kcmc, yxsh, kkjj, pybj) values ('SZK1', N'开课甲', 'SZ1', '0', '1'), ('SZK2', N'开课乙', 'SZ1', '1', '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/kckksz.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/kckksz.aspx");
+		b.Post(new() { ["drpyx"] = "SZ1" }, "btnSearch.x");
+		Assert.Contains("(共:2条记录)", b.Html);
+		Assert.Matches("SZK1</td>.*开课甲.*<td>春季</td><td>开课</td>", b.Html);
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkButton1").Value);
+		Assert.Matches("SZK1</td>.*开课甲.*<td>春季</td><td>不开课</td>", b.Html);
+		Assert.Contains("(共:0条记录)", b.Post(new() { ["rdoState"] = "1" }, "$rdoState"));
+		Assert.Contains("(共:2条记录)", b.Post(new() { ["rdoState"] = "0" }, "$rdoState"));
+		Assert.Matches("window.open\\('[^']*课程开课目录信息表.csv", b.Post(new(), "$lnkToExcel"));
 	}
 }
