@@ -2,7 +2,8 @@
 -- '1' 学历硕士(xlssemp)、'3' 专业学位(ImportStudentPage)、'4' 同等学力(StudentDataImportPage)、'2' 学历博士(StudentDataImportPage2)新生(xj_dataimp → xj): 学号为空、已在学籍中或在导入数据中重复的行;
 -- '6' 教师(jsemp, py_rkjs_dataimp → py_rkjs): 教师编号为空、已在教师库中或在导入数据中重复的行;
 -- '7' 导师(dsxxemp, xk_dsxx_dataimp → xk_dsxx): 导师编号为空、已在导师库中或在导入数据中重复的行;
--- '9' 课程库(kckemp, py_kc_dataimp → py_kc): 课程编号为空、已在课程库中或在导入数据中重复的行
+-- '9' 课程库(kckemp, py_kc_dataimp → py_kc): 课程编号为空、已在课程库中或在导入数据中重复的行;
+-- '12' 学生成绩(StudentScoreImportPage, py_cj_dataimp → py_cj): 学号不在学籍中、课程不在课程库中或此课程成绩已在成绩库中的行
 create procedure p_dataimpyz_proc
 	@lx varchar(10)
 as
@@ -30,3 +31,9 @@ if @lx='1' or @lx='2' or @lx='3' or @lx='4'
 	from xj_dataimp a
 	where isnull(xh,'')='' or exists(select 1 from xj where xh=a.xh) or (select count(*) from xj_dataimp b where b.xh=a.xh)>1
 	order by xh
+if @lx='12'
+	select xh [学号], kcbh [课程编号], termcode [学期], cj [成绩],
+		case when not exists(select 1 from xj where xh=a.xh) then N'学籍中无此学号' when not exists(select 1 from py_kc where kcbh=a.kcbh) then N'课程库中无此课程' else N'成绩库中已有此成绩' end [问题]
+	from py_cj_dataimp a
+	where not exists(select 1 from xj where xh=a.xh) or not exists(select 1 from py_kc where kcbh=a.kcbh) or exists(select 1 from py_cj where xh=a.xh and kcbh=a.kcbh)
+	order by xh, kcbh

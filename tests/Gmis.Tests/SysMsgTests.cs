@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit, sys_useEdit_norrator), 院系用户管理(sys_userManager1, sys_useEdit1), 院系代码维护(dmwh_yx), 专业学位专业维护(dmwh_sbxwzy, dmwh_sbxwzyedit), 工程领域代码维护(dmwh_gcly), 门类代码维护(dmwh_ml), 一级学科代码维护(dmwh_yjxk), 学位类型代码维护(dmwh_xwlx), 研究方向维护(dmwh_yjfx), 班级代码维护(dmwh_bj), 学号编排代码维护(dm_xhbp), 学期维护(dmwh_xq), 学生类别代码维护(dmwh_xslb), 二级学科代码维护(SecondDisciplinePage), 教室信息维护(ClassroomInfoPage), 课程库管理(dmwh_kc 即 CourseList, dmwh_kcedit, 逐条修改 dmwh_kcedit1), 子课程设置(SubCourseSetupPage), 菜单重组(sys_menusz), 数据导入对照表(dataimpdzb 即 DataImportPage), SQL执行(SqlZx), 设置当前学期(setcurrterm), 课程库导入(kckemp), 教师信息导入(jsemp), 导师信息导入(dsxxemp), 学历硕士新生导入(xlssemp), 专业学位新生导入(ImportStudentPage), 同等学力新生导入(StudentDataImportPage), 学历博士新生导入(StudentDataImportPage2), 短消息权限(msgqx), 通知公告(tzgglist, tzggedit), 站内短消息(msglist, sendmsg, msgdetail), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
+/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit, sys_useEdit_norrator), 院系用户管理(sys_userManager1, sys_useEdit1), 院系代码维护(dmwh_yx), 专业学位专业维护(dmwh_sbxwzy, dmwh_sbxwzyedit), 工程领域代码维护(dmwh_gcly), 门类代码维护(dmwh_ml), 一级学科代码维护(dmwh_yjxk), 学位类型代码维护(dmwh_xwlx), 研究方向维护(dmwh_yjfx), 班级代码维护(dmwh_bj), 学号编排代码维护(dm_xhbp), 学期维护(dmwh_xq), 学生类别代码维护(dmwh_xslb), 二级学科代码维护(SecondDisciplinePage), 教室信息维护(ClassroomInfoPage), 课程库管理(dmwh_kc 即 CourseList, dmwh_kcedit, 逐条修改 dmwh_kcedit1), 子课程设置(SubCourseSetupPage), 菜单重组(sys_menusz), 数据导入对照表(dataimpdzb 即 DataImportPage), SQL执行(SqlZx), 设置当前学期(setcurrterm), 课程库导入(kckemp), 教师信息导入(jsemp), 导师信息导入(dsxxemp), 学历硕士新生导入(xlssemp), 专业学位新生导入(ImportStudentPage), 同等学力新生导入(StudentDataImportPage), 学历博士新生导入(StudentDataImportPage2), 学生成绩导入(StudentScoreImportPage), 短消息权限(msgqx), 通知公告(tzgglist, tzggedit), 站内短消息(msglist, sendmsg, msgdetail), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
 [Collection("site")]
 public class SysMsgTests
 {
@@ -614,7 +614,7 @@ public class SysMsgTests
 	[Fact]
 	public void ClassesOfAYearAreAddedEditedAndDeleted()
 	{
-		Site.Sql("insert into xj (xh, xm, nj) values ('BJ9101', N'班级学生', '2091') insert into xj_zyxwbjxx (bjbh, bjmc, nj) values ('BJ80', N'别年级班', '2080')");
+		Site.Sql("insert into xj (xh, xm, nj) values ('BJT91', N'班级学生', '2091') insert into xj_zyxwbjxx (bjbh, bjmc, nj) values ('BJ80', N'别年级班', '2080')");
 		var b = new Browser();
 		b.Login("admin", "admin123");
 		Assert.Contains("<a href=\"SysMsg/dmwh_bj.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
@@ -1102,6 +1102,32 @@ public class SysMsgTests
 		Assert.Contains("alert('转入学籍库成功！')", b.Post(new(), "TransferButton"));
 		Assert.Contains("alert('临时数据清除成功！')", b.Post(new() { ["YearTextBox"] = "2093", ["EnrollDateTextBox"] = "2093-09-01" }, "btnClear.x"));
 		Site.Sql("delete from xj where xh='BI01'");
+	}
+
+	[Fact]
+	public void StudentScoresAreImportedVerifiedAndTransferred()
+	{
+		Site.Sql(@"insert into xj (xh, xm, rxrq) values ('SC01', N'成绩生', '2090-09-01') insert into py_kc (kcbh, kcmc) values ('SCK1', N'导入成绩课')
+			delete from dataimpetable where actionid='impxscj_tmp'
+			insert into dataimpetable (actionid, stablename, sfield, ttablename, tfield, tfieldtype, [desc]) values ('impxscj_tmp', N'导入时选择', N'学号', 'py_cj_dataimp', 'xh', N'字符型', N'学号'),
+			('impxscj_tmp', N'导入时选择', N'课程', 'py_cj_dataimp', 'kcbh', N'字符型', N'课程编号'), ('impxscj_tmp', N'导入时选择', N'学期', 'py_cj_dataimp', 'termcode', N'字符型', N'学期'), ('impxscj_tmp', N'导入时选择', N'成绩', 'py_cj_dataimp', 'cj', N'数值型', N'成绩')");
+		static string Xml(params string[] courses) => "<NewDataSet>" + string.Concat(courses.Select(c => $"<cj><学号>SC01</学号><课程>{c}</课程><学期>T91</学期><成绩>88.5</成绩></cj>")) + "</NewDataSet>";
+		var http = Multipart.Admin();
+		var import = new Dictionary<string, string> { ["btnInsert.x"] = "5", ["btnInsert.y"] = "5" };
+		var html = Multipart.Post(http, "SysMsg/StudentScoreImportPage.aspx", import, "upFile", "cj.xml", Xml("SCK1", "SCK9"));
+		Assert.Contains("alert('导入成功')", html);
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"SysMsg/StudentScoreImportPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+		b.Get("SysMsg/StudentScoreImportPage.aspx");
+		Assert.Contains("<td>SC01</td><td>SCK9</td><td>T91</td><td>88.5</td><td>课程库中无此课程</td>", b.Post(new(), "ButtonVerifyData"));
+		Multipart.Post(http, "SysMsg/StudentScoreImportPage.aspx", import, "upFile", "cj.xml", Xml("SCK1"));
+		b.Get("SysMsg/StudentScoreImportPage.aspx");
+		b.Post(new(), "ButtonVerifyData");
+		Assert.Contains("alert('转入成绩库成功！')", b.Post(new(), "ButtonTransferScores"));
+		Assert.Contains("<td>SC01</td><td>SCK1</td><td>T91</td><td>88.5</td><td>成绩库中已有此成绩</td>", b.Post(new(), "ButtonVerifyData"));
+		Assert.Contains("alert('临时数据清除成功！')", b.Post(new(), "btnClear.x"));
+		Site.Sql("delete from py_cj where xh='SC01' delete from xj where xh='SC01' delete from py_kc where kcbh='SCK1'");
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
