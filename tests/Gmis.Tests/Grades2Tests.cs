@@ -3,10 +3,15 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>grades-2: MajorDegreePrint (专业学位成绩单打印),
+/// <summary>grades-2: MajorDegreePrint (专业学位成绩单打印) and its print MasterTranscriptPrintPage,
 /// cjlr_bj1 (开课班成绩单, the print of xls_cjlr_bj), cWeb_az (安装打印控件, from xls_cjlr_bj) and its install page cWeb_azym,
 /// gghcjjs_popwin (规格化成绩计算窗口, ?ctermcode=), sscj_bscj (硕博连读生成绩转入), kcpjcjcx (课程平均成绩查询),
-/// ReviewViewPage (中期筛选登记表, from zqsxsh_dssh), ReviewPrintPage (中期筛选考核表, the print of zqsxsh_shgc).</summary>
+/// ReviewViewPage (中期筛选登记表, from zqsxsh_dssh), ReviewPrintPage (中期筛选考核表, the print of zqsxsh_shgc),
+/// ReviewAuditPage (中期筛选考核查看, from zqsxsh_dssh for school 10856), akcjhlrcj_dsprint (按培养计划录入成绩的打印, from CourseScorePage),
+/// akcxzcjdprint (选择成绩登记表, CourseScorePage's print for school 10344) and its print akcxzcjdprint1 (class CourseGradeSheetPage), akcjhlrcjprint (the print of CourseGradeEntryPage),
+/// pjjdcx (class GpaQueryPage: 学位课平均绩点查询), TranscriptPrintPage (硕士研究生成绩单打印),
+/// pjjdxswh (绩点系数维护), StudentAverageScores (学生平均成绩查询),
+/// NormalizedGradeReportPage (规格化成绩查询).</summary>
 [Collection("site")]
 public class Grades2Tests
 {
@@ -24,7 +29,12 @@ public class Grades2Tests
 		Assert.Contains("<td>测试一院</td><td>2024-09-01</td><td>4.0</td><td>3.0</td>", b.Html);
 		Assert.Contains("alert('请选择要打印的学生!')", b.Post(new(), "$linkPrint"));
 		b.Post(new() { ["chkSel"] = "on" }, "$linkPrint");
-		Assert.Contains("window.open('yx_zyxwscjdprint1.aspx')", b.Html);
+		Assert.Contains("window.open('MasterTranscriptPrintPage.aspx')", b.Html);
+		b.Get("Grades/MasterTranscriptPrintPage.aspx");
+		foreach (var s in new[] { "(2,3,0,'学号：C0003    姓名：赵三')", "(9,3,0,'女')", "(6,3,0,'测试一院')", "(6,4,0,'一院工程硕士')", "(3,4,0,'专业：')", "(2,4,0,'入学年月：2024年09月')",
+			"(2,7,0,'')", "(5,7,0,'90')", "(9,7,0,'80')", "(3,37,0,'3.0')", "(7,37,0,'1.0')", "(3,40,0,'4.0')", "(2,2,0,'硕士生学习成绩单')" })
+			Assert.Contains("cWeb.SetCellString" + s, b.Html);
+		Assert.Contains("cWeb.SetCellDouble(3,7,0,3.0);", b.Html);
 	}
 
 	[Fact]
@@ -139,5 +149,183 @@ public class Grades2Tests
 		foreach (var s in new[] { "(3,5,0,'G2R01')", "(7,5,0,'中期生')", "(10,5,0,'王导师')", "(3,6,0,'测试一院')", "(4,8,0,'表现好')", "(7,23,0,'优秀√')", "(6,24,0,'警告√')", "(2,27,0,'同意√')",
 			"(4,12,0,'3.50')", "(4,11,0,'2.0')", "(6,11,0,'3.0')", "(8,11,0,'3.0')", "(10,11,0,'3.0')", "(5,21,0,'通过√')" })
 			Assert.Contains("cWeb.SetCellString" + s, b.Html);
+	}
+
+	[Fact]
+	public void ShowsTheMidtermReviewAndItsCreditsReadOnly()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj (xh, xm, yxsh, zydm, xsfl, dsbh) values ('G2A01', N'查看生', 'C1', 'C101', '10', 'CD1')
+			insert into zqsxdjb (xh, jlcf, ywkhzp, khdj, fwhjg, lwjkyxx) values ('G2A01', N'无', N'考核好', N'合格', '1', N'论文一篇')
+			insert into py_sjhjxshdxf (xh, jxsjcj) values ('G2A01', N'良')
+			insert into py_cj (xh, termcode, kcbh, cj, kcxf, xwk) values ('G2A01', '1', 'G2AK1', 75, 2, '1')
+			insert into py_pyjh (xh, kcbh, kcxf, xklx) values ('G2A01', 'G2AK1', 2, '1'), ('G2A01', 'G2AK2', 4, '1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Grades/ReviewAuditPage.aspx?xh=G2A01");
+		foreach (var s in new[] { "<span id=\"lblyx\">测试一院</span>", "<span id=\"lblds\">王导师</span>", "<span id=\"lblxwkcjd\">2.50</span>", "<span id=\"lblwxxwxf\">4.0</span>", "<span id=\"lblwxxfzs\">4.0</span>",
+			"value=\"良\"", "value=\"未审核\"", "value=\"论文一篇\"", "<option selected=\"selected\" value=\"合格\">", "<option selected=\"selected\" value=\"1\">同意</option>" })
+			Assert.Contains(s, b.Html);
+		Assert.Contains("<script>window.close();</script>", b.Post(new(), "$LinkExit"));
+	}
+
+	[Fact]
+	public void PrintsTheTeachersPlannedCourseScores()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into py_kc (kcbh, kcmc, kcxf, sj, jsbh) values ('G2K05', N'打印计划课', 2, '0', 'admin')
+			insert into py_rkjs (jsbh, jsxm) values ('admin', N'管老师')
+			insert into py_pyjh (xh, kcbh, kcxf, xklx) values ('C0001', 'G2K05', 2, '1'), ('C0002', 'G2K05', 2, '0')
+			insert into py_cj (xh, termcode, kcbh, cj, kcxf) values ('C0001', '1', 'G2K05', 88, 2)");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			b.Get("Grades/CourseScorePage.aspx");
+			b.Post(new() { ["drpkc"] = "G2K05" }, "cmdQuery.x");
+			Assert.Contains("window.open('akcjhlrcj_dsprint.aspx')", b.Post(new() { ["drpkc"] = "G2K05" }, "$linkPrint"));
+			b.Get("Grades/akcjhlrcj_dsprint.aspx");
+			foreach (var s in new[] { "(3,4,0,'G2K05')", "(13,4,0,'打印计划课')", "(3,5,0,'2')", "(13,5,0,'管老师')", "(2,7,0,'C0001')", "(6,7,0,'张一')", "(8,7,0,'2.0')", "(13,7,0,'88.0')", "(14,7,0,'1')", "(2,8,0,'C0002')", "(14,8,0,'0')" })
+				Assert.Contains("cWeb.SetCellString" + s, b.Html);
+			Assert.Contains("/celltemplate/akcjhlrcj_ds.cll", b.Html);
+		}
+		finally { Site.Sql("delete from py_kc where kcbh='G2K05' delete from py_rkjs where jsbh='admin'"); }	// admin teaches nothing for the other tests
+	}
+
+	[Fact]
+	public void PrintsTheCourseGradeSheetOfTheChosenKindForSchool10344()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('G2X', N'登记院')
+			insert into py_kc (kcbh, kcmc, kcxf, sj, jsbh, yxsh) values ('G2K06', N'登记课', 3, '0', 'admin', 'G2X')
+			insert into xj (xh, xm, nj, xslb, status) values ('G2C01', N'登一', '2031', '2', '1'), ('G2C02', N'登二', '2031', '9', '1')
+			insert into py_pyjh (xh, kcbh, kcxf, xklx) values ('G2C01', 'G2K06', 3, '1'), ('G2C02', 'G2K06', 3, '1')
+			insert into py_cj (xh, termcode, kcbh, cj, kcxf) values ('G2C01', '1', 'G2K06', 91, 3)
+			update syspara set xxdm='10344'");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			b.Get("Grades/CourseScorePage.aspx");
+			b.Post(new() { ["drpkc"] = "G2K06" }, "cmdQuery.x");
+			Assert.Contains("window.open('akcxzcjdprint.aspx')", b.Post(new() { ["drpkc"] = "G2K06" }, "$linkPrint"));
+			b.Get("Grades/akcxzcjdprint.aspx");
+			Assert.Contains("window.open('akcxzcjdprint1.aspx')", b.Post(new(), "$ssxwk"));
+			b.Get("Grades/akcxzcjdprint1.aspx");
+			foreach (var s in new[] { "(2,2,0,'示例大学硕士研究生课程成绩登记表')", "(2,3,0,'2026-2027学年第一学期')", "(4,6,0,'学位课')", "(9,6,0,'考试')", "(4,5,0,'登记院')", "(7,5,0,'登记课')", "(6,6,0,'3.0')", "(11,6,0,'1')",
+				"(3,8,0,'G2C01')", "(5,8,0,'登一')", "(7,8,0,'91.0')", "(2,8,0,'1')" })	// the master's degree course students only
+				Assert.Contains("cWeb.SetCellString" + s, b.Html);
+		}
+		finally { Site.Sql("update syspara set xxdm='10000' delete from py_kc where kcbh='G2K06'"); }
+	}
+
+	[Fact]
+	public void PrintsTheCourseScoresOfTheTermFromTheCourseEntry()
+	{
+		Site.Sql(@"insert into py_kc (kcbh, kcmc, kcxf, sj) values ('G2K07', N'录入打印课', 2, '0')
+			insert into xj (xh, xm, nj, status) values ('G2E01', N'录一', '2032', '1'), ('G2E02', N'录二', '2032', '1')
+			insert into py_pyjh (xh, kcbh, kcxf, xklx) values ('G2E01', 'G2K07', 2, '1'), ('G2E02', 'G2K07', 2, '0')
+			insert into py_cj (xh, termcode, kcbh, cj, kcxf) values ('G2E01', '1', 'G2K07', 77, 2), ('G2E02', '1', 'G2K07', 66, 2)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Grades/CourseGradeEntryPage.aspx");
+		b.Post(new() { ["CourseCodeBox"] = "G2K07" }, "cmdQuery.x");
+		Assert.Contains("window.open('akcjhlrcjprint.aspx')", b.Post(new() { ["CourseCodeBox"] = "G2K07" }, "$linkPrint"));
+		b.Get("Grades/akcjhlrcjprint.aspx");
+		foreach (var s in new[] { "(3,4,0,'G2K07')", "(13,4,0,'录入打印课')", "(3,5,0,'2')", "(2,7,0,'G2E01')", "(6,7,0,'录一')", "(8,7,0,'2.0')", "(13,7,0,'77.0')", "(14,7,0,'是')", "(2,8,0,'G2E02')", "(14,8,0,'否')" })
+			Assert.Contains("cWeb.SetCellString" + s, b.Html);
+	}
+
+	[Fact]
+	public void DegreeCourseGradePointsOfTheChosenStudentsAndTheirExport()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj (xh, xm, yxsh, zydm, nj, xslb, xsfl, status) values ('G2P01', N'绩点一', 'C1', 'C101', '2061', 'C', '11', '1'), ('G2P02', N'绩点二', 'C2', 'C201', '2061', 'C', '11', '1')
+			insert into py_cj (xh, termcode, kcbh, cj, kcxf, xwk) values ('G2P01', '1', 'G2PK1', 90, 2, '1'), ('G2P01', '1', 'G2PK2', 55, 2, '1'), ('G2P01', '1', 'G2PK3', 99, 2, '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Grades/pjjdcx.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/pjjdcx.aspx");
+		b.Post(new() { ["SearchNj1$drpnj"] = "2061" }, "Image2.x");
+		Assert.Contains("(共有2人)", b.Html);
+		Assert.Contains("<td>G2P01</td><td>绩点一</td><td>测试一院</td><td>一院专业</td><td>2.00</td>", b.Html);	// (4*2 + 0*2) / 4 over the degree courses
+		b.Post(new() { ["SearchNj1$drpnj"] = "2061", ["StudentIdTextBox"] = "G2P02" }, "Image2.x");
+		Assert.Contains("(共有1人)", b.Html);
+		Assert.Contains("/out/xwkcjd.dbf')", b.Post(new() { ["SearchNj1$drpnj"] = "2061" }, "$lnkToExcel"));
+	}
+
+	[Fact]
+	public void MasterTranscriptPrintChecksCreditsBeforeTheDefenceReport()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj (xh, xm, yxsh, zydm, nj, xsfl, status) values ('G2T01', N'成一', 'C1', 'C101', '2062', '10', '1'), ('G2T02', N'成二', 'C2', 'C201', '2062', '10', '1')
+			insert into db_msxsxx (xh, msjg) values ('G2T01', '1'), ('G2T02', '1')
+			insert into py_cj (xh, termcode, kcbh, cj, kcxf, xwk) values ('G2T01', '1', 'G2TK1', 80, 3, '1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Grades/TranscriptPrintPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/TranscriptPrintPage.aspx");
+		b.Post(new() { ["StudentTypeDropDown"] = "10", ["GradeDropDown"] = "2062" }, "cmdQuery.x");
+		Assert.Contains("(共:2人)", b.Html);
+		Assert.Contains("<td>G2T01</td><td>成一</td><td>&nbsp;</td><td>2062</td><td>测试一院</td><td>一院专业</td><td>3.0</td><td>80.0</td><td>&nbsp;</td><td>3</td>", b.Html);
+		Assert.Contains("alert('请选择要打印的学生!')", b.Post(new(), "$linkPrint"));
+		Assert.Contains("window.open('ssscjdprint1.aspx')", b.Post(new() { ["dgData$ctl02$chkSel"] = "on", ["ReportTypeDropDown"] = "答辩" }, "$linkPrint"));
+		b.Post(new(), "cmdQuery.x");	// unchecks the rows
+		Assert.Contains("alert('学号：G2T02的学生己修学分不够或未开题，成绩单不能打印')", b.Post(new() { ["dgData$ctl03$chkSel"] = "on" }, "$linkPrint"));
+		Assert.Contains("window.open('ssscjdprint1_qrz.aspx')", b.Post(new() { ["ReportTypeDropDown"] = "在校", ["CheckBox1"] = "on" }, "$linkPrint"));
+		Assert.Contains("/out/xscjxxb.dbf')", b.Post(new() { ["dgData$ctl02$chkSel"] = "on" }, "$Linkbutton1"));
+	}
+
+	[Fact]
+	public void GradePointBandsAreAddedEditedAndDeleted()
+	{
+		Site.Sql("delete from py_jdxs");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Grades/pjjdxswh.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/pjjdxswh.aspx");
+		Assert.Contains("系数信息共有：(0)条", b.Html);
+		Assert.Contains("alert('成绩上限不可为空!')", b.Post(new() { ["dgData$ctl01$txtcjxx"] = "90" }, "$dgData$ctl01$btnAdd"));
+		Assert.Contains("alert('成绩下限不可大与成绩上限!')", b.Post(new() { ["dgData$ctl01$txtcjxx"] = "90", ["dgData$ctl01$txtcjsx"] = "80", ["dgData$ctl01$txtjd"] = "4" }, "$dgData$ctl01$btnAdd"));
+		b.Post(new() { ["dgData$ctl01$txtcjxx"] = "90", ["dgData$ctl01$txtcjsx"] = "100", ["dgData$ctl01$txtjd"] = "4" }, "$dgData$ctl01$btnAdd");
+		Assert.Contains("系数信息共有：(1)条", b.Html);
+		b.Post(new(), "$dgData$ctl01$btnEdit");
+		b.Post(new() { ["dgData$ctl01$txtjd1"] = "3.8" }, "$dgData$ctl01$btnUpdate");
+		Site.Sql("if not exists (select * from py_jdxs where cjxx=90 and cjsx=100 and jd=3.8) raiserror('py_jdxs', 16, 1)");
+		b.Post(new(), "$dgData$ctl01$LinkButton1");
+		Assert.Contains("系数信息共有：(0)条", b.Html);
+	}
+
+	[Fact]
+	public void AverageScoresOfTheDepartmentsStudentsAndTheirExport()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('G2V', N'平均院')
+			insert into py_zy (zydm, mc) values ('G2Z1', N'平均专业')
+			insert into py_xs_zy (xslb, xsbh, zydm) values ('0', 'G2V', 'G2Z1')
+			insert into xj (xh, xm, yxsh, zydm, xsfl) values ('G2V01', N'均甲', 'G2V', 'G2Z1', '11'), ('G2V02', N'均乙', 'G2V', 'G2Z1', '21')
+			insert into py_cj (xh, termcode, kcbh, cj) values ('G2V01', '1', 'G2VK1', 80), ('G2V01', '1', 'G2VK2', 85), ('G2V01', '1', 'G2VK3', 0), ('G2V01', '2', 'G2VK4', 50), ('G2V02', '1', 'G2VK1', 70)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Grades/StudentAverageScores.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/StudentAverageScores.aspx");
+		b.Post(new() { ["DepartmentDropDown"] = "G2V" }, "$DepartmentDropDown");
+		b.Post(new() { ["TermDropDown"] = "1" }, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);	// academic students only, scores above 0 of the term
+		Assert.Contains("<td>G2V01</td><td>均甲</td><td>82.50</td><td>165</td><td>2</td>", b.Html);
+		Assert.Contains("/out/xspjcj.dbf')", b.Post(new(), "$lnkToExcel"));
+	}
+
+	[Fact]
+	public void NormalizedScoresOfTheYearsAcademicStudentsAndTheirExport()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj (xh, xm, yxsh, zydm, nj, xslb, xsfl, status, gghcj) values ('G2H01', N'规一', 'C1', 'C101', '2063', 'C', '11', '1', 87.5), ('G2H02', N'规二', 'C1', 'C101', '2063', 'C', '21', '1', 70), ('G2H03', N'规三', 'C1', 'C101', '2063', 'C', '11', '0', 60)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Grades/NormalizedGradeReportPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/NormalizedGradeReportPage.aspx");
+		b.Post(new() { ["SearchNj1$drpnj"] = "2063" }, "Image2.x");
+		Assert.Contains("(共有1人)", b.Html);	// academic students at school only
+		Assert.Contains("<td>G2H01</td><td>规一</td><td>&nbsp;</td><td>测试一院</td><td>一院专业</td><td>87.5</td>", b.Html);
+		Assert.Contains("/out/gghcj.dbf')", b.Post(new() { ["SearchNj1$drpnj"] = "2063" }, "$lnkToExcel"));
 	}
 }
