@@ -1,8 +1,9 @@
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>degree-2: xwsb_gxjszzjs (高校教师在职硕士学位上报, an UltraWebGrid that pages, DBF export); yxxwlw_ss, yxxwlw_bs (优秀硕士/博士学位论文审核), yxlwsq, yxlwsqPrint (an application and its print).</summary>
+/// <summary>degree-2: xwsb_gxjszzjs (高校教师在职硕士学位上报, an UltraWebGrid that pages, DBF export); yxxwlw_ss, yxxwlw_bs (优秀硕士/博士学位论文审核), yxlwsq, yxlwsqPrint (an application and its print); fwhcltj, fwhcltjprint (分委员会讨论材料统计 and its print); fwhcltj_xslwcgSearch (a student's papers and awards); dyxwsbPrint (DegreeDeclarationPage's print); xslwkgl (学生论文库管理); hzgjpPrint, hzgjpPrint1 (汇总表决票打印); xw_syjdsprint, xw_syjdsprint1 (学位授予决定书打印); fxlsxwsh (专业学位论文审核).</summary>
 [Collection("site")]
 public class Degree2Tests
 {
@@ -57,5 +58,158 @@ public class Degree2Tests
 		Assert.Contains("论文简介</textarea>", b.Html);
 		Assert.Contains("window.open('yxlwsqPrint.aspx?xh=YX01')", b.Post(new(), "$Linkbutton2"));
 		Assert.Contains("cWeb.SetCellString(3,5,0,'图像识别');", b.Get("Degree/yxlwsqPrint.aspx?xh=YX01"));
+	}
+
+	[Fact]
+	public void CountsTheDiscussionMaterialsOfACommitteeYearAndBatchAndPrintsThem()
+	{
+		Site.Sql("insert into xk_xwh (xwhbh, xwhmc, zrs, qybz) values ('D2T1', N'测试分委会', 9, '1')");
+		foreach (var (xh, synd) in new[] { ("D2C01", "2031"), ("D2C02", "2031"), ("D2C03", "2030"), ("D2C04", "2031") })
+			Site.Sql("insert into xw_fwhxx (xh, xm, xwhdm, synd, pc, zgf, cxrs, tyrs, xwsyyf, xwsyyf1) values (@p0, @p1, 'D2T1', @p2, '1', 90.4, 7, 6, '1', '0')", xh, "讨" + xh, synd);
+		foreach (var xh in new[] { "D2C01", "D2C02", "D2C03" })
+			Site.Sql("insert into xw_lwdbxx (xh, tys, dbcj) values (@p0, 5, N'优秀')", xh);
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Degree/fwhcltj.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("Degree/fwhcltj.aspx");
+		b.Post(new() { ["DegreeUnitDrop"] = "D2T1" }, "$DegreeUnitDrop");
+		Assert.Contains("<td>D2C03</td>", b.Html);
+		b.Post(new() { ["YearDrop"] = "2031" }, "$YearDrop");
+		Assert.Contains("讨论信息清单(共2人)", b.Html);
+		Assert.Contains("<td>90</td>", b.Html);
+		Assert.Contains("<td>建议</td><td>9</td><td>7</td><td>6</td>", b.Html);
+		Assert.DoesNotContain("D2C04", b.Html);
+		Assert.Contains("window.open('fwhcltjprint.aspx')", b.Post(new(), "$Linkbutton2"));
+		Assert.Contains("测试分委会2031年度1讨论材料统计表", b.Get("Degree/fwhcltjprint.aspx"));
+		Assert.Contains("<td>D2C02</td>", b.Html);
+		Assert.DoesNotContain("D2C02", b.Get("Degree/fwhcltjprint.aspx"));
+	}
+
+	[Fact]
+	public void ShowsAStudentsPapersWithOrWithoutTheirIndexingAndOnlyAwardsWithBothCodes()
+	{
+		Site.Sql("insert into dm_lwfblb (fblbm, fblb) values ('D2F', N'核心期刊D2')");
+		Site.Sql("insert into xw_lwcg (xh, lwmc, fbnb, slqk) values ('D2P01', N'论文甲', 'D2F', 'D2none')");
+		Site.Sql("insert into xw_lwcghjqk (xh, cgmc, hjjb, hjdc) values ('D2P01', N'成果乙', 'D2none', 'D2none')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Degree/fwhcltj_xslwcgSearch.aspx?studentid=D2P01&Action=view");
+		Assert.Contains("<td>论文甲</td>", b.Html);
+		Assert.Contains("<td>核心期刊D2</td>", b.Html);
+		Assert.DoesNotContain("成果乙", b.Html);
+		Assert.Contains("window.close()", b.Post(new(), "cmdExit.x"));
+	}
+
+	[Fact]
+	public void PrintsTheDeclarationListThatDegreeDeclarationPageHandsOnOnce()
+	{
+		Site.Sql("insert into xk_xwh (xwhbh, xwhmc, qybz) values ('D2S1', N'打印分委会', '1')");
+		Site.Sql("insert into xj (xh, xm, xb) values ('D2S01', N'打印甲', N'女')");
+		Site.Sql("insert into xw_fwh_tlmdscb values ('2093', '2', 'D2S01', 'D2S1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Degree/DegreeDeclarationPage.aspx");
+		b.Post(new() { ["DisciplineDrop"] = "D2S1" }, "$DisciplineDrop");
+		b.Post(new(), "$Linkbutton2");
+		Assert.Contains("打印分委会2093年度2讨论学位申报表", b.Get("Degree/dyxwsbPrint.aspx"));
+		Assert.Contains("<tr><td>D2S01</td><td>打印甲</td><td>女</td>", b.Html);
+		Assert.DoesNotContain("D2S01", b.Get("Degree/dyxwsbPrint.aspx"));
+	}
+
+	[Fact]
+	public void ListsACollegesStudentPapersMarksDefencePapersAndDeletesOne()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('D2Y', N'论文库学院')");
+		Site.Sql("insert into dm_xwlx (xwlxm, xwlx) values ('D2K', N'论文库类型')");
+		Site.Sql("insert into dm_xslb (xslbm, xwlx) values ('D2KL', 'D2K')");
+		foreach (var xh in new[] { "D2L01", "D2L02" })
+		{
+			Site.Sql("insert into xj (xh, xm, yxsh, nj, xslb) values (@p0, @p1, 'D2Y', '2031', 'D2KL')", xh, "库" + xh);
+			Site.Sql("insert into xw_lwcg (xh, lwmc, kwm) values (@p0, @p1, N'学报')", xh, "文" + xh);
+		}
+		Site.Sql("insert into xw_bslwdbzp (xh, lwid) select xh, id from xw_lwcg where xh = 'D2L01'");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Degree/xslwkgl.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("Degree/xslwkgl.aspx");
+		b.Post(new() { ["drpyx"] = "D2Y", ["drpnj"] = "", ["droxwlx"] = "D2K" }, "$cmdQuery");
+		Assert.Contains("共2条信息", b.Html);
+		Assert.Matches("<tr[^>]*color:Red[^>]*>\\s*<td>D2L01</td>", b.Html);
+		Assert.Contains("<td>D2L02</td><td>库D2L02</td><td>&nbsp;</td><td>学报</td><td>文D2L02</td><td>0</td>", b.Html);
+		b.Post(new(), "$dgData$ctl02$Linkbutton2");
+		Assert.Contains("共1条信息", b.Html);
+		Assert.DoesNotContain("D2L02", b.Html);
+		b.Post(new(), "$dgData$ctl01$Linkbutton1");
+		Assert.Contains("PublishedPaperRegistration.aspx?xh=D2L01", b.Url.ToString());
+	}
+
+	[Fact]
+	public void ListsAYearsBatchForTheSummaryBallotAndPrintsItOnce()
+	{
+		foreach (var (xh, pc) in new[] { ("D2H01", "D2甲"), ("D2H02", "D2乙") })
+			Site.Sql("insert into xw_fwhxx (xh, xm, synd, pc, lwtm) values (@p0, @p1, '2094', @p2, N'汇总论文')", xh, "汇" + xh, pc);
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Degree/hzgjpPrint.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("Degree/hzgjpPrint.aspx");
+		b.Post(new() { ["DropYear"] = "2094" }, "$DropYear");
+		b.Post(new() { ["DropPc"] = "D2乙" }, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains("<td>D2H02</td>", b.Html);
+		Assert.DoesNotContain("D2H01", b.Html);
+		Assert.Contains("window.open('hzgjpPrint1.aspx')", b.Post(new(), "$Linkbutton1"));
+		Assert.Contains("2094年度D2乙--请选择--汇总表决票", b.Get("Degree/hzgjpPrint1.aspx"));
+		Assert.Contains("<tr><td>D2H02</td><td>汇D2H02</td>", b.Html);
+		Assert.DoesNotContain("D2H02", b.Get("Degree/hzgjpPrint1.aspx"));
+	}
+
+	[Fact]
+	public void PrintsTheDegreeDecisionsOfTheTickedStudentsInADegreeNumberRange()
+	{
+		Site.Sql("insert into dm_xwlx (xwlxm, xwlx) values ('D2W', N'决定类型')");
+		Site.Sql("insert into dm_xslb (xslbm, xwlx) values ('D2WL', 'D2W')");
+		for (int i = 1; i <= 3; i++)
+		{
+			Site.Sql("insert into xj (xh, xm, jg, xslb, xwzh, sxwrq) values (@p0, @p1, N'江苏', 'D2WL', @p2, '2031-07-05')", $"D2G0{i}", $"决{i}", $"D2ZH00{i}");
+			Site.Sql("insert into xj_dblwxxb (xh, lwdbrq) values (@p0, '2031-05-20')", $"D2G0{i}");
+		}
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Degree/xw_syjdsprint.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("Degree/xw_syjdsprint.aspx");
+		b.Post(new() { ["cboXWLX"] = "D2W", ["txtxwzh1"] = "D2ZH001", ["txtxwzh2"] = "D2ZH002" }, "cmdQuery.x");
+		Assert.Contains("(共:2人)", b.Html);
+		Assert.Contains("<td>D2G02</td><td>决2</td>", b.Html);
+		Assert.DoesNotContain("D2G03", b.Html);
+		Assert.Contains("alert('请选择要打印的学生信息!')", b.Post(new(), "$Linkbutton1"));
+		b.Post(new() { [Regex.Matches(b.Html, @"dgData\$ctl\d+\$chkSel")[1].Value] = "on" }, "$Linkbutton1");
+		Assert.Contains("window.open('xw_syjdsprint1.aspx?zsmb=1&", b.Html);
+		b.Get("Degree/xw_syjdsprint1.aspx?zsmb=1&xwlx=D2W");
+		Assert.Contains("学位证号: D2ZH002", b.Html);
+		Assert.Contains("于2031年05月通过论文答辩", b.Html);
+		Assert.Contains("授予日期: 2031年07月05日 (2031年06月)", b.Html);
+		Assert.DoesNotContain("D2ZH001", b.Html);
+		Assert.DoesNotContain("学位证号:", b.Get("Degree/xw_syjdsprint1.aspx?zsmb=1&xwlx=D2W"));
+	}
+
+	[Fact]
+	public void ListsTheThesesOfAProfessionalDegreeCategoryNotYetApprovedAndApprovesOne()
+	{
+		Site.Sql("insert into dm_xslb (xslbm, xslb, xsfl) values ('D2AL', N'审核类别', '20')");
+		foreach (var (xh, status) in new[] { ("D2A01", "1"), ("D2A02", "3") })
+		{
+			Site.Sql("insert into xj (xh, xm, xb, xslb) values (@p0, @p1, N'男', 'D2AL')", xh, "审" + xh);
+			Site.Sql("insert into xj_dblwxxb (xh, lwtm, status) values (@p0, N'专业论文', @p1)", xh, status);
+		}
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Degree/fxlsxwsh.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("Degree/fxlsxwsh.aspx");
+		b.Post(new() { ["StudentTypeDropDown"] = "D2AL" }, "$LinkButton1");
+		Assert.Contains("(共有1条)", b.Html);
+		Assert.Contains("/Student/student_info1.aspx?studentid=D2A01&Action=view", b.Html);
+		Assert.DoesNotContain("D2A02", b.Html);
+		b.Post(new(), "$dgData$ctl01$LinkButton1");
+		Assert.Contains("(共有0条)", b.Html);
 	}
 }

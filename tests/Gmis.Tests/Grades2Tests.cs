@@ -8,7 +8,10 @@ namespace Gmis.Tests;
 /// gghcjjs_popwin (规格化成绩计算窗口, ?ctermcode=), sscj_bscj (硕博连读生成绩转入), kcpjcjcx (课程平均成绩查询),
 /// ReviewViewPage (中期筛选登记表, from zqsxsh_dssh), ReviewPrintPage (中期筛选考核表, the print of zqsxsh_shgc),
 /// ReviewAuditPage (中期筛选考核查看, from zqsxsh_dssh for school 10856), akcjhlrcj_dsprint (按培养计划录入成绩的打印, from CourseScorePage),
-/// akcxzcjdprint (选择成绩登记表, CourseScorePage's print for school 10344) and its print akcxzcjdprint1 (class CourseGradeSheetPage), akcjhlrcjprint (the print of CourseGradeEntryPage).</summary>
+/// akcxzcjdprint (选择成绩登记表, CourseScorePage's print for school 10344) and its print akcxzcjdprint1 (class CourseGradeSheetPage), akcjhlrcjprint (the print of CourseGradeEntryPage),
+/// pjjdcx (class GpaQueryPage: 学位课平均绩点查询), TranscriptPrintPage (硕士研究生成绩单打印),
+/// pjjdxswh (绩点系数维护), StudentAverageScores (学生平均成绩查询),
+/// NormalizedGradeReportPage (规格化成绩查询).</summary>
 [Collection("site")]
 public class Grades2Tests
 {
@@ -230,5 +233,99 @@ public class Grades2Tests
 		b.Get("Grades/akcjhlrcjprint.aspx");
 		foreach (var s in new[] { "(3,4,0,'G2K07')", "(13,4,0,'录入打印课')", "(3,5,0,'2')", "(2,7,0,'G2E01')", "(6,7,0,'录一')", "(8,7,0,'2.0')", "(13,7,0,'77.0')", "(14,7,0,'是')", "(2,8,0,'G2E02')", "(14,8,0,'否')" })
 			Assert.Contains("cWeb.SetCellString" + s, b.Html);
+	}
+
+	[Fact]
+	public void DegreeCourseGradePointsOfTheChosenStudentsAndTheirExport()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj (xh, xm, yxsh, zydm, nj, xslb, xsfl, status) values ('G2P01', N'绩点一', 'C1', 'C101', '2061', 'C', '11', '1'), ('G2P02', N'绩点二', 'C2', 'C201', '2061', 'C', '11', '1')
+			insert into py_cj (xh, termcode, kcbh, cj, kcxf, xwk) values ('G2P01', '1', 'G2PK1', 90, 2, '1'), ('G2P01', '1', 'G2PK2', 55, 2, '1'), ('G2P01', '1', 'G2PK3', 99, 2, '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Grades/pjjdcx.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/pjjdcx.aspx");
+		b.Post(new() { ["SearchNj1$drpnj"] = "2061" }, "Image2.x");
+		Assert.Contains("(共有2人)", b.Html);
+		Assert.Contains("<td>G2P01</td><td>绩点一</td><td>测试一院</td><td>一院专业</td><td>2.00</td>", b.Html);	// (4*2 + 0*2) / 4 over the degree courses
+		b.Post(new() { ["SearchNj1$drpnj"] = "2061", ["StudentIdTextBox"] = "G2P02" }, "Image2.x");
+		Assert.Contains("(共有1人)", b.Html);
+		Assert.Contains("/out/xwkcjd.dbf')", b.Post(new() { ["SearchNj1$drpnj"] = "2061" }, "$lnkToExcel"));
+	}
+
+	[Fact]
+	public void MasterTranscriptPrintChecksCreditsBeforeTheDefenceReport()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj (xh, xm, yxsh, zydm, nj, xsfl, status) values ('G2T01', N'成一', 'C1', 'C101', '2062', '10', '1'), ('G2T02', N'成二', 'C2', 'C201', '2062', '10', '1')
+			insert into db_msxsxx (xh, msjg) values ('G2T01', '1'), ('G2T02', '1')
+			insert into py_cj (xh, termcode, kcbh, cj, kcxf, xwk) values ('G2T01', '1', 'G2TK1', 80, 3, '1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Grades/TranscriptPrintPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/TranscriptPrintPage.aspx");
+		b.Post(new() { ["StudentTypeDropDown"] = "10", ["GradeDropDown"] = "2062" }, "cmdQuery.x");
+		Assert.Contains("(共:2人)", b.Html);
+		Assert.Contains("<td>G2T01</td><td>成一</td><td>&nbsp;</td><td>2062</td><td>测试一院</td><td>一院专业</td><td>3.0</td><td>80.0</td><td>&nbsp;</td><td>3</td>", b.Html);
+		Assert.Contains("alert('请选择要打印的学生!')", b.Post(new(), "$linkPrint"));
+		Assert.Contains("window.open('ssscjdprint1.aspx')", b.Post(new() { ["dgData$ctl02$chkSel"] = "on", ["ReportTypeDropDown"] = "答辩" }, "$linkPrint"));
+		b.Post(new(), "cmdQuery.x");	// unchecks the rows
+		Assert.Contains("alert('学号：G2T02的学生己修学分不够或未开题，成绩单不能打印')", b.Post(new() { ["dgData$ctl03$chkSel"] = "on" }, "$linkPrint"));
+		Assert.Contains("window.open('ssscjdprint1_qrz.aspx')", b.Post(new() { ["ReportTypeDropDown"] = "在校", ["CheckBox1"] = "on" }, "$linkPrint"));
+		Assert.Contains("/out/xscjxxb.dbf')", b.Post(new() { ["dgData$ctl02$chkSel"] = "on" }, "$Linkbutton1"));
+	}
+
+	[Fact]
+	public void GradePointBandsAreAddedEditedAndDeleted()
+	{
+		Site.Sql("delete from py_jdxs");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Grades/pjjdxswh.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/pjjdxswh.aspx");
+		Assert.Contains("系数信息共有：(0)条", b.Html);
+		Assert.Contains("alert('成绩上限不可为空!')", b.Post(new() { ["dgData$ctl01$txtcjxx"] = "90" }, "$dgData$ctl01$btnAdd"));
+		Assert.Contains("alert('成绩下限不可大与成绩上限!')", b.Post(new() { ["dgData$ctl01$txtcjxx"] = "90", ["dgData$ctl01$txtcjsx"] = "80", ["dgData$ctl01$txtjd"] = "4" }, "$dgData$ctl01$btnAdd"));
+		b.Post(new() { ["dgData$ctl01$txtcjxx"] = "90", ["dgData$ctl01$txtcjsx"] = "100", ["dgData$ctl01$txtjd"] = "4" }, "$dgData$ctl01$btnAdd");
+		Assert.Contains("系数信息共有：(1)条", b.Html);
+		b.Post(new(), "$dgData$ctl01$btnEdit");
+		b.Post(new() { ["dgData$ctl01$txtjd1"] = "3.8" }, "$dgData$ctl01$btnUpdate");
+		Site.Sql("if not exists (select * from py_jdxs where cjxx=90 and cjsx=100 and jd=3.8) raiserror('py_jdxs', 16, 1)");
+		b.Post(new(), "$dgData$ctl01$LinkButton1");
+		Assert.Contains("系数信息共有：(0)条", b.Html);
+	}
+
+	[Fact]
+	public void AverageScoresOfTheDepartmentsStudentsAndTheirExport()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('G2V', N'平均院')
+			insert into py_zy (zydm, mc) values ('G2Z1', N'平均专业')
+			insert into py_xs_zy (xslb, xsbh, zydm) values ('0', 'G2V', 'G2Z1')
+			insert into xj (xh, xm, yxsh, zydm, xsfl) values ('G2V01', N'均甲', 'G2V', 'G2Z1', '11'), ('G2V02', N'均乙', 'G2V', 'G2Z1', '21')
+			insert into py_cj (xh, termcode, kcbh, cj) values ('G2V01', '1', 'G2VK1', 80), ('G2V01', '1', 'G2VK2', 85), ('G2V01', '1', 'G2VK3', 0), ('G2V01', '2', 'G2VK4', 50), ('G2V02', '1', 'G2VK1', 70)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Grades/StudentAverageScores.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/StudentAverageScores.aspx");
+		b.Post(new() { ["DepartmentDropDown"] = "G2V" }, "$DepartmentDropDown");
+		b.Post(new() { ["TermDropDown"] = "1" }, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);	// academic students only, scores above 0 of the term
+		Assert.Contains("<td>G2V01</td><td>均甲</td><td>82.50</td><td>165</td><td>2</td>", b.Html);
+		Assert.Contains("/out/xspjcj.dbf')", b.Post(new(), "$lnkToExcel"));
+	}
+
+	[Fact]
+	public void NormalizedScoresOfTheYearsAcademicStudentsAndTheirExport()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj (xh, xm, yxsh, zydm, nj, xslb, xsfl, status, gghcj) values ('G2H01', N'规一', 'C1', 'C101', '2063', 'C', '11', '1', 87.5), ('G2H02', N'规二', 'C1', 'C101', '2063', 'C', '21', '1', 70), ('G2H03', N'规三', 'C1', 'C101', '2063', 'C', '11', '0', 60)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Grades/NormalizedGradeReportPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/NormalizedGradeReportPage.aspx");
+		b.Post(new() { ["SearchNj1$drpnj"] = "2063" }, "Image2.x");
+		Assert.Contains("(共有1人)", b.Html);	// academic students at school only
+		Assert.Contains("<td>G2H01</td><td>规一</td><td>&nbsp;</td><td>测试一院</td><td>一院专业</td><td>87.5</td>", b.Html);
+		Assert.Contains("/out/gghcj.dbf')", b.Post(new() { ["SearchNj1$drpnj"] = "2063" }, "$lnkToExcel"));
 	}
 }

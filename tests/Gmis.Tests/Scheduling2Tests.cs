@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scheduling-2: Scheduling pages (英语归档成绩查询, 教师密码查询, 教学实践院系审核 jxsjshlist/jxsjsh, 教学实践导师审核 jxsjshlist_dssh/jxsjsh_ds, 任课教师排课冲突 TeacherTimetablePage2/TeacherTimetableEditPage, 任课教师信息 StaffEntryPage, 导师所带学生信息 dssdXsInfor, 教师任务书 jsrws, ...).</summary>
+/// <summary>scheduling-2: Scheduling pages (英语归档成绩查询, 教师密码查询, 教学实践院系审核 jxsjshlist/jxsjsh, 教学实践导师审核 jxsjshlist_dssh/jxsjsh_ds, 任课教师排课冲突 TeacherTimetablePage2/TeacherTimetableEditPage, 任课教师信息 StaffEntryPage, 导师所带学生信息 dssdXsInfor, 教师任务书 jsrws/jsrwsprint, 培养计划学生(30类) TrainingPlanCategory30Page, 培养计划学生(20类) TrainingPlanCategory20Page, 培养计划学生(12、13类) TrainingPlanCategory12Page, ...).</summary>
 [Collection("site")]
 public class Scheduling2Tests
 {
@@ -167,7 +167,7 @@ public class Scheduling2Tests
 	{
 		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'S2RW', N'任务学院')");
 		Site.Sql("insert into py_rkjs (jsbh, jsxm, yxsh) values ('RWJ01', N'秦一', 'S2RW'), ('RWJ02', N'尤二', 'S2RW'), ('RWJ03', N'许三', 'S2RW')");
-		Site.Sql("insert into py_kkbj (termcode, bjmc, kcmc, zjjsbh) values (1, N'RW班1', N'课一', 'RWJ01'), (1, N'RW班2', N'课二', 'RWJ02'), (99, N'RW班3', N'课三', 'RWJ03')");
+		Site.Sql("insert into py_kkbj (termcode, bjmc, kcmc, zjjsbh, xkrs, kczxs, kcxf) values (1, N'RW班1', N'课一', 'RWJ01', 5, 30, 2), (1, N'RW班2', N'课二', 'RWJ02', 12, 40, 2.5), (99, N'RW班3', N'课三', 'RWJ03', 1, 1, 1)");
 		var b = new Browser();
 		b.Login("admin", "admin123");
 		Assert.Contains("<a href=\"Scheduling/jsrws.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
@@ -179,5 +179,65 @@ public class Scheduling2Tests
 		Assert.Contains("alert('请选择要打印的项!')", b.Post(new(), "$linkPrint"));
 		var chk = System.Text.RegularExpressions.Regex.Match(b.Html, @"RWJ02</td>.*?name=""(dgData\$ctl\d+\$chkSel)""", System.Text.RegularExpressions.RegexOptions.Singleline).Groups[1].Value;
 		Assert.Contains("window.open('jsrwsprint.aspx?xq=1')", b.Post(new() { [chk] = "on" }, "$linkPrint"));
+		b.Get("Scheduling/jsrwsprint.aspx?xq=1");
+		foreach (var c in new[] { "(3,'4',0,'尤二')", "(4,'6',0,'2026')", "(6,'6',0,'2027')", "(8,'6',0,'1')", "(3,10,0,'课二')", "(5,10,0,'RW班2  12')", "(10,10,0,'40')", "(13,10,0,'2.5')" })
+			Assert.Contains("cWeb.SetCellString" + c, b.Html);
+		Assert.DoesNotContain("课一", b.Html);
+	}
+
+	[Fact]
+	public void TrainingPlanCategory30ListsTheDepartmentsStudentsOfCategory30InSchool()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'S2TP', N'三十学院')");
+		Site.Sql("insert into xj (xh, xm, xb, xsfl, yxsh, status, rxrq) values (N'TPX01', N'甲三十', N'男', '30', N'S2TP', '1', '2030-09-01'), (N'TPX02', N'乙三十', N'女', '30', N'S2TP', '2', null), (N'TPX03', N'丙十一', N'男', '11', N'S2TP', '1', null)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/TrainingPlanCategory30Page.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/TrainingPlanCategory30Page.aspx");
+		b.Post(new() { ["SearchYxZy1$drpyx"] = "S2TP" }, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains("studentid=TPX01&Action=view','','toolbar=yes,scrollbar=yes;status=yes,resizable=yes') >甲三十</a></td><td>男</td><td>&nbsp;</td><td>2030/09/01</td>", b.Html);
+		Assert.DoesNotContain("TPX02", b.Html);
+		Assert.DoesNotContain("TPX03", b.Html);
+	}
+
+	[Fact]
+	public void TrainingPlanCategory20ListsStudentsByPlanAndExportsTheChosenPlans()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'S2TQ', N'二十学院')");
+		Site.Sql("insert into xj (xh, xm, xsfl, yxsh, status) values (N'TQX01', N'甲二十', '20', N'S2TQ', '1'), (N'TQX02', N'乙二十', '20', N'S2TQ', '1')");
+		Site.Sql("insert into py_pyjh (xh, kcbh, xklx, kcxf) values (N'TQX01', 'TQK1', '1', 2)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/TrainingPlanCategory20Page.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/TrainingPlanCategory20Page.aspx");
+		b.Post(new() { ["SearchYxZy11$drpyx"] = "S2TQ" }, "cmdQuery.x");
+		Assert.Contains("(共:2人)", b.Html);
+		b.Post(new() { ["tj"] = "RadioNotPlanned" }, "$RadioNotPlanned");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains("<td>TQX02</td>", b.Html);
+		b.Post(new() { ["tj"] = "RadioPlanned" }, "$RadioPlanned");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains("<td>TQX01</td>", b.Html);
+		Assert.Contains("alert('请选择导出学生！')", b.Post(new(), "$Linkbutton1"));
+		Assert.Contains("/out/pyjhxxb.dbf')", b.Post(new() { ["dgData$ctl02$chkSel"] = "on" }, "$Linkbutton1"));
+	}
+
+	[Fact]
+	public void TrainingPlanCategory12ListsCategory12And13StudentsWithoutAPlan()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'S2TR', N'十二学院')");
+		Site.Sql("insert into xj (xh, xm, xsfl, yxsh, status) values (N'TRX01', N'甲十二', '12', N'S2TR', '1'), (N'TRX02', N'乙十三', '13', N'S2TR', '1'), (N'TRX03', N'丙二十', '20', N'S2TR', '1')");
+		Site.Sql("insert into py_pyjh (xh, kcbh, xklx, kcxf) values (N'TRX01', 'TRK1', '1', 2)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/TrainingPlanCategory12Page.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/TrainingPlanCategory12Page.aspx");
+		b.Post(new() { ["SearchYxZy1$drpyx"] = "S2TR" }, "cmdQuery.x");
+		Assert.Contains("(共:2人)", b.Html);
+		Assert.DoesNotContain("TRX03", b.Html);
+		b.Post(new() { ["tj"] = "RadioNotPlanned" }, "$RadioNotPlanned");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains("<td>TRX02</td>", b.Html);
 	}
 }
