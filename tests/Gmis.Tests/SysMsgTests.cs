@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit, sys_useEdit_norrator), 院系用户管理(sys_userManager1, sys_useEdit1), 院系代码维护(dmwh_yx), 专业学位专业维护(dmwh_sbxwzy, dmwh_sbxwzyedit), 工程领域代码维护(dmwh_gcly), 门类代码维护(dmwh_ml), 一级学科代码维护(dmwh_yjxk), 学位类型代码维护(dmwh_xwlx), 研究方向维护(dmwh_yjfx), 班级代码维护(dmwh_bj), 学号编排代码维护(dm_xhbp), 学期维护(dmwh_xq), 学生类别代码维护(dmwh_xslb), 二级学科代码维护(SecondDisciplinePage), 教室信息维护(ClassroomInfoPage), 课程库管理(dmwh_kc 即 CourseList, dmwh_kcedit, 逐条修改 dmwh_kcedit1), 子课程设置(SubCourseSetupPage), 菜单重组(sys_menusz), 数据导入对照表(dataimpdzb 即 DataImportPage), SQL执行(SqlZx), 设置当前学期(setcurrterm), 课程库导入(kckemp), 教师信息导入(jsemp), 导师信息导入(dsxxemp), 学历硕士新生导入(xlssemp), 专业学位新生导入(ImportStudentPage), 同等学力新生导入(StudentDataImportPage), 学历博士新生导入(StudentDataImportPage2), 学生成绩导入(StudentScoreImportPage), 短消息权限(msgqx), 通知公告(tzgglist, tzggedit), 站内短消息(msglist, sendmsg, msgdetail), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
+/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit, sys_useEdit_norrator), 院系用户管理(sys_userManager1, sys_useEdit1), 院系代码维护(dmwh_yx), 专业学位专业维护(dmwh_sbxwzy, dmwh_sbxwzyedit), 工程领域代码维护(dmwh_gcly), 门类代码维护(dmwh_ml), 一级学科代码维护(dmwh_yjxk), 学位类型代码维护(dmwh_xwlx), 研究方向维护(dmwh_yjfx), 班级代码维护(dmwh_bj), 学号编排代码维护(dm_xhbp), 学期维护(dmwh_xq), 学生类别代码维护(dmwh_xslb), 二级学科代码维护(SecondDisciplinePage), 教室信息维护(ClassroomInfoPage), 课程库管理(dmwh_kc 即 CourseList, dmwh_kcedit, 逐条修改 dmwh_kcedit1), 子课程设置(SubCourseSetupPage), 菜单重组(sys_menusz), 数据导入对照表(dataimpdzb 即 DataImportPage), SQL执行(SqlZx), 设置当前学期(setcurrterm), 课程库导入(kckemp), 教师信息导入(jsemp), 导师信息导入(dsxxemp), 学历硕士新生导入(xlssemp), 专业学位新生导入(ImportStudentPage), 同等学力新生导入(StudentDataImportPage), 学历博士新生导入(StudentDataImportPage2), 学生成绩导入(StudentScoreImportPage), 培养方案导入(TrainingPlanImportPage), 短消息权限(msgqx), 通知公告(tzgglist, tzggedit), 站内短消息(msglist, sendmsg, msgdetail), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
 [Collection("site")]
 public class SysMsgTests
 {
@@ -1128,6 +1128,32 @@ public class SysMsgTests
 		Assert.Contains("<td>SC01</td><td>SCK1</td><td>T91</td><td>88.5</td><td>成绩库中已有此成绩</td>", b.Post(new(), "ButtonVerifyData"));
 		Assert.Contains("alert('临时数据清除成功！')", b.Post(new(), "btnClear.x"));
 		Site.Sql("delete from py_cj where xh='SC01' delete from xj where xh='SC01' delete from py_kc where kcbh='SCK1'");
+	}
+
+	[Fact]
+	public void TrainingPlanCoursesAreImportedVerifiedAndTransferred()
+	{
+		Site.Sql(@"insert into py_kc (kcbh, kcmc) values ('FAK1', N'导入方案课')
+			delete from dataimpetable where actionid='imppyfa_tmp'
+			insert into dataimpetable (actionid, stablename, sfield, ttablename, tfield, tfieldtype, [desc]) values ('imppyfa_tmp', N'导入时选择', N'专业', 'py_pyfa_dataimp', 'zydm', N'字符型', N'专业'),
+			('imppyfa_tmp', N'导入时选择', N'课程', 'py_pyfa_dataimp', 'kcbh', N'字符型', N'课程编号'), ('imppyfa_tmp', N'导入时选择', N'学分', 'py_pyfa_dataimp', 'kcxf', N'数值型', N'学分'),
+			('imppyfa_tmp', N'常量', '2091', 'py_pyfa_dataimp', 'nd', N'字符型', N'年度'), ('imppyfa_tmp', N'常量', '10', 'py_pyfa_dataimp', 'xsfl', N'字符型', N'学生分类')");
+		static string Xml(params string[] courses) => "<NewDataSet>" + string.Concat(courses.Select(c => $"<fa><专业>FAZ1</专业><课程>{c}</课程><学分>3</学分></fa>")) + "</NewDataSet>";
+		var http = Multipart.Admin();
+		var import = new Dictionary<string, string> { ["btnInsert.x"] = "5", ["btnInsert.y"] = "5" };
+		Assert.Contains("alert('导入成功')", Multipart.Post(http, "SysMsg/TrainingPlanImportPage.aspx", import, "upFile", "fa.xml", Xml("FAK1", "FAK9")));
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"SysMsg/TrainingPlanImportPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+		b.Get("SysMsg/TrainingPlanImportPage.aspx");
+		Assert.Contains("<td>FAZ1</td><td>10</td><td>2091</td><td>FAK9</td><td>课程库中无此课程</td>", b.Post(new(), "ShowRecordsButton"));
+		Multipart.Post(http, "SysMsg/TrainingPlanImportPage.aspx", import, "upFile", "fa.xml", Xml("FAK1"));
+		b.Get("SysMsg/TrainingPlanImportPage.aspx");
+		b.Post(new(), "ShowRecordsButton");
+		Assert.Contains("alert('转入培养方案库成功！')", b.Post(new(), "TransferButton"));
+		Assert.Contains("<td>FAZ1</td><td>10</td><td>2091</td><td>FAK1</td><td>培养方案中已有此课程</td>", b.Post(new(), "ShowRecordsButton"));
+		Assert.Contains("alert('临时数据清除成功！')", b.Post(new(), "btnClear.x"));
+		Site.Sql("delete from py_pyfa where zydm='FAZ1' delete from py_kc where kcbh='FAK1'");
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
