@@ -31,3 +31,6 @@ GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('12tb', N'培养计划学生(12、13类)', 'Scheduling/TrainingPlanCategory12Page.aspx', '2', '12', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '12tb')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('12tc', N'未提交培养计划查询', 'Scheduling/UntrainingPlanQuery.aspx', '2', '12', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '12tc')
+GO

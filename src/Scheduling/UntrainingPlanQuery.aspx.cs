@@ -8,7 +8,6 @@ namespace Gmis.Scheduling
 	using Microsoft.Web.UI.WebControls;
 	using GmisData;
 	using LogicLayer;
-	using Common;
 	using Belbedor.Common;
 
 	/// <summary>

@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scheduling-2: Scheduling pages (英语归档成绩查询, 教师密码查询, 教学实践院系审核 jxsjshlist/jxsjsh, 教学实践导师审核 jxsjshlist_dssh/jxsjsh_ds, 任课教师排课冲突 TeacherTimetablePage2/TeacherTimetableEditPage, 任课教师信息 StaffEntryPage, 导师所带学生信息 dssdXsInfor, 教师任务书 jsrws/jsrwsprint, 培养计划学生(30类) TrainingPlanCategory30Page, 培养计划学生(20类) TrainingPlanCategory20Page, 培养计划学生(12、13类) TrainingPlanCategory12Page, ...).</summary>
+/// <summary>scheduling-2: Scheduling pages (英语归档成绩查询, 教师密码查询, 教学实践院系审核 jxsjshlist/jxsjsh, 教学实践导师审核 jxsjshlist_dssh/jxsjsh_ds, 任课教师排课冲突 TeacherTimetablePage2/TeacherTimetableEditPage, 任课教师信息 StaffEntryPage, 导师所带学生信息 dssdXsInfor, 教师任务书 jsrws/jsrwsprint, 培养计划学生(30类) TrainingPlanCategory30Page, 培养计划学生(20类) TrainingPlanCategory20Page, 培养计划学生(12、13类) TrainingPlanCategory12Page, 未提交培养计划查询 UntrainingPlanQuery, ...).</summary>
 [Collection("site")]
 public class Scheduling2Tests
 {
@@ -239,5 +239,24 @@ public class Scheduling2Tests
 		b.Post(new() { ["tj"] = "RadioNotPlanned" }, "$RadioNotPlanned");
 		Assert.Contains("(共:1人)", b.Html);
 		Assert.Contains("<td>TRX02</td>", b.Html);
+	}
+
+	[Fact]
+	public void UntrainingPlanQueryListsTheStudentsWithoutOrWithAPlan()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'S2UP', N'未交学院')");
+		Site.Sql("insert into xj (xh, xm, xsfl, yxsh, nj, status, sjhm) values (N'UPX01', N'甲未交', '11', N'S2UP', '2031', '1', '139'), (N'UPX02', N'乙已交', '11', N'S2UP', '2031', '0', null)");
+		Site.Sql("insert into py_pyjh (xh, kcbh, xklx, kcxf) values (N'UPX02', 'UPK1', '1', 2)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/UntrainingPlanQuery.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/UntrainingPlanQuery.aspx");
+		b.Post(new() { ["CollegeDrop"] = "S2UP", ["GradeDrop"] = "2031", ["CategoryDrop"] = "11" }, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains("<td>UPX01</td><td>甲未交</td><td>未交学院</td><td>&nbsp;</td><td>139</td><td>在校</td>", b.Html);
+		Assert.Contains("/out/wtjrs.dbf')", b.Post(new(), "$lnkToExcel"));
+		b.Post(new() { ["StudentNoBox"] = "UPX0", ["tj"] = "SubmittedRadio" }, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains("<td>UPX02</td><td>乙已交</td><td>未交学院</td><td>&nbsp;</td><td>&nbsp;</td><td>存档</td>", b.Html);
 	}
 }
