@@ -4,6 +4,7 @@
 -- '7' 导师(dsxxemp, xk_dsxx_dataimp → xk_dsxx): 导师编号为空、已在导师库中或在导入数据中重复的行;
 -- '9' 课程库(kckemp, py_kc_dataimp → py_kc): 课程编号为空、已在课程库中或在导入数据中重复的行;
 -- '10' 培养方案(TrainingPlanImportPage, py_pyfa_dataimp → py_pyfa): 课程不在课程库中或此专业、学生分类、年度的培养方案中已有此课程的行;
+-- '11' 培养计划(TrainingPlanImportPage2, py_pyjh_dataimp → py_pyjh): 学号不在学籍中、课程不在课程库中或此学生的培养计划中已有此课程的行;
 -- '12' 学生成绩(StudentScoreImportPage, py_cj_dataimp → py_cj): 学号不在学籍中、课程不在课程库中或此课程成绩已在成绩库中的行
 create procedure p_dataimpyz_proc
 	@lx varchar(10)
@@ -44,3 +45,9 @@ if @lx='10'
 	from py_pyfa_dataimp a
 	where not exists(select 1 from py_kc where kcbh=a.kcbh) or exists(select 1 from py_pyfa where zydm=a.zydm and xsfl=a.xsfl and nd=a.nd and kcbh=a.kcbh)
 	order by zydm, kcbh
+if @lx='11'
+	select xh [学号], kcbh [课程编号],
+		case when not exists(select 1 from xj where xh=a.xh) then N'学籍中无此学号' when not exists(select 1 from py_kc where kcbh=a.kcbh) then N'课程库中无此课程' else N'培养计划中已有此课程' end [问题]
+	from py_pyjh_dataimp a
+	where not exists(select 1 from xj where xh=a.xh) or not exists(select 1 from py_kc where kcbh=a.kcbh) or exists(select 1 from py_pyjh where xh=a.xh and kcbh=a.kcbh)
+	order by xh, kcbh
