@@ -127,6 +127,7 @@ namespace Gmis.Scheduling
 		private void InitializeComponent()
 		{    
 			this.btnSearch.Click += new System.Web.UI.ImageClickEventHandler(this.btnSearch_Click);
+			this.cmdRefresh.Click += new System.EventHandler(this.cmdRefresh_Click);
 			this.lnkToExcel.Click += new System.EventHandler(this.lnkToExcel_Click);			this.dgData.ItemCreated += new System.Web.UI.WebControls.DataGridItemEventHandler(this.dgData_ItemCreated);
 			this.dgData.SortCommand += new System.Web.UI.WebControls.DataGridSortCommandEventHandler(this.dgData_SortCommand);
 			this.Load += new System.EventHandler(this.Page_Load);

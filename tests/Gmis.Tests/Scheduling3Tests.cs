@@ -97,6 +97,8 @@ public class Scheduling3Tests
 		Assert.Contains("<td>人工安排</td>", b.Html);
 		Assert.DoesNotContain("SPK3", b.Html);
 		Assert.Contains("(共:1条记录)", b.Post(new() { ["txtkcbh"] = "SPK2" }, "btnSearch.x"));
+		Site.Sql("update py_kkbj set yx='SP0' where kcbh='SPK2'");
+		Assert.Contains("(共:0条记录)", b.Post(new(), "$cmdRefresh"));	// 刷新 queries again
 		Assert.Matches("window.open\\('[^']*排学院.csv", b.Post(new(), "$lnkToExcel"));
 	}
 
