@@ -1,4 +1,4 @@
--- sysmsg 部分的菜单: 系统管理(19)下的代码维护、模块管理、模块组管理、创建学位委员会届、用户组管理、院系上级设置、专业代码维护、用户管理、院系用户管理、院系代码维护、专业学位专业维护、工程领域代码维护、门类代码维护、一级学科代码维护、短消息权限、通知公告、站内短消息、学位类型代码维护、研究方向维护、班级代码维护、学号编排代码维护、学期维护、学生类别代码维护、二级学科代码维护、教室信息维护、课程库管理、子课程设置、菜单重组、数据导入对照表、SQL执行、设置当前学期、课程库导入、教师信息导入、导师信息导入、学历硕士新生导入、学生成绩导入、培养方案导入、培养计划导入、专业学位新生导入、同等学力新生导入、学历博士新生导入
+-- sysmsg 部分的菜单: 系统管理(19)下的代码维护、模块管理、模块组管理、创建学位委员会届、用户组管理、院系上级设置、专业代码维护、用户管理、院系用户管理、院系代码维护、专业学位专业维护、工程领域代码维护、门类代码维护、一级学科代码维护、短消息权限、通知公告、站内短消息、学位类型代码维护、研究方向维护、班级代码维护、学号编排代码维护、学期维护、学生类别代码维护、二级学科代码维护、教室信息维护、课程库管理、子课程设置、菜单重组、数据导入对照表、SQL执行、设置当前学期、课程库导入、教师信息导入、导师信息导入、学历硕士新生导入、学生成绩导入、培养方案导入、培养计划导入、教室信息导入、专业学位新生导入、同等学力新生导入、学历博士新生导入
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1962', N'代码维护', 'SysMsg/dmwh_main.aspx', '2', '19', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1962')
 GO
@@ -131,4 +131,7 @@ insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '19a3')
 GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('19a4', N'培养计划导入', 'SysMsg/TrainingPlanImportPage2.aspx', '2', '19', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '19a4')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('19a5', N'教室信息导入', 'SysMsg/skjsemp.aspx', '2', '19', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '19a5')
 GO

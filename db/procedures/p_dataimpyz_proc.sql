@@ -2,6 +2,7 @@
 -- '1' 学历硕士(xlssemp)、'3' 专业学位(ImportStudentPage)、'4' 同等学力(StudentDataImportPage)、'2' 学历博士(StudentDataImportPage2)新生(xj_dataimp → xj): 学号为空、已在学籍中或在导入数据中重复的行;
 -- '6' 教师(jsemp, py_rkjs_dataimp → py_rkjs): 教师编号为空、已在教师库中或在导入数据中重复的行;
 -- '7' 导师(dsxxemp, xk_dsxx_dataimp → xk_dsxx): 导师编号为空、已在导师库中或在导入数据中重复的行;
+-- '8' 教室(skjsemp, py_jsjbxx_dataimp → py_jsjbxx): 教室编号为空、已在教室库中或在导入数据中重复的行;
 -- '9' 课程库(kckemp, py_kc_dataimp → py_kc): 课程编号为空、已在课程库中或在导入数据中重复的行;
 -- '10' 培养方案(TrainingPlanImportPage, py_pyfa_dataimp → py_pyfa): 课程不在课程库中或此专业、学生分类、年度的培养方案中已有此课程的行;
 -- '11' 培养计划(TrainingPlanImportPage2, py_pyjh_dataimp → py_pyjh): 学号不在学籍中、课程不在课程库中或此学生的培养计划中已有此课程的行;
@@ -51,3 +52,9 @@ if @lx='11'
 	from py_pyjh_dataimp a
 	where not exists(select 1 from xj where xh=a.xh) or not exists(select 1 from py_kc where kcbh=a.kcbh) or exists(select 1 from py_pyjh where xh=a.xh and kcbh=a.kcbh)
 	order by xh, kcbh
+if @lx='8'
+	select jslbh [教室编号], dz [地址],
+		case when isnull(jslbh,'')='' then N'教室编号为空' when exists(select 1 from py_jsjbxx where jslbh=a.jslbh) then N'教室库中已有此教室' else N'导入数据中教室编号重复' end [问题]
+	from py_jsjbxx_dataimp a
+	where isnull(jslbh,'')='' or exists(select 1 from py_jsjbxx where jslbh=a.jslbh) or (select count(*) from py_jsjbxx_dataimp b where b.jslbh=a.jslbh)>1
+	order by jslbh

@@ -1,14 +1,11 @@
 using System;
-using Belbedor.BusinessFacade;
 using Belbedor.Common;
-using CheckedListBoxControl;
 using System.Globalization;
 using System.Data;
 using System.Web.UI.HtmlControls;
 using System.Text;
 using System.Data.SqlClient;
 using Infragistics.WebUI.UltraWebGrid;
-using Gmis.BusinessFacade;
 using LogicLayer;
 namespace Gmis.SysMsg
 {

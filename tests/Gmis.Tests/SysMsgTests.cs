@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit, sys_useEdit_norrator), 院系用户管理(sys_userManager1, sys_useEdit1), 院系代码维护(dmwh_yx), 专业学位专业维护(dmwh_sbxwzy, dmwh_sbxwzyedit), 工程领域代码维护(dmwh_gcly), 门类代码维护(dmwh_ml), 一级学科代码维护(dmwh_yjxk), 学位类型代码维护(dmwh_xwlx), 研究方向维护(dmwh_yjfx), 班级代码维护(dmwh_bj), 学号编排代码维护(dm_xhbp), 学期维护(dmwh_xq), 学生类别代码维护(dmwh_xslb), 二级学科代码维护(SecondDisciplinePage), 教室信息维护(ClassroomInfoPage), 课程库管理(dmwh_kc 即 CourseList, dmwh_kcedit, 逐条修改 dmwh_kcedit1), 子课程设置(SubCourseSetupPage), 菜单重组(sys_menusz), 数据导入对照表(dataimpdzb 即 DataImportPage), SQL执行(SqlZx), 设置当前学期(setcurrterm), 课程库导入(kckemp), 教师信息导入(jsemp), 导师信息导入(dsxxemp), 学历硕士新生导入(xlssemp), 专业学位新生导入(ImportStudentPage), 同等学力新生导入(StudentDataImportPage), 学历博士新生导入(StudentDataImportPage2), 学生成绩导入(StudentScoreImportPage), 培养方案导入(TrainingPlanImportPage), 培养计划导入(TrainingPlanImportPage2), 短消息权限(msgqx), 通知公告(tzgglist, tzggedit), 站内短消息(msglist, sendmsg, msgdetail), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
+/// <summary>sysmsg: 代码维护(dmwh_main 框架页, dmwh_title 标题页, dmwh_tree 标准码树, dmwh 代码表维护), 创建学位委员会届(DegreeCommitteeCreate), 用户组管理(usergrouplist, usergroupedit, usergroupManageModule, usergroupManageUser), 院系上级设置(CollegeMappingPage), 专业代码维护(dmwh_zy, dmwh_zyedit), 用户管理(sys_userManager, sys_userEdit, sys_useEdit_norrator), 院系用户管理(sys_userManager1, sys_useEdit1), 院系代码维护(dmwh_yx), 专业学位专业维护(dmwh_sbxwzy, dmwh_sbxwzyedit), 工程领域代码维护(dmwh_gcly), 门类代码维护(dmwh_ml), 一级学科代码维护(dmwh_yjxk), 学位类型代码维护(dmwh_xwlx), 研究方向维护(dmwh_yjfx), 班级代码维护(dmwh_bj), 学号编排代码维护(dm_xhbp), 学期维护(dmwh_xq), 学生类别代码维护(dmwh_xslb), 二级学科代码维护(SecondDisciplinePage), 教室信息维护(ClassroomInfoPage), 课程库管理(dmwh_kc 即 CourseList, dmwh_kcedit, 逐条修改 dmwh_kcedit1), 子课程设置(SubCourseSetupPage), 菜单重组(sys_menusz), 数据导入对照表(dataimpdzb 即 DataImportPage), SQL执行(SqlZx), 设置当前学期(setcurrterm), 课程库导入(kckemp), 教师信息导入(jsemp), 导师信息导入(dsxxemp), 学历硕士新生导入(xlssemp), 专业学位新生导入(ImportStudentPage), 同等学力新生导入(StudentDataImportPage), 学历博士新生导入(StudentDataImportPage2), 学生成绩导入(StudentScoreImportPage), 培养方案导入(TrainingPlanImportPage), 培养计划导入(TrainingPlanImportPage2), 教室信息导入(skjsemp), 短消息权限(msgqx), 通知公告(tzgglist, tzggedit), 站内短消息(msglist, sendmsg, msgdetail), 模块管理(modulelist, moduleedit, moduleGroupManage).</summary>
 [Collection("site")]
 public class SysMsgTests
 {
@@ -1179,6 +1179,30 @@ public class SysMsgTests
 		Assert.Contains("<td>JH01</td><td>JHK1</td><td>培养计划中已有此课程</td>", b.Post(new(), "BtnViewImported"));
 		Assert.Contains("alert('临时数据清除成功！')", b.Post(new(), "btnClear.x"));
 		Site.Sql("delete from py_pyjh where xh='JH01' delete from xj where xh='JH01' delete from py_kc where kcbh='JHK1'");
+	}
+
+	[Fact]
+	public void ClassroomsAreImportedVerifiedAndTransferred()
+	{
+		Site.Sql(@"delete from dataimpetable where actionid='impskjs_tmp'
+			insert into dataimpetable (actionid, stablename, sfield, ttablename, tfield, tfieldtype, [desc]) values ('impskjs_tmp', N'导入时选择', N'编号', 'py_jsjbxx_dataimp', 'jslbh', N'字符型', N'教室编号'),
+			('impskjs_tmp', N'导入时选择', N'地址', 'py_jsjbxx_dataimp', 'dz', N'字符型', N'地址'), ('impskjs_tmp', N'导入时选择', N'容量', 'py_jsjbxx_dataimp', 'skrl', N'数值型', N'上课容量')");
+		static string Xml(params string[] codes) => "<NewDataSet>" + string.Concat(codes.Select(c => $"<js><编号>{c}</编号><地址>导入楼{c}</地址><容量>60</容量></js>")) + "</NewDataSet>";
+		var http = Multipart.Admin();
+		var import = new Dictionary<string, string> { ["btnInsert.x"] = "5", ["btnInsert.y"] = "5" };
+		Assert.Contains("alert('导入成功')", Multipart.Post(http, "SysMsg/skjsemp.aspx", import, "upFile", "js.xml", Xml("JR01", "JR01")));
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"SysMsg/skjsemp.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+		b.Get("SysMsg/skjsemp.aspx");
+		Assert.Contains("<td>JR01</td><td>导入楼JR01</td><td>导入数据中教室编号重复</td>", b.Post(new(), "btnyzsjwzx"));
+		Multipart.Post(http, "SysMsg/skjsemp.aspx", import, "upFile", "js.xml", Xml("JR01"));
+		b.Get("SysMsg/skjsemp.aspx");
+		b.Post(new(), "btnyzsjwzx");
+		Assert.Contains("alert('转入教室库成功！')", b.Post(new(), "btnzzsb"));
+		Assert.Contains("<td>JR01</td><td>导入楼JR01</td><td>教室库中已有此教室</td>", b.Post(new(), "btnyzsjwzx"));
+		Assert.Contains("alert('临时数据清除成功！')", b.Post(new(), "btnClear.x"));
+		Site.Sql("delete from py_jsjbxx where jslbh='JR01'");
 	}
 
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
