@@ -16,7 +16,7 @@ public sealed class Site : IDisposable
 	public Site()
 	{
 		var (code, output) = Sh("");
-		if (code != 0) throw new Exception("start.sh failed:\n" + output);
+		if (code != 0) { Sh("stop"); throw new Exception("start.sh failed:\n" + output); }	// xunit calls no Dispose when this throws
 	}
 
 	public void Dispose()
