@@ -586,11 +586,10 @@ public class Grades1Tests
 	}
 
 	/// <summary>Posts the page's form as multipart/form-data with one file (the browser's session and hidden fields).</summary>
-	static HttpClient Http(Browser b) => (HttpClient)typeof(Browser).GetField("http", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(b);
 
 	static string Upload(Browser b, Dictionary<string, string> fields, string fileField, string fileName, byte[] content, string button)
 	{
-		var http = Http(b);
+		var http = b.Http;
 		var form = new MultipartFormDataContent();
 		foreach (System.Text.RegularExpressions.Match m in System.Text.RegularExpressions.Regex.Matches(b.Html, "<input type=\"hidden\" name=\"([^\"]*)\"[^>]*value=\"([^\"]*)\""))
 			if (!fields.ContainsKey(m.Groups[1].Value)) form.Add(new StringContent(System.Net.WebUtility.HtmlDecode(m.Groups[2].Value)), m.Groups[1].Value);
@@ -627,7 +626,7 @@ public class Grades1Tests
 		e.Get("Grades/GradeReportPrintPage.aspx");
 		e.Post(new() { ["CollegeList"] = "11", ["YearList"] = "2006" }, "cmdQuery.x");
 		Assert.Contains("/out/xscjxxb.dbf')", e.Post(new() { ["dgData$ctl02$chkSel"] = "on" }, "$Linkbutton1"));
-		var dbf = Http(e).GetByteArrayAsync(Site.Root + "out/xscjxxb.dbf").Result;
+		var dbf = e.Http.GetByteArrayAsync(Site.Root + "out/xscjxxb.dbf").Result;
 		Assert.Contains("alert('导入成功')", Upload(b, new(q) { ["drptermcode"] = "1" }, "upFile", "cj.dbf", dbf, "Button1"));
 		Check("exists (select * from py_cj where xh='C1301' and kcbh='K16' and termcode='1' and cj=77 and kcxf=2)");
 	}

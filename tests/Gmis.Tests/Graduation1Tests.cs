@@ -601,7 +601,7 @@ public class Graduation1Tests
 		var file = new ByteArrayContent(fileName == null ? new byte[0] : new byte[] { 65, 66 });
 		file.Headers.ContentDisposition = new System.Net.Http.Headers.ContentDispositionHeaderValue("form-data") { Name = "\"filefj\"", FileName = "\"" + fileName + "\"" };
 		content.Add(file);
-		var http = (HttpClient)typeof(Browser).GetField("http", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(b);
+		var http = b.Http;
 		var resp = http.PostAsync(b.Url, content).Result;
 		Assert.True(resp.IsSuccessStatusCode, resp.Content.ReadAsStringAsync().Result);
 	}

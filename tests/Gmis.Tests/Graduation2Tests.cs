@@ -119,7 +119,7 @@ public class Graduation2Tests
 	}
 
 	// a file the program wrote, its bytes as Latin-1 text
-	static string Dbf(Browser b, string path) => System.Text.Encoding.Latin1.GetString(((HttpClient)typeof(Browser).GetField("http", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(b)).GetByteArrayAsync(Site.Root + path).Result);
+	static string Dbf(Browser b, string path) => System.Text.Encoding.Latin1.GetString(b.Http.GetByteArrayAsync(Site.Root + path).Result);
 
 	/// <summary>nbymdqd: the students who entered three years before the graduation year; the chosen ones, or one by number, go into the year's employment list; 撤消 takes one out. The year is required.</summary>
 	[Fact]
@@ -267,7 +267,7 @@ public class Graduation2Tests
 		b.Login("admin", "admin123");
 		b.Get("Graduation/TrainingRecordAddPage.aspx");
 		PostWithFile(b, new() { ["txtBH"] = "G2XZ1", ["txtXM"] = "下载", ["txtKTMC"] = "下载课题", ["txtfbrq"] = "2098-04-01" }, "cmdAdd", "G2XZ1.txt");
-		var http = (HttpClient)typeof(Browser).GetField("http", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(b);
+		var http = b.Http;
 		var resp = http.GetAsync("Graduation/exportfile.aspx?url=UploadFiles/G2XZ1.txt&filename=a.txt").Result;
 		Assert.Equal("AB", resp.Content.ReadAsStringAsync().Result);
 		Assert.Equal("a.txt", resp.Content.Headers.ContentDisposition.FileName);
@@ -287,7 +287,7 @@ public class Graduation2Tests
 		var file = new ByteArrayContent(fileName == null ? new byte[0] : new byte[] { 65, 66 });
 		file.Headers.ContentDisposition = new System.Net.Http.Headers.ContentDispositionHeaderValue("form-data") { Name = "\"filefj\"", FileName = "\"" + fileName + "\"" };
 		content.Add(file);
-		var http = (HttpClient)typeof(Browser).GetField("http", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(b);
+		var http = b.Http;
 		var resp = http.PostAsync(b.Url, content).Result;
 		b.Url = resp.RequestMessage.RequestUri;
 		b.Html = resp.Content.ReadAsStringAsync().Result;

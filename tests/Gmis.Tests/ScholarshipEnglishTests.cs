@@ -604,7 +604,7 @@ public class ScholarshipEnglishTests
 	// 上传文件: 以 b 当前页的表单(隐藏字段、文本框与下拉框)加文件 upFile 提交, 点图片按钮(或按钮) click
 	static string Upload(Browser b, string click, string name, byte[] data, bool button = false)
 	{
-		var http = (HttpClient)typeof(Browser).GetField("http", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(b);
+		var http = b.Http;
 		var form = new MultipartFormDataContent();
 		foreach (Match m in Regex.Matches(b.Html, "<input type=\"hidden\" name=\"([^\"]*)\" id=\"[^\"]*\" value=\"([^\"]*)\""))
 			form.Add(new StringContent(System.Net.WebUtility.HtmlDecode(m.Groups[2].Value)), m.Groups[1].Value);

@@ -69,6 +69,9 @@ public sealed class Browser
 
 	public Browser() => http.DefaultRequestHeaders.UserAgent.ParseAdd("Mozilla/5.0 (X11; Linux x86_64) Chrome/156.0");
 
+	/// <summary>The client with the session's cookies, for posts this class does not build (files).</summary>
+	public HttpClient Http => http;
+
 	public string Get(string path) => Send(new HttpRequestMessage(HttpMethod.Get, path));
 
 	/// <summary>Posts the current page's form. fields: id (or name) → value; click: a Button's id, an ImageButton's id + ".x", or "$target" for __EVENTTARGET.</summary>
