@@ -4,7 +4,7 @@ using Xunit;
 namespace Gmis.Tests;
 
 /// <summary>studentrecords-1: StudentLoanPage, SupervisorTaskNotice with SupervisorTaskNoticePrint, student_cfxx (学生处分),
-/// VisitingStudentQueryPage (进修生查询), ptslist, pts (进修生管理, 登记), RegistrationFieldControl (信息录入字段控制), ExamScoreListPage, StudentTestScoreList (统考成绩), changeds, changedsView (导师变更, 变更记录), StudentInfoListPage with StudentInfoPrintPage (学籍卡打印), PoliticalStatusPage (政治面貌修改), dabsgl with dabsprint (档案报送管理, 信封打印) and student_dadj (档案材料登记), DadjGl with student_dadj1 (档案登记管理, 批量登记), exportfile (下载导出的 xj.dbf), StudentRosterPrint (学历生名单打印) with xlsmddy1 (its print page, of studentrecords-2).</summary>
+/// VisitingStudentQueryPage (进修生查询), ptslist, pts (进修生管理, 登记), RegistrationFieldControl (信息录入字段控制), ExamScoreListPage, StudentTestScoreList (统考成绩), changeds, changedsView (导师变更, 变更记录), StudentInfoListPage with StudentInfoPrintPage (学籍卡打印), PoliticalStatusPage (政治面貌修改), dabsgl with dabsprint (档案报送管理, 信封打印) and student_dadj (档案材料登记), DadjGl with student_dadj1 (档案登记管理, 批量登记), exportfile (下载导出的 xj.dbf), StudentRosterPrint (学历生名单打印) with xlsmddy1 (its print page, of studentrecords-2), qfxxtj (欠费信息统计).</summary>
 [Collection("site")]
 public class StudentRecords1Tests
 {
@@ -375,5 +375,27 @@ public class StudentRecords1Tests
 		Assert.Equal("R1DBF-CONTENT", b.Get("StudentRecords/exportfile.aspx?url=/out/r1exp&filename=xj.dbf"));
 		Assert.Contains("alert('未找到相关的文件！该文件可能已被移动或删除。')", b.Get("StudentRecords/exportfile.aspx?url=/out/r1none&filename=xj.dbf"));
 		Directory.Delete(dir, true);
+	}
+
+	[Fact]
+	public void ArrearsListShowsMarkedStudentsAndPrints()
+	{
+		CoreTests.Codes();
+		Site.Sql("insert into xj (xh, xm, yxsh, zydm, dsbh, qfbj) values ('R1Q01', N'欠费甲', 'C1', 'C101', 'CD1', '1'), ('R1Q02', N'未欠乙', 'C1', 'C101', null, null)");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			Assert.Contains("<a href=\"StudentRecords/qfxxtj.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=11"));
+			b.Get("StudentRecords/qfxxtj.aspx");
+			Assert.Matches("<td>R1Q01</td><td><a [^>]*>欠费甲</a></td><td>测试一院</td><td>一院专业</td><td><a [^>]*>王导师</a></td>", b.Html);
+			Assert.DoesNotContain("R1Q02", b.Html);
+			b.Post(new() { ["drpyx"] = "C2" }, "cmdQuery.x");
+			Assert.DoesNotContain("R1Q01", b.Html);
+			b.Post(new() { ["drpyx"] = "C1" }, "cmdQuery.x");
+			Assert.Contains("doPrint.aspx?reportID=wjxstjReport", b.Post(new(), "$Linkbutton1"));
+			Assert.Contains("欠费甲", b.Get("BelbedorReport/doPrint.aspx?reportID=wjxstjReport"));
+		}
+		finally { Site.Sql("delete from xj where xh like 'R1Q%'"); }
 	}
 }
