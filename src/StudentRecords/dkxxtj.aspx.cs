@@ -3,7 +3,6 @@ using System.Collections;
 using System.Data;
 using System.Data.SqlClient;
 using Nsoft.Common;
-using PageCtrl = Nsoft.Common.PageCtrl;
 using System.Web.UI.WebControls;
 using GmisData;
 using System.Web;
@@ -21,7 +20,7 @@ namespace Gmis.StudentRecords {
         protected System.Web.UI.WebControls.LinkButton lnkToExcel;
         protected Infragistics.WebUI.WebDataInput.WebDateTimeEdit txtRqb;
         protected Infragistics.WebUI.WebDataInput.WebDateTimeEdit txtRqe;
-        protected Gmis.StudentRecords.SearchYxZy SearchYxZy1;
+        protected Gmis.SearchYxZy SearchYxZy1;
 
         private void Page_Load(object sender, System.EventArgs e) {
             if (!Page.IsPostBack) {

@@ -4,7 +4,7 @@ using Xunit;
 namespace Gmis.Tests;
 
 /// <summary>studentrecords-1: StudentLoanPage, SupervisorTaskNotice with SupervisorTaskNoticePrint, student_cfxx (学生处分),
-/// VisitingStudentQueryPage (进修生查询), ptslist, pts (进修生管理, 登记), RegistrationFieldControl (信息录入字段控制), ExamScoreListPage, StudentTestScoreList (统考成绩), changeds, changedsView (导师变更, 变更记录), StudentInfoListPage with StudentInfoPrintPage (学籍卡打印), PoliticalStatusPage (政治面貌修改), dabsgl with dabsprint (档案报送管理, 信封打印) and student_dadj (档案材料登记), DadjGl with student_dadj1 (档案登记管理, 批量登记), exportfile (下载导出的 xj.dbf), StudentRosterPrint (学历生名单打印) with xlsmddy1 (its print page, of studentrecords-2), qfxxtj (欠费信息统计).</summary>
+/// VisitingStudentQueryPage (进修生查询), ptslist, pts (进修生管理, 登记), RegistrationFieldControl (信息录入字段控制), ExamScoreListPage, StudentTestScoreList (统考成绩), changeds, changedsView (导师变更, 变更记录), StudentInfoListPage with StudentInfoPrintPage (学籍卡打印), PoliticalStatusPage (政治面貌修改), dabsgl with dabsprint (档案报送管理, 信封打印) and student_dadj (档案材料登记), DadjGl with student_dadj1 (档案登记管理, 批量登记), exportfile (下载导出的 xj.dbf), StudentRosterPrint (学历生名单打印) with xlsmddy1 (its print page, of studentrecords-2), qfxxtj (欠费信息统计), dkxxtj (贷款信息统计).</summary>
 [Collection("site")]
 public class StudentRecords1Tests
 {
@@ -397,5 +397,33 @@ public class StudentRecords1Tests
 			Assert.Contains("欠费甲", b.Get("BelbedorReport/doPrint.aspx?reportID=wjxstjReport"));
 		}
 		finally { Site.Sql("delete from xj where xh like 'R1Q%'"); }
+	}
+
+	[Fact]
+	public void LoanStatisticsFilterByTypeAndDateAndPrint()
+	{
+		CoreTests.Codes();
+		Site.Sql("insert into xj_dkxxb (xh, dklx, dkyy, dkksrq, dkjzrq, dkje, nd1, nd1je, bz) values ('C0001', '1', N'R1贷甲', '2024-09-01', '2027-07-01', 8000, '2024', 8000, N'备注甲'), ('C0002', '2', N'R1贷乙', '2025-09-01', '2028-07-01', 6000, '2025', 6000, null)");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			Assert.Contains("<a href=\"StudentRecords/dkxxtj.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=11"));
+			b.Get("StudentRecords/dkxxtj.aspx");
+			Assert.Contains("<td>8000.00</td><td>2024-09-01</td><td>2027-07-01</td><td>2024</td><td>8000.00</td>", b.Html);
+			Assert.Contains("<td>当地贷款</td><td>R1贷甲</td><td>备注甲</td>", b.Html);
+			Assert.Contains("R1贷乙", b.Html);
+			b.Post(new() { ["droTJ"] = "2" }, "cmdQuery.x");
+			Assert.DoesNotContain("R1贷甲", b.Html);
+			Assert.Contains("<td>到校贷款</td><td>R1贷乙</td>", b.Html);
+			b.Post(new() { ["droTJ"] = "", ["txtRqb"] = "2025-01-01" }, "cmdQuery.x");	// begun since
+			Assert.DoesNotContain("R1贷甲", b.Html);
+			Assert.Contains("R1贷乙", b.Html);
+			Assert.Contains("doPrint.aspx?reportID=wjxstjReport", b.Post(new(), "$Linkbutton1"));
+			Assert.Contains("6000", b.Get("NsoftReport/doPrint.aspx?reportID=wjxstjReport"));
+			b.Get("StudentRecords/dkxxtj.aspx");
+			Assert.Matches("window.open\\('[^']*exportfile.aspx\\?url=[^']*学生贷款信息.csv", b.Post(new(), "$lnkToExcel"));
+		}
+		finally { Site.Sql("delete from xj_dkxxb where dkyy like N'R1贷%'"); }
 	}
 }
