@@ -11,7 +11,7 @@ namespace Gmis.Tests;
 /// akcxzcjdprint (选择成绩登记表, CourseScorePage's print for school 10344) and its print akcxzcjdprint1 (class CourseGradeSheetPage), akcjhlrcjprint (the print of CourseGradeEntryPage),
 /// pjjdcx (class GpaQueryPage: 学位课平均绩点查询), TranscriptPrintPage (硕士研究生成绩单打印),
 /// pjjdxswh (绩点系数维护), StudentAverageScores (学生平均成绩查询),
-/// NormalizedGradeReportPage (规格化成绩查询).</summary>
+/// NormalizedGradeReportPage (规格化成绩查询), ScoreQueryPage (学生成绩查询(院系)).</summary>
 [Collection("site")]
 public class Grades2Tests
 {
@@ -327,5 +327,25 @@ public class Grades2Tests
 		Assert.Contains("(共有1人)", b.Html);	// academic students at school only
 		Assert.Contains("<td>G2H01</td><td>规一</td><td>&nbsp;</td><td>测试一院</td><td>一院专业</td><td>87.5</td>", b.Html);
 		Assert.Contains("/out/gghcj.dbf')", b.Post(new() { ["SearchNj1$drpnj"] = "2063" }, "$lnkToExcel"));
+	}
+
+	[Fact]
+	public void ScoreQueryListsTheUsersDepartmentsStudentsWithCredits()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('G2Q', N'查询院')
+			insert into py_zy (zydm, mc, zxf) values ('G2QZ', N'查询专业', 30)
+			insert into sys_user (userid, username, passwd, ssyx, role, status) values ('g2qyx', N'查询秘书', 'pw', 'G2Q', '', '0') insert into t_comm_useringroup (userid, groupcode) values ('g2qyx', 'system')
+			insert into xj (xh, xm, xb, yxsh, zydm, xsfl, status) values ('G2Q01', N'查甲', N'男', 'G2Q', 'G2QZ', '31', '1'), ('G2Q02', N'查乙', N'女', 'G2Q', 'G2QZ', '11', '1')
+			insert into py_cj (xh, termcode, kcbh, cj, kcxf, xwk, cjsx) values ('G2Q01', '1', 'G2QK1', 80, 3, '1', '1'), ('G2Q01', '1', 'G2QK2', 50, 2, '0', '0')");
+		var b = new Browser();
+		b.Login("g2qyx", "pw");
+		Assert.Contains("<a href=\"Grades/ScoreQueryPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/ScoreQueryPage.aspx");
+		Assert.Contains("(共:1人)", b.Html);	// xsfl 1x and 2x are left out
+		Assert.Contains("<td>G2Q01</td><td>查甲</td><td>男</td><td>查询院</td><td>查询专业</td><td>&nbsp;</td><td>30.0</td><td>5.0</td><td>3.0</td><td>通过</td>", b.Html);
+		b.Post(new() { ["xm"] = "无此人" }, "cmdQuery.x");
+		Assert.Contains("(共:0人)", b.Html);
+		Assert.Contains("doPrint.aspx?reportID=wjxstjReport", b.Post(new() { ["xm"] = "" }, "$Linkbutton1"));
+		Assert.Contains("查询专业", b.Get("NsoftReport/doPrint.aspx?reportID=wjxstjReport"));
 	}
 }
