@@ -28,7 +28,7 @@ namespace Gmis.Degree
 		{
 			if(ts.IsNull(Session["xslwglsql"],"").ToString()!="")
 			{
-				System.Data.DataTable dt =new Nsoft.Common.CommonData().GetDataTable(Session["xslwglsql"].ToString());//获得数据通用方法，
+				System.Data.DataTable dt =new LogicLayer.CommonData().GetDataTable(Session["xslwglsql"].ToString());//获得数据通用方法，
 				pager.RecordCount=dt.Rows.Count;//重定位RecordCount
 				pager.PageSize=1;//设置每页显示1条信息
 				pager.CurrentPageIndex=int.Parse(ts.IsNull(Session["page"],"1").ToString());
@@ -36,7 +36,7 @@ namespace Gmis.Degree
 				pager.CustomInfoText+=" 当前文章是第：<font color='red'><b>"+pager.CurrentPageIndex.ToString()+"</b></font>";
 				
 				dt.Clear();
-				dt =new Nsoft.Common.CommonData().GetDataTable(Session["xslwglsql"].ToString(),pager.PageSize,pager.CurrentPageIndex);
+				dt =new LogicLayer.CommonData().GetDataTable(Session["xslwglsql"].ToString(),pager.PageSize,pager.CurrentPageIndex);
 				dgData.DataSource=dt.DefaultView;
 				dgData.DataBind();
 			}

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>degree-2: xwsb_gxjszzjs (高校教师在职硕士学位上报, an UltraWebGrid that pages, DBF export); yxxwlw_ss, yxxwlw_bs (优秀硕士/博士学位论文审核), yxlwsq, yxlwsqPrint (an application and its print); fwhcltj, fwhcltjprint (分委员会讨论材料统计 and its print); fwhcltj_xslwcgSearch (a student's papers and awards); dyxwsbPrint (DegreeDeclarationPage's print); xslwkgl (学生论文库管理); hzgjpPrint, hzgjpPrint1 (汇总表决票打印); xw_syjdsprint, xw_syjdsprint1 (学位授予决定书打印); fxlsxwsh (专业学位论文审核).</summary>
+/// <summary>degree-2: xwsb_gxjszzjs (高校教师在职硕士学位上报, an UltraWebGrid that pages, DBF export); yxxwlw_ss, yxxwlw_bs (优秀硕士/博士学位论文审核), yxlwsq, yxlwsqPrint (an application and its print); fwhcltj, fwhcltjprint (分委员会讨论材料统计 and its print); fwhcltj_xslwcgSearch (a student's papers and awards); dyxwsbPrint (DegreeDeclarationPage's print); xslwkgl (学生论文库管理); hzgjpPrint, hzgjpPrint1 (汇总表决票打印); xw_syjdsprint, xw_syjdsprint1 (学位授予决定书打印); fxlsxwsh (专业学位论文审核); xslwkgllist (a paper at a time from a query in Session, which no page sets).</summary>
 [Collection("site")]
 public class Degree2Tests
 {
@@ -211,5 +211,15 @@ public class Degree2Tests
 		Assert.DoesNotContain("D2A02", b.Html);
 		b.Post(new(), "$dgData$ctl01$LinkButton1");
 		Assert.Contains("(共有0条)", b.Html);
+	}
+
+	[Fact]
+	public void ThePaperBrowserWithoutAQueryShowsNothingAndGoesBackToThePaperLibrary()
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.DoesNotContain("<td>", b.Get("Degree/xslwkgllist.aspx"));
+		b.Post(new(), "$LinkButton1");
+		Assert.EndsWith("Degree/xslwkgl.aspx", b.Url.ToString());
 	}
 }
