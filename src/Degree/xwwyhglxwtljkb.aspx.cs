@@ -6,7 +6,6 @@ using System.Web.UI.WebControls;
 
 
 using Nsoft.Common;
-using Nsoft.Function;
 using GmisData;
 
 namespace Gmis.Degree

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>degree-2: xwsb_gxjszzjs (高校教师在职硕士学位上报, an UltraWebGrid that pages, DBF export); yxxwlw_ss, yxxwlw_bs (优秀硕士/博士学位论文审核), yxlwsq, yxlwsqPrint (an application and its print); fwhcltj, fwhcltjprint (分委员会讨论材料统计 and its print); fwhcltj_xslwcgSearch (a student's papers and awards); dyxwsbPrint (DegreeDeclarationPage's print); xslwkgl (学生论文库管理); hzgjpPrint, hzgjpPrint1 (汇总表决票打印); xw_syjdsprint, xw_syjdsprint1 (学位授予决定书打印); fxlsxwsh (专业学位论文审核); xslwkgllist (a paper at a time from a query in Session, which no page sets).</summary>
+/// <summary>degree-2: xwsb_gxjszzjs (高校教师在职硕士学位上报, an UltraWebGrid that pages, DBF export); yxxwlw_ss, yxxwlw_bs (优秀硕士/博士学位论文审核), yxlwsq, yxlwsqPrint (an application and its print); fwhcltj, fwhcltjprint (分委员会讨论材料统计 and its print); fwhcltj_xslwcgSearch (a student's papers and awards); dyxwsbPrint (DegreeDeclarationPage's print); xslwkgl (学生论文库管理); hzgjpPrint, hzgjpPrint1 (汇总表决票打印); xw_syjdsprint, xw_syjdsprint1 (学位授予决定书打印); fxlsxwsh (专业学位论文审核); xwwyhglxwtljkb (学位委员会讨论结果); xslwkgllist (a paper at a time from a query in Session, which no page sets).</summary>
 [Collection("site")]
 public class Degree2Tests
 {
@@ -221,5 +221,23 @@ public class Degree2Tests
 		Assert.DoesNotContain("<td>", b.Get("Degree/xslwkgllist.aspx"));
 		b.Post(new(), "$LinkButton1");
 		Assert.EndsWith("Degree/xslwkgl.aspx", b.Url.ToString());
+	}
+
+	[Fact]
+	public void ListsACommitteesApprovedDiscussionsOfAYearAndType()
+	{
+		Site.Sql("insert into xk_xwh (xwhbh, xwhmc, qybz) values ('D2V1', N'结果分委会', '1')");
+		Site.Sql("insert into dm_xwlx (xwlxm, xwlx) values ('D2V', N'结果类型')");
+		foreach (var (xh, shjg) in new[] { ("D2V01", "1"), ("D2V02", "0") })
+			Site.Sql("insert into xw_fwhxx (xh, xm, xwhdm, synd, pc, xwlxm, shjg, lwtm) values (@p0, @p1, 'D2V1', '2095', N'D2批', 'D2V', @p2, N'结果论文')", xh, "果" + xh, shjg);
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Degree/xwwyhglxwtljkb.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("Degree/xwwyhglxwtljkb.aspx");
+		b.Post(new() { ["drpnf"] = "2095" }, "$drpnf");
+		b.Post(new() { ["drpxwhdm"] = "D2V1", ["drppc"] = "D2批", ["drpxwlx"] = "D2V" }, "cmdQuery.x");
+		Assert.Contains("讨论信息清单(共1人)", b.Html);
+		Assert.Contains("<td>D2V01</td><td>果D2V01</td><td>结果论文</td>", b.Html);
+		Assert.DoesNotContain("D2V02", b.Html);
 	}
 }

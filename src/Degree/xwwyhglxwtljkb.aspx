@@ -1,0 +1,23 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Gmis.Degree.xwwyhglxwtljkb" %>
+<html><head><title>学位委员会讨论结果</title></head>
+<body>
+<form id="Form1" method="post" runat="server">
+学位分委员会:<asp:DropDownList id="drpxwhdm" runat="server" />
+年度:<asp:DropDownList id="drpnf" runat="server" AutoPostBack="True" />
+批次:<asp:DropDownList id="drppc" runat="server" />
+学位类型:<asp:DropDownList id="drpxwlx" runat="server" />
+<input id="cmdQuery" type="image" alt="查询" runat="server" />
+<asp:LinkButton id="Linkbutton2" runat="server">打印</asp:LinkButton>
+<asp:LinkButton id="cmdRefresh" runat="server">刷新</asp:LinkButton>
+<asp:Label id="lblNum" runat="server" /> <asp:HyperLink id="lnkExit" runat="server" NavigateUrl="javascript:history.back()">返回</asp:HyperLink>
+<asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False">
+<Columns>
+<asp:BoundColumn DataField="xh" HeaderText="学号" />
+<asp:BoundColumn DataField="xm" HeaderText="姓名" />
+<asp:BoundColumn DataField="lwtm" HeaderText="论文题目" />
+<asp:BoundColumn DataField="synd" HeaderText="年度" />
+<asp:BoundColumn DataField="pc" HeaderText="批次" />
+</Columns>
+</asp:DataGrid>
+</form>
+</body></html>
