@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>degree-2: xwsb_gxjszzjs (高校教师在职硕士学位上报, an UltraWebGrid that pages, DBF export); yxxwlw_ss, yxxwlw_bs (优秀硕士/博士学位论文审核), yxlwsq, yxlwsqPrint (an application and its print); fwhcltj, fwhcltjprint (分委员会讨论材料统计 and its print); fwhcltj_xslwcgSearch (a student's papers and awards); dyxwsbPrint (DegreeDeclarationPage's print); xslwkgl (学生论文库管理); hzgjpPrint, hzgjpPrint1 (汇总表决票打印); xw_syjdsprint, xw_syjdsprint1 (学位授予决定书打印); fxlsxwsh (专业学位论文审核); xwwyhglxwtljkb (学位委员会讨论结果); xslwkgllist (a paper at a time from a query in Session, which no page sets).</summary>
+/// <summary>degree-2: xwsb_gxjszzjs (高校教师在职硕士学位上报, an UltraWebGrid that pages, DBF export); yxxwlw_ss, yxxwlw_bs (优秀硕士/博士学位论文审核), yxlwsq, yxlwsqPrint (an application and its print); fwhcltj, fwhcltjprint (分委员会讨论材料统计 and its print); fwhcltj_xslwcgSearch (a student's papers and awards); dyxwsbPrint (DegreeDeclarationPage's print); xslwkgl (学生论文库管理); hzgjpPrint, hzgjpPrint1 (汇总表决票打印); xw_syjdsprint, xw_syjdsprint1 (学位授予决定书打印); fxlsxwsh (专业学位论文审核); xwwyhglxwtljkb (学位委员会讨论结果); zybjpprint, zybjpprint1 (专业表决票打印); xslwkgllist (a paper at a time from a query in Session, which no page sets).</summary>
 [Collection("site")]
 public class Degree2Tests
 {
@@ -239,5 +239,34 @@ public class Degree2Tests
 		Assert.Contains("讨论信息清单(共1人)", b.Html);
 		Assert.Contains("<td>D2V01</td><td>果D2V01</td><td>结果论文</td>", b.Html);
 		Assert.DoesNotContain("D2V02", b.Html);
+	}
+
+	[Fact]
+	public void ListsACommitteesBallotListOfAYearBatchAndTypeAndPrintsItOnce()
+	{
+		Site.Sql("insert into py_zy (zydm, mc) values ('D2ZY', N'表决专业')");
+		Site.Sql("insert into dm_xwlx (xwlxm, xwlx) values ('D2B', N'表决类型')");
+		Site.Sql("insert into dm_xslb (xslbm, xwlx) values ('D2BL', 'D2B')");
+		Site.Sql("insert into xk_xwh (xwhbh, xwhmc, qybz) values ('D2B1', N'表决分委会', '1')");
+		foreach (var (xh, pc) in new[] { ("D2B01", "D2一"), ("D2B02", "D2二") })
+		{
+			Site.Sql("insert into xj (xh, xm, xsfl, zydm, xslb) values (@p0, @p1, '10', 'D2ZY', 'D2BL')", xh, "票" + xh);
+			Site.Sql("insert into xw_fwh_tlmdscb (nd, pc, xh, fwhbh) values ('2096', @p0, @p1, 'D2B1')", pc, xh);
+		}
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Degree/zybjpprint.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("Degree/zybjpprint.aspx");
+		b.Post(new() { ["drofwh"] = "D2B1" }, "$drofwh");
+		b.Post(new() { ["drpnf"] = "2096" }, "$drpnf");
+		b.Post(new() { ["drppc"] = "D2二", ["cboXWLX"] = "D2B" }, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains("<td>D2B02</td><td>票D2B02</td><td>表决专业</td>", b.Html);
+		Assert.DoesNotContain("D2B01", b.Html);
+		Assert.Contains("window.open('zybjpprint1.aspx')", b.Post(new(), "$Linkbutton1"));
+		Assert.Contains("表决分委会<br>2096年度D2二表决类型__________表决票", b.Get("Degree/zybjpprint1.aspx"));
+		Assert.Contains("<tr><td>D2B02</td><td>票D2B02</td><td>表决专业</td>", b.Html);
+		Assert.Contains("表决分委会主席签名", b.Html);
+		Assert.DoesNotContain("D2B02", b.Get("Degree/zybjpprint1.aspx"));
 	}
 }
