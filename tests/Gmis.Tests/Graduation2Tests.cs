@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>graduation-2: 留学过程信息添加(TrainingRecordAddPage), 留学过程信息修改(TrainingRecordEditPage), 研究生综合考核(StudentAssessmentList yjszhkhlist, StudentAssessmentEdit yjszhkh, StudentAssessmentPrint yjszhkhprint), 就业信息登记(EmploymentList, jyxxdjEdit), 就业信息导出(EmploymentExport), 拟毕业名单确定(GraduateListPage nbymdqd), 拟毕业生添加(pqzssc_add), 拟毕业名单维护(GraduateListPage2 pqzgsc), 协议书号编排(AgreementNumberPage xyshbp), 派遣资格库上报(QualificationListPage pqzgksb), 论文评审清单(ThesisReviewRequestPage, ThesisReviewRequestPrintPage), Graduation/exportfile (download of an uploaded file).</summary>
+/// <summary>graduation-2: 留学过程信息添加(TrainingRecordAddPage), 留学过程信息修改(TrainingRecordEditPage), 研究生综合考核(StudentAssessmentList yjszhkhlist, StudentAssessmentEdit yjszhkh, StudentAssessmentPrint yjszhkhprint), 就业信息登记(EmploymentList, jyxxdjEdit), 就业信息导出(EmploymentExport), 拟毕业名单确定(GraduateListPage nbymdqd), 拟毕业生添加(pqzssc_add), 拟毕业名单维护(GraduateListPage2 pqzgsc), 协议书号编排(AgreementNumberPage xyshbp), 派遣资格库上报(QualificationListPage pqzgksb), 论文评审清单(ThesisReviewRequestPage, ThesisReviewRequestPrintPage), Graduation/exportfile (download of an uploaded file), 单位博士点学科代码(UnitDisciplinePage).</summary>
 [Collection("site")]
 public class Graduation2Tests
 {
@@ -273,6 +273,38 @@ public class Graduation2Tests
 		Assert.Equal("a.txt", resp.Content.Headers.ContentDisposition.FileName);
 		Assert.Contains("alert('未找到相关的文件！该文件可能已被移动或删除。')", b.Get("Graduation/exportfile.aspx?url=../web.config&filename=a.txt"));
 	}
+
+	/// <summary>UnitDisciplinePage (?dwdm= of a 盲审单位): adds a unit's 博士点学科代码 and changes it; a code is required and may be used once per unit.</summary>
+	[Fact]
+	public void UnitDisciplineAddsAndChangesTheCodes()
+	{
+		Site.Sql("insert into xk_wsdwjbxx (dwdm, dwmc, dwbz) values ('G2DW1', N'学科单位甲', '2')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("学科单位甲", b.Get("Graduation/UnitDisciplinePage.aspx?dwdm=G2DW1"));
+		b.Post(new() { ["txtxkdm"] = "G2X701" }, "$" + Button(b, "lnkAdd"));
+		Assert.Contains("G2X701", b.Html);
+		Assert.Contains("博士点学科代码不可以重复,请确定后输入!", b.Post(new() { ["txtxkdm"] = "G2X701" }, "$" + Button(b, "lnkAdd")));
+		Assert.Contains("博士点学科代码不可为空!", b.Post(new() { ["txtxkdm"] = "" }, "$" + Button(b, "lnkAdd")));
+		b.Post(new(), "$" + Button(b, "lnkEdit"));
+		b.Post(new() { ["txtxkdm1"] = "G2X702" }, "$" + Button(b, "lnkUpdate"));
+		Assert.Contains("G2X702", b.Html);
+		Assert.DoesNotContain("G2X701", b.Html);
+	}
+
+	/// <summary>UnitDisciplinePage: 删除 removes the code from the unit.</summary>
+	[Fact]
+	public void UnitDisciplineDeletesACode()
+	{
+		Site.Sql("insert into dm_gxbsdjlb (gxdwdm, bsdxkdm) values ('G2DW2', 'G2X801')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("G2X801", b.Get("Graduation/UnitDisciplinePage.aspx?dwdm=G2DW2"));
+		Assert.DoesNotContain("G2X801", b.Post(new(), "$" + Button(b, "LinkButton1")));
+	}
+
+	// the postback target of the grid's link button with that id
+	static string Button(Browser b, string id) => Regex.Match(b.Html, @"dgData\$ctl\d+\$" + id).Value;
 
 	// posts the form as multipart/form-data (the pages read their file input), with a small file in filefj when fileName is given
 	static void PostWithFile(Browser b, Dictionary<string, string> fields, string target, string fileName)
