@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>graduation-2: 留学过程信息添加(TrainingRecordAddPage), 留学过程信息修改(TrainingRecordEditPage), 研究生综合考核(StudentAssessmentList yjszhkhlist, StudentAssessmentEdit yjszhkh, StudentAssessmentPrint yjszhkhprint), 就业信息登记(EmploymentList, jyxxdjEdit), 就业信息导出(EmploymentExport), 拟毕业名单确定(GraduateListPage nbymdqd), 拟毕业生添加(pqzssc_add), 拟毕业名单维护(GraduateListPage2 pqzgsc), 协议书号编排(AgreementNumberPage xyshbp), 派遣资格库上报(QualificationListPage pqzgksb), 论文评审清单(ThesisReviewRequestPage, ThesisReviewRequestPrintPage), Graduation/exportfile (download of an uploaded file), 单位博士点学科代码(UnitDisciplinePage).</summary>
+/// <summary>graduation-2: 留学过程信息添加(TrainingRecordAddPage), 留学过程信息修改(TrainingRecordEditPage), 研究生综合考核(StudentAssessmentList yjszhkhlist, StudentAssessmentEdit yjszhkh, StudentAssessmentPrint yjszhkhprint), 就业信息登记(EmploymentList, jyxxdjEdit), 就业信息导出(EmploymentExport), 拟毕业名单确定(GraduateListPage nbymdqd), 拟毕业生添加(pqzssc_add), 拟毕业名单维护(GraduateListPage2 pqzgsc), 协议书号编排(AgreementNumberPage xyshbp), 派遣资格库上报(QualificationListPage pqzgksb), 论文评审清单(ThesisReviewRequestPage, ThesisReviewRequestPrintPage), Graduation/exportfile (download of an uploaded file), 单位博士点学科代码(UnitDisciplinePage), 毕业答辩结果查询(bydbjgcx).</summary>
 [Collection("site")]
 public class Graduation2Tests
 {
@@ -301,6 +301,31 @@ public class Graduation2Tests
 		b.Login("admin", "admin123");
 		Assert.Contains("G2X801", b.Get("Graduation/UnitDisciplinePage.aspx?dwdm=G2DW2"));
 		Assert.DoesNotContain("G2X801", b.Post(new(), "$" + Button(b, "LinkButton1")));
+	}
+
+	/// <summary>bydbjgcx: the defence results of the students found, 通过 when the thesis passed (status 2 or more and bydbtg '1'); the 通过/未通过 choice filters them; 打印 hands them to the report.</summary>
+	[Fact]
+	public void DefenseResultsAreListedFilteredAndPrinted()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('G2JG', N'结果学院')");
+		Site.Sql("insert into py_zy (zydm, mc) values ('G2JGZ', N'结果专业')");
+		Site.Sql("insert into dm_xslb (xslbm, xslb) values ('G2JL', N'结果类别')");
+		Site.Sql("insert into xj (xh, xm, nj, yxsh, zydm, xslb) values ('G2JG01', N'结果甲', '2096', 'G2JG', 'G2JGZ', 'G2JL'), ('G2JG02', N'结果乙', '2096', 'G2JG', 'G2JGZ', 'G2JL')");
+		Site.Sql("insert into xj_dblwxxb (xh, lwtm, status, bydbtg) values ('G2JG01', N'甲论文', '3', '1'), ('G2JG02', N'乙论文', '1', '0')");
+		Site.Sql("insert into xw_lwdbxx (xh, dbrq, cjbjs, tys, qqs, fds) values ('G2JG01', '2096-06-01', 5, 5, 0, 0), ('G2JG02', '2096-06-02', 5, 2, 1, 2)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/bydbjgcx.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/bydbjgcx.aspx");
+		b.Post(new() { ["drpCode1"] = "like", ["txtxhValue"] = "G2JG" }, "Image2.x");
+		Assert.Contains("(共有2人)", b.Html);
+		Assert.Contains("<td>G2JG01</td><td>结果甲</td><td>结果类别</td><td>结果学院</td><td>甲论文</td><td>2096/06/01</td><td>5</td><td>5</td><td>0</td><td>0</td><td>通过</td>", b.Html);
+		Assert.Contains("<td>G2JG02</td><td>结果乙</td><td>结果类别</td><td>结果学院</td><td>乙论文</td><td>2096/06/02</td><td>5</td><td>2</td><td>1</td><td>2</td><td>未通过</td>", b.Html);
+		b.Post(new() { ["jl"] = "rdowtg" }, "$rdowtg");
+		Assert.Contains("(共有1人)", b.Html);
+		Assert.Contains("结果乙", b.Html);
+		Assert.Contains("/NsoftReport/doPrint.aspx?reportID=wjxstjReport", b.Post(new(), "$Linkbutton2"));
+		Assert.Contains("结果乙", b.Get("NsoftReport/doPrint.aspx?reportID=wjxstjReport"));
 	}
 
 	// the postback target of the grid's link button with that id
