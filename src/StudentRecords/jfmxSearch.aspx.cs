@@ -6,7 +6,6 @@ using System.Web.SessionState;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using Gmis.QueryCommon;
 using GmisData;
 using NsoftReport;
 namespace Gmis.StudentRecords

@@ -4,7 +4,7 @@ using Xunit;
 namespace Gmis.Tests;
 
 /// <summary>studentrecords-1: StudentLoanPage, SupervisorTaskNotice with SupervisorTaskNoticePrint, student_cfxx (学生处分),
-/// VisitingStudentQueryPage (进修生查询), ptslist, pts (进修生管理, 登记), RegistrationFieldControl (信息录入字段控制), ExamScoreListPage, StudentTestScoreList (统考成绩), changeds, changedsView (导师变更, 变更记录), StudentInfoListPage with StudentInfoPrintPage (学籍卡打印), PoliticalStatusPage (政治面貌修改), dabsgl with dabsprint (档案报送管理, 信封打印) and student_dadj (档案材料登记), DadjGl with student_dadj1 (档案登记管理, 批量登记), exportfile (下载导出的 xj.dbf), StudentRosterPrint (学历生名单打印) with xlsmddy1 (its print page, of studentrecords-2), qfxxtj (欠费信息统计), dkxxtj (贷款信息统计).</summary>
+/// VisitingStudentQueryPage (进修生查询), ptslist, pts (进修生管理, 登记), RegistrationFieldControl (信息录入字段控制), ExamScoreListPage, StudentTestScoreList (统考成绩), changeds, changedsView (导师变更, 变更记录), StudentInfoListPage with StudentInfoPrintPage (学籍卡打印), PoliticalStatusPage (政治面貌修改), dabsgl with dabsprint (档案报送管理, 信封打印) and student_dadj (档案材料登记), DadjGl with student_dadj1 (档案登记管理, 批量登记), exportfile (下载导出的 xj.dbf), StudentRosterPrint (学历生名单打印) with xlsmddy1 (its print page, of studentrecords-2), qfxxtj (欠费信息统计), dkxxtj (贷款信息统计), jfmxSearch (缴费明细查询).</summary>
 [Collection("site")]
 public class StudentRecords1Tests
 {
@@ -425,5 +425,28 @@ public class StudentRecords1Tests
 			Assert.Matches("window.open\\('[^']*exportfile.aspx\\?url=[^']*学生贷款信息.csv", b.Post(new(), "$lnkToExcel"));
 		}
 		finally { Site.Sql("delete from xj_dkxxb where dkyy like N'R1贷%'"); }
+	}
+
+	[Fact]
+	public void PaymentDetailsListPaidFeesByYearAndKind()
+	{
+		CoreTests.Codes();
+		Site.Sql("insert into dm_xffylb (dm, dmmc) values ('R1F', N'R1学费') insert into xj_xsjfjlb (xh, fylb, jfrq, jfje, nd) values ('C0001', 'R1F', '2091-03-01', 5000, '2091'), ('C0003', 'R1F', '2091-04-01', 7000, '2091')");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			Assert.Contains("<a href=\"StudentRecords/jfmxSearch.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=11"));
+			b.Get("StudentRecords/jfmxSearch.aspx");
+			b.Post(new() { ["drpnd"] = "2091", ["drpfylb"] = "R1F" }, "cmdQuery.x");
+			Assert.Contains("(共:2条)", b.Html);
+			Assert.Contains("<td>C0001</td><td>张一</td><td>测试一院</td><td>一院专业</td><td>2091</td><td>2091-03-01</td><td>5000.00</td><td>R1学费</td>", b.Html);
+			b.Post(new() { ["lb"] = "rdozyxws" }, "$rdozyxws");	// 专业学位生 only
+			Assert.Contains("(共:1条)", b.Html);
+			Assert.Contains("<td>C0003</td><td>赵三</td><td>测试一院</td><td>一院工程硕士</td>", b.Html);
+			Assert.Contains("doPrint.aspx?reportID=zyxwsjfmxReport", b.Post(new(), "$Linkbutton1"));
+			Assert.Contains("7000", b.Get("NsoftReport/doPrint.aspx?reportID=zyxwsjfmxReport"));
+		}
+		finally { Site.Sql("delete from xj_xsjfjlb where fylb = 'R1F' delete from dm_xffylb where dm = 'R1F'"); }
 	}
 }
