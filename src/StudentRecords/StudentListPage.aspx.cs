@@ -134,8 +134,8 @@ namespace Gmis.StudentRecords
 		{
 			if (e.Item.ItemIndex>=0)
 			{	
-				((WebControl)e.Item).Attributes.Add("onMouseOver","javascript:this.bgColor='#C7F8AE';");
-				((WebControl)e.Item).Attributes.Add("onMouseOut","javascript:this.bgColor='#ffffff';");
+				((System.Web.UI.WebControls.WebControl)e.Item).Attributes.Add("onMouseOver","javascript:this.bgColor='#C7F8AE';");
+				((System.Web.UI.WebControls.WebControl)e.Item).Attributes.Add("onMouseOut","javascript:this.bgColor='#ffffff';");
 			}				
 			LinkButton lb=(LinkButton)e.Item.FindControl("LinkButton1");
 			if (lb !=null) lb.Attributes.Add("onclick","return confirm('确定要删除该记录吗?')");

@@ -4,7 +4,7 @@ using Xunit;
 namespace Gmis.Tests;
 
 /// <summary>studentrecords-1: StudentLoanPage, SupervisorTaskNotice with SupervisorTaskNoticePrint, student_cfxx (学生处分),
-/// VisitingStudentQueryPage (进修生查询), ptslist, pts (进修生管理, 登记), RegistrationFieldControl (信息录入字段控制), ExamScoreListPage, StudentTestScoreList (统考成绩), changeds, changedsView (导师变更, 变更记录), StudentInfoListPage with StudentInfoPrintPage (学籍卡打印), PoliticalStatusPage (政治面貌修改), dabsgl with dabsprint (档案报送管理, 信封打印) and student_dadj (档案材料登记), DadjGl with student_dadj1 (档案登记管理, 批量登记), exportfile (下载导出的 xj.dbf), StudentRosterPrint (学历生名单打印) with xlsmddy1 (its print page, of studentrecords-2), qfxxtj (欠费信息统计), dkxxtj (贷款信息统计), jfmxSearch (缴费明细查询).</summary>
+/// VisitingStudentQueryPage (进修生查询), ptslist, pts (进修生管理, 登记), RegistrationFieldControl (信息录入字段控制), ExamScoreListPage, StudentTestScoreList (统考成绩), changeds, changedsView (导师变更, 变更记录), StudentInfoListPage with StudentInfoPrintPage (学籍卡打印), PoliticalStatusPage (政治面貌修改), dabsgl with dabsprint (档案报送管理, 信封打印) and student_dadj (档案材料登记), DadjGl with student_dadj1 (档案登记管理, 批量登记), exportfile (下载导出的 xj.dbf), StudentRosterPrint (学历生名单打印) with xlsmddy1 (its print page, of studentrecords-2), qfxxtj (欠费信息统计), dkxxtj (贷款信息统计), jfmxSearch (缴费明细查询), StudentListPage (同等学力人员名单).</summary>
 [Collection("site")]
 public class StudentRecords1Tests
 {
@@ -448,5 +448,31 @@ public class StudentRecords1Tests
 			Assert.Contains("7000", b.Get("NsoftReport/doPrint.aspx?reportID=zyxwsjfmxReport"));
 		}
 		finally { Site.Sql("delete from xj_xsjfjlb where fylb = 'R1F' delete from dm_xffylb where dm = 'R1F'"); }
+	}
+
+	[Fact]
+	public void EquivalentStudentListFiltersAndDeletes()
+	{
+		CoreTests.Codes();
+		Site.Sql("insert into xj (xh, xm, xb, yxsh, zydm, xsfl, status) values ('R1L01', N'同等甲', N'男', 'C1', 'C101', '30', '1'), ('R1L02', N'同等乙', N'女', 'C2', 'C201', '30', '1')");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			Assert.Contains("<a href=\"StudentRecords/StudentListPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=11"));
+			b.Get("StudentRecords/StudentListPage.aspx");
+			Assert.Matches("<td>R1L01</td><td><a [^>]*>同等甲</a></td><td>男</td>", b.Html);
+			Assert.DoesNotContain("C0001", b.Html);	// only 同等学力 (xsfl 3x)
+			b.Post(new() { ["drpyx"] = "C2" }, "cmdQuery.x");
+			Assert.DoesNotContain("R1L01", b.Html);
+			Assert.Contains("<td>R1L02</td>", b.Html);
+			b.Post(new(), "$" + RowButton(b.Html, "R1L02", "LinkButton1"));
+			Assert.DoesNotContain("R1L02", b.Html);
+			b.Post(new() { ["drpyx"] = "" }, "cmdQuery.x");
+			Assert.Contains("<td>R1L01</td>", b.Html);
+			Assert.DoesNotContain("R1L02", b.Html);
+			Assert.Contains("<title>学生基本信息</title>", b.Post(new(), "$cmdAdd"));	// on to the add page
+		}
+		finally { Site.Sql("delete from xj where xh like 'R1L%'"); }
 	}
 }
