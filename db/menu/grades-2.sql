@@ -25,3 +25,6 @@ GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('13k1', N'学生成绩查询(院系)', 'Grades/ScoreQueryPage.aspx', '2', '13', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '13k1')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('13k2', N'英语免修成绩查询', 'Grades/ScoreQueryPage2.aspx', '2', '13', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '13k2')
+GO

@@ -11,7 +11,8 @@ namespace Gmis.Tests;
 /// akcxzcjdprint (选择成绩登记表, CourseScorePage's print for school 10344) and its print akcxzcjdprint1 (class CourseGradeSheetPage), akcjhlrcjprint (the print of CourseGradeEntryPage),
 /// pjjdcx (class GpaQueryPage: 学位课平均绩点查询), TranscriptPrintPage (硕士研究生成绩单打印),
 /// pjjdxswh (绩点系数维护), StudentAverageScores (学生平均成绩查询),
-/// NormalizedGradeReportPage (规格化成绩查询), ScoreQueryPage (学生成绩查询(院系)).</summary>
+/// NormalizedGradeReportPage (规格化成绩查询), ScoreQueryPage (学生成绩查询(院系)),
+/// ScoreQueryPage2 (英语免修成绩查询).</summary>
 [Collection("site")]
 public class Grades2Tests
 {
@@ -347,5 +348,26 @@ public class Grades2Tests
 		Assert.Contains("(共:0人)", b.Html);
 		Assert.Contains("doPrint.aspx?reportID=wjxstjReport", b.Post(new() { ["xm"] = "" }, "$Linkbutton1"));
 		Assert.Contains("查询专业", b.Get("NsoftReport/doPrint.aspx?reportID=wjxstjReport"));
+	}
+
+	[Fact]
+	public void EnglishExemptionScoresOfADepartmentsProfessionalStudents()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('G2E', N'免修院')
+			insert into xk_sbxwzy (xwzydm, xwzymc) values ('G2EZ', N'免修专业')
+			insert into dm_rxqsf (rxqsfm, rxqsf) values ('G2', N'免修方式')
+			insert into xj (xh, xm, yxsh, zydm, xsfl) values ('G2M01', N'免甲', 'G2E', 'G2EZ', '21'), ('G2M02', N'免乙', 'G2E', 'G2EZ', '11')
+			insert into yytk_bxcj (kqbh, xh, xm, cs, rxfs, cxcj) select convert(varchar, termCode), 'G2M01', N'免甲', 2, 'G2', 66 from py_tabterm where currentxq = '1'
+			insert into yytk_bxcj (kqbh, xh, xm, cs, rxfs, cxcj) select convert(varchar, termCode), 'G2M02', N'免乙', 1, 'G2', 70 from py_tabterm where currentxq = '1'
+			insert into py_cj (xh, termcode, kcbh, cj) values ('G2M01', '1', 'S00021', 75)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Grades/ScoreQueryPage2.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/ScoreQueryPage2.aspx");
+		Assert.Contains("alert('请输入一样搜索条件')", b.Post(new(), "cmdQuery.x"));
+		b.Get("Grades/ScoreQueryPage2.aspx");
+		b.Post(new() { ["SearchYxZy11$drpyx"] = "G2E" }, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);	// professional students (xsfl 2x) only
+		Assert.Contains("<td>G2M01</td><td>免甲</td><td>免修院</td><td>免修专业</td><td>免修方式</td><td>2026-2027学年第一学期</td><td>66</td><td>2</td><td>75.0</td>", b.Html);
 	}
 }
