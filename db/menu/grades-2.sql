@@ -28,3 +28,6 @@ GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('13k2', N'英语免修成绩查询', 'Grades/ScoreQueryPage2.aspx', '2', '13', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '13k2')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('13k3', N'学生成绩查询(学号)', 'Grades/StudentGradeSearch.aspx', '2', '13', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '13k3')
+GO

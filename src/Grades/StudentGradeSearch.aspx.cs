@@ -7,7 +7,6 @@ using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
 using Nsoft.Common;
 using GmisData;
-using Gmis.QueryProject;
 
 namespace Gmis.Grades
 {

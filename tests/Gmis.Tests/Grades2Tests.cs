@@ -12,7 +12,7 @@ namespace Gmis.Tests;
 /// pjjdcx (class GpaQueryPage: 学位课平均绩点查询), TranscriptPrintPage (硕士研究生成绩单打印),
 /// pjjdxswh (绩点系数维护), StudentAverageScores (学生平均成绩查询),
 /// NormalizedGradeReportPage (规格化成绩查询), ScoreQueryPage (学生成绩查询(院系)),
-/// ScoreQueryPage2 (英语免修成绩查询).</summary>
+/// ScoreQueryPage2 (英语免修成绩查询), StudentGradeSearch (学生成绩查询(学号)).</summary>
 [Collection("site")]
 public class Grades2Tests
 {
@@ -369,5 +369,26 @@ public class Grades2Tests
 		b.Post(new() { ["SearchYxZy11$drpyx"] = "G2E" }, "cmdQuery.x");
 		Assert.Contains("(共:1人)", b.Html);	// professional students (xsfl 2x) only
 		Assert.Contains("<td>G2M01</td><td>免甲</td><td>免修院</td><td>免修专业</td><td>免修方式</td><td>2026-2027学年第一学期</td><td>66</td><td>2</td><td>75.0</td>", b.Html);
+	}
+
+	[Fact]
+	public void StudentGradeSearchShowsAStudentOfTheUsersCollegeWithCredits()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc, xwhbh) values ('G2W1', N'搜索系', 'G2W')
+			insert into sys_user (userid, username, passwd, ssyx, role, status) values ('g2wyx', N'搜索院长', 'pw', 'G2W', '', '0') insert into t_comm_useringroup (userid, groupcode) values ('g2wyx', 'system')
+			insert into xj (xh, xm, yxsh, zydm, xsfl, nj) values ('G2W01', N'搜甲', 'G2W1', 'G2WZ', '11', '2026'), ('G2W02', N'搜乙', 'G2WX', 'G2WZ', '11', '2026')
+			insert into py_pyfa_m (zydm, xsfl, nd, yxsh, xwxf, zxf) values ('G2WZ', '11', '2026', 'G2W1', 18, 32)
+			insert into py_kc (kcbh, kcmc) values ('G2WK1', N'搜索课')
+			insert into py_cj (xh, termcode, kcbh, cj, kcxf, xwk, xxxq) values ('G2W01', '1', 'G2WK1', 79.6, 3, '1', '1'), ('G2W01', '1', 'G2WK2', 40, 2, '0', '1')");
+		var b = new Browser();
+		b.Login("g2wyx", "pw");
+		Assert.Contains("<a href=\"Grades/StudentGradeSearch.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/StudentGradeSearch.aspx");
+		Assert.Contains("输入的学号不正确或该学生不在本院系", b.Post(new() { ["StudentIdBox"] = "G2W02" }, "cmdQuery.x"));
+		b.Post(new() { ["StudentIdBox"] = "G2W01" }, "cmdQuery.x");
+		Assert.Contains("(共:2人)", b.Html);
+		Assert.Contains("<td>G2WK1</td><td>搜索课</td><td>3.0</td><td>80</td>", b.Html);
+		Assert.Contains("已修总学分：<font color=red>3.0</font>", b.Html);	// scores of 60 and above only
+		Assert.Contains("学位分:<font color=red>18.0</font> 总学分:<font color=red>32.0</font>", b.Html);
 	}
 }
