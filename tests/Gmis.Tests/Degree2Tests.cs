@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>degree-2: xwsb_gxjszzjs (高校教师在职硕士学位上报, an UltraWebGrid that pages, DBF export); yxxwlw_ss, yxxwlw_bs (优秀硕士/博士学位论文审核), yxlwsq, yxlwsqPrint (an application and its print); fwhcltj, fwhcltjprint (分委员会讨论材料统计 and its print); fwhcltj_xslwcgSearch (a student's papers and awards); dyxwsbPrint (DegreeDeclarationPage's print); xslwkgl (学生论文库管理); hzgjpPrint, hzgjpPrint1 (汇总表决票打印); xw_syjdsprint, xw_syjdsprint1 (学位授予决定书打印); fxlsxwsh (专业学位论文审核); xwwyhglxwtljkb (学位委员会讨论结果); zybjpprint, zybjpprint1 (专业表决票打印); xslwkgllist (a paper at a time from a query in Session, which no page sets).</summary>
+/// <summary>degree-2: xwsb_gxjszzjs (高校教师在职硕士学位上报, an UltraWebGrid that pages, DBF export); yxxwlw_ss, yxxwlw_bs (优秀硕士/博士学位论文审核), yxlwsq, yxlwsqPrint (an application and its print); fwhcltj, fwhcltjprint (分委员会讨论材料统计 and its print); fwhcltj_xslwcgSearch (a student's papers and awards); dyxwsbPrint (DegreeDeclarationPage's print); xslwkgl (学生论文库管理); hzgjpPrint, hzgjpPrint1 (汇总表决票打印); xw_syjdsprint, xw_syjdsprint1 (学位授予决定书打印); fxlsxwsh (专业学位论文审核); xwwyhglxwtljkb (学位委员会讨论结果); zybjpprint, zybjpprint1 (专业表决票打印); xwsbinfolist (学位上报信息, opening each student's form by kind); xslwkgllist (a paper at a time from a query in Session, which no page sets).</summary>
 [Collection("site")]
 public class Degree2Tests
 {
@@ -268,5 +268,30 @@ public class Degree2Tests
 		Assert.Contains("<tr><td>D2B02</td><td>票D2B02</td><td>表决专业</td>", b.Html);
 		Assert.Contains("表决分委会主席签名", b.Html);
 		Assert.DoesNotContain("D2B02", b.Get("Degree/zybjpprint1.aspx"));
+	}
+
+	[Fact]
+	public void ListsADepartmentsStudentsForTheDegreeReportAndOpensEachOnesFormByKind()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('D2I', N'上报学院')");
+		Site.Sql("insert into dm_jg (dm, dmmc) values ('D2J001', N'上报籍贯')");
+		foreach (var (xh, xsfl, xslb) in new[] { ("D2I01", "10", "1"), ("D2I02", "20", "60") })
+			Site.Sql("insert into xj (xh, xm, xb, yxsh, xzqh, csrq, xsfl, xslb) values (@p0, @p1, N'女', 'D2I', 'D2J001', '1990-03-04', @p2, @p3)", xh, "报" + xh, xsfl, xslb);
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Degree/xwsbinfolist.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("Degree/xwsbinfolist.aspx");
+		b.Post(new() { ["SearchYxZy1$drpyx"] = "D2I" }, "$SearchYxZy1$drpyx");
+		b.Post(new(), "$cmdQuery");
+		Assert.Contains("共2条信息", b.Html);
+		Assert.Contains("<td>D2I01</td><td>报D2I01</td><td>女</td><td>19900304</td><td>&nbsp;</td><td>上报籍贯</td>", b.Html);
+		// the forms (xwsb_*Edit.aspx) have no view yet: the redirect ends on a 404
+		Assert.ThrowsAny<Exception>(() => b.Post(new(), "$dgData$ctl01$lnkEdit"));
+		Assert.Contains("xwsb_xlssEdit.aspx?xh=D2I01", b.Url.ToString());
+		b.Get("Degree/xwsbinfolist.aspx");
+		b.Post(new() { ["SearchYxZy1$drpyx"] = "D2I" }, "$SearchYxZy1$drpyx");
+		b.Post(new(), "$cmdQuery");
+		Assert.ThrowsAny<Exception>(() => b.Post(new(), "$dgData$ctl02$lnkEdit"));
+		Assert.Contains("xwsb_tdxlssEdit.aspx?xh=D2I02", b.Url.ToString());
 	}
 }
