@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>degree-2: xwsb_gxjszzjs (高校教师在职硕士学位上报, an UltraWebGrid that pages, DBF export); yxxwlw_ss, yxxwlw_bs (优秀硕士/博士学位论文审核), yxlwsq, yxlwsqPrint (an application and its print); fwhcltj, fwhcltjprint (分委员会讨论材料统计 and its print); fwhcltj_xslwcgSearch (a student's papers and awards); dyxwsbPrint (DegreeDeclarationPage's print); xslwkgl (学生论文库管理); hzgjpPrint, hzgjpPrint1 (汇总表决票打印); xw_syjdsprint, xw_syjdsprint1 (学位授予决定书打印); fxlsxwsh (专业学位论文审核); xwwyhglxwtljkb (学位委员会讨论结果); zybjpprint, zybjpprint1 (专业表决票打印); xwsbinfolist (学位上报信息, opening each student's form by kind); xslwkgllist (a paper at a time from a query in Session, which no page sets).</summary>
+/// <summary>degree-2: xwsb_gxjszzjs (高校教师在职硕士学位上报, an UltraWebGrid that pages, DBF export); yxxwlw_ss, yxxwlw_bs (优秀硕士/博士学位论文审核), yxlwsq, yxlwsqPrint (an application and its print); fwhcltj, fwhcltjprint (分委员会讨论材料统计 and its print); fwhcltj_xslwcgSearch (a student's papers and awards); dyxwsbPrint (DegreeDeclarationPage's print); xslwkgl (学生论文库管理); hzgjpPrint, hzgjpPrint1 (汇总表决票打印); xw_syjdsprint, xw_syjdsprint1 (学位授予决定书打印); fxlsxwsh (专业学位论文审核); xwwyhglxwtljkb (学位委员会讨论结果); zybjpprint, zybjpprint1 (专业表决票打印); fwhtlclcx (分委员会讨论结果查询); xwsbinfolist (学位上报信息, opening each student's form by kind); xslwkgllist (a paper at a time from a query in Session, which no page sets).</summary>
 [Collection("site")]
 public class Degree2Tests
 {
@@ -293,5 +293,29 @@ public class Degree2Tests
 		b.Post(new(), "$cmdQuery");
 		Assert.ThrowsAny<Exception>(() => b.Post(new(), "$dgData$ctl02$lnkEdit"));
 		Assert.Contains("xwsb_tdxlssEdit.aspx?xh=D2I02", b.Url.ToString());
+	}
+
+	[Fact]
+	public void QueriesACommitteesDiscussionResultsByNameAndOutcome()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('D2Q', N'讨论学院')");
+		Site.Sql("insert into xk_xwh (xwhbh, xwhmc, qybz) values ('D2Q1', N'查询分委会', '1')");
+		foreach (var (xh, shjg) in new[] { ("D2Q01", "1"), ("D2Q02", "0"), ("D2Q03", "1") })
+		{
+			Site.Sql("insert into xj (xh, xm, yxsh) values (@p0, @p1, 'D2Q')", xh, "讨" + xh);
+			Site.Sql("insert into xw_fwhxx (xh, xm, xwhdm, shjg, zymc) values (@p0, @p1, 'D2Q1', @p2, N'讨论专业')", xh, "讨" + xh, shjg);
+		}
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Degree/fwhtlclcx.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("Degree/fwhtlclcx.aspx");
+		b.Post(new() { ["drpxwhdm"] = "D2Q1" }, "cmdQuery.x");
+		Assert.Contains("(共3人)", b.Html);
+		b.Post(new() { ["droshjg"] = "0" }, "$droshjg$1");
+		Assert.Contains("(共1人)", b.Html);
+		Assert.Contains("<td>D2Q02</td><td>讨D2Q02</td><td>讨论学院</td><td>&nbsp;</td><td>讨论专业</td><td>&nbsp;</td><td>未通过</td>", b.Html);
+		b.Post(new() { ["droshjg"] = "1", ["drpCode2"] = "like", ["txtxmvalue"] = "Q03" }, "cmdQuery.x");
+		Assert.Contains("(共1人)", b.Html);
+		Assert.Contains("<td>D2Q03</td>", b.Html);
 	}
 }
