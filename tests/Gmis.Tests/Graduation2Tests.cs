@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>graduation-2: 留学过程信息添加(TrainingRecordAddPage), 留学过程信息修改(TrainingRecordEditPage), 研究生综合考核(StudentAssessmentList yjszhkhlist, StudentAssessmentEdit yjszhkh, StudentAssessmentPrint yjszhkhprint), 就业信息登记(EmploymentList, jyxxdjEdit), 就业信息导出(EmploymentExport), 拟毕业名单确定(GraduateListPage nbymdqd), 拟毕业生添加(pqzssc_add), 拟毕业名单维护(GraduateListPage2 pqzgsc), 协议书号编排(AgreementNumberPage xyshbp), 派遣资格库上报(QualificationListPage pqzgksb), 论文评审清单(ThesisReviewRequestPage, ThesisReviewRequestPrintPage), Graduation/exportfile (download of an uploaded file), 单位博士点学科代码(UnitDisciplinePage), 毕业答辩结果查询(bydbjgcx).</summary>
+/// <summary>graduation-2: 留学过程信息添加(TrainingRecordAddPage), 留学过程信息修改(TrainingRecordEditPage), 研究生综合考核(StudentAssessmentList yjszhkhlist, StudentAssessmentEdit yjszhkh, StudentAssessmentPrint yjszhkhprint), 就业信息登记(EmploymentList, jyxxdjEdit), 就业信息导出(EmploymentExport), 拟毕业名单确定(GraduateListPage nbymdqd), 拟毕业生添加(pqzssc_add), 拟毕业名单维护(GraduateListPage2 pqzgsc), 协议书号编排(AgreementNumberPage xyshbp), 派遣资格库上报(QualificationListPage pqzgksb), 论文评审清单(ThesisReviewRequestPage, ThesisReviewRequestPrintPage), Graduation/exportfile (download of an uploaded file), 单位博士点学科代码(UnitDisciplinePage), 毕业答辩结果查询(bydbjgcx), 学历硕士毕业生名单(GraduateListReportPage xlssbysmd).</summary>
 [Collection("site")]
 public class Graduation2Tests
 {
@@ -326,6 +326,23 @@ public class Graduation2Tests
 		Assert.Contains("结果乙", b.Html);
 		Assert.Contains("/NsoftReport/doPrint.aspx?reportID=wjxstjReport", b.Post(new(), "$Linkbutton2"));
 		Assert.Contains("结果乙", b.Get("NsoftReport/doPrint.aspx?reportID=wjxstjReport"));
+	}
+
+	/// <summary>xlssbysmd: masters (xsfl 10, 12) with a certificate number, by department; prints the list.</summary>
+	[Fact]
+	public void MasterGraduatesWithACertificateAreListedAndPrinted()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('G2SB', N'硕毕学院')");
+		Site.Sql("insert into xj (xh, xm, xsfl, yxsh, byzh, bysj) values ('G2SB01', N'硕毕一', '10', 'G2SB', 'XX2099000021', '2099-07-01'), ('G2SB02', N'硕未毕', '10', 'G2SB', null, null), ('G2SB03', N'博毕', '11', 'G2SB', 'XX2099000023', '2099-07-01')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/xlssbysmd.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/xlssbysmd.aspx");
+		b.Post(new() { ["SearchYxZy1$drpyx"] = "G2SB" }, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains("<td>G2SB01</td><td>硕毕一</td><td>硕毕学院</td><td>&nbsp;</td><td>2099-07-01</td><td>2099000021</td>", b.Html);
+		Assert.Contains("/BelbedorReport/doPrint.aspx?reportID=wjxstjReport", b.Post(new(), "$cmdAdd"));
+		Assert.Contains("<td>G2SB01</td><td>硕毕一</td>", b.Get("BelbedorReport/doPrint.aspx?reportID=wjxstjReport"));
 	}
 
 	// the postback target of the grid's link button with that id
