@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>graduation-2: 留学过程信息添加(TrainingRecordAddPage), 留学过程信息修改(TrainingRecordEditPage), 研究生综合考核(StudentAssessmentList yjszhkhlist, StudentAssessmentEdit yjszhkh, StudentAssessmentPrint yjszhkhprint), 就业信息登记(EmploymentList, jyxxdjEdit), 就业信息导出(EmploymentExport), 拟毕业名单确定(GraduateListPage nbymdqd), 拟毕业生添加(pqzssc_add), 拟毕业名单维护(GraduateListPage2 pqzgsc), 协议书号编排(AgreementNumberPage xyshbp), 派遣资格库上报(QualificationListPage pqzgksb), 论文评审清单(ThesisReviewRequestPage, ThesisReviewRequestPrintPage), Graduation/exportfile (download of an uploaded file), 单位博士点学科代码(UnitDisciplinePage), 毕业答辩结果查询(bydbjgcx), 学历硕士毕业生名单(GraduateListReportPage xlssbysmd).</summary>
+/// <summary>graduation-2: 留学过程信息添加(TrainingRecordAddPage), 留学过程信息修改(TrainingRecordEditPage), 研究生综合考核(StudentAssessmentList yjszhkhlist, StudentAssessmentEdit yjszhkh, StudentAssessmentPrint yjszhkhprint), 就业信息登记(EmploymentList, jyxxdjEdit), 就业信息导出(EmploymentExport), 拟毕业名单确定(GraduateListPage nbymdqd), 拟毕业生添加(pqzssc_add), 拟毕业名单维护(GraduateListPage2 pqzgsc), 协议书号编排(AgreementNumberPage xyshbp), 派遣资格库上报(QualificationListPage pqzgksb), 论文评审清单(ThesisReviewRequestPage, ThesisReviewRequestPrintPage), Graduation/exportfile (download of an uploaded file), 单位博士点学科代码(UnitDisciplinePage), 毕业答辩结果查询(bydbjgcx), 学历硕士毕业生名单(GraduateListReportPage xlssbysmd), 同等学力毕业生名单(tdxlbysmd).</summary>
 [Collection("site")]
 public class Graduation2Tests
 {
@@ -343,6 +343,25 @@ public class Graduation2Tests
 		Assert.Contains("<td>G2SB01</td><td>硕毕一</td><td>硕毕学院</td><td>&nbsp;</td><td>2099-07-01</td><td>2099000021</td>", b.Html);
 		Assert.Contains("/BelbedorReport/doPrint.aspx?reportID=wjxstjReport", b.Post(new(), "$cmdAdd"));
 		Assert.Contains("<td>G2SB01</td><td>硕毕一</td>", b.Get("BelbedorReport/doPrint.aspx?reportID=wjxstjReport"));
+	}
+
+	/// <summary>tdxlbysmd: 同等学力 students (xsfl 3..) with a certificate number, with department, major and supervisor; prints the list.</summary>
+	[Fact]
+	public void EquivalentGraduatesWithACertificateAreListedAndPrinted()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('G2TD', N'同等学院')");
+		Site.Sql("insert into py_zy (zydm, mc) values ('G2TDZ', N'同等专业')");
+		Site.Sql("insert into xk_dsxx (dsbh, dsxm) values ('G2TDDS', N'同导师')");
+		Site.Sql("insert into xj (xh, xm, xsfl, yxsh, zydm, dsbh, rxrq, byzh, bysj) values ('G2TD01', N'同毕一', '31', 'G2TD', 'G2TDZ', 'G2TDDS', '2096-09-01', 'XX2099000031', '2099-07-01'), ('G2TD02', N'同未毕', '31', 'G2TD', 'G2TDZ', null, null, null, null), ('G2TD03', N'硕毕', '10', 'G2TD', 'G2TDZ', null, null, 'XX2099000033', '2099-07-01')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/tdxlbysmd.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/tdxlbysmd.aspx");
+		b.Post(new() { ["SearchYxZy1$drpyx"] = "G2TD" }, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains("<td>G2TD01</td><td>同毕一</td><td>同等学院</td><td>同等专业</td><td>同导师</td><td>2096-09-01</td><td>2099-07-01</td><td>XX2099000031</td>", b.Html);
+		Assert.Contains("/NsoftReport/doPrint.aspx?reportID=wjxstjReport", b.Post(new(), "$cmdAdd"));
+		Assert.Contains("<td>G2TD01</td><td>同毕一</td>", b.Get("NsoftReport/doPrint.aspx?reportID=wjxstjReport"));
 	}
 
 	// the postback target of the grid's link button with that id
