@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>graduation-2: 留学过程信息添加(TrainingRecordAddPage), 留学过程信息修改(TrainingRecordEditPage), 研究生综合考核(StudentAssessmentList yjszhkhlist, StudentAssessmentEdit yjszhkh, StudentAssessmentPrint yjszhkhprint), 就业信息登记(EmploymentList, jyxxdjEdit), 就业信息导出(EmploymentExport), 拟毕业名单确定(GraduateListPage nbymdqd), 拟毕业生添加(pqzssc_add), 拟毕业名单维护(GraduateListPage2 pqzgsc), 协议书号编排(AgreementNumberPage xyshbp), 派遣资格库上报(QualificationListPage pqzgksb), 论文评审清单(ThesisReviewRequestPage, ThesisReviewRequestPrintPage), Graduation/exportfile (download of an uploaded file), 单位博士点学科代码(UnitDisciplinePage), 毕业答辩结果查询(bydbjgcx), 学历硕士毕业生名单(GraduateListReportPage xlssbysmd), 同等学力毕业生名单(tdxlbysmd).</summary>
+/// <summary>graduation-2: 留学过程信息添加(TrainingRecordAddPage), 留学过程信息修改(TrainingRecordEditPage), 研究生综合考核(StudentAssessmentList yjszhkhlist, StudentAssessmentEdit yjszhkh, StudentAssessmentPrint yjszhkhprint), 就业信息登记(EmploymentList, jyxxdjEdit), 就业信息导出(EmploymentExport), 拟毕业名单确定(GraduateListPage nbymdqd), 拟毕业生添加(pqzssc_add), 拟毕业名单维护(GraduateListPage2 pqzgsc), 协议书号编排(AgreementNumberPage xyshbp), 派遣资格库上报(QualificationListPage pqzgksb), 论文评审清单(ThesisReviewRequestPage, ThesisReviewRequestPrintPage), Graduation/exportfile (download of an uploaded file), 单位博士点学科代码(UnitDisciplinePage), 毕业答辩结果查询(bydbjgcx), 学历硕士毕业生名单(GraduateListReportPage xlssbysmd), 同等学力毕业生名单(tdxlbysmd), 盲审论文送审单位(ThesisUnitPage).</summary>
 [Collection("site")]
 public class Graduation2Tests
 {
@@ -362,6 +362,25 @@ public class Graduation2Tests
 		Assert.Contains("<td>G2TD01</td><td>同毕一</td><td>同等学院</td><td>同等专业</td><td>同导师</td><td>2096-09-01</td><td>2099-07-01</td><td>XX2099000031</td>", b.Html);
 		Assert.Contains("/NsoftReport/doPrint.aspx?reportID=wjxstjReport", b.Post(new(), "$cmdAdd"));
 		Assert.Contains("<td>G2TD01</td><td>同毕一</td>", b.Get("NsoftReport/doPrint.aspx?reportID=wjxstjReport"));
+	}
+
+	/// <summary>ThesisUnitPage: the paper found by student or paper number; 保存 records the chosen 盲审单位 for the year (db_xswsjlb), which the list then shows; a unit must be chosen.</summary>
+	[Fact]
+	public void ThesisUnitSavesTheChosenReviewUnit()
+	{
+		Site.Sql("insert into xk_wsdwjbxx (dwdm, dwmc, dwbz) values ('G2SD1', N'送审单位甲', '2')");
+		Site.Sql("insert into xj (xh, xm) values ('G2SS01', N'送审甲')");
+		Site.Sql("insert into xw_xwlwmsdjb (xh, wslwbh, wslwdjrq) values ('G2SS01', 'G2SS01-1', '2096-05-01')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/ThesisUnitPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/ThesisUnitPage.aspx");
+		b.Post(new() { ["txtssnd"] = "2096", ["txtSearchInfo"] = "G2SS01-1" }, "cmdQuery.x");
+		Assert.Contains("<td>1</td><td>G2SS01</td><td>送审甲</td>", b.Html);
+		Assert.Contains("请选择送审单位!", b.Post(new(), "$" + Button(b, "lnkSave")));
+		Assert.Contains("保存成功!", b.Post(new() { ["drpssdw"] = "G2SD1" }, "$" + Button(b, "lnkSave")));
+		b.Post(new(), "cmdQuery.x");
+		Assert.Contains("<option selected=\"selected\" value=\"G2SD1\">送审单位甲</option>", b.Html);
 	}
 
 	// the postback target of the grid's link button with that id
