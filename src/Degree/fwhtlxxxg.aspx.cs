@@ -97,7 +97,7 @@ namespace Gmis.Degree
 			if (txtxhValue.Text!="")
 				pageSql += " and a.xh "+drpCode1.SelectedValue+(drpCode1.SelectedValue.IndexOf("like")>=0?" '%":" '")+txtxhValue.Text.Replace("'","''")+(drpCode1.SelectedValue.IndexOf("like")>=0?"%'":" '");
 			if (txtxmvalue.Text!="")
-				pageSql += " and a.xm "+drpCode2.SelectedValue+(drpCode2.SelectedValue.IndexOf("like")>=0?" '%":" '")+txtxmvalue.Text.Replace("'","''")+(drpCode2.SelectedValue.IndexOf("like")>=0?"%'":" '");
+				pageSql += " and b.xm "+drpCode2.SelectedValue+(drpCode2.SelectedValue.IndexOf("like")>=0?" '%":" '")+txtxmvalue.Text.Replace("'","''")+(drpCode2.SelectedValue.IndexOf("like")>=0?"%'":" '");
 
 			if(drpxwhdm.SelectedValue!="")
 				pageSql+=" and c.xwhbh = '"+drpxwhdm.SelectedValue.Replace("'","''")+"'";	

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>degree-2: xwsb_gxjszzjs (高校教师在职硕士学位上报, an UltraWebGrid that pages, DBF export); yxxwlw_ss, yxxwlw_bs (优秀硕士/博士学位论文审核), yxlwsq, yxlwsqPrint (an application and its print); fwhcltj, fwhcltjprint (分委员会讨论材料统计 and its print); fwhcltj_xslwcgSearch (a student's papers and awards); dyxwsbPrint (DegreeDeclarationPage's print); xslwkgl (学生论文库管理); hzgjpPrint, hzgjpPrint1 (汇总表决票打印); xw_syjdsprint, xw_syjdsprint1 (学位授予决定书打印); fxlsxwsh (专业学位论文审核); xwwyhglxwtljkb (学位委员会讨论结果); zybjpprint, zybjpprint1 (专业表决票打印); fwhtlclcx (分委员会讨论结果查询); xwsbinfolist (学位上报信息, opening each student's form by kind); xslwkgllist (a paper at a time from a query in Session, which no page sets).</summary>
+/// <summary>degree-2: xwsb_gxjszzjs (高校教师在职硕士学位上报, an UltraWebGrid that pages, DBF export); yxxwlw_ss, yxxwlw_bs (优秀硕士/博士学位论文审核), yxlwsq, yxlwsqPrint (an application and its print); fwhcltj, fwhcltjprint (分委员会讨论材料统计 and its print); fwhcltj_xslwcgSearch (a student's papers and awards); dyxwsbPrint (DegreeDeclarationPage's print); xslwkgl (学生论文库管理); hzgjpPrint, hzgjpPrint1 (汇总表决票打印); xw_syjdsprint, xw_syjdsprint1 (学位授予决定书打印); fxlsxwsh (专业学位论文审核); xwwyhglxwtljkb (学位委员会讨论结果); zybjpprint, zybjpprint1 (专业表决票打印); fwhtlclcx (分委员会讨论结果查询); fwhtlxxxg (分委员会讨论学生清单); xwsbinfolist (学位上报信息, opening each student's form by kind); xslwkgllist (a paper at a time from a query in Session, which no page sets).</summary>
 [Collection("site")]
 public class Degree2Tests
 {
@@ -317,5 +317,29 @@ public class Degree2Tests
 		b.Post(new() { ["droshjg"] = "1", ["drpCode2"] = "like", ["txtxmvalue"] = "Q03" }, "cmdQuery.x");
 		Assert.Contains("(共1人)", b.Html);
 		Assert.Contains("<td>D2Q03</td>", b.Html);
+	}
+
+	[Fact]
+	public void ListsACommitteesStudentsWithApprovedThesesAndFindsOneByName()
+	{
+		Site.Sql("insert into xk_xwh (xwhbh, xwhmc, qybz) values ('D2C1', N'清单分委会', '1')");
+		Site.Sql("insert into py_xs (xsbh, xsmc, xwhbh) values ('D2C', N'清单学院', 'D2C1')");
+		foreach (var (xh, status) in new[] { ("D2C01", "4"), ("D2C02", "3"), ("D2C03", "4") })
+		{
+			Site.Sql("insert into xj (xh, xm, yxsh) values (@p0, @p1, 'D2C')", xh, "单" + xh);
+			Site.Sql("insert into xj_dblwxxb (xh, lwtm, status) values (@p0, N'清单论文', @p1)", xh, status);
+		}
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Degree/fwhtlxxxg.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("Degree/fwhtlxxxg.aspx");
+		b.Post(new() { ["drpxwhdm"] = "D2C1" }, "cmdQuery.x");
+		Assert.Contains("已录入学生清单(共2人)", b.Html);
+		Assert.Contains("<td>D2C01</td><td>单D2C01</td><td>清单学院</td><td>清单分委会</td>", b.Html);
+		Assert.DoesNotContain("D2C02", b.Html);
+		b.Post(new() { ["drpCode2"] = "like", ["txtxmvalue"] = "C03" }, "cmdQuery.x");
+		Assert.Contains("已录入学生清单(共1人)", b.Html);
+		Assert.Contains("<td>D2C03</td>", b.Html);
+		Assert.Contains("分委会信息表中没有该学生讨论信息", b.Get("Degree/fwhtlxxxg.aspx?status=0"));
 	}
 }
