@@ -5,7 +5,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using GmisData;
-using Nsoft.Db;
 using LogicLayer;
 using System.Data.SqlClient;
 

@@ -4,7 +4,7 @@ using Xunit;
 namespace Gmis.Tests;
 
 /// <summary>studentrecords-1: StudentLoanPage, SupervisorTaskNotice with SupervisorTaskNoticePrint, student_cfxx (学生处分),
-/// VisitingStudentQueryPage (进修生查询), ptslist, pts (进修生管理, 登记), RegistrationFieldControl (信息录入字段控制), ExamScoreListPage, StudentTestScoreList (统考成绩), changeds, changedsView (导师变更, 变更记录), StudentInfoListPage with StudentInfoPrintPage (学籍卡打印), PoliticalStatusPage (政治面貌修改), dabsgl with dabsprint (档案报送管理, 信封打印) and student_dadj (档案材料登记), DadjGl with student_dadj1 (档案登记管理, 批量登记), exportfile (下载导出的 xj.dbf), StudentRosterPrint (学历生名单打印) with xlsmddy1 (its print page, of studentrecords-2), qfxxtj (欠费信息统计), dkxxtj (贷款信息统计), jfmxSearch (缴费明细查询), StudentListPage (同等学力人员名单).</summary>
+/// VisitingStudentQueryPage (进修生查询), ptslist, pts (进修生管理, 登记), RegistrationFieldControl (信息录入字段控制), ExamScoreListPage, StudentTestScoreList (统考成绩), changeds, changedsView (导师变更, 变更记录), StudentInfoListPage with StudentInfoPrintPage (学籍卡打印), PoliticalStatusPage (政治面貌修改), dabsgl with dabsprint (档案报送管理, 信封打印) and student_dadj (档案材料登记), DadjGl with student_dadj1 (档案登记管理, 批量登记), exportfile (下载导出的 xj.dbf), StudentRosterPrint (学历生名单打印) with xlsmddy1 (its print page, of studentrecords-2), qfxxtj (欠费信息统计), dkxxtj (贷款信息统计), jfmxSearch (缴费明细查询), StudentListPage (同等学力人员名单), StudentList (专业学位研究生名单).</summary>
 [Collection("site")]
 public class StudentRecords1Tests
 {
@@ -474,5 +474,28 @@ public class StudentRecords1Tests
 			Assert.Contains("<title>学生基本信息</title>", b.Post(new(), "$cmdAdd"));	// on to the add page
 		}
 		finally { Site.Sql("delete from xj where xh like 'R1L%'"); }
+	}
+
+	[Fact]
+	public void ProfessionalDegreeStudentListFiltersAndDeletes()
+	{
+		CoreTests.Codes();
+		Site.Sql("insert into xj (xh, xm, xb, yxsh, zydm, nj, xsfl, status) values ('R1W01', N'专学甲', N'男', 'C1', 'C185', '2090', '20', '1'), ('R1W02', N'专学乙', N'女', 'C2', 'C185', '2090', '20', '1')");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			Assert.Contains("<a href=\"StudentRecords/StudentList.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=11"));
+			b.Get("StudentRecords/StudentList.aspx");
+			Assert.Matches("<td>R1W01</td><td><a [^>]*>专学甲</a></td><td>男</td>", b.Html);
+			Assert.Contains("<td>测试一院</td><td>一院工程硕士</td>", b.Html);
+			Assert.DoesNotContain("C0001", b.Html);	// only 专业学位 (xsfl 2x)
+			b.Post(new() { ["drpyx"] = "C2" }, "cmdQuery.x");
+			Assert.DoesNotContain("R1W01", b.Html);
+			b.Post(new(), "$" + RowButton(b.Html, "R1W02", "LinkButton1"));
+			Assert.Contains("删除成功！", b.Html);
+			Assert.DoesNotContain("R1W02", b.Html);
+		}
+		finally { Site.Sql("delete from xj where xh like 'R1W%'"); }
 	}
 }
