@@ -4,7 +4,7 @@ using Xunit;
 namespace Gmis.Tests;
 
 /// <summary>studentrecords-1: StudentLoanPage, SupervisorTaskNotice with SupervisorTaskNoticePrint, student_cfxx (学生处分),
-/// VisitingStudentQueryPage (进修生查询), ptslist, pts (进修生管理, 登记), RegistrationFieldControl (信息录入字段控制), ExamScoreListPage, StudentTestScoreList (统考成绩), changeds, changedsView (导师变更, 变更记录), StudentInfoListPage with StudentInfoPrintPage (学籍卡打印), PoliticalStatusPage (政治面貌修改), dabsgl with dabsprint (档案报送管理, 信封打印) and student_dadj (档案材料登记), DadjGl with student_dadj1 (档案登记管理, 批量登记), exportfile (下载导出的 xj.dbf), StudentRosterPrint (学历生名单打印) with xlsmddy1 (its print page, of studentrecords-2), qfxxtj (欠费信息统计), dkxxtj (贷款信息统计), jfmxSearch (缴费明细查询), StudentListPage (同等学力人员名单), StudentList (专业学位研究生名单).</summary>
+/// VisitingStudentQueryPage (进修生查询), ptslist, pts (进修生管理, 登记), RegistrationFieldControl (信息录入字段控制), ExamScoreListPage, StudentTestScoreList (统考成绩), changeds, changedsView (导师变更, 变更记录), StudentInfoListPage with StudentInfoPrintPage (学籍卡打印), PoliticalStatusPage (政治面貌修改), dabsgl with dabsprint (档案报送管理, 信封打印) and student_dadj (档案材料登记), DadjGl with student_dadj1 (档案登记管理, 批量登记), exportfile (下载导出的 xj.dbf), StudentRosterPrint (学历生名单打印) with xlsmddy1 (its print page, of studentrecords-2), qfxxtj (欠费信息统计), dkxxtj (贷款信息统计), jfmxSearch (缴费明细查询), StudentListPage (同等学力人员名单), StudentList (专业学位研究生名单), byzInfoList (毕业证信息, empty page).</summary>
 [Collection("site")]
 public class StudentRecords1Tests
 {
@@ -497,5 +497,14 @@ public class StudentRecords1Tests
 			Assert.DoesNotContain("R1W02", b.Html);
 		}
 		finally { Site.Sql("delete from xj where xh like 'R1W%'"); }
+	}
+
+	[Fact]
+	public void GraduateCertificatePageOpensFromTheMenu()
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"StudentRecords/byzInfoList.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=11"));
+		Assert.Contains("<title>毕业证信息</title>", b.Get("StudentRecords/byzInfoList.aspx"));
 	}
 }
