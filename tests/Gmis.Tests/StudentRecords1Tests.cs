@@ -4,7 +4,7 @@ using Xunit;
 namespace Gmis.Tests;
 
 /// <summary>studentrecords-1: StudentLoanPage, SupervisorTaskNotice with SupervisorTaskNoticePrint, student_cfxx (学生处分),
-/// VisitingStudentQueryPage (进修生查询), ptslist, pts (进修生管理, 登记), RegistrationFieldControl (信息录入字段控制), ExamScoreListPage, StudentTestScoreList (统考成绩), changeds, changedsView (导师变更, 变更记录), StudentInfoListPage with StudentInfoPrintPage (学籍卡打印), PoliticalStatusPage (政治面貌修改), dabsgl with dabsprint (档案报送管理, 信封打印) and student_dadj (档案材料登记), DadjGl with student_dadj1 (档案登记管理, 批量登记), exportfile (下载导出的 xj.dbf), StudentRosterPrint (学历生名单打印) with xlsmddy1 (its print page, of studentrecords-2), qfxxtj (欠费信息统计), dkxxtj (贷款信息统计), jfmxSearch (缴费明细查询), StudentListPage (同等学力人员名单), StudentList (专业学位研究生名单), byzInfoList (毕业证信息, empty page).</summary>
+/// VisitingStudentQueryPage (进修生查询), ptslist, pts (进修生管理, 登记), RegistrationFieldControl (信息录入字段控制), ExamScoreListPage, StudentTestScoreList (统考成绩), changeds, changedsView (导师变更, 变更记录), StudentInfoListPage with StudentInfoPrintPage (学籍卡打印), PoliticalStatusPage (政治面貌修改), dabsgl with dabsprint (档案报送管理, 信封打印) and student_dadj (档案材料登记), DadjGl with student_dadj1 (档案登记管理, 批量登记), exportfile (下载导出的 xj.dbf), StudentRosterPrint (学历生名单打印) with xlsmddy1 (its print page, of studentrecords-2), qfxxtj (欠费信息统计), dkxxtj (贷款信息统计), jfmxSearch (缴费明细查询), StudentListPage (同等学力人员名单), StudentList (专业学位研究生名单), byzInfoList (毕业证信息, empty page), FundAllocationPage (学费分配设置).</summary>
 [Collection("site")]
 public class StudentRecords1Tests
 {
@@ -506,5 +506,32 @@ public class StudentRecords1Tests
 		b.Login("admin", "admin123");
 		Assert.Contains("<a href=\"StudentRecords/byzInfoList.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=11"));
 		Assert.Contains("<title>毕业证信息</title>", b.Get("StudentRecords/byzInfoList.aspx"));
+	}
+
+	[Fact]
+	public void FeeAllocationsOfAClassAreAddedEditedAndDeleted()
+	{
+		CoreTests.Codes();
+		Site.Sql("insert into xj_zyxwbjxx (bjbh, bjmc, nj) values ('R1B1', N'R1一班', '2024')");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			Assert.Contains("<a href=\"StudentRecords/FundAllocationPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=11"));
+			b.Get("StudentRecords/FundAllocationPage.aspx");
+			b.Post(new() { ["GradeDropDown"] = "2024" }, "$GradeDropDown");
+			b.Post(new() { ["ClassDropDown"] = "R1B1" }, "$ClassDropDown");
+			Assert.Contains("信息共有：(0)条", b.Html);
+			Assert.Contains("alert('输入错误，请查看！')", b.Post(new() { ["txtfpdwmc"] = "R1学院", ["txtfpbl"] = "三成" }, "$" + RowButton(b.Html, "", "btnAdd")));
+			Assert.Contains("alert('比例不可为空!')", b.Post(new() { ["txtfpdwmc"] = "R1学院", ["txtfpbl"] = "" }, "$" + RowButton(b.Html, "", "btnAdd")));
+			b.Post(new() { ["txtfpdwmc"] = "R1学院", ["txtfpbl"] = "30" }, "$" + RowButton(b.Html, "", "btnAdd"));
+			Assert.Contains("<td>R1学院</td><td>30.00</td><td>2024</td>", b.Html);
+			b.Post(new(), "$" + RowButton(b.Html, "R1学院", "btnEdit"));
+			b.Post(new() { ["txtfpbl1"] = "40" }, "$" + RowButton(b.Html, "", "btnUpdate"));
+			Assert.Contains("<td>R1学院</td><td>40.00</td><td>2024</td>", b.Html);
+			b.Post(new(), "$" + RowButton(b.Html, "R1学院", "LinkButton1"));
+			Assert.Contains("信息共有：(0)条", b.Html);
+		}
+		finally { Site.Sql("delete from xj_xsjf_fpszb where bjid = 'R1B1' delete from xj_zyxwbjxx where bjbh = 'R1B1'"); }
 	}
 }
