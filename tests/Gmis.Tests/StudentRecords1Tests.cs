@@ -4,7 +4,7 @@ using Xunit;
 namespace Gmis.Tests;
 
 /// <summary>studentrecords-1: StudentLoanPage, SupervisorTaskNotice with SupervisorTaskNoticePrint, student_cfxx (学生处分),
-/// VisitingStudentQueryPage (进修生查询), ptslist, pts (进修生管理, 登记), RegistrationFieldControl (信息录入字段控制), ExamScoreListPage, StudentTestScoreList (统考成绩), changeds, changedsView (导师变更, 变更记录), StudentInfoListPage with StudentInfoPrintPage (学籍卡打印), PoliticalStatusPage (政治面貌修改), dabsgl with dabsprint (档案报送管理, 信封打印) and student_dadj (档案材料登记), DadjGl with student_dadj1 (档案登记管理, 批量登记), exportfile (下载导出的 xj.dbf), StudentRosterPrint (学历生名单打印) with xlsmddy1 (its print page, of studentrecords-2), qfxxtj (欠费信息统计), dkxxtj (贷款信息统计), jfmxSearch (缴费明细查询), StudentListPage (同等学力人员名单), StudentList (专业学位研究生名单), byzInfoList (毕业证信息, empty page), FundAllocationPage (学费分配设置).</summary>
+/// VisitingStudentQueryPage (进修生查询), ptslist, pts (进修生管理, 登记), RegistrationFieldControl (信息录入字段控制), ExamScoreListPage, StudentTestScoreList (统考成绩), changeds, changedsView (导师变更, 变更记录), StudentInfoListPage with StudentInfoPrintPage (学籍卡打印), PoliticalStatusPage (政治面貌修改), dabsgl with dabsprint (档案报送管理, 信封打印) and student_dadj (档案材料登记), DadjGl with student_dadj1 (档案登记管理, 批量登记), exportfile (下载导出的 xj.dbf), StudentRosterPrint (学历生名单打印) with xlsmddy1 (its print page, of studentrecords-2), qfxxtj (欠费信息统计), dkxxtj (贷款信息统计), jfmxSearch (缴费明细查询), StudentListPage (同等学力人员名单), StudentList (专业学位研究生名单), byzInfoList (毕业证信息, empty page), FundAllocationPage (学费分配设置), jffpqkSearch (学费分配情况查询).</summary>
 [Collection("site")]
 public class StudentRecords1Tests
 {
@@ -533,5 +533,27 @@ public class StudentRecords1Tests
 			Assert.Contains("信息共有：(0)条", b.Html);
 		}
 		finally { Site.Sql("delete from xj_xsjf_fpszb where bjid = 'R1B1' delete from xj_zyxwbjxx where bjbh = 'R1B1'"); }
+	}
+
+	[Fact]
+	public void FeeAllocationSearchSharesAClassesFeesOfTheYear()
+	{
+		Site.Sql(@"insert into xj (xh, xm, nj, bjbh) values ('R1J01', N'分一', '2024', 'R1B3'), ('R1J02', N'分二', '2024', 'R1B3')
+			insert into xj_zyxwbjxx (bjbh, bjmc, nj) values ('R1B3', N'R1三班', '2024')
+			insert into xj_xsjf_fpszb (fpdwmc, fpbl, fpnd, bjid) values (N'R1学院', 30, '2024', 'R1B3'), (N'R1学校', 70, '2024', 'R1B3')
+			insert into xj_xsjfjlb (xh, jfrq, jfje, nd) values ('R1J01', '2093-03-01', 5000, '2093'), ('R1J02', '2093-05-01', 3000, '2093'), ('R1J02', '2092-05-01', 1000, '2092')");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			Assert.Contains("<a href=\"StudentRecords/jffpqkSearch.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=11"));
+			b.Get("StudentRecords/jffpqkSearch.aspx");
+			b.Post(new() { ["YearDropDown"] = "2093" }, "cmdQuery.x");
+			Assert.Contains("<td>R1学校</td><td>2024</td><td>R1三班</td><td>70.00</td><td>8000.00</td><td>5600.00</td>", b.Html);
+			Assert.Contains("<td>R1学院</td><td>2024</td><td>R1三班</td><td>30.00</td><td>8000.00</td><td>2400.00</td>", b.Html);
+			b.Post(new() { ["YearDropDown"] = "2092" }, "cmdQuery.x");
+			Assert.Contains("<td>R1学院</td><td>2024</td><td>R1三班</td><td>30.00</td><td>1000.00</td><td>300.00</td>", b.Html);
+		}
+		finally { Site.Sql("delete from xj_xsjfjlb where xh like 'R1J%' delete from xj_xsjf_fpszb where bjid = 'R1B3' delete from xj_zyxwbjxx where bjbh = 'R1B3' delete from xj where xh like 'R1J%'"); }
 	}
 }
