@@ -4,10 +4,8 @@ using System.Data.SqlClient;
 using System.Web;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using Gmis.EducationPlan;
 using GmisData;
 using Nsoft.Common;
-using Gmis.AspNetPager;
 
 namespace Gmis.Grades
 {

@@ -12,7 +12,8 @@ namespace Gmis.Tests;
 /// pjjdcx (class GpaQueryPage: 学位课平均绩点查询), TranscriptPrintPage (硕士研究生成绩单打印),
 /// pjjdxswh (绩点系数维护), StudentAverageScores (学生平均成绩查询),
 /// NormalizedGradeReportPage (规格化成绩查询), ScoreQueryPage (学生成绩查询(院系)),
-/// ScoreQueryPage2 (英语免修成绩查询), StudentGradeSearch (学生成绩查询(学号)).</summary>
+/// ScoreQueryPage2 (英语免修成绩查询), StudentGradeSearch (学生成绩查询(学号)),
+/// py_ktbg (开题报告管理) and py_ktbg_yx (开题报告管理(院系)).</summary>
 [Collection("site")]
 public class Grades2Tests
 {
@@ -390,5 +391,42 @@ public class Grades2Tests
 		Assert.Contains("<td>G2WK1</td><td>搜索课</td><td>3.0</td><td>80</td>", b.Html);
 		Assert.Contains("已修总学分：<font color=red>3.0</font>", b.Html);	// scores of 60 and above only
 		Assert.Contains("学位分:<font color=red>18.0</font> 总学分:<font color=red>32.0</font>", b.Html);
+	}
+
+	[Fact]
+	public void ChangesAndDeletesTheProposalDateOfAnApplicant()
+	{
+		Site.Sql(@"insert into xj (xh, xm, xsfl) values ('G2KT01', N'开题甲', '10')
+			insert into xw_lwktbgsqb (xh, sftg) values ('G2KT01', '2') insert into py_ktbg (xh, ktrq) values ('G2KT01', '2025-01-02')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Grades/py_ktbg.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/py_ktbg.aspx");
+		b.Post(new() { ["txtxh"] = "G2KT01" }, "cmdQuery.x");
+		Assert.Contains("<td>G2KT01</td><td>开题甲</td><td>己开题</td>", b.Html);
+		Assert.Contains("alert('修改成功!')", b.Post(new() { ["dgData$ctl01$txtktrq"] = "2025-03-04" }, "$dgData$ctl01$LinkButton2"));
+		Assert.Contains("value=\"2025-03-04\"", b.Html);
+		Assert.Contains("alert('请输入正确的日期格式,如(2005-01-01)", b.Post(new() { ["dgData$ctl01$txtktrq"] = "2025年3月4日" }, "$dgData$ctl01$LinkButton2"));
+		Assert.Contains("alert('开题日期不可以为空!')", b.Post(new() { ["dgData$ctl01$txtktrq"] = "" }, "$dgData$ctl01$LinkButton2"));
+		b.Post(new(), "$dgData$ctl01$LinkButton1");
+		Assert.Contains("<td>G2KT01</td><td>开题甲</td><td>未开题</td>", b.Html);
+	}
+
+	[Fact]
+	public void StartsTheProposalOfApprovedApplicantsOnly()
+	{
+		Site.Sql(@"insert into xj (xh, xm, xsfl) values ('G2KT02', N'开题乙', '10'), ('G2KT03', N'开题丙', '10')
+			insert into xw_lwktbgsqb (xh, sftg) values ('G2KT02', '0'), ('G2KT03', '1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Grades/py_ktbg_yx.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/py_ktbg_yx.aspx");
+		b.Post(new() { ["txtxh"] = "G2KT02", ["txtxh1"] = "G2KT03" }, "cmdQuery.x");
+		Assert.Contains("(共:2人)", b.Html);
+		Assert.Contains("alert('请选择学生!')", b.Post(new(), "$btnkt"));
+		Assert.Contains("alert('学号为：G2KT02的学生，开题申请未审核通过，不可以开题!')", b.Post(new() { ["dgData$ctl01$chkSel"] = "on", ["dgData$ctl02$chkSel"] = "on" }, "$btnkt"));
+		b.Post(new() { ["txtxh"] = "G2KT02", ["txtxh1"] = "G2KT03" }, "cmdQuery.x");
+		b.Post(new() { ["dgData$ctl02$chkSel"] = "on" }, "$btnkt");
+		Assert.Contains("<td>G2KT03</td><td>开题丙</td><td>己开题</td><td>&nbsp;</td><td>" + DateTime.Now.ToString("yyyy-MM-dd") + "</td>", b.Html);
 	}
 }
