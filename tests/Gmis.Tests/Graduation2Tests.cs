@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>graduation-2: 留学过程信息添加(TrainingRecordAddPage), 留学过程信息修改(TrainingRecordEditPage), 研究生综合考核(StudentAssessmentList yjszhkhlist, StudentAssessmentEdit yjszhkh, StudentAssessmentPrint yjszhkhprint), 就业信息登记(EmploymentList, jyxxdjEdit), 就业信息导出(EmploymentExport), 拟毕业名单确定(GraduateListPage nbymdqd), 拟毕业生添加(pqzssc_add), 拟毕业名单维护(GraduateListPage2 pqzgsc), 协议书号编排(AgreementNumberPage xyshbp), 派遣资格库上报(QualificationListPage pqzgksb), 论文评审清单(ThesisReviewRequestPage, ThesisReviewRequestPrintPage), Graduation/exportfile (download of an uploaded file), 单位博士点学科代码(UnitDisciplinePage), 毕业答辩结果查询(bydbjgcx), 学历硕士毕业生名单(GraduateListReportPage xlssbysmd), 同等学力毕业生名单(tdxlbysmd), 盲审论文送审单位(ThesisUnitPage).</summary>
+/// <summary>graduation-2: 留学过程信息添加(TrainingRecordAddPage), 留学过程信息修改(TrainingRecordEditPage), 研究生综合考核(StudentAssessmentList yjszhkhlist, StudentAssessmentEdit yjszhkh, StudentAssessmentPrint yjszhkhprint), 就业信息登记(EmploymentList, jyxxdjEdit), 就业信息导出(EmploymentExport), 拟毕业名单确定(GraduateListPage nbymdqd), 拟毕业生添加(pqzssc_add), 拟毕业名单维护(GraduateListPage2 pqzgsc), 协议书号编排(AgreementNumberPage xyshbp), 派遣资格库上报(QualificationListPage pqzgksb), 论文评审清单(ThesisReviewRequestPage, ThesisReviewRequestPrintPage), Graduation/exportfile (download of an uploaded file), 单位博士点学科代码(UnitDisciplinePage), 毕业答辩结果查询(bydbjgcx), 学历硕士毕业生名单(GraduateListReportPage xlssbysmd), 同等学力毕业生名单(tdxlbysmd), 盲审论文送审单位(ThesisUnitPage), 毕业证号编排(byzInfoList).</summary>
 [Collection("site")]
 public class Graduation2Tests
 {
@@ -381,6 +381,31 @@ public class Graduation2Tests
 		Assert.Contains("保存成功!", b.Post(new() { ["drpssdw"] = "G2SD1" }, "$" + Button(b, "lnkSave")));
 		b.Post(new(), "cmdQuery.x");
 		Assert.Contains("<option selected=\"selected\" value=\"G2SD1\">送审单位甲</option>", b.Html);
+	}
+
+	/// <summary>byzInfoList (毕业证号编排): the category's passed students without a number; 自动编排 numbers them from the next free number of the category's pattern for the year; a number in use is refused.</summary>
+	[Fact]
+	public void ByzInfoListNumbersThePassedStudents()
+	{
+		Site.Sql("insert into dm_xslb (xslbm, xslb, [by], byzh) values ('G2B1', N'编排类别', '1', '77YYYY1234')");
+		Site.Sql("insert into xj (xh, xm, xslb, byzh) values ('G2BZ01', N'编排甲', 'G2B1', null), ('G2BZ02', N'编排乙', 'G2B1', ''), ('G2BZ03', N'未通过', 'G2B1', null), ('G2BZ04', N'已编号', 'G2B1', '772030123400000007')");
+		Site.Sql("insert into xj_dblwxxb (xh, status, bydbtg) values ('G2BZ01', '2', '1'), ('G2BZ02', '4', '1'), ('G2BZ03', '2', '0'), ('G2BZ04', '2', '1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/byzInfoList.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/byzInfoList.aspx");
+		b.Post(new() { ["StudentCategoryDrop"] = "G2B1", ["YearDrop"] = "2030" }, "Image2.x");
+		Assert.Contains("(共:2人)", b.Html);
+		Assert.Contains("value=\"772030123400000008\"", b.Html);
+		Assert.DoesNotContain("G2BZ03", b.Html);
+		b.Post(new() { ["DiplomaNumberBox"] = "772030123400000007" }, "$" + Button(b, "LinkButton1"));
+		Assert.Contains("毕业证号分配重复", b.Html);
+		b.Post(new() { ["DiplomaNumberBox"] = "772030123400000008", ["GraduationDateBox"] = "2030-07-01" }, "Button1");
+		Assert.Contains("value=\"772030123400000009\"", b.Html);
+		Assert.Contains("value=\"772030123400000010\"", b.Html);
+		b.Post(new(), "Image2.x");
+		Assert.Contains("(共:0人)", b.Html);
+		Assert.Contains("value=\"772030123400000010\"", b.Html);
 	}
 
 	// the postback target of the grid's link button with that id
