@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>graduation-2: 留学过程信息添加(TrainingRecordAddPage), 留学过程信息修改(TrainingRecordEditPage), 研究生综合考核(StudentAssessmentList yjszhkhlist, StudentAssessmentEdit yjszhkh, StudentAssessmentPrint yjszhkhprint), 就业信息登记(EmploymentList, jyxxdjEdit), 就业信息导出(EmploymentExport), 拟毕业名单确定(GraduateListPage nbymdqd), 拟毕业生添加(pqzssc_add), 拟毕业名单维护(GraduateListPage2 pqzgsc), 协议书号编排(AgreementNumberPage xyshbp), 派遣资格库上报(QualificationListPage pqzgksb), 论文评审清单(ThesisReviewRequestPage, ThesisReviewRequestPrintPage), Graduation/exportfile (download of an uploaded file), 单位博士点学科代码(UnitDisciplinePage), 毕业答辩结果查询(bydbjgcx), 学历硕士毕业生名单(GraduateListReportPage xlssbysmd), 同等学力毕业生名单(tdxlbysmd), 盲审论文送审单位(ThesisUnitPage), 毕业证号编排(byzInfoList).</summary>
+/// <summary>graduation-2: 留学过程信息添加(TrainingRecordAddPage), 留学过程信息修改(TrainingRecordEditPage), 研究生综合考核(StudentAssessmentList yjszhkhlist, StudentAssessmentEdit yjszhkh, StudentAssessmentPrint yjszhkhprint), 就业信息登记(EmploymentList, jyxxdjEdit), 就业信息导出(EmploymentExport), 拟毕业名单确定(GraduateListPage nbymdqd), 拟毕业生添加(pqzssc_add), 拟毕业名单维护(GraduateListPage2 pqzgsc), 协议书号编排(AgreementNumberPage xyshbp), 派遣资格库上报(QualificationListPage pqzgksb), 论文评审清单(ThesisReviewRequestPage, ThesisReviewRequestPrintPage), Graduation/exportfile (download of an uploaded file), 单位博士点学科代码(UnitDisciplinePage), 毕业答辩结果查询(bydbjgcx), 学历硕士毕业生名单(GraduateListReportPage xlssbysmd), 同等学力毕业生名单(tdxlbysmd), 盲审论文送审单位(ThesisUnitPage), 毕业证号编排(byzInfoList), 毕业证号删除(byzInfoListDel).</summary>
 [Collection("site")]
 public class Graduation2Tests
 {
@@ -406,6 +406,27 @@ public class Graduation2Tests
 		b.Post(new(), "Image2.x");
 		Assert.Contains("(共:0人)", b.Html);
 		Assert.Contains("value=\"772030123400000010\"", b.Html);
+	}
+
+	/// <summary>byzInfoListDel (毕业证号删除): needs a student or certificate number to search; 删除 clears the student's number and graduation date.</summary>
+	[Fact]
+	public void ByzInfoListDelClearsTheCertificateNumber()
+	{
+		Site.Sql("insert into dm_xslb (xslbm, xslb, [by]) values ('G2B2', N'删除类别', '1')");
+		Site.Sql("insert into xj (xh, xm, xslb, byzh, bysj) values ('G2BD01', N'删号甲', 'G2B2', 'G2BDZ01', '2030-07-01'), ('G2BD02', N'删号乙', 'G2B2', 'G2BDZ02', '2030-07-01')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/byzInfoListDel.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/byzInfoListDel.aspx");
+		Assert.Contains("alert('请输入需要查询的学号或毕业证号！')", b.Post(new() { ["StudentCategoryDrop"] = "G2B2" }, "$Linkbutton2"));
+		b.Post(new() { ["DiplomaNumberStartBox"] = "G2BDZ01", ["DiplomaNumberEndBox"] = "G2BDZ02" }, "$Linkbutton2");
+		Assert.Contains("(共:2人)", b.Html);
+		Assert.Contains("<td>2030/07/01</td><td>G2BDZ01</td>", b.Html);
+		b.Post(new(), "$" + Button(b, "LinkButton3"));
+		Assert.DoesNotContain("<td>G2BDZ01</td>", b.Html);
+		b.Post(new(), "$Linkbutton2");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains("G2BDZ02", b.Html);
 	}
 
 	// the postback target of the grid's link button with that id
