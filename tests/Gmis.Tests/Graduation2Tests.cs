@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>graduation-2: 留学过程信息添加(TrainingRecordAddPage), 留学过程信息修改(TrainingRecordEditPage), 研究生综合考核(StudentAssessmentList yjszhkhlist, StudentAssessmentEdit yjszhkh, StudentAssessmentPrint yjszhkhprint), 就业信息登记(EmploymentList, jyxxdjEdit), 就业信息导出(EmploymentExport), 拟毕业名单确定(GraduateListPage nbymdqd), 拟毕业生添加(pqzssc_add), 拟毕业名单维护(GraduateListPage2 pqzgsc), 协议书号编排(AgreementNumberPage xyshbp), 派遣资格库上报(QualificationListPage pqzgksb), 论文评审清单(ThesisReviewRequestPage, ThesisReviewRequestPrintPage), Graduation/exportfile (download of an uploaded file), 单位博士点学科代码(UnitDisciplinePage), 毕业答辩结果查询(bydbjgcx), 学历硕士毕业生名单(GraduateListReportPage xlssbysmd), 同等学力毕业生名单(tdxlbysmd), 盲审论文送审单位(ThesisUnitPage), 毕业证号编排(byzInfoList), 毕业证号删除(byzInfoListDel).</summary>
+/// <summary>graduation-2: 留学过程信息添加(TrainingRecordAddPage), 留学过程信息修改(TrainingRecordEditPage), 研究生综合考核(StudentAssessmentList yjszhkhlist, StudentAssessmentEdit yjszhkh, StudentAssessmentPrint yjszhkhprint), 就业信息登记(EmploymentList, jyxxdjEdit), 就业信息导出(EmploymentExport), 拟毕业名单确定(GraduateListPage nbymdqd), 拟毕业生添加(pqzssc_add), 拟毕业名单维护(GraduateListPage2 pqzgsc), 协议书号编排(AgreementNumberPage xyshbp), 派遣资格库上报(QualificationListPage pqzgksb), 论文评审清单(ThesisReviewRequestPage, ThesisReviewRequestPrintPage), Graduation/exportfile (download of an uploaded file), 单位博士点学科代码(UnitDisciplinePage), 毕业答辩结果查询(bydbjgcx), 学历硕士毕业生名单(GraduateListReportPage xlssbysmd), 同等学力毕业生名单(tdxlbysmd), 盲审论文送审单位(ThesisUnitPage), 毕业证号编排(byzInfoList), 毕业证号删除(byzInfoListDel), 毕业证号重排(byzInfoListcp).</summary>
 [Collection("site")]
 public class Graduation2Tests
 {
@@ -427,6 +427,27 @@ public class Graduation2Tests
 		b.Post(new(), "$Linkbutton2");
 		Assert.Contains("(共:1人)", b.Html);
 		Assert.Contains("G2BDZ02", b.Html);
+	}
+
+	/// <summary>byzInfoListcp (毕业证号重排): the year's numbers of the category from the given serial on, numbered again from that serial.</summary>
+	[Fact]
+	public void ByzInfoListcpRenumbersFromTheSerial()
+	{
+		Site.Sql("insert into dm_xslb (xslbm, xslb, [by], byzh) values ('G2B3', N'重排类别', '1', '66YYYY1234')");
+		Site.Sql("insert into xj (xh, xm, xslb, byzh) values ('G2BC01', N'重排甲', 'G2B3', '662031123400000001'), ('G2BC02', N'重排乙', 'G2B3', '662031123400000005'), ('G2BC03', N'重排丙', 'G2B3', '662031123400000006')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/byzInfoListcp.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/byzInfoListcp.aspx");
+		b.Post(new() { ["StudentCategoryDrop"] = "G2B3", ["YearDrop"] = "2031", ["NumberSuffixBox"] = "00000003" }, "Image2.x");
+		Assert.Contains("(共:2人)", b.Html);
+		b.Post(new(), "Button1");
+		Assert.Contains("<td>662031123400000003</td>", b.Html);
+		Assert.Contains("<td>662031123400000004</td>", b.Html);
+		Assert.Contains("value=\"662031123400000005\"", b.Html);
+		b.Post(new() { ["NumberSuffixBox"] = "00000001" }, "Image2.x");
+		Assert.Contains("(共:3人)", b.Html);
+		Assert.DoesNotContain("662031123400000006", b.Html);
 	}
 
 	// the postback target of the grid's link button with that id
