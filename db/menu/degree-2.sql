@@ -37,3 +37,6 @@ GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1474', N'分委员会讨论学生清单', 'Degree/fwhtlxxxg.aspx', '2', '14', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1474')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1475', N'校学位委员会讨论学位简况表', 'Degree/fwhtlxwjkhzb.aspx', '2', '14', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1475')
+GO

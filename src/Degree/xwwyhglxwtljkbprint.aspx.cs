@@ -6,7 +6,6 @@ using System.Web;
 using System.Collections.Generic;
 
 using Nsoft.Common;
-using Nsoft.Function;
 using GmisData;
 
 namespace Gmis.Degree

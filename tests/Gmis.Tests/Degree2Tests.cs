@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>degree-2: xwsb_gxjszzjs (高校教师在职硕士学位上报, an UltraWebGrid that pages, DBF export); yxxwlw_ss, yxxwlw_bs (优秀硕士/博士学位论文审核), yxlwsq, yxlwsqPrint (an application and its print); fwhcltj, fwhcltjprint (分委员会讨论材料统计 and its print); fwhcltj_xslwcgSearch (a student's papers and awards); dyxwsbPrint (DegreeDeclarationPage's print); xslwkgl (学生论文库管理); hzgjpPrint, hzgjpPrint1 (汇总表决票打印); xw_syjdsprint, xw_syjdsprint1 (学位授予决定书打印); fxlsxwsh (专业学位论文审核); xwwyhglxwtljkb (学位委员会讨论结果); zybjpprint, zybjpprint1 (专业表决票打印); fwhtlclcx (分委员会讨论结果查询); fwhtlxxxg (分委员会讨论学生清单); xwsbinfolist (学位上报信息, opening each student's form by kind); xslwkgllist (a paper at a time from a query in Session, which no page sets).</summary>
+/// <summary>degree-2: xwsb_gxjszzjs (高校教师在职硕士学位上报, an UltraWebGrid that pages, DBF export); yxxwlw_ss, yxxwlw_bs (优秀硕士/博士学位论文审核), yxlwsq, yxlwsqPrint (an application and its print); fwhcltj, fwhcltjprint (分委员会讨论材料统计 and its print); fwhcltj_xslwcgSearch (a student's papers and awards); dyxwsbPrint (DegreeDeclarationPage's print); xslwkgl (学生论文库管理); hzgjpPrint, hzgjpPrint1 (汇总表决票打印); xw_syjdsprint, xw_syjdsprint1 (学位授予决定书打印); fxlsxwsh (专业学位论文审核); xwwyhglxwtljkb (学位委员会讨论结果); zybjpprint, zybjpprint1 (专业表决票打印); fwhtlclcx (分委员会讨论结果查询); fwhtlxxxg (分委员会讨论学生清单); xwsbinfolist (学位上报信息, opening each student's form by kind); xslwkgllist (a paper at a time from a query in Session, which no page sets); fwhtlxwjkhzb, xwwyhglxwtljkbprint (校学位委员会讨论学位简况表 and its print); xwhtlxwhzbprint (a summary print of a batch in Session, which no page sets).</summary>
 [Collection("site")]
 public class Degree2Tests
 {
@@ -341,5 +341,29 @@ public class Degree2Tests
 		Assert.Contains("已录入学生清单(共1人)", b.Html);
 		Assert.Contains("<td>D2C03</td>", b.Html);
 		Assert.Contains("分委会信息表中没有该学生讨论信息", b.Get("Degree/fwhtlxxxg.aspx?status=0"));
+	}
+
+	[Fact]
+	public void ListsABatchsDiscussedStudentsForTheDegreeBriefAndPrintsTheTickedOnesOnce()
+	{
+		Site.Sql("insert into dm_xwlx (xwlxm, xwlx) values ('D2J', N'简况类型')");
+		foreach (var (xh, pc, lx) in new[] { ("D2J01", "D2一", "D2J"), ("D2J02", "D2一", "D2J"), ("D2J03", "D2二", "D2J"), ("D2J04", "D2一", "D2X") })
+			Site.Sql("insert into xw_fwhxx (xh, xm, synd, pc, xwlxm, xwlx, lwtm, cxrs, tyrs, xwsyyf) values (@p0, @p1, '2097', @p2, @p3, N'简况类型', N'简况论文', 9, 8, N'建议')", xh, "简" + xh, pc, lx);
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Degree/fwhtlxwjkhzb.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("Degree/fwhtlxwjkhzb.aspx");
+		b.Post(new() { ["YearList"] = "2097" }, "$YearList");
+		b.Post(new() { ["BatchList"] = "D2一", ["DegreeTypeList"] = "D2J" }, "cmdQuery.x");
+		Assert.Contains("共有：(2人)", b.Html);
+		Assert.Contains("<td>D2J02</td><td>简D2J02</td><td>简况类型</td>", b.Html);
+		Assert.DoesNotContain("D2J03", b.Html);
+		Assert.DoesNotContain("D2J04", b.Html);
+		Assert.Contains("window.open('xwwyhglxwtljkbprint.aspx')", b.Post(new() { ["dgData$ctl02$chkSel"] = "on" }, "$Linkbutton1"));
+		Assert.Contains("2097年度D2一校学位评定委员会讨论简况类型学位简况表", b.Get("Degree/xwwyhglxwtljkbprint.aspx"));
+		Assert.Contains("<tr><td>D2J02</td>", b.Html);
+		Assert.DoesNotContain("D2J01", b.Html);
+		Assert.DoesNotContain("D2J02", b.Get("Degree/xwwyhglxwtljkbprint.aspx"));
+		Assert.DoesNotContain("<tr><td>", b.Get("Degree/xwhtlxwhzbprint.aspx"));
 	}
 }
