@@ -34,3 +34,6 @@ GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('12tc', N'未提交培养计划查询', 'Scheduling/UntrainingPlanQuery.aspx', '2', '12', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '12tc')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('12td', N'培养计划课程统计', 'Scheduling/TrainingPlanStatisticsPage.aspx', '2', '12', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '12td')
+GO

@@ -213,7 +213,7 @@ namespace Gmis.Scheduling
             else Session["term2"] = "%";
             // Cells 1 and 2 are taken as course code and name. Reordering the grid columns changes
             // what is passed.
-            string sRedirectUrl = "pyjhtj_mc.aspx?kcbh=" + e.Item.Cells[1].Text + "&kcmc=" + e.Item.Cells[2].Text;
+            string sRedirectUrl = "TrainingPlanDetailPage.aspx?kcbh=" + e.Item.Cells[1].Text + "&kcmc=" + e.Item.Cells[2].Text;
             Response.Redirect(sRedirectUrl);
 
 		}

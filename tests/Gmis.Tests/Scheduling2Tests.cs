@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scheduling-2: Scheduling pages (英语归档成绩查询, 教师密码查询, 教学实践院系审核 jxsjshlist/jxsjsh, 教学实践导师审核 jxsjshlist_dssh/jxsjsh_ds, 任课教师排课冲突 TeacherTimetablePage2/TeacherTimetableEditPage, 任课教师信息 StaffEntryPage, 导师所带学生信息 dssdXsInfor, 教师任务书 jsrws/jsrwsprint, 培养计划学生(30类) TrainingPlanCategory30Page, 培养计划学生(20类) TrainingPlanCategory20Page, 培养计划学生(12、13类) TrainingPlanCategory12Page, 未提交培养计划查询 UntrainingPlanQuery, ...).</summary>
+/// <summary>scheduling-2: Scheduling pages (英语归档成绩查询, 教师密码查询, 教学实践院系审核 jxsjshlist/jxsjsh, 教学实践导师审核 jxsjshlist_dssh/jxsjsh_ds, 任课教师排课冲突 TeacherTimetablePage2/TeacherTimetableEditPage, 任课教师信息 StaffEntryPage, 导师所带学生信息 dssdXsInfor, 教师任务书 jsrws/jsrwsprint, 培养计划学生(30类) TrainingPlanCategory30Page, 培养计划学生(20类) TrainingPlanCategory20Page, 培养计划学生(12、13类) TrainingPlanCategory12Page, 未提交培养计划查询 UntrainingPlanQuery, 培养计划课程统计 TrainingPlanStatisticsPage/TrainingPlanDetailPage, ...).</summary>
 [Collection("site")]
 public class Scheduling2Tests
 {
@@ -258,5 +258,27 @@ public class Scheduling2Tests
 		b.Post(new() { ["StudentNoBox"] = "UPX0", ["tj"] = "SubmittedRadio" }, "cmdQuery.x");
 		Assert.Contains("(共:1人)", b.Html);
 		Assert.Contains("<td>UPX02</td><td>乙已交</td><td>未交学院</td><td>&nbsp;</td><td>&nbsp;</td><td>存档</td>", b.Html);
+	}
+
+	[Fact]
+	public void TrainingPlanStatisticsCountsCoursesAndListsTheirStudents()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'S2PT', N'统计学院')");
+		Site.Sql("insert into py_kc (kcbh, kcmc, kcxf) values (N'PTK1', N'统计甲课', 2), (N'PTK2', N'统计乙课', 1)");
+		Site.Sql("insert into xj (xh, xm, yxsh, nj) values (N'PTX01', N'甲统计', N'S2PT', '2041'), (N'PTX02', N'乙统计', N'S2PT', '2041')");
+		Site.Sql("insert into py_pyjh (xh, kcbh, xklx, kcxf) values (N'PTX01', N'PTK1', '1', 2), (N'PTX02', N'PTK1', '1', 2), (N'PTX02', N'PTK2', '0', 1)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/TrainingPlanStatisticsPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/TrainingPlanStatisticsPage.aspx");
+		b.Post(new() { ["DepartmentDropDown"] = "S2PT", ["GradeDropDown"] = "2041" }, "btnSearch.x");
+		Assert.Contains("课程列表共：2条记录", b.Html);
+		Assert.Contains("<td>PTK1</td><td>统计甲课</td><td>2.0</td><td>2</td>", b.Html);
+		b.Post(new() { ["CourseTypeCheckBox"] = "on", ["RowCountTextBox"] = "2" }, "btnSearch.x");
+		Assert.Contains("课程列表共：1条记录", b.Html);
+		Assert.Contains("&filename=教学任务统计.csv')", b.Post(new(), "$lnkToExcel"));
+		b.Post(new(), "$dgData$ctl02$lnkDetail");
+		Assert.Contains("课程列表共：2条记录", b.Html);
+		Assert.Contains("<td>PTX02</td><td>乙统计</td><td>统计学院</td><td>2041</td>", b.Html);
 	}
 }
