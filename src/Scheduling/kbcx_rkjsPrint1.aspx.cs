@@ -123,7 +123,7 @@ namespace Gmis.Scheduling
                 {
                     try
                     {
-                        dt.Columns[j].ColumnName = Gmis.Scheduling.PageCtrl.GetWeekName(int.Parse(dt.Columns[j].ColumnName));
+                        dt.Columns[j].ColumnName = Gmis.PageCtrl.GetWeekName(int.Parse(dt.Columns[j].ColumnName));
                     }
                     catch { }
                 }

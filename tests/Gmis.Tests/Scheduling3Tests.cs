@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scheduling-3: Scheduling pages (学生密码查询, 院系学生密码查询, 课程类别统计, 教师课程信息维护, 排课结果查询, 课程成绩录入情况查询, 课程开课设置, 公共课分班情况, 公共课分班查询, ...).</summary>
+/// <summary>scheduling-3: Scheduling pages (学生密码查询, 院系学生密码查询, 课程类别统计, 教师课程信息维护, 排课结果查询, 课程成绩录入情况查询, 课程开课设置, 公共课分班情况, 公共课分班查询, 院系课表查询, 院系总课表, 院系课表(分院), 教师个人课表 and the timetable print pages kbcx_*Print*, ...).</summary>
 [Collection("site")]
 public class Scheduling3Tests
 {
@@ -177,5 +177,123 @@ public class Scheduling3Tests
 		Assert.Contains("(共:1条记录)", b.Html);
 		Assert.Contains("<td>公政1班</td><td>公共政治</td><td>&nbsp;</td><td>&nbsp;</td><td>&nbsp;</td><td>80</td><td>1</td>", b.Html);
 		Assert.Contains("(共:0条记录)", b.Post(new() { ["drpxq"] = "" }, "btnSearch.x"));
+	}
+
+	/// <summary>Department p's period p (of the current term 1), room, teacher p+"T" and two classes: p+"1班" on the period, p+"2班" unscheduled.</summary>
+	static void Timetable(string p, string teacher = null)
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values (@p0, @p0 + N'院') insert into py_jsjbxx (jslbh, dz) values (@p0 + 'R', @p0 + N'教室')
+			insert into py_kcjc (mc, sortid, sjbz, btime, etime) values (@p0, 1, '1', '08:00', '08:45')
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, kcxf, zjjsbh, jsbh, kkfs, sksj) values (1, @p0 + N'1班', @p0 + 'C1', @p0 + N'课一', @p0, 2, @p1, @p0 + 'R', '1', N'星期三1节')
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, zjjsbh, kkfs) values (1, @p0 + N'2班', @p0 + 'C2', @p0 + N'课二', @p0, @p1, '0')
+			insert into py_kkbj_sj (bjid, rq, jcid, jcmc) select k.id, '2049-03-03', c.id, N'第一节' from py_kkbj k, py_kcjc c where k.kcbh = @p0 + 'C1' and c.mc = @p0", p, teacher ?? p + "T");
+		if (teacher == null) Site.Sql("insert into py_rkjs (jsbh, jsxm) values (@p0 + 'T', @p0 + N'老师')", p);
+	}
+
+	static void DropPeriod(string p) => Site.Sql("delete from py_kcjc where mc = @p0", p);	// CourseSectionsAddsEditsAndDeletesPeriods counts the periods
+
+	[Fact]
+	public void DepartmentTimetableShowsTheClassesAsTimetableAndListAndPrintsThem()
+	{
+		Timetable("SKA");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			Assert.Contains("<a href=\"Scheduling/kbcx_yx.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+			b.Get("Scheduling/kbcx_yx.aspx");
+			b.Post(new() { ["drpxq"] = "1", ["drpyx"] = "SKA" }, "btnSearch.x");
+			Assert.Contains("<td>SKA1班<br>(SKA教室)(SKA老师)期三1节<br></td>", b.Html);
+			b.Post(new() { ["view"] = "Rd2" }, "$Rd2");
+			Assert.Contains("(共:2条记录)", b.Html);
+			Assert.Contains("<td>SKAC1</td><td>SKA课一</td><td>SKA1班</td><td>2.0</td><td>&nbsp;</td><td>SKA老师</td><td>SKA教室</td><td>星期三1节</td><td>网上选课</td>", b.Html);
+			Assert.Contains("<td>SKAC2</td><td>SKA课二</td><td>SKA2班</td>", b.Html);
+			Assert.Contains("/NsoftReport/doPrint.aspx?reportID=pkqkReport", b.Post(new(), "$Linkbutton2"));
+			Assert.Contains("SKA2班", b.Get("NsoftReport/doPrint.aspx?reportID=pkqkReport"));
+			b.Get("Scheduling/kbcx_yx.aspx");
+			Assert.Contains("window.open('kbcx_yxPrint.aspx?xq=1&xqmc=2026-2027学年第一学期&yxsh=SKA&yxmc=SKA院')", b.Post(new() { ["drpxq"] = "1", ["drpyx"] = "SKA" }, "$Linkbutton1"));
+			b.Get("Scheduling/kbcx_yxPrint.aspx?xq=1&xqmc=2026-2027学年第一学期&yxsh=SKA&yxmc=SKA院");
+			Assert.Contains("2026-2027学年第一学期SKA院总课表", b.Html);
+			Assert.Contains("开学日期：2026-09-01", b.Html);
+			Assert.Contains("<td>SKA1班<br>(SKA教室)(SKA老师)期三1节<br></td>", b.Html);
+			Assert.Contains("<td>SKA2班</td><td>SKA课二</td><td>SKA老师</td>", b.Html);	// 未排上课时间的班级
+		}
+		finally { DropPeriod("SKA"); }
+	}
+
+	[Fact]
+	public void DepartmentWholeTimetablesShowTheDepartmentsClassesAndOpenTheirPrint()
+	{
+		Timetable("SKB");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			var menu = b.Get("leftmenu.aspx?ma=12");
+			foreach (var (page, print) in new[] { ("kbcx_yx1", "kbcx_yxPrint1"), ("kbcx_yx_fxls", "kbcx_yxPrint") })
+			{
+				Assert.Contains("<a href=\"Scheduling/" + page + ".aspx\" target=\"main\">", menu);
+				b.Get("Scheduling/" + page + ".aspx");
+				b.Post(new() { ["drpxq"] = "1", ["drpyx"] = "SKB" }, "btnSearch.x");
+				Assert.Contains("<td>SKB1班<br>(SKB教室)(SKB老师)期三1节<br></td>", b.Html);
+				Assert.Contains("<td>SKB2班</td><td>SKB课二</td><td>SKB老师</td>", b.Html);
+				Assert.Contains("window.open('" + print + ".aspx?xq=1&xqmc=", b.Post(new(), "$Linkbutton1"));
+			}
+			b.Get("Scheduling/kbcx_yxPrint1.aspx?xq=1&xqmc=T&yxsh=SKB&yxmc=SKB院");
+			Assert.Contains("TSKB院总课表", b.Html);
+			Assert.Contains("<td>SKB1班<br>(SKB教室)(SKB老师)期三1节<br></td>", b.Html);
+			Assert.Contains("<td>SKB2班</td><td>SKB课二</td>", b.Html);
+		}
+		finally { DropPeriod("SKB"); }
+	}
+
+	[Fact]
+	public void TeacherOwnTimetableShowsTheLoginTeachersClassesAndPrintsThem()
+	{
+		Timetable("SKC", "admin");
+		Site.Sql("insert into py_rkjs (jsbh, jsxm) values ('admin', N'管老师')");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			Assert.Contains("<a href=\"Scheduling/kbcx_rkjs_bjfw.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+			b.Get("Scheduling/kbcx_rkjs_bjfw.aspx");
+			b.Post(new() { ["drpxq"] = "1" }, "btnSearch.x");
+			Assert.Contains("<td>课程:SKC课一<br>班级:SKC1班<br>(教室:SKC教室)<br>三1节<br></td>", b.Html);
+			Assert.Contains("<td>SKC2班</td><td>SKC课二</td><td>管老师</td>", b.Html);
+			Assert.Contains("window.open('kbcx_jsPrint.aspx?xq=1&xqmc=2026-2027学年第一学期')", b.Post(new(), "$Linkbutton1"));
+			b.Get("Scheduling/kbcx_jsPrint.aspx?xq=1&xqmc=2026-2027学年第一学期");
+			Assert.Contains("2026-2027学年第一学期 管老师 老师课表", b.Html);
+			Assert.Contains("<td>课程:SKC课一<br>班级:SKC1班<br>(教室:SKC教室)<br>三1节<br></td>", b.Html);
+			Assert.Contains("<td>SKC2班</td><td>SKC课二</td><td>管老师</td>", b.Html);
+		}
+		finally { DropPeriod("SKC"); Site.Sql("delete from py_rkjs where jsbh = 'admin' delete from py_kkbj where zjjsbh = 'admin'"); }
+	}
+
+	[Fact]
+	public void TimetablePrintsOfTeacherRoomAndMajorShowTheirClasses()
+	{
+		Timetable("SKD");
+		Site.Sql("insert into xj (xh, xm, zydm) values ('SKDX1', N'课生', 'SKDZ') insert into py_kkbj_xkjg (xh, bjid, lb) select 'SKDX1', id, '0' from py_kkbj where kcbh = 'SKDC1'");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			b.Get("Scheduling/kbcx_rkjsPrint.aspx?xq=1&xqmc=T&jsbh=SKDT");
+			Assert.Contains("T SKD老师 老师课表", b.Html);
+			Assert.Contains("<td>SKD1班<br>(SKD教室)(SKD老师)期三1节<br></td>", b.Html);
+			Assert.Contains("<td>SKD2班</td><td>SKD课二</td>", b.Html);
+			b.Get("Scheduling/kbcx_rkjsPrint1.aspx?xq=1&xqmc=T&jsbh=SKDT");
+			Assert.Contains("T SKD老师 老师研究生课程表", b.Html);
+			Assert.Contains("<td>SKD1班<br>(SKD教室)(SKD老师)期三1节<br></td>", b.Html);
+			b.Get("Scheduling/kbcx_jsapPrint.aspx?xq=1&xqmc=T&jsbh=SKDR");
+			Assert.Contains("T SKD教室 教室使用情况表", b.Html);
+			Assert.Contains("<td>SKD1班<br>(SKD教室)(SKD老师)期三1节<br></td>", b.Html);
+			b.Get("Scheduling/kbcx_zyPrint.aspx?xq=1&xqmc=T&yxsh=SKD&zydm=SKDZ&zymc=Z");
+			Assert.Contains("TZ专业课表", b.Html);
+			Assert.Contains("<td>SKD1班<br>(SKD教室)(SKD老师)期三1节<br></td>", b.Html);
+			Assert.Contains("<td>SKD2班</td><td>SKD课二</td>", b.Html);
+		}
+		finally { DropPeriod("SKD"); }
 	}
 }
