@@ -3,7 +3,6 @@ using System.Data;
 using System.Data.SqlClient;
 using GmisData;
 using Nsoft.Common;
-using Nsoft.Fun;
 
 namespace Gmis.Enrollment.dskyInfo
 {

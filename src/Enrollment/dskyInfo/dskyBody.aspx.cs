@@ -5,7 +5,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using GmisData;
-using Nsoft.DataMap;
 using System.Data.SqlClient;
 
 namespace Gmis.Enrollment.dskyInfo

@@ -63,7 +63,7 @@ namespace Gmis.Enrollment.dskyInfo
 		protected System.Web.UI.WebControls.TextBox txtxsjz;
 		protected System.Web.UI.WebControls.TextBox txtyjfx;
     
-		private RecordDao _xkdsxx = new RecordDao();
+		private LogicLayer.RecordDao _xkdsxx = new LogicLayer.RecordDao();
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
