@@ -9,5 +9,6 @@ CREATE TABLE py_zy (
 	xzb nvarchar(10) NULL,				-- 博士学制
 	sfbszy char(1) NULL,				-- 是否博士专业
 	zxf decimal(6,1) NULL,				-- 总学分
-	xwxf decimal(6,1) NULL				-- 学位课学分
+	xwxf decimal(6,1) NULL,				-- 学位课学分
+	fzr nvarchar(50) NULL				-- 学位点负责人
 )

@@ -3,8 +3,6 @@ using System.Data;
 using System.Web;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using Gmis.Common;
-using Gmis.BLL;
 using GmisData;
 using System.Data.SqlClient;
 

@@ -3,7 +3,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Web;
 using System.Web.UI.WebControls;
-using Gmis.Common;
 using GmisData;
 
 namespace Gmis.Scheduling
