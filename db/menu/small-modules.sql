@@ -1,3 +1,18 @@
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1671', N'助学贷款须知', 'StudentLoan/zxdkInfo.aspx', '2', '16', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1671')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('11s1', N'宿舍楼维护', 'ssgl/dmwh_ssl.aspx', '2', '11', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '11s1')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('11s2', N'宿舍信息维护', 'ssgl/ssxxwh.aspx', '2', '11', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '11s2')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('11s3', N'学生宿舍分配', 'ssgl/StudentDormAssign.aspx', '2', '11', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '11s3')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('11s4', N'宿舍已分配学生', 'ssgl/StudentDormAssignedList.aspx', '2', '11', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '11s4')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('11s5', N'学生住宿查询', 'ssgl/StudentDormSearch.aspx', '2', '11', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '11s5')
+GO

@@ -7,7 +7,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using  Nsoft.Common;
 using Infragistics.WebUI.WebDataInput;
-using Infragistics.WebUI.Shared;
 using GmisData;
 namespace Gmis.ssgl
 {

@@ -1,8 +1,9 @@
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>small-modules: zxdkInfo (its date box takes and returns a date).</summary>
+/// <summary>small-modules: zxdkInfo (its date box takes and returns a date); 宿舍管理: 宿舍楼维护(dmwh_ssl), 宿舍信息维护(ssxxwh, ssxxwhedit), 学生宿舍分配(StudentDormAssign), 宿舍已分配学生(StudentDormAssignedList), 学生住宿查询(StudentDormSearch).</summary>
 [Collection("site")]
 public class SmallModulesTests
 {
@@ -23,5 +24,97 @@ public class SmallModulesTests
 		b.Get("StudentLoan/zxdkInfo.aspx");
 		Assert.Contains("name=\"txtfbrq\" value=\"2027-03-15\"", b.Html);
 		Assert.Contains(">新须知</textarea>", b.Html);
+	}
+
+	static string Cmd(Browser b, string after, string id) => "$" + Regex.Match(b.Html, Regex.Escape(after) + ".*?__doPostBack\\(&#39;([^&]*\\$" + id + ")&#39;", RegexOptions.Singleline).Groups[1].Value;
+
+	[Fact]
+	public void DormBuildingsAreAddedEditedAndDeleted()
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"ssgl/dmwh_ssl.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=11"));
+		b.Get("ssgl/dmwh_ssl.aspx");
+		Assert.Contains("alert('宿舍楼名称不可为空!')", b.Post(new() { ["txtsslbh"] = "L71" }, Cmd(b, "", "btnAdd")));
+		b.Post(new() { ["txtsslbh"] = "L71", ["txtsslmc"] = "七一楼", ["txtssldz"] = "东区" }, Cmd(b, "", "btnAdd"));
+		Assert.Contains("lblsslbh\">L71</span></td><td>七一楼</td><td>东区</td>", b.Html);
+		Assert.Contains("alert('宿舍楼编号己经存在,请重新输入!')", b.Post(new() { ["txtsslbh"] = "L71", ["txtsslmc"] = "又一" }, Cmd(b, "", "btnAdd")));
+		b.Get("ssgl/dmwh_ssl.aspx");
+		b.Post(new(), Cmd(b, ">L71<", "btnEdit"));
+		b.Post(new() { ["txtsslbh1"] = "L72", ["txtsslmc1"] = "七二楼" }, Cmd(b, "", "btnUpdate"));	// 改编号: 按原编号更新
+		Assert.Contains("lblsslbh\">L72</span></td><td>七二楼</td>", b.Html);
+		Assert.DoesNotContain(">L71<", b.Html);
+		b.Post(new() { ["txtsslbhmc"] = "七二" }, "Image2.x");
+		Assert.Contains("信息共有：(1)条", b.Html);
+		b.Post(new(), Cmd(b, ">L72<", "LinkButton1"));
+		Assert.DoesNotContain(">L72<", b.Html);
+	}
+
+	[Fact]
+	public void DormRoomsAreEnteredListedEditedExportedAndDeleted()
+	{
+		Site.Sql("insert into xg_ssgl_slw (sslbh, sslmc) values ('L81', N'八一楼'); insert into xg_ssgl_sslb (sslb, sslbmc) values ('R1', N'双人间')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"ssgl/ssxxwh.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=11"));
+		b.Get("ssgl/ssxxwh.aspx");
+		b.Post(new(), "$cmdAdd");
+		b.Post(new() { ["txtssbh"] = "R811", ["txtssdz"] = "八一楼101", ["drpssl"] = "L81", ["drpsslb"] = "R1", ["txtfybz"] = "1200", ["txtrnrs"] = "2" }, "$cmdAdd");
+		Assert.EndsWith("ssgl/ssxxwh.aspx", b.Url.AbsolutePath);
+		b.Post(new() { ["txtssbhdz"] = "R811" }, "cmdQuery.x");
+		Assert.Matches(">R811</a></td><td>八一楼101</td><td>八一楼</td><td>双人间</td><td>1200</td><td>2</td>", b.Html);
+		var edit = Regex.Match(b.Html, "href=\"(ssxxwhedit.aspx\\?id=\\d+&amp;Action=edit)\"").Groups[1].Value.Replace("&amp;", "&");
+		b.Get("ssgl/" + edit);
+		Assert.Contains("value=\"八一楼101\"", b.Html);
+		b.Post(new() { ["txtfybz"] = "1500" }, "$cmdAdd");
+		b.Post(new() { ["txtssbhdz"] = "八一楼" }, "cmdQuery.x");
+		Assert.Contains("<td>1500</td>", b.Html);
+		b.Post(new(), "$lnkToExcel");
+		Assert.Contains("/out/ssxxb.dbf", b.Html);
+		b.Get("ssgl/ssxxwh.aspx");
+		b.Post(new() { ["txtssbhdz"] = "R811" }, "cmdQuery.x");
+		b.Post(new(), Cmd(b, ">R811<", "LinkButton1"));
+		Assert.DoesNotContain(">R811<", b.Html);
+		Site.Sql("delete xg_ssgl_slw where sslbh='L81'; delete xg_ssgl_sslb where sslb='R1'");
+	}
+
+	[Fact]
+	public void StudentsAreAssignedToARoomListedSearchedAndRemoved()
+	{
+		Site.Sql(@"insert into xg_ssgl_slw (sslbh, sslmc) values ('L91', N'九一楼'); insert into xg_ssgl_sslb (sslb, sslbmc) values ('R9', N'四人间');
+			insert into xg_ssgl_ssxx (ssbh, ssdz, sslbh, sslb, ssdh, fybz, qybj) values ('R911', N'九一楼101', 'L91', 'R9', '8811', '900', '1'), ('R912', N'停用间', 'L91', 'R9', '8812', '900', '0');
+			insert into xj (xh, xm, xb, nj, xslb) values ('SS901', N'住甲', N'男', '2091', 'S9'), ('SS902', N'住乙', N'女', '2091', 'S9')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"ssgl/StudentDormAssign.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=11"));
+		b.Get("ssgl/StudentDormAssign.aspx");
+		b.Post(new() { ["drpssl"] = "L91" }, "$drpssl");
+		b.Post(new() { ["drpsslb"] = "R9" }, "$drpsslb");
+		Assert.Contains(">R911 九一楼101</option>", b.Html);
+		Assert.DoesNotContain("R912", b.Html);	// 未启用的宿舍不可分配
+		b.Post(new() { ["drpnj"] = "2091" }, "Image2.x");
+		Assert.Contains("(共:2人)", b.Html);
+		Assert.Contains("alert('请选择学生！')", b.Post(new(), "Image1.x"));
+		var chk = Regex.Match(b.Html, "name=\"([^\"]*chkSel)\"[^>]*>.*?SS901", RegexOptions.Singleline).Groups[1].Value;
+		b.Post(new() { [chk] = "on", ["txtksrq"] = "2026-09-01" }, "Image1.x");
+		Assert.Contains("alert('分配成功')", b.Html);
+
+		b.Get("ssgl/StudentDormAssignedList.aspx");
+		b.Post(new() { ["drpssl"] = "L91" }, "$drpssl");
+		b.Post(new() { ["drpsslb"] = "R9" }, "$drpsslb");
+		b.Post(new(), "Image2.x");
+		Assert.Contains("<td>SS901</td>", b.Html);
+				Assert.Contains("<td>R911 九一楼101</td><td>2026-09-01</td><td>&nbsp;</td><td>900</td>", b.Html);
+
+		b.Get("ssgl/StudentDormSearch.aspx");
+		b.Post(new() { ["drpnj"] = "2091", ["drpxb"] = "女" }, "Image2.x");
+		Assert.Contains("(共:0人)", b.Html);
+		b.Post(new() { ["drpnj"] = "2091", ["drpxb"] = "男" }, "Image2.x");
+		Assert.Contains("<td>SS901</td>", b.Html);
+		chk = Regex.Match(b.Html, "name=\"([^\"]*chkSel)\"").Groups[1].Value;
+		b.Post(new() { [chk] = "on" }, "btndel");
+		Assert.Contains("alert('删除成功')", b.Html);
+		Assert.Contains("(共:0人)", b.Html);
+		Site.Sql(@"delete xg_ssgl_ssxx where sslbh='L91'; delete xg_ssgl_slw where sslbh='L91'; delete xg_ssgl_sslb where sslb='R9'; delete xj where xh like 'SS90%'");
 	}
 }
