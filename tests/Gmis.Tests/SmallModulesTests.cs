@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>small-modules: zxdkInfo (its date box takes and returns a date); 宿舍管理: 宿舍楼维护(dmwh_ssl), 宿舍信息维护(ssxxwh, ssxxwhedit), 学生宿舍分配(StudentDormAssign), 宿舍已分配学生(StudentDormAssignedList), 学生住宿查询(StudentDormSearch).</summary>
+/// <summary>small-modules: zxdkInfo (its date box takes and returns a date); 宿舍管理: 宿舍楼维护(dmwh_ssl), 宿舍信息维护(ssxxwh, ssxxwhedit), 学生宿舍分配(StudentDormAssign), 宿舍已分配学生(StudentDormAssignedList), 学生住宿查询(StudentDormSearch); 学科专业查询: 学科门类(xkmlSearch), 一级学科(yjxkSearch), 二级学科(ejxksearch), 学历硕士专业(xlszySearch), 专业学位专业(fxlszySearch1), 专业学位类别(gclySearch).</summary>
 [Collection("site")]
 public class SmallModulesTests
 {
@@ -116,5 +116,62 @@ public class SmallModulesTests
 		Assert.Contains("alert('删除成功')", b.Html);
 		Assert.Contains("(共:0人)", b.Html);
 		Site.Sql(@"delete xg_ssgl_ssxx where sslbh='L91'; delete xg_ssgl_slw where sslbh='L91'; delete xg_ssgl_sslb where sslb='R9'; delete xj where xh like 'SS90%'");
+	}
+
+	[Fact]
+	public void DisciplineCataloguesAreListedFilteredAndExported()
+	{
+		Site.Sql(@"insert into xk_ml (mldm, mlmc) values ('Z7', N'七门类'), ('Z6', N'六门类');
+			insert into xk_yjxk (xkdm, xkmc, bz, xkjsxz) values ('Z701', N'七一学科', N'重点', '1'), ('Z702', N'七二学科', N'', '2'), ('Z601', N'六一学科', N'', '1');
+			insert into xk_xwzydm (jwzydm, jwzymc, xkjsxz) values ('Z70101', N'七一专业', '1'), ('Z70201', N'七二专业', '2');
+			insert into py_zy (zydm, mc, jwzydm) values ('ZZ71', N'七一硕士专业', 'Z70101'), ('ZZ72', N'七二硕士专业', 'Z70201');
+			insert into py_xs_zy (xslb, xsbh, zydm) values ('0', 'Y71', 'ZZ71'), ('0', 'Y72', 'ZZ72')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		var menu = b.Get("leftmenu.aspx?ma=12");
+		foreach (var page in new[] { "xkmlSearch", "yjxkSearch", "ejxksearch", "xlszySearch" })
+			Assert.Contains("<a href=\"xkgl/" + page + ".aspx\" target=\"main\">", menu);
+		Assert.Contains("<td>Z7</td><td>七门类</td>", b.Get("xkgl/xkmlSearch.aspx"));
+
+		b.Get("xkgl/yjxkSearch.aspx");
+		b.Post(new() { ["droMl"] = "Z7" }, "Image2.x");
+		Assert.Contains("(共2条)", b.Html);
+		Assert.Contains("<td>Z701</td><td>七一学科 重点</td><td>1</td>", b.Html);
+		Assert.Contains("/out/YJXK.DBF", b.Post(new(), "$lnkToExcel"));
+
+		b.Get("xkgl/ejxksearch.aspx");
+		b.Post(new() { ["droMl"] = "Z7" }, "$droMl");	// 选门类后列出其一级学科
+		Assert.Contains("<option value=\"Z702\">七二学科</option>", b.Html);
+		b.Post(new() { ["droyjxk"] = "Z702" }, "Image2.x");
+		Assert.Contains("(共1条)", b.Html);
+		Assert.Contains("<td>Z70201</td><td>七二专业 </td>", b.Html);
+		Assert.Contains("/out/EJXK.DBF", b.Post(new(), "$lnkToExcel"));
+
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('Y71', N'七一院')");
+		b.Get("xkgl/xlszySearch.aspx");
+		b.Post(new() { ["drpyx"] = "Y71" }, "Image2.x");
+		Assert.Contains("(共1条)", b.Html);
+		Assert.Contains("<td>ZZ71</td><td>七一硕士专业</td><td>七一专业</td><td>七一学科</td><td>七门类</td>", b.Html);
+		Assert.Contains("/out/zyInfo.DBF", b.Post(new(), "$lnkToExcel"));
+		Site.Sql(@"delete py_xs_zy where zydm like 'ZZ7%'; delete py_zy where zydm like 'ZZ7%'; delete xk_xwzydm where jwzydm like 'Z70%';
+			delete xk_yjxk where xkdm like 'Z[67]%'; delete xk_ml where mldm in ('Z7', 'Z6'); delete py_xs where xsbh='Y71'");
+	}
+
+	[Fact]
+	public void ProfessionalDegreeMajorsAreListedByCategoryAndDeleted()
+	{
+		Site.Sql(@"insert into xk_gclydm (dm, dmmc) values ('G81', N'工程八一'), ('G82', N'工程八二');
+			insert into xk_sbxwzy (xwzydm, xwzymc, lbdm, zxf) values ('G8101', N'八一领域', 'G81', 32), ('G8201', N'八二领域', 'G82', 30)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"xkgl/gclySearch.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		Assert.Contains("<td>G81</td><td>工程八一</td>", b.Get("xkgl/gclySearch.aspx"));
+		b.Get("xkgl/fxlszySearch1.aspx");
+		b.Post(new() { ["drplylb"] = "G81" }, "cmdQuery.x");
+		Assert.Contains("(共:1条记录)", b.Html);
+		Assert.Contains("<td>G8101</td><td>八一领域</td>", b.Html);
+		b.Post(new(), Cmd(b, ">G8101<", "LinkButton1"));
+		Assert.DoesNotContain("G8101", b.Html);
+		Site.Sql("delete xk_sbxwzy where xwzydm like 'G8%'; delete xk_gclydm where dm like 'G8%'");
 	}
 }
