@@ -83,7 +83,7 @@ public class SmallModulesTests
 	{
 		Site.Sql(@"insert into xg_ssgl_slw (sslbh, sslmc) values ('L91', N'九一楼'); insert into xg_ssgl_sslb (sslb, sslbmc) values ('R9', N'四人间');
 			insert into xg_ssgl_ssxx (ssbh, ssdz, sslbh, sslb, ssdh, fybz, qybj) values ('R911', N'九一楼101', 'L91', 'R9', '8811', '900', '1'), ('R912', N'停用间', 'L91', 'R9', '8812', '900', '0');
-			insert into xj (xh, xm, xb, nj, xslb) values ('SS901', N'住甲', N'男', '2091', 'S9'), ('SS902', N'住乙', N'女', '2091', 'S9')");
+			insert into xj (xh, xm, xb, nj, xslb) values ('SS901', N'住甲', N'男', '2186', 'S9'), ('SS902', N'住乙', N'女', '2186', 'S9')");
 		var b = new Browser();
 		b.Login("admin", "admin123");
 		Assert.Contains("<a href=\"ssgl/StudentDormAssign.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=11"));
@@ -92,7 +92,7 @@ public class SmallModulesTests
 		b.Post(new() { ["drpsslb"] = "R9" }, "$drpsslb");
 		Assert.Contains(">R911 九一楼101</option>", b.Html);
 		Assert.DoesNotContain("R912", b.Html);	// 未启用的宿舍不可分配
-		b.Post(new() { ["drpnj"] = "2091" }, "Image2.x");
+		b.Post(new() { ["drpnj"] = "2186" }, "Image2.x");
 		Assert.Contains("(共:2人)", b.Html);
 		Assert.Contains("alert('请选择学生！')", b.Post(new(), "Image1.x"));
 		var chk = Regex.Match(b.Html, "name=\"([^\"]*chkSel)\"[^>]*>.*?SS901", RegexOptions.Singleline).Groups[1].Value;
@@ -107,9 +107,9 @@ public class SmallModulesTests
 				Assert.Contains("<td>R911 九一楼101</td><td>2026-09-01</td><td>&nbsp;</td><td>900</td>", b.Html);
 
 		b.Get("ssgl/StudentDormSearch.aspx");
-		b.Post(new() { ["drpnj"] = "2091", ["drpxb"] = "女" }, "Image2.x");
+		b.Post(new() { ["drpnj"] = "2186", ["drpxb"] = "女" }, "Image2.x");
 		Assert.Contains("(共:0人)", b.Html);
-		b.Post(new() { ["drpnj"] = "2091", ["drpxb"] = "男" }, "Image2.x");
+		b.Post(new() { ["drpnj"] = "2186", ["drpxb"] = "男" }, "Image2.x");
 		Assert.Contains("<td>SS901</td>", b.Html);
 		chk = Regex.Match(b.Html, "name=\"([^\"]*chkSel)\"").Groups[1].Value;
 		b.Post(new() { [chk] = "on" }, "btndel");
