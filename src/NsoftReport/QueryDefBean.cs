@@ -11,7 +11,7 @@ namespace NsoftReport
 		private ArrayList resultSets = new ArrayList();		//DataTable
 		private string[][] data = new string[0][];			//dataToArray 生成的显示数据
 		private string queryName = "", printPara = "", title = "";
-		private string headerLeftText = "", headerCenterText = "";
+		private string headerLeftText = "", headerCenterText = "", headerRightText = "";
 		private string footerLeftText = "", footerCenterText = "", footerRightText = "";
 		private string beginText = "", endText = "", groupItems = "", rowItems = "", colItems = "", tempUrl = "";
 		private int queryType, colNumber, colSpace, pageSize, reportType;
@@ -29,6 +29,8 @@ namespace NsoftReport
 		public string getHeaderLeftText() { return headerLeftText; }
 		public void setHeaderCenterText(string value) { headerCenterText = value; }
 		public string getHeaderCenterText() { return headerCenterText; }
+		public void setHeaderRightText(string value) { headerRightText = value; }
+		public string getHeaderRightText() { return headerRightText; }
 		public void setFooterLeftText(string value) { footerLeftText = value; }
 		public string getFooterLeftText() { return footerLeftText; }
 		public void setFooterCenterText(string value) { footerCenterText = value; }

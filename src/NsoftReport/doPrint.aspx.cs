@@ -29,7 +29,7 @@ namespace NsoftReport
 			}
 			StringBuilder sb = new StringBuilder();
 			sb.Append("<h3 align=center>" + Enc(bean.getTitle()) + "</h3>");
-			sb.Append("<table width=100%><tr><td>" + Enc(bean.getHeaderLeftText()) + "</td><td align=center>" + Enc(bean.getHeaderCenterText()) + "</td></tr></table>");
+			sb.Append("<table width=100%><tr><td>" + Enc(bean.getHeaderLeftText()) + "</td><td align=center>" + Enc(bean.getHeaderCenterText()) + "</td><td align=right>" + Enc(bean.getHeaderRightText()) + "</td></tr></table>");
 			sb.Append(Enc(bean.getBeginText()));
 			sb.Append("<table border=1 cellspacing=0 width=100%><tr>");
 			foreach (QueryDataItemBean item in bean.getDataItems())

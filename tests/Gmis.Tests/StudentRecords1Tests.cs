@@ -4,7 +4,7 @@ using Xunit;
 namespace Gmis.Tests;
 
 /// <summary>studentrecords-1: StudentLoanPage, SupervisorTaskNotice with SupervisorTaskNoticePrint, student_cfxx (学生处分),
-/// VisitingStudentQueryPage (进修生查询), ptslist, pts (进修生管理, 登记), RegistrationFieldControl (信息录入字段控制), ExamScoreListPage, StudentTestScoreList (统考成绩), changeds, changedsView (导师变更, 变更记录), StudentInfoListPage with StudentInfoPrintPage (学籍卡打印), PoliticalStatusPage (政治面貌修改), dabsgl with dabsprint (档案报送管理, 信封打印) and student_dadj (档案材料登记), DadjGl with student_dadj1 (档案登记管理, 批量登记), exportfile (下载导出的 xj.dbf), StudentRosterPrint (学历生名单打印) with xlsmddy1 (its print page, of studentrecords-2), qfxxtj (欠费信息统计), dkxxtj (贷款信息统计), jfmxSearch (缴费明细查询), StudentListPage (同等学力人员名单), StudentList (专业学位研究生名单), byzInfoList (毕业证信息, empty page), FundAllocationPage (学费分配设置), jffpqkSearch (学费分配情况查询).</summary>
+/// VisitingStudentQueryPage (进修生查询), ptslist, pts (进修生管理, 登记), RegistrationFieldControl (信息录入字段控制), ExamScoreListPage, StudentTestScoreList (统考成绩), changeds, changedsView (导师变更, 变更记录), StudentInfoListPage with StudentInfoPrintPage (学籍卡打印), PoliticalStatusPage (政治面貌修改), dabsgl with dabsprint (档案报送管理, 信封打印) and student_dadj (档案材料登记), DadjGl with student_dadj1 (档案登记管理, 批量登记), exportfile (下载导出的 xj.dbf), StudentRosterPrint (学历生名单打印) with xlsmddy1 (its print page, of studentrecords-2), qfxxtj (欠费信息统计), dkxxtj (贷款信息统计), jfmxSearch (缴费明细查询), StudentListPage (同等学力人员名单), StudentList (专业学位研究生名单), byzInfoList (毕业证信息, empty page), FundAllocationPage (学费分配设置), jffpqkSearch (学费分配情况查询), StatusChangeReport (学籍异动信息查询).</summary>
 [Collection("site")]
 public class StudentRecords1Tests
 {
@@ -555,5 +555,35 @@ public class StudentRecords1Tests
 			Assert.Contains("<td>R1学院</td><td>2024</td><td>R1三班</td><td>30.00</td><td>1000.00</td><td>300.00</td>", b.Html);
 		}
 		finally { Site.Sql("delete from xj_xsjfjlb where xh like 'R1J%' delete from xj_xsjf_fpszb where bjid = 'R1B3' delete from xj_zyxwbjxx where bjbh = 'R1B3' delete from xj where xh like 'R1J%'"); }
+	}
+
+	[Fact]
+	public void StatusChangesAreFoundByKindAndDateAndPrinted()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into dm_xjyd (ydlbm, ydlb) values ('R1Y', N'R1休学')
+			insert into xj (xh, xm, yxsh, zydm, dsbh, xjydbj) values ('R1Y01', N'异一', 'C1', 'C101', 'CD1', '1'), ('R1Y02', N'异二', 'C1', 'C101', null, '1'), ('R1Y03', N'未标', 'C1', 'C101', null, null)
+			insert into xj_xjyd (xh, ydm, ydyy, ydwh, ydrq) values ('R1Y01', 'R1Y', N'因病', N'R1文1', '2093-03-01'), ('R1Y02', 'R1Y', N'出国', N'R1文2', '2093-09-01'), ('R1Y03', 'R1Y', N'不列', N'R1文3', '2093-03-01')");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			Assert.Contains("<a href=\"StudentRecords/StatusChangeReport.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=11"));
+			b.Get("StudentRecords/StatusChangeReport.aspx");
+			b.Post(new() { ["TransferTypeList"] = "R1Y" }, "cmdQuery.x");
+			Assert.Contains("(共:2人)", b.Html);	// R1Y03 is not marked as changed in xj
+			Assert.Contains("<td>R1休学</td><td>因病</td><td>R1文1</td><td>2093/03/01</td><td>&nbsp;</td><td>R1Y01</td><td>异一</td><td>测试一院</td><td>一院专业</td><td>CD1</td><td>王导师</td>", b.Html);
+			b.Post(new() { ["txtRqb"] = "2093-08-01", ["txtRqe"] = "2093-12-31" }, "cmdQuery.x");
+			Assert.Contains("(共:1人)", b.Html);
+			Assert.Contains("<td>R1Y02</td><td>异二</td>", b.Html);
+			Assert.Contains("doPrint.aspx?reportID=wjxstjReport", b.Post(new(), "$Linkbutton1"));
+			var print = b.Get("NsoftReport/doPrint.aspx?reportID=wjxstjReport");
+			Assert.Contains("<td>异动日期:2093-08-01-2093-12-31</td><td align=center></td><td align=right>异动类别:R1休学</td>", print);
+			Assert.Contains("<td>R1Y02</td>", print);
+			Assert.DoesNotContain("R1Y01", print);
+			b.Get("StudentRecords/StatusChangeReport.aspx");
+			Assert.Contains("/exportfile.aspx?url=/Gmis/zs/uploadfiles/temp/学生学籍异动信息.csv", b.Post(new() { ["TransferTypeList"] = "R1Y" }, "$lnkToExcel"));
+		}
+		finally { Site.Sql("delete from xj_xjyd where xh like 'R1Y%' delete from xj where xh like 'R1Y%' delete from dm_xjyd where ydlbm = 'R1Y'"); }
 	}
 }
