@@ -4,7 +4,7 @@ using Xunit;
 namespace Gmis.Tests;
 
 /// <summary>studentrecords-1: StudentLoanPage, SupervisorTaskNotice with SupervisorTaskNoticePrint, student_cfxx (学生处分),
-/// VisitingStudentQueryPage (进修生查询), ptslist, pts (进修生管理, 登记), RegistrationFieldControl (信息录入字段控制), ExamScoreListPage, StudentTestScoreList (统考成绩), changeds, changedsView (导师变更, 变更记录), StudentInfoListPage with StudentInfoPrintPage (学籍卡打印), PoliticalStatusPage (政治面貌修改), dabsgl with dabsprint (档案报送管理, 信封打印) and student_dadj (档案材料登记), DadjGl with student_dadj1 (档案登记管理, 批量登记), exportfile (下载导出的 xj.dbf), StudentRosterPrint (学历生名单打印) with xlsmddy1 (its print page, of studentrecords-2), qfxxtj (欠费信息统计), dkxxtj (贷款信息统计), jfmxSearch (缴费明细查询), StudentListPage (同等学力人员名单), StudentList (专业学位研究生名单), byzInfoList (毕业证信息, empty page), FundAllocationPage (学费分配设置), jffpqkSearch (学费分配情况查询), StatusChangeReport (学籍异动信息查询).</summary>
+/// VisitingStudentQueryPage (进修生查询), ptslist, pts (进修生管理, 登记), RegistrationFieldControl (信息录入字段控制), ExamScoreListPage, StudentTestScoreList (统考成绩), changeds, changedsView (导师变更, 变更记录), StudentInfoListPage with StudentInfoPrintPage (学籍卡打印), PoliticalStatusPage (政治面貌修改), dabsgl with dabsprint (档案报送管理, 信封打印) and student_dadj (档案材料登记), DadjGl with student_dadj1 (档案登记管理, 批量登记), exportfile (下载导出的 xj.dbf), StudentRosterPrint (学历生名单打印) with xlsmddy1 (its print page, of studentrecords-2), qfxxtj (欠费信息统计), dkxxtj (贷款信息统计), jfmxSearch (缴费明细查询), StudentListPage (同等学力人员名单), StudentList (专业学位研究生名单), byzInfoList (毕业证信息, empty page), FundAllocationPage (学费分配设置), jffpqkSearch (学费分配情况查询), StatusChangeReport (学籍异动信息查询), StudentDisciplineStatistics (学生违纪处分统计).</summary>
 [Collection("site")]
 public class StudentRecords1Tests
 {
@@ -585,5 +585,31 @@ public class StudentRecords1Tests
 			Assert.Contains("/exportfile.aspx?url=/Gmis/zs/uploadfiles/temp/学生学籍异动信息.csv", b.Post(new() { ["TransferTypeList"] = "R1Y" }, "$lnkToExcel"));
 		}
 		finally { Site.Sql("delete from xj_xjyd where xh like 'R1Y%' delete from xj where xh like 'R1Y%' delete from dm_xjyd where ydlbm = 'R1Y'"); }
+	}
+
+	[Fact]
+	public void PunishmentsAreFoundByKindAndDateAndPrinted()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into dm_cf (cfm, cf) values ('R1W', N'R1警告')
+			insert into xj_cfxx (xh, cfm, cfyy, cfwh, cfrq) values ('C0001', 'R1W', N'R1旷课', N'W1', '2093-03-01'), ('C0002', 'R1W', N'R1作弊', N'W2', '2093-06-01')");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			Assert.Contains("<a href=\"StudentRecords/StudentDisciplineStatistics.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=11"));
+			b.Get("StudentRecords/StudentDisciplineStatistics.aspx");
+			b.Post(new() { ["droTJ"] = "R1W" }, "cmdQuery.x");
+			Assert.Contains("(共:2人)", b.Html);
+			Assert.Contains("<td>R1警告</td><td>R1旷课</td><td>W1</td><td>2093-03-01</td><td>&nbsp;</td><td>&nbsp;</td><td>&nbsp;</td><td>C0001</td><td><a href=student_info1.aspx?studentid=C0001&Action=view target=_blank>张一</a></td><td>测试一院</td><td>一院专业</td><td>CD1</td><td><a href=../xkjsb/ssdsjbxx/ssdsjbxx.aspx?id=CD1&Action=view target=_blank>王导师</a></td>", b.Html);
+			b.Post(new() { ["txtRqb"] = "2093-05-01" }, "cmdQuery.x");
+			Assert.Contains("(共:1人)", b.Html);
+			Assert.Contains("<td>C0002</td>", b.Html);
+			Assert.Contains("doPrint.aspx?reportID=wjxstjReport", b.Post(new(), "$Linkbutton1"));
+			var print = b.Get("NsoftReport/doPrint.aspx?reportID=wjxstjReport");
+			Assert.Contains("<td>违纪日期:2093-05-01-</td><td align=center></td><td align=right>违纪类别:R1警告</td>", print);
+			Assert.Contains("<td>R1警告</td><td>R1作弊</td><td>W2</td><td>2093/06/01</td><td></td><td></td><td></td><td>C0002</td><td>李二</td>", print);
+		}
+		finally { Site.Sql("delete from xj_cfxx where cfm = 'R1W' delete from dm_cf where cfm = 'R1W'"); }
 	}
 }
