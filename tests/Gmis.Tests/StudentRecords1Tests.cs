@@ -4,7 +4,7 @@ using Xunit;
 namespace Gmis.Tests;
 
 /// <summary>studentrecords-1: StudentLoanPage, SupervisorTaskNotice with SupervisorTaskNoticePrint, student_cfxx (学生处分),
-/// VisitingStudentQueryPage (进修生查询), ptslist, pts (进修生管理, 登记), RegistrationFieldControl (信息录入字段控制), ExamScoreListPage, StudentTestScoreList (统考成绩), changeds, changedsView (导师变更, 变更记录), StudentInfoListPage with StudentInfoPrintPage (学籍卡打印), PoliticalStatusPage (政治面貌修改), dabsgl with dabsprint (档案报送管理, 信封打印) and student_dadj (档案材料登记), DadjGl with student_dadj1 (档案登记管理, 批量登记), exportfile (下载导出的 xj.dbf), StudentRosterPrint (学历生名单打印) with xlsmddy1 (its print page, of studentrecords-2), qfxxtj (欠费信息统计), dkxxtj (贷款信息统计), jfmxSearch (缴费明细查询), StudentListPage (同等学力人员名单), StudentList (专业学位研究生名单), byzInfoList (毕业证信息, empty page), FundAllocationPage (学费分配设置), jffpqkSearch (学费分配情况查询), StatusChangeReport (学籍异动信息查询), StudentDisciplineStatistics (学生违纪处分统计).</summary>
+/// VisitingStudentQueryPage (进修生查询), ptslist, pts (进修生管理, 登记), RegistrationFieldControl (信息录入字段控制), ExamScoreListPage, StudentTestScoreList (统考成绩), changeds, changedsView (导师变更, 变更记录), StudentInfoListPage with StudentInfoPrintPage (学籍卡打印), PoliticalStatusPage (政治面貌修改), dabsgl with dabsprint (档案报送管理, 信封打印) and student_dadj (档案材料登记), DadjGl with student_dadj1 (档案登记管理, 批量登记), exportfile (下载导出的 xj.dbf), StudentRosterPrint (学历生名单打印) with xlsmddy1 (its print page, of studentrecords-2), qfxxtj (欠费信息统计), dkxxtj (贷款信息统计), jfmxSearch (缴费明细查询), StudentListPage (同等学力人员名单), StudentList (专业学位研究生名单), byzInfoList (毕业证信息, empty page), FundAllocationPage (学费分配设置), jffpqkSearch (学费分配情况查询), StatusChangeReport (学籍异动信息查询), StudentDisciplineStatistics (学生违纪处分统计), StatusChangeSummary (学生异动情况统计).</summary>
 [Collection("site")]
 public class StudentRecords1Tests
 {
@@ -611,5 +611,34 @@ public class StudentRecords1Tests
 			Assert.Contains("<td>R1警告</td><td>R1作弊</td><td>W2</td><td>2093/06/01</td><td></td><td></td><td></td><td>C0002</td><td>李二</td>", print);
 		}
 		finally { Site.Sql("delete from xj_cfxx where cfm = 'R1W' delete from dm_cf where cfm = 'R1W'"); }
+	}
+
+	[Fact]
+	public void StatusChangeSummaryCountsPerKindAndGroupAndPrints()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('R1S', N'R1异动院')
+			insert into dm_xjyd (ydlbm, ydlb) values ('R1S', N'R1休学'), ('R1T', N'R1退学')
+			insert into xj (xh, xm, yxsh, nj, xjydbj) values ('R1S01', N'异一', 'R1S', '2091', '1'), ('R1S02', N'异二', 'R1S', '2092', '1')
+			insert into xj_xjyd (xh, ydm, ydrq) values ('R1S01', 'R1S', '2093-03-01'), ('R1S02', 'R1S', '2093-06-01'), ('R1S02', 'R1T', '2093-07-01'), ('R1S02', 'R1Q', '2093-07-01')");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			Assert.Contains("<a href=\"StudentRecords/StatusChangeSummary.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=11"));
+			b.Get("StudentRecords/StatusChangeSummary.aspx");
+			b.Post(new() { ["SearchYxZy1$drpyx"] = "R1S" }, "$SearchYxZy1$drpyx");
+			b.Post(new(), "cmdQuery.x");	// R1Q has no name: 其他
+			var alt = StudentRecords2Tests.Alt(b.Html);
+			foreach (var p in new[] { "; R1休学: 2", "; R1退学: 1", "; 其他: 1" }) Assert.Contains(p, alt);
+			b.Post(new() { ["drpGroup"] = "xj.nj", ["txtRqb"] = "2093-05-01" }, "cmdQuery.x");
+			Assert.Matches("<td>2092</td>(<td>1</td>){3}", b.Html);
+			Assert.DoesNotContain("<td>2091</td>", b.Html);
+			Assert.Contains("/NsoftReport/doPrint.aspx?reportID=wjxstjReport", b.Post(new(), "$LinkButton1"));
+			var print = b.Get("NsoftReport/doPrint.aspx?reportID=wjxstjReport");
+			Assert.Contains("<h3 align=center>学生异动情况统计</h3><table width=100%><tr><td>院系:R1异动院</td>", print);
+			Assert.Contains("起始时间2093-05-01", print);
+			Assert.Matches("<td>2092</td>(<td>1</td>){3}</tr>", print);
+		}
+		finally { Site.Sql("delete from xj_xjyd where xh like 'R1S%' delete from xj where xh like 'R1S%' delete from dm_xjyd where ydlbm in ('R1S', 'R1T') delete from py_xs where xsbh = 'R1S'"); }
 	}
 }

@@ -466,7 +466,7 @@ public class StudentRecords2Tests
 		Assert.Contains("value=\"2036-06-01\"", b.Html);
 	}
 
-	static string Alt(string html) => System.Net.WebUtility.HtmlDecode(System.Text.RegularExpressions.Regex.Match(html, "<img src=\"data:image/png;base64,[^\"]+\" alt=\"([^\"]*)\"").Groups[1].Value);
+	internal static string Alt(string html) => System.Net.WebUtility.HtmlDecode(System.Text.RegularExpressions.Regex.Match(html, "<img src=\"data:image/png;base64,[^\"]+\" alt=\"([^\"]*)\"").Groups[1].Value);
 
 	[Fact]
 	public void DisciplineSummaryCountsPerPunishmentAndDrawsTheChart()
