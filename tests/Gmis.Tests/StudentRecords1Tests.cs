@@ -4,7 +4,7 @@ using Xunit;
 namespace Gmis.Tests;
 
 /// <summary>studentrecords-1: StudentLoanPage, SupervisorTaskNotice with SupervisorTaskNoticePrint, student_cfxx (学生处分),
-/// VisitingStudentQueryPage (进修生查询), ptslist, pts (进修生管理, 登记), RegistrationFieldControl (信息录入字段控制), ExamScoreListPage, StudentTestScoreList (统考成绩), changeds, changedsView (导师变更, 变更记录), StudentInfoListPage with StudentInfoPrintPage (学籍卡打印), PoliticalStatusPage (政治面貌修改), dabsgl with dabsprint (档案报送管理, 信封打印) and student_dadj (档案材料登记), DadjGl with student_dadj1 (档案登记管理, 批量登记), exportfile (下载导出的 xj.dbf), StudentRosterPrint (学历生名单打印) with xlsmddy1 (its print page, of studentrecords-2), qfxxtj (欠费信息统计), dkxxtj (贷款信息统计), jfmxSearch (缴费明细查询), StudentListPage (同等学力人员名单), StudentList (专业学位研究生名单), byzInfoList (毕业证信息, empty page), FundAllocationPage (学费分配设置), jffpqkSearch (学费分配情况查询), StatusChangeReport (学籍异动信息查询), StudentDisciplineStatistics (学生违纪处分统计), StatusChangeSummary (学生异动情况统计).</summary>
+/// VisitingStudentQueryPage (进修生查询), ptslist, pts (进修生管理, 登记), RegistrationFieldControl (信息录入字段控制), ExamScoreListPage, StudentTestScoreList (统考成绩), changeds, changedsView (导师变更, 变更记录), StudentInfoListPage with StudentInfoPrintPage (学籍卡打印), PoliticalStatusPage (政治面貌修改), dabsgl with dabsprint (档案报送管理, 信封打印) and student_dadj (档案材料登记), DadjGl with student_dadj1 (档案登记管理, 批量登记), exportfile (下载导出的 xj.dbf), StudentRosterPrint (学历生名单打印) with xlsmddy1 (its print page, of studentrecords-2), qfxxtj (欠费信息统计), dkxxtj (贷款信息统计), jfmxSearch (缴费明细查询), StudentListPage (同等学力人员名单), StudentList (专业学位研究生名单), byzInfoList (毕业证信息, empty page), FundAllocationPage (学费分配设置), jffpqkSearch (学费分配情况查询), StatusChangeReport (学籍异动信息查询), StudentDisciplineStatistics (学生违纪处分统计), StatusChangeSummary (学生异动情况统计), PunishmentStatistics (奖惩合计统计).</summary>
 [Collection("site")]
 public class StudentRecords1Tests
 {
@@ -640,5 +640,28 @@ public class StudentRecords1Tests
 			Assert.Matches("<td>2092</td>(<td>1</td>){3}</tr>", print);
 		}
 		finally { Site.Sql("delete from xj_xjyd where xh like 'R1S%' delete from xj where xh like 'R1S%' delete from dm_xjyd where ydlbm in ('R1S', 'R1T') delete from py_xs where xsbh = 'R1S'"); }
+	}
+
+	[Fact]
+	public void PunishmentTotalsSumTheStudentsPointsAndExport()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj (xh, xm, yxsh, zydm, xsfl, nj, status) values ('R1H01', N'合一', 'C1', 'C101', '11', '2094', '1'), ('R1H02', N'合二', 'C2', 'C201', '11', '2094', '1')
+			insert into xj_cfxx (xh, cfm, bz) values ('R1H01', 'R1H', '3'), ('R1H01', 'R1H', '-1'), ('R1H02', 'R1H', '5')");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			Assert.Contains("<a href=\"StudentRecords/PunishmentStatistics.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=11"));
+			b.Get("StudentRecords/PunishmentStatistics.aspx");
+			Assert.Contains("<td>R1H01</td><td>合一</td><td>测试一院</td><td>一院专业</td><td>2</td>", b.Html);
+			b.Post(new() { ["drpnj"] = "2094", ["SearchYxZy1$drpyx"] = "C2" }, "Image2.x");
+			Assert.Contains("(共:1人)", b.Html);
+			Assert.Contains("<td>R1H02</td><td>合二</td><td>测试二院</td><td>二院专业</td><td>5</td>", b.Html);
+			b.Post(new() { ["SearchYxZy1$drpyx"] = "", ["StudentIdBox"] = "R1H01" }, "Image2.x");
+			Assert.Contains("(共:1人)", b.Html);
+			Assert.Contains("/out/jchj.dbf')", b.Post(new(), "$lnkToExcel"));
+		}
+		finally { Site.Sql("delete from xj_cfxx where cfm = 'R1H' delete from xj where xh like 'R1H%'"); }
 	}
 }
