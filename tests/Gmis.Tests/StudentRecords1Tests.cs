@@ -646,22 +646,22 @@ public class StudentRecords1Tests
 	public void PunishmentTotalsSumTheStudentsPointsAndExport()
 	{
 		CoreTests.Codes();
-		Site.Sql(@"insert into xj (xh, xm, yxsh, zydm, xsfl, nj, status) values ('R1H01', N'合一', 'C1', 'C101', '11', '2094', '1'), ('R1H02', N'合二', 'C2', 'C201', '11', '2094', '1')
-			insert into xj_cfxx (xh, cfm, bz) values ('R1H01', 'R1H', '3'), ('R1H01', 'R1H', '-1'), ('R1H02', 'R1H', '5')");
+		Site.Sql(@"insert into xj (xh, xm, yxsh, zydm, xsfl, nj, status) values ('R1U01', N'合一', 'C1', 'C101', '11', '2094', '1'), ('R1U02', N'合二', 'C2', 'C201', '11', '2094', '1')
+			insert into xj_cfxx (xh, cfm, bz) values ('R1U01', 'R1U', '3'), ('R1U01', 'R1U', '-1'), ('R1U02', 'R1U', '5')");
 		try
 		{
 			var b = new Browser();
 			b.Login("admin", "admin123");
 			Assert.Contains("<a href=\"StudentRecords/PunishmentStatistics.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=11"));
 			b.Get("StudentRecords/PunishmentStatistics.aspx");
-			Assert.Contains("<td>R1H01</td><td>合一</td><td>测试一院</td><td>一院专业</td><td>2</td>", b.Html);
+			Assert.Contains("<td>R1U01</td><td>合一</td><td>测试一院</td><td>一院专业</td><td>2</td>", b.Html);
 			b.Post(new() { ["drpnj"] = "2094", ["SearchYxZy1$drpyx"] = "C2" }, "Image2.x");
 			Assert.Contains("(共:1人)", b.Html);
-			Assert.Contains("<td>R1H02</td><td>合二</td><td>测试二院</td><td>二院专业</td><td>5</td>", b.Html);
-			b.Post(new() { ["SearchYxZy1$drpyx"] = "", ["StudentIdBox"] = "R1H01" }, "Image2.x");
+			Assert.Contains("<td>R1U02</td><td>合二</td><td>测试二院</td><td>二院专业</td><td>5</td>", b.Html);
+			b.Post(new() { ["SearchYxZy1$drpyx"] = "", ["StudentIdBox"] = "R1U01" }, "Image2.x");
 			Assert.Contains("(共:1人)", b.Html);
 			Assert.Contains("/out/jchj.dbf')", b.Post(new(), "$lnkToExcel"));
 		}
-		finally { Site.Sql("delete from xj_cfxx where cfm = 'R1H' delete from xj where xh like 'R1H%'"); }
+		finally { Site.Sql("delete from xj_cfxx where cfm = 'R1U' delete from xj where xh like 'R1U%'"); }
 	}
 }
