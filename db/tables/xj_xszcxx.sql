@@ -6,5 +6,6 @@ CREATE TABLE xj_xszcxx (
 	zcrq datetime NULL,	-- 注册日期
 	zcxq nvarchar(20) NULL,	-- 注册学期
 	zclx char(1) NULL,	-- 注册类型('1' 正常注册, '2' 院系注册)
-	shzt char(1) NULL	-- 审核状态
+	shzt char(1) NULL,	-- 审核状态
+	bz nvarchar(500) NULL	-- 审核备注
 )

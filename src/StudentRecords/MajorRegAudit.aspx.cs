@@ -86,7 +86,7 @@ namespace Gmis.StudentRecords
 
 		public string  BuildSQL()
 		{
-			string sql="select a.xh,'<a href=# onclick=javascript:window.open(''"+UrlBase+"/xjgl/student_zcinfo.aspx?xh='+a.xh+'&Action=view'','''',''toolbar=yes,scrollbar=yes;status=yes,resizable=yes'')>'+replace(replace(replace(replace(replace(a.xm,'&','&amp;'),'<','&lt;'),'>','&gt;'),'\"','&quot;'),'''','&#39;')+'</a>' xm,";
+			string sql="select a.xh,'<a href=# onclick=javascript:window.open(''"+UrlBase+"/StudentRecords/student_zcinfo.aspx?xh='+a.xh+'&Action=view'','''',''toolbar=yes,scrollbar=yes;status=yes,resizable=yes'')>'+replace(replace(replace(replace(replace(a.xm,'&','&amp;'),'<','&lt;'),'>','&gt;'),'\"','&quot;'),'''','&#39;')+'</a>' xm,";
 			sql+="b.xsmc,c.zymc as mc,d.zcxq,";
 			sql+="case when d.zclx='1' then '正常注册' when d.zclx='2' then '注册请假' end zclx,d.bz,d.id from xj a left join py_xs b on a.yxsh=b.xsbh";
 			// The major key is the category digit prefixed to the major code. For example, xsfl

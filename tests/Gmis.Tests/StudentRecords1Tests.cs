@@ -4,7 +4,7 @@ using Xunit;
 namespace Gmis.Tests;
 
 /// <summary>studentrecords-1: StudentLoanPage, SupervisorTaskNotice with SupervisorTaskNoticePrint, student_cfxx (学生处分),
-/// VisitingStudentQueryPage (进修生查询), ptslist, pts (进修生管理, 登记), RegistrationFieldControl (信息录入字段控制), ExamScoreListPage, StudentTestScoreList (统考成绩), changeds, changedsView (导师变更, 变更记录), StudentInfoListPage with StudentInfoPrintPage (学籍卡打印), PoliticalStatusPage (政治面貌修改), dabsgl with dabsprint (档案报送管理, 信封打印) and student_dadj (档案材料登记), DadjGl with student_dadj1 (档案登记管理, 批量登记), exportfile (下载导出的 xj.dbf), StudentRosterPrint (学历生名单打印) with xlsmddy1 (its print page, of studentrecords-2), qfxxtj (欠费信息统计), dkxxtj (贷款信息统计), jfmxSearch (缴费明细查询), StudentListPage (同等学力人员名单), StudentList (专业学位研究生名单), byzInfoList (毕业证信息, empty page), FundAllocationPage (学费分配设置), jffpqkSearch (学费分配情况查询), StatusChangeReport (学籍异动信息查询), StudentDisciplineStatistics (学生违纪处分统计), StatusChangeSummary (学生异动情况统计), PunishmentStatistics (奖惩合计统计).</summary>
+/// VisitingStudentQueryPage (进修生查询), ptslist, pts (进修生管理, 登记), RegistrationFieldControl (信息录入字段控制), ExamScoreListPage, StudentTestScoreList (统考成绩), changeds, changedsView (导师变更, 变更记录), StudentInfoListPage with StudentInfoPrintPage (学籍卡打印), PoliticalStatusPage (政治面貌修改), dabsgl with dabsprint (档案报送管理, 信封打印) and student_dadj (档案材料登记), DadjGl with student_dadj1 (档案登记管理, 批量登记), exportfile (下载导出的 xj.dbf), StudentRosterPrint (学历生名单打印) with xlsmddy1 (its print page, of studentrecords-2), qfxxtj (欠费信息统计), dkxxtj (贷款信息统计), jfmxSearch (缴费明细查询), StudentListPage (同等学力人员名单), StudentList (专业学位研究生名单), byzInfoList (毕业证信息, empty page), FundAllocationPage (学费分配设置), jffpqkSearch (学费分配情况查询), StatusChangeReport (学籍异动信息查询), StudentDisciplineStatistics (学生违纪处分统计), StatusChangeSummary (学生异动情况统计), PunishmentStatistics (奖惩合计统计), MajorRegAudit (专业学位研究生注册审核).</summary>
 [Collection("site")]
 public class StudentRecords1Tests
 {
@@ -663,5 +663,36 @@ public class StudentRecords1Tests
 			Assert.Contains("/out/jchj.dbf')", b.Post(new(), "$lnkToExcel"));
 		}
 		finally { Site.Sql("delete from xj_cfxx where cfm = 'R1U' delete from xj where xh like 'R1U%'"); }
+	}
+
+	[Fact]
+	public void ProfessionalRegistrationsAreApprovedAndRevokedOneByOne()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj (xh, xm, yxsh, zydm, xsfl, nj, status, qfbj) values ('R1R01', N'注一', 'C1', 'C185', '21', '2095', '1', null), ('R1R02', N'注二', 'C1', 'C185', '21', '2095', '1', '1'), ('R1R03', N'学历', 'C1', 'C101', '11', '2095', '1', null)
+			insert into xj_xszcxx (xh, termcode, zcxq, zclx, shzt) select xh, (select max(termCode) from py_tabterm), N'R1秋', '1', '0' from xj where xh like 'R1R%'");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			Assert.Contains("<a href=\"StudentRecords/MajorRegAudit.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=11"));
+			b.Get("StudentRecords/MajorRegAudit.aspx");
+			b.Post(new() { ["GradeTextBox"] = "2095" }, "cmdQuery.x");
+			Assert.Contains("(共:2人)", b.Html);	// R1R03 is no professional student
+			Assert.Contains(">注一</a></td><td>测试一院</td><td>一院工程硕士</td><td>R1秋</td><td>正常注册</td>", b.Html);
+			Assert.Matches("style=\"color:Red;\">\\s*<td>R1R02</td>", b.Html);	// in arrears
+			Assert.Contains("window.open('/StudentRecords/student_zcinfo.aspx?xh=R1R01&Action=view'", b.Html);
+			b.Post(new() { [RowButton(b.Html, "R1R01", "txtbz")] = "同意" }, "$" + RowButton(b.Html, "R1R01", "LinkButton1"));
+			Assert.Contains("(共:1人)", b.Html);
+			b.Post(new() { ["sh"] = "rdosh1" }, "$rdosh1");
+			Assert.Contains("(共:1人)", b.Html);
+			Assert.Contains("value=\"同意\"", b.Html);
+			b.Post(new() { [RowButton(b.Html, "R1R01", "txtbz")] = "R1撤" }, "$" + RowButton(b.Html, "R1R01", "LinkButton2"));
+			Assert.Contains("(共:0人)", b.Html);
+			b.Post(new() { ["sh"] = "rdosh" }, "$rdosh");
+			Assert.Contains("(共:2人)", b.Html);
+			Assert.Contains("value=\"R1撤\"", b.Html);
+		}
+		finally { Site.Sql("delete from xj_xszcxx where xh like 'R1R%' delete from xj where xh like 'R1R%'"); }
 	}
 }
