@@ -90,7 +90,7 @@ namespace Gmis.StudentRecords
 			// The name is HTML-encoded in SQL before it is wrapped in a link. The ampersand is
 			// replaced first so the later entities are not encoded a second time. Doubled quotes
 			// are single quotes inside the SQL literal.
-			string sql="select a.xh,'<a href=# onclick=javascript:window.open(''"+UrlBase+"/xjgl/student_zcinfo.aspx?xh='+a.xh+'&Action=view'','''',''toolbar=yes,scrollbar=yes;status=yes,resizable=yes'')>'+replace(replace(replace(replace(replace(a.xm,'&','&amp;'),'<','&lt;'),'>','&gt;'),'\"','&quot;'),'''','&#39;')+'</a>' xm,";
+			string sql="select a.xh,'<a href=# onclick=javascript:window.open(''"+UrlBase+"/StudentRecords/student_zcinfo.aspx?xh='+a.xh+'&Action=view'','''',''toolbar=yes,scrollbar=yes;status=yes,resizable=yes'')>'+replace(replace(replace(replace(replace(a.xm,'&','&amp;'),'<','&lt;'),'>','&gt;'),'\"','&quot;'),'''','&#39;')+'</a>' xm,";
 				   sql+="b.xsmc,c.mc,d.zcxq,";
 				   sql+="case when d.zclx='1' then '正常注册' when d.zclx='2' then '注册请假' end zclx,d.bz,d.id from xj a left join py_xs b on a.yxsh=b.xsbh";
 				   sql+=" left join py_zy c on a.zydm=c.zydm left join xj_xszcxx d on a.xh=d.xh where left(xsfl,1)='1'and a.status='1'";

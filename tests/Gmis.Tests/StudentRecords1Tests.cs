@@ -4,7 +4,7 @@ using Xunit;
 namespace Gmis.Tests;
 
 /// <summary>studentrecords-1: StudentLoanPage, SupervisorTaskNotice with SupervisorTaskNoticePrint, student_cfxx (学生处分),
-/// VisitingStudentQueryPage (进修生查询), ptslist, pts (进修生管理, 登记), RegistrationFieldControl (信息录入字段控制), ExamScoreListPage, StudentTestScoreList (统考成绩), changeds, changedsView (导师变更, 变更记录), StudentInfoListPage with StudentInfoPrintPage (学籍卡打印), PoliticalStatusPage (政治面貌修改), dabsgl with dabsprint (档案报送管理, 信封打印) and student_dadj (档案材料登记), DadjGl with student_dadj1 (档案登记管理, 批量登记), exportfile (下载导出的 xj.dbf), StudentRosterPrint (学历生名单打印) with xlsmddy1 (its print page, of studentrecords-2), qfxxtj (欠费信息统计), dkxxtj (贷款信息统计), jfmxSearch (缴费明细查询), StudentListPage (同等学力人员名单), StudentList (专业学位研究生名单), byzInfoList (毕业证信息, empty page), FundAllocationPage (学费分配设置), jffpqkSearch (学费分配情况查询), StatusChangeReport (学籍异动信息查询), StudentDisciplineStatistics (学生违纪处分统计), StatusChangeSummary (学生异动情况统计), PunishmentStatistics (奖惩合计统计), MajorRegAudit (专业学位研究生注册审核).</summary>
+/// VisitingStudentQueryPage (进修生查询), ptslist, pts (进修生管理, 登记), RegistrationFieldControl (信息录入字段控制), ExamScoreListPage, StudentTestScoreList (统考成绩), changeds, changedsView (导师变更, 变更记录), StudentInfoListPage with StudentInfoPrintPage (学籍卡打印), PoliticalStatusPage (政治面貌修改), dabsgl with dabsprint (档案报送管理, 信封打印) and student_dadj (档案材料登记), DadjGl with student_dadj1 (档案登记管理, 批量登记), exportfile (下载导出的 xj.dbf), StudentRosterPrint (学历生名单打印) with xlsmddy1 (its print page, of studentrecords-2), qfxxtj (欠费信息统计), dkxxtj (贷款信息统计), jfmxSearch (缴费明细查询), StudentListPage (同等学力人员名单), StudentList (专业学位研究生名单), byzInfoList (毕业证信息, empty page), FundAllocationPage (学费分配设置), jffpqkSearch (学费分配情况查询), StatusChangeReport (学籍异动信息查询), StudentDisciplineStatistics (学生违纪处分统计), StatusChangeSummary (学生异动情况统计), PunishmentStatistics (奖惩合计统计), MajorRegAudit (专业学位研究生注册审核), StudentRegAuditList (学历生注册审核).</summary>
 [Collection("site")]
 public class StudentRecords1Tests
 {
@@ -694,5 +694,38 @@ public class StudentRecords1Tests
 			Assert.Contains("value=\"R1撤\"", b.Html);
 		}
 		finally { Site.Sql("delete from xj_xszcxx where xh like 'R1R%' delete from xj where xh like 'R1R%'"); }
+	}
+
+	[Fact]
+	public void RegistrationsAreApprovedAndRevokedForTheCheckedStudents()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj (xh, xm, yxsh, zydm, xsfl, nj, status) values ('R1E01', N'审一', 'C2', 'C201', '11', '2096', '1'), ('R1E02', N'审二', 'C2', 'C201', '11', '2096', '1'), ('R1E03', N'未注', 'C2', 'C201', '11', '2096', '1')
+			insert into xj_xszcxx (xh, termcode, zcxq, zclx, shzt) select xh, (select max(termCode) from py_tabterm), N'R1春', '2', '0' from xj where xh in ('R1E01', 'R1E02')");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			Assert.Contains("<a href=\"StudentRecords/StudentRegAuditList.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=11"));
+			b.Get("StudentRecords/StudentRegAuditList.aspx");
+			b.Post(new() { ["GradeTextBox"] = "2096" }, "cmdQuery.x");
+			Assert.Contains("(共:2人)", b.Html);
+			Assert.Contains("<td>R1E01</td><td><a href=# onclick=javascript:window.open('/StudentRecords/student_zcinfo.aspx?xh=R1E01&Action=view'", b.Html);
+			Assert.Contains(">审一</a></td><td>测试二院</td><td>二院专业</td><td>R1春</td><td>注册请假</td>", b.Html);
+			Assert.Contains("alert('请选择要审核的对象!')", b.Post(new(), "$Linkbutton3"));
+			b.Post(new() { [RowButton(b.Html, "R1E01", "txtbz")] = "R1准", [RowButton(b.Html, "R1E01", "chkSel")] = "on" }, "$Linkbutton3");
+			b.Post(new() { ["sh"] = "rdosh1" }, "$rdosh1");
+			Assert.Contains("(共:1人)", b.Html);
+			Assert.Contains("value=\"R1准\"", b.Html);
+			b.Post(new() { [RowButton(b.Html, "R1E01", "chkSel")] = "on" }, "$Linkbutton4");
+			Assert.Contains("(共:0人)", b.Html);
+			b.Post(new() { ["sh"] = "rdosh" }, "$rdosh");
+			Assert.Contains("(共:2人)", b.Html);
+			b.Post(new() { ["sh"] = "rdosh2" }, "$rdosh2");	// not registered in the term
+			Assert.Contains("(共:1人)", b.Html);
+			Assert.Matches(">未注</a></td><td>测试二院</td><td>二院专业</td>\\s*</tr>", b.Html);	// no registration columns, nothing to check
+			Assert.Contains("alert('年级不能为空!')", b.Post(new() { ["GradeTextBox"] = "" }, "cmdQuery.x"));
+		}
+		finally { Site.Sql("delete from xj_xszcxx where xh like 'R1E%' delete from xj where xh like 'R1E%'"); }
 	}
 }
