@@ -13,7 +13,8 @@ namespace Gmis.Tests;
 /// pjjdxswh (绩点系数维护), StudentAverageScores (学生平均成绩查询),
 /// NormalizedGradeReportPage (规格化成绩查询), ScoreQueryPage (学生成绩查询(院系)),
 /// ScoreQueryPage2 (英语免修成绩查询), StudentGradeSearch (学生成绩查询(学号)),
-/// py_ktbg (开题报告管理) and py_ktbg_yx (开题报告管理(院系)).</summary>
+/// py_ktbg (开题报告管理) and py_ktbg_yx (开题报告管理(院系)),
+/// ssscjdprint1, ssscjdprint1_qrz (全日制格式) and ssscjdprint11 (硕士研究生成绩单, the prints of TranscriptPrintPage).</summary>
 [Collection("site")]
 public class Grades2Tests
 {
@@ -428,5 +429,38 @@ public class Grades2Tests
 		b.Post(new() { ["txtxh"] = "G2KT02", ["txtxh1"] = "G2KT03" }, "cmdQuery.x");
 		b.Post(new() { ["dgData$ctl02$chkSel"] = "on" }, "$btnkt");
 		Assert.Contains("<td>G2KT03</td><td>开题丙</td><td>己开题</td><td>&nbsp;</td><td>" + DateTime.Now.ToString("yyyy-MM-dd") + "</td>", b.Html);
+	}
+
+	[Fact]
+	public void PrintsTheMasterTranscriptChosenOnTheTranscriptPage()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into py_kc (kcbh, kcmc, kczxs) values ('G2SK1', N'学位课一', 40), ('G2SK2', N'选修课二', 20)
+			insert into xj (xh, xm, xb, xz, yxsh, zydm, nj, xsfl, xslb, status, dsbh, rxrq) values ('G2SP01', N'硕一', N'男', '3', 'C1', 'C101', '2071', '10', 'C', '1', 'CD1', '2024-09-01')
+			insert into db_msxsxx (xh, msjg) values ('G2SP01', '1')
+			insert into py_cj (xh, termcode, kcbh, cj, kcxf, xwk, xxxq, kslx) values ('G2SP01', '1', 'G2SK1', 88, 3, '1', '1', '1'), ('G2SP01', '1', 'G2SK2', 70.4, 2, '0', '2', '1')
+			insert into py_sjhjxshdxf (xh, shsjxf, jxsjxf, xsbgxf, jxsjcj, xsbgcj) values ('G2SP01', 1, 2, 1, N'合格', N'不合格')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		void Print(Dictionary<string, string> f, string page, string open = null)
+		{
+			b.Get("Grades/TranscriptPrintPage.aspx");
+			b.Post(new() { ["StudentTypeDropDown"] = "10", ["GradeDropDown"] = "2071" }, "cmdQuery.x");
+			f["dgData$ctl02$chkSel"] = "on";
+			Assert.Contains("window.open('" + page + "')", b.Post(f, "$linkPrint"));
+			b.Get("Grades/" + (open ?? page));
+		}
+		Print(new(), "ssscjdprint1.aspx");
+		foreach (var s in new[] { "(3,4,0,'G2SP01')", "(7,4,0,'硕一')", "(16,4,0,'3年')", "(3,5,0,'测试一院')", "(8,5,0,'一院专业')", "(5,6,0,'2024年09月')", "(9,6,0,'王导师')",
+			"(3,8,0,'学位课一')", "(10,8,0,'88')", "(3,24,0,'选修课二')", "(10,24,0,'70')", "(9,40,0,'3.0')", "(11,40,0,'9.0')", "(5,40,0,'合格')", "(5,42,0,'不合格')" })
+			Assert.Contains("cWeb.SetCellString" + s, b.Html);	// total credits: 5 earned + 1 + 2 + 1 practice
+		Assert.Contains("cWeb.SetRowHidden(12,23);", b.Html);
+		Print(new() { ["CheckBox1"] = "on" }, "ssscjdprint1_qrz.aspx");
+		Assert.Contains("/celltemplate/cjd_ss_qrz.cll", b.Html);
+		foreach (var s in new[] { "(3,4,0,'G2SP01')", "(3,8,0,'学位课一')", "(3,24,0,'选修课二')", "(11,40,0,'9.0')" })
+			Assert.Contains("cWeb.SetCellString" + s, b.Html);
+		Print(new() { ["ReportTypeDropDown"] = "答辩" }, "ssscjdprint1.aspx", "ssscjdprint11.aspx");	// ssscjdprint11 reads the same choice
+		foreach (var s in new[] { "(2,2,0,'硕士研究生成绩单（答辩）')", "(2,3,0,'学号：G2SP01    姓名：硕一')", "(2,7,0,'学位课一')", "(6,7,0,'选修课二')", "(3,38,0,'3.0')", "(3,40,0,'5.0')" })
+			Assert.Contains("cWeb.SetCellString" + s, b.Html);
 	}
 }
