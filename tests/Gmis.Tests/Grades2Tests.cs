@@ -14,7 +14,8 @@ namespace Gmis.Tests;
 /// NormalizedGradeReportPage (规格化成绩查询), ScoreQueryPage (学生成绩查询(院系)),
 /// ScoreQueryPage2 (英语免修成绩查询), StudentGradeSearch (学生成绩查询(学号)),
 /// py_ktbg (开题报告管理) and py_ktbg_yx (开题报告管理(院系)),
-/// ssscjdprint1, ssscjdprint1_qrz (全日制格式) and ssscjdprint11 (硕士研究生成绩单, the prints of TranscriptPrintPage).</summary>
+/// ssscjdprint1, ssscjdprint1_qrz (全日制格式) and ssscjdprint11 (硕士研究生成绩单, the prints of TranscriptPrintPage),
+/// bsscjdprint1 and bsscjdprint11 (博士研究生成绩单, the prints of GradeReportPrintPage).</summary>
 [Collection("site")]
 public class Grades2Tests
 {
@@ -461,6 +462,38 @@ public class Grades2Tests
 			Assert.Contains("cWeb.SetCellString" + s, b.Html);
 		Print(new() { ["ReportTypeDropDown"] = "答辩" }, "ssscjdprint1.aspx", "ssscjdprint11.aspx");	// ssscjdprint11 reads the same choice
 		foreach (var s in new[] { "(2,2,0,'硕士研究生成绩单（答辩）')", "(2,3,0,'学号：G2SP01    姓名：硕一')", "(2,7,0,'学位课一')", "(6,7,0,'选修课二')", "(3,38,0,'3.0')", "(3,40,0,'5.0')" })
+			Assert.Contains("cWeb.SetCellString" + s, b.Html);
+	}
+
+	[Fact]
+	public void PrintsTheDoctoralTranscriptsChosenOnTheReportPage()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into py_kc (kcbh, kcmc, kczxs) values ('G2DK1', N'博学位课', 40), ('G2DK2', N'博选修课', 20)
+			insert into py_zy (zydm, mc, xzb) values ('G22', N'连读专业', '4')
+			insert into xj (xh, xm, xb, xz, yxsh, zydm, nj, xsfl, xslb, status, dsbh, rxrq) values ('G2BP01', N'博一', N'女', '4', 'C1', 'C101', '2073', '11', 'C', '1', 'CD1', '2023-09-01'),
+				('G2BP02', N'博二', N'男', '4', 'C1', 'G22', '2073', '11', 'C', '1', 'CD1', '2023-09-01')
+			insert into py_cj (xh, termcode, kcbh, cj, kcxf, xwk, xxxq, kslx) values ('G2BP01', '1', 'G2DK1', 91, 3, '1', '1', '1'), ('G2BP01', '1', 'G2DK2', 75, 2, '0', '2', '1'), ('G2BP02', '1', 'G2DK1', 60, 3, '1', '1', '1')
+			insert into py_sjhjxshdxf (xh, shsjxf, jxsjxf, xsbgxf, jxsjcj, shsjcj) values ('G2BP01', 1, 2, 1, N'合格', N'优')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		void Print(string page)
+		{
+			b.Get("Grades/GradeReportPrintPage.aspx");
+			b.Post(new() { ["CollegeList"] = "11", ["YearList"] = "2073" }, "cmdQuery.x");
+			Assert.Contains("window.open('bsscjdprint1.aspx')", b.Post(new() { ["dgData$ctl02$chkSel"] = "on", ["dgData$ctl03$chkSel"] = "on" }, "$linkPrint"));
+			b.Get("Grades/" + page);
+		}
+		Print("bsscjdprint1.aspx");
+		Assert.Contains("cWeb.InsertSheet(1,1);cWeb.CopySheet(1,0);", b.Html);
+		foreach (var s in new[] { "(3,4,0,'G2BP01')", "(16,4,0,'4年')", "(3,5,0,'测试一院')", "(9,6,0,'王导师')", "(3,8,0,'博学位课')", "(10,8,0,'91')", "(3,20,0,'博选修课')",
+			"(9,35,0,'3.0')", "(11,35,0,'9.0')", "(5,35,0,'合格')", "(5,36,0,'优')", "(3,4,1,'G2BP02')", "(8,5,1,'连读专业')", "(11,35,1,'3.0')" })
+			Assert.Contains("cWeb.SetCellString" + s, b.Html);	// total credits: 5 earned + 1 + 2 + 1 practice
+		Print("bsscjdprint11.aspx");	// bsscjdprint11 reads the same choice
+		Assert.Contains("cWeb.OpenFile('/celltemplate/cjd_bs.cll','');", b.Html);
+		Assert.Contains("cWeb.OpenFile('/celltemplate/cjd_sbld.cll','');", b.Html);	// a major code of three ending in 2
+		foreach (var s in new[] { "(2,3,0,'学号：G2BP01    姓名：博一')", "(2,2,0,'博士研究生成绩单（存档）')", "(2,7,0,'博学位课')", "(6,7,0,'博选修课')", "(3,39,0,'5.0')",
+			"(2,3,0,'学号：G2BP02    姓名：博二')", "(2,2,0,'硕博连读研究生成绩单（存档）')", "(9,4,0,'4年')", "(3,40,0,'3.0')" })
 			Assert.Contains("cWeb.SetCellString" + s, b.Html);
 	}
 }
