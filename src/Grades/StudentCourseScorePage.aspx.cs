@@ -152,7 +152,7 @@ namespace Gmis.Grades
 			
 			
 
-			return sql + " order by a.khcj";
+			return sql + " order by khcj desc";
 			
 			
 		}

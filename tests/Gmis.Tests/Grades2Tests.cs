@@ -15,7 +15,9 @@ namespace Gmis.Tests;
 /// ScoreQueryPage2 (英语免修成绩查询), StudentGradeSearch (学生成绩查询(学号)),
 /// py_ktbg (开题报告管理) and py_ktbg_yx (开题报告管理(院系)),
 /// ssscjdprint1, ssscjdprint1_qrz (全日制格式) and ssscjdprint11 (硕士研究生成绩单, the prints of TranscriptPrintPage),
-/// bsscjdprint1 and bsscjdprint11 (博士研究生成绩单, the prints of GradeReportPrintPage).</summary>
+/// bsscjdprint1 and bsscjdprint11 (博士研究生成绩单, the prints of GradeReportPrintPage),
+/// TranscriptPrintPage2 and TranscriptPrintPage3 (同等学力研究生成绩单, the prints of tdxls_xscjdprint),
+/// StudentScoreSummary (学生成绩汇总), StudentCourseScorePage (专业学位课程成绩排名).</summary>
 [Collection("site")]
 public class Grades2Tests
 {
@@ -495,5 +497,74 @@ public class Grades2Tests
 		foreach (var s in new[] { "(2,3,0,'学号：G2BP01    姓名：博一')", "(2,2,0,'博士研究生成绩单（存档）')", "(2,7,0,'博学位课')", "(6,7,0,'博选修课')", "(3,39,0,'5.0')",
 			"(2,3,0,'学号：G2BP02    姓名：博二')", "(2,2,0,'硕博连读研究生成绩单（存档）')", "(9,4,0,'4年')", "(3,40,0,'3.0')" })
 			Assert.Contains("cWeb.SetCellString" + s, b.Html);
+	}
+
+	[Fact]
+	public void PrintsTheEquivalentEducationTranscriptsChosenOnTheirPage()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into py_kc (kcbh, kcmc, kczxs) values ('G2EQK1', N'同学位课', 40), ('G2EQK2', N'同选修课', 20)
+			insert into xk_sbxwzy (xwzydm, xwzymc, xz) values ('G2EQZ', N'同等专业', '3')
+			insert into xj (xh, xm, xb, yxsh, zydm, nj, xsfl, xslb, status, dsbh, rxrq) values ('G2EQ01', N'同一', N'男', 'C1', 'G2EQZ', '2006', '30', 'C', '1', 'CD1', '2006-03-01')
+			insert into py_cj (xh, termcode, kcbh, cj, kcxf, xwk, xxxq, kslx, cjsx) values ('G2EQ01', '1', 'G2EQK1', 66, 2, '1', '1', '1', '0'), ('G2EQ01', '1', 'G2EQK2', 80, 3, '0', '2', '3', '0'), ('G2EQ01', '1', '1000', 80, 0, '0', '2', '1', '1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		void Print(string page)
+		{
+			b.Get("Grades/tdxls_xscjdprint.aspx");
+			b.Post(new() { ["txtbxh"] = "G2EQ01" }, "cmdQuery.x");
+			Assert.Contains("window.open('" + page + "')", b.Post(new() { ["txtbxh"] = "G2EQ01", ["dgData$ctl02$chkSel"] = "on" }, "$linkPrint"));
+			b.Get("Grades/" + page);
+		}
+		Print("TranscriptPrintPage2.aspx");
+		foreach (var s in new[] { "(2,3,0,'学号：G2EQ01    姓名：同一')", "(2,2,0,'研究生成绩单（存档）')", "(6,3,0,'测试一院')", "(9,4,0,'3年')", "(2,4,0,'入学年月：2006年03月')",
+			"(2,7,0,'同学位课')", "(5,7,0,'66')", "(6,7,0,'同选修课')", "(9,7,0,'免修')", "(3,38,0,'良(2学分)')", "(3,40,0,'7.0')" })
+			Assert.Contains("cWeb.SetCellString" + s, b.Html);	// the passed grade of course 1000 adds its 2 credits
+		Site.Sql("update syspara set xxdm='10058'");
+		try
+		{
+			Print("TranscriptPrintPage3.aspx");
+			foreach (var s in new[] { "(2,2,0,'示范大学同等学力研究生成绩单')", "(3,4,0,'G2EQ01')", "(9,6,0,'王导师')", "(3,8,0,'同学位课')", "(10,8,0,'66')", "(3,25,0,'同选修课')", "(5,40,0,'2.0')", "(9,40,0,'5.0')" })
+				Assert.Contains("cWeb.SetCellString" + s, b.Html);
+		}
+		finally { Site.Sql("update syspara set xxdm='10000'"); }
+	}
+
+	[Fact]
+	public void SummarizesTheScoresOfAGradeAndExportsThem()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('G2SU', N'汇总院')
+			insert into py_kc (kcbh, kcmc, sj) values ('G2SUK1', N'汇总课', '0')
+			insert into xj (xh, xm, yxsh, zydm, nj, xsfl) values ('G2SU01', N'汇一', 'G2SU', 'G2SUZ', '2075', '11'), ('G2SU02', N'汇二', 'G2SU', 'G2SUZ', '2075', '11')
+			insert into py_cj (xh, termcode, kcbh, cj, kcxf, kslx) values ('G2SU01', '1', 'G2SUK1', 84.6, 2, '1'), ('G2SU02', '1', 'G2SUK1', 70, 2, '3')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Grades/StudentScoreSummary.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/StudentScoreSummary.aspx");
+		b.Post(new() { ["DepartmentDropDown"] = "G2SU", ["dronj"] = "2075" }, "cmdQuery.x");
+		Assert.Contains("(共:2人)", b.Html);
+		Assert.Contains("<td>G2SU01</td><td>汇一</td><td>G2SUK1</td><td>汇总课</td><td>85</td>", b.Html);
+		Assert.Contains("<td>G2SU02</td><td>汇二</td><td>G2SUK1</td><td>汇总课</td><td>免修</td>", b.Html);
+		Assert.Contains("window.open('/out/xscjhz.dbf')", b.Post(new(), "$lnkToExcel"));
+	}
+
+	[Fact]
+	public void RanksTheProfessionalStudentsOfACourseAboveTheLine()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('G2PM', N'排名院')
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx) values (1, N'排名班', 'G2PMK1', N'排名课', 'G2PM')
+			insert into xj (xh, xm, yxsh, zydm, nj, xsfl) values ('G2PM01', N'排一', 'G2PM', 'G2PMZ', '2075', '21'), ('G2PM02', N'排二', 'G2PM', 'G2PMZ', '2075', '21'), ('G2PM03', N'排三', 'G2PM', 'G2PMZ', '2075', '21'), ('G2PM04', N'学术', 'G2PM', 'G2PMZ', '2075', '11')
+			insert into py_cj (xh, termcode, kcbh, cj, kcxf, xwk) values ('G2PM01', '1', 'G2PMK1', 75, 2, '1'), ('G2PM02', '1', 'G2PMK1', 91, 2, '0'), ('G2PM03', '1', 'G2PMK1', 50, 2, '1'), ('G2PM04', '1', 'G2PMK1', 99, 2, '1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Grades/StudentCourseScorePage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/StudentCourseScorePage.aspx");
+		b.Post(new() { ["ddlDepartment"] = "G2PM" }, "$ddlDepartment");
+		b.Post(new() { ["searchterm1$drpxq"] = "1", ["drokc"] = "G2PMK1", ["txtScoreLine"] = "60", ["txtTopPercent"] = "" }, "cmdQuery.x");
+		Assert.Contains("(共:2人)", b.Html);	// professional students (xsfl 2x) at or above the line, best first
+		Assert.Contains("<td>G2PM02</td><td>排二</td><td>排名院</td><td>&nbsp;</td><td>否</td><td>91</td>", b.Html);
+		Assert.InRange(b.Html.IndexOf("<td>G2PM02</td>"), 0, b.Html.IndexOf("<td>G2PM01</td><td>排一</td><td>排名院</td><td>&nbsp;</td><td>是</td><td>75</td>"));
+		b.Post(new() { ["searchterm1$drpxq"] = "1", ["drokc"] = "G2PMK1", ["txtScoreLine"] = "0", ["txtTopPercent"] = "50" }, "cmdQuery.x");
+		Assert.Contains("(共:2人)", b.Html);	// half of the 4 scores of the course
 	}
 }
