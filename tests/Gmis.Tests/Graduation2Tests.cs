@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>graduation-2: 留学过程信息添加(TrainingRecordAddPage), 留学过程信息修改(TrainingRecordEditPage), 研究生综合考核(StudentAssessmentList yjszhkhlist, StudentAssessmentEdit yjszhkh, StudentAssessmentPrint yjszhkhprint), 就业信息登记(EmploymentList, jyxxdjEdit), 就业信息导出(EmploymentExport), 拟毕业名单确定(GraduateListPage nbymdqd), 拟毕业生添加(pqzssc_add), 拟毕业名单维护(GraduateListPage2 pqzgsc), 协议书号编排(AgreementNumberPage xyshbp), 派遣资格库上报(QualificationListPage pqzgksb), 论文评审清单(ThesisReviewRequestPage, ThesisReviewRequestPrintPage), Graduation/exportfile (download of an uploaded file), 单位博士点学科代码(UnitDisciplinePage), 毕业答辩结果查询(bydbjgcx), 学历硕士毕业生名单(GraduateListReportPage xlssbysmd), 同等学力毕业生名单(tdxlbysmd), 盲审论文送审单位(ThesisUnitPage), 毕业证号编排(byzInfoList), 毕业证号删除(byzInfoListDel), 毕业证号重排(byzInfoListcp).</summary>
+/// <summary>graduation-2: 留学过程信息添加(TrainingRecordAddPage), 留学过程信息修改(TrainingRecordEditPage), 研究生综合考核(StudentAssessmentList yjszhkhlist, StudentAssessmentEdit yjszhkh, StudentAssessmentPrint yjszhkhprint), 就业信息登记(EmploymentList, jyxxdjEdit), 就业信息导出(EmploymentExport), 拟毕业名单确定(GraduateListPage nbymdqd), 拟毕业生添加(pqzssc_add), 拟毕业名单维护(GraduateListPage2 pqzgsc), 协议书号编排(AgreementNumberPage xyshbp), 派遣资格库上报(QualificationListPage pqzgksb), 论文评审清单(ThesisReviewRequestPage, ThesisReviewRequestPrintPage), Graduation/exportfile (download of an uploaded file), 单位博士点学科代码(UnitDisciplinePage), 毕业答辩结果查询(bydbjgcx), 学历硕士毕业生名单(GraduateListReportPage xlssbysmd), 同等学力毕业生名单(tdxlbysmd), 盲审论文送审单位(ThesisUnitPage), 毕业证号编排(byzInfoList), 毕业证号删除(byzInfoListDel), 毕业证号重排(byzInfoListcp), 同等学力答辩申请审核(tdxlsdbsh).</summary>
 [Collection("site")]
 public class Graduation2Tests
 {
@@ -448,6 +448,26 @@ public class Graduation2Tests
 		b.Post(new() { ["NumberSuffixBox"] = "00000001" }, "Image2.x");
 		Assert.Contains("(共:3人)", b.Html);
 		Assert.DoesNotContain("662031123400000006", b.Html);
+	}
+
+	/// <summary>tdxlsdbsh (同等学力答辩申请审核): the papers of the category's students whose defence application waits (status 0); 通过 sets the application to 1, which leaves the list.</summary>
+	[Fact]
+	public void TdxlsdbshPassesTheWaitingApplication()
+	{
+		Site.Sql("delete from jsbh_dsbh where jsbh='admin'");	// admin no supervisor (Scheduling1Tests make it one): the list shows every supervisor's students
+		Site.Sql("insert into dm_xslb (xslbm, xslb, xsfl) values ('G2T1', N'同等审核类', '31')");
+		Site.Sql("insert into xj (xh, xm, xb, xslb) values ('G2TS01', N'同审甲', N'男', 'G2T1'), ('G2TS02', N'同审乙', N'女', 'G2T1')");
+		Site.Sql("insert into xj_dblwxxb (xh, status) values ('G2TS01', '0'), ('G2TS02', '1')");
+		Site.Sql("insert into xw_lwcg (xh, lwmc, kwm) values ('G2TS01', N'同审论文', N'甲刊'), ('G2TS02', N'已审论文', N'乙刊')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/tdxlsdbsh.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/tdxlsdbsh.aspx");
+		b.Post(new() { ["drpxslb"] = "G2T1" }, "$btncx");
+		Assert.Contains("(共有1条)", b.Html);
+		Assert.Contains("<td>同审论文</td><td>甲刊</td>", b.Html);
+		b.Post(new(), "$" + Button(b, "LinkButton2"));
+		Assert.Contains("(共有0条)", b.Html);
 	}
 
 	// the postback target of the grid's link button with that id
