@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>graduation-2: 留学过程信息添加(TrainingRecordAddPage), 留学过程信息修改(TrainingRecordEditPage), 研究生综合考核(StudentAssessmentList yjszhkhlist, StudentAssessmentEdit yjszhkh, StudentAssessmentPrint yjszhkhprint), 就业信息登记(EmploymentList, jyxxdjEdit), 就业信息导出(EmploymentExport), 拟毕业名单确定(GraduateListPage nbymdqd), 拟毕业生添加(pqzssc_add), 拟毕业名单维护(GraduateListPage2 pqzgsc), 协议书号编排(AgreementNumberPage xyshbp), 派遣资格库上报(QualificationListPage pqzgksb), 论文评审清单(ThesisReviewRequestPage, ThesisReviewRequestPrintPage), Graduation/exportfile (download of an uploaded file), 单位博士点学科代码(UnitDisciplinePage), 毕业答辩结果查询(bydbjgcx), 学历硕士毕业生名单(GraduateListReportPage xlssbysmd), 同等学力毕业生名单(tdxlbysmd), 盲审论文送审单位(ThesisUnitPage), 毕业证号编排(byzInfoList), 毕业证号删除(byzInfoListDel), 毕业证号重排(byzInfoListcp), 同等学力答辩申请审核(tdxlsdbsh).</summary>
+/// <summary>graduation-2: 留学过程信息添加(TrainingRecordAddPage), 留学过程信息修改(TrainingRecordEditPage), 研究生综合考核(StudentAssessmentList yjszhkhlist, StudentAssessmentEdit yjszhkh, StudentAssessmentPrint yjszhkhprint), 就业信息登记(EmploymentList, jyxxdjEdit), 就业信息导出(EmploymentExport), 拟毕业名单确定(GraduateListPage nbymdqd), 拟毕业生添加(pqzssc_add), 拟毕业名单维护(GraduateListPage2 pqzgsc), 协议书号编排(AgreementNumberPage xyshbp), 派遣资格库上报(QualificationListPage pqzgksb), 论文评审清单(ThesisReviewRequestPage, ThesisReviewRequestPrintPage), Graduation/exportfile (download of an uploaded file), 单位博士点学科代码(UnitDisciplinePage), 毕业答辩结果查询(bydbjgcx), 学历硕士毕业生名单(GraduateListReportPage xlssbysmd), 同等学力毕业生名单(tdxlbysmd), 盲审论文送审单位(ThesisUnitPage), 毕业证号编排(byzInfoList), 毕业证号删除(byzInfoListDel), 毕业证号重排(byzInfoListcp), 同等学力答辩申请审核(tdxlsdbsh), 专业学位答辩申请审核(ProfessionalDegreeDefenseReview zyxwdbsh).</summary>
 [Collection("site")]
 public class Graduation2Tests
 {
@@ -468,6 +468,30 @@ public class Graduation2Tests
 		Assert.Contains("<td>同审论文</td><td>甲刊</td>", b.Html);
 		b.Post(new(), "$" + Button(b, "LinkButton2"));
 		Assert.Contains("(共有0条)", b.Html);
+	}
+
+	/// <summary>zyxwdbsh (专业学位答辩申请审核): the category's applications waiting or passed; 通过 passes one, 取消 among the passed sends it back.</summary>
+	[Fact]
+	public void ZyxwdbshPassesAndCancelsTheApplication()
+	{
+		Site.Sql("delete from jsbh_dsbh where jsbh='admin'");	// admin no supervisor (Scheduling1Tests make it one)
+		Site.Sql("insert into dm_xslb (xslbm, xslb, xsfl) values ('G2Z1', N'专业审核类', '20')");
+		Site.Sql("insert into xj (xh, xm, xb, xslb, xsfl) values ('G2ZW01', N'专审甲', N'男', 'G2Z1', '20')");
+		Site.Sql("insert into xj_dblwxxb (xh, lwtm, status) values ('G2ZW01', N'专审论文', '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/zyxwdbsh.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/zyxwdbsh.aspx");
+		b.Post(new() { ["drpxslb"] = "G2Z1" }, "$LinkButton1");
+		Assert.Contains("<td>专审论文</td>", b.Html);
+		b.Post(new(), "$" + Button(b, "lnkPass"));
+		Assert.Contains("(共有0条)", b.Html);
+		b.Post(new() { ["drostatus"] = "1" }, "$drostatus$1");
+		Assert.Contains("<td>专审论文</td>", b.Html);
+		b.Post(new(), "$" + Button(b, "LinkButton2"));
+		Assert.Contains("(共有0条)", b.Html);
+		b.Post(new() { ["drostatus"] = "0" }, "$drostatus$0");
+		Assert.Contains("<td>专审论文</td>", b.Html);
 	}
 
 	// the postback target of the grid's link button with that id
