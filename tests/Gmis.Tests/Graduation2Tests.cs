@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>graduation-2: 留学过程信息添加(TrainingRecordAddPage), 留学过程信息修改(TrainingRecordEditPage), 研究生综合考核(StudentAssessmentList yjszhkhlist, StudentAssessmentEdit yjszhkh, StudentAssessmentPrint yjszhkhprint), 就业信息登记(EmploymentList, jyxxdjEdit), 就业信息导出(EmploymentExport), 拟毕业名单确定(GraduateListPage nbymdqd), 拟毕业生添加(pqzssc_add), 拟毕业名单维护(GraduateListPage2 pqzgsc), 协议书号编排(AgreementNumberPage xyshbp), 派遣资格库上报(QualificationListPage pqzgksb), 论文评审清单(ThesisReviewRequestPage, ThesisReviewRequestPrintPage), Graduation/exportfile (download of an uploaded file), 单位博士点学科代码(UnitDisciplinePage), 毕业答辩结果查询(bydbjgcx), 学历硕士毕业生名单(GraduateListReportPage xlssbysmd), 同等学力毕业生名单(tdxlbysmd), 盲审论文送审单位(ThesisUnitPage), 毕业证号编排(byzInfoList), 毕业证号删除(byzInfoListDel), 毕业证号重排(byzInfoListcp), 同等学力答辩申请审核(tdxlsdbsh), 专业学位答辩申请审核(ProfessionalDegreeDefenseReview zyxwdbsh).</summary>
+/// <summary>graduation-2: 留学过程信息添加(TrainingRecordAddPage), 留学过程信息修改(TrainingRecordEditPage), 研究生综合考核(StudentAssessmentList yjszhkhlist, StudentAssessmentEdit yjszhkh, StudentAssessmentPrint yjszhkhprint), 就业信息登记(EmploymentList, jyxxdjEdit), 就业信息导出(EmploymentExport), 拟毕业名单确定(GraduateListPage nbymdqd), 拟毕业生添加(pqzssc_add), 拟毕业名单维护(GraduateListPage2 pqzgsc), 协议书号编排(AgreementNumberPage xyshbp), 派遣资格库上报(QualificationListPage pqzgksb), 论文评审清单(ThesisReviewRequestPage, ThesisReviewRequestPrintPage), Graduation/exportfile (download of an uploaded file), 单位博士点学科代码(UnitDisciplinePage), 毕业答辩结果查询(bydbjgcx), 学历硕士毕业生名单(GraduateListReportPage xlssbysmd), 同等学力毕业生名单(tdxlbysmd), 盲审论文送审单位(ThesisUnitPage), 毕业证号编排(byzInfoList), 毕业证号删除(byzInfoListDel), 毕业证号重排(byzInfoListcp), 同等学力答辩申请审核(tdxlsdbsh), 专业学位答辩申请审核(ProfessionalDegreeDefenseReview zyxwdbsh), 论文二次送审登记(bydbecssdj).</summary>
 [Collection("site")]
 public class Graduation2Tests
 {
@@ -492,6 +492,26 @@ public class Graduation2Tests
 		Assert.Contains("(共有0条)", b.Html);
 		b.Post(new() { ["drostatus"] = "0" }, "$drostatus$0");
 		Assert.Contains("<td>专审论文</td>", b.Html);
+	}
+
+	/// <summary>bydbecssdj (论文二次送审登记): the student's papers sent again and not yet back; 登记 closes the paper, registers a new paper number for him and shows it.</summary>
+	[Fact]
+	public void BydbecssdjRegistersTheSecondReview()
+	{
+		Site.Sql("insert into xj (xh, xm, xsfl) values ('G2EC01', N'二送甲', '10')");
+		Site.Sql("insert into xw_xwlwmsdjb (xh, wslwbh, wslwdjrq) values ('G2EC01', 'G2EC01-1', '2096-05-01')");
+		Site.Sql("insert into db_xswsjlb (xh, wslwbh, wcbj, sfzcss) values ('G2EC01', 'G2EC01-1', '0', '1')");
+		Site.Sql("insert into db_msxsxx (xh, msjg) values ('G2EC01', '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/bydbecssdj.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/bydbecssdj.aspx");
+		b.Post(new() { ["txtxh"] = "G2EC01" }, "Image2.x");
+		Assert.Contains("该学生已登记", b.Html);
+		Assert.Contains("<td>G2EC01</td><td>二送甲</td><td>G2EC01-1</td>", b.Html);
+		b.Post(new(), "$" + Button(b, "lnkDj"));
+		Assert.Matches("该学生的二次送审的论文编号为：S\\d{8}", b.Html);
+		Assert.Contains("信息共：(0条)", b.Html);
 	}
 
 	// the postback target of the grid's link button with that id
