@@ -213,7 +213,7 @@ namespace Gmis.Graduation
 				//关闭文件
 				myWriter.Close();
 			}
-			FilePath="../Byyxwgl/exportfile.aspx?url="+FilePath+"&filename="+sFileName+".csv";
+			FilePath="../Graduation/exportfile.aspx?url="+FilePath+"&filename="+sFileName+".csv";
 			FilePath="<script language=javascript>window.open('"+FilePath+"')</script>";
 			if(isPaging)
 			{

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>graduation-2: 留学过程信息添加(TrainingRecordAddPage), 留学过程信息修改(TrainingRecordEditPage), 研究生综合考核(StudentAssessmentList yjszhkhlist, StudentAssessmentEdit yjszhkh, StudentAssessmentPrint yjszhkhprint), 就业信息登记(EmploymentList, jyxxdjEdit), 就业信息导出(EmploymentExport), 拟毕业名单确定(GraduateListPage nbymdqd), 拟毕业生添加(pqzssc_add), 拟毕业名单维护(GraduateListPage2 pqzgsc), 协议书号编排(AgreementNumberPage xyshbp), 派遣资格库上报(QualificationListPage pqzgksb), 论文评审清单(ThesisReviewRequestPage, ThesisReviewRequestPrintPage), Graduation/exportfile (download of an uploaded file), 单位博士点学科代码(UnitDisciplinePage), 毕业答辩结果查询(bydbjgcx), 学历硕士毕业生名单(GraduateListReportPage xlssbysmd), 同等学力毕业生名单(tdxlbysmd), 盲审论文送审单位(ThesisUnitPage), 毕业证号编排(byzInfoList), 毕业证号删除(byzInfoListDel), 毕业证号重排(byzInfoListcp), 同等学力答辩申请审核(tdxlsdbsh), 专业学位答辩申请审核(ProfessionalDegreeDefenseReview zyxwdbsh), 论文二次送审登记(bydbecssdj).</summary>
+/// <summary>graduation-2: 留学过程信息添加(TrainingRecordAddPage), 留学过程信息修改(TrainingRecordEditPage), 研究生综合考核(StudentAssessmentList yjszhkhlist, StudentAssessmentEdit yjszhkh, StudentAssessmentPrint yjszhkhprint), 就业信息登记(EmploymentList, jyxxdjEdit), 就业信息导出(EmploymentExport), 拟毕业名单确定(GraduateListPage nbymdqd), 拟毕业生添加(pqzssc_add), 拟毕业名单维护(GraduateListPage2 pqzgsc), 协议书号编排(AgreementNumberPage xyshbp), 派遣资格库上报(QualificationListPage pqzgksb), 论文评审清单(ThesisReviewRequestPage, ThesisReviewRequestPrintPage), Graduation/exportfile (download of an uploaded file), 单位博士点学科代码(UnitDisciplinePage), 毕业答辩结果查询(bydbjgcx), 学历硕士毕业生名单(GraduateListReportPage xlssbysmd), 同等学力毕业生名单(tdxlbysmd), 盲审论文送审单位(ThesisUnitPage), 毕业证号编排(byzInfoList), 毕业证号删除(byzInfoListDel), 毕业证号重排(byzInfoListcp), 同等学力答辩申请审核(tdxlsdbsh), 专业学位答辩申请审核(ProfessionalDegreeDefenseReview zyxwdbsh), 论文二次送审登记(bydbecssdj), 同等学力生学位论文摘要(tdxlslwzysc).</summary>
 [Collection("site")]
 public class Graduation2Tests
 {
@@ -512,6 +512,23 @@ public class Graduation2Tests
 		b.Post(new(), "$" + Button(b, "lnkDj"));
 		Assert.Matches("该学生的二次送审的论文编号为：S\\d{8}", b.Html);
 		Assert.Contains("信息共：(0条)", b.Html);
+	}
+
+	/// <summary>tdxlslwzysc (同等学力生学位论文摘要): the abstracts of 同等学力 students whose defence passed, by number; 导出 writes them to a CSV file and opens it.</summary>
+	[Fact]
+	public void TdxlslwzyscListsAndExportsTheAbstracts()
+	{
+		Site.Sql("insert into xj (xh, xm, nj, xsfl) values ('G2ZY01', N'同摘甲', '2095', '31'), ('G2ZY02', N'同摘乙', '2095', '31'), ('G2ZY03', N'硕摘', '2095', '10')");
+		Site.Sql("insert into xj_dblwxxb (xh, lwtm, lwztc, bydbtg) values ('G2ZY01', N'同等摘要论文', N'主题', '1'), ('G2ZY02', N'未过论文', null, '0'), ('G2ZY03', N'硕士论文', null, '1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/tdxlslwzysc.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/tdxlslwzysc.aspx");
+		b.Post(new() { ["drpCode1"] = "like", ["txtxhValue"] = "G2ZY" }, "Image2.x");
+		Assert.Contains("(共有1人)", b.Html);
+		Assert.Contains("<td>G2ZY01</td><td>同摘甲</td><td>2095</td><td>&nbsp;</td><td>&nbsp;</td><td>同等摘要论文</td><td>主题</td>", b.Html);
+		Assert.Contains("window.open('../Graduation/exportfile.aspx?url=/Gmis/Byyxwgl/uploadfiles/temp同等学力生学位论文摘要.csv", b.Post(new(), "$lnkToExcel"));
+		Assert.Contains("G2ZY01,同摘甲,2095,,,同等摘要论文,主题", System.Text.Encoding.UTF8.GetString(b.Http.GetByteArrayAsync(Site.Root + "Gmis/Byyxwgl/uploadfiles/temp同等学力生学位论文摘要.csv").Result));
 	}
 
 	// the postback target of the grid's link button with that id
