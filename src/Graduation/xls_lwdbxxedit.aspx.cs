@@ -10,7 +10,6 @@ namespace Gmis.Graduation
 	using LogicLayer;
 	using  Nsoft.Common;
 	using GmisData;
-	using Gmis.Utility;
 
 	/// <summary>
 	///		Summary description for xls_lwdbxxedit.

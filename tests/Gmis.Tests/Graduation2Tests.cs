@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>graduation-2: 留学过程信息添加(TrainingRecordAddPage), 留学过程信息修改(TrainingRecordEditPage), 研究生综合考核(StudentAssessmentList yjszhkhlist, StudentAssessmentEdit yjszhkh, StudentAssessmentPrint yjszhkhprint), 就业信息登记(EmploymentList, jyxxdjEdit), 就业信息导出(EmploymentExport), 拟毕业名单确定(GraduateListPage nbymdqd), 拟毕业生添加(pqzssc_add), 拟毕业名单维护(GraduateListPage2 pqzgsc), 协议书号编排(AgreementNumberPage xyshbp), 派遣资格库上报(QualificationListPage pqzgksb), 论文评审清单(ThesisReviewRequestPage, ThesisReviewRequestPrintPage), Graduation/exportfile (download of an uploaded file), 单位博士点学科代码(UnitDisciplinePage), 毕业答辩结果查询(bydbjgcx), 学历硕士毕业生名单(GraduateListReportPage xlssbysmd), 同等学力毕业生名单(tdxlbysmd), 盲审论文送审单位(ThesisUnitPage), 毕业证号编排(byzInfoList), 毕业证号删除(byzInfoListDel), 毕业证号重排(byzInfoListcp), 同等学力答辩申请审核(tdxlsdbsh), 专业学位答辩申请审核(ProfessionalDegreeDefenseReview zyxwdbsh), 论文二次送审登记(bydbecssdj), 同等学力生学位论文摘要(tdxlslwzysc).</summary>
+/// <summary>graduation-2: 留学过程信息添加(TrainingRecordAddPage), 留学过程信息修改(TrainingRecordEditPage), 研究生综合考核(StudentAssessmentList yjszhkhlist, StudentAssessmentEdit yjszhkh, StudentAssessmentPrint yjszhkhprint), 就业信息登记(EmploymentList, jyxxdjEdit), 就业信息导出(EmploymentExport), 拟毕业名单确定(GraduateListPage nbymdqd), 拟毕业生添加(pqzssc_add), 拟毕业名单维护(GraduateListPage2 pqzgsc), 协议书号编排(AgreementNumberPage xyshbp), 派遣资格库上报(QualificationListPage pqzgksb), 论文评审清单(ThesisReviewRequestPage, ThesisReviewRequestPrintPage), Graduation/exportfile (download of an uploaded file), 单位博士点学科代码(UnitDisciplinePage), 毕业答辩结果查询(bydbjgcx), 学历硕士毕业生名单(GraduateListReportPage xlssbysmd), 同等学力毕业生名单(tdxlbysmd), 盲审论文送审单位(ThesisUnitPage), 毕业证号编排(byzInfoList), 毕业证号删除(byzInfoListDel), 毕业证号重排(byzInfoListcp), 同等学力答辩申请审核(tdxlsdbsh), 专业学位答辩申请审核(ProfessionalDegreeDefenseReview zyxwdbsh), 论文二次送审登记(bydbecssdj), 同等学力生学位论文摘要(tdxlslwzysc), 学历生论文答辩信息(xls_lwdbxx, xls_lwdbxxedit).</summary>
 [Collection("site")]
 public class Graduation2Tests
 {
@@ -529,6 +529,42 @@ public class Graduation2Tests
 		Assert.Contains("<td>G2ZY01</td><td>同摘甲</td><td>2095</td><td>&nbsp;</td><td>&nbsp;</td><td>同等摘要论文</td><td>主题</td>", b.Html);
 		Assert.Contains("window.open('../Graduation/exportfile.aspx?url=/Gmis/Byyxwgl/uploadfiles/temp同等学力生学位论文摘要.csv", b.Post(new(), "$lnkToExcel"));
 		Assert.Contains("G2ZY01,同摘甲,2095,,,同等摘要论文,主题", System.Text.Encoding.UTF8.GetString(b.Http.GetByteArrayAsync(Site.Root + "Gmis/Byyxwgl/uploadfiles/temp同等学力生学位论文摘要.csv").Result));
+	}
+
+	/// <summary>xls_lwdbxx (学历生论文答辩信息) and xls_lwdbxxedit: the submitted defences wait under 未录入; the edit form records the committee's vote (passing needs two thirds of those present, and a committee of the college), after which the defence shows under 已录入 and can be changed.</summary>
+	[Fact]
+	public void XlsLwdbxxRecordsTheDefenceVote()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('G2DB', N'答辩学院'), ('G2DC', N'无会学院')");
+		Site.Sql("insert into py_zy (zydm, mc) values ('G2DBZ', N'答辩专业')");
+		Site.Sql("insert into dm_xslb (xslbm, xslb) values ('G2D1', N'答辩类别')");
+		Site.Sql("insert into xj (xh, xm, xsfl, xslb, yxsh, zydm) values ('G2DB01', N'答辩甲', '10', 'G2D1', 'G2DB', 'G2DBZ'), ('G2DB02', N'答辩乙', '10', 'G2D1', 'G2DC', 'G2DBZ')");
+		Site.Sql("insert into xj_dblwxxb (xh, lwtm, status) values ('G2DB01', N'答辩论文甲', '1'), ('G2DB02', N'答辩论文乙', '1')");
+		Site.Sql("insert into by_dbwyhxx (bh, mc, zcry, ssyx) values ('G2DB01', N'答辩甲委员会', N'委员甲', 'G2DB')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/xls_lwdbxx.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/xls_lwdbxx.aspx");
+		b.Post(new() { ["drpCode1"] = "like", ["txtxhValue"] = "G2DB0" }, "Image2.x");
+		Assert.Contains("(共有2人)", b.Html);
+		Assert.Contains("href=\"xls_lwdbxxedit.aspx?id=G2DB01&amp;exit=xls\"", b.Html);
+		b.Get("Graduation/xls_lwdbxxedit.aspx?id=G2DB02&exit=xls");
+		Assert.Contains("答辩委员会信息必须输入！", b.Post(new() { ["txtdbrq"] = "2096-06-01", ["txtcxrs"] = "5", ["txttyrs"] = "5" }, "$cmdAdd"));
+		b.Get("Graduation/xls_lwdbxxedit.aspx?id=G2DB01&exit=xls");
+		Assert.Contains("答辩论文甲", b.Html);
+		var vote = new Dictionary<string, string> { ["txtdbrq"] = "2096-06-01", ["txtcxrs"] = "5", ["txttyrs"] = "3", ["txtbtyrs"] = "2", ["txtqqrs"] = "0" };
+		Assert.Contains("只有当同意人数占出席人数三分之二以上时", b.Post(vote, "$cmdAdd"));
+		vote["txttyrs"] = "4"; vote["txtbtyrs"] = "1";
+		b.Post(vote, "$cmdAdd");
+		Assert.EndsWith("Graduation/xls_lwdbxx.aspx", b.Url.AbsolutePath);
+		b.Post(new() { ["droStatus"] = "1", ["drpCode1"] = "like", ["txtxhValue"] = "G2DB0" }, "$droStatus$1");
+		Assert.Contains("(共有1人)", b.Html);
+		Assert.Contains("<td>答辩甲</td><td>答辩类别</td><td>答辩论文甲</td><td>2096/06/01</td><td>5</td><td>4</td><td>0</td><td>1</td><td>通过</td>", b.Html);
+		b.Get("Graduation/xls_lwdbxxedit.aspx?id=G2DB01&exit=xls");
+		Assert.Contains("value=\"2096-06-01\"", b.Html);
+		b.Post(new() { ["rbldbjl"] = "0" }, "$cmdAdd");
+		b.Post(new() { ["droStatus"] = "1", ["drpCode1"] = "like", ["txtxhValue"] = "G2DB0" }, "$droStatus$1");
+		Assert.Contains("<td>1</td><td>未通过</td>", b.Html);
 	}
 
 	// the postback target of the grid's link button with that id
