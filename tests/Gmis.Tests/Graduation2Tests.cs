@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>graduation-2: 留学过程信息添加(TrainingRecordAddPage), 留学过程信息修改(TrainingRecordEditPage), 研究生综合考核(StudentAssessmentList yjszhkhlist, StudentAssessmentEdit yjszhkh, StudentAssessmentPrint yjszhkhprint), 就业信息登记(EmploymentList, jyxxdjEdit), 就业信息导出(EmploymentExport), 拟毕业名单确定(GraduateListPage nbymdqd), 拟毕业生添加(pqzssc_add), 拟毕业名单维护(GraduateListPage2 pqzgsc), 协议书号编排(AgreementNumberPage xyshbp), 派遣资格库上报(QualificationListPage pqzgksb), 论文评审清单(ThesisReviewRequestPage, ThesisReviewRequestPrintPage), Graduation/exportfile (download of an uploaded file), 单位博士点学科代码(UnitDisciplinePage), 毕业答辩结果查询(bydbjgcx), 学历硕士毕业生名单(GraduateListReportPage xlssbysmd), 同等学力毕业生名单(tdxlbysmd), 盲审论文送审单位(ThesisUnitPage), 毕业证号编排(byzInfoList), 毕业证号删除(byzInfoListDel), 毕业证号重排(byzInfoListcp), 同等学力答辩申请审核(tdxlsdbsh), 专业学位答辩申请审核(ProfessionalDegreeDefenseReview zyxwdbsh), 论文二次送审登记(bydbecssdj), 同等学力生学位论文摘要(tdxlslwzysc), 学历生论文答辩信息(xls_lwdbxx, xls_lwdbxxedit).</summary>
+/// <summary>graduation-2: 留学过程信息添加(TrainingRecordAddPage), 留学过程信息修改(TrainingRecordEditPage), 研究生综合考核(StudentAssessmentList yjszhkhlist, StudentAssessmentEdit yjszhkh, StudentAssessmentPrint yjszhkhprint), 就业信息登记(EmploymentList, jyxxdjEdit), 就业信息导出(EmploymentExport), 拟毕业名单确定(GraduateListPage nbymdqd), 拟毕业生添加(pqzssc_add), 拟毕业名单维护(GraduateListPage2 pqzgsc), 协议书号编排(AgreementNumberPage xyshbp), 派遣资格库上报(QualificationListPage pqzgksb), 论文评审清单(ThesisReviewRequestPage, ThesisReviewRequestPrintPage), Graduation/exportfile (download of an uploaded file), 单位博士点学科代码(UnitDisciplinePage), 毕业答辩结果查询(bydbjgcx), 学历硕士毕业生名单(GraduateListReportPage xlssbysmd), 同等学力毕业生名单(tdxlbysmd), 盲审论文送审单位(ThesisUnitPage), 毕业证号编排(byzInfoList), 毕业证号删除(byzInfoListDel), 毕业证号重排(byzInfoListcp), 同等学力答辩申请审核(tdxlsdbsh), 专业学位答辩申请审核(ProfessionalDegreeDefenseReview zyxwdbsh), 论文二次送审登记(bydbecssdj), 同等学力生学位论文摘要(tdxlslwzysc), 学历生论文答辩信息(xls_lwdbxx, xls_lwdbxxedit), 同等学力论文答辩信息(tdxls_lwdbxx).</summary>
 [Collection("site")]
 public class Graduation2Tests
 {
@@ -565,6 +565,28 @@ public class Graduation2Tests
 		b.Post(new() { ["rbldbjl"] = "0" }, "$cmdAdd");
 		b.Post(new() { ["droStatus"] = "1", ["drpCode1"] = "like", ["txtxhValue"] = "G2DB0" }, "$droStatus$1");
 		Assert.Contains("<td>1</td><td>未通过</td>", b.Html);
+	}
+
+	/// <summary>tdxls_lwdbxx (同等学力论文答辩信息): 同等学力 students' defences, those waiting under 未录入 and those recorded under 已录入 with the result; their number opens the edit form that comes back here.</summary>
+	[Fact]
+	public void TdxlsLwdbxxListsTheDefences()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('G2TB', N'同答学院')");
+		Site.Sql("insert into py_zy (zydm, mc) values ('G2TBZ', N'同答专业')");
+		Site.Sql("insert into dm_xslb (xslbm, xslb, xsfl) values ('G2D3', N'同答类别', '31')");
+		Site.Sql("insert into xj (xh, xm, xsfl, xslb, yxsh, zydm) values ('G2TB01', N'同答甲', '31', 'G2D3', 'G2TB', 'G2TBZ'), ('G2TB02', N'同答乙', '31', 'G2D3', 'G2TB', 'G2TBZ')");
+		Site.Sql("insert into xj_dblwxxb (xh, lwtm, status) values ('G2TB01', N'同答论文甲', '1'), ('G2TB02', N'同答论文乙', '2')");
+		Site.Sql("insert into xw_lwdbxx (xh, dbrq, cjbjs, tys, qqs, fds, dbjl) values ('G2TB02', '2096-06-02', 5, 5, 0, 0, '1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/tdxls_lwdbxx.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/tdxls_lwdbxx.aspx");
+		b.Post(new() { ["droxslb"] = "G2D3", ["droStatus"] = "1" }, "$droStatus$1");
+		Assert.Contains("(共有1人)", b.Html);
+		Assert.Contains("<td>同答乙</td><td>同答类别</td><td>同答论文乙</td><td>2096/06/02</td><td>5</td><td>5</td><td>0</td><td>0</td><td>通过</td>", b.Html);
+		b.Post(new() { ["droStatus"] = "0" }, "$droStatus$0");
+		Assert.Contains("href=\"xls_lwdbxxedit.aspx?id=G2TB01&amp;exit=tdxls\"", b.Html);
+		Assert.DoesNotContain("G2TB02", b.Html);
 	}
 
 	// the postback target of the grid's link button with that id
