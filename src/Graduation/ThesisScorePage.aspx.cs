@@ -5,7 +5,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
-using Nsoft.Common.Util;
 using GmisData;
 using Infragistics.WebUI.UltraWebGrid;
 

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>graduation-2: 留学过程信息添加(TrainingRecordAddPage), 留学过程信息修改(TrainingRecordEditPage), 研究生综合考核(StudentAssessmentList yjszhkhlist, StudentAssessmentEdit yjszhkh, StudentAssessmentPrint yjszhkhprint), 就业信息登记(EmploymentList, jyxxdjEdit), 就业信息导出(EmploymentExport), 拟毕业名单确定(GraduateListPage nbymdqd), 拟毕业生添加(pqzssc_add), 拟毕业名单维护(GraduateListPage2 pqzgsc), 协议书号编排(AgreementNumberPage xyshbp), 派遣资格库上报(QualificationListPage pqzgksb), 论文评审清单(ThesisReviewRequestPage, ThesisReviewRequestPrintPage), Graduation/exportfile (download of an uploaded file), 单位博士点学科代码(UnitDisciplinePage), 毕业答辩结果查询(bydbjgcx), 学历硕士毕业生名单(GraduateListReportPage xlssbysmd), 同等学力毕业生名单(tdxlbysmd), 盲审论文送审单位(ThesisUnitPage), 毕业证号编排(byzInfoList), 毕业证号删除(byzInfoListDel), 毕业证号重排(byzInfoListcp), 同等学力答辩申请审核(tdxlsdbsh), 专业学位答辩申请审核(ProfessionalDegreeDefenseReview zyxwdbsh), 论文二次送审登记(bydbecssdj), 同等学力生学位论文摘要(tdxlslwzysc), 学历生论文答辩信息(xls_lwdbxx, xls_lwdbxxedit), 同等学力论文答辩信息(tdxls_lwdbxx).</summary>
+/// <summary>graduation-2: 留学过程信息添加(TrainingRecordAddPage), 留学过程信息修改(TrainingRecordEditPage), 研究生综合考核(StudentAssessmentList yjszhkhlist, StudentAssessmentEdit yjszhkh, StudentAssessmentPrint yjszhkhprint), 就业信息登记(EmploymentList, jyxxdjEdit), 就业信息导出(EmploymentExport), 拟毕业名单确定(GraduateListPage nbymdqd), 拟毕业生添加(pqzssc_add), 拟毕业名单维护(GraduateListPage2 pqzgsc), 协议书号编排(AgreementNumberPage xyshbp), 派遣资格库上报(QualificationListPage pqzgksb), 论文评审清单(ThesisReviewRequestPage, ThesisReviewRequestPrintPage), Graduation/exportfile (download of an uploaded file), 单位博士点学科代码(UnitDisciplinePage), 毕业答辩结果查询(bydbjgcx), 学历硕士毕业生名单(GraduateListReportPage xlssbysmd), 同等学力毕业生名单(tdxlbysmd), 盲审论文送审单位(ThesisUnitPage), 毕业证号编排(byzInfoList), 毕业证号删除(byzInfoListDel), 毕业证号重排(byzInfoListcp), 同等学力答辩申请审核(tdxlsdbsh), 专业学位答辩申请审核(ProfessionalDegreeDefenseReview zyxwdbsh), 论文二次送审登记(bydbecssdj), 同等学力生学位论文摘要(tdxlslwzysc), 学历生论文答辩信息(xls_lwdbxx, xls_lwdbxxedit), 同等学力论文答辩信息(tdxls_lwdbxx), 盲审论文成绩录入(ThesisScorePage).</summary>
 [Collection("site")]
 public class Graduation2Tests
 {
@@ -587,6 +587,36 @@ public class Graduation2Tests
 		b.Post(new() { ["droStatus"] = "0" }, "$droStatus$0");
 		Assert.Contains("href=\"xls_lwdbxxedit.aspx?id=G2TB01&amp;exit=tdxls\"", b.Html);
 		Assert.DoesNotContain("G2TB02", b.Html);
+	}
+
+	/// <summary>ThesisScorePage (盲审论文成绩录入): the paper found by student or number; 保存 records its score and opinion, marks it for a second review when asked, and updates the student's blind-review result; the score must be a number.</summary>
+	[Fact]
+	public void ThesisScoreRecordsTheReviewResult()
+	{
+		Site.Sql("insert into xk_wsdwjbxx (dwdm, dwmc, dwbz) values ('G2CJ1', N'评审单位甲', '2')");
+		Site.Sql("insert into xj (xh, xm, xsfl) values ('G2CJ01', N'成绩甲', '11')");
+		Site.Sql("insert into xw_xwlwmsdjb (xh, wslwbh, wslwdjrq) values ('G2CJ01', 'G2CJ01-1', '2096-05-01')");
+		Site.Sql("insert into db_xswsjlb (xh, wslwbh, wsdwdm, wcbj) values ('G2CJ01', 'G2CJ01-1', 'G2CJ1', '0')");
+		Site.Sql("insert into db_msxsxx (xh, msjg) values ('G2CJ01', null)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		string Result() { b.Get("Graduation/BlindReviewEntryPage.aspx"); return b.Post(new() { ["xslb"] = "CategoryRadio3", ["StudentIdTextBox"] = "G2CJ01" }, "Image2.x"); }	// his result as 盲审结果录入 shows it
+		Assert.Contains("<a href=\"Graduation/ThesisScorePage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/ThesisScorePage.aspx");
+		b.Post(new() { ["txtSearchInfo"] = "G2CJ01-1" }, "cmdQuery.x");
+		Assert.Contains("<td>1</td><td>G2CJ01</td><td>成绩甲</td><td>G2CJ01-1</td><td>评审单位甲</td>", b.Html);
+		Assert.Contains("请输入正确的成绩数值!", b.Post(new() { ["txtcj"] = "良" }, "$" + Button(b, "lnkSave")));
+		b.Post(new() { ["txtcj"] = "58", ["drpdbjl"] = "0" }, "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$drpdbjl").Value);
+		Assert.Matches("id=\"[^\"]*chkecss\"[^>]*checked", b.Html);
+		Assert.Contains("保存成功!", b.Post(new(), "$" + Button(b, "lnkSave")));
+		Assert.Contains("<option selected=\"selected\" value=\"2\">未返回</option>", Result());
+		b.Get("Graduation/ThesisScorePage.aspx");
+		b.Post(new() { ["txtSearchInfo"] = "G2CJ01" }, "cmdQuery.x");
+		Assert.Contains("value=\"58\"", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"0\">不同意答辩</option>", b.Html);
+		b.Post(new() { ["txtcj"] = "85", ["drpdbjl"] = "1" }, "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$drpdbjl").Value);
+		Assert.Contains("保存成功!", b.Post(new(), "$" + Button(b, "lnkSave")));
+		Assert.Contains("<option selected=\"selected\" value=\"1\">通过</option>", Result());
 	}
 
 	// the postback target of the grid's link button with that id
