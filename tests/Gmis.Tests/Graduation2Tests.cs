@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>graduation-2: 留学过程信息添加(TrainingRecordAddPage), 留学过程信息修改(TrainingRecordEditPage), 研究生综合考核(StudentAssessmentList yjszhkhlist, StudentAssessmentEdit yjszhkh, StudentAssessmentPrint yjszhkhprint), 就业信息登记(EmploymentList, jyxxdjEdit), 就业信息导出(EmploymentExport), 拟毕业名单确定(GraduateListPage nbymdqd), 拟毕业生添加(pqzssc_add), 拟毕业名单维护(GraduateListPage2 pqzgsc), 协议书号编排(AgreementNumberPage xyshbp), 派遣资格库上报(QualificationListPage pqzgksb), 论文评审清单(ThesisReviewRequestPage, ThesisReviewRequestPrintPage), Graduation/exportfile (download of an uploaded file), 单位博士点学科代码(UnitDisciplinePage), 毕业答辩结果查询(bydbjgcx), 学历硕士毕业生名单(GraduateListReportPage xlssbysmd), 同等学力毕业生名单(tdxlbysmd), 盲审论文送审单位(ThesisUnitPage), 毕业证号编排(byzInfoList), 毕业证号删除(byzInfoListDel), 毕业证号重排(byzInfoListcp), 同等学力答辩申请审核(tdxlsdbsh), 专业学位答辩申请审核(ProfessionalDegreeDefenseReview zyxwdbsh), 论文二次送审登记(bydbecssdj), 同等学力生学位论文摘要(tdxlslwzysc), 学历生论文答辩信息(xls_lwdbxx, xls_lwdbxxedit), 同等学力论文答辩信息(tdxls_lwdbxx), 盲审论文成绩录入(ThesisScorePage).</summary>
+/// <summary>graduation-2: 留学过程信息添加(TrainingRecordAddPage), 留学过程信息修改(TrainingRecordEditPage), 研究生综合考核(StudentAssessmentList yjszhkhlist, StudentAssessmentEdit yjszhkh, StudentAssessmentPrint yjszhkhprint), 就业信息登记(EmploymentList, jyxxdjEdit), 就业信息导出(EmploymentExport), 拟毕业名单确定(GraduateListPage nbymdqd), 拟毕业生添加(pqzssc_add), 拟毕业名单维护(GraduateListPage2 pqzgsc), 协议书号编排(AgreementNumberPage xyshbp), 派遣资格库上报(QualificationListPage pqzgksb), 论文评审清单(ThesisReviewRequestPage, ThesisReviewRequestPrintPage), Graduation/exportfile (download of an uploaded file), 单位博士点学科代码(UnitDisciplinePage), 毕业答辩结果查询(bydbjgcx), 学历硕士毕业生名单(GraduateListReportPage xlssbysmd), 同等学力毕业生名单(tdxlbysmd), 盲审论文送审单位(ThesisUnitPage), 毕业证号编排(byzInfoList), 毕业证号删除(byzInfoListDel), 毕业证号重排(byzInfoListcp), 同等学力答辩申请审核(tdxlsdbsh), 专业学位答辩申请审核(ProfessionalDegreeDefenseReview zyxwdbsh), 论文二次送审登记(bydbecssdj), 同等学力生学位论文摘要(tdxlslwzysc), 学历生论文答辩信息(xls_lwdbxx, xls_lwdbxxedit), 同等学力论文答辩信息(tdxls_lwdbxx), 盲审论文成绩录入(ThesisScorePage), 毕业生推荐表(sxtjblist, sxtjedit, sxtjbprint).</summary>
 [Collection("site")]
 public class Graduation2Tests
 {
@@ -617,6 +617,49 @@ public class Graduation2Tests
 		b.Post(new() { ["txtcj"] = "85", ["drpdbjl"] = "1" }, "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$drpdbjl").Value);
 		Assert.Contains("保存成功!", b.Post(new(), "$" + Button(b, "lnkSave")));
 		Assert.Contains("<option selected=\"selected\" value=\"1\">通过</option>", Result());
+	}
+
+	/// <summary>sxtjblist (毕业生推荐表) and sxtjbprint: the students of a grade and number range; 批量填写评语 writes the typed comments for the chosen students (some must be chosen); 打印 hands the chosen ones to the print page, which fills the form with the student and his comments.</summary>
+	[Fact]
+	public void SxtjblistWritesCommentsAndPrints()
+	{
+		Site.Sql("insert into dm_zzmm (zzmmm, zzmm) values ('G2', N'推荐面貌')");
+		Site.Sql("insert into xj (xh, xm, xb, nj, zzmmm, jtdz, sfzh) values ('G2TJ01', N'推荐甲', N'男', '2093', 'G2', N'甲地', 'G2TJSFZ1'), ('G2TJ02', N'推荐乙', N'女', '2093', null, null, null)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/sxtjblist.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/sxtjblist.aspx");
+		b.Post(new() { ["GradeYearList"] = "2093", ["StartStudentNoBox"] = "G2TJ01", ["txtexh"] = "G2TJ02" }, "cmdQuery.x");
+		Assert.Contains("(共:2人)", b.Html);
+		Assert.Contains("请选要批量填写评语的学生!", b.Post(new() { ["ForeignLanguage"] = "英语六级", ["StudyComment"] = "学习认真" }, "$cmdRefresh"));
+		var sel = Regex.Match(b.Html, @"dgData\$ctl\d+\$chkSel").Value;
+		Assert.Contains("已成功填写评语!", b.Post(new() { [sel] = "on" }, "$cmdRefresh"));
+		Assert.Contains("window.open('sxtjbprint.aspx')", b.Post(new() { [sel] = "on" }, "$linkPrint"));
+		b.Get("Graduation/sxtjbprint.aspx");
+		Assert.Contains("cWeb.SetCellString(3,4,0,'推荐甲');", b.Html);
+		Assert.Contains("cWeb.SetCellString(9,5,0,'推荐面貌');", b.Html);
+		Assert.Contains("cWeb.SetCellString(6,7,0,'英语六级');", b.Html);
+		Assert.Contains("cWeb.SetCellString(4,12,0,'学习认真');", b.Html);
+		Assert.Contains("cWeb.SetCellString(4,11,0,'无');", b.Html);
+	}
+
+	/// <summary>sxtjedit (填写 in 毕业生推荐表): shows the student with the comments typed on the list, saves his recommendation, and shows it next time.</summary>
+	[Fact]
+	public void SxtjeditSavesTheRecommendation()
+	{
+		Site.Sql("insert into xj (xh, xm, xb, nj, sfzh) values ('G2TJ11', N'推荐丙', N'女', '2092', 'G2TJSFZ11')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Graduation/sxtjblist.aspx");
+		b.Post(new() { ["GradeYearList"] = "2092", ["StartStudentNoBox"] = "G2TJ11", ["txtexh"] = "G2TJ11" }, "cmdQuery.x");
+		b.Post(new() { ["HealthStatus"] = "健康" }, "$" + Button(b, "lnkEdit"));
+		Assert.EndsWith("Graduation/sxtjedit.aspx", b.Url.AbsolutePath);
+		Assert.Contains("G2TJSFZ11", b.Html);
+		Assert.Contains("value=\"健康\"", b.Html);
+		Assert.Contains("保存成功!", b.Post(new() { ["xl"] = "硕士研究生", ["tcah"] = "围棋" }, "$cmdAdd"));
+		b.Get("Graduation/sxtjedit.aspx?xh=G2TJ11");
+		Assert.Contains("value=\"硕士研究生\"", b.Html);
+		Assert.Contains("value=\"围棋\"", b.Html);
 	}
 
 	// the postback target of the grid's link button with that id
