@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>graduation-2: 留学过程信息添加(TrainingRecordAddPage), 留学过程信息修改(TrainingRecordEditPage), 研究生综合考核(StudentAssessmentList yjszhkhlist, StudentAssessmentEdit yjszhkh, StudentAssessmentPrint yjszhkhprint), 就业信息登记(EmploymentList, jyxxdjEdit), 就业信息导出(EmploymentExport), 拟毕业名单确定(GraduateListPage nbymdqd), 拟毕业生添加(pqzssc_add), 拟毕业名单维护(GraduateListPage2 pqzgsc), 协议书号编排(AgreementNumberPage xyshbp), 派遣资格库上报(QualificationListPage pqzgksb), 论文评审清单(ThesisReviewRequestPage, ThesisReviewRequestPrintPage), Graduation/exportfile (download of an uploaded file), 单位博士点学科代码(UnitDisciplinePage), 毕业答辩结果查询(bydbjgcx), 学历硕士毕业生名单(GraduateListReportPage xlssbysmd), 同等学力毕业生名单(tdxlbysmd), 盲审论文送审单位(ThesisUnitPage), 毕业证号编排(byzInfoList), 毕业证号删除(byzInfoListDel), 毕业证号重排(byzInfoListcp), 同等学力答辩申请审核(tdxlsdbsh), 专业学位答辩申请审核(ProfessionalDegreeDefenseReview zyxwdbsh), 论文二次送审登记(bydbecssdj), 同等学力生学位论文摘要(tdxlslwzysc), 学历生论文答辩信息(xls_lwdbxx, xls_lwdbxxedit), 同等学力论文答辩信息(tdxls_lwdbxx), 盲审论文成绩录入(ThesisScorePage), 毕业生推荐表(sxtjblist, sxtjedit, sxtjbprint).</summary>
+/// <summary>graduation-2: 留学过程信息添加(TrainingRecordAddPage), 留学过程信息修改(TrainingRecordEditPage), 研究生综合考核(StudentAssessmentList yjszhkhlist, StudentAssessmentEdit yjszhkh, StudentAssessmentPrint yjszhkhprint), 就业信息登记(EmploymentList, jyxxdjEdit), 就业信息导出(EmploymentExport), 拟毕业名单确定(GraduateListPage nbymdqd), 拟毕业生添加(pqzssc_add), 拟毕业名单维护(GraduateListPage2 pqzgsc), 协议书号编排(AgreementNumberPage xyshbp), 派遣资格库上报(QualificationListPage pqzgksb), 论文评审清单(ThesisReviewRequestPage, ThesisReviewRequestPrintPage), Graduation/exportfile (download of an uploaded file), 单位博士点学科代码(UnitDisciplinePage), 毕业答辩结果查询(bydbjgcx), 学历硕士毕业生名单(GraduateListReportPage xlssbysmd), 同等学力毕业生名单(tdxlbysmd), 盲审论文送审单位(ThesisUnitPage), 毕业证号编排(byzInfoList), 毕业证号删除(byzInfoListDel), 毕业证号重排(byzInfoListcp), 同等学力答辩申请审核(tdxlsdbsh), 专业学位答辩申请审核(ProfessionalDegreeDefenseReview zyxwdbsh), 论文二次送审登记(bydbecssdj), 同等学力生学位论文摘要(tdxlslwzysc), 学历生论文答辩信息(xls_lwdbxx, xls_lwdbxxedit), 同等学力论文答辩信息(tdxls_lwdbxx), 盲审论文成绩录入(ThesisScorePage), 毕业生推荐表(sxtjblist, sxtjedit, sxtjbprint), 学历生离校通知单打印(GraduationNoticePrintPage xlslxtzdprint, GraduationNoticePrintDetailPage xlslxtzdprint1).</summary>
 [Collection("site")]
 public class Graduation2Tests
 {
@@ -660,6 +660,28 @@ public class Graduation2Tests
 		b.Get("Graduation/sxtjedit.aspx?xh=G2TJ11");
 		Assert.Contains("value=\"硕士研究生\"", b.Html);
 		Assert.Contains("value=\"围棋\"", b.Html);
+	}
+
+	/// <summary>xlslxtzdprint (学历生离校通知单打印) and xlslxtzdprint1: the students of a category and number range; 打印 needs chosen students and hands them to the print page, which prints a notice for each.</summary>
+	[Fact]
+	public void XlslxtzdprintPrintsTheChosenStudentsNotices()
+	{
+		Site.Sql("insert into dm_xslb (xslbm, xslb, xsfl) values ('G2L1', N'离校类别', '10')");
+		Site.Sql("insert into xj (xh, xm, xb, xsfl, xslb, rxrq, bysj, byzh) values ('G2LX01', N'离校甲', N'男', '10', 'G2L1', '2093-09-01', '2096-07-01', 'G2LXZ1'), ('G2LX02', N'离校乙', N'女', '10', 'G2L1', '2093-09-01', null, null)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/xlslxtzdprint.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/xlslxtzdprint.aspx");
+		b.Post(new() { ["StudentTypeList"] = "G2L1", ["BeginStudentNoBox"] = "G2LX01", ["txtexh"] = "G2LX02" }, "cmdQuery.x");
+		Assert.Contains("(共:2人)", b.Html);
+		Assert.Contains("<td>G2LX01</td><td>离校甲</td><td>&nbsp;</td><td>&nbsp;</td><td>&nbsp;</td><td>2093-09-01</td><td>2096-07-01</td><td>G2LXZ1</td>", b.Html);
+		Assert.Contains("请选择要打印的学生!", b.Post(new(), "$linkPrint"));
+		var sel = Regex.Match(b.Html, @"dgData\$ctl\d+\$chkSel").Value;
+		Assert.Contains("window.open('xlslxtzdprint1.aspx')", b.Post(new() { [sel] = "on" }, "$linkPrint"));
+		b.Get("Graduation/xlslxtzdprint1.aspx");
+		Assert.Contains("学号:G2LX01 姓名:离校甲 性别:男", b.Html);
+		Assert.Contains("入学日期:2093-09-01 毕业时间:2096-07-01", b.Html);
+		Assert.DoesNotContain("离校乙", b.Html);
 	}
 
 	// the postback target of the grid's link button with that id
