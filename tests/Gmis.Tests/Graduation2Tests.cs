@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>graduation-2: 留学过程信息添加(TrainingRecordAddPage), 留学过程信息修改(TrainingRecordEditPage), 研究生综合考核(StudentAssessmentList yjszhkhlist, StudentAssessmentEdit yjszhkh, StudentAssessmentPrint yjszhkhprint), 就业信息登记(EmploymentList, jyxxdjEdit), 就业信息导出(EmploymentExport), 拟毕业名单确定(GraduateListPage nbymdqd), 拟毕业生添加(pqzssc_add), 拟毕业名单维护(GraduateListPage2 pqzgsc), 协议书号编排(AgreementNumberPage xyshbp), 派遣资格库上报(QualificationListPage pqzgksb), 论文评审清单(ThesisReviewRequestPage, ThesisReviewRequestPrintPage), Graduation/exportfile (download of an uploaded file), 单位博士点学科代码(UnitDisciplinePage), 毕业答辩结果查询(bydbjgcx), 学历硕士毕业生名单(GraduateListReportPage xlssbysmd), 同等学力毕业生名单(tdxlbysmd), 盲审论文送审单位(ThesisUnitPage), 毕业证号编排(byzInfoList), 毕业证号删除(byzInfoListDel), 毕业证号重排(byzInfoListcp), 同等学力答辩申请审核(tdxlsdbsh), 专业学位答辩申请审核(ProfessionalDegreeDefenseReview zyxwdbsh), 论文二次送审登记(bydbecssdj), 同等学力生学位论文摘要(tdxlslwzysc), 学历生论文答辩信息(xls_lwdbxx, xls_lwdbxxedit), 同等学力论文答辩信息(tdxls_lwdbxx), 盲审论文成绩录入(ThesisScorePage), 毕业生推荐表(sxtjblist, sxtjedit, sxtjbprint), 学历生离校通知单打印(GraduationNoticePrintPage xlslxtzdprint, GraduationNoticePrintDetailPage xlslxtzdprint1).</summary>
+/// <summary>graduation-2: 留学过程信息添加(TrainingRecordAddPage), 留学过程信息修改(TrainingRecordEditPage), 研究生综合考核(StudentAssessmentList yjszhkhlist, StudentAssessmentEdit yjszhkh, StudentAssessmentPrint yjszhkhprint), 就业信息登记(EmploymentList, jyxxdjEdit), 就业信息导出(EmploymentExport), 拟毕业名单确定(GraduateListPage nbymdqd), 拟毕业生添加(pqzssc_add), 拟毕业名单维护(GraduateListPage2 pqzgsc), 协议书号编排(AgreementNumberPage xyshbp), 派遣资格库上报(QualificationListPage pqzgksb), 论文评审清单(ThesisReviewRequestPage, ThesisReviewRequestPrintPage), Graduation/exportfile (download of an uploaded file), 单位博士点学科代码(UnitDisciplinePage), 毕业答辩结果查询(bydbjgcx), 学历硕士毕业生名单(GraduateListReportPage xlssbysmd), 同等学力毕业生名单(tdxlbysmd), 盲审论文送审单位(ThesisUnitPage), 毕业证号编排(byzInfoList), 毕业证号删除(byzInfoListDel), 毕业证号重排(byzInfoListcp), 同等学力答辩申请审核(tdxlsdbsh), 专业学位答辩申请审核(ProfessionalDegreeDefenseReview zyxwdbsh), 论文二次送审登记(bydbecssdj), 同等学力生学位论文摘要(tdxlslwzysc), 学历生论文答辩信息(xls_lwdbxx, xls_lwdbxxedit), 同等学力论文答辩信息(tdxls_lwdbxx), 盲审论文成绩录入(ThesisScorePage), 毕业生推荐表(sxtjblist, sxtjedit, sxtjbprint), 学历生离校通知单打印(GraduationNoticePrintPage xlslxtzdprint, GraduationNoticePrintDetailPage xlslxtzdprint1), 毕业证书打印(byzsprint, byzsprint1).</summary>
 [Collection("site")]
 public class Graduation2Tests
 {
@@ -682,6 +682,29 @@ public class Graduation2Tests
 		Assert.Contains("学号:G2LX01 姓名:离校甲 性别:男", b.Html);
 		Assert.Contains("入学日期:2093-09-01 毕业时间:2096-07-01", b.Html);
 		Assert.DoesNotContain("离校乙", b.Html);
+	}
+
+	/// <summary>byzsprint (毕业证书打印) and byzsprint1: students with a certificate number, by number or certificate range; 打印 needs chosen students and hands them to the certificate page, which prints each with his major's short name and length of study.</summary>
+	[Fact]
+	public void ByzsprintPrintsTheChosenCertificates()
+	{
+		Site.Sql("insert into py_zy (zydm, mc, jc, xz) values ('G2PRZ', N'证书专业', N'证简', '3')");
+		Site.Sql("insert into xj (xh, xm, xb, xsfl, xslb, zydm, rxrq, bysj, byzh) values ('G2PR01', N'证书甲', N'男', '10', '2', 'G2PRZ', '2093-09-01', '2096-07-01', 'G2PRZ01'), ('G2PR02', N'证书乙', N'女', '10', '2', 'G2PRZ', null, null, 'G2PRZ02'), ('G2PR03', N'无证', N'女', '10', '2', 'G2PRZ', null, null, null)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/byzsprint.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/byzsprint.aspx");
+		b.Post(new() { ["drpCode1"] = "like", ["txtxhValue"] = "G2PR" }, "Image2.x");
+		Assert.Contains("(共有2人)", b.Html);
+		Assert.Contains("<td>2096/07/01</td><td>G2PRZ01</td>", b.Html);
+		Assert.Contains("请选择要打印的学生信息!", b.Post(new(), "$Linkbutton1"));
+		var sel = Regex.Match(b.Html, @"dgData\$ctl\d+\$chkSel").Value;
+		Assert.Contains("window.open('byzsprint1.aspx?time=", b.Post(new() { [sel] = "on", ["dromb"] = "2" }, "$Linkbutton1"));
+		b.Get(Regex.Match(b.Html, @"byzsprint1\.aspx\?time=[^']*&mblx=2").Value.Replace("byzsprint1", "Graduation/byzsprint1"));
+		Assert.Contains("class=\"mb2\"", b.Html);
+Assert.Contains("研究生 证书甲, 性别 男, 于 2093年9月 至 2096年7月\n在 证简 专业学习, 学制 3 年", b.Html);
+		Assert.Contains("证书编号: G2PRZ01", b.Html);
+		Assert.DoesNotContain("证书乙", b.Html);
 	}
 
 	// the postback target of the grid's link button with that id
