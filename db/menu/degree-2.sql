@@ -40,3 +40,9 @@ GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1475', N'校学位委员会讨论学位简况表', 'Degree/fwhtlxwjkhzb.aspx', '2', '14', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1475')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1476', N'校学位委员会讨论结果查询', 'Degree/xwhtljgSearch.aspx', '2', '14', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1476')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1477', N'专业学位答辩讨论结果审核', 'Degree/zyxws_dbtljgsh.aspx', '2', '14', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1477')
+GO

@@ -16,5 +16,6 @@ CREATE TABLE xw_lwktbgsqb (
 	xzzcry nvarchar(500) NULL,	-- 小组组成人员
 	bz nvarchar(500) NULL,	-- 开题地点(备注)
 	pyyj nvarchar(1000) NULL,	-- 评阅意见
-	sftg char(1) NULL	-- 审核('0' 题目待审核, '1' 题目通过待开题审核, '2' 开题通过)
+	sftg char(1) NULL,	-- 审核('0' 题目待审核, '1' 题目通过待开题审核, '2' 开题通过)
+	ktcxbg nvarchar(10) NULL	-- 开题是否重新报告(硕士 xsfl '11', '31')
 )

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>degree-2: xwsb_gxjszzjs (高校教师在职硕士学位上报, an UltraWebGrid that pages, DBF export); yxxwlw_ss, yxxwlw_bs (优秀硕士/博士学位论文审核), yxlwsq, yxlwsqPrint (an application and its print); fwhcltj, fwhcltjprint (分委员会讨论材料统计 and its print); fwhcltj_xslwcgSearch (a student's papers and awards); dyxwsbPrint (DegreeDeclarationPage's print); xslwkgl (学生论文库管理); hzgjpPrint, hzgjpPrint1 (汇总表决票打印); xw_syjdsprint, xw_syjdsprint1 (学位授予决定书打印); fxlsxwsh (专业学位论文审核); xwwyhglxwtljkb (学位委员会讨论结果); zybjpprint, zybjpprint1 (专业表决票打印); fwhtlclcx (分委员会讨论结果查询); fwhtlxxxg (分委员会讨论学生清单); xwsbinfolist (学位上报信息, opening each student's form by kind); xslwkgllist (a paper at a time from a query in Session, which no page sets); fwhtlxwjkhzb, xwwyhglxwtljkbprint (校学位委员会讨论学位简况表 and its print); xwhtlxwhzbprint (a summary print of a batch in Session, which no page sets).</summary>
+/// <summary>degree-2: xwsb_gxjszzjs (高校教师在职硕士学位上报, an UltraWebGrid that pages, DBF export); yxxwlw_ss, yxxwlw_bs (优秀硕士/博士学位论文审核), yxlwsq, yxlwsqPrint (an application and its print); fwhcltj, fwhcltjprint (分委员会讨论材料统计 and its print); fwhcltj_xslwcgSearch (a student's papers and awards); dyxwsbPrint (DegreeDeclarationPage's print); xslwkgl (学生论文库管理); hzgjpPrint, hzgjpPrint1 (汇总表决票打印); xw_syjdsprint, xw_syjdsprint1 (学位授予决定书打印); fxlsxwsh (专业学位论文审核); xwwyhglxwtljkb (学位委员会讨论结果); zybjpprint, zybjpprint1 (专业表决票打印); fwhtlclcx (分委员会讨论结果查询); fwhtlxxxg (分委员会讨论学生清单); xwsbinfolist (学位上报信息, opening each student's form by kind); xslwkgllist (a paper at a time from a query in Session, which no page sets); fwhtlxwjkhzb, xwwyhglxwtljkbprint (校学位委员会讨论学位简况表 and its print); xwhtlxwhzbprint (a summary print of a batch in Session, which no page sets); xwhtljgSearch (校学位委员会讨论结果查询, sending a student back); zyxws_dbtljgsh (专业学位答辩讨论结果审核); ktbgsh_edit, ktbgsh_edit1 (a thesis proposal's review form).</summary>
 [Collection("site")]
 public class Degree2Tests
 {
@@ -365,5 +365,88 @@ public class Degree2Tests
 		Assert.DoesNotContain("D2J01", b.Html);
 		Assert.DoesNotContain("D2J02", b.Get("Degree/xwwyhglxwtljkbprint.aspx"));
 		Assert.DoesNotContain("<tr><td>", b.Get("Degree/xwhtlxwhzbprint.aspx"));
+	}
+
+	[Fact]
+	public void ListsTheSchoolCommitteesResultsOfABatchAndSendsAStudentBack()
+	{
+		Site.Sql("insert into xk_xwh (xwhbh, xwhmc, qybz) values ('D2R1', N'校讨论分委会', '1')");
+		Site.Sql("insert into dm_xwlx (xwlxm, xwlx) values ('D2R', N'校讨论类型')");
+		Site.Sql("insert into dm_xslb (xslbm, xwlx) values ('D2RL', 'D2R')");
+		foreach (var (xh, jg) in new[] { ("D2R01", "通过"), ("D2R02", "通过"), ("D2R03", "未通过") })
+		{
+			Site.Sql("insert into xj (xh, xm, xslb) values (@p0, @p1, 'D2RL')", xh, "校" + xh);
+			Site.Sql("insert into xw_fwh_tlmdscb (nd, pc, xh, fwhbh) values ('2098', N'D2甲', @p0, 'D2R1')", xh);
+			Site.Sql("insert into xj_dblwxxb (xh, lwtm, status, xwtltg) values (@p0, N'校论文', '4', '1')", xh);
+			Site.Sql("insert into xw_fwhxx (xh, xm, xwhdm, synd, pc, xwlxm, shjg, xwhbjjg, xwhcxrs, xwhtyrs) values (@p0, @p1, 'D2R1', '2098', N'D2甲', 'D2R', '1', @p2, 20, 18)", xh, "校" + xh, jg);
+		}
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Degree/xwhtljgSearch.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("Degree/xwhtljgSearch.aspx");
+		b.Post(new() { ["drpxwhdm"] = "D2R1" }, "$drpxwhdm");
+		b.Post(new() { ["drpnf"] = "2098" }, "$drpnf");
+		b.Post(new() { ["drppc"] = "D2甲", ["droxwlx"] = "D2R" }, "cmdQuery.x");
+		Assert.Contains("学生清单(共2人)", b.Html);
+		Assert.Contains("<td>D2R02</td><td>校D2R02</td>", b.Html);
+		Assert.Contains("<td>2098 D2甲</td><td>20</td><td>18</td>", b.Html);
+		b.Post(new() { ["tg"] = "rdowtg" }, "$rdowtg");
+		Assert.Contains("学生清单(共1人)", b.Html);
+		Assert.Contains("<td>D2R03</td>", b.Html);
+		b.Post(new() { ["tg"] = "rdotg" }, "$rdotg");
+		b.Post(new(), "$dgData$ctl02$lnkDel");
+		Assert.Contains("学生清单(共1人)", b.Html);
+		Assert.DoesNotContain("D2R02", b.Html);
+	}
+
+	[Fact]
+	public void ListsAProfessionalDepartmentsDefencesByReviewStateAndName()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('D2Z', N'专答学院')");
+		Site.Sql("insert into xk_sbxwzy (xwzydm, xwzymc) values ('D2ZZ', N'专答专业')");
+		Site.Sql("insert into dm_xslb (xslbm, xslb, xsfl) values ('D2ZL', N'专答类别', '21')");
+		foreach (var (xh, sh) in new[] { ("D2Z01", "0"), ("D2Z02", "1"), ("D2Z03", "0") })
+		{
+			Site.Sql("insert into xj (xh, xm, yxsh, xslb, xsfl, zydm, status) values (@p0, @p1, 'D2Z', 'D2ZL', '21', 'D2ZZ', '1')", xh, "专" + xh);
+			Site.Sql("insert into xj_dblwxxb (xh, lwtm) values (@p0, N'专答论文')", xh);
+			Site.Sql("insert into xw_lwdbxx (xh, dbrq, cjbjs, tys, dbwyhbh) values (@p0, '2031-05-06', 5, 4, @p1)", xh, sh);
+		}
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Degree/zyxws_dbtljgsh.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("Degree/zyxws_dbtljgsh.aspx");
+		b.Post(new() { ["SearchYxZy1$drpyx"] = "D2Z" }, "$SearchYxZy1$drpyx");
+		b.Post(new(), "Image2.x");
+		Assert.Contains("(共有2人)", b.Html);
+		Assert.Contains("<td>D2Z01</td><td>专D2Z01</td><td>专答类别</td><td>专答学院</td><td>专答专业</td><td>专答论文</td><td>2031/05/06</td><td>5</td><td>4</td><td>未审核</td>", b.Html);
+		Assert.Contains("dbtljgsh.aspx?id=D2Z03&amp;exit=zyxws", b.Html);
+		b.Post(new() { ["drostatus"] = "1" }, "$drostatus$1");
+		Assert.Contains("(共有1人)", b.Html);
+		Assert.Contains("dbtljgxg.aspx?id=D2Z02&amp;exit=zyxws", b.Html);
+		b.Post(new() { ["drostatus"] = "0", ["drpCode2"] = "like", ["txtxmvalue"] = "Z03" }, "Image2.x");
+		Assert.Contains("(共有1人)", b.Html);
+		Assert.Contains("<td>D2Z03</td>", b.Html);
+	}
+
+	[Fact]
+	public void ChangesAThesisProposalsReviewAndRefusesCountsThatAreNoNumbers()
+	{
+		Site.Sql("insert into dm_lwlx (lwlxm, lwlx) values ('D2K', N'开题类型')");
+		Site.Sql("insert into dm_lwxtly (lwxtlym, lwxtly) values ('D2K', N'开题来源')");
+		Site.Sql("insert into xj (xh, xm, xsfl) values ('D2K01', N'开一', '11')");
+		Site.Sql("insert into xw_lwktbgsqb (xh, sqrq, lwtm, lwlx, ywht, cxrs, tgrs, btgrs, zzxm, xzzcry, bz, ktcxbg) values ('D2K01', '2031-03-04', N'开题论文', 'D2K', '1', 5, 5, 0, N'组长', N'甲乙丙', N'三楼', '1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Degree/ktbgsh_edit.aspx?xh=D2K01");
+		Assert.Contains("value=\"开题论文\"", b.Html);
+		Assert.Contains("value=\"2031-03-04\"", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"1\">是</option>", b.Html);
+		Assert.Contains("alert('出席人数 、同意人数、不同意人数输入正确的数值!')", b.Post(new() { ["txttyrs"] = "x" }, "$cmdAdd"));
+		Assert.Contains("alert('提交成功!')", b.Post(new() { ["ThesisTitleBox"] = "新题目", ["txttyrs"] = "4", ["txtbtyrs"] = "1", ["RevisionList"] = "0" }, "$cmdAdd"));
+		b.Get("Degree/ktbgsh_edit1.aspx?xh=D2K01");
+		Assert.Contains("value=\"新题目\"", b.Html);
+		Assert.Contains("value=\"4\" name=\"txttyrs\"", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"0\">否</option>", b.Html);
+		Assert.Contains("<option value=\"D2K\">开题来源</option>", b.Html);
 	}
 }
