@@ -33,5 +33,11 @@ CREATE TABLE xw_fwhxx (
 	pjf decimal(6,1) NULL,	-- 课程平均分
 	qqrs int NULL,	-- 分委员会弃权人数
 	btyrs int NULL,	-- 分委员会不同意人数
-	xwsyyf1 char(1) NULL	-- 分委员会是否建议授予学位('1' 建议, '0' 不建议)
+	xwsyyf1 char(1) NULL,	-- 分委员会是否建议授予学位('1' 建议, '0' 不建议)
+	dsbh nvarchar(20) NULL,	-- 导师编号(xk_dsxx.dsbh)
+	zydm nvarchar(20) NULL,	-- 专业代码
+	wjccqk nvarchar(50) NULL,	-- 违纪处分情况(有/无)
+	sxwyytkcj decimal(6,1) NULL,	-- 外语统考成绩
+	wkjsjdjzs nvarchar(100) NULL,	-- 计算机等级证书
+	bz nvarchar(500) NULL	-- 备注
 )

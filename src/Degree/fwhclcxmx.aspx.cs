@@ -320,7 +320,7 @@ namespace Gmis.Degree{
 		{
 			// The student id is URL-encoded for the query string and then JavaScript-encoded,
 			// because the whole URL sits inside a single-quoted script string.
-			string  pagepath="'"+UrlBase+"/xw/fwhcltj_xslwcgSearch.aspx?studentid="+HttpUtility.JavaScriptStringEncode(HttpUtility.UrlEncode(StudentId.Text))+"&Action=view"+"','','toolbar=yes,scrollbar=yes;status=yes,resizable=yes,width=1000,height=500'";
+			string  pagepath="'"+UrlBase+"/Degree/fwhcltj_xslwcgSearch.aspx?studentid="+HttpUtility.JavaScriptStringEncode(HttpUtility.UrlEncode(StudentId.Text))+"&Action=view"+"','','toolbar=yes,scrollbar=yes;status=yes,resizable=yes,width=1000,height=500'";
 			Response.Write("<script>window.open("+pagepath+");</script>");
 
 		}
@@ -356,7 +356,7 @@ namespace Gmis.Degree{
 		private void lnkExit_Click(object sender, System.EventArgs e)
 		{
 			if (Request.QueryString["status"] == "dyxwsb")
-				Response.Redirect("dyxwsb.aspx");
+				Response.Redirect("DegreeDeclarationPage.aspx");
 			else if (Request.QueryString["status"] == "tljkb")
 				Response.Redirect("fwhtlxwjkhzb.aspx");
 			else 

@@ -488,7 +488,7 @@ namespace Gmis.Degree
 		{
 			// The student id is URL-encoded and then JavaScript-encoded, because it is embedded in
 			// a quoted string inside a script block.
-			string script ="'"+PageBase.UrlBase+"/xw/fwhcltj_xslwcgSearch.aspx?studentid="+HttpUtility.JavaScriptStringEncode(HttpUtility.UrlEncode(this.StudentIdBox.Text))+"&Action=view',"+
+			string script ="'"+PageBase.UrlBase+"/Degree/fwhcltj_xslwcgSearch.aspx?studentid="+HttpUtility.JavaScriptStringEncode(HttpUtility.UrlEncode(this.StudentIdBox.Text))+"&Action=view',"+
 				"'','toolbar=yes,scrollbar=yes;status=yes,resizable=yes,width=1000,height=500'";
 			Response.Write("<script>window.open("+script+");</script>");
 		}

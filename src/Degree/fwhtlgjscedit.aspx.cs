@@ -5,7 +5,6 @@ using System.Data.OleDb;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using GmisData;
-using GmisData.Admin;
 using LogicLayer;
 using Nsoft.Common;
 
@@ -85,7 +84,7 @@ namespace Gmis.Degree
 										DataTable dt=SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,strSQl,myparameters).Tables[0];
                     if(dt.Rows.Count==0)
                     {
-                        Response.Redirect("fwhtljgsc.aspx?status=0");
+                        Response.Redirect("SubcommitteeReviewPage.aspx?status=0");
                     }
                     else
                     {
@@ -236,7 +235,7 @@ namespace Gmis.Degree
                  try
                 {
                     new LogicLayer.DegreeAwardManager().Update(myDetails);
-                    Response.Redirect("fwhtljgsc.aspx");
+                    Response.Redirect("SubcommitteeReviewPage.aspx");
                 }
                 catch(Exception ex)
                 {
@@ -248,7 +247,7 @@ namespace Gmis.Degree
 
         private void search_Click(object sender, EventArgs e)
         {
-            string strUrl1 = "'" + Nsoft.Common.PageBase.UrlBase + "/xw/fwhcltj_xslwcgSearch.aspx?studentid=" + this.txtxh.Text +"&Action=view','','toolbar=yes,scrollbar=yes;status=yes,resizable=yes,width=1000,height=500'";
+            string strUrl1 = "'" + Nsoft.Common.PageBase.UrlBase + "/Degree/fwhcltj_xslwcgSearch.aspx?studentid=" + this.txtxh.Text +"&Action=view','','toolbar=yes,scrollbar=yes;status=yes,resizable=yes,width=1000,height=500'";
             Response.Write("<script>window.open(" + strUrl1 + ");</script>");
         }
     }

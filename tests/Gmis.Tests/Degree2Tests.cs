@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>degree-2: xwsb_gxjszzjs (高校教师在职硕士学位上报, an UltraWebGrid that pages, DBF export); yxxwlw_ss, yxxwlw_bs (优秀硕士/博士学位论文审核), yxlwsq, yxlwsqPrint (an application and its print); fwhcltj, fwhcltjprint (分委员会讨论材料统计 and its print); fwhcltj_xslwcgSearch (a student's papers and awards); dyxwsbPrint (DegreeDeclarationPage's print); xslwkgl (学生论文库管理); hzgjpPrint, hzgjpPrint1 (汇总表决票打印); xw_syjdsprint, xw_syjdsprint1 (学位授予决定书打印); fxlsxwsh (专业学位论文审核); xwwyhglxwtljkb (学位委员会讨论结果); zybjpprint, zybjpprint1 (专业表决票打印); fwhtlclcx (分委员会讨论结果查询); fwhtlxxxg (分委员会讨论学生清单); xwsbinfolist (学位上报信息, opening each student's form by kind); xslwkgllist (a paper at a time from a query in Session, which no page sets); fwhtlxwjkhzb, xwwyhglxwtljkbprint (校学位委员会讨论学位简况表 and its print); xwhtlxwhzbprint (a summary print of a batch in Session, which no page sets); xwhtljgSearch (校学位委员会讨论结果查询, sending a student back); zyxws_dbtljgsh (专业学位答辩讨论结果审核); ktbgsh_edit, ktbgsh_edit1 (a thesis proposal's review form).</summary>
+/// <summary>degree-2: xwsb_gxjszzjs (高校教师在职硕士学位上报, an UltraWebGrid that pages, DBF export); yxxwlw_ss, yxxwlw_bs (优秀硕士/博士学位论文审核), yxlwsq, yxlwsqPrint (an application and its print); fwhcltj, fwhcltjprint (分委员会讨论材料统计 and its print); fwhcltj_xslwcgSearch (a student's papers and awards); dyxwsbPrint (DegreeDeclarationPage's print); xslwkgl (学生论文库管理); hzgjpPrint, hzgjpPrint1 (汇总表决票打印); xw_syjdsprint, xw_syjdsprint1 (学位授予决定书打印); fxlsxwsh (专业学位论文审核); xwwyhglxwtljkb (学位委员会讨论结果); zybjpprint, zybjpprint1 (专业表决票打印); fwhtlclcx (分委员会讨论结果查询); fwhtlxxxg (分委员会讨论学生清单); xwsbinfolist (学位上报信息, opening each student's form by kind); xslwkgllist (a paper at a time from a query in Session, which no page sets); fwhtlxwjkhzb, xwwyhglxwtljkbprint (校学位委员会讨论学位简况表 and its print); xwhtlxwhzbprint (a summary print of a batch in Session, which no page sets); xwhtljgSearch (校学位委员会讨论结果查询, sending a student back); zyxws_dbtljgsh (专业学位答辩讨论结果审核); ktbgsh_edit, ktbgsh_edit1 (a thesis proposal's review form); fwhlrxx, fwhlrxxedit (分委员会讨论信息录入 and its form); fwhtlgjscedit (a discussion result's change form); fwhclcxmx (a student's discussion material, read only).</summary>
 [Collection("site")]
 public class Degree2Tests
 {
@@ -448,5 +448,82 @@ public class Degree2Tests
 		Assert.Contains("value=\"4\" name=\"txttyrs\"", b.Html);
 		Assert.Contains("<option selected=\"selected\" value=\"0\">否</option>", b.Html);
 		Assert.Contains("<option value=\"D2K\">开题来源</option>", b.Html);
+	}
+
+	static void CommitteeStudents(string p)
+	{
+		Site.Sql("insert into xk_xwh (xwhbh, xwhmc, qybz, zrs) values (@p0, N'录入分委会', '1', 9)", p + "1");
+		Site.Sql("insert into py_xs (xsbh, xsmc) values (@p0, N'录入学院')", p);
+		Site.Sql("insert into xw_fwh_yx (fwhbh, yxsh) values (@p0, @p1)", p + "1", p);
+		Site.Sql("insert into py_zy (zydm, mc) values (@p0, N'录入专业')", p + "Z");
+		Site.Sql("insert into dm_xwlx (xwlxm, xwlx) values (@p0, N'录入类型')", p);
+		Site.Sql("insert into dm_xslb (xslbm, xwlx) values (@p0, @p1)", p + "L", p);
+		foreach (var xh in new[] { p + "01", p + "02" })
+		{
+			Site.Sql("insert into xj (xh, xm, yxsh, xsfl, zydm, xslb) values (@p0, @p1, @p2, '10', @p3, @p4)", xh, "录" + xh, p, p + "Z", p + "L");
+			Site.Sql("insert into xj_dblwxxb (xh, lwtm, status) values (@p0, N'录入论文', '2')", xh);
+			Site.Sql("insert into xw_fwh_tlmdscb (nd, pc, xh, fwhbh) values ('2099', N'第一批', @p0, @p1)", xh, p + "1");
+			Site.Sql("insert into py_cj (xh, kcbh, cj, kcxf, cjsx) values (@p0, 'D2K1', 88, 2, '0')", xh);
+			Site.Sql("insert into xw_lwdbxx (xh, dbjss, dbcj, tys, dbjl) values (@p0, 3, N'良好', 5, N'建议')", xh);
+		}
+	}
+
+	[Fact]
+	public void EntersACommitteesDecisionOnTwoThirdsOfTheVotesAndSendsARefusedStudentBack()
+	{
+		CommitteeStudents("D2E");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Degree/fwhlrxx.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("Degree/fwhlrxx.aspx");
+		b.Post(new() { ["drpxwhdm"] = "D2E1", ["droxwlx"] = "D2E" }, "$drpxwhdm");
+		Assert.Contains("未录入学生清单(共2人)", b.Html);
+		Assert.Contains("<td>D2E01</td><td>录D2E01</td><td>录入学院</td><td>录入专业</td><td>&nbsp;</td><td>录入类型</td><td>2099年 第一批</td><td>未讨论</td>", b.Html);
+		b.Post(new() { ["txtcxrs"] = "9", ["txttyrs"] = "7" }, "$dgData$ctl02$lnkEdit");
+		Assert.Contains("fwhlrxxedit.aspx?id=D2E01&status=0", b.Url.ToString());
+		Assert.Contains("value=\"88\" name=\"txtzgf\"", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"良好\">", b.Html);
+		Assert.Contains("三分之二以上", b.Post(new() { ["txttyrs"] = "5", ["txtbtyrs"] = "1", ["DegreeApprovalDropDown"] = "1" }, "$cmdAdd"));
+		Assert.Contains("alert('总人数不能大于出席人数')", b.Post(new() { ["txttyrs"] = "7", ["txtbtyrs"] = "3", ["DegreeApprovalDropDown"] = "1" }, "$cmdAdd"));
+		b.Post(new() { ["txttyrs"] = "7", ["txtbtyrs"] = "1", ["DegreeApprovalDropDown"] = "1", ["RemarkBox"] = "备注一" }, "$cmdAdd");
+		Assert.EndsWith("Degree/fwhlrxx.aspx", b.Url.ToString());
+		Assert.Contains("(共1人)", b.Html);
+		Assert.DoesNotContain("D2E01", b.Html);
+		b.Post(new() { ["tl"] = "rdoytl" }, "$rdoytl");
+		Assert.Contains("<td>D2E01</td>", b.Html);
+		Assert.DoesNotContain("D2E02", b.Html);
+		b.Post(new(), "$dgData$ctl02$lnkEdit");
+		Assert.Contains("value=\"备注一\"", b.Html);
+		b.Post(new() { ["txttyrs"] = "4", ["txtbtyrs"] = "5", ["DegreeApprovalDropDown"] = "0" }, "$cmdAdd");
+		Assert.EndsWith("Degree/fwhlrxx.aspx", b.Url.ToString());
+		b.Post(new() { ["tl"] = "rdoytl" }, "$rdoytl");
+		Assert.Contains("(共0人)", b.Html);
+		b.Get("Degree/fwhlrxxedit.aspx?id=D2E01&status=1");
+		Assert.EndsWith("Degree/fwhlrxx.aspx?status=0", b.Url.ToString());
+	}
+
+	[Fact]
+	public void ChangesADiscussionResultAndShowsAStudentsMaterialReadOnly()
+	{
+		CommitteeStudents("D2M");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Degree/fwhlrxxedit.aspx?id=D2M02&status=0");
+		b.Post(new() { ["txtcxrs"] = "9", ["txttyrs"] = "8", ["txtbtyrs"] = "1", ["txtqqrs"] = "0", ["DegreeApprovalDropDown"] = "1" }, "$cmdAdd");
+		b.Get("Degree/fwhtlgjscedit.aspx?id=D2M02");
+		Assert.Contains("value=\"8\" name=\"txttyrs\"", b.Html);
+		Assert.Contains("三分之二以上", b.Post(new() { ["txttyrs"] = "5", ["txtxwsyyf1"] = "1" }, "$cmdAdd"));
+		b.Post(new() { ["txttyrs"] = "7", ["droSHJG"] = "0", ["txtbz"] = "改过" }, "$cmdAdd");
+		Assert.EndsWith("Degree/SubcommitteeReviewPage.aspx", b.Url.ToString());
+		b.Get("Degree/fwhtlgjscedit.aspx?id=D2M02");
+		Assert.Contains("value=\"改过\"", b.Html);
+		Assert.Contains("<input id=\"droSHJG_1\" type=\"radio\" name=\"droSHJG\" value=\"0\" checked=\"checked\"", b.Html);
+		b.Get("Degree/fwhclcxmx.aspx?id=D2M02&fwhlrxxstatus=1");
+		Assert.Contains("value=\"7\" readonly=\"ReadOnly\" name=\"txttyrs\"", b.Html);
+		b.Get("Degree/fwhclcxmx.aspx?id=D2M01");
+		Assert.Contains("value=\"3\" readonly=\"ReadOnly\" name=\"JudgeCount\"", b.Html);
+		Assert.Contains("window.open('/Degree/fwhcltj_xslwcgSearch.aspx?studentid=D2M01&Action=view'", b.Post(new(), "$search"));
+		b.Post(new(), "$lnkExit");
+		Assert.EndsWith("Degree/fwhcltj.aspx", b.Url.ToString());
 	}
 }
