@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scheduling-2: Scheduling pages (英语归档成绩查询, 教师密码查询, 教学实践院系审核 jxsjshlist/jxsjsh, 教学实践导师审核 jxsjshlist_dssh/jxsjsh_ds, 任课教师排课冲突 TeacherTimetablePage2/TeacherTimetableEditPage, 任课教师信息 StaffEntryPage, 导师所带学生信息 dssdXsInfor, 教师任务书 jsrws/jsrwsprint, 培养计划学生(30类) TrainingPlanCategory30Page, 培养计划学生(20类) TrainingPlanCategory20Page, 培养计划学生(12、13类) TrainingPlanCategory12Page, 未提交培养计划查询 UntrainingPlanQuery, 培养计划课程统计 TrainingPlanStatisticsPage/TrainingPlanDetailPage, 学生培养计划 TrainingPlanPage, ...).</summary>
+/// <summary>scheduling-2: Scheduling pages (英语归档成绩查询, 教师密码查询, 教学实践院系审核 jxsjshlist/jxsjsh, 教学实践导师审核 jxsjshlist_dssh/jxsjsh_ds, 任课教师排课冲突 TeacherTimetablePage2/TeacherTimetableEditPage, 任课教师信息 StaffEntryPage, 导师所带学生信息 dssdXsInfor, 教师任务书 jsrws/jsrwsprint, 培养计划学生(30类) TrainingPlanCategory30Page, 培养计划学生(20类) TrainingPlanCategory20Page, 培养计划学生(12、13类) TrainingPlanCategory12Page, 未提交培养计划查询 UntrainingPlanQuery, 培养计划课程统计 TrainingPlanStatisticsPage/TrainingPlanDetailPage, 学生培养计划 TrainingPlanPage, 导师指导学生汇总 SupervisorSummaryPage, ...).</summary>
 [Collection("site")]
 public class Scheduling2Tests
 {
@@ -305,4 +305,43 @@ public class Scheduling2Tests
 		Assert.Contains("(共:1门,3.0分; 学位课:0门,0分)", b.Html);
 		b.Post(new(), "$dgData$ctl02$LinkButton1");
 		Assert.Contains("(共:0门,0分; 学位课:0门,0分)", b.Html);
+
+	[Fact]
+	public void TrainingPlanPageChoosesSavesAndDeletesAStudentsCourses()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'S2PP', N'计划学院')");
+		Site.Sql("insert into py_kc (kcbh, kcmc, kcxf, kczxs, pybj, yxsh) values (N'PPK1', N'计划甲课', 3, 48, '1', N'S2PP'), (N'PPK2', N'计划乙课', 2, 32, '1', N'S2PP')");
+		Site.Sql("insert into py_kc_xslb (kcbh, xslb) values ('PPK1', 'PP'), ('PPK2', 'PP')");
+		Site.Sql("insert into xj (xh, xm, xsfl, xslb, yxsh, zydm, nj) values (N'PPX01', N'甲计划', '21', 'PP', N'S2PP', N'PPZ', '2042')");
+		Site.Sql("insert into py_pyfa (zydm, xsfl, nd, yxsh, kcbh, xwk, kksj) values (N'PPZ', '21', '2042', N'S2PP', N'PPK1', '1', '2')");
+		Site.Sql("insert into py_pyfa_m (zydm, xsfl, nd, yxsh, xwxf, zxf) values (N'PPZ', '21', '2042', N'S2PP', 3, 5)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Scheduling/TrainingPlanPage.aspx?id=PPX01&returnUrl=x.aspx");
+		Assert.Contains("本专业最低要求(学位分:3.0 总学分:5.0 最高学分:无限制)", b.Html);
+		b.Post(new(), "$choosekc");
+		Assert.Contains("<td>PPK2</td><td>计划乙课</td>", b.Html);
+		b.Post(new(), "$dgDatakc$ctl02$lnkChoose");
+		Assert.Contains("(共:1门,3.0分; 学位课:1门,3.0分)", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"2\">2</option>", b.Html);
+		b.Post(new() { ["dgData$ctl02$droxklx"] = "0", ["dgData$ctl02$txtbz"] = "改选" }, "$cmdAdd");
+		Assert.Contains("alert('保存成功')", b.Html);
+		Assert.Contains("(共:1门,3.0分; 学位课:0门,0分)", b.Html);
+		b.Post(new(), "$dgData$ctl02$LinkButton1");
+		Assert.Contains("(共:0门,0分; 学位课:0门,0分)", b.Html);
+
+	[Fact]
+	public void SupervisorSummaryCountsEachSupervisorsStudentsByYearAndExports()
+	{
+		var y = DateTime.Now.Year;
+		Site.Sql("insert into py_zy (zydm, mc) values (N'SSZ1', N'汇总专业')");
+		Site.Sql("insert into xk_dsxx (dsbh, dsxm, cszym) values (N'SSD1', N'汇总导师', N'SSZ1')");
+		Site.Sql("insert into xj (xh, xm, dsbh, status, rxrq) values (N'SSX01', N'甲', N'SSD1', '1', @p0), (N'SSX02', N'乙', N'SSD1', '1', @p1), (N'SSX03', N'丙', N'SSD1', '1', @p2), (N'SSX04', N'丁', N'SSD1', '2', @p2)",
+			new DateTime(y, 9, 1), new DateTime(y - 1, 9, 1), new DateTime(y - 3, 9, 1));
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/SupervisorSummaryPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/SupervisorSummaryPage.aspx");
+		Assert.Contains("<td>汇总专业</td><td>汇总导师</td><td>2</td><td>0</td><td>1</td><td>3</td>", b.Html);
+		Assert.Contains("<td>汇总专业</td><td>汇总导师</td><td>2</td><td>0</td><td>1</td><td>3</td><td>&nbsp;</td>", b.Post(new(), "$lnkToExcel"));
 }
