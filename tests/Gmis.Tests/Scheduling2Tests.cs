@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scheduling-2: Scheduling pages (英语归档成绩查询, 教师密码查询, 教学实践院系审核 jxsjshlist/jxsjsh, 教学实践导师审核 jxsjshlist_dssh/jxsjsh_ds, 任课教师排课冲突 TeacherTimetablePage2/TeacherTimetableEditPage, 任课教师信息 StaffEntryPage, 导师所带学生信息 dssdXsInfor, 教师任务书 jsrws/jsrwsprint, 培养计划学生(30类) TrainingPlanCategory30Page, 培养计划学生(20类) TrainingPlanCategory20Page, 培养计划学生(12、13类) TrainingPlanCategory12Page, 未提交培养计划查询 UntrainingPlanQuery, 培养计划课程统计 TrainingPlanStatisticsPage/TrainingPlanDetailPage, 学生培养计划 TrainingPlanPage, 导师指导学生汇总 SupervisorSummaryPage, 教师课表分析 TeacherTimetableAnalysis, ...).</summary>
+/// <summary>scheduling-2: Scheduling pages (英语归档成绩查询, 教师密码查询, 教学实践院系审核 jxsjshlist/jxsjsh, 教学实践导师审核 jxsjshlist_dssh/jxsjsh_ds, 任课教师排课冲突 TeacherTimetablePage2/TeacherTimetableEditPage, 任课教师信息 StaffEntryPage, 导师所带学生信息 dssdXsInfor, 教师任务书 jsrws/jsrwsprint, 培养计划学生(30类) TrainingPlanCategory30Page, 培养计划学生(20类) TrainingPlanCategory20Page, 培养计划学生(12、13类) TrainingPlanCategory12Page, 未提交培养计划查询 UntrainingPlanQuery, 培养计划课程统计 TrainingPlanStatisticsPage/TrainingPlanDetailPage, 学生培养计划 TrainingPlanPage, 导师指导学生汇总 SupervisorSummaryPage, 教师课表分析 TeacherTimetableAnalysis, 教师课表查询 TeacherTimetableQuery, ...).</summary>
 [Collection("site")]
 public class Scheduling2Tests
 {
@@ -382,4 +382,51 @@ public class Scheduling2Tests
 			Assert.Contains("kbcx_rkjsPrint.aspx?xq=1&", b.Post(new(), "$Linkbutton1"));
 		}
 		finally { Site.Sql("delete from py_kcjc where sortid = 911"); }
+
+	[Fact]
+	public void TeacherTimetableAnalysisShowsTheTeachersWeekAndUnscheduledClasses()
+	{
+		Site.Sql("insert into py_rkjs (jsbh, jsxm) values ('TAJ01', N'课表师')");
+		Site.Sql("insert into py_jsjbxx (jslbh, dz) values ('TAR1', N'一号楼101')");
+		Site.Sql("insert into py_kcjc (mc, sortid, sjbz) values (N'TA第一节', 911, '1')");
+		Site.Sql(@"insert into py_kkbj (termcode, bjmc, kcbh, kcmc, zjjsbh, jsbh, sksj) values (1, N'TA甲班', 'ZTA1', N'分析甲课', 'TAJ01', 'TAR1', N'星期一第一节'), (1, N'TA乙班', 'ZTA2', N'分析乙课', 'TAJ01', null, N'待定');
+			insert into py_kkbj_sj (bjid, rq, jcid, jcmc) select k.id, '2049-03-01', c.id, N'TA第一节' from py_kkbj k, py_kcjc c where k.kcbh = 'ZTA1' and c.sortid = 911");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			Assert.Contains("<a href=\"Scheduling/TeacherTimetableAnalysis.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+			b.Get("Scheduling/TeacherTimetableAnalysis.aspx");
+			Assert.Contains("alert('请选择教师!')", b.Post(new(), "btnSearch.x"));
+			b.Post(new() { ["TermDropDown"] = "1", ["TeacherCodeBox"] = "TAJ01" }, "btnSearch.x");
+			Assert.Contains("<td>星期一</td>", b.Html);
+			Assert.Contains("TA第一节</td><td>TA甲班<br>(一号楼101)<br>期一第一节<br></td>", b.Html);
+			Assert.Contains("<td>TA乙班</td><td>分析乙课</td><td>课表师</td><td>&nbsp;</td><td>待定</td>", b.Html);
+			Assert.Contains("kbcx_rkjsPrint.aspx?xq=1&", b.Post(new(), "$Linkbutton1"));
+		}
+		finally { Site.Sql("delete from py_kcjc where sortid = 911"); }
+
+	[Fact]
+	public void TeacherTimetableQueryShowsTheWeekAndTheTermListAndPrintsIt()
+	{
+		Site.Sql("insert into py_rkjs (jsbh, jsxm) values ('TQJ01', N'查询师')");
+		Site.Sql("insert into py_kcjc (mc, sortid, sjbz) values (N'TQ第一节', 921, '2')");
+		Site.Sql(@"insert into py_kkbj (termcode, bjmc, kcbh, kcmc, zjjsbh, kkfs, sksj, sfjzpk) values (1, N'TQ甲班', 'TQC1', N'查询甲课', 'TQJ01', '1', N'星期二', null), (1, N'TQ乙班', 'TQC2', N'查询乙课', 'TQJ01', '0', N'待定', null);
+			insert into py_kkbj_sj (bjid, rq, jcid, jcmc) select k.id, '2049-03-02', c.id, N'TQ第一节' from py_kkbj k, py_kcjc c where k.kcbh = 'TQC1' and c.sortid = 921");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			Assert.Contains("<a href=\"Scheduling/TeacherTimetableQuery.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+			b.Get("Scheduling/TeacherTimetableQuery.aspx");
+			Assert.Contains("alert('请选择教师!')", b.Post(new(), "btnSearch.x"));
+			b.Post(new() { ["TermDropDown"] = "1", ["TeacherCodeBox"] = "TQJ01" }, "btnSearch.x");
+			Assert.Contains("下午</td><td align=\"center\" style=\"width:20px;\">TQ第一节</td><td>TQ甲班<br>()(查询师)期二<br></td>", b.Html);
+			Assert.Contains("<td>TQ乙班</td><td>查询乙课</td><td>查询师</td><td>&nbsp;</td><td>待定</td>", b.Html);
+			b.Post(new() { ["kb"] = "TermViewRadio" }, "$TermViewRadio");
+			Assert.Contains("<td>TQ甲班</td><td>TQC1</td><td>查询甲课</td>", b.Html);
+			Assert.Contains("<td>待定</td><td>人工安排</td>", b.Html);
+			Assert.Contains("doPrint.aspx?reportID=pkqkReport')", b.Post(new(), "$Linkbutton2"));
+		}
+		finally { Site.Sql("delete from py_kcjc where sortid = 921"); }
 }
