@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scheduling-2: Scheduling pages (英语归档成绩查询, 教师密码查询, 教学实践院系审核 jxsjshlist/jxsjsh, 教学实践导师审核 jxsjshlist_dssh/jxsjsh_ds, 任课教师排课冲突 TeacherTimetablePage2/TeacherTimetableEditPage, 任课教师信息 StaffEntryPage, 导师所带学生信息 dssdXsInfor, 教师任务书 jsrws/jsrwsprint, 培养计划学生(30类) TrainingPlanCategory30Page, 培养计划学生(20类) TrainingPlanCategory20Page, 培养计划学生(12、13类) TrainingPlanCategory12Page, 未提交培养计划查询 UntrainingPlanQuery, 培养计划课程统计 TrainingPlanStatisticsPage/TrainingPlanDetailPage, 学生培养计划 TrainingPlanPage, 导师指导学生汇总 SupervisorSummaryPage, 教师课表分析 TeacherTimetableAnalysis, 教师课表查询 TeacherTimetableQuery, ...).</summary>
+/// <summary>scheduling-2: Scheduling pages (英语归档成绩查询, 教师密码查询, 教学实践院系审核 jxsjshlist/jxsjsh, 教学实践导师审核 jxsjshlist_dssh/jxsjsh_ds, 任课教师排课冲突 TeacherTimetablePage2/TeacherTimetableEditPage, 任课教师信息 StaffEntryPage, 导师所带学生信息 dssdXsInfor, 教师任务书 jsrws/jsrwsprint, 培养计划学生(30类) TrainingPlanCategory30Page, 培养计划学生(20类) TrainingPlanCategory20Page, 培养计划学生(12、13类) TrainingPlanCategory12Page, 未提交培养计划查询 UntrainingPlanQuery, 培养计划课程统计 TrainingPlanStatisticsPage/TrainingPlanDetailPage, 学生培养计划 TrainingPlanPage, 导师指导学生汇总 SupervisorSummaryPage, 教师课表分析 TeacherTimetableAnalysis, 教师课表查询 TeacherTimetableQuery, 教室课表查询 TeacherTimetablePage, ...).</summary>
 [Collection("site")]
 public class Scheduling2Tests
 {
@@ -429,4 +429,53 @@ public class Scheduling2Tests
 			Assert.Contains("doPrint.aspx?reportID=pkqkReport')", b.Post(new(), "$Linkbutton2"));
 		}
 		finally { Site.Sql("delete from py_kcjc where sortid = 921"); }
+
+	[Fact]
+	public void TeacherTimetableQueryShowsTheWeekAndTheTermListAndPrintsIt()
+	{
+		Site.Sql("insert into py_rkjs (jsbh, jsxm) values ('TQJ01', N'查询师')");
+		Site.Sql("insert into py_kcjc (mc, sortid, sjbz) values (N'TQ第一节', 921, '2')");
+		Site.Sql(@"insert into py_kkbj (termcode, bjmc, kcbh, kcmc, zjjsbh, kkfs, sksj, sfjzpk) values (1, N'TQ甲班', 'TQC1', N'查询甲课', 'TQJ01', '1', N'星期二', null), (1, N'TQ乙班', 'TQC2', N'查询乙课', 'TQJ01', '0', N'待定', null);
+			insert into py_kkbj_sj (bjid, rq, jcid, jcmc) select k.id, '2049-03-02', c.id, N'TQ第一节' from py_kkbj k, py_kcjc c where k.kcbh = 'TQC1' and c.sortid = 921");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			Assert.Contains("<a href=\"Scheduling/TeacherTimetableQuery.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+			b.Get("Scheduling/TeacherTimetableQuery.aspx");
+			Assert.Contains("alert('请选择教师!')", b.Post(new(), "btnSearch.x"));
+			b.Post(new() { ["TermDropDown"] = "1", ["TeacherCodeBox"] = "TQJ01" }, "btnSearch.x");
+			Assert.Contains("下午</td><td align=\"center\" style=\"width:20px;\">TQ第一节</td><td>TQ甲班<br>()(查询师)期二<br></td>", b.Html);
+			Assert.Contains("<td>TQ乙班</td><td>查询乙课</td><td>查询师</td><td>&nbsp;</td><td>待定</td>", b.Html);
+			b.Post(new() { ["kb"] = "TermViewRadio" }, "$TermViewRadio");
+			Assert.Contains("<td>TQ甲班</td><td>TQC1</td><td>查询甲课</td>", b.Html);
+			Assert.Contains("<td>待定</td><td>人工安排</td>", b.Html);
+			Assert.Contains("doPrint.aspx?reportID=pkqkReport')", b.Post(new(), "$Linkbutton2"));
+		}
+		finally { Site.Sql("delete from py_kcjc where sortid = 921"); }
+
+	[Fact]
+	public void ClassroomTimetableShowsTheRoomsWeekAndItsClassList()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'S2CR', N'教室学院')");
+		Site.Sql("insert into py_jsjbxx (jslbh, dz, yxsh) values ('CRR1', N'教室楼201', N'S2CR')");
+		Site.Sql("insert into py_kcjc (mc, sortid, sjbz) values (N'CR第一节', 931, '3')");
+		Site.Sql(@"insert into py_kkbj (termcode, bjmc, kcbh, kcmc, jsbh, kkfs, sksj) values (1, N'CR甲班', 'CRC1', N'教室甲课', 'CRR1', '1', N'星期三'), (1, N'CR乙班', 'CRC2', N'教室乙课', 'CRR1', '0', N'待定');
+			insert into py_kkbj_sj (bjid, rq, jcid, jcmc) select k.id, '2049-03-03', c.id, N'CR第一节' from py_kkbj k, py_kcjc c where k.kcbh = 'CRC1' and c.sortid = 931");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			Assert.Contains("<a href=\"Scheduling/TeacherTimetablePage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+			b.Get("Scheduling/TeacherTimetablePage.aspx");
+			b.Post(new() { ["DepartmentDropDown"] = "S2CR" }, "$DepartmentDropDown");
+			Assert.Matches("<select name=\"ClassroomDropDown\" id=\"ClassroomDropDown\">\\s*<option value=\"CRR1\">教室楼201</option>\\s*</select>", b.Html);
+			b.Post(new() { ["TermDropDown"] = "1" }, "btnSearch.x");
+			Assert.Contains("晚上</td><td align=\"center\" style=\"width:20px;\">CR第一节</td><td>CR甲班<br>(教室楼201)()期三<br></td>", b.Html);
+			Assert.Contains("<td>CR乙班</td><td>教室乙课</td><td>&nbsp;</td><td>教室楼201</td><td>待定</td>", b.Html);
+			b.Post(new() { ["kb"] = "ListViewRadio" }, "$ListViewRadio");
+			Assert.Contains("<td>CR甲班</td><td>CRC1</td><td>教室甲课</td>", b.Html);
+			Assert.Contains("doPrint.aspx?reportID=pkqkReport')", b.Post(new(), "$Linkbutton2"));
+		}
+		finally { Site.Sql("delete from py_kcjc where sortid = 931"); }
 }
