@@ -9,5 +9,7 @@ namespace LogicLayer
 	{
 		public string JSBH;
 		public string JSXM;
+		public string XBM, CSRQ, YXSH, ZWBM, ZCBM, GRJJ, EMAIL, BYZY, BYXX, BYRQ, MZM, XLBM, XWBM, ZZMMM;
+		public string jg, gzdw, sxwdw, sxwsj, gzdh, fgzdh, sfzh, sjhm, hzcsj, sfjzjs;
 	}
 }

@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scheduling-2: Scheduling pages (英语归档成绩查询, 教师密码查询, 教学实践院系审核 jxsjshlist/jxsjsh, 教学实践导师审核 jxsjshlist_dssh/jxsjsh_ds, 任课教师排课冲突 TeacherTimetablePage2/TeacherTimetableEditPage, 任课教师信息 StaffEntryPage, 导师所带学生信息 dssdXsInfor, 教师任务书 jsrws/jsrwsprint, 培养计划学生(30类) TrainingPlanCategory30Page, 培养计划学生(20类) TrainingPlanCategory20Page, 培养计划学生(12、13类) TrainingPlanCategory12Page, 未提交培养计划查询 UntrainingPlanQuery, 培养计划课程统计 TrainingPlanStatisticsPage/TrainingPlanDetailPage, 学生培养计划 TrainingPlanPage, 导师指导学生汇总 SupervisorSummaryPage, 教师课表分析 TeacherTimetableAnalysis, 教师课表查询 TeacherTimetableQuery, 教室课表查询 TeacherTimetablePage, 开题报告审核(20类) ThesisProposalReviewPage, ...).</summary>
+/// <summary>scheduling-2: Scheduling pages (英语归档成绩查询, 教师密码查询, 教学实践院系审核 jxsjshlist/jxsjsh, 教学实践导师审核 jxsjshlist_dssh/jxsjsh_ds, 任课教师排课冲突 TeacherTimetablePage2/TeacherTimetableEditPage, 任课教师信息 StaffEntryPage, 导师所带学生信息 dssdXsInfor, 教师任务书 jsrws/jsrwsprint, 培养计划学生(30类) TrainingPlanCategory30Page, 培养计划学生(20类) TrainingPlanCategory20Page, 培养计划学生(12、13类) TrainingPlanCategory12Page, 未提交培养计划查询 UntrainingPlanQuery, 培养计划课程统计 TrainingPlanStatisticsPage/TrainingPlanDetailPage, 学生培养计划 TrainingPlanPage, 导师指导学生汇总 SupervisorSummaryPage, 教师课表分析 TeacherTimetableAnalysis, 教师课表查询 TeacherTimetableQuery, 教室课表查询 TeacherTimetablePage, 开题报告审核(20类) ThesisProposalReviewPage, 教师个人信息 TeacherInfoPage, ...).</summary>
 [Collection("site")]
 public class Scheduling2Tests
 {
@@ -504,4 +504,53 @@ public class Scheduling2Tests
 		Assert.Contains("(共有3人)", b.Html);
 		b.Post(new(), "$dgData$ctl02$LinkButton2");
 		Assert.Contains("(共有2人)", b.Html);
+
+	[Fact]
+	public void ThesisProposalReviewPassesAndWithdrawsTheSupervisorsCategory20Topics()
+	{
+		Site.Sql("insert into jsbh_dsbh (jsbh, dsbh) select 'admin', 'DS9' where not exists (select * from jsbh_dsbh where jsbh = 'admin')");
+		foreach (var xh in new[] { "TPR01", "TPR02", "TPR03" })
+		{
+			Site.Sql("insert into xj (xh, xm, xsfl, status, dsbh) select @p0, @p1, '20', '1', dsbh from jsbh_dsbh where jsbh = 'admin'", xh, "审" + xh);
+			Site.Sql("insert into xw_lwktbgsqb (xh, lwtm, sqrq, sftg) values (@p0, @p1, '2035-03-01', '0')", xh, "题" + xh);
+		}
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/ThesisProposalReviewPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/ThesisProposalReviewPage.aspx");
+		b.Post(new() { ["StudentIdFrom"] = "TPR01", ["StudentIdTo"] = "TPR09" }, "Image2.x");
+		Assert.Contains("(共有3人)", b.Html);
+		Assert.Contains("<td>TPR01</td><td>审TPR01</td>", b.Html);
+		b.Post(new(), "$dgData$ctl02$LinkButton1");
+		Assert.Contains("(共有2人)", b.Html);
+		b.Post(new() { ["ApproveAllCheck"] = "on" }, "$ApproveAllCheck");
+		b.Post(new(), "$ApproveAllButton");
+		Assert.Contains("(共有0人)", b.Html);
+		b.Post(new() { ["drostatus"] = "1" }, "$drostatus");
+		Assert.Contains("(共有3人)", b.Html);
+		b.Post(new(), "$dgData$ctl02$LinkButton2");
+		Assert.Contains("(共有2人)", b.Html);
+
+	[Fact]
+	public void TeacherInfoPageShowsAndSavesTheLoggedInTeachersOwnRecord()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'S2TI', N'教师学院')");
+		Site.Sql("insert into sys_user (userid, username, passwd, ssyx, role, status) values ('TIJ01', N'信息师', 'pw', '', '', '0') insert into t_comm_useringroup (userid, groupcode) values ('TIJ01', 'system')");
+		Site.Sql("insert into py_rkjs (jsbh, jsxm, xbm, csrq, yxsh, sjhm) values ('TIJ01', N'信息师', '2', '1980-05-06', N'S2TI', '135')");
+		var b = new Browser();
+		b.Login("TIJ01", "pw");
+		Assert.Contains("<a href=\"Scheduling/TeacherInfoPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/TeacherInfoPage.aspx");
+		Assert.Contains("value=\"信息师\"", b.Html);
+		Assert.Contains("value=\"1980-05-06\"", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"2\">女</option>", b.Html);
+		b.Post(new() { ["MobileBox"] = "13900001111", ["EmailBox"] = "ti@x.cn", ["TutorCodeBox"] = "TID1", ["GraduateMajorBox"] = "数学" }, "$cmdAdd");
+		Assert.Contains("alert('保存成功!')", b.Html);
+		b.Get("Scheduling/TeacherInfoPage.aspx");
+		Assert.Contains("value=\"13900001111\"", b.Html);
+		Assert.Contains("value=\"ti@x.cn\"", b.Html);
+		Assert.Contains("value=\"数学\"", b.Html);
+		Assert.Contains("value=\"TID1\"", b.Html);
+		Assert.Contains("value=\"1980-05-06\"", b.Html);
+		Site.Sql("delete from jsbh_dsbh where jsbh = 'TIJ01'");
 }
