@@ -311,6 +311,8 @@ namespace Gmis.Scheduling
 		/// </summary>
 		private void InitializeComponent()
 		{    
+			this.cmdAdd.Click += new System.EventHandler(this.cmdAdd_Click);
+			this.Checkbox2.CheckedChanged += new System.EventHandler(this.Checkbox2_CheckedChanged);
 			this.Load += new System.EventHandler(this.Page_Load);
 		}
 

@@ -15,7 +15,7 @@ public class kckksearch:PageBase
 		protected System.Web.UI.WebControls.LinkButton cmdRefresh;
 		protected System.Web.UI.WebControls.HyperLink lnkExit;
         protected System.Web.UI.WebControls.DataGrid dgData;
-        protected Gmis.Scheduling.SearchYx1 SearchYx11;
+        protected Gmis.SearchYx1 SearchYx11;
 		protected System.Web.UI.WebControls.LinkButton Linkbutton1;
 		protected System.Web.UI.WebControls.TextBox CourseCodeBox;
 		protected System.Web.UI.WebControls.LinkButton lnkToExcel;
@@ -58,7 +58,7 @@ public class kckksearch:PageBase
 		public string   BuildSQL()
 		{
             string s = "select kcbh, " +
-                    "'<a href=# onclick=javascript:window.open(''" + UrlBase + "/pygl/kcedit.aspx?id='+kcbh+'&Action=view'','''','''') >'+kcmc+'</a>' kcmc," +
+                    "'<a href=# onclick=javascript:window.open(''" + UrlBase + "/Scheduling/kcedit.aspx?id='+kcbh+'&Action=view'','''','''') >'+kcmc+'</a>' kcmc," +
                     "kcywmc,qxkc,zjjs=(select isnull(jsxm,'') from py_rkjs where jsbh=py_kc.jsbh)+' '+isnull(jsml,''),case when kkjj='0' then '春季' when kkjj='1' then '秋季' " +
                     "when kkjj='2' then'春秋季' else '' end kkjj,kcxf,kczxs,kkjj,syzxs,bz ";
             s += " from py_kc where pybj='1'";
@@ -154,7 +154,7 @@ public class kckksearch:PageBase
                 strTempDir = Server.MapPath(strTempDir);
                 hifImage.PostedFile.SaveAs(strTempDir + "/" + strFileName);
 
-                this.PageCtrl.ShowMessage(this, "上传成功！");
+                PageCtrl.ShowMessage(this, "上传成功！");
             }
             catch { }
 
@@ -243,7 +243,7 @@ public class kckksearch:PageBase
             queryDef.setTitle("开课目录查询");
 			
 			this.Session["wjxstjReport"]=queryDef;
-			this.Page.RegisterStartupScript("1","<script language=javascript>window.open('" + this.UrlBase + "/NsoftReport/doPrint.aspx?reportID=wjxstjReport')</script>"); 
+			this.Page.RegisterStartupScript("1","<script language=javascript>window.open('" + UrlBase + "/NsoftReport/doPrint.aspx?reportID=wjxstjReport')</script>"); 
 
 	
 		}
@@ -251,7 +251,7 @@ public class kckksearch:PageBase
 		private void lnkToExcel_Click(object sender, System.EventArgs e)
 		{
 			this.BindData();
-            this.Response.Write(this.PageCtrl.ExportDvToCsvFile(this,this.dgData,0,this.dgData.Columns.Count-1, "课程开课信息表"));
+            this.Response.Write(PageCtrl.ExportDvToCsvFile(this,this.dgData,0,this.dgData.Columns.Count-1, "课程开课信息表"));
 
 		}
 

@@ -15,7 +15,7 @@ public class kckksearch_yx : PageBase
 		protected System.Web.UI.WebControls.LinkButton cmdRefresh;
 		protected System.Web.UI.WebControls.HyperLink lnkExit;
 		protected System.Web.UI.WebControls.DataGrid dgData;
-        protected Gmis.Scheduling.SearchYx SearchYx1;
+        protected Gmis.SearchYx SearchYx1;
 		protected System.Web.UI.WebControls.LinkButton Linkbutton1;
 		protected System.Web.UI.WebControls.TextBox CourseCodeBox;
 		protected System.Web.UI.WebControls.LinkButton lnkToExcel;
@@ -238,7 +238,7 @@ public class kckksearch_yx : PageBase
 			queryDef.setTitle("开课目录查询");
 			
 			this.Session["wjxstjReport"]=queryDef;
-			this.Page.RegisterStartupScript("1","<script language=javascript>window.open('" + this.UrlBase + "/NsoftReport/doPrint.aspx?reportID=wjxstjReport')</script>"); 
+			this.Page.RegisterStartupScript("1","<script language=javascript>window.open('" + UrlBase + "/NsoftReport/doPrint.aspx?reportID=wjxstjReport')</script>"); 
 
 	
 		}
@@ -246,7 +246,7 @@ public class kckksearch_yx : PageBase
 		private void lnkToExcel_Click(object sender, System.EventArgs e)
 		{
 			this.BindData();
-            this.Response.Write(this.PageCtrl.ExportDvToCsvFile(this, this.dgData, 0, this.dgData.Columns.Count - 1, "课程开课信息表"));
+            this.Response.Write(PageCtrl.ExportDvToCsvFile(this, this.dgData, 0, this.dgData.Columns.Count - 1, "课程开课信息表"));
 		}
 }
 

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scheduling-3: Scheduling pages (学生密码查询, 院系学生密码查询, 课程类别统计, 教师课程信息维护, 排课结果查询, 课程成绩录入情况查询, 课程开课设置, 公共课分班情况, 公共课分班查询, 院系课表查询, 院系总课表, 院系课表(分院), 教师个人课表 and the timetable print pages kbcx_*Print*, ...).</summary>
+/// <summary>scheduling-3: Scheduling pages (学生密码查询, 院系学生密码查询, 课程类别统计, 教师课程信息维护, 排课结果查询, 课程成绩录入情况查询, 课程开课设置, 公共课分班情况, 公共课分班查询, 院系课表查询, 院系总课表, 院系课表(分院), 教师个人课表, 开课目录查询 (its course opens in kcedit), 院系开课目录查询, 专业学位开课目录查询 and the timetable print pages kbcx_*Print*, ...).</summary>
 [Collection("site")]
 public class Scheduling3Tests
 {
@@ -295,5 +295,70 @@ public class Scheduling3Tests
 			Assert.Contains("<td>SKD2班</td><td>SKD课二</td>", b.Html);
 		}
 		finally { DropPeriod("SKD"); }
+	}
+
+	[Fact]
+	public void CourseCatalogueListsTheDepartmentsOpenCoursesPrintsExportsAndOpensTheCourse()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('SKE', N'目录院') insert into py_rkjs (jsbh, jsxm) values ('SKET', N'孙老师')
+			insert into py_kc (kcbh, kcmc, kcywmc, kcxf, kczxs, kkjj, yxsh, jsbh, jsml, pybj, bz) values ('SKE1', N'目录课', 'Catalogue', 2, 36, '1', 'SKE', 'SKET', N'讲授', '1', N'备注甲')
+			insert into py_kc (kcbh, kcmc, yxsh, pybj) values ('SKE2', N'停开课', 'SKE', '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/kckksearch.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/kckksearch.aspx");
+		b.Post(new() { ["drpyx"] = "SKE" }, "btnSearch.x");
+		Assert.Contains("(共:1条记录)", b.Html);
+		Assert.Contains("<td>SKE1</td><td><a href=# onclick=javascript:window.open('/Scheduling/kcedit.aspx?id=SKE1&Action=view','','') >目录课</a></td><td>Catalogue</td><td>孙老师 讲授</td><td>秋季</td><td>2.0</td><td>36</td><td>&nbsp;</td><td>备注甲</td>", b.Html);
+		Assert.Contains("(共:0条记录)", b.Post(new() { ["CourseCodeBox"] = "SKE2" }, "btnSearch.x"));
+		Assert.Contains("/NsoftReport/doPrint.aspx?reportID=wjxstjReport", b.Post(new() { ["CourseCodeBox"] = "" }, "$Linkbutton1"));
+		Assert.Contains("目录课", b.Get("NsoftReport/doPrint.aspx?reportID=wjxstjReport"));
+		b.Get("Scheduling/kckksearch.aspx");
+		Assert.Matches("window.open\\('[^']*课程开课信息表.csv", b.Post(new() { ["drpyx"] = "SKE" }, "$lnkToExcel"));
+		b.Get("Scheduling/kcedit.aspx?id=SKE1&Action=view");
+		Assert.Contains("value=\"目录课\" readonly=\"ReadOnly\" name=\"CourseNameBox\"", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"SKE\">目录院</option>", b.Html);
+	}
+
+	[Fact]
+	public void CourseEditAddsACourseWithItsStudentTypesChangesItAndRefusesATakenCode()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('SKF', N'编辑院') insert into dm_xslb (xslbm, xslb, xsfl) values ('SKF', N'编辑类', '20')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Scheduling/kcedit.aspx");
+		var type = Regex.Match(b.Html, "name=\"(StudentTypeList\\$\\d+)\" /><label for=\"StudentTypeList_\\d+\">编辑类").Groups[1].Value;
+		b.Post(new() { ["CourseCodeBox"] = "SKF1", ["CourseNameBox"] = "新课程", ["txtYXSH"] = "SKF", ["CourseCreditBox"] = "3", ["CourseHoursBox"] = "54", [type] = "on" }, "$cmdAdd");
+		Assert.Contains("alert('保存成功！')", b.Html);
+		Assert.Contains("保存出错!", b.Post(new() { ["CourseCodeBox"] = "SKF1", ["CourseNameBox"] = "重复" }, "$cmdAdd"));
+		b.Get("Scheduling/kcedit.aspx?id=SKF1");
+		Assert.Contains("value=\"3.0\"", b.Html);
+		Assert.Matches("checked=\"checked\" /><label for=\"StudentTypeList_\\d+\">编辑类", b.Html);
+		b.Post(new() { ["CourseNameBox"] = "改名课程" }, "$cmdAdd");
+		Assert.Contains("value=\"改名课程\"", b.Get("Scheduling/kcedit.aspx?id=SKF1"));
+	}
+
+	[Fact]
+	public void DepartmentAndProfessionalCourseCataloguesListTheOpenCourses()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('SKG', N'院目录') insert into dm_xslb (xslbm, xslb, xsfl) values ('SKG', N'专学类', '20')
+			insert into py_kc (kcbh, kcmc, kcxf, yxsh, pybj) values ('SKG1', N'专学课', 2, 'SKG', '1'), ('SKG2', N'学术课', 3, 'SKG', '1'), ('SKG3', N'停课', 1, 'SKG', '0')
+			insert into py_kc_xslb (kcbh, xslb) values ('SKG1', 'SKG')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		var menu = b.Get("leftmenu.aspx?ma=12");
+		Assert.Contains("<a href=\"Scheduling/kckksearch_yx.aspx\" target=\"main\">", menu);
+		Assert.Contains("<a href=\"Scheduling/kckksearch_fxls.aspx\" target=\"main\">", menu);
+		b.Get("Scheduling/kckksearch_yx.aspx");
+		b.Post(new() { ["drpyx"] = "SKG" }, "btnSearch.x");
+		Assert.Contains("(共:2条记录)", b.Html);
+		Assert.Contains("<td>SKG1</td><td>专学课</td>", b.Html);
+		Assert.Contains("(共:1条记录)", b.Post(new() { ["CourseCodeBox"] = "SKG2" }, "btnSearch.x"));
+		Assert.Contains("/NsoftReport/doPrint.aspx?reportID=wjxstjReport", b.Post(new(), "$Linkbutton1"));
+		b.Get("Scheduling/kckksearch_fxls.aspx");
+		b.Post(new() { ["drpyx"] = "SKG" }, "btnSearch.x");
+		Assert.Contains("(共:1条记录)", b.Html);
+		Assert.Contains("<td>SKG1</td><td>专学课</td>", b.Html);
+		Assert.Matches("window.open\\('[^']*课程开课信息表.csv", b.Post(new(), "$lnkToExcel"));
 	}
 }
