@@ -16,5 +16,14 @@ CREATE TABLE xw_lwktbgsqb (
 	xzzcry nvarchar(500) NULL,	-- 小组组成人员
 	bz nvarchar(500) NULL,	-- 开题地点(备注)
 	pyyj nvarchar(1000) NULL,	-- 评阅意见
-	sftg char(1) NULL	-- 审核('0' 题目待审核, '1' 题目通过待开题审核, '2' 开题通过)
+	sftg char(1) NULL,	-- 审核('0' 题目待审核, '1' 题目通过待开题审核, '2' 开题通过)
+	ktbh nvarchar(30) NULL,	-- 开题编号
+	ktcxbg char(1) NULL,	-- 重新开题报告('1' 是)
+	xtyj nvarchar(4000) NULL,	-- 选题依据
+	yjnr nvarchar(4000) NULL,	-- 研究内容
+	gzjh nvarchar(4000) NULL,	-- 工作计划
+	czkn nvarchar(4000) NULL,	-- 存在困难
+	jjff nvarchar(4000) NULL,	-- 解决方法
+	yqjg nvarchar(4000) NULL,	-- 预期结果
+	zdry nvarchar(500) NULL	-- 指导人员
 )

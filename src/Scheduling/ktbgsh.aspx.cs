@@ -128,6 +128,7 @@ namespace Gmis.Scheduling
 		/// </summary>
 		private void InitializeComponent()
 		{
+			this.cmdRefresh.Click += new System.EventHandler(this.cmdRefresh_Click);
 			this.OpenTopicCheckBox.CheckedChanged += new System.EventHandler(this.chkkt_CheckedChanged);
 			this.drostatus.SelectedIndexChanged += new System.EventHandler(this.drostatus_SelectedIndexChanged);
 			this.ApproveAllButton.Click += new System.EventHandler(this.btnqbshtg_Click);

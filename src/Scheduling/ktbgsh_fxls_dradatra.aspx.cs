@@ -132,6 +132,7 @@ namespace Gmis.Scheduling
 		/// </summary>
 		private void InitializeComponent()
 		{    
+			this.cmdRefresh.Click += new System.EventHandler(this.cmdRefresh_Click);
 			this.chkkt.CheckedChanged += new System.EventHandler(this.chkkt_CheckedChanged);
 			this.drostatus.SelectedIndexChanged += new System.EventHandler(this.drostatus_SelectedIndexChanged);
 			this.btnqbshtg.Click += new System.EventHandler(this.btnqbshtg_Click);

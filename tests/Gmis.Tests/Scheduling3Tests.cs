@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scheduling-3: Scheduling pages (学生密码查询, 院系学生密码查询, 课程类别统计, 教师课程信息维护, 排课结果查询, 课程成绩录入情况查询, 课程开课设置, 公共课分班情况, 公共课分班查询, 院系课表查询, 院系总课表, 院系课表(分院), 教师个人课表, 开课目录查询 (its course opens in kcedit), 院系开课目录查询, 专业学位开课目录查询 and the timetable print pages kbcx_*Print*, ...).</summary>
+/// <summary>scheduling-3: Scheduling pages (学生密码查询, 院系学生密码查询, 课程类别统计, 教师课程信息维护, 排课结果查询, 课程成绩录入情况查询, 课程开课设置, 公共课分班情况, 公共课分班查询, 院系课表查询, 院系总课表, 院系课表(分院), 教师个人课表, 开课目录查询 (its course opens in kcedit), 院系开课目录查询, 专业学位开课目录查询, 论文题目审核, 专业学位论文题目审核 (its 详细 opens ktbgshdetail), 开题结果审核 and the timetable print pages kbcx_*Print*, ...).</summary>
 [Collection("site")]
 public class Scheduling3Tests
 {
@@ -360,5 +360,77 @@ public class Scheduling3Tests
 		Assert.Contains("(共:1条记录)", b.Html);
 		Assert.Contains("<td>SKG1</td><td>专学课</td>", b.Html);
 		Assert.Matches("window.open\\('[^']*课程开课信息表.csv", b.Post(new(), "$lnkToExcel"));
+	}
+
+	[Fact]
+	public void TopicReviewPassesOneAndAllAndSendsOneBack()
+	{
+		Site.Sql("delete from jsbh_dsbh where jsbh = 'admin'");
+		Site.Sql(@"insert into xj (xh, xm, xsfl, yxsh) values ('SKH1', N'审一', '10', 'SKH'), ('SKH2', N'审二', '11', 'SKH'), ('SKH3', N'审三', '20', 'SKH')
+			insert into xw_lwktbgsqb (xh, lwtm, sqrq, sftg) values ('SKH1', N'题目一', '2034-03-01', '0'), ('SKH2', N'题目二', '2034-03-02', '0'), ('SKH3', N'题目三', '2034-03-03', '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/ktbgsh.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/ktbgsh.aspx");
+		b.Post(new() { ["StudentIdFromBox"] = "SKH1", ["StudentIdToBox"] = "SKH3" }, "Image2.x");
+		Assert.Contains("(共有2人)", b.Html);	// 学术学位 (xsfl 10, 11) only
+		Assert.Contains("<td>SKH1</td><td>审一</td>", b.Html);
+		Assert.DoesNotContain("<td>SKH3</td>", b.Html);
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl02\$LinkButton1").Value);
+		Assert.Contains("(共有1人)", b.Html);
+		b.Post(new(), "$ApproveAllButton");
+		Assert.Contains("(共有0人)", b.Html);
+		b.Post(new() { ["drostatus"] = "1" }, "$drostatus");
+		Assert.Contains("(共有2人)", b.Html);
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl02\$LinkButton3").Value);
+		Assert.Contains("(共有1人)", b.Html);
+		Assert.Contains("(共有1人)", b.Post(new() { ["drostatus"] = "0" }, "$drostatus"));
+	}
+
+	[Fact]
+	public void ProfessionalTopicReviewPassesTheTopicAndShowsItsDetail()
+	{
+		Site.Sql("delete from jsbh_dsbh where jsbh = 'admin'");
+		Site.Sql(@"insert into xj (xh, xm, xsfl, yxsh) values ('SKI1', N'专一', '20', 'SKI'), ('SKI2', N'学二', '10', 'SKI')
+			insert into xw_lwktbgsqb (xh, lwtm, sqrq, sftg, xtyj) values ('SKI1', N'专题目', '2034-03-01', '0', N'依据甲'), ('SKI2', N'学题目', '2034-03-01', '0', null)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/ktbgsh_fxls_dradatra.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/ktbgsh_fxls_dradatra.aspx");
+		b.Post(new() { ["txtxh1"] = "SKI1", ["txtxh2"] = "SKI2" }, "Image2.x");
+		Assert.Contains("(共有1人)", b.Html);
+		Assert.Contains("<td>SKI1</td><td>专一</td>", b.Html);
+		Assert.Contains("window.open('ktbgshdetail.aspx?xh=SKI1'", b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl02\$LinkButton2").Value));
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl02\$LinkButton1").Value);
+		Assert.Contains("(共有0人)", b.Html);
+		Assert.Contains("(共有1人)", b.Post(new() { ["drostatus"] = "1" }, "$drostatus"));
+		b.Get("Scheduling/ktbgshdetail.aspx?xh=SKI1");
+		Assert.Contains("value=\"专题目\" name=\"txtlwtm\"", b.Html);
+		Assert.Contains("依据甲</textarea>", b.Html);
+		Assert.Contains("window.close()", b.Post(new(), "$lnkExit"));
+	}
+
+	[Fact]
+	public void OpeningResultReviewOpensTheTopicAndSendsOneBack()
+	{
+		Site.Sql("delete from jsbh_dsbh where jsbh = 'admin'");
+		Site.Sql(@"insert into xj (xh, xm, xsfl, yxsh, status) values ('SKJ1', N'开一', '10', 'SKJ', '1'), ('SKJ2', N'开二', '11', 'SKJ', '1'), ('SKJ3', N'开三', '10', 'SKJ', '0')
+			insert into xw_lwktbgsqb (xh, lwtm, sqrq, sftg, pyyj) values ('SKJ1', N'开题一', '2034-03-01', '1', N'评阅意见甲乙丙'), ('SKJ2', N'开题二', '2034-03-01', '1', null), ('SKJ3', N'开题三', '2034-03-01', '1', null)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/ktbgktjgsh_dradatra.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/ktbgktjgsh_dradatra.aspx");
+		b.Post(new() { ["StudentIdFromBox"] = "SKJ1", ["StudentIdToBox"] = "SKJ3" }, "Image2.x");
+		Assert.Contains("(共有2人)", b.Html);	// students in school (status 1) only
+		Assert.Contains("<td>评阅意见甲...</td>", b.Html);
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl02\$LinkButton1").Value);
+		Assert.Contains("(共有1人)", b.Html);
+		b.Post(new(), "$ApproveAllButton");
+		Assert.Contains("(共有0人)", b.Html);
+		b.Post(new() { ["drostatus"] = "2" }, "$drostatus");
+		Assert.Contains("(共有2人)", b.Html);
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl02\$LinkButton3").Value);
+		Assert.Contains("(共有1人)", b.Html);
+		Site.Sql("delete from py_ktbg where xh in ('SKJ1', 'SKJ2')");
 	}
 }
