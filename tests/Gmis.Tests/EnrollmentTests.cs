@@ -1,9 +1,11 @@
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Gmis.Tests;
 
 /// <summary>enrollment: 导师科研信息 (dskyInfo/dsInfo: the supervisor's own info; dskyInfoMain with dskyTop, dskyTree, dskyBody for 硕导, dskyInfoBsMain with main for 博导),
-/// dskyInfo1 and dskyInfoBs1 (基本情况), dskyInfo11 (导师简历).</summary>
+/// dskyInfo1 and dskyInfoBs1 (基本情况), dskyInfo11 (导师简历), dskyInfo2 (近三年科研情况汇总), the grids dskyInfo3 (主要学历与工作经历), dskyInfo4 (发表论文情况),
+/// dskyInfo6 (成果获奖情况), dskyInfo7 (主持指导工程情况), dskyInfo8 (目前承担项目), dskyInfo9 (主讲课程), dskyInfo10 (协作人员).</summary>
 [Collection("site")]
 public class EnrollmentTests
 {
@@ -90,4 +92,85 @@ public class EnrollmentTests
 		}
 		finally { Site.Sql("delete from xk_dsxx where dsbh = 'E1B2'"); }
 	}
+
+	// clicks a LinkButton of the grid dgData (the first of that id)
+	static string Click(Browser b, string id, Dictionary<string, string> fields = null) =>
+		b.Post(fields ?? new(), "$" + Regex.Match(b.Html, @"__doPostBack\(&#39;(dgData\$ctl\d+\$" + id + ")&#39;").Groups[1].Value);
+
+	// a supervisor's grid: adding without one field gives its message, adding shows the row, editing changes a field, deleting removes the row
+	static void GridJob(string page, Dictionary<string, string> add, string missing, string message, string[] shown, string editId, string edited)
+	{
+		var b = Admin();
+		b.Get(page);
+		Click(b, "lnkAdd", new(add) { [missing] = "" });
+		Assert.Contains("alert('" + message + "')", b.Html);
+		Click(b, "lnkAdd", add);
+		foreach (var s in shown) Assert.Contains(s, b.Html);
+		Click(b, "lnkEdit");
+		Click(b, "lnkUpdate", new() { [editId] = edited });
+		Assert.Contains(edited, b.Html);
+		Assert.DoesNotContain(shown[0], b.Html);
+		Click(b, "LinkButton1");
+		Assert.DoesNotContain(edited, b.Html);
+	}
+
+	[Fact]
+	public void ResearchSummaryIsAddedOnceThenUpdated()
+	{
+		var b = Admin();
+		b.Get("Enrollment/dskyInfo/dskyInfo2.aspx?id=E2DS");
+		b.Post(new() { ["txtHGJJJ"] = "2项", ["txtFBZW"] = "12篇" }, "Imagebutton1.x");
+		b.Get("Enrollment/dskyInfo/dskyInfo2.aspx?id=E2DS");
+		Assert.Contains("value=\"2项\"", b.Html);
+		Assert.Contains("value=\"0.00\" name=\"txtJFDK\"", b.Html);	// 空经费存 0
+		b.Post(new() { ["txtHGJJJ"] = "3项", ["txtJFDK"] = "15.5" }, "cmdSaveExi.x");
+		b.Get("Enrollment/dskyInfo/dskyInfo2.aspx?id=E2DS");
+		Assert.Contains("value=\"3项\"", b.Html);
+		Assert.Contains("value=\"12篇\"", b.Html);
+		Assert.Contains("value=\"15.50\" name=\"txtJFDK\"", b.Html);
+	}
+
+	[Fact]
+	public void HistoryGridAddsEditsDeletes() =>
+		GridJob("Enrollment/dskyInfo/dskyInfo3.aspx?id=E3DS", new() { ["txtqsny"] = "2001-09", ["txtjzny"] = "2005-07", ["txtgzbm"] = "E3部门", ["txtrz"] = "E3讲师" },
+			"txtjzny", "请输入至何年月!", new[] { "E3讲师", "E3部门" }, "txtrz1", "E3教授");
+
+	[Fact]
+	public void PaperGridAddsEditsDeletes() =>
+		GridJob("Enrollment/dskyInfo/dskyInfo4.aspx?id=E4DS", new() { ["txtlwtm"] = "E4论文", ["txtzz"] = "E4作者", ["txtkwmc"] = "E4学报", ["drpgnw"] = "1", ["chkei"] = "on", ["chksci"] = "on", ["txtjq"] = "3(2)", ["txtpm"] = "1" },
+			"txtkwmc", "请输入刊物名称!", new[] { "E4论文", "国外", "EI SCI" }, "txtlwtm1", "E4新题");
+
+	[Fact]
+	public void AwardGridAddsEditsDeletes()
+	{
+		Site.Sql("insert into dm_lwhjdc (lwhjdcm, lwhjdc) values ('E6', N'E6等')");
+		GridJob("Enrollment/dskyInfo/dskyInfo6.aspx?id=E6DS", new() { ["txtcgmc"] = "E6成果", ["drbjbm"] = "2", ["drodj"] = "E6", ["drojx"] = "3", ["txtrq"] = "2020-05-01", ["txtzsh"] = "Z6", ["txtpm"] = "2" },
+			"txtzsh", "请输入证书号", new[] { "E6成果", "省部", "E6等", "发明奖", "2020/05/01" }, "txtcgmc1", "E6新成果");
+	}
+
+	[Fact]
+	public void EngineeringGridAddsEditsDeletes()
+	{
+		Site.Sql("insert into dm_lwxtly (lwxtlym, lwxtly) values ('E7', N'E7来源')");
+		GridJob("Enrollment/dskyInfo/dskyInfo7.aspx?id=E7DS", new() { ["txtxmmc"] = "E7工程", ["drorwly"] = "E7", ["txtwcxs"] = "报告", ["txtjdysdw"] = "E7单位", ["txtzyjl"] = "合格", ["txtpm"] = "1" },
+			"txtjdysdw", "请输入鉴定验收单位!", new[] { "E7工程", "E7来源", "E7单位" }, "txtxmmc1", "E7新工程");
+	}
+
+	[Fact]
+	public void ProjectGridAddsEditsDeletes()
+	{
+		Site.Sql("insert into dm_lwxtly (lwxtlym, lwxtly) values ('E8', N'E8来源') insert into dm_xmlb (dm, dmmc) values ('E8', N'E8类别')");
+		GridJob("Enrollment/dskyInfo/dskyInfo8.aspx?id=E8DS", new() { ["txtxmmc"] = "E8项目", ["droxmly"] = "E8", ["droxmlb"] = "E8", ["txtqzsj"] = "2020-2022", ["txtkyjf"] = "30万", ["txtbrcdrw"] = "负责" },
+			"txtkyjf", "请输入科研经费!", new[] { "E8项目", "E8来源", "E8类别", "30万" }, "txtxmmc1", "E8新项目");
+	}
+
+	[Fact]
+	public void CourseGridAddsEditsDeletes() =>
+		GridJob("Enrollment/dskyInfo/dskyInfo9.aspx?id=E9DS", new() { ["txtsj"] = "2021", ["txtkcmc"] = "E9课程", ["txtxs"] = "48" },
+			"txtkcmc", "请输入课程名称!", new[] { "E9课程" }, "txtkcmc1", "E9新课程");
+
+	[Fact]
+	public void MemberGridAddsEditsDeletes() =>
+		GridJob("Enrollment/dskyInfo/dskyInfo10.aspx?id=E0DS", new() { ["txtxm"] = "E0协作", ["txtzc"] = "副教授", ["txtcdgznr"] = "实验" },
+			"txtzc", "请输入职称!", new[] { "E0协作" }, "txtxm1", "E0新人");
 }
