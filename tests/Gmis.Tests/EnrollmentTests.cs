@@ -5,7 +5,8 @@ namespace Gmis.Tests;
 
 /// <summary>enrollment: 导师科研信息 (dskyInfo/dsInfo: the supervisor's own info; dskyInfoMain with dskyTop, dskyTree, dskyBody for 硕导, dskyInfoBsMain with main for 博导),
 /// dskyInfo1 and dskyInfoBs1 (基本情况), dskyInfo11 (导师简历), dskyInfo2 (近三年科研情况汇总), the grids dskyInfo3 (主要学历与工作经历), dskyInfo4 (发表论文情况),
-/// dskyInfo6 (成果获奖情况), dskyInfo7 (主持指导工程情况), dskyInfo8 (目前承担项目), dskyInfo9 (主讲课程), dskyInfo10 (协作人员).</summary>
+/// dskyInfo6 (成果获奖情况), dskyInfo7 (主持指导工程情况), dskyInfo8 (目前承担项目), dskyInfo9 (主讲课程), dskyInfo10 (协作人员);
+/// 博导的 dskyInfoBs3 (主要研究方向), dskyInfoBs4 (近五年科研情况汇总) and the grids dskyInfoBs2, 5, 7, 8, 9, 10, 11, 12, 13, 14.</summary>
 [Collection("site")]
 public class EnrollmentTests
 {
@@ -102,8 +103,11 @@ public class EnrollmentTests
 	{
 		var b = Admin();
 		b.Get(page);
-		Click(b, "lnkAdd", new(add) { [missing] = "" });
-		Assert.Contains("alert('" + message + "')", b.Html);
+		if (missing != null)
+		{
+			Click(b, "lnkAdd", new(add) { [missing] = "" });
+			Assert.Contains("alert('" + message + "')", b.Html);
+		}
 		Click(b, "lnkAdd", add);
 		foreach (var s in shown) Assert.Contains(s, b.Html);
 		Click(b, "lnkEdit");
@@ -173,4 +177,84 @@ public class EnrollmentTests
 	public void MemberGridAddsEditsDeletes() =>
 		GridJob("Enrollment/dskyInfo/dskyInfo10.aspx?id=E0DS", new() { ["txtxm"] = "E0协作", ["txtzc"] = "副教授", ["txtcdgznr"] = "实验" },
 			"txtzc", "请输入职称!", new[] { "E0协作" }, "txtxm1", "E0新人");
+
+	[Fact]
+	public void DoctoralResearchFieldAndSummaryAreAddedThenUpdated()
+	{
+		var b = Admin();
+		b.Get("Enrollment/dskyInfo/dskyInfoBs3.aspx?id=EB3D");
+		b.Post(new() { ["message"] = "EB3方向", ["txtwcjjxm"] = "EB3项目" }, "Imagebutton1.x");
+		b.Get("Enrollment/dskyInfo/dskyInfoBs3.aspx?id=EB3D");
+		Assert.Contains("EB3方向</textarea>", b.Html);
+		b.Post(new() { ["message"] = "EB3新方向" }, "cmdSaveExi.x");
+		Assert.Contains("EB3新方向</textarea>", b.Get("Enrollment/dskyInfo/dskyInfoBs3.aspx?id=EB3D"));
+		Assert.Contains("EB3项目</textarea>", b.Html);
+		b.Get("Enrollment/dskyInfo/dskyInfoBs4.aspx?id=EB4D");
+		b.Post(new() { ["txtHGJJJ"] = "1项", ["txtXZBRDW"] = "EB4单位", ["txtJFDK"] = "8" }, "Imagebutton1.x");
+		b.Get("Enrollment/dskyInfo/dskyInfoBs4.aspx?id=EB4D");
+		Assert.Contains("value=\"EB4单位\"", b.Html);
+		b.Post(new() { ["txtHGJJJ"] = "4项" }, "cmdSaveExi.x");
+		b.Get("Enrollment/dskyInfo/dskyInfoBs4.aspx?id=EB4D");
+		Assert.Contains("value=\"4项\"", b.Html);
+		Assert.Contains("value=\"8.00\" name=\"txtJFDK\"", b.Html);
+	}
+
+	[Fact]
+	public void DoctoralHistoryGridAddsEditsDeletes() =>
+		GridJob("Enrollment/dskyInfo/dskyInfoBs2.aspx?id=EB2D", new() { ["txtqsny"] = "1990-09", ["txtjzny"] = "1995-07", ["txtgzbm"] = "EB2部门", ["txtrz"] = "EB2讲师" },
+			"txtgzbm", "请输入工作部门!", new[] { "EB2讲师", "EB2部门" }, "txtrz1", "EB2教授");
+
+	[Fact]
+	public void DoctoralPaperGridAddsEditsDeletes() =>
+		GridJob("Enrollment/dskyInfo/dskyInfoBs5.aspx?id=EB5D", new() { ["drcgmc"] = "1", ["txtcgbz"] = "EB5专著", ["txtpm"] = "1" },
+			null, null, new[] { "EB5专著", "专著" }, "txtcgbz1", "EB5新著");
+
+	[Fact]
+	public void DoctoralBookGridAddsEditsDeletes() =>
+		GridJob("Enrollment/dskyInfo/dskyInfoBs7.aspx?id=EB7D", new() { ["txtmc"] = "EB7教程", ["drolb"] = "2", ["txtcbdw"] = "EB7出版社", ["txtrq"] = "2019-06-01", ["txtpm"] = "1" },
+			"txtcbdw", "请输入出版单位!", new[] { "EB7教程", "教材", "EB7出版社" }, "txtmc1", "EB7新书");
+
+	[Fact]
+	public void DoctoralAwardGridAddsEditsDeletes()
+	{
+		Site.Sql("insert into dm_lwhjdc (lwhjdcm, lwhjdc) values ('EB8', N'EB8等')");
+		GridJob("Enrollment/dskyInfo/dskyInfoBs8.aspx?id=EB8D", new() { ["txtcgmc"] = "EB8成果", ["drbjbm"] = "3", ["drodj"] = "EB8", ["txtwcrq"] = "2018-03", ["txtzsh"] = "Z8", ["txtpm"] = "2" },
+			"txtwcrq", "请输入完成日期!", new[] { "EB8成果", "校厅", "EB8等", "2018-03" }, "txtcgmc1", "EB8新成果");
+	}
+
+	[Fact]
+	public void DoctoralEngineeringGridAddsEditsDeletes()
+	{
+		Site.Sql("insert into dm_lwxtly (lwxtlym, lwxtly) values ('EB9', N'EB9来源')");
+		GridJob("Enrollment/dskyInfo/dskyInfoBs9.aspx?id=EB9D", new() { ["txtxmmc"] = "EB9工程", ["drorwly"] = "EB9", ["txtwcxs"] = "报告", ["txtwcrq"] = "2017", ["txtjdysdw"] = "EB9单位", ["txtzyjl"] = "好", ["txtpm"] = "1" },
+			"txtzyjl", "请输入主要结论!", new[] { "EB9工程", "EB9来源", "EB9单位" }, "txtxmmc1", "EB9新工程");
+	}
+
+	[Fact]
+	public void DoctoralProjectGridAddsEditsDeletes()
+	{
+		Site.Sql("insert into dm_lwxtly (lwxtlym, lwxtly) values ('EBA', N'EBA来源') insert into dm_xmlb (dm, dmmc) values ('EBA', N'EBA类别')");
+		GridJob("Enrollment/dskyInfo/dskyInfoBs10.aspx?id=EBAD", new() { ["txtxmmc"] = "EBA项目", ["droxmly"] = "EBA", ["droxmlb"] = "EBA", ["txtqzsj"] = "2021-2023", ["txtkyjf"] = "50万", ["txtbrcdrw"] = "主持" },
+			"txtqzsj", "请输入起讫时间!", new[] { "EBA项目", "EBA来源", "EBA类别" }, "txtxmmc1", "EBA新项目");
+	}
+
+	[Fact]
+	public void DoctoralEnrolmentGridAddsEditsDeletes() =>
+		GridJob("Enrollment/dskyInfo/dskyInfoBs11.aspx?id=EBBD", new() { ["txtnd"] = "2022", ["txtzsssxm"] = "EBB甲", ["txtsxwxm"] = "EBB乙" },
+			"txtnd", "请输入年度!", new[] { "EBB甲", "EBB乙" }, "txtzsssxm1", "EBB丙");
+
+	[Fact]
+	public void DoctoralSupervisionGridAddsEditsDeletes() =>
+		GridJob("Enrollment/dskyInfo/dskyInfoBs12.aspx?id=EBCD", new() { ["txtsj"] = "2020-2023", ["txtdsxm"] = "EBC导师", ["txtbssxxm"] = "EBC博士", ["txtbrcdgz"] = "指导" },
+			"txtdsxm", "请输入导师姓名!", new[] { "EBC博士", "EBC导师" }, "txtbssxxm1", "EBC新博士");
+
+	[Fact]
+	public void DoctoralCourseGridAddsEditsDeletes() =>
+		GridJob("Enrollment/dskyInfo/dskyInfoBs13.aspx?id=EBDD", new() { ["txtsj"] = "2022", ["txtkcmc"] = "EBD课程", ["txtks"] = "32", ["droskdx"] = "1" },
+			"txtks", "请输入课时!", new[] { "EBD课程", "博士" }, "txtkcmc1", "EBD新课程");
+
+	[Fact]
+	public void DoctoralMemberGridAddsEditsDeletes() =>
+		GridJob("Enrollment/dskyInfo/dskyInfoBs14.aspx?id=EBED", new() { ["txtxm"] = "EBE协作", ["txtzc"] = "讲师", ["txtcdgznr"] = "计算" },
+			"txtcdgznr", "请输入承担工作内容!", new[] { "EBE协作" }, "txtxm1", "EBE新人");
 }

@@ -5,7 +5,6 @@ using System.Web.SessionState;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using CheckedListBox;
 using Nsoft.Common ;
 using GmisData;
 using System.Data.SqlClient;

@@ -1,0 +1,25 @@
+-- 博导近五年科研情况汇总(一导师一行)
+CREATE TABLE xk_bsdssqb_jwnqkhz (
+	userid nvarchar(20) NOT NULL PRIMARY KEY,
+	hgjjj nvarchar(50) NULL,
+	hbsjj nvarchar(50) NULL,
+	fblw nvarchar(50) NULL,
+	cbzz nvarchar(50) NULL,
+	cbjc nvarchar(50) NULL,
+	sdjssl nvarchar(50) NULL,
+	jjxm nvarchar(50) NULL,
+	wcgjxm nvarchar(50) NULL,
+	wcsbxm nvarchar(50) NULL,
+	qtxm nvarchar(50) NULL,
+	cdgjjjxm nvarchar(50) NULL,
+	cdgjxm nvarchar(50) NULL,
+	cdsbxm nvarchar(50) NULL,
+	cdqtxm nvarchar(50) NULL,
+	jfdk decimal(12,2) NULL,
+	xyjf decimal(12,2) NULL,
+	pyss nvarchar(50) NULL,
+	xzpybs nvarchar(50) NULL,
+	xzbrdw nvarchar(100) NULL,
+	xzbrdwgz nvarchar(100) NULL,
+	xzbrdwzz nvarchar(100) NULL
+)
