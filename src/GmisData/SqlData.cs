@@ -77,6 +77,15 @@ namespace GmisData
 			}
 		}
 
+		public static object ExecuteScalar(string connectionString, string spName, params object[] parameterValues)
+		{
+			using (SqlConnection conn = new SqlConnection(connectionString))
+			{
+				conn.Open();
+				return PrepareCommand(conn, CommandType.StoredProcedure, spName, ProcedureParameters(conn, spName, parameterValues)).ExecuteScalar();
+			}
+		}
+
 		public static object ExecuteScalar(string connectionString, CommandType commandType, string commandText, params SqlParameter[] commandParameters)
 		{
 			using (SqlConnection conn = new SqlConnection(connectionString))

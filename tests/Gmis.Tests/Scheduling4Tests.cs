@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scheduling-4: Scheduling pages (本院系学生选外院课程统计 wyxktj/wyxktj_mx, 外院系学生选本院课程统计 wyxbyxktj/wyxbyxktj_mx, 培养业务费标准维护 py_ywfbzwh, 导师培养业务费统计 py_ywfbztj/py_ywfbztjdy, 学位点培养业务费统计 py_xwdywfbztj/py_xwdbztjdy, ...).</summary>
+/// <summary>scheduling-4: Scheduling pages (本院系学生选外院课程统计 wyxktj/wyxktj_mx, 外院系学生选本院课程统计 wyxbyxktj/wyxbyxktj_mx, 培养业务费标准维护 py_ywfbzwh, 导师培养业务费统计 py_ywfbztj/py_ywfbztjdy, 学位点培养业务费统计 py_xwdywfbztj/py_xwdbztjdy, 硕士培养方案 pyfa_xls, 专业学位培养方案 pyfa_zyxws, 培养方案 pyfa_edit, 培养方案课程安排 pyfa_editkc, ...).</summary>
 [Collection("site")]
 public class Scheduling4Tests
 {
@@ -111,5 +111,72 @@ public class Scheduling4Tests
 		b.Get("Scheduling/py_xwdbztjdy.aspx");
 		foreach (var c in new[] { "(5,2,0,'F201')", "(3,4,0,'赵主任')", "(5,4,0,'费学院')", "(3,7,0,'6000.00')" })
 			Assert.Contains("cWeb.SetCellString" + c, b.Html);
+	}
+
+	[Fact]
+	public void MasterPlansAreCreatedForTheCollegesMajorsOfTheYearAndTheirCreditsAndTextsSaved()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('PA1', N'方案学院') insert into py_zy (zydm, mc, jwzydm, xwxf, zxf) values ('PAZ1', N'方案专业', '070101', 12, 30) insert into py_xs_zy (xslb, xsbh, zydm) values ('0', 'PA1', 'PAZ1')");
+		var b = Admin();
+		Assert.Contains("<a href=\"Scheduling/pyfa_xls.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/pyfa_xls.aspx");
+		Assert.Contains("alert('请输入合法年度!')", b.Post(new() { ["drpyx"] = "PA1", ["txtnd"] = "1899" }, "btnSearch.x"));
+		b.Post(new() { ["txtnd"] = "2031" }, "btnSearch.x");
+		var row = Regex.Match(b.Html, @"<td>PAZ1</td><td>方案专业</td><td>070101</td>.*?name=""(dgData\$ctl\d+)\$xwxf""", RegexOptions.Singleline).Groups[1].Value;
+		Assert.Contains("value=\"30.0\"", b.Html);
+		Assert.Contains("alert('保存成功')", b.Post(new() { [row + "$xwxf"] = "14", [row + "$zxf"] = "32", [row + "$zgxf"] = "" }, "$Linkbutton3"));
+		Assert.Contains("value=\"32.0\"", b.Html);
+		b.Post(new(), "$" + row + "$lnkFa");
+		Assert.Contains("pyfa_edit.aspx?xslb=10", b.Url.ToString());
+		b.Post(new() { ["txtpymb"] = "目标甲", ["txtyjfx"] = "方向乙" }, "$cmdAdd");
+		Assert.EndsWith("pyfa_xls.aspx", b.Url.ToString());
+		b.Get("Scheduling/pyfa_edit.aspx?xslb=10&xslbmc=硕士&zydm=PAZ1&zymc=x&nd=2031&yxsh=PA1");
+		Assert.Contains("目标甲</textarea>", b.Html);
+		Assert.Contains("方向乙</textarea>", b.Html);
+	}
+
+	[Fact]
+	public void PlanCoursesAreAddedGroupedSavedAndDeletedOnlyOutsideAGroup()
+	{
+		Site.Sql("insert into py_pyfa_m (zydm, xsfl, nd, yxsh, zxf) values ('PBZ1', '10', '2031', 'PB1', 30) insert into dm_kclb (kclbm, kclb) values ('PBA', N'方案类') insert into dm_ksfs (ksfsm, ksfs) values ('PB', N'方案考')");
+		Site.Sql("insert into py_kc (kcbh, kcmc, kclbm, kcxf, kczxs, kkjj, pybj) values ('PBK1', N'课甲', 'PBA', 3, 54, '1', '1'), ('PBK2', N'课乙', 'PBA', 2, 36, '2', '1'), ('PBK3', N'课丙', 'PBA', 1, 18, '2', '1'), ('PBK9', N'永不课', 'PBA', 1, 18, '2', '2')");
+		var b = Admin();
+		b.Get("Scheduling/pyfa_editkc.aspx?xslb=10&xslbmc=硕士&zydm=PBZ1&zymc=方案&nd=2031&yxsh=PB1");
+		Assert.Contains("本专业最低要求学分为:30.0", b.Html);
+		Assert.Contains("该课程永不开课", b.Post(new() { ["txtkcbh"] = "PBK1,PBK9," }, "ImageButton1.x"));
+		b.Post(new() { ["txtkcbh"] = "PBK1,PBK2,PBK3," }, "ImageButton1.x");
+		Assert.Contains("(共:3门课程)", b.Html);
+		Assert.Contains("lblminxf\">6.0<", b.Html);
+		string Row(string kcbh) => Regex.Match(b.Html, @"name=""(dgData\$ctl\d+)\$chkSel""[^<]*</td><td>" + kcbh + "</td>").Groups[1].Value;
+		Assert.Contains("组内可选课程错误", b.Post(new() { [Row("PBK2") + "$chkSel"] = "on", [Row("PBK3") + "$chkSel"] = "on", ["TextBox1"] = "2", ["TextBox4"] = "1" }, "ImageButton2.x"));
+		b.Post(new() { [Row("PBK2") + "$chkSel"] = "on", [Row("PBK3") + "$chkSel"] = "on", ["TextBox1"] = "1", ["TextBox4"] = "", ["txtsm"] = "任选" }, "ImageButton2.x");
+		Assert.Equal(2, Regex.Matches(b.Html, "第1组,选1门任选").Count);
+		Assert.Contains("lblminxf\">4.0<", b.Html);
+		Assert.Contains("保存成功", b.Post(new() { [Row("PBK1") + "$txtbz"] = "备注甲", [Row("PBK1") + "$drpksfs"] = "PB" }, "$cmdAdd"));
+		Assert.Contains("value=\"备注甲\"", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"PB\">方案考</option>", b.Html);
+		Assert.Contains("PBK2已经设置了分组", b.Post(new(), "$" + Row("PBK2") + "$LinkButton1"));
+		b.Post(new() { [Row("PBK3") + "$chkSel"] = "on" }, "ImageButton3.x");
+		Assert.DoesNotContain("第1组", b.Html);
+		b.Post(new(), "$" + Row("PBK2") + "$LinkButton1");
+		Assert.Contains("(共:2门课程)", b.Html);
+		Assert.DoesNotContain("<td>PBK2</td>", b.Html);
+	}
+
+	[Fact]
+	public void ProfessionalPlansAreListedByFieldAndOpenTheirCoursesWithTheMajorsCollege()
+	{
+		Site.Sql("insert into xk_gclydm (dm, dmmc) values ('PC', N'方案领域') insert into xk_sbxwzy (xwzydm, xwzymc, lbdm, zxf) values ('PCW1', N'专学方案', 'PC', 28) insert into py_xs_zy (xslb, xsbh, zydm) values ('1', 'PC1', 'PCW1')");
+		var b = Admin();
+		Assert.Contains("<a href=\"Scheduling/pyfa_zyxws.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/pyfa_zyxws.aspx");
+		b.Post(new() { ["drolylb"] = "PC", ["txtnd"] = "2031" }, "btnSearch.x");
+		var row = Regex.Match(b.Html, @"<td>PCW1</td><td>专学方案</td><td>方案领域</td>.*?name=""(dgData\$ctl\d+)\$xwxf""", RegexOptions.Singleline).Groups[1].Value;
+		Assert.Contains("alert('保存成功')", b.Post(new() { [row + "$xwxf"] = "10", [row + "$zxf"] = "29", [row + "$zgxf"] = "40" }, "$Linkbutton3"));
+		Assert.Contains("value=\"40.0\"", b.Html);
+		b.Post(new(), "$" + row + "$lnkKc");
+		Assert.Contains("pyfa_editkc.aspx?xslb=20", b.Url.ToString());
+		Assert.EndsWith("&nd=2031&yxsh=PC1", b.Url.ToString());
+		Assert.Contains("本专业最低要求学分为:29.0", b.Html);
 	}
 }
