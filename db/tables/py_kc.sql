@@ -24,7 +24,6 @@ CREATE TABLE py_kc (
 	kjdz nvarchar(200) NULL,				-- 课件地址
 	pybj char(1) NULL,					-- 培养标记('1' 在用)
 	qxkc char(1) NULL,
-	zu nvarchar(10) NULL,
 	sj char(1) NULL,					-- '1' 成绩按等级(cjlrfs)录入
 	xwkjgcj decimal(5,1) NULL,			-- 学位课及格成绩
 	fxwkjgcj decimal(5,1) NULL,			-- 非学位课及格成绩

@@ -27,7 +27,7 @@ namespace Gmis.Scheduling
 		protected Wuqi.Webdiyer.AspNetPager pager;
 		//======================= 页面对象声明 =======================
 
-		protected Gmis.Scheduling.SearchYx SearchYx1;
+		protected Gmis.SearchYx SearchYx1;
 
 		//======================= 页面加载事件 =======================
 		private void Page_Load(object sender, System.EventArgs e)

@@ -10,7 +10,6 @@ namespace Gmis.Scheduling
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
 	using System.Data.OleDb;
-	using Nsoft.DBUtility;
 	using GmisData;
 	using System.Web.Security;
 	using Nsoft.Common;

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scheduling-4: Scheduling pages (本院系学生选外院课程统计 wyxktj/wyxktj_mx, 外院系学生选本院课程统计 wyxbyxktj/wyxbyxktj_mx, 培养业务费标准维护 py_ywfbzwh, 导师培养业务费统计 py_ywfbztj/py_ywfbztjdy, 学位点培养业务费统计 py_xwdywfbztj/py_xwdbztjdy, 硕士培养方案 pyfa_xls, 专业学位培养方案 pyfa_zyxws, 培养方案 pyfa_edit, 培养方案课程安排 pyfa_editkc, ...).</summary>
+/// <summary>scheduling-4: Scheduling pages (本院系学生选外院课程统计 wyxktj/wyxktj_mx, 外院系学生选本院课程统计 wyxbyxktj/wyxbyxktj_mx, 培养业务费标准维护 py_ywfbzwh, 导师培养业务费统计 py_ywfbztj/py_ywfbztjdy, 学位点培养业务费统计 py_xwdywfbztj/py_xwdbztjdy, 硕士培养方案 pyfa_xls, 专业学位培养方案 pyfa_zyxws, 培养方案 pyfa_edit, 培养方案课程安排 pyfa_editkc, 培养方案查询 pyfasearch, 培养方案打印 pyfa_searchprint, pyfaprint, ...).</summary>
 [Collection("site")]
 public class Scheduling4Tests
 {
@@ -178,5 +178,52 @@ public class Scheduling4Tests
 		Assert.Contains("pyfa_editkc.aspx?xslb=20", b.Url.ToString());
 		Assert.EndsWith("&nd=2031&yxsh=PC1", b.Url.ToString());
 		Assert.Contains("本专业最低要求学分为:29.0", b.Html);
+	}
+
+	// a college's master plan of 2032 with a course of its own and a group of two
+	static void PrintablePlan(string p)
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values (@p0, N'印学院') insert into py_zy (zydm, mc, jwzydm) values (@p1, N'印专业', @p2) insert into py_xs_zy (xslb, xsbh, zydm) values ('0', @p0, @p1)", p + "1", p + "Z", p + "J");
+		Site.Sql("insert into xk_ml (mldm, mlmc) values (@p0, N'印门类') insert into xk_yjxk (xkdm, xkmc) values (@p1, N'印一级') insert into xk_xwzydm (jwzydm, jwzymc, yjxkdm, mldm) values (@p2, N'印二级', @p1, @p0)", p + "M", p + "Y", p + "J");
+		Site.Sql("insert into dm_kclb (kclbm, kclb) values (@p0 + 'A', N'印必修'), (@p0 + 'E', N'印选修') insert into py_kc (kcbh, kcmc) values (@p0 + 'K1', N'印课甲'), (@p0 + 'K2', N'印课乙'), (@p0 + 'K3', N'印课丙')", p);
+		Site.Sql("insert into py_pyfa_m (zydm, xsfl, nd, yxsh, xwxf, zxf, pymb, yjfx) values (@p0, '10', '2032', @p1, 12, 30, N'印目标', N'印方向')", p + "Z", p + "1");
+		Site.Sql("insert into py_pyfa (zydm, xsfl, nd, yxsh, kcbh, kcxf, kcxs, kclx, kksj, zu, zunum1, zunum2, sm, bz) values (@p0, '10', '2032', @p1, @p2 + 'K1', 3, 54, @p2 + 'A', '1', '', 1, 0, null, N'必修'), (@p0, '10', '2032', @p1, @p2 + 'K2', 2, 36, @p2 + 'E', '2', '1', 1, 0, N'任选', ''), (@p0, '10', '2032', @p1, @p2 + 'K3', 1, 18, @p2 + 'E', '9', '1', 1, 0, N'任选', '')", p + "Z", p + "1", p);
+	}
+
+	[Fact]
+	public void PlanSearchListsTheCollegesPlansOfTheYearAndPrintsOne()
+	{
+		PrintablePlan("PD");
+		var b = Admin();
+		Assert.Contains("<a href=\"Scheduling/pyfasearch.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/pyfasearch.aspx");
+		b.Post(new() { ["droxslb"] = "10", ["drond"] = "2032", ["drpyx"] = "PD1" }, "btnSearch.x");
+		Assert.Contains("<td>PDZ</td><td>印专业</td><td>PDJ</td><td>2032</td><td>12.0</td><td>30.0</td>", b.Html);
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$lnkPrint").Value);
+		Assert.Contains("window.open('pyfaprint.aspx?zydm=PDZ&xslb=10&nd=2032&yxsh=PD1','Teacher')", b.Html);
+		b.Get("Scheduling/pyfaprint.aspx?zydm=PDZ&xslb=10&nd=2032&yxsh=PD1");
+		Assert.Contains("硕士研究生培养方案", b.Html);
+		Assert.Contains("<span id=\"lblml\">印门类</span>", b.Html);
+		Assert.Contains("<span id=\"lblyjxkmc\">印一级</span>", b.Html);
+		Assert.Contains("<span id=\"lblejxkmc\">印二级</span>", b.Html);
+		Assert.Contains("<span id=\"lblpymb\">印目标</span>", b.Html);
+		Assert.Contains("<td rowspan=\"1\">印必修</td><td>PDK1</td><td>印课甲</td><td>54</td><td>3.0</td><td>1</td>", b.Html);
+		Assert.Contains("<td rowspan=\"2\">印选修</td><td>PDK2</td>", b.Html);
+		Assert.Contains("<td rowspan=\"2\">选1&nbsp;任选</td>", b.Html);
+		Assert.Contains("<td>PDK3</td><td>印课丙</td><td>18</td><td>1.0</td><td>未定</td>", b.Html);
+	}
+
+	[Fact]
+	public void PlanPrintListsTheCollegesPlansWithTheirMaximumAndPrintsOne()
+	{
+		PrintablePlan("PE");
+		var b = Admin();
+		Assert.Contains("<a href=\"Scheduling/pyfa_searchprint.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/pyfa_searchprint.aspx");
+		b.Post(new() { ["StudentTypeDropDown"] = "10", ["drond"] = "2032", ["drpyx"] = "PE1" }, "btnSearch.x");
+		Assert.Contains("<td>PEZ</td><td>印专业</td><td>PEJ</td><td>2032</td><td>12.0</td><td>30.0</td>", b.Html);
+		Assert.DoesNotContain("<td>PDZ</td>", b.Html);
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$lnkPrint").Value);
+		Assert.Contains("window.open('pyfaprint.aspx?zydm=PEZ&xslb=10&nd=2032&yxsh=PE1','Teacher')", b.Html);
 	}
 }
