@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scheduling-4: Scheduling pages (本院系学生选外院课程统计 wyxktj/wyxktj_mx, 外院系学生选本院课程统计 wyxbyxktj/wyxbyxktj_mx, 培养业务费标准维护 py_ywfbzwh, 导师培养业务费统计 py_ywfbztj/py_ywfbztjdy, 学位点培养业务费统计 py_xwdywfbztj/py_xwdbztjdy, 硕士培养方案 pyfa_xls, 专业学位培养方案 pyfa_zyxws, 培养方案 pyfa_edit, 培养方案课程安排 pyfa_editkc, 培养方案查询 pyfasearch, 培养方案打印 pyfa_searchprint, pyfaprint, ...).</summary>
+/// <summary>scheduling-4: Scheduling pages (本院系学生选外院课程统计 wyxktj/wyxktj_mx, 外院系学生选本院课程统计 wyxbyxktj/wyxbyxktj_mx, 培养业务费标准维护 py_ywfbzwh, 导师培养业务费统计 py_ywfbztj/py_ywfbztjdy, 学位点培养业务费统计 py_xwdywfbztj/py_xwdbztjdy, 硕士培养方案 pyfa_xls, 专业学位培养方案 pyfa_zyxws, 培养方案 pyfa_edit, 培养方案课程安排 pyfa_editkc, 培养方案查询 pyfasearch, 培养方案打印 pyfa_searchprint, pyfaprint, 培养方案调入 pyfa_intopyfa, ...).</summary>
 [Collection("site")]
 public class Scheduling4Tests
 {
@@ -225,5 +225,26 @@ public class Scheduling4Tests
 		Assert.DoesNotContain("<td>PDZ</td>", b.Html);
 		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$lnkPrint").Value);
 		Assert.Contains("window.open('pyfaprint.aspx?zydm=PEZ&xslb=10&nd=2032&yxsh=PE1','Teacher')", b.Html);
+	}
+
+	[Fact]
+	public void PlanCopyCopiesTheChosenMajorsPlanWithItsCoursesIntoTheNewYearAndCategory()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('PF1', N'调入学院') insert into py_zy (zydm, mc) values ('PFZ1', N'调一'), ('PFZ2', N'调二') insert into py_xs_zy (xslb, xsbh, zydm) values ('0', 'PF1', 'PFZ1'), ('0', 'PF1', 'PFZ2')");
+		Site.Sql("insert into py_pyfa_m (zydm, xsfl, nd, yxsh, zxf, pymb) values ('PFZ1', '10', '2033', 'PF1', 30, N'调目标'), ('PFZ2', '10', '2033', 'PF1', 20, N'调目二') insert into py_pyfa (zydm, xsfl, nd, yxsh, kcbh, kcxf) values ('PFZ1', '10', '2033', 'PF1', 'PFK1', 3), ('PFZ2', '10', '2033', 'PF1', 'PFK2', 2)");
+		var b = Admin();
+		Assert.Contains("<a href=\"Scheduling/pyfa_intopyfa.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/pyfa_intopyfa.aspx");
+		b.Post(new() { ["DepartmentDropDown"] = "PF1" }, "$DepartmentDropDown");
+		Assert.Contains("<option value=\"PFZ2\">调二</option>", b.Html);
+		Assert.Contains("alert('请输入合法年度!')", b.Post(new() { ["drond"] = "2033", ["MajorDropDown"] = "PFZ1", ["YearTextBox"] = "99" }, "btnSearch.x"));
+		Assert.Contains("alert('培养方案调入成功！')", b.Post(new() { ["drond"] = "2033", ["MajorDropDown"] = "PFZ1", ["StudentCategoryMirror"] = "30", ["YearTextBox"] = "2034" }, "btnSearch.x"));
+		b.Get("Scheduling/pyfa_edit.aspx?xslb=30&xslbmc=同等学力&zydm=PFZ1&zymc=x&nd=2034&yxsh=PF1");
+		Assert.Contains("调目标</textarea>", b.Html);
+		b.Get("Scheduling/pyfa_editkc.aspx?xslb=30&xslbmc=同等学力&zydm=PFZ1&zymc=x&nd=2034&yxsh=PF1");
+		Assert.Contains("<td>PFK1</td>", b.Html);
+		Assert.Contains("(共:1门课程)", b.Html);
+		b.Get("Scheduling/pyfa_editkc.aspx?xslb=30&xslbmc=同等学力&zydm=PFZ2&zymc=x&nd=2034&yxsh=PF1");
+		Assert.Contains("(共:0门课程)", b.Html);
 	}
 }
