@@ -186,7 +186,7 @@ namespace Gmis.Grades
                     Insert += (int.Parse(cj.Text) >= 60?ics.kcxf:"0") + ",'0','";
                     Insert += lb + "','" + SqlText(ico.lb) + "','";
                     // xwbj is "1" whenever the course carries any credit.
-                    Insert += (int.Parse(ics.kcxf)>0 ?"1":"0") + "','";
+                    Insert += (decimal.Parse(ics.kcxf)>0 ?"1":"0") + "','";
                     Insert += ((dtpy.Rows.Count > 0) ? SqlText(dtpy.Rows[0]["kclx"].ToString()) : "0") + "'";
                     Insert += ")";
 

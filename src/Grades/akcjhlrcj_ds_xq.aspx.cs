@@ -9,7 +9,6 @@ using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
 using GmisData;
 using Nsoft.Common;
-using Nsoft.Utility;
 
 namespace Gmis.Grades
 {

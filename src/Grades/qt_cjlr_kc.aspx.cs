@@ -10,7 +10,6 @@ using System.Data.SqlClient;
 
 using LogicLayer;
 using GmisData;
-using Nsoft.Control.WebControl;
 using Nsoft.Common;
 
 namespace Gmis.Grades

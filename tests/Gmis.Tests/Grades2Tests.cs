@@ -17,7 +17,9 @@ namespace Gmis.Tests;
 /// ssscjdprint1, ssscjdprint1_qrz (全日制格式) and ssscjdprint11 (硕士研究生成绩单, the prints of TranscriptPrintPage),
 /// bsscjdprint1 and bsscjdprint11 (博士研究生成绩单, the prints of GradeReportPrintPage),
 /// TranscriptPrintPage2 and TranscriptPrintPage3 (同等学力研究生成绩单, the prints of tdxls_xscjdprint),
-/// StudentScoreSummary (学生成绩汇总), StudentCourseScorePage (专业学位课程成绩排名).</summary>
+/// StudentScoreSummary (学生成绩汇总), StudentCourseScorePage (专业学位课程成绩排名),
+/// cjlrsh_xls (成绩录入审核), qt_cjlr_kc (其他学生按开课班录入成绩), ScoreEntryByClassPage (教师按开课班录入成绩),
+/// akcjhlrcj-yxcx (按培养计划成绩查询(院系)), akcjhlrcj_ds_xq (class CourseGradeEntryPage2: 新增第二学期成绩, from CourseScorePage).</summary>
 [Collection("site")]
 public class Grades2Tests
 {
@@ -566,5 +568,115 @@ public class Grades2Tests
 		Assert.InRange(b.Html.IndexOf("<td>G2PM02</td>"), 0, b.Html.IndexOf("<td>G2PM01</td><td>排一</td><td>排名院</td><td>&nbsp;</td><td>是</td><td>75</td>"));
 		b.Post(new() { ["searchterm1$drpxq"] = "1", ["drokc"] = "G2PMK1", ["txtScoreLine"] = "0", ["txtTopPercent"] = "50" }, "cmdQuery.x");
 		Assert.Contains("(共:2人)", b.Html);	// half of the 4 scores of the course
+	}
+
+	[Fact]
+	public void AuditsAndRevokesTheScoresOfAClass()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('G2SH', N'审核院')
+			insert into py_kc (kcbh, kcmc, sj) values ('G2SHK1', N'审核课', '0')
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, kcxf) values (1, N'审核班', 'G2SHK1', N'审核课', 'G2SH', 2)
+			insert into xj (xh, xm, yxsh, xsfl) values ('G2SH01', N'审一', 'G2SH', '11'), ('G2SH02', N'审二', 'G2SH', '11')
+			insert into py_kkbj_xkjg (xh, bjid, lb) select xh, (select id from py_kkbj where kcbh='G2SHK1'), '0' from xj where xh like 'G2SH0_'
+			insert into py_cj (xh, termcode, kcbh, bjid, cj, kcxf, xwbj, kslx) select xh, '1', 'G2SHK1', (select id from py_kkbj where kcbh='G2SHK1'), case xh when 'G2SH01' then 88.6 else 50 end, 2, '1', '1' from xj where xh like 'G2SH0_'");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Grades/cjlrsh_xls.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/cjlrsh_xls.aspx");
+		b.Post(new() { ["drpyx"] = "G2SH" }, "$drpyx");
+		Assert.Contains("(共:2人)", b.Html);
+		Assert.Matches("<td>G2SH01</td><td>审一</td><td>[^<]*</td><td><input type=\"text\" value=\"89\"", b.Html);
+		Assert.Contains("background-color:Red", Regex.Match(b.Html, "<input[^>]*value=\"50\"[^>]*>").Value);	// below the pass mark
+		Assert.Contains("alert('审核通过！')", b.Post(new(), "$Linkbutton3"));
+		Assert.Equal(2, Regex.Matches(b.Html, "<td>已审核</td>").Count);
+		Assert.Contains("alert('撤消审核！')", b.Post(new(), "$Linkbutton4"));
+		Assert.Equal(2, Regex.Matches(b.Html, "<td>未审核</td>").Count);
+	}
+
+	[Fact]
+	public void EntersTheScoresOfOtherStudentsOfAClass()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('G2QT', N'其他院')
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, kcxf) values (1, N'其他班', 'G2QTK1', N'其他课', 'G2QT', 2)
+			insert into xj (xh, xm, yxsh, xsfl) values ('G2QT01', N'其一', 'G2QT', '30'), ('G2QT02', N'其二', 'G2QT', '30'), ('G2QT03', N'学术', 'G2QT', '11')
+			insert into py_kkbj_xkjg (xh, bjid, lb) select xh, (select id from py_kkbj where kcbh='G2QTK1'), '1' from xj where xh like 'G2QT0_'");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Grades/qt_cjlr_kc.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/qt_cjlr_kc.aspx");
+		b.Post(new() { ["drpyx"] = "G2QT" }, "$drpyx");
+		b.Post(new(), "cmdQuery.x");
+		Assert.Contains("(共:2人)", b.Html);	// students not of class 1x or 2x
+		Assert.Contains("alert('考核成绩出现非法数据(绿色标记部分)，请修正!')", b.Post(new() { ["dgData$ctl01$txtCJ"] = "150" }, "$Linkbutton1"));
+		Assert.Contains("学生总成绩:75分    平均成绩:37.5分", b.Post(new() { ["dgData$ctl01$txtCJ"] = "75", ["dgData$ctl02$txtCJ"] = "" }, "$Linkbutton1"));
+		Assert.Contains("alert('保存成功')", b.Post(new() { ["dgData$ctl01$txtCJ"] = "75", ["dgData$ctl02$txtCJ"] = "" }, "$Linkbutton2"));
+		Site.Sql("if (select count(*) from py_cj where kcbh='G2QTK1' and ((xh='G2QT01' and cj=75 and kcxf=2 and kslx='1') or (xh='G2QT02' and cj=0 and kcxf=0 and kslx='3')))<>2 raiserror('py_cj', 16, 1)");	// 0 is 旷考
+	}
+
+	[Fact]
+	public void TheTeacherEntersTheScoresOfHisClass()
+	{
+		Site.Sql(@"insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, kcxf, jsbh) values (1, N'教师班', 'G2SEK1', N'教师课', 'G2SE', 2, 'admin')
+			insert into xj (xh, xm, xsfl) values ('G2SE01', N'教一', '30'), ('G2SE02', N'教二', '40')
+			insert into py_kkbj_xkjg (xh, bjid, lb) select xh, (select id from py_kkbj where kcbh='G2SEK1'), '1' from xj where xh like 'G2SE0_'");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			Assert.Contains("<a href=\"Grades/ScoreEntryByClassPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+			b.Get("Grades/ScoreEntryByClassPage.aspx");
+			b.Post(new() { ["drobj"] = Regex.Match(b.Html, "<option[^>]*value=\"(\\d+)\">教师班").Groups[1].Value }, "cmdQuery.x");
+			Assert.Contains("(共:2人)", b.Html);
+			Assert.Contains("alert('考核成绩出现非法数据(绿色标记部分)，请修正!')", b.Post(new() { ["dgData$ctl01$txtCJ"] = "8.5" }, "$Linkbutton1"));
+			Assert.Contains("alert('保存成功')", b.Post(new() { ["dgData$ctl01$txtCJ"] = "81", ["dgData$ctl02$txtCJ"] = "40" }, "$Linkbutton2"));
+			Assert.DoesNotContain(">教师班<", b.Html);	// a class with scores is done
+			Site.Sql("if (select count(*) from py_cj where kcbh='G2SEK1' and ((xh='G2SE01' and cj=81 and kcxf=2) or (xh='G2SE02' and cj=40 and kcxf=0)))<>2 raiserror('py_cj', 16, 1)");
+		}
+		finally { Site.Sql("delete from py_kkbj where kcbh='G2SEK1'"); }
+	}
+
+	[Fact]
+	public void ListsThePlannedScoresOfATeachersCourse()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('G2YX', N'计划院')
+			insert into py_rkjs (jsbh, jsxm, yxsh) values ('G2YXT', N'任老师', 'G2YX')
+			insert into py_kc (kcbh, kcmc, sj, kcxf, jsbh) values ('G2YXK', N'计划课', '0', 3, 'G2YXT')
+			insert into xj (xh, xm, xsfl, status) values ('G2YX01', N'计一', '11', '1'), ('G2YX02', N'计二', '21', '1'), ('G2YX03', N'计三', '11', '0')
+			insert into py_pyjh (xh, kcbh, xklx, kcxf) values ('G2YX01', 'G2YXK', '1', 3), ('G2YX02', 'G2YXK', '0', 3), ('G2YX03', 'G2YXK', '0', 3)
+			insert into py_cj (xh, termcode, kcbh, cj, kcxf) values ('G2YX01', '1', 'G2YXK', 77, 3)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Grades/akcjhlrcj-yxcx.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/akcjhlrcj-yxcx.aspx");
+		b.Post(new() { ["drpyx"] = "G2YX" }, "$drpyx");
+		b.Post(new(), "cmdQuery.x");
+		Assert.Contains("(共:2条)", b.Html);	// students at school only
+		Assert.Contains("<span id=\"lblkcm\">计划课</span>", b.Html);
+		Assert.Contains("<td>G2YX01</td><td>计一</td><td>G2YXK</td><td>计划课</td><td>3.0</td><td>是</td>", b.Html);
+		Assert.Contains("<td>2026-2027学年第一学期</td><td>77.0</td>", b.Html);
+	}
+
+	[Fact]
+	public void EntersTheOtherTermScoreOfACourseOverTwoTerms()
+	{
+		Site.Sql(@"insert into py_kc (kcbh, kcmc, sj, kcxf, jsbh, jlcs, xwkjgcj) values ('G2DX1', N'两期课', '0', 2, 'admin', 2, 70)
+			insert into xj (xh, xm, status) values ('G2DX01', N'两一', '1'), ('G2DX02', N'两二', '1')
+			insert into py_pyjh (xh, kcbh, xklx, kcxf) values ('G2DX01', 'G2DX1', '1', 2), ('G2DX02', 'G2DX1', '0', 2)
+			insert into py_cj (xh, termcode, kcbh, cj, kcxf, kslx, xxxq) values ('G2DX01', '1', 'G2DX1', 77, 2, '1', '1'), ('G2DX02', '1', 'G2DX1', 66, 2, '1', '1')");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			b.Get("Grades/CourseScorePage.aspx");
+			b.Post(new() { ["drpkc"] = "G2DX1" }, "cmdQuery.x");
+			b.Post(new(), "$Linkbutton3");
+			Assert.EndsWith("Grades/akcjhlrcj_ds_xq.aspx", b.Url.ToString());
+			Assert.Contains("(共:2条)", b.Html);
+			Assert.Contains("<span id=\"lblkc\">两期课</span>", b.Html);
+			Assert.Contains("alert('考核成绩出现非法数据(绿色标记部分)，请修正!')", b.Post(new() { ["dgData$ctl01$txtcj"] = "150" }, "$Linkbutton2"));
+			b.Post(new() { ["dgData$ctl01$txtcj"] = "65", ["dgData$ctl02$txtcj"] = "" }, "$Linkbutton2");
+			Site.Sql("if (select count(*) from py_cj where kcbh='G2DX1' and ((xh='G2DX01' and cj=65 and kcxf=0 and xwk='1') or (xh='G2DX02' and cj=66)))<>2 raiserror('py_cj', 16, 1)");	// a degree course passes at 70; a blank score is kept
+		}
+		finally { Site.Sql("delete from py_kc where kcbh='G2DX1'"); }	// admin teaches nothing for the other tests
 	}
 }

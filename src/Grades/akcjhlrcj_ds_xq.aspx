@@ -1,0 +1,21 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Gmis.Grades.CourseGradeEntryPage2" %>
+<html><head><title>按培养计划录入其他学期成绩</title></head>
+<body>
+<form id="Form1" method="post" runat="server">
+课程:<asp:DropDownList id="drpkc" runat="server" /> 年级:<asp:DropDownList id="drpnj" runat="server" />
+<asp:Label id="lblkc" runat="server" /> <asp:Label id="lblnj" runat="server" /> <asp:Label id="lblkcmc" runat="server" />
+<asp:LinkButton id="Linkbutton1" runat="server" Visible="False">查询</asp:LinkButton> <asp:LinkButton id="Linkbutton2" runat="server">保存</asp:LinkButton>
+<asp:Label id="lblNum" runat="server" /> <asp:HyperLink id="lnkExit" runat="server" NavigateUrl="CourseScorePage.aspx">返回</asp:HyperLink>
+<asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False">
+<Columns>
+<asp:TemplateColumn HeaderText="学号"><ItemTemplate><asp:Label id="lblxh" runat="server" Text='<%# DataBinder.Eval(Container.DataItem, "xh") %>' /></ItemTemplate></asp:TemplateColumn>
+<asp:BoundColumn DataField="xm" HeaderText="姓名" />
+<asp:BoundColumn DataField="kcmc" HeaderText="课程名称" />
+<asp:BoundColumn DataField="kcxf" HeaderText="学分" />
+<asp:TemplateColumn HeaderText="学位课"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "xwk") %><asp:Label id="lblxwk" runat="server" Visible="False" Text='<%# DataBinder.Eval(Container.DataItem, "xklx") %>' /></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="学期"><ItemTemplate><asp:DropDownList id="drpxq" runat="server" /><asp:Label id="lblxq" runat="server" Visible="False" Text='<%# DataBinder.Eval(Container.DataItem, "termcode") %>' /></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="成绩"><ItemTemplate><asp:TextBox id="txtcj" runat="server" Width="50" Text='<%# DataBinder.Eval(Container.DataItem, "cj") %>' /><asp:DropDownList id="drpCJ" runat="server" Visible="False" /></ItemTemplate></asp:TemplateColumn>
+</Columns>
+</asp:DataGrid>
+</form>
+</body></html>
