@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>graduation-2: 留学过程信息添加(TrainingRecordAddPage), 留学过程信息修改(TrainingRecordEditPage), 研究生综合考核(StudentAssessmentList yjszhkhlist, StudentAssessmentEdit yjszhkh, StudentAssessmentPrint yjszhkhprint), 就业信息登记(EmploymentList, jyxxdjEdit), 就业信息导出(EmploymentExport), 拟毕业名单确定(GraduateListPage nbymdqd), 拟毕业生添加(pqzssc_add), 拟毕业名单维护(GraduateListPage2 pqzgsc), 协议书号编排(AgreementNumberPage xyshbp), 派遣资格库上报(QualificationListPage pqzgksb), 论文评审清单(ThesisReviewRequestPage, ThesisReviewRequestPrintPage), Graduation/exportfile (download of an uploaded file), 单位博士点学科代码(UnitDisciplinePage), 毕业答辩结果查询(bydbjgcx), 学历硕士毕业生名单(GraduateListReportPage xlssbysmd), 同等学力毕业生名单(tdxlbysmd), 盲审论文送审单位(ThesisUnitPage), 毕业证号编排(byzInfoList), 毕业证号删除(byzInfoListDel), 毕业证号重排(byzInfoListcp), 同等学力答辩申请审核(tdxlsdbsh), 专业学位答辩申请审核(ProfessionalDegreeDefenseReview zyxwdbsh), 论文二次送审登记(bydbecssdj), 同等学力生学位论文摘要(tdxlslwzysc), 学历生论文答辩信息(xls_lwdbxx, xls_lwdbxxedit), 同等学力论文答辩信息(tdxls_lwdbxx), 盲审论文成绩录入(ThesisScorePage), 毕业生推荐表(sxtjblist, sxtjedit, sxtjbprint), 学历生离校通知单打印(GraduationNoticePrintPage xlslxtzdprint, GraduationNoticePrintDetailPage xlslxtzdprint1), 毕业证书打印(byzsprint, byzsprint1).</summary>
+/// <summary>graduation-2: 留学过程信息添加(TrainingRecordAddPage), 留学过程信息修改(TrainingRecordEditPage), 研究生综合考核(StudentAssessmentList yjszhkhlist, StudentAssessmentEdit yjszhkh, StudentAssessmentPrint yjszhkhprint), 就业信息登记(EmploymentList, jyxxdjEdit), 就业信息导出(EmploymentExport), 拟毕业名单确定(GraduateListPage nbymdqd), 拟毕业生添加(pqzssc_add), 拟毕业名单维护(GraduateListPage2 pqzgsc), 协议书号编排(AgreementNumberPage xyshbp), 派遣资格库上报(QualificationListPage pqzgksb), 论文评审清单(ThesisReviewRequestPage, ThesisReviewRequestPrintPage), Graduation/exportfile (download of an uploaded file), 单位博士点学科代码(UnitDisciplinePage), 毕业答辩结果查询(bydbjgcx), 学历硕士毕业生名单(GraduateListReportPage xlssbysmd), 同等学力毕业生名单(tdxlbysmd), 盲审论文送审单位(ThesisUnitPage), 毕业证号编排(byzInfoList), 毕业证号删除(byzInfoListDel), 毕业证号重排(byzInfoListcp), 同等学力答辩申请审核(tdxlsdbsh), 专业学位答辩申请审核(ProfessionalDegreeDefenseReview zyxwdbsh), 论文二次送审登记(bydbecssdj), 同等学力生学位论文摘要(tdxlslwzysc), 学历生论文答辩信息(xls_lwdbxx, xls_lwdbxxedit), 同等学力论文答辩信息(tdxls_lwdbxx), 盲审论文成绩录入(ThesisScorePage), 毕业生推荐表(sxtjblist, sxtjedit, sxtjbprint), 学历生离校通知单打印(GraduationNoticePrintPage xlslxtzdprint, GraduationNoticePrintDetailPage xlslxtzdprint1), 毕业证书打印(byzsprint, byzsprint1), 博士生答辩申请(xlsdbsh_fwhedit).</summary>
 [Collection("site")]
 public class Graduation2Tests
 {
@@ -705,6 +705,30 @@ public class Graduation2Tests
 Assert.Contains("研究生 证书甲, 性别 男, 于 2093年9月 至 2096年7月\n在 证简 专业学习, 学制 3 年", b.Html);
 		Assert.Contains("证书编号: G2PRZ01", b.Html);
 		Assert.DoesNotContain("证书乙", b.Html);
+	}
+
+	/// <summary>xlsdbsh_fwhedit (修改 in 博士生论文成果审核): the doctor's defence application: 3 to 5 representative papers chosen from his published ones, academic reports added in the footer row (time needed), then the thesis saved and shown again.</summary>
+	[Fact]
+	public void XlsdbshFwheditSavesTheDefenceApplication()
+	{
+		Site.Sql("insert into xj (xh, xm, xsfl) values ('G2FW01', N'博申甲', '11')");
+		Site.Sql("insert into xw_lwcg (xh, lwmc) values ('G2FW01', N'博作一'), ('G2FW01', N'博作二'), ('G2FW01', N'博作三')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Graduation/xlsdbsh_fwhedit.aspx?xh=G2FW01");
+		var thesis = new Dictionary<string, string> { ["txttm"] = "博士申请论文", ["dbrq"] = "2096-06-01" };
+		Assert.Contains("代表作品必须选择3-5篇", b.Post(thesis, "$cmdAdd"));
+		for (int i = 0; i < 3; i++) b.Post(new(), "btnAdd");
+		Assert.Matches("<select[^>]*ListLw1[^>]*>\\s*<option value=\"\\d+\">博作[一二三]</option>\\s*<option value=\"\\d+\">博作[一二三]</option>\\s*<option value=\"\\d+\">博作[一二三]</option>\\s*</select>", b.Html);
+		var add = "$" + Regex.Match(b.Html, @"dgDataXstl\$ctl\d+\$lnkXstlAdd").Value;
+		Assert.Contains("时间必须输入!", b.Post(new() { ["txtzbdw"] = "甲学会" }, add));
+		b.Post(new() { ["txtzbdw"] = "甲学会", ["txtxsltsj"] = "2096-03-01", ["txtdd"] = "礼堂", ["txtbgr"] = "博申甲", ["txtbgzt"] = "报告主题" }, add);
+		Assert.Contains("甲学会", b.Html);
+		Assert.Contains("保存成功!", b.Post(thesis, "$cmdAdd"));
+		b.Get("Graduation/xlsdbsh_fwhedit.aspx?xh=G2FW01");
+		Assert.Contains("value=\"博士申请论文\"", b.Html);
+		Assert.Contains("value=\"2096-06-01\"", b.Html);
+		Assert.Contains("报告主题", b.Html);
 	}
 
 	// the postback target of the grid's link button with that id
