@@ -118,7 +118,7 @@ namespace Gmis.Graduation
             // The student id is URL-encoded inside the address, the address is escaped for the
             // script string, and the whole script is attribute-encoded, so each layer is encoded
             // for its own context.
-            string script = "javascript:window.open('" + HttpUtility.JavaScriptStringEncode(UrlBase + "/Byyxwgl/xlsdbxx.aspx?studentid=" + HttpUtility.UrlEncode(Convert.ToString(xh)) + "&Action=view") + "','','')";
+            string script = "javascript:window.open('" + HttpUtility.JavaScriptStringEncode(UrlBase + "/Graduation/xlsdbxx.aspx?studentid=" + HttpUtility.UrlEncode(Convert.ToString(xh)) + "&Action=view") + "','','')";
             return "<a href=# onclick=\"" + HttpUtility.HtmlAttributeEncode(script) + "\" >" + HttpUtility.HtmlEncode(Convert.ToString(xm)) + "</a>";
         }
 

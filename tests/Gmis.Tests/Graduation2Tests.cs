@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>graduation-2: 留学过程信息添加(TrainingRecordAddPage), 留学过程信息修改(TrainingRecordEditPage), 研究生综合考核(StudentAssessmentList yjszhkhlist, StudentAssessmentEdit yjszhkh, StudentAssessmentPrint yjszhkhprint), 就业信息登记(EmploymentList, jyxxdjEdit), 就业信息导出(EmploymentExport), 拟毕业名单确定(GraduateListPage nbymdqd), 拟毕业生添加(pqzssc_add), 拟毕业名单维护(GraduateListPage2 pqzgsc), 协议书号编排(AgreementNumberPage xyshbp), 派遣资格库上报(QualificationListPage pqzgksb), 论文评审清单(ThesisReviewRequestPage, ThesisReviewRequestPrintPage), Graduation/exportfile (download of an uploaded file), 单位博士点学科代码(UnitDisciplinePage), 毕业答辩结果查询(bydbjgcx), 学历硕士毕业生名单(GraduateListReportPage xlssbysmd), 同等学力毕业生名单(tdxlbysmd), 盲审论文送审单位(ThesisUnitPage), 毕业证号编排(byzInfoList), 毕业证号删除(byzInfoListDel), 毕业证号重排(byzInfoListcp), 同等学力答辩申请审核(tdxlsdbsh), 专业学位答辩申请审核(ProfessionalDegreeDefenseReview zyxwdbsh), 论文二次送审登记(bydbecssdj), 同等学力生学位论文摘要(tdxlslwzysc), 学历生论文答辩信息(xls_lwdbxx, xls_lwdbxxedit), 同等学力论文答辩信息(tdxls_lwdbxx), 盲审论文成绩录入(ThesisScorePage), 毕业生推荐表(sxtjblist, sxtjedit, sxtjbprint), 学历生离校通知单打印(GraduationNoticePrintPage xlslxtzdprint, GraduationNoticePrintDetailPage xlslxtzdprint1), 毕业证书打印(byzsprint, byzsprint1), 博士生答辩申请(xlsdbsh_fwhedit).</summary>
+/// <summary>graduation-2: 留学过程信息添加(TrainingRecordAddPage), 留学过程信息修改(TrainingRecordEditPage), 研究生综合考核(StudentAssessmentList yjszhkhlist, StudentAssessmentEdit yjszhkh, StudentAssessmentPrint yjszhkhprint), 就业信息登记(EmploymentList, jyxxdjEdit), 就业信息导出(EmploymentExport), 拟毕业名单确定(GraduateListPage nbymdqd), 拟毕业生添加(pqzssc_add), 拟毕业名单维护(GraduateListPage2 pqzgsc), 协议书号编排(AgreementNumberPage xyshbp), 派遣资格库上报(QualificationListPage pqzgksb), 论文评审清单(ThesisReviewRequestPage, ThesisReviewRequestPrintPage), Graduation/exportfile (download of an uploaded file), 单位博士点学科代码(UnitDisciplinePage), 毕业答辩结果查询(bydbjgcx), 学历硕士毕业生名单(GraduateListReportPage xlssbysmd), 同等学力毕业生名单(tdxlbysmd), 盲审论文送审单位(ThesisUnitPage), 毕业证号编排(byzInfoList), 毕业证号删除(byzInfoListDel), 毕业证号重排(byzInfoListcp), 同等学力答辩申请审核(tdxlsdbsh), 专业学位答辩申请审核(ProfessionalDegreeDefenseReview zyxwdbsh), 论文二次送审登记(bydbecssdj), 同等学力生学位论文摘要(tdxlslwzysc), 学历生论文答辩信息(xls_lwdbxx, xls_lwdbxxedit), 同等学力论文答辩信息(tdxls_lwdbxx), 盲审论文成绩录入(ThesisScorePage), 毕业生推荐表(sxtjblist, sxtjedit, sxtjbprint), 学历生离校通知单打印(GraduationNoticePrintPage xlslxtzdprint, GraduationNoticePrintDetailPage xlslxtzdprint1), 毕业证书打印(byzsprint, byzsprint1), 博士生答辩申请(xlsdbsh_fwhedit), 学生答辩申请信息(ThesisDefenseInfoPage xlsdbxx).</summary>
 [Collection("site")]
 public class Graduation2Tests
 {
@@ -729,6 +729,33 @@ Assert.Contains("研究生 证书甲, 性别 男, 于 2093年9月 至 2096年7�
 		Assert.Contains("value=\"博士申请论文\"", b.Html);
 		Assert.Contains("value=\"2096-06-01\"", b.Html);
 		Assert.Contains("报告主题", b.Html);
+	}
+
+	/// <summary>xlsdbxx (class ThesisDefenseInfoPage; the student's name in 学历生答辩申请审核): the student's defence application, its conditions and his published papers.</summary>
+	[Fact]
+	public void XlsdbxxShowsTheDefenceApplication()
+	{
+		Site.Sql("delete from jsbh_dsbh where jsbh='admin'");	// admin no supervisor (Scheduling1Tests make it one)
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('G2XX', N'申请信息学院')");
+		Site.Sql("insert into dm_lwlx (lwlxm, lwlx) values ('G2', N'申请类型')");
+		Site.Sql("insert into dm_lwxtly (lwxtlym, lwxtly) values ('G2', N'申请来源')");
+		Site.Sql("insert into xj (xh, xm, xsfl, yxsh, status) values ('G2XX01', N'申信甲', '10', 'G2XX', '1')");
+		Site.Sql("insert into xj_dblwxxb (xh, lwtm, lwlx, lwxtly, dbdd, lwdbrq, lwjsrq, status) values ('G2XX01', N'申信论文', 'G2', 'G2', N'五号楼', '2096-06-09', '2096-05-01', '0')");
+		Site.Sql("insert into py_ktbg (xh, ktrq) values ('G2XX01', '2095-03-01')");
+		Site.Sql("insert into xw_lwcg (xh, lwmc, kwm) values ('G2XX01', N'申信发表', N'申信刊')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Graduation/ThesisReviewPage.aspx");
+		b.Post(new() { ["SearchYxZy1$drpyx"] = "G2XX" }, "$SearchButton");
+		Assert.Contains("/Graduation/xlsdbxx.aspx?studentid=G2XX01", System.Net.WebUtility.HtmlDecode(b.Html).Replace("\\u0026", "&"));
+		b.Get("Graduation/xlsdbxx.aspx?studentid=G2XX01&Action=view");
+		Assert.Contains("value=\"申信论文\"", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"G2\">申请来源</option>", b.Html);
+		Assert.Contains("value=\"2095-03-01\"", b.Html);
+		Assert.Contains("value=\"2096-06-09\"", b.Html);
+		Assert.Contains("<td>开题报告</td><td>已开题</td><td>已开题</td>", b.Html);
+		Assert.Contains("(共有1条)", b.Html);
+		Assert.Contains("<td>申信发表</td><td>申信刊</td>", b.Html);
 	}
 
 	// the postback target of the grid's link button with that id
