@@ -8,7 +8,6 @@ namespace Gmis.Degree
 	using GmisData;
 	using BelbedorReport;
 	using Belbedor.Common;
-	using CheckedListBox;
 	using Infragistics.WebUI.WebDataInput;
 	using LogicLayer;
 	/// <summary>

@@ -8,7 +8,6 @@ namespace Gmis.Degree
 	using GmisData;
 	using BelbedorReport;
 	using Belbedor.Common;
-	using CheckedListBox;
 
 	/// <summary>
 	///		xwzinfoprint1 的摘要说明。

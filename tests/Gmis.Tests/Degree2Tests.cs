@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>degree-2: xwsb_gxjszzjs (高校教师在职硕士学位上报, an UltraWebGrid that pages, DBF export); yxxwlw_ss, yxxwlw_bs (优秀硕士/博士学位论文审核), yxlwsq, yxlwsqPrint (an application and its print); fwhcltj, fwhcltjprint (分委员会讨论材料统计 and its print); fwhcltj_xslwcgSearch (a student's papers and awards); dyxwsbPrint (DegreeDeclarationPage's print); xslwkgl (学生论文库管理); hzgjpPrint, hzgjpPrint1 (汇总表决票打印); xw_syjdsprint, xw_syjdsprint1 (学位授予决定书打印); fxlsxwsh (专业学位论文审核); xwwyhglxwtljkb (学位委员会讨论结果); zybjpprint, zybjpprint1 (专业表决票打印); fwhtlclcx (分委员会讨论结果查询); fwhtlxxxg (分委员会讨论学生清单); xwsbinfolist (学位上报信息, opening each student's form by kind); xslwkgllist (a paper at a time from a query in Session, which no page sets); fwhtlxwjkhzb, xwwyhglxwtljkbprint (校学位委员会讨论学位简况表 and its print); xwhtlxwhzbprint (a summary print of a batch in Session, which no page sets); xwhtljgSearch (校学位委员会讨论结果查询, sending a student back); zyxws_dbtljgsh (专业学位答辩讨论结果审核); ktbgsh_edit, ktbgsh_edit1 (a thesis proposal's review form); fwhlrxx, fwhlrxxedit (分委员会讨论信息录入 and its form); fwhtlgjscedit (a discussion result's change form); fwhclcxmx (a student's discussion material, read only).</summary>
+/// <summary>degree-2: xwsb_gxjszzjs (高校教师在职硕士学位上报, an UltraWebGrid that pages, DBF export); yxxwlw_ss, yxxwlw_bs (优秀硕士/博士学位论文审核), yxlwsq, yxlwsqPrint (an application and its print); fwhcltj, fwhcltjprint (分委员会讨论材料统计 and its print); fwhcltj_xslwcgSearch (a student's papers and awards); dyxwsbPrint (DegreeDeclarationPage's print); xslwkgl (学生论文库管理); hzgjpPrint, hzgjpPrint1 (汇总表决票打印); xw_syjdsprint, xw_syjdsprint1 (学位授予决定书打印); fxlsxwsh (专业学位论文审核); xwwyhglxwtljkb (学位委员会讨论结果); zybjpprint, zybjpprint1 (专业表决票打印); fwhtlclcx (分委员会讨论结果查询); fwhtlxxxg (分委员会讨论学生清单); xwsbinfolist (学位上报信息, opening each student's form by kind); xslwkgllist (a paper at a time from a query in Session, which no page sets); fwhtlxwjkhzb, xwwyhglxwtljkbprint (校学位委员会讨论学位简况表 and its print); xwhtlxwhzbprint (a summary print of a batch in Session, which no page sets); xwhtljgSearch (校学位委员会讨论结果查询, sending a student back); zyxws_dbtljgsh (专业学位答辩讨论结果审核); ktbgsh_edit, ktbgsh_edit1 (a thesis proposal's review form); fwhlrxx, fwhlrxxedit (分委员会讨论信息录入 and its form); fwhtlgjscedit (a discussion result's change form); fwhclcxmx (a student's discussion material, read only); xwzinfoprint, xwzinfoprint1 (学位证书打印 and the certificates).</summary>
 [Collection("site")]
 public class Degree2Tests
 {
@@ -525,5 +525,32 @@ public class Degree2Tests
 		Assert.Contains("window.open('/Degree/fwhcltj_xslwcgSearch.aspx?studentid=D2M01&Action=view'", b.Post(new(), "$search"));
 		b.Post(new(), "$lnkExit");
 		Assert.EndsWith("Degree/fwhcltj.aspx", b.Url.ToString());
+	}
+
+	[Fact]
+	public void PrintsTheDegreeCertificatesOfTheTickedStudentsInADegreeNumberRange()
+	{
+		Site.Sql("insert into dm_xwlx (xwlxm, xwlx) values ('D2N', N'工学硕士')");
+		Site.Sql("insert into dm_xslb (xslbm, xwlx) values ('D2NL', 'D2N')");
+		Site.Sql("insert into py_zy (zydm, mc) values ('D2NZ', N'证书专业')");
+		for (int i = 1; i <= 3; i++)
+			Site.Sql("insert into xj (xh, xm, xb, csrq, xslb, xwlx, xsfl, zydm, xwzh, sxwrq) values (@p0, @p1, N'男', @p2, 'D2NL', 'D2N', '10', 'D2NZ', @p3, '2031-07-05')", $"D2N0{i}", $"证{i}", $"1990-03-1{i}", $"D2NZH00{i}");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Degree/xwzinfoprint.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("Degree/xwzinfoprint.aspx");
+		b.Post(new() { ["cboXWLX"] = "D2N", ["txtxwzh1"] = "D2NZH001", ["txtxwzh2"] = "D2NZH002" }, "cmdQuery.x");
+		Assert.Contains("(共:2人)", b.Html);
+		Assert.Contains("<td>D2N02</td><td>证2</td><td>1990/03/12</td>", b.Html);
+		Assert.DoesNotContain("D2N03", b.Html);
+		Assert.Contains("alert('请选择要打印的学生信息!')", b.Post(new(), "$Linkbutton1"));
+		b.Post(new() { [Regex.Matches(b.Html, @"dgData\$ctl\d+\$chkSel")[1].Value] = "on" }, "$Linkbutton1");
+		Assert.Contains("window.open('xwzinfoprint1.aspx?zsmb=1&", b.Html);
+		b.Get("Degree/xwzinfoprint1.aspx?zsmb=1&xwlx=D2N");
+		Assert.Contains("证2, 男, 1990年3月12日生", b.Html);
+		Assert.Contains("授予工学硕士学位", b.Html);
+		Assert.Contains("证书编号: D2NZH002", b.Html);
+		Assert.DoesNotContain("D2NZH001", b.Html);
+		Assert.DoesNotContain("证书编号", b.Get("Degree/xwzinfoprint1.aspx?zsmb=1&xwlx=D2N"));
 	}
 }
