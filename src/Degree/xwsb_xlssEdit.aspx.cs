@@ -262,7 +262,7 @@ namespace Gmis.Degree
 				+"lwdbrq=(select convert(varchar(10),lwdbrq,120) from xj_dblwxxb where xh=xj.xh),"
 				+"fpdwlb jydwxzm,bz,zjlx,hkszssm,qxm,jydwss,gzxzm from xj where xh='"+SqlText(Belbedor.Common.PageBase.ts.IsNull(Request.QueryString["xh"],"").ToString())+"'";
 			DataSet ds=GmisData.SqlData.ExecuteDataset(GmisData.DbConfig.GetSetting(),CommandType.Text,sql);
-			LogicLayer.xjDetails gr=new Student2().GetDetails(Belbedor.Common.PageBase.ts.IsNull(Request.QueryString["xh"],"").ToString());
+			LogicLayer.xjDetails gr=new LogicLayer.Student2().GetDetails(Belbedor.Common.PageBase.ts.IsNull(Request.QueryString["xh"],"").ToString());
 		
 			if(ds.Tables[0].Rows.Count>0)
 			{

@@ -4,10 +4,8 @@ using System.Data.SqlClient;
 using System.Web;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using Nsoft.Web.UI.WebControls;
 using Nsoft.Common;
 using GmisData;
-using GmisData.DAL;
 using LogicLayer;
 
 namespace Gmis.Degree

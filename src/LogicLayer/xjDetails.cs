@@ -11,7 +11,7 @@ namespace LogicLayer
 		public string yxsh, zydm, dsbh, yjfx, xslb, xsfl, nj, rxrq, xwlx, pylbm, status, passwd;
 		public string gzdw, ygzdw, dwdz, jtdz, jtdqm, ybyyx, ybyrq, hxszy, hxssj, whcdm, rxqxwm, rxfsm, rdrq, bz;
 		public string kslym, xz, bysj;
-		public string xxfsm, hxsxkmlm, ybyyxm, sxsxwdwm, hsszym, hssxwrq, sxwrq, xwzh, fpdwlb;
+		public string xxfsm, hxsxkmlm, ybyyxm, sxsxwdwm, hsszym, hssxwrq, sxwrq, xwzh, fpdwlb, fpdw;
 		public string zyjszcm, gbzwm, gznx, gzdwtxdz, gzdwym;
 		public string lxdh;
 	}

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>degree-2: xwsb_gxjszzjs (高校教师在职硕士学位上报, an UltraWebGrid that pages, DBF export); yxxwlw_ss, yxxwlw_bs (优秀硕士/博士学位论文审核), yxlwsq, yxlwsqPrint (an application and its print); fwhcltj, fwhcltjprint (分委员会讨论材料统计 and its print); fwhcltj_xslwcgSearch (a student's papers and awards); dyxwsbPrint (DegreeDeclarationPage's print); xslwkgl (学生论文库管理); hzgjpPrint, hzgjpPrint1 (汇总表决票打印); xw_syjdsprint, xw_syjdsprint1 (学位授予决定书打印); fxlsxwsh (专业学位论文审核); xwwyhglxwtljkb (学位委员会讨论结果); zybjpprint, zybjpprint1 (专业表决票打印); fwhtlclcx (分委员会讨论结果查询); fwhtlxxxg (分委员会讨论学生清单); xwsbinfolist (学位上报信息, opening each student's form by kind); xslwkgllist (a paper at a time from a query in Session, which no page sets); fwhtlxwjkhzb, xwwyhglxwtljkbprint (校学位委员会讨论学位简况表 and its print); xwhtlxwhzbprint (a summary print of a batch in Session, which no page sets); xwhtljgSearch (校学位委员会讨论结果查询, sending a student back); zyxws_dbtljgsh (专业学位答辩讨论结果审核); ktbgsh_edit, ktbgsh_edit1 (a thesis proposal's review form); fwhlrxx, fwhlrxxedit (分委员会讨论信息录入 and its form); fwhtlgjscedit (a discussion result's change form); fwhclcxmx (a student's discussion material, read only); xwzinfoprint, xwzinfoprint1 (学位证书打印 and the certificates).</summary>
+/// <summary>degree-2: xwsb_gxjszzjs (高校教师在职硕士学位上报, an UltraWebGrid that pages, DBF export); yxxwlw_ss, yxxwlw_bs (优秀硕士/博士学位论文审核), yxlwsq, yxlwsqPrint (an application and its print); fwhcltj, fwhcltjprint (分委员会讨论材料统计 and its print); fwhcltj_xslwcgSearch (a student's papers and awards); dyxwsbPrint (DegreeDeclarationPage's print); xslwkgl (学生论文库管理); hzgjpPrint, hzgjpPrint1 (汇总表决票打印); xw_syjdsprint, xw_syjdsprint1 (学位授予决定书打印); fxlsxwsh (专业学位论文审核); xwwyhglxwtljkb (学位委员会讨论结果); zybjpprint, zybjpprint1 (专业表决票打印); fwhtlclcx (分委员会讨论结果查询); fwhtlxxxg (分委员会讨论学生清单); xwsbinfolist (学位上报信息, opening each student's form by kind: xwsb_xlssEdit, xwsb_tdxlssEdit; xwsb_xlssView, the master's form read only); xslwkgllist (a paper at a time from a query in Session, which no page sets); fwhtlxwjkhzb, xwwyhglxwtljkbprint (校学位委员会讨论学位简况表 and its print); xwhtlxwhzbprint (a summary print of a batch in Session, which no page sets); xwhtljgSearch (校学位委员会讨论结果查询, sending a student back); zyxws_dbtljgsh (专业学位答辩讨论结果审核); ktbgsh_edit, ktbgsh_edit1 (a thesis proposal's review form); fwhlrxx, fwhlrxxedit (分委员会讨论信息录入 and its form); fwhtlgjscedit (a discussion result's change form); fwhclcxmx (a student's discussion material, read only); xwzinfoprint, xwzinfoprint1 (学位证书打印 and the certificates).</summary>
 [Collection("site")]
 public class Degree2Tests
 {
@@ -285,14 +285,25 @@ public class Degree2Tests
 		b.Post(new(), "$cmdQuery");
 		Assert.Contains("共2条信息", b.Html);
 		Assert.Contains("<td>D2I01</td><td>报D2I01</td><td>女</td><td>19900304</td><td>&nbsp;</td><td>上报籍贯</td>", b.Html);
-		// the forms (xwsb_*Edit.aspx) have no view yet: the redirect ends on a 404
-		Assert.ThrowsAny<Exception>(() => b.Post(new(), "$dgData$ctl01$lnkEdit"));
+		b.Post(new(), "$dgData$ctl01$lnkEdit");
 		Assert.Contains("xwsb_xlssEdit.aspx?xh=D2I01", b.Url.ToString());
+		Assert.Contains("value=\"报D2I01\" name=\"txtxm\"", b.Html);
+		b.Post(new() { ["txtxmpy"] = "baoyi", ["txtbz"] = "上报备注" }, "$cmdAdd");
+		Assert.EndsWith("Degree/xwsbinfolist.aspx", b.Url.ToString());
+		Assert.Contains("value=\"baoyi\"", b.Get("Degree/xwsb_xlssEdit.aspx?xh=D2I01"));
+		Assert.Contains("<span id=\"lblbz\">上报备注</span>", b.Get("Degree/xwsb_xlssView.aspx?xh=D2I01"));
+		Assert.Contains("<span id=\"lblxm\">报D2I01</span>", b.Html);
+		Assert.Contains("window.close()", b.Post(new(), "$linkExit"));
 		b.Get("Degree/xwsbinfolist.aspx");
 		b.Post(new() { ["SearchYxZy1$drpyx"] = "D2I" }, "$SearchYxZy1$drpyx");
 		b.Post(new(), "$cmdQuery");
-		Assert.ThrowsAny<Exception>(() => b.Post(new(), "$dgData$ctl02$lnkEdit"));
+		b.Post(new(), "$dgData$ctl02$lnkEdit");
 		Assert.Contains("xwsb_tdxlssEdit.aspx?xh=D2I02", b.Url.ToString());
+		Assert.Contains("value=\"D2I02\" name=\"txtsqh\"", b.Html);
+		b.Post(new() { ["txtbz"] = "同等备注" }, "$cmdAdd");
+		Assert.Contains("value=\"同等备注\"", b.Get("Degree/xwsb_tdxlssEdit.aspx?xh=D2I02"));
+		b.Post(new(), "$linkExit");
+		Assert.EndsWith("Degree/xwsbinfolist.aspx", b.Url.ToString());
 	}
 
 	[Fact]
