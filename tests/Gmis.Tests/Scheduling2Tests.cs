@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scheduling-2: Scheduling pages (英语归档成绩查询, 教师密码查询, 教学实践院系审核 jxsjshlist/jxsjsh, 教学实践导师审核 jxsjshlist_dssh/jxsjsh_ds, 任课教师排课冲突 TeacherTimetablePage2/TeacherTimetableEditPage, 任课教师信息 StaffEntryPage, 导师所带学生信息 dssdXsInfor, 教师任务书 jsrws/jsrwsprint, 培养计划学生(30类) TrainingPlanCategory30Page, 培养计划学生(20类) TrainingPlanCategory20Page, 培养计划学生(12、13类) TrainingPlanCategory12Page, 未提交培养计划查询 UntrainingPlanQuery, 培养计划课程统计 TrainingPlanStatisticsPage/TrainingPlanDetailPage, ...).</summary>
+/// <summary>scheduling-2: Scheduling pages (英语归档成绩查询, 教师密码查询, 教学实践院系审核 jxsjshlist/jxsjsh, 教学实践导师审核 jxsjshlist_dssh/jxsjsh_ds, 任课教师排课冲突 TeacherTimetablePage2/TeacherTimetableEditPage, 任课教师信息 StaffEntryPage, 导师所带学生信息 dssdXsInfor, 教师任务书 jsrws/jsrwsprint, 培养计划学生(30类) TrainingPlanCategory30Page, 培养计划学生(20类) TrainingPlanCategory20Page, 培养计划学生(12、13类) TrainingPlanCategory12Page, 未提交培养计划查询 UntrainingPlanQuery, 培养计划课程统计 TrainingPlanStatisticsPage/TrainingPlanDetailPage, 学生培养计划 TrainingPlanPage, 导师指导学生汇总 SupervisorSummaryPage, 教师课表分析 TeacherTimetableAnalysis, 教师课表查询 TeacherTimetableQuery, 教室课表查询 TeacherTimetablePage, 开题报告审核(20类) ThesisProposalReviewPage, 教师个人信息 TeacherInfoPage, ...).</summary>
 [Collection("site")]
 public class Scheduling2Tests
 {
@@ -281,4 +281,276 @@ public class Scheduling2Tests
 		Assert.Contains("课程列表共：2条记录", b.Html);
 		Assert.Contains("<td>PTX02</td><td>乙统计</td><td>统计学院</td><td>2041</td>", b.Html);
 	}
+
+	[Fact]
+	public void TrainingPlanPageChoosesSavesAndDeletesAStudentsCourses()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'S2PP', N'计划学院')");
+		Site.Sql("insert into py_kc (kcbh, kcmc, kcxf, kczxs, pybj, yxsh) values (N'PPK1', N'计划甲课', 3, 48, '1', N'S2PP'), (N'PPK2', N'计划乙课', 2, 32, '1', N'S2PP')");
+		Site.Sql("insert into py_kc_xslb (kcbh, xslb) values ('PPK1', 'PP'), ('PPK2', 'PP')");
+		Site.Sql("insert into xj (xh, xm, xsfl, xslb, yxsh, zydm, nj) values (N'PPX01', N'甲计划', '21', 'PP', N'S2PP', N'PPZ', '2042')");
+		Site.Sql("insert into py_pyfa (zydm, xsfl, nd, yxsh, kcbh, xwk, kksj) values (N'PPZ', '21', '2042', N'S2PP', N'PPK1', '1', '2')");
+		Site.Sql("insert into py_pyfa_m (zydm, xsfl, nd, yxsh, xwxf, zxf) values (N'PPZ', '21', '2042', N'S2PP', 3, 5)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Scheduling/TrainingPlanPage.aspx?id=PPX01&returnUrl=x.aspx");
+		Assert.Contains("本专业最低要求(学位分:3.0 总学分:5.0 最高学分:无限制)", b.Html);
+		b.Post(new(), "$choosekc");
+		Assert.Contains("<td>PPK2</td><td>计划乙课</td>", b.Html);
+		b.Post(new(), "$dgDatakc$ctl02$lnkChoose");
+		Assert.Contains("(共:1门,3.0分; 学位课:1门,3.0分)", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"2\">2</option>", b.Html);
+		b.Post(new() { ["dgData$ctl02$droxklx"] = "0", ["dgData$ctl02$txtbz"] = "改选" }, "$cmdAdd");
+		Assert.Contains("alert('保存成功')", b.Html);
+		Assert.Contains("(共:1门,3.0分; 学位课:0门,0分)", b.Html);
+		b.Post(new(), "$dgData$ctl02$LinkButton1");
+		Assert.Contains("(共:0门,0分; 学位课:0门,0分)", b.Html);
+
+	[Fact]
+	public void TrainingPlanPageChoosesSavesAndDeletesAStudentsCourses()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'S2PP', N'计划学院')");
+		Site.Sql("insert into py_kc (kcbh, kcmc, kcxf, kczxs, pybj, yxsh) values (N'PPK1', N'计划甲课', 3, 48, '1', N'S2PP'), (N'PPK2', N'计划乙课', 2, 32, '1', N'S2PP')");
+		Site.Sql("insert into py_kc_xslb (kcbh, xslb) values ('PPK1', 'PP'), ('PPK2', 'PP')");
+		Site.Sql("insert into xj (xh, xm, xsfl, xslb, yxsh, zydm, nj) values (N'PPX01', N'甲计划', '21', 'PP', N'S2PP', N'PPZ', '2042')");
+		Site.Sql("insert into py_pyfa (zydm, xsfl, nd, yxsh, kcbh, xwk, kksj) values (N'PPZ', '21', '2042', N'S2PP', N'PPK1', '1', '2')");
+		Site.Sql("insert into py_pyfa_m (zydm, xsfl, nd, yxsh, xwxf, zxf) values (N'PPZ', '21', '2042', N'S2PP', 3, 5)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Scheduling/TrainingPlanPage.aspx?id=PPX01&returnUrl=x.aspx");
+		Assert.Contains("本专业最低要求(学位分:3.0 总学分:5.0 最高学分:无限制)", b.Html);
+		b.Post(new(), "$choosekc");
+		Assert.Contains("<td>PPK2</td><td>计划乙课</td>", b.Html);
+		b.Post(new(), "$dgDatakc$ctl02$lnkChoose");
+		Assert.Contains("(共:1门,3.0分; 学位课:1门,3.0分)", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"2\">2</option>", b.Html);
+		b.Post(new() { ["dgData$ctl02$droxklx"] = "0", ["dgData$ctl02$txtbz"] = "改选" }, "$cmdAdd");
+		Assert.Contains("alert('保存成功')", b.Html);
+		Assert.Contains("(共:1门,3.0分; 学位课:0门,0分)", b.Html);
+		b.Post(new(), "$dgData$ctl02$LinkButton1");
+		Assert.Contains("(共:0门,0分; 学位课:0门,0分)", b.Html);
+
+	[Fact]
+	public void SupervisorSummaryCountsEachSupervisorsStudentsByYearAndExports()
+	{
+		var y = DateTime.Now.Year;
+		Site.Sql("insert into py_zy (zydm, mc) values (N'SSZ1', N'汇总专业')");
+		Site.Sql("insert into xk_dsxx (dsbh, dsxm, cszym) values (N'SSD1', N'汇总导师', N'SSZ1')");
+		Site.Sql("insert into xj (xh, xm, dsbh, status, rxrq) values (N'SSX01', N'甲', N'SSD1', '1', @p0), (N'SSX02', N'乙', N'SSD1', '1', @p1), (N'SSX03', N'丙', N'SSD1', '1', @p2), (N'SSX04', N'丁', N'SSD1', '2', @p2)",
+			new DateTime(y, 9, 1), new DateTime(y - 1, 9, 1), new DateTime(y - 3, 9, 1));
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/SupervisorSummaryPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/SupervisorSummaryPage.aspx");
+		Assert.Contains("<td>汇总专业</td><td>汇总导师</td><td>2</td><td>0</td><td>1</td><td>3</td>", b.Html);
+		Assert.Contains("<td>汇总专业</td><td>汇总导师</td><td>2</td><td>0</td><td>1</td><td>3</td><td>&nbsp;</td>", b.Post(new(), "$lnkToExcel"));
+
+	[Fact]
+	public void SupervisorSummaryCountsEachSupervisorsStudentsByYearAndExports()
+	{
+		var y = DateTime.Now.Year;
+		Site.Sql("insert into py_zy (zydm, mc) values (N'SSZ1', N'汇总专业')");
+		Site.Sql("insert into xk_dsxx (dsbh, dsxm, cszym) values (N'SSD1', N'汇总导师', N'SSZ1')");
+		Site.Sql("insert into xj (xh, xm, dsbh, status, rxrq) values (N'SSX01', N'甲', N'SSD1', '1', @p0), (N'SSX02', N'乙', N'SSD1', '1', @p1), (N'SSX03', N'丙', N'SSD1', '1', @p2), (N'SSX04', N'丁', N'SSD1', '2', @p2)",
+			new DateTime(y, 9, 1), new DateTime(y - 1, 9, 1), new DateTime(y - 3, 9, 1));
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/SupervisorSummaryPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/SupervisorSummaryPage.aspx");
+		Assert.Contains("<td>汇总专业</td><td>汇总导师</td><td>2</td><td>0</td><td>1</td><td>3</td>", b.Html);
+		Assert.Contains("<td>汇总专业</td><td>汇总导师</td><td>2</td><td>0</td><td>1</td><td>3</td><td>&nbsp;</td>", b.Post(new(), "$lnkToExcel"));
+
+	[Fact]
+	public void TeacherTimetableAnalysisShowsTheTeachersWeekAndUnscheduledClasses()
+	{
+		Site.Sql("insert into py_rkjs (jsbh, jsxm) values ('TAJ01', N'课表师')");
+		Site.Sql("insert into py_jsjbxx (jslbh, dz) values ('TAR1', N'一号楼101')");
+		Site.Sql("insert into py_kcjc (mc, sortid, sjbz) values (N'TA第一节', 911, '1')");
+		Site.Sql(@"insert into py_kkbj (termcode, bjmc, kcbh, kcmc, zjjsbh, jsbh, sksj) values (1, N'TA甲班', 'ZTA1', N'分析甲课', 'TAJ01', 'TAR1', N'星期一第一节'), (1, N'TA乙班', 'ZTA2', N'分析乙课', 'TAJ01', null, N'待定');
+			insert into py_kkbj_sj (bjid, rq, jcid, jcmc) select k.id, '2049-03-01', c.id, N'TA第一节' from py_kkbj k, py_kcjc c where k.kcbh = 'ZTA1' and c.sortid = 911");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			Assert.Contains("<a href=\"Scheduling/TeacherTimetableAnalysis.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+			b.Get("Scheduling/TeacherTimetableAnalysis.aspx");
+			Assert.Contains("alert('请选择教师!')", b.Post(new(), "btnSearch.x"));
+			b.Post(new() { ["TermDropDown"] = "1", ["TeacherCodeBox"] = "TAJ01" }, "btnSearch.x");
+			Assert.Contains("<td>星期一</td>", b.Html);
+			Assert.Contains("TA第一节</td><td>TA甲班<br>(一号楼101)<br>期一第一节<br></td>", b.Html);
+			Assert.Contains("<td>TA乙班</td><td>分析乙课</td><td>课表师</td><td>&nbsp;</td><td>待定</td>", b.Html);
+			Assert.Contains("kbcx_rkjsPrint.aspx?xq=1&", b.Post(new(), "$Linkbutton1"));
+		}
+		finally { Site.Sql("delete from py_kcjc where sortid = 911"); }
+
+	[Fact]
+	public void TeacherTimetableAnalysisShowsTheTeachersWeekAndUnscheduledClasses()
+	{
+		Site.Sql("insert into py_rkjs (jsbh, jsxm) values ('TAJ01', N'课表师')");
+		Site.Sql("insert into py_jsjbxx (jslbh, dz) values ('TAR1', N'一号楼101')");
+		Site.Sql("insert into py_kcjc (mc, sortid, sjbz) values (N'TA第一节', 911, '1')");
+		Site.Sql(@"insert into py_kkbj (termcode, bjmc, kcbh, kcmc, zjjsbh, jsbh, sksj) values (1, N'TA甲班', 'ZTA1', N'分析甲课', 'TAJ01', 'TAR1', N'星期一第一节'), (1, N'TA乙班', 'ZTA2', N'分析乙课', 'TAJ01', null, N'待定');
+			insert into py_kkbj_sj (bjid, rq, jcid, jcmc) select k.id, '2049-03-01', c.id, N'TA第一节' from py_kkbj k, py_kcjc c where k.kcbh = 'ZTA1' and c.sortid = 911");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			Assert.Contains("<a href=\"Scheduling/TeacherTimetableAnalysis.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+			b.Get("Scheduling/TeacherTimetableAnalysis.aspx");
+			Assert.Contains("alert('请选择教师!')", b.Post(new(), "btnSearch.x"));
+			b.Post(new() { ["TermDropDown"] = "1", ["TeacherCodeBox"] = "TAJ01" }, "btnSearch.x");
+			Assert.Contains("<td>星期一</td>", b.Html);
+			Assert.Contains("TA第一节</td><td>TA甲班<br>(一号楼101)<br>期一第一节<br></td>", b.Html);
+			Assert.Contains("<td>TA乙班</td><td>分析乙课</td><td>课表师</td><td>&nbsp;</td><td>待定</td>", b.Html);
+			Assert.Contains("kbcx_rkjsPrint.aspx?xq=1&", b.Post(new(), "$Linkbutton1"));
+		}
+		finally { Site.Sql("delete from py_kcjc where sortid = 911"); }
+
+	[Fact]
+	public void TeacherTimetableQueryShowsTheWeekAndTheTermListAndPrintsIt()
+	{
+		Site.Sql("insert into py_rkjs (jsbh, jsxm) values ('TQJ01', N'查询师')");
+		Site.Sql("insert into py_kcjc (mc, sortid, sjbz) values (N'TQ第一节', 921, '2')");
+		Site.Sql(@"insert into py_kkbj (termcode, bjmc, kcbh, kcmc, zjjsbh, kkfs, sksj, sfjzpk) values (1, N'TQ甲班', 'TQC1', N'查询甲课', 'TQJ01', '1', N'星期二', null), (1, N'TQ乙班', 'TQC2', N'查询乙课', 'TQJ01', '0', N'待定', null);
+			insert into py_kkbj_sj (bjid, rq, jcid, jcmc) select k.id, '2049-03-02', c.id, N'TQ第一节' from py_kkbj k, py_kcjc c where k.kcbh = 'TQC1' and c.sortid = 921");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			Assert.Contains("<a href=\"Scheduling/TeacherTimetableQuery.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+			b.Get("Scheduling/TeacherTimetableQuery.aspx");
+			Assert.Contains("alert('请选择教师!')", b.Post(new(), "btnSearch.x"));
+			b.Post(new() { ["TermDropDown"] = "1", ["TeacherCodeBox"] = "TQJ01" }, "btnSearch.x");
+			Assert.Contains("下午</td><td align=\"center\" style=\"width:20px;\">TQ第一节</td><td>TQ甲班<br>()(查询师)期二<br></td>", b.Html);
+			Assert.Contains("<td>TQ乙班</td><td>查询乙课</td><td>查询师</td><td>&nbsp;</td><td>待定</td>", b.Html);
+			b.Post(new() { ["kb"] = "TermViewRadio" }, "$TermViewRadio");
+			Assert.Contains("<td>TQ甲班</td><td>TQC1</td><td>查询甲课</td>", b.Html);
+			Assert.Contains("<td>待定</td><td>人工安排</td>", b.Html);
+			Assert.Contains("doPrint.aspx?reportID=pkqkReport')", b.Post(new(), "$Linkbutton2"));
+		}
+		finally { Site.Sql("delete from py_kcjc where sortid = 921"); }
+
+	[Fact]
+	public void TeacherTimetableQueryShowsTheWeekAndTheTermListAndPrintsIt()
+	{
+		Site.Sql("insert into py_rkjs (jsbh, jsxm) values ('TQJ01', N'查询师')");
+		Site.Sql("insert into py_kcjc (mc, sortid, sjbz) values (N'TQ第一节', 921, '2')");
+		Site.Sql(@"insert into py_kkbj (termcode, bjmc, kcbh, kcmc, zjjsbh, kkfs, sksj, sfjzpk) values (1, N'TQ甲班', 'TQC1', N'查询甲课', 'TQJ01', '1', N'星期二', null), (1, N'TQ乙班', 'TQC2', N'查询乙课', 'TQJ01', '0', N'待定', null);
+			insert into py_kkbj_sj (bjid, rq, jcid, jcmc) select k.id, '2049-03-02', c.id, N'TQ第一节' from py_kkbj k, py_kcjc c where k.kcbh = 'TQC1' and c.sortid = 921");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			Assert.Contains("<a href=\"Scheduling/TeacherTimetableQuery.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+			b.Get("Scheduling/TeacherTimetableQuery.aspx");
+			Assert.Contains("alert('请选择教师!')", b.Post(new(), "btnSearch.x"));
+			b.Post(new() { ["TermDropDown"] = "1", ["TeacherCodeBox"] = "TQJ01" }, "btnSearch.x");
+			Assert.Contains("下午</td><td align=\"center\" style=\"width:20px;\">TQ第一节</td><td>TQ甲班<br>()(查询师)期二<br></td>", b.Html);
+			Assert.Contains("<td>TQ乙班</td><td>查询乙课</td><td>查询师</td><td>&nbsp;</td><td>待定</td>", b.Html);
+			b.Post(new() { ["kb"] = "TermViewRadio" }, "$TermViewRadio");
+			Assert.Contains("<td>TQ甲班</td><td>TQC1</td><td>查询甲课</td>", b.Html);
+			Assert.Contains("<td>待定</td><td>人工安排</td>", b.Html);
+			Assert.Contains("doPrint.aspx?reportID=pkqkReport')", b.Post(new(), "$Linkbutton2"));
+		}
+		finally { Site.Sql("delete from py_kcjc where sortid = 921"); }
+
+	[Fact]
+	public void ClassroomTimetableShowsTheRoomsWeekAndItsClassList()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'S2CR', N'教室学院')");
+		Site.Sql("insert into py_jsjbxx (jslbh, dz, yxsh) values ('CRR1', N'教室楼201', N'S2CR')");
+		Site.Sql("insert into py_kcjc (mc, sortid, sjbz) values (N'CR第一节', 931, '3')");
+		Site.Sql(@"insert into py_kkbj (termcode, bjmc, kcbh, kcmc, jsbh, kkfs, sksj) values (1, N'CR甲班', 'CRC1', N'教室甲课', 'CRR1', '1', N'星期三'), (1, N'CR乙班', 'CRC2', N'教室乙课', 'CRR1', '0', N'待定');
+			insert into py_kkbj_sj (bjid, rq, jcid, jcmc) select k.id, '2049-03-03', c.id, N'CR第一节' from py_kkbj k, py_kcjc c where k.kcbh = 'CRC1' and c.sortid = 931");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			Assert.Contains("<a href=\"Scheduling/TeacherTimetablePage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+			b.Get("Scheduling/TeacherTimetablePage.aspx");
+			b.Post(new() { ["DepartmentDropDown"] = "S2CR" }, "$DepartmentDropDown");
+			Assert.Matches("<select name=\"ClassroomDropDown\" id=\"ClassroomDropDown\">\\s*<option value=\"CRR1\">教室楼201</option>\\s*</select>", b.Html);
+			b.Post(new() { ["TermDropDown"] = "1" }, "btnSearch.x");
+			Assert.Contains("晚上</td><td align=\"center\" style=\"width:20px;\">CR第一节</td><td>CR甲班<br>(教室楼201)()期三<br></td>", b.Html);
+			Assert.Contains("<td>CR乙班</td><td>教室乙课</td><td>&nbsp;</td><td>教室楼201</td><td>待定</td>", b.Html);
+			b.Post(new() { ["kb"] = "ListViewRadio" }, "$ListViewRadio");
+			Assert.Contains("<td>CR甲班</td><td>CRC1</td><td>教室甲课</td>", b.Html);
+			Assert.Contains("doPrint.aspx?reportID=pkqkReport')", b.Post(new(), "$Linkbutton2"));
+		}
+		finally { Site.Sql("delete from py_kcjc where sortid = 931"); }
+
+	[Fact]
+	public void ThesisProposalReviewPassesAndWithdrawsTheSupervisorsCategory20Topics()
+	{
+		Site.Sql("insert into jsbh_dsbh (jsbh, dsbh) select 'admin', 'DS9' where not exists (select * from jsbh_dsbh where jsbh = 'admin')");
+		foreach (var xh in new[] { "TPR01", "TPR02", "TPR03" })
+		{
+			Site.Sql("insert into xj (xh, xm, xsfl, status, dsbh) select @p0, @p1, '20', '1', dsbh from jsbh_dsbh where jsbh = 'admin'", xh, "审" + xh);
+			Site.Sql("insert into xw_lwktbgsqb (xh, lwtm, sqrq, sftg) values (@p0, @p1, '2035-03-01', '0')", xh, "题" + xh);
+		}
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/ThesisProposalReviewPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/ThesisProposalReviewPage.aspx");
+		b.Post(new() { ["StudentIdFrom"] = "TPR01", ["StudentIdTo"] = "TPR09" }, "Image2.x");
+		Assert.Contains("(共有3人)", b.Html);
+		Assert.Contains("<td>TPR01</td><td>审TPR01</td>", b.Html);
+		b.Post(new(), "$dgData$ctl02$LinkButton1");
+		Assert.Contains("(共有2人)", b.Html);
+		b.Post(new() { ["ApproveAllCheck"] = "on" }, "$ApproveAllCheck");
+		b.Post(new(), "$ApproveAllButton");
+		Assert.Contains("(共有0人)", b.Html);
+		b.Post(new() { ["drostatus"] = "1" }, "$drostatus");
+		Assert.Contains("(共有3人)", b.Html);
+		b.Post(new(), "$dgData$ctl02$LinkButton2");
+		Assert.Contains("(共有2人)", b.Html);
+
+	[Fact]
+	public void ThesisProposalReviewPassesAndWithdrawsTheSupervisorsCategory20Topics()
+	{
+		Site.Sql("insert into jsbh_dsbh (jsbh, dsbh) select 'admin', 'DS9' where not exists (select * from jsbh_dsbh where jsbh = 'admin')");
+		foreach (var xh in new[] { "TPR01", "TPR02", "TPR03" })
+		{
+			Site.Sql("insert into xj (xh, xm, xsfl, status, dsbh) select @p0, @p1, '20', '1', dsbh from jsbh_dsbh where jsbh = 'admin'", xh, "审" + xh);
+			Site.Sql("insert into xw_lwktbgsqb (xh, lwtm, sqrq, sftg) values (@p0, @p1, '2035-03-01', '0')", xh, "题" + xh);
+		}
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/ThesisProposalReviewPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/ThesisProposalReviewPage.aspx");
+		b.Post(new() { ["StudentIdFrom"] = "TPR01", ["StudentIdTo"] = "TPR09" }, "Image2.x");
+		Assert.Contains("(共有3人)", b.Html);
+		Assert.Contains("<td>TPR01</td><td>审TPR01</td>", b.Html);
+		b.Post(new(), "$dgData$ctl02$LinkButton1");
+		Assert.Contains("(共有2人)", b.Html);
+		b.Post(new() { ["ApproveAllCheck"] = "on" }, "$ApproveAllCheck");
+		b.Post(new(), "$ApproveAllButton");
+		Assert.Contains("(共有0人)", b.Html);
+		b.Post(new() { ["drostatus"] = "1" }, "$drostatus");
+		Assert.Contains("(共有3人)", b.Html);
+		b.Post(new(), "$dgData$ctl02$LinkButton2");
+		Assert.Contains("(共有2人)", b.Html);
+
+	[Fact]
+	public void TeacherInfoPageShowsAndSavesTheLoggedInTeachersOwnRecord()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'S2TI', N'教师学院')");
+		Site.Sql("insert into sys_user (userid, username, passwd, ssyx, role, status) values ('TIJ01', N'信息师', 'pw', '', '', '0') insert into t_comm_useringroup (userid, groupcode) values ('TIJ01', 'system')");
+		Site.Sql("insert into py_rkjs (jsbh, jsxm, xbm, csrq, yxsh, sjhm) values ('TIJ01', N'信息师', '2', '1980-05-06', N'S2TI', '135')");
+		var b = new Browser();
+		b.Login("TIJ01", "pw");
+		Assert.Contains("<a href=\"Scheduling/TeacherInfoPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/TeacherInfoPage.aspx");
+		Assert.Contains("value=\"信息师\"", b.Html);
+		Assert.Contains("value=\"1980-05-06\"", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"2\">女</option>", b.Html);
+		b.Post(new() { ["MobileBox"] = "13900001111", ["EmailBox"] = "ti@x.cn", ["TutorCodeBox"] = "TID1", ["GraduateMajorBox"] = "数学" }, "$cmdAdd");
+		Assert.Contains("alert('保存成功!')", b.Html);
+		b.Get("Scheduling/TeacherInfoPage.aspx");
+		Assert.Contains("value=\"13900001111\"", b.Html);
+		Assert.Contains("value=\"ti@x.cn\"", b.Html);
+		Assert.Contains("value=\"数学\"", b.Html);
+		Assert.Contains("value=\"TID1\"", b.Html);
+		Assert.Contains("value=\"1980-05-06\"", b.Html);
+		Site.Sql("delete from jsbh_dsbh where jsbh = 'TIJ01'");
 }

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scheduling-3: Scheduling pages (学生密码查询, 院系学生密码查询, 课程类别统计, 教师课程信息维护, 排课结果查询, 课程成绩录入情况查询, 课程开课设置, 公共课分班情况, 公共课分班查询, 院系课表查询, 院系总课表, 院系课表(分院), 教师个人课表 and the timetable print pages kbcx_*Print*, ...).</summary>
+/// <summary>scheduling-3: Scheduling pages (学生密码查询, 院系学生密码查询, 课程类别统计, 教师课程信息维护, 排课结果查询, 课程成绩录入情况查询, 课程开课设置, 公共课分班情况, 公共课分班查询, 院系课表查询, 院系总课表, 院系课表(分院), 教师个人课表, 开课目录查询 (its course opens in kcedit), 院系开课目录查询, 专业学位开课目录查询, 论文题目审核, 专业学位论文题目审核 (its 详细 opens ktbgshdetail), 开题结果审核 and the timetable print pages kbcx_*Print*, ...).</summary>
 [Collection("site")]
 public class Scheduling3Tests
 {
@@ -295,5 +295,142 @@ public class Scheduling3Tests
 			Assert.Contains("<td>SKD2班</td><td>SKD课二</td>", b.Html);
 		}
 		finally { DropPeriod("SKD"); }
+	}
+
+	[Fact]
+	public void CourseCatalogueListsTheDepartmentsOpenCoursesPrintsExportsAndOpensTheCourse()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('SKE', N'目录院') insert into py_rkjs (jsbh, jsxm) values ('SKET', N'孙老师')
+			insert into py_kc (kcbh, kcmc, kcywmc, kcxf, kczxs, kkjj, yxsh, jsbh, jsml, pybj, bz) values ('SKE1', N'目录课', 'Catalogue', 2, 36, '1', 'SKE', 'SKET', N'讲授', '1', N'备注甲')
+			insert into py_kc (kcbh, kcmc, yxsh, pybj) values ('SKE2', N'停开课', 'SKE', '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/kckksearch.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/kckksearch.aspx");
+		b.Post(new() { ["drpyx"] = "SKE" }, "btnSearch.x");
+		Assert.Contains("(共:1条记录)", b.Html);
+		Assert.Contains("<td>SKE1</td><td><a href=# onclick=javascript:window.open('/Scheduling/kcedit.aspx?id=SKE1&Action=view','','') >目录课</a></td><td>Catalogue</td><td>孙老师 讲授</td><td>秋季</td><td>2.0</td><td>36</td><td>&nbsp;</td><td>备注甲</td>", b.Html);
+		Assert.Contains("(共:0条记录)", b.Post(new() { ["CourseCodeBox"] = "SKE2" }, "btnSearch.x"));
+		Assert.Contains("/NsoftReport/doPrint.aspx?reportID=wjxstjReport", b.Post(new() { ["CourseCodeBox"] = "" }, "$Linkbutton1"));
+		Assert.Contains("目录课", b.Get("NsoftReport/doPrint.aspx?reportID=wjxstjReport"));
+		b.Get("Scheduling/kckksearch.aspx");
+		Assert.Matches("window.open\\('[^']*课程开课信息表.csv", b.Post(new() { ["drpyx"] = "SKE" }, "$lnkToExcel"));
+		b.Get("Scheduling/kcedit.aspx?id=SKE1&Action=view");
+		Assert.Contains("value=\"目录课\" readonly=\"ReadOnly\" name=\"CourseNameBox\"", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"SKE\">目录院</option>", b.Html);
+	}
+
+	[Fact]
+	public void CourseEditAddsACourseWithItsStudentTypesChangesItAndRefusesATakenCode()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('SKF', N'编辑院') insert into dm_xslb (xslbm, xslb, xsfl) values ('SKF', N'编辑类', '20')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Scheduling/kcedit.aspx");
+		var type = Regex.Match(b.Html, "name=\"(StudentTypeList\\$\\d+)\" /><label for=\"StudentTypeList_\\d+\">编辑类").Groups[1].Value;
+		b.Post(new() { ["CourseCodeBox"] = "SKF1", ["CourseNameBox"] = "新课程", ["txtYXSH"] = "SKF", ["CourseCreditBox"] = "3", ["CourseHoursBox"] = "54", [type] = "on" }, "$cmdAdd");
+		Assert.Contains("alert('保存成功！')", b.Html);
+		Assert.Contains("保存出错!", b.Post(new() { ["CourseCodeBox"] = "SKF1", ["CourseNameBox"] = "重复" }, "$cmdAdd"));
+		b.Get("Scheduling/kcedit.aspx?id=SKF1");
+		Assert.Contains("value=\"3.0\"", b.Html);
+		Assert.Matches("checked=\"checked\" /><label for=\"StudentTypeList_\\d+\">编辑类", b.Html);
+		b.Post(new() { ["CourseNameBox"] = "改名课程" }, "$cmdAdd");
+		Assert.Contains("value=\"改名课程\"", b.Get("Scheduling/kcedit.aspx?id=SKF1"));
+	}
+
+	[Fact]
+	public void DepartmentAndProfessionalCourseCataloguesListTheOpenCourses()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('SKG', N'院目录') insert into dm_xslb (xslbm, xslb, xsfl) values ('SKG', N'专学类', '20')
+			insert into py_kc (kcbh, kcmc, kcxf, yxsh, pybj) values ('SKG1', N'专学课', 2, 'SKG', '1'), ('SKG2', N'学术课', 3, 'SKG', '1'), ('SKG3', N'停课', 1, 'SKG', '0')
+			insert into py_kc_xslb (kcbh, xslb) values ('SKG1', 'SKG')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		var menu = b.Get("leftmenu.aspx?ma=12");
+		Assert.Contains("<a href=\"Scheduling/kckksearch_yx.aspx\" target=\"main\">", menu);
+		Assert.Contains("<a href=\"Scheduling/kckksearch_fxls.aspx\" target=\"main\">", menu);
+		b.Get("Scheduling/kckksearch_yx.aspx");
+		b.Post(new() { ["drpyx"] = "SKG" }, "btnSearch.x");
+		Assert.Contains("(共:2条记录)", b.Html);
+		Assert.Contains("<td>SKG1</td><td>专学课</td>", b.Html);
+		Assert.Contains("(共:1条记录)", b.Post(new() { ["CourseCodeBox"] = "SKG2" }, "btnSearch.x"));
+		Assert.Contains("/NsoftReport/doPrint.aspx?reportID=wjxstjReport", b.Post(new(), "$Linkbutton1"));
+		b.Get("Scheduling/kckksearch_fxls.aspx");
+		b.Post(new() { ["drpyx"] = "SKG" }, "btnSearch.x");
+		Assert.Contains("(共:1条记录)", b.Html);
+		Assert.Contains("<td>SKG1</td><td>专学课</td>", b.Html);
+		Assert.Matches("window.open\\('[^']*课程开课信息表.csv", b.Post(new(), "$lnkToExcel"));
+	}
+
+	[Fact]
+	public void TopicReviewPassesOneAndAllAndSendsOneBack()
+	{
+		Site.Sql("delete from jsbh_dsbh where jsbh = 'admin'");
+		Site.Sql(@"insert into xj (xh, xm, xsfl, yxsh) values ('SKH1', N'审一', '10', 'SKH'), ('SKH2', N'审二', '11', 'SKH'), ('SKH3', N'审三', '20', 'SKH')
+			insert into xw_lwktbgsqb (xh, lwtm, sqrq, sftg) values ('SKH1', N'题目一', '2034-03-01', '0'), ('SKH2', N'题目二', '2034-03-02', '0'), ('SKH3', N'题目三', '2034-03-03', '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/ktbgsh.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/ktbgsh.aspx");
+		b.Post(new() { ["StudentIdFromBox"] = "SKH1", ["StudentIdToBox"] = "SKH3" }, "Image2.x");
+		Assert.Contains("(共有2人)", b.Html);	// 学术学位 (xsfl 10, 11) only
+		Assert.Contains("<td>SKH1</td><td>审一</td>", b.Html);
+		Assert.DoesNotContain("<td>SKH3</td>", b.Html);
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl02\$LinkButton1").Value);
+		Assert.Contains("(共有1人)", b.Html);
+		b.Post(new(), "$ApproveAllButton");
+		Assert.Contains("(共有0人)", b.Html);
+		b.Post(new() { ["drostatus"] = "1" }, "$drostatus");
+		Assert.Contains("(共有2人)", b.Html);
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl02\$LinkButton3").Value);
+		Assert.Contains("(共有1人)", b.Html);
+		Assert.Contains("(共有1人)", b.Post(new() { ["drostatus"] = "0" }, "$drostatus"));
+	}
+
+	[Fact]
+	public void ProfessionalTopicReviewPassesTheTopicAndShowsItsDetail()
+	{
+		Site.Sql("delete from jsbh_dsbh where jsbh = 'admin'");
+		Site.Sql(@"insert into xj (xh, xm, xsfl, yxsh) values ('SKI1', N'专一', '20', 'SKI'), ('SKI2', N'学二', '10', 'SKI')
+			insert into xw_lwktbgsqb (xh, lwtm, sqrq, sftg, xtyj) values ('SKI1', N'专题目', '2034-03-01', '0', N'依据甲'), ('SKI2', N'学题目', '2034-03-01', '0', null)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/ktbgsh_fxls_dradatra.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/ktbgsh_fxls_dradatra.aspx");
+		b.Post(new() { ["txtxh1"] = "SKI1", ["txtxh2"] = "SKI2" }, "Image2.x");
+		Assert.Contains("(共有1人)", b.Html);
+		Assert.Contains("<td>SKI1</td><td>专一</td>", b.Html);
+		Assert.Contains("window.open('ktbgshdetail.aspx?xh=SKI1'", b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl02\$LinkButton2").Value));
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl02\$LinkButton1").Value);
+		Assert.Contains("(共有0人)", b.Html);
+		Assert.Contains("(共有1人)", b.Post(new() { ["drostatus"] = "1" }, "$drostatus"));
+		b.Get("Scheduling/ktbgshdetail.aspx?xh=SKI1");
+		Assert.Contains("value=\"专题目\" name=\"txtlwtm\"", b.Html);
+		Assert.Contains("依据甲</textarea>", b.Html);
+		Assert.Contains("window.close()", b.Post(new(), "$lnkExit"));
+	}
+
+	[Fact]
+	public void OpeningResultReviewOpensTheTopicAndSendsOneBack()
+	{
+		Site.Sql("delete from jsbh_dsbh where jsbh = 'admin'");
+		Site.Sql(@"insert into xj (xh, xm, xsfl, yxsh, status) values ('SKJ1', N'开一', '10', 'SKJ', '1'), ('SKJ2', N'开二', '11', 'SKJ', '1'), ('SKJ3', N'开三', '10', 'SKJ', '0')
+			insert into xw_lwktbgsqb (xh, lwtm, sqrq, sftg, pyyj) values ('SKJ1', N'开题一', '2034-03-01', '1', N'评阅意见甲乙丙'), ('SKJ2', N'开题二', '2034-03-01', '1', null), ('SKJ3', N'开题三', '2034-03-01', '1', null)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/ktbgktjgsh_dradatra.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/ktbgktjgsh_dradatra.aspx");
+		b.Post(new() { ["StudentIdFromBox"] = "SKJ1", ["StudentIdToBox"] = "SKJ3" }, "Image2.x");
+		Assert.Contains("(共有2人)", b.Html);	// students in school (status 1) only
+		Assert.Contains("<td>评阅意见甲...</td>", b.Html);
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl02\$LinkButton1").Value);
+		Assert.Contains("(共有1人)", b.Html);
+		b.Post(new(), "$ApproveAllButton");
+		Assert.Contains("(共有0人)", b.Html);
+		b.Post(new() { ["drostatus"] = "2" }, "$drostatus");
+		Assert.Contains("(共有2人)", b.Html);
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl02\$LinkButton3").Value);
+		Assert.Contains("(共有1人)", b.Html);
+		Site.Sql("delete from py_ktbg where xh in ('SKJ1', 'SKJ2')");
 	}
 }
