@@ -96,5 +96,6 @@ CREATE TABLE xj_dataimp (
 	rdrq datetime NULL,	-- 入党日期
 	sflxry char(1) NULL,
 	sfydwwp char(1) NULL,
-	bz nvarchar(500) NULL
+	bz nvarchar(500) NULL,
+	gdlxm nvarchar(10) NULL
 )

@@ -8,9 +8,7 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 
 using GmisData;
-using NGB;
 using LogicLayer;
-using Nsoft.Pages;
 using Nsoft.Common;
 
 namespace Gmis.Degree

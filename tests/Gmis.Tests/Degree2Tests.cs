@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>degree-2: xwsb_gxjszzjs (高校教师在职硕士学位上报, an UltraWebGrid that pages, DBF export); yxxwlw_ss, yxxwlw_bs (优秀硕士/博士学位论文审核), yxlwsq, yxlwsqPrint (an application and its print); fwhcltj, fwhcltjprint (分委员会讨论材料统计 and its print); fwhcltj_xslwcgSearch (a student's papers and awards); dyxwsbPrint (DegreeDeclarationPage's print); xslwkgl (学生论文库管理); hzgjpPrint, hzgjpPrint1 (汇总表决票打印); xw_syjdsprint, xw_syjdsprint1 (学位授予决定书打印); fxlsxwsh (专业学位论文审核); xwwyhglxwtljkb (学位委员会讨论结果); zybjpprint, zybjpprint1 (专业表决票打印); fwhtlclcx (分委员会讨论结果查询); fwhtlxxxg (分委员会讨论学生清单); xwsbinfolist (学位上报信息, opening each student's form by kind: xwsb_xlssEdit, xwsb_tdxlssEdit; xwsb_xlssView, the master's form read only); xslwkgllist (a paper at a time from a query in Session, which no page sets); fwhtlxwjkhzb, xwwyhglxwtljkbprint (校学位委员会讨论学位简况表 and its print); xwhtlxwhzbprint (a summary print of a batch in Session, which no page sets); xwhtljgSearch (校学位委员会讨论结果查询, sending a student back); zyxws_dbtljgsh (专业学位答辩讨论结果审核); ktbgsh_edit, ktbgsh_edit1 (a thesis proposal's review form); fwhlrxx, fwhlrxxedit (分委员会讨论信息录入 and its form); fwhtlgjscedit (a discussion result's change form); fwhclcxmx (a student's discussion material, read only); xwzinfoprint, xwzinfoprint1 (学位证书打印 and the certificates).</summary>
+/// <summary>degree-2: xwsb_gxjszzjs (高校教师在职硕士学位上报, an UltraWebGrid that pages, DBF export); yxxwlw_ss, yxxwlw_bs (优秀硕士/博士学位论文审核), yxlwsq, yxlwsqPrint (an application and its print); fwhcltj, fwhcltjprint (分委员会讨论材料统计 and its print); fwhcltj_xslwcgSearch (a student's papers and awards); dyxwsbPrint (DegreeDeclarationPage's print); xslwkgl (学生论文库管理); hzgjpPrint, hzgjpPrint1 (汇总表决票打印); xw_syjdsprint, xw_syjdsprint1 (学位授予决定书打印); fxlsxwsh (专业学位论文审核); xwwyhglxwtljkb (学位委员会讨论结果); zybjpprint, zybjpprint1 (专业表决票打印); fwhtlclcx (分委员会讨论结果查询); fwhtlxxxg (分委员会讨论学生清单); xwsbinfolist (学位上报信息, opening each student's form by kind: xwsb_xlssEdit, xwsb_tdxlssEdit; xwsb_xlssView, the master's form read only; xwsb_xlbsEdit, xwsb_tdxlbsEdit, xwsb_zyxwEdit; xwsb_gdxxjsEdit, the college teacher's form, opened by number); xslwkgllist (a paper at a time from a query in Session, which no page sets); fwhtlxwjkhzb, xwwyhglxwtljkbprint (校学位委员会讨论学位简况表 and its print); xwhtlxwhzbprint (a summary print of a batch in Session, which no page sets); xwhtljgSearch (校学位委员会讨论结果查询, sending a student back); zyxws_dbtljgsh (专业学位答辩讨论结果审核); ktbgsh_edit, ktbgsh_edit1 (a thesis proposal's review form); fwhlrxx, fwhlrxxedit (分委员会讨论信息录入 and its form); fwhtlgjscedit (a discussion result's change form); fwhclcxmx (a student's discussion material, read only); xwzinfoprint, xwzinfoprint1 (学位证书打印 and the certificates).</summary>
 [Collection("site")]
 public class Degree2Tests
 {
@@ -563,5 +563,37 @@ public class Degree2Tests
 		Assert.Contains("证书编号: D2NZH002", b.Html);
 		Assert.DoesNotContain("D2NZH001", b.Html);
 		Assert.DoesNotContain("证书编号", b.Get("Degree/xwzinfoprint1.aspx?zsmb=1&xwlx=D2N"));
+	}
+
+	[Fact]
+	public void OpensTheDoctorsAndProfessionalDegreeReportFormsByKindAndSavesThem()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('D2U', N'博报学院')");
+		Site.Sql("insert into dm_gdlx (gdlxm, gdlx) values ('D2U', N'博报攻读')");
+		foreach (var (xh, xsfl, xslb) in new[] { ("D2U01", "11", "2"), ("D2U02", "31", "61"), ("D2U03", "20", "21"), ("D2U04", "10", "65") })
+			Site.Sql("insert into xj (xh, xm, xb, yxsh, xsfl, xslb) values (@p0, @p1, N'男', 'D2U', @p2, @p3)", xh, "博" + xh, xsfl, xslb);
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		foreach (var (row, page, xh) in new[] { ("01", "xwsb_xlbsEdit", "D2U01"), ("02", "xwsb_tdxlbsEdit", "D2U02"), ("03", "xwsb_zyxwEdit", "D2U03") })
+		{
+			b.Get("Degree/xwsbinfolist.aspx");
+			b.Post(new() { ["SearchYxZy1$drpyx"] = "D2U" }, "$SearchYxZy1$drpyx");
+			b.Post(new(), "$cmdQuery");
+			b.Post(new(), "$dgData$ctl" + row + "$lnkEdit");
+			Assert.Contains(page + ".aspx?xh=" + xh, b.Url.ToString());
+			Assert.Contains("value=\"博" + xh + "\" name=\"txtxm\"", b.Html);
+			b.Post(new() { ["txtbz"] = page + "备注" }, "$cmdAdd");
+			Assert.EndsWith("Degree/xwsbinfolist.aspx", b.Url.ToString());
+			Assert.Contains("value=\"" + page + "备注\"", b.Get("Degree/" + page + ".aspx?xh=" + xh));
+		}
+		b.Get("Degree/xwsb_xlbsEdit.aspx?xh=D2U01");
+		b.Post(new() { ["drpgdlx"] = "D2U" }, "$cmdAdd");
+		Assert.Contains("<option selected=\"selected\" value=\"D2U\">博报攻读</option>", b.Get("Degree/xwsb_xlbsEdit.aspx?xh=D2U01"));
+		b.Get("Degree/xwsb_gdxxjsEdit.aspx?xh=D2U04");
+		Assert.Contains("value=\"博D2U04\" name=\"txtxm\"", b.Html);
+		b.Post(new() { ["txtbz"] = "教师备注" }, "$cmdAdd");
+		Assert.Contains("value=\"教师备注\"", b.Get("Degree/xwsb_gdxxjsEdit.aspx?xh=D2U04"));
+		b.Post(new(), "$linkExit");
+		Assert.EndsWith("Degree/xwsbinfolist.aspx", b.Url.ToString());
 	}
 }

@@ -1,0 +1,37 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Gmis.Degree.xwsb_xlbsEdit" %>
+<%@ Register TagPrefix="igtxt" Namespace="Infragistics.WebUI.WebDataInput" Assembly="Infragistics.WebUI" %>
+<html><head><title>学历博士学位上报信息</title></head>
+<body>
+<form id="Form1" method="post" runat="server">
+<asp:ValidationSummary id="valSum" runat="server" ShowMessageBox="True" ShowSummary="False" />
+<table>
+<tr><td>学校代码</td><td><asp:Label id="lblxxdm" runat="server" /></td><td>培养单位码</td><td><asp:Label id="lblpydwm" runat="server" /></td></tr>
+<tr><td>学位码</td><td><asp:Label id="lblxwm" runat="server" /></td><td>学科门类码</td><td><asp:Label id="lblxkmlm" runat="server" /></td></tr>
+<tr><td>一级学科码</td><td><asp:Label id="lblyjxkm" runat="server" /></td><td>二级学科码</td><td><asp:Label id="lblejxkm" runat="server" /></td></tr>
+<tr><td>自主设置专业名称</td><td><asp:Label id="lblzzszzymc" runat="server" /></td><td>姓名</td><td><asp:TextBox id="txtxm" runat="server" /></td></tr>
+<tr><td>姓名拼音</td><td><asp:TextBox id="txtxmpy" runat="server" /></td><td>性别</td><td><asp:DropDownList id="drpxbm" runat="server"><asp:ListItem Value="1">男</asp:ListItem><asp:ListItem Value="2">女</asp:ListItem></asp:DropDownList></td></tr>
+<tr><td>民族</td><td><asp:DropDownList id="drpmzm" runat="server"></asp:DropDownList></td><td>国别</td><td><asp:DropDownList id="drpgbm" runat="server"></asp:DropDownList></td></tr>
+<tr><td>政治面貌</td><td><asp:DropDownList id="drpzzmmm" runat="server"></asp:DropDownList></td><td>证件类型</td><td><asp:DropDownList id="drpzjlx" runat="server"></asp:DropDownList></td></tr>
+<tr><td>证件号码</td><td><asp:TextBox id="txtzjhm" runat="server" /></td><td>出生日期</td><td><igtxt:WebDateTimeEdit id="txtcsrq" runat="server" /></td></tr>
+<tr><td>生源所在地</td><td><asp:DropDownList id="drphkszssm" runat="server"></asp:DropDownList></td><td>学号</td><td><asp:TextBox id="txtxh" runat="server" /></td></tr>
+<tr><td>学生类别</td><td><asp:DropDownList id="drpxslb" runat="server"></asp:DropDownList></td><td>录取类别</td><td><asp:DropDownList id="drplqlb" runat="server"></asp:DropDownList></td></tr>
+<tr><td>学习方式</td><td><asp:DropDownList id="drpxxfs" runat="server"></asp:DropDownList></td><td>攻读类型</td><td><asp:DropDownList id="drpgdlx" runat="server"></asp:DropDownList></td></tr>
+<tr><td>入学日期</td><td><igtxt:WebDateTimeEdit id="txtrxrq" runat="server" /></td><td>导师</td><td><asp:DropDownList id="drpdsxm" runat="server"></asp:DropDownList></td></tr>
+<tr><td>导师职称</td><td><asp:DropDownList id="drpjszc" runat="server"></asp:DropDownList></td><td>毕业证号</td><td><asp:TextBox id="txtbyzh" runat="server" /></td></tr>
+<tr><td>毕业日期</td><td><igtxt:WebDateTimeEdit id="txtbyrq" runat="server" /></td><td>学位证书号</td><td><asp:TextBox id="txtxwzsh" runat="server" /></td></tr>
+<tr><td>获学位日期</td><td><igtxt:WebDateTimeEdit id="txthxwrq" runat="server" /></td><td>是否硕博连读</td><td><asp:DropDownList id="drpsfyjsy" runat="server"><asp:ListItem Value="否">否</asp:ListItem><asp:ListItem Value="是">是</asp:ListItem></asp:DropDownList></td></tr>
+<tr><td>最后学历</td><td><asp:DropDownList id="drpzhxl" runat="server"></asp:DropDownList></td><td>本科毕业学校</td><td><asp:DropDownList id="drpbkbyxx" runat="server"></asp:DropDownList></td></tr>
+<tr><td>获学士学位学校</td><td><asp:DropDownList id="drpxsxwxx" runat="server"></asp:DropDownList></td><td>学士学位门类</td><td><asp:DropDownList id="drphxmlm" runat="server"></asp:DropDownList></td></tr>
+<tr><td>学士学位专业</td><td><asp:DropDownList id="drphxzydm" runat="server"></asp:DropDownList></td><td>获学士学位日期</td><td><igtxt:WebDateTimeEdit id="txthxxwrq" runat="server" /></td></tr>
+<tr><td>硕士毕业学校</td><td><asp:DropDownList id="drpssbyxxdm" runat="server"></asp:DropDownList></td><td>获硕士学位学校</td><td><asp:DropDownList id="drpssxwxxdm" runat="server"></asp:DropDownList></td></tr>
+<tr><td>硕士学位门类</td><td><asp:DropDownList id="drphsmlm" runat="server"></asp:DropDownList></td><td>硕士学位专业</td><td><asp:DropDownList id="drphszydm" runat="server"></asp:DropDownList></td></tr>
+<tr><td>获硕士学位日期</td><td><igtxt:WebDateTimeEdit id="txthsxwrq" runat="server" /></td><td>论文题目</td><td><asp:TextBox id="txtxwlwtm" runat="server" /></td></tr>
+<tr><td>论文主题词</td><td><asp:TextBox id="txtlwztc" runat="server" /></td><td>论文类型</td><td><asp:DropDownList id="drplwlx" runat="server"></asp:DropDownList></td></tr>
+<tr><td>论文选题来源</td><td><asp:DropDownList id="drplwxtly" runat="server"></asp:DropDownList></td><td>论文开始日期</td><td><igtxt:WebDateTimeEdit id="txtlwksrq" runat="server" /></td></tr>
+<tr><td>论文答辩日期</td><td><igtxt:WebDateTimeEdit id="txtlwdbrq" runat="server" /></td><td>就业单位性质</td><td><asp:DropDownList id="drpjydwxzm" runat="server"></asp:DropDownList></td></tr>
+<tr><td>毕业去向</td><td><asp:DropDownList id="drpqx" runat="server"></asp:DropDownList></td><td>档案接收单位所在地</td><td><asp:DropDownList id="drpjydwss" runat="server"></asp:DropDownList></td></tr>
+<tr><td>工作性质</td><td><asp:DropDownList id="drpgzxz" runat="server"></asp:DropDownList></td><td>备注</td><td><asp:TextBox id="txtbz" runat="server" /></td></tr>
+</table>
+<asp:LinkButton id="cmdAdd" runat="server">保存</asp:LinkButton> <asp:LinkButton id="linkExit" runat="server" CausesValidation="False">返回</asp:LinkButton>
+</form>
+</body></html>
