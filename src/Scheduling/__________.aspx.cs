@@ -6,7 +6,6 @@ using System.Web.UI.HtmlControls;
 using GmisData;
 using LogicLayer;
 using Belbedor.Common;
-using Belbedor.Cache;
 
 
 namespace Gmis.Scheduling
