@@ -21,7 +21,7 @@ namespace Gmis.Scheduling
 		protected System.Web.UI.WebControls.LinkButton cmdRefresh;
 		protected System.Web.UI.WebControls.HyperLink lnkExit;
 		protected System.Web.UI.WebControls.DataGrid dgData;
-		protected Gmis.Comn.skins.SearchYx SearchYx1;
+		protected Gmis.SearchYx SearchYx1;
 
 
 		private void Page_Load(object sender, System.EventArgs e)
