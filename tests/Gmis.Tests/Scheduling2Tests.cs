@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scheduling-2: Scheduling pages (英语归档成绩查询, 教师密码查询, 教学实践院系审核 jxsjshlist/jxsjsh, 教学实践导师审核 jxsjshlist_dssh/jxsjsh_ds, 任课教师排课冲突 TeacherTimetablePage2/TeacherTimetableEditPage, 任课教师信息 StaffEntryPage, 导师所带学生信息 dssdXsInfor, 教师任务书 jsrws/jsrwsprint, 培养计划学生(30类) TrainingPlanCategory30Page, 培养计划学生(20类) TrainingPlanCategory20Page, 培养计划学生(12、13类) TrainingPlanCategory12Page, 未提交培养计划查询 UntrainingPlanQuery, 培养计划课程统计 TrainingPlanStatisticsPage/TrainingPlanDetailPage, 学生培养计划 TrainingPlanPage, 导师指导学生汇总 SupervisorSummaryPage, 教师课表分析 TeacherTimetableAnalysis, 教师课表查询 TeacherTimetableQuery, 教室课表查询 TeacherTimetablePage, 开题报告审核(20类) ThesisProposalReviewPage, 教师个人信息 TeacherInfoPage, 英语免修管理 __________ (englishNoStudy), 计算机免修管理 jsjNoStudy, ...).</summary>
+/// <summary>scheduling-2: Scheduling pages (英语归档成绩查询, 教师密码查询, 教学实践院系审核 jxsjshlist/jxsjsh, 教学实践导师审核 jxsjshlist_dssh/jxsjsh_ds, 任课教师排课冲突 TeacherTimetablePage2/TeacherTimetableEditPage, 任课教师信息 StaffEntryPage, 导师所带学生信息 dssdXsInfor, 教师任务书 jsrws/jsrwsprint, 培养计划学生(30类) TrainingPlanCategory30Page, 培养计划学生(20类) TrainingPlanCategory20Page, 培养计划学生(12、13类) TrainingPlanCategory12Page, 未提交培养计划查询 UntrainingPlanQuery, 培养计划课程统计 TrainingPlanStatisticsPage/TrainingPlanDetailPage, 学生培养计划 TrainingPlanPage, 导师指导学生汇总 SupervisorSummaryPage, 教师课表分析 TeacherTimetableAnalysis, 教师课表查询 TeacherTimetableQuery, 教室课表查询 TeacherTimetablePage, 开题报告审核(20类) ThesisProposalReviewPage, 教师个人信息 TeacherInfoPage, 英语免修管理 __________ (englishNoStudy), 计算机免修管理 jsjNoStudy, 学位英语免修学分生成 englishCreditGen, ...).</summary>
 [Collection("site")]
 public class Scheduling2Tests
 {
@@ -634,4 +634,50 @@ public class Scheduling2Tests
 		b.Post(new(), "$dgData$ctl02$LinkButton2");
 		Assert.Contains("记录数共有：(1)条", b.Html);
 		Assert.Contains(">JNX02</span>", b.Html);
+
+	[Fact]
+	public void JsjNoStudyGrantsAndWithdrawsComputerExemptions()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'S2JN', N'计免学院')");
+		Site.Sql("insert into xj (xh, xm, xsfl, yxsh, nj) values (N'JNX01', N'甲计', '11', N'S2JN', '2044'), (N'JNX02', N'乙计', '11', N'S2JN', '2044')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/jsjNoStudy.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/jsjNoStudy.aspx");
+		b.Post(new() { ["drpnj"] = "2044", ["SearchYx1$drpyx"] = "S2JN" }, "btnSearch.x");
+		Assert.Contains("记录数共有：(2)条", b.Html);
+		b.Post(new(), "$dgData$ctl02$LinkButton1");
+		Assert.Contains("记录数共有：(1)条", b.Html);
+		Assert.Contains("该学号不正确", b.Post(new() { ["txtxh1"] = "JNX99" }, "btnInsert.x"));
+		Assert.Contains("alert('保存成功!')", b.Post(new() { ["txtxh1"] = "JNX02" }, "btnInsert.x"));
+		b.Post(new() { ["dlistmxzt"] = "0" }, "btnSearch.x");
+		Assert.Contains("记录数共有：(2)条", b.Html);
+		b.Post(new(), "$dgData$ctl02$LinkButton2");
+		Assert.Contains("记录数共有：(1)条", b.Html);
+		Assert.Contains(">JNX02</span>", b.Html);
+
+	[Fact]
+	public void EnglishCreditGenGivesTheGradesExemptStudentsTheirCredit()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'S2EC', N'英分学院')");
+		Site.Sql("insert into xj (xh, xm, xsfl, yxsh, nj) values (N'ECX01', N'甲英', '11', N'S2EC', '2045'), (N'ECX02', N'乙英', '11', N'S2EC', '2045')");
+		Site.Sql("insert into py_kc (kcbh, kcmc, kcxf) values (N'ECK1', N'学位英语', 3)");
+		Site.Sql("insert into py_xsyymxmd values (N'ECX01', N'ECK1', '2'), (N'ECX02', N'ECK1', '2')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/englishCreditGen.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/englishCreditGen.aspx");
+		Assert.Contains("alert('请选择年级')", b.Post(new(), "button1"));
+		b.Post(new() { ["drpnj"] = "2045" }, "btnSearch.x");
+		Assert.Contains("记录数共有：(2)条", b.Html);
+		Site.Sql("update syspara set yymxkcbh = 'ECK1'");
+		try
+		{
+			Assert.Contains("学位英语免修学分生成完毕！", b.Post(new(), "button1"));
+			Site.Sql("if (select count(*) from py_cj where kcbh = 'ECK1' and kcxf = 3 and bz = N'免修' and xh in ('ECX01', 'ECX02')) <> 2 raiserror('no credit', 16, 1)");
+			b.Post(new(), "$dgData$ctl02$LinkButton1");
+			Assert.Contains("记录数共有：(1)条", b.Html);
+			Site.Sql("if exists (select * from py_cj where xh = 'ECX01') raiserror('credit left', 16, 1)");
+		}
+		finally { Site.Sql("update syspara set yymxkcbh = null"); }
 }
