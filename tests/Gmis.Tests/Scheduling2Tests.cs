@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scheduling-2: Scheduling pages (英语归档成绩查询, 教师密码查询, 教学实践院系审核 jxsjshlist/jxsjsh, 教学实践导师审核 jxsjshlist_dssh/jxsjsh_ds, 任课教师排课冲突 TeacherTimetablePage2/TeacherTimetableEditPage, 任课教师信息 StaffEntryPage, 导师所带学生信息 dssdXsInfor, 教师任务书 jsrws/jsrwsprint, 培养计划学生(30类) TrainingPlanCategory30Page, 培养计划学生(20类) TrainingPlanCategory20Page, 培养计划学生(12、13类) TrainingPlanCategory12Page, 未提交培养计划查询 UntrainingPlanQuery, 培养计划课程统计 TrainingPlanStatisticsPage/TrainingPlanDetailPage, 学生培养计划 TrainingPlanPage, 导师指导学生汇总 SupervisorSummaryPage, 教师课表分析 TeacherTimetableAnalysis, 教师课表查询 TeacherTimetableQuery, 教室课表查询 TeacherTimetablePage, 开题报告审核(20类) ThesisProposalReviewPage, 教师个人信息 TeacherInfoPage, 英语免修管理 __________ (englishNoStudy), 计算机免修管理 jsjNoStudy, 学位英语免修学分生成 englishCreditGen, ...).</summary>
+/// <summary>scheduling-2: Scheduling pages (英语归档成绩查询, 教师密码查询, 教学实践院系审核 jxsjshlist/jxsjsh, 教学实践导师审核 jxsjshlist_dssh/jxsjsh_ds, 任课教师排课冲突 TeacherTimetablePage2/TeacherTimetableEditPage, 任课教师信息 StaffEntryPage, 导师所带学生信息 dssdXsInfor, 教师任务书 jsrws/jsrwsprint, 培养计划学生(30类) TrainingPlanCategory30Page, 培养计划学生(20类) TrainingPlanCategory20Page, 培养计划学生(12、13类) TrainingPlanCategory12Page, 未提交培养计划查询 UntrainingPlanQuery, 培养计划课程统计 TrainingPlanStatisticsPage/TrainingPlanDetailPage, 学生培养计划 TrainingPlanPage, 导师指导学生汇总 SupervisorSummaryPage, 教师课表分析 TeacherTimetableAnalysis, 教师课表查询 TeacherTimetableQuery, 教室课表查询 TeacherTimetablePage, 开题报告审核(20类) ThesisProposalReviewPage, 教师个人信息 TeacherInfoPage, 英语免修管理 __________ (englishNoStudy), 计算机免修管理 jsjNoStudy, 学位英语免修学分生成 englishCreditGen, 计算机免修学分生成 jsjCreditGen, ...).</summary>
 [Collection("site")]
 public class Scheduling2Tests
 {
@@ -680,4 +680,48 @@ public class Scheduling2Tests
 			Site.Sql("if exists (select * from py_cj where xh = 'ECX01') raiserror('credit left', 16, 1)");
 		}
 		finally { Site.Sql("update syspara set yymxkcbh = null"); }
+
+	[Fact]
+	public void EnglishCreditGenGivesTheGradesExemptStudentsTheirCredit()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'S2EC', N'英分学院')");
+		Site.Sql("insert into xj (xh, xm, xsfl, yxsh, nj) values (N'ECX01', N'甲英', '11', N'S2EC', '2045'), (N'ECX02', N'乙英', '11', N'S2EC', '2045')");
+		Site.Sql("insert into py_kc (kcbh, kcmc, kcxf) values (N'ECK1', N'学位英语', 3)");
+		Site.Sql("insert into py_xsyymxmd values (N'ECX01', N'ECK1', '2'), (N'ECX02', N'ECK1', '2')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/englishCreditGen.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/englishCreditGen.aspx");
+		Assert.Contains("alert('请选择年级')", b.Post(new(), "button1"));
+		b.Post(new() { ["drpnj"] = "2045" }, "btnSearch.x");
+		Assert.Contains("记录数共有：(2)条", b.Html);
+		Site.Sql("update syspara set yymxkcbh = 'ECK1'");
+		try
+		{
+			Assert.Contains("学位英语免修学分生成完毕！", b.Post(new(), "button1"));
+			Site.Sql("if (select count(*) from py_cj where kcbh = 'ECK1' and kcxf = 3 and bz = N'免修' and xh in ('ECX01', 'ECX02')) <> 2 raiserror('no credit', 16, 1)");
+			b.Post(new(), "$dgData$ctl02$LinkButton1");
+			Assert.Contains("记录数共有：(1)条", b.Html);
+			Site.Sql("if exists (select * from py_cj where xh = 'ECX01') raiserror('credit left', 16, 1)");
+		}
+		finally { Site.Sql("update syspara set yymxkcbh = null"); }
+
+	[Fact]
+	public void JsjCreditGenGivesTheGradesExemptStudentsTheirCredit()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'S2JC', N'计分学院')");
+		Site.Sql("insert into xj (xh, xm, xsfl, yxsh, nj) values (N'JCX01', N'甲算', '11', N'S2JC', '2046')");
+		Site.Sql("insert into py_jsjmxmd values (N'JCX01', 'c99900011', null)");
+		Site.Sql("if not exists (select * from py_kc where kcbh = 'c99900011') insert into py_kc (kcbh, kcmc, kcxf) values ('c99900011', N'计算机基础', 2)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/jsjCreditGen.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/jsjCreditGen.aspx");
+		b.Post(new() { ["GradeDropDown"] = "2046" }, "btnSearch.x");
+		Assert.Contains("记录数共有：(1)条", b.Html);
+		Assert.Contains("<td>甲算</td><td>计分学院</td>", b.Html);
+		Assert.Contains("计算机免修学分生成完毕！", b.Post(new(), "button1"));
+		Site.Sql("if not exists (select * from py_cj where xh = 'JCX01' and kcbh = 'c99900011' and kcxf = 2) raiserror('no credit', 16, 1)");
+		b.Post(new(), "$dgData$ctl02$LinkButton1");
+		Assert.Contains("记录数共有：(0)条", b.Html);
 }
