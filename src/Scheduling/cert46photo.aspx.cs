@@ -37,10 +37,10 @@ namespace Gmis.Scheduling
                 DataTable dt = SqlData.ExecuteDataset(GmisData.DbConfig.GetSetting(),CommandType.Text, "select * from xj where xh='" + Nsoft.Common.PageBase.ts.IsNull(Request.QueryString["xh"], "").ToString().Replace("'", "''") + "'").Tables[0];
                 StudentNameBox.Text = dt.Rows[0]["xm"].ToString();
                 string sfzh = (Nsoft.Common.PageBase.ts.IsNull(SqlData.ExecuteScalar(GmisData.DbConfig.GetSetting(),CommandType.Text, "select sfzh from xj where xh='" + Nsoft.Common.PageBase.ts.IsNull(Request.QueryString["xh"], "").ToString().Replace("'", "''") + "'"), "")).ToString();
-                if (File.Exists(Server.MapPath("../../photo/" + StudentIdBox.Text.Trim() + ".jpg")))
-                    imgPhoto.ImageUrl = "../../photo/" + StudentIdBox.Text.Trim() + ".jpg";
-                else if (File.Exists(Server.MapPath("../../photo/" + sfzh + ".jpg")))
-                    imgPhoto.ImageUrl = "../../photo/" + sfzh + ".jpg";
+                if (File.Exists(Server.MapPath("../photo/" + StudentIdBox.Text.Trim() + ".jpg")))
+                    imgPhoto.ImageUrl = "../photo/" + StudentIdBox.Text.Trim() + ".jpg";
+                else if (File.Exists(Server.MapPath("../photo/" + sfzh + ".jpg")))
+                    imgPhoto.ImageUrl = "../photo/" + sfzh + ".jpg";
                 IdNumberBox.Text = sfzh;
                 this.QualificationDropDown.DataSource = SqlData.ExecuteDataset(GmisData.DbConfig.GetSetting(),CommandType.Text, "select dm,dmmc from dm_yzdmb").Tables[0].DefaultView;
                 this.QualificationDropDown.DataTextField = "dmmc";
