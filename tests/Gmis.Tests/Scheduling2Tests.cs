@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scheduling-2: Scheduling pages (英语归档成绩查询, 教师密码查询, 教学实践院系审核 jxsjshlist/jxsjsh, 教学实践导师审核 jxsjshlist_dssh/jxsjsh_ds, 任课教师排课冲突 TeacherTimetablePage2/TeacherTimetableEditPage, 任课教师信息 StaffEntryPage, 导师所带学生信息 dssdXsInfor, 教师任务书 jsrws/jsrwsprint, 培养计划学生(30类) TrainingPlanCategory30Page, 培养计划学生(20类) TrainingPlanCategory20Page, 培养计划学生(12、13类) TrainingPlanCategory12Page, 未提交培养计划查询 UntrainingPlanQuery, 培养计划课程统计 TrainingPlanStatisticsPage/TrainingPlanDetailPage, 学生培养计划 TrainingPlanPage, 导师指导学生汇总 SupervisorSummaryPage, 教师课表分析 TeacherTimetableAnalysis, 教师课表查询 TeacherTimetableQuery, 教室课表查询 TeacherTimetablePage, 开题报告审核(20类) ThesisProposalReviewPage, 教师个人信息 TeacherInfoPage, 英语免修管理 __________ (englishNoStudy), 计算机免修管理 jsjNoStudy, 学位英语免修学分生成 englishCreditGen, 计算机免修学分生成 jsjCreditGen, 英语四六级报名管理 cet46Manage/cet46Print/cert46photo, ...).</summary>
+/// <summary>scheduling-2: Scheduling pages (英语归档成绩查询, 教师密码查询, 教学实践院系审核 jxsjshlist/jxsjsh, 教学实践导师审核 jxsjshlist_dssh/jxsjsh_ds, 任课教师排课冲突 TeacherTimetablePage2/TeacherTimetableEditPage, 任课教师信息 StaffEntryPage, 导师所带学生信息 dssdXsInfor, 教师任务书 jsrws/jsrwsprint, 培养计划学生(30类) TrainingPlanCategory30Page, 培养计划学生(20类) TrainingPlanCategory20Page, 培养计划学生(12、13类) TrainingPlanCategory12Page, 未提交培养计划查询 UntrainingPlanQuery, 培养计划课程统计 TrainingPlanStatisticsPage/TrainingPlanDetailPage, 学生培养计划 TrainingPlanPage, 导师指导学生汇总 SupervisorSummaryPage, 教师课表分析 TeacherTimetableAnalysis, 教师课表查询 TeacherTimetableQuery, 教室课表查询 TeacherTimetablePage, 开题报告审核(20类) ThesisProposalReviewPage, 教师个人信息 TeacherInfoPage, 英语免修管理 __________ (englishNoStudy), 计算机免修管理 jsjNoStudy, 学位英语免修学分生成 englishCreditGen, 计算机免修学分生成 jsjCreditGen, 英语四六级报名管理 cet46Manage/cet46Print/cert46photo, 学位英语准考证打印 applyPrint_zkz, ...).</summary>
 [Collection("site")]
 public class Scheduling2Tests
 {
@@ -753,4 +753,60 @@ public class Scheduling2Tests
 		b.Post(new(), "$dgData$ctl02$LinkButton1");
 		Assert.Contains("记录数共有：(1)条", b.Html);
 		Assert.Contains("<td>CTX02</td>", b.Html);
+
+	[Fact]
+	public void Cet46ManageListsExportsPrintsAndDeletesTheTermsRegistrations()
+	{
+		Site.Sql("if not exists (select * from dm_yzdmb where dm = '10') insert into dm_yzdmb (dm, dmmc) values ('10', N'英语四级') if not exists (select * from dm_yzdmb where dm = '14') insert into dm_yzdmb (dm, dmmc) values ('14', N'英语六级')");
+		Site.Sql("insert into dm_yzjb (yzjbbm, yzjb) values ('1CT', N'四级CT'), ('2CT', N'六级CT')");
+		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'S2CT', N'四六学院')");
+		Site.Sql("insert into xj (xh, xm, xb, yxsh, nj, sfzh) values (N'CTX01', N'甲四', N'男', N'S2CT', '2047', '110101'), (N'CTX02', N'乙六', N'女', N'S2CT', '2047', null)");
+		Site.Sql("insert into py_cet46 select '1', N'CTX01', '10', '1CT', '2047-03-01', null insert into py_cet46 select '1', N'CTX02', '14', '2CT', '2047-03-02', null");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/cet46Manage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/cet46Manage.aspx");
+		b.Post(new() { ["dlistxq"] = "1", ["SearchYx1$drpyx"] = "S2CT" }, "BtnCancel.x");
+		Assert.Contains("记录数共有：(2)条", b.Html);
+		Assert.Contains("/Scheduling/cert46photo.aspx?xh=CTX01&Action=view", b.Html);
+		b.Post(new() { ["LanguageList"] = "10" }, "$LanguageList");
+		Assert.Contains("记录数共有：(1)条", b.Html);
+		Assert.Contains("<td>110101</td><td>英语四级</td><td>四级CT</td><td>2047-03-01</td>", b.Html);
+		Assert.Contains("/out/En46.dbf')", b.Post(new(), "$lnkToExcel"));
+		Assert.Contains("window.open('cet46Print.aspx')", b.Post(new(), "$linkPrint"));
+		Assert.Contains("cWeb.SetCellString(2,6,0,'CTX01');", b.Get("Scheduling/cet46Print.aspx"));
+		Assert.Contains("已经报名", b.Get("Scheduling/cert46photo.aspx?xh=CTX01&Action=view"));
+		Assert.Contains("<option selected=\"selected\" value=\"1CT\">四级CT</option>", b.Html);
+		b.Get("Scheduling/cet46Manage.aspx");
+		b.Post(new() { ["dlistxq"] = "1", ["SearchYx1$drpyx"] = "S2CT" }, "BtnCancel.x");
+		b.Post(new(), "$dgData$ctl02$LinkButton1");
+		Assert.Contains("记录数共有：(1)条", b.Html);
+		Assert.Contains("<td>CTX02</td>", b.Html);
+
+	[Fact]
+	public void ApplyPrintZkzFillsTheChosenCandidatesTicketsFromTheCardList()
+	{
+		Site.Sql(@"insert into yytk_kq (kqbh, kqmc, ksrq, kssj) values ('S2ZK', N'准考证考期', '2048-06-12', '09:00') insert into py_xs (xsbh, xsmc) values ('S2Z1', N'准考学院') insert into py_jsjbxx (jslbh, dz) values ('S2ZR1', N'六教601')
+			insert into xj (xh, xm, xb, nj, yxsh, sfzh) values (N'S2ZB01', N'准一', N'男', '2048', 'S2Z1', '4401')
+			insert into yytk_bxcj (kqbh, zkzh, xh, xm) values ('S2ZK', '203156001', N'S2ZB01', N'准一')
+			insert into py_xwyykcap (kqbh, xh, zkzh, jsbh, kch) values ('S2ZK', N'S2ZB01', '203156001', 'S2ZR1', '07')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Scheduling/DegreeEnglishCardListPage.aspx");
+		b.Post(new() { ["ExamSessionList"] = "S2ZK", ["CollegeList"] = "S2Z1" }, "BtnCancel.x");
+		var chk = System.Text.RegularExpressions.Regex.Match(b.Html, "name=\"([^\"]*chkSel)\"").Groups[1].Value;
+		Assert.Contains("window.open('applyPrint_zkz.aspx?xq=S2ZK')", b.Post(new() { [chk] = "on" }, "$linkPrint"));
+		b.Get("Scheduling/applyPrint_zkz.aspx?xq=S2ZK");
+		Assert.Contains("cWeb.SetCellString(4,6,0,'准考学院'); cWeb.SetCellString(4,8,0,'S2ZB01'); cWeb.SetCellString(4,10,0,'203156001'); cWeb.SetCellString(4,12,0,'4401'); cWeb.SetCellString(4,14,0,'准一'); cWeb.SetCellString(4,16,0,'2048年06月12日 09:00');", b.Html);
+		Assert.Contains("cWeb.SetCellString(4,20,0,'六教601'); ", b.Html);
+		Assert.Contains("cWeb.SetCellString(7,20,0,'07'); ", b.Html);
+	}
+
+	// the grade comes from the first two digits of the student number (CONVERT(DATETIME,'49-01-01')): a number without them fails the lists' query, as on SQL Server
+	static void EnglishPlacementData()
+	{
+		Site.Sql("delete from py_ssrxyycj where left(xh, 1) not between '0' and '9' or substring(xh, 2, 1) not between '0' and '9'");
+		Site.Sql(@"if not exists (select * from py_xs where xsbh = 'S2YF') begin insert into py_xs (xsbh, xsmc) values (N'S2YF', N'分班学院')
+			insert into xj (xh, xm, yxsh) values (N'49YF01', N'甲分', N'S2YF'), (N'49YF02', N'乙分', N'S2YF'), (N'49YF03', N'丙分', N'S2YF')
+			insert into py_ssrxyycj (xh, xm, cj) values (N'49YF01', N'甲分', '85'), (N'49YF02', N'乙分', '62'), (N'49YF03', N'丙分', '40') end");
 }
