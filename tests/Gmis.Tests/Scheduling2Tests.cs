@@ -305,30 +305,7 @@ public class Scheduling2Tests
 		Assert.Contains("(共:1门,3.0分; 学位课:0门,0分)", b.Html);
 		b.Post(new(), "$dgData$ctl02$LinkButton1");
 		Assert.Contains("(共:0门,0分; 学位课:0门,0分)", b.Html);
-
-	[Fact]
-	public void TrainingPlanPageChoosesSavesAndDeletesAStudentsCourses()
-	{
-		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'S2PP', N'计划学院')");
-		Site.Sql("insert into py_kc (kcbh, kcmc, kcxf, kczxs, pybj, yxsh) values (N'PPK1', N'计划甲课', 3, 48, '1', N'S2PP'), (N'PPK2', N'计划乙课', 2, 32, '1', N'S2PP')");
-		Site.Sql("insert into py_kc_xslb (kcbh, xslb) values ('PPK1', 'PP'), ('PPK2', 'PP')");
-		Site.Sql("insert into xj (xh, xm, xsfl, xslb, yxsh, zydm, nj) values (N'PPX01', N'甲计划', '21', 'PP', N'S2PP', N'PPZ', '2042')");
-		Site.Sql("insert into py_pyfa (zydm, xsfl, nd, yxsh, kcbh, xwk, kksj) values (N'PPZ', '21', '2042', N'S2PP', N'PPK1', '1', '2')");
-		Site.Sql("insert into py_pyfa_m (zydm, xsfl, nd, yxsh, xwxf, zxf) values (N'PPZ', '21', '2042', N'S2PP', 3, 5)");
-		var b = new Browser();
-		b.Login("admin", "admin123");
-		b.Get("Scheduling/TrainingPlanPage.aspx?id=PPX01&returnUrl=x.aspx");
-		Assert.Contains("本专业最低要求(学位分:3.0 总学分:5.0 最高学分:无限制)", b.Html);
-		b.Post(new(), "$choosekc");
-		Assert.Contains("<td>PPK2</td><td>计划乙课</td>", b.Html);
-		b.Post(new(), "$dgDatakc$ctl02$lnkChoose");
-		Assert.Contains("(共:1门,3.0分; 学位课:1门,3.0分)", b.Html);
-		Assert.Contains("<option selected=\"selected\" value=\"2\">2</option>", b.Html);
-		b.Post(new() { ["dgData$ctl02$droxklx"] = "0", ["dgData$ctl02$txtbz"] = "改选" }, "$cmdAdd");
-		Assert.Contains("alert('保存成功')", b.Html);
-		Assert.Contains("(共:1门,3.0分; 学位课:0门,0分)", b.Html);
-		b.Post(new(), "$dgData$ctl02$LinkButton1");
-		Assert.Contains("(共:0门,0分; 学位课:0门,0分)", b.Html);
+	}
 
 	[Fact]
 	public void SupervisorSummaryCountsEachSupervisorsStudentsByYearAndExports()
@@ -344,21 +321,7 @@ public class Scheduling2Tests
 		b.Get("Scheduling/SupervisorSummaryPage.aspx");
 		Assert.Contains("<td>汇总专业</td><td>汇总导师</td><td>2</td><td>0</td><td>1</td><td>3</td>", b.Html);
 		Assert.Contains("<td>汇总专业</td><td>汇总导师</td><td>2</td><td>0</td><td>1</td><td>3</td><td>&nbsp;</td>", b.Post(new(), "$lnkToExcel"));
-
-	[Fact]
-	public void SupervisorSummaryCountsEachSupervisorsStudentsByYearAndExports()
-	{
-		var y = DateTime.Now.Year;
-		Site.Sql("insert into py_zy (zydm, mc) values (N'SSZ1', N'汇总专业')");
-		Site.Sql("insert into xk_dsxx (dsbh, dsxm, cszym) values (N'SSD1', N'汇总导师', N'SSZ1')");
-		Site.Sql("insert into xj (xh, xm, dsbh, status, rxrq) values (N'SSX01', N'甲', N'SSD1', '1', @p0), (N'SSX02', N'乙', N'SSD1', '1', @p1), (N'SSX03', N'丙', N'SSD1', '1', @p2), (N'SSX04', N'丁', N'SSD1', '2', @p2)",
-			new DateTime(y, 9, 1), new DateTime(y - 1, 9, 1), new DateTime(y - 3, 9, 1));
-		var b = new Browser();
-		b.Login("admin", "admin123");
-		Assert.Contains("<a href=\"Scheduling/SupervisorSummaryPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
-		b.Get("Scheduling/SupervisorSummaryPage.aspx");
-		Assert.Contains("<td>汇总专业</td><td>汇总导师</td><td>2</td><td>0</td><td>1</td><td>3</td>", b.Html);
-		Assert.Contains("<td>汇总专业</td><td>汇总导师</td><td>2</td><td>0</td><td>1</td><td>3</td><td>&nbsp;</td>", b.Post(new(), "$lnkToExcel"));
+	}
 
 	[Fact]
 	public void TeacherTimetableAnalysisShowsTheTeachersWeekAndUnscheduledClasses()
@@ -382,29 +345,7 @@ public class Scheduling2Tests
 			Assert.Contains("kbcx_rkjsPrint.aspx?xq=1&", b.Post(new(), "$Linkbutton1"));
 		}
 		finally { Site.Sql("delete from py_kcjc where sortid = 911"); }
-
-	[Fact]
-	public void TeacherTimetableAnalysisShowsTheTeachersWeekAndUnscheduledClasses()
-	{
-		Site.Sql("insert into py_rkjs (jsbh, jsxm) values ('TAJ01', N'课表师')");
-		Site.Sql("insert into py_jsjbxx (jslbh, dz) values ('TAR1', N'一号楼101')");
-		Site.Sql("insert into py_kcjc (mc, sortid, sjbz) values (N'TA第一节', 911, '1')");
-		Site.Sql(@"insert into py_kkbj (termcode, bjmc, kcbh, kcmc, zjjsbh, jsbh, sksj) values (1, N'TA甲班', 'ZTA1', N'分析甲课', 'TAJ01', 'TAR1', N'星期一第一节'), (1, N'TA乙班', 'ZTA2', N'分析乙课', 'TAJ01', null, N'待定');
-			insert into py_kkbj_sj (bjid, rq, jcid, jcmc) select k.id, '2049-03-01', c.id, N'TA第一节' from py_kkbj k, py_kcjc c where k.kcbh = 'ZTA1' and c.sortid = 911");
-		try
-		{
-			var b = new Browser();
-			b.Login("admin", "admin123");
-			Assert.Contains("<a href=\"Scheduling/TeacherTimetableAnalysis.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
-			b.Get("Scheduling/TeacherTimetableAnalysis.aspx");
-			Assert.Contains("alert('请选择教师!')", b.Post(new(), "btnSearch.x"));
-			b.Post(new() { ["TermDropDown"] = "1", ["TeacherCodeBox"] = "TAJ01" }, "btnSearch.x");
-			Assert.Contains("<td>星期一</td>", b.Html);
-			Assert.Contains("TA第一节</td><td>TA甲班<br>(一号楼101)<br>期一第一节<br></td>", b.Html);
-			Assert.Contains("<td>TA乙班</td><td>分析乙课</td><td>课表师</td><td>&nbsp;</td><td>待定</td>", b.Html);
-			Assert.Contains("kbcx_rkjsPrint.aspx?xq=1&", b.Post(new(), "$Linkbutton1"));
-		}
-		finally { Site.Sql("delete from py_kcjc where sortid = 911"); }
+	}
 
 	[Fact]
 	public void TeacherTimetableQueryShowsTheWeekAndTheTermListAndPrintsIt()
@@ -429,30 +370,7 @@ public class Scheduling2Tests
 			Assert.Contains("doPrint.aspx?reportID=pkqkReport')", b.Post(new(), "$Linkbutton2"));
 		}
 		finally { Site.Sql("delete from py_kcjc where sortid = 921"); }
-
-	[Fact]
-	public void TeacherTimetableQueryShowsTheWeekAndTheTermListAndPrintsIt()
-	{
-		Site.Sql("insert into py_rkjs (jsbh, jsxm) values ('TQJ01', N'查询师')");
-		Site.Sql("insert into py_kcjc (mc, sortid, sjbz) values (N'TQ第一节', 921, '2')");
-		Site.Sql(@"insert into py_kkbj (termcode, bjmc, kcbh, kcmc, zjjsbh, kkfs, sksj, sfjzpk) values (1, N'TQ甲班', 'TQC1', N'查询甲课', 'TQJ01', '1', N'星期二', null), (1, N'TQ乙班', 'TQC2', N'查询乙课', 'TQJ01', '0', N'待定', null);
-			insert into py_kkbj_sj (bjid, rq, jcid, jcmc) select k.id, '2049-03-02', c.id, N'TQ第一节' from py_kkbj k, py_kcjc c where k.kcbh = 'TQC1' and c.sortid = 921");
-		try
-		{
-			var b = new Browser();
-			b.Login("admin", "admin123");
-			Assert.Contains("<a href=\"Scheduling/TeacherTimetableQuery.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
-			b.Get("Scheduling/TeacherTimetableQuery.aspx");
-			Assert.Contains("alert('请选择教师!')", b.Post(new(), "btnSearch.x"));
-			b.Post(new() { ["TermDropDown"] = "1", ["TeacherCodeBox"] = "TQJ01" }, "btnSearch.x");
-			Assert.Contains("下午</td><td align=\"center\" style=\"width:20px;\">TQ第一节</td><td>TQ甲班<br>()(查询师)期二<br></td>", b.Html);
-			Assert.Contains("<td>TQ乙班</td><td>查询乙课</td><td>查询师</td><td>&nbsp;</td><td>待定</td>", b.Html);
-			b.Post(new() { ["kb"] = "TermViewRadio" }, "$TermViewRadio");
-			Assert.Contains("<td>TQ甲班</td><td>TQC1</td><td>查询甲课</td>", b.Html);
-			Assert.Contains("<td>待定</td><td>人工安排</td>", b.Html);
-			Assert.Contains("doPrint.aspx?reportID=pkqkReport')", b.Post(new(), "$Linkbutton2"));
-		}
-		finally { Site.Sql("delete from py_kcjc where sortid = 921"); }
+	}
 
 	[Fact]
 	public void ClassroomTimetableShowsTheRoomsWeekAndItsClassList()
@@ -478,6 +396,7 @@ public class Scheduling2Tests
 			Assert.Contains("doPrint.aspx?reportID=pkqkReport')", b.Post(new(), "$Linkbutton2"));
 		}
 		finally { Site.Sql("delete from py_kcjc where sortid = 931"); }
+	}
 
 	[Fact]
 	public void ThesisProposalReviewPassesAndWithdrawsTheSupervisorsCategory20Topics()
@@ -504,32 +423,7 @@ public class Scheduling2Tests
 		Assert.Contains("(共有3人)", b.Html);
 		b.Post(new(), "$dgData$ctl02$LinkButton2");
 		Assert.Contains("(共有2人)", b.Html);
-
-	[Fact]
-	public void ThesisProposalReviewPassesAndWithdrawsTheSupervisorsCategory20Topics()
-	{
-		Site.Sql("insert into jsbh_dsbh (jsbh, dsbh) select 'admin', 'DS9' where not exists (select * from jsbh_dsbh where jsbh = 'admin')");
-		foreach (var xh in new[] { "TPR01", "TPR02", "TPR03" })
-		{
-			Site.Sql("insert into xj (xh, xm, xsfl, status, dsbh) select @p0, @p1, '20', '1', dsbh from jsbh_dsbh where jsbh = 'admin'", xh, "审" + xh);
-			Site.Sql("insert into xw_lwktbgsqb (xh, lwtm, sqrq, sftg) values (@p0, @p1, '2035-03-01', '0')", xh, "题" + xh);
-		}
-		var b = new Browser();
-		b.Login("admin", "admin123");
-		Assert.Contains("<a href=\"Scheduling/ThesisProposalReviewPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
-		b.Get("Scheduling/ThesisProposalReviewPage.aspx");
-		b.Post(new() { ["StudentIdFrom"] = "TPR01", ["StudentIdTo"] = "TPR09" }, "Image2.x");
-		Assert.Contains("(共有3人)", b.Html);
-		Assert.Contains("<td>TPR01</td><td>审TPR01</td>", b.Html);
-		b.Post(new(), "$dgData$ctl02$LinkButton1");
-		Assert.Contains("(共有2人)", b.Html);
-		b.Post(new() { ["ApproveAllCheck"] = "on" }, "$ApproveAllCheck");
-		b.Post(new(), "$ApproveAllButton");
-		Assert.Contains("(共有0人)", b.Html);
-		b.Post(new() { ["drostatus"] = "1" }, "$drostatus");
-		Assert.Contains("(共有3人)", b.Html);
-		b.Post(new(), "$dgData$ctl02$LinkButton2");
-		Assert.Contains("(共有2人)", b.Html);
+	}
 
 	[Fact]
 	public void TeacherInfoPageShowsAndSavesTheLoggedInTeachersOwnRecord()
@@ -553,6 +447,7 @@ public class Scheduling2Tests
 		Assert.Contains("value=\"TID1\"", b.Html);
 		Assert.Contains("value=\"1980-05-06\"", b.Html);
 		Site.Sql("delete from jsbh_dsbh where jsbh = 'TIJ01'");
+	}
 
 	[Fact]
 	public void EnglishNoStudyListsGrantsAndWithdrawsExemptions()
@@ -583,36 +478,7 @@ public class Scheduling2Tests
 			Assert.Contains("记录数共有：(0)条", b.Html);
 		}
 		finally { Site.Sql("update syspara set yymxkcbh = null"); }
-
-	[Fact]
-	public void EnglishNoStudyListsGrantsAndWithdrawsExemptions()
-	{
-		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'S2EN', N'免修学院')");
-		Site.Sql("insert into xj (xh, xm, xsfl, yxsh, nj) values (N'ENX01', N'甲免', '11', N'S2EN', '2043'), (N'ENX02', N'乙免', '20', N'S2EN', '2043')");
-		Site.Sql("update syspara set yymxkcbh = null");
-		var b = new Browser();
-		b.Login("admin", "admin123");
-		Assert.Contains("<a href=\"Scheduling/__________.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
-		b.Get("Scheduling/__________.aspx");
-		b.Post(new() { ["drpnj"] = "2043", ["SearchYx1$drpyx"] = "S2EN" }, "btnSearch.x");
-		Assert.Contains("记录数共有：(2)条", b.Html);
-		Assert.Contains("系统参数设置里的英语免修课程编号不可为空", b.Post(new(), "$dgData$ctl02$LinkButton1"));
-		Site.Sql("update syspara set yymxkcbh = 'ENK1'");
-		try
-		{
-			b.Post(new() { ["dgData$ctl02$drpxqs"] = "1" }, "$dgData$ctl02$LinkButton1");
-			Assert.Contains("记录数共有：(1)条", b.Html);
-			Assert.Contains("该学号不正确", b.Post(new() { ["txtxh1"] = "ENX99" }, "btnInsert.x"));
-			Assert.Contains("alert('保存成功!')", b.Post(new() { ["txtxh1"] = "ENX02" }, "btnInsert.x"));
-			b.Post(new() { ["md"] = "rdoyymxmd" }, "$rdoyymxmd");
-			Assert.Contains("记录数共有：(2)条", b.Html);
-			Assert.Contains("<option selected=\"selected\" value=\"1\">1</option>", b.Html);
-			b.Post(new() { ["xl"] = "rdoxls" }, "btnSearch.x");
-			Assert.Contains("记录数共有：(1)条", b.Html);
-			b.Post(new(), "$dgData$ctl02$LinkButton2");
-			Assert.Contains("记录数共有：(0)条", b.Html);
-		}
-		finally { Site.Sql("update syspara set yymxkcbh = null"); }
+	}
 
 	[Fact]
 	public void JsjNoStudyGrantsAndWithdrawsComputerExemptions()
@@ -634,27 +500,7 @@ public class Scheduling2Tests
 		b.Post(new(), "$dgData$ctl02$LinkButton2");
 		Assert.Contains("记录数共有：(1)条", b.Html);
 		Assert.Contains(">JNX02</span>", b.Html);
-
-	[Fact]
-	public void JsjNoStudyGrantsAndWithdrawsComputerExemptions()
-	{
-		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'S2JN', N'计免学院')");
-		Site.Sql("insert into xj (xh, xm, xsfl, yxsh, nj) values (N'JNX01', N'甲计', '11', N'S2JN', '2044'), (N'JNX02', N'乙计', '11', N'S2JN', '2044')");
-		var b = new Browser();
-		b.Login("admin", "admin123");
-		Assert.Contains("<a href=\"Scheduling/jsjNoStudy.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
-		b.Get("Scheduling/jsjNoStudy.aspx");
-		b.Post(new() { ["drpnj"] = "2044", ["SearchYx1$drpyx"] = "S2JN" }, "btnSearch.x");
-		Assert.Contains("记录数共有：(2)条", b.Html);
-		b.Post(new(), "$dgData$ctl02$LinkButton1");
-		Assert.Contains("记录数共有：(1)条", b.Html);
-		Assert.Contains("该学号不正确", b.Post(new() { ["txtxh1"] = "JNX99" }, "btnInsert.x"));
-		Assert.Contains("alert('保存成功!')", b.Post(new() { ["txtxh1"] = "JNX02" }, "btnInsert.x"));
-		b.Post(new() { ["dlistmxzt"] = "0" }, "btnSearch.x");
-		Assert.Contains("记录数共有：(2)条", b.Html);
-		b.Post(new(), "$dgData$ctl02$LinkButton2");
-		Assert.Contains("记录数共有：(1)条", b.Html);
-		Assert.Contains(">JNX02</span>", b.Html);
+	}
 
 	[Fact]
 	public void EnglishCreditGenGivesTheGradesExemptStudentsTheirCredit()
@@ -680,31 +526,7 @@ public class Scheduling2Tests
 			Site.Sql("if exists (select * from py_cj where xh = 'ECX01') raiserror('credit left', 16, 1)");
 		}
 		finally { Site.Sql("update syspara set yymxkcbh = null"); }
-
-	[Fact]
-	public void EnglishCreditGenGivesTheGradesExemptStudentsTheirCredit()
-	{
-		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'S2EC', N'英分学院')");
-		Site.Sql("insert into xj (xh, xm, xsfl, yxsh, nj) values (N'ECX01', N'甲英', '11', N'S2EC', '2045'), (N'ECX02', N'乙英', '11', N'S2EC', '2045')");
-		Site.Sql("insert into py_kc (kcbh, kcmc, kcxf) values (N'ECK1', N'学位英语', 3)");
-		Site.Sql("insert into py_xsyymxmd values (N'ECX01', N'ECK1', '2'), (N'ECX02', N'ECK1', '2')");
-		var b = new Browser();
-		b.Login("admin", "admin123");
-		Assert.Contains("<a href=\"Scheduling/englishCreditGen.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
-		b.Get("Scheduling/englishCreditGen.aspx");
-		Assert.Contains("alert('请选择年级')", b.Post(new(), "button1"));
-		b.Post(new() { ["drpnj"] = "2045" }, "btnSearch.x");
-		Assert.Contains("记录数共有：(2)条", b.Html);
-		Site.Sql("update syspara set yymxkcbh = 'ECK1'");
-		try
-		{
-			Assert.Contains("学位英语免修学分生成完毕！", b.Post(new(), "button1"));
-			Site.Sql("if (select count(*) from py_cj where kcbh = 'ECK1' and kcxf = 3 and bz = N'免修' and xh in ('ECX01', 'ECX02')) <> 2 raiserror('no credit', 16, 1)");
-			b.Post(new(), "$dgData$ctl02$LinkButton1");
-			Assert.Contains("记录数共有：(1)条", b.Html);
-			Site.Sql("if exists (select * from py_cj where xh = 'ECX01') raiserror('credit left', 16, 1)");
-		}
-		finally { Site.Sql("update syspara set yymxkcbh = null"); }
+	}
 
 	[Fact]
 	public void JsjCreditGenGivesTheGradesExemptStudentsTheirCredit()
@@ -724,6 +546,7 @@ public class Scheduling2Tests
 		Site.Sql("if not exists (select * from py_cj where xh = 'JCX01' and kcbh = 'c99900011' and kcxf = 2) raiserror('no credit', 16, 1)");
 		b.Post(new(), "$dgData$ctl02$LinkButton1");
 		Assert.Contains("记录数共有：(0)条", b.Html);
+	}
 
 	[Fact]
 	public void Cet46ManageListsExportsPrintsAndDeletesTheTermsRegistrations()
@@ -753,35 +576,7 @@ public class Scheduling2Tests
 		b.Post(new(), "$dgData$ctl02$LinkButton1");
 		Assert.Contains("记录数共有：(1)条", b.Html);
 		Assert.Contains("<td>CTX02</td>", b.Html);
-
-	[Fact]
-	public void Cet46ManageListsExportsPrintsAndDeletesTheTermsRegistrations()
-	{
-		Site.Sql("if not exists (select * from dm_yzdmb where dm = '10') insert into dm_yzdmb (dm, dmmc) values ('10', N'英语四级') if not exists (select * from dm_yzdmb where dm = '14') insert into dm_yzdmb (dm, dmmc) values ('14', N'英语六级')");
-		Site.Sql("insert into dm_yzjb (yzjbbm, yzjb) values ('1CT', N'四级CT'), ('2CT', N'六级CT')");
-		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'S2CT', N'四六学院')");
-		Site.Sql("insert into xj (xh, xm, xb, yxsh, nj, sfzh) values (N'CTX01', N'甲四', N'男', N'S2CT', '2047', '110101'), (N'CTX02', N'乙六', N'女', N'S2CT', '2047', null)");
-		Site.Sql("insert into py_cet46 select '1', N'CTX01', '10', '1CT', '2047-03-01', null insert into py_cet46 select '1', N'CTX02', '14', '2CT', '2047-03-02', null");
-		var b = new Browser();
-		b.Login("admin", "admin123");
-		Assert.Contains("<a href=\"Scheduling/cet46Manage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
-		b.Get("Scheduling/cet46Manage.aspx");
-		b.Post(new() { ["dlistxq"] = "1", ["SearchYx1$drpyx"] = "S2CT" }, "BtnCancel.x");
-		Assert.Contains("记录数共有：(2)条", b.Html);
-		Assert.Contains("/Scheduling/cert46photo.aspx?xh=CTX01&Action=view", b.Html);
-		b.Post(new() { ["LanguageList"] = "10" }, "$LanguageList");
-		Assert.Contains("记录数共有：(1)条", b.Html);
-		Assert.Contains("<td>110101</td><td>英语四级</td><td>四级CT</td><td>2047-03-01</td>", b.Html);
-		Assert.Contains("/out/En46.dbf')", b.Post(new(), "$lnkToExcel"));
-		Assert.Contains("window.open('cet46Print.aspx')", b.Post(new(), "$linkPrint"));
-		Assert.Contains("cWeb.SetCellString(2,6,0,'CTX01');", b.Get("Scheduling/cet46Print.aspx"));
-		Assert.Contains("已经报名", b.Get("Scheduling/cert46photo.aspx?xh=CTX01&Action=view"));
-		Assert.Contains("<option selected=\"selected\" value=\"1CT\">四级CT</option>", b.Html);
-		b.Get("Scheduling/cet46Manage.aspx");
-		b.Post(new() { ["dlistxq"] = "1", ["SearchYx1$drpyx"] = "S2CT" }, "BtnCancel.x");
-		b.Post(new(), "$dgData$ctl02$LinkButton1");
-		Assert.Contains("记录数共有：(1)条", b.Html);
-		Assert.Contains("<td>CTX02</td>", b.Html);
+	}
 
 	[Fact]
 	public void ApplyPrintZkzFillsTheChosenCandidatesTicketsFromTheCardList()
@@ -801,12 +596,4 @@ public class Scheduling2Tests
 		Assert.Contains("cWeb.SetCellString(4,20,0,'六教601'); ", b.Html);
 		Assert.Contains("cWeb.SetCellString(7,20,0,'07'); ", b.Html);
 	}
-
-	// the grade comes from the first two digits of the student number (CONVERT(DATETIME,'49-01-01')): a number without them fails the lists' query, as on SQL Server
-	static void EnglishPlacementData()
-	{
-		Site.Sql("delete from py_ssrxyycj where left(xh, 1) not between '0' and '9' or substring(xh, 2, 1) not between '0' and '9'");
-		Site.Sql(@"if not exists (select * from py_xs where xsbh = 'S2YF') begin insert into py_xs (xsbh, xsmc) values (N'S2YF', N'分班学院')
-			insert into xj (xh, xm, yxsh) values (N'49YF01', N'甲分', N'S2YF'), (N'49YF02', N'乙分', N'S2YF'), (N'49YF03', N'丙分', N'S2YF')
-			insert into py_ssrxyycj (xh, xm, cj) values (N'49YF01', N'甲分', '85'), (N'49YF02', N'乙分', '62'), (N'49YF03', N'丙分', '40') end");
 }
