@@ -131,6 +131,20 @@ namespace LogicLayer
 				new SqlParameter("@nj", nj), new SqlParameter("@yx", yx), new SqlParameter("@xh", xh), new SqlParameter("@qf", qf)).Tables[0].DefaultView;
 		}
 
+		/// <summary>
+		/// 学位英语分班名单: 年级 nj(学号前两位为入学年份)的入学英语成绩(py_ssrxyycj)落在班级类别 bjlbm(py_yyfbsz)分数段的学生, 院系为空不作条件
+		/// </summary>
+		public static DataView GetaStudentForEnglishList(string nj, string yx, string bjlbm)
+		{
+			string sql = "select a.xh,b.xm,yxmc=(select xsmc from py_xs where xsbh=b.yxsh),cj=cast(a.cj as decimal(5,1)),c.bjlb"
+				+ " from py_ssrxyycj a join xj b on a.xh=b.xh, py_yyfbsz c"
+				+ " where c.bjlbm=@bjlbm and cast(a.cj as decimal(5,1))>=c.zdf and cast(a.cj as decimal(5,1))<=c.zgf"
+				+ " and LEFT(CONVERT(VARCHAR(8),CONVERT(DATETIME,LEFT(a.XH,2)+'-01-01'),112),4)=@nj";
+			if (yx != "") sql += " and b.yxsh=@yx";
+			return SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, sql + " order by a.xh",
+				new SqlParameter("@nj", nj), new SqlParameter("@yx", yx), new SqlParameter("@bjlbm", bjlbm)).Tables[0].DefaultView;
+		}
+
 		private static Hashtable Row(string sql, string value)
 		{
 			Hashtable ht = CollectionsUtil.CreateCaseInsensitiveHashtable();

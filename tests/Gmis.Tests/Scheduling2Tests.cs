@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scheduling-2: Scheduling pages (英语归档成绩查询, 教师密码查询, 教学实践院系审核 jxsjshlist/jxsjsh, 教学实践导师审核 jxsjshlist_dssh/jxsjsh_ds, 任课教师排课冲突 TeacherTimetablePage2/TeacherTimetableEditPage, 任课教师信息 StaffEntryPage, 导师所带学生信息 dssdXsInfor, 教师任务书 jsrws/jsrwsprint, 培养计划学生(30类) TrainingPlanCategory30Page, 培养计划学生(20类) TrainingPlanCategory20Page, 培养计划学生(12、13类) TrainingPlanCategory12Page, 未提交培养计划查询 UntrainingPlanQuery, 培养计划课程统计 TrainingPlanStatisticsPage/TrainingPlanDetailPage, 学生培养计划 TrainingPlanPage, 导师指导学生汇总 SupervisorSummaryPage, 教师课表分析 TeacherTimetableAnalysis, 教师课表查询 TeacherTimetableQuery, 教室课表查询 TeacherTimetablePage, 开题报告审核(20类) ThesisProposalReviewPage, 教师个人信息 TeacherInfoPage, 英语免修管理 __________ (englishNoStudy), 计算机免修管理 jsjNoStudy, 学位英语免修学分生成 englishCreditGen, 计算机免修学分生成 jsjCreditGen, 英语四六级报名管理 cet46Manage/cet46Print/cert46photo, 学位英语准考证打印 applyPrint_zkz, ...).</summary>
+/// <summary>scheduling-2: Scheduling pages (英语归档成绩查询, 教师密码查询, 教学实践院系审核 jxsjshlist/jxsjsh, 教学实践导师审核 jxsjshlist_dssh/jxsjsh_ds, 任课教师排课冲突 TeacherTimetablePage2/TeacherTimetableEditPage, 任课教师信息 StaffEntryPage, 导师所带学生信息 dssdXsInfor, 教师任务书 jsrws/jsrwsprint, 培养计划学生(30类) TrainingPlanCategory30Page, 培养计划学生(20类) TrainingPlanCategory20Page, 培养计划学生(12、13类) TrainingPlanCategory12Page, 未提交培养计划查询 UntrainingPlanQuery, 培养计划课程统计 TrainingPlanStatisticsPage/TrainingPlanDetailPage, 学生培养计划 TrainingPlanPage, 导师指导学生汇总 SupervisorSummaryPage, 教师课表分析 TeacherTimetableAnalysis, 教师课表查询 TeacherTimetableQuery, 教室课表查询 TeacherTimetablePage, 开题报告审核(20类) ThesisProposalReviewPage, 教师个人信息 TeacherInfoPage, 英语免修管理 __________ (englishNoStudy), 计算机免修管理 jsjNoStudy, 学位英语免修学分生成 englishCreditGen, 计算机免修学分生成 jsjCreditGen, 英语四六级报名管理 cet46Manage/cet46Print/cert46photo, 学位英语准考证打印 applyPrint_zkz, 学位英语分班设置 englishClassSet, ...).</summary>
 [Collection("site")]
 public class Scheduling2Tests
 {
@@ -595,5 +595,34 @@ public class Scheduling2Tests
 		Assert.Contains("cWeb.SetCellString(4,6,0,'准考学院'); cWeb.SetCellString(4,8,0,'S2ZB01'); cWeb.SetCellString(4,10,0,'203156001'); cWeb.SetCellString(4,12,0,'4401'); cWeb.SetCellString(4,14,0,'准一'); cWeb.SetCellString(4,16,0,'2048年06月12日 09:00');", b.Html);
 		Assert.Contains("cWeb.SetCellString(4,20,0,'六教601'); ", b.Html);
 		Assert.Contains("cWeb.SetCellString(7,20,0,'07'); ", b.Html);
+	}
+
+	// the grade comes from the first two digits of the student number (CONVERT(DATETIME,'49-01-01')): a number without them fails the lists' query, as on SQL Server
+	static void EnglishPlacementData()
+	{
+		Site.Sql("delete from py_ssrxyycj where left(xh, 1) not between '0' and '9' or substring(xh, 2, 1) not between '0' and '9'");
+		Site.Sql(@"if not exists (select * from py_xs where xsbh = 'S2YF') begin insert into py_xs (xsbh, xsmc) values (N'S2YF', N'分班学院')
+			insert into xj (xh, xm, yxsh) values (N'49YF01', N'甲分', N'S2YF'), (N'49YF02', N'乙分', N'S2YF'), (N'49YF03', N'丙分', N'S2YF')
+			insert into py_ssrxyycj (xh, xm, cj) values (N'49YF01', N'甲分', '85'), (N'49YF02', N'乙分', '62'), (N'49YF03', N'丙分', '40') end");
+	}
+
+	[Fact]
+	public void EnglishClassSetEditsTheBandsAndCountsTheGradeInEach()
+	{
+		EnglishPlacementData();
+		Site.Sql("delete from py_yyfbsz insert into py_yyfbsz (bjlb, zgf, zdf, bfb, kcbh) values (N'快班', 100, 80, 30, 'YFK1'), (N'普通班', 79, 50, 70, 'YFK2')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/englishClassSet.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/englishClassSet.aspx");
+		Assert.Contains("记录数 共有：(2)条", b.Html);
+		b.Post(new(), "$dgData$ctl03$lnkEdit");
+		Assert.Contains("alert('班级类别不可为空!')", b.Post(new() { ["dgData$ctl03$txtbjlb1"] = "" }, "$dgData$ctl03$lnkUpdate"));
+		b.Post(new() { ["dgData$ctl03$txtbjlb1"] = "普通班", ["dgData$ctl03$txtzdf1"] = "30" }, "$dgData$ctl03$lnkUpdate");
+		Assert.Contains("<td>普通班</td><td>79.0</td><td>30.0</td>", b.Html);
+		b.Post(new() { ["drpnj"] = "2049" }, "btnfb");
+		Assert.Contains("<td>合计</td><td>&nbsp;</td><td>&nbsp;</td><td>3</td>", b.Html);
+		Assert.Contains("<td>快班</td><td>80.0</td><td>100.0</td><td>1</td><td>33.3</td>", b.Html);
+		Assert.Contains("<td>普通班</td><td>30.0</td><td>79.0</td><td>2</td><td>66.7</td>", b.Html);
 	}
 }
