@@ -145,6 +145,28 @@ namespace LogicLayer
 				new SqlParameter("@nj", nj), new SqlParameter("@yx", yx), new SqlParameter("@bjlbm", bjlbm)).Tables[0].DefaultView;
 		}
 
+		/// <summary>
+		/// 学位英语考试报名与成绩(yytk_bxcj): 考期 kqbh、院系、学号(包含), 空值不作条件
+		/// </summary>
+		public static DataView GetEnglishMarkQuery(string kqbh, string yx, string xh)
+		{
+			string sql = "select a.kqbh,a.xh,a.xm,a.sfzh,a.zkzh,yxmc=(select xsmc from py_xs where xsbh=b.yxsh),zymc=(select zymc from v_zy where id=left(b.xsfl,1)+b.zydm),"
+				+ "a.cs,a.kscj,a.ptcj,a.cxcj,a.dwpm,a.qspm,a.bz from yytk_bxcj a join xj b on a.xh=b.xh where 1=1";
+			if (kqbh != "") sql += " and a.kqbh=@kqbh";
+			if (yx != "") sql += " and b.yxsh=@yx";
+			if (xh != "") sql += " and a.xh like '%'+@xh+'%'";
+			return SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, sql + " order by a.kqbh,a.xh",
+				new SqlParameter("@kqbh", kqbh), new SqlParameter("@yx", yx), new SqlParameter("@xh", xh)).Tables[0].DefaultView;
+		}
+
+		/// <summary>
+		/// 英语档案成绩生成: 考期 kqbh 的考试成绩存为档案成绩(过程 p_yydacjsc_proc)
+		/// </summary>
+		public static void RunStroeProcessForEnglishMarkArc(string kqbh)
+		{
+			SqlData.ExecuteNonQuery(DbConfig.GetSetting(), CommandType.StoredProcedure, "p_yydacjsc_proc", new SqlParameter("@kqbh", kqbh));
+		}
+
 		private static Hashtable Row(string sql, string value)
 		{
 			Hashtable ht = CollectionsUtil.CreateCaseInsensitiveHashtable();

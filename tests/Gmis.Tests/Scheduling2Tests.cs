@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scheduling-2: Scheduling pages (英语归档成绩查询, 教师密码查询, 教学实践院系审核 jxsjshlist/jxsjsh, 教学实践导师审核 jxsjshlist_dssh/jxsjsh_ds, 任课教师排课冲突 TeacherTimetablePage2/TeacherTimetableEditPage, 任课教师信息 StaffEntryPage, 导师所带学生信息 dssdXsInfor, 教师任务书 jsrws/jsrwsprint, 培养计划学生(30类) TrainingPlanCategory30Page, 培养计划学生(20类) TrainingPlanCategory20Page, 培养计划学生(12、13类) TrainingPlanCategory12Page, 未提交培养计划查询 UntrainingPlanQuery, 培养计划课程统计 TrainingPlanStatisticsPage/TrainingPlanDetailPage, 学生培养计划 TrainingPlanPage, 导师指导学生汇总 SupervisorSummaryPage, 教师课表分析 TeacherTimetableAnalysis, 教师课表查询 TeacherTimetableQuery, 教室课表查询 TeacherTimetablePage, 开题报告审核(20类) ThesisProposalReviewPage, 教师个人信息 TeacherInfoPage, 英语免修管理 __________ (englishNoStudy), 计算机免修管理 jsjNoStudy, 学位英语免修学分生成 englishCreditGen, 计算机免修学分生成 jsjCreditGen, 英语四六级报名管理 cet46Manage/cet46Print/cert46photo, 学位英语准考证打印 applyPrint_zkz, 学位英语分班设置 englishClassSet, ...).</summary>
+/// <summary>scheduling-2: Scheduling pages (英语归档成绩查询, 教师密码查询, 教学实践院系审核 jxsjshlist/jxsjsh, 教学实践导师审核 jxsjshlist_dssh/jxsjsh_ds, 任课教师排课冲突 TeacherTimetablePage2/TeacherTimetableEditPage, 任课教师信息 StaffEntryPage, 导师所带学生信息 dssdXsInfor, 教师任务书 jsrws/jsrwsprint, 培养计划学生(30类) TrainingPlanCategory30Page, 培养计划学生(20类) TrainingPlanCategory20Page, 培养计划学生(12、13类) TrainingPlanCategory12Page, 未提交培养计划查询 UntrainingPlanQuery, 培养计划课程统计 TrainingPlanStatisticsPage/TrainingPlanDetailPage, 学生培养计划 TrainingPlanPage, 导师指导学生汇总 SupervisorSummaryPage, 教师课表分析 TeacherTimetableAnalysis, 教师课表查询 TeacherTimetableQuery, 教室课表查询 TeacherTimetablePage, 开题报告审核(20类) ThesisProposalReviewPage, 教师个人信息 TeacherInfoPage, 英语免修管理 __________ (englishNoStudy), 计算机免修管理 jsjNoStudy, 学位英语免修学分生成 englishCreditGen, 计算机免修学分生成 jsjCreditGen, 英语四六级报名管理 cet46Manage/cet46Print/cert46photo, 学位英语准考证打印 applyPrint_zkz, 学位英语分班设置 englishClassSet, 学位英语分班名单 englisClassList, ...).</summary>
 [Collection("site")]
 public class Scheduling2Tests
 {
@@ -624,5 +624,20 @@ public class Scheduling2Tests
 		Assert.Contains("<td>合计</td><td>&nbsp;</td><td>&nbsp;</td><td>3</td>", b.Html);
 		Assert.Contains("<td>快班</td><td>80.0</td><td>100.0</td><td>1</td><td>33.3</td>", b.Html);
 		Assert.Contains("<td>普通班</td><td>30.0</td><td>79.0</td><td>2</td><td>66.7</td>", b.Html);
+	}
+
+	[Fact]
+	public void EnglishClassListListsTheGradesStudentsInABand()
+	{
+		EnglishPlacementData();
+		Site.Sql("delete from py_yyfbsz insert into py_yyfbsz (bjlb, zgf, zdf, bfb, kcbh) values (N'快班', 100, 80, 30, 'YFK1'), (N'普通班', 79, 50, 70, 'YFK2')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/englisClassList.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/englisClassList.aspx");
+		var band = System.Text.RegularExpressions.Regex.Match(b.Html, "<option value=\"(\\d+)\">普通班</option>").Groups[1].Value;
+		b.Post(new() { ["dlistnj"] = "2049", ["SearchYx1$drpyx"] = "S2YF", ["drpfblb"] = band }, "btnSearch.x");
+		Assert.Contains("记录数共有：(1)条", b.Html);
+		Assert.Contains("<td>49YF02</td><td>乙分</td><td>分班学院</td><td>62.0</td><td>普通班</td>", b.Html);
 	}
 }
