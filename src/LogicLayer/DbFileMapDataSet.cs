@@ -11,7 +11,7 @@ namespace LogicLayer
 	/// </summary>
 	public class DbFileMapDataSet
 	{
-		public enum TableType { Dbf, DBF, dBase, Foxpro, GDU04Xml, EXCEL, dBaseIV, dBaseIII, JSApb, FoxPro, PyXwyyk, dBASEⅢ, dBase3, DBase, Xml, XML, Access, MDB, Excel, ACCESS, AccessTableType, Dbase, DbaseTableType, ExcelTableType, xmlTableType, ctDbf, DB, Dbf4, Dbase5, Table, DBase4, DBASE, AccessType, DbaseType, ExcelType, XmlType, dbf, With57 }
+		public enum TableType { Dbf, DBF, dBase, Foxpro, GDU04Xml, EXCEL, dBaseIV, dBaseIII, JSApb, FoxPro, PyXwyyk, dBASEⅢ, dBase3, DBase, Xml, XML, Access, MDB, Excel, ACCESS, AccessTableType, Dbase, DbaseTableType, ExcelTableType, xmlTableType, ctDbf, DB, Dbf4, Dbase5, Table, DBase4, DBASE, AccessType, DbaseType, ExcelType, XmlType, dbf, With57, Elseself }
 
 		private string path;
 		private string tableName;
@@ -96,7 +96,7 @@ namespace LogicLayer
 		}
 
 		/// <summary>
-		/// 读入文件(path 目录下的 tableName; .dbf 与 .xml), 返回一个表的 DataSet, 各列为字符型;
+		/// 读入文件(path 目录下的 tableName, 无扩展名时找 .dbf / .xml), 返回一个表的 DataSet, 各列为字符型;
 		/// Access(.mdb) 与 Excel(.xls) 文件在此读不了
 		/// </summary>
 		public DataSet Convert()
@@ -104,7 +104,7 @@ namespace LogicLayer
 			DataSet ds = new DataSet();
 			string file = Path.Combine(path, tableName);
 			if (type == TableType.XML || type == TableType.Xml || type == TableType.xmlTableType || type == TableType.GDU04Xml || type == TableType.XmlType)
-				ds.ReadXml(file);
+				ds.ReadXml(File.Exists(file) ? file : file + ".xml");
 			else if (type == TableType.MDB || type == TableType.Access || type == TableType.Excel || type == TableType.EXCEL || type == TableType.DB || type == TableType.ACCESS || type == TableType.AccessTableType || type == TableType.ExcelTableType || type == TableType.AccessType || type == TableType.ExcelType)
 				throw new NotSupportedException("不能读取 " + type + " 文件: " + tableName);
 			else

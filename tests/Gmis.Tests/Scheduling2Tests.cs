@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scheduling-2: Scheduling pages (英语归档成绩查询, 教师密码查询, 教学实践院系审核 jxsjshlist/jxsjsh, 教学实践导师审核 jxsjshlist_dssh/jxsjsh_ds, 任课教师排课冲突 TeacherTimetablePage2/TeacherTimetableEditPage, 任课教师信息 StaffEntryPage, 导师所带学生信息 dssdXsInfor, 教师任务书 jsrws/jsrwsprint, 培养计划学生(30类) TrainingPlanCategory30Page, 培养计划学生(20类) TrainingPlanCategory20Page, 培养计划学生(12、13类) TrainingPlanCategory12Page, 未提交培养计划查询 UntrainingPlanQuery, 培养计划课程统计 TrainingPlanStatisticsPage/TrainingPlanDetailPage, 学生培养计划 TrainingPlanPage, 导师指导学生汇总 SupervisorSummaryPage, 教师课表分析 TeacherTimetableAnalysis, 教师课表查询 TeacherTimetableQuery, 教室课表查询 TeacherTimetablePage, 开题报告审核(20类) ThesisProposalReviewPage, 教师个人信息 TeacherInfoPage, 英语免修管理 __________ (englishNoStudy), 计算机免修管理 jsjNoStudy, 学位英语免修学分生成 englishCreditGen, 计算机免修学分生成 jsjCreditGen, 英语四六级报名管理 cet46Manage/cet46Print/cert46photo, 学位英语准考证打印 applyPrint_zkz, 学位英语分班设置 englishClassSet, 学位英语分班名单 englisClassList, ...).</summary>
+/// <summary>scheduling-2: Scheduling pages (英语归档成绩查询, 教师密码查询, 教学实践院系审核 jxsjshlist/jxsjsh, 教学实践导师审核 jxsjshlist_dssh/jxsjsh_ds, 任课教师排课冲突 TeacherTimetablePage2/TeacherTimetableEditPage, 任课教师信息 StaffEntryPage, 导师所带学生信息 dssdXsInfor, 教师任务书 jsrws/jsrwsprint, 培养计划学生(30类) TrainingPlanCategory30Page, 培养计划学生(20类) TrainingPlanCategory20Page, 培养计划学生(12、13类) TrainingPlanCategory12Page, 未提交培养计划查询 UntrainingPlanQuery, 培养计划课程统计 TrainingPlanStatisticsPage/TrainingPlanDetailPage, 学生培养计划 TrainingPlanPage, 导师指导学生汇总 SupervisorSummaryPage, 教师课表分析 TeacherTimetableAnalysis, 教师课表查询 TeacherTimetableQuery, 教室课表查询 TeacherTimetablePage, 开题报告审核(20类) ThesisProposalReviewPage, 教师个人信息 TeacherInfoPage, 英语免修管理 __________ (englishNoStudy), 计算机免修管理 jsjNoStudy, 学位英语免修学分生成 englishCreditGen, 计算机免修学分生成 jsjCreditGen, 英语四六级报名管理 cet46Manage/cet46Print/cert46photo, 学位英语准考证打印 applyPrint_zkz, 学位英语分班设置 englishClassSet, 学位英语分班名单 englisClassList, 学位英语成绩导入 englishMarkImp, ...).</summary>
 [Collection("site")]
 public class Scheduling2Tests
 {
@@ -639,5 +639,38 @@ public class Scheduling2Tests
 		b.Post(new() { ["dlistnj"] = "2049", ["SearchYx1$drpyx"] = "S2YF", ["drpfblb"] = band }, "btnSearch.x");
 		Assert.Contains("记录数共有：(1)条", b.Html);
 		Assert.Contains("<td>49YF02</td><td>乙分</td><td>分班学院</td><td>62.0</td><td>普通班</td>", b.Html);
+	}
+
+	[Fact]
+	public void EnglishMarkImpUpdatesTheSessionsScoresFromAnUploadedFile()
+	{
+		Site.Sql("insert into yytk_bxcj (kqbh, zkzh, xh, xm) values ('S2MI', '301', N'MIX01', N'甲导'), ('S2MI', '302', N'MIX02', N'乙导')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/englishMarkImp.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/englishMarkImp.aspx");
+		Assert.Contains("alert('请选择上传的ACCESS/EXCEL/DBF/XML文件')", UploadMarks(b, "", ""));
+		Assert.Contains("alert('请选择正确的ACCESS/EXCEL/DBF/XML文件')", UploadMarks(b, "cj.txt", "MIX01,80"));
+		var row = "<r><KQBH>S2MI</KQBH><xh>{0}</xh><kscj>{1}</kscj><ptcj>0</ptcj><cxcj>{1}</cxcj><dwpm>{2}</dwpm><qspm>{2}</qspm><flag>1</flag><bz>导入</bz></r>";
+		UploadMarks(b, "PY_YYTK_BXCJ.xml", "<NewDataSet>" + string.Format(row, "MIX01", "81", "1") + string.Format(row, "MIX02", "66", "2") + "</NewDataSet>");
+		Assert.Contains("alert('上传成功！')", b.Html);
+		Assert.Contains("<td>MIX02</td><td>66</td><td>0</td><td>66</td><td>2</td><td>2</td><td>1</td><td>导入</td>", b.Html);
+		Assert.Contains("合计：2条", b.Html);
+		Site.Sql("if (select count(*) from yytk_bxcj where kqbh = 'S2MI' and (xh = 'MIX01' and kscj = 81 and dwpm = 1 or xh = 'MIX02' and cxcj = 66 and bz = N'导入')) <> 2 raiserror('not imported', 16, 1)");
+	}
+
+	static string UploadMarks(Browser b, string name, string text)
+	{
+		var form = new MultipartFormDataContent();
+		foreach (System.Text.RegularExpressions.Match m in System.Text.RegularExpressions.Regex.Matches(b.Html, "<input type=\"hidden\" name=\"([^\"]*)\" id=\"[^\"]*\" value=\"([^\"]*)\""))
+			form.Add(new StringContent(System.Net.WebUtility.HtmlDecode(m.Groups[2].Value)), m.Groups[1].Value);
+		form.Add(new StringContent("上传导入"), "Button1");
+		var file = new ByteArrayContent(System.Text.Encoding.UTF8.GetBytes(text));
+		file.Headers.ContentDisposition = new("form-data") { Name = "\"upFile\"", FileName = "\"" + name + "\"" };	// an empty name as a browser sends it without a file
+		form.Add(file);
+		var resp = b.Http.PostAsync(b.Url, form).Result;
+		b.Html = resp.Content.ReadAsStringAsync().Result;
+		Assert.True(resp.IsSuccessStatusCode, b.Html);
+		return b.Html;
 	}
 }
