@@ -5,7 +5,6 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using Nsoft.Studio.Data;
 using Nsoft.Common;
 using GmisData;
 

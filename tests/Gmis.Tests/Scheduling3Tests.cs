@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scheduling-3: Scheduling pages (学生密码查询, 院系学生密码查询, 课程类别统计, 教师课程信息维护, 排课结果查询, 课程成绩录入情况查询, 课程开课设置, 公共课分班情况, 公共课分班查询, 院系课表查询, 院系总课表, 院系课表(分院), 教师个人课表, 开课目录查询 (its course opens in kcedit), 院系开课目录查询, 专业学位开课目录查询, 论文题目审核, 专业学位论文题目审核 (its 详细 opens ktbgshdetail), 开题结果审核 and the timetable print pages kbcx_*Print*, ...).</summary>
+/// <summary>scheduling-3: Scheduling pages (学生密码查询, 院系学生密码查询, 课程类别统计, 教师课程信息维护, 排课结果查询, 课程成绩录入情况查询, 课程开课设置, 公共课分班情况, 公共课分班查询, 院系课表查询, 院系总课表, 院系课表(分院), 教师个人课表, 开课目录查询 (its course opens in kcedit), 院系开课目录查询, 专业学位开课目录查询, 论文题目审核, 专业学位论文题目审核 (its 详细 opens ktbgshdetail), 开题结果审核, 课程授课计划 (py_kcskjhlist, py_kcskjhedit) and the timetable print pages kbcx_*Print*, ...).</summary>
 [Collection("site")]
 public class Scheduling3Tests
 {
@@ -432,5 +432,37 @@ public class Scheduling3Tests
 		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl02\$LinkButton3").Value);
 		Assert.Contains("(共有1人)", b.Html);
 		Site.Sql("delete from py_ktbg where xh in ('SKJ1', 'SKJ2')");
+	}
+
+	[Fact]
+	public void TeachingPlanAddsEditsAndDeletesTheSessionsOfTheTeachersCourse()
+	{
+		Site.Sql("insert into py_kc (kcbh, kcmc, kcxf, kczxs, kkfs, jsbh, ckwx) values ('SKK1', N'计划课', 2, 36, N'考试', 'admin', N'教材甲') insert into dm_ksfs (ksfsm, ksfs) values ('SK1', N'讲授'), ('SK2', N'讨论')");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			Assert.Contains("<a href=\"Scheduling/py_kcskjhlist.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+			b.Get("Scheduling/py_kcskjhlist.aspx");
+			b.Post(new() { ["drpxq"] = "1" }, "$cmdAdd");
+			Assert.Contains("py_kcskjhedit.aspx", b.Url.ToString());
+			b.Post(new() { ["drpkcmc"] = "SKK1" }, "$drpkcmc");
+			Assert.Contains("<span id=\"lblskjcjcks\">教材甲</span>", b.Html);
+			Assert.Contains("alert('课次不可为空!')", b.Post(new() { ["txtkckc"] = "" }, "$dgData$ctl02$cmdInsert"));
+			b.Post(new() { ["txtskdx"] = "硕士一年级", ["txtkckc"] = "1", ["txtss"] = "3", ["txtsknrzy"] = "绪论", ["drpskfs"] = "SK2", ["txtkwyq"] = "预习" }, "$dgData$ctl02$cmdInsert");
+			Assert.Contains("<span id=\"dgData_ctl02_lblkcmc\">计划课</span></td><td>1</td><td></td><td>3</td><td>绪论</td><td><span id=\"dgData_ctl02_lblskfs\">讨论</span></td><td>预习</td>", b.Html);
+			b.Post(new(), "$dgData$ctl02$cmdEdit");
+			Assert.Contains("value=\"硕士一年级\" name=\"txtskdx\"", b.Html);
+			b.Post(new() { ["dgData$ctl02$txtkckc1"] = "2", ["dgData$ctl02$drpskfs1"] = "SK1" }, "$dgData$ctl02$cmdUpdate");
+			Assert.Contains("<td>2</td>", b.Html);
+			Assert.Contains("lblskfs\">讲授</span>", b.Html);
+			b.Get("Scheduling/py_kcskjhlist.aspx");
+			b.Post(new() { ["drpxq"] = "1" }, "cmdQuery.x");
+			Assert.Contains("<td>SKK1</td><td><a href=\"py_kcskjhedit.aspx?kcbh=SKK1\">计划课</a></td><td>36</td><td>2.0</td><td>考试</td>", b.Html);
+			b.Get("Scheduling/py_kcskjhedit.aspx?kcbh=SKK1");
+			b.Post(new(), "$dgData$ctl02$LinkButton1");
+			Assert.DoesNotContain("lblkcmc", b.Html);
+		}
+		finally { Site.Sql("delete from py_kcskjh where kcbh = 'SKK1' delete from py_kc where kcbh = 'SKK1'"); }
 	}
 }
