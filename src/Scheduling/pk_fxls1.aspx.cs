@@ -4,13 +4,9 @@ using System.Data;
 using System.Web;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using Gmis.Common;
 using GmisData;
 using NsoftReport;
 using Nsoft.Common;
-using Nsoft.BLL;
-using Nsoft.BLL.Framework;
-using Nsoft.BLL.Publics;
 namespace Gmis.Scheduling
 {
 	public class pk_fxls1 : PageBase
@@ -95,6 +91,8 @@ namespace Gmis.Scheduling
 		/// </summary>
 		private void InitializeComponent()
 		{
+			this.btnSearch.Click += new System.Web.UI.ImageClickEventHandler(this.btnSearch_Click);
+			this.cmdRefresh.Click += new System.EventHandler(this.cmdRefresh_Click);
 			this.Linkbutton2.Click += new System.EventHandler(this.Linkbutton2_Click);
 			this.Load += new System.EventHandler(this.Page_Load);
 		}

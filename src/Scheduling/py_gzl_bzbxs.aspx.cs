@@ -313,6 +313,7 @@ namespace Gmis.Scheduling
 		{
 			this.drpkcjb.SelectedIndexChanged += new System.EventHandler(this.drpkcjb_SelectedIndexChanged);
 			this.cmdAdd.Click += new System.EventHandler(this.cmdAdd_Click);
+			this.cmdQuery.ServerClick += new System.Web.UI.ImageClickEventHandler(this.cmdQuery_ServerClick);
 			this.dgData.ItemCreated += new DataGridItemEventHandler(this.dgData_ItemCreated);
 			this.dgData.CancelCommand += new DataGridCommandEventHandler(this.dgData_CancelCommand);
 			this.dgData.EditCommand += new DataGridCommandEventHandler(this.dgData_EditCommand);

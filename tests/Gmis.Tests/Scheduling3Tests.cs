@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scheduling-3: Scheduling pages (学生密码查询, 院系学生密码查询, 课程类别统计, 教师课程信息维护, 排课结果查询, 课程成绩录入情况查询, 课程开课设置, 公共课分班情况, 公共课分班查询, 院系课表查询, 院系总课表, 院系课表(分院), 教师个人课表, 开课目录查询 (its course opens in kcedit), 院系开课目录查询, 专业学位开课目录查询, 论文题目审核, 专业学位论文题目审核 (its 详细 opens ktbgshdetail), 开题结果审核, 课程授课计划 (py_kcskjhlist, py_kcskjhedit) and the timetable print pages kbcx_*Print*, ...).</summary>
+/// <summary>scheduling-3: Scheduling pages (学生密码查询, 院系学生密码查询, 课程类别统计, 教师课程信息维护, 排课结果查询, 课程成绩录入情况查询, 课程开课设置, 公共课分班情况, 公共课分班查询, 院系课表查询, 院系总课表, 院系课表(分院), 教师个人课表, 开课目录查询 (its course opens in kcedit), 院系开课目录查询, 专业学位开课目录查询, 论文题目审核, 专业学位论文题目审核 (its 详细 opens ktbgshdetail), 开题结果审核, 课程授课计划 (py_kcskjhlist, py_kcskjhedit), 专业学位排课情况, 工作量系数设置, 新开课程维护 and the timetable print pages kbcx_*Print*, ...).</summary>
 [Collection("site")]
 public class Scheduling3Tests
 {
@@ -464,5 +464,69 @@ public class Scheduling3Tests
 			Assert.DoesNotContain("lblkcmc", b.Html);
 		}
 		finally { Site.Sql("delete from py_kcskjh where kcbh = 'SKK1' delete from py_kc where kcbh = 'SKK1'"); }
+	}
+
+	[Fact]
+	public void ProfessionalScheduleListsTheDepartmentsProfessionalClassesAndPrintsThem()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('SKL', N'专排院') insert into dm_xslb (xslbm, xslb, xsfl) values ('SKL', N'专排类', '20') insert into py_kc_xslb (kcbh, xslb) values ('SKL2', 'SKL')
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, kkfs) values (1, N'专排1班', 'SKL1', N'学术课', 'SKL', '1'), (1, N'专排2班', 'SKL2', N'专学课', 'SKL', '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/pk_fxls1.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/pk_fxls1.aspx");
+		b.Post(new() { ["drpxq"] = "1", ["drpyx"] = "SKL" }, "btnSearch.x");
+		Assert.Contains("(共:1条记录)", b.Html);
+		Assert.Contains("<td>SKL2</td><td>专学课</td><td>专排2班</td>", b.Html);
+		Assert.Contains("/NsoftReport/doPrint.aspx?reportID=fxlspkqkReport", b.Post(new(), "$Linkbutton2"));
+		Assert.Contains("专排2班", b.Get("NsoftReport/doPrint.aspx?reportID=fxlspkqkReport"));
+	}
+
+	[Fact]
+	public void WorkloadCoefficientsAreSavedAndClassCoefficientsAddedEditedDeleted()
+	{
+		Site.Sql("insert into dm_kcjb (kcjbm, kcjb) values ('SKM', N'量级') insert into dm_kclb (kclbm, kclb) values ('SKM1', N'量类甲'), ('SKM2', N'量类乙')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/py_gzl_bzbxs.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/py_gzl_bzbxs.aspx");
+		Assert.Contains("alert('新加权系数不可为空!')", b.Post(new() { ["bsxs"] = "1.5", ["ssxs"] = "1.2", ["zyxwxs"] = "1.1", ["jqxs1"] = "1", ["jqxs2"] = "" }, "$cmdAdd"));
+		Assert.Contains("alert('保存成功！')", b.Post(new() { ["jqxs2"] = "1.3" }, "$cmdAdd"));
+		Assert.Contains("value=\"1.30\" name=\"jqxs2\"", b.Html);
+		b.Post(new() { ["bs1"] = "2", ["bs2"] = "1.5", ["bs3"] = "1", ["ss1"] = "1", ["ss2"] = "0.8", ["zyxw"] = "0.5" }, "$Linkbutton6");
+		Assert.Contains("value=\"0.80\" name=\"ss2\"", b.Html);
+		b.Post(new() { ["drpkcjb"] = "SKM" }, "$drpkcjb");
+		var insert = "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$cmdInsert").Value;
+		Assert.Contains("alert('人数下限不可大与人数上限!')", b.Post(new() { ["kclb"] = "SKM1", ["txtrsxx"] = "30", ["txtrssx"] = "10", ["txtbzxs"] = "1.2" }, insert));
+		b.Post(new() { ["kclb"] = "SKM1", ["txtrsxx"] = "1", ["txtrssx"] = "30", ["txtbzxs"] = "1.2", ["txtbz"] = "小班" }, insert);
+		Assert.Contains("<td>量级</td><td>量类甲</td><td>1</td><td>30</td><td>1.20</td><td>小班</td>", b.Html);
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$cmdEdit").Value);
+		var row = Regex.Match(b.Html, @"dgData\$ctl\d+\$").Value;
+		Assert.Contains("selected=\"selected\" value=\"SKM1\">量类甲", b.Html);
+		b.Post(new() { [row + "kclb1"] = "SKM2", [row + "txtbzxs1"] = "1.5" }, "$" + row + "cmdUpdate");
+		Assert.Contains("<td>量级</td><td>量类乙</td><td>1</td><td>30</td><td>1.50</td>", b.Html);
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkButton1").Value);
+		Assert.Contains("系数信息共有：(0)条", b.Html);
+	}
+
+	[Fact]
+	public void NewCourseMaintenanceMarksAndUnmarksATeachersClassAsNew()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('SKN', N'新开院') insert into py_rkjs (jsbh, jsxm) values ('SKNT', N'新老师')
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, zjjsbh) values (1, N'新开1班', 'SKN1', N'新课一', 'SKN', 'SKNT'), (1, N'无师班', 'SKN2', N'新课二', 'SKN', '')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/py_gzl_xkkcwh.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/py_gzl_xkkcwh.aspx");
+		b.Post(new() { ["drpxq"] = "1", ["drpyx"] = "SKN" }, "btnSearch.x");
+		Assert.Contains("(共:1条记录)", b.Html);	// classes with a teacher only
+		Assert.Contains("alert('请选择新开课程信息!')", b.Post(new(), "Button1"));
+		b.Post(new() { ["dgData$ctl02$chkSel"] = "on" }, "Button1");
+		Assert.Contains("(共:0条记录)", b.Html);
+		b.Post(new() { ["qd"] = "rdoyqd" }, "$rdoyqd");
+		Assert.Contains("<td>新开1班</td><td>SKN1</td><td>新课一</td><td>新老师</td><td>新开课</td>", b.Html);
+		Assert.Matches("window.open\\('[^']*/out/xkkcxx.dbf'\\)", b.Post(new(), "$lnkToExcel"));
+		b.Post(new() { ["dgData$ctl02$chkSel"] = "on" }, "Button2");
+		Assert.Contains("(共:0条记录)", b.Html);
 	}
 }
