@@ -211,7 +211,7 @@ namespace Gmis.Scheduling
 		{
 			Session["pk_xxxq"]=this.drpxq.SelectedValue;
 			Session["pkkz"]="0";
-			Response.Redirect("pkedit.aspx");		
+			Response.Redirect("PKList1.aspx");		
 		}
 		#endregion
 
@@ -377,7 +377,7 @@ namespace Gmis.Scheduling
 		{
 			string id = dgData.DataKeys[e.Item.ItemIndex].ToString(); 
 			this.Session["pk_xxxq"]=this.drpxq.SelectedValue;
-			Response.Redirect("pkedit.aspx?id=" + id);		
+			Response.Redirect("PKList1.aspx?id=" + id);		
 		}
 
 		#endregion

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scheduling-3: Scheduling pages (学生密码查询, 院系学生密码查询, 课程类别统计, 教师课程信息维护, 排课结果查询, 课程成绩录入情况查询, 课程开课设置, 公共课分班情况, 公共课分班查询, 院系课表查询, 院系总课表, 院系课表(分院), 教师个人课表, 开课目录查询 (its course opens in kcedit), 院系开课目录查询, 专业学位开课目录查询, 论文题目审核, 专业学位论文题目审核 (its 详细 opens ktbgshdetail), 开题结果审核, 课程授课计划 (py_kcskjhlist, py_kcskjhedit), 专业学位排课情况, 工作量系数设置, 新开课程维护 and the timetable print pages kbcx_*Print*, ...).</summary>
+/// <summary>scheduling-3: Scheduling pages (学生密码查询, 院系学生密码查询, 课程类别统计, 教师课程信息维护, 排课结果查询, 课程成绩录入情况查询, 课程开课设置, 公共课分班情况, 公共课分班查询, 院系课表查询, 院系总课表, 院系课表(分院), 教师个人课表, 开课目录查询 (its course opens in kcedit), 院系开课目录查询, 专业学位开课目录查询, 论文题目审核, 专业学位论文题目审核 (its 详细 opens ktbgshdetail), 开题结果审核, 课程授课计划 (py_kcskjhlist, py_kcskjhedit), 专业学位排课情况, 工作量系数设置, 新开课程维护, 课程教学工作量查询, 教学工作量汇总查询, 研究生指导工作量查询, 排课 and the timetable print pages kbcx_*Print*, ...).</summary>
 [Collection("site")]
 public class Scheduling3Tests
 {
@@ -528,5 +528,73 @@ public class Scheduling3Tests
 		Assert.Matches("window.open\\('[^']*/out/xkkcxx.dbf'\\)", b.Post(new(), "$lnkToExcel"));
 		b.Post(new() { ["dgData$ctl02$chkSel"] = "on" }, "Button2");
 		Assert.Contains("(共:0条记录)", b.Html);
+	}
+
+	[Fact]
+	public void TeachingWorkloadIsHoursTimesTheClassCourseAndWeightCoefficients()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('SKO', N'量院') insert into py_rkjs (jsbh, jsxm) values ('SKOT', N'量老师')
+			insert into py_kc (kcbh, kcmc, kcjbm, kclbm) values ('SKO1', N'量课一', '10', 'SKO'), ('SKO2', N'量课二', '11', '')
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, zjjsbh, kczxs) values (1, N'量1班', 'SKO1', N'量课一', 'SKO', 'SKOT', 40), (1, N'量2班', 'SKO2', N'量课二', 'SKO', 'SKOT', 20), (1, N'量3班', 'SKO3', N'无师课', 'SKO', '', 10)
+			insert into py_kkbj_xkjg (xh, bjid, lb) select 'SKOX' + bjmc, id, '0' from py_kkbj where kcbh in ('SKO1', 'SKO2')
+			insert into py_gzl_bjbzb (xsfl, kcjb, kclx, rsxx, rssx, bzxs) values ('10', '10', 'SKO', 1, 30, 1.5)
+			delete from py_gzl_kcxsbzb insert into py_gzl_kcxsbzb (bskcxs, sskcxs, zyxwkcxs, kcjqxs1, kcjqxs2) values (2, 1.2, 1, 1, 1.5)
+			insert into py_gzl_kcjqb (termcode, jsbh, kcbh, xkbj) values (1, 'SKOT', 'SKO2', '1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		var menu = b.Get("leftmenu.aspx?ma=12");
+		foreach (var page in new[] { "py_gzl_kcjxcx", "py_gzl_hzcx" })
+		{
+			Assert.Contains("<a href=\"Scheduling/" + page + ".aspx\" target=\"main\">", menu);
+			b.Get("Scheduling/" + page + ".aspx");
+			Assert.Contains("alert('请选择", b.Post(new() { ["drpxq"] = "" }, "cmdQuery.x"));
+			b.Post(new() { ["drpxq"] = "1", ["drpyx"] = "SKO" }, "cmdQuery.x");
+			Assert.Contains("信息列表（共：2条记录）", b.Html);
+			Assert.Contains("<td>SKOT</td><td>量老师</td><td>2026-2027学年第一学期</td><td>SKO1</td><td>量课一</td><td>量1班</td><td>40</td><td>1</td><td>1.50</td><td>1.20</td><td>1.00</td><td>72.000000</td>", b.Html);
+			Assert.Contains("<td>SKO2</td><td>量课二</td><td>量2班</td><td>20</td><td>1</td><td>1.00</td><td>2.00</td><td>1.50</td><td>60.000000</td>", b.Html);	// 博士, 新开课
+			Assert.Matches("window.open\\('[^']*/out/kcjxks.dbf'\\)", b.Post(new(), "$lnkToExcel"));
+		}
+	}
+
+	[Fact]
+	public void SupervisionWorkloadSumsTheCoefficientsOfTheSupervisorsStudentsByGrade()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('SKP', N'导院') insert into xk_dsxx (dsbh, dsxm, yxsh) values ('SKPD', N'钱导师', 'SKP')
+			insert into xj (xh, xm, dsbh, nj, xsfl) values ('SKP1', N'甲', 'SKPD', '2046', '10'), ('SKP2', N'乙', 'SKPD', '2045', '11'), ('SKP3', N'丙', 'SKPD', '2044', '20'), ('SKP4', N'丁', 'SKPD', '2040', '10')
+			delete from py_gzl_yjszdbz insert into py_gzl_yjszdbz (xsfl, ynj, enj, snj) values ('10', 1, 0.8, 0.8), ('11', 2, 1.5, 1), ('20', 0.5, 0.5, 0.5)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/py_gzl_yjszdcx.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/py_gzl_yjszdcx.aspx");
+		Assert.Contains("alert('请输入正确的年度格式 如：2005')", b.Post(new() { ["txtnd"] = "20x6" }, "cmdQuery.x"));
+		b.Post(new() { ["txtnd"] = "2046", ["drpyx"] = "SKP" }, "cmdQuery.x");
+		Assert.Contains("信息列表（共：1条记录）", b.Html);
+		Assert.Contains("<td>SKPD</td><td>钱导师</td><td>导院</td><td>1</td><td>1</td><td>1</td><td>3.00</td>", b.Html);
+		Assert.Matches("window.open\\('[^']*/out/kcjxks.dbf'\\)", b.Post(new(), "$lnkToExcel"));
+	}
+
+	[Fact]
+	public void SchedulingListShowsTheTermsClassesByKindPrintsExportsAndDeletesAClass()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('SKQ', N'排院')
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, kczxs, kkfs, sfjzpk) values (1, N'排1班', 'SKQ1', N'排课一', 'SKQ', 40, '0', null), (1, N'排2班', 'SKQ2', N'排课二', 'SKQ', 20, '0', null), (1, N'模板班', 'SKQ3', N'排课三', 'SKQ', 10, '1', '1')
+			insert into py_kkbj_xkjg (xh, bjid, lb) select 'SKQX', id, '0' from py_kkbj where kcbh = 'SKQ2'");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/pk.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/pk.aspx");
+		b.Post(new() { ["drpxq"] = "1", ["drpyx"] = "SKQ" }, "btnSearch.x");
+		Assert.Contains("(共:2条记录)", b.Html);
+		Assert.Contains("<td>SKQ1</td><td>排课一</td><td>排1班</td><td>&nbsp;</td><td>40</td>", b.Html);
+		Assert.Contains("/BelbedorReport/doPrint.aspx?reportID=pkqkReport", b.Post(new(), "$Linkbutton2"));
+		Assert.Contains("排2班", b.Get("BelbedorReport/doPrint.aspx?reportID=pkqkReport"));
+		b.Get("Scheduling/pk.aspx");
+		Assert.Matches("window.open\\('[^']*排院.csv", b.Post(new() { ["drpxq"] = "1", ["drpyx"] = "SKQ" }, "$lnkToExcel"));
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl03\$LinkButton1").Value);
+		Assert.Contains("(共:1条记录)", b.Html);
+		Assert.DoesNotContain("SKQ2", b.Html);
+		b.Post(new() { ["pklx"] = "Rdjzpk" }, "$Rdjzpk");
+		Assert.Contains("(共:1条记录)", b.Html);
+		Assert.Contains("<td>SKQ3</td><td>排课三</td><td>模板班</td>", b.Html);
 	}
 }
