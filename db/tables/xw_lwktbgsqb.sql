@@ -18,7 +18,7 @@ CREATE TABLE xw_lwktbgsqb (
 	pyyj nvarchar(1000) NULL,	-- 评阅意见
 	sftg char(1) NULL,	-- 审核('0' 题目待审核, '1' 题目通过待开题审核, '2' 开题通过)
 	ktbh nvarchar(30) NULL,	-- 开题编号
-	ktcxbg char(1) NULL,	-- 重新开题报告('1' 是)
+	ktcxbg nvarchar(10) NULL,	-- 开题是否重新报告('1' 是; 硕士 xsfl '11', '31')
 	xtyj nvarchar(4000) NULL,	-- 选题依据
 	yjnr nvarchar(4000) NULL,	-- 研究内容
 	gzjh nvarchar(4000) NULL,	-- 工作计划

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>graduation-2: 留学过程信息添加(TrainingRecordAddPage), 留学过程信息修改(TrainingRecordEditPage), 研究生综合考核(StudentAssessmentList yjszhkhlist, StudentAssessmentEdit yjszhkh, StudentAssessmentPrint yjszhkhprint), 就业信息登记(EmploymentList, jyxxdjEdit), 就业信息导出(EmploymentExport), 拟毕业名单确定(GraduateListPage nbymdqd), 拟毕业生添加(pqzssc_add), 拟毕业名单维护(GraduateListPage2 pqzgsc), 协议书号编排(AgreementNumberPage xyshbp), 派遣资格库上报(QualificationListPage pqzgksb), 论文评审清单(ThesisReviewRequestPage, ThesisReviewRequestPrintPage), Graduation/exportfile (download of an uploaded file), 单位博士点学科代码(UnitDisciplinePage), 毕业答辩结果查询(bydbjgcx), 学历硕士毕业生名单(GraduateListReportPage xlssbysmd), 同等学力毕业生名单(tdxlbysmd), 盲审论文送审单位(ThesisUnitPage), 毕业证号编排(byzInfoList), 毕业证号删除(byzInfoListDel), 毕业证号重排(byzInfoListcp).</summary>
+/// <summary>graduation-2: 留学过程信息添加(TrainingRecordAddPage), 留学过程信息修改(TrainingRecordEditPage), 研究生综合考核(StudentAssessmentList yjszhkhlist, StudentAssessmentEdit yjszhkh, StudentAssessmentPrint yjszhkhprint), 就业信息登记(EmploymentList, jyxxdjEdit), 就业信息导出(EmploymentExport), 拟毕业名单确定(GraduateListPage nbymdqd), 拟毕业生添加(pqzssc_add), 拟毕业名单维护(GraduateListPage2 pqzgsc), 协议书号编排(AgreementNumberPage xyshbp), 派遣资格库上报(QualificationListPage pqzgksb), 论文评审清单(ThesisReviewRequestPage, ThesisReviewRequestPrintPage), Graduation/exportfile (download of an uploaded file), 单位博士点学科代码(UnitDisciplinePage), 毕业答辩结果查询(bydbjgcx), 学历硕士毕业生名单(GraduateListReportPage xlssbysmd), 同等学力毕业生名单(tdxlbysmd), 盲审论文送审单位(ThesisUnitPage), 毕业证号编排(byzInfoList), 毕业证号删除(byzInfoListDel), 毕业证号重排(byzInfoListcp), 同等学力答辩申请审核(tdxlsdbsh), 专业学位答辩申请审核(ProfessionalDegreeDefenseReview zyxwdbsh), 论文二次送审登记(bydbecssdj), 同等学力生学位论文摘要(tdxlslwzysc), 学历生论文答辩信息(xls_lwdbxx, xls_lwdbxxedit), 同等学力论文答辩信息(tdxls_lwdbxx), 盲审论文成绩录入(ThesisScorePage), 毕业生推荐表(sxtjblist, sxtjedit, sxtjbprint), 学历生离校通知单打印(GraduationNoticePrintPage xlslxtzdprint, GraduationNoticePrintDetailPage xlslxtzdprint1), 毕业证书打印(byzsprint, byzsprint1).</summary>
 [Collection("site")]
 public class Graduation2Tests
 {
@@ -448,6 +448,263 @@ public class Graduation2Tests
 		b.Post(new() { ["NumberSuffixBox"] = "00000001" }, "Image2.x");
 		Assert.Contains("(共:3人)", b.Html);
 		Assert.DoesNotContain("662031123400000006", b.Html);
+	}
+
+	/// <summary>tdxlsdbsh (同等学力答辩申请审核): the papers of the category's students whose defence application waits (status 0); 通过 sets the application to 1, which leaves the list.</summary>
+	[Fact]
+	public void TdxlsdbshPassesTheWaitingApplication()
+	{
+		Site.Sql("delete from jsbh_dsbh where jsbh='admin'");	// admin no supervisor (Scheduling1Tests make it one): the list shows every supervisor's students
+		Site.Sql("insert into dm_xslb (xslbm, xslb, xsfl) values ('G2T1', N'同等审核类', '31')");
+		Site.Sql("insert into xj (xh, xm, xb, xslb) values ('G2TS01', N'同审甲', N'男', 'G2T1'), ('G2TS02', N'同审乙', N'女', 'G2T1')");
+		Site.Sql("insert into xj_dblwxxb (xh, status) values ('G2TS01', '0'), ('G2TS02', '1')");
+		Site.Sql("insert into xw_lwcg (xh, lwmc, kwm) values ('G2TS01', N'同审论文', N'甲刊'), ('G2TS02', N'已审论文', N'乙刊')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/tdxlsdbsh.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/tdxlsdbsh.aspx");
+		b.Post(new() { ["drpxslb"] = "G2T1" }, "$btncx");
+		Assert.Contains("(共有1条)", b.Html);
+		Assert.Contains("<td>同审论文</td><td>甲刊</td>", b.Html);
+		b.Post(new(), "$" + Button(b, "LinkButton2"));
+		Assert.Contains("(共有0条)", b.Html);
+	}
+
+	/// <summary>zyxwdbsh (专业学位答辩申请审核): the category's applications waiting or passed; 通过 passes one, 取消 among the passed sends it back.</summary>
+	[Fact]
+	public void ZyxwdbshPassesAndCancelsTheApplication()
+	{
+		Site.Sql("delete from jsbh_dsbh where jsbh='admin'");	// admin no supervisor (Scheduling1Tests make it one)
+		Site.Sql("insert into dm_xslb (xslbm, xslb, xsfl) values ('G2Z1', N'专业审核类', '20')");
+		Site.Sql("insert into xj (xh, xm, xb, xslb, xsfl) values ('G2ZW01', N'专审甲', N'男', 'G2Z1', '20')");
+		Site.Sql("insert into xj_dblwxxb (xh, lwtm, status) values ('G2ZW01', N'专审论文', '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/zyxwdbsh.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/zyxwdbsh.aspx");
+		b.Post(new() { ["drpxslb"] = "G2Z1" }, "$LinkButton1");
+		Assert.Contains("<td>专审论文</td>", b.Html);
+		b.Post(new(), "$" + Button(b, "lnkPass"));
+		Assert.Contains("(共有0条)", b.Html);
+		b.Post(new() { ["drostatus"] = "1" }, "$drostatus$1");
+		Assert.Contains("<td>专审论文</td>", b.Html);
+		b.Post(new(), "$" + Button(b, "LinkButton2"));
+		Assert.Contains("(共有0条)", b.Html);
+		b.Post(new() { ["drostatus"] = "0" }, "$drostatus$0");
+		Assert.Contains("<td>专审论文</td>", b.Html);
+	}
+
+	/// <summary>bydbecssdj (论文二次送审登记): the student's papers sent again and not yet back; 登记 closes the paper, registers a new paper number for him and shows it.</summary>
+	[Fact]
+	public void BydbecssdjRegistersTheSecondReview()
+	{
+		Site.Sql("insert into xj (xh, xm, xsfl) values ('G2EC01', N'二送甲', '10')");
+		Site.Sql("insert into xw_xwlwmsdjb (xh, wslwbh, wslwdjrq) values ('G2EC01', 'G2EC01-1', '2096-05-01')");
+		Site.Sql("insert into db_xswsjlb (xh, wslwbh, wcbj, sfzcss) values ('G2EC01', 'G2EC01-1', '0', '1')");
+		Site.Sql("insert into db_msxsxx (xh, msjg) values ('G2EC01', '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/bydbecssdj.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/bydbecssdj.aspx");
+		b.Post(new() { ["txtxh"] = "G2EC01" }, "Image2.x");
+		Assert.Contains("该学生已登记", b.Html);
+		Assert.Contains("<td>G2EC01</td><td>二送甲</td><td>G2EC01-1</td>", b.Html);
+		b.Post(new(), "$" + Button(b, "lnkDj"));
+		Assert.Matches("该学生的二次送审的论文编号为：S\\d{8}", b.Html);
+		Assert.Contains("信息共：(0条)", b.Html);
+	}
+
+	/// <summary>tdxlslwzysc (同等学力生学位论文摘要): the abstracts of 同等学力 students whose defence passed, by number; 导出 writes them to a CSV file and opens it.</summary>
+	[Fact]
+	public void TdxlslwzyscListsAndExportsTheAbstracts()
+	{
+		Site.Sql("insert into xj (xh, xm, nj, xsfl) values ('G2ZY01', N'同摘甲', '2095', '31'), ('G2ZY02', N'同摘乙', '2095', '31'), ('G2ZY03', N'硕摘', '2095', '10')");
+		Site.Sql("insert into xj_dblwxxb (xh, lwtm, lwztc, bydbtg) values ('G2ZY01', N'同等摘要论文', N'主题', '1'), ('G2ZY02', N'未过论文', null, '0'), ('G2ZY03', N'硕士论文', null, '1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/tdxlslwzysc.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/tdxlslwzysc.aspx");
+		b.Post(new() { ["drpCode1"] = "like", ["txtxhValue"] = "G2ZY" }, "Image2.x");
+		Assert.Contains("(共有1人)", b.Html);
+		Assert.Contains("<td>G2ZY01</td><td>同摘甲</td><td>2095</td><td>&nbsp;</td><td>&nbsp;</td><td>同等摘要论文</td><td>主题</td>", b.Html);
+		Assert.Contains("window.open('../Graduation/exportfile.aspx?url=/Gmis/Byyxwgl/uploadfiles/temp同等学力生学位论文摘要.csv", b.Post(new(), "$lnkToExcel"));
+		Assert.Contains("G2ZY01,同摘甲,2095,,,同等摘要论文,主题", System.Text.Encoding.UTF8.GetString(b.Http.GetByteArrayAsync(Site.Root + "Gmis/Byyxwgl/uploadfiles/temp同等学力生学位论文摘要.csv").Result));
+	}
+
+	/// <summary>xls_lwdbxx (学历生论文答辩信息) and xls_lwdbxxedit: the submitted defences wait under 未录入; the edit form records the committee's vote (passing needs two thirds of those present, and a committee of the college), after which the defence shows under 已录入 and can be changed.</summary>
+	[Fact]
+	public void XlsLwdbxxRecordsTheDefenceVote()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('G2DB', N'答辩学院'), ('G2DC', N'无会学院')");
+		Site.Sql("insert into py_zy (zydm, mc) values ('G2DBZ', N'答辩专业')");
+		Site.Sql("insert into dm_xslb (xslbm, xslb) values ('G2D1', N'答辩类别')");
+		Site.Sql("insert into xj (xh, xm, xsfl, xslb, yxsh, zydm) values ('G2DB01', N'答辩甲', '10', 'G2D1', 'G2DB', 'G2DBZ'), ('G2DB02', N'答辩乙', '10', 'G2D1', 'G2DC', 'G2DBZ')");
+		Site.Sql("insert into xj_dblwxxb (xh, lwtm, status) values ('G2DB01', N'答辩论文甲', '1'), ('G2DB02', N'答辩论文乙', '1')");
+		Site.Sql("insert into by_dbwyhxx (bh, mc, zcry, ssyx) values ('G2DB01', N'答辩甲委员会', N'委员甲', 'G2DB')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/xls_lwdbxx.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/xls_lwdbxx.aspx");
+		b.Post(new() { ["drpCode1"] = "like", ["txtxhValue"] = "G2DB0" }, "Image2.x");
+		Assert.Contains("(共有2人)", b.Html);
+		Assert.Contains("href=\"xls_lwdbxxedit.aspx?id=G2DB01&amp;exit=xls\"", b.Html);
+		b.Get("Graduation/xls_lwdbxxedit.aspx?id=G2DB02&exit=xls");
+		Assert.Contains("答辩委员会信息必须输入！", b.Post(new() { ["txtdbrq"] = "2096-06-01", ["txtcxrs"] = "5", ["txttyrs"] = "5" }, "$cmdAdd"));
+		b.Get("Graduation/xls_lwdbxxedit.aspx?id=G2DB01&exit=xls");
+		Assert.Contains("答辩论文甲", b.Html);
+		var vote = new Dictionary<string, string> { ["txtdbrq"] = "2096-06-01", ["txtcxrs"] = "5", ["txttyrs"] = "3", ["txtbtyrs"] = "2", ["txtqqrs"] = "0" };
+		Assert.Contains("只有当同意人数占出席人数三分之二以上时", b.Post(vote, "$cmdAdd"));
+		vote["txttyrs"] = "4"; vote["txtbtyrs"] = "1";
+		b.Post(vote, "$cmdAdd");
+		Assert.EndsWith("Graduation/xls_lwdbxx.aspx", b.Url.AbsolutePath);
+		b.Post(new() { ["droStatus"] = "1", ["drpCode1"] = "like", ["txtxhValue"] = "G2DB0" }, "$droStatus$1");
+		Assert.Contains("(共有1人)", b.Html);
+		Assert.Contains("<td>答辩甲</td><td>答辩类别</td><td>答辩论文甲</td><td>2096/06/01</td><td>5</td><td>4</td><td>0</td><td>1</td><td>通过</td>", b.Html);
+		b.Get("Graduation/xls_lwdbxxedit.aspx?id=G2DB01&exit=xls");
+		Assert.Contains("value=\"2096-06-01\"", b.Html);
+		b.Post(new() { ["rbldbjl"] = "0" }, "$cmdAdd");
+		b.Post(new() { ["droStatus"] = "1", ["drpCode1"] = "like", ["txtxhValue"] = "G2DB0" }, "$droStatus$1");
+		Assert.Contains("<td>1</td><td>未通过</td>", b.Html);
+	}
+
+	/// <summary>tdxls_lwdbxx (同等学力论文答辩信息): 同等学力 students' defences, those waiting under 未录入 and those recorded under 已录入 with the result; their number opens the edit form that comes back here.</summary>
+	[Fact]
+	public void TdxlsLwdbxxListsTheDefences()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('G2TB', N'同答学院')");
+		Site.Sql("insert into py_zy (zydm, mc) values ('G2TBZ', N'同答专业')");
+		Site.Sql("insert into dm_xslb (xslbm, xslb, xsfl) values ('G2D3', N'同答类别', '31')");
+		Site.Sql("insert into xj (xh, xm, xsfl, xslb, yxsh, zydm) values ('G2TB01', N'同答甲', '31', 'G2D3', 'G2TB', 'G2TBZ'), ('G2TB02', N'同答乙', '31', 'G2D3', 'G2TB', 'G2TBZ')");
+		Site.Sql("insert into xj_dblwxxb (xh, lwtm, status) values ('G2TB01', N'同答论文甲', '1'), ('G2TB02', N'同答论文乙', '2')");
+		Site.Sql("insert into xw_lwdbxx (xh, dbrq, cjbjs, tys, qqs, fds, dbjl) values ('G2TB02', '2096-06-02', 5, 5, 0, 0, '1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/tdxls_lwdbxx.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/tdxls_lwdbxx.aspx");
+		b.Post(new() { ["droxslb"] = "G2D3", ["droStatus"] = "1" }, "$droStatus$1");
+		Assert.Contains("(共有1人)", b.Html);
+		Assert.Contains("<td>同答乙</td><td>同答类别</td><td>同答论文乙</td><td>2096/06/02</td><td>5</td><td>5</td><td>0</td><td>0</td><td>通过</td>", b.Html);
+		b.Post(new() { ["droStatus"] = "0" }, "$droStatus$0");
+		Assert.Contains("href=\"xls_lwdbxxedit.aspx?id=G2TB01&amp;exit=tdxls\"", b.Html);
+		Assert.DoesNotContain("G2TB02", b.Html);
+	}
+
+	/// <summary>ThesisScorePage (盲审论文成绩录入): the paper found by student or number; 保存 records its score and opinion, marks it for a second review when asked, and updates the student's blind-review result; the score must be a number.</summary>
+	[Fact]
+	public void ThesisScoreRecordsTheReviewResult()
+	{
+		Site.Sql("insert into xk_wsdwjbxx (dwdm, dwmc, dwbz) values ('G2CJ1', N'评审单位甲', '2')");
+		Site.Sql("insert into xj (xh, xm, xsfl) values ('G2CJ01', N'成绩甲', '11')");
+		Site.Sql("insert into xw_xwlwmsdjb (xh, wslwbh, wslwdjrq) values ('G2CJ01', 'G2CJ01-1', '2096-05-01')");
+		Site.Sql("insert into db_xswsjlb (xh, wslwbh, wsdwdm, wcbj) values ('G2CJ01', 'G2CJ01-1', 'G2CJ1', '0')");
+		Site.Sql("insert into db_msxsxx (xh, msjg) values ('G2CJ01', null)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		string Result() { b.Get("Graduation/BlindReviewEntryPage.aspx"); return b.Post(new() { ["xslb"] = "CategoryRadio3", ["StudentIdTextBox"] = "G2CJ01" }, "Image2.x"); }	// his result as 盲审结果录入 shows it
+		Assert.Contains("<a href=\"Graduation/ThesisScorePage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/ThesisScorePage.aspx");
+		b.Post(new() { ["txtSearchInfo"] = "G2CJ01-1" }, "cmdQuery.x");
+		Assert.Contains("<td>1</td><td>G2CJ01</td><td>成绩甲</td><td>G2CJ01-1</td><td>评审单位甲</td>", b.Html);
+		Assert.Contains("请输入正确的成绩数值!", b.Post(new() { ["txtcj"] = "良" }, "$" + Button(b, "lnkSave")));
+		b.Post(new() { ["txtcj"] = "58", ["drpdbjl"] = "0" }, "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$drpdbjl").Value);
+		Assert.Matches("id=\"[^\"]*chkecss\"[^>]*checked", b.Html);
+		Assert.Contains("保存成功!", b.Post(new(), "$" + Button(b, "lnkSave")));
+		Assert.Contains("<option selected=\"selected\" value=\"2\">未返回</option>", Result());
+		b.Get("Graduation/ThesisScorePage.aspx");
+		b.Post(new() { ["txtSearchInfo"] = "G2CJ01" }, "cmdQuery.x");
+		Assert.Contains("value=\"58\"", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"0\">不同意答辩</option>", b.Html);
+		b.Post(new() { ["txtcj"] = "85", ["drpdbjl"] = "1" }, "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$drpdbjl").Value);
+		Assert.Contains("保存成功!", b.Post(new(), "$" + Button(b, "lnkSave")));
+		Assert.Contains("<option selected=\"selected\" value=\"1\">通过</option>", Result());
+	}
+
+	/// <summary>sxtjblist (毕业生推荐表) and sxtjbprint: the students of a grade and number range; 批量填写评语 writes the typed comments for the chosen students (some must be chosen); 打印 hands the chosen ones to the print page, which fills the form with the student and his comments.</summary>
+	[Fact]
+	public void SxtjblistWritesCommentsAndPrints()
+	{
+		Site.Sql("insert into dm_zzmm (zzmmm, zzmm) values ('G2', N'推荐面貌')");
+		Site.Sql("insert into xj (xh, xm, xb, nj, zzmmm, jtdz, sfzh) values ('G2TJ01', N'推荐甲', N'男', '2093', 'G2', N'甲地', 'G2TJSFZ1'), ('G2TJ02', N'推荐乙', N'女', '2093', null, null, null)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/sxtjblist.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/sxtjblist.aspx");
+		b.Post(new() { ["GradeYearList"] = "2093", ["StartStudentNoBox"] = "G2TJ01", ["txtexh"] = "G2TJ02" }, "cmdQuery.x");
+		Assert.Contains("(共:2人)", b.Html);
+		Assert.Contains("请选要批量填写评语的学生!", b.Post(new() { ["ForeignLanguage"] = "英语六级", ["StudyComment"] = "学习认真" }, "$cmdRefresh"));
+		var sel = Regex.Match(b.Html, @"dgData\$ctl\d+\$chkSel").Value;
+		Assert.Contains("已成功填写评语!", b.Post(new() { [sel] = "on" }, "$cmdRefresh"));
+		Assert.Contains("window.open('sxtjbprint.aspx')", b.Post(new() { [sel] = "on" }, "$linkPrint"));
+		b.Get("Graduation/sxtjbprint.aspx");
+		Assert.Contains("cWeb.SetCellString(3,4,0,'推荐甲');", b.Html);
+		Assert.Contains("cWeb.SetCellString(9,5,0,'推荐面貌');", b.Html);
+		Assert.Contains("cWeb.SetCellString(6,7,0,'英语六级');", b.Html);
+		Assert.Contains("cWeb.SetCellString(4,12,0,'学习认真');", b.Html);
+		Assert.Contains("cWeb.SetCellString(4,11,0,'无');", b.Html);
+	}
+
+	/// <summary>sxtjedit (填写 in 毕业生推荐表): shows the student with the comments typed on the list, saves his recommendation, and shows it next time.</summary>
+	[Fact]
+	public void SxtjeditSavesTheRecommendation()
+	{
+		Site.Sql("insert into xj (xh, xm, xb, nj, sfzh) values ('G2TJ11', N'推荐丙', N'女', '2092', 'G2TJSFZ11')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Graduation/sxtjblist.aspx");
+		b.Post(new() { ["GradeYearList"] = "2092", ["StartStudentNoBox"] = "G2TJ11", ["txtexh"] = "G2TJ11" }, "cmdQuery.x");
+		b.Post(new() { ["HealthStatus"] = "健康" }, "$" + Button(b, "lnkEdit"));
+		Assert.EndsWith("Graduation/sxtjedit.aspx", b.Url.AbsolutePath);
+		Assert.Contains("G2TJSFZ11", b.Html);
+		Assert.Contains("value=\"健康\"", b.Html);
+		Assert.Contains("保存成功!", b.Post(new() { ["xl"] = "硕士研究生", ["tcah"] = "围棋" }, "$cmdAdd"));
+		b.Get("Graduation/sxtjedit.aspx?xh=G2TJ11");
+		Assert.Contains("value=\"硕士研究生\"", b.Html);
+		Assert.Contains("value=\"围棋\"", b.Html);
+	}
+
+	/// <summary>xlslxtzdprint (学历生离校通知单打印) and xlslxtzdprint1: the students of a category and number range; 打印 needs chosen students and hands them to the print page, which prints a notice for each.</summary>
+	[Fact]
+	public void XlslxtzdprintPrintsTheChosenStudentsNotices()
+	{
+		Site.Sql("insert into dm_xslb (xslbm, xslb, xsfl) values ('G2L1', N'离校类别', '10')");
+		Site.Sql("insert into xj (xh, xm, xb, xsfl, xslb, rxrq, bysj, byzh) values ('G2LX01', N'离校甲', N'男', '10', 'G2L1', '2093-09-01', '2096-07-01', 'G2LXZ1'), ('G2LX02', N'离校乙', N'女', '10', 'G2L1', '2093-09-01', null, null)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/xlslxtzdprint.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/xlslxtzdprint.aspx");
+		b.Post(new() { ["StudentTypeList"] = "G2L1", ["BeginStudentNoBox"] = "G2LX01", ["txtexh"] = "G2LX02" }, "cmdQuery.x");
+		Assert.Contains("(共:2人)", b.Html);
+		Assert.Contains("<td>G2LX01</td><td>离校甲</td><td>&nbsp;</td><td>&nbsp;</td><td>&nbsp;</td><td>2093-09-01</td><td>2096-07-01</td><td>G2LXZ1</td>", b.Html);
+		Assert.Contains("请选择要打印的学生!", b.Post(new(), "$linkPrint"));
+		var sel = Regex.Match(b.Html, @"dgData\$ctl\d+\$chkSel").Value;
+		Assert.Contains("window.open('xlslxtzdprint1.aspx')", b.Post(new() { [sel] = "on" }, "$linkPrint"));
+		b.Get("Graduation/xlslxtzdprint1.aspx");
+		Assert.Contains("学号:G2LX01 姓名:离校甲 性别:男", b.Html);
+		Assert.Contains("入学日期:2093-09-01 毕业时间:2096-07-01", b.Html);
+		Assert.DoesNotContain("离校乙", b.Html);
+	}
+
+	/// <summary>byzsprint (毕业证书打印) and byzsprint1: students with a certificate number, by number or certificate range; 打印 needs chosen students and hands them to the certificate page, which prints each with his major's short name and length of study.</summary>
+	[Fact]
+	public void ByzsprintPrintsTheChosenCertificates()
+	{
+		Site.Sql("insert into py_zy (zydm, mc, jc, xz) values ('G2PRZ', N'证书专业', N'证简', '3')");
+		Site.Sql("insert into xj (xh, xm, xb, xsfl, xslb, zydm, rxrq, bysj, byzh) values ('G2PR01', N'证书甲', N'男', '10', '2', 'G2PRZ', '2093-09-01', '2096-07-01', 'G2PRZ01'), ('G2PR02', N'证书乙', N'女', '10', '2', 'G2PRZ', null, null, 'G2PRZ02'), ('G2PR03', N'无证', N'女', '10', '2', 'G2PRZ', null, null, null)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Graduation/byzsprint.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
+		b.Get("Graduation/byzsprint.aspx");
+		b.Post(new() { ["drpCode1"] = "like", ["txtxhValue"] = "G2PR" }, "Image2.x");
+		Assert.Contains("(共有2人)", b.Html);
+		Assert.Contains("<td>2096/07/01</td><td>G2PRZ01</td>", b.Html);
+		Assert.Contains("请选择要打印的学生信息!", b.Post(new(), "$Linkbutton1"));
+		var sel = Regex.Match(b.Html, @"dgData\$ctl\d+\$chkSel").Value;
+		Assert.Contains("window.open('byzsprint1.aspx?time=", b.Post(new() { [sel] = "on", ["dromb"] = "2" }, "$Linkbutton1"));
+		b.Get(Regex.Match(b.Html, @"byzsprint1\.aspx\?time=[^']*&mblx=2").Value.Replace("byzsprint1", "Graduation/byzsprint1"));
+		Assert.Contains("class=\"mb2\"", b.Html);
+Assert.Contains("研究生 证书甲, 性别 男, 于 2093年9月 至 2096年7月\n在 证简 专业学习, 学制 3 年", b.Html);
+		Assert.Contains("证书编号: G2PRZ01", b.Html);
+		Assert.DoesNotContain("证书乙", b.Html);
 	}
 
 	// the postback target of the grid's link button with that id
