@@ -4,8 +4,8 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using Gmis.LogicLayer;
-using Gmis.GmisData;
+using LogicLayer;
+using GmisData;
 using Nsoft.Common;
 using Wuqi.Webdiyer;
 

@@ -4,8 +4,8 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using Gmis.LogicLayer;
-using Gmis.GmisData;
+using LogicLayer;
+using GmisData;
 using Nsoft.Common;
 using Wuqi.Webdiyer;
 
@@ -161,7 +161,7 @@ namespace Gmis.Enrollment
 
 		private void cmdAdd_Click(object sender, System.EventArgs e)
 		{ 
-			Response.Redirect("ssdsjbxx/ssdsjbxx.aspx?returnUrl=yjsdsxxwh.aspx");
+			Response.Redirect("../DisciplineBuild/TutorInfo/ssdsjbxx.aspx?returnUrl=yjsdsxxwh.aspx");
 		}
 		/// <summary>
 		/// 当单击“页索引”按钮时进行处理
@@ -225,7 +225,7 @@ namespace Gmis.Enrollment
 				Response.Write("<script language=javascript>window.open('"+fileName+"')</script>"); 
 			}  
 			else		
-				Nsoft.Common.PageCtrl.ShowMessage(this,"导出失败，请联系管理员!"); 
+				PageCtrl.ShowMessage(this,"导出失败，请联系管理员!"); 
 		}
 		private string ToDBFSQL()
 		{

@@ -6,7 +6,8 @@ namespace Gmis.Tests;
 /// <summary>enrollment: 导师科研信息 (dskyInfo/dsInfo: the supervisor's own info; dskyInfoMain with dskyTop, dskyTree, dskyBody for 硕导, dskyInfoBsMain with main for 博导),
 /// dskyInfo1 and dskyInfoBs1 (基本情况), dskyInfo11 (导师简历), dskyInfo2 (近三年科研情况汇总), the grids dskyInfo3 (主要学历与工作经历), dskyInfo4 (发表论文情况),
 /// dskyInfo6 (成果获奖情况), dskyInfo7 (主持指导工程情况), dskyInfo8 (目前承担项目), dskyInfo9 (主讲课程), dskyInfo10 (协作人员);
-/// 博导的 dskyInfoBs3 (主要研究方向), dskyInfoBs4 (近五年科研情况汇总) and the grids dskyInfoBs2, 5, 7, 8, 9, 10, 11, 12, 13, 14.</summary>
+/// 博导的 dskyInfoBs3 (主要研究方向), dskyInfoBs4 (近五年科研情况汇总) and the grids dskyInfoBs2, 5, 7, 8, 9, 10, 11, 12, 13, 14;
+/// yjsdsxxwh (导师信息维护), yjsdsxxSearch (导师信息查询).</summary>
 [Collection("site")]
 public class EnrollmentTests
 {
@@ -257,4 +258,54 @@ public class EnrollmentTests
 	public void DoctoralMemberGridAddsEditsDeletes() =>
 		GridJob("Enrollment/dskyInfo/dskyInfoBs14.aspx?id=EBED", new() { ["txtxm"] = "EBE协作", ["txtzc"] = "讲师", ["txtcdgznr"] = "计算" },
 			"txtcdgznr", "请输入承担工作内容!", new[] { "EBE协作" }, "txtxm1", "EBE新人");
+
+	static void Supervisors()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into dm_dslb (dslbm, dslb) select 'YQ', N'YQ类' where not exists (select * from dm_dslb where dslbm = 'YQ')
+			insert into py_xs (xsbh, xsmc) select 'YQ1', N'YQ一院' where not exists (select * from py_xs where xsbh = 'YQ1')
+			insert into py_xs (xsbh, xsmc) select 'YQ2', N'YQ二院' where not exists (select * from py_xs where xsbh = 'YQ2')
+			insert into py_zy (zydm, mc) select 'YQZ', N'YQ专业' where not exists (select * from py_zy where zydm = 'YQZ')
+			insert into xk_dsxx (dsbh, dsxm, xbm, yxsh, zgxx, dslbm, cszym, pzsdny) select 'YQ01', N'YQ甲', '1', 'YQ1', '1', 'YQ', 'YQZ', '2001-09' where not exists (select * from xk_dsxx where dsbh = 'YQ01')
+			insert into xk_dsxx (dsbh, dsxm, xbm, yxsh, zgxx, dslbm, cszym2) select 'YQ02', N'YQ乙', '2', 'YQ1', '2', 'YQ', 'YQZ' where not exists (select * from xk_dsxx where dsbh = 'YQ02')
+			insert into xk_dsxx (dsbh, dsxm, xbm, yxsh, zgxx, dslbm) select 'YQ03', N'YQ丙', '1', 'YQ2', '1', 'YQ' where not exists (select * from xk_dsxx where dsbh = 'YQ03')");
+	}
+
+	[Fact]
+	public void SupervisorMaintenanceQueriesExportsAndDeletes()
+	{
+		Supervisors();
+		Site.Sql("insert into xk_dsxx (dsbh, dsxm, yxsh, zgxx, dslbm) values ('YQ09', N'YQ删', 'YQ2', '3', 'YQ')");
+		var b = Admin();
+		Assert.Contains("<a href=\"Enrollment/yjsdsxxwh.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=18"));
+		b.Get("Enrollment/yjsdsxxwh.aspx");
+		b.Post(new() { ["drpyx"] = "YQ1", ["drpzzxx"] = "1" }, "cmdQuery.x");
+		Assert.Contains("导师信息共：(1条)", b.Html);
+		Assert.Contains("<td>YQ01</td><td><a href = ./dskyInfo/dsInfo.aspx?returnUrl=../yjsdsxxwh.aspx&dsbh=YQ01&Action=view target=_blank >YQ甲</a></td><td>男</td><td>YQ一院</td><td>&nbsp;</td><td>&nbsp;</td><td>在岗</td><td>YQ类</td><td>2001-09</td>", b.Html);
+		b.Post(new() { ["drpyx"] = "", ["drpzzxx"] = "", ["drpdslb"] = "", ["Drpsxzy"] = "YQZ" }, "cmdQuery.x");	// 从事专业: 任一
+		Assert.Contains("导师信息共：(2条)", b.Html);
+		Assert.Contains("YQ乙", b.Html);
+		Assert.Contains("out/DsInfo.dbf", b.Post(new(), "$lnkToExcel"));
+		b.Post(new() { ["Drpsxzy"] = "", ["drpzzxx"] = "3" }, "cmdQuery.x");
+		Assert.Contains("YQ删", b.Html);
+		Click(b, "LinkButton1");
+		Assert.DoesNotContain("YQ删", b.Html);
+		Assert.Contains("导师信息共：(0条)", b.Html);
+	}
+
+	[Fact]
+	public void SupervisorSearchFiltersByDepartmentAndMajor()
+	{
+		Supervisors();
+		var b = Admin();
+		Assert.Contains("<a href=\"Enrollment/yjsdsxxSearch.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=18"));
+		b.Get("Enrollment/yjsdsxxSearch.aspx");
+		b.Post(new() { ["drpyx"] = "YQ1", ["drpdslb"] = "" }, "cmdQuery.x");
+		Assert.Contains("导师信息共：(2条)", b.Html);
+		Assert.DoesNotContain("YQ丙", b.Html);
+		b.Post(new() { ["drpyx"] = "YQ2" }, "cmdQuery.x");
+		Assert.Contains("YQ丙", b.Html);
+		Assert.DoesNotContain("YQ甲", b.Html);
+		Assert.DoesNotContain("LinkButton1", b.Html);	// 只查询
+	}
 }
