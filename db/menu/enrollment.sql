@@ -8,3 +8,6 @@ GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('18e3', N'导师信息查询', 'Enrollment/yjsdsxxSearch.aspx', '2', '18', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '18e3')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('18e4', N'导师在职维护', 'Enrollment/GraduateTutorMaintenance.aspx', '2', '18', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '18e4')
+GO

@@ -104,8 +104,8 @@ namespace Gmis.Enrollment
                     lblsj.Text=dt.Rows[0]["sj"].ToString();
                     Label5.Text=dt.Rows[0]["email"].ToString();
                     lblsftz.Text=dt.Rows[0]["sftz"].ToString();
-                    if(File.Exists(Server.MapPath("../../dsphoto/"+lbldsbh.Text+".jpg"))==true)
-                        imgPhoto.ImageUrl="../../dsphoto/"+lbldsbh.Text+".jpg";
+                    if(File.Exists(Server.MapPath("../dsphoto/"+lbldsbh.Text+".jpg"))==true)
+                        imgPhoto.ImageUrl="../dsphoto/"+lbldsbh.Text+".jpg";
 
                     sql="select id,userid,lwtm,kwmc,case when isnull(gnw,'0')='0' then '国内' else '国外' end gnw1,";
                     sql+="  gnw,ei,case when ei='1' then 'EI' else '' end+case when sci='1' then ' SCI' else '' end+case when istp='1' then ' ISTP' else '' end ei1,";

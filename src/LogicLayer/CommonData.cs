@@ -11,6 +11,14 @@ namespace LogicLayer
 	public class CommonData
 	{
 		/// <summary>
+		/// 放进 SQL 字符串常量('...')的文本: 单引号成对
+		/// </summary>
+		public static string CheckSqlString(string value)
+		{
+			return value == null ? "" : value.Replace("'", "''");
+		}
+
+		/// <summary>
 		/// 院系名称(py_xs); 无此院系时为空串
 		/// </summary>
 		public static string GetYx(string yxsh)

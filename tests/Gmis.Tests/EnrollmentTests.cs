@@ -7,7 +7,7 @@ namespace Gmis.Tests;
 /// dskyInfo1 and dskyInfoBs1 (基本情况), dskyInfo11 (导师简历), dskyInfo2 (近三年科研情况汇总), the grids dskyInfo3 (主要学历与工作经历), dskyInfo4 (发表论文情况),
 /// dskyInfo6 (成果获奖情况), dskyInfo7 (主持指导工程情况), dskyInfo8 (目前承担项目), dskyInfo9 (主讲课程), dskyInfo10 (协作人员);
 /// 博导的 dskyInfoBs3 (主要研究方向), dskyInfoBs4 (近五年科研情况汇总) and the grids dskyInfoBs2, 5, 7, 8, 9, 10, 11, 12, 13, 14;
-/// yjsdsxxwh (导师信息维护), yjsdsxxSearch (导师信息查询).</summary>
+/// yjsdsxxwh (导师信息维护), yjsdsxxSearch (导师信息查询), GraduateTutorMaintenance (导师在职维护), yjsdsfc (导师风采, ?id=).</summary>
 [Collection("site")]
 public class EnrollmentTests
 {
@@ -307,5 +307,57 @@ public class EnrollmentTests
 		Assert.Contains("YQ丙", b.Html);
 		Assert.DoesNotContain("YQ甲", b.Html);
 		Assert.DoesNotContain("LinkButton1", b.Html);	// 只查询
+	}
+
+	[Fact]
+	public void TutorMaintenanceTogglesWhetherASupervisorIsInPost()
+	{
+		Supervisors();
+		Site.Sql("insert into xk_dsxx (dsbh, dsxm, yxsh, sxm, sfzg, dslbm) values ('YQ05', N'YQ在职', 'YQ2', 'YQ1', '1', 'YQ')");
+		try
+		{
+			var b = Admin();
+			Assert.Contains("<a href=\"Enrollment/GraduateTutorMaintenance.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=18"));
+			b.Get("Enrollment/GraduateTutorMaintenance.aspx");
+			b.Post(new() { ["drpyx"] = "YQ2" }, "cmdQuery.x");
+			Assert.Contains("导师信息共：(2条)", b.Html);
+			Assert.Contains("<td>YQ05</td><td><a href = ./ssdsjbxx/ssdsjbxx.aspx?returnUrl=../yjsdsxxwh.aspx&id=YQ05&Action=view target=_blank >YQ在职</a></td><td>女</td><td>YQ二院</td><td>YQ一院</td><td>在职</td><td>YQ类</td>", b.Html);
+			b.Post(new() { ["RadioButtonList1"] = "1" }, "cmdQuery.x");
+			Assert.Contains("导师信息共：(1条)", b.Html);
+			Assert.Contains("转为不在职", b.Html);
+			Click(b, "LinkButton1");
+			Assert.Contains("导师信息共：(0条)", b.Html);	// 转为不在职
+			b.Post(new() { ["RadioButtonList1"] = "0" }, "cmdQuery.x");
+			Assert.Contains("导师信息共：(2条)", b.Html);
+			Assert.Contains("YQ在职", b.Html);
+		}
+		finally { Site.Sql("delete from xk_dsxx where dsbh = 'YQ05'"); }
+	}
+
+	[Fact]
+	public void SupervisorProfileShowsInfoAndResearchOfItsKind()
+	{
+		Supervisors();
+		Site.Sql(@"insert into xk_dsxx (dsbh, dsxm, xbm, yxsh, dslbm, sfys, sfcy, yjfx, hxlsj) values ('YQ06', N'YQ硕导', '2', 'YQ1', '2', '1', '1', N'YQ方向', '1990-07-01')
+			insert into xk_ssdssqb_fblwqk (userid, lwtm, kwmc, gnw, ei) values ('YQ06', N'YQ硕论文', N'YQ刊', '1', '1')
+			insert into xk_bsdssqb_fblwqk (userid, lwtm, kwmc) values ('YQ06', N'YQ博论文', N'YQ刊')
+			insert into xk_ssdssqb_mqcdxm (userid, xmmc, kyjf) values ('YQ06', N'YQ硕项目', N'9万')");
+		try
+		{
+			var b = Admin();
+			b.Get("Enrollment/yjsdsfc.aspx?id=YQ06");
+			Assert.Contains("<span id=\"lbldsxm\">YQ硕导</span>", b.Html);
+			Assert.Contains("<span id=\"lbldsxb\">女</span>", b.Html);
+			Assert.Contains("<span id=\"lblyx\">YQ一院</span>", b.Html);
+			Assert.Contains("<span id=\"lblsj\">1990-07-01</span>", b.Html);
+			Assert.Contains("<span id=\"lblys\">否</span>", b.Html);	// sfys '0' 为院士
+			Assert.Contains("<td>YQ硕论文</td><td>&nbsp;</td><td>YQ刊</td><td>国外</td><td>EI</td>", b.Html);
+			Assert.DoesNotContain("YQ博论文", b.Html);	// 硕导读硕导的表
+			Assert.Contains("<td>YQ硕项目</td>", b.Html);
+			b.Get("Enrollment/yjsdsfc.aspx?id=YQ01");	// 其他类别的导师读博导的表
+			Assert.Contains("<span id=\"lbldsxm\">YQ甲</span>", b.Html);
+			Assert.DoesNotContain("YQ硕论文", b.Html);
+		}
+		finally { Site.Sql("delete from xk_dsxx where dsbh = 'YQ06' delete from xk_ssdssqb_fblwqk where userid = 'YQ06' delete from xk_bsdssqb_fblwqk where userid = 'YQ06' delete from xk_ssdssqb_mqcdxm where userid = 'YQ06'"); }
 	}
 }
