@@ -329,7 +329,7 @@ namespace SqlServerStandIn
 						string inp = X(sc.InputExpression, out var ti);
 						var sb = new StringBuilder("CASE (" + inp + ")" + (TFn.IsNum(ti) ? "" : " COLLATE TCI"));
 						var ts = new List<string>();
-						foreach (var w in sc.WhenClauses) { sb.Append(" WHEN ").Append(X(w.WhenExpression)).Append(" THEN ").Append(X(w.ThenExpression, out var tt)); ts.Add(tt); }
+						foreach (var w in sc.WhenClauses) { string wx = X(w.WhenExpression, out var tw); sb.Append(" WHEN ").Append(TFn.IsNum(ti) && TFn.IsStr(tw) ? "CAST(" + wx + " AS NUMERIC)" : wx).Append(" THEN ").Append(X(w.ThenExpression, out var tt)); ts.Add(tt); }
 						if (sc.ElseExpression != null) { sb.Append(" ELSE ").Append(X(sc.ElseExpression, out var te)); ts.Add(te); }
 						t = Widest(ts); return sb.Append(" END").ToString();
 					}
