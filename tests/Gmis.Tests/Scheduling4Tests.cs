@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scheduling-4: Scheduling pages (本院系学生选外院课程统计 wyxktj/wyxktj_mx, 外院系学生选本院课程统计 wyxbyxktj/wyxbyxktj_mx, 培养业务费标准维护 py_ywfbzwh, 导师培养业务费统计 py_ywfbztj/py_ywfbztjdy, 学位点培养业务费统计 py_xwdywfbztj/py_xwdbztjdy, 硕士培养方案 pyfa_xls, 专业学位培养方案 pyfa_zyxws, 培养方案 pyfa_edit, 培养方案课程安排 pyfa_editkc, 培养方案查询 pyfasearch, 培养方案打印 pyfa_searchprint, pyfaprint, 培养方案调入 pyfa_intopyfa, ...).</summary>
+/// <summary>scheduling-4: Scheduling pages (本院系学生选外院课程统计 wyxktj/wyxktj_mx, 外院系学生选本院课程统计 wyxbyxktj/wyxbyxktj_mx, 培养业务费标准维护 py_ywfbzwh, 导师培养业务费统计 py_ywfbztj/py_ywfbztjdy, 学位点培养业务费统计 py_xwdywfbztj/py_xwdbztjdy, 硕士培养方案 pyfa_xls, 专业学位培养方案 pyfa_zyxws, 培养方案 pyfa_edit, 培养方案课程安排 pyfa_editkc, 培养方案查询 pyfasearch, 培养方案打印 pyfa_searchprint, pyfaprint, 培养方案调入 pyfa_intopyfa, 培养计划选课人数 pyjhcx/pyjhcx_mx, 学生培养计划 pyjhcx_yxms, 培养计划导出 pyjhdc, 培养计划审核查询 pyjhshcx, ...).</summary>
 [Collection("site")]
 public class Scheduling4Tests
 {
@@ -246,5 +246,73 @@ public class Scheduling4Tests
 		Assert.Contains("(共:1门课程)", b.Html);
 		b.Get("Scheduling/pyfa_editkc.aspx?xslb=30&xslbmc=同等学力&zydm=PFZ2&zymc=x&nd=2034&yxsh=PF1");
 		Assert.Contains("(共:0门课程)", b.Html);
+	}
+
+	// a college's course in the plans of a student of the college (reviewed by his supervisor, course done) and of another college
+	static void PlannedCourse(string p)
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values (@p0, N'计学院'), (@p1, N'计二院') insert into dm_xslb (xslbm, xslb, xsfl) values (@p0, N'计类别', '1') insert into xk_dsxx (dsbh, dsxm) values (@p2, N'计导师')", p + "1", p + "2", p + "D");
+		Site.Sql("insert into xj (xh, xm, xb, yxsh, nj, xsfl, xslb, dsbh, status) values (@p0 + 'X1', N'计甲', N'男', @p1, '2026', '10', @p1, @p3, '1'), (@p0 + 'X2', N'计乙', N'女', @p2, '2025', '10', @p1, @p3, '1')", p, p + "1", p + "2", p + "D");
+		Site.Sql("insert into py_kc (kcbh, kcmc, kcxf, kczxs, yxsh) values (@p0 + 'K', N'计课', 2, 36, @p1) insert into py_pyjh (xh, kcbh, xklx, kcxf, xxxq) values (@p0 + 'X1', @p0 + 'K', '1', 2, '1'), (@p0 + 'X2', @p0 + 'K', '0', 2, '2')", p, p + "1");
+		Site.Sql("insert into py_cj (xh, kcbh) values (@p0 + 'X1', @p0 + 'K') insert into py_pyjh_dssh (xh, shrq) values (@p0 + 'X1', '2026-10-01')", p);
+	}
+
+	[Fact]
+	public void PlanCourseCountCountsThePlannedStudentsOfTheCollegesCoursesAndListsThem()
+	{
+		PlannedCourse("JA");
+		var b = Admin();
+		Assert.Contains("<a href=\"Scheduling/pyjhcx.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/pyjhcx.aspx");
+		b.Post(new() { ["drpyx"] = "JA1" }, "btnSearch.x");
+		Assert.Contains("<td>JAK</td><td>计课</td><td>2.0</td><td>计学院</td><td>2</td>", b.Html);
+		b.Post(new() { ["chkglyxxs"] = "on" }, "btnSearch.x");
+		Assert.Contains("<td>JAK</td><td>计课</td><td>2.0</td><td>计学院</td><td>1</td>", b.Html);
+		Assert.Contains("xsxkjhtj.csv", b.Post(new(), "$lnkToExcel"));
+		b.Get("Scheduling/pyjhcx.aspx");
+		b.Post(new() { ["drpyx"] = "JA1" }, "btnSearch.x");
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$lnkMx").Value);
+		Assert.Contains("pyjhcx_mx.aspx?kcbh=JAK", b.Url.ToString());
+		Assert.Contains("<td>JAX2</td><td>计乙</td><td>2025</td><td>&nbsp;</td><td>2</td><td>非学位课</td><td>未修</td>", b.Html);
+		Assert.Contains("<td>JAX1</td><td>计甲</td><td>2026</td><td>&nbsp;</td><td>1</td><td>学位课</td><td>己修</td>", b.Html);
+		Assert.Contains("window.open('/out/pyjhxx.dbf')", b.Post(new(), "$lnkToExcel"));
+	}
+
+	[Fact]
+	public void StudentPlanShowsTheStudentsCourses()
+	{
+		PlannedCourse("JB");
+		var b = Admin();
+		b.Get("Scheduling/pyjhcx_yxms.aspx?id=JBX1&returnUrl=pyjhdc.aspx");
+		Assert.Contains("<span id=\"lblxm\">计甲</span>", b.Html);
+		Assert.Contains("<td>学位课</td><td>JBK</td><td>计课</td><td>2.0</td><td>36</td><td>1</td>", b.Html);
+		Assert.DoesNotContain("非学位课", b.Html);
+	}
+
+	[Fact]
+	public void PlanExportListsTheStudentsWithPlansOfTheCollegeAndExportsTheirCourses()
+	{
+		PlannedCourse("JC");
+		var b = Admin();
+		Assert.Contains("<a href=\"Scheduling/pyjhdc.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/pyjhdc.aspx");
+		b.Post(new() { ["drpyx"] = "JC1" }, "cmdQuery.x");
+		Assert.Contains(">计甲</a></td><td>男</td><td>计类别</td><td>计学院</td>", b.Html);
+		Assert.DoesNotContain(">计乙</a>", b.Html);
+		Assert.Contains("window.open('/out/pyjhxxb.dbf')", b.Post(new(), "$lnkToExcel"));
+	}
+
+	[Fact]
+	public void PlanReviewQueryListsTheStudentsNotYetOrAlreadyReviewed()
+	{
+		PlannedCourse("JD");
+		var b = Admin();
+		Assert.Contains("<a href=\"Scheduling/pyjhshcx.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/pyjhshcx.aspx");
+		b.Post(new() { ["drpyx"] = "JD2" }, "cmdQuery.x");
+		Assert.Contains("<td>JDX2</td><td>计乙</td><td>JDD</td><td>计导师</td><td>计二院</td><td>未审</td>", b.Html);
+		b.Post(new() { ["drpyx"] = "JD1", ["sh"] = "rdoysh" }, "$rdoysh");
+		Assert.Contains("<td>JDX1</td><td>计甲</td><td>JDD</td><td>计导师</td><td>计学院</td><td>已审</td><td>2026-10-01</td>", b.Html);
+		Assert.DoesNotContain("JDX2", b.Html);
 	}
 }

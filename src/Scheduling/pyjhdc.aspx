@@ -1,0 +1,32 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Gmis.Scheduling.pyjhdc" %>
+<%@ Register TagPrefix="uc1" TagName="SeachSel" Src="../SeachSel.ascx" %>
+<%@ Register TagPrefix="uc1" TagName="SearchYxZy" Src="../SearchYxZy.ascx" %>
+<%@ Register TagPrefix="webdiyer" Namespace="Wuqi.Webdiyer" Assembly="AspNetPager" %>
+<html>
+<head><title>培养计划导出</title></head>
+<body>
+<form id="Form1" method="post" runat="server">
+<uc1:SearchYxZy id="SearchYxZy1" runat="server" /><br />
+<uc1:SeachSel id="SeachSel1" runat="server" /><br /><uc1:SeachSel id="SeachSel2" runat="server" /><br />
+学生类别:<asp:CheckBoxList id="chkxsfl" runat="server" RepeatDirection="Horizontal" RepeatLayout="Flow" />
+<input type="image" id="cmdQuery" runat="server" alt="查询" />
+<asp:Label id="lblNum" runat="server" />
+<asp:LinkButton id="cmdRefresh" runat="server">刷新</asp:LinkButton>
+<asp:LinkButton id="lnkToExcel" runat="server">导出</asp:LinkButton>
+<asp:HyperLink id="lnkExit" runat="server" NavigateUrl="javascript:history.back()">返回</asp:HyperLink>
+<asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False" AllowPaging="True" PageSize="14" PagerStyle-Visible="False">
+<Columns>
+<asp:BoundColumn DataField="xh" HeaderText="学号" />
+<asp:BoundColumn DataField="xm" HeaderText="姓名" />
+<asp:BoundColumn DataField="xb" HeaderText="性别" />
+<asp:BoundColumn DataField="xslbmc" HeaderText="学生类别" />
+<asp:BoundColumn DataField="yxmc" HeaderText="院系" />
+<asp:BoundColumn DataField="zymc" HeaderText="专业" />
+<asp:BoundColumn DataField="dsxm" HeaderText="导师" />
+<asp:BoundColumn DataField="rxrq" HeaderText="入学日期" />
+</Columns>
+</asp:DataGrid>
+<webdiyer:AspNetPager id="pager" runat="server" />
+</form>
+</body>
+</html>
