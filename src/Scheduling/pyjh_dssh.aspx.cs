@@ -23,13 +23,13 @@ namespace Gmis.Scheduling
 		protected System.Web.UI.WebControls.HyperLink lnkExit;
 		protected System.Web.UI.WebControls.DataGrid dgData;
 		protected System.Web.UI.HtmlControls.HtmlInputImage cmdQuery;
-		protected Gmis.UserControl.SearchZy SearchZy1;
-		protected Gmis.UserControl.SeachSel SeachSel1;
-		protected Gmis.UserControl.SeachSel SeachSel2;
+		protected Gmis.SearchZy SearchZy1;
+		protected Gmis.SeachSel SeachSel1;
+		protected Gmis.SeachSel SeachSel2;
 		protected System.Web.UI.WebControls.RadioButton rdoys;
 		protected System.Web.UI.WebControls.RadioButton rdows;
 		protected AspNetPager pager;
-		protected Gmis.UserControl.SearchNj SearchNj1;
+		protected Gmis.SearchNj SearchNj1;
 	
 		private void Page_Load(object sender, System.EventArgs e)
 		{

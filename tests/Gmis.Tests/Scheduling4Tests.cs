@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scheduling-4: Scheduling pages (本院系学生选外院课程统计 wyxktj/wyxktj_mx, 外院系学生选本院课程统计 wyxbyxktj/wyxbyxktj_mx, 培养业务费标准维护 py_ywfbzwh, 导师培养业务费统计 py_ywfbztj/py_ywfbztjdy, 学位点培养业务费统计 py_xwdywfbztj/py_xwdbztjdy, 硕士培养方案 pyfa_xls, 专业学位培养方案 pyfa_zyxws, 培养方案 pyfa_edit, 培养方案课程安排 pyfa_editkc, 培养方案查询 pyfasearch, 培养方案打印 pyfa_searchprint, pyfaprint, 培养方案调入 pyfa_intopyfa, 培养计划选课人数 pyjhcx/pyjhcx_mx, 学生培养计划 pyjhcx_yxms, 培养计划导出 pyjhdc, 培养计划审核查询 pyjhshcx, ...).</summary>
+/// <summary>scheduling-4: Scheduling pages (本院系学生选外院课程统计 wyxktj/wyxktj_mx, 外院系学生选本院课程统计 wyxbyxktj/wyxbyxktj_mx, 培养业务费标准维护 py_ywfbzwh, 导师培养业务费统计 py_ywfbztj/py_ywfbztjdy, 学位点培养业务费统计 py_xwdywfbztj/py_xwdbztjdy, 硕士培养方案 pyfa_xls, 专业学位培养方案 pyfa_zyxws, 培养方案 pyfa_edit, 培养方案课程安排 pyfa_editkc, 培养方案查询 pyfasearch, 培养方案打印 pyfa_searchprint, pyfaprint, 培养方案调入 pyfa_intopyfa, 培养计划选课人数 pyjhcx/pyjhcx_mx, 学生培养计划 pyjhcx_yxms, 培养计划导出 pyjhdc, 培养计划审核查询 pyjhshcx, 培养计划导师审核 pyjh_dssh, ...).</summary>
 [Collection("site")]
 public class Scheduling4Tests
 {
@@ -314,5 +314,31 @@ public class Scheduling4Tests
 		b.Post(new() { ["drpyx"] = "JD1", ["sh"] = "rdoysh" }, "$rdoysh");
 		Assert.Contains("<td>JDX1</td><td>计甲</td><td>JDD</td><td>计导师</td><td>计学院</td><td>已审</td><td>2026-10-01</td>", b.Html);
 		Assert.DoesNotContain("JDX2", b.Html);
+	}
+
+	[Fact]
+	public void SupervisorReviewsTheStudentsPlanAndTakesTheReviewBack()
+	{
+		Site.Sql("insert into xk_dsxx (dsbh, dsxm) values ('KAD', N'审导师') insert into jsbh_dsbh (jsbh, dsbh) values ('admin', 'KAD')");
+		Site.Sql("insert into xj (xh, xm, xb, nj, dsbh, status) values ('KAX1', N'审甲', N'男', '2026', 'KAD', '1'), ('KAX2', N'审乙', N'女', '2026', 'KAD9', '1') insert into py_pyjh (xh, kcbh) values ('KAX1', 'KAK')");
+		try
+		{
+			var b = Admin();
+			Assert.Contains("<a href=\"Scheduling/pyjh_dssh.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+			b.Get("Scheduling/pyjh_dssh.aspx");
+			Assert.Contains("<td>KAX1</td><td><a href=# ", b.Html);
+			Assert.Contains("pyjhcx_yxms.aspx?id=KAX1&amp;returnUrl=pyjh_dssh.aspx", b.Html);
+			Assert.DoesNotContain("KAX2", b.Html);
+			b.Post(new(), "$" + Regex.Match(b.Html, @"KAX1</td>.*?(dgData\$ctl\d+\$lnkSh)", RegexOptions.Singleline).Groups[1].Value);
+			Assert.DoesNotContain("<td>KAX1</td>", b.Html);
+			b.Post(new() { ["sh"] = "rdoys" }, "$rdoys");
+			Assert.Contains("<td>KAX1</td>", b.Html);
+			b.Get("Scheduling/pyjhshcx.aspx");
+			Assert.Contains("<td>KAX1</td>", b.Post(new() { ["sh"] = "rdoysh" }, "$rdoysh"));
+			b.Get("Scheduling/pyjh_dssh.aspx");
+			b.Post(new(), "$" + Regex.Match(b.Html, @"KAX1</td>.*?(dgData\$ctl\d+\$lnkQx)", RegexOptions.Singleline).Groups[1].Value);
+			Assert.DoesNotContain("<td>KAX1</td>", b.Html);
+		}
+		finally { Site.Sql("delete from jsbh_dsbh where jsbh='admin'"); }
 	}
 }
