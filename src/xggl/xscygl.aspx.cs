@@ -2,10 +2,8 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using System.Web.UI.WebControls;
-using Nsoft.BLL;
 using GmisData;
 using Nsoft.Common;
-using Gmis_BusinessAccess;
 
 namespace Gmis.xggl
 {

@@ -6,11 +6,8 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using Gmis;
-using Gmis.GmisData;
+using GmisData;
 using System.Data.SqlClient;
-using Gmis.Data;
-using Gmis.NetCtrlClass;
-using ZipLib;
 using Nsoft.Common;
 
 
@@ -147,9 +144,7 @@ namespace Gmis.xggl
 				{
 					SqlData.ExecuteNonQuery(Trans,CommandType.Text,sqlstr,parms);
 					Trans.Commit();
-					// Response.Redirect ends the request with a ThreadAbortException by default,
-					// which the catch below also intercepts after the commit has already happened.
-					Response.Redirect("xscygl.aspx");
+					Response.Redirect("xscygl.aspx", false);
 				}
 				catch(Exception Excep)
 				{

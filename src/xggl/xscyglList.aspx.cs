@@ -5,11 +5,8 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using Gmis;
-using Gmis.GmisData;
+using GmisData;
 using System.Data.SqlClient;
-using Gmis.Data;
-using Gmis.NetCtrlClass;
-using ZipLib;
 using Nsoft.Common;
 
 

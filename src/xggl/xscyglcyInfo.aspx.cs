@@ -168,7 +168,7 @@ namespace Gmis.xggl
 			else
 			{
 				StudentIdBox.Text="";
-				NetCtrlClass.PageCtrl.ShowMessage(this,"该学号不存在，请核实！");
+				PageCtrl.ShowMessage(this,"该学号不存在，请核实！");
 			}
 		}
 
@@ -176,7 +176,7 @@ namespace Gmis.xggl
 		{
 			//新增团队(公司)成员
 			if (StudentIdBox.Text.Trim().ToString() == "")
-				NetCtrlClass.PageCtrl.ShowMessage(this,"学号不能为空！");
+				PageCtrl.ShowMessage(this,"学号不能为空！");
 			else
 			{
 				string strSql="";
@@ -221,7 +221,7 @@ namespace Gmis.xggl
 				{
 					//错误处理
 					Trans.Rollback();
-					NetCtrlClass.PageCtrl.ShowMessage(this,"保存出错！出错信息："+Excep.Message);
+					PageCtrl.ShowMessage(this,"保存出错！出错信息："+Excep.Message);
 				}
 				finally
 				{

@@ -7,8 +7,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
-using Gmis.Data;
-using Gmis.GmisData;
+using GmisData;
 using Nsoft.Common;
 
 namespace Gmis.xggl
@@ -79,7 +78,7 @@ namespace Gmis.xggl
 		private void cmdAdd_Click(object sender, System.EventArgs e)
 		{
 			//添加
-			Response.Redirect("xsstglInfo.aspx");
+			Response.Redirect("xsstglinfo.aspx");
 		}
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)

@@ -6,11 +6,8 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using Gmis;
-using Gmis.GmisData;
+using GmisData;
 using System.Data.SqlClient;
-using Gmis.Data;
-using Gmis.NetCtrlClass;
-using ZipLib;
 using Nsoft.Common;
 
 
@@ -167,7 +164,7 @@ namespace Gmis.xggl
 			else
 			{
 				StudentIdBox.Text="";
-				NetCtrlClass.PageCtrl.ShowMessage(this,"该学号不存在，请核实！");
+				PageCtrl.ShowMessage(this,"该学号不存在，请核实！");
 			}
 		}
 
@@ -175,7 +172,7 @@ namespace Gmis.xggl
 		{
 			//新增社团成员
 			if (StudentIdBox.Text.Trim().ToString() == "")
-				NetCtrlClass.PageCtrl.ShowMessage(this,"学号不能为空！");
+				PageCtrl.ShowMessage(this,"学号不能为空！");
 			else
 			{
 				string strSql="";
@@ -217,7 +214,7 @@ namespace Gmis.xggl
 				{
 					//错误处理
 					Trans.Rollback();
-					NetCtrlClass.PageCtrl.ShowMessage(this,"保存出错！出错信息："+Excep.Message);
+					PageCtrl.ShowMessage(this,"保存出错！出错信息："+Excep.Message);
 				}
 				finally
 				{

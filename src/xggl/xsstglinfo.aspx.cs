@@ -79,7 +79,7 @@ namespace Gmis.xggl
         {
             if (this.txtstmc.Text.Trim().ToString() == "")
             {
-                Nsoft.Common.PageCtrl.ShowMessage(this, "社团名称不能为空！");
+                PageCtrl.ShowMessage(this, "社团名称不能为空！");
                 return;
             }
             
@@ -136,12 +136,12 @@ namespace Gmis.xggl
             {
                 SqlData.ExecuteNonQuery(tran, CommandType.Text, cmdText, parms);
                 tran.Commit();
-                Response.Redirect("xsstgl.aspx");
+                Response.Redirect("xsstgl.aspx", false);
             }
             catch (Exception ex)
             {
                 tran.Rollback();
-                Nsoft.Common.PageCtrl.ShowMessage(this, "保存出错！出错信息：" + ex.Message);
+                PageCtrl.ShowMessage(this, "保存出错！出错信息：" + ex.Message);
             }
             finally
             {

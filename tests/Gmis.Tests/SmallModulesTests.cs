@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>small-modules: zxdkInfo (its date box takes and returns a date); 宿舍管理: 宿舍楼维护(dmwh_ssl), 宿舍信息维护(ssxxwh, ssxxwhedit), 学生宿舍分配(StudentDormAssign), 宿舍已分配学生(StudentDormAssignedList), 学生住宿查询(StudentDormSearch); 学科专业查询: 学科门类(xkmlSearch), 一级学科(yjxkSearch), 二级学科(ejxksearch), 学历硕士专业(xlszySearch), 专业学位专业(fxlszySearch1), 专业学位类别(gclySearch).</summary>
+/// <summary>small-modules: zxdkInfo (its date box takes and returns a date); 宿舍管理: 宿舍楼维护(dmwh_ssl), 宿舍信息维护(ssxxwh, ssxxwhedit), 学生宿舍分配(StudentDormAssign), 宿舍已分配学生(StudentDormAssignedList), 学生住宿查询(StudentDormSearch); 学科专业查询: 学科门类(xkmlSearch), 一级学科(yjxkSearch), 二级学科(ejxksearch), 学历硕士专业(xlszySearch), 专业学位专业(fxlszySearch1), 专业学位类别(gclySearch); 学生创业管理(xscygl, xscyglInfo, xscyglcyInfo), 学生社团管理(xsstgl, xsstglinfo, xsstglcyInfo).</summary>
 [Collection("site")]
 public class SmallModulesTests
 {
@@ -173,5 +173,53 @@ public class SmallModulesTests
 		b.Post(new(), Cmd(b, ">G8101<", "LinkButton1"));
 		Assert.DoesNotContain("G8101", b.Html);
 		Site.Sql("delete xk_sbxwzy where xwzydm like 'G8%'; delete xk_gclydm where dm like 'G8%'");
+	}
+
+	[Theory]
+	[InlineData("xscygl", "xscyglInfo", "xscyglcyInfo", "TeamNameBox", "FoundedDateBox", "团队(公司)名称不能为空！", "txttdgsmc")]
+	[InlineData("xsstgl", "xsstglinfo", "xsstglcyInfo", "txtstmc", "txtclsj", "社团名称不能为空！", "AssociationNameBox")]
+	public void TeamsAndAssociationsAreEnteredWithTheirMembersAndDeleted(string list, string edit, string members, string name, string date, string empty, string query)
+	{
+		var club = list + "俱乐部";
+		Site.Sql("insert into xj (xh, xm, xb, nj) values (@p0, N'成员甲', N'女', '2187')", list + "01");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"xggl/" + list + ".aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=11"));
+		b.Get("xggl/" + list + ".aspx");
+		b.Post(new(), "$cmdAdd");
+		Assert.EndsWith("/xggl/" + edit + ".aspx", b.Url.AbsolutePath);
+		Assert.Contains("alert('" + empty + "')", b.Post(new() { [date] = "2026-05-04" }, "$cmdAdd"));
+		b.Post(new() { [name] = club, [date] = "2026-05-04" }, "$cmdAdd");
+		Assert.EndsWith("/xggl/" + list + ".aspx", b.Url.AbsolutePath);
+		b.Post(new() { [query] = club, ["drpcjnf"] = "2026", ["YearDropDown"] = "2026" }, "cmdQuery.x");
+		Assert.Contains(">" + club + "</a></td>", b.Html);
+		Assert.Contains("<td>2026-05-04</td>", b.Html);
+		var id = Regex.Match(b.Html, edit + "\\.aspx\\?studentid=(\\d+)").Groups[1].Value;
+		b.Get("xggl/" + edit + ".aspx?studentid=" + id);
+		Assert.Contains("value=\"" + club + "\"", b.Html);
+		b.Post(new() { [date] = "2025-03-02" }, "$cmdAdd");	// 修改: 名称不可改, 日期改
+		b.Post(new() { [query] = club }, "cmdQuery.x");
+		Assert.Contains("<td>2025-03-02</td>", b.Html);
+
+		b.Get("xggl/" + members + ".aspx?studentid=" + id);
+		Assert.Contains("alert('学号不能为空！')", b.Post(new(), "$cmdAdd"));
+		Assert.Contains("alert('该学号不存在，请核实！')", b.Post(new() { ["StudentIdBox"] = "NOSUCH" }, "$StudentIdBox"));
+		b.Post(new() { ["StudentIdBox"] = list + "01" }, "$StudentIdBox");
+		Assert.Contains("value=\"成员甲\"", b.Html);
+		b.Post(new() { ["HometownBox"] = "队长", ["PhoneBox"] = "139" }, "$cmdAdd");
+		Assert.Contains("<td>" + list + "01</td><td>成员甲</td><td>2187</td><td>女</td><td>&nbsp;</td><td>队长</td><td>139</td>", b.Html);
+		b.Post(new() { ["StudentIdBox"] = list + "01", ["HometownBox"] = "副队长" }, "$cmdAdd");	// 同一学生再加: 替换原记录
+		Assert.Contains("(共:1人)", b.Html);
+		b.Post(new(), Cmd(b, list + "01", "LinkButton1"));
+		Assert.Contains("(共:0人)", b.Html);
+
+		b.Get("xggl/" + members + ".aspx?studentid=" + id);
+		b.Post(new() { ["StudentIdBox"] = list + "01" }, "$cmdAdd");
+		b.Get("xggl/" + list + ".aspx");
+		b.Post(new() { [query] = club }, "cmdQuery.x");
+		b.Post(new(), Cmd(b, club, "LinkButton1"));	// 删除团队同时删除其成员
+		Assert.DoesNotContain(">" + club + "</a>", b.Html);
+		Assert.Contains("(共:0人)", b.Get("xggl/" + members + ".aspx?studentid=" + id));
+		Site.Sql("delete xj where xh=@p0", list + "01");
 	}
 }
