@@ -40,3 +40,12 @@ GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('11s7', N'学生社团管理', 'xggl/xsstgl.aspx', '2', '11', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '11s7')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('11s8', N'党支部维护', 'GroupManagement/dzblist.aspx', '2', '11', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '11s8')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('11s9', N'党支部学生分配', 'GroupManagement/dzb_xhadd.aspx', '2', '11', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '11s9')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('11sa', N'学生党团信息录入', 'GroupManagement/xsdtxxlrlist.aspx', '2', '11', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '11sa')
+GO

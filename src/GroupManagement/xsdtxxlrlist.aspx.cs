@@ -7,7 +7,6 @@ namespace Gmis.GroupManagement
 	using System.Web.UI.HtmlControls;
 	using System.Web.UI;
     using Nsoft.Common;
-	using Nsoft.Web.Controls;	
     using GmisData;  
 	using NsoftReport;
 	///<summary>

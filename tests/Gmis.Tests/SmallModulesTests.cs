@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>small-modules: zxdkInfo (its date box takes and returns a date); 宿舍管理: 宿舍楼维护(dmwh_ssl), 宿舍信息维护(ssxxwh, ssxxwhedit), 学生宿舍分配(StudentDormAssign), 宿舍已分配学生(StudentDormAssignedList), 学生住宿查询(StudentDormSearch); 学科专业查询: 学科门类(xkmlSearch), 一级学科(yjxkSearch), 二级学科(ejxksearch), 学历硕士专业(xlszySearch), 专业学位专业(fxlszySearch1), 专业学位类别(gclySearch); 学生创业管理(xscygl, xscyglInfo, xscyglcyInfo), 学生社团管理(xsstgl, xsstglinfo, xsstglcyInfo).</summary>
+/// <summary>small-modules: zxdkInfo (its date box takes and returns a date); 宿舍管理: 宿舍楼维护(dmwh_ssl), 宿舍信息维护(ssxxwh, ssxxwhedit), 学生宿舍分配(StudentDormAssign), 宿舍已分配学生(StudentDormAssignedList), 学生住宿查询(StudentDormSearch); 学科专业查询: 学科门类(xkmlSearch), 一级学科(yjxkSearch), 二级学科(ejxksearch), 学历硕士专业(xlszySearch), 专业学位专业(fxlszySearch1), 专业学位类别(gclySearch); 学生创业管理(xscygl, xscyglInfo, xscyglcyInfo), 学生社团管理(xsstgl, xsstglinfo, xsstglcyInfo); 党建: 党支部维护(dzblist, dzbadd), 党支部学生分配(dzb_xhadd), 学生党团信息录入(xsdtxxlrlist, xsdtxxlredit).</summary>
 [Collection("site")]
 public class SmallModulesTests
 {
@@ -221,5 +221,73 @@ public class SmallModulesTests
 		Assert.DoesNotContain(">" + club + "</a>", b.Html);
 		Assert.Contains("(共:0人)", b.Get("xggl/" + members + ".aspx?studentid=" + id));
 		Site.Sql("delete xj where xh=@p0", list + "01");
+	}
+
+	[Fact]
+	public void PartyBranchesAreAddedEditedAndDeleted()
+	{
+		Site.Sql("insert into sys_user (userid, username, status) values ('dzbsj1', N'书记甲', '0'), ('dzbsj2', N'书记乙', '0'); insert into t_comm_useringroup (userid, groupcode) values ('dzbsj1', 'dzb'), ('dzbsj2', 'dzb')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"GroupManagement/dzblist.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=11"));
+		b.Get("GroupManagement/dzblist.aspx");
+		b.Post(new(), "$cmdAdd");
+		Assert.Contains("<option value=\"dzbsj2\">书记乙</option>", b.Html);
+		b.Post(new() { ["txtdzbdm"] = "ZB71", ["txtdzbmc"] = "七一支部", ["drpzbsj"] = "dzbsj2", ["txtsshy"] = "教育" }, "$cmdAdd");
+		Assert.EndsWith("/GroupManagement/dzblist.aspx", b.Url.AbsolutePath);
+		b.Post(new() { ["txtdzbbh"] = "ZB71" }, "btnSearch.x");
+		Assert.Contains(">ZB71</a></td><td>七一支部</td><td>书记乙</td><td>教育</td>", b.Html);
+		b.Get("GroupManagement/dzbadd.aspx?id=ZB71&Action=edit");
+		Assert.Contains("<option selected=\"selected\" value=\"dzbsj2\">", b.Html);
+		b.Post(new() { ["txtdzbmc"] = "七一党支部", ["drpzbsj"] = "dzbsj1" }, "$cmdAdd");
+		b.Post(new() { ["txtdzbbh"] = "ZB71" }, "btnSearch.x");
+		Assert.Contains(">ZB71</a></td><td>七一党支部</td><td>书记甲</td>", b.Html);
+		b.Post(new(), Cmd(b, ">ZB71<", "LinkButton1"));
+		Assert.Contains("(共:0条记录)", b.Html);
+		Site.Sql("delete t_comm_useringroup where userid like 'dzbsj%'; delete sys_user where userid like 'dzbsj%'");
+	}
+
+	[Fact]
+	public void StudentsAreAssignedToABranchAndTheirPartyRecordsEntered()
+	{
+		Site.Sql(@"insert into dt_dzbxx (zbdm, zbmc) values ('ZB81', N'八一支部'), ('ZB82', N'八二支部');
+			insert into py_xs (xsbh, xsmc) values ('Y81', N'八一院');
+			insert into dm_jg (dm, dmmc) values ('810000', N'八省'), ('810100', N'八省一市'), ('820000', N'另省');
+			insert into xj (xh, xm, xb, nj, yxsh, csrq) values ('DT801', N'党甲', N'男', '2188', 'Y81', '2000-01-02'), ('DT802', N'党乙', N'女', '2188', 'Y81', null)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"GroupManagement/dzb_xhadd.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=11"));
+		b.Get("GroupManagement/dzb_xhadd.aspx");
+		var yx = Regex.Match(b.Html, "name=\"([^\"]*)\"[^>]*/><label[^>]*>八一院").Groups[1].Value;
+		b.Post(new() { [yx] = "on", ["drpnj"] = "2188" }, "Image2.x");
+		Assert.Contains("(共:2人)", b.Html);
+		Assert.Contains("alert('请选择学生!')", b.Post(new() { ["drpdzb"] = "ZB81" }, "Image1.x"));
+		b.Post(new() { [yx] = "on", ["drpnj"] = "2188" }, "Image2.x");
+		b.Post(new() { ["chkSelitem"] = "on" }, "$chkSelitem");	// 全选
+		b.Post(new() { ["drpdzb"] = "ZB81" }, "Image1.x");
+		Assert.Contains("alert('分配成功')", b.Html);
+
+		b.Get("GroupManagement/xsdtxxlrlist.aspx");
+		b.Post(new() { ["drpdzb"] = "ZB81", ["drpnj"] = "2188" }, "btnSearch.x");
+		Assert.Contains("(共:2条记录)", b.Html);
+		b.Post(new(), Cmd(b, "", "btnEdit"));
+		Assert.EndsWith("/GroupManagement/xsdtxxlredit.aspx", b.Url.AbsolutePath);
+		Assert.Contains("value=\"2000-01-02\"", b.Html);
+		b.Post(new() { ["drpjg"] = "810000" }, "$drpjg");	// 省选后列出其下的市
+		Assert.DoesNotContain("另省", Regex.Match(b.Html, "<select[^>]*drpjg1.*?</select>", RegexOptions.Singleline).Value);
+		b.Post(new() { ["drpjg1"] = "810100", ["txtpyr"] = "培养人甲", ["txtrdsj"] = "2025-07-01" }, "$cmdAdd");
+		Assert.EndsWith("/GroupManagement/xsdtxxlrlist.aspx", b.Url.AbsolutePath);
+		Assert.Contains("(共:2条记录)", b.Html);	// 查询条件留在会话里
+		b.Get("GroupManagement/xsdtxxlredit.aspx?id=DT801&zbdm=ZB81");
+		Assert.Contains("<option selected=\"selected\" value=\"810100\">", b.Html);
+		Assert.Contains("value=\"培养人甲\"", b.Html);
+		Assert.Contains("value=\"2025-07-01\"", b.Html);
+
+		b.Get("GroupManagement/xsdtxxlrlist.aspx");
+		b.Post(new(), "$" + Regex.Match(b.Html, @"__doPostBack\(&#39;([^&]*\$LinkButton1)&#39;[^<]*</a></td><td>DT801<").Groups[1].Value);
+		Assert.Contains("(共:1条记录)", b.Html);
+		Assert.DoesNotContain("value=\"培养人甲\"", b.Get("GroupManagement/xsdtxxlredit.aspx?id=DT801&zbdm=ZB81"));
+		Site.Sql(@"delete dt_dzb_xh where zbdm='ZB81'; delete dt_xsdtxx where zbdm='ZB81'; delete dt_dzbxx where zbdm like 'ZB8%'; delete py_xs where xsbh='Y81';
+			delete dm_jg where dm in ('810000', '810100', '820000'); delete xj where xh like 'DT80%'");
 	}
 }
