@@ -7,8 +7,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
 using Nsoft.Common;
-using RPT;
-using Nsoft.NDataGrid;
 using GmisData;
 namespace Gmis.StudentLoan
 {
@@ -197,7 +195,7 @@ namespace Gmis.StudentLoan
 		{
 			if (ts.IsNull(Session["lnkexit"] ,"").ToString() == "2")
 			{
-				Response.Redirect("zxdksh_yjsy.aspx");
+				Response.Redirect("LoanAuditPage.aspx");
 			}
 			else
 			{

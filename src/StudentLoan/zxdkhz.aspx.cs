@@ -7,7 +7,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
 using Nsoft.Common;
-using Nsoft.NDataGrid;
 using GmisData;
 namespace Gmis.StudentLoan
 {

@@ -21,7 +21,7 @@ namespace Gmis.Tests;
 public class Grades1Tests
 {
 	/// <summary>Fails when the SQL condition on the database does not hold.</summary>
-	static void Check(string cond) => Site.Sql($"if ({cond}) return else raiserror('{cond.Replace("'", "''")}', 16, 1)");
+	internal static void Check(string cond) => Site.Sql($"if ({cond}) return else raiserror('{cond.Replace("'", "''")}', 16, 1)");
 
 	static string Grid(string html, string id) =>
 		System.Text.RegularExpressions.Regex.Match(html, "id=\"" + id + "\".*?</table>", System.Text.RegularExpressions.RegexOptions.Singleline).Value;
@@ -586,7 +586,7 @@ public class Grades1Tests
 	}
 
 	/// <summary>Posts the page's form as multipart/form-data with one file (the browser's session and hidden fields).</summary>
-	static string Upload(Browser b, Dictionary<string, string> fields, string fileField, string fileName, byte[] content, string button)
+	internal static string Upload(Browser b, Dictionary<string, string> fields, string fileField, string fileName, byte[] content, string button)
 	{
 		var http = b.Http;
 		var form = new MultipartFormDataContent();

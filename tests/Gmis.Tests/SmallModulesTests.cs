@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>small-modules: zxdkInfo (its date box takes and returns a date); 宿舍管理: 宿舍楼维护(dmwh_ssl), 宿舍信息维护(ssxxwh, ssxxwhedit), 学生宿舍分配(StudentDormAssign), 宿舍已分配学生(StudentDormAssignedList), 学生住宿查询(StudentDormSearch); 学科专业查询: 学科门类(xkmlSearch), 一级学科(yjxkSearch), 二级学科(ejxksearch), 学历硕士专业(xlszySearch), 专业学位专业(fxlszySearch1), 专业学位类别(gclySearch); 学生创业管理(xscygl, xscyglInfo, xscyglcyInfo), 学生社团管理(xsstgl, xsstglinfo, xsstglcyInfo); 党建: 党支部维护(dzblist, dzbadd), 党支部学生分配(dzb_xhadd), 学生党团信息录入(xsdtxxlrlist, xsdtxxlredit).</summary>
+/// <summary>small-modules: zxdkInfo (its date box takes and returns a date); 宿舍管理: 宿舍楼维护(dmwh_ssl), 宿舍信息维护(ssxxwh, ssxxwhedit), 学生宿舍分配(StudentDormAssign), 宿舍已分配学生(StudentDormAssignedList), 学生住宿查询(StudentDormSearch); 学科专业查询: 学科门类(xkmlSearch), 一级学科(yjxkSearch), 二级学科(ejxksearch), 学历硕士专业(xlszySearch), 专业学位专业(fxlszySearch1), 专业学位类别(gclySearch); 学生创业管理(xscygl, xscyglInfo, xscyglcyInfo), 学生社团管理(xsstgl, xsstglinfo, xsstglcyInfo); 党建: 党支部维护(dzblist, dzbadd), 党支部学生分配(dzb_xhadd), 学生党团信息录入(xsdtxxlrlist, xsdtxxlredit); 助学贷款: 助学贷款审核(LoanAuditPage, studentInfo_zxdk), 助学贷款汇总(zxdkhz, zxdkhzprint).</summary>
 [Collection("site")]
 public class SmallModulesTests
 {
@@ -289,5 +289,54 @@ public class SmallModulesTests
 		Assert.DoesNotContain("value=\"培养人甲\"", b.Get("GroupManagement/xsdtxxlredit.aspx?id=DT801&zbdm=ZB81"));
 		Site.Sql(@"delete dt_dzb_xh where zbdm='ZB81'; delete dt_xsdtxx where zbdm='ZB81'; delete dt_dzbxx where zbdm like 'ZB8%'; delete py_xs where xsbh='Y81';
 			delete dm_jg where dm in ('810000', '810100', '820000'); delete xj where xh like 'DT80%'");
+	}
+
+	[Fact]
+	public void LoanApplicationsAreAuditedDetailedExportedAndUpdatedFromTheBankReceipt()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('Y91', N'九一院'); insert into dm_kncd (kncdm, kncd) values ('K1', N'特困');
+			insert into xj (xh, xm, yxsh, nj, rxrq, sfzh) values ('DK901', N'贷甲', 'Y91', '2189', '2189-09-01', '110'), ('DK902', N'贷乙', 'Y91', '2189', '2189-09-01', '220'), ('DK903', N'贷丙', 'Y91', '2189', '2189-09-01', '330');
+			insert into dk_xsxx (xh, tjbj, jkqx, dkzje) values ('DK901', '2', '24', '12000'), ('DK902', '2', '12', '6000'), ('DK903', '0', '', '')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"StudentLoan/LoanAuditPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=16"));
+		b.Get("StudentLoan/LoanAuditPage.aspx");
+		b.Post(new() { ["drpyx"] = "Y91", ["GradeList"] = "2189" }, "Image3.x");
+		Assert.Contains("<td>DK901</td>", b.Html);
+		Assert.DoesNotContain("DK903", b.Html);	// 未提交的申请不列出
+		Assert.Contains("alert('请选择学生！')", b.Post(new(), "$Linkbutton1"));
+		string Chk(string xh) => Regex.Match(b.Html, "name=\"([^\"]*chkSel)\"[^>]*/></td><td>" + xh).Groups[1].Value;
+		b.Post(new() { [Chk("DK901")] = "on", ["LoanTypeList"] = "K1" }, "$cmdAdd");	// 设置困难程度
+		b.Post(new() { [Chk("DK901")] = "on", ["LoanTypeList"] = "" }, "$Linkbutton1");	// 审核通过(再列出各困难程度)
+		b.Post(new() { [Chk("DK902")] = "on" }, "$cmddel1");	// 审核不通过
+		Assert.Contains("当前审核通过人数：1人,未通过人数：1人", b.Html);
+		Assert.Matches("DK901</td><td><a[^>]*>贷甲</a></td><td>2189</td><td>九一院</td><td>[^<]*</td><td>[^<]*</td><td>特困</td><td>通过</td>", b.Html);
+		Assert.Contains("/out/bankexp.dbf", b.Post(new(), "$lnkToExcel"));
+		var dbf = System.Text.Encoding.Latin1.GetString(b.Http.GetByteArrayAsync(Site.Root + "out/bankexp.dbf").Result);
+		Assert.Contains("DK901", dbf);
+		Assert.DoesNotContain("DK902", dbf);	// 只导出审核通过的
+
+		b.Get("StudentLoan/studentInfo_zxdk.aspx?id=DK901");
+		Assert.Contains("value=\"12000\"", b.Html);
+		b.Post(new() { ["txtfqxm"] = "父甲", ["txtzje"] = "15000" }, "$cmdAdd");
+		Assert.Contains("alert('信息保存成功！')", b.Html);
+		b.Post(new(), "$lnkExit");	// 返回审核页
+		Assert.EndsWith("/StudentLoan/LoanAuditPage.aspx", b.Url.AbsolutePath);
+
+		Assert.Contains("alert('请先导入数据！')", b.Post(new(), "UpdateDataButton"));
+		var xml = System.Text.Encoding.UTF8.GetBytes("<NewDataSet><Table><xh>DK901</xh><xm>贷甲</xm><htbh>HT9</htbh><fkjey>5000</fkjey><fkjee/><fkjes/><hkstatus>正常</hkstatus><yqhkje/><newlxfs/><bz/></Table></NewDataSet>");
+		Assert.Contains("alert('导入成功')", Grades1Tests.Upload(b, new(), "upFile", "hz.xml", xml, "Button1"));
+		Assert.Contains("alert('影响1行，更新数据成功，请核实！')", b.Post(new(), "UpdateDataButton"));
+		Grades1Tests.Check("exists (select * from dk_xsxx where xh='DK901' and htbh='HT9' and fkjey='5000' and fqxm=N'父甲' and dkzje='15000')");
+		b.Get("StudentLoan/studentInfo_zxdk.aspx?id=DK901");
+		Assert.Contains("lblhtbh\">HT9</span>", b.Html);
+
+		Assert.Contains("<a href=\"StudentLoan/zxdkhz.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=16"));
+		b.Get("StudentLoan/zxdkhz.aspx");
+		b.Post(new() { ["drpyx"] = "Y91" }, "Image3.x");
+		Assert.Matches("<td>九一院</td><td>\\d{4}</td><td>2189</td><td>1</td>", b.Html);
+		Assert.Contains("window.open('zxdkhzprint.aspx')", b.Post(new() { ["drpyx"] = "Y91" }, "$linkPrint"));
+		Assert.Contains("cWeb.SetCellString(2,6,0,'九一院');", b.Get("StudentLoan/zxdkhzprint.aspx"));
+		Site.Sql("delete dk_xsxx where xh like 'DK90%'; delete xj where xh like 'DK90%'; delete py_xs where xsbh='Y91'; delete dm_kncd where kncdm='K1'");
 	}
 }
