@@ -282,7 +282,7 @@ namespace Gmis.zcgl
 					{
 						sql="";
 						sql="delete from xj_xszcxx where termcode=(select termCode from PY_tabTerm where currentxq='1') and xh="+arrxhid[i];
-						sql+=" insert into xj_xszcxx select "+arrxhid[i]+",'"+System.DateTime.Now+"',(select (datediff(month,convert(varchar(10),rxrq),getdate())+7)/6 from xj where xh="+arrxhid[i]+"),'2',";
+						sql+=" insert into xj_xszcxx select "+arrxhid[i]+",'"+System.DateTime.Now+"',(select (datediff(month,convert(varchar(10),rxrq,120),getdate())+7)/6 from xj where xh="+arrxhid[i]+"),'2',";
 						sql+="(select termCode from PY_tabTerm where currentxq='1'),'0',null";
 						SqlData.ExecuteNonQuery( DbConfig.GetSetting(), CommandType.Text, sql );
 					}

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>small-modules: zxdkInfo (its date box takes and returns a date); 宿舍管理: 宿舍楼维护(dmwh_ssl), 宿舍信息维护(ssxxwh, ssxxwhedit), 学生宿舍分配(StudentDormAssign), 宿舍已分配学生(StudentDormAssignedList), 学生住宿查询(StudentDormSearch); 学科专业查询: 学科门类(xkmlSearch), 一级学科(yjxkSearch), 二级学科(ejxksearch), 学历硕士专业(xlszySearch), 专业学位专业(fxlszySearch1), 专业学位类别(gclySearch); 学生创业管理(xscygl, xscyglInfo, xscyglcyInfo), 学生社团管理(xsstgl, xsstglinfo, xsstglcyInfo); 党建: 党支部维护(dzblist, dzbadd), 党支部学生分配(dzb_xhadd), 学生党团信息录入(xsdtxxlrlist, xsdtxxlredit); 助学贷款: 助学贷款审核(LoanAuditPage, studentInfo_zxdk), 助学贷款汇总(zxdkhz, zxdkhzprint).</summary>
+/// <summary>small-modules: zxdkInfo (its date box takes and returns a date); 宿舍管理: 宿舍楼维护(dmwh_ssl), 宿舍信息维护(ssxxwh, ssxxwhedit), 学生宿舍分配(StudentDormAssign), 宿舍已分配学生(StudentDormAssignedList), 学生住宿查询(StudentDormSearch); 学科专业查询: 学科门类(xkmlSearch), 一级学科(yjxkSearch), 二级学科(ejxksearch), 学历硕士专业(xlszySearch), 专业学位专业(fxlszySearch1), 专业学位类别(gclySearch); 学生创业管理(xscygl, xscyglInfo, xscyglcyInfo), 学生社团管理(xsstgl, xsstglinfo, xsstglcyInfo); 党建: 党支部维护(dzblist, dzbadd), 党支部学生分配(dzb_xhadd), 学生党团信息录入(xsdtxxlrlist, xsdtxxlredit); 助学贷款: 助学贷款审核(LoanAuditPage, studentInfo_zxdk), 助学贷款汇总(zxdkhz, zxdkhzprint); 注册: 学生注册控制(xsxqzckz), 院系批量注册(xsyxplzc), 学生注册审核(xszcsh_xls), 学生注册名单(xszcmdcx).</summary>
 [Collection("site")]
 public class SmallModulesTests
 {
@@ -338,5 +338,71 @@ public class SmallModulesTests
 		Assert.Contains("window.open('zxdkhzprint.aspx')", b.Post(new() { ["drpyx"] = "Y91" }, "$linkPrint"));
 		Assert.Contains("cWeb.SetCellString(2,6,0,'九一院');", b.Get("StudentLoan/zxdkhzprint.aspx"));
 		Site.Sql("delete dk_xsxx where xh like 'DK90%'; delete xj where xh like 'DK90%'; delete py_xs where xsbh='Y91'; delete dm_kncd where kncdm='K1'");
+	}
+
+	[Fact]
+	public void RegistrationControlIsSavedPerStudentClass()
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"zcgl/xsxqzckz.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=11"));
+		b.Get("zcgl/xsxqzckz.aspx");
+		b.Post(new() { ["drpxsfl"] = "30" }, "$drpxsfl");
+		Assert.Contains("alert('注册限定时间不能为空！')", b.Post(new() { ["txtkszcsj"] = "2026-09-01" }, "$Save"));
+		b.Post(new() { ["Chkzcfwkz"] = "on" }, "$Chkzcfwkz");
+		Assert.Contains("alert('注册IP限定范围不能为空！')", b.Post(new() { ["txtkszcsj"] = "2026-09-01", ["txtjszcsj"] = "2026-09-15" }, "$Save"));
+		Assert.Contains("alert('保存成功！')", b.Post(new() { ["txtkszcsj"] = "2026-09-01", ["txtjszcsj"] = "2026-09-15", ["TxtStartIP"] = "10.0.0.1", ["TxtEndIP"] = "10.0.0.9", ["Txtzcsm"] = "同等学力注册" }, "$Save"));
+		b.Get("zcgl/xsxqzckz.aspx");
+		Assert.DoesNotContain("同等学力注册", b.Html);	// 另一学生分类
+		b.Post(new() { ["drpxsfl"] = "30" }, "$drpxsfl");
+		Assert.Contains("value=\"2026-09-15\"", b.Html);
+		Assert.Contains("value=\"10.0.0.9\"", b.Html);
+		Assert.Contains("同等学力注册</textarea>", b.Html);
+		Site.Sql("delete xj_xszckz where xsfl='30'");
+	}
+
+	[Fact]
+	public void StudentsAreRegisteredAuditedListedAndUnregistered()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('Y95', N'九五院');
+			insert into xj (xh, xm, yxsh, nj, xsfl, xslb, status, rxrq) values ('9501', N'注甲', 'Y95', '2195', '11', 'S95', '1', dateadd(month, -3, getdate())), ('9502', N'注乙', 'Y95', '2195', '11', 'S95', '1', dateadd(month, -3, getdate()))");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"zcgl/xsyxplzc.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=11"));
+		b.Get("zcgl/xsyxplzc.aspx");
+		b.Post(new() { ["drpyx"] = "Y95" }, "$drpyx");
+		b.Post(new() { ["drpyx"] = "Y95", ["drpnj"] = "2195" }, "cmdQuery.x");
+		Assert.Contains("(共:2人)", b.Html);
+		Assert.Contains("alert('请选择要注册对象!')", b.Post(new(), "btntjzc.x"));
+		b.Post(new() { ["drpyx"] = "Y95", ["drpnj"] = "2195" }, "cmdQuery.x");
+		var chk = Regex.Match(b.Html, "<td>9501</td>.*?name=\"([^\"]*chkSel)\"", RegexOptions.Singleline).Groups[1].Value;
+		Assert.Contains("alert('注册成功！')", b.Post(new() { [chk] = "on" }, "btntjzc.x"));
+		Assert.Contains("(共:1人)", b.Html);	// 余下未注册的
+		b.Post(new() { ["zc"] = "rdosh3" }, "$rdosh3");
+		Assert.Contains("<td>9501</td>", b.Html);
+				Assert.Contains("<td>1</td><td>院系注册</td>", b.Html);	// 入学三个月: 第 1 注册学期
+		Grades1Tests.Check("exists (select * from xj where xh='9501' and zczt='1')");
+
+		b.Get("zcgl/xszcsh_xls.aspx");
+		b.Post(new() { ["drpyx"] = "Y95", ["drpnj"] = "2195" }, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);
+		chk = Regex.Match(b.Html, "name=\"([^\"]*chkSel)\"").Groups[1].Value;
+		var bz = Regex.Match(b.Html, "name=\"([^\"]*txtbz)\"").Groups[1].Value;
+		b.Post(new() { [chk] = "on", [bz] = "已缴费" }, "$Linkbutton3");	// 审核通过
+		Assert.Contains("(共:0人)", b.Html);
+		b.Post(new() { ["sh"] = "rdosh1" }, "$rdosh1");
+		Assert.Contains("value=\"已缴费\"", b.Html);
+		b.Post(new() { ["sh"] = "rdosh1", [chk] = "on" }, "btncxzc.x");	// 撤消注册
+		Assert.Contains("alert('撤消成功！')", b.Html);
+		Grades1Tests.Check("not exists (select * from xj_xszcxx where xh='9501') and exists (select * from xj where xh='9501' and zczt is null)");
+
+		Assert.Contains("<a href=\"zcgl/xszcmdcx.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=11"));
+		Site.Sql("insert into xj_xszcxx (xh, zcxq, zclx, termcode) values ('9502', '2', '1', 1)");
+		b.Get("zcgl/xszcmdcx.aspx");
+		b.Post(new() { ["drpyx"] = "Y95", ["drpnj"] = "2195", ["txtksxh"] = "9501", ["txtjsxh"] = "9502" }, "cmdQuery.x");
+		Assert.Contains("(共:2人)", b.Html);
+		Assert.Contains("<td>&nbsp;</td><td>★</td><td>&nbsp;</td>", b.Html);	// 9502 第 2 学期正常注册
+		Assert.Contains("alert('开始学号大于结束学号,请查实!')", b.Post(new() { ["txtksxh"] = "9502", ["txtjsxh"] = "9501" }, "cmdQuery.x"));
+		Site.Sql("delete xj_xszcxx where xh like '950_'; delete xj where xh like '950_'; delete py_xs where xsbh='Y95'");
 	}
 }
