@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>small-modules: zxdkInfo (its date box takes and returns a date); 宿舍管理: 宿舍楼维护(dmwh_ssl), 宿舍信息维护(ssxxwh, ssxxwhedit), 学生宿舍分配(StudentDormAssign), 宿舍已分配学生(StudentDormAssignedList), 学生住宿查询(StudentDormSearch); 学科专业查询: 学科门类(xkmlSearch), 一级学科(yjxkSearch), 二级学科(ejxksearch), 学历硕士专业(xlszySearch), 专业学位专业(fxlszySearch1), 专业学位类别(gclySearch).</summary>
+/// <summary>small-modules: zxdkInfo (its date box takes and returns a date); 宿舍管理: 宿舍楼维护(dmwh_ssl), 宿舍信息维护(ssxxwh, ssxxwhedit), 学生宿舍分配(StudentDormAssign), 宿舍已分配学生(StudentDormAssignedList), 学生住宿查询(StudentDormSearch); 学科专业查询: 学科门类(xkmlSearch), 一级学科(yjxkSearch), 二级学科(ejxksearch), 学历硕士专业(xlszySearch), 专业学位专业(fxlszySearch1), 专业学位类别(gclySearch); 学生创业管理(xscygl, xscyglInfo, xscyglcyInfo), 学生社团管理(xsstgl, xsstglinfo, xsstglcyInfo); 党建: 党支部维护(dzblist, dzbadd), 党支部学生分配(dzb_xhadd), 学生党团信息录入(xsdtxxlrlist, xsdtxxlredit); 助学贷款: 助学贷款审核(LoanAuditPage, studentInfo_zxdk), 助学贷款汇总(zxdkhz, zxdkhzprint); 注册: 学生注册控制(xsxqzckz), 院系批量注册(xsyxplzc), 学生注册审核(xszcsh_xls), 学生注册名单(xszcmdcx).</summary>
 [Collection("site")]
 public class SmallModulesTests
 {
@@ -173,5 +173,236 @@ public class SmallModulesTests
 		b.Post(new(), Cmd(b, ">G8101<", "LinkButton1"));
 		Assert.DoesNotContain("G8101", b.Html);
 		Site.Sql("delete xk_sbxwzy where xwzydm like 'G8%'; delete xk_gclydm where dm like 'G8%'");
+	}
+
+	[Theory]
+	[InlineData("xscygl", "xscyglInfo", "xscyglcyInfo", "TeamNameBox", "FoundedDateBox", "团队(公司)名称不能为空！", "txttdgsmc")]
+	[InlineData("xsstgl", "xsstglinfo", "xsstglcyInfo", "txtstmc", "txtclsj", "社团名称不能为空！", "AssociationNameBox")]
+	public void TeamsAndAssociationsAreEnteredWithTheirMembersAndDeleted(string list, string edit, string members, string name, string date, string empty, string query)
+	{
+		var club = list + "俱乐部";
+		Site.Sql("insert into xj (xh, xm, xb, nj) values (@p0, N'成员甲', N'女', '2187')", list + "01");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"xggl/" + list + ".aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=11"));
+		b.Get("xggl/" + list + ".aspx");
+		b.Post(new(), "$cmdAdd");
+		Assert.EndsWith("/xggl/" + edit + ".aspx", b.Url.AbsolutePath);
+		Assert.Contains("alert('" + empty + "')", b.Post(new() { [date] = "2026-05-04" }, "$cmdAdd"));
+		b.Post(new() { [name] = club, [date] = "2026-05-04" }, "$cmdAdd");
+		Assert.EndsWith("/xggl/" + list + ".aspx", b.Url.AbsolutePath);
+		b.Post(new() { [query] = club, ["drpcjnf"] = "2026", ["YearDropDown"] = "2026" }, "cmdQuery.x");
+		Assert.Contains(">" + club + "</a></td>", b.Html);
+		Assert.Contains("<td>2026-05-04</td>", b.Html);
+		var id = Regex.Match(b.Html, edit + "\\.aspx\\?studentid=(\\d+)").Groups[1].Value;
+		b.Get("xggl/" + edit + ".aspx?studentid=" + id);
+		Assert.Contains("value=\"" + club + "\"", b.Html);
+		b.Post(new() { [date] = "2025-03-02" }, "$cmdAdd");	// 修改: 名称不可改, 日期改
+		b.Post(new() { [query] = club }, "cmdQuery.x");
+		Assert.Contains("<td>2025-03-02</td>", b.Html);
+
+		b.Get("xggl/" + members + ".aspx?studentid=" + id);
+		Assert.Contains("alert('学号不能为空！')", b.Post(new(), "$cmdAdd"));
+		Assert.Contains("alert('该学号不存在，请核实！')", b.Post(new() { ["StudentIdBox"] = "NOSUCH" }, "$StudentIdBox"));
+		b.Post(new() { ["StudentIdBox"] = list + "01" }, "$StudentIdBox");
+		Assert.Contains("value=\"成员甲\"", b.Html);
+		b.Post(new() { ["HometownBox"] = "队长", ["PhoneBox"] = "139" }, "$cmdAdd");
+		Assert.Contains("<td>" + list + "01</td><td>成员甲</td><td>2187</td><td>女</td><td>&nbsp;</td><td>队长</td><td>139</td>", b.Html);
+		b.Post(new() { ["StudentIdBox"] = list + "01", ["HometownBox"] = "副队长" }, "$cmdAdd");	// 同一学生再加: 替换原记录
+		Assert.Contains("(共:1人)", b.Html);
+		b.Post(new(), Cmd(b, list + "01", "LinkButton1"));
+		Assert.Contains("(共:0人)", b.Html);
+
+		b.Get("xggl/" + members + ".aspx?studentid=" + id);
+		b.Post(new() { ["StudentIdBox"] = list + "01" }, "$cmdAdd");
+		b.Get("xggl/" + list + ".aspx");
+		b.Post(new() { [query] = club }, "cmdQuery.x");
+		b.Post(new(), Cmd(b, club, "LinkButton1"));	// 删除团队同时删除其成员
+		Assert.DoesNotContain(">" + club + "</a>", b.Html);
+		Assert.Contains("(共:0人)", b.Get("xggl/" + members + ".aspx?studentid=" + id));
+		Site.Sql("delete xj where xh=@p0", list + "01");
+	}
+
+	[Fact]
+	public void PartyBranchesAreAddedEditedAndDeleted()
+	{
+		Site.Sql("insert into sys_user (userid, username, status) values ('dzbsj1', N'书记甲', '0'), ('dzbsj2', N'书记乙', '0'); insert into t_comm_useringroup (userid, groupcode) values ('dzbsj1', 'dzb'), ('dzbsj2', 'dzb')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"GroupManagement/dzblist.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=11"));
+		b.Get("GroupManagement/dzblist.aspx");
+		b.Post(new(), "$cmdAdd");
+		Assert.Contains("<option value=\"dzbsj2\">书记乙</option>", b.Html);
+		b.Post(new() { ["txtdzbdm"] = "ZB71", ["txtdzbmc"] = "七一支部", ["drpzbsj"] = "dzbsj2", ["txtsshy"] = "教育" }, "$cmdAdd");
+		Assert.EndsWith("/GroupManagement/dzblist.aspx", b.Url.AbsolutePath);
+		b.Post(new() { ["txtdzbbh"] = "ZB71" }, "btnSearch.x");
+		Assert.Contains(">ZB71</a></td><td>七一支部</td><td>书记乙</td><td>教育</td>", b.Html);
+		b.Get("GroupManagement/dzbadd.aspx?id=ZB71&Action=edit");
+		Assert.Contains("<option selected=\"selected\" value=\"dzbsj2\">", b.Html);
+		b.Post(new() { ["txtdzbmc"] = "七一党支部", ["drpzbsj"] = "dzbsj1" }, "$cmdAdd");
+		b.Post(new() { ["txtdzbbh"] = "ZB71" }, "btnSearch.x");
+		Assert.Contains(">ZB71</a></td><td>七一党支部</td><td>书记甲</td>", b.Html);
+		b.Post(new(), Cmd(b, ">ZB71<", "LinkButton1"));
+		Assert.Contains("(共:0条记录)", b.Html);
+		Site.Sql("delete t_comm_useringroup where userid like 'dzbsj%'; delete sys_user where userid like 'dzbsj%'");
+	}
+
+	[Fact]
+	public void StudentsAreAssignedToABranchAndTheirPartyRecordsEntered()
+	{
+		Site.Sql(@"insert into dt_dzbxx (zbdm, zbmc) values ('ZB81', N'八一支部'), ('ZB82', N'八二支部');
+			insert into py_xs (xsbh, xsmc) values ('Y81', N'八一院');
+			insert into dm_jg (dm, dmmc) values ('810000', N'八省'), ('810100', N'八省一市'), ('820000', N'另省');
+			insert into xj (xh, xm, xb, nj, yxsh, csrq) values ('DT801', N'党甲', N'男', '2188', 'Y81', '2000-01-02'), ('DT802', N'党乙', N'女', '2188', 'Y81', null)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"GroupManagement/dzb_xhadd.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=11"));
+		b.Get("GroupManagement/dzb_xhadd.aspx");
+		var yx = Regex.Match(b.Html, "name=\"([^\"]*)\"[^>]*/><label[^>]*>八一院").Groups[1].Value;
+		b.Post(new() { [yx] = "on", ["drpnj"] = "2188" }, "Image2.x");
+		Assert.Contains("(共:2人)", b.Html);
+		Assert.Contains("alert('请选择学生!')", b.Post(new() { ["drpdzb"] = "ZB81" }, "Image1.x"));
+		b.Post(new() { [yx] = "on", ["drpnj"] = "2188" }, "Image2.x");
+		b.Post(new() { ["chkSelitem"] = "on" }, "$chkSelitem");	// 全选
+		b.Post(new() { ["drpdzb"] = "ZB81" }, "Image1.x");
+		Assert.Contains("alert('分配成功')", b.Html);
+
+		b.Get("GroupManagement/xsdtxxlrlist.aspx");
+		b.Post(new() { ["drpdzb"] = "ZB81", ["drpnj"] = "2188" }, "btnSearch.x");
+		Assert.Contains("(共:2条记录)", b.Html);
+		b.Post(new(), Cmd(b, "", "btnEdit"));
+		Assert.EndsWith("/GroupManagement/xsdtxxlredit.aspx", b.Url.AbsolutePath);
+		Assert.Contains("value=\"2000-01-02\"", b.Html);
+		b.Post(new() { ["drpjg"] = "810000" }, "$drpjg");	// 省选后列出其下的市
+		Assert.DoesNotContain("另省", Regex.Match(b.Html, "<select[^>]*drpjg1.*?</select>", RegexOptions.Singleline).Value);
+		b.Post(new() { ["drpjg1"] = "810100", ["txtpyr"] = "培养人甲", ["txtrdsj"] = "2025-07-01" }, "$cmdAdd");
+		Assert.EndsWith("/GroupManagement/xsdtxxlrlist.aspx", b.Url.AbsolutePath);
+		Assert.Contains("(共:2条记录)", b.Html);	// 查询条件留在会话里
+		b.Get("GroupManagement/xsdtxxlredit.aspx?id=DT801&zbdm=ZB81");
+		Assert.Contains("<option selected=\"selected\" value=\"810100\">", b.Html);
+		Assert.Contains("value=\"培养人甲\"", b.Html);
+		Assert.Contains("value=\"2025-07-01\"", b.Html);
+
+		b.Get("GroupManagement/xsdtxxlrlist.aspx");
+		b.Post(new(), "$" + Regex.Match(b.Html, @"__doPostBack\(&#39;([^&]*\$LinkButton1)&#39;[^<]*</a></td><td>DT801<").Groups[1].Value);
+		Assert.Contains("(共:1条记录)", b.Html);
+		Assert.DoesNotContain("value=\"培养人甲\"", b.Get("GroupManagement/xsdtxxlredit.aspx?id=DT801&zbdm=ZB81"));
+		Site.Sql(@"delete dt_dzb_xh where zbdm='ZB81'; delete dt_xsdtxx where zbdm='ZB81'; delete dt_dzbxx where zbdm like 'ZB8%'; delete py_xs where xsbh='Y81';
+			delete dm_jg where dm in ('810000', '810100', '820000'); delete xj where xh like 'DT80%'");
+	}
+
+	[Fact]
+	public void LoanApplicationsAreAuditedDetailedExportedAndUpdatedFromTheBankReceipt()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('Y91', N'九一院'); insert into dm_kncd (kncdm, kncd) values ('K1', N'特困');
+			insert into xj (xh, xm, yxsh, nj, rxrq, sfzh) values ('DK901', N'贷甲', 'Y91', '2189', '2189-09-01', '110'), ('DK902', N'贷乙', 'Y91', '2189', '2189-09-01', '220'), ('DK903', N'贷丙', 'Y91', '2189', '2189-09-01', '330');
+			insert into dk_xsxx (xh, tjbj, jkqx, dkzje) values ('DK901', '2', '24', '12000'), ('DK902', '2', '12', '6000'), ('DK903', '0', '', '')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"StudentLoan/LoanAuditPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=16"));
+		b.Get("StudentLoan/LoanAuditPage.aspx");
+		b.Post(new() { ["drpyx"] = "Y91", ["GradeList"] = "2189" }, "Image3.x");
+		Assert.Contains("<td>DK901</td>", b.Html);
+		Assert.DoesNotContain("DK903", b.Html);	// 未提交的申请不列出
+		Assert.Contains("alert('请选择学生！')", b.Post(new(), "$Linkbutton1"));
+		string Chk(string xh) => Regex.Match(b.Html, "name=\"([^\"]*chkSel)\"[^>]*/></td><td>" + xh).Groups[1].Value;
+		b.Post(new() { [Chk("DK901")] = "on", ["LoanTypeList"] = "K1" }, "$cmdAdd");	// 设置困难程度
+		b.Post(new() { [Chk("DK901")] = "on", ["LoanTypeList"] = "" }, "$Linkbutton1");	// 审核通过(再列出各困难程度)
+		b.Post(new() { [Chk("DK902")] = "on" }, "$cmddel1");	// 审核不通过
+		Assert.Contains("当前审核通过人数：1人,未通过人数：1人", b.Html);
+		Assert.Matches("DK901</td><td><a[^>]*>贷甲</a></td><td>2189</td><td>九一院</td><td>[^<]*</td><td>[^<]*</td><td>特困</td><td>通过</td>", b.Html);
+		Assert.Contains("/out/bankexp.dbf", b.Post(new(), "$lnkToExcel"));
+		var dbf = System.Text.Encoding.Latin1.GetString(b.Http.GetByteArrayAsync(Site.Root + "out/bankexp.dbf").Result);
+		Assert.Contains("DK901", dbf);
+		Assert.DoesNotContain("DK902", dbf);	// 只导出审核通过的
+
+		b.Get("StudentLoan/studentInfo_zxdk.aspx?id=DK901");
+		Assert.Contains("value=\"12000\"", b.Html);
+		b.Post(new() { ["txtfqxm"] = "父甲", ["txtzje"] = "15000" }, "$cmdAdd");
+		Assert.Contains("alert('信息保存成功！')", b.Html);
+		b.Post(new(), "$lnkExit");	// 返回审核页
+		Assert.EndsWith("/StudentLoan/LoanAuditPage.aspx", b.Url.AbsolutePath);
+
+		Assert.Contains("alert('请先导入数据！')", b.Post(new(), "UpdateDataButton"));
+		var xml = System.Text.Encoding.UTF8.GetBytes("<NewDataSet><Table><xh>DK901</xh><xm>贷甲</xm><htbh>HT9</htbh><fkjey>5000</fkjey><fkjee/><fkjes/><hkstatus>正常</hkstatus><yqhkje/><newlxfs/><bz/></Table></NewDataSet>");
+		Assert.Contains("alert('导入成功')", Grades1Tests.Upload(b, new(), "upFile", "hz.xml", xml, "Button1"));
+		Assert.Contains("alert('影响1行，更新数据成功，请核实！')", b.Post(new(), "UpdateDataButton"));
+		Grades1Tests.Check("exists (select * from dk_xsxx where xh='DK901' and htbh='HT9' and fkjey='5000' and fqxm=N'父甲' and dkzje='15000')");
+		b.Get("StudentLoan/studentInfo_zxdk.aspx?id=DK901");
+		Assert.Contains("lblhtbh\">HT9</span>", b.Html);
+
+		Assert.Contains("<a href=\"StudentLoan/zxdkhz.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=16"));
+		b.Get("StudentLoan/zxdkhz.aspx");
+		b.Post(new() { ["drpyx"] = "Y91" }, "Image3.x");
+		Assert.Matches("<td>九一院</td><td>\\d{4}</td><td>2189</td><td>1</td>", b.Html);
+		Assert.Contains("window.open('zxdkhzprint.aspx')", b.Post(new() { ["drpyx"] = "Y91" }, "$linkPrint"));
+		Assert.Contains("cWeb.SetCellString(2,6,0,'九一院');", b.Get("StudentLoan/zxdkhzprint.aspx"));
+		Site.Sql("delete dk_xsxx where xh like 'DK90%'; delete xj where xh like 'DK90%'; delete py_xs where xsbh='Y91'; delete dm_kncd where kncdm='K1'");
+	}
+
+	[Fact]
+	public void RegistrationControlIsSavedPerStudentClass()
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"zcgl/xsxqzckz.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=11"));
+		b.Get("zcgl/xsxqzckz.aspx");
+		b.Post(new() { ["drpxsfl"] = "30" }, "$drpxsfl");
+		Assert.Contains("alert('注册限定时间不能为空！')", b.Post(new() { ["txtkszcsj"] = "2026-09-01" }, "$Save"));
+		b.Post(new() { ["Chkzcfwkz"] = "on" }, "$Chkzcfwkz");
+		Assert.Contains("alert('注册IP限定范围不能为空！')", b.Post(new() { ["txtkszcsj"] = "2026-09-01", ["txtjszcsj"] = "2026-09-15" }, "$Save"));
+		Assert.Contains("alert('保存成功！')", b.Post(new() { ["txtkszcsj"] = "2026-09-01", ["txtjszcsj"] = "2026-09-15", ["TxtStartIP"] = "10.0.0.1", ["TxtEndIP"] = "10.0.0.9", ["Txtzcsm"] = "同等学力注册" }, "$Save"));
+		b.Get("zcgl/xsxqzckz.aspx");
+		Assert.DoesNotContain("同等学力注册", b.Html);	// 另一学生分类
+		b.Post(new() { ["drpxsfl"] = "30" }, "$drpxsfl");
+		Assert.Contains("value=\"2026-09-15\"", b.Html);
+		Assert.Contains("value=\"10.0.0.9\"", b.Html);
+		Assert.Contains("同等学力注册</textarea>", b.Html);
+		Site.Sql("delete xj_xszckz where xsfl='30'");
+	}
+
+	[Fact]
+	public void StudentsAreRegisteredAuditedListedAndUnregistered()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('Y95', N'九五院');
+			insert into xj (xh, xm, yxsh, nj, xsfl, xslb, status, rxrq) values ('9501', N'注甲', 'Y95', '2195', '11', 'S95', '1', dateadd(month, -3, getdate())), ('9502', N'注乙', 'Y95', '2195', '11', 'S95', '1', dateadd(month, -3, getdate()))");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"zcgl/xsyxplzc.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=11"));
+		b.Get("zcgl/xsyxplzc.aspx");
+		b.Post(new() { ["drpyx"] = "Y95" }, "$drpyx");
+		b.Post(new() { ["drpyx"] = "Y95", ["drpnj"] = "2195" }, "cmdQuery.x");
+		Assert.Contains("(共:2人)", b.Html);
+		Assert.Contains("alert('请选择要注册对象!')", b.Post(new(), "btntjzc.x"));
+		b.Post(new() { ["drpyx"] = "Y95", ["drpnj"] = "2195" }, "cmdQuery.x");
+		var chk = Regex.Match(b.Html, "<td>9501</td>.*?name=\"([^\"]*chkSel)\"", RegexOptions.Singleline).Groups[1].Value;
+		Assert.Contains("alert('注册成功！')", b.Post(new() { [chk] = "on" }, "btntjzc.x"));
+		Assert.Contains("(共:1人)", b.Html);	// 余下未注册的
+		b.Post(new() { ["zc"] = "rdosh3" }, "$rdosh3");
+		Assert.Contains("<td>9501</td>", b.Html);
+				Assert.Contains("<td>1</td><td>院系注册</td>", b.Html);	// 入学三个月: 第 1 注册学期
+		Grades1Tests.Check("exists (select * from xj where xh='9501' and zczt='1')");
+
+		b.Get("zcgl/xszcsh_xls.aspx");
+		b.Post(new() { ["drpyx"] = "Y95", ["drpnj"] = "2195" }, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);
+		chk = Regex.Match(b.Html, "name=\"([^\"]*chkSel)\"").Groups[1].Value;
+		var bz = Regex.Match(b.Html, "name=\"([^\"]*txtbz)\"").Groups[1].Value;
+		b.Post(new() { [chk] = "on", [bz] = "已缴费" }, "$Linkbutton3");	// 审核通过
+		Assert.Contains("(共:0人)", b.Html);
+		b.Post(new() { ["sh"] = "rdosh1" }, "$rdosh1");
+		Assert.Contains("value=\"已缴费\"", b.Html);
+		b.Post(new() { ["sh"] = "rdosh1", [chk] = "on" }, "btncxzc.x");	// 撤消注册
+		Assert.Contains("alert('撤消成功！')", b.Html);
+		Grades1Tests.Check("not exists (select * from xj_xszcxx where xh='9501') and exists (select * from xj where xh='9501' and zczt is null)");
+
+		Assert.Contains("<a href=\"zcgl/xszcmdcx.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=11"));
+		Site.Sql("insert into xj_xszcxx (xh, zcxq, zclx, termcode) values ('9502', '2', '1', 1)");
+		b.Get("zcgl/xszcmdcx.aspx");
+		b.Post(new() { ["drpyx"] = "Y95", ["drpnj"] = "2195", ["txtksxh"] = "9501", ["txtjsxh"] = "9502" }, "cmdQuery.x");
+		Assert.Contains("(共:2人)", b.Html);
+		Assert.Contains("<td>&nbsp;</td><td>★</td><td>&nbsp;</td>", b.Html);	// 9502 第 2 学期正常注册
+		Assert.Contains("alert('开始学号大于结束学号,请查实!')", b.Post(new() { ["txtksxh"] = "9502", ["txtjsxh"] = "9501" }, "cmdQuery.x"));
+		Site.Sql("delete xj_xszcxx where xh like '950_'; delete xj where xh like '950_'; delete py_xs where xsbh='Y95'");
 	}
 }
