@@ -4,7 +4,7 @@ using Xunit;
 namespace Gmis.Tests;
 
 /// <summary>studentrecords-1: StudentLoanPage, SupervisorTaskNotice with SupervisorTaskNoticePrint, student_cfxx (学生处分),
-/// VisitingStudentQueryPage (进修生查询), ptslist, pts (进修生管理, 登记), RegistrationFieldControl (信息录入字段控制), ExamScoreListPage, StudentTestScoreList (统考成绩), changeds, changedsView (导师变更, 变更记录), StudentInfoListPage with StudentInfoPrintPage (学籍卡打印), PoliticalStatusPage (政治面貌修改), dabsgl with dabsprint (档案报送管理, 信封打印) and student_dadj (档案材料登记), DadjGl with student_dadj1 (档案登记管理, 批量登记), exportfile (下载导出的 xj.dbf), StudentRosterPrint (学历生名单打印) with xlsmddy1 (its print page, of studentrecords-2), qfxxtj (欠费信息统计), dkxxtj (贷款信息统计), jfmxSearch (缴费明细查询), StudentListPage (同等学力人员名单), StudentList (专业学位研究生名单), byzInfoList (毕业证信息, empty page), FundAllocationPage (学费分配设置), jffpqkSearch (学费分配情况查询), StatusChangeReport (学籍异动信息查询), StudentDisciplineStatistics (学生违纪处分统计), StatusChangeSummary (学生异动情况统计), PunishmentStatistics (奖惩合计统计), MajorRegAudit (专业学位研究生注册审核), StudentRegAuditList (学历生注册审核).</summary>
+/// VisitingStudentQueryPage (进修生查询), ptslist, pts (进修生管理, 登记), RegistrationFieldControl (信息录入字段控制), ExamScoreListPage, StudentTestScoreList (统考成绩), changeds, changedsView (导师变更, 变更记录), StudentInfoListPage with StudentInfoPrintPage (学籍卡打印), PoliticalStatusPage (政治面貌修改), dabsgl with dabsprint (档案报送管理, 信封打印) and student_dadj (档案材料登记), DadjGl with student_dadj1 (档案登记管理, 批量登记), exportfile (下载导出的 xj.dbf), StudentRosterPrint (学历生名单打印) with xlsmddy1 (its print page, of studentrecords-2), qfxxtj (欠费信息统计), dkxxtj (贷款信息统计), jfmxSearch (缴费明细查询), StudentListPage (同等学力人员名单), StudentList (专业学位研究生名单), byzInfoList (毕业证信息, empty page), FundAllocationPage (学费分配设置), jffpqkSearch (学费分配情况查询), StatusChangeReport (学籍异动信息查询), StudentDisciplineStatistics (学生违纪处分统计), StatusChangeSummary (学生异动情况统计), PunishmentStatistics (奖惩合计统计), MajorRegAudit (专业学位研究生注册审核), StudentRegAuditList (学历生注册审核), VisitingStudentPage (进修生信息转入).</summary>
 [Collection("site")]
 public class StudentRecords1Tests
 {
@@ -727,5 +727,31 @@ public class StudentRecords1Tests
 			Assert.Contains("alert('年级不能为空!')", b.Post(new() { ["GradeTextBox"] = "" }, "cmdQuery.x"));
 		}
 		finally { Site.Sql("delete from xj_xszcxx where xh like 'R1E%' delete from xj where xh like 'R1E%'"); }
+	}
+
+	[Fact]
+	public void VisitingStudentsGradesAreMovedToTheirOtherRecord()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj (xh, xm, yxsh, zydm, nj, xslb, xsfl, status, sfzh) values ('R1N01', N'进修丙', 'C1', 'C101', '2097', '22', '11', '1', 'R1NSF'), ('R1N02', N'在校丙', 'C2', 'C201', '2093', 'C', '11', '1', 'R1NSF')
+			insert into py_cj (xh, kcbh, cj) values ('R1N01', 'R1K1', 88), ('R1N01', 'R1K2', 70), ('R1N02', 'R1K2', 90)
+			insert into py_pyjh (xh, kcbh) values ('R1N01', 'R1K1')");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			Assert.Contains("<a href=\"StudentRecords/VisitingStudentPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=11"));
+			b.Get("StudentRecords/VisitingStudentPage.aspx");
+			b.Post(new() { ["dronj"] = "2097" }, "cmdQuery.x");
+			Assert.Contains("(共:1人)", b.Html);
+			Assert.Contains("<td>R1N01</td><td>进修丙</td><td>测试一院</td><td>一院专业</td><td>R1NSF</td><td>&nbsp;</td><td>2097</td><td>R1N02</td><td>在校丙</td><td>测试二院</td><td>二院专业</td><td>R1NSF</td><td>测试硕士</td><td>2093</td>", b.Html);
+			Assert.Contains("alert('进修生信息转入成功！')", b.Post(new() { ["MajorDropDown"] = "1" }, "$" + RowButton(b.Html, "R1N01", "btnZr")));
+			// R1K1's score moved, R1K2 stays (the other record has it), the plan stays (成绩 only)
+			Site.Sql(@"if not exists (select * from py_cj where xh = 'R1N02' and kcbh = 'R1K1' and cj = 88) or not exists (select * from py_cj where xh = 'R1N01' and kcbh = 'R1K2')
+				or not exists (select * from py_pyjh where xh = 'R1N01') raiserror('not moved as chosen', 16, 1)");
+			b.Post(new(), "cmdQuery.x");
+			Assert.Contains("(共:0人)", b.Html);	// transferred: no longer listed
+		}
+		finally { Site.Sql("delete from py_cj where xh like 'R1N%' delete from py_pyjh where xh like 'R1N%' delete from xj_jxs_zy where jxsxh like 'R1N%' delete from xj where xh like 'R1N%'"); }
 	}
 }
