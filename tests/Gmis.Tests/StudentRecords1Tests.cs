@@ -4,7 +4,7 @@ using Xunit;
 namespace Gmis.Tests;
 
 /// <summary>studentrecords-1: StudentLoanPage, SupervisorTaskNotice with SupervisorTaskNoticePrint, student_cfxx (学生处分),
-/// VisitingStudentQueryPage (进修生查询), ptslist, pts (进修生管理, 登记), RegistrationFieldControl (信息录入字段控制), ExamScoreListPage, StudentTestScoreList (统考成绩), changeds, changedsView (导师变更, 变更记录), StudentInfoListPage with StudentInfoPrintPage (学籍卡打印), PoliticalStatusPage (政治面貌修改), dabsgl with dabsprint (档案报送管理, 信封打印) and student_dadj (档案材料登记), DadjGl with student_dadj1 (档案登记管理, 批量登记), exportfile (下载导出的 xj.dbf), StudentRosterPrint (学历生名单打印) with xlsmddy1 (its print page, of studentrecords-2), qfxxtj (欠费信息统计), dkxxtj (贷款信息统计), jfmxSearch (缴费明细查询), StudentListPage (同等学力人员名单), StudentList (专业学位研究生名单), byzInfoList (毕业证信息, empty page), FundAllocationPage (学费分配设置), jffpqkSearch (学费分配情况查询), StatusChangeReport (学籍异动信息查询), StudentDisciplineStatistics (学生违纪处分统计), StatusChangeSummary (学生异动情况统计), PunishmentStatistics (奖惩合计统计), MajorRegAudit (专业学位研究生注册审核), StudentRegAuditList (学历生注册审核), VisitingStudentPage (进修生信息转入).</summary>
+/// VisitingStudentQueryPage (进修生查询), ptslist, pts (进修生管理, 登记), RegistrationFieldControl (信息录入字段控制), ExamScoreListPage, StudentTestScoreList (统考成绩), changeds, changedsView (导师变更, 变更记录), StudentInfoListPage with StudentInfoPrintPage (学籍卡打印), PoliticalStatusPage (政治面貌修改), dabsgl with dabsprint (档案报送管理, 信封打印) and student_dadj (档案材料登记), DadjGl with student_dadj1 (档案登记管理, 批量登记), exportfile (下载导出的 xj.dbf), StudentRosterPrint (学历生名单打印) with xlsmddy1 (its print page, of studentrecords-2), qfxxtj (欠费信息统计), dkxxtj (贷款信息统计), jfmxSearch (缴费明细查询), StudentListPage (同等学力人员名单), StudentList (专业学位研究生名单), byzInfoList (毕业证信息, empty page), FundAllocationPage (学费分配设置), jffpqkSearch (学费分配情况查询), StatusChangeReport (学籍异动信息查询), StudentDisciplineStatistics (学生违纪处分统计), StatusChangeSummary (学生异动情况统计), PunishmentStatistics (奖惩合计统计), MajorRegAudit (专业学位研究生注册审核), StudentRegAuditList (学历生注册审核), VisitingStudentPage (进修生信息转入), apzyxwsds (安排专业学位研究生导师).</summary>
 [Collection("site")]
 public class StudentRecords1Tests
 {
@@ -753,5 +753,29 @@ public class StudentRecords1Tests
 			Assert.Contains("(共:0人)", b.Html);	// transferred: no longer listed
 		}
 		finally { Site.Sql("delete from py_cj where xh like 'R1N%' delete from py_pyjh where xh like 'R1N%' delete from xj_jxs_zy where jxsxh like 'R1N%' delete from xj where xh like 'R1N%'"); }
+	}
+
+	[Fact]
+	public void ProfessionalStudentsGetTheChosenSupervisor()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xk_dsxx (dsbh, dsxm, yxsh) values ('R1AD', N'安排导师', 'C1')
+			insert into xj (xh, xm, xb, yxsh, zydm, nj, xslb, xsfl, status) values ('R1A01', N'安甲', N'男', 'C1', 'C185', '2030', 'E', '21', '1'), ('R1A02', N'安乙', N'女', 'C1', 'C185', '2030', 'E', '21', '1'), ('R1A03', N'学历丙', N'女', 'C1', 'C101', '2030', 'C', '11', '1')");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			Assert.Contains("<a href=\"StudentRecords/apzyxwsds.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=11"));
+			b.Get("StudentRecords/apzyxwsds.aspx");
+			b.Post(new() { ["SearchYxZy1$drpyx"] = "C1" }, "cmdQuery.x");
+			Assert.Contains("<td>R1A01</td><td><a href=# onclick=javascript:window.open('/Student/student_info1.aspx?studentid=R1A01&Action=view','','toolbar=yes,scrollbar=yes;status=yes,resizable=yes') >安甲</a></td><td>男</td>", b.Html);
+			Assert.DoesNotContain("R1A03", b.Html);	// no professional student
+			Assert.Contains("alert('请选择导师!')", b.Post(new(), "ImageButton1.x"));
+			Assert.Contains("alert('请选择要更改导师的学生信息!')", b.Post(new() { ["txtdsbh"] = "R1AD" }, "ImageButton1.x"));
+			b.Post(new() { ["txtdsbh"] = "R1AD", [RowButton(b.Html, "R1A01", "chkSel")] = "on" }, "ImageButton1.x");
+			Assert.Contains("<td>测试一院</td><td>一院工程硕士</td><td>R1AD</td><td><a href=# onclick=javascript:window.open('/DisciplineBuild/TutorInfo/ssdsjbxx.aspx?id=R1AD&Action=view','','toolbar=yes,scrollbar=yes;status=yes,resizable=yes') >安排导师</a></td>", b.Html);
+			Assert.Single(Regex.Matches(b.Html, ">安排导师</a>"));	// R1A02 keeps none
+		}
+		finally { Site.Sql("delete from xj where xh like 'R1A%' delete from xk_dsxx where dsbh = 'R1AD'"); }
 	}
 }
