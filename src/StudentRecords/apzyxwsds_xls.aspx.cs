@@ -75,8 +75,8 @@ namespace Gmis.StudentRecords
        }
         public string BuildSQL()
         {
-            string sql = " select xh,xb,'<a href=# onclick=javascript:window.open(''"+PageBase.UrlBase+"/xjgl/student_info1.aspx?studentid='+" + SqlUrlText("xh") + "+'&Action=view'','''',''toolbar=yes,scrollbar=yes;status=yes,resizable=yes'') >'+" + SqlHtmlText("xm") + "+'</a>' xm, ";
-            sql+=" gzdw as rxqgzdw,csrq=convert(varchar,csrq,111),xslb,pylb=(select lqlb from dm_lqlb where lqlbm=xj.pylbm),sfzh,jg,dsbh,dsxm=(select '<a href=# onclick=javascript:window.open(''"+PageBase.UrlBase+"/xkjsb/ssdsjbxx/ssdsjbxx.aspx?id='+" + SqlUrlText("dsbh") + "+'&Action=view'','''',''toolbar=yes,scrollbar=yes;status=yes,resizable=yes'') >'+" + SqlHtmlText("dsxm") + "+'</a>' from xk_dsxx where dsbh=xj.dsbh), ";
+            string sql = " select xh,xb,'<a href=# onclick=javascript:window.open(''"+PageBase.UrlBase+"/Student/student_info1.aspx?studentid='+" + SqlUrlText("xh") + "+'&Action=view'','''',''toolbar=yes,scrollbar=yes;status=yes,resizable=yes'') >'+" + SqlHtmlText("xm") + "+'</a>' xm, ";
+            sql+=" gzdw as rxqgzdw,csrq=convert(varchar,csrq,111),xslb,pylb=(select lqlb from dm_lqlb where lqlbm=xj.pylbm),sfzh,jg,dsbh,dsxm=(select '<a href=# onclick=javascript:window.open(''"+PageBase.UrlBase+"/DisciplineBuild/TutorInfo/ssdsjbxx.aspx?id='+" + SqlUrlText("dsbh") + "+'&Action=view'','''',''toolbar=yes,scrollbar=yes;status=yes,resizable=yes'') >'+" + SqlHtmlText("dsxm") + "+'</a>' from xk_dsxx where dsbh=xj.dsbh), ";
             sql +=" yxmc=(select xsmc from py_xs where py_xs.xsbh=xj.yxsh),zymc=(select zymc from v_zy where id =left(xj.xsfl,1)+xj.zydm) ";
             
             sql+=" from xj"; 
@@ -162,7 +162,7 @@ namespace Gmis.StudentRecords
         {
             if (txtdsbh.Text == "")
             {
-                Nsoft.Common.PageCtrl.ShowMessage(this, "请选择导师!");
+                PageCtrl.ShowMessage(this, "请选择导师!");
             }
             else
             {
@@ -170,7 +170,7 @@ namespace Gmis.StudentRecords
                 str=GetChkID();
                 string[] aryID = str.Split(',');
                 if (str == "")
-                    Nsoft.Common.PageCtrl.ShowMessage(this, "请选择要更改导师的学生信息!");
+                    PageCtrl.ShowMessage(this, "请选择要更改导师的学生信息!");
                 else
                 {
                     SqlConnection conn = new SqlConnection(DbConfig.GetSetting());
@@ -194,7 +194,7 @@ namespace Gmis.StudentRecords
                     catch (Exception err)
                     {
                         tran.Rollback();
-                        Nsoft.Common.PageCtrl.ShowMessage(this, err.Message);
+                        PageCtrl.ShowMessage(this, err.Message);
 
                     }
                     finally

@@ -4,7 +4,7 @@ using Xunit;
 namespace Gmis.Tests;
 
 /// <summary>studentrecords-1: StudentLoanPage, SupervisorTaskNotice with SupervisorTaskNoticePrint, student_cfxx (学生处分),
-/// VisitingStudentQueryPage (进修生查询), ptslist, pts (进修生管理, 登记), RegistrationFieldControl (信息录入字段控制), ExamScoreListPage, StudentTestScoreList (统考成绩), changeds, changedsView (导师变更, 变更记录), StudentInfoListPage with StudentInfoPrintPage (学籍卡打印), PoliticalStatusPage (政治面貌修改), dabsgl with dabsprint (档案报送管理, 信封打印) and student_dadj (档案材料登记), DadjGl with student_dadj1 (档案登记管理, 批量登记), exportfile (下载导出的 xj.dbf), StudentRosterPrint (学历生名单打印) with xlsmddy1 (its print page, of studentrecords-2), qfxxtj (欠费信息统计), dkxxtj (贷款信息统计), jfmxSearch (缴费明细查询), StudentListPage (同等学力人员名单), StudentList (专业学位研究生名单), byzInfoList (毕业证信息, empty page), FundAllocationPage (学费分配设置), jffpqkSearch (学费分配情况查询), StatusChangeReport (学籍异动信息查询), StudentDisciplineStatistics (学生违纪处分统计), StatusChangeSummary (学生异动情况统计), PunishmentStatistics (奖惩合计统计), MajorRegAudit (专业学位研究生注册审核), StudentRegAuditList (学历生注册审核), VisitingStudentPage (进修生信息转入), apzyxwsds (安排专业学位研究生导师).</summary>
+/// VisitingStudentQueryPage (进修生查询), ptslist, pts (进修生管理, 登记), RegistrationFieldControl (信息录入字段控制), ExamScoreListPage, StudentTestScoreList (统考成绩), changeds, changedsView (导师变更, 变更记录), StudentInfoListPage with StudentInfoPrintPage (学籍卡打印), PoliticalStatusPage (政治面貌修改), dabsgl with dabsprint (档案报送管理, 信封打印) and student_dadj (档案材料登记), DadjGl with student_dadj1 (档案登记管理, 批量登记), exportfile (下载导出的 xj.dbf), StudentRosterPrint (学历生名单打印) with xlsmddy1 (its print page, of studentrecords-2), qfxxtj (欠费信息统计), dkxxtj (贷款信息统计), jfmxSearch (缴费明细查询), StudentListPage (同等学力人员名单), StudentList (专业学位研究生名单), byzInfoList (毕业证信息, empty page), FundAllocationPage (学费分配设置), jffpqkSearch (学费分配情况查询), StatusChangeReport (学籍异动信息查询), StudentDisciplineStatistics (学生违纪处分统计), StatusChangeSummary (学生异动情况统计), PunishmentStatistics (奖惩合计统计), MajorRegAudit (专业学位研究生注册审核), StudentRegAuditList (学历生注册审核), VisitingStudentPage (进修生信息转入), apzyxwsds, apzyxwsds_xls (安排专业学位/学历研究生导师).</summary>
 [Collection("site")]
 public class StudentRecords1Tests
 {
@@ -777,5 +777,24 @@ public class StudentRecords1Tests
 			Assert.Single(Regex.Matches(b.Html, ">安排导师</a>"));	// R1A02 keeps none
 		}
 		finally { Site.Sql("delete from xj where xh like 'R1A%' delete from xk_dsxx where dsbh = 'R1AD'"); }
+	}
+
+	[Fact]
+	public void AcademicStudentsGetTheChosenSupervisor()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xk_dsxx (dsbh, dsxm, yxsh) values ('R1AX', N'学历导师', 'C2')
+			insert into xj (xh, xm, xb, yxsh, zydm, nj, xslb, xsfl, status) values ('R1A11', N'安丁', N'男', 'C2', 'C201', '2030', 'C', '11', '1')");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			Assert.Contains("<a href=\"StudentRecords/apzyxwsds_xls.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=11"));
+			b.Get("StudentRecords/apzyxwsds_xls.aspx");
+			b.Post(new() { ["SearchYxZy1$drpyx"] = "C2" }, "cmdQuery.x");
+			b.Post(new() { ["txtdsbh"] = "R1AX", [RowButton(b.Html, "R1A11", "chkSel")] = "on" }, "ImageButton1.x");
+			Assert.Matches("<td>R1A11</td>.*<td>测试二院</td><td>二院专业</td><td>R1AX</td><td><a [^>]*>学历导师</a></td>", b.Html);
+		}
+		finally { Site.Sql("delete from xj where xh like 'R1A%' delete from xk_dsxx where dsbh = 'R1AX'"); }
 	}
 }
