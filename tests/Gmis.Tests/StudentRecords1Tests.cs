@@ -4,7 +4,7 @@ using Xunit;
 namespace Gmis.Tests;
 
 /// <summary>studentrecords-1: StudentLoanPage, SupervisorTaskNotice with SupervisorTaskNoticePrint, student_cfxx (学生处分),
-/// VisitingStudentQueryPage (进修生查询), ptslist, pts (进修生管理, 登记), RegistrationFieldControl (信息录入字段控制), ExamScoreListPage, StudentTestScoreList (统考成绩), changeds, changedsView (导师变更, 变更记录), StudentInfoListPage with StudentInfoPrintPage (学籍卡打印), PoliticalStatusPage (政治面貌修改), dabsgl with dabsprint (档案报送管理, 信封打印) and student_dadj (档案材料登记), DadjGl with student_dadj1 (档案登记管理, 批量登记), exportfile (下载导出的 xj.dbf), StudentRosterPrint (学历生名单打印) with xlsmddy1 (its print page, of studentrecords-2), qfxxtj (欠费信息统计), dkxxtj (贷款信息统计), jfmxSearch (缴费明细查询), StudentListPage (同等学力人员名单), StudentList (专业学位研究生名单), byzInfoList (毕业证信息, empty page), FundAllocationPage (学费分配设置), jffpqkSearch (学费分配情况查询), StatusChangeReport (学籍异动信息查询), StudentDisciplineStatistics (学生违纪处分统计), StatusChangeSummary (学生异动情况统计), PunishmentStatistics (奖惩合计统计), MajorRegAudit (专业学位研究生注册审核), StudentRegAuditList (学历生注册审核), VisitingStudentPage (进修生信息转入), apzyxwsds, apzyxwsds_xls (安排专业学位/学历研究生导师).</summary>
+/// VisitingStudentQueryPage (进修生查询), ptslist, pts (进修生管理, 登记), RegistrationFieldControl (信息录入字段控制), ExamScoreListPage, StudentTestScoreList (统考成绩), changeds, changedsView (导师变更, 变更记录), StudentInfoListPage with StudentInfoPrintPage (学籍卡打印), PoliticalStatusPage (政治面貌修改), dabsgl with dabsprint (档案报送管理, 信封打印) and student_dadj (档案材料登记), DadjGl with student_dadj1 (档案登记管理, 批量登记), exportfile (下载导出的 xj.dbf), StudentRosterPrint (学历生名单打印) with xlsmddy1 (its print page, of studentrecords-2), qfxxtj (欠费信息统计), dkxxtj (贷款信息统计), jfmxSearch (缴费明细查询), StudentListPage (同等学力人员名单), StudentList (专业学位研究生名单), byzInfoList (毕业证信息, empty page), FundAllocationPage (学费分配设置), jffpqkSearch (学费分配情况查询), StatusChangeReport (学籍异动信息查询), StudentDisciplineStatistics (学生违纪处分统计), StatusChangeSummary (学生异动情况统计), PunishmentStatistics (奖惩合计统计), MajorRegAudit (专业学位研究生注册审核), StudentRegAuditList (学历生注册审核), VisitingStudentPage (进修生信息转入), apzyxwsds, apzyxwsds_xls (安排专业学位/学历研究生导师), StudentArrearsImportPage (学生欠费信息导入).</summary>
 [Collection("site")]
 public class StudentRecords1Tests
 {
@@ -796,5 +796,27 @@ public class StudentRecords1Tests
 			Assert.Matches("<td>R1A11</td>.*<td>测试二院</td><td>二院专业</td><td>R1AX</td><td><a [^>]*>学历导师</a></td>", b.Html);
 		}
 		finally { Site.Sql("delete from xj where xh like 'R1A%' delete from xk_dsxx where dsbh = 'R1AX'"); }
+	}
+
+	[Fact]
+	public void ArrearsImportMarksTheListedStudentsOnly()
+	{
+		CoreTests.Codes();
+		Site.Sql("insert into xj (xh, xm, xb, yxsh, zydm, xsfl, status, qfbj) values ('R1X01', N'欠一', N'男', 'C1', 'C101', '11', '1', '0'), ('R1X02', N'欠二', N'女', 'C2', 'C201', '11', '1', '1')");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			Assert.Contains("<a href=\"StudentRecords/StudentArrearsImportPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=11"));
+			b.Get("StudentRecords/StudentArrearsImportPage.aspx");
+			var xml = "<NewDataSet><Table><xh>R1X01</xh></Table></NewDataSet>"u8.ToArray();
+			Assert.Contains("alert('请选择正确的ACCESS/EXCEL/DBF/XML文件!')", ScholarshipEnglishTests.Upload(b, "btnInsert", "qf.txt", xml));
+			Assert.Contains("alert('导入成功')", ScholarshipEnglishTests.Upload(b, "btnInsert", "qf.xml", xml));
+			Assert.Contains("R1X01", b.Html);
+			Assert.Contains("欠一", b.Html);
+			Assert.DoesNotContain("R1X02", b.Html);	// no longer in arrears
+			Site.Sql("if not exists (select * from xj where xh = 'R1X01' and qfbj = '1') or not exists (select * from xj where xh = 'R1X02' and qfbj = '0') raiserror('not marked', 16, 1)");
+		}
+		finally { Site.Sql("delete from xj where xh like 'R1X%'"); }
 	}
 }
