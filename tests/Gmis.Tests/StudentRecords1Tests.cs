@@ -4,7 +4,7 @@ using Xunit;
 namespace Gmis.Tests;
 
 /// <summary>studentrecords-1: StudentLoanPage, SupervisorTaskNotice with SupervisorTaskNoticePrint, student_cfxx (学生处分),
-/// VisitingStudentQueryPage (进修生查询), ptslist, pts (进修生管理, 登记), RegistrationFieldControl (信息录入字段控制), ExamScoreListPage, StudentTestScoreList (统考成绩), changeds, changedsView (导师变更, 变更记录), StudentInfoListPage with StudentInfoPrintPage (学籍卡打印), PoliticalStatusPage (政治面貌修改), dabsgl with dabsprint (档案报送管理, 信封打印) and student_dadj (档案材料登记), DadjGl with student_dadj1 (档案登记管理, 批量登记), exportfile (下载导出的 xj.dbf), StudentRosterPrint (学历生名单打印) with xlsmddy1 (its print page, of studentrecords-2), qfxxtj (欠费信息统计), dkxxtj (贷款信息统计), jfmxSearch (缴费明细查询), StudentListPage (同等学力人员名单), StudentList (专业学位研究生名单), byzInfoList (毕业证信息, empty page), FundAllocationPage (学费分配设置), jffpqkSearch (学费分配情况查询), StatusChangeReport (学籍异动信息查询), StudentDisciplineStatistics (学生违纪处分统计), StatusChangeSummary (学生异动情况统计), PunishmentStatistics (奖惩合计统计), MajorRegAudit (专业学位研究生注册审核), StudentRegAuditList (学历生注册审核), VisitingStudentPage (进修生信息转入), apzyxwsds, apzyxwsds_xls (安排专业学位/学历研究生导师), StudentArrearsImportPage (学生欠费信息导入).</summary>
+/// VisitingStudentQueryPage (进修生查询), ptslist, pts (进修生管理, 登记), RegistrationFieldControl (信息录入字段控制), ExamScoreListPage, StudentTestScoreList (统考成绩), changeds, changedsView (导师变更, 变更记录), StudentInfoListPage with StudentInfoPrintPage (学籍卡打印), PoliticalStatusPage (政治面貌修改), dabsgl with dabsprint (档案报送管理, 信封打印) and student_dadj (档案材料登记), DadjGl with student_dadj1 (档案登记管理, 批量登记), exportfile (下载导出的 xj.dbf), StudentRosterPrint (学历生名单打印) with xlsmddy1 (its print page, of studentrecords-2), qfxxtj (欠费信息统计), dkxxtj (贷款信息统计), jfmxSearch (缴费明细查询), StudentListPage (同等学力人员名单), StudentList (专业学位研究生名单), byzInfoList (毕业证信息, empty page), FundAllocationPage (学费分配设置), jffpqkSearch (学费分配情况查询), StatusChangeReport (学籍异动信息查询), StudentDisciplineStatistics (学生违纪处分统计), StatusChangeSummary (学生异动情况统计), PunishmentStatistics (奖惩合计统计), MajorRegAudit (专业学位研究生注册审核), StudentRegAuditList (学历生注册审核), VisitingStudentPage (进修生信息转入), apzyxwsds, apzyxwsds_xls (安排专业学位/学历研究生导师), StudentArrearsImportPage (学生欠费信息导入), StudentFeeImportPage (学生交费信息导入).</summary>
 [Collection("site")]
 public class StudentRecords1Tests
 {
@@ -818,5 +818,28 @@ public class StudentRecords1Tests
 			Site.Sql("if not exists (select * from xj where xh = 'R1X01' and qfbj = '1') or not exists (select * from xj where xh = 'R1X02' and qfbj = '0') raiserror('not marked', 16, 1)");
 		}
 		finally { Site.Sql("delete from xj where xh like 'R1X%'"); }
+	}
+
+	[Fact]
+	public void FeeImportAddsTheFilesPaymentsToTheGradeAndClearsThem()
+	{
+		Site.Sql("insert into xj (xh, xm, nj, status) values ('R1FI1', N'交一', '2098', '1')");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			Assert.Contains("<a href=\"StudentRecords/StudentFeeImportPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=11"));
+			b.Get("StudentRecords/StudentFeeImportPage.aspx");
+			b.Post(new() { ["gradeList"] = "2098" }, "btnClear.x");
+			var xml = "<NewDataSet><Table><xh>R1FI1</xh><djh>D98</djh><fylb>R1FL</fylb><fkfs>1</fkfs><jfrq>2098-03-01 00:00:00</jfrq><jfje>4500</jfje><bz>R1备</bz><sfjbx>0</sfjbx></Table></NewDataSet>"u8.ToArray();
+			Assert.Contains("alert('请选择上传的数据文件!')", ScholarshipEnglishTests.Upload(b, "btnInsert", "jf.xml", new byte[0]));
+			Assert.Contains("alert('导入成功')", ScholarshipEnglishTests.Upload(b, "btnInsert", "jf.xml", xml));
+			Assert.Contains("D98", b.Html);
+			Assert.Contains("4500.00", b.Html);
+			Site.Sql("if not exists (select * from xj_xsjfjlb where xh = 'R1FI1' and djh = 'D98' and fylb = 'R1FL' and jfrq = '2098-03-01' and jfje = 4500 and nd = '2098' and bz = N'R1备' and sfjbx = '0') raiserror('not imported', 16, 1)");
+			b.Post(new(), "btnClear.x");	// the grade's payments go
+			Assert.DoesNotContain("D98", b.Html);
+		}
+		finally { Site.Sql("delete from xj_xsjfjlb where xh = 'R1FI1' delete from xj where xh = 'R1FI1'"); }
 	}
 }
