@@ -55,3 +55,6 @@ GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('13kb', N'按培养计划成绩查询(院系)', 'Grades/akcjhlrcj-yxcx.aspx', '2', '13', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '13kb')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('13kc', N'公共课成绩上传', 'Grades/ggkcjsc.aspx', '2', '13', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '13kc')
+GO

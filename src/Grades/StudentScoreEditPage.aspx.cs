@@ -287,15 +287,15 @@ namespace Gmis.Grades
                 // saving.
                 if (Request.QueryString["exit"] == "xls")
                 {
-                    Response.Redirect("xscjxg.aspx");
+                    Response.Redirect("xscjxg.aspx", false);
                 }
                 if (Request.QueryString["exit"] == "zyxws")
                 {
-                    Response.Redirect("zyxwscjxg.aspx");
+                    Response.Redirect("MajorDegreeGradeEditPage.aspx", false);
                 }
                 if (Request.QueryString["exit"] == "jxs")
                 {
-                    Response.Redirect("../jxsgl/jxscjSearch.aspx");
+                    Response.Redirect("../Publication/jxscjSearch.aspx", false);
                 }
 
             }
@@ -325,11 +325,11 @@ namespace Gmis.Grades
             }
             if (Request.QueryString["exit"] == "zyxws")
             {
-                Response.Redirect("zyxwscjxg.aspx");
+                Response.Redirect("MajorDegreeGradeEditPage.aspx");
             }
             if (Request.QueryString["exit"] == "jxs")
             {
-                Response.Redirect("../jxsgl/jxscjSearch.aspx");
+                Response.Redirect("../Publication/jxscjSearch.aspx");
             }
         }
         #endregion

@@ -96,7 +96,7 @@ namespace Gmis.Grades
 					}
 					catch
 					{
-						Nsoft.Common.PageCtrl.ShowMessage(this,"导入失败!请注意上传文件类型!");
+						Gmis.PageCtrl.ShowMessage(this,"导入失败!请注意上传文件类型!");
 						return;
 					}
 					impdata();
@@ -134,12 +134,12 @@ namespace Gmis.Grades
 				// is touched.
 				if(! (dt.Columns.Contains("xh") && dt.Columns.Contains("kcbh") && dt.Columns.Contains("cj") && dt.Columns.Contains("kcxf") && dt.Columns.Contains("xwk")))
 				{
-					Nsoft.Common.PageCtrl.ShowMessage(this,"上传的数据表字段不全，请确认！");
+					Gmis.PageCtrl.ShowMessage(this,"上传的数据表字段不全，请确认！");
 					return ;
 				}
 			}
 			catch{
-				Nsoft.Common.PageCtrl.ShowMessage(this,"数据上传失败。请转换为dbase Ⅳ文件后再试！");
+				Gmis.PageCtrl.ShowMessage(this,"数据上传失败。请转换为dbase Ⅳ文件后再试！");
 				return;
 			}
 

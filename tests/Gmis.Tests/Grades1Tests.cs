@@ -586,7 +586,7 @@ public class Grades1Tests
 	}
 
 	/// <summary>Posts the page's form as multipart/form-data with one file (the browser's session and hidden fields).</summary>
-	static string Upload(Browser b, Dictionary<string, string> fields, string fileField, string fileName, byte[] content, string button)
+	internal static string Upload(Browser b, Dictionary<string, string> fields, string fileField, string fileName, byte[] content, string button)
 	{
 		var http = b.Http;
 		var form = new MultipartFormDataContent();

@@ -19,7 +19,8 @@ namespace Gmis.Tests;
 /// TranscriptPrintPage2 and TranscriptPrintPage3 (同等学力研究生成绩单, the prints of tdxls_xscjdprint),
 /// StudentScoreSummary (学生成绩汇总), StudentCourseScorePage (专业学位课程成绩排名),
 /// cjlrsh_xls (成绩录入审核), qt_cjlr_kc (其他学生按开课班录入成绩), ScoreEntryByClassPage (教师按开课班录入成绩),
-/// akcjhlrcj-yxcx (按培养计划成绩查询(院系)), akcjhlrcj_ds_xq (class CourseGradeEntryPage2: 新增第二学期成绩, from CourseScorePage).</summary>
+/// akcjhlrcj-yxcx (按培养计划成绩查询(院系)), akcjhlrcj_ds_xq (class CourseGradeEntryPage2: 新增第二学期成绩, from CourseScorePage),
+/// ggkcjsc (class GradeImportPage: 公共课成绩上传), StudentScoreEditPage (学生成绩添加, ?exit=xls after xscjxg).</summary>
 [Collection("site")]
 public class Grades2Tests
 {
@@ -678,5 +679,52 @@ public class Grades2Tests
 			Site.Sql("if (select count(*) from py_cj where kcbh='G2DX1' and ((xh='G2DX01' and cj=65 and kcxf=0 and xwk='1') or (xh='G2DX02' and cj=66)))<>2 raiserror('py_cj', 16, 1)");	// a degree course passes at 70; a blank score is kept
 		}
 		finally { Site.Sql("delete from py_kc where kcbh='G2DX1'"); }	// admin teaches nothing for the other tests
+	}
+
+	[Fact]
+	public void ImportsScoresFromADbfFileChecksAndTransfersThem()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj (xh, xm, yxsh, zydm, nj, xsfl, status) values ('G2IM01', N'导一', 'C1', 'C101', '2098', '11', '1'), ('G2IM02', N'导二', 'C1', 'C101', '2098', '11', '1')
+			insert into py_kc (kcbh, kcmc, sj) values ('G2IMK', N'导入课', '0')
+			insert into py_cj (xh, termcode, kcbh, cj, kcxf, xwk, kslx) values ('G2IM01', '1', 'G2IMK', 77, 2, '1', '1'), ('G2IM02', '1', 'G2IMK', 58, 0, '0', '1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Grades/GradeReportPrintPage.aspx");	// a dBASE file of these scores, as the program exports it
+		b.Post(new() { ["CollegeList"] = "11", ["YearList"] = "2098" }, "cmdQuery.x");
+		b.Post(new() { ["dgData$ctl02$chkSel"] = "on", ["dgData$ctl03$chkSel"] = "on" }, "$Linkbutton1");
+		var dbf = b.Http.GetByteArrayAsync(Site.Root + "out/xscjxxb.dbf").Result;
+		Assert.Contains("<a href=\"Grades/ggkcjsc.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/ggkcjsc.aspx");
+		Assert.Contains("alert('请选择正确的DBF文件!')", Grades1Tests.Upload(b, new() { ["TermDropDown"] = "1" }, "file1", "cj.txt", dbf, "ImportButton"));
+		Assert.Contains("alert('导入成功!')", Grades1Tests.Upload(b, new() { ["TermDropDown"] = "1" }, "file1", "cj.dbf", dbf, "ImportButton"));
+		Assert.Contains("<td>G2IM01</td><td>1</td><td>1</td><td>G2IMK</td><td>0</td><td>77.0</td><td>2.0</td><td>1</td>", b.Html);
+		Assert.Contains("<td>G2IM02</td><td>G2IMK</td><td>1</td><td>58.0</td><td>成绩库中已有此成绩</td>", b.Post(new(), "ShowPendingButton"));
+		Assert.Contains("disabled", Regex.Match(b.Html, "<input[^>]*TransferButton[^>]*>").Value);
+		Site.Sql("delete from py_cj where kcbh='G2IMK'");
+		Assert.DoesNotContain("disabled", Regex.Match(b.Post(new(), "ShowPendingButton"), "<input[^>]*TransferButton[^>]*>").Value);
+		Assert.Contains("alert('转入成绩库成功！')", b.Post(new(), "TransferButton"));
+		Site.Sql("if (select count(*) from py_cj where kcbh='G2IMK' and termcode='1' and ((xh='G2IM01' and cj=77 and kcxf=2 and xwk='1') or (xh='G2IM02' and cj=58 and kcxf=0)))<>2 raiserror('py_cj', 16, 1)");
+		Assert.Contains("alert('临时数据清除成功！')", b.Post(new(), "btnClear.x"));
+		Assert.Contains("(共:0条记录)", b.Html);
+	}
+
+	[Fact]
+	public void AddsAScoreOfTheStudentChosenOnTheScoreChangePage()
+	{
+		Site.Sql(@"insert into xj (xh, xm) values ('G2SX01', N'添一')
+			insert into py_kc (kcbh, kcmc, sj, kcxf, xwkjgcj) values ('G2SXK', N'添加课', '0', 2, 70)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Grades/xscjxg.aspx");
+		b.Post(new() { ["txtxm"] = "G2SX01" }, "cmdQuery.x");
+		b.Get("Grades/StudentScoreEditPage.aspx?exit=xls");
+		Assert.Contains("value=\"添一\"", b.Html);
+		Assert.Contains("alert('请输入正确的课程编号！')", b.Post(new() { ["txtCourseCode"] = "NONE" }, "$txtCourseCode"));
+		Assert.Contains("value=\"添加课\"", b.Post(new() { ["txtCourseCode"] = "G2SXK" }, "$txtCourseCode"));
+		b.Post(new() { ["txtScore"] = "66", ["chkIsDegreeCourse"] = "on", ["ddlStudyTerm"] = "2", ["txtRemark"] = "补录" }, "$cmdAdd");
+		Assert.EndsWith("Grades/xscjxg.aspx", b.Url.ToString());
+		Site.Sql("if not exists (select * from py_cj where xh='G2SX01' and kcbh='G2SXK' and cj=66 and kcxf=0 and xwk='1' and xxxq='2' and bz=N'补录') or not exists (select * from py_pyjh where xh='G2SX01' and kcbh='G2SXK' and xklx='1') raiserror('py_cj', 16, 1)");	// a degree course passes at 70
+		Assert.Contains("alert('没有该学生信息!,请联系管理员!')", b.Get("Grades/StudentScoreEditPage.aspx?exit=jxs"));
 	}
 }
