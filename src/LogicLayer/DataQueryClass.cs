@@ -131,6 +131,42 @@ namespace LogicLayer
 				new SqlParameter("@nj", nj), new SqlParameter("@yx", yx), new SqlParameter("@xh", xh), new SqlParameter("@qf", qf)).Tables[0].DefaultView;
 		}
 
+		/// <summary>
+		/// 学位英语分班名单: 年级 nj(学号前两位为入学年份)的入学英语成绩(py_ssrxyycj)落在班级类别 bjlbm(py_yyfbsz)分数段的学生, 院系为空不作条件
+		/// </summary>
+		public static DataView GetaStudentForEnglishList(string nj, string yx, string bjlbm)
+		{
+			string sql = "select a.xh,b.xm,yxmc=(select xsmc from py_xs where xsbh=b.yxsh),cj=cast(a.cj as decimal(5,1)),c.bjlb"
+				+ " from py_ssrxyycj a join xj b on a.xh=b.xh, py_yyfbsz c"
+				+ " where c.bjlbm=@bjlbm and cast(a.cj as decimal(5,1))>=c.zdf and cast(a.cj as decimal(5,1))<=c.zgf"
+				+ " and LEFT(CONVERT(VARCHAR(8),CONVERT(DATETIME,LEFT(a.XH,2)+'-01-01'),112),4)=@nj";
+			if (yx != "") sql += " and b.yxsh=@yx";
+			return SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, sql + " order by a.xh",
+				new SqlParameter("@nj", nj), new SqlParameter("@yx", yx), new SqlParameter("@bjlbm", bjlbm)).Tables[0].DefaultView;
+		}
+
+		/// <summary>
+		/// 学位英语考试报名与成绩(yytk_bxcj): 考期 kqbh、院系、学号(包含), 空值不作条件
+		/// </summary>
+		public static DataView GetEnglishMarkQuery(string kqbh, string yx, string xh)
+		{
+			string sql = "select a.kqbh,a.xh,a.xm,a.sfzh,a.zkzh,yxmc=(select xsmc from py_xs where xsbh=b.yxsh),zymc=(select zymc from v_zy where id=left(b.xsfl,1)+b.zydm),"
+				+ "a.cs,a.kscj,a.ptcj,a.cxcj,a.dwpm,a.qspm,a.bz from yytk_bxcj a join xj b on a.xh=b.xh where 1=1";
+			if (kqbh != "") sql += " and a.kqbh=@kqbh";
+			if (yx != "") sql += " and b.yxsh=@yx";
+			if (xh != "") sql += " and a.xh like '%'+@xh+'%'";
+			return SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, sql + " order by a.kqbh,a.xh",
+				new SqlParameter("@kqbh", kqbh), new SqlParameter("@yx", yx), new SqlParameter("@xh", xh)).Tables[0].DefaultView;
+		}
+
+		/// <summary>
+		/// 英语档案成绩生成: 考期 kqbh 的考试成绩存为档案成绩(过程 p_yydacjsc_proc)
+		/// </summary>
+		public static void RunStroeProcessForEnglishMarkArc(string kqbh)
+		{
+			SqlData.ExecuteNonQuery(DbConfig.GetSetting(), CommandType.StoredProcedure, "p_yydacjsc_proc", new SqlParameter("@kqbh", kqbh));
+		}
+
 		private static Hashtable Row(string sql, string value)
 		{
 			Hashtable ht = CollectionsUtil.CreateCaseInsensitiveHashtable();

@@ -21,7 +21,7 @@ namespace Gmis.Tests;
 public class Grades1Tests
 {
 	/// <summary>Fails when the SQL condition on the database does not hold.</summary>
-	static void Check(string cond) => Site.Sql($"if ({cond}) return else raiserror('{cond.Replace("'", "''")}', 16, 1)");
+	internal static void Check(string cond) => Site.Sql($"if ({cond}) return else raiserror('{cond.Replace("'", "''")}', 16, 1)");
 
 	static string Grid(string html, string id) =>
 		System.Text.RegularExpressions.Regex.Match(html, "id=\"" + id + "\".*?</table>", System.Text.RegularExpressions.RegexOptions.Singleline).Value;
