@@ -1,6 +1,6 @@
 -- 学生成绩明细(xls_cjcx_mx, zyxws_cjcx_mx, 成绩修改与成绩单页, ssscjdprint1_zgyk): 学号 @xh 的(成绩单页另传类别 @lb, 不影响结果)
 -- 1) 学位课成绩 2) 非学位课成绩(课程名、学分、学时、修读学期、成绩(等级课取 cjlrfs 的等级名)、成绩属性(考试类型))
--- 3) 学分一行: 应修总学分(专业 py_zy.zxf), 已修(cj>=60)学位课/非学位课/总学分, 教学实践、社会实践、学术报告成绩(py_sjhjxshdxf), 规格化成绩平均分, 学位课平均成绩(xwkpjcj); 4)~6) 课程类别 1、2、3 的课程成绩
+-- 3) 学分一行: 应修总学分(专业 py_zy.zxf), 已修(cj>=60)学位课/非学位课/总学分, 教学实践、社会实践、学术报告、文献阅读报告成绩(py_sjhjxshdxf), 规格化成绩平均分, 学位课平均成绩(xwkpjcj); 4)~6) 课程类别 1、2、3 的课程成绩
 create procedure p_xscjcx_proc
 	@xh varchar(20),
 	@lb varchar(10) = null
@@ -24,6 +24,7 @@ select zxf=(select zxf from py_zy where zydm=(select zydm from xj where xh=@xh))
 	jxsjcj=(select jxsjcj from py_sjhjxshdxf where xh=@xh),
 	sjkcj=(select shsjcj from py_sjhjxshdxf where xh=@xh),
 	xsbgcj=(select xsbgcj from py_sjhjxshdxf where xh=@xh),
+	wxydbgcj=(select wxydbgcj from py_sjhjxshdxf where xh=@xh),
 	gghpjcj=(select convert(decimal(5,1),avg(gghcj)) from py_cj where xh=@xh and gghcj is not null),
 	xwkpjcj=(select convert(decimal(5,1),avg(cj)) from py_cj where xh=@xh and xwk='1')
 -- 4)~6) 课程类别(py_kc.kclbm) 1、2、3 的课程成绩(博士成绩单分三栏)

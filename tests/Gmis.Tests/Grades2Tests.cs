@@ -494,6 +494,14 @@ public class Grades2Tests
 		foreach (var s in new[] { "(3,4,0,'G2BP01')", "(16,4,0,'4年')", "(3,5,0,'测试一院')", "(9,6,0,'王导师')", "(3,8,0,'博学位课')", "(10,8,0,'91')", "(3,20,0,'博选修课')",
 			"(9,35,0,'3.0')", "(11,35,0,'9.0')", "(5,35,0,'合格')", "(5,36,0,'优')", "(3,4,1,'G2BP02')", "(8,5,1,'连读专业')", "(11,35,1,'3.0')" })
 			Assert.Contains("cWeb.SetCellString" + s, b.Html);	// total credits: 5 earned + 1 + 2 + 1 practice
+		Site.Sql("update syspara set xxdm='10058' update py_sjhjxshdxf set wxydbgxf='2', wxydbgcj=N'合格', xsbgcj=N'不合格' where xh='G2BP01'");
+		try
+		{
+			Print("bsscjdprint1.aspx");
+			foreach (var s in new[] { "(11,35,0,'8.0')", "(5,35,0,'未通过')", "(5,36,0,'通过')" })
+				Assert.Contains("cWeb.SetCellString" + s, b.Html);	// school 10058: 5 earned + 2 reading + 1 report credits
+		}
+		finally { Site.Sql("update syspara set xxdm='10000'"); }
 		Print("bsscjdprint11.aspx");	// bsscjdprint11 reads the same choice
 		Assert.Contains("cWeb.OpenFile('/celltemplate/cjd_bs.cll','');", b.Html);
 		Assert.Contains("cWeb.OpenFile('/celltemplate/cjd_sbld.cll','');", b.Html);	// a major code of three ending in 2
