@@ -4,14 +4,12 @@ using System.Web;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using Nsoft.Common;
-using Nsoft.Web.UI.WebControls;
 using Infragistics.WebUI.UltraWebGrid;
 using Infragistics.WebUI.WebDataInput;
 using GmisData;
 using LogicLayer;
 using System.Data.SqlClient;
 using ICSharpCode.SharpZipLib.Zip;
-using ICSharpCode.SharpZipLib.Checksums;
 using System.IO;
 
 namespace Gmis.Degree

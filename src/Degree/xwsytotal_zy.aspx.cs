@@ -11,7 +11,6 @@ using Dundas.Charting.WebControl;
 
 
 
-using Nsoft.Function;
 using NsoftReport;
 
 namespace Gmis.Degree

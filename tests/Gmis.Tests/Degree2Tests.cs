@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>degree-2: xwsb_gxjszzjs (高校教师在职硕士学位上报, an UltraWebGrid that pages, DBF export); yxxwlw_ss, yxxwlw_bs (优秀硕士/博士学位论文审核), yxlwsq, yxlwsqPrint (an application and its print); fwhcltj, fwhcltjprint (分委员会讨论材料统计 and its print); fwhcltj_xslwcgSearch (a student's papers and awards); dyxwsbPrint (DegreeDeclarationPage's print); xslwkgl (学生论文库管理); hzgjpPrint, hzgjpPrint1 (汇总表决票打印); xw_syjdsprint, xw_syjdsprint1 (学位授予决定书打印); fxlsxwsh (专业学位论文审核); xwwyhglxwtljkb (学位委员会讨论结果); zybjpprint, zybjpprint1 (专业表决票打印); fwhtlclcx (分委员会讨论结果查询); fwhtlxxxg (分委员会讨论学生清单); xwsbinfolist (学位上报信息, opening each student's form by kind: xwsb_xlssEdit, xwsb_tdxlssEdit; xwsb_xlssView, the master's form read only; xwsb_xlbsEdit, xwsb_tdxlbsEdit, xwsb_zyxwEdit; xwsb_gdxxjsEdit, the college teacher's form, opened by number); xslwkgllist (a paper at a time from a query in Session, which no page sets); fwhtlxwjkhzb, xwwyhglxwtljkbprint (校学位委员会讨论学位简况表 and its print); xwhtlxwhzbprint (a summary print of a batch in Session, which no page sets); xwhtljgSearch (校学位委员会讨论结果查询, sending a student back); zyxws_dbtljgsh (专业学位答辩讨论结果审核); ktbgsh_edit, ktbgsh_edit1 (a thesis proposal's review form); fwhlrxx, fwhlrxxedit (分委员会讨论信息录入 and its form); fwhtlgjscedit (a discussion result's change form); fwhclcxmx (a student's discussion material, read only); xwzinfoprint, xwzinfoprint1 (学位证书打印 and the certificates).</summary>
+/// <summary>degree-2: xwsb_gxjszzjs (高校教师在职硕士学位上报, an UltraWebGrid that pages, DBF export); yxxwlw_ss, yxxwlw_bs (优秀硕士/博士学位论文审核), yxlwsq, yxlwsqPrint (an application and its print); fwhcltj, fwhcltjprint (分委员会讨论材料统计 and its print); fwhcltj_xslwcgSearch (a student's papers and awards); dyxwsbPrint (DegreeDeclarationPage's print); xslwkgl (学生论文库管理); hzgjpPrint, hzgjpPrint1 (汇总表决票打印); xw_syjdsprint, xw_syjdsprint1 (学位授予决定书打印); fxlsxwsh (专业学位论文审核); xwwyhglxwtljkb (学位委员会讨论结果); zybjpprint, zybjpprint1 (专业表决票打印); fwhtlclcx (分委员会讨论结果查询); fwhtlxxxg (分委员会讨论学生清单); xwsbinfolist (学位上报信息, opening each student's form by kind: xwsb_xlssEdit, xwsb_tdxlssEdit; xwsb_xlssView, the master's form read only; xwsb_xlbsEdit, xwsb_tdxlbsEdit, xwsb_zyxwEdit; xwsb_gdxxjsEdit, the college teacher's form, opened by number); xwsb_tdxl (同等学力硕士学位上报), xwsb_zyxw (专业学位上报): the list of a date range, DBF exports; xwsytotal_ml, xwsytotal_zy, xwsytotal_ly (学位授予统计 by 学科门类, 专业, 专业学位领域: a table of degree types, its chart and print); xslwkgllist (a paper at a time from a query in Session, which no page sets); fwhtlxwjkhzb, xwwyhglxwtljkbprint (校学位委员会讨论学位简况表 and its print); xwhtlxwhzbprint (a summary print of a batch in Session, which no page sets); xwhtljgSearch (校学位委员会讨论结果查询, sending a student back); zyxws_dbtljgsh (专业学位答辩讨论结果审核); ktbgsh_edit, ktbgsh_edit1 (a thesis proposal's review form); fwhlrxx, fwhlrxxedit (分委员会讨论信息录入 and its form); fwhtlgjscedit (a discussion result's change form); fwhclcxmx (a student's discussion material, read only); xwzinfoprint, xwzinfoprint1 (学位证书打印 and the certificates).</summary>
 [Collection("site")]
 public class Degree2Tests
 {
@@ -595,5 +595,88 @@ public class Degree2Tests
 		Assert.Contains("value=\"教师备注\"", b.Get("Degree/xwsb_gdxxjsEdit.aspx?xh=D2U04"));
 		b.Post(new(), "$linkExit");
 		Assert.EndsWith("Degree/xwsbinfolist.aspx", b.Url.ToString());
+	}
+
+	[Fact]
+	public void ListsTheEquivalentDegreeMastersOfTheDateRangeAndExports()
+	{
+		Site.Sql("insert into py_zy (zydm, mc) values ('D2TZ', N'同等专业')");
+		foreach (var (xh, xsfl, xslb, d) in new[] { ("D2T01", "30", "6", "2093-06-30"), ("D2T02", "20", "6", "2093-06-30"), ("D2T03", "20", "21", "2093-06-30"), ("D2T04", "30", "6", "2092-01-01") })
+			Site.Sql("insert into xj (xh, xm, xb, xsfl, xslb, zydm, sxwrq, xwzh, sfzh, gzdw) values (@p0, @p1, N'男', @p2, @p3, 'D2TZ', @p4, @p5, @p6, N'某单位')", xh, "同" + xh, xsfl, xslb, d, "ZH" + xh, "SFZ" + xh);
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Degree/xwsb_tdxl.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("Degree/xwsb_tdxl.aspx");
+		b.Post(new() { ["txtksrq"] = "2093-06-01", ["txtjzrq"] = "2093-06-30" }, "$cmdQuery");
+		Assert.Contains("共2条信息", b.Html);
+		Assert.Contains("<td>D2T02</td><td>同D2T02</td><td>男</td><td>SFZD2T02</td><td></td><td>同等专业</td><td>某单位</td><td>ZHD2T02</td><td>2093-06-30</td>", b.Html);
+		Assert.DoesNotContain("D2T03", b.Html);
+		Assert.DoesNotContain("D2T04", b.Html);
+		Assert.Contains("window.open('/out/sb_tdxls.dbf')", b.Post(new(), "$lnkToExcel"));
+		Assert.Contains("window.open('/out/sb_tdxls.dbf')", b.Post(new(), "$Linkbutton1"));
+		b.Post(new() { ["txtksrq"] = "2094-06-01", ["txtjzrq"] = "2094-06-30" }, "$cmdQuery");
+		Assert.Contains("没有学生照片可以导出", b.Post(new(), "$Linkbutton2"));
+	}
+
+	[Fact]
+	public void ListsTheProfessionalDegreesOfTheDateRangeAndExports()
+	{
+		Site.Sql("insert into xk_sbxwzy (xwzydm, xwzymc) values ('D2WZ', N'工程硕士D2')");
+		foreach (var (xh, xslb, d) in new[] { ("D2W01", "21", "2091-06-30"), ("D2W02", "6", "2091-06-30"), ("D2W03", "21", "2090-01-01") })
+			Site.Sql("insert into xj (xh, xm, xb, xsfl, xslb, zydm, sxwrq, xwzh, sfzh) values (@p0, @p1, N'女', '20', @p2, 'D2WZ', @p3, @p4, @p5)", xh, "专" + xh, xslb, d, "ZH" + xh, "SFZ" + xh);
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Degree/xwsb_zyxw.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("Degree/xwsb_zyxw.aspx");
+		b.Post(new() { ["txtksrq"] = "2091-06-01", ["txtjzrq"] = "2091-06-30" }, "$cmdQuery");
+		Assert.Contains("<td>D2W01</td><td>专D2W01</td><td>女</td><td>SFZD2W01</td><td></td><td>工程硕士D2</td><td>ZHD2W01</td><td>2091-06-30</td>", b.Html);
+		Assert.DoesNotContain("D2W02", b.Html);
+		Assert.DoesNotContain("D2W03", b.Html);
+		Assert.Contains("window.open('/out/sb_zyxw.dbf')", b.Post(new(), "$lnkToExcel"));
+		Assert.Contains("window.open('/out/sb_zyxw.dbf')", b.Post(new(), "$Linkbutton1"));
+		b.Post(new() { ["txtksrq"] = "2089-06-01", ["txtjzrq"] = "2089-06-30" }, "$cmdQuery");
+		Assert.Contains("没有学生照片可以导出", b.Post(new(), "$Linkbutton2"));
+	}
+
+	[Fact]
+	public void CountsTheDegreesGivenByDisciplineMajorAndFieldAndPrintsThem()
+	{
+		var y = DateTime.Now.Year.ToString();
+		Site.Sql("insert into xk_ml (mldm, mlmc) values ('D7', N'统计门类')");
+		Site.Sql("insert into xk_xwzydm (jwzydm, mldm) values ('D70101', 'D7')");
+		Site.Sql("insert into py_zy (zydm, mc, jwzydm) values ('D2SZ', N'统计专业', 'D70101')");
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('D2S', N'统计学院')");
+		Site.Sql("insert into dm_xwlx (xwlxm, xwlx) values ('D2S', N'统计硕士'), ('D2SB', N'统计博士')");
+		Site.Sql("insert into dm_xslb (xslbm, xwlx) values ('D2SL', 'D2S'), ('D2SBL', 'D2SB')");
+		Site.Sql("insert into xk_gclydm (dm, dmmc) values ('D2G', N'统计领域')");
+		Site.Sql("insert into xk_sbxwzy (xwzydm, xwzymc, jwzydm) values ('D2GZ', N'领域专业', 'D2G')");
+		foreach (var (xh, xsfl, xslb, zy) in new[] { ("D2O01", "10", "D2SL", "D2SZ"), ("D2O02", "10", "D2SL", "D2SZ"), ("D2O03", "11", "D2SBL", "D2SZ"), ("D2O04", "21", "D2SL", "D2GZ") })
+		{
+			Site.Sql("insert into xj (xh, xm, xsfl, xslb, zydm, yxsh, xwzh, sxwrq) values (@p0, @p1, @p2, @p3, @p4, 'D2S', @p5, @p6)", xh, "统" + xh, xsfl, xslb, zy, "Z" + xh, y + "-06-30");
+			Site.Sql("insert into xw_fwhxx (xh, synd, pc) values (@p0, '2088', N'统批')", xh);
+		}
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		var menu = b.Get("leftmenu.aspx?ma=14");
+		foreach (var page in new[] { "xwsytotal_ml", "xwsytotal_zy", "xwsytotal_ly" })
+			Assert.Contains("<a href=\"Degree/" + page + ".aspx\" target=\"main\">", menu);
+		b.Get("Degree/xwsytotal_ml.aspx");
+		b.Post(new() { ["SearchYx1$drpyx"] = "D2S", ["drpnf"] = y }, "cmdQuery.x");
+		Assert.Contains("<td>zymc</td><td>统计博士</td><td>统计硕士</td>", b.Html);
+		Assert.Contains("<td>统计门类</td><td>1</td><td>2</td>", b.Html);
+		Assert.Contains("<td>百分比</td><td>33.33%</td><td>66.67%</td>", b.Html);
+		Assert.Contains("统计博士: 1; 统计硕士: 2", b.Html);
+		Assert.Contains("doPrint.aspx?reportID=wjxstjReport')", b.Post(new(), "$LinkButton1"));
+		Assert.Contains("统计门类", b.Get("NsoftReport/doPrint.aspx?reportID=wjxstjReport"));
+		b.Get("Degree/xwsytotal_zy.aspx");
+		b.Post(new() { ["drpnf"] = "2088" }, "$drpnf");
+		b.Post(new() { ["drppc"] = "统批" }, "cmdQuery.x");
+		Assert.Contains("<td>统计专业</td><td>1</td><td>2</td>", b.Html);
+		Assert.Contains("doPrint.aspx?reportID=wjxszytjReport')", b.Post(new(), "$LinkButton1"));
+		b.Get("Degree/xwsytotal_ly.aspx");
+		b.Post(new() { ["drpnf"] = "2088" }, "$drpnf");
+		b.Post(new() { ["drppc"] = "统批", ["drplylb"] = "D2G" }, "cmdQuery.x");
+		Assert.Contains("<td>zymc</td><td>统计硕士</td>", b.Html);
+		Assert.Contains("<td>统计领域</td><td>1</td>", b.Html);
 	}
 }
