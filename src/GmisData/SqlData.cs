@@ -132,6 +132,15 @@ namespace GmisData
 			return result;
 		}
 
+		public static object ExecuteScalar(SqlTransaction transaction, CommandType commandType, string commandText, params SqlParameter[] commandParameters)
+		{
+			SqlCommand cmd = PrepareCommand(transaction.Connection, commandType, commandText, commandParameters);
+			cmd.Transaction = transaction;
+			object result = cmd.ExecuteScalar();
+			cmd.Parameters.Clear();
+			return result;
+		}
+
 		public static DataSet ExecuteDataset(SqlTransaction transaction, CommandType commandType, string commandText, params SqlParameter[] commandParameters)
 		{
 			SqlCommand cmd = PrepareCommand(transaction.Connection, commandType, commandText, commandParameters);

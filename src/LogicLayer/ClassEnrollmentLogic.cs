@@ -26,5 +26,15 @@ namespace LogicLayer
 			}
 			return d;
 		}
+
+		/// <summary>
+		/// 在事务中加一条选课结果
+		/// </summary>
+		public void Add(py_kkbj_xkjgDetails d, SqlTransaction trans)
+		{
+			SqlData.ExecuteNonQuery(trans, CommandType.Text, "insert into py_kkbj_xkjg (xh,bjid,lb,xksj) values (@xh,@bjid,@lb,@xksj)",
+				new SqlParameter("@xh", d.xh), new SqlParameter("@bjid", d.bjid), new SqlParameter("@lb", d.lb),
+				new SqlParameter("@xksj", d.xksj == null ? (object)DBNull.Value : d.xksj));
+		}
 	}
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
+using System.Reflection;
 using GmisData;
 
 namespace LogicLayer
@@ -10,6 +11,9 @@ namespace LogicLayer
 	/// </summary>
 	public class ClassOfferingLogic
 	{
+		// py_kkbjDetails 的字段与 py_kkbj 的列同名; id 为标识列
+		static readonly FieldInfo[] Fields = typeof(py_kkbjDetails).GetFields();
+
 		/// <summary>
 		/// 按编号取开课班级; 不存在时各字段为 null
 		/// </summary>
@@ -17,22 +21,56 @@ namespace LogicLayer
 		{
 			py_kkbjDetails d = new py_kkbjDetails();
 			DataTable dt = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text,
-				"select kcbh,kcxf from py_kkbj where id=@id", new SqlParameter("@id", id)).Tables[0];
+				"select * from py_kkbj where id=@id", new SqlParameter("@id", id)).Tables[0];
 			if (dt.Rows.Count > 0)
-			{
-				d.kcbh = dt.Rows[0]["kcbh"].ToString();
-				d.kcxf = dt.Rows[0]["kcxf"].ToString();
-			}
+				foreach (FieldInfo f in Fields)
+					f.SetValue(d, dt.Rows[0][f.Name].ToString());
 			return d;
 		}
 
 		/// <summary>
-		/// 按编号删除开课班级
+		/// 在事务中加一个开课班级, 返回其编号
 		/// </summary>
+		public string Add(py_kkbjDetails d, SqlTransaction trans)
+		{
+			string cols = "", vals = "";
+			foreach (FieldInfo f in Fields)
+				if (f.Name != "id")
+				{
+					cols += (cols == "" ? "" : ",") + f.Name;
+					vals += (vals == "" ? "@" : ",@") + f.Name;
+				}
+			return SqlData.ExecuteScalar(trans, CommandType.Text,
+				"insert into py_kkbj (" + cols + ") values (" + vals + ") select @@identity", Parms(d)).ToString();
+		}
+
+		/// <summary>
+		/// 在事务中按编号保存开课班级
+		/// </summary>
+		public void Update(py_kkbjDetails d, SqlTransaction trans)
+		{
+			string sets = "";
+			foreach (FieldInfo f in Fields)
+				if (f.Name != "id") sets += (sets == "" ? "" : ",") + f.Name + "=@" + f.Name;
+			SqlData.ExecuteNonQuery(trans, CommandType.Text, "update py_kkbj set " + sets + " where id=@id", Parms(d));
+		}
+
 		public void Delete(string id)
 		{
 			SqlData.ExecuteNonQuery(DbConfig.GetSetting(), CommandType.Text,
 				"delete from py_kkbj where id=@id", new SqlParameter("@id", id));
+		}
+
+		// 空串的数字列存为 null
+		static SqlParameter[] Parms(py_kkbjDetails d)
+		{
+			SqlParameter[] p = new SqlParameter[Fields.Length];
+			for (int i = 0; i < Fields.Length; i++)
+			{
+				object v = Fields[i].GetValue(d);
+				p[i] = new SqlParameter("@" + Fields[i].Name, v == null || (string)v == "" ? DBNull.Value : v);
+			}
+			return p;
 		}
 	}
 }

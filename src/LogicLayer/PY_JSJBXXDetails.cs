@@ -9,5 +9,6 @@ namespace LogicLayer
 	{
 		public string JSLBH;
 		public string DZ;
+		public string SKRL;
 	}
 }

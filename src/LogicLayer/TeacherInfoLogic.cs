@@ -17,11 +17,12 @@ namespace LogicLayer
 		{
 			PY_JSJBXXDetails d = new PY_JSJBXXDetails();
 			DataTable dt = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text,
-				"select jslbh,dz from py_jsjbxx where jslbh=@jslbh", new SqlParameter("@jslbh", jslbh)).Tables[0];
+				"select jslbh,dz,skrl from py_jsjbxx where jslbh=@jslbh", new SqlParameter("@jslbh", jslbh)).Tables[0];
 			if (dt.Rows.Count > 0)
 			{
 				d.JSLBH = dt.Rows[0]["jslbh"].ToString();
 				d.DZ = dt.Rows[0]["dz"].ToString();
+				d.SKRL = dt.Rows[0]["skrl"].ToString();
 			}
 			return d;
 		}

@@ -9,5 +9,6 @@ namespace LogicLayer
 	{
 		public string kcbh;
 		public string kcxf;
+		public string id, termcode, bjmc, kcmc, yx, kccs, kczxs, zjjsbh, fjjs, jsbh, kkfs, rnrs, rnbxrs, rnxxrs, xkrs, sksj, bz, sfjzpk;
 	}
 }

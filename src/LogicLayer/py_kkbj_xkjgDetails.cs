@@ -10,5 +10,6 @@ namespace LogicLayer
 		public string xh;
 		public string bjid;
 		public string lb;
+		public string xksj;
 	}
 }

@@ -1508,7 +1508,7 @@ namespace Gmis.Scheduling
                         // This flag is set before the redirect, for the list page it returns to.
                         // btnClose sets the same value.
                         Session["pk_fxlskz"] ="1";
-                        Response.Redirect("pk_fxls.aspx", true);
+                        Response.Redirect("ClassScheduleListPage.aspx", false);	// true would end the request inside the try: its catch rolls the committed transaction back
                     }
                     catch (Exception ex)
                     {
@@ -2447,7 +2447,7 @@ namespace Gmis.Scheduling
         private void btnClose_Click(object sender, System.EventArgs e)
         {
             Session["pk_fxlskz"] = "1";
-            Response.Redirect("pk_fxls.aspx");
+            Response.Redirect("ClassScheduleListPage.aspx");
         }
 
         private void lblqtyx_CheckedChanged(object sender, System.EventArgs e)
