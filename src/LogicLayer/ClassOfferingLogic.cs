@@ -27,6 +27,25 @@ namespace LogicLayer
 		}
 
 		/// <summary>
+		/// 在事务中新增开课班级, 返回其编号
+		/// </summary>
+		public string Add(py_kkbjDetails d, SqlTransaction trans)
+		{
+			DataSet ds = SqlData.ExecuteDataset(trans, CommandType.Text,
+				"insert into py_kkbj (termcode,bjmc,kcbh,yx,kcmc,kccs,kcxf,kczxs,zjjsbh,fjjs,jsbh,kkfs,rnrs,rnbxrs,rnxxrs,xkrs,sksj,bz) values (@termcode,@bjmc,@kcbh,@yx,@kcmc,@kccs,@kcxf,@kczxs,@zjjsbh,@fjjs,@jsbh,@kkfs,@rnrs,@rnbxrs,@rnxxrs,@xkrs,@sksj,@bz) select @@identity id",
+				P("@termcode", d.termcode), P("@bjmc", d.bjmc), P("@kcbh", d.kcbh), P("@yx", d.yx), P("@kcmc", d.kcmc), P("@kccs", d.kccs),
+				P("@kcxf", d.kcxf), P("@kczxs", d.kczxs), P("@zjjsbh", d.zjjsbh), P("@fjjs", d.fjjs), P("@jsbh", d.jsbh), P("@kkfs", d.kkfs),
+				P("@rnrs", d.rnrs), P("@rnbxrs", d.rnbxrs), P("@rnxxrs", d.rnxxrs), P("@xkrs", d.xkrs), P("@sksj", d.sksj), P("@bz", d.bz));
+			return ds.Tables[0].Rows[0][0].ToString();
+		}
+
+		// 空文本存为 null(数值列不收空串)
+		private static SqlParameter P(string name, string value)
+		{
+			return new SqlParameter(name, value == null || value == "" ? (object)DBNull.Value : value);
+		}
+
+		/// <summary>
 		/// 按编号删除开课班级
 		/// </summary>
 		public void Delete(string id)

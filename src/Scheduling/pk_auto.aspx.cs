@@ -6,7 +6,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using Nsoft.Common;
-using Nsoft.Data;
 using System.Data.SqlClient;
 using LogicLayer;
 using GmisData;
@@ -254,7 +253,7 @@ namespace Gmis.Scheduling
 
 		private void cmdAdd_Click(object sender, System.EventArgs e)
 		{
-			Response.Redirect("pkedit.aspx");
+			Response.Redirect("PKList1.aspx");
 		}
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
@@ -737,7 +736,7 @@ namespace Gmis.Scheduling
 			// The selected term is stored in session for the edit page opened in a new window.
 			this.Session["pk_xxxq"]=this.TermList.SelectedValue;
 
-			Response.Write("<script language=javascript>window.open('pkedit.aspx?id="+ID+"')</script>");
+			Response.Write("<script language=javascript>window.open('PKList1.aspx?id="+ID+"')</script>");
 		}
 
 		private void dgData1_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scheduling-3: Scheduling pages (学生密码查询, 院系学生密码查询, 课程类别统计, 教师课程信息维护, 排课结果查询, 课程成绩录入情况查询, 课程开课设置, 公共课分班情况, 公共课分班查询, 院系课表查询, 院系总课表, 院系课表(分院), 教师个人课表, 开课目录查询 (its course opens in kcedit), 院系开课目录查询, 专业学位开课目录查询, 论文题目审核, 专业学位论文题目审核 (its 详细 opens ktbgshdetail), 开题结果审核, 课程授课计划 (py_kcskjhlist, py_kcskjhedit), 专业学位排课情况, 工作量系数设置, 新开课程维护, 课程教学工作量查询, 教学工作量汇总查询, 研究生指导工作量查询, 排课 and the timetable print pages kbcx_*Print*, ...).</summary>
+/// <summary>scheduling-3: Scheduling pages (学生密码查询, 院系学生密码查询, 课程类别统计, 教师课程信息维护, 排课结果查询, 课程成绩录入情况查询, 课程开课设置, 公共课分班情况, 公共课分班查询, 院系课表查询, 院系总课表, 院系课表(分院), 教师个人课表, 开课目录查询 (its course opens in kcedit), 院系开课目录查询, 专业学位开课目录查询, 论文题目审核, 专业学位论文题目审核 (its 详细 opens ktbgshdetail), 开题结果审核, 课程授课计划 (py_kcskjhlist, py_kcskjhedit), 专业学位排课情况, 工作量系数设置, 新开课程维护, 课程教学工作量查询, 教学工作量汇总查询, 研究生指导工作量查询, 排课, 自动排课 and the timetable print pages kbcx_*Print*, ...).</summary>
 [Collection("site")]
 public class Scheduling3Tests
 {
@@ -596,5 +596,34 @@ public class Scheduling3Tests
 		b.Post(new() { ["pklx"] = "Rdjzpk" }, "$Rdjzpk");
 		Assert.Contains("(共:1条记录)", b.Html);
 		Assert.Contains("<td>SKQ3</td><td>排课三</td><td>模板班</td>", b.Html);
+	}
+
+	[Fact]
+	public void AutoSchedulingPutsACourseIntoAFreeRoomEveryWeekAndEnrolsItsStudents()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('SKS', N'自排院') insert into py_rkjs (jsbh, jsxm) values ('SKST', N'自老师') insert into py_jsjbxx (jslbh, dz, yxsh, skrl) values ('SKSR', N'自教室', 'SKS', 50)
+			insert into py_kcjc (mc, sortid, sjbz, btime, etime) values ('SKS', 1, '1', '08:00', '08:45'), ('SKS', 2, '1', '08:55', '09:40')
+			insert into py_kc (kcbh, kcmc, yxsh, pybj, kkjj, jsbh, kczxs, kcxf, kkfs) values ('SKS1', N'自动课', 'SKS', '1', '1', 'SKST', 8, 2, '0')
+			insert into py_kc_pksz (kcbh, cs, js, ksrq) values ('SKS1', 1, 2, '2026-09-07')
+			insert into xj (xh, xm, dqxq) values ('SKSX1', N'自生', '1') insert into py_pyjh (xh, kcbh, xxxq) values ('SKSX1', 'SKS1', '1')");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			Assert.Contains("<a href=\"Scheduling/pk_auto.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+			b.Get("Scheduling/pk_auto.aspx");
+			b.Post(new() { ["TermList"] = "1", ["drpyx"] = "SKS" }, "Button2");
+			Assert.Contains("(共:0条记录)", b.Html);
+			Assert.Contains("<td>SKS1</td><td>自动课</td><td>8</td><td>1</td><td>2</td><td>2026-09-07</td><td>&nbsp;</td><td>1</td>", b.Html);	// 待排课程, 1 student
+			b.Post(new(), "Button1");
+			b.Post(new(), "Button2");
+			Assert.Contains("(共:1条记录)", b.Html);
+			Assert.Contains("<td>SKS1</td><td>自动课</td><td>自动课</td><td>8</td><td>自老师</td><td>自教室</td><td>50</td><td>人工安排</td>", b.Html);
+			Assert.DoesNotContain("<td>2026-09-07</td>", b.Html);
+			Assert.Contains("alert('请选择排课学院！')", b.Post(new() { ["drpyx"] = "" }, "Button3"));
+			b.Get("Scheduling/kbcx_jsapPrint.aspx?xq=1&xqmc=T&jsbh=SKSR");
+			Assert.Contains("自动课<br>(自教室)(自老师)", b.Html);
+		}
+		finally { DropPeriod("SKS"); }
 	}
 }
