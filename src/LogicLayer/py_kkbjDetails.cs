@@ -7,6 +7,7 @@ namespace LogicLayer
 	/// </summary>
 	public class py_kkbjDetails
 	{
+		public string id;
 		public string kcbh;
 		public string kcxf;
 		public string termcode;

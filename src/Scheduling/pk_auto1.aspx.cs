@@ -602,7 +602,7 @@ namespace Gmis.Scheduling
 					// transaction was committed.
 					cc=cc+dr_kc["kcbh"].ToString()+dr_kc["kcmc"].ToString()+"自动完成!";
 			}
-			Response.Redirect("pkct.aspx?cc="+cc ,true)	;
+			Response.Redirect("QueryEchoPage.aspx?cc="+cc ,true)	;
 		}
 
 		/// <summary>
@@ -1058,7 +1058,7 @@ namespace Gmis.Scheduling
 					cc=cc+dr_kc["kcbh"].ToString()+dr_kc["kcmc"].ToString()+"自动完成!";
 			}
 			// The completion list is passed in the query string unencoded.
-			Response.Redirect("pkct.aspx?cc="+cc ,true)	;
+			Response.Redirect("QueryEchoPage.aspx?cc="+cc ,true)	;
 		}
 
 	}

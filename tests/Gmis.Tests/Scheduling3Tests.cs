@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scheduling-3: Scheduling pages (学生密码查询, 院系学生密码查询, 课程类别统计, 教师课程信息维护, 排课结果查询, 课程成绩录入情况查询, 课程开课设置, 公共课分班情况, 公共课分班查询, 院系课表查询, 院系总课表, 院系课表(分院), 教师个人课表, 开课目录查询 (its course opens in kcedit), 院系开课目录查询, 专业学位开课目录查询, 论文题目审核, 专业学位论文题目审核 (its 详细 opens ktbgshdetail), 开题结果审核, 课程授课计划 (py_kcskjhlist, py_kcskjhedit), 专业学位排课情况, 工作量系数设置, 新开课程维护, 课程教学工作量查询, 教学工作量汇总查询, 研究生指导工作量查询, 排课, 自动排课 and the timetable print pages kbcx_*Print*, ...).</summary>
+/// <summary>scheduling-3: Scheduling pages (学生密码查询, 院系学生密码查询, 课程类别统计, 教师课程信息维护, 排课结果查询, 课程成绩录入情况查询, 课程开课设置, 公共课分班情况, 公共课分班查询, 院系课表查询, 院系总课表, 院系课表(分院), 教师个人课表, 开课目录查询 (its course opens in kcedit), 院系开课目录查询, 专业学位开课目录查询, 论文题目审核, 专业学位论文题目审核 (its 详细 opens ktbgshdetail), 开题结果审核, 课程授课计划 (py_kcskjhlist, py_kcskjhedit), 专业学位排课情况, 工作量系数设置, 新开课程维护, 课程教学工作量查询, 教学工作量汇总查询, 研究生指导工作量查询, 排课, 自动排课 (its 分组排课 opens pk_auto1) and the timetable print pages kbcx_*Print*, ...).</summary>
 [Collection("site")]
 public class Scheduling3Tests
 {
@@ -625,5 +625,31 @@ public class Scheduling3Tests
 			Assert.Contains("自动课<br>(自教室)(自老师)", b.Html);
 		}
 		finally { DropPeriod("SKS"); }
+	}
+
+	[Fact]
+	public void GroupAutoSchedulingSchedulesTheDepartmentsPlannedCoursesFromTheirStartDate()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('SKU', N'组排院') insert into py_rkjs (jsbh, jsxm) values ('SKUT', N'组老师') insert into py_jsjbxx (jslbh, dz, yxsh, skrl) values ('SKUR', N'组教室', 'SKU', 50)
+			insert into py_kcjc (mc, sortid, sjbz, btime, etime) values ('SKU', 1, '1', '08:00', '08:45'), ('SKU', 2, '1', '08:55', '09:40')
+			insert into py_kc (kcbh, kcmc, yxsh, pybj, kkjj, jsbh, kczxs, kcxf, kkfs) values ('SKU1', N'分组课', 'SKU', '1', '1', 'SKUT', 8, 2, '0')
+			insert into py_kc_pksz (kcbh, cs, js, ksrq) values ('SKU1', 1, 2, '2026-09-07')
+			insert into xj (xh, xm, xsfl, zydm, nj, yxsh, status) values ('SKUX1', N'组生', '10', 'SKUZ', '2026', 'SKU', '1')
+			insert into py_pyfa (zydm, xsfl, nd, yxsh, kcbh, kksj) values ('SKUZ', '10', '2026', 'SKU', 'SKU1', '1')");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			b.Get("Scheduling/pk_auto.aspx");
+			b.Post(new() { ["TermList"] = "1", ["drpyx"] = "SKU", ["MaxGroupsText"] = "5" }, "Button3");
+			Assert.Contains("pk_auto1.aspx?gs=5&yx=SKU&xq=1", b.Url.ToString());
+			b.Post(new(), "Button1");
+			Assert.Contains("QueryEchoPage.aspx", b.Url.ToString());
+			Assert.Contains("value=\"SKU1分组课自动完成!\" name=\"TextBox1\"", b.Html);
+			b.Get("Scheduling/pk.aspx");
+			b.Post(new() { ["drpxq"] = "1", ["drpyx"] = "SKU" }, "btnSearch.x");
+			Assert.Matches("<td>SKU1</td><td>分组课</td><td>分组课</td><td>2.0</td><td>8</td><td>组老师</td><td>组教室</td><td>第2周至第5周 星期一-上午[^<]*</td><td>1</td><td>网上选课</td>", b.Html);	// 8 hours, 2 a week from Monday 2026-09-07
+		}
+		finally { DropPeriod("SKU"); }
 	}
 }
