@@ -7,7 +7,8 @@ namespace Gmis.Tests;
 /// dskyInfo1 and dskyInfoBs1 (基本情况), dskyInfo11 (导师简历), dskyInfo2 (近三年科研情况汇总), the grids dskyInfo3 (主要学历与工作经历), dskyInfo4 (发表论文情况),
 /// dskyInfo6 (成果获奖情况), dskyInfo7 (主持指导工程情况), dskyInfo8 (目前承担项目), dskyInfo9 (主讲课程), dskyInfo10 (协作人员);
 /// 博导的 dskyInfoBs3 (主要研究方向), dskyInfoBs4 (近五年科研情况汇总) and the grids dskyInfoBs2, 5, 7, 8, 9, 10, 11, 12, 13, 14;
-/// yjsdsxxwh (导师信息维护), yjsdsxxSearch (导师信息查询), GraduateTutorMaintenance (导师在职维护), yjsdsfc (导师风采, ?id=).</summary>
+/// yjsdsxxwh (导师信息维护), yjsdsxxSearch (导师信息查询), GraduateTutorMaintenance (导师在职维护), yjsdsfc (导师风采, ?id=),
+/// dsyz (导师延招), dsyzsearch (导师延招查询), dstz (导师停招) with dstz_kxxPrint (停招通知打印).</summary>
 [Collection("site")]
 public class EnrollmentTests
 {
@@ -359,5 +360,63 @@ public class EnrollmentTests
 			Assert.DoesNotContain("YQ硕论文", b.Html);
 		}
 		finally { Site.Sql("delete from xk_dsxx where dsbh = 'YQ06' delete from xk_ssdssqb_fblwqk where userid = 'YQ06' delete from xk_bsdssqb_fblwqk where userid = 'YQ06' delete from xk_ssdssqb_mqcdxm where userid = 'YQ06'"); }
+	}
+
+	[Fact]
+	public void ExtensionIsRecordedAndFoundByDate()
+	{
+		Supervisors();
+		Site.Sql("insert into xk_dsxx (dsbh, dsxm, xbm, yxsh, sftz) values ('YQ07', N'YQ延招', '1', 'YQ2', '1')");
+		try
+		{
+			var b = Admin();
+			Assert.Contains("<a href=\"Enrollment/dsyz.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=18"));
+			b.Get("Enrollment/dsyz.aspx");
+			b.Post(new() { ["drpyx"] = "YQ2", ["txtdsinfo"] = "延招" }, "cmdQuery.x");
+			Assert.Contains("<td>YQ07</td><td>YQ延招</td><td>男</td>", b.Html);
+			Click(b, "lnkYz", new() { ["txtyzcs"] = "2" });
+			Assert.Contains("延招日期不可以为空!", b.Html);
+			Click(b, "lnkYz", new() { ["txtyzcs"] = "2", ["txtyzrq"] = "2031-05-06" });
+			Assert.Contains("操作成功!", b.Html);
+			Assert.Contains("value=\"2031-05-06\"", b.Html);
+			b.Get("Enrollment/dsyzsearch.aspx");
+			b.Post(new() { ["txtbsj"] = "2031-05-01", ["txtesj"] = "2031-05-31" }, "cmdQuery.x");
+			Assert.Contains("<td>YQ07</td><td>YQ延招</td><td>男</td><td>&nbsp;</td><td>&nbsp;</td><td>2</td><td>2031-05-06</td>", b.Html);
+			b.Post(new() { ["txtbsj"] = "2031-06-01", ["txtesj"] = "2031-06-30" }, "cmdQuery.x");
+			Assert.DoesNotContain("YQ延招", b.Html);
+		}
+		finally { Site.Sql("delete from xk_dsxx where dsbh = 'YQ07'"); }
+	}
+
+	[Fact]
+	public void StopIsRecordedCancelledAndItsNoticePrinted()
+	{
+		Supervisors();
+		Site.Sql("insert into xk_dsxx (dsbh, dsxm, yxsh) values ('YQ08', N'YQ停招', 'YQ2')");
+		try
+		{
+			var b = Admin();
+			Assert.Contains("<a href=\"Enrollment/dstz.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=18"));
+			b.Get("Enrollment/dstz.aspx");
+			b.Post(new() { ["drpyx"] = "YQ2", ["txtdsinfo"] = "YQ08" }, "cmdQuery.x");
+			Click(b, "lnkTz");
+			Assert.Contains("停招日期不可以为空!", b.Html);
+			Click(b, "lnkTz", new() { ["txttzrq"] = "2032-07-01" });
+			Assert.Contains("操作成功!", b.Html);
+			Assert.DoesNotContain("YQ停招", b.Html);	// 未停招的才列出
+			b.Post(new() { ["tz"] = "rdoytz" }, "$rdoytz");
+			Assert.Contains("<td>YQ08</td><td>YQ停招</td><td>&nbsp;</td><td>&nbsp;</td><td>&nbsp;</td><td>2032-07-01</td>", b.Html);
+			Assert.Contains("请选择要打印的导师信息!", b.Post(new(), "$Linkbutton1"));
+			Assert.Contains("window.open('dstz_kxxPrint.aspx'", b.Post(new() { ["chkSel"] = "on" }, "$Linkbutton1"));
+			b.Get("Enrollment/dstz_kxxPrint.aspx");
+			Assert.Contains("cWeb.SetCellString(2,4,0,'YQ停招');  cWeb.SetCellString(7,11,0,'2032年');", b.Html);
+			b.Get("Enrollment/dstz.aspx");
+			b.Post(new() { ["tz"] = "rdoytz" }, "$rdoytz");
+			b.Post(new() { ["drpyx"] = "YQ2", ["txtdsinfo"] = "YQ08" }, "cmdQuery.x");
+			Click(b, "lnkQx");
+			Assert.Contains("取消成功!", b.Html);
+			Assert.DoesNotContain("YQ停招", b.Html);
+		}
+		finally { Site.Sql("delete from xk_dsxx where dsbh = 'YQ08'"); }
 	}
 }
