@@ -4,8 +4,8 @@ using System.Web;
 using System.Web.Security;
 using System.Web.UI.WebControls;
 using Nsoft.Common;
-using Nsoft.Utility;
 using GmisData;
+using LogicLayer;
 
 
 

@@ -7,9 +7,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using GmisData;
 using Gmis;
-using Gmis.GmisBaseSetting ;
 using Belbedor.Common;
-using Gmis.qbgl;
 using LogicLayer;
 
 namespace Gmis.Enrollment

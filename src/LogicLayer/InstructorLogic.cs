@@ -48,6 +48,24 @@ namespace LogicLayer
 		}
 
 		/// <summary>
+		/// 添加一个教师; 空串的日期存为 null
+		/// </summary>
+		public void Add(PY_RKJSDetails d)
+		{
+			string cols = "", vals = "";
+			SqlParameter[] parms = new SqlParameter[Fields.Length];
+			for (int i = 0; i < Fields.Length; i++)
+			{
+				object v = Fields[i].GetValue(d);
+				if (v == null || Fields[i].Name == "CSRQ" && (string)v == "") v = DBNull.Value;
+				cols += (cols == "" ? "" : ",") + Fields[i].Name;
+				vals += (vals == "" ? "" : ",") + "@" + Fields[i].Name;
+				parms[i] = new SqlParameter("@" + Fields[i].Name, v);
+			}
+			SqlData.ExecuteNonQuery(DbConfig.GetSetting(), CommandType.Text, "insert into py_rkjs (" + cols + ") values (" + vals + ")", parms);
+		}
+
+		/// <summary>
 		/// 删除一个教师
 		/// </summary>
 		public void Delete(string jsbh)

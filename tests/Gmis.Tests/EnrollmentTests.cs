@@ -8,7 +8,8 @@ namespace Gmis.Tests;
 /// dskyInfo6 (成果获奖情况), dskyInfo7 (主持指导工程情况), dskyInfo8 (目前承担项目), dskyInfo9 (主讲课程), dskyInfo10 (协作人员);
 /// 博导的 dskyInfoBs3 (主要研究方向), dskyInfoBs4 (近五年科研情况汇总) and the grids dskyInfoBs2, 5, 7, 8, 9, 10, 11, 12, 13, 14;
 /// yjsdsxxwh (导师信息维护), yjsdsxxSearch (导师信息查询), GraduateTutorMaintenance (导师在职维护), yjsdsfc (导师风采, ?id=),
-/// dsyz (导师延招), dsyzsearch (导师延招查询), dstz (导师停招) with dstz_kxxPrint (停招通知打印).</summary>
+/// dsyz (导师延招), dsyzsearch (导师延招查询), dstz (导师停招) with dstz_kxxPrint (停招通知打印),
+/// rkjs (研究生处教师信息) with rkjsedit, jsbh_dsbh_wh (教师对应导师编号).</summary>
 [Collection("site")]
 public class EnrollmentTests
 {
@@ -418,5 +419,57 @@ public class EnrollmentTests
 			Assert.DoesNotContain("YQ停招", b.Html);
 		}
 		finally { Site.Sql("delete from xk_dsxx where dsbh = 'YQ08'"); }
+	}
+
+	[Fact]
+	public void OfficeTeachersAreAddedEditedExportedAndDeleted()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) select '990', N'研究生处' where not exists (select * from py_xs where xsbh = '990') insert into dm_zyjszw (zyjszwm, zyjszw) values ('YQ', N'YQ研究员')");
+		try
+		{
+			var b = Admin();
+			Assert.Contains("<a href=\"Enrollment/rkjs.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=18"));
+			b.Get("Enrollment/rkjs.aspx");
+			b.Post(new(), "$cmdAdd");
+			Assert.EndsWith("rkjsedit.aspx", b.Url.AbsolutePath);
+			b.Post(new() { ["TeacherCodeBox"] = "YQT1", ["TeacherNameBox"] = "YQ教师", ["GenderDrop"] = "2", ["BirthDateBox"] = "1980-02-03", ["drossyx"] = "990", ["TitleDrop"] = "YQ" }, "$cmdAdd");
+			Assert.EndsWith("rkjs.aspx", b.Url.AbsolutePath);
+			b.Post(new() { ["drpyx"] = "990", ["txtSearch"] = "YQT" }, "cmdQuery.x");
+			Assert.Contains("(共:1人)", b.Html);
+			Assert.Contains("<td>YQT1</td><td>YQ教师</td><td>2</td><td>1980/02/03</td><td>研究生处</td><td>&nbsp;</td><td>YQ研究员</td>", b.Html);
+			Assert.Contains(".csv", b.Post(new(), "$lnkToExcel"));
+			b.Get("Enrollment/rkjsedit.aspx?jsbh=YQT1");
+			Assert.Contains("value=\"1980-02-03\"", b.Html);
+			b.Post(new() { ["TeacherNameBox"] = "YQ改名" }, "$cmdAdd");
+			b.Post(new() { ["drpyx"] = "990", ["txtSearch"] = "YQT" }, "cmdQuery.x");
+			Assert.Contains("<td>YQ改名</td>", b.Html);
+			Click(b, "LinkButton1");
+			Assert.Contains("(共:0人)", b.Html);
+		}
+		finally { Site.Sql("delete from py_rkjs where jsbh = 'YQT1' delete from dm_zyjszw where zyjszwm = 'YQ'"); }
+	}
+
+	[Fact]
+	public void TeacherGetsTheSupervisorNumberOfTheSameName()
+	{
+		Supervisors();
+		Site.Sql("insert into py_rkjs (jsbh, jsxm, yxsh) values ('YQT2', N'YQ甲', 'YQ1')");
+		try
+		{
+			var b = Admin();
+			Assert.Contains("<a href=\"Enrollment/jsbh_dsbh_wh.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=18"));
+			b.Get("Enrollment/jsbh_dsbh_wh.aspx");
+			b.Post(new() { ["drpyx"] = "YQ1", ["txtSearch"] = "YQT2" }, "cmdQuery.x");
+			Assert.Contains("(共:1人)", b.Html);
+			Click(b, "lnkSave", new() { ["txtdsbh"] = "YQ99" });
+			Assert.Contains("请输入正确的导师编号!", b.Html);
+			Click(b, "lnkSave", new() { ["txtdsbh"] = "YQ02" });	// YQ乙: 姓名不同
+			Assert.Contains("的导师姓名不同", b.Html);
+			Click(b, "lnkSave", new() { ["txtdsbh"] = "YQ01" });
+			Assert.Contains("保存成功!", b.Html);
+			Assert.Contains("<td>YQ甲</td><td><a id=", b.Html);	// 导师姓名
+			Assert.Contains("value=\"YQ01\"", b.Html);
+		}
+		finally { Site.Sql("delete from py_rkjs where jsbh = 'YQT2' delete from jsbh_dsbh where jsbh = 'YQT2'"); }
 	}
 }
