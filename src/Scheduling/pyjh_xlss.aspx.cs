@@ -161,8 +161,8 @@ namespace Gmis.Scheduling
 		{
 			if (e.Item.ItemIndex>=0)
 			{
-				(e.Item as WebControl).Attributes.Add("onMouseOver","javascript:this.bgColor='#C7F8AE';");
-				(e.Item as WebControl).Attributes.Add("onMouseOut","javascript:this.bgColor='#ffffff';");
+				(e.Item as System.Web.UI.WebControls.WebControl).Attributes.Add("onMouseOver","javascript:this.bgColor='#C7F8AE';");
+				(e.Item as System.Web.UI.WebControls.WebControl).Attributes.Add("onMouseOut","javascript:this.bgColor='#ffffff';");
 			}
 		}
 

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scheduling-4: Scheduling pages (本院系学生选外院课程统计 wyxktj/wyxktj_mx, 外院系学生选本院课程统计 wyxbyxktj/wyxbyxktj_mx, 培养业务费标准维护 py_ywfbzwh, 导师培养业务费统计 py_ywfbztj/py_ywfbztjdy, 学位点培养业务费统计 py_xwdywfbztj/py_xwdbztjdy, 硕士培养方案 pyfa_xls, 专业学位培养方案 pyfa_zyxws, 培养方案 pyfa_edit, 培养方案课程安排 pyfa_editkc, 培养方案查询 pyfasearch, 培养方案打印 pyfa_searchprint, pyfaprint, 培养方案调入 pyfa_intopyfa, 培养计划选课人数 pyjhcx/pyjhcx_mx, 学生培养计划 pyjhcx_yxms, 培养计划导出 pyjhdc, 培养计划审核查询 pyjhshcx, 培养计划导师审核 pyjh_dssh, ...).</summary>
+/// <summary>scheduling-4: Scheduling pages (本院系学生选外院课程统计 wyxktj/wyxktj_mx, 外院系学生选本院课程统计 wyxbyxktj/wyxbyxktj_mx, 培养业务费标准维护 py_ywfbzwh, 导师培养业务费统计 py_ywfbztj/py_ywfbztjdy, 学位点培养业务费统计 py_xwdywfbztj/py_xwdbztjdy, 硕士培养方案 pyfa_xls, 专业学位培养方案 pyfa_zyxws, 培养方案 pyfa_edit, 培养方案课程安排 pyfa_editkc, 培养方案查询 pyfasearch, 培养方案打印 pyfa_searchprint, pyfaprint, 培养方案调入 pyfa_intopyfa, 培养计划选课人数 pyjhcx/pyjhcx_mx, 学生培养计划 pyjhcx_yxms, 培养计划导出 pyjhdc, 培养计划审核查询 pyjhshcx, 培养计划导师审核 pyjh_dssh, 学历硕士培养计划 pyjh_xlss, 学历博士培养计划 pyjh_xlbs, ...).</summary>
 [Collection("site")]
 public class Scheduling4Tests
 {
@@ -340,5 +340,39 @@ public class Scheduling4Tests
 			Assert.DoesNotContain("<td>KAX1</td>", b.Html);
 		}
 		finally { Site.Sql("delete from jsbh_dsbh where jsbh='admin'"); }
+	}
+
+	[Fact]
+	public void MasterPlanListShowsTheStudentsWithOrWithoutPlansAndExportsTheChosenOnesPlans()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('LA1', N'历学院') insert into xj (xh, xm, xb, yxsh, xsfl, status) values ('LAX1', N'历甲', N'男', 'LA1', '10', '1'), ('LAX2', N'历乙', N'女', 'LA1', '10', '1'), ('LAX3', N'历丙', N'女', 'LA1', '11', '1')");
+		Site.Sql("insert into py_pyjh (xh, kcbh, xklx, kcxf, xxxq) values ('LAX1', 'LAK1', '1', 2, '1'), ('LAX3', 'LAK1', '0', 2, '1')");
+		var b = Admin();
+		Assert.Contains("<a href=\"Scheduling/pyjh_xlss.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/pyjh_xlss.aspx");
+		b.Post(new() { ["drpyx"] = "LA1" }, "cmdQuery.x");
+		Assert.Contains("<td>LAX1</td><td><a href=# ", b.Html);
+		Assert.Contains("pyjhcx_yxms.aspx?id=LAX1&amp;returnUrl=pyjh_xlss.aspx", b.Html);
+		Assert.DoesNotContain("LAX2", b.Html);
+		Assert.DoesNotContain("LAX3", b.Html);
+		Assert.Contains("请选择导出学生", b.Post(new(), "$Linkbutton1"));
+		var chk = Regex.Match(b.Html, @"name=""(dgData\$ctl\d+\$chkSel)""").Groups[1].Value;
+		Assert.Contains("window.open('/out/pyjhxxb.dbf')", b.Post(new() { [chk] = "on" }, "$Linkbutton1"));
+		b.Post(new() { ["tj"] = "rdowtj" }, "$rdowtj");
+		Assert.Contains("<td>LAX2</td>", b.Html);
+		Assert.DoesNotContain("LAX1", b.Html);
+	}
+
+	[Fact]
+	public void DoctorPlanListShowsTheDoctoralStudentsWithPlans()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('LB1', N'博学院') insert into xj (xh, xm, xb, yxsh, xsfl, status) values ('LBX1', N'博甲', N'男', 'LB1', '10', '1'), ('LBX3', N'博丙', N'女', 'LB1', '11', '1')");
+		Site.Sql("insert into py_pyjh (xh, kcbh, xklx, kcxf, xxxq) values ('LBX1', 'LBK1', '1', 2, '1'), ('LBX3', 'LBK1', '0', 2, '1')");
+		var b = Admin();
+		Assert.Contains("<a href=\"Scheduling/pyjh_xlbs.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/pyjh_xlbs.aspx");
+		b.Post(new() { ["drpyx"] = "LB1" }, "cmdQuery.x");
+		Assert.Contains("<td>LBX3</td><td><a href=# ", b.Html);
+		Assert.DoesNotContain("LBX1", b.Html);
 	}
 }
