@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scheduling-4: Scheduling pages (本院系学生选外院课程统计 wyxktj/wyxktj_mx, 外院系学生选本院课程统计 wyxbyxktj/wyxbyxktj_mx, 培养业务费标准维护 py_ywfbzwh, 导师培养业务费统计 py_ywfbztj/py_ywfbztjdy, 学位点培养业务费统计 py_xwdywfbztj/py_xwdbztjdy, 硕士培养方案 pyfa_xls, 专业学位培养方案 pyfa_zyxws, 培养方案 pyfa_edit, 培养方案课程安排 pyfa_editkc, 培养方案查询 pyfasearch, 培养方案打印 pyfa_searchprint, pyfaprint, 培养方案调入 pyfa_intopyfa, 培养计划选课人数 pyjhcx/pyjhcx_mx, 学生培养计划 pyjhcx_yxms, 培养计划导出 pyjhdc, 培养计划审核查询 pyjhshcx, 培养计划导师审核 pyjh_dssh, 学历硕士培养计划 pyjh_xlss, 学历博士培养计划 pyjh_xlbs, ...).</summary>
+/// <summary>scheduling-4: Scheduling pages (本院系学生选外院课程统计 wyxktj/wyxktj_mx, 外院系学生选本院课程统计 wyxbyxktj/wyxbyxktj_mx, 培养业务费标准维护 py_ywfbzwh, 导师培养业务费统计 py_ywfbztj/py_ywfbztjdy, 学位点培养业务费统计 py_xwdywfbztj/py_xwdbztjdy, 硕士培养方案 pyfa_xls, 专业学位培养方案 pyfa_zyxws, 培养方案 pyfa_edit, 培养方案课程安排 pyfa_editkc, 培养方案查询 pyfasearch, 培养方案打印 pyfa_searchprint, pyfaprint, 培养方案调入 pyfa_intopyfa, 培养计划选课人数 pyjhcx/pyjhcx_mx, 学生培养计划 pyjhcx_yxms, 培养计划导出 pyjhdc, 培养计划审核查询 pyjhshcx, 培养计划导师审核 pyjh_dssh, 学历硕士培养计划 pyjh_xlss, 学历博士培养计划 pyjh_xlbs, 专业学位班级培养计划 pyjhzd_zyxws, ...).</summary>
 [Collection("site")]
 public class Scheduling4Tests
 {
@@ -374,5 +374,30 @@ public class Scheduling4Tests
 		b.Post(new() { ["drpyx"] = "LB1" }, "cmdQuery.x");
 		Assert.Contains("<td>LBX3</td><td><a href=# ", b.Html);
 		Assert.DoesNotContain("LBX1", b.Html);
+	}
+
+	[Fact]
+	public void ClassPlanTakesCatalogueCoursesAndGivesThemToTheClassStudentsPlans()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('MA1', N'班学院') insert into xj_zyxwbjxx (bjbh, bjmc, nj) values ('MAB', N'班一', '2098') insert into xj (xh, xm, nj, bjbh, xsfl) values ('MAX1', N'班甲', '2098', 'MAB', '20'), ('MAX2', N'班乙', '2098', 'MAB', '20')");
+		Site.Sql("insert into py_kc (kcbh, kcmc, kcxf, kczxs, kkjj, pybj, yxsh, kclbm) values ('MAK1', N'班课', 2, 36, '1', '1', 'MA1', 'A'), ('MAK2', N'班课二', 3, 54, '2', '1', 'MA1', 'B') insert into py_pyjh (xh, kcbh, xklx) values ('MAX2', 'MAK1', '0')");
+		var b = Admin();
+		Assert.Contains("<a href=\"Scheduling/pyjhzd_zyxws.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/pyjhzd_zyxws.aspx");
+		b.Post(new() { ["drpnj"] = "2098" }, "$drpnj");
+		Assert.Contains("<option selected=\"selected\" value=\"MAB\">班一</option>", b.Html);
+		b.Post(new(), "$choosekc");
+		b.Post(new() { ["txtYXSH"] = "MA1" }, "$txtYXSH");
+		Assert.Contains("<td>MAK1</td><td>班课</td><td>2.0</td><td>36</td><td>秋季</td>", b.Html);
+		b.Post(new(), "$" + Regex.Match(b.Html, @"MAK1</td>.*?(dgDatakc\$ctl\d+\$lnkXz)", RegexOptions.Singleline).Groups[1].Value);
+		var row = Regex.Match(b.Html, @"name=""(dgData\$ctl\d+)\$drpxq""").Groups[1].Value;
+		Assert.DoesNotContain("<td>MAK1</td><td>班课</td><td>2.0</td><td>36</td>", b.Html);
+		Assert.Contains("提交成功", b.Post(new() { [row + "$drpxq"] = "2", [row + "$drpxklx"] = "0" }, "$cmdAdd"));
+		b.Get("Scheduling/pyjhcx_yxms.aspx?id=MAX1");
+		Assert.Contains("<td>非学位课</td><td>MAK1</td><td>班课</td><td>2.0</td><td>36</td><td>2</td>", b.Html);
+		b.Get("Scheduling/pyjhzd_zyxws.aspx");
+		b.Post(new() { ["drpnj"] = "2098" }, "$drpnj");
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkButton1").Value);
+		Assert.DoesNotContain("<td>MAK1</td>", b.Html);
 	}
 }
