@@ -7,7 +7,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using LogicLayer;
 using Nsoft.Common;
-using Gmis.enroll;
 using GmisData;
 namespace Gmis.Scheduling
 {

@@ -156,7 +156,7 @@ namespace Gmis.Scheduling
 	
 		private void dgData_UpdateCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
 		{
-			Response.Redirect("shsjsh.aspx?xh="+e.Item.Cells[0].Text);
+			Response.Redirect("InternshipReviewPage.aspx?xh="+e.Item.Cells[0].Text);
 		}
 		
 		private void rdoys_CheckedChanged(object sender, System.EventArgs e)

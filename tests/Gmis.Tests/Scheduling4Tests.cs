@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scheduling-4: Scheduling pages (本院系学生选外院课程统计 wyxktj/wyxktj_mx, 外院系学生选本院课程统计 wyxbyxktj/wyxbyxktj_mx, 培养业务费标准维护 py_ywfbzwh, 导师培养业务费统计 py_ywfbztj/py_ywfbztjdy, 学位点培养业务费统计 py_xwdywfbztj/py_xwdbztjdy, 硕士培养方案 pyfa_xls, 专业学位培养方案 pyfa_zyxws, 培养方案 pyfa_edit, 培养方案课程安排 pyfa_editkc, 培养方案查询 pyfasearch, 培养方案打印 pyfa_searchprint, pyfaprint, 培养方案调入 pyfa_intopyfa, 培养计划选课人数 pyjhcx/pyjhcx_mx, 学生培养计划 pyjhcx_yxms, 培养计划导出 pyjhdc, 培养计划审核查询 pyjhshcx, 培养计划导师审核 pyjh_dssh, 学历硕士培养计划 pyjh_xlss, 学历博士培养计划 pyjh_xlbs, 专业学位班级培养计划 pyjhzd_zyxws, ...).</summary>
+/// <summary>scheduling-4: Scheduling pages (本院系学生选外院课程统计 wyxktj/wyxktj_mx, 外院系学生选本院课程统计 wyxbyxktj/wyxbyxktj_mx, 培养业务费标准维护 py_ywfbzwh, 导师培养业务费统计 py_ywfbztj/py_ywfbztjdy, 学位点培养业务费统计 py_xwdywfbztj/py_xwdbztjdy, 硕士培养方案 pyfa_xls, 专业学位培养方案 pyfa_zyxws, 培养方案 pyfa_edit, 培养方案课程安排 pyfa_editkc, 培养方案查询 pyfasearch, 培养方案打印 pyfa_searchprint, pyfaprint, 培养方案调入 pyfa_intopyfa, 培养计划选课人数 pyjhcx/pyjhcx_mx, 学生培养计划 pyjhcx_yxms, 培养计划导出 pyjhdc, 培养计划审核查询 pyjhshcx, 培养计划导师审核 pyjh_dssh, 学历硕士培养计划 pyjh_xlss, 学历博士培养计划 pyjh_xlbs, 专业学位班级培养计划 pyjhzd_zyxws, 社会实践院系审核 shsjshlist, 社会实践导师审核 shsjshlist_dssh/shsjsh_ds, ...).</summary>
 [Collection("site")]
 public class Scheduling4Tests
 {
@@ -399,5 +399,51 @@ public class Scheduling4Tests
 		b.Post(new() { ["drpnj"] = "2098" }, "$drpnj");
 		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkButton1").Value);
 		Assert.DoesNotContain("<td>MAK1</td>", b.Html);
+	}
+
+	[Fact]
+	public void DepartmentListsSocialPracticesAndOpensTheReviewPage()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'SSA', N'社学院') insert into xj (xh, xm, yxsh) values (N'SSA01', N'社甲', N'SSA'), (N'SSA02', N'社乙', N'SSA')");
+		Site.Sql("insert into py_sjhjdjb (xh, sjlb, sjxs, status) values (N'SSA01', '10', N'调研', '0'), (N'SSA02', '10', N'支教', '1'), (N'SSA01', '20', N'助教', '0')");
+		var b = Admin();
+		Assert.Contains("<a href=\"Scheduling/shsjshlist.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/shsjshlist.aspx");
+		b.Post(new() { ["txtbxh"] = "SSA01", ["txtexh"] = "SSA02" }, "cmdQuery.x");
+		Assert.Contains("<td>SSA01</td><td>社甲</td><td>社学院</td><td>调研</td><td>未审</td>", b.Html);
+		Assert.DoesNotContain("助教", b.Html);
+		Assert.DoesNotContain("<td>SSA02<", b.Html);
+		Assert.Contains("/out/shsjxx.dbf')", b.Post(new(), "$lnkToExcel"));
+		b.Post(new() { ["sh"] = "rdoys" }, "cmdQuery.x");
+		Assert.Contains("<td>SSA02</td><td>社乙</td><td>社学院</td><td>支教</td><td>己审</td>", b.Html);
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$lnkSh").Value);
+		Assert.Contains("InternshipReviewPage.aspx?xh=SSA02", b.Url.ToString());
+	}
+
+	[Fact]
+	public void SupervisorReviewsTheSocialPracticesOfHisStudents()
+	{
+		Site.Sql("insert into jsbh_dsbh (jsbh, dsbh) values ('admin', 'SSD1')");
+		try
+		{
+			Site.Sql("insert into xj (xh, xm, dsbh) values (N'SSD01', N'社丙', 'SSD1'), (N'SSD02', N'社丁', 'SSD2')");
+			Site.Sql("insert into py_sjhjdjb (xh, sjlb, sjxs, status) values (N'SSD01', '10', N'调研', '0'), (N'SSD02', '10', N'调研', '0')");
+			var b = Admin();
+			Assert.Contains("<a href=\"Scheduling/shsjshlist_dssh.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+			b.Get("Scheduling/shsjshlist_dssh.aspx");
+			Assert.Contains("<td>SSD01</td><td>社丙</td>", b.Html);
+			Assert.DoesNotContain("<td>SSD02<", b.Html);
+			b.Post(new() { ["txtbxh"] = "SSD01" }, "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$lnkSh").Value);
+			Assert.Contains("shsjsh_ds.aspx?xh=SSD01", b.Url.ToString());
+			b.Post(new() { ["drpsjcj"] = "良好", ["txtzdjsyj"] = "踏实" }, "$cmdAdd");
+			Assert.EndsWith("shsjshlist_dssh.aspx", b.Url.AbsolutePath);
+			Assert.DoesNotContain("<td>SSD01<", b.Html);
+			b.Post(new() { ["sh"] = "rdoys" }, "$rdoys");
+			Assert.Contains("<td>SSD01</td><td>社丙</td>", b.Html);
+			b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$lnkXg").Value);
+			Assert.Contains("踏实</textarea>", b.Html);
+			Assert.Contains("<option selected=\"selected\" value=\"良好\">", b.Html);
+		}
+		finally { Site.Sql("delete from jsbh_dsbh where jsbh = 'admin'"); }
 	}
 }
