@@ -20,7 +20,7 @@
 		<asp:BoundColumn DataField="xsmc" HeaderText="院系" SortExpression="xsmc" />
 		<asp:BoundColumn DataField="sjxs" HeaderText="实践形式" />
 		<asp:BoundColumn DataField="shzt" HeaderText="审核状态" />
-		<asp:ButtonColumn Text="审核" CommandName="Update" />
+		<asp:TemplateColumn><ItemTemplate><asp:LinkButton id="lnkSh" runat="server" CommandName="Update">审核</asp:LinkButton></ItemTemplate></asp:TemplateColumn>
 	</Columns>
 </asp:DataGrid>
 <webdiyer:AspNetPager id="pager" runat="server" />

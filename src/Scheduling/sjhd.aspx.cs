@@ -129,7 +129,7 @@ namespace Gmis.Scheduling
 			else
 				SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"Insert Into py_sjhjxshdxf select '"+SqlStr(ts.IsNull(Request.QueryString["xh"],"").ToString())+"',null,null,'"+SqlStr(drpsjcj.SelectedValue)+"','"+SqlStr(jxsjxf)+"',null,null,null,null,null");
 			
-			Response.Redirect("sjhdlist.aspx");
+			Response.Redirect("PracticeReportList.aspx");
 		}
 	}
 }

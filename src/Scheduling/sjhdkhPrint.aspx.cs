@@ -9,7 +9,6 @@ using System.Web.UI.HtmlControls;
 using System.Text;
 
 using GmisData;
-using Belbedor.Util;
 using Belbedor.Common;
 
 

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scheduling-4: Scheduling pages (本院系学生选外院课程统计 wyxktj/wyxktj_mx, 外院系学生选本院课程统计 wyxbyxktj/wyxbyxktj_mx, 培养业务费标准维护 py_ywfbzwh, 导师培养业务费统计 py_ywfbztj/py_ywfbztjdy, 学位点培养业务费统计 py_xwdywfbztj/py_xwdbztjdy, 硕士培养方案 pyfa_xls, 专业学位培养方案 pyfa_zyxws, 培养方案 pyfa_edit, 培养方案课程安排 pyfa_editkc, 培养方案查询 pyfasearch, 培养方案打印 pyfa_searchprint, pyfaprint, 培养方案调入 pyfa_intopyfa, 培养计划选课人数 pyjhcx/pyjhcx_mx, 学生培养计划 pyjhcx_yxms, 培养计划导出 pyjhdc, 培养计划审核查询 pyjhshcx, 培养计划导师审核 pyjh_dssh, 学历硕士培养计划 pyjh_xlss, 学历博士培养计划 pyjh_xlbs, 专业学位班级培养计划 pyjhzd_zyxws, 社会实践院系审核 shsjshlist, 社会实践导师审核 shsjshlist_dssh/shsjsh_ds, ...).</summary>
+/// <summary>scheduling-4: Scheduling pages (本院系学生选外院课程统计 wyxktj/wyxktj_mx, 外院系学生选本院课程统计 wyxbyxktj/wyxbyxktj_mx, 培养业务费标准维护 py_ywfbzwh, 导师培养业务费统计 py_ywfbztj/py_ywfbztjdy, 学位点培养业务费统计 py_xwdywfbztj/py_xwdbztjdy, 硕士培养方案 pyfa_xls, 专业学位培养方案 pyfa_zyxws, 培养方案 pyfa_edit, 培养方案课程安排 pyfa_editkc, 培养方案查询 pyfasearch, 培养方案打印 pyfa_searchprint, pyfaprint, 培养方案调入 pyfa_intopyfa, 培养计划选课人数 pyjhcx/pyjhcx_mx, 学生培养计划 pyjhcx_yxms, 培养计划导出 pyjhdc, 培养计划审核查询 pyjhshcx, 培养计划导师审核 pyjh_dssh, 学历硕士培养计划 pyjh_xlss, 学历博士培养计划 pyjh_xlbs, 专业学位班级培养计划 pyjhzd_zyxws, 社会实践院系审核 shsjshlist, 社会实践导师审核 shsjshlist_dssh/shsjsh_ds, 教学实践审核 sjhd, 实践环节考核表 sjhdkhPrint, 文献阅读考核表 wxydkhPrint, ...).</summary>
 [Collection("site")]
 public class Scheduling4Tests
 {
@@ -445,5 +445,40 @@ public class Scheduling4Tests
 			Assert.Contains("<option selected=\"selected\" value=\"良好\">", b.Html);
 		}
 		finally { Site.Sql("delete from jsbh_dsbh where jsbh = 'admin'"); }
+	}
+
+	[Fact]
+	public void TeachingPracticeIsGradedFromThePracticeListAndItsCreditsGiven()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'SHA', N'教实学院') insert into xj (xh, xm, yxsh) values (N'SHA01', N'教甲', N'SHA')");
+		Site.Sql("insert into py_sjhjdjb (xh, sjlb, sjxs, sjzxs, zdjsyj, status) values (N'SHA01', '20', N'助教', '32', N'认真', '0')");
+		var b = Admin();
+		b.Get("Scheduling/PracticeReportList.aspx");
+		b.Post(new() { ["drpyx"] = "SHA" }, "cmdQuery.x");
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$lnkSh").Value);
+		Assert.Contains("sjhd.aspx?xh=SHA01", b.Url.ToString());
+		Assert.Contains("认真</textarea>", b.Html);
+		b.Post(new() { ["drpsjcj"] = "优秀", ["txtsjxzyj"] = "同意" }, "$cmdAdd");
+		Assert.EndsWith("PracticeReportList.aspx", b.Url.AbsolutePath);
+		b.Get("Scheduling/sjhd.aspx?xh=SHA01");
+		Assert.Contains("同意</textarea>", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"优秀\">", b.Html);
+		b.Get("Scheduling/PracticeReportList.aspx");
+		Assert.Contains("<td>SHA01</td><td>教甲</td><td>教实学院</td><td>助教</td><td>己审</td>", b.Post(new() { ["drpyx"] = "SHA", ["sh"] = "rdoys" }, "cmdQuery.x"));
+	}
+
+	[Fact]
+	public void PracticeAndReadingReportsArePrintedIntoTheirCellReports()
+	{
+		Site.Sql("insert into xj (xh, xm, yxsh) values (N'SHB01', N'印甲', null) insert into py_sjhjdjb (xh, sjlb, sjxs, sjzxs, sjqzsj, sjjzsj, sjnr, zdjsyj, yxyj) values (N'SHB01', '10', N'调研', '40', '2026-07-01', '2026-08-31', N'走访', N'好', N'同意')");
+		Site.Sql("insert into py_wxydbgjlb (xh, yjkt, bgcs, wxydqk, wwwxydml, pdcj, dsyj, yxyj) values (N'SHB01', N'课题甲', '3', N'读了', N'目录乙', N'良好', N'导师好', N'院系好')");
+		var b = Admin();
+		b.Get("Scheduling/sjhdkhPrint.aspx?xh=SHB01&sjlb=10");
+		foreach (var c in new[] { "(3,3,0,'印甲')", "(7,3,0,'SHB01')", "(3,4,0,'调研')", "(7,4,0,'40')", "(3,5,0,'2026-07-01至2026-08-31')", "(2,7,0,'走访')", "(2,30,0,'同意')" })
+			Assert.Contains("cWeb.SetCellString" + c, b.Html);
+		Assert.Contains("sj_jxsjkhb.cll", b.Html);
+		b.Get("Scheduling/wxydkhPrint.aspx?xh=SHB01");
+		foreach (var c in new[] { "(3,4,0,'印甲')", "(17,4,0,'3')", "(3,6,0,'课题甲')", "(13,6,0,'良好')", "(2,8,0,'读了')", "(2,3,0,'目录乙')", "(2,17,0,'导师好')", "(2,28,0,'院系好')" })
+			Assert.Contains("cWeb.SetCellString" + c, b.Html);
 	}
 }
