@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scheduling-4: Scheduling pages (本院系学生选外院课程统计 wyxktj/wyxktj_mx, 外院系学生选本院课程统计 wyxbyxktj/wyxbyxktj_mx, 培养业务费标准维护 py_ywfbzwh, 导师培养业务费统计 py_ywfbztj/py_ywfbztjdy, 学位点培养业务费统计 py_xwdywfbztj/py_xwdbztjdy, 硕士培养方案 pyfa_xls, 专业学位培养方案 pyfa_zyxws, 培养方案 pyfa_edit, 培养方案课程安排 pyfa_editkc, 培养方案查询 pyfasearch, 培养方案打印 pyfa_searchprint, pyfaprint, 培养方案调入 pyfa_intopyfa, 培养计划选课人数 pyjhcx/pyjhcx_mx, 学生培养计划 pyjhcx_yxms, 培养计划导出 pyjhdc, 培养计划审核查询 pyjhshcx, 培养计划导师审核 pyjh_dssh, ...).</summary>
+/// <summary>scheduling-4: Scheduling pages (本院系学生选外院课程统计 wyxktj/wyxktj_mx, 外院系学生选本院课程统计 wyxbyxktj/wyxbyxktj_mx, 培养业务费标准维护 py_ywfbzwh, 导师培养业务费统计 py_ywfbztj/py_ywfbztjdy, 学位点培养业务费统计 py_xwdywfbztj/py_xwdbztjdy, 硕士培养方案 pyfa_xls, 专业学位培养方案 pyfa_zyxws, 培养方案 pyfa_edit, 培养方案课程安排 pyfa_editkc, 培养方案查询 pyfasearch, 培养方案打印 pyfa_searchprint, pyfaprint, 培养方案调入 pyfa_intopyfa, 培养计划选课人数 pyjhcx/pyjhcx_mx, 学生培养计划 pyjhcx_yxms, 培养计划导出 pyjhdc, 培养计划审核查询 pyjhshcx, 培养计划导师审核 pyjh_dssh, 学历硕士培养计划 pyjh_xlss, 学历博士培养计划 pyjh_xlbs, 专业学位班级培养计划 pyjhzd_zyxws, 社会实践院系审核 shsjshlist, 社会实践导师审核 shsjshlist_dssh/shsjsh_ds, 教学实践审核 sjhd, 实践环节考核表 sjhdkhPrint, 文献阅读考核表 wxydkhPrint, ...).</summary>
 [Collection("site")]
 public class Scheduling4Tests
 {
@@ -340,5 +340,145 @@ public class Scheduling4Tests
 			Assert.DoesNotContain("<td>KAX1</td>", b.Html);
 		}
 		finally { Site.Sql("delete from jsbh_dsbh where jsbh='admin'"); }
+	}
+
+	[Fact]
+	public void MasterPlanListShowsTheStudentsWithOrWithoutPlansAndExportsTheChosenOnesPlans()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('LA1', N'历学院') insert into xj (xh, xm, xb, yxsh, xsfl, status) values ('LAX1', N'历甲', N'男', 'LA1', '10', '1'), ('LAX2', N'历乙', N'女', 'LA1', '10', '1'), ('LAX3', N'历丙', N'女', 'LA1', '11', '1')");
+		Site.Sql("insert into py_pyjh (xh, kcbh, xklx, kcxf, xxxq) values ('LAX1', 'LAK1', '1', 2, '1'), ('LAX3', 'LAK1', '0', 2, '1')");
+		var b = Admin();
+		Assert.Contains("<a href=\"Scheduling/pyjh_xlss.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/pyjh_xlss.aspx");
+		b.Post(new() { ["drpyx"] = "LA1" }, "cmdQuery.x");
+		Assert.Contains("<td>LAX1</td><td><a href=# ", b.Html);
+		Assert.Contains("pyjhcx_yxms.aspx?id=LAX1&amp;returnUrl=pyjh_xlss.aspx", b.Html);
+		Assert.DoesNotContain("LAX2", b.Html);
+		Assert.DoesNotContain("LAX3", b.Html);
+		Assert.Contains("请选择导出学生", b.Post(new(), "$Linkbutton1"));
+		var chk = Regex.Match(b.Html, @"name=""(dgData\$ctl\d+\$chkSel)""").Groups[1].Value;
+		Assert.Contains("window.open('/out/pyjhxxb.dbf')", b.Post(new() { [chk] = "on" }, "$Linkbutton1"));
+		b.Post(new() { ["tj"] = "rdowtj" }, "$rdowtj");
+		Assert.Contains("<td>LAX2</td>", b.Html);
+		Assert.DoesNotContain("LAX1", b.Html);
+	}
+
+	[Fact]
+	public void DoctorPlanListShowsTheDoctoralStudentsWithPlans()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('LB1', N'博学院') insert into xj (xh, xm, xb, yxsh, xsfl, status) values ('LBX1', N'博甲', N'男', 'LB1', '10', '1'), ('LBX3', N'博丙', N'女', 'LB1', '11', '1')");
+		Site.Sql("insert into py_pyjh (xh, kcbh, xklx, kcxf, xxxq) values ('LBX1', 'LBK1', '1', 2, '1'), ('LBX3', 'LBK1', '0', 2, '1')");
+		var b = Admin();
+		Assert.Contains("<a href=\"Scheduling/pyjh_xlbs.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/pyjh_xlbs.aspx");
+		b.Post(new() { ["drpyx"] = "LB1" }, "cmdQuery.x");
+		Assert.Contains("<td>LBX3</td><td><a href=# ", b.Html);
+		Assert.DoesNotContain("LBX1", b.Html);
+	}
+
+	[Fact]
+	public void ClassPlanTakesCatalogueCoursesAndGivesThemToTheClassStudentsPlans()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('MA1', N'班学院') insert into xj_zyxwbjxx (bjbh, bjmc, nj) values ('MAB', N'班一', '2098') insert into xj (xh, xm, nj, bjbh, xsfl) values ('MAX1', N'班甲', '2098', 'MAB', '20'), ('MAX2', N'班乙', '2098', 'MAB', '20')");
+		Site.Sql("insert into py_kc (kcbh, kcmc, kcxf, kczxs, kkjj, pybj, yxsh, kclbm) values ('MAK1', N'班课', 2, 36, '1', '1', 'MA1', 'A'), ('MAK2', N'班课二', 3, 54, '2', '1', 'MA1', 'B') insert into py_pyjh (xh, kcbh, xklx) values ('MAX2', 'MAK1', '0')");
+		var b = Admin();
+		Assert.Contains("<a href=\"Scheduling/pyjhzd_zyxws.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/pyjhzd_zyxws.aspx");
+		b.Post(new() { ["drpnj"] = "2098" }, "$drpnj");
+		Assert.Contains("<option selected=\"selected\" value=\"MAB\">班一</option>", b.Html);
+		b.Post(new(), "$choosekc");
+		b.Post(new() { ["txtYXSH"] = "MA1" }, "$txtYXSH");
+		Assert.Contains("<td>MAK1</td><td>班课</td><td>2.0</td><td>36</td><td>秋季</td>", b.Html);
+		b.Post(new(), "$" + Regex.Match(b.Html, @"MAK1</td>.*?(dgDatakc\$ctl\d+\$lnkXz)", RegexOptions.Singleline).Groups[1].Value);
+		var row = Regex.Match(b.Html, @"name=""(dgData\$ctl\d+)\$drpxq""").Groups[1].Value;
+		Assert.DoesNotContain("<td>MAK1</td><td>班课</td><td>2.0</td><td>36</td>", b.Html);
+		Assert.Contains("提交成功", b.Post(new() { [row + "$drpxq"] = "2", [row + "$drpxklx"] = "0" }, "$cmdAdd"));
+		b.Get("Scheduling/pyjhcx_yxms.aspx?id=MAX1");
+		Assert.Contains("<td>非学位课</td><td>MAK1</td><td>班课</td><td>2.0</td><td>36</td><td>2</td>", b.Html);
+		b.Get("Scheduling/pyjhzd_zyxws.aspx");
+		b.Post(new() { ["drpnj"] = "2098" }, "$drpnj");
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkButton1").Value);
+		Assert.DoesNotContain("<td>MAK1</td>", b.Html);
+	}
+
+	[Fact]
+	public void DepartmentListsSocialPracticesAndOpensTheReviewPage()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'SSA', N'社学院') insert into xj (xh, xm, yxsh) values (N'SSA01', N'社甲', N'SSA'), (N'SSA02', N'社乙', N'SSA')");
+		Site.Sql("insert into py_sjhjdjb (xh, sjlb, sjxs, status) values (N'SSA01', '10', N'调研', '0'), (N'SSA02', '10', N'支教', '1'), (N'SSA01', '20', N'助教', '0')");
+		var b = Admin();
+		Assert.Contains("<a href=\"Scheduling/shsjshlist.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/shsjshlist.aspx");
+		b.Post(new() { ["txtbxh"] = "SSA01", ["txtexh"] = "SSA02" }, "cmdQuery.x");
+		Assert.Contains("<td>SSA01</td><td>社甲</td><td>社学院</td><td>调研</td><td>未审</td>", b.Html);
+		Assert.DoesNotContain("助教", b.Html);
+		Assert.DoesNotContain("<td>SSA02<", b.Html);
+		Assert.Contains("/out/shsjxx.dbf')", b.Post(new(), "$lnkToExcel"));
+		b.Post(new() { ["sh"] = "rdoys" }, "cmdQuery.x");
+		Assert.Contains("<td>SSA02</td><td>社乙</td><td>社学院</td><td>支教</td><td>己审</td>", b.Html);
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$lnkSh").Value);
+		Assert.Contains("InternshipReviewPage.aspx?xh=SSA02", b.Url.ToString());
+	}
+
+	[Fact]
+	public void SupervisorReviewsTheSocialPracticesOfHisStudents()
+	{
+		Site.Sql("insert into jsbh_dsbh (jsbh, dsbh) values ('admin', 'SSD1')");
+		try
+		{
+			Site.Sql("insert into xj (xh, xm, dsbh) values (N'SSD01', N'社丙', 'SSD1'), (N'SSD02', N'社丁', 'SSD2')");
+			Site.Sql("insert into py_sjhjdjb (xh, sjlb, sjxs, status) values (N'SSD01', '10', N'调研', '0'), (N'SSD02', '10', N'调研', '0')");
+			var b = Admin();
+			Assert.Contains("<a href=\"Scheduling/shsjshlist_dssh.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+			b.Get("Scheduling/shsjshlist_dssh.aspx");
+			Assert.Contains("<td>SSD01</td><td>社丙</td>", b.Html);
+			Assert.DoesNotContain("<td>SSD02<", b.Html);
+			b.Post(new() { ["txtbxh"] = "SSD01" }, "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$lnkSh").Value);
+			Assert.Contains("shsjsh_ds.aspx?xh=SSD01", b.Url.ToString());
+			b.Post(new() { ["drpsjcj"] = "良好", ["txtzdjsyj"] = "踏实" }, "$cmdAdd");
+			Assert.EndsWith("shsjshlist_dssh.aspx", b.Url.AbsolutePath);
+			Assert.DoesNotContain("<td>SSD01<", b.Html);
+			b.Post(new() { ["sh"] = "rdoys" }, "$rdoys");
+			Assert.Contains("<td>SSD01</td><td>社丙</td>", b.Html);
+			b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$lnkXg").Value);
+			Assert.Contains("踏实</textarea>", b.Html);
+			Assert.Contains("<option selected=\"selected\" value=\"良好\">", b.Html);
+		}
+		finally { Site.Sql("delete from jsbh_dsbh where jsbh = 'admin'"); }
+	}
+
+	[Fact]
+	public void TeachingPracticeIsGradedFromThePracticeListAndItsCreditsGiven()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'SHA', N'教实学院') insert into xj (xh, xm, yxsh) values (N'SHA01', N'教甲', N'SHA')");
+		Site.Sql("insert into py_sjhjdjb (xh, sjlb, sjxs, sjzxs, zdjsyj, status) values (N'SHA01', '20', N'助教', '32', N'认真', '0')");
+		var b = Admin();
+		b.Get("Scheduling/PracticeReportList.aspx");
+		b.Post(new() { ["drpyx"] = "SHA" }, "cmdQuery.x");
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$lnkSh").Value);
+		Assert.Contains("sjhd.aspx?xh=SHA01", b.Url.ToString());
+		Assert.Contains("认真</textarea>", b.Html);
+		b.Post(new() { ["drpsjcj"] = "优秀", ["txtsjxzyj"] = "同意" }, "$cmdAdd");
+		Assert.EndsWith("PracticeReportList.aspx", b.Url.AbsolutePath);
+		b.Get("Scheduling/sjhd.aspx?xh=SHA01");
+		Assert.Contains("同意</textarea>", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"优秀\">", b.Html);
+		b.Get("Scheduling/PracticeReportList.aspx");
+		Assert.Contains("<td>SHA01</td><td>教甲</td><td>教实学院</td><td>助教</td><td>己审</td>", b.Post(new() { ["drpyx"] = "SHA", ["sh"] = "rdoys" }, "cmdQuery.x"));
+	}
+
+	[Fact]
+	public void PracticeAndReadingReportsArePrintedIntoTheirCellReports()
+	{
+		Site.Sql("insert into xj (xh, xm, yxsh) values (N'SHB01', N'印甲', null) insert into py_sjhjdjb (xh, sjlb, sjxs, sjzxs, sjqzsj, sjjzsj, sjnr, zdjsyj, yxyj) values (N'SHB01', '10', N'调研', '40', '2026-07-01', '2026-08-31', N'走访', N'好', N'同意')");
+		Site.Sql("insert into py_wxydbgjlb (xh, yjkt, bgcs, wxydqk, wwwxydml, pdcj, dsyj, yxyj) values (N'SHB01', N'课题甲', '3', N'读了', N'目录乙', N'良好', N'导师好', N'院系好')");
+		var b = Admin();
+		b.Get("Scheduling/sjhdkhPrint.aspx?xh=SHB01&sjlb=10");
+		foreach (var c in new[] { "(3,3,0,'印甲')", "(7,3,0,'SHB01')", "(3,4,0,'调研')", "(7,4,0,'40')", "(3,5,0,'2026-07-01至2026-08-31')", "(2,7,0,'走访')", "(2,30,0,'同意')" })
+			Assert.Contains("cWeb.SetCellString" + c, b.Html);
+		Assert.Contains("sj_jxsjkhb.cll", b.Html);
+		b.Get("Scheduling/wxydkhPrint.aspx?xh=SHB01");
+		foreach (var c in new[] { "(3,4,0,'印甲')", "(17,4,0,'3')", "(3,6,0,'课题甲')", "(13,6,0,'良好')", "(2,8,0,'读了')", "(2,3,0,'目录乙')", "(2,17,0,'导师好')", "(2,28,0,'院系好')" })
+			Assert.Contains("cWeb.SetCellString" + c, b.Html);
 	}
 }
