@@ -7,7 +7,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using LogicLayer;
 using Nsoft.Common;
-using Gmis.enroll;
 using GmisData;
 namespace Gmis.Scheduling
 {
@@ -130,7 +129,7 @@ namespace Gmis.Scheduling
 			else
 				SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"Insert Into py_sjhjxshdxf select '"+SqlStr(ts.IsNull(Request.QueryString["xh"],"").ToString())+"',null,null,'"+SqlStr(drpsjcj.SelectedValue)+"','"+SqlStr(jxsjxf)+"',null,null,null,null,null");
 			
-			Response.Redirect("sjhdlist.aspx");
+			Response.Redirect("PracticeReportList.aspx");
 		}
 	}
 }
