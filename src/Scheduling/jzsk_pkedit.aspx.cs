@@ -709,7 +709,7 @@ namespace Gmis.Scheduling
 		protected System.Web.UI.WebControls.CheckBox ConflictCheckBox;
 		protected System.Web.UI.WebControls.RadioButton OtherCollegeRadio;
 		protected System.Web.UI.WebControls.TextBox ClassRemarkTextBox;
-		protected Nsoft.SearchNj SearchNj1;
+		protected Gmis.SearchNj SearchNj1;
 		protected System.Web.UI.WebControls.DropDownList SearchCollegeDropDown;
 		protected System.Web.UI.WebControls.DropDownList SearchMajorDropDown;
 		protected Infragistics.WebUI.WebDataInput.WebDateTimeEdit StartDateTextBox;
@@ -1405,7 +1405,7 @@ namespace Gmis.Scheduling
 
 						sqlTran.Commit();
 						this.Session["pkkz"]="1";
-						Response.Redirect("pk.aspx",true);
+						Response.Redirect("pk.aspx",false);	// true would end the request inside the try: its catch rolls the committed transaction back
 					}
 					catch(Exception ee)
 					{

@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scheduling-2: Scheduling pages (英语归档成绩查询, 教师密码查询, 教学实践院系审核 jxsjshlist/jxsjsh, 教学实践导师审核 jxsjshlist_dssh/jxsjsh_ds, 任课教师排课冲突 TeacherTimetablePage2/TeacherTimetableEditPage, 任课教师信息 StaffEntryPage, 导师所带学生信息 dssdXsInfor, 教师任务书 jsrws/jsrwsprint, 培养计划学生(30类) TrainingPlanCategory30Page, 培养计划学生(20类) TrainingPlanCategory20Page, 培养计划学生(12、13类) TrainingPlanCategory12Page, 未提交培养计划查询 UntrainingPlanQuery, 培养计划课程统计 TrainingPlanStatisticsPage/TrainingPlanDetailPage, 学生培养计划 TrainingPlanPage, 导师指导学生汇总 SupervisorSummaryPage, 教师课表分析 TeacherTimetableAnalysis, 教师课表查询 TeacherTimetableQuery, 教室课表查询 TeacherTimetablePage, 开题报告审核(20类) ThesisProposalReviewPage, 教师个人信息 TeacherInfoPage, 英语免修管理 __________ (englishNoStudy), 计算机免修管理 jsjNoStudy, 学位英语免修学分生成 englishCreditGen, 计算机免修学分生成 jsjCreditGen, 英语四六级报名管理 cet46Manage/cet46Print/cert46photo, 学位英语准考证打印 applyPrint_zkz, 学位英语分班设置 englishClassSet, 学位英语分班名单 englisClassList, 学位英语成绩导入 englishMarkImp, 英语档案成绩 _________ (englistArchiveMarkInput), 集中授课排课 jzsk_pkedit_fxls, ...).</summary>
+/// <summary>scheduling-2: Scheduling pages (英语归档成绩查询, 教师密码查询, 教学实践院系审核 jxsjshlist/jxsjsh, 教学实践导师审核 jxsjshlist_dssh/jxsjsh_ds, 任课教师排课冲突 TeacherTimetablePage2/TeacherTimetableEditPage, 任课教师信息 StaffEntryPage, 导师所带学生信息 dssdXsInfor, 教师任务书 jsrws/jsrwsprint, 培养计划学生(30类) TrainingPlanCategory30Page, 培养计划学生(20类) TrainingPlanCategory20Page, 培养计划学生(12、13类) TrainingPlanCategory12Page, 未提交培养计划查询 UntrainingPlanQuery, 培养计划课程统计 TrainingPlanStatisticsPage/TrainingPlanDetailPage, 学生培养计划 TrainingPlanPage, 导师指导学生汇总 SupervisorSummaryPage, 教师课表分析 TeacherTimetableAnalysis, 教师课表查询 TeacherTimetableQuery, 教室课表查询 TeacherTimetablePage, 开题报告审核(20类) ThesisProposalReviewPage, 教师个人信息 TeacherInfoPage, 英语免修管理 __________ (englishNoStudy), 计算机免修管理 jsjNoStudy, 学位英语免修学分生成 englishCreditGen, 计算机免修学分生成 jsjCreditGen, 英语四六级报名管理 cet46Manage/cet46Print/cert46photo, 学位英语准考证打印 applyPrint_zkz, 学位英语分班设置 englishClassSet, 学位英语分班名单 englisClassList, 学位英语成绩导入 englishMarkImp, 英语档案成绩 _________ (englistArchiveMarkInput), 集中授课排课 jzsk_pkedit_fxls, 集中授课排课 jzsk_pkedit, ...).</summary>
 [Collection("site")]
 public class Scheduling2Tests
 {
@@ -718,5 +718,34 @@ public class Scheduling2Tests
 			Assert.Contains("alert('请选择课程！')", b.Post(new(), "$cmdAdd"));
 		}
 		finally { Site.Sql("delete from py_kcjc where sortid = 941"); }
+	}
+
+	[Fact]
+	public void JzskPkeditShowsAndSavesACentrallyScheduledClass()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values (N'S2JK', N'排课学院') insert into py_rkjs (jsbh, jsxm) values ('JKJ01', N'排课师') insert into py_jsjbxx (jslbh, dz, skrl) values ('JKR1', N'八教801', 80)
+			insert into py_kc (kcbh, kcmc, kcxf, kczxs, pybj, yxsh, kkjj) values (N'JKC1', N'排课课', 2, 32, '1', N'S2JK', '2')
+			insert into dm_xslb (xslbm, xslb, xsfl) values ('S2K', N'专业学位K', '20') insert into py_kc_xslb (kcbh, xslb) values ('JKC1', 'S2K')
+			insert into xj (xh, xm, yxsh, status) values (N'JKX01', N'甲排', N'S2JK', '1')
+			insert into py_kcjc (mc, sortid, sjbz) values (N'JK第一节', 951, '1')
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, kcxf, kczxs, zjjsbh, jsbh, kkfs, rnrs, rnbxrs, rnxxrs, xkrs, sksj, sfjzpk) values (1, N'排课班', 'JKC1', N'排课课', 'S2JK', 2, 32, 'JKJ01', 'JKR1', '0', 30, 30, 30, 1, N'星期二', '1')
+			insert into py_kkbj_sj (bjid, rq, jcid, jcmc) select k.id, '2049-03-02', c.id, N'JK第一节' from py_kkbj k, py_kcjc c where k.kcbh = 'JKC1' and c.sortid = 951
+			insert into py_kkbj_xkjg (xh, bjid, lb, xksj) select 'JKX01', id, '0', '2049-02-01' from py_kkbj where kcbh = 'JKC1'");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			b.Get("Scheduling/ClassScheduleListPage.aspx");
+			b.Post(new() { ["TermDropDown"] = "1", ["drpyx"] = "S2JK", ["pk"] = "RadioCentralized" }, "btnSearch.x");
+			b.Post(new(), "$" + System.Text.RegularExpressions.Regex.Match(b.Html, @"__doPostBack\(&#39;([^&]*LinkButton2)&#39;").Groups[1].Value);
+			b.Get("Scheduling/jzsk_pkedit.aspx" + b.Url.Query);	// pk.aspx, the list that opens it, is scheduling-3's
+			Assert.Contains("value=\"排课班\" name=\"ClassNameTextBox\"", b.Html);
+			Assert.Contains("value=\"80\" name=\"ClassroomCapacityTextBox\"", b.Html);
+			Assert.Contains("<label for=\"chklistrgap_0\">JKX01 甲排</label>", b.Html);
+			Assert.Contains("alert('请输入容纳人数!')", b.Post(new() { ["CapacityTextBox"] = "" }, "$cmdAdd"));
+			try { b.Post(new() { ["CapacityTextBox"] = "45" }, "$cmdAdd"); } catch (Xunit.Sdk.XunitException) { }	// goes back to pk.aspx
+			Site.Sql("if not exists (select * from py_kkbj k join py_kkbj_sj s on s.bjid = k.id join py_kkbj_xkjg x on x.bjid = k.id where k.kcbh = 'JKC1' and k.rnrs = 45 and s.rq = '2049-03-02' and x.xh = 'JKX01') raiserror('not saved', 16, 1)");
+		}
+		finally { Site.Sql("delete from py_kcjc where sortid = 951"); }
 	}
 }
