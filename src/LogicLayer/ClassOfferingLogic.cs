@@ -55,6 +55,17 @@ namespace LogicLayer
 			SqlData.ExecuteNonQuery(trans, CommandType.Text, "update py_kkbj set " + sets + " where id=@id", Parms(d));
 		}
 
+		/// <summary>
+		/// 按编号保存开课班级
+		/// </summary>
+		public void Update(py_kkbjDetails d)
+		{
+			string sets = "";
+			foreach (FieldInfo f in Fields)
+				if (f.Name != "id") sets += (sets == "" ? "" : ",") + f.Name + "=@" + f.Name;
+			SqlData.ExecuteNonQuery(DbConfig.GetSetting(), CommandType.Text, "update py_kkbj set " + sets + " where id=@id", Parms(d));
+		}
+
 		public void Delete(string id)
 		{
 			SqlData.ExecuteNonQuery(DbConfig.GetSetting(), CommandType.Text,
