@@ -26,3 +26,6 @@ GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('18e9', N'教师对应导师编号', 'Enrollment/jsbh_dsbh_wh.aspx', '2', '18', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '18e9')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('14e1', N'外审单位信息维护', 'Enrollment/wsdwjbxx.aspx', '2', '14', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '14e1')
+GO

@@ -9,7 +9,7 @@ namespace Gmis.Tests;
 /// 博导的 dskyInfoBs3 (主要研究方向), dskyInfoBs4 (近五年科研情况汇总) and the grids dskyInfoBs2, 5, 7, 8, 9, 10, 11, 12, 13, 14;
 /// yjsdsxxwh (导师信息维护), yjsdsxxSearch (导师信息查询), GraduateTutorMaintenance (导师在职维护), yjsdsfc (导师风采, ?id=),
 /// dsyz (导师延招), dsyzsearch (导师延招查询), dstz (导师停招) with dstz_kxxPrint (停招通知打印),
-/// rkjs (研究生处教师信息) with rkjsedit, jsbh_dsbh_wh (教师对应导师编号).</summary>
+/// rkjs (研究生处教师信息) with rkjsedit, jsbh_dsbh_wh (教师对应导师编号), wsdwjbxx (外审单位信息维护).</summary>
 [Collection("site")]
 public class EnrollmentTests
 {
@@ -471,5 +471,34 @@ public class EnrollmentTests
 			Assert.Contains("value=\"YQ01\"", b.Html);
 		}
 		finally { Site.Sql("delete from py_rkjs where jsbh = 'YQT2' delete from jsbh_dsbh where jsbh = 'YQT2'"); }
+	}
+
+	[Fact]
+	public void ReviewUnitsAreAddedEditedRepricedAndDeleted()
+	{
+		try
+		{
+			var b = Admin();
+			Assert.Contains("<a href=\"Enrollment/wsdwjbxx.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+			b.Get("Enrollment/wsdwjbxx.aspx");
+			var unit = new Dictionary<string, string> { ["txtdwdm"] = "YQW1", ["txtdwmc"] = "YQ大学", ["txtyzbm"] = "100000", ["txtskrxm"] = "YQ收", ["txtskrdz"] = "YQ路", ["txtpsfbz"] = "x", ["txtglfbz"] = "50" };
+			Click(b, "lnkAdd", unit);
+			Assert.Contains("评审费,管理费请输入正确的数值!", b.Html);
+			Click(b, "lnkAdd", new(unit) { ["txtpsfbz"] = "300" });
+			b.Post(new() { ["txtdw"] = "YQW" }, "Image2.x");
+			Assert.Contains("信息共：(1条)", b.Html);
+			Assert.Contains(">YQW1</span></td><td>YQ大学</td><td>100000</td><td>YQ收</td><td>YQ路</td><td>300</td><td>50</td>", b.Html);
+			Click(b, "lnkAdd", new(unit) { ["txtpsfbz"] = "300" });
+			Assert.Contains("外审单位代码不可重复", b.Html);
+			Click(b, "lnkEdit");
+			Click(b, "lnkUpdate", new() { ["txtdwdm1"] = "YQW2", ["txtdwmc1"] = "YQ学院" });
+			Assert.Contains(">YQW2</span></td><td>YQ学院</td>", b.Html);
+			b.Post(new() { ["txtpsf"] = "400", ["txtglf"] = "60" }, "cmdUpDate");
+			Assert.Contains("更新成功！", b.Html);
+			Assert.Contains("<td>400</td><td>60</td>", b.Html);
+			Click(b, "LinkButton1");
+			Assert.Contains("信息共：(0条)", b.Html);
+		}
+		finally { Site.Sql("delete from xk_wsdwjbxx where dwdm like 'YQW%'"); }
 	}
 }
