@@ -11,7 +11,6 @@ using System.Web.UI.HtmlControls;
 using Infragistics.WebUI.UltraWebGrid;
 using LogicLayer;
 using GmisData;
-using Gmis.login;
 
 namespace Gmis.Finance
 {

@@ -8,7 +8,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
 using GmisData;
-using Gmis.login;
 
 namespace Gmis.Finance
 {

@@ -53,12 +53,12 @@ namespace LogicLayer
 		}
 
 		/// <summary>
-		/// 学籍异动记录: 异动日期从 rq1 到 rq2, 院系、异动类别、学号(包含)、年限(bz), 空值不作条件
+		/// 学籍异动记录: 异动日期从 rq1 到 rq2, 院系、异动类别、学号(包含)、年限(bz), 审核状态 zt('0' 未审核, '1' 已审核), 空值不作条件
 		/// </summary>
-		public static DataView GetStudent_YDXX(string rq1, string rq2, string yx, string yd, string xh, string nx)
+		public static DataView GetStudent_YDXX(string rq1, string rq2, string yx, string yd, string xh, string nx, string zt = null)
 		{
 			string sql = "select a.id,a.xh,b.xm,yxmc=(select xsmc from py_xs where xsbh=b.yxsh),zymc=(select zymc from v_zy where id=left(b.xsfl,1)+b.zydm),"
-				+ "ydlb=(select ydlb from dm_xjyd where ydlbm=a.ydm),ydrq=convert(varchar(10),a.ydrq,120),a.ydyy,a.ydwh,tfrq=convert(varchar(10),a.tfrq,120),a.bz"
+				+ "ydlb=(select ydlb from dm_xjyd where ydlbm=a.ydm),ydrq=convert(varchar(10),a.ydrq,120),a.ydyy,a.ydwh,tfrq=convert(varchar(10),a.tfrq,120),a.bz,a.shnr"
 				+ " from xj_xjyd a,xj b where a.xh=b.xh";
 			if (rq1 != "") sql += " and a.ydrq>=@rq1";
 			if (rq2 != "") sql += " and a.ydrq<=@rq2";
@@ -66,9 +66,10 @@ namespace LogicLayer
 			if (yd != "") sql += " and a.ydm=@yd";
 			if (xh != "") sql += " and a.xh like '%'+@xh+'%'";
 			if (nx != "" && nx != null) sql += " and a.bz=@nx";
+			if (zt != null) sql += " and isnull(a.status,'0')=@zt";
 			return SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, sql + " order by a.ydrq desc",
 				new SqlParameter("@rq1", rq1), new SqlParameter("@rq2", rq2), new SqlParameter("@yx", yx), new SqlParameter("@yd", yd),
-				new SqlParameter("@xh", xh), new SqlParameter("@nx", nx == null ? "" : nx)).Tables[0].DefaultView;
+				new SqlParameter("@xh", xh), new SqlParameter("@nx", nx == null ? "" : nx), new SqlParameter("@zt", zt == null ? "" : zt)).Tables[0].DefaultView;
 		}
 
 		/// <summary>

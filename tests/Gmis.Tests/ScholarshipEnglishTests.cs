@@ -602,7 +602,7 @@ public class ScholarshipEnglishTests
 	static string UploadButton(Browser b, string click, string name, byte[] data) => Upload(b, click, name, data, true);
 
 	// 上传文件: 以 b 当前页的表单(隐藏字段、文本框与下拉框)加文件 upFile 提交, 点图片按钮(或按钮) click
-	static string Upload(Browser b, string click, string name, byte[] data, bool button = false)
+	internal static string Upload(Browser b, string click, string name, byte[] data, bool button = false)
 	{
 		var http = b.Http;
 		var form = new MultipartFormDataContent();

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>small-modules: zxdkInfo (its date box takes and returns a date); 宿舍管理: 宿舍楼维护(dmwh_ssl), 宿舍信息维护(ssxxwh, ssxxwhedit), 学生宿舍分配(StudentDormAssign), 宿舍已分配学生(StudentDormAssignedList), 学生住宿查询(StudentDormSearch); 学科专业查询: 学科门类(xkmlSearch), 一级学科(yjxkSearch), 二级学科(ejxksearch), 学历硕士专业(xlszySearch), 专业学位专业(fxlszySearch1), 专业学位类别(gclySearch); 学生创业管理(xscygl, xscyglInfo, xscyglcyInfo), 学生社团管理(xsstgl, xsstglinfo, xsstglcyInfo); 党建: 党支部维护(dzblist, dzbadd), 党支部学生分配(dzb_xhadd), 学生党团信息录入(xsdtxxlrlist, xsdtxxlredit); 助学贷款: 助学贷款审核(LoanAuditPage, studentInfo_zxdk), 助学贷款汇总(zxdkhz, zxdkhzprint); 注册: 学生注册控制(xsxqzckz), 院系批量注册(xsyxplzc), 学生注册审核(xszcsh_xls), 学生注册名单(xszcmdcx).</summary>
+/// <summary>small-modules: zxdkInfo (its date box takes and returns a date); 宿舍管理: 宿舍楼维护(dmwh_ssl), 宿舍信息维护(ssxxwh, ssxxwhedit), 学生宿舍分配(StudentDormAssign), 宿舍已分配学生(StudentDormAssignedList), 学生住宿查询(StudentDormSearch); 学科专业查询: 学科门类(xkmlSearch), 一级学科(yjxkSearch), 二级学科(ejxksearch), 学历硕士专业(xlszySearch), 专业学位专业(fxlszySearch1), 专业学位类别(gclySearch); 学生创业管理(xscygl, xscyglInfo, xscyglcyInfo), 学生社团管理(xsstgl, xsstglinfo, xsstglcyInfo); 党建: 党支部维护(dzblist, dzbadd), 党支部学生分配(dzb_xhadd), 学生党团信息录入(xsdtxxlrlist, xsdtxxlredit); 助学贷款: 助学贷款审核(LoanAuditPage, studentInfo_zxdk), 助学贷款汇总(zxdkhz, zxdkhzprint); 注册: 学生注册控制(xsxqzckz), 院系批量注册(xsyxplzc), 学生注册审核(xszcsh_xls), 学生注册名单(xszcmdcx); 财务: 欠费名单导入(ArrearsImportPage), 助学金导入(GrantImport), 学籍异动审核(StatusChangeReview).</summary>
 [Collection("site")]
 public class SmallModulesTests
 {
@@ -383,8 +383,10 @@ public class SmallModulesTests
 				Assert.Contains("<td>1</td><td>院系注册</td>", b.Html);	// 入学三个月: 第 1 注册学期
 		Grades1Tests.Check("exists (select * from xj where xh='9501' and zczt='1')");
 
+		var term = Regex.Match(b.Html, "id=\"lblterm\">([^<]*)<").Groups[1].Value;
 		b.Get("zcgl/xszcsh_xls.aspx");
-		b.Post(new() { ["drpyx"] = "Y95", ["drpnj"] = "2195" }, "cmdQuery.x");
+		var xq = Regex.Match(b.Html, "value=\"([^\"]*)\">" + term + "<").Groups[1].Value;	// 当前学期
+		b.Post(new() { ["drpxq"] = xq, ["drpyx"] = "Y95", ["drpnj"] = "2195" }, "cmdQuery.x");
 		Assert.Contains("(共:1人)", b.Html);
 		chk = Regex.Match(b.Html, "name=\"([^\"]*chkSel)\"").Groups[1].Value;
 		var bz = Regex.Match(b.Html, "name=\"([^\"]*txtbz)\"").Groups[1].Value;
@@ -404,5 +406,51 @@ public class SmallModulesTests
 		Assert.Contains("<td>&nbsp;</td><td>★</td><td>&nbsp;</td>", b.Html);	// 9502 第 2 学期正常注册
 		Assert.Contains("alert('开始学号大于结束学号,请查实!')", b.Post(new() { ["txtksxh"] = "9502", ["txtjsxh"] = "9501" }, "cmdQuery.x"));
 		Site.Sql("delete xj_xszcxx where xh like '950_'; delete xj where xh like '950_'; delete py_xs where xsbh='Y95'");
+	}
+
+	[Fact]
+	public void ArrearsAndGrantListsAreImportedShownAndCleared()
+	{
+		Site.Sql("insert into xj (xh, xm) values ('QF901', N'欠甲'), ('QF902', N'欠乙')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Finance/ArrearsImportPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=16"));
+		b.Get("Finance/ArrearsImportPage.aspx");
+		Assert.Contains("alert('请选择正确的ACCESS/EXCEL/DBF/XML文件!')", ScholarshipEnglishTests.Upload(b, "btnInsert", "qf.doc", "x"u8.ToArray()));
+		Assert.Contains("alert('导入成功')", ScholarshipEnglishTests.Upload(b, "btnInsert", "qf.xml", "<NewDataSet><r><xh>QF901</xh></r></NewDataSet>"u8.ToArray()));
+		Assert.Contains("<th>学号</th>", b.Html);
+		Assert.Contains("<td>QF901</td>", b.Html);
+		Grades1Tests.Check("exists (select * from xj where xh='QF901' and qfbj='1') and not exists (select * from xj where xh='QF902' and qfbj='1')");	// 名单上的学生记为欠费
+		b.Post(new(), "btnClear.x");
+		Assert.DoesNotContain("QF901", b.Html);
+
+		Assert.Contains("<a href=\"Finance/GrantImport.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=16"));
+		b.Get("Finance/GrantImport.aspx");
+		Assert.Contains("alert('请选择上传的数据文件!')", ScholarshipEnglishTests.Upload(b, "btnInsert", "zx.xml", new byte[0]));
+		Assert.Contains("alert('导入成功')", ScholarshipEnglishTests.Upload(b, "btnInsert", "zx.xml", "<NewDataSet><r><xh>QF902</xh><xm>欠乙</xm><je>600</je><sj>2026-10</sj></r></NewDataSet>"u8.ToArray()));
+		Assert.Contains("<td>QF902</td><td>欠乙</td><td>600</td><td>2026-10</td>", b.Html);
+		b.Post(new(), "btnClear.x");
+		Assert.DoesNotContain("QF902", b.Html);
+		Site.Sql("delete xj where xh like 'QF90%'");
+	}
+
+	[Fact]
+	public void StatusChangesAreReviewedWithAnOpinion()
+	{
+		Site.Sql(@"insert into dm_xjyd (ydlbm, ydlb) values ('9Y1', N'审核休学');
+			insert into xj (xh, xm) values ('YD901', N'异甲');
+			insert into xj_xjyd (xh, ydm, ydrq, ydyy) values ('YD901', '9Y1', '2026-10-08', N'生病')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Finance/StatusChangeReview.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=11"));
+		b.Get("Finance/StatusChangeReview.aspx");
+		b.Post(new() { ["dlistyd"] = "9Y1" }, "$dlistyd");
+		Assert.Contains("<td>YD901</td><td>异甲</td><td>&nbsp;</td><td>&nbsp;</td><td>审核休学</td><td>2026-10-08</td><td>生病</td>", b.Html);
+		var shnr = Regex.Match(b.Html, "name=\"([^\"]*txtshnr)\"").Groups[1].Value;
+		b.Post(new() { [shnr] = "同意" }, Cmd(b, "YD901", "linkSH"));
+		Assert.DoesNotContain("YD901", b.Html);	// 未审核的不再列出
+		b.Post(new() { ["sh"] = "rdosh1" }, "$rdosh1");
+		Assert.Contains("value=\"同意\"", b.Html);
+		Site.Sql("delete xj_xjyd where xh='YD901'; delete xj where xh='YD901'; delete dm_xjyd where ydlbm='9Y1'");
 	}
 }
