@@ -7,5 +7,5 @@ CREATE TABLE xj_xszcxx (
 	zclx char(1) NULL,	-- 注册类型('1' 正常注册, '2' 院系注册)
 	termcode int NULL,	-- 学期(py_tabterm.termCode)
 	shzt char(1) NULL,	-- 审核状态('0' 未审核, '1' 已审核)
-	bz nvarchar(200) NULL	-- 备注
+	bz nvarchar(500) NULL	-- 审核备注
 )

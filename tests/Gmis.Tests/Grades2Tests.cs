@@ -12,7 +12,14 @@ namespace Gmis.Tests;
 /// pjjdcx (class GpaQueryPage: 学位课平均绩点查询), TranscriptPrintPage (硕士研究生成绩单打印),
 /// pjjdxswh (绩点系数维护), StudentAverageScores (学生平均成绩查询),
 /// NormalizedGradeReportPage (规格化成绩查询), ScoreQueryPage (学生成绩查询(院系)),
-/// ScoreQueryPage2 (英语免修成绩查询), StudentGradeSearch (学生成绩查询(学号)).</summary>
+/// ScoreQueryPage2 (英语免修成绩查询), StudentGradeSearch (学生成绩查询(学号)),
+/// py_ktbg (开题报告管理) and py_ktbg_yx (开题报告管理(院系)),
+/// ssscjdprint1, ssscjdprint1_qrz (全日制格式) and ssscjdprint11 (硕士研究生成绩单, the prints of TranscriptPrintPage),
+/// bsscjdprint1 and bsscjdprint11 (博士研究生成绩单, the prints of GradeReportPrintPage),
+/// TranscriptPrintPage2 and TranscriptPrintPage3 (同等学力研究生成绩单, the prints of tdxls_xscjdprint),
+/// StudentScoreSummary (学生成绩汇总), StudentCourseScorePage (专业学位课程成绩排名),
+/// cjlrsh_xls (成绩录入审核), qt_cjlr_kc (其他学生按开课班录入成绩), ScoreEntryByClassPage (教师按开课班录入成绩),
+/// akcjhlrcj-yxcx (按培养计划成绩查询(院系)), akcjhlrcj_ds_xq (class CourseGradeEntryPage2: 新增第二学期成绩, from CourseScorePage).</summary>
 [Collection("site")]
 public class Grades2Tests
 {
@@ -390,5 +397,286 @@ public class Grades2Tests
 		Assert.Contains("<td>G2WK1</td><td>搜索课</td><td>3.0</td><td>80</td>", b.Html);
 		Assert.Contains("已修总学分：<font color=red>3.0</font>", b.Html);	// scores of 60 and above only
 		Assert.Contains("学位分:<font color=red>18.0</font> 总学分:<font color=red>32.0</font>", b.Html);
+	}
+
+	[Fact]
+	public void ChangesAndDeletesTheProposalDateOfAnApplicant()
+	{
+		Site.Sql(@"insert into xj (xh, xm, xsfl) values ('G2KT01', N'开题甲', '10')
+			insert into xw_lwktbgsqb (xh, sftg) values ('G2KT01', '2') insert into py_ktbg (xh, ktrq) values ('G2KT01', '2025-01-02')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Grades/py_ktbg.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/py_ktbg.aspx");
+		b.Post(new() { ["txtxh"] = "G2KT01" }, "cmdQuery.x");
+		Assert.Contains("<td>G2KT01</td><td>开题甲</td><td>己开题</td>", b.Html);
+		Assert.Contains("alert('修改成功!')", b.Post(new() { ["dgData$ctl01$txtktrq"] = "2025-03-04" }, "$dgData$ctl01$LinkButton2"));
+		Assert.Contains("value=\"2025-03-04\"", b.Html);
+		Assert.Contains("alert('请输入正确的日期格式,如(2005-01-01)", b.Post(new() { ["dgData$ctl01$txtktrq"] = "2025年3月4日" }, "$dgData$ctl01$LinkButton2"));
+		Assert.Contains("alert('开题日期不可以为空!')", b.Post(new() { ["dgData$ctl01$txtktrq"] = "" }, "$dgData$ctl01$LinkButton2"));
+		b.Post(new(), "$dgData$ctl01$LinkButton1");
+		Assert.Contains("<td>G2KT01</td><td>开题甲</td><td>未开题</td>", b.Html);
+	}
+
+	[Fact]
+	public void StartsTheProposalOfApprovedApplicantsOnly()
+	{
+		Site.Sql(@"insert into xj (xh, xm, xsfl) values ('G2KT02', N'开题乙', '10'), ('G2KT03', N'开题丙', '10')
+			insert into xw_lwktbgsqb (xh, sftg) values ('G2KT02', '0'), ('G2KT03', '1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Grades/py_ktbg_yx.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/py_ktbg_yx.aspx");
+		b.Post(new() { ["txtxh"] = "G2KT02", ["txtxh1"] = "G2KT03" }, "cmdQuery.x");
+		Assert.Contains("(共:2人)", b.Html);
+		Assert.Contains("alert('请选择学生!')", b.Post(new(), "$btnkt"));
+		Assert.Contains("alert('学号为：G2KT02的学生，开题申请未审核通过，不可以开题!')", b.Post(new() { ["dgData$ctl01$chkSel"] = "on", ["dgData$ctl02$chkSel"] = "on" }, "$btnkt"));
+		b.Post(new() { ["txtxh"] = "G2KT02", ["txtxh1"] = "G2KT03" }, "cmdQuery.x");
+		b.Post(new() { ["dgData$ctl02$chkSel"] = "on" }, "$btnkt");
+		Assert.Contains("<td>G2KT03</td><td>开题丙</td><td>己开题</td><td>&nbsp;</td><td>" + DateTime.Now.ToString("yyyy-MM-dd") + "</td>", b.Html);
+	}
+
+	[Fact]
+	public void PrintsTheMasterTranscriptChosenOnTheTranscriptPage()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into py_kc (kcbh, kcmc, kczxs) values ('G2SK1', N'学位课一', 40), ('G2SK2', N'选修课二', 20)
+			insert into xj (xh, xm, xb, xz, yxsh, zydm, nj, xsfl, xslb, status, dsbh, rxrq) values ('G2SP01', N'硕一', N'男', '3', 'C1', 'C101', '2071', '10', 'C', '1', 'CD1', '2024-09-01')
+			insert into db_msxsxx (xh, msjg) values ('G2SP01', '1')
+			insert into py_cj (xh, termcode, kcbh, cj, kcxf, xwk, xxxq, kslx) values ('G2SP01', '1', 'G2SK1', 88, 3, '1', '1', '1'), ('G2SP01', '1', 'G2SK2', 70.4, 2, '0', '2', '1')
+			insert into py_sjhjxshdxf (xh, shsjxf, jxsjxf, xsbgxf, jxsjcj, xsbgcj) values ('G2SP01', 1, 2, 1, N'合格', N'不合格')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		void Print(Dictionary<string, string> f, string page, string open = null)
+		{
+			b.Get("Grades/TranscriptPrintPage.aspx");
+			b.Post(new() { ["StudentTypeDropDown"] = "10", ["GradeDropDown"] = "2071" }, "cmdQuery.x");
+			f["dgData$ctl02$chkSel"] = "on";
+			Assert.Contains("window.open('" + page + "')", b.Post(f, "$linkPrint"));
+			b.Get("Grades/" + (open ?? page));
+		}
+		Print(new(), "ssscjdprint1.aspx");
+		foreach (var s in new[] { "(3,4,0,'G2SP01')", "(7,4,0,'硕一')", "(16,4,0,'3年')", "(3,5,0,'测试一院')", "(8,5,0,'一院专业')", "(5,6,0,'2024年09月')", "(9,6,0,'王导师')",
+			"(3,8,0,'学位课一')", "(10,8,0,'88')", "(3,24,0,'选修课二')", "(10,24,0,'70')", "(9,40,0,'3.0')", "(11,40,0,'9.0')", "(5,40,0,'合格')", "(5,42,0,'不合格')" })
+			Assert.Contains("cWeb.SetCellString" + s, b.Html);	// total credits: 5 earned + 1 + 2 + 1 practice
+		Assert.Contains("cWeb.SetRowHidden(12,23);", b.Html);
+		Print(new() { ["CheckBox1"] = "on" }, "ssscjdprint1_qrz.aspx");
+		Assert.Contains("/celltemplate/cjd_ss_qrz.cll", b.Html);
+		foreach (var s in new[] { "(3,4,0,'G2SP01')", "(3,8,0,'学位课一')", "(3,24,0,'选修课二')", "(11,40,0,'9.0')" })
+			Assert.Contains("cWeb.SetCellString" + s, b.Html);
+		Print(new() { ["ReportTypeDropDown"] = "答辩" }, "ssscjdprint1.aspx", "ssscjdprint11.aspx");	// ssscjdprint11 reads the same choice
+		foreach (var s in new[] { "(2,2,0,'硕士研究生成绩单（答辩）')", "(2,3,0,'学号：G2SP01    姓名：硕一')", "(2,7,0,'学位课一')", "(6,7,0,'选修课二')", "(3,38,0,'3.0')", "(3,40,0,'5.0')" })
+			Assert.Contains("cWeb.SetCellString" + s, b.Html);
+	}
+
+	[Fact]
+	public void PrintsTheDoctoralTranscriptsChosenOnTheReportPage()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into py_kc (kcbh, kcmc, kczxs) values ('G2DK1', N'博学位课', 40), ('G2DK2', N'博选修课', 20)
+			insert into py_zy (zydm, mc, xzb) values ('G22', N'连读专业', '4')
+			insert into xj (xh, xm, xb, xz, yxsh, zydm, nj, xsfl, xslb, status, dsbh, rxrq) values ('G2BP01', N'博一', N'女', '4', 'C1', 'C101', '2073', '11', 'C', '1', 'CD1', '2023-09-01'),
+				('G2BP02', N'博二', N'男', '4', 'C1', 'G22', '2073', '11', 'C', '1', 'CD1', '2023-09-01')
+			insert into py_cj (xh, termcode, kcbh, cj, kcxf, xwk, xxxq, kslx) values ('G2BP01', '1', 'G2DK1', 91, 3, '1', '1', '1'), ('G2BP01', '1', 'G2DK2', 75, 2, '0', '2', '1'), ('G2BP02', '1', 'G2DK1', 60, 3, '1', '1', '1')
+			insert into py_sjhjxshdxf (xh, shsjxf, jxsjxf, xsbgxf, jxsjcj, shsjcj) values ('G2BP01', 1, 2, 1, N'合格', N'优')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		void Print(string page)
+		{
+			b.Get("Grades/GradeReportPrintPage.aspx");
+			b.Post(new() { ["CollegeList"] = "11", ["YearList"] = "2073" }, "cmdQuery.x");
+			Assert.Contains("window.open('bsscjdprint1.aspx')", b.Post(new() { ["dgData$ctl02$chkSel"] = "on", ["dgData$ctl03$chkSel"] = "on" }, "$linkPrint"));
+			b.Get("Grades/" + page);
+		}
+		Print("bsscjdprint1.aspx");
+		Assert.Contains("cWeb.InsertSheet(1,1);cWeb.CopySheet(1,0);", b.Html);
+		foreach (var s in new[] { "(3,4,0,'G2BP01')", "(16,4,0,'4年')", "(3,5,0,'测试一院')", "(9,6,0,'王导师')", "(3,8,0,'博学位课')", "(10,8,0,'91')", "(3,20,0,'博选修课')",
+			"(9,35,0,'3.0')", "(11,35,0,'9.0')", "(5,35,0,'合格')", "(5,36,0,'优')", "(3,4,1,'G2BP02')", "(8,5,1,'连读专业')", "(11,35,1,'3.0')" })
+			Assert.Contains("cWeb.SetCellString" + s, b.Html);	// total credits: 5 earned + 1 + 2 + 1 practice
+		Print("bsscjdprint11.aspx");	// bsscjdprint11 reads the same choice
+		Assert.Contains("cWeb.OpenFile('/celltemplate/cjd_bs.cll','');", b.Html);
+		Assert.Contains("cWeb.OpenFile('/celltemplate/cjd_sbld.cll','');", b.Html);	// a major code of three ending in 2
+		foreach (var s in new[] { "(2,3,0,'学号：G2BP01    姓名：博一')", "(2,2,0,'博士研究生成绩单（存档）')", "(2,7,0,'博学位课')", "(6,7,0,'博选修课')", "(3,39,0,'5.0')",
+			"(2,3,0,'学号：G2BP02    姓名：博二')", "(2,2,0,'硕博连读研究生成绩单（存档）')", "(9,4,0,'4年')", "(3,40,0,'3.0')" })
+			Assert.Contains("cWeb.SetCellString" + s, b.Html);
+	}
+
+	[Fact]
+	public void PrintsTheEquivalentEducationTranscriptsChosenOnTheirPage()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into py_kc (kcbh, kcmc, kczxs) values ('G2EQK1', N'同学位课', 40), ('G2EQK2', N'同选修课', 20)
+			insert into xk_sbxwzy (xwzydm, xwzymc, xz) values ('G2EQZ', N'同等专业', '3')
+			insert into xj (xh, xm, xb, yxsh, zydm, nj, xsfl, xslb, status, dsbh, rxrq) values ('G2EQ01', N'同一', N'男', 'C1', 'G2EQZ', '2006', '30', 'C', '1', 'CD1', '2006-03-01')
+			insert into py_cj (xh, termcode, kcbh, cj, kcxf, xwk, xxxq, kslx, cjsx) values ('G2EQ01', '1', 'G2EQK1', 66, 2, '1', '1', '1', '0'), ('G2EQ01', '1', 'G2EQK2', 80, 3, '0', '2', '3', '0'), ('G2EQ01', '1', '1000', 80, 0, '0', '2', '1', '1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		void Print(string page)
+		{
+			b.Get("Grades/tdxls_xscjdprint.aspx");
+			b.Post(new() { ["txtbxh"] = "G2EQ01" }, "cmdQuery.x");
+			Assert.Contains("window.open('" + page + "')", b.Post(new() { ["txtbxh"] = "G2EQ01", ["dgData$ctl02$chkSel"] = "on" }, "$linkPrint"));
+			b.Get("Grades/" + page);
+		}
+		Print("TranscriptPrintPage2.aspx");
+		foreach (var s in new[] { "(2,3,0,'学号：G2EQ01    姓名：同一')", "(2,2,0,'研究生成绩单（存档）')", "(6,3,0,'测试一院')", "(9,4,0,'3年')", "(2,4,0,'入学年月：2006年03月')",
+			"(2,7,0,'同学位课')", "(5,7,0,'66')", "(6,7,0,'同选修课')", "(9,7,0,'免修')", "(3,38,0,'良(2学分)')", "(3,40,0,'7.0')" })
+			Assert.Contains("cWeb.SetCellString" + s, b.Html);	// the passed grade of course 1000 adds its 2 credits
+		Site.Sql("update syspara set xxdm='10058'");
+		try
+		{
+			Print("TranscriptPrintPage3.aspx");
+			foreach (var s in new[] { "(2,2,0,'示范大学同等学力研究生成绩单')", "(3,4,0,'G2EQ01')", "(9,6,0,'王导师')", "(3,8,0,'同学位课')", "(10,8,0,'66')", "(3,25,0,'同选修课')", "(5,40,0,'2.0')", "(9,40,0,'5.0')" })
+				Assert.Contains("cWeb.SetCellString" + s, b.Html);
+		}
+		finally { Site.Sql("update syspara set xxdm='10000'"); }
+	}
+
+	[Fact]
+	public void SummarizesTheScoresOfAGradeAndExportsThem()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('G2SU', N'汇总院')
+			insert into py_kc (kcbh, kcmc, sj) values ('G2SUK1', N'汇总课', '0')
+			insert into xj (xh, xm, yxsh, zydm, nj, xsfl) values ('G2SU01', N'汇一', 'G2SU', 'G2SUZ', '2075', '11'), ('G2SU02', N'汇二', 'G2SU', 'G2SUZ', '2075', '11')
+			insert into py_cj (xh, termcode, kcbh, cj, kcxf, kslx) values ('G2SU01', '1', 'G2SUK1', 84.6, 2, '1'), ('G2SU02', '1', 'G2SUK1', 70, 2, '3')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Grades/StudentScoreSummary.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/StudentScoreSummary.aspx");
+		b.Post(new() { ["DepartmentDropDown"] = "G2SU", ["dronj"] = "2075" }, "cmdQuery.x");
+		Assert.Contains("(共:2人)", b.Html);
+		Assert.Contains("<td>G2SU01</td><td>汇一</td><td>G2SUK1</td><td>汇总课</td><td>85</td>", b.Html);
+		Assert.Contains("<td>G2SU02</td><td>汇二</td><td>G2SUK1</td><td>汇总课</td><td>免修</td>", b.Html);
+		Assert.Contains("window.open('/out/xscjhz.dbf')", b.Post(new(), "$lnkToExcel"));
+	}
+
+	[Fact]
+	public void RanksTheProfessionalStudentsOfACourseAboveTheLine()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('G2PM', N'排名院')
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx) values (1, N'排名班', 'G2PMK1', N'排名课', 'G2PM')
+			insert into xj (xh, xm, yxsh, zydm, nj, xsfl) values ('G2PM01', N'排一', 'G2PM', 'G2PMZ', '2075', '21'), ('G2PM02', N'排二', 'G2PM', 'G2PMZ', '2075', '21'), ('G2PM03', N'排三', 'G2PM', 'G2PMZ', '2075', '21'), ('G2PM04', N'学术', 'G2PM', 'G2PMZ', '2075', '11')
+			insert into py_cj (xh, termcode, kcbh, cj, kcxf, xwk) values ('G2PM01', '1', 'G2PMK1', 75, 2, '1'), ('G2PM02', '1', 'G2PMK1', 91, 2, '0'), ('G2PM03', '1', 'G2PMK1', 50, 2, '1'), ('G2PM04', '1', 'G2PMK1', 99, 2, '1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Grades/StudentCourseScorePage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/StudentCourseScorePage.aspx");
+		b.Post(new() { ["ddlDepartment"] = "G2PM" }, "$ddlDepartment");
+		b.Post(new() { ["searchterm1$drpxq"] = "1", ["drokc"] = "G2PMK1", ["txtScoreLine"] = "60", ["txtTopPercent"] = "" }, "cmdQuery.x");
+		Assert.Contains("(共:2人)", b.Html);	// professional students (xsfl 2x) at or above the line, best first
+		Assert.Contains("<td>G2PM02</td><td>排二</td><td>排名院</td><td>&nbsp;</td><td>否</td><td>91</td>", b.Html);
+		Assert.InRange(b.Html.IndexOf("<td>G2PM02</td>"), 0, b.Html.IndexOf("<td>G2PM01</td><td>排一</td><td>排名院</td><td>&nbsp;</td><td>是</td><td>75</td>"));
+		b.Post(new() { ["searchterm1$drpxq"] = "1", ["drokc"] = "G2PMK1", ["txtScoreLine"] = "0", ["txtTopPercent"] = "50" }, "cmdQuery.x");
+		Assert.Contains("(共:2人)", b.Html);	// half of the 4 scores of the course
+	}
+
+	[Fact]
+	public void AuditsAndRevokesTheScoresOfAClass()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('G2SH', N'审核院')
+			insert into py_kc (kcbh, kcmc, sj) values ('G2SHK1', N'审核课', '0')
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, kcxf) values (1, N'审核班', 'G2SHK1', N'审核课', 'G2SH', 2)
+			insert into xj (xh, xm, yxsh, xsfl) values ('G2SH01', N'审一', 'G2SH', '11'), ('G2SH02', N'审二', 'G2SH', '11')
+			insert into py_kkbj_xkjg (xh, bjid, lb) select xh, (select id from py_kkbj where kcbh='G2SHK1'), '0' from xj where xh like 'G2SH0_'
+			insert into py_cj (xh, termcode, kcbh, bjid, cj, kcxf, xwbj, kslx) select xh, '1', 'G2SHK1', (select id from py_kkbj where kcbh='G2SHK1'), case xh when 'G2SH01' then 88.6 else 50 end, 2, '1', '1' from xj where xh like 'G2SH0_'");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Grades/cjlrsh_xls.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/cjlrsh_xls.aspx");
+		b.Post(new() { ["drpyx"] = "G2SH" }, "$drpyx");
+		Assert.Contains("(共:2人)", b.Html);
+		Assert.Matches("<td>G2SH01</td><td>审一</td><td>[^<]*</td><td><input type=\"text\" value=\"89\"", b.Html);
+		Assert.Contains("background-color:Red", Regex.Match(b.Html, "<input[^>]*value=\"50\"[^>]*>").Value);	// below the pass mark
+		Assert.Contains("alert('审核通过！')", b.Post(new(), "$Linkbutton3"));
+		Assert.Equal(2, Regex.Matches(b.Html, "<td>已审核</td>").Count);
+		Assert.Contains("alert('撤消审核！')", b.Post(new(), "$Linkbutton4"));
+		Assert.Equal(2, Regex.Matches(b.Html, "<td>未审核</td>").Count);
+	}
+
+	[Fact]
+	public void EntersTheScoresOfOtherStudentsOfAClass()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('G2QT', N'其他院')
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, kcxf) values (1, N'其他班', 'G2QTK1', N'其他课', 'G2QT', 2)
+			insert into xj (xh, xm, yxsh, xsfl) values ('G2QT01', N'其一', 'G2QT', '30'), ('G2QT02', N'其二', 'G2QT', '30'), ('G2QT03', N'学术', 'G2QT', '11')
+			insert into py_kkbj_xkjg (xh, bjid, lb) select xh, (select id from py_kkbj where kcbh='G2QTK1'), '1' from xj where xh like 'G2QT0_'");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Grades/qt_cjlr_kc.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/qt_cjlr_kc.aspx");
+		b.Post(new() { ["drpyx"] = "G2QT" }, "$drpyx");
+		b.Post(new(), "cmdQuery.x");
+		Assert.Contains("(共:2人)", b.Html);	// students not of class 1x or 2x
+		Assert.Contains("alert('考核成绩出现非法数据(绿色标记部分)，请修正!')", b.Post(new() { ["dgData$ctl01$txtCJ"] = "150" }, "$Linkbutton1"));
+		Assert.Contains("学生总成绩:75分    平均成绩:37.5分", b.Post(new() { ["dgData$ctl01$txtCJ"] = "75", ["dgData$ctl02$txtCJ"] = "" }, "$Linkbutton1"));
+		Assert.Contains("alert('保存成功')", b.Post(new() { ["dgData$ctl01$txtCJ"] = "75", ["dgData$ctl02$txtCJ"] = "" }, "$Linkbutton2"));
+		Site.Sql("if (select count(*) from py_cj where kcbh='G2QTK1' and ((xh='G2QT01' and cj=75 and kcxf=2 and kslx='1') or (xh='G2QT02' and cj=0 and kcxf=0 and kslx='3')))<>2 raiserror('py_cj', 16, 1)");	// 0 is 旷考
+	}
+
+	[Fact]
+	public void TheTeacherEntersTheScoresOfHisClass()
+	{
+		Site.Sql(@"insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, kcxf, jsbh) values (1, N'教师班', 'G2SEK1', N'教师课', 'G2SE', 2, 'admin')
+			insert into xj (xh, xm, xsfl) values ('G2SE01', N'教一', '30'), ('G2SE02', N'教二', '40')
+			insert into py_kkbj_xkjg (xh, bjid, lb) select xh, (select id from py_kkbj where kcbh='G2SEK1'), '1' from xj where xh like 'G2SE0_'");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			Assert.Contains("<a href=\"Grades/ScoreEntryByClassPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+			b.Get("Grades/ScoreEntryByClassPage.aspx");
+			b.Post(new() { ["drobj"] = Regex.Match(b.Html, "<option[^>]*value=\"(\\d+)\">教师班").Groups[1].Value }, "cmdQuery.x");
+			Assert.Contains("(共:2人)", b.Html);
+			Assert.Contains("alert('考核成绩出现非法数据(绿色标记部分)，请修正!')", b.Post(new() { ["dgData$ctl01$txtCJ"] = "8.5" }, "$Linkbutton1"));
+			Assert.Contains("alert('保存成功')", b.Post(new() { ["dgData$ctl01$txtCJ"] = "81", ["dgData$ctl02$txtCJ"] = "40" }, "$Linkbutton2"));
+			Assert.DoesNotContain(">教师班<", b.Html);	// a class with scores is done
+			Site.Sql("if (select count(*) from py_cj where kcbh='G2SEK1' and ((xh='G2SE01' and cj=81 and kcxf=2) or (xh='G2SE02' and cj=40 and kcxf=0)))<>2 raiserror('py_cj', 16, 1)");
+		}
+		finally { Site.Sql("delete from py_kkbj where kcbh='G2SEK1'"); }
+	}
+
+	[Fact]
+	public void ListsThePlannedScoresOfATeachersCourse()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('G2YX', N'计划院')
+			insert into py_rkjs (jsbh, jsxm, yxsh) values ('G2YXT', N'任老师', 'G2YX')
+			insert into py_kc (kcbh, kcmc, sj, kcxf, jsbh) values ('G2YXK', N'计划课', '0', 3, 'G2YXT')
+			insert into xj (xh, xm, xsfl, status) values ('G2YX01', N'计一', '11', '1'), ('G2YX02', N'计二', '21', '1'), ('G2YX03', N'计三', '11', '0')
+			insert into py_pyjh (xh, kcbh, xklx, kcxf) values ('G2YX01', 'G2YXK', '1', 3), ('G2YX02', 'G2YXK', '0', 3), ('G2YX03', 'G2YXK', '0', 3)
+			insert into py_cj (xh, termcode, kcbh, cj, kcxf) values ('G2YX01', '1', 'G2YXK', 77, 3)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Grades/akcjhlrcj-yxcx.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/akcjhlrcj-yxcx.aspx");
+		b.Post(new() { ["drpyx"] = "G2YX" }, "$drpyx");
+		b.Post(new(), "cmdQuery.x");
+		Assert.Contains("(共:2条)", b.Html);	// students at school only
+		Assert.Contains("<span id=\"lblkcm\">计划课</span>", b.Html);
+		Assert.Contains("<td>G2YX01</td><td>计一</td><td>G2YXK</td><td>计划课</td><td>3.0</td><td>是</td>", b.Html);
+		Assert.Contains("<td>2026-2027学年第一学期</td><td>77.0</td>", b.Html);
+	}
+
+	[Fact]
+	public void EntersTheOtherTermScoreOfACourseOverTwoTerms()
+	{
+		Site.Sql(@"insert into py_kc (kcbh, kcmc, sj, kcxf, jsbh, jlcs, xwkjgcj) values ('G2DX1', N'两期课', '0', 2, 'admin', 2, 70)
+			insert into xj (xh, xm, status) values ('G2DX01', N'两一', '1'), ('G2DX02', N'两二', '1')
+			insert into py_pyjh (xh, kcbh, xklx, kcxf) values ('G2DX01', 'G2DX1', '1', 2), ('G2DX02', 'G2DX1', '0', 2)
+			insert into py_cj (xh, termcode, kcbh, cj, kcxf, kslx, xxxq) values ('G2DX01', '1', 'G2DX1', 77, 2, '1', '1'), ('G2DX02', '1', 'G2DX1', 66, 2, '1', '1')");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			b.Get("Grades/CourseScorePage.aspx");
+			b.Post(new() { ["drpkc"] = "G2DX1" }, "cmdQuery.x");
+			b.Post(new(), "$Linkbutton3");
+			Assert.EndsWith("Grades/akcjhlrcj_ds_xq.aspx", b.Url.ToString());
+			Assert.Contains("(共:2条)", b.Html);
+			Assert.Contains("<span id=\"lblkc\">两期课</span>", b.Html);
+			Assert.Contains("alert('考核成绩出现非法数据(绿色标记部分)，请修正!')", b.Post(new() { ["dgData$ctl01$txtcj"] = "150" }, "$Linkbutton2"));
+			b.Post(new() { ["dgData$ctl01$txtcj"] = "65", ["dgData$ctl02$txtcj"] = "" }, "$Linkbutton2");
+			Site.Sql("if (select count(*) from py_cj where kcbh='G2DX1' and ((xh='G2DX01' and cj=65 and kcxf=0 and xwk='1') or (xh='G2DX02' and cj=66)))<>2 raiserror('py_cj', 16, 1)");	// a degree course passes at 70; a blank score is kept
+		}
+		finally { Site.Sql("delete from py_kc where kcbh='G2DX1'"); }	// admin teaches nothing for the other tests
 	}
 }

@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scheduling-2: Scheduling pages (英语归档成绩查询, 教师密码查询, 教学实践院系审核 jxsjshlist/jxsjsh, 教学实践导师审核 jxsjshlist_dssh/jxsjsh_ds, 任课教师排课冲突 TeacherTimetablePage2/TeacherTimetableEditPage, 任课教师信息 StaffEntryPage, 导师所带学生信息 dssdXsInfor, 教师任务书 jsrws/jsrwsprint, 培养计划学生(30类) TrainingPlanCategory30Page, 培养计划学生(20类) TrainingPlanCategory20Page, 培养计划学生(12、13类) TrainingPlanCategory12Page, 未提交培养计划查询 UntrainingPlanQuery, ...).</summary>
+/// <summary>scheduling-2: Scheduling pages (英语归档成绩查询, 教师密码查询, 教学实践院系审核 jxsjshlist/jxsjsh, 教学实践导师审核 jxsjshlist_dssh/jxsjsh_ds, 任课教师排课冲突 TeacherTimetablePage2/TeacherTimetableEditPage, 任课教师信息 StaffEntryPage, 导师所带学生信息 dssdXsInfor, 教师任务书 jsrws/jsrwsprint, 培养计划学生(30类) TrainingPlanCategory30Page, 培养计划学生(20类) TrainingPlanCategory20Page, 培养计划学生(12、13类) TrainingPlanCategory12Page, 未提交培养计划查询 UntrainingPlanQuery, 培养计划课程统计 TrainingPlanStatisticsPage/TrainingPlanDetailPage, 学生培养计划 TrainingPlanPage, 导师指导学生汇总 SupervisorSummaryPage, 教师课表分析 TeacherTimetableAnalysis, 教师课表查询 TeacherTimetableQuery, 教室课表查询 TeacherTimetablePage, 开题报告审核(20类) ThesisProposalReviewPage, 教师个人信息 TeacherInfoPage, 英语免修管理 __________ (englishNoStudy), 计算机免修管理 jsjNoStudy, 学位英语免修学分生成 englishCreditGen, 计算机免修学分生成 jsjCreditGen, 英语四六级报名管理 cet46Manage/cet46Print/cert46photo, 学位英语准考证打印 applyPrint_zkz, 学位英语分班设置 englishClassSet, 学位英语分班名单 englisClassList, 学位英语成绩导入 englishMarkImp, 英语档案成绩 _________ (englistArchiveMarkInput), ...).</summary>
 [Collection("site")]
 public class Scheduling2Tests
 {
@@ -258,5 +258,432 @@ public class Scheduling2Tests
 		b.Post(new() { ["StudentNoBox"] = "UPX0", ["tj"] = "SubmittedRadio" }, "cmdQuery.x");
 		Assert.Contains("(共:1人)", b.Html);
 		Assert.Contains("<td>UPX02</td><td>乙已交</td><td>未交学院</td><td>&nbsp;</td><td>&nbsp;</td><td>存档</td>", b.Html);
+	}
+
+	[Fact]
+	public void TrainingPlanStatisticsCountsCoursesAndListsTheirStudents()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'S2PT', N'统计学院')");
+		Site.Sql("insert into py_kc (kcbh, kcmc, kcxf) values (N'PTK1', N'统计甲课', 2), (N'PTK2', N'统计乙课', 1)");
+		Site.Sql("insert into xj (xh, xm, yxsh, nj) values (N'PTX01', N'甲统计', N'S2PT', '2041'), (N'PTX02', N'乙统计', N'S2PT', '2041')");
+		Site.Sql("insert into py_pyjh (xh, kcbh, xklx, kcxf) values (N'PTX01', N'PTK1', '1', 2), (N'PTX02', N'PTK1', '1', 2), (N'PTX02', N'PTK2', '0', 1)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/TrainingPlanStatisticsPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/TrainingPlanStatisticsPage.aspx");
+		b.Post(new() { ["DepartmentDropDown"] = "S2PT", ["GradeDropDown"] = "2041" }, "btnSearch.x");
+		Assert.Contains("课程列表共：2条记录", b.Html);
+		Assert.Contains("<td>PTK1</td><td>统计甲课</td><td>2.0</td><td>2</td>", b.Html);
+		b.Post(new() { ["CourseTypeCheckBox"] = "on", ["RowCountTextBox"] = "2" }, "btnSearch.x");
+		Assert.Contains("课程列表共：1条记录", b.Html);
+		Assert.Contains("&filename=教学任务统计.csv')", b.Post(new(), "$lnkToExcel"));
+		b.Post(new(), "$dgData$ctl02$lnkDetail");
+		Assert.Contains("课程列表共：2条记录", b.Html);
+		Assert.Contains("<td>PTX02</td><td>乙统计</td><td>统计学院</td><td>2041</td>", b.Html);
+	}
+
+	[Fact]
+	public void TrainingPlanPageChoosesSavesAndDeletesAStudentsCourses()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'S2PP', N'计划学院')");
+		Site.Sql("insert into py_kc (kcbh, kcmc, kcxf, kczxs, pybj, yxsh) values (N'PPK1', N'计划甲课', 3, 48, '1', N'S2PP'), (N'PPK2', N'计划乙课', 2, 32, '1', N'S2PP')");
+		Site.Sql("insert into py_kc_xslb (kcbh, xslb) values ('PPK1', 'PP'), ('PPK2', 'PP')");
+		Site.Sql("insert into xj (xh, xm, xsfl, xslb, yxsh, zydm, nj) values (N'PPX01', N'甲计划', '21', 'PP', N'S2PP', N'PPZ', '2042')");
+		Site.Sql("insert into py_pyfa (zydm, xsfl, nd, yxsh, kcbh, xwk, kksj) values (N'PPZ', '21', '2042', N'S2PP', N'PPK1', '1', '2')");
+		Site.Sql("insert into py_pyfa_m (zydm, xsfl, nd, yxsh, xwxf, zxf) values (N'PPZ', '21', '2042', N'S2PP', 3, 5)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Scheduling/TrainingPlanPage.aspx?id=PPX01&returnUrl=x.aspx");
+		Assert.Contains("本专业最低要求(学位分:3.0 总学分:5.0 最高学分:无限制)", b.Html);
+		b.Post(new(), "$choosekc");
+		Assert.Contains("<td>PPK2</td><td>计划乙课</td>", b.Html);
+		b.Post(new(), "$dgDatakc$ctl02$lnkChoose");
+		Assert.Contains("(共:1门,3.0分; 学位课:1门,3.0分)", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"2\">2</option>", b.Html);
+		b.Post(new() { ["dgData$ctl02$droxklx"] = "0", ["dgData$ctl02$txtbz"] = "改选" }, "$cmdAdd");
+		Assert.Contains("alert('保存成功')", b.Html);
+		Assert.Contains("(共:1门,3.0分; 学位课:0门,0分)", b.Html);
+		b.Post(new(), "$dgData$ctl02$LinkButton1");
+		Assert.Contains("(共:0门,0分; 学位课:0门,0分)", b.Html);
+	}
+
+	[Fact]
+	public void SupervisorSummaryCountsEachSupervisorsStudentsByYearAndExports()
+	{
+		var y = DateTime.Now.Year;
+		Site.Sql("insert into py_zy (zydm, mc) values (N'SSZ1', N'汇总专业')");
+		Site.Sql("insert into xk_dsxx (dsbh, dsxm, cszym) values (N'SSD1', N'汇总导师', N'SSZ1')");
+		Site.Sql("insert into xj (xh, xm, dsbh, status, rxrq) values (N'SSX01', N'甲', N'SSD1', '1', @p0), (N'SSX02', N'乙', N'SSD1', '1', @p1), (N'SSX03', N'丙', N'SSD1', '1', @p2), (N'SSX04', N'丁', N'SSD1', '2', @p2)",
+			new DateTime(y, 9, 1), new DateTime(y - 1, 9, 1), new DateTime(y - 3, 9, 1));
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/SupervisorSummaryPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/SupervisorSummaryPage.aspx");
+		Assert.Contains("<td>汇总专业</td><td>汇总导师</td><td>2</td><td>0</td><td>1</td><td>3</td>", b.Html);
+		Assert.Contains("<td>汇总专业</td><td>汇总导师</td><td>2</td><td>0</td><td>1</td><td>3</td><td>&nbsp;</td>", b.Post(new(), "$lnkToExcel"));
+	}
+
+	[Fact]
+	public void TeacherTimetableAnalysisShowsTheTeachersWeekAndUnscheduledClasses()
+	{
+		Site.Sql("insert into py_rkjs (jsbh, jsxm) values ('TAJ01', N'课表师')");
+		Site.Sql("insert into py_jsjbxx (jslbh, dz) values ('TAR1', N'一号楼101')");
+		Site.Sql("insert into py_kcjc (mc, sortid, sjbz) values (N'TA第一节', 911, '1')");
+		Site.Sql(@"insert into py_kkbj (termcode, bjmc, kcbh, kcmc, zjjsbh, jsbh, sksj) values (1, N'TA甲班', 'ZTA1', N'分析甲课', 'TAJ01', 'TAR1', N'星期一第一节'), (1, N'TA乙班', 'ZTA2', N'分析乙课', 'TAJ01', null, N'待定');
+			insert into py_kkbj_sj (bjid, rq, jcid, jcmc) select k.id, '2049-03-01', c.id, N'TA第一节' from py_kkbj k, py_kcjc c where k.kcbh = 'ZTA1' and c.sortid = 911");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			Assert.Contains("<a href=\"Scheduling/TeacherTimetableAnalysis.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+			b.Get("Scheduling/TeacherTimetableAnalysis.aspx");
+			Assert.Contains("alert('请选择教师!')", b.Post(new(), "btnSearch.x"));
+			b.Post(new() { ["TermDropDown"] = "1", ["TeacherCodeBox"] = "TAJ01" }, "btnSearch.x");
+			Assert.Contains("<td>星期一</td>", b.Html);
+			Assert.Contains("TA第一节</td><td>TA甲班<br>(一号楼101)<br>期一第一节<br></td>", b.Html);
+			Assert.Contains("<td>TA乙班</td><td>分析乙课</td><td>课表师</td><td>&nbsp;</td><td>待定</td>", b.Html);
+			Assert.Contains("kbcx_rkjsPrint.aspx?xq=1&", b.Post(new(), "$Linkbutton1"));
+		}
+		finally { Site.Sql("delete from py_kcjc where sortid = 911"); }
+	}
+
+	[Fact]
+	public void TeacherTimetableQueryShowsTheWeekAndTheTermListAndPrintsIt()
+	{
+		Site.Sql("insert into py_rkjs (jsbh, jsxm) values ('TQJ01', N'查询师')");
+		Site.Sql("insert into py_kcjc (mc, sortid, sjbz) values (N'TQ第一节', 921, '2')");
+		Site.Sql(@"insert into py_kkbj (termcode, bjmc, kcbh, kcmc, zjjsbh, kkfs, sksj, sfjzpk) values (1, N'TQ甲班', 'TQC1', N'查询甲课', 'TQJ01', '1', N'星期二', null), (1, N'TQ乙班', 'TQC2', N'查询乙课', 'TQJ01', '0', N'待定', null);
+			insert into py_kkbj_sj (bjid, rq, jcid, jcmc) select k.id, '2049-03-02', c.id, N'TQ第一节' from py_kkbj k, py_kcjc c where k.kcbh = 'TQC1' and c.sortid = 921");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			Assert.Contains("<a href=\"Scheduling/TeacherTimetableQuery.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+			b.Get("Scheduling/TeacherTimetableQuery.aspx");
+			Assert.Contains("alert('请选择教师!')", b.Post(new(), "btnSearch.x"));
+			b.Post(new() { ["TermDropDown"] = "1", ["TeacherCodeBox"] = "TQJ01" }, "btnSearch.x");
+			Assert.Contains("下午</td><td align=\"center\" style=\"width:20px;\">TQ第一节</td><td>TQ甲班<br>()(查询师)期二<br></td>", b.Html);
+			Assert.Contains("<td>TQ乙班</td><td>查询乙课</td><td>查询师</td><td>&nbsp;</td><td>待定</td>", b.Html);
+			b.Post(new() { ["kb"] = "TermViewRadio" }, "$TermViewRadio");
+			Assert.Contains("<td>TQ甲班</td><td>TQC1</td><td>查询甲课</td>", b.Html);
+			Assert.Contains("<td>待定</td><td>人工安排</td>", b.Html);
+			Assert.Contains("doPrint.aspx?reportID=pkqkReport')", b.Post(new(), "$Linkbutton2"));
+		}
+		finally { Site.Sql("delete from py_kcjc where sortid = 921"); }
+	}
+
+	[Fact]
+	public void ClassroomTimetableShowsTheRoomsWeekAndItsClassList()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'S2CR', N'教室学院')");
+		Site.Sql("insert into py_jsjbxx (jslbh, dz, yxsh) values ('CRR1', N'教室楼201', N'S2CR')");
+		Site.Sql("insert into py_kcjc (mc, sortid, sjbz) values (N'CR第一节', 931, '3')");
+		Site.Sql(@"insert into py_kkbj (termcode, bjmc, kcbh, kcmc, jsbh, kkfs, sksj) values (1, N'CR甲班', 'CRC1', N'教室甲课', 'CRR1', '1', N'星期三'), (1, N'CR乙班', 'CRC2', N'教室乙课', 'CRR1', '0', N'待定');
+			insert into py_kkbj_sj (bjid, rq, jcid, jcmc) select k.id, '2049-03-03', c.id, N'CR第一节' from py_kkbj k, py_kcjc c where k.kcbh = 'CRC1' and c.sortid = 931");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			Assert.Contains("<a href=\"Scheduling/TeacherTimetablePage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+			b.Get("Scheduling/TeacherTimetablePage.aspx");
+			b.Post(new() { ["DepartmentDropDown"] = "S2CR" }, "$DepartmentDropDown");
+			Assert.Matches("<select name=\"ClassroomDropDown\" id=\"ClassroomDropDown\">\\s*<option value=\"CRR1\">教室楼201</option>\\s*</select>", b.Html);
+			b.Post(new() { ["TermDropDown"] = "1" }, "btnSearch.x");
+			Assert.Contains("晚上</td><td align=\"center\" style=\"width:20px;\">CR第一节</td><td>CR甲班<br>(教室楼201)()期三<br></td>", b.Html);
+			Assert.Contains("<td>CR乙班</td><td>教室乙课</td><td>&nbsp;</td><td>教室楼201</td><td>待定</td>", b.Html);
+			b.Post(new() { ["kb"] = "ListViewRadio" }, "$ListViewRadio");
+			Assert.Contains("<td>CR甲班</td><td>CRC1</td><td>教室甲课</td>", b.Html);
+			Assert.Contains("doPrint.aspx?reportID=pkqkReport')", b.Post(new(), "$Linkbutton2"));
+		}
+		finally { Site.Sql("delete from py_kcjc where sortid = 931"); }
+	}
+
+	[Fact]
+	public void ThesisProposalReviewPassesAndWithdrawsTheSupervisorsCategory20Topics()
+	{
+		Site.Sql("insert into jsbh_dsbh (jsbh, dsbh) select 'admin', 'DS9' where not exists (select * from jsbh_dsbh where jsbh = 'admin')");
+		foreach (var xh in new[] { "TPR01", "TPR02", "TPR03" })
+		{
+			Site.Sql("insert into xj (xh, xm, xsfl, status, dsbh) select @p0, @p1, '20', '1', dsbh from jsbh_dsbh where jsbh = 'admin'", xh, "审" + xh);
+			Site.Sql("insert into xw_lwktbgsqb (xh, lwtm, sqrq, sftg) values (@p0, @p1, '2035-03-01', '0')", xh, "题" + xh);
+		}
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/ThesisProposalReviewPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/ThesisProposalReviewPage.aspx");
+		b.Post(new() { ["StudentIdFrom"] = "TPR01", ["StudentIdTo"] = "TPR09" }, "Image2.x");
+		Assert.Contains("(共有3人)", b.Html);
+		Assert.Contains("<td>TPR01</td><td>审TPR01</td>", b.Html);
+		b.Post(new(), "$dgData$ctl02$LinkButton1");
+		Assert.Contains("(共有2人)", b.Html);
+		b.Post(new() { ["ApproveAllCheck"] = "on" }, "$ApproveAllCheck");
+		b.Post(new(), "$ApproveAllButton");
+		Assert.Contains("(共有0人)", b.Html);
+		b.Post(new() { ["drostatus"] = "1" }, "$drostatus");
+		Assert.Contains("(共有3人)", b.Html);
+		b.Post(new(), "$dgData$ctl02$LinkButton2");
+		Assert.Contains("(共有2人)", b.Html);
+	}
+
+	[Fact]
+	public void TeacherInfoPageShowsAndSavesTheLoggedInTeachersOwnRecord()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'S2TI', N'教师学院')");
+		Site.Sql("insert into sys_user (userid, username, passwd, ssyx, role, status) values ('TIJ01', N'信息师', 'pw', '', '', '0') insert into t_comm_useringroup (userid, groupcode) values ('TIJ01', 'system')");
+		Site.Sql("insert into py_rkjs (jsbh, jsxm, xbm, csrq, yxsh, sjhm) values ('TIJ01', N'信息师', '2', '1980-05-06', N'S2TI', '135')");
+		var b = new Browser();
+		b.Login("TIJ01", "pw");
+		Assert.Contains("<a href=\"Scheduling/TeacherInfoPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/TeacherInfoPage.aspx");
+		Assert.Contains("value=\"信息师\"", b.Html);
+		Assert.Contains("value=\"1980-05-06\"", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"2\">女</option>", b.Html);
+		b.Post(new() { ["MobileBox"] = "13900001111", ["EmailBox"] = "ti@x.cn", ["TutorCodeBox"] = "TID1", ["GraduateMajorBox"] = "数学" }, "$cmdAdd");
+		Assert.Contains("alert('保存成功!')", b.Html);
+		b.Get("Scheduling/TeacherInfoPage.aspx");
+		Assert.Contains("value=\"13900001111\"", b.Html);
+		Assert.Contains("value=\"ti@x.cn\"", b.Html);
+		Assert.Contains("value=\"数学\"", b.Html);
+		Assert.Contains("value=\"TID1\"", b.Html);
+		Assert.Contains("value=\"1980-05-06\"", b.Html);
+		Site.Sql("delete from jsbh_dsbh where jsbh = 'TIJ01'");
+	}
+
+	[Fact]
+	public void EnglishNoStudyListsGrantsAndWithdrawsExemptions()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'S2EN', N'免修学院')");
+		Site.Sql("insert into xj (xh, xm, xsfl, yxsh, nj) values (N'ENX01', N'甲免', '11', N'S2EN', '2043'), (N'ENX02', N'乙免', '20', N'S2EN', '2043')");
+		Site.Sql("update syspara set yymxkcbh = null");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/__________.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/__________.aspx");
+		b.Post(new() { ["drpnj"] = "2043", ["SearchYx1$drpyx"] = "S2EN" }, "btnSearch.x");
+		Assert.Contains("记录数共有：(2)条", b.Html);
+		Assert.Contains("系统参数设置里的英语免修课程编号不可为空", b.Post(new(), "$dgData$ctl02$LinkButton1"));
+		Site.Sql("update syspara set yymxkcbh = 'ENK1'");
+		try
+		{
+			b.Post(new() { ["dgData$ctl02$drpxqs"] = "1" }, "$dgData$ctl02$LinkButton1");
+			Assert.Contains("记录数共有：(1)条", b.Html);
+			Assert.Contains("该学号不正确", b.Post(new() { ["txtxh1"] = "ENX99" }, "btnInsert.x"));
+			Assert.Contains("alert('保存成功!')", b.Post(new() { ["txtxh1"] = "ENX02" }, "btnInsert.x"));
+			b.Post(new() { ["md"] = "rdoyymxmd" }, "$rdoyymxmd");
+			Assert.Contains("记录数共有：(2)条", b.Html);
+			Assert.Contains("<option selected=\"selected\" value=\"1\">1</option>", b.Html);
+			b.Post(new() { ["xl"] = "rdoxls" }, "btnSearch.x");
+			Assert.Contains("记录数共有：(1)条", b.Html);
+			b.Post(new(), "$dgData$ctl02$LinkButton2");
+			Assert.Contains("记录数共有：(0)条", b.Html);
+		}
+		finally { Site.Sql("update syspara set yymxkcbh = null"); }
+	}
+
+	[Fact]
+	public void JsjNoStudyGrantsAndWithdrawsComputerExemptions()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'S2JN', N'计免学院')");
+		Site.Sql("insert into xj (xh, xm, xsfl, yxsh, nj) values (N'JNX01', N'甲计', '11', N'S2JN', '2044'), (N'JNX02', N'乙计', '11', N'S2JN', '2044')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/jsjNoStudy.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/jsjNoStudy.aspx");
+		b.Post(new() { ["drpnj"] = "2044", ["SearchYx1$drpyx"] = "S2JN" }, "btnSearch.x");
+		Assert.Contains("记录数共有：(2)条", b.Html);
+		b.Post(new(), "$dgData$ctl02$LinkButton1");
+		Assert.Contains("记录数共有：(1)条", b.Html);
+		Assert.Contains("该学号不正确", b.Post(new() { ["txtxh1"] = "JNX99" }, "btnInsert.x"));
+		Assert.Contains("alert('保存成功!')", b.Post(new() { ["txtxh1"] = "JNX02" }, "btnInsert.x"));
+		b.Post(new() { ["dlistmxzt"] = "0" }, "btnSearch.x");
+		Assert.Contains("记录数共有：(2)条", b.Html);
+		b.Post(new(), "$dgData$ctl02$LinkButton2");
+		Assert.Contains("记录数共有：(1)条", b.Html);
+		Assert.Contains(">JNX02</span>", b.Html);
+	}
+
+	[Fact]
+	public void EnglishCreditGenGivesTheGradesExemptStudentsTheirCredit()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'S2EC', N'英分学院')");
+		Site.Sql("insert into xj (xh, xm, xsfl, yxsh, nj) values (N'ECX01', N'甲英', '11', N'S2EC', '2045'), (N'ECX02', N'乙英', '11', N'S2EC', '2045')");
+		Site.Sql("insert into py_kc (kcbh, kcmc, kcxf) values (N'ECK1', N'学位英语', 3)");
+		Site.Sql("insert into py_xsyymxmd values (N'ECX01', N'ECK1', '2'), (N'ECX02', N'ECK1', '2')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/englishCreditGen.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/englishCreditGen.aspx");
+		Assert.Contains("alert('请选择年级')", b.Post(new(), "button1"));
+		b.Post(new() { ["drpnj"] = "2045" }, "btnSearch.x");
+		Assert.Contains("记录数共有：(2)条", b.Html);
+		Site.Sql("update syspara set yymxkcbh = 'ECK1'");
+		try
+		{
+			Assert.Contains("学位英语免修学分生成完毕！", b.Post(new(), "button1"));
+			Site.Sql("if (select count(*) from py_cj where kcbh = 'ECK1' and kcxf = 3 and bz = N'免修' and xh in ('ECX01', 'ECX02')) <> 2 raiserror('no credit', 16, 1)");
+			b.Post(new(), "$dgData$ctl02$LinkButton1");
+			Assert.Contains("记录数共有：(1)条", b.Html);
+			Site.Sql("if exists (select * from py_cj where xh = 'ECX01') raiserror('credit left', 16, 1)");
+		}
+		finally { Site.Sql("update syspara set yymxkcbh = null"); }
+	}
+
+	[Fact]
+	public void JsjCreditGenGivesTheGradesExemptStudentsTheirCredit()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'S2JC', N'计分学院')");
+		Site.Sql("insert into xj (xh, xm, xsfl, yxsh, nj) values (N'JCX01', N'甲算', '11', N'S2JC', '2046')");
+		Site.Sql("insert into py_jsjmxmd values (N'JCX01', 'c99900011', null)");
+		Site.Sql("if not exists (select * from py_kc where kcbh = 'c99900011') insert into py_kc (kcbh, kcmc, kcxf) values ('c99900011', N'计算机基础', 2)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/jsjCreditGen.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/jsjCreditGen.aspx");
+		b.Post(new() { ["GradeDropDown"] = "2046" }, "btnSearch.x");
+		Assert.Contains("记录数共有：(1)条", b.Html);
+		Assert.Contains("<td>甲算</td><td>计分学院</td>", b.Html);
+		Assert.Contains("计算机免修学分生成完毕！", b.Post(new(), "button1"));
+		Site.Sql("if not exists (select * from py_cj where xh = 'JCX01' and kcbh = 'c99900011' and kcxf = 2) raiserror('no credit', 16, 1)");
+		b.Post(new(), "$dgData$ctl02$LinkButton1");
+		Assert.Contains("记录数共有：(0)条", b.Html);
+	}
+
+	[Fact]
+	public void Cet46ManageListsExportsPrintsAndDeletesTheTermsRegistrations()
+	{
+		Site.Sql("if not exists (select * from dm_yzdmb where dm = '10') insert into dm_yzdmb (dm, dmmc) values ('10', N'英语四级') if not exists (select * from dm_yzdmb where dm = '14') insert into dm_yzdmb (dm, dmmc) values ('14', N'英语六级')");
+		Site.Sql("insert into dm_yzjb (yzjbbm, yzjb) values ('1CT', N'四级CT'), ('2CT', N'六级CT')");
+		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'S2CT', N'四六学院')");
+		Site.Sql("insert into xj (xh, xm, xb, yxsh, nj, sfzh) values (N'CTX01', N'甲四', N'男', N'S2CT', '2047', '110101'), (N'CTX02', N'乙六', N'女', N'S2CT', '2047', null)");
+		Site.Sql("insert into py_cet46 select '1', N'CTX01', '10', '1CT', '2047-03-01', null insert into py_cet46 select '1', N'CTX02', '14', '2CT', '2047-03-02', null");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/cet46Manage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/cet46Manage.aspx");
+		b.Post(new() { ["dlistxq"] = "1", ["SearchYx1$drpyx"] = "S2CT" }, "BtnCancel.x");
+		Assert.Contains("记录数共有：(2)条", b.Html);
+		Assert.Contains("/Scheduling/cert46photo.aspx?xh=CTX01&Action=view", b.Html);
+		b.Post(new() { ["LanguageList"] = "10" }, "$LanguageList");
+		Assert.Contains("记录数共有：(1)条", b.Html);
+		Assert.Contains("<td>110101</td><td>英语四级</td><td>四级CT</td><td>2047-03-01</td>", b.Html);
+		Assert.Contains("/out/En46.dbf')", b.Post(new(), "$lnkToExcel"));
+		Assert.Contains("window.open('cet46Print.aspx')", b.Post(new(), "$linkPrint"));
+		Assert.Contains("cWeb.SetCellString(2,6,0,'CTX01');", b.Get("Scheduling/cet46Print.aspx"));
+		Assert.Contains("已经报名", b.Get("Scheduling/cert46photo.aspx?xh=CTX01&Action=view"));
+		Assert.Contains("<option selected=\"selected\" value=\"1CT\">四级CT</option>", b.Html);
+		b.Get("Scheduling/cet46Manage.aspx");
+		b.Post(new() { ["dlistxq"] = "1", ["SearchYx1$drpyx"] = "S2CT" }, "BtnCancel.x");
+		b.Post(new(), "$dgData$ctl02$LinkButton1");
+		Assert.Contains("记录数共有：(1)条", b.Html);
+		Assert.Contains("<td>CTX02</td>", b.Html);
+	}
+
+	[Fact]
+	public void ApplyPrintZkzFillsTheChosenCandidatesTicketsFromTheCardList()
+	{
+		Site.Sql(@"insert into yytk_kq (kqbh, kqmc, ksrq, kssj) values ('S2ZK', N'准考证考期', '2048-06-12', '09:00') insert into py_xs (xsbh, xsmc) values ('S2Z1', N'准考学院') insert into py_jsjbxx (jslbh, dz) values ('S2ZR1', N'六教601')
+			insert into xj (xh, xm, xb, nj, yxsh, sfzh) values (N'S2ZB01', N'准一', N'男', '2048', 'S2Z1', '4401')
+			insert into yytk_bxcj (kqbh, zkzh, xh, xm) values ('S2ZK', '203156001', N'S2ZB01', N'准一')
+			insert into py_xwyykcap (kqbh, xh, zkzh, jsbh, kch) values ('S2ZK', N'S2ZB01', '203156001', 'S2ZR1', '07')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Scheduling/DegreeEnglishCardListPage.aspx");
+		b.Post(new() { ["ExamSessionList"] = "S2ZK", ["CollegeList"] = "S2Z1" }, "BtnCancel.x");
+		var chk = System.Text.RegularExpressions.Regex.Match(b.Html, "name=\"([^\"]*chkSel)\"").Groups[1].Value;
+		Assert.Contains("window.open('applyPrint_zkz.aspx?xq=S2ZK')", b.Post(new() { [chk] = "on" }, "$linkPrint"));
+		b.Get("Scheduling/applyPrint_zkz.aspx?xq=S2ZK");
+		Assert.Contains("cWeb.SetCellString(4,6,0,'准考学院'); cWeb.SetCellString(4,8,0,'S2ZB01'); cWeb.SetCellString(4,10,0,'203156001'); cWeb.SetCellString(4,12,0,'4401'); cWeb.SetCellString(4,14,0,'准一'); cWeb.SetCellString(4,16,0,'2048年06月12日 09:00');", b.Html);
+		Assert.Contains("cWeb.SetCellString(4,20,0,'六教601'); ", b.Html);
+		Assert.Contains("cWeb.SetCellString(7,20,0,'07'); ", b.Html);
+	}
+
+	// the grade comes from the first two digits of the student number (CONVERT(DATETIME,'49-01-01')): a number without them fails the lists' query, as on SQL Server
+	static void EnglishPlacementData()
+	{
+		Site.Sql("delete from py_ssrxyycj where left(xh, 1) not between '0' and '9' or substring(xh, 2, 1) not between '0' and '9'");
+		Site.Sql(@"if not exists (select * from py_xs where xsbh = 'S2YF') begin insert into py_xs (xsbh, xsmc) values (N'S2YF', N'分班学院')
+			insert into xj (xh, xm, yxsh) values (N'49YF01', N'甲分', N'S2YF'), (N'49YF02', N'乙分', N'S2YF'), (N'49YF03', N'丙分', N'S2YF')
+			insert into py_ssrxyycj (xh, xm, cj) values (N'49YF01', N'甲分', '85'), (N'49YF02', N'乙分', '62'), (N'49YF03', N'丙分', '40') end");
+	}
+
+	[Fact]
+	public void EnglishClassSetEditsTheBandsAndCountsTheGradeInEach()
+	{
+		EnglishPlacementData();
+		Site.Sql("delete from py_yyfbsz insert into py_yyfbsz (bjlb, zgf, zdf, bfb, kcbh) values (N'快班', 100, 80, 30, 'YFK1'), (N'普通班', 79, 50, 70, 'YFK2')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/englishClassSet.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/englishClassSet.aspx");
+		Assert.Contains("记录数 共有：(2)条", b.Html);
+		b.Post(new(), "$dgData$ctl03$lnkEdit");
+		Assert.Contains("alert('班级类别不可为空!')", b.Post(new() { ["dgData$ctl03$txtbjlb1"] = "" }, "$dgData$ctl03$lnkUpdate"));
+		b.Post(new() { ["dgData$ctl03$txtbjlb1"] = "普通班", ["dgData$ctl03$txtzdf1"] = "30" }, "$dgData$ctl03$lnkUpdate");
+		Assert.Contains("<td>普通班</td><td>79.0</td><td>30.0</td>", b.Html);
+		b.Post(new() { ["drpnj"] = "2049" }, "btnfb");
+		Assert.Contains("<td>合计</td><td>&nbsp;</td><td>&nbsp;</td><td>3</td>", b.Html);
+		Assert.Contains("<td>快班</td><td>80.0</td><td>100.0</td><td>1</td><td>33.3</td>", b.Html);
+		Assert.Contains("<td>普通班</td><td>30.0</td><td>79.0</td><td>2</td><td>66.7</td>", b.Html);
+	}
+
+	[Fact]
+	public void EnglishClassListListsTheGradesStudentsInABand()
+	{
+		EnglishPlacementData();
+		Site.Sql("delete from py_yyfbsz insert into py_yyfbsz (bjlb, zgf, zdf, bfb, kcbh) values (N'快班', 100, 80, 30, 'YFK1'), (N'普通班', 79, 50, 70, 'YFK2')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/englisClassList.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/englisClassList.aspx");
+		var band = System.Text.RegularExpressions.Regex.Match(b.Html, "<option value=\"(\\d+)\">普通班</option>").Groups[1].Value;
+		b.Post(new() { ["dlistnj"] = "2049", ["SearchYx1$drpyx"] = "S2YF", ["drpfblb"] = band }, "btnSearch.x");
+		Assert.Contains("记录数共有：(1)条", b.Html);
+		Assert.Contains("<td>49YF02</td><td>乙分</td><td>分班学院</td><td>62.0</td><td>普通班</td>", b.Html);
+	}
+
+	[Fact]
+	public void EnglishMarkImpUpdatesTheSessionsScoresFromAnUploadedFile()
+	{
+		Site.Sql("insert into yytk_bxcj (kqbh, zkzh, xh, xm) values ('S2MI', '301', N'MIX01', N'甲导'), ('S2MI', '302', N'MIX02', N'乙导')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/englishMarkImp.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/englishMarkImp.aspx");
+		Assert.Contains("alert('请选择上传的ACCESS/EXCEL/DBF/XML文件')", UploadMarks(b, "", ""));
+		Assert.Contains("alert('请选择正确的ACCESS/EXCEL/DBF/XML文件')", UploadMarks(b, "cj.txt", "MIX01,80"));
+		var row = "<r><KQBH>S2MI</KQBH><xh>{0}</xh><kscj>{1}</kscj><ptcj>0</ptcj><cxcj>{1}</cxcj><dwpm>{2}</dwpm><qspm>{2}</qspm><flag>1</flag><bz>导入</bz></r>";
+		UploadMarks(b, "PY_YYTK_BXCJ.xml", "<NewDataSet>" + string.Format(row, "MIX01", "81", "1") + string.Format(row, "MIX02", "66", "2") + "</NewDataSet>");
+		Assert.Contains("alert('上传成功！')", b.Html);
+		Assert.Contains("<td>MIX02</td><td>66</td><td>0</td><td>66</td><td>2</td><td>2</td><td>1</td><td>导入</td>", b.Html);
+		Assert.Contains("合计：2条", b.Html);
+		Site.Sql("if (select count(*) from yytk_bxcj where kqbh = 'S2MI' and (xh = 'MIX01' and kscj = 81 and dwpm = 1 or xh = 'MIX02' and cxcj = 66 and bz = N'导入')) <> 2 raiserror('not imported', 16, 1)");
+	}
+
+	static string UploadMarks(Browser b, string name, string text)
+	{
+		var form = new MultipartFormDataContent();
+		foreach (System.Text.RegularExpressions.Match m in System.Text.RegularExpressions.Regex.Matches(b.Html, "<input type=\"hidden\" name=\"([^\"]*)\" id=\"[^\"]*\" value=\"([^\"]*)\""))
+			form.Add(new StringContent(System.Net.WebUtility.HtmlDecode(m.Groups[2].Value)), m.Groups[1].Value);
+		form.Add(new StringContent("上传导入"), "Button1");
+		var file = new ByteArrayContent(System.Text.Encoding.UTF8.GetBytes(text));
+		file.Headers.ContentDisposition = new("form-data") { Name = "\"upFile\"", FileName = "\"" + name + "\"" };	// an empty name as a browser sends it without a file
+		form.Add(file);
+		var resp = b.Http.PostAsync(b.Url, form).Result;
+		b.Html = resp.Content.ReadAsStringAsync().Result;
+		Assert.True(resp.IsSuccessStatusCode, b.Html);
+		return b.Html;
+	}
+
+	[Fact]
+	public void EnglishArchiveMarkInputListsTheEnglishScores()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'S2EA', N'档案学院')");
+		Site.Sql("insert into xj (xh, xm, yxsh) values (N'EAX01', N'甲档', N'S2EA')");
+		Site.Sql("insert into yytk_bxcj (kqbh, zkzh, xh, xm, kscj, cxcj, bz) values ('00EA', '401', N'EAX01', N'甲档', 77, 77, N'档案')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/_________.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/_________.aspx");
+		Assert.Contains("<td>EAX01</td><td>甲档</td><td>档案学院</td><td>&nbsp;</td><td>401</td><td>77</td><td>77</td><td>档案</td>", b.Html);
 	}
 }

@@ -1,0 +1,344 @@
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Gmis.Tests;
+
+/// <summary>scheduling-4: Scheduling pages (本院系学生选外院课程统计 wyxktj/wyxktj_mx, 外院系学生选本院课程统计 wyxbyxktj/wyxbyxktj_mx, 培养业务费标准维护 py_ywfbzwh, 导师培养业务费统计 py_ywfbztj/py_ywfbztjdy, 学位点培养业务费统计 py_xwdywfbztj/py_xwdbztjdy, 硕士培养方案 pyfa_xls, 专业学位培养方案 pyfa_zyxws, 培养方案 pyfa_edit, 培养方案课程安排 pyfa_editkc, 培养方案查询 pyfasearch, 培养方案打印 pyfa_searchprint, pyfaprint, 培养方案调入 pyfa_intopyfa, 培养计划选课人数 pyjhcx/pyjhcx_mx, 学生培养计划 pyjhcx_yxms, 培养计划导出 pyjhdc, 培养计划审核查询 pyjhshcx, 培养计划导师审核 pyjh_dssh, ...).</summary>
+[Collection("site")]
+public class Scheduling4Tests
+{
+	static Browser Admin()
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		return b;
+	}
+
+	// two colleges, a class of the second college chosen by a student of each
+	static void OtherCollegeClass(string p)
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values (@p0, N'本院" + p + "'), (@p1, N'外院" + p + "')", p + "1", p + "2");
+		Site.Sql("insert into xj (xh, xm, yxsh, nj) values (@p0, N'甲生', @p1, '2026'), (@p2, N'乙生', @p3, '2026')", p + "X1", p + "1", p + "X2", p + "2");
+		Site.Sql("insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx) values (1, N'1班', @p0, N'外课', @p1)", p + "K", p + "2");
+		Site.Sql("insert into py_kkbj_xkjg (xh, bjid, lb) select @p0, id, '0' from py_kkbj where kcbh=@p2 union all select @p1, id, '0' from py_kkbj where kcbh=@p2", p + "X1", p + "X2", p + "K");
+	}
+
+	[Fact]
+	public void OtherCollegeCourseCountCountsTheCollegesStudentsInOtherCollegesClassesAndListsThem()
+	{
+		OtherCollegeClass("WA");
+		var b = Admin();
+		Assert.Contains("<a href=\"Scheduling/wyxktj.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/wyxktj.aspx");
+		b.Post(new() { ["ddlCultivationCollege"] = "WA1" }, "$ddlCultivationCollege");
+		b.Post(new() { ["ddlSemester"] = "1" }, "btnSearch.x");
+		Assert.Contains("<td>WAK</td><td>外课</td><td>1班</td><td>外院WA</td><td>1</td>", b.Html);
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$lnkMx").Value);
+		Assert.Contains("wyxktj_mx.aspx", b.Url.ToString());
+		Assert.Contains("<td>WAX1</td><td>甲生</td><td>2026</td>", b.Html);
+		Assert.DoesNotContain("WAX2", b.Html);
+		b.Post(new(), "$lnkToExcel");
+		Assert.Contains("window.open('/out/wyxkmx.dbf')", b.Html);
+	}
+
+	[Fact]
+	public void OtherCollegeStudentCountCountsOtherCollegesStudentsInTheCollegesClassesAndListsThem()
+	{
+		OtherCollegeClass("WB");
+		var b = Admin();
+		Assert.Contains("<a href=\"Scheduling/wyxbyxktj.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/wyxbyxktj.aspx");
+		b.Post(new() { ["drpyx"] = "WB2" }, "$drpyx");
+		b.Post(new() { ["droxq"] = "1" }, "btnSearch.x");
+		Assert.Contains("<td>WBK</td><td>外课</td><td>1班</td><td>本院WB</td><td>1</td>", b.Html);
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$lnkMx").Value);
+		Assert.Contains("wyxbyxktj_mx.aspx", b.Url.ToString());
+		Assert.Contains("<td>WBX1</td><td>甲生</td><td>2026</td>", b.Html);
+		Assert.DoesNotContain("WBX2", b.Html);
+	}
+
+	[Fact]
+	public void FeeStandardsAreSavedForTheCategoriesOfMajors()
+	{
+		Site.Sql("insert into xk_ml (mldm, mlmc) values ('Y9', N'业九门类') insert into py_zy (zydm, mc) values ('Y901', N'业九专业')");
+		var b = Admin();
+		Assert.Contains("<a href=\"Scheduling/py_ywfbzwh.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/py_ywfbzwh.aspx");
+		var row = Regex.Match(b.Html, @"<td>Y9</td><td>业九门类</td>.*?name=""(dgData\$ctl\d+)\$txtywf""").Groups[1].Value;
+		Assert.Contains("保存成功", b.Post(new() { [row + "$txtywf"] = "1200", [row + "$txtxwd"] = "800" }, "$Linkbutton2"));
+		b.Get("Scheduling/py_ywfbzwh.aspx");
+		Assert.Contains("value=\"1200.00\" name=\"" + row + "$txtywf\"", b.Html);
+		Assert.Contains("value=\"800.00\" name=\"" + row + "$txtxwd\"", b.Html);
+	}
+
+	// a category's fee standards, a major of it and a college with a supervisor; students of the major and supervisor in 2026, 2025, 2024 (联合培养), 2020
+	static void FeeStudents(string p)
+	{
+		Site.Sql("insert into py_pyywf (mldm, ywfbz, xwdbz) values (@p0, 1000, 2000) insert into py_zy (zydm, mc, fzr) values (@p1, N'费专业', N'赵主任')", p, p + "01");
+		Site.Sql("insert into py_xs (xsbh, xsmc) values (@p0, N'费学院') insert into py_xs_zy (xslb, xsbh, zydm) values ('0', @p0, @p1) insert into xk_dsxx (dsbh, dsxm, yxsh) values (@p2, N'孙导', @p0)", p + "Y", p + "01", p + "D");
+		Site.Sql("insert into xj (xh, xm, yxsh, nj, zydm, dsbh, status, pylbm) values (@p0 + '1', N'甲', @p1, '2026', @p2, @p3, '1', null), (@p0 + '2', N'乙', @p1, '2025', @p2, @p3, '1', null), (@p0 + '3', N'丙', @p1, '2024', @p2, @p3, '1', '2'), (@p0 + '4', N'丁', @p1, '2020', @p2, @p3, '1', null)", p + "X", p + "Y", p + "01", p + "D");
+	}
+
+	[Fact]
+	public void SupervisorFeeCountsTheSupervisorsStudentsByGradeAndPrintsTheChosenOnes()
+	{
+		FeeStudents("F1");
+		var b = Admin();
+		Assert.Contains("<a href=\"Scheduling/py_ywfbztj.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/py_ywfbztj.aspx");
+		Assert.Contains("请输入正确的年度格式", b.Post(new() { ["txtnd"] = "20x6", ["drpyx"] = "F1Y" }, "cmdQuery.x"));
+		b.Post(new() { ["txtnd"] = "2026" }, "cmdQuery.x");
+		Assert.Contains("<td>F1D</td><td>孙导</td><td>费学院</td><td>1000.00</td><td>1000.00</td><td>0.00</td><td>1000.00</td><td>3000.00</td>", b.Html);
+		Assert.Contains("请选择要打印的导师", b.Post(new(), "$linkPrint"));
+		var chk = Regex.Match(b.Html, @"name=""(dgData\$ctl\d+\$chkSel)""").Groups[1].Value;
+		Assert.Contains("window.open('py_ywfbztjdy.aspx')", b.Post(new() { [chk] = "on" }, "$linkPrint"));
+		b.Get("Scheduling/py_ywfbztjdy.aspx");
+		foreach (var c in new[] { "(5,2,0,'F1D')", "(3,4,0,'孙导')", "(3,5,0,'1000.00')", "(5,6,0,'1000.00')", "(3,7,0,'3000.00')" })
+			Assert.Contains("cWeb.SetCellString" + c, b.Html);
+	}
+
+	[Fact]
+	public void DegreePointFeeCountsTheMajorsStudentsByGradeAndPrintsTheChosenOnes()
+	{
+		FeeStudents("F2");
+		var b = Admin();
+		Assert.Contains("<a href=\"Scheduling/py_xwdywfbztj.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/py_xwdywfbztj.aspx");
+		b.Post(new() { ["txtnd"] = "2026" }, "cmdQuery.x");
+		Assert.Contains("<td>F201</td><td>费专业</td><td>赵主任</td><td>费学院</td><td>2000.00</td><td>2000.00</td><td>0.00</td><td>2000.00</td><td>6000.00</td>", b.Html);
+		var chk = Regex.Match(b.Html, @"F201</td>.*?name=""(dgData\$ctl\d+\$chkSel)""", RegexOptions.Singleline).Groups[1].Value;
+		Assert.Contains("window.open('py_xwdbztjdy.aspx')", b.Post(new() { [chk] = "on" }, "$linkPrint"));
+		b.Get("Scheduling/py_xwdbztjdy.aspx");
+		foreach (var c in new[] { "(5,2,0,'F201')", "(3,4,0,'赵主任')", "(5,4,0,'费学院')", "(3,7,0,'6000.00')" })
+			Assert.Contains("cWeb.SetCellString" + c, b.Html);
+	}
+
+	[Fact]
+	public void MasterPlansAreCreatedForTheCollegesMajorsOfTheYearAndTheirCreditsAndTextsSaved()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('PA1', N'方案学院') insert into py_zy (zydm, mc, jwzydm, xwxf, zxf) values ('PAZ1', N'方案专业', '070101', 12, 30) insert into py_xs_zy (xslb, xsbh, zydm) values ('0', 'PA1', 'PAZ1')");
+		var b = Admin();
+		Assert.Contains("<a href=\"Scheduling/pyfa_xls.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/pyfa_xls.aspx");
+		Assert.Contains("alert('请输入合法年度!')", b.Post(new() { ["drpyx"] = "PA1", ["txtnd"] = "1899" }, "btnSearch.x"));
+		b.Post(new() { ["txtnd"] = "2031" }, "btnSearch.x");
+		var row = Regex.Match(b.Html, @"<td>PAZ1</td><td>方案专业</td><td>070101</td>.*?name=""(dgData\$ctl\d+)\$xwxf""", RegexOptions.Singleline).Groups[1].Value;
+		Assert.Contains("value=\"30.0\"", b.Html);
+		Assert.Contains("alert('保存成功')", b.Post(new() { [row + "$xwxf"] = "14", [row + "$zxf"] = "32", [row + "$zgxf"] = "" }, "$Linkbutton3"));
+		Assert.Contains("value=\"32.0\"", b.Html);
+		b.Post(new(), "$" + row + "$lnkFa");
+		Assert.Contains("pyfa_edit.aspx?xslb=10", b.Url.ToString());
+		b.Post(new() { ["txtpymb"] = "目标甲", ["txtyjfx"] = "方向乙" }, "$cmdAdd");
+		Assert.EndsWith("pyfa_xls.aspx", b.Url.ToString());
+		b.Get("Scheduling/pyfa_edit.aspx?xslb=10&xslbmc=硕士&zydm=PAZ1&zymc=x&nd=2031&yxsh=PA1");
+		Assert.Contains("目标甲</textarea>", b.Html);
+		Assert.Contains("方向乙</textarea>", b.Html);
+	}
+
+	[Fact]
+	public void PlanCoursesAreAddedGroupedSavedAndDeletedOnlyOutsideAGroup()
+	{
+		Site.Sql("insert into py_pyfa_m (zydm, xsfl, nd, yxsh, zxf) values ('PBZ1', '10', '2031', 'PB1', 30) insert into dm_kclb (kclbm, kclb) values ('PBA', N'方案类') insert into dm_ksfs (ksfsm, ksfs) values ('PB', N'方案考')");
+		Site.Sql("insert into py_kc (kcbh, kcmc, kclbm, kcxf, kczxs, kkjj, pybj) values ('PBK1', N'课甲', 'PBA', 3, 54, '1', '1'), ('PBK2', N'课乙', 'PBA', 2, 36, '2', '1'), ('PBK3', N'课丙', 'PBA', 1, 18, '2', '1'), ('PBK9', N'永不课', 'PBA', 1, 18, '2', '2')");
+		var b = Admin();
+		b.Get("Scheduling/pyfa_editkc.aspx?xslb=10&xslbmc=硕士&zydm=PBZ1&zymc=方案&nd=2031&yxsh=PB1");
+		Assert.Contains("本专业最低要求学分为:30.0", b.Html);
+		Assert.Contains("该课程永不开课", b.Post(new() { ["txtkcbh"] = "PBK1,PBK9," }, "ImageButton1.x"));
+		b.Post(new() { ["txtkcbh"] = "PBK1,PBK2,PBK3," }, "ImageButton1.x");
+		Assert.Contains("(共:3门课程)", b.Html);
+		Assert.Contains("lblminxf\">6.0<", b.Html);
+		string Row(string kcbh) => Regex.Match(b.Html, @"name=""(dgData\$ctl\d+)\$chkSel""[^<]*</td><td>" + kcbh + "</td>").Groups[1].Value;
+		Assert.Contains("组内可选课程错误", b.Post(new() { [Row("PBK2") + "$chkSel"] = "on", [Row("PBK3") + "$chkSel"] = "on", ["TextBox1"] = "2", ["TextBox4"] = "1" }, "ImageButton2.x"));
+		b.Post(new() { [Row("PBK2") + "$chkSel"] = "on", [Row("PBK3") + "$chkSel"] = "on", ["TextBox1"] = "1", ["TextBox4"] = "", ["txtsm"] = "任选" }, "ImageButton2.x");
+		Assert.Equal(2, Regex.Matches(b.Html, "第1组,选1门任选").Count);
+		Assert.Contains("lblminxf\">4.0<", b.Html);
+		Assert.Contains("保存成功", b.Post(new() { [Row("PBK1") + "$txtbz"] = "备注甲", [Row("PBK1") + "$drpksfs"] = "PB" }, "$cmdAdd"));
+		Assert.Contains("value=\"备注甲\"", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"PB\">方案考</option>", b.Html);
+		Assert.Contains("PBK2已经设置了分组", b.Post(new(), "$" + Row("PBK2") + "$LinkButton1"));
+		b.Post(new() { [Row("PBK3") + "$chkSel"] = "on" }, "ImageButton3.x");
+		Assert.DoesNotContain("第1组", b.Html);
+		b.Post(new(), "$" + Row("PBK2") + "$LinkButton1");
+		Assert.Contains("(共:2门课程)", b.Html);
+		Assert.DoesNotContain("<td>PBK2</td>", b.Html);
+	}
+
+	[Fact]
+	public void ProfessionalPlansAreListedByFieldAndOpenTheirCoursesWithTheMajorsCollege()
+	{
+		Site.Sql("insert into xk_gclydm (dm, dmmc) values ('PC', N'方案领域') insert into xk_sbxwzy (xwzydm, xwzymc, lbdm, zxf) values ('PCW1', N'专学方案', 'PC', 28) insert into py_xs_zy (xslb, xsbh, zydm) values ('1', 'PC1', 'PCW1')");
+		var b = Admin();
+		Assert.Contains("<a href=\"Scheduling/pyfa_zyxws.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/pyfa_zyxws.aspx");
+		b.Post(new() { ["drolylb"] = "PC", ["txtnd"] = "2031" }, "btnSearch.x");
+		var row = Regex.Match(b.Html, @"<td>PCW1</td><td>专学方案</td><td>方案领域</td>.*?name=""(dgData\$ctl\d+)\$xwxf""", RegexOptions.Singleline).Groups[1].Value;
+		Assert.Contains("alert('保存成功')", b.Post(new() { [row + "$xwxf"] = "10", [row + "$zxf"] = "29", [row + "$zgxf"] = "40" }, "$Linkbutton3"));
+		Assert.Contains("value=\"40.0\"", b.Html);
+		b.Post(new(), "$" + row + "$lnkKc");
+		Assert.Contains("pyfa_editkc.aspx?xslb=20", b.Url.ToString());
+		Assert.EndsWith("&nd=2031&yxsh=PC1", b.Url.ToString());
+		Assert.Contains("本专业最低要求学分为:29.0", b.Html);
+	}
+
+	// a college's master plan of 2032 with a course of its own and a group of two
+	static void PrintablePlan(string p)
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values (@p0, N'印学院') insert into py_zy (zydm, mc, jwzydm) values (@p1, N'印专业', @p2) insert into py_xs_zy (xslb, xsbh, zydm) values ('0', @p0, @p1)", p + "1", p + "Z", p + "J");
+		Site.Sql("insert into xk_ml (mldm, mlmc) values (@p0, N'印门类') insert into xk_yjxk (xkdm, xkmc) values (@p1, N'印一级') insert into xk_xwzydm (jwzydm, jwzymc, yjxkdm, mldm) values (@p2, N'印二级', @p1, @p0)", p + "M", p + "Y", p + "J");
+		Site.Sql("insert into dm_kclb (kclbm, kclb) values (@p0 + 'A', N'印必修'), (@p0 + 'E', N'印选修') insert into py_kc (kcbh, kcmc) values (@p0 + 'K1', N'印课甲'), (@p0 + 'K2', N'印课乙'), (@p0 + 'K3', N'印课丙')", p);
+		Site.Sql("insert into py_pyfa_m (zydm, xsfl, nd, yxsh, xwxf, zxf, pymb, yjfx) values (@p0, '10', '2032', @p1, 12, 30, N'印目标', N'印方向')", p + "Z", p + "1");
+		Site.Sql("insert into py_pyfa (zydm, xsfl, nd, yxsh, kcbh, kcxf, kcxs, kclx, kksj, zu, zunum1, zunum2, sm, bz) values (@p0, '10', '2032', @p1, @p2 + 'K1', 3, 54, @p2 + 'A', '1', '', 1, 0, null, N'必修'), (@p0, '10', '2032', @p1, @p2 + 'K2', 2, 36, @p2 + 'E', '2', '1', 1, 0, N'任选', ''), (@p0, '10', '2032', @p1, @p2 + 'K3', 1, 18, @p2 + 'E', '9', '1', 1, 0, N'任选', '')", p + "Z", p + "1", p);
+	}
+
+	[Fact]
+	public void PlanSearchListsTheCollegesPlansOfTheYearAndPrintsOne()
+	{
+		PrintablePlan("PD");
+		var b = Admin();
+		Assert.Contains("<a href=\"Scheduling/pyfasearch.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/pyfasearch.aspx");
+		b.Post(new() { ["droxslb"] = "10", ["drond"] = "2032", ["drpyx"] = "PD1" }, "btnSearch.x");
+		Assert.Contains("<td>PDZ</td><td>印专业</td><td>PDJ</td><td>2032</td><td>12.0</td><td>30.0</td>", b.Html);
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$lnkPrint").Value);
+		Assert.Contains("window.open('pyfaprint.aspx?zydm=PDZ&xslb=10&nd=2032&yxsh=PD1','Teacher')", b.Html);
+		b.Get("Scheduling/pyfaprint.aspx?zydm=PDZ&xslb=10&nd=2032&yxsh=PD1");
+		Assert.Contains("硕士研究生培养方案", b.Html);
+		Assert.Contains("<span id=\"lblml\">印门类</span>", b.Html);
+		Assert.Contains("<span id=\"lblyjxkmc\">印一级</span>", b.Html);
+		Assert.Contains("<span id=\"lblejxkmc\">印二级</span>", b.Html);
+		Assert.Contains("<span id=\"lblpymb\">印目标</span>", b.Html);
+		Assert.Contains("<td rowspan=\"1\">印必修</td><td>PDK1</td><td>印课甲</td><td>54</td><td>3.0</td><td>1</td>", b.Html);
+		Assert.Contains("<td rowspan=\"2\">印选修</td><td>PDK2</td>", b.Html);
+		Assert.Contains("<td rowspan=\"2\">选1&nbsp;任选</td>", b.Html);
+		Assert.Contains("<td>PDK3</td><td>印课丙</td><td>18</td><td>1.0</td><td>未定</td>", b.Html);
+	}
+
+	[Fact]
+	public void PlanPrintListsTheCollegesPlansWithTheirMaximumAndPrintsOne()
+	{
+		PrintablePlan("PE");
+		var b = Admin();
+		Assert.Contains("<a href=\"Scheduling/pyfa_searchprint.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/pyfa_searchprint.aspx");
+		b.Post(new() { ["StudentTypeDropDown"] = "10", ["drond"] = "2032", ["drpyx"] = "PE1" }, "btnSearch.x");
+		Assert.Contains("<td>PEZ</td><td>印专业</td><td>PEJ</td><td>2032</td><td>12.0</td><td>30.0</td>", b.Html);
+		Assert.DoesNotContain("<td>PDZ</td>", b.Html);
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$lnkPrint").Value);
+		Assert.Contains("window.open('pyfaprint.aspx?zydm=PEZ&xslb=10&nd=2032&yxsh=PE1','Teacher')", b.Html);
+	}
+
+	[Fact]
+	public void PlanCopyCopiesTheChosenMajorsPlanWithItsCoursesIntoTheNewYearAndCategory()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('PF1', N'调入学院') insert into py_zy (zydm, mc) values ('PFZ1', N'调一'), ('PFZ2', N'调二') insert into py_xs_zy (xslb, xsbh, zydm) values ('0', 'PF1', 'PFZ1'), ('0', 'PF1', 'PFZ2')");
+		Site.Sql("insert into py_pyfa_m (zydm, xsfl, nd, yxsh, zxf, pymb) values ('PFZ1', '10', '2033', 'PF1', 30, N'调目标'), ('PFZ2', '10', '2033', 'PF1', 20, N'调目二') insert into py_pyfa (zydm, xsfl, nd, yxsh, kcbh, kcxf) values ('PFZ1', '10', '2033', 'PF1', 'PFK1', 3), ('PFZ2', '10', '2033', 'PF1', 'PFK2', 2)");
+		var b = Admin();
+		Assert.Contains("<a href=\"Scheduling/pyfa_intopyfa.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/pyfa_intopyfa.aspx");
+		b.Post(new() { ["DepartmentDropDown"] = "PF1" }, "$DepartmentDropDown");
+		Assert.Contains("<option value=\"PFZ2\">调二</option>", b.Html);
+		Assert.Contains("alert('请输入合法年度!')", b.Post(new() { ["drond"] = "2033", ["MajorDropDown"] = "PFZ1", ["YearTextBox"] = "99" }, "btnSearch.x"));
+		Assert.Contains("alert('培养方案调入成功！')", b.Post(new() { ["drond"] = "2033", ["MajorDropDown"] = "PFZ1", ["StudentCategoryMirror"] = "30", ["YearTextBox"] = "2034" }, "btnSearch.x"));
+		b.Get("Scheduling/pyfa_edit.aspx?xslb=30&xslbmc=同等学力&zydm=PFZ1&zymc=x&nd=2034&yxsh=PF1");
+		Assert.Contains("调目标</textarea>", b.Html);
+		b.Get("Scheduling/pyfa_editkc.aspx?xslb=30&xslbmc=同等学力&zydm=PFZ1&zymc=x&nd=2034&yxsh=PF1");
+		Assert.Contains("<td>PFK1</td>", b.Html);
+		Assert.Contains("(共:1门课程)", b.Html);
+		b.Get("Scheduling/pyfa_editkc.aspx?xslb=30&xslbmc=同等学力&zydm=PFZ2&zymc=x&nd=2034&yxsh=PF1");
+		Assert.Contains("(共:0门课程)", b.Html);
+	}
+
+	// a college's course in the plans of a student of the college (reviewed by his supervisor, course done) and of another college
+	static void PlannedCourse(string p)
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values (@p0, N'计学院'), (@p1, N'计二院') insert into dm_xslb (xslbm, xslb, xsfl) values (@p0, N'计类别', '1') insert into xk_dsxx (dsbh, dsxm) values (@p2, N'计导师')", p + "1", p + "2", p + "D");
+		Site.Sql("insert into xj (xh, xm, xb, yxsh, nj, xsfl, xslb, dsbh, status) values (@p0 + 'X1', N'计甲', N'男', @p1, '2026', '10', @p1, @p3, '1'), (@p0 + 'X2', N'计乙', N'女', @p2, '2025', '10', @p1, @p3, '1')", p, p + "1", p + "2", p + "D");
+		Site.Sql("insert into py_kc (kcbh, kcmc, kcxf, kczxs, yxsh) values (@p0 + 'K', N'计课', 2, 36, @p1) insert into py_pyjh (xh, kcbh, xklx, kcxf, xxxq) values (@p0 + 'X1', @p0 + 'K', '1', 2, '1'), (@p0 + 'X2', @p0 + 'K', '0', 2, '2')", p, p + "1");
+		Site.Sql("insert into py_cj (xh, kcbh) values (@p0 + 'X1', @p0 + 'K') insert into py_pyjh_dssh (xh, shrq) values (@p0 + 'X1', '2026-10-01')", p);
+	}
+
+	[Fact]
+	public void PlanCourseCountCountsThePlannedStudentsOfTheCollegesCoursesAndListsThem()
+	{
+		PlannedCourse("JA");
+		var b = Admin();
+		Assert.Contains("<a href=\"Scheduling/pyjhcx.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/pyjhcx.aspx");
+		b.Post(new() { ["drpyx"] = "JA1" }, "btnSearch.x");
+		Assert.Contains("<td>JAK</td><td>计课</td><td>2.0</td><td>计学院</td><td>2</td>", b.Html);
+		b.Post(new() { ["chkglyxxs"] = "on" }, "btnSearch.x");
+		Assert.Contains("<td>JAK</td><td>计课</td><td>2.0</td><td>计学院</td><td>1</td>", b.Html);
+		Assert.Contains("xsxkjhtj.csv", b.Post(new(), "$lnkToExcel"));
+		b.Get("Scheduling/pyjhcx.aspx");
+		b.Post(new() { ["drpyx"] = "JA1" }, "btnSearch.x");
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$lnkMx").Value);
+		Assert.Contains("pyjhcx_mx.aspx?kcbh=JAK", b.Url.ToString());
+		Assert.Contains("<td>JAX2</td><td>计乙</td><td>2025</td><td>&nbsp;</td><td>2</td><td>非学位课</td><td>未修</td>", b.Html);
+		Assert.Contains("<td>JAX1</td><td>计甲</td><td>2026</td><td>&nbsp;</td><td>1</td><td>学位课</td><td>己修</td>", b.Html);
+		Assert.Contains("window.open('/out/pyjhxx.dbf')", b.Post(new(), "$lnkToExcel"));
+	}
+
+	[Fact]
+	public void StudentPlanShowsTheStudentsCourses()
+	{
+		PlannedCourse("JB");
+		var b = Admin();
+		b.Get("Scheduling/pyjhcx_yxms.aspx?id=JBX1&returnUrl=pyjhdc.aspx");
+		Assert.Contains("<span id=\"lblxm\">计甲</span>", b.Html);
+		Assert.Contains("<td>学位课</td><td>JBK</td><td>计课</td><td>2.0</td><td>36</td><td>1</td>", b.Html);
+		Assert.DoesNotContain("非学位课", b.Html);
+	}
+
+	[Fact]
+	public void PlanExportListsTheStudentsWithPlansOfTheCollegeAndExportsTheirCourses()
+	{
+		PlannedCourse("JC");
+		var b = Admin();
+		Assert.Contains("<a href=\"Scheduling/pyjhdc.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/pyjhdc.aspx");
+		b.Post(new() { ["drpyx"] = "JC1" }, "cmdQuery.x");
+		Assert.Contains(">计甲</a></td><td>男</td><td>计类别</td><td>计学院</td>", b.Html);
+		Assert.DoesNotContain(">计乙</a>", b.Html);
+		Assert.Contains("window.open('/out/pyjhxxb.dbf')", b.Post(new(), "$lnkToExcel"));
+	}
+
+	[Fact]
+	public void PlanReviewQueryListsTheStudentsNotYetOrAlreadyReviewed()
+	{
+		PlannedCourse("JD");
+		var b = Admin();
+		Assert.Contains("<a href=\"Scheduling/pyjhshcx.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/pyjhshcx.aspx");
+		b.Post(new() { ["drpyx"] = "JD2" }, "cmdQuery.x");
+		Assert.Contains("<td>JDX2</td><td>计乙</td><td>JDD</td><td>计导师</td><td>计二院</td><td>未审</td>", b.Html);
+		b.Post(new() { ["drpyx"] = "JD1", ["sh"] = "rdoysh" }, "$rdoysh");
+		Assert.Contains("<td>JDX1</td><td>计甲</td><td>JDD</td><td>计导师</td><td>计学院</td><td>已审</td><td>2026-10-01</td>", b.Html);
+		Assert.DoesNotContain("JDX2", b.Html);
+	}
+
+	[Fact]
+	public void SupervisorReviewsTheStudentsPlanAndTakesTheReviewBack()
+	{
+		Site.Sql("insert into xk_dsxx (dsbh, dsxm) values ('KAD', N'审导师') insert into jsbh_dsbh (jsbh, dsbh) values ('admin', 'KAD')");
+		Site.Sql("insert into xj (xh, xm, xb, nj, dsbh, status) values ('KAX1', N'审甲', N'男', '2026', 'KAD', '1'), ('KAX2', N'审乙', N'女', '2026', 'KAD9', '1') insert into py_pyjh (xh, kcbh) values ('KAX1', 'KAK')");
+		try
+		{
+			var b = Admin();
+			Assert.Contains("<a href=\"Scheduling/pyjh_dssh.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+			b.Get("Scheduling/pyjh_dssh.aspx");
+			Assert.Contains("<td>KAX1</td><td><a href=# ", b.Html);
+			Assert.Contains("pyjhcx_yxms.aspx?id=KAX1&amp;returnUrl=pyjh_dssh.aspx", b.Html);
+			Assert.DoesNotContain("KAX2", b.Html);
+			b.Post(new(), "$" + Regex.Match(b.Html, @"KAX1</td>.*?(dgData\$ctl\d+\$lnkSh)", RegexOptions.Singleline).Groups[1].Value);
+			Assert.DoesNotContain("<td>KAX1</td>", b.Html);
+			b.Post(new() { ["sh"] = "rdoys" }, "$rdoys");
+			Assert.Contains("<td>KAX1</td>", b.Html);
+			b.Get("Scheduling/pyjhshcx.aspx");
+			Assert.Contains("<td>KAX1</td>", b.Post(new() { ["sh"] = "rdoysh" }, "$rdoysh"));
+			b.Get("Scheduling/pyjh_dssh.aspx");
+			b.Post(new(), "$" + Regex.Match(b.Html, @"KAX1</td>.*?(dgData\$ctl\d+\$lnkQx)", RegexOptions.Singleline).Groups[1].Value);
+			Assert.DoesNotContain("<td>KAX1</td>", b.Html);
+		}
+		finally { Site.Sql("delete from jsbh_dsbh where jsbh='admin'"); }
+	}
+}
