@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>small-modules: zxdkInfo (its date box takes and returns a date); 宿舍管理: 宿舍楼维护(dmwh_ssl), 宿舍信息维护(ssxxwh, ssxxwhedit), 学生宿舍分配(StudentDormAssign), 宿舍已分配学生(StudentDormAssignedList), 学生住宿查询(StudentDormSearch); 学科专业查询: 学科门类(xkmlSearch), 一级学科(yjxkSearch), 二级学科(ejxksearch), 学历硕士专业(xlszySearch), 专业学位专业(fxlszySearch1), 专业学位类别(gclySearch); 学生创业管理(xscygl, xscyglInfo, xscyglcyInfo), 学生社团管理(xsstgl, xsstglinfo, xsstglcyInfo); 党建: 党支部维护(dzblist, dzbadd), 党支部学生分配(dzb_xhadd), 学生党团信息录入(xsdtxxlrlist, xsdtxxlredit); 助学贷款: 助学贷款审核(LoanAuditPage, studentInfo_zxdk), 助学贷款汇总(zxdkhz, zxdkhzprint); 注册: 学生注册控制(xsxqzckz), 院系批量注册(xsyxplzc), 学生注册审核(xszcsh_xls), 学生注册名单(xszcmdcx); 财务: 欠费名单导入(ArrearsImportPage), 助学金导入(GrantImport), 学籍异动审核(StatusChangeReview).</summary>
+/// <summary>small-modules: zxdkInfo (its date box takes and returns a date); 宿舍管理: 宿舍楼维护(dmwh_ssl), 宿舍信息维护(ssxxwh, ssxxwhedit), 学生宿舍分配(StudentDormAssign), 宿舍已分配学生(StudentDormAssignedList), 学生住宿查询(StudentDormSearch); 学科专业查询: 学科门类(xkmlSearch), 一级学科(yjxkSearch), 二级学科(ejxksearch), 学历硕士专业(xlszySearch), 专业学位专业(fxlszySearch1), 专业学位类别(gclySearch); 学生创业管理(xscygl, xscyglInfo, xscyglcyInfo), 学生社团管理(xsstgl, xsstglinfo, xsstglcyInfo); 党建: 党支部维护(dzblist, dzbadd), 党支部学生分配(dzb_xhadd), 学生党团信息录入(xsdtxxlrlist, xsdtxxlredit); 助学贷款: 助学贷款审核(LoanAuditPage, studentInfo_zxdk), 助学贷款汇总(zxdkhz, zxdkhzprint); 注册: 学生注册控制(xsxqzckz), 院系批量注册(xsyxplzc), 学生注册审核(xszcsh_xls), 学生注册名单(xszcmdcx); 财务: 欠费名单导入(ArrearsImportPage), 助学金导入(GrantImport), 学籍异动审核(StatusChangeReview); 学生论文与科技成果的打印(PublishedPaperRegistrationPrint, StudentTechEntryPrint, 由学位管理的登记页打开); 本科教务编码对照(bklpxx).</summary>
 [Collection("site")]
 public class SmallModulesTests
 {
@@ -452,5 +452,48 @@ public class SmallModulesTests
 		b.Post(new() { ["sh"] = "rdosh1" }, "$rdosh1");
 		Assert.Contains("value=\"同意\"", b.Html);
 		Site.Sql("delete xj_xjyd where xh='YD901'; delete xj where xh='YD901'; delete dm_xjyd where ydlbm='9Y1'");
+	}
+
+	[Fact]
+	public void AStudentsPapersAndAwardsArePrinted()
+	{
+		Site.Sql(@"insert into xj (xh, xm) values ('PR901', N'印甲'), ('PR902', N'印乙');
+			insert into dm_lwfblb (fblbm, fblb) values ('P9', N'核心期刊');
+			insert into xw_lwcg (xh, lwmc, kwm, fbnb) values ('PR901', N'印甲论文', N'学报', 'P9'), ('PR902', N'印乙论文', N'学报', 'P9');
+			insert into xw_lwcghjqk (xh, hjsj, cgmc, sfhzl) values ('PR901', '2026-06-01', N'印甲成果', '1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Pyxx/Personal/PublishedPaperRegistrationPrint.aspx?xh=PR901");
+		Assert.Contains("lblxm\">印甲</span>", b.Html);
+		Assert.Contains("<td>印甲论文</td><td>学报</td>", b.Html);
+		Assert.Contains("<td>核心期刊</td>", b.Html);
+		Assert.DoesNotContain("印乙论文", b.Html);
+		b.Get("Pyxx/Personal/StudentTechEntryPrint.aspx?xh=PR901");
+		Assert.Contains("<td>印甲成果</td><td>2026-06-01</td>", b.Html);
+		Assert.Contains("<td>是</td>", b.Html);
+		Site.Sql("delete xw_lwcghjqk where xh like 'PR90%'; delete xw_lwcg where xh like 'PR90%'; delete dm_lwfblb where fblbm='P9'; delete xj where xh like 'PR90%'");
+	}
+
+	[Fact]
+	public void UndergraduateCodesAreMappedAndExported()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('B91', N'对照一院'), ('B92', N'对照二院'); insert into py_kc (kcbh, kcmc, yxsh) values ('BK91', N'对照课', 'B91')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"pyglab/bklpxx.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("pyglab/bklpxx.aspx");	// 打开时把新的院系、教师、教室加入对照表
+		Assert.Contains("alert('请选择对照类型！')", b.Post(new(), "cmdQuery.x"));
+		b.Post(new() { ["drplx"] = "yx" }, "$drplx");
+		b.Post(new() { ["lr"] = "rdowlr" }, "$rdowlr");
+		Assert.Contains("<td>B91</td><td>对照一院</td>", b.Html);
+		var box = Regex.Match(b.Html, "<td>B91</td><td>对照一院</td><td><input type=\"text\" name=\"([^\"]*txtbkdm)\"").Groups[1].Value;
+		Assert.Contains("alert('保存成功！')", b.Post(new() { [box] = "U01" }, "$Linkbutton2"));
+		b.Post(new() { ["lr"] = "rdoylr" }, "$rdoylr");
+		Assert.Contains("value=\"U01\"", b.Html);
+		Assert.DoesNotContain("B92", b.Html);	// 未录入本科编码的不在已录入中
+		Assert.Contains("alert('请选择导出类型！')", b.Post(new(), "$lnkToExcel"));
+		Assert.Contains("/out/kcxx.dbf", b.Post(new() { ["lx"] = "kcxx" }, "$lnkToExcel"));
+		Assert.Contains("U01", System.Text.Encoding.Latin1.GetString(b.Http.GetByteArrayAsync(Site.Root + "out/kcxx.dbf").Result));	// 课程的院系用本科编码
+		Site.Sql("delete py_bklpdzb where yjsdm in ('B91', 'B92'); delete py_kc where kcbh='BK91'; delete py_xs where xsbh in ('B91', 'B92')");
 	}
 }
