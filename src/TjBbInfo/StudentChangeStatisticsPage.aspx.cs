@@ -10,7 +10,6 @@ using System.Web.UI.HtmlControls;
 using Nsoft;
 using Nsoft.Common;
 using GmisData;
-using Nsoft.GmisBase;
 
 namespace Gmis.TjBbInfo
 {

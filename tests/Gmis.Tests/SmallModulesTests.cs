@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>small-modules: zxdkInfo (its date box takes and returns a date); 宿舍管理: 宿舍楼维护(dmwh_ssl), 宿舍信息维护(ssxxwh, ssxxwhedit), 学生宿舍分配(StudentDormAssign), 宿舍已分配学生(StudentDormAssignedList), 学生住宿查询(StudentDormSearch); 学科专业查询: 学科门类(xkmlSearch), 一级学科(yjxkSearch), 二级学科(ejxksearch), 学历硕士专业(xlszySearch), 专业学位专业(fxlszySearch1), 专业学位类别(gclySearch); 学生创业管理(xscygl, xscyglInfo, xscyglcyInfo), 学生社团管理(xsstgl, xsstglinfo, xsstglcyInfo); 党建: 党支部维护(dzblist, dzbadd), 党支部学生分配(dzb_xhadd), 学生党团信息录入(xsdtxxlrlist, xsdtxxlredit); 助学贷款: 助学贷款审核(LoanAuditPage, studentInfo_zxdk), 助学贷款汇总(zxdkhz, zxdkhzprint); 注册: 学生注册控制(xsxqzckz), 院系批量注册(xsyxplzc), 学生注册审核(xszcsh_xls), 学生注册名单(xszcmdcx); 财务: 欠费名单导入(ArrearsImportPage), 助学金导入(GrantImport), 学籍异动审核(StatusChangeReview); 学生论文与科技成果的打印(PublishedPaperRegistrationPrint, StudentTechEntryPrint, 由学位管理的登记页打开); 本科教务编码对照(bklpxx).</summary>
+/// <summary>small-modules: zxdkInfo (its date box takes and returns a date); 宿舍管理: 宿舍楼维护(dmwh_ssl), 宿舍信息维护(ssxxwh, ssxxwhedit), 学生宿舍分配(StudentDormAssign), 宿舍已分配学生(StudentDormAssignedList), 学生住宿查询(StudentDormSearch); 学科专业查询: 学科门类(xkmlSearch), 一级学科(yjxkSearch), 二级学科(ejxksearch), 学历硕士专业(xlszySearch), 专业学位专业(fxlszySearch1), 专业学位类别(gclySearch); 学生创业管理(xscygl, xscyglInfo, xscyglcyInfo), 学生社团管理(xsstgl, xsstglinfo, xsstglcyInfo); 党建: 党支部维护(dzblist, dzbadd), 党支部学生分配(dzb_xhadd), 学生党团信息录入(xsdtxxlrlist, xsdtxxlredit); 助学贷款: 助学贷款审核(LoanAuditPage, studentInfo_zxdk), 助学贷款汇总(zxdkhz, zxdkhzprint); 注册: 学生注册控制(xsxqzckz), 院系批量注册(xsyxplzc), 学生注册审核(xszcsh_xls), 学生注册名单(xszcmdcx); 财务: 欠费名单导入(ArrearsImportPage), 助学金导入(GrantImport), 学籍异动审核(StatusChangeReview); 学生论文与科技成果的打印(PublishedPaperRegistrationPrint, StudentTechEntryPrint, 由学位管理的登记页打开); 本科教务编码对照(bklpxx); 统计: 研究生分专业学生数(GraduateMajorStudentCountPage), 研究生分培养类别统计(GraduateTrainingTypeStatsPage), 学生变动情况统计(StudentChangeStatisticsPage).</summary>
 [Collection("site")]
 public class SmallModulesTests
 {
@@ -495,5 +495,30 @@ public class SmallModulesTests
 		Assert.Contains("/out/kcxx.dbf", b.Post(new() { ["lx"] = "kcxx" }, "$lnkToExcel"));
 		Assert.Contains("U01", System.Text.Encoding.Latin1.GetString(b.Http.GetByteArrayAsync(Site.Root + "out/kcxx.dbf").Result));	// 课程的院系用本科编码
 		Site.Sql("delete py_bklpdzb where yjsdm in ('B91', 'B92'); delete py_kc where kcbh='BK91'; delete py_xs where xsbh in ('B91', 'B92')");
+	}
+
+	[Fact]
+	public void StudentsAreCountedByMajorTrainingTypeAndChange()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('T91', N'统计院'); insert into py_zy (zydm, mc) values ('TZ91', N'统计专业');
+			insert into dm_xslb (xslbm, xslb) values ('T9', N'统计类别'); insert into dm_xjyd (ydlbm, ydlb) values ('T9Y', N'统计异动');
+			insert into xj (xh, xm, nj, yxsh, zydm, xsfl, xslb, status) values ('TJ901', N'统甲', '2191', 'T91', 'TZ91', '11', 'T9', '1'), ('TJ902', N'统乙', '2191', 'T91', 'TZ91', '12', 'T9', '1'), ('TJ903', N'统丙', '2191', 'T91', 'TZ91', '11', 'T9', '2');
+			insert into xj_xjyd (xh, ydm, ydrq) values ('TJ901', 'T9Y', '2191-03-01'), ('TJ902', 'T9Y', '2191-05-01'), ('TJ903', 'T9Y', '2190-05-01')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		var menu = b.Get("leftmenu.aspx?ma=11");
+		foreach (var page in new[] { "GraduateMajorStudentCountPage", "GraduateTrainingTypeStatsPage", "StudentChangeStatisticsPage" })
+			Assert.Contains("<a href=\"TjBbInfo/" + page + ".aspx\" target=\"main\">", menu);
+		b.Get("TjBbInfo/GraduateMajorStudentCountPage.aspx");
+		b.Post(new() { ["YearTextBox"] = "2191", ["StudentCategoryList"] = "1" }, "cmdQuery.x");
+		Assert.Contains("<td>统计院</td><td>统计专业</td><td>2</td>", b.Html);	// 在校的两个学历研究生
+		Assert.Contains("研究生分专业学生数.csv", b.Post(new() { ["YearTextBox"] = "2191" }, "$lnkToExcel"));
+		b.Get("TjBbInfo/GraduateTrainingTypeStatsPage.aspx");
+		b.Post(new() { ["GradeList"] = "2191" }, "cmdQuery.x");
+		Assert.Contains("<td>统计类别</td><td>2</td>", b.Html);
+		b.Get("TjBbInfo/StudentChangeStatisticsPage.aspx");
+		b.Post(new() { ["YearTextBox"] = "2191" }, "cmdQuery.x");
+		Assert.Contains("<td>统计异动</td><td>2</td>", b.Html);
+		Site.Sql("delete xj_xjyd where xh like 'TJ90%'; delete xj where xh like 'TJ90%'; delete dm_xjyd where ydlbm='T9Y'; delete dm_xslb where xslbm='T9'; delete py_zy where zydm='TZ91'; delete py_xs where xsbh='T91'");
 	}
 }
