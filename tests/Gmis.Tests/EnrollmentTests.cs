@@ -7,7 +7,9 @@ namespace Gmis.Tests;
 /// dskyInfo1 and dskyInfoBs1 (基本情况), dskyInfo11 (导师简历), dskyInfo2 (近三年科研情况汇总), the grids dskyInfo3 (主要学历与工作经历), dskyInfo4 (发表论文情况),
 /// dskyInfo6 (成果获奖情况), dskyInfo7 (主持指导工程情况), dskyInfo8 (目前承担项目), dskyInfo9 (主讲课程), dskyInfo10 (协作人员);
 /// 博导的 dskyInfoBs3 (主要研究方向), dskyInfoBs4 (近五年科研情况汇总) and the grids dskyInfoBs2, 5, 7, 8, 9, 10, 11, 12, 13, 14;
-/// yjsdsxxwh (导师信息维护), yjsdsxxSearch (导师信息查询), GraduateTutorMaintenance (导师在职维护), yjsdsfc (导师风采, ?id=).</summary>
+/// yjsdsxxwh (导师信息维护), yjsdsxxSearch (导师信息查询), GraduateTutorMaintenance (导师在职维护), yjsdsfc (导师风采, ?id=),
+/// dsyz (导师延招), dsyzsearch (导师延招查询), dstz (导师停招) with dstz_kxxPrint (停招通知打印),
+/// rkjs (研究生处教师信息) with rkjsedit, jsbh_dsbh_wh (教师对应导师编号), wsdwjbxx (外审单位信息维护).</summary>
 [Collection("site")]
 public class EnrollmentTests
 {
@@ -359,5 +361,144 @@ public class EnrollmentTests
 			Assert.DoesNotContain("YQ硕论文", b.Html);
 		}
 		finally { Site.Sql("delete from xk_dsxx where dsbh = 'YQ06' delete from xk_ssdssqb_fblwqk where userid = 'YQ06' delete from xk_bsdssqb_fblwqk where userid = 'YQ06' delete from xk_ssdssqb_mqcdxm where userid = 'YQ06'"); }
+	}
+
+	[Fact]
+	public void ExtensionIsRecordedAndFoundByDate()
+	{
+		Supervisors();
+		Site.Sql("insert into xk_dsxx (dsbh, dsxm, xbm, yxsh, sftz) values ('YQ07', N'YQ延招', '1', 'YQ2', '1')");
+		try
+		{
+			var b = Admin();
+			Assert.Contains("<a href=\"Enrollment/dsyz.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=18"));
+			b.Get("Enrollment/dsyz.aspx");
+			b.Post(new() { ["drpyx"] = "YQ2", ["txtdsinfo"] = "延招" }, "cmdQuery.x");
+			Assert.Contains("<td>YQ07</td><td>YQ延招</td><td>男</td>", b.Html);
+			Click(b, "lnkYz", new() { ["txtyzcs"] = "2" });
+			Assert.Contains("延招日期不可以为空!", b.Html);
+			Click(b, "lnkYz", new() { ["txtyzcs"] = "2", ["txtyzrq"] = "2031-05-06" });
+			Assert.Contains("操作成功!", b.Html);
+			Assert.Contains("value=\"2031-05-06\"", b.Html);
+			b.Get("Enrollment/dsyzsearch.aspx");
+			b.Post(new() { ["txtbsj"] = "2031-05-01", ["txtesj"] = "2031-05-31" }, "cmdQuery.x");
+			Assert.Contains("<td>YQ07</td><td>YQ延招</td><td>男</td><td>&nbsp;</td><td>&nbsp;</td><td>2</td><td>2031-05-06</td>", b.Html);
+			b.Post(new() { ["txtbsj"] = "2031-06-01", ["txtesj"] = "2031-06-30" }, "cmdQuery.x");
+			Assert.DoesNotContain("YQ延招", b.Html);
+		}
+		finally { Site.Sql("delete from xk_dsxx where dsbh = 'YQ07'"); }
+	}
+
+	[Fact]
+	public void StopIsRecordedCancelledAndItsNoticePrinted()
+	{
+		Supervisors();
+		Site.Sql("insert into xk_dsxx (dsbh, dsxm, yxsh) values ('YQ08', N'YQ停招', 'YQ2')");
+		try
+		{
+			var b = Admin();
+			Assert.Contains("<a href=\"Enrollment/dstz.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=18"));
+			b.Get("Enrollment/dstz.aspx");
+			b.Post(new() { ["drpyx"] = "YQ2", ["txtdsinfo"] = "YQ08" }, "cmdQuery.x");
+			Click(b, "lnkTz");
+			Assert.Contains("停招日期不可以为空!", b.Html);
+			Click(b, "lnkTz", new() { ["txttzrq"] = "2032-07-01" });
+			Assert.Contains("操作成功!", b.Html);
+			Assert.DoesNotContain("YQ停招", b.Html);	// 未停招的才列出
+			b.Post(new() { ["tz"] = "rdoytz" }, "$rdoytz");
+			Assert.Contains("<td>YQ08</td><td>YQ停招</td><td>&nbsp;</td><td>&nbsp;</td><td>&nbsp;</td><td>2032-07-01</td>", b.Html);
+			Assert.Contains("请选择要打印的导师信息!", b.Post(new(), "$Linkbutton1"));
+			Assert.Contains("window.open('dstz_kxxPrint.aspx'", b.Post(new() { ["chkSel"] = "on" }, "$Linkbutton1"));
+			b.Get("Enrollment/dstz_kxxPrint.aspx");
+			Assert.Contains("cWeb.SetCellString(2,4,0,'YQ停招');  cWeb.SetCellString(7,11,0,'2032年');", b.Html);
+			b.Get("Enrollment/dstz.aspx");
+			b.Post(new() { ["tz"] = "rdoytz" }, "$rdoytz");
+			b.Post(new() { ["drpyx"] = "YQ2", ["txtdsinfo"] = "YQ08" }, "cmdQuery.x");
+			Click(b, "lnkQx");
+			Assert.Contains("取消成功!", b.Html);
+			Assert.DoesNotContain("YQ停招", b.Html);
+		}
+		finally { Site.Sql("delete from xk_dsxx where dsbh = 'YQ08'"); }
+	}
+
+	[Fact]
+	public void OfficeTeachersAreAddedEditedExportedAndDeleted()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) select '990', N'研究生处' where not exists (select * from py_xs where xsbh = '990') insert into dm_zyjszw (zyjszwm, zyjszw) values ('YQ', N'YQ研究员')");
+		try
+		{
+			var b = Admin();
+			Assert.Contains("<a href=\"Enrollment/rkjs.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=18"));
+			b.Get("Enrollment/rkjs.aspx");
+			b.Post(new(), "$cmdAdd");
+			Assert.EndsWith("rkjsedit.aspx", b.Url.AbsolutePath);
+			b.Post(new() { ["TeacherCodeBox"] = "YQT1", ["TeacherNameBox"] = "YQ教师", ["GenderDrop"] = "2", ["BirthDateBox"] = "1980-02-03", ["drossyx"] = "990", ["TitleDrop"] = "YQ" }, "$cmdAdd");
+			Assert.EndsWith("rkjs.aspx", b.Url.AbsolutePath);
+			b.Post(new() { ["drpyx"] = "990", ["txtSearch"] = "YQT" }, "cmdQuery.x");
+			Assert.Contains("(共:1人)", b.Html);
+			Assert.Contains("<td>YQT1</td><td>YQ教师</td><td>2</td><td>1980/02/03</td><td>研究生处</td><td>&nbsp;</td><td>YQ研究员</td>", b.Html);
+			Assert.Contains(".csv", b.Post(new(), "$lnkToExcel"));
+			b.Get("Enrollment/rkjsedit.aspx?jsbh=YQT1");
+			Assert.Contains("value=\"1980-02-03\"", b.Html);
+			b.Post(new() { ["TeacherNameBox"] = "YQ改名" }, "$cmdAdd");
+			b.Post(new() { ["drpyx"] = "990", ["txtSearch"] = "YQT" }, "cmdQuery.x");
+			Assert.Contains("<td>YQ改名</td>", b.Html);
+			Click(b, "LinkButton1");
+			Assert.Contains("(共:0人)", b.Html);
+		}
+		finally { Site.Sql("delete from py_rkjs where jsbh = 'YQT1' delete from dm_zyjszw where zyjszwm = 'YQ'"); }
+	}
+
+	[Fact]
+	public void TeacherGetsTheSupervisorNumberOfTheSameName()
+	{
+		Supervisors();
+		Site.Sql("insert into py_rkjs (jsbh, jsxm, yxsh) values ('YQT2', N'YQ甲', 'YQ1')");
+		try
+		{
+			var b = Admin();
+			Assert.Contains("<a href=\"Enrollment/jsbh_dsbh_wh.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=18"));
+			b.Get("Enrollment/jsbh_dsbh_wh.aspx");
+			b.Post(new() { ["drpyx"] = "YQ1", ["txtSearch"] = "YQT2" }, "cmdQuery.x");
+			Assert.Contains("(共:1人)", b.Html);
+			Click(b, "lnkSave", new() { ["txtdsbh"] = "YQ99" });
+			Assert.Contains("请输入正确的导师编号!", b.Html);
+			Click(b, "lnkSave", new() { ["txtdsbh"] = "YQ02" });	// YQ乙: 姓名不同
+			Assert.Contains("的导师姓名不同", b.Html);
+			Click(b, "lnkSave", new() { ["txtdsbh"] = "YQ01" });
+			Assert.Contains("保存成功!", b.Html);
+			Assert.Contains("<td>YQ甲</td><td><a id=", b.Html);	// 导师姓名
+			Assert.Contains("value=\"YQ01\"", b.Html);
+		}
+		finally { Site.Sql("delete from py_rkjs where jsbh = 'YQT2' delete from jsbh_dsbh where jsbh = 'YQT2'"); }
+	}
+
+	[Fact]
+	public void ReviewUnitsAreAddedEditedRepricedAndDeleted()
+	{
+		try
+		{
+			var b = Admin();
+			Assert.Contains("<a href=\"Enrollment/wsdwjbxx.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+			b.Get("Enrollment/wsdwjbxx.aspx");
+			var unit = new Dictionary<string, string> { ["txtdwdm"] = "YQW1", ["txtdwmc"] = "YQ大学", ["txtyzbm"] = "100000", ["txtskrxm"] = "YQ收", ["txtskrdz"] = "YQ路", ["txtpsfbz"] = "x", ["txtglfbz"] = "50" };
+			Click(b, "lnkAdd", unit);
+			Assert.Contains("评审费,管理费请输入正确的数值!", b.Html);
+			Click(b, "lnkAdd", new(unit) { ["txtpsfbz"] = "300" });
+			b.Post(new() { ["txtdw"] = "YQW" }, "Image2.x");
+			Assert.Contains("信息共：(1条)", b.Html);
+			Assert.Contains(">YQW1</span></td><td>YQ大学</td><td>100000</td><td>YQ收</td><td>YQ路</td><td>300</td><td>50</td>", b.Html);
+			Click(b, "lnkAdd", new(unit) { ["txtpsfbz"] = "300" });
+			Assert.Contains("外审单位代码不可重复", b.Html);
+			Click(b, "lnkEdit");
+			Click(b, "lnkUpdate", new() { ["txtdwdm1"] = "YQW2", ["txtdwmc1"] = "YQ学院" });
+			Assert.Contains(">YQW2</span></td><td>YQ学院</td>", b.Html);
+			b.Post(new() { ["txtpsf"] = "400", ["txtglf"] = "60" }, "cmdUpDate");
+			Assert.Contains("更新成功！", b.Html);
+			Assert.Contains("<td>400</td><td>60</td>", b.Html);
+			Click(b, "LinkButton1");
+			Assert.Contains("信息共：(0条)", b.Html);
+		}
+		finally { Site.Sql("delete from xk_wsdwjbxx where dwdm like 'YQW%'"); }
 	}
 }

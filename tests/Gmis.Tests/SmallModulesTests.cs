@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>small-modules: zxdkInfo (its date box takes and returns a date); 宿舍管理: 宿舍楼维护(dmwh_ssl), 宿舍信息维护(ssxxwh, ssxxwhedit), 学生宿舍分配(StudentDormAssign), 宿舍已分配学生(StudentDormAssignedList), 学生住宿查询(StudentDormSearch); 学科专业查询: 学科门类(xkmlSearch), 一级学科(yjxkSearch), 二级学科(ejxksearch), 学历硕士专业(xlszySearch), 专业学位专业(fxlszySearch1), 专业学位类别(gclySearch); 学生创业管理(xscygl, xscyglInfo, xscyglcyInfo), 学生社团管理(xsstgl, xsstglinfo, xsstglcyInfo); 党建: 党支部维护(dzblist, dzbadd), 党支部学生分配(dzb_xhadd), 学生党团信息录入(xsdtxxlrlist, xsdtxxlredit); 助学贷款: 助学贷款审核(LoanAuditPage, studentInfo_zxdk), 助学贷款汇总(zxdkhz, zxdkhzprint); 注册: 学生注册控制(xsxqzckz), 院系批量注册(xsyxplzc), 学生注册审核(xszcsh_xls), 学生注册名单(xszcmdcx).</summary>
+/// <summary>small-modules: zxdkInfo (its date box takes and returns a date); 宿舍管理: 宿舍楼维护(dmwh_ssl), 宿舍信息维护(ssxxwh, ssxxwhedit), 学生宿舍分配(StudentDormAssign), 宿舍已分配学生(StudentDormAssignedList), 学生住宿查询(StudentDormSearch); 学科专业查询: 学科门类(xkmlSearch), 一级学科(yjxkSearch), 二级学科(ejxksearch), 学历硕士专业(xlszySearch), 专业学位专业(fxlszySearch1), 专业学位类别(gclySearch); 学生创业管理(xscygl, xscyglInfo, xscyglcyInfo), 学生社团管理(xsstgl, xsstglinfo, xsstglcyInfo); 党建: 党支部维护(dzblist, dzbadd), 党支部学生分配(dzb_xhadd), 学生党团信息录入(xsdtxxlrlist, xsdtxxlredit); 助学贷款: 助学贷款审核(LoanAuditPage, studentInfo_zxdk), 助学贷款汇总(zxdkhz, zxdkhzprint); 注册: 学生注册控制(xsxqzckz), 院系批量注册(xsyxplzc), 学生注册审核(xszcsh_xls), 学生注册名单(xszcmdcx); 财务: 欠费名单导入(ArrearsImportPage), 助学金导入(GrantImport), 学籍异动审核(StatusChangeReview); 学生论文与科技成果的打印(PublishedPaperRegistrationPrint, StudentTechEntryPrint, 由学位管理的登记页打开); 本科教务编码对照(bklpxx); 统计: 研究生分专业学生数(GraduateMajorStudentCountPage), 研究生分培养类别统计(GraduateTrainingTypeStatsPage), 学生变动情况统计(StudentChangeStatisticsPage).</summary>
 [Collection("site")]
 public class SmallModulesTests
 {
@@ -383,8 +383,10 @@ public class SmallModulesTests
 				Assert.Contains("<td>1</td><td>院系注册</td>", b.Html);	// 入学三个月: 第 1 注册学期
 		Grades1Tests.Check("exists (select * from xj where xh='9501' and zczt='1')");
 
+		var term = Regex.Match(b.Html, "id=\"lblterm\">([^<]*)<").Groups[1].Value;
 		b.Get("zcgl/xszcsh_xls.aspx");
-		b.Post(new() { ["drpyx"] = "Y95", ["drpnj"] = "2195", ["drpxq"] = "1" }, "cmdQuery.x");	// the current term (the list starts with the latest, maybe a test's)
+		var xq = Regex.Match(b.Html, "value=\"([^\"]*)\">" + term + "<").Groups[1].Value;	// 当前学期
+		b.Post(new() { ["drpxq"] = xq, ["drpyx"] = "Y95", ["drpnj"] = "2195" }, "cmdQuery.x");
 		Assert.Contains("(共:1人)", b.Html);
 		chk = Regex.Match(b.Html, "name=\"([^\"]*chkSel)\"").Groups[1].Value;
 		var bz = Regex.Match(b.Html, "name=\"([^\"]*txtbz)\"").Groups[1].Value;
@@ -404,5 +406,119 @@ public class SmallModulesTests
 		Assert.Contains("<td>&nbsp;</td><td>★</td><td>&nbsp;</td>", b.Html);	// 9502 第 2 学期正常注册
 		Assert.Contains("alert('开始学号大于结束学号,请查实!')", b.Post(new() { ["txtksxh"] = "9502", ["txtjsxh"] = "9501" }, "cmdQuery.x"));
 		Site.Sql("delete xj_xszcxx where xh like '950_'; delete xj where xh like '950_'; delete py_xs where xsbh='Y95'");
+	}
+
+	[Fact]
+	public void ArrearsAndGrantListsAreImportedShownAndCleared()
+	{
+		Site.Sql("insert into xj (xh, xm) values ('QF901', N'欠甲'), ('QF902', N'欠乙')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Finance/ArrearsImportPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=16"));
+		b.Get("Finance/ArrearsImportPage.aspx");
+		Assert.Contains("alert('请选择正确的ACCESS/EXCEL/DBF/XML文件!')", ScholarshipEnglishTests.Upload(b, "btnInsert", "qf.doc", "x"u8.ToArray()));
+		Assert.Contains("alert('导入成功')", ScholarshipEnglishTests.Upload(b, "btnInsert", "qf.xml", "<NewDataSet><r><xh>QF901</xh></r></NewDataSet>"u8.ToArray()));
+		Assert.Contains("<th>学号</th>", b.Html);
+		Assert.Contains("<td>QF901</td>", b.Html);
+		Grades1Tests.Check("exists (select * from xj where xh='QF901' and qfbj='1') and not exists (select * from xj where xh='QF902' and qfbj='1')");	// 名单上的学生记为欠费
+		b.Post(new(), "btnClear.x");
+		Assert.DoesNotContain("QF901", b.Html);
+
+		Assert.Contains("<a href=\"Finance/GrantImport.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=16"));
+		b.Get("Finance/GrantImport.aspx");
+		Assert.Contains("alert('请选择上传的数据文件!')", ScholarshipEnglishTests.Upload(b, "btnInsert", "zx.xml", new byte[0]));
+		Assert.Contains("alert('导入成功')", ScholarshipEnglishTests.Upload(b, "btnInsert", "zx.xml", "<NewDataSet><r><xh>QF902</xh><xm>欠乙</xm><je>600</je><sj>2026-10</sj></r></NewDataSet>"u8.ToArray()));
+		Assert.Contains("<td>QF902</td><td>欠乙</td><td>600</td><td>2026-10</td>", b.Html);
+		b.Post(new(), "btnClear.x");
+		Assert.DoesNotContain("QF902", b.Html);
+		Site.Sql("delete xj where xh like 'QF90%'");
+	}
+
+	[Fact]
+	public void StatusChangesAreReviewedWithAnOpinion()
+	{
+		Site.Sql(@"insert into dm_xjyd (ydlbm, ydlb) values ('9Y1', N'审核休学');
+			insert into xj (xh, xm) values ('YD901', N'异甲');
+			insert into xj_xjyd (xh, ydm, ydrq, ydyy) values ('YD901', '9Y1', '2026-10-08', N'生病')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Finance/StatusChangeReview.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=11"));
+		b.Get("Finance/StatusChangeReview.aspx");
+		b.Post(new() { ["dlistyd"] = "9Y1" }, "$dlistyd");
+		Assert.Contains("<td>YD901</td><td>异甲</td><td>&nbsp;</td><td>&nbsp;</td><td>审核休学</td><td>2026-10-08</td><td>生病</td>", b.Html);
+		var shnr = Regex.Match(b.Html, "name=\"([^\"]*txtshnr)\"").Groups[1].Value;
+		b.Post(new() { [shnr] = "同意" }, Cmd(b, "YD901", "linkSH"));
+		Assert.DoesNotContain("YD901", b.Html);	// 未审核的不再列出
+		b.Post(new() { ["sh"] = "rdosh1" }, "$rdosh1");
+		Assert.Contains("value=\"同意\"", b.Html);
+		Site.Sql("delete xj_xjyd where xh='YD901'; delete xj where xh='YD901'; delete dm_xjyd where ydlbm='9Y1'");
+	}
+
+	[Fact]
+	public void AStudentsPapersAndAwardsArePrinted()
+	{
+		Site.Sql(@"insert into xj (xh, xm) values ('PR901', N'印甲'), ('PR902', N'印乙');
+			insert into dm_lwfblb (fblbm, fblb) values ('P9', N'核心期刊');
+			insert into xw_lwcg (xh, lwmc, kwm, fbnb) values ('PR901', N'印甲论文', N'学报', 'P9'), ('PR902', N'印乙论文', N'学报', 'P9');
+			insert into xw_lwcghjqk (xh, hjsj, cgmc, sfhzl) values ('PR901', '2026-06-01', N'印甲成果', '1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Pyxx/Personal/PublishedPaperRegistrationPrint.aspx?xh=PR901");
+		Assert.Contains("lblxm\">印甲</span>", b.Html);
+		Assert.Contains("<td>印甲论文</td><td>学报</td>", b.Html);
+		Assert.Contains("<td>核心期刊</td>", b.Html);
+		Assert.DoesNotContain("印乙论文", b.Html);
+		b.Get("Pyxx/Personal/StudentTechEntryPrint.aspx?xh=PR901");
+		Assert.Contains("<td>印甲成果</td><td>2026-06-01</td>", b.Html);
+		Assert.Contains("<td>是</td>", b.Html);
+		Site.Sql("delete xw_lwcghjqk where xh like 'PR90%'; delete xw_lwcg where xh like 'PR90%'; delete dm_lwfblb where fblbm='P9'; delete xj where xh like 'PR90%'");
+	}
+
+	[Fact]
+	public void UndergraduateCodesAreMappedAndExported()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('B91', N'对照一院'), ('B92', N'对照二院'); insert into py_kc (kcbh, kcmc, yxsh) values ('BK91', N'对照课', 'B91')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"pyglab/bklpxx.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("pyglab/bklpxx.aspx");	// 打开时把新的院系、教师、教室加入对照表
+		Assert.Contains("alert('请选择对照类型！')", b.Post(new(), "cmdQuery.x"));
+		b.Post(new() { ["drplx"] = "yx" }, "$drplx");
+		b.Post(new() { ["lr"] = "rdowlr" }, "$rdowlr");
+		Assert.Contains("<td>B91</td><td>对照一院</td>", b.Html);
+		var box = Regex.Match(b.Html, "<td>B91</td><td>对照一院</td><td><input type=\"text\" name=\"([^\"]*txtbkdm)\"").Groups[1].Value;
+		Assert.Contains("alert('保存成功！')", b.Post(new() { [box] = "U01" }, "$Linkbutton2"));
+		b.Post(new() { ["lr"] = "rdoylr" }, "$rdoylr");
+		Assert.Contains("value=\"U01\"", b.Html);
+		Assert.DoesNotContain("B92", b.Html);	// 未录入本科编码的不在已录入中
+		Assert.Contains("alert('请选择导出类型！')", b.Post(new(), "$lnkToExcel"));
+		Assert.Contains("/out/kcxx.dbf", b.Post(new() { ["lx"] = "kcxx" }, "$lnkToExcel"));
+		Assert.Contains("U01", System.Text.Encoding.Latin1.GetString(b.Http.GetByteArrayAsync(Site.Root + "out/kcxx.dbf").Result));	// 课程的院系用本科编码
+		Site.Sql("delete py_bklpdzb where yjsdm in ('B91', 'B92'); delete py_kc where kcbh='BK91'; delete py_xs where xsbh in ('B91', 'B92')");
+	}
+
+	[Fact]
+	public void StudentsAreCountedByMajorTrainingTypeAndChange()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('T91', N'统计院'); insert into py_zy (zydm, mc) values ('TZ91', N'统计专业');
+			insert into dm_xslb (xslbm, xslb) values ('T9', N'统计类别'); insert into dm_xjyd (ydlbm, ydlb) values ('T9Y', N'统计异动');
+			insert into xj (xh, xm, nj, yxsh, zydm, xsfl, xslb, status) values ('TJ901', N'统甲', '2191', 'T91', 'TZ91', '11', 'T9', '1'), ('TJ902', N'统乙', '2191', 'T91', 'TZ91', '12', 'T9', '1'), ('TJ903', N'统丙', '2191', 'T91', 'TZ91', '11', 'T9', '2');
+			insert into xj_xjyd (xh, ydm, ydrq) values ('TJ901', 'T9Y', '2191-03-01'), ('TJ902', 'T9Y', '2191-05-01'), ('TJ903', 'T9Y', '2190-05-01')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		var menu = b.Get("leftmenu.aspx?ma=11");
+		foreach (var page in new[] { "GraduateMajorStudentCountPage", "GraduateTrainingTypeStatsPage", "StudentChangeStatisticsPage" })
+			Assert.Contains("<a href=\"TjBbInfo/" + page + ".aspx\" target=\"main\">", menu);
+		b.Get("TjBbInfo/GraduateMajorStudentCountPage.aspx");
+		b.Post(new() { ["YearTextBox"] = "2191", ["StudentCategoryList"] = "1" }, "cmdQuery.x");
+		Assert.Contains("<td>统计院</td><td>统计专业</td><td>2</td>", b.Html);	// 在校的两个学历研究生
+		Assert.Contains("研究生分专业学生数.csv", b.Post(new() { ["YearTextBox"] = "2191" }, "$lnkToExcel"));
+		b.Get("TjBbInfo/GraduateTrainingTypeStatsPage.aspx");
+		b.Post(new() { ["GradeList"] = "2191" }, "cmdQuery.x");
+		Assert.Contains("<td>统计类别</td><td>2</td>", b.Html);
+		b.Get("TjBbInfo/StudentChangeStatisticsPage.aspx");
+		b.Post(new() { ["YearTextBox"] = "2191" }, "cmdQuery.x");
+		Assert.Contains("<td>统计异动</td><td>2</td>", b.Html);
+		Site.Sql("delete xj_xjyd where xh like 'TJ90%'; delete xj where xh like 'TJ90%'; delete dm_xjyd where ydlbm='T9Y'; delete dm_xslb where xslbm='T9'; delete py_zy where zydm='TZ91'; delete py_xs where xsbh='T91'");
 	}
 }
