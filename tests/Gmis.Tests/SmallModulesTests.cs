@@ -384,7 +384,7 @@ public class SmallModulesTests
 		Grades1Tests.Check("exists (select * from xj where xh='9501' and zczt='1')");
 
 		b.Get("zcgl/xszcsh_xls.aspx");
-		b.Post(new() { ["drpyx"] = "Y95", ["drpnj"] = "2195" }, "cmdQuery.x");
+		b.Post(new() { ["drpxq"] = "1", ["drpyx"] = "Y95", ["drpnj"] = "2195" }, "cmdQuery.x");
 		Assert.Contains("(共:1人)", b.Html);
 		chk = Regex.Match(b.Html, "name=\"([^\"]*chkSel)\"").Groups[1].Value;
 		var bz = Regex.Match(b.Html, "name=\"([^\"]*txtbz)\"").Groups[1].Value;
