@@ -9,7 +9,7 @@ namespace Gmis.Tests;
 /// 博导的 dskyInfoBs3 (主要研究方向), dskyInfoBs4 (近五年科研情况汇总) and the grids dskyInfoBs2, 5, 7, 8, 9, 10, 11, 12, 13, 14;
 /// yjsdsxxwh (导师信息维护), yjsdsxxSearch (导师信息查询), GraduateTutorMaintenance (导师在职维护), yjsdsfc (导师风采, ?id=),
 /// dsyz (导师延招), dsyzsearch (导师延招查询), dstz (导师停招) with dstz_kxxPrint (停招通知打印),
-/// rkjs (研究生处教师信息) with rkjsedit, jsbh_dsbh_wh (教师对应导师编号), wsdwjbxx (外审单位信息维护).</summary>
+/// rkjs (研究生处教师信息) with rkjsedit, jsbh_dsbh_wh (教师对应导师编号), wsdwjbxx (外审单位信息维护), SupervisorStatistics (导师所带学生统计).</summary>
 [Collection("site")]
 public class EnrollmentTests
 {
@@ -500,5 +500,27 @@ public class EnrollmentTests
 			Assert.Contains("信息共：(0条)", b.Html);
 		}
 		finally { Site.Sql("delete from xk_wsdwjbxx where dwdm like 'YQW%'"); }
+	}
+
+	[Fact]
+	public void StatisticsCountTheStudentsOfEachSupervisor()
+	{
+		Supervisors();
+		Site.Sql("insert into xj (xh, xm, dsbh) values ('YQS1', N'YQ生一', 'YQ01'), ('YQS2', N'YQ生二', 'YQ01'), ('YQS3', N'YQ生三', 'YQ03')");
+		try
+		{
+			var b = Admin();
+			Assert.Contains("<a href=\"Enrollment/SupervisorStatistics.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=18"));
+			b.Get("Enrollment/SupervisorStatistics.aspx");
+			b.Post(new() { ["drossyx"] = "YQ1" }, "$drossyx");
+			Assert.Contains("<option value=\"YQ02\">YQ乙</option>", b.Html);	// 该院系的导师
+			b.Post(new() { ["SupervisorDropDown"] = "YQ01" }, "cmdQuery.x");
+			Assert.Contains("<td>YQ01</td><td>YQ甲</td><td>男</td><td>YQ一院</td><td>2</td>", b.Html);
+			Assert.DoesNotContain("YQ丙", b.Html);
+			b.Post(new() { ["SupervisorDropDown"] = "YQ02" }, "cmdQuery.x");
+			Assert.Contains("<td>YQ02</td><td>YQ乙</td><td>女</td><td>YQ一院</td><td>0</td>", b.Html);
+			Assert.DoesNotContain("<td>YQ01</td>", b.Html);
+		}
+		finally { Site.Sql("delete from xj where xh in ('YQS1', 'YQS2', 'YQS3')"); }
 	}
 }
