@@ -43,6 +43,14 @@ namespace LogicLayer
 		}
 
 		/// <summary>
+		/// 一级学科名称(xk_yjxk); 无此学科时为空串
+		/// </summary>
+		public static string GetYjxk(string xkdm)
+		{
+			return Name("select xkmc from xk_yjxk where xkdm=@dm", xkdm);
+		}
+
+		/// <summary>
 		/// 门类名称(xk_ml); 无此门类时为空串
 		/// </summary>
 		public static string GetML(string mldm)

@@ -9,7 +9,7 @@ namespace Gmis.Tests;
 /// 博导的 dskyInfoBs3 (主要研究方向), dskyInfoBs4 (近五年科研情况汇总) and the grids dskyInfoBs2, 5, 7, 8, 9, 10, 11, 12, 13, 14;
 /// yjsdsxxwh (导师信息维护), yjsdsxxSearch (导师信息查询), GraduateTutorMaintenance (导师在职维护), yjsdsfc (导师风采, ?id=),
 /// dsyz (导师延招), dsyzsearch (导师延招查询), dstz (导师停招) with dstz_kxxPrint (停招通知打印),
-/// rkjs (研究生处教师信息) with rkjsedit, jsbh_dsbh_wh (教师对应导师编号), wsdwjbxx (外审单位信息维护), SupervisorStatistics (导师所带学生统计).</summary>
+/// rkjs (研究生处教师信息) with rkjsedit, jsbh_dsbh_wh (教师对应导师编号), wsdwjbxx (外审单位信息维护), SupervisorStatistics (导师所带学生统计), SupervisorFundingSettings (导师经费标准设置).</summary>
 [Collection("site")]
 public class EnrollmentTests
 {
@@ -522,5 +522,29 @@ public class EnrollmentTests
 			Assert.DoesNotContain("<td>YQ01</td>", b.Html);
 		}
 		finally { Site.Sql("delete from xj where xh in ('YQS1', 'YQS2', 'YQS3')"); }
+	}
+
+	[Fact]
+	public void FundingStandardsAreSeededPerDisciplineAndSaved()
+	{
+		Site.Sql("insert into xk_yjxk (xkdm, xkmc) values ('Y812', N'YQ学科') insert into py_zy (zydm, mc, jwzydm) values ('YQZ9', N'YQ学科专业', 'Y81201')");
+		try
+		{
+			var b = Admin();
+			Assert.Contains("<a href=\"Enrollment/SupervisorFundingSettings.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=18"));
+			b.Get("Enrollment/SupervisorFundingSettings.aspx");
+			b.Post(new() { ["DisciplineDropDown"] = "Y812" }, "$DisciplineDropDown");
+			Assert.Contains("(共:2条记录)", b.Html);	// 硕士、博士各一行
+			Assert.Contains("<td>Y812</td><td>2</td>", b.Html);
+			Assert.Contains("<td>Y812</td><td>9</td>", b.Html);
+			var names = Regex.Matches(b.Html, "name=\"([^\"]*\\$(jfbz|jfbzw|qjjfbz))\"").Select(m => m.Groups[1].Value).ToArray();
+			b.Post(new() { [names[0]] = "1500", [names[3]] = "abc" }, "$Linkbutton2");
+			Assert.Contains("保存出错!错误信息:YQ学科博士计划内经费标准输入数值不合法!", b.Html);
+			b.Post(new() { [names[0]] = "1500", [names[3]] = "3000", [names[5]] = "800" }, "$Linkbutton2");
+			Assert.Contains("保存成功", b.Html);
+			Assert.Contains("value=\"1500.00\"", b.Html);
+			Assert.Contains("value=\"800.00\"", b.Html);
+		}
+		finally { Site.Sql("delete from py_dsjfbz where yjxkdm = 'Y812' delete from xk_yjxk where xkdm = 'Y812' delete from py_zy where zydm = 'YQZ9'"); }
 	}
 }
