@@ -8,8 +8,6 @@ using System.Web.UI.HtmlControls;
 using GmisData;
 
 using Nsoft.Common;
-using Nsoft.BLL.Module.XGGL;
-using Nsoft.BLL.Module.XJGL;
 
 namespace Gmis.Scheduling
 {
@@ -270,7 +268,7 @@ namespace Gmis.Scheduling
             BindData();
             // BindData runs first so dgData1 holds the full, unpaged view before its columns are
             // exported.
-            Response.Write(Nsoft.Common.PageCtrl.ExportDvToCsvFile(this, dgData1, 0, dgData1.Columns.Count - 1, "选修名单统计"));
+            Response.Write(PageCtrl.ExportDvToCsvFile(this, dgData1, 0, dgData1.Columns.Count - 1, "选修名单统计"));
 
         }
 

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scheduling-4: Scheduling pages (本院系学生选外院课程统计 wyxktj/wyxktj_mx, 外院系学生选本院课程统计 wyxbyxktj/wyxbyxktj_mx, 培养业务费标准维护 py_ywfbzwh, 导师培养业务费统计 py_ywfbztj/py_ywfbztjdy, 学位点培养业务费统计 py_xwdywfbztj/py_xwdbztjdy, 硕士培养方案 pyfa_xls, 专业学位培养方案 pyfa_zyxws, 培养方案 pyfa_edit, 培养方案课程安排 pyfa_editkc, 培养方案查询 pyfasearch, 培养方案打印 pyfa_searchprint, pyfaprint, 培养方案调入 pyfa_intopyfa, 培养计划选课人数 pyjhcx/pyjhcx_mx, 学生培养计划 pyjhcx_yxms, 培养计划导出 pyjhdc, 培养计划审核查询 pyjhshcx, 培养计划导师审核 pyjh_dssh, 学历硕士培养计划 pyjh_xlss, 学历博士培养计划 pyjh_xlbs, 专业学位班级培养计划 pyjhzd_zyxws, 社会实践院系审核 shsjshlist, 社会实践导师审核 shsjshlist_dssh/shsjsh_ds, 教学实践审核 sjhd, 实践环节考核表 sjhdkhPrint, 文献阅读考核表 wxydkhPrint, ...).</summary>
+/// <summary>scheduling-4: Scheduling pages (本院系学生选外院课程统计 wyxktj/wyxktj_mx, 外院系学生选本院课程统计 wyxbyxktj/wyxbyxktj_mx, 培养业务费标准维护 py_ywfbzwh, 导师培养业务费统计 py_ywfbztj/py_ywfbztjdy, 学位点培养业务费统计 py_xwdywfbztj/py_xwdbztjdy, 硕士培养方案 pyfa_xls, 专业学位培养方案 pyfa_zyxws, 培养方案 pyfa_edit, 培养方案课程安排 pyfa_editkc, 培养方案查询 pyfasearch, 培养方案打印 pyfa_searchprint, pyfaprint, 培养方案调入 pyfa_intopyfa, 培养计划选课人数 pyjhcx/pyjhcx_mx, 学生培养计划 pyjhcx_yxms, 培养计划导出 pyjhdc, 培养计划审核查询 pyjhshcx, 培养计划导师审核 pyjh_dssh, 学历硕士培养计划 pyjh_xlss, 学历博士培养计划 pyjh_xlbs, 专业学位班级培养计划 pyjhzd_zyxws, 社会实践院系审核 shsjshlist, 社会实践导师审核 shsjshlist_dssh/shsjsh_ds, 教学实践审核 sjhd, 实践环节考核表 sjhdkhPrint, 文献阅读考核表 wxydkhPrint, 上课名单查询 skmdsearch/skmdsearchprint, ...).</summary>
 [Collection("site")]
 public class Scheduling4Tests
 {
@@ -480,5 +480,31 @@ public class Scheduling4Tests
 		b.Get("Scheduling/wxydkhPrint.aspx?xh=SHB01");
 		foreach (var c in new[] { "(3,4,0,'印甲')", "(17,4,0,'3')", "(3,6,0,'课题甲')", "(13,6,0,'良好')", "(2,8,0,'读了')", "(2,3,0,'目录乙')", "(2,17,0,'导师好')", "(2,28,0,'院系好')" })
 			Assert.Contains("cWeb.SetCellString" + c, b.Html);
+	}
+
+	[Fact]
+	public void ClassListShowsTheTeachersClassStudentsAndPrintsThem()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('QA1', N'名单学院') insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, zjjsbh, xkrs, kcxf) values (1, N'名单班', 'QAK', N'名单课', 'QA1', 'admin', 2, 2)");
+		Site.Sql("insert into xj (xh, xm, yxsh, qfbj) values ('QAX1', N'名甲', 'QA1', '1') insert into xj_jxsjbxx (xh, xm, yxsh) values ('QAX2', N'进修乙', 'QA1') insert into py_pyjh (xh, kcbh, xklx) values ('QAX1', 'QAK', '1') insert into py_cxxsjl (xh, kcbh, xqbh, bz) values ('QAX1', 'QAK', 1, '5')");
+		Site.Sql("insert into py_kkbj_xkjg (xh, bjid, lb, xksj) select 'QAX1', id, '0', '2026-09-01' from py_kkbj where kcbh='QAK' union all select 'QAX2', id, '0', '2026-09-02' from py_kkbj where kcbh='QAK'");
+		try
+		{
+			var b = Admin();
+			Assert.Contains("<a href=\"Scheduling/skmdsearch.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+			b.Get("Scheduling/skmdsearch.aspx");
+			var bj = Regex.Match(b.Html, @"<option[^>]*value=""(\d+)"">名单班</option>").Groups[1].Value;
+			b.Post(new() { ["TermDrop"] = "1", ["drobj"] = bj }, "btnSearch.x");
+			Assert.Contains("<span id=\"CourseNameLabel\">名单课</span>", b.Html);
+			Assert.Contains("<td>QAX1</td><td>名甲</td><td>名单学院</td><td>是</td><td>2026/09/01</td><td>重修</td>", b.Html);
+			Assert.Contains("style=\"color:Red;\"", b.Html);
+			Assert.Contains("<td>QAX2</td><td>进修乙</td><td>名单学院</td><td>否</td><td>2026/09/02</td>", b.Html);
+			Assert.Contains("选修名单统计.csv", b.Post(new(), "$lnkToExcel"));
+			Assert.Contains("window.open('skmdsearchprint.aspx?bj=" + bj + "')", b.Post(new(), "$Linkbutton1"));
+			b.Get("Scheduling/skmdsearchprint.aspx?bj=" + bj);
+			foreach (var c in new[] { "(3,4,0,'名单班')", "(18,5,0,'2')", "(11,6,0,'名单课')", "(6,8,0,'QAX1')", "(8,8,0,'名甲')", "(13,8,0,'是')", "(6,9,0,'QAX2')" })
+				Assert.Contains("cWeb.SetCellString" + c, b.Html);
+		}
+		finally { Site.Sql("delete from py_kkbj where kcbh='QAK'"); }
 	}
 }
