@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scheduling-4: Scheduling pages (本院系学生选外院课程统计 wyxktj/wyxktj_mx, 外院系学生选本院课程统计 wyxbyxktj/wyxbyxktj_mx, 培养业务费标准维护 py_ywfbzwh, 导师培养业务费统计 py_ywfbztj/py_ywfbztjdy, 学位点培养业务费统计 py_xwdywfbztj/py_xwdbztjdy, 硕士培养方案 pyfa_xls, 专业学位培养方案 pyfa_zyxws, 培养方案 pyfa_edit, 培养方案课程安排 pyfa_editkc, 培养方案查询 pyfasearch, 培养方案打印 pyfa_searchprint, pyfaprint, 培养方案调入 pyfa_intopyfa, 培养计划选课人数 pyjhcx/pyjhcx_mx, 学生培养计划 pyjhcx_yxms, 培养计划导出 pyjhdc, 培养计划审核查询 pyjhshcx, 培养计划导师审核 pyjh_dssh, 学历硕士培养计划 pyjh_xlss, 学历博士培养计划 pyjh_xlbs, 专业学位班级培养计划 pyjhzd_zyxws, 社会实践院系审核 shsjshlist, 社会实践导师审核 shsjshlist_dssh/shsjsh_ds, 教学实践审核 sjhd, 实践环节考核表 sjhdkhPrint, 文献阅读考核表 wxydkhPrint, 上课名单查询 skmdsearch/skmdsearchprint, ...).</summary>
+/// <summary>scheduling-4: Scheduling pages (本院系学生选外院课程统计 wyxktj/wyxktj_mx, 外院系学生选本院课程统计 wyxbyxktj/wyxbyxktj_mx, 培养业务费标准维护 py_ywfbzwh, 导师培养业务费统计 py_ywfbztj/py_ywfbztjdy, 学位点培养业务费统计 py_xwdywfbztj/py_xwdbztjdy, 硕士培养方案 pyfa_xls, 专业学位培养方案 pyfa_zyxws, 培养方案 pyfa_edit, 培养方案课程安排 pyfa_editkc, 培养方案查询 pyfasearch, 培养方案打印 pyfa_searchprint, pyfaprint, 培养方案调入 pyfa_intopyfa, 培养计划选课人数 pyjhcx/pyjhcx_mx, 学生培养计划 pyjhcx_yxms, 培养计划导出 pyjhdc, 培养计划审核查询 pyjhshcx, 培养计划导师审核 pyjh_dssh, 学历硕士培养计划 pyjh_xlss, 学历博士培养计划 pyjh_xlbs, 专业学位班级培养计划 pyjhzd_zyxws, 社会实践院系审核 shsjshlist, 社会实践导师审核 shsjshlist_dssh/shsjsh_ds, 教学实践审核 sjhd, 实践环节考核表 sjhdkhPrint, 文献阅读考核表 wxydkhPrint, 上课名单查询 skmdsearch/skmdsearchprint, 学期节假日设置 tabtermjr, 选课限制设置 xkxzsz, 选课人数统计 xkrstj, ...).</summary>
 [Collection("site")]
 public class Scheduling4Tests
 {
@@ -506,5 +506,52 @@ public class Scheduling4Tests
 				Assert.Contains("cWeb.SetCellString" + c, b.Html);
 		}
 		finally { Site.Sql("delete from py_kkbj where kcbh='QAK'"); }
+	}
+
+	[Fact]
+	public void TermHolidaysAreAddedAndDeleted()
+	{
+		var b = Admin();
+		Assert.Contains("<a href=\"Scheduling/tabtermjr.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/tabtermjr.aspx");
+		string Add() => "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$lnkAdd").Value;
+		Assert.Contains("alert('请输入日期!')", b.Post(new() { ["txtrq"] = "" }, Add()));
+		b.Post(new() { ["txtrq"] = "2026-10-07" }, Add());
+		Assert.Contains(">2026-10-07</span>", b.Html);
+		b.Post(new(), "$" + Regex.Match(b.Html, @"2026-10-07</span>.*?(dgData\$ctl\d+\$LinkButton1)", RegexOptions.Singleline).Groups[1].Value);
+		Assert.DoesNotContain("2026-10-07", b.Html);
+	}
+
+	[Fact]
+	public void ClassEnrollmentIsLimitedToTheChosenColleges()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('TB1', N'限一院'), ('TB2', N'限二院')");
+		var b = Admin();
+		b.Get("Scheduling/xkxzsz.aspx?bjid=99001");
+		Assert.Contains("请选择院系", b.Post(new(), "$Linkbutton1"));
+		b.Post(new() { ["lstEmp"] = "TB2" }, "cmdAdd");
+		b.Post(new(), "$Linkbutton1");
+		Assert.Contains("<span id=\"lblxzyxmc\">限二院</span>", b.Html);
+		b.Get("Scheduling/xkxzsz.aspx?bjid=99001");
+		Assert.Matches("<select[^>]*lstSelEmp[^>]*>\\s*<option value=\"TB2\">限二院</option>\\s*</select>", b.Html);
+	}
+
+	[Fact]
+	public void EnrollmentCountListsTheClassesOfTheTermsAndPrintsThem()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('TC1', N'统学院') insert into py_rkjs (jsbh, jsxm) values ('TCJ', N'统老师') insert into py_kc (kcbh, kcmc, bz) values ('TCK', N'统课', N'统备')");
+		Site.Sql("insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, zjjsbh, xkrs, kcxf, kczxs) values (1, N'1班', 'TCK', N'统课', 'TC1', 'TCJ', 5, 2, 36), (1, N'2班', 'TCK', N'统课', 'TC1', 'TCJ', 7, 2, 36)");
+		try
+		{
+			var b = Admin();
+			Assert.Contains("<a href=\"Scheduling/xkrstj.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+			b.Get("Scheduling/xkrstj.aspx");
+			b.Post(new() { ["ddlSemester"] = "1", ["txtCourseCode"] = "TCK" }, "btnSearch.x");
+			Assert.Contains("<td>TCK</td><td>统课</td><td>36</td><td>2.0</td><td>5</td><td>统学院</td><td>统老师</td><td>统备</td>", b.Html);
+			Assert.Contains("<td>TCK</td><td>统课</td><td>36</td><td>2.0</td><td>7</td>", b.Html);
+			Assert.Contains("doPrint.aspx?reportID=xkrsReport", b.Post(new(), "$Linkbutton1"));
+			Assert.Contains("统老师", b.Get("NsoftReport/doPrint.aspx?reportID=xkrsReport"));
+		}
+		finally { Site.Sql("delete from py_kkbj where kcbh='TCK'"); }
 	}
 }
