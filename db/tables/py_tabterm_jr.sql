@@ -1,5 +1,6 @@
--- 学期中的节假日(不排课)
+-- 学期节假日: 学期(py_tabterm.termCode)中不上课的日期
 CREATE TABLE py_tabterm_jr (
-	termcode int NULL,	-- 学期(py_tabterm.termcode)
-	rq datetime NULL	-- 日期
+	termcode int NOT NULL,				-- 学期
+	rq datetime NOT NULL,				-- 日期
+	PRIMARY KEY (termcode, rq)
 )
