@@ -7,7 +7,6 @@ namespace Gmis.DeclarationPages
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
 	using Nsoft.Common;
-	using Gmis.SystemMng;
 
 	/// <summary>
 	///		bdsqwsmd_dw 的摘要说明。

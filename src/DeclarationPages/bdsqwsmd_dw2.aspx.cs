@@ -5,7 +5,6 @@ namespace Gmis.DeclarationPages
     using System.Web;
     using System.Web.UI;
     using GmisData;
-    using Gmis.SystemMng;
     using Nsoft.Common;
     using System.Text;
 
