@@ -223,7 +223,7 @@ namespace Gmis.DesignatedCourses
 					v_sql=v_sql+"bz='"+SqlStr(txtbz.Text)+"',yjxk='"+SqlStr(drpyjxk.SelectedValue)+"',xwddtrxm='"+SqlStr(txtdtrxm.Text.Trim())+"',pgqk='"+SqlStr(txtpgqk.Text.Trim())+"'  where id='"+SqlStr(Request.QueryString["id"])+"'";
 				}
 				SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,v_sql);
-				Response.Redirect("xwdjbxx.aspx");
+				Response.Redirect("DegreePointInfoPage.aspx");
 
 			}			
 		}

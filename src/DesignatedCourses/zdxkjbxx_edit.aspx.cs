@@ -222,7 +222,7 @@ namespace Gmis.DesignatedCourses
 			}
 
 			SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,SqlStr);
-			Response.Redirect("zdxkjbxx.aspx");
+			Response.Redirect("zdxkjbxxSearch.aspx");
 		}
 
         /// <summary>

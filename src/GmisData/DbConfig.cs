@@ -25,5 +25,13 @@ namespace GmisData
 		{
 			return str == null ? "" : str.Replace("'", "''");
 		}
+
+		/// <summary>
+		/// 上传文件名的整理: 去掉开头的盘符(如 F: 或全角 Ｆ：)和其余的全角冒号
+		/// </summary>
+		public static string FormatString(string str)
+		{
+			return str == null ? "" : System.Text.RegularExpressions.Regex.Replace(str, @"^[A-Za-zＡ-Ｚａ-ｚ][:：]", "").Replace("：", "");
+		}
 	}
 }

@@ -1,0 +1,19 @@
+-- projects-courses 部分的菜单: 培养管理(12)下的重点学科(DesignatedCourses)代码维护与信息维护
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('12p1', N'学位点类别代码维护', 'DesignatedCourses/DegreeCodePage.aspx', '2', '12', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '12p1')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('12p2', N'学科类别代码维护', 'DesignatedCourses/DisciplineCodePage.aspx', '2', '12', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '12p2')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('12p3', N'学位点基本信息', 'DesignatedCourses/DegreePointInfoPage.aspx', '2', '12', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '12p3')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('12p4', N'重点学科信息录入', 'DesignatedCourses/zdxkjbxx_edit.aspx', '2', '12', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '12p4')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('12p5', N'重点学科信息查询', 'DesignatedCourses/zdxkjbxxSearch.aspx', '2', '12', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '12p5')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('12p6', N'重点学科经费', 'DesignatedCourses/zdxkjbxx_xkjf.aspx', '2', '12', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '12p6')
+GO
