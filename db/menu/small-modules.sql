@@ -88,3 +88,6 @@ GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('11si', N'学生变动情况统计', 'TjBbInfo/StudentChangeStatisticsPage.aspx', '2', '11', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '11si')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('14s1', N'分委员会讨论学生清单(EAS)', 'EAS/Degree/SubcommitteeDiscussionPage.aspx', '2', '14', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '14s1')
+GO

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>small-modules: zxdkInfo (its date box takes and returns a date); 宿舍管理: 宿舍楼维护(dmwh_ssl), 宿舍信息维护(ssxxwh, ssxxwhedit), 学生宿舍分配(StudentDormAssign), 宿舍已分配学生(StudentDormAssignedList), 学生住宿查询(StudentDormSearch); 学科专业查询: 学科门类(xkmlSearch), 一级学科(yjxkSearch), 二级学科(ejxksearch), 学历硕士专业(xlszySearch), 专业学位专业(fxlszySearch1), 专业学位类别(gclySearch); 学生创业管理(xscygl, xscyglInfo, xscyglcyInfo), 学生社团管理(xsstgl, xsstglinfo, xsstglcyInfo); 党建: 党支部维护(dzblist, dzbadd), 党支部学生分配(dzb_xhadd), 学生党团信息录入(xsdtxxlrlist, xsdtxxlredit); 助学贷款: 助学贷款审核(LoanAuditPage, studentInfo_zxdk), 助学贷款汇总(zxdkhz, zxdkhzprint); 注册: 学生注册控制(xsxqzckz), 院系批量注册(xsyxplzc), 学生注册审核(xszcsh_xls), 学生注册名单(xszcmdcx); 财务: 欠费名单导入(ArrearsImportPage), 助学金导入(GrantImport), 学籍异动审核(StatusChangeReview); 学生论文与科技成果的打印(PublishedPaperRegistrationPrint, StudentTechEntryPrint, 由学位管理的登记页打开); 本科教务编码对照(bklpxx); 统计: 研究生分专业学生数(GraduateMajorStudentCountPage), 研究生分培养类别统计(GraduateTrainingTypeStatsPage), 学生变动情况统计(StudentChangeStatisticsPage).</summary>
+/// <summary>small-modules: zxdkInfo (its date box takes and returns a date); 宿舍管理: 宿舍楼维护(dmwh_ssl), 宿舍信息维护(ssxxwh, ssxxwhedit), 学生宿舍分配(StudentDormAssign), 宿舍已分配学生(StudentDormAssignedList), 学生住宿查询(StudentDormSearch); 学科专业查询: 学科门类(xkmlSearch), 一级学科(yjxkSearch), 二级学科(ejxksearch), 学历硕士专业(xlszySearch), 专业学位专业(fxlszySearch1), 专业学位类别(gclySearch); 学生创业管理(xscygl, xscyglInfo, xscyglcyInfo), 学生社团管理(xsstgl, xsstglinfo, xsstglcyInfo); 党建: 党支部维护(dzblist, dzbadd), 党支部学生分配(dzb_xhadd), 学生党团信息录入(xsdtxxlrlist, xsdtxxlredit); 助学贷款: 助学贷款审核(LoanAuditPage, studentInfo_zxdk), 助学贷款汇总(zxdkhz, zxdkhzprint); 注册: 学生注册控制(xsxqzckz), 院系批量注册(xsyxplzc), 学生注册审核(xszcsh_xls), 学生注册名单(xszcmdcx); 财务: 欠费名单导入(ArrearsImportPage), 助学金导入(GrantImport), 学籍异动审核(StatusChangeReview); 学生论文与科技成果的打印(PublishedPaperRegistrationPrint, StudentTechEntryPrint, 由学位管理的登记页打开); 本科教务编码对照(bklpxx); 统计: 研究生分专业学生数(GraduateMajorStudentCountPage), 研究生分培养类别统计(GraduateTrainingTypeStatsPage), 学生变动情况统计(StudentChangeStatisticsPage); EAS/Degree: 分委员会讨论学生清单(SubcommitteeDiscussionPage), 分委员会讨论信息修改(fwhtlxxxgedit, 由 ?id=学号 打开, 存后回到 Degree/fwhtlxxxg).</summary>
 [Collection("site")]
 public class SmallModulesTests
 {
@@ -520,5 +520,28 @@ public class SmallModulesTests
 		b.Post(new() { ["YearTextBox"] = "2191" }, "cmdQuery.x");
 		Assert.Contains("<td>统计异动</td><td>2</td>", b.Html);
 		Site.Sql("delete xj_xjyd where xh like 'TJ90%'; delete xj where xh like 'TJ90%'; delete dm_xjyd where ydlbm='T9Y'; delete dm_xslb where xslbm='T9'; delete py_zy where zydm='TZ91'; delete py_xs where xsbh='T91'");
+	}
+
+	[Fact]
+	public void SubcommitteeDiscussionIsListedAndItsRecordEdited()
+	{
+		Site.Sql(@"insert into xk_xwh (xwhbh, xwhmc, qybz) values ('E901', N'EAS分委会', '1'); insert into py_xs (xsbh, xsmc) values ('E91', N'EAS院'); insert into xw_fwh_yx (fwhbh, yxsh) values ('E901', 'E91');
+			insert into xj (xh, xm, yxsh) values ('EA901', N'讨甲', 'E91'), ('EA902', N'讨乙', 'E91');
+			insert into xj_dblwxxb (xh, status) values ('EA901', '2'), ('EA902', '1');
+			insert into xw_fwhxx (xh, xm, xwhdm, lwtm) values ('EA901', N'讨甲', 'E901', N'旧题目')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"EAS/Degree/SubcommitteeDiscussionPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		b.Get("EAS/Degree/SubcommitteeDiscussionPage.aspx");
+		b.Post(new() { ["DegreeCommitteeList"] = "E901" }, "cmdQuery.x");
+		Assert.Contains("<td>EA901</td><td>讨甲</td><td>EAS分委会</td>", b.Html);
+		Assert.DoesNotContain("EA902", b.Html);	// 未到讨论的不列
+		b.Get("EAS/Degree/fwhtlxxxgedit.aspx?id=EA901");
+		Assert.Contains("value=\"旧题目\"", b.Html);
+		Assert.Contains("alert('只有当同意人数占出席人数三分之二以上时,您才能选择建议授予学位!')", b.Post(new() { ["AttendCountBox"] = "9", ["txttyrs"] = "5", ["DegreeGrantDropDown"] = "建议" }, "$cmdAdd"));
+		b.Post(new() { ["AttendCountBox"] = "9", ["txttyrs"] = "7", ["DegreeGrantDropDown"] = "建议", ["DegreeGrantDropDown2"] = "1", ["ThesisTitleBox"] = "新题目" }, "$cmdAdd");
+		Assert.EndsWith("/Degree/fwhtlxxxg.aspx", b.Url.AbsolutePath);
+		Grades1Tests.Check("exists (select * from xw_fwhxx where xh='EA901' and lwtm=N'新题目' and tyrs='7') and exists (select * from xj_dblwxxb where xh='EA901' and status='4' and xwtltg='1')");
+		Site.Sql("delete xw_fwhxx where xh like 'EA90%'; delete xj_dblwxxb where xh like 'EA90%'; delete xj where xh like 'EA90%'; delete xw_fwh_yx where fwhbh='E901'; delete xk_xwh where xwhbh='E901'; delete py_xs where xsbh='E91'");
 	}
 }

@@ -90,7 +90,7 @@ namespace EAS.Degree
 					DataTable dt = GmisData.SqlData.ExecuteDataset(GmisData.DbConfig.GetSetting(),CommandType.Text,estr).Tables[0];
 					if(dt.Rows.Count==0)
 					{
-						Response.Redirect("fwhtlxxxg.aspx?status=0");
+						Response.Redirect("../../Degree/fwhtlxxxg.aspx?status=0");
 					}
 					else
 					{
@@ -239,7 +239,7 @@ namespace EAS.Degree
 					{
 						GmisData.SqlData.ExecuteDataset(GmisData.DbConfig.GetSetting(),CommandType.Text,"update xj_dblwxxb set xwtltg='0' where xh='" +SqlEscape(StudentIdBox.Text)+ "'");
 					}
-					Response.Redirect("fwhtlxxxg.aspx");
+					Response.Redirect("../../Degree/fwhtlxxxg.aspx");
 
 				}
 				catch(Exception ff)
