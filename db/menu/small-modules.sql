@@ -91,3 +91,6 @@ GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('14s1', N'分委员会讨论学生清单(EAS)', 'EAS/Degree/SubcommitteeDiscussionPage.aspx', '2', '14', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '14s1')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('18s1', N'导师所带学生查询', 'DisciplineBuild/TutorInfo/dssdxsSearch.aspx', '2', '18', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '18s1')
+GO

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>small-modules: zxdkInfo (its date box takes and returns a date); 宿舍管理: 宿舍楼维护(dmwh_ssl), 宿舍信息维护(ssxxwh, ssxxwhedit), 学生宿舍分配(StudentDormAssign), 宿舍已分配学生(StudentDormAssignedList), 学生住宿查询(StudentDormSearch); 学科专业查询: 学科门类(xkmlSearch), 一级学科(yjxkSearch), 二级学科(ejxksearch), 学历硕士专业(xlszySearch), 专业学位专业(fxlszySearch1), 专业学位类别(gclySearch); 学生创业管理(xscygl, xscyglInfo, xscyglcyInfo), 学生社团管理(xsstgl, xsstglinfo, xsstglcyInfo); 党建: 党支部维护(dzblist, dzbadd), 党支部学生分配(dzb_xhadd), 学生党团信息录入(xsdtxxlrlist, xsdtxxlredit); 助学贷款: 助学贷款审核(LoanAuditPage, studentInfo_zxdk), 助学贷款汇总(zxdkhz, zxdkhzprint); 注册: 学生注册控制(xsxqzckz), 院系批量注册(xsyxplzc), 学生注册审核(xszcsh_xls), 学生注册名单(xszcmdcx); 财务: 欠费名单导入(ArrearsImportPage), 助学金导入(GrantImport), 学籍异动审核(StatusChangeReview); 学生论文与科技成果的打印(PublishedPaperRegistrationPrint, StudentTechEntryPrint, 由学位管理的登记页打开); 本科教务编码对照(bklpxx); 统计: 研究生分专业学生数(GraduateMajorStudentCountPage), 研究生分培养类别统计(GraduateTrainingTypeStatsPage), 学生变动情况统计(StudentChangeStatisticsPage); EAS/Degree: 分委员会讨论学生清单(SubcommitteeDiscussionPage), 分委员会讨论信息修改(fwhtlxxxgedit, 由 ?id=学号 打开, 存后回到 Degree/fwhtlxxxg).</summary>
+/// <summary>small-modules: zxdkInfo (its date box takes and returns a date); 宿舍管理: 宿舍楼维护(dmwh_ssl), 宿舍信息维护(ssxxwh, ssxxwhedit), 学生宿舍分配(StudentDormAssign), 宿舍已分配学生(StudentDormAssignedList), 学生住宿查询(StudentDormSearch); 学科专业查询: 学科门类(xkmlSearch), 一级学科(yjxkSearch), 二级学科(ejxksearch), 学历硕士专业(xlszySearch), 专业学位专业(fxlszySearch1), 专业学位类别(gclySearch); 学生创业管理(xscygl, xscyglInfo, xscyglcyInfo), 学生社团管理(xsstgl, xsstglinfo, xsstglcyInfo); 党建: 党支部维护(dzblist, dzbadd), 党支部学生分配(dzb_xhadd), 学生党团信息录入(xsdtxxlrlist, xsdtxxlredit); 助学贷款: 助学贷款审核(LoanAuditPage, studentInfo_zxdk), 助学贷款汇总(zxdkhz, zxdkhzprint); 注册: 学生注册控制(xsxqzckz), 院系批量注册(xsyxplzc), 学生注册审核(xszcsh_xls), 学生注册名单(xszcmdcx); 财务: 欠费名单导入(ArrearsImportPage), 助学金导入(GrantImport), 学籍异动审核(StatusChangeReview); 学生论文与科技成果的打印(PublishedPaperRegistrationPrint, StudentTechEntryPrint, 由学位管理的登记页打开); 本科教务编码对照(bklpxx); 统计: 研究生分专业学生数(GraduateMajorStudentCountPage), 研究生分培养类别统计(GraduateTrainingTypeStatsPage), 学生变动情况统计(StudentChangeStatisticsPage); EAS/Degree: 分委员会讨论学生清单(SubcommitteeDiscussionPage), 分委员会讨论信息修改(fwhtlxxxgedit, 由 ?id=学号 打开, 存后回到 Degree/fwhtlxxxg); 导师所带学生查询(dssdxsSearch).</summary>
 [Collection("site")]
 public class SmallModulesTests
 {
@@ -543,5 +543,24 @@ public class SmallModulesTests
 		Assert.EndsWith("/Degree/fwhtlxxxg.aspx", b.Url.AbsolutePath);
 		Grades1Tests.Check("exists (select * from xw_fwhxx where xh='EA901' and lwtm=N'新题目' and tyrs='7') and exists (select * from xj_dblwxxb where xh='EA901' and status='4' and xwtltg='1')");
 		Site.Sql("delete xw_fwhxx where xh like 'EA90%'; delete xj_dblwxxb where xh like 'EA90%'; delete xj where xh like 'EA90%'; delete xw_fwh_yx where fwhbh='E901'; delete xk_xwh where xwhbh='E901'; delete py_xs where xsbh='E91'");
+	}
+
+	[Fact]
+	public void ASupervisorsStudentsAreListedByStatus()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('D91', N'导师院'); insert into xk_dsxx (dsbh, dsxm, yxsh) values ('DS91', N'导师甲', 'D91'), ('DS92', N'导师乙', 'D91');
+			insert into xj (xh, xm, dsbh, status, byzh) values ('DX901', N'在校生', 'DS91', '1', null), ('DX902', N'毕业生', 'DS91', '2', 'BY902'), ('DX903', N'别人的', 'DS92', '1', null)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"DisciplineBuild/TutorInfo/dssdxsSearch.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=18"));
+		b.Get("DisciplineBuild/TutorInfo/dssdxsSearch.aspx");
+		b.Post(new() { ["DepartmentList"] = "D91" }, "$DepartmentList");
+		Assert.Contains("<option value=\"DS92\">导师乙</option>", b.Html);
+		b.Post(new() { ["drods"] = "DS91" }, "cmdQuery.x");
+		Assert.Contains("(共:2人)", b.Html);
+		b.Post(new() { ["drods"] = "DS91", ["StatusList"] = "2" }, "$StatusList$2");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains("<td>BY902</td>", b.Html);
+		Site.Sql("delete xj where xh like 'DX90%'; delete xk_dsxx where dsbh in ('DS91', 'DS92'); delete py_xs where xsbh='D91'");
 	}
 }

@@ -42,6 +42,7 @@ namespace Gmis.DisciplineBuild.TutorInfo
 		private void InitializeComponent()
 		{    
 			this.DepartmentList.SelectedIndexChanged += new System.EventHandler(this.droyx_SelectedIndexChanged);
+			this.cmdRefresh.Click += new System.EventHandler(this.cmdRefresh_Click);
 			this.StatusList.SelectedIndexChanged += new System.EventHandler(this.drozt_SelectedIndexChanged);
 			this.dgData.ItemCreated += new System.Web.UI.WebControls.DataGridItemEventHandler(this.dgData_ItemCreated);
 			this.dgData.SortCommand += new System.Web.UI.WebControls.DataGridSortCommandEventHandler(this.dgData_SortCommand);
