@@ -1,8 +1,6 @@
 using System;  
 using System.Data; 
 using Nsoft.Common; 
-using Nsoft.Common.Ext;
-using Nsoft.Common.Strings;
 using System.Web.UI;  
 using System.Web.UI.WebControls; 
 using System.Web.UI.HtmlControls;

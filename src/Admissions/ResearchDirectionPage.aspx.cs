@@ -4,7 +4,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using GmisData;
 using System.Data;
-using Belbedor.BusinessFacade;
 using Belbedor.Common;
 
 namespace Gmis.Admissions

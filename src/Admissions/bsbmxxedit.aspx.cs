@@ -7,7 +7,6 @@ namespace Gmis.Admissions
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
 	using Nsoft.Common;
-	using Gmis.SysFrame;
 	using GmisData;
     using LogicLayer;
 

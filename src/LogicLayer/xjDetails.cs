@@ -14,5 +14,7 @@ namespace LogicLayer
 		public string xxfsm, hxsxkmlm, ybyyxm, sxsxwdwm, hsszym, hssxwrq, sxwrq, xwzh, fpdwlb, fpdw;
 		public string zyjszcm, gbzwm, gznx, gzdwtxdz, gzdwym;
 		public string lxdh;
+		public string xzqh, zjlx, zkzh, bkbyzh, bkxwzh, xxdd, hssyxm, hssxwzh, sfydwwp, sflxry, qfbj, xjydbj;
+		public string byzh, sqxwrq, jsxym, jsxyrq, sjhm, email, lxdz, ssdh, jtdh, ah, tc, xqbh;
 	}
 }

@@ -5,10 +5,8 @@ using System.IO;
 using System.Web;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using Nsoft.Security;
 using GmisData;
 using LogicLayer;
-using Nsoft.Function;
 using Nsoft.Common;
 
 namespace Gmis.Student
@@ -187,10 +185,10 @@ namespace Gmis.Student
 					txtBZ.Text = xjlist.bz;
 
 					//显示照片
-					if(File.Exists(Server.MapPath("../../photo/"+xjlist.xh+".jpg")))
-						imgPhoto.ImageUrl="../../photo/"+xjlist.xh+".jpg";
-					else if(File.Exists(Server.MapPath("../../photo/"+xjlist.sfzh+".jpg")))
-						imgPhoto.ImageUrl="../../photo/"+xjlist.sfzh+".jpg";
+					if(File.Exists(Server.MapPath("../studentphoto/"+xjlist.xh+".jpg")))
+						imgPhoto.ImageUrl="../studentphoto/"+xjlist.xh+".jpg";
+					else if(File.Exists(Server.MapPath("../studentphoto/"+xjlist.sfzh+".jpg")))
+						imgPhoto.ImageUrl="../studentphoto/"+xjlist.sfzh+".jpg";
 
 					//按钮显示
 					if(xjlist.status=="1")

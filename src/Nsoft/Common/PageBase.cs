@@ -14,6 +14,11 @@ namespace Nsoft.Common
 		public static Tools ts = new Tools();
 
 		/// <summary>
+		/// 页面间传递参数的公用方法
+		/// </summary>
+		public static Commons commons = new Commons();
+
+		/// <summary>
 		/// 系统名称(web.config 的 appSettings: ApplicationTitle)
 		/// </summary>
 		public static string ApplicationTitle
