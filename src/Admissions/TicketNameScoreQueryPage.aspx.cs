@@ -78,7 +78,7 @@ namespace Gmis.Admissions
             {
                 // The score file is read from the uploadfiles folder beside this page; any failure
                 // to open or convert it lands in the catch and shows lblresult1.
-                DbFileMapDataSet dbfile = new DbFileMapDataSet(Server.MapPath("./uploadfiles/"),dbstr, DbFileMapDataSet.TableType.CustomTable);
+                DbFileMapDataSet dbfile = new DbFileMapDataSet(Server.MapPath("../zs/uploadfiles/"),dbstr, DbFileMapDataSet.TableType.CustomTable);
                 DataTable dt = dbfile.Convert().Tables[0];
                 foreach (DataRow dr in dt.Rows)
                 {

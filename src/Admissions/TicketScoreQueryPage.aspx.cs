@@ -114,7 +114,7 @@ namespace Gmis.Admissions
             {
                 // The file is loaded fresh on each click; an error opening or converting it shows
                 // lblresult1.
-                DbFileMapDataSet dbfile = new DbFileMapDataSet(Server.MapPath("./uploadfiles/"), dbstr, DbFileMapDataSet.TableType.CustomTable);
+                DbFileMapDataSet dbfile = new DbFileMapDataSet(Server.MapPath("../zs/uploadfiles/"), dbstr, DbFileMapDataSet.TableType.CustomTable);
                 DataTable dt = dbfile.Convert().Tables[0];
                 foreach (DataRow dr in dt.Rows)
                 {

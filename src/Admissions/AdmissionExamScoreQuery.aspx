@@ -1,0 +1,40 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Gmis.Admissions.AdmissionExamScoreQuery" %>
+<html><head><title>研究生入学考试初试成绩查询</title></head>
+<body>
+<form id="Form1" method="post" runat="server">
+<h3>研究生入学考试初试成绩查询</h3>
+<asp:ValidationSummary id="ValidationSummary1" runat="server" ShowMessageBox="True" ShowSummary="False" />
+<table>
+<tr><td>考生编号</td><td><asp:TextBox id="txtzkzh" runat="server" /></td></tr>
+<tr><td>证件号码</td><td><asp:TextBox id="txtsfzh" runat="server" /></td></tr>
+</table>
+<asp:RequiredFieldValidator id="RequiredFieldValidator1" runat="server" ControlToValidate="txtzkzh" ErrorMessage="请输入考生编号!" Display="None" />
+<asp:RequiredFieldValidator id="RequiredFieldValidator2" runat="server" ControlToValidate="txtsfzh" ErrorMessage="请输入证件号码!" Display="None" />
+<asp:RegularExpressionValidator id="RegularExpressionValidator1" runat="server" ControlToValidate="txtzkzh" ValidationExpression="\w{2,}" ErrorMessage="编号格式不对!" Display="None" />
+<input type="image" id="Image2" runat="server" alt="查询" />
+<asp:Label id="lblresult" runat="server" Visible="False">没有找到您的成绩, 请核对输入的信息!</asp:Label>
+<asp:Label id="lblresult1" runat="server" Visible="False">成绩尚未公布或查询出错!</asp:Label>
+<span id="span1" runat="server">
+<h4><asp:Label id="lblbt" runat="server" /></h4>
+<table>
+<tr><td>报考专业</td><td><asp:Label id="lblbkzy" runat="server" /></td></tr>
+<tr><td>考生编号</td><td><asp:Label id="lblzkzh" runat="server" /></td></tr>
+<tr><td>姓名</td><td><asp:Label id="Label1" runat="server" /></td></tr>
+<tr><td>政治理论代码</td><td><asp:Label id="Label2" runat="server" /></td></tr>
+<tr><td>政治理论成绩</td><td><asp:Label id="Label3" runat="server" /></td></tr>
+<tr><td>外国语代码</td><td><asp:Label id="Label4" runat="server" /></td></tr>
+<tr><td>外国语成绩</td><td><asp:Label id="Label5" runat="server" /></td></tr>
+<tr><td>业务课一代码</td><td><asp:Label id="Label6" runat="server" /></td></tr>
+<tr><td>业务课一成绩</td><td><asp:Label id="Label7" runat="server" /></td></tr>
+<tr><td>业务课二代码</td><td><asp:Label id="Label8" runat="server" /></td></tr>
+<tr><td>业务课二成绩</td><td><asp:Label id="Label9" runat="server" /></td></tr>
+<tr><td>总分</td><td><asp:Label id="Label10" runat="server" /></td></tr>
+<tr><td>政治理论</td><td><asp:Label id="Label11" runat="server" /></td></tr>
+<tr><td>外国语</td><td><asp:Label id="Label12" runat="server" /></td></tr>
+<tr><td>业务课一</td><td><asp:Label id="Label13" runat="server" /></td></tr>
+<tr><td>业务课二</td><td><asp:Label id="Label14" runat="server" /></td></tr>
+<tr><td>说明</td><td><asp:Label id="lblbz" runat="server" /></td></tr>
+</table>
+</span>
+</form>
+</body></html>

@@ -1,0 +1,32 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Gmis.Admissions.TicketNameScoreQueryPage" %>
+<html><head><title>博士初试成绩查询(证件号码)</title></head>
+<body>
+<form id="Form1" method="post" runat="server">
+<h3>博士初试成绩查询(证件号码)</h3>
+<asp:ValidationSummary id="ValidationSummary1" runat="server" ShowMessageBox="True" ShowSummary="False" />
+<table>
+<tr><td>证件号码</td><td><asp:TextBox id="txtzkzh" runat="server" /></td></tr>
+<tr><td>姓名</td><td><asp:TextBox id="txtname" runat="server" /></td></tr>
+</table>
+<asp:RequiredFieldValidator id="RequiredFieldValidator1" runat="server" ControlToValidate="txtzkzh" ErrorMessage="请输入证件号码!" Display="None" />
+<asp:RequiredFieldValidator id="RequiredFieldValidator2" runat="server" ControlToValidate="txtname" ErrorMessage="请输入姓名!" Display="None" />
+<input type="image" id="Image2" runat="server" alt="查询" />
+<asp:Label id="lblresult" runat="server" Visible="False">没有找到您的成绩, 请核对输入的信息!</asp:Label>
+<asp:Label id="lblresult1" runat="server" Visible="False">成绩尚未公布或查询出错!</asp:Label>
+<span id="span1" runat="server">
+<table>
+<tr><td>证件号码</td><td><asp:Label id="lblzkzh" runat="server" /></td></tr>
+<tr><td>姓名</td><td><asp:Label id="Label1" runat="server" /></td></tr>
+<tr><td>政治理论代码</td><td><asp:Label id="Label2" runat="server" /></td></tr>
+<tr><td>政治理论成绩</td><td><asp:Label id="Label3" runat="server" /></td></tr>
+<tr><td>外国语代码</td><td><asp:Label id="Label4" runat="server" /></td></tr>
+<tr><td>外国语成绩</td><td><asp:Label id="Label5" runat="server" /></td></tr>
+<tr><td>业务课一代码</td><td><asp:Label id="Label6" runat="server" /></td></tr>
+<tr><td>业务课一成绩</td><td><asp:Label id="Label7" runat="server" /></td></tr>
+<tr><td>业务课二代码</td><td><asp:Label id="Label8" runat="server" /></td></tr>
+<tr><td>业务课二成绩</td><td><asp:Label id="Label9" runat="server" /></td></tr>
+<tr><td>总分</td><td><asp:Label id="Label10" runat="server" /></td></tr>
+</table>
+</span>
+</form>
+</body></html>
