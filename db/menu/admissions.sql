@@ -29,3 +29,9 @@ GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('10c1', N'考生类别成绩查询', 'Admissions/ExtraScoreQueryPage.aspx', '2', '10', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '10c1')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('10c2', N'招生简章管理', 'Admissions/fbzsjzInfoalist.aspx', '2', '10', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '10c2')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('10c3', N'教务公告管理', 'Admissions/fbzsksInfolist.aspx', '2', '10', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '10c3')
+GO

@@ -93,7 +93,7 @@ namespace Gmis.Admissions
 				path=Path.GetFileName(path);
 				if (path=="")
 					return "";
-				string savePath="./Uploadfiles/";
+				string savePath="./uploadfiles/";
 				savePath=Server.MapPath(savePath);
 				this.filefj.PostedFile.SaveAs(savePath+"/"+path);
 				return path;

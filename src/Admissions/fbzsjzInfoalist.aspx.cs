@@ -106,7 +106,7 @@ namespace Gmis.Admissions
 
 		private void cmdAdd_Click(object sender, System.EventArgs e)
 		{
-			Response.Redirect("fbzsjzInfoadd.aspx");
+			Response.Redirect("PublishAdmissionInfoAdd.aspx");
 		}
 
 		private void dgData_PageIndexChanged(object source, DataGridPageChangedEventArgs e)

@@ -47,7 +47,7 @@ namespace Gmis.Admissions
 				this.txtfbrq.Text=info.FBRQ;
 				this.txtJZRQ.Text=info.JZRQ;
 				this.HTMLEditor1.Text=info.XXNR;				
-				this.linkfj.NavigateUrl=info.FJ==""?"":"UploadFiles/"+info.FJ;	
+				this.linkfj.NavigateUrl=info.FJ==""?"":"uploadfiles/"+info.FJ;	
 				this.linkfj.Text=info.FJ==""?"":"点击查看附件:"+info.FJ;	
 				
 				this.txtfj.Text=info.FJ;				
@@ -114,7 +114,7 @@ namespace Gmis.Admissions
 				path=Path.GetFileName(path);
 				if (path=="")
 					return "";
-				string savePath="./Uploadfiles/";
+				string savePath="./uploadfiles/";
 				savePath=Server.MapPath(savePath);
 				this.filefj.PostedFile.SaveAs(savePath+"/"+path);
 				return path;

@@ -34,6 +34,44 @@ namespace LogicLayer
 			return d;
 		}
 
+		/// <summary>
+		/// 按编号取一条信息; 不存在时各字段为 null
+		/// </summary>
+		public PublishInfoDetails GetDetails(string id)
+		{
+			PublishInfoDetails d = new PublishInfoDetails();
+			DataTable dt = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text,
+				"select id,bt,lxm,convert(varchar(10),fbrq,120) fbrq,convert(varchar(10),jzrq,120) jzrq,fbdw,xxnr,fj from fbxx where id=@id",
+				new SqlParameter("@id", V(id))).Tables[0];
+			if (dt.Rows.Count > 0)
+			{
+				DataRow dr = dt.Rows[0];
+				d.ID = dr["id"].ToString();
+				d.BT = dr["bt"].ToString();
+				d.LXM = dr["lxm"].ToString();
+				d.FBRQ = dr["fbrq"].ToString();
+				d.JZRQ = dr["jzrq"].ToString();
+				d.FBDW = dr["fbdw"].ToString();
+				d.XXNR = dr["xxnr"].ToString();
+				d.FJ = dr["fj"].ToString();
+			}
+			return d;
+		}
+
+		/// <summary>
+		/// 信息列表; where 为调用者拼好的 " and ..." 条件, 表的别名为 b
+		/// </summary>
+		public DataSet GetList(string where)
+		{
+			return SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text,
+				"select b.id,b.bt,b.lxm,convert(varchar(10),b.fbrq,120) fbrq,convert(varchar(10),b.jzrq,120) jzrq,b.fbdw,b.fj from fbxx b where 1=1 " + where + " order by b.id desc");
+		}
+
+		public void Delete(string id)
+		{
+			SqlData.ExecuteNonQuery(DbConfig.GetSetting(), CommandType.Text, "delete from fbxx where id=@id", new SqlParameter("@id", id));
+		}
+
 		public void Add(PublishInfoDetails d)
 		{
 			SqlData.ExecuteNonQuery(DbConfig.GetSetting(), CommandType.Text,

@@ -3,7 +3,8 @@ using Xunit;
 namespace Gmis.Tests;
 
 /// <summary>admissions: ScoreUploadPage (初试成绩上传), ScoreUploadBsPage (博士初试成绩上传), ScoreUploadXtPage (统考初试成绩上传);
-/// Student/student_info1..9 (学生信息的九个页签, opened with ?studentid=); the score queries that read the uploaded score files.</summary>
+/// Student/student_info1..9 (学生信息的九个页签, opened with ?studentid=); the score queries that read the uploaded score files;
+/// fbzsjzInfoalist, fbzsksInfolist (招生简章, 教务公告) with their add and edit pages.</summary>
 [Collection("site")]
 public class AdmissionsTests
 {
@@ -132,6 +133,31 @@ public class AdmissionsTests
 		Assert.Contains("课程五成绩 65", html);
 		Assert.Contains("录取情况 录取工作尚未开始", html);
 		Assert.Contains("成绩尚未公布", Text(b.Post(new() { ["txtzkzh"] = "990002", ["txtname"] = "在职丁" }, "Image2.x")));
+	}
+
+	[Theory]
+	[InlineData("fbzsjzInfoalist", "PublishAdmissionInfoEdit", "txtjzrq", "1")]
+	[InlineData("fbzsksInfolist", "fbzsksInfoedit", "txtJZRQ", "2")]
+	public void PublishedInfoIsAddedEditedAndDeleted(string list, string edit, string deadline, string lxm)
+	{
+		var b = Admin();
+		Assert.Contains("Admissions/" + list + ".aspx", b.Get("leftmenu.aspx?ma=10"));
+		b.Get("Admissions/" + list + ".aspx");
+		b.Post(new(), "$cmdAdd");
+		var title = "招生信息" + lxm + Guid.NewGuid().ToString("N")[..6];
+		var html = Grades1Tests.Upload(b, new() { ["__EVENTTARGET"] = "cmdAdd", ["txtbt"] = title, ["txtfbdw"] = "研究生院", ["txtfbrq"] = "2026-12-01", [deadline] = "2026-12-31", ["message"] = "<p>内容</p>" }, "filefj", "fj" + lxm + ".txt", System.Text.Encoding.ASCII.GetBytes("attachment"), "x");
+		Assert.Contains(title, html);
+		Grades1Tests.Check($"exists (select * from fbxx where bt=N'{title}' and lxm='{lxm}' and fj='fj{lxm}.txt' and fbdw=N'研究生院' and jzrq='2026-12-31')");
+		var id = System.Text.RegularExpressions.Regex.Match(html, edit + @"\.aspx\?id=(\d+)"">" + title).Groups[1].Value;
+		Assert.Contains("href=\"uploadfiles/fj" + lxm + ".txt\"", b.Get("Admissions/" + edit + ".aspx?id=" + id));
+		Assert.Equal("attachment", new Browser().Get("Admissions/uploadfiles/fj" + lxm + ".txt"));
+		Grades1Tests.Upload(b, new() { ["__EVENTTARGET"] = "cmdAdd", ["txtbt"] = title + "改", ["txtfbdw"] = "研究生院", ["txtfbrq"] = "2026-12-01", ["txtJZRQ"] = "2026-12-31", ["message"] = "<p>内容</p>" }, "filefj", "empty.txt", new byte[0], "x");
+		Grades1Tests.Check($"exists (select * from fbxx where id={id} and bt=N'{title}改' and fj='fj{lxm}.txt')");
+		b.Get("Admissions/" + list + ".aspx");
+		var row = System.Text.RegularExpressions.Regex.Match(b.Html, "<tr[^>]*>((?!</tr>).)*" + title + "改.*?</tr>", System.Text.RegularExpressions.RegexOptions.Singleline).Value;
+		var del = System.Text.RegularExpressions.Regex.Match(row, @"__doPostBack\(&#39;([^&]*LinkButton1)").Groups[1].Value;
+		b.Post(new(), "$" + del);
+		Grades1Tests.Check($"not exists (select * from fbxx where id={id})");
 	}
 
 	static string Repo()
