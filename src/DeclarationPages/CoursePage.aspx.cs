@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Web;
 using System.Web.UI.HtmlControls;
-using Nsoft.DAO;
 using GmisData;
 using LogicLayer;
 using System.Web.UI.WebControls;

@@ -3,11 +3,9 @@ using System.Data;
 using System.Web;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using Gmis.CommonTaskService;
 
 using System.Data.SqlClient;
 using System.Web.Mail;
-using Nsoft.Logger;
 namespace Gmis.DeclarationPages
 {
  /// <summary>

@@ -7,7 +7,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using GmisData;
 using Nsoft.Common;
-using Nsoft.Data;
 
 namespace Gmis.DeclarationPages
 {

@@ -7,7 +7,6 @@ namespace Gmis.DeclarationPages
     using System.Web.UI.HtmlControls;
     using LogicLayer;
     using GmisData;
-    using Gmis.SystemMng;
     using Nsoft.Common;
     using System.Text;
 

@@ -191,6 +191,9 @@ namespace Gmis.DeclarationPages
 
 		}
 
+		// 各页(bsdssqb1..15)现在的文件名
+		private static string[] pages = {"", "bsdssqb1", "WorkHistoryPage", "ResearchAnalysisPage", "PersonalSummaryPage", "PaperListPage", "PaperPage", "BookPage", "AchievementPage", "ProjectPage", "ProjectDeclarationPage", "AnnualAchievementPage", "DoctoralSupervisionPage", "CoursePage", "StaffPage", "ThesisGuidancePage"};
+
 		private void ReUrl(int i)
 		{
 
@@ -198,7 +201,7 @@ namespace Gmis.DeclarationPages
 			{
 				return;
 			}
-			Response.Redirect("bsdssqb" + i.ToString() + ".aspx?" + new Commons().getUrlAppData(Request,"X"));
+			Response.Redirect(pages[i] + ".aspx?" + new Commons().getUrlAppData(Request,"X"));
 		}
 
 		#region Web 窗体设计器生成的代码

@@ -5,9 +5,6 @@ using System.Web ;
 using System.Web.UI ;
 using System.Web.UI.WebControls ;
 using System.Web.UI.HtmlControls  ;
-using Gmis.BaseInfo ;
-using Gmis.BaseInfo.Common;
-using Gmis.Comm;
 using GmisData ;
 using Nsoft.Common ;
 using LogicLayer ;
@@ -371,7 +368,7 @@ namespace Gmis.DeclarationPages
 					//保存继续
 					else
 					{
-						Response.Redirect("bsdssqb2.aspx?id="+xk_bsdssqb_jbxxDetails1.userid);
+						Response.Redirect("WorkHistoryPage.aspx?id="+xk_bsdssqb_jbxxDetails1.userid);
 					}
 
 				}

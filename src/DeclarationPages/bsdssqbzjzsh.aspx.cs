@@ -4,7 +4,6 @@ using System.Data.SqlClient;
 using System.Web.UI.WebControls;
 using GmisData;
 using Nsoft.Common;
-using Nsoft.Fun;
 
 namespace Gmis.DeclarationPages
 {

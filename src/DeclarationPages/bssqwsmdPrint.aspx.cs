@@ -3,7 +3,6 @@ using System.Data;
 using System.Data.SqlClient;
 using GmisData;
 using Nsoft.Common;
-using Nsoft.Fun;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
@@ -15,15 +14,15 @@ namespace Gmis.DeclarationPages
 		protected System.Web.UI.WebControls.Label lblNum;
 		protected System.Web.UI.WebControls.HyperLink lnkExit;
 		protected System.Web.UI.WebControls.DataGrid dgData;
-		protected Gmis.Enrollment.Ctrl.SearchYxZy SearchYxZy1;
+		protected Gmis.SearchYxZy SearchYxZy1;
 		protected System.Web.UI.WebControls.TextBox txtxh;
 		protected System.Web.UI.WebControls.Label lblcjv;
 		protected System.Web.UI.WebControls.Label lblcj;
-		protected Gmis.Enrollment.Ctrl.SearchYx SearchYx1;
+		protected Gmis.SearchYx SearchYx1;
 		protected System.Web.UI.HtmlControls.HtmlInputImage cmdQuery;
 		protected System.Web.UI.WebControls.DropDownList drpnd;
 		protected System.Web.UI.WebControls.LinkButton cmdRefresh;
-		protected Gmis.Enrollment.Ctrl.SearchNj SearchNj1;
+		protected Gmis.SearchNj SearchNj1;
  
 
 		private void Page_Load(object sender, System.EventArgs e)

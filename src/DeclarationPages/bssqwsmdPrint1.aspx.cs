@@ -3,7 +3,6 @@ using System.Data;
 using System.Data.SqlClient;
 using GmisData;
 using Nsoft.Common;
-using Nsoft.Fun;
 using System.Web;
 using System.Web.UI.WebControls;
 

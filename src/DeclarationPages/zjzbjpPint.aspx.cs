@@ -5,8 +5,6 @@ using System.Web.UI.WebControls;
 using System.Data.SqlClient;
 using GmisData;
 using Nsoft.Common;
-using Nsoft.Fun;
-using Nsoft.DataMap;
 
  
 

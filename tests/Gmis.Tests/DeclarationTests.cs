@@ -1,8 +1,11 @@
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>declaration: bdsqwsmd_dw (博导申请外审单位结算: the year's units with their fees) with bdsqwsmd_dw1 (结算单打印), bdsqwsmd_dw2 (分单位名单打印).</summary>
+/// <summary>declaration: bdsqwsmd_dw (博导申请外审单位结算: the year's units with their fees) with bdsqwsmd_dw1 (结算单打印), bdsqwsmd_dw2 (分单位名单打印);
+/// bsdssqb1 (博士生指导教师申请表) and its tabs.</summary>
 [Collection("site")]
 public class DeclarationTests
 {
@@ -36,5 +39,81 @@ public class DeclarationTests
 		Assert.Contains("window.open('bdsqwsmd_dw2.aspx'", b.Html);
 		b.Get("DeclarationPages/bdsqwsmd_dw2.aspx");
 		Assert.Contains("cWeb.SetCellString(3,7,0,'D乙'); ", b.Html);
+	}
+
+	// clicks a LinkButton (the first whose id ends so)
+	static string Click(Browser b, string id, Dictionary<string, string> fields = null) =>
+		b.Post(fields ?? new(), "$" + Regex.Match(b.Html, @"__doPostBack\(&#39;([^&]*\$" + id + ")&#39;").Groups[1].Value);
+
+	[Fact]
+	public void ApplicationFormSavesTheApplicantAndGoesOnToTheNextTab()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('DS1', N'D申请学院')
+			insert into xk_yjxk (xkdm, xkmc) values ('DS01', N'D一级学科')
+			insert into py_zy (zydm, mc, jwzydm) values ('DSZ1', N'D申请专业', 'DS0101')");
+		var b = Admin();
+		Assert.Contains("<a href=\"DeclarationPages/bsdssqb1.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=18"));
+		b.Get("DeclarationPages/bsdssqb1.aspx");
+		b.Post(new() { ["drpyjxk"] = "DS01" }, "$drpyjxk");
+		Assert.Contains("<option selected=\"selected\" value=\"DSZ1\">D申请专业</option>", b.Html);
+		b.Post(new() { ["drpyx"] = "DS1", ["txtSFZH"] = "110", ["txtCSNYR"] = "1960-01-02", ["txtDZSJ"] = "1990-01-01", ["txtHDSJ"] = "1988-07-01" }, "Imagebutton1.x");
+		Assert.Contains("alert('申请日期不能为空!')", b.Html);
+		b.Post(new() { ["drpyx"] = "DS1", ["txtSFZH"] = "110", ["txtCSNYR"] = "1960-01-02", ["txtDZSJ"] = "1990-01-01", ["txtHDSJ"] = "1988-07-01", ["txtSQRQ"] = "2026-03-01" }, "Imagebutton1.x");
+		Assert.EndsWith("DeclarationPages/WorkHistoryPage.aspx?id=admin", b.Url.ToString());
+		Grades1Tests.Check("exists (select * from xk_bsdssqb_jbxx where userid = 'admin' and dw = 'DS1' and sqxkzymc = N'D申请专业' and status = '1' and csrq = '1960-01-02')");
+		Assert.Contains("value=\"110\"", b.Get("DeclarationPages/bsdssqb1.aspx"));
+	}
+
+	// each tab of the application adds a row of its table through the grid's footer; the tabs lead to each other
+	[Fact]
+	public void ApplicationTabsAddTheirRows()
+	{
+		var b = Admin();
+		b.Get("DeclarationPages/WorkHistoryPage.aspx?id=DT1");
+		Click(b, "lnkAdd", new() { ["txtqsny"] = "1980.09", ["txtjzny"] = "1984.07", ["txtgzbm"] = "D工作部门", ["txtrz"] = "D任职" });
+		Assert.Contains("D工作部门", b.Html);
+		Click(b, "cmdMr15");
+		Assert.EndsWith("DeclarationPages/ThesisGuidancePage.aspx?id=DT1", b.Url.ToString());
+		Click(b, "lnkAdd", new() { ["txtyjsxm"] = "", ["txtlwtm"] = "D优秀论文" });
+		Assert.Contains("alert('请输入研究生姓名！')", b.Html);
+		Click(b, "lnkAdd", new() { ["txtyjsxm"] = "D研究生", ["txtlwtm"] = "D优秀论文", ["txtdwkwsj"] = "D刊 2020", ["txtshpj"] = "D好评" });
+		Assert.Contains("D优秀论文", b.Html);
+		Click(b, "cmdMr6");
+		Click(b, "lnkAdd", new() { ["txtlwtm"] = "D发表论文", ["txtkwmc"] = "D刊物", ["txtjq"] = "2020(1)", ["txtpm"] = "1", ["chkei"] = "on" });
+		Assert.Contains("D发表论文", b.Html);
+		Grades1Tests.Check("exists (select * from xk_bsdssqb_zyxlyjl where userid = 'DT1' and gzbm = N'D工作部门') and exists (select * from xk_bsdssqb_zdyxsslw where userid = 'DT1' and shpj = N'D好评') and exists (select * from xk_bsdssqb_fblwqk where userid = 'DT1' and ei = '1' and sci = '0' and pm = '1')");
+	}
+
+	// the other tabs: a grid row through the footer, or the form saved
+	[Theory]
+	[InlineData("PaperListPage", "xk_bsdssqb_dblw", "txtcgbz", "drcgmc")]
+	[InlineData("BookPage", "xk_bsdssqb_cbzzjcqk", "txtmc", "txtcbdw", "txtrq")]
+	[InlineData("AchievementPage", "xk_bsdssqb_cghjqk", "txtcgmc", "txtwcrq", "txtzsh")]
+	[InlineData("ProjectPage", "xk_bsdssqb_zczdgcqk", "txtxmmc", "txtwcxs", "txtwcrq", "txtjdysdw", "txtzyjl")]
+	[InlineData("ProjectDeclarationPage", "xk_bsdssqb_mqcdxm", "txtxmmc", "txtqzsj", "txtkyjf", "txtbrcdrw")]
+	[InlineData("AnnualAchievementPage", "xk_bsdssqb_jsnzsssqk", "txtnd", "txtzsssxm", "txtsxwxm")]
+	[InlineData("DoctoralSupervisionPage", "xk_bsdssqb_xzzdbsqk", "txtsj", "txtdsxm", "txtbssxxm", "txtbrcdgz")]
+	[InlineData("CoursePage", "xk_bsdssqb_zjkc", "txtsj", "txtkcmc", "txtks")]
+	[InlineData("StaffPage", "xk_bsdssqb_xzry", "txtxm", "txtzc", "txtcdgznr")]
+	public void ApplicationGridTabAddsARow(string page, string table, params string[] fields)
+	{
+		var b = Admin();
+		b.Get($"DeclarationPages/{page}.aspx?id=DG{page.Length}");
+		var values = new Dictionary<string, string>();
+		foreach (var f in fields) values[f] = f.EndsWith("rq") ? "2020-01-02" : "1";
+		Click(b, "lnkAdd", values);
+		Assert.Contains("删除</a>", b.Html);
+		Grades1Tests.Check($"(select count(*) from {table} where userid = 'DG{page.Length}') = 1");
+	}
+
+	[Fact]
+	public void ApplicationFormTabsSave()
+	{
+		var b = Admin();
+		b.Get("DeclarationPages/ResearchAnalysisPage.aspx?id=DF1");
+		b.Post(new() { ["CompletedProjectBox"] = "D完成项目" }, "Imagebutton1.x");
+		b.Get("DeclarationPages/PersonalSummaryPage.aspx?id=DF1");
+		b.Post(new() { ["txtFBLW"] = "5", ["HbsjjBox"] = "3" }, "Imagebutton1.x");
+		Grades1Tests.Check("exists (select * from xk_bsdssqb_zyyjfx where userid = 'DF1' and wcjjxm = N'D完成项目') and exists (select * from xk_bsdssqb_jwnqkhz where userid = 'DF1' and fblw = '5' and hbsjj = '3')");
 	}
 }
