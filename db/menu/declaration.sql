@@ -4,3 +4,21 @@ GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('18d2', N'博士生指导教师申请表', 'DeclarationPages/bsdssqb1.aspx', '2', '18', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '18d2')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('18d3', N'博导申请表列表', 'DeclarationPages/bsdssqblist.aspx', '2', '18', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '18d3')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('18d4', N'博导申请分委员会表决', 'DeclarationPages/BsdssqbFwhsh.aspx', '2', '18', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '18d4')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('18d5', N'博导申请学位办审查', 'DeclarationPages/bsdssgl_bsdssqbxwhsc.aspx', '2', '18', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '18d5')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('18d6', N'博导申请专家组表决', 'DeclarationPages/bsdssqbzjzsh.aspx', '2', '18', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '18d6')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('18d7', N'博导申请学位委员会表决', 'DeclarationPages/bsdssgl_bsdssqbyjsysh.aspx', '2', '18', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '18d7')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('18d8', N'博导申请批准', 'DeclarationPages/bsdssqbsh.aspx', '2', '18', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '18d8')
+GO

@@ -116,4 +116,107 @@ public class DeclarationTests
 		b.Post(new() { ["txtFBLW"] = "5", ["HbsjjBox"] = "3" }, "Imagebutton1.x");
 		Grades1Tests.Check("exists (select * from xk_bsdssqb_zyyjfx where userid = 'DF1' and wcjjxm = N'D完成项目') and exists (select * from xk_bsdssqb_jwnqkhz where userid = 'DF1' and fblw = '5' and hbsjj = '3')");
 	}
+
+	// an application of the year with its status, in the unit DR1 of the committee DR01 (9 members)
+	static void Applicant(string id, string year, string status)
+	{
+		Site.Sql(@"if not exists (select * from py_xs where xsbh = 'DR1') begin
+				insert into py_xs (xsbh, xsmc) values ('DR1', N'D审核学院')
+				insert into xk_xwh (xwhbh, xwhmc, zrs, qybz) values ('DR01', N'D分委员会', 9, '1')
+				insert into xw_fwh_yx (fwhbh, yxsh) values ('DR01', 'DR1')
+			end
+			insert into xk_bsdssqb_jbxx (userid, xm, dw, xbm, sqxkzydm, sqxkzymc, sqrq, status) values (@p0, N'D' + @p0, 'DR1', '1', 'DRZ', N'D审核专业', @p1 + '-03-01', @p2)", id, year, status);
+	}
+
+	// the grid's text boxes of the row that shows the text
+	static Dictionary<string, string> Row(Browser b, string shown, params string[] values)
+	{
+		var row = Regex.Match(b.Html, Regex.Escape(shown) + @"</td>.*?name=""(dgData\$ctl\d+\$)TextBox1""", RegexOptions.Singleline).Groups[1].Value;
+		var f = new Dictionary<string, string>();
+		for (int i = 0; i < values.Length; i++) f[row + "TextBox" + (i + 1)] = values[i];
+		return f;
+	}
+
+	[Fact]
+	public void ApplicationListFindsTheUnitsApplicationsAndDeletesOnlyUnacceptedOnes()
+	{
+		Applicant("DL1", "1981", "0");
+		Applicant("DL2", "1981", "1");
+		var b = Admin();
+		Assert.Contains("<a href=\"DeclarationPages/bsdssqblist.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=18"));
+		b.Get("DeclarationPages/bsdssqblist.aspx");
+		b.Post(new() { ["drpyx"] = "DR1", ["txtxm"] = "DL" }, "cmdQuery.x");
+		Assert.Contains("<a href=\"bsdssqb1.aspx?id=DL2\">DDL2</a>", b.Html);
+		b.Post(new(), "$" + Regex.Match(b.Html, @"DDL2</a>.*?__doPostBack\(&#39;(dgData\$ctl\d+\$LinkButton1)&#39;", RegexOptions.Singleline).Groups[1].Value);
+		Assert.Contains("alert('已经受理不可以删除')", b.Html);
+		b.Post(new(), "$" + Regex.Match(b.Html, @"DDL1</a>.*?__doPostBack\(&#39;(dgData\$ctl\d+\$LinkButton1)&#39;", RegexOptions.Singleline).Groups[1].Value);
+		Assert.DoesNotContain("DDL1", b.Html);
+		Grades1Tests.Check("not exists (select * from xk_bsdssqb_jbxx where userid = 'DL1') and exists (select * from xk_bsdssqb_jbxx where userid = 'DL2')");
+	}
+
+	[Fact]
+	public void CommitteeVotePassesWithTwoThirds()
+	{
+		Applicant("DV1", "1982", "1");
+		Applicant("DV2", "1982", "0");
+		var b = Admin();
+		b.Get("DeclarationPages/BsdssqbFwhsh.aspx");
+		b.Post(new() { ["drpxwhdm"] = "DR01" }, "$drpxwhdm");
+		Assert.Contains("value=\"9\"", b.Html);
+		b.Post(Row(b, "DDV1", "5", "5", "0"), "$cmdRefresh");
+		Assert.Contains("表决票数与分委会人数不符", b.Html);
+		var f = Row(b, "DDV1", "7", "1", "1");
+		foreach (var kv in Row(b, "DDV2", "5", "3", "1")) f[kv.Key] = kv.Value;
+		b.Post(f, "$cmdRefresh");
+		Assert.Contains("alert('保存成功!')", b.Html);
+		Grades1Tests.Check("exists (select * from xk_bsdssqb_jbxx where userid = 'DV1' and status = '1' and fwhbjty = 7 and fwhbjrs = 9) and exists (select * from xk_bsdssqb_jbxx where userid = 'DV2' and status = '0' and fwhbjty = 5)");
+	}
+
+	[Fact]
+	public void DegreeOfficeReturnsAnApplication()
+	{
+		Applicant("DH1", "1983", "1");
+		var b = Admin();
+		b.Get("DeclarationPages/bsdssgl_bsdssqbxwhsc.aspx");
+		b.Post(new() { ["drpnd"] = "1983" }, "$drpnd");
+		b.Post(new(), "$" + Regex.Match(b.Html, @"DDH1</td>.*?__doPostBack\(&#39;(dgData\$ctl\d+\$LinkButton1)&#39;", RegexOptions.Singleline).Groups[1].Value);
+		Assert.DoesNotContain("DDH1", b.Html);
+		Grades1Tests.Check("exists (select * from xk_bsdssqb_jbxx where userid = 'DH1' and status = '0')");
+	}
+
+	[Fact]
+	public void ExpertsThenDegreeCommitteeVote()
+	{
+		Applicant("DE1", "1984", "1");
+		Applicant("DE2", "1984", "1");
+		var b = Admin();
+		b.Get("DeclarationPages/bsdssqbzjzsh.aspx");
+		b.Post(new() { ["drpnd"] = "1984" }, "$drpnd");
+		var f = Row(b, "DDE1", "3", "1", "1");
+		foreach (var kv in Row(b, "DDE2", "2", "2", "1")) f[kv.Key] = kv.Value;
+		f["txtzrs"] = "5";
+		b.Post(f, "$cmdRefresh");
+		Assert.Contains("alert('保存成功!')", b.Html);
+		Grades1Tests.Check("exists (select * from xk_bsdssqb_jbxx where userid = 'DE1' and status = '3' and zjzbjty = 3) and exists (select * from xk_bsdssqb_jbxx where userid = 'DE2' and status = '2')");
+		b.Get("DeclarationPages/bsdssgl_bsdssqbyjsysh.aspx");
+		b.Post(new() { ["drpnd"] = "1984" }, "$drpnd");
+		f = Row(b, "DDE1", "7", "1", "1");
+		f["txtzrs"] = "9";
+		b.Post(f, "$cmdRefresh");
+		Assert.Contains("alert('保存成功!')", b.Html);
+		Grades1Tests.Check("exists (select * from xk_bsdssqb_jbxx where userid = 'DE1' and status = '4' and bjty = 7 and bjrs = 9)");
+	}
+
+	[Fact]
+	public void ApprovalMakesTheApplicantADoctoralSupervisor()
+	{
+		Applicant("DP1", "1985", "4");
+		Site.Sql("insert into xk_bsdssqb_zyxlyjl (userid, gzbm) values ('DP1', N'D经历')");
+		var b = Admin();
+		b.Get("DeclarationPages/bsdssqbsh.aspx");
+		b.Post(new() { ["drpnd"] = "1985" }, "$drpnd");
+		b.Post(new(Row(b, "DDP1", "DPB1")) { ["txtFDate"] = "1985-12-01" }, "$cmdRefresh");
+		Assert.DoesNotContain("DDP1", b.Html);
+		Grades1Tests.Check("exists (select * from xk_bsdssqb_jbxx where userid = 'DPB1' and status = '5' and pzzt = '1' and pzrq = '1985-12-01') and exists (select * from xk_dsxx where dsbh = 'DPB1' and dsxm = N'DDP1' and dslbm = '1') and exists (select * from jsbh_dsbh where jsbh = 'DP1' and dsbh = 'DPB1') and exists (select * from xk_bsdssqb_zyxlyjl where userid = 'DPB1')");
+	}
 }

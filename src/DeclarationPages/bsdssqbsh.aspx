@@ -1,0 +1,25 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Gmis.DeclarationPages.bsdssqbsh" %>
+<%@ Register TagPrefix="webdiyer" Namespace="Wuqi.Webdiyer" Assembly="AspNetPager" %>
+<html><head><title>博导申请批准</title><script type="text/javascript">function ItemNumKeyPress() { var k = event.keyCode; if ((k < 48 || k > 57) && k != 46) event.returnValue = false; }</script></head>
+<body><form id="Form1" method="post" runat="server">
+<b>博导申请批准</b> <asp:Label id="lblNum" runat="server" /><br>
+申请年度:<asp:DropDownList id="drpnd" runat="server" AutoPostBack="True" /> <input id="cmdQuery" type="image" alt="查询" runat="server" />
+批准日期:<asp:TextBox id="txtFDate" runat="server" />
+<asp:LinkButton id="cmdRefresh" runat="server" OnClientClick="if (!Page_ClientValidate('')) return false;">保存</asp:LinkButton> <asp:HyperLink id="lnkExit" runat="server" NavigateUrl="javascript:history.back()">返回</asp:HyperLink><br>
+<asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False" DataKeyField="userid" AllowPaging="True" PageSize="10">
+<PagerStyle Visible="False" />
+<Columns>
+<asp:BoundColumn DataField="userid" HeaderText="代码" />
+<asp:BoundColumn DataField="xm" HeaderText="姓名" />
+<asp:BoundColumn DataField="xsmc" HeaderText="院系" />
+<asp:BoundColumn DataField="sqxkzymc" HeaderText="申请学科专业" />
+<asp:BoundColumn DataField="xb" HeaderText="性别" />
+<asp:BoundColumn DataField="xw" HeaderText="最高学位" />
+<asp:BoundColumn DataField="sqrq" HeaderText="申请日期" />
+<asp:BoundColumn DataField="fwhbjty" HeaderText="分委会同意" />
+<asp:BoundColumn DataField="bjty" HeaderText="学位委员会同意" />
+<asp:TemplateColumn HeaderText="博导编号"><ItemTemplate><asp:TextBox id="TextBox1" runat="server" Columns="10" /></ItemTemplate></asp:TemplateColumn>
+</Columns>
+</asp:DataGrid>
+<webdiyer:AspNetPager id="pager" runat="server" />
+</form></body></html>
