@@ -22,3 +22,9 @@ GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('18d8', N'博导申请批准', 'DeclarationPages/bsdssqbsh.aspx', '2', '18', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '18d8')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('18d9', N'博导申请汇总', 'DeclarationPages/BsdssqbHz.aspx', '2', '18', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '18d9')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('18da', N'博导申请汇总(分委员会)', 'DeclarationPages/BsdssqbHz_yx.aspx', '2', '18', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '18da')
+GO

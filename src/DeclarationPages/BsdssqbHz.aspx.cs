@@ -162,7 +162,7 @@ namespace Gmis.DeclarationPages
 			if (PageCtrl.ExecuteScalar(" select xxdm from syspara ")=="10058")
 				Response.Write("<script language=javascript>window.open('bsdssqbhzprint_lormetro.aspx');</script>");	
 			else
-				Response.Write("<script language=javascript>window.open('bsdssqbhzprint.aspx');</script>");	
+				Response.Write("<script language=javascript>window.open('DoctoralSupervisorSummaryPrint.aspx');</script>");	
 		}
 
 		private void pager_PageChanged(object src, Wuqi.Webdiyer.PageChangedEventArgs e) 

@@ -219,4 +219,48 @@ public class DeclarationTests
 		Assert.DoesNotContain("DDP1", b.Html);
 		Grades1Tests.Check("exists (select * from xk_bsdssqb_jbxx where userid = 'DPB1' and status = '5' and pzzt = '1' and pzrq = '1985-12-01') and exists (select * from xk_dsxx where dsbh = 'DPB1' and dsxm = N'DDP1' and dslbm = '1') and exists (select * from jsbh_dsbh where jsbh = 'DP1' and dsbh = 'DPB1') and exists (select * from xk_bsdssqb_zyxlyjl where userid = 'DPB1')");
 	}
+
+	[Fact]
+	public void SummaryListsTheYearsAndPrintsTheirCounts()
+	{
+		Applicant("DS1", "1986", "1");
+		Applicant("DS0", "1986", "0");
+		Site.Sql("insert into xk_bsdssqb_fblwqk (userid, lwtm, gnw, pm) values ('DS1', N'D论文一', '1', '1'), ('DS1', N'D论文二', '0', '2')");
+		var b = Admin();
+		Assert.Contains("<a href=\"DeclarationPages/BsdssqbHz.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=18"));
+		b.Get("DeclarationPages/BsdssqbHz.aspx");
+		b.Post(new() { ["drpnd"] = "1986", ["drpnd1"] = "1986" }, "cmdQuery.x");
+		Assert.Contains("<td>DDS1</td>", b.Html);
+		Assert.DoesNotContain("DDS0", b.Html);
+		b.Post(new(), "$Linkbutton1");
+		Assert.Contains("window.open('DoctoralSupervisorSummaryPrint.aspx')", b.Html);
+		b.Get("DeclarationPages/DoctoralSupervisorSummaryPrint.aspx");
+		Assert.Contains("1986年度博士生指导教师申请材料汇总表", b.Html);
+		Assert.Contains("<td>DDS1</td><td>D审核专业</td>", b.Html);
+		Assert.Contains("<td>1</td><td>0</td><td>2</td><td>1</td>", b.Html);	// 国内第一作者, 国外第一作者, 总数, 第一作者
+	}
+
+	[Fact]
+	public void CommitteeSummaryListsTheCommitteesUnitsAndPrints()
+	{
+		Applicant("DY1", "1987", "0");
+		Site.Sql("insert into sys_user (userid, username, passwd, ssyx, role, status) values ('dyx1', N'D院秘书', 'pw', 'DR1', '', '0') insert into t_comm_useringroup (userid, groupcode) values ('dyx1', 'system')");
+		var b = new Browser();
+		b.Login("dyx1", "pw");
+		b.Get("DeclarationPages/BsdssqbHz_yx.aspx");
+		b.Post(new() { ["drpnd"] = "1987", ["drpnd1"] = "1987" }, "cmdQuery.x");
+		Assert.Contains("<td>DDY1</td>", b.Html);
+		b.Post(new(), "$Linkbutton1");
+		Assert.Contains("window.open('bsdssqbhzprint_yx.aspx')", b.Html);
+		Assert.Contains("<td>DDY1</td>", b.Get("DeclarationPages/bsdssqbhzprint_yx.aspx"));
+		Assert.Contains("1987年度博士生指导教师申请材料汇总表", b.Html);
+	}
+
+	// the print of the school whose code is 10058: every submitted application into the cell report
+	[Fact]
+	public void CellSummaryPrintWritesEachApplicant()
+	{
+		Applicant("DC1", "1988", "1");
+		Assert.Contains("cWeb.SetCellString(33,5,", Admin().Get("DeclarationPages/bsdssqbhzprint_lormetro.aspx"));
+	}
 }
