@@ -28,3 +28,15 @@ GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('18da', N'博导申请汇总(分委员会)', 'DeclarationPages/BsdssqbHz_yx.aspx', '2', '18', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '18da')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('18db', N'博导申请校学位委员会表决汇总', 'DeclarationPages/bdsq_hzbjp_xwh.aspx', '2', '18', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '18db')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('18dc', N'博导申请专家组表决汇总', 'DeclarationPages/bdsq_hzbjp_zj.aspx', '2', '18', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '18dc')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('18dd', N'博导申请学位委员会表决票', 'DeclarationPages/bdsqxwbjp.aspx', '2', '18', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '18dd')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('18de', N'博导申请专家组表决票', 'DeclarationPages/zjzbjpPint.aspx', '2', '18', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '18de')
+GO

@@ -36,7 +36,7 @@ namespace Gmis.DeclarationPages
 		/// </summary>
 		private void BindDrop()
 		{
-			this.drpnd.DataSource=SqlData.ExecuteDataset(DbConfig.GetSetting(),System.Data.CommandType.Text,"select distinct convert(varchar(4),sqrq,120) nd from xk_ssdssqb_jbxx order by nd desc");
+			this.drpnd.DataSource=SqlData.ExecuteDataset(DbConfig.GetSetting(),System.Data.CommandType.Text,"select distinct convert(varchar(4),sqrq,120) nd from xk_bsdssqb_jbxx order by nd desc");
 			this.drpnd.DataTextField="nd";
 			this.drpnd.DataValueField="nd";
 			this.drpnd.DataBind();

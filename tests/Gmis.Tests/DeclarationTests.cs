@@ -263,4 +263,26 @@ public class DeclarationTests
 		Applicant("DC1", "1988", "1");
 		Assert.Contains("cWeb.SetCellString(33,5,", Admin().Get("DeclarationPages/bsdssqbhzprint_lormetro.aspx"));
 	}
+
+	// a vote list of the year's applications at one stage and its printed sheet (the sheet's query passed in the session)
+	[Theory]
+	[InlineData("bdsq_hzbjp_xwh", "bdsq_hzbjp_xwh1", "1990", "4", "bjty")]
+	[InlineData("bdsq_hzbjp_zj", "bdsq_hzbjp_zj1", "1991", "3", "zjzbjty")]
+	[InlineData("bdsqxwbjp", "bdsqxwbjp1", "1992", "3", "fwhbjty")]
+	[InlineData("zjzbjpPint", "zjbjpPint1", "1993", "2", "fwhbjty")]
+	public void VoteSheetListsTheStageAndPrints(string page, string print, string year, string status, string votes)
+	{
+		Applicant("DW" + year, year, status);
+		Applicant("DX" + year, year, "0");
+		Site.Sql($"update xk_bsdssqb_jbxx set {votes} = 6 where userid = @p0", "DW" + year);
+		var b = Admin();
+		Assert.Contains($"<a href=\"DeclarationPages/{page}.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=18"));
+		b.Get($"DeclarationPages/{page}.aspx");
+		b.Post(new() { ["drpnd"] = year }, "cmdQuery.x");
+		Assert.Contains($"<td>DDW{year}</td><td>D审核专业</td><td>6</td>", b.Html);
+		Assert.DoesNotContain("DDX" + year, b.Html);
+		b.Post(new(), "$cmdRefresh");
+		Assert.Contains($"window.open('{print}.aspx')", b.Html);
+		Assert.Contains($"<td>1</td><td>DDW{year}</td><td>D审核专业</td><td>6</td>", b.Get($"DeclarationPages/{print}.aspx"));
+	}
 }
