@@ -17,3 +17,27 @@ GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('12p6', N'重点学科经费', 'DesignatedCourses/zdxkjbxx_xkjf.aspx', '2', '12', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '12p6')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('12p7', N'重点学科年度计划与总结', 'DesignatedCourses/zdxkjbxx_ndjhzjwh.aspx', '2', '12', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '12p7')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('12p8', N'重点学科学科队伍', 'DesignatedCourses/zdxkjbxx_xkddqk.aspx', '2', '12', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '12p8')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('12p9', N'学科队伍导入', 'DesignatedCourses/zdxkjbxx_xkddqkxxdr.aspx', '2', '12', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '12p9')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('12pa', N'重点学科项目', 'DesignatedCourses/zdxkjbxx_xkxm.aspx', '2', '12', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '12pa')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('12pb', N'学科项目导入', 'DesignatedCourses/zdxkjbxx_xkxmxxdr.aspx', '2', '12', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '12pb')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('12pc', N'学科经费导入', 'DesignatedCourses/zdxkjbxx_xkjfdr.aspx', '2', '12', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '12pc')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('12pd', N'学位点学术团队情况', 'DesignatedCourses/xwdjbxx_xstdqk.aspx', '2', '12', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '12pd')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('12pe', N'重点学科维护', 'DesignatedCourses/CourseSelectionPage.aspx', '2', '12', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '12pe')
+GO

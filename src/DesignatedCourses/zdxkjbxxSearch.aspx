@@ -21,6 +21,9 @@
 <asp:HyperLinkColumn DataTextField="qmjcbg" DataNavigateUrlField="qmjcbg" DataNavigateUrlFormatString="../zdxk/UpLoadFiles/{0}" HeaderText="期满检查报告" />
 <asp:HyperLinkColumn Text="修改" DataNavigateUrlField="id" DataNavigateUrlFormatString="zdxkjbxx_edit.aspx?id={0}" />
 <asp:HyperLinkColumn Text="经费" DataNavigateUrlField="id" DataNavigateUrlFormatString="zdxkjbxx_xkjf_view.aspx?id={0}" HeaderText="经费" />
+<asp:HyperLinkColumn Text="队伍" DataNavigateUrlField="id" DataNavigateUrlFormatString="zdxkjbxx_xkddqk_view.aspx?id={0}" HeaderText="学科队伍" />
+<asp:HyperLinkColumn Text="项目" DataNavigateUrlField="id" DataNavigateUrlFormatString="zdxkjbxx_xkxm_view.aspx?id={0}" HeaderText="学科项目" />
+<asp:HyperLinkColumn Text="计划总结" DataNavigateUrlField="id" DataNavigateUrlFormatString="CourseYearPlanListPage.aspx?id={0}" HeaderText="年度计划与总结" />
 </Columns>
 </asp:DataGrid>
 <webdiyer:AspNetPager id="pager" runat="server" />

@@ -118,7 +118,7 @@ namespace Gmis.DesignatedCourses
 
 		private void cmdAdd_Click(object sender, System.EventArgs e)
 		{
-            Response.Redirect("zdxkjbxx_ndjhzjwh_edit.aspx");
+            Response.Redirect("zdxkjbxx_ndjhzjwhdbd.aspx");
 		}
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
@@ -171,7 +171,7 @@ namespace Gmis.DesignatedCourses
 
 		private void dgData_UpdateCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
 		{
-            Response.Redirect("zdxkjbxx_ndjhzjwh_edit.aspx?id=" + e.Item.Cells[0].Text);
+            Response.Redirect("zdxkjbxx_ndjhzjwhdbd.aspx?id=" + e.Item.Cells[0].Text);
 		}
 
 		private void pager_PageChanged(object src, Wuqi.Webdiyer.PageChangedEventArgs e)

@@ -9,7 +9,6 @@ using System.Web.UI.HtmlControls;
 using Nsoft.Common;  
 using GmisData;
 using Wuqi.Webdiyer;
-using Gmis.comm;
 namespace Gmis.DesignatedCourses
 {
 	/// <summary>

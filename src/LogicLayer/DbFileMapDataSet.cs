@@ -11,7 +11,7 @@ namespace LogicLayer
 	/// </summary>
 	public class DbFileMapDataSet
 	{
-		public enum TableType { Dbf, DBF, dBase, Foxpro, GDU04Xml, EXCEL, dBaseIV, dBaseIII, JSApb, FoxPro, PyXwyyk, dBASEⅢ, dBase3, DBase, Xml, XML, Access, MDB, Excel, ACCESS, AccessTableType, Dbase, DbaseTableType, ExcelTableType, xmlTableType, ctDbf, DB, Dbf4, Dbase5, Table, DBase4, DBASE, AccessType, DbaseType, ExcelType, XmlType, dbf, With57, Elseself, Visual, dBASEIV, Lotus123, MSAccess, MSExcel, DataBase, AccessDb }
+		public enum TableType { Dbf, DBF, dBase, Foxpro, GDU04Xml, EXCEL, dBaseIV, dBaseIII, JSApb, FoxPro, PyXwyyk, dBASEⅢ, dBase3, DBase, Xml, XML, Access, MDB, Excel, ACCESS, AccessTableType, Dbase, DbaseTableType, ExcelTableType, xmlTableType, ctDbf, DB, Dbf4, Dbase5, Table, DBase4, DBASE, AccessType, DbaseType, ExcelType, XmlType, dbf, With57, Elseself, Visual, dBASEIV, Lotus123, MSAccess, MSExcel, DataBase, AccessDb, XLS }
 
 		private string path;
 		private string tableName;
@@ -105,7 +105,7 @@ namespace LogicLayer
 			string file = Path.Combine(path, tableName);
 			if (type == TableType.XML || type == TableType.Xml || type == TableType.xmlTableType || type == TableType.GDU04Xml || type == TableType.XmlType)
 				ds.ReadXml(File.Exists(file) ? file : file + ".xml");
-			else if (type == TableType.MDB || type == TableType.Access || type == TableType.Excel || type == TableType.EXCEL || type == TableType.DB || type == TableType.ACCESS || type == TableType.AccessTableType || type == TableType.ExcelTableType || type == TableType.AccessType || type == TableType.ExcelType || type == TableType.MSAccess || type == TableType.MSExcel || type == TableType.AccessDb)
+			else if (type == TableType.MDB || type == TableType.Access || type == TableType.Excel || type == TableType.EXCEL || type == TableType.DB || type == TableType.ACCESS || type == TableType.AccessTableType || type == TableType.ExcelTableType || type == TableType.AccessType || type == TableType.ExcelType || type == TableType.MSAccess || type == TableType.MSExcel || type == TableType.AccessDb || type == TableType.XLS)
 				throw new NotSupportedException("不能读取 " + type + " 文件: " + tableName);
 			else
 				ds.Tables.Add(ReadDbf(File.Exists(file) ? file : file + ".dbf"));

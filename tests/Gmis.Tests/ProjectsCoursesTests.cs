@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>projects-courses: 学位点类别代码维护(DegreeCodePage), 学科类别代码维护(DisciplineCodePage), 学位点基本信息(DegreePointInfoPage, xwdjbxx_edit), 重点学科信息录入(zdxkjbxx_edit), 重点学科信息查询(zdxkjbxxSearch), 重点学科经费(zdxkjbxx_xkjf, zdxkjbxx_xkjf_edit, zdxkjbxx_xkjf_view).</summary>
+/// <summary>projects-courses: 学位点类别代码维护(DegreeCodePage), 学科类别代码维护(DisciplineCodePage), 学位点基本信息(DegreePointInfoPage, xwdjbxx_edit), 重点学科信息录入(zdxkjbxx_edit), 重点学科信息查询(zdxkjbxxSearch), 重点学科经费(zdxkjbxx_xkjf, zdxkjbxx_xkjf_edit, zdxkjbxx_xkjf_view), 年度计划与总结(zdxkjbxx_ndjhzjwh, zdxkjbxx_ndjhzjwhdbd, CourseYearPlanListPage), 学科队伍(zdxkjbxx_xkddqk, _edit, _view), 学科项目(zdxkjbxx_xkxm, _edit, _view), 队伍/项目/经费导入(zdxkjbxx_xkddqkxxdr, zdxkjbxx_xkxmxxdr, zdxkjbxx_xkjfdr), 学位点学术团队(xwdjbxx_xstdqk), 重点学科维护(CourseSelectionPage), 验证码图片(checkimage).</summary>
 [Collection("site")]
 public class ProjectsCoursesTests
 {
@@ -97,5 +97,133 @@ public class ProjectsCoursesTests
 		b.Post(new() { ["drpzdxk"] = id }, "btnSearch.x");
 		b.Post(new(), Cmd(b, ">60万<", "LinkButton1"));
 		Assert.DoesNotContain(">60万<", b.Html);
+	}
+
+	[Fact]
+	public void AnnualPlansAreAddedListedEditedAndDeleted()
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		var id = AddDiscipline(b, "计划重点学科", "PC4");
+		Assert.Contains("<a href=\"DesignatedCourses/zdxkjbxx_ndjhzjwh.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("DesignatedCourses/zdxkjbxx_ndjhzjwh.aspx");
+		b.Post(new(), "$cmdAdd");
+		b.Post(new() { ["CourseDropDownList"] = id, ["YearTextBox"] = "2031", ["txturl1"] = "A计划.doc", ["RemarkTextBox"] = "备注甲" }, "$cmdAdd");
+		Assert.EndsWith("zdxkjbxx_ndjhzjwh.aspx", b.Url.AbsolutePath);
+		b.Post(new() { ["drpzdxk"] = id }, "btnSearch.x");
+		Assert.Matches("<td>2031</td><td><a href=\"../zdxk/UpLoadFiles/A计划.doc\" target=\"_blank\">A计划.doc</a></td><td><a[^>]*></a></td><td>备注甲</td>", b.Html);
+		b.Post(new(), Cmd(b, ">2031<", "btnEdit"));
+		Assert.Contains("value=\"A计划.doc\"", b.Html);
+		b.Post(new(), "$DeleteFileButton1");
+		b.Post(new() { ["YearTextBox"] = "2032", ["txturl2"] = "B总结.doc" }, "$cmdAdd");
+		Assert.Matches("<td>2032</td><td><a[^>]*></a></td><td><a[^>]*>B总结.doc</a></td>", b.Get("DesignatedCourses/CourseYearPlanListPage.aspx?id=" + id));
+		b.Get("DesignatedCourses/zdxkjbxx_ndjhzjwh.aspx");
+		b.Post(new() { ["drpzdxk"] = id }, "btnSearch.x");
+		b.Post(new(), Cmd(b, ">2032<", "LinkButton1"));
+		Assert.DoesNotContain(">2032<", b.Html);
+	}
+
+	[Fact]
+	public void TeamMembersAreAddedListedEditedAndDeleted()
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		var id = AddDiscipline(b, "队伍重点学科", "PC5");
+		Assert.Contains("<a href=\"DesignatedCourses/zdxkjbxx_xkddqk.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("DesignatedCourses/zdxkjbxx_xkddqk.aspx");
+		b.Post(new(), "$cmdAdd");
+		b.Post(new() { ["txtxm"] = "队员甲", ["txtcsrq"] = "1970-05-06", ["drpzdxk"] = id, ["txtzc"] = "教授", ["txtbd"] = "是" }, "$cmdAdd");
+		Assert.EndsWith("zdxkjbxx_xkddqk.aspx", b.Url.AbsolutePath);
+		b.Post(new() { ["CourseDropDownList"] = id }, "btnSearch.x");
+		Assert.Matches("<td>队员甲</td><td>1970-05-06</td><td>&nbsp;</td><td>教授</td>", b.Html);
+		b.Post(new(), Cmd(b, ">队员甲<", "btnEdit"));
+		b.Post(new() { ["txtzc"] = "副教授" }, "$cmdAdd");
+		Assert.Matches("<td>队员甲</td><td>1970-05-06</td><td>&nbsp;</td><td>副教授</td>.*<td>是</td>", b.Get("DesignatedCourses/zdxkjbxx_xkddqk_view.aspx?id=" + id));
+		b.Get("DesignatedCourses/zdxkjbxx_xkddqk.aspx");
+		b.Post(new() { ["CourseDropDownList"] = id }, "btnSearch.x");
+		b.Post(new(), Cmd(b, ">队员甲<", "LinkButton4"));
+		Assert.DoesNotContain(">队员甲<", b.Html);
+	}
+
+	[Fact]
+	public void ProjectsAreAddedListedEditedAndDeleted()
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		var id = AddDiscipline(b, "项目重点学科", "PC6");
+		Assert.Contains("<a href=\"DesignatedCourses/zdxkjbxx_xkxm.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("DesignatedCourses/zdxkjbxx_xkxm.aspx");
+		b.Post(new(), "$cmdAdd");
+		b.Post(new() { ["drpzdxk"] = id, ["txtxmpzh"] = "PZ-01", ["txtxmmc"] = "测试项目", ["txtqsn"] = "2020", ["drpqsy"] = "3", ["txtzzn"] = "2022", ["drpzzy"] = "12", ["txtxmzjf"] = "12.5", ["drpsfjt"] = "1" }, "$cmdAdd");
+		Assert.EndsWith("zdxkjbxx_xkxm.aspx", b.Url.AbsolutePath);
+		b.Post(new() { ["drpzdxk"] = id }, "btnSearch.x");
+		Assert.Matches("<td>PZ-01</td><td>测试项目</td><td>&nbsp;</td><td>&nbsp;</td><td>2020.3-2022.12</td><td>12.50</td><td>是</td>", b.Html);
+		b.Post(new(), Cmd(b, ">PZ-01<", "btnEdit"));
+		b.Post(new() { ["txtxmzjf"] = "很多", ["drpsfjt"] = "0" }, "$cmdAdd");
+		Assert.Matches("<td>PZ-01</td><td>测试项目</td>.*<td>0.00</td><td>否</td>", b.Get("DesignatedCourses/zdxkjbxx_xkxm_view.aspx?id=" + id));
+		b.Get("DesignatedCourses/zdxkjbxx_xkxm.aspx");
+		b.Post(new() { ["drpzdxk"] = id }, "btnSearch.x");
+		b.Post(new(), Cmd(b, ">PZ-01<", "LinkButton1"));
+		Assert.DoesNotContain(">PZ-01<", b.Html);
+	}
+
+	[Theory]
+	[InlineData("zdxkjbxx_xkddqkxxdr", "<xm>导入队员</xm><csny>1969-01-02</csny><xlxw>博士</xlxw><xkdm>{0}</xkdm><zc>教授</zc><yjfx/><lxdh/><email/><ys/><bd/><sd/><xkfzr/><fxfzr/><xkzjz/><bz/>", "zdxkjbxx_xkddqk_view", "<td>导入队员</td><td>1969-01-02</td><td>博士</td>")]
+	[InlineData("zdxkjbxx_xkxmxxdr", "<xkdm>{0}</xkdm><xmpzh>DR-01</xmpzh><xmmc>导入项目</xmmc><xmfzr/><fzrszdw/><qsn>2019</qsn><qsy>1</qsy><zzn>2021</zzn><zzy>6</zzy><xmzjf>8</xmzjf><sfjt>1</sfjt><jtn/><jty/><xmdkqk/><xmzcy/><bz/>", "zdxkjbxx_xkxm_view", "<td>DR-01</td><td>导入项目</td><td>&nbsp;</td><td>&nbsp;</td><td>2019.1-2021.6</td><td>8.00</td><td>是</td>")]
+	[InlineData("zdxkjbxx_xkjfdr", "<xkdm>{0}</xkdm><dwjf>70万</dwjf><bkrq>2022-07-08</bkrq><jfly>导入来源</jfly><nd>2022</nd><jbr/><bz/>", "zdxkjbxx_xkjf_view", "<td>70万</td><td>2022-07-08</td><td>导入来源</td><td>2022</td>")]
+	public void DisciplineDataAreImported(string page, string row, string view, string shown)
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		var id = AddDiscipline(b, page + "学科", "P" + page.Length + page[9..12]);
+		Assert.Contains($"<a href=\"DesignatedCourses/{page}.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get($"DesignatedCourses/{page}.aspx");
+		Assert.Contains($"<td>{id}</td><td>{page}学科</td>", b.Html);
+		Assert.Contains("alert('请选择正确的ACCESS/EXCEL/DBF/XML文件!')", ScholarshipEnglishTests.Upload(b, "btnInsert", "d.txt", "x"u8.ToArray()));
+		Assert.Contains("alert('导入成功')", ScholarshipEnglishTests.Upload(b, "btnInsert", page + ".xml", System.Text.Encoding.UTF8.GetBytes("<NewDataSet><r>" + string.Format(row, id) + "</r></NewDataSet>")));
+		Assert.Contains(shown, b.Get($"DesignatedCourses/{view}.aspx?id=" + id));
+	}
+
+	[Fact]
+	public void DegreePointTeamsAreListedAndDeleted()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('PC7', N'团队学院') insert into xwdxx_jbxx (zydm, zymc) values ('PC0701', N'团队学位点')");
+		Site.Sql("insert into xwdxx_tdxx (xwdid, yjfx, xm, csny, szxy, zc, xl, xw) select id, N'团队方向', N'团队成员', '1975-01', 'PC7', N'教授', N'研究生', N'博士' from xwdxx_jbxx where zydm='PC0701'");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"DesignatedCourses/xwdjbxx_xstdqk.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("DesignatedCourses/xwdjbxx_xstdqk.aspx");
+		var xwd = Regex.Match(b.Html, "<option value=\"(\\d+)\">团队学位点</option>").Groups[1].Value;
+		b.Post(new() { ["drpxwd"] = xwd }, "btnSearch.x");
+		Assert.Matches("<td>团队方向</td><td>团队成员</td><td>1975-01</td><td>团队学院</td><td>教授</td><td>研究生</td><td>博士</td>", b.Html);
+		b.Post(new(), Cmd(b, ">团队成员<", "LinkButton4"));
+		Assert.DoesNotContain(">团队成员<", b.Html);
+	}
+
+	[Fact]
+	public void KeyDisciplinesAreListedByCollegeAndDeleted()
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		AddDiscipline(b, "维护重点学科", "PC8");
+		Assert.Contains("<a href=\"DesignatedCourses/CourseSelectionPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("DesignatedCourses/CourseSelectionPage.aspx");
+		b.Post(new() { ["drpyx"] = "PC8" }, "btnSearch.x");
+		Assert.Matches("<td>0701</td><td>维护重点学科</td><td>维护重点学科学院</td>", b.Html);
+		b.Post(new(), Cmd(b, ">维护重点学科<", "btnEdit"));
+		Assert.Contains("zdxkjbxx_edit.aspx", b.Url.AbsolutePath);
+		b.Get("DesignatedCourses/CourseSelectionPage.aspx");
+		b.Post(new() { ["drpyx"] = "PC8" }, "btnSearch.x");
+		b.Post(new(), Cmd(b, ">维护重点学科<", "LinkButton1"));
+		Assert.DoesNotContain(">维护重点学科<", b.Html);
+	}
+
+	[Fact]
+	public void CheckImageIsAPng()
+	{
+		var b = new Browser();
+		var resp = b.Http.GetAsync("DesignatedCourses/checkimage.aspx").Result;
+		Assert.Equal("image/png", resp.Content.Headers.ContentType.MediaType);
+		Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, resp.Content.ReadAsByteArrayAsync().Result[..4]);
 	}
 }
