@@ -7,5 +7,6 @@ CREATE TABLE xk_ssdssqb_zczdgcqk (
 	wcxs nvarchar(100) NULL,			-- 完成形式
 	jdysdw nvarchar(100) NULL,			-- 鉴定验收单位
 	zyjl nvarchar(500) NULL,			-- 主要结论
-	pm nvarchar(20) NULL				-- 排名
+	pm nvarchar(20) NULL,				-- 排名
+	field1 nvarchar(50) NULL			-- 时间
 )

@@ -15,5 +15,6 @@ namespace LogicLayer
 		public string jdysdw;
 		public string zyjl;
 		public string pm;
+		public string field1;
 	}
 }

@@ -6,7 +6,6 @@ namespace Gmis.ProjectApplication.SummaryPrint
 	using System.Web;
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
-	using Nsoft.NBF.Data;
 	using Nsoft.Common;
 	using GmisData;
 

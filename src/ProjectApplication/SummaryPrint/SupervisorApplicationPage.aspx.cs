@@ -6,7 +6,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using Nsoft.Common;
-using Gmis.Model;
 using LogicLayer;
 using Infragistics.WebUI.WebDataInput;
 using GmisData;

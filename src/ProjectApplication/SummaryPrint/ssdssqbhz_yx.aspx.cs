@@ -7,7 +7,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Data.OleDb;
 using System.Data.SqlClient;
-using Gmis.Common;
 using Nsoft.Common;
 using GmisData;
 

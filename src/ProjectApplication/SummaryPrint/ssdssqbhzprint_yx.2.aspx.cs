@@ -9,7 +9,6 @@ using System.Text;
 using GmisData;
 using LogicLayer;
 using Nsoft.Common;
-using Nsoft.Data;
 using Microsoft.Web.UI.WebControls;
 
 namespace Gmis.ProjectApplication.SummaryPrint

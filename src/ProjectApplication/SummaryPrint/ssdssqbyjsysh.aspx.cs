@@ -121,11 +121,11 @@ namespace Gmis.ProjectApplication.SummaryPrint
 						tint=int.Parse(txtbty.Text)+int.Parse(txtqq.Text)+int.Parse(txtty.Text);
 						if(tint>int.Parse(txtzrs.Text))
 						{
-							Nsoft.Common.PageCtrl.ShowMessage(this,DataItem.Cells[1].Text+"表决票数与分委会人数不符,请确定后保存!");
+							PageCtrl.ShowMessage(this,DataItem.Cells[1].Text+"表决票数与分委会人数不符,请确定后保存!");
 							return;
 						}
 						if(int.Parse(txtty.Text)>int.Parse(txtzrs.Text))
-							Nsoft.Common.PageCtrl.ShowMessage(this,DataItem.Cells[1].Text+"同意人数不能大于总人数");
+							PageCtrl.ShowMessage(this,DataItem.Cells[1].Text+"同意人数不能大于总人数");
 						else
 						{
 							r=double.Parse(txtty.Text)/double.Parse(txtzrs.Text);
@@ -137,12 +137,12 @@ namespace Gmis.ProjectApplication.SummaryPrint
 					}
 				}
 				trans.Commit();
-				Nsoft.Common.PageCtrl.ShowMessage(this,"保存成功!");
+				PageCtrl.ShowMessage(this,"保存成功!");
 			}
 			catch
 			{
 				trans.Rollback();
-				Nsoft.Common.PageCtrl.ShowMessage(this,"保存出错,请检查录入的数据!");
+				PageCtrl.ShowMessage(this,"保存出错,请检查录入的数据!");
 				return;
 			}	
 			finally
