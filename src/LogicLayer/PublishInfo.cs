@@ -34,6 +34,44 @@ namespace LogicLayer
 			return d;
 		}
 
+		/// <summary>
+		/// 按 id 取一条信息; 不存在时各字段为 null
+		/// </summary>
+		public PublishInfoDetails GetDetails(string id)
+		{
+			PublishInfoDetails d = new PublishInfoDetails();
+			DataTable dt = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text,
+				"select id,bt,lxm,convert(varchar(10),fbrq,120) fbrq,convert(varchar(10),jzrq,120) jzrq,fbdw,xxnr,fj from fbxx where convert(varchar,id)=@id",
+				new SqlParameter("@id", id)).Tables[0];
+			if (dt.Rows.Count > 0)
+			{
+				DataRow dr = dt.Rows[0];
+				d.ID = dr["id"].ToString();
+				d.BT = dr["bt"].ToString();
+				d.LXM = dr["lxm"].ToString();
+				d.FBRQ = dr["fbrq"].ToString();
+				d.JZRQ = dr["jzrq"].ToString();
+				d.FBDW = dr["fbdw"].ToString();
+				d.XXNR = dr["xxnr"].ToString();
+				d.FJ = dr["fj"].ToString();
+			}
+			return d;
+		}
+
+		/// <summary>
+		/// 信息列表(a: fbxx, b: 信息类别 ZS_InfoClass); where 为以 and 开头的条件
+		/// </summary>
+		public DataSet GetList(string where)
+		{
+			return SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text,
+				"select a.id,a.bt,a.lxm,b.lx lxmc,convert(varchar(10),a.fbrq,120) fbrq,convert(varchar(10),a.jzrq,120) jzrq,a.fbdw,a.fj from fbxx a,ZS_InfoClass b where a.lxm=b.lxm " + where);
+		}
+
+		public void Delete(string id)
+		{
+			SqlData.ExecuteNonQuery(DbConfig.GetSetting(), CommandType.Text, "delete from fbxx where convert(varchar,id)=@id", new SqlParameter("@id", id));
+		}
+
 		public void Add(PublishInfoDetails d)
 		{
 			SqlData.ExecuteNonQuery(DbConfig.GetSetting(), CommandType.Text,

@@ -70,7 +70,7 @@ namespace Gmis.Publication
 			try 
 			{ 
 				_publisthinfo.Add(Details); 
-				Response.Redirect("fbrcxx.aspx");
+				Response.Redirect("PublishListPage.aspx");
 			}
 			catch (Exception exp) 
 			{ 
@@ -84,7 +84,7 @@ namespace Gmis.Publication
 			{
 				string filename=System.IO.Path.GetFileName(filefj.PostedFile.FileName);
 				//上传文档
-				string serverPath="./Uploadfiles/";
+				string serverPath="./UploadFiles/";
 				serverPath=this.Server.MapPath(serverPath);
 				
 				string basePath=System.IO.Path.GetFullPath(serverPath).TrimEnd('\\','/')+System.IO.Path.DirectorySeparatorChar;

@@ -155,7 +155,7 @@ namespace Gmis.Publication
 		#region 增加
 		private void cmdAdd_Click(object sender, System.EventArgs e)
 		{
-			Response.Redirect("fbrcxxadd.aspx");
+			Response.Redirect("PublishAddPage.aspx");
 		}
 		#endregion
 	}

@@ -61,7 +61,7 @@ namespace Gmis.Publication
         public string BuildSQL()
         {
             string strSQL = string.Empty;
-            strSQL =@" select ID,a.LXM,b.lx lxmc,XXNR,FJ,convert(varchar,FBRQ,111) fbrq,FBDW,'<a href=# onclick=javascript:window.open(''" + UrlBase + @"/jxsgl/fbrcxxView.aspx?id='+convert(varchar,id)+'&Action=view'','''',''toolbar=yes,scrollbar=yes;status=yes,resizable=yes'') >'+replace(replace(replace(replace(BT,'&','&amp;'),'<','&lt;'),'>','&gt;'),'""','&quot;')+'</a>' BT from ZS_PublishInfo a,ZS_InfoClass b where a.lxm=b.lxm ";
+            strSQL =@" select ID,a.LXM,b.lx lxmc,XXNR,FJ,convert(varchar,FBRQ,111) fbrq,FBDW,'<a href=# onclick=javascript:window.open(''" + UrlBase + @"/Publication/fbrcxxView.aspx?id='+convert(varchar,id)+'&Action=view'','''',''toolbar=yes,scrollbar=yes;status=yes,resizable=yes'') >'+replace(replace(replace(replace(BT,'&','&amp;'),'<','&lt;'),'>','&gt;'),'""','&quot;')+'</a>' BT from ZS_PublishInfo a,ZS_InfoClass b where a.lxm=b.lxm ";
             if (txtFDate.Text != "" && txtTDate.Text != "")
             {
                 strSQL = strSQL + "and fbrq between '" + SqlText(txtFDate.Text) + "' and '" + SqlText(txtTDate.Text) + "'";
@@ -110,7 +110,7 @@ namespace Gmis.Publication
 
         private void cmdAdd_Click(object sender, System.EventArgs e)
         {
-            Response.Redirect("fbrcxxadd.aspx");
+            Response.Redirect("PublishAddPage.aspx");
         }
 
         private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)

@@ -9,7 +9,6 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Data.SqlClient;
 using Nsoft.Common;
-using Gmis.Common;
 using GmisData;
 namespace Gmis.Publication
 {
@@ -25,7 +24,7 @@ namespace Gmis.Publication
 		protected System.Web.UI.WebControls.DataGrid dgData;
 		protected System.Web.UI.WebControls.TextBox txtnd;
 		protected System.Web.UI.WebControls.LinkButton lnkToExcel;
-		protected Gmis.Common.SearchYx SearchYx1;
+		protected Gmis.SearchYx SearchYx1;
 		
 		private void Page_Load(object sender, System.EventArgs e)
 		{

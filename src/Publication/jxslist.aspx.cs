@@ -6,10 +6,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
-using Nsoft.Dao;
 using Nsoft.Common;
-using Nsoft.Util;
-using UserAction;
 using GmisData;
 
 namespace Gmis.Publication
@@ -31,7 +28,7 @@ namespace Gmis.Publication
 		protected System.Web.UI.WebControls.DropDownList drpyx;
 		protected System.Web.UI.WebControls.DropDownList drpzy;
 		protected Wuqi.Webdiyer.AspNetPager pager;
-		protected Gmis.Publication.SeachSeljxs SeachSel4;
+		protected Gmis.SeachSeljxs SeachSel4;
 	
 		private void Page_Load(object sender, System.EventArgs e)
 		{

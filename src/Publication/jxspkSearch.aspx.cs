@@ -7,11 +7,8 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
-using Nsoft.Dao;
 using Nsoft.Common;
-using Nsoft.Util;
 using System.IO;
-using UserAction;
 using GmisData;
 
 namespace Gmis.Publication

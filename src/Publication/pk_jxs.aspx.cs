@@ -7,7 +7,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using Infragistics.WebUI.UltraWebGrid;
-using Belbedor.Util;
 using GmisData;
 using LogicLayer;
 using System.Data.SqlClient;
@@ -28,7 +27,7 @@ namespace Gmis.Publication
 		protected System.Web.UI.WebControls.LinkButton Linkbutton1;
 		protected System.Web.UI.WebControls.LinkButton Linkbutton2;
 		protected System.Web.UI.WebControls.LinkButton lnkToExcel;
-		protected Gmis.Publication.SearchYx SearchYx1;
+		protected Gmis.SearchYx SearchYx1;
 	
 		private void Page_Load(object sender, System.EventArgs e)
 		{
