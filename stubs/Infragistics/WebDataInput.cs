@@ -35,6 +35,7 @@ namespace Infragistics.WebUI.WebDataInput
 	}
 
 	/// <summary>A date box: Value is a DateTime, or null when empty.</summary>
+	[ValidationProperty("Text")]
 	public class WebDateTimeEdit : WebEditBase
 	{
 		static readonly string[] formats = { "yyyyMMdd", "yyyy.MM.dd", "yyyy.M.d", "yyyyMM", "yyyy-MM", "yyyy.MM" };

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>publication-faculty, Publication: 发布信息维护 (PublishListPage, PublishAddPage, fbrcxxedit), 发布信息查询 (fbrcxxSearch, fbrcxxView).</summary>
+/// <summary>publication-faculty, Publication: 发布信息维护 (PublishListPage, PublishAddPage, fbrcxxedit), 发布信息查询 (fbrcxxSearch, fbrcxxView); 进修生: 班级信息 (jxsbjxx), 专业信息 (jxszyxx), 信息管理 (jxslist, jxsinfo).</summary>
 [Collection("site")]
 public class PublicationFacultyTests
 {
@@ -47,5 +47,75 @@ public class PublicationFacultyTests
 		b.Get("Publication/PublishListPage.aspx");
 		b.Post(new(), Cmd(b, "PF进修通知改", "LinkButton1"));
 		Grades1Tests.Check("not exists (select * from fbxx where bt like N'PF进修%')");
+	}
+
+	/// <summary>jxsbjxx and jxszyxx: a college's visiting-student classes and majors added from the footer (codes required, unique), renamed and deleted.</summary>
+	[Fact]
+	public void VisitingClassesAndMajorsAreAddedEditedAndDeleted()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('PFB', N'进修班学院')");
+		var b = Admin();
+		var menu = b.Get("leftmenu.aspx?ma=11");
+		Assert.Contains("<a href=\"Publication/jxsbjxx.aspx\" target=\"main\">", menu);
+		Assert.Contains("<a href=\"Publication/jxszyxx.aspx\" target=\"main\">", menu);
+		b.Get("Publication/jxsbjxx.aspx");
+		b.Post(new() { ["CollegeDropDown"] = "PFB" }, "$CollegeDropDown");
+		Assert.Contains("alert('班级名称不可为空!')", b.Post(new() { ["txtbjbh"] = "PFB01" }, Cmd(b, "", "btnAdd")));
+		b.Get("Publication/jxsbjxx.aspx");
+		b.Post(new() { ["CollegeDropDown"] = "PFB" }, "$CollegeDropDown");
+		b.Post(new() { ["txtbjbh"] = "PFB01", ["txtbjmc"] = "进修一班", ["txtbz"] = "备" }, Cmd(b, "", "btnAdd"));
+		Assert.Contains("lblbjbh\">PFB01</span></td><td>进修一班</td><td>备</td>", b.Html);
+		Assert.Contains("alert('班级编号已被其他院系使用,不可重复，请确定后输入!')", b.Post(new() { ["txtbjbh"] = "PFB01", ["txtbjmc"] = "重" }, Cmd(b, "", "btnAdd")));
+		b.Get("Publication/jxsbjxx.aspx");
+		b.Post(new() { ["CollegeDropDown"] = "PFB" }, "$CollegeDropDown");
+		b.Post(new(), Cmd(b, ">PFB01<", "btnEdit"));
+		b.Post(new() { ["txtbjmc1"] = "进修二班" }, Cmd(b, "", "btnUpdate"));
+		Assert.Contains("lblbjbh\">PFB01</span></td><td>进修二班</td>", b.Html);
+		b.Post(new(), Cmd(b, ">PFB01<", "LinkButton1"));
+		Grades1Tests.Check("not exists (select * from jxs_bjxx where bjbh='PFB01')");
+
+		b.Get("Publication/jxszyxx.aspx");
+		b.Post(new() { ["drpyx"] = "PFB" }, "$drpyx");
+		b.Post(new() { ["txtzydm"] = "PFZ1", ["txtzymc"] = "进修专业", ["txtjwzydm1"] = "0801", ["txtxwxf"] = "12", ["txtzxf"] = "30", ["txtxz"] = "1" }, Cmd(b, "", "btnAdd"));
+		Grades1Tests.Check("exists (select * from jxs_zyxx where zydm='PFZ1' and zymc=N'进修专业' and jwzydm='0801' and ssyx='PFB' and xwxf='12' and zxf='30' and xz='1')");
+		Assert.Contains("alert('专业代码不可重复，请确定后输入!')", b.Post(new() { ["txtzydm"] = "PFZ1", ["txtzymc"] = "重" }, Cmd(b, "", "btnAdd")));
+		b.Get("Publication/jxszyxx.aspx");
+		b.Post(new() { ["drpyx"] = "PFB" }, "$drpyx");
+		b.Post(new(), Cmd(b, ">PFZ1<", "btnEdit"));
+		b.Post(new() { ["txtzymc1"] = "改名专业" }, Cmd(b, "", "btnUpdate"));
+		Assert.Contains("lblzydm\">PFZ1</span></td><td>改名专业</td><td>0801</td>", b.Html);
+		b.Post(new(), Cmd(b, ">PFZ1<", "LinkButton1"));
+		Grades1Tests.Check("not exists (select * from jxs_zyxx where zydm='PFZ1')");
+	}
+
+	/// <summary>jxsinfo adds a visiting student (its number from the class, its password the birth date; a number of xj refused), jxslist lists it by college and major and opens it to change, then deletes it.</summary>
+	[Fact]
+	public void VisitingStudentsAreAddedListedChangedAndDeleted()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('PFS', N'进修生学院') insert into jxs_bjxx (bjbh, bjmc, ssyx) values ('PFS01', N'进修甲班', 'PFS') insert into jxs_zyxx (zydm, zymc, ssyx) values ('PFSZ', N'进修甲专业', 'PFS') insert into xj (xh, xm) values ('PFSXJ', N'在校生')");
+		var b = Admin();
+		Assert.Contains("<a href=\"Publication/jxslist.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=11"));
+		b.Get("Publication/jxslist.aspx");
+		b.Post(new(), "$cmdAdd");
+		b.Post(new() { ["drpyx"] = "PFS" }, "$drpyx");
+		Assert.Contains("value=\"PFS01\"", b.Html);
+		var f = new Dictionary<string, string> { ["txtxm"] = "进修甲", ["drpxb"] = "女", ["txtcsrq"] = "1990-02-03", ["txtrxrq"] = "2026-09-01", ["drpzy"] = "PFSZ", ["txtgzdw"] = "某医院", ["chksfjf1"] = "on" };
+		Assert.Contains("该学号与学籍表中的学号重复", b.Post(new(f) { ["txtxh"] = "PFSXJ" }, "$cmdAdd"));
+		b.Post(new(f) { ["txtxh"] = "PFS0101" }, "$cmdAdd");
+		Assert.EndsWith("Publication/jxslist.aspx", b.Url.AbsolutePath);
+		Grades1Tests.Check("exists (select * from xj_jxsjbxx where xh='PFS0101' and xm=N'进修甲' and bjbh='PFS01' and passwd='19900203' and yxsh='PFS' and zydm='PFSZ' and csrq='1990-02-03' and jf1='1' and jf2='0')");
+		b.Post(new() { ["drpyx"] = "PFS" }, "$drpyx");
+		b.Post(new() { ["drpzy"] = "PFSZ" }, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains("<td>PFS01</td><td>进修甲班</td><td>PFS0101</td>", b.Html);
+		Assert.Contains("/Publication/jxsinfo.aspx?xh=PFS0101&Action=view", b.Html);
+		Assert.Contains("<td>女</td><td>&nbsp;</td><td>进修生学院</td><td>进修甲专业</td><td>1990-02-03</td><td>2026-09-01</td><td>某医院</td>", b.Html);
+		b.Get("Publication/jxsinfo.aspx?xh=PFS0101");
+		Assert.Contains("value=\"1990-02-03\"", b.Html);
+		b.Post(new() { ["txtgzdw"] = "另一医院" }, "$cmdAdd");
+		Grades1Tests.Check("exists (select * from xj_jxsjbxx where xh='PFS0101' and gzdw=N'另一医院' and xm=N'进修甲')");
+		b.Post(new() { ["drpyx"] = "PFS" }, "$drpyx");
+		b.Post(new(), Cmd(b, ">PFS0101<", "LinkButton1"));
+		Grades1Tests.Check("not exists (select * from xj_jxsjbxx where xh='PFS0101')");
 	}
 }
