@@ -1,4 +1,4 @@
--- publication-faculty 部分的菜单: 系统管理(19)下的发布信息维护、发布信息查询, 学籍管理(11)下的进修生信息管理、进修生班级信息、进修生专业信息; 信息类别 ZS_InfoClass 登记为代码表(代码维护)
+-- publication-faculty 部分的菜单: 系统管理(19)下的发布信息维护、发布信息查询, 学籍管理(11)下的进修生信息管理、进修生班级信息、进修生专业信息、进修生信息查询、进修生密码查询、进修生年度信息报表; 信息类别 ZS_InfoClass 登记为代码表(代码维护)
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('19f1', N'发布信息维护', 'Publication/PublishListPage.aspx', '2', '19', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '19f1')
 GO
@@ -16,4 +16,13 @@ insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '11f2')
 GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('11f3', N'进修生专业信息', 'Publication/jxszyxx.aspx', '2', '11', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '11f3')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('11f4', N'进修生信息查询', 'Publication/jxsSearch.aspx', '2', '11', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '11f4')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('11f5', N'进修生密码查询', 'Publication/jxsmmcx.aspx', '2', '11', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '11f5')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('11f6', N'进修生年度信息报表', 'Publication/jxsInfoBb.aspx', '2', '11', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '11f6')
 GO

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>publication-faculty, Publication: 发布信息维护 (PublishListPage, PublishAddPage, fbrcxxedit), 发布信息查询 (fbrcxxSearch, fbrcxxView); 进修生: 班级信息 (jxsbjxx), 专业信息 (jxszyxx), 信息管理 (jxslist, jxsinfo).</summary>
+/// <summary>publication-faculty, Publication: 发布信息维护 (PublishListPage, PublishAddPage, fbrcxxedit), 发布信息查询 (fbrcxxSearch, fbrcxxView); 进修生: 班级信息 (jxsbjxx), 专业信息 (jxszyxx), 信息管理 (jxslist, jxsinfo), 信息查询 (jxsSearch), 密码查询 (jxsmmcx), 年度信息报表 (jxsInfoBb).</summary>
 [Collection("site")]
 public class PublicationFacultyTests
 {
@@ -117,5 +117,35 @@ public class PublicationFacultyTests
 		b.Post(new() { ["drpyx"] = "PFS" }, "$drpyx");
 		b.Post(new(), Cmd(b, ">PFS0101<", "LinkButton1"));
 		Grades1Tests.Check("not exists (select * from xj_jxsjbxx where xh='PFS0101')");
+	}
+
+	/// <summary>jxsSearch lists a college's visiting students and exports them; jxsmmcx shows one's password; jxsInfoBb reports those of a college who entered in a year, and exports the report.</summary>
+	[Fact]
+	public void VisitingStudentsAreSearchedReportedAndTheirPasswordShown()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('PFQ', N'查询学院') insert into jxs_bjxx (bjbh, bjmc, ssyx) values ('PFQ01', N'查询班', 'PFQ') insert into jxs_zyxx (zydm, zymc, ssyx) values ('PFQZ', N'查询专业', 'PFQ')");
+		Site.Sql("insert into xj_jxsjbxx (xh, xm, xb, yxsh, zydm, bjbh, passwd, rxrq, gzdw, txdz) values ('PFQ0101', N'查甲', N'男', 'PFQ', 'PFQZ', 'PFQ01', '19800101', '2095-09-01', N'甲单位', N'甲地址'), ('PFQ0102', N'查乙', N'女', 'PFQ', 'PFQZ', 'PFQ01', '19810101', '2094-09-01', N'乙单位', N'乙地址')");
+		var b = Admin();
+		var menu = b.Get("leftmenu.aspx?ma=11");
+		foreach (var page in new[] { "jxsSearch", "jxsmmcx", "jxsInfoBb" })
+			Assert.Contains("<a href=\"Publication/" + page + ".aspx\" target=\"main\">", menu);
+		b.Get("Publication/jxsSearch.aspx");
+		b.Post(new() { ["drpyx"] = "PFQ" }, "$drpyx");
+		b.Post(new() { ["drpzy"] = "PFQZ" }, "cmdQuery.x");
+		Assert.Contains("(共:2人)", b.Html);
+		Assert.Contains("<td>PFQ01</td><td>查询班</td><td>PFQ0101</td>", b.Html);
+		Assert.Contains("<td>查询学院</td><td>查询专业</td><td>&nbsp;</td><td>2095-09-01</td><td>甲单位</td><td>甲地址</td>", b.Html);
+		Assert.Contains("window.open('/out/jxsInfo.dbf')", b.Post(new(), "$lnkToExcel"));
+
+		b.Get("Publication/jxsmmcx.aspx");
+		b.Post(new() { ["txtxh"] = "PFQ0102" }, "btnSearch.x");
+		Assert.Contains("<td>PFQ0102</td><td>查乙</td><td>19810101</td><td>查询学院</td>", b.Html);
+		Assert.DoesNotContain("PFQ0101", b.Html);
+
+		b.Get("Publication/jxsInfoBb.aspx");
+		b.Post(new() { ["SearchYx1$drpyx"] = "PFQ", ["txtnd"] = "2095" }, "btnSearch.x");
+		Assert.Contains("(共:1条记录)", b.Html);
+		Assert.Contains("<td>查询学院</td><td>查询专业</td><td>查询班</td><td>PFQ0101</td><td>查甲</td><td>男</td><td>2095-09-01</td><td>甲单位</td>", b.Html);
+		Assert.Contains("window.open('../Graduation/exportfile.aspx?url=/Gmis/Graduation/uploadfiles/temp/进修生年度信息报表.csv", b.Post(new(), "$lnkToExcel"));
 	}
 }
