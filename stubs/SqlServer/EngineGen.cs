@@ -154,7 +154,8 @@ namespace SqlServerStandIn
 			}
 			foreach (var c in conj.ToList())
 			{
-				var qs = Quals(c);
+				var cv = new ColVisitor(); c.Accept(cv);
+				var qs = cv.Quals.Select((x, i) => x ?? Owner(cv.Names[i], refs, RefName)).ToList();	// an unqualified column belongs to the one table that has it
 				var r = inner.Keys.FirstOrDefault(t => qs.Count > 0 && qs.All(x => x != null && Eq(x, RefName(t))));
 				if (r != null) { inner[r].Add(c); conj.Remove(c); }
 			}
@@ -172,12 +173,17 @@ namespace SqlServerStandIn
 		}
 		sealed class ColVisitor : TSqlFragmentVisitor
 		{
-			public readonly List<string> Quals = new List<string>();
+			public readonly List<string> Quals = new List<string>(), Names = new List<string>();
 			public override void Visit(ColumnReferenceExpression c)
 			{
 				var ids = c.MultiPartIdentifier?.Identifiers;
-				if (ids != null) Quals.Add(ids.Count > 1 ? ids[ids.Count - 2].Value : null);
+				if (ids != null) { Quals.Add(ids.Count > 1 ? ids[ids.Count - 2].Value : null); Names.Add(ids[ids.Count - 1].Value); }
 			}
+		}
+		string Owner(string col, IList<TableReference> refs, Func<TableReference, string> refName)
+		{
+			var has = refs.OfType<NamedTableReference>().Where(n => { string t = Name(n.SchemaObject); return (ctes.TryGetValue(t, out var c) ? c : S.Cols(t))?.Any(x => Eq(x.Name, col)) == true; }).ToList();
+			return has.Count == 1 ? refName(has[0]) : null;
 		}
 		static List<string> Quals(TSqlFragment f) { var v = new ColVisitor(); f.Accept(v); return v.Quals; }
 		sealed class RefVisitor<T> : TSqlFragmentVisitor where T : TSqlFragment

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>publication-faculty, Publication: 发布信息维护 (PublishListPage, PublishAddPage, fbrcxxedit), 发布信息查询 (fbrcxxSearch, fbrcxxView); 进修生: 班级信息 (jxsbjxx), 专业信息 (jxszyxx), 信息管理 (jxslist, jxsinfo), 信息查询 (jxsSearch), 密码查询 (jxsmmcx), 年度信息报表 (jxsInfoBb).</summary>
+/// <summary>publication-faculty, Publication: 发布信息维护 (PublishListPage, PublishAddPage, fbrcxxedit), 发布信息查询 (fbrcxxSearch, fbrcxxView); 进修生: 班级信息 (jxsbjxx), 专业信息 (jxszyxx), 信息管理 (jxslist, jxsinfo), 信息查询 (jxsSearch), 密码查询 (jxsmmcx), 年度信息报表 (jxsInfoBb), 成绩录入 (ScoreEntryPage), 开课班成绩录入 (jxs_cjlr_kc), 成绩查询 (jxscjSearch).</summary>
 [Collection("site")]
 public class PublicationFacultyTests
 {
@@ -147,5 +147,59 @@ public class PublicationFacultyTests
 		Assert.Contains("(共:1条记录)", b.Html);
 		Assert.Contains("<td>查询学院</td><td>查询专业</td><td>查询班</td><td>PFQ0101</td><td>查甲</td><td>男</td><td>2095-09-01</td><td>甲单位</td>", b.Html);
 		Assert.Contains("window.open('../Graduation/exportfile.aspx?url=/Gmis/Graduation/uploadfiles/temp/进修生年度信息报表.csv", b.Post(new(), "$lnkToExcel"));
+	}
+
+	/// <summary>ScoreEntryPage lists a visiting-student class for a course and term and saves their scores into py_cj_jxs (credits for a pass, 旷考 for 0, out-of-range refused); jxscjSearch shows a student's scores, changes one and deletes it.</summary>
+	[Fact]
+	public void VisitingStudentScoresAreEnteredChangedAndDeleted()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('PFE', N'成绩学院') insert into jxs_bjxx (bjbh, bjmc, ssyx) values ('PFE01', N'成绩班', 'PFE') insert into py_kc (kcbh, kcmc, kcxf) values ('PFEK', N'进修课', 3)");
+		Site.Sql("insert into xj_jxsjbxx (xh, xm, yxsh, bjbh) values ('PFE0101', N'成甲', 'PFE', 'PFE01'), ('PFE0102', N'成乙', 'PFE', 'PFE01')");
+		Site.Sql("if not exists (select * from dm_cjsx where cjsxm='1') insert into dm_cjsx (cjsxm, cjsx) values ('1', N'正常') if not exists (select * from dm_cjsx where cjsxm='2') insert into dm_cjsx (cjsxm, cjsx) values ('2', N'补考')");
+		var b = Admin();
+		var menu = b.Get("leftmenu.aspx?ma=13");
+		foreach (var page in new[] { "ScoreEntryPage", "jxs_cjlr_kc", "jxscjSearch" })
+			Assert.Contains("<a href=\"Publication/" + page + ".aspx\" target=\"main\">", menu);
+		b.Get("Publication/ScoreEntryPage.aspx");
+		b.Post(new() { ["drpyx"] = "PFE" }, "$drpyx");
+		Assert.Contains("没有该课程，请确定后输入", b.Post(new() { ["drpbj"] = "PFE01", ["drpxq"] = "1", ["txtkcbh"] = "PFEX" }, "cmdQuery.x"));
+		b.Post(new() { ["drpbj"] = "PFE01", ["drpxq"] = "1", ["txtkcbh"] = "PFEK" }, "cmdQuery.x");
+		Assert.Contains("(共:2人)", b.Html);
+		Assert.Contains("进修课", b.Html);
+		var rows = Regex.Matches(b.Html, "name=\"([^\"]*txtCJ)\"").Select(m => m.Groups[1].Value).ToList();
+		Assert.Contains("考核成绩出现非法数据", b.Post(new() { [rows[0]] = "120", [rows[1]] = "0" }, "$Linkbutton2"));
+		b.Post(new() { [rows[0]] = "85", [rows[1]] = "0", ["txtrkjs"] = "张老师" }, "$Linkbutton2");
+		Assert.Contains("保存成功", b.Html);
+		Grades1Tests.Check("exists (select * from py_cj_jxs where xh='PFE0101' and kcbh='PFEK' and termcode='1' and bjid='PFE01' and cj=85 and kcxf=3 and kslx='1' and xwk='1' and bz=N'张老师')");
+		Grades1Tests.Check("exists (select * from py_cj_jxs where xh='PFE0102' and kcbh='PFEK' and cj=0 and kcxf=0 and kslx='2')");
+
+		b.Get("Publication/jxscjSearch.aspx");
+		b.Post(new() { ["StudentIdText"] = "PFE0101" }, "cmdQuery.x");
+		Assert.Contains("成甲", b.Html);
+		Assert.Contains("(共:1条)", b.Html);
+		Assert.Contains("lblkcbh\">PFEK</span></td><td>进修课</td><td>3.0</td><td>85</td><td>是</td>", b.Html);
+		b.Post(new(), Cmd(b, ">PFEK<", "LinkButton2"));
+		b.Post(new() { ["txtcj"] = "55", ["droxwk"] = "0", ["drocjsx"] = "2" }, Cmd(b, "", "LinkButton3"));
+		Grades1Tests.Check("exists (select * from py_cj_jxs where xh='PFE0101' and kcbh='PFEK' and cj=55 and kcxf=0 and xwk='0' and kslx='2')");
+		b.Post(new(), Cmd(b, ">PFEK<", "LinkButton1"));
+		Grades1Tests.Check("not exists (select * from py_cj_jxs where xh='PFE0101')");
+	}
+
+	/// <summary>jxs_cjlr_kc: the visiting students of a college's class in a term take their scores into py_cj with the class's course and credits.</summary>
+	[Fact]
+	public void VisitingStudentsOfAClassOfferingGetTheirScores()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('PFC', N'开课学院') insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, kcxf) values (1, N'开课一班', 'PFCK', N'开课课程', 'PFC', 2)");
+		Site.Sql("insert into xj_jxsjbxx (xh, xm, yxsh) values ('PFC0101', N'开甲', 'PFC') insert into py_kkbj_xkjg (xh, bjid, lb) select 'PFC0101', id, '0' from py_kkbj where kcbh='PFCK'");
+		var b = Admin();
+		b.Get("Publication/jxs_cjlr_kc.aspx");
+		b.Post(new() { ["drpyx"] = "PFC" }, "$drpyx");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains("<td>PFC0101</td><td>开甲</td>", b.Html);
+		var cj = Regex.Match(b.Html, "name=\"([^\"]*txtCJ)\"").Groups[1].Value;
+		b.Post(new() { [cj] = "75" }, "$Linkbutton2");
+		Assert.Contains("保存成功", b.Html);
+		Grades1Tests.Check("exists (select * from py_cj c join py_kkbj k on k.id=c.bjid where c.xh='PFC0101' and c.kcbh='PFCK' and c.termcode='1' and c.cj=75 and c.kcxf=2 and c.kslx='1' and c.xklx='0' and c.xwbj='1')");
+		Assert.Contains("平均成绩:75", b.Post(new(), "$Linkbutton1"));
 	}
 }
