@@ -9,8 +9,6 @@ using System.Web.UI.HtmlControls;
 using Wuqi.Webdiyer;
 using Nsoft.Common;
 using Gmis;
-using Gmis.Menu;
-using Gmis.BJXtgl;
 using GmisData;
 namespace Gmis.Faculty
 {
@@ -53,6 +51,12 @@ namespace Gmis.Faculty
             this.PostTypeList.DataTextField = "szlb";
             this.PostTypeList.DataValueField = "szlbm";
             this.PostTypeList.DataBind();
+
+            //学期
+            this.TermList.DataSource = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select * from PY_tabTerm order by termcode desc ").Tables[0].DefaultView;
+            this.TermList.DataTextField = "termname";
+            this.TermList.DataValueField = "termcode";
+            this.TermList.DataBind();
 
             //系部
             if (this.Session["Gmis_LoginUserYx"].ToString() != "")

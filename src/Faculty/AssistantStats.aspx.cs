@@ -8,8 +8,6 @@ using System.Web.UI.HtmlControls;
 using Wuqi.Webdiyer;
 using Nsoft.Common;
 using Gmis;
-using Gmis.Menu;
-using Gmis.BJXtgl;
 using GmisData;
 using System.Data.SqlClient;
 namespace Gmis.Faculty

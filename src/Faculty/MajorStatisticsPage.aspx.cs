@@ -9,7 +9,6 @@ using System.Web.UI.WebControls;
 using Nsoft;
 using Nsoft.Common;
 using GmisData;
-using Nsoft.GmisBase;
 using LogicLayer;
 using Wuqi.Webdiyer;
 namespace Gmis.Faculty

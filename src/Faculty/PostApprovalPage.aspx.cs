@@ -7,8 +7,6 @@ using Microsoft.Web.UI.WebControls;
 using System.Data.SqlClient;
 using Nsoft.Common;
 using GmisData;
-using GmisCommon;
-using Gmis.SearchGridCell;
 
 namespace Gmis.Faculty
 {

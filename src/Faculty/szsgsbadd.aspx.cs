@@ -10,10 +10,6 @@ namespace Gmis.Faculty
 	using System.Web.Mail;
 
 
-	using Gmis.SysManager;
-	using Gmis.Istar;
-	using Gmis.PageBase;
-	using Nsoft.Web.Control;
 
 	/// <summary>
 	/// szsgsbadd 的摘要说明。

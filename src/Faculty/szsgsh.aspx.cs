@@ -7,7 +7,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using Infragistics.WebUI.UltraWebGrid;
-using Gmis.Common;
 using GmisData;
 using Belbedor.Common;
 

@@ -7,7 +7,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using GmisData;
-using Gmis.Common;
 using Belbedor.Common;
 
 namespace Gmis.Faculty

@@ -152,9 +152,12 @@ namespace SqlServerStandIn
 				if (!inner.TryGetValue(r, out var l)) inner[r] = l = new List<BooleanExpression>();
 				l.Add(b); conj.Remove(b);
 			}
+			// an unqualified column belongs to the one table of the FROM list that has it, as SQL Server binds it
+			string Owner(string col) => refs.OfType<NamedTableReference>().Where(t => Table(Name(t.SchemaObject), null).Cols.Any(x => Eq(x.Name, col))).Select(RefName).Take(2).ToList() is { Count: 1 } o ? o[0] : null;
 			foreach (var c in conj.ToList())
 			{
-				var qs = Quals(c);
+				var v = new ColVisitor(); c.Accept(v);
+				var qs = v.Quals.Select((x, i) => x ?? Owner(v.Names[i])).ToList();
 				var r = inner.Keys.FirstOrDefault(t => qs.Count > 0 && qs.All(x => x != null && Eq(x, RefName(t))));
 				if (r != null) { inner[r].Add(c); conj.Remove(c); }
 			}
@@ -172,11 +175,11 @@ namespace SqlServerStandIn
 		}
 		sealed class ColVisitor : TSqlFragmentVisitor
 		{
-			public readonly List<string> Quals = new List<string>();
+			public readonly List<string> Quals = new List<string>(), Names = new List<string>();
 			public override void Visit(ColumnReferenceExpression c)
 			{
 				var ids = c.MultiPartIdentifier?.Identifiers;
-				if (ids != null) Quals.Add(ids.Count > 1 ? ids[ids.Count - 2].Value : null);
+				if (ids != null) { Quals.Add(ids.Count > 1 ? ids[ids.Count - 2].Value : null); Names.Add(ids[ids.Count - 1].Value); }
 			}
 		}
 		static List<string> Quals(TSqlFragment f) { var v = new ColVisitor(); f.Accept(v); return v.Quals; }

@@ -1,0 +1,19 @@
+-- publication-faculty 部分 (Faculty) 的菜单: 师资管理(18)下的助教、助研、助管管理与统计, 岗位申报、审核, 学生岗位申请审核、面试、聘用、考核、津贴发放、考核审核
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('18g1', N'助教管理', 'Faculty/AssistantList.aspx', '2', '18', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '18g1')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('18g2', N'助研管理', 'Faculty/ResearchAssistantGrantPage.aspx', '2', '18', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '18g2')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('18g3', N'助管管理', 'Faculty/AdminAssistantList.aspx', '2', '18', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '18g3')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('18g4', N'助教统计', 'Faculty/AssistantStats.aspx', '2', '18', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '18g4')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('18g5', N'助研统计', 'Faculty/MajorStatisticsPage.aspx', '2', '18', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '18g5')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('18g6', N'助管统计', 'Faculty/zgtj.aspx', '2', '18', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '18g6')
+GO
