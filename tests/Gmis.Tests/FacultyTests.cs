@@ -58,4 +58,44 @@ public class FacultyTests
 			Assert.Contains("<td>学院FA" + lb + "</td><td>1</td><td>40" + lb + ".00</td>", html.Replace("\n", ""));
 		}
 	}
+
+	[Fact]
+	public void ACollegeDeclaresAPostWithItsCourseEditsItAndTheGraduateSchoolApprovesIt()
+	{
+		Codes();
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('FB1', N'学院FB1')");
+		var b = Admin();
+		var menu = b.Get("leftmenu.aspx?ma=18");
+		Assert.Contains("Faculty/szsgsb.aspx", menu);
+		Assert.Contains("Faculty/szsgsh.aspx", menu);
+		b.Get("Faculty/szsgsb.aspx");
+		b.Post(new(), "$cmdAdd");
+		Assert.EndsWith("szsgsbadd.aspx", b.Url.AbsolutePath);
+		Assert.Contains("txtkcmc", b.Post(new() { ["drpgwlx"] = "1" }, "$drpgwlx"));	// a 助教 post shows its course
+		b.Post(new() { ["drpyx"] = "FB1", ["txtgwxx"] = "FB实验课助教", ["txtgwxqrs"] = "2", ["txtlxr"] = "李", ["txtgwpyksrq"] = "2026-09-01", ["txtgwpyjzrq"] = "2027-01-15", ["txtkcmc"] = "FB高等数学", ["txtzjjs"] = "王" }, "$cmdAdd");
+		Assert.EndsWith("szsgsb.aspx", b.Url.AbsolutePath);
+		Check("exists (select * from sz_bmgwsbb a join sz_bmgwsbb_zj z on z.gwid=a.gwid where a.gwxx=N'FB实验课助教' and a.yxsh='FB1' and a.gwlx='1' and a.status='0' and a.yqrs=2 and a.gwksrq='2026-09-01' and z.kcmc=N'FB高等数学' and z.zjjs=N'王')");
+		var html = b.Post(new() { ["SearchYx1$drpyx"] = "FB1" }, "btnSearch.x");
+		Assert.Contains("FB实验课助教", html);
+		b.Post(new(), "$dgData$ctl01$LinkButton2");
+		Assert.Contains("gwid=", b.Url.Query);
+		b.Post(new() { ["txtgwxx"] = "FB实验课助教二", ["txtkcmc"] = "FB线性代数" }, "$cmdAdd");
+		Check("exists (select * from sz_bmgwsbb a join sz_bmgwsbb_zj z on z.gwid=a.gwid where a.gwxx=N'FB实验课助教二' and z.kcmc=N'FB线性代数')");
+
+		b.Get("Faculty/szsgsh.aspx");
+		Assert.Contains("FB实验课助教二", b.Post(new() { ["SearchYx1$drpyx"] = "FB1" }, "btnSearch.x"));
+		b.Post(new(), "$dgData$ctl01$LinkButton2");
+		Assert.EndsWith("szsgshcheck.aspx", b.Url.AbsolutePath);
+		Assert.Contains("FB线性代数", b.Html);
+		b.Post(new() { ["txtyxyj"] = "同意" }, "$cmdAdd");
+		Check("exists (select * from sz_bmgwsbb where gwxx=N'FB实验课助教二' and status='1' and yjsbshyj=N'同意')");
+		Assert.Contains("FB实验课助教二", b.Post(new() { ["SearchYx1$drpyx"] = "FB1", ["sh"] = "rdosh" }, "$rdosh"));
+
+		// a declaration not yet approved is deleted from its list
+		Site.Sql("insert into sz_bmgwsbb (gwlx, termcode, yxsh, gwxx, status) select '3', max(termcode), 'FB1', N'FB待删岗位', '0' from py_tabterm");
+		b.Get("Faculty/szsgsb.aspx");
+		Assert.Contains("FB待删岗位", b.Post(new() { ["SearchYx1$drpyx"] = "FB1" }, "btnSearch.x"));
+		Assert.DoesNotContain("FB待删岗位", b.Post(new(), "$dgData$ctl01$LinkButton1"));
+		Check("not exists (select * from sz_bmgwsbb where gwxx=N'FB待删岗位')");
+	}
 }
