@@ -115,7 +115,7 @@ namespace Gmis.Faculty
 			strSql=strSql+"where xh='"+SqlEscape((ts.IsNull(Request.QueryString["xh"],"")).ToString())+"'";
 			strSql=strSql+" and termcode='"+SqlEscape((ts.IsNull(Request.QueryString["termcode"],"")).ToString())+"'";
 			SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,strSql);
-			Response.Redirect("szgwkh.aspx");
+			Response.Redirect("PostAssessmentPage.aspx");
 		}
 
 		#endregion

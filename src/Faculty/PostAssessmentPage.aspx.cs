@@ -200,7 +200,7 @@ namespace Gmis.Faculty
 			string strXh=dgData.DataKeys[e.Item.ItemIndex].ToString();
 			Session["szgwkhindex"] = drpTerm.SelectedIndex;
 			Session["szgwkhgwlxindex"] = drpPostType.SelectedIndex;
-			Response.Redirect("szgwkhcheck.aspx?xh="+strXh+"&termcode="+drpTerm.SelectedValue+"&status="+e.Item.Cells[8].Text);
+			Response.Redirect("PostAssessmentEditPage.aspx?xh="+strXh+"&termcode="+drpTerm.SelectedValue+"&status="+e.Item.Cells[8].Text);
 		}
 		#endregion 
 	

@@ -146,7 +146,7 @@ namespace Gmis.Faculty
 			string xh=this.dgData.DataKeys[e.Item.ItemIndex].ToString();
 			Session["szgwffindex"]=TermList.SelectedIndex;
 			Session["szgwffgwlxindex"]=PostTypeList.SelectedIndex;
-			Response.Redirect("szgwkhcheck.aspx?xh="+xh+"&termcode="+TermList.SelectedValue+"&status="+e.Item.Cells[8].Text);
+			Response.Redirect("PostAssessmentEditPage.aspx?xh="+xh+"&termcode="+TermList.SelectedValue+"&status="+e.Item.Cells[8].Text);
 		}
 
 		#region Web 窗体设计器生成的代码

@@ -64,7 +64,7 @@ namespace Gmis.Faculty
                     strsql1+=" and termcode='" + SqlText(Nsoft.Common.PageBase.ts.IsNull(Request.QueryString["termcode"], "").ToString()) + "')";
                     DataTable dt= SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, strsql1).Tables[0];
 
-					if (Nsoft.Common.PageBase.ts.IsNull(SqlData.ExecuteReader(DbConfig.GetSetting(), CommandType.Text, strsql),"").ToString()=="1")
+					if (Nsoft.Common.PageBase.ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(), CommandType.Text, strsql),"").ToString()=="1")
 					{
                         tdHtml.Visible = true;
 

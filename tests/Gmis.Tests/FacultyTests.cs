@@ -98,4 +98,85 @@ public class FacultyTests
 		Assert.DoesNotContain("FB待删岗位", b.Post(new(), "$dgData$ctl01$LinkButton1"));
 		Check("not exists (select * from sz_bmgwsbb where gwxx=N'FB待删岗位')");
 	}
+	/// <summary>A 助教 post of college yx in the last term (the pages' first term) with its course, and a student of the college who applied for it.</summary>
+	static void Applied(string yx, string xh)
+	{
+		Codes();
+		Student(yx, xh, "申" + yx);
+		Site.Sql("insert into sz_bmgwsbb (gwlx, fbrq, termcode, yxsh, gwxx, gwksrq, gwjzrq, gwzgnr, status) select '1', '2026-09-01', max(termcode), @p0, @p1, '2026-09-01', '2027-01-15', N'批改作业', '1' from py_tabterm", yx, yx + "岗位");
+		Site.Sql("insert into sz_bmgwsbb_zj (gwid, kcmc) select gwid, @p1 from sz_bmgwsbb where gwxx=@p0", yx + "岗位", yx + "课程");
+		Site.Sql("insert into sz_xsgwsqb (xh, gwid, termcode, sqrq, sqgwly, status) select @p0, gwid, termcode, '2026-09-05', N'有经验', '0' from sz_bmgwsbb where gwxx=@p1", xh, yx + "岗位");
+	}
+
+	/// <summary>Opens a list and shows the 助教 posts of college yx, with radio (of group sh) chosen if given.</summary>
+	static string Filter(Browser b, string page, string yx, string radio = null)
+	{
+		b.Get("Faculty/" + page + ".aspx");
+		var f = new Dictionary<string, string> { ["SearchYx1$drpyx"] = yx, ["drpgwlx"] = "1", ["drpPostType"] = "1", ["PostTypeList"] = "1" };
+		if (radio == null) return b.Post(f, "btnSearch.x");
+		f["sh"] = radio;
+		return b.Post(f, "$" + radio);
+	}
+
+	[Fact]
+	public void AnApplicationIsReviewedInterviewedAndTheStudentHired()
+	{
+		Applied("FC1", "FC101");
+		Applied("FC2", "FC201");
+		var b = Admin();
+		var menu = b.Get("leftmenu.aspx?ma=18");
+		foreach (var p in new[] { "szgwsh", "szgwms", "szgwpy" }) Assert.Contains("Faculty/" + p + ".aspx", menu);
+		foreach (var (yx, xh, pass) in new[] { ("FC1", "FC101", true), ("FC2", "FC201", false) })
+		{
+			Assert.Contains(xh, Filter(b, "szgwsh", yx));
+			b.Post(new(), "$dgData$ctl01$LinkUpdate");
+			Assert.EndsWith("szgwshcheck.aspx", b.Url.AbsolutePath);
+			Assert.Contains(yx + "课程", b.Html);	// a 助教 post shows its course
+			b.Post(new() { ["txtsgbmyj"] = "部门同意", ["txtyjsbyj"] = "研究生部同意" }, "$cmdAdd");
+			Check($"exists (select * from sz_xsgwsqb where xh='{xh}' and status='1' and sgbmyj=N'部门同意' and yjsbyj=N'研究生部同意')");
+			Assert.Contains(xh, Filter(b, "szgwsh", yx, "rdosh"));
+
+			Assert.Contains("未面试", Filter(b, "szgwms", yx));
+			b.Post(new(), "$dgData$ctl01$LinkUpdate");
+			Assert.EndsWith("szgwmscheck.aspx", b.Url.AbsolutePath);
+			Assert.Contains("研究生部同意", b.Html);
+			b.Post(pass ? new() { ["txtmsjl"] = "良好" } : new() { ["txtmsjl"] = "一般", ["tg"] = "btntg1", ["txtwtgyy"] = "时间冲突" }, "$cmdAdd");
+		}
+		Check("exists (select * from sz_xsgwsqb where xh='FC101' and status='2' and sfpy='1' and msjl=N'良好' and pyrq is not null)");
+		Check("exists (select * from sz_xsgwsqb where xh='FC201' and status='1' and sfpy='0' and wlyyy=N'时间冲突')");
+		Assert.Contains("FC101", Filter(b, "szgwms", "FC1", "rdosh"));
+		Assert.Contains("FC201", Filter(b, "szgwms", "FC2"));	// not passed: still to be interviewed
+		Assert.Contains("己聘用", Filter(b, "szgwpy", "FC1", "rdosh"));
+		Assert.Contains("未聘用", Filter(b, "szgwpy", "FC2"));
+	}
+
+	[Fact]
+	public void AHiredStudentIsAssessedPaidAndTheAssessmentApproved()
+	{
+		Applied("FD1", "FD101");
+		Site.Sql("update sz_xsgwsqb set status='2', sfpy='1' where xh='FD101'");
+		Site.Sql("insert into sz_xsgwkhb (xh, gwid, termcode, status) select xh, gwid, termcode, '0' from sz_xsgwsqb where xh='FD101'");
+		Site.Sql("if not exists (select * from dm_szkhdj where dm='1') insert into dm_szkhdj values ('1', N'优秀')");
+		var b = Admin();
+		var menu = b.Get("leftmenu.aspx?ma=18");
+		foreach (var p in new[] { "PostAssessmentPage", "gwjtffgl", "PostApprovalPage" }) Assert.Contains("Faculty/" + p + ".aspx", menu);
+		Assert.Contains("未考核", Filter(b, "PostAssessmentPage", "FD1"));
+		b.Post(new(), "$dgData$ctl01$LinkUpdate");
+		Assert.EndsWith("PostAssessmentEditPage.aspx", b.Url.AbsolutePath);
+		Assert.Contains("批改作业", b.Html);
+		b.Post(new() { ["txtTotalScore"] = "92", ["drpGrade"] = "1", ["drpAnnualStatus"] = "能", ["txtOtherComments"] = "认真" }, "$cmdAdd");
+		Assert.EndsWith("PostAssessmentPage.aspx", b.Url.AbsolutePath);
+		Check("exists (select * from sz_xsgwkhb where xh='FD101' and status='1' and zhpj='92' and pjdj='1' and nfsr=N'能' and qtjy=N'认真')");
+		Assert.Contains("己考核", Filter(b, "PostAssessmentPage", "FD1", "rdosh"));
+
+		Assert.Contains("FD101", Filter(b, "gwjtffgl", "FD1"));
+		b.Post(new() { ["dgData$ctl01$txtje"] = "600" }, "$cmdAdd");
+		Check("exists (select * from sz_xsgwkhb where xh='FD101' and status='2' and ffje=600)");
+		Assert.Contains("FD101", Filter(b, "gwjtffgl", "FD1", "rdoffje"));
+
+		Assert.Contains("600.00", Filter(b, "PostApprovalPage", "FD1"));
+		b.Post(new(), "$dgData$ctl01$LinkUpdate");
+		Check("exists (select * from sz_xsgwkhb where xh='FD101' and status='3')");
+		Assert.Contains("FD101", Filter(b, "PostApprovalPage", "FD1", "rdosh"));
+	}
 }

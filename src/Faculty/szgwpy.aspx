@@ -1,0 +1,24 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Gmis.Faculty.szgwpy" %>
+<%@ Register TagPrefix="uc1" TagName="SearchYx" Src="../SearchYx.ascx" %>
+<html><head><title>学生岗位聘用</title></head>
+<body>
+<form id="Form1" method="post" runat="server">
+学期:<asp:DropDownList id="drpxq" runat="server" /> 岗位类型:<asp:DropDownList id="drpgwlx" runat="server" /> <uc1:SearchYx id="SearchYx1" runat="server" />
+<asp:RadioButton id="rdosh1" runat="server" GroupName="sh" Text="未聘用" Checked="True" AutoPostBack="True" /><asp:RadioButton id="rdosh" runat="server" GroupName="sh" Text="已聘用" AutoPostBack="True" />
+<asp:ImageButton id="btnSearch" runat="server" AlternateText="查询" /> <asp:LinkButton id="cmdRefresh" runat="server">刷新</asp:LinkButton> <asp:LinkButton id="Linkbutton1" runat="server" Visible="False" /> <asp:HyperLink id="lnkExit" runat="server" NavigateUrl="javascript:history.back()">返回</asp:HyperLink>
+<asp:Label id="lblNum" runat="server" />
+<asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False" DataKeyField="xh">
+<Columns>
+<asp:BoundColumn DataField="xh" HeaderText="学号" />
+<asp:BoundColumn DataField="xm" HeaderText="姓名" />
+<asp:BoundColumn DataField="yx" HeaderText="院系" />
+<asp:BoundColumn DataField="zy" HeaderText="专业" />
+<asp:BoundColumn DataField="dsxm" HeaderText="导师" />
+<asp:BoundColumn DataField="gwlb" HeaderText="岗位类型" />
+<asp:BoundColumn DataField="gwxx" HeaderText="岗位信息" />
+<asp:BoundColumn DataField="sqrq" HeaderText="申请日期" />
+<asp:BoundColumn DataField="status" HeaderText="聘用" />
+</Columns>
+</asp:DataGrid>
+</form>
+</body></html>
