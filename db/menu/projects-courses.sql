@@ -41,3 +41,9 @@ GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('12pe', N'重点学科维护', 'DesignatedCourses/CourseSelectionPage.aspx', '2', '12', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '12pe')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('12pf', N'硕士生指导教师申请管理', 'ProjectApplication/SummaryPrint/ssdssqblist.aspx', '2', '12', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '12pf')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('12pg', N'硕士生指导教师申请表', 'ProjectApplication/SummaryPrint/SupervisorApplicationPage.aspx', '2', '12', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '12pg')
+GO

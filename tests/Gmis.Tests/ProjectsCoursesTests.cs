@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>projects-courses: 学位点类别代码维护(DegreeCodePage), 学科类别代码维护(DisciplineCodePage), 学位点基本信息(DegreePointInfoPage, xwdjbxx_edit), 重点学科信息录入(zdxkjbxx_edit), 重点学科信息查询(zdxkjbxxSearch), 重点学科经费(zdxkjbxx_xkjf, zdxkjbxx_xkjf_edit, zdxkjbxx_xkjf_view), 年度计划与总结(zdxkjbxx_ndjhzjwh, zdxkjbxx_ndjhzjwhdbd, CourseYearPlanListPage), 学科队伍(zdxkjbxx_xkddqk, _edit, _view), 学科项目(zdxkjbxx_xkxm, _edit, _view), 队伍/项目/经费导入(zdxkjbxx_xkddqkxxdr, zdxkjbxx_xkxmxxdr, zdxkjbxx_xkjfdr), 学位点学术团队(xwdjbxx_xstdqk), 重点学科维护(CourseSelectionPage), 验证码图片(checkimage).</summary>
+/// <summary>projects-courses: 学位点类别代码维护(DegreeCodePage), 学科类别代码维护(DisciplineCodePage), 学位点基本信息(DegreePointInfoPage, xwdjbxx_edit), 重点学科信息录入(zdxkjbxx_edit), 重点学科信息查询(zdxkjbxxSearch), 重点学科经费(zdxkjbxx_xkjf, zdxkjbxx_xkjf_edit, zdxkjbxx_xkjf_view), 年度计划与总结(zdxkjbxx_ndjhzjwh, zdxkjbxx_ndjhzjwhdbd, CourseYearPlanListPage), 学科队伍(zdxkjbxx_xkddqk, _edit, _view), 学科项目(zdxkjbxx_xkxm, _edit, _view), 队伍/项目/经费导入(zdxkjbxx_xkddqkxxdr, zdxkjbxx_xkxmxxdr, zdxkjbxx_xkjfdr), 学位点学术团队(xwdjbxx_xstdqk), 重点学科维护(CourseSelectionPage), 验证码图片(checkimage); 硕士生指导教师申请(SummaryPrint/ssdssqblist, SupervisorApplicationPage with its tab bar ssdssqbTab and the tabs PersonalSummaryPage, WorkExperiencePage, PublicationsPage, PublicationsPage2, AwardsPage, ResultRecordPage, ProjectRecordPage, TeachingCoursePage, CurrentMembersPage).</summary>
 [Collection("site")]
 public class ProjectsCoursesTests
 {
@@ -225,5 +225,74 @@ public class ProjectsCoursesTests
 		var resp = b.Http.GetAsync("DesignatedCourses/checkimage.aspx").Result;
 		Assert.Equal("image/png", resp.Content.Headers.ContentType.MediaType);
 		Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, resp.Content.ReadAsByteArrayAsync().Result[..4]);
+	}
+
+	// clicks a LinkButton of the grid dgData (the first of that id)
+	static string Click(Browser b, string id, Dictionary<string, string> fields = null) =>
+		b.Post(fields ?? new(), "$" + Regex.Match(b.Html, @"__doPostBack\(&#39;(dgData\$ctl\d+\$" + id + ")&#39;").Groups[1].Value);
+
+	[Fact]
+	public void SupervisorApplicationIsFilledThroughItsTabsListedAndDeleted()
+	{
+		Site.Sql(@"delete from jsbh_dsbh where jsbh='admin' delete from py_rkjs where jsbh='admin' insert into py_rkjs (jsbh, jsxm) values ('admin', N'申请甲')
+			insert into py_xs (xsbh, xsmc) values ('PC9', N'申请学院') insert into xk_yjxk (xkdm, xkmc) values ('P901', N'申请一级学科')
+			insert into xk_xwzydm (jwzydm, jwzymc, yjxkdm) values ('P90101', N'申请二级学科', 'P901') insert into py_zy (zydm, mc, jwzydm) values ('PC9Z', N'申请专业', 'P90101')");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			var menu = b.Get("leftmenu.aspx?ma=12");
+			Assert.Contains("<a href=\"ProjectApplication/SummaryPrint/ssdssqblist.aspx\" target=\"main\">", menu);
+			Assert.Contains("<a href=\"ProjectApplication/SummaryPrint/SupervisorApplicationPage.aspx\" target=\"main\">", menu);
+			b.Get("ProjectApplication/SummaryPrint/ssdssqblist.aspx");
+			b.Post(new(), "$cmdAdd");
+			Assert.Contains("value=\"申请甲\"", b.Html);
+			b.Post(new() { ["FirstLevelDisciplineList"] = "P901" }, "$FirstLevelDisciplineList");
+			b.Post(new() { ["CollegeList"] = "PC9", ["SecondLevelDisciplineList"] = "P90101", ["ApplicationDisciplineList"] = "PC9Z", ["IdNumberBox"] = "110101197001020011", ["BirthDateBox"] = "1970-01-02", ["txtJG"] = "北京", ["ResearchDirectionBox"] = "申请方向", ["GenderList"] = "1", ["ApplicationDateBox"] = "2024-03-05" }, "Imagebutton1.x");
+			Assert.EndsWith("PersonalSummaryPage.aspx", b.Url.AbsolutePath);
+			b.Post(new() { ["SocialInsuranceAmountBox"] = "2项" }, "Imagebutton1.x");
+			Assert.Contains("value=\"2项\"", b.Get("ProjectApplication/SummaryPrint/PersonalSummaryPage.aspx?id=admin"));
+			b.Post(new(), "$SsdssqbTab1$cmdMr32");	// 主要学历与工作经历
+			Assert.EndsWith("WorkExperiencePage.aspx", b.Url.AbsolutePath);
+			Click(b, "lnkAdd", new() { ["txtqsny"] = "2001-09", ["txtjzny"] = "2005-07", ["txtgzbm"] = "申请部门", ["txtrz"] = "讲师" });
+			Assert.Contains(">申请部门<", b.Html);
+			b.Post(new(), "$SsdssqbTab1$cmdMr3");	// 基本信息
+			Assert.Contains("value=\"110101197001020011\"", b.Html);
+			Assert.Contains("<option selected=\"selected\" value=\"PC9Z\">申请专业</option>", b.Html);
+			b.Get("ProjectApplication/SummaryPrint/ssdssqblist.aspx");
+			b.Post(new() { ["drpyx"] = "PC9" }, "cmdQuery.x");
+			Assert.Matches("<td>admin</td><td>申请甲</td><td>男</td><td>&nbsp;</td><td>申请专业</td><td>2024-03-05</td>", b.Html);
+			Click(b, "LinkButton1");
+			Assert.DoesNotContain("<td>申请甲</td>", b.Html);
+			Assert.DoesNotContain(">申请部门<", b.Get("ProjectApplication/SummaryPrint/WorkExperiencePage.aspx?id=admin"));
+		}
+		finally { Site.Sql("delete from py_rkjs where jsbh='admin' delete from xk_ssdssqb_jbxx where userid='admin'"); }
+	}
+
+	[Theory]
+	[InlineData("WorkExperiencePage", "txtqsny=2001-09;txtjzny=2005-07;txtgzbm=P3部门;txtrz=P3讲师", "txtjzny", "请输入至何年月!", "P3部门")]
+	[InlineData("PublicationsPage", "txtlwtm=P4论文;txtzz=P4作者;txtkwmc=P4学报;drpgnw=P4;txtjq=3(2);txtpm=1", "txtkwmc", "请输入刊物名称!", "P4论文")]
+	[InlineData("PublicationsPage2", "txtmc=P5著作;drolb=2;txtcbdw=P5出版社;txtrq=2020-01-02;txtpm=1", "txtcbdw", "请输入出版单位!", "P5著作")]
+	[InlineData("AwardsPage", "txtcgmc=P6成果;drbjbm=2;drodj=P6;drojx=3;txtrq=2020-05-01;txtzsh=Z6;txtpm=2", "txtzsh", "请输入证书号", "P6成果")]
+	[InlineData("ResultRecordPage", "txtxmmc=P7工程;drorwly=P7;txtwcxs=报告;txtjdysdw=P7单位;txtzyjl=合格;txtsj=2021;dropm=1", "txtjdysdw", "请输入鉴定验收单位!", "P7工程")]
+	[InlineData("ProjectRecordPage", "txtxmmc=P8项目;droxmly=P7;droxmlb=P8;txtqzsj=2020-2022;txtkyjf=30万;txtbrcdrw=负责", "txtkyjf", "请输入科研经费!", "P8项目")]
+	[InlineData("TeachingCoursePage", "txtsj=2021;txtkcmc=P9课程;txtxs=48", "txtkcmc", "请输入课程名称!", "P9课程")]
+	[InlineData("CurrentMembersPage", "txtxm=P0协作;txtzc=副教授;txtcdgznr=实验", "txtzc", "请输入职称!", "P0协作")]
+	public void SupervisorApplicationGridsAddAndDeleteRows(string page, string fields, string missing, string message, string shown)
+	{
+		Site.Sql(@"insert into dm_dsfblwqklx (dm, dmmc) select 'P4', N'P4刊物' where not exists (select * from dm_dsfblwqklx where dm='P4')
+			insert into dm_lwhjdc (lwhjdcm, lwhjdc) select 'P6', N'P6等' where not exists (select * from dm_lwhjdc where lwhjdcm='P6')
+			insert into dm_lwxtly (lwxtlym, lwxtly) select 'P7', N'P7来源' where not exists (select * from dm_lwxtly where lwxtlym='P7')
+			insert into dm_xmlb (dm, dmmc) select 'P8', N'P8类别' where not exists (select * from dm_xmlb where dm='P8')");
+		var add = fields.Split(';').ToDictionary(f => f.Split('=')[0], f => f.Split('=')[1]);
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get($"ProjectApplication/SummaryPrint/{page}.aspx?id=SQ{page.Length}{page[..3]}");
+		Click(b, "lnkAdd", new(add) { [missing] = "" });
+		Assert.Contains("alert('" + message + "')", b.Html);
+		Click(b, "lnkAdd", add);
+		Assert.Contains(">" + shown + "<", b.Html);
+		Click(b, "LinkButton1");
+		Assert.DoesNotContain(shown, b.Html);
 	}
 }

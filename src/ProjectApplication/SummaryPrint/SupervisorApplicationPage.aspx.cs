@@ -330,7 +330,7 @@ namespace Gmis.ProjectApplication.SummaryPrint
 					Response.Redirect("../../index.aspx");
 				}
 				else
-				Response.Redirect("ssdssqb2.aspx?id="+jbindetail.userid);
+				Response.Redirect("PersonalSummaryPage.aspx?id="+jbindetail.userid);
 			}
             catch (System.Exception ex)
             {

@@ -146,13 +146,14 @@ namespace Gmis.ProjectApplication.SummaryPrint
 			for(int i=0;i<TabFlags.Length;i++)
 				TabFlags[i]="1";
 		}
+		private static string[] pages = {"", "SupervisorApplicationPage", "PersonalSummaryPage", "WorkExperiencePage", "PublicationsPage", "PublicationsPage2", "AwardsPage", "ResultRecordPage", "ProjectRecordPage", "TeachingCoursePage", "CurrentMembersPage"};
 		//跳转页面
 		private void ReUrl(int i)
 		{
 			// Clicking the current tab does nothing instead of reloading the same page.
 			if(ts.IsNull(ViewState["tabindex"],"").ToString() == i.ToString()) return;
-			// Section n maps to page ssdssqbn.aspx.
-			Response.Redirect("ssdssqb"+i.ToString()+".aspx?"+new Commons().getUrlAppData(Request,"X"));
+			// Section n maps to page pages[n].
+			Response.Redirect(pages[i]+".aspx?"+new Commons().getUrlAppData(Request,"X"));
 		}
 		#region Web 窗体设计器生成的代码
 		protected override void OnInit(EventArgs e)

@@ -129,7 +129,7 @@ namespace Gmis.ProjectApplication.SummaryPrint
 		private void cmdAdd_Click(object sender, System.EventArgs e)
 		{
 			Session["ssdssqbuserid"] = "";
-			Response.Redirect("ssdssqb1.aspx");
+			Response.Redirect("SupervisorApplicationPage.aspx");
 		}
 
 		private void cmdRefresh_Click(object sender, System.EventArgs e)

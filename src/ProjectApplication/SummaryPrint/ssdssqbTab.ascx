@@ -1,0 +1,13 @@
+<%@ Control Language="C#" AutoEventWireup="false" Inherits="Gmis.ProjectApplication.SummaryPrint.ssdssqbTab" %>
+<table cellspacing="0" cellpadding="0"><tr>
+<td><img id="IMG0" runat="server" src="../../images/tab_left1.gif" /></td><td><asp:LinkButton id="cmdMr3" runat="server" CausesValidation="False">基本信息</asp:LinkButton></td><td><img id="IMG1" runat="server" src="../../images/tab_right1.gif" /></td>
+<td><img id="IMG2" runat="server" src="../../images/tab_left1.gif" /></td><td><asp:LinkButton id="cmdMr31" runat="server" CausesValidation="False">近三年科研情况汇总</asp:LinkButton></td><td><img id="IMG3" runat="server" src="../../images/tab_right1.gif" /></td>
+<td><img id="IMG4" runat="server" src="../../images/tab_left1.gif" /></td><td><asp:LinkButton id="cmdMr32" runat="server" CausesValidation="False">主要学历与工作经历</asp:LinkButton></td><td><img id="IMG5" runat="server" src="../../images/tab_right1.gif" /></td>
+<td><img id="IMG6" runat="server" src="../../images/tab_left1.gif" /></td><td><asp:LinkButton id="cmdMr33" runat="server" CausesValidation="False">发表论文情况</asp:LinkButton></td><td><img id="IMG7" runat="server" src="../../images/tab_right1.gif" /></td>
+<td><img id="IMG8" runat="server" src="../../images/tab_left1.gif" /></td><td><asp:LinkButton id="cmdMr34" runat="server" CausesValidation="False">出版著作教材情况</asp:LinkButton></td><td><img id="IMG9" runat="server" src="../../images/tab_right1.gif" /></td>
+<td><img id="IMG10" runat="server" src="../../images/tab_left1.gif" /></td><td><asp:LinkButton id="cmdMr35" runat="server" CausesValidation="False">成果获奖情况</asp:LinkButton></td><td><img id="IMG11" runat="server" src="../../images/tab_right1.gif" /></td>
+<td><img id="IMG12" runat="server" src="../../images/tab_left1.gif" /></td><td><asp:LinkButton id="cmdMr36" runat="server" CausesValidation="False">主持指导工程情况</asp:LinkButton></td><td><img id="IMG13" runat="server" src="../../images/tab_right1.gif" /></td>
+<td><img id="IMG14" runat="server" src="../../images/tab_left1.gif" /></td><td><asp:LinkButton id="cmdMr37" runat="server" CausesValidation="False">目前承担项目</asp:LinkButton></td><td><img id="IMG15" runat="server" src="../../images/tab_right1.gif" /></td>
+<td><img id="IMG16" runat="server" src="../../images/tab_left1.gif" /></td><td><asp:LinkButton id="cmdMr38" runat="server" CausesValidation="False">主讲课程</asp:LinkButton></td><td><img id="IMG17" runat="server" src="../../images/tab_right1.gif" /></td>
+<td><img id="IMG18" runat="server" src="../../images/tab_left1.gif" /></td><td><asp:LinkButton id="cmdMr39" runat="server" CausesValidation="False">协作人员</asp:LinkButton></td><td><img id="IMG19" runat="server" src="../../images/tab_right1.gif" /></td>
+</tr></table>
