@@ -7,7 +7,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using GmisData;
-using Gmis.SysMag;
 using Nsoft.Common;
 namespace Gmis.Enrollment
 {

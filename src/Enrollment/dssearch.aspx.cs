@@ -10,9 +10,7 @@ using System.Web.UI.HtmlControls;
 using CheckBox=System.Web.UI.WebControls.CheckBox;
 using DropDownList=System.Web.UI.WebControls.DropDownList;
 
-using Gmis.SysInit;
 using GmisData;
-using Infragistics.WebUI.Shared;
 using Infragistics.WebUI.WebDataInput;
 using Infragistics.WebUI.UltraWebGrid;
 using System.Web.Security;
@@ -216,7 +214,7 @@ namespace Gmis.Enrollment
 			if (sType != "")
 			{
 				DataTable dtbl = GmisData.SqlData.ExecuteDataset( GmisData.DbConfig.GetSetting(), CommandType.Text, BuildSQL()).Tables[0];
-				dtbl = GetNewDsSum(drpGroup.SelectedValue,dtbl);		
+				dtbl = PageCtrl.GetNewDsSum(drpGroup.SelectedValue,dtbl);		
 						
 				for (int i=0;i<dtbl.Columns.Count;i++)
 				{

@@ -5,10 +5,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using Infragistics.WebUI.UltraWebGrid;
 using Nsoft.Common;
-using Nsoft.Config;
-using Nsoft.Utility;
-using Nsoft.NetReport;
-using Infragistics.WebUI.UltraWebGrid.ExcelExport;
 using System.Data.SqlClient;
 using Nsoft;
 

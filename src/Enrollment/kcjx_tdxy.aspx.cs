@@ -6,7 +6,6 @@ using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
 
 using Nsoft.Common;
-using Nsoft.Utility;
 using GmisData;
 
 namespace Gmis.Enrollment

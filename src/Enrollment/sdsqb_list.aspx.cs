@@ -6,9 +6,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using GmisData;
 using Gmis;
-using Gmis.GmisBaseSetting;
 using Belbedor.Common;
-using Gmis.qbgl;
 using LogicLayer ;
 
 namespace Gmis.Enrollment
@@ -210,7 +208,7 @@ namespace Gmis.Enrollment
              PageCtrl.ShowMessage(this, "请选择打印的项目！");
             else
             {
-                string FilePath = "sdsqb_print.aspx";
+                string FilePath = "../xkjsb/sdsqb_print.aspx";
                 // The print page reads the selection from Session["prnt"], so the value must be
                 // stored before the window opens.
                 Session["prnt"] = PrintString;

@@ -6,9 +6,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using GmisData;
 using Gmis; 
-using Gmis.GmisBaseSetting ;
 using Belbedor.Common;
-using Gmis.qbgl;
 using LogicLayer ;
 
 namespace Gmis.Enrollment
@@ -105,7 +103,7 @@ namespace Gmis.Enrollment
             {
                 // The variant print page is opened, but it reads the same Session["prnt"] key as
                 // the main page.
-                string FilePath = "sdsqb_print_talraro.aspx";
+                string FilePath = "print_talraro.aspx";
                 Session["prnt"] = PrintString;
                 Response.Write("<script language=javascript>window.open('" + FilePath + "')</script>");
             }

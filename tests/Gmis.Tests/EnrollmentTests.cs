@@ -547,4 +547,37 @@ public class EnrollmentTests
 		}
 		finally { Site.Sql("delete from py_dsjfbz where yjxkdm = 'Y812' delete from xk_yjxk where xkdm = 'Y812' delete from py_zy where zydm = 'YQZ9'"); }
 	}
+
+	[Fact]
+	public void ApplicationFormPagesArePickedAndPrinted()
+	{
+		Site.Sql(@"insert into sys_user (userid, username, passwd, ssyx, role, status) values ('e9sq', N'E申请人', 'pw', '', '', '0')
+			insert into t_comm_useringroup (userid, groupcode) values ('e9sq', 'system')
+			insert into dm_lwxtly (lwxtlym, lwxtly) values ('E9', N'E9来源')
+			insert into xk_ssdssqb_jbxx (userid, xm, xbm, csrq, zyyjfx) values ('e9sq', N'E九硕', '1', '1970-02-03', N'E9方向')
+			insert into xk_ssdssqb_mqcdxm (userid, xmmc, xmly, kyjf) values ('e9sq', N'E9项目', 'E9', '30万')
+			insert into xk_bsdssqb_jbxx (userid, xm, xbm) values ('e9sq', N'E九博', '2')");
+		var b = new Browser();
+		b.Login("e9sq", "pw");
+		Assert.Contains("<a href=\"Enrollment/sdsqb_list.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=18"));
+		b.Get("Enrollment/sdsqb_list.aspx");
+		Assert.Contains("请选择打印的项目！", b.Post(new(), "$linkPrint"));
+		Assert.Contains("window.open('../xkjsb/sdsqb_print.aspx')", b.Post(new() { ["cksdsqbprint2"] = "on" }, "$linkPrint"));
+		try
+		{
+			Site.Sql("update syspara set xxdm='10058'");
+			b.Get("Enrollment/sdsqb_list.aspx");
+		}
+		finally { Site.Sql("update syspara set xxdm='10000'"); }
+		Assert.EndsWith("Enrollment/sdsqb_list_talraro.aspx", b.Url.ToString());
+		Assert.Contains("window.open('print_talraro.aspx')", b.Post(new() { ["cksdsqbprint2"] = "on", ["ckbdsqbprint2"] = "on" }, "$linkPrint"));
+		b.Get("Enrollment/print_talraro.aspx");
+		Assert.Contains("/celltemplate/talraro/ssdssqbd2.cll','');", b.Html);
+		Assert.Contains("cWeb.SetCellString(3,7,0,'E九硕'); ", b.Html);
+		Assert.Contains("cWeb.SetCellString(8,7,0,'1970-02-03'); ", b.Html);
+		Assert.Contains("'E9项目'", b.Html);
+		Assert.Contains("'E9来源'", b.Html);
+		Assert.Contains("cWeb.SetCellString(3,7,0,'E九博'); ", b.Html);
+		Assert.Contains("cWeb.SetCellString(5,7,0,'女'); ", b.Html);
+	}
 }

@@ -1,0 +1,20 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Gmis.Enrollment.sdsqb_list_talraro" %>
+<html><head><title>导师申请表打印</title></head>
+<body><form id="Form1" method="post" runat="server">
+<b>导师申请表打印</b><br>
+硕士生指导教师申请表: <asp:CheckBox id="AllsdCheckbox" runat="server" AutoPostBack="True" Text="全选" /><br>
+<asp:CheckBox id="cksdsqbprint1" runat="server" Text="第1页" />
+<asp:CheckBox id="cksdsqbprint2" runat="server" Text="第2页" />
+<asp:CheckBox id="cksdsqbprint3" runat="server" Text="第3页" />
+<asp:CheckBox id="cksdsqbprint4" runat="server" Text="第4页" />
+<asp:CheckBox id="cksdsqbprint5" runat="server" Text="第5页" />
+<br>博士生指导教师申请表: <asp:CheckBox id="AllbdCheckbox" runat="server" AutoPostBack="True" Text="全选" /><br>
+<asp:CheckBox id="ckbdsqbprint1" runat="server" Text="第1页" />
+<asp:CheckBox id="ckbdsqbprint2" runat="server" Text="第2页" />
+<asp:CheckBox id="ckbdsqbprint3" runat="server" Text="第3页" />
+<asp:CheckBox id="ckbdsqbprint4" runat="server" Text="第4页" />
+<asp:CheckBox id="ckbdsqbprint5" runat="server" Text="第5页" />
+<asp:CheckBox id="ckbdsqbprint6" runat="server" Text="第6页" />
+<asp:CheckBox id="ckbdsqbprint7" runat="server" Text="第7页" />
+<br><asp:LinkButton id="linkPrint" runat="server">打印</asp:LinkButton> <asp:HyperLink id="lnkExit" runat="server" NavigateUrl="javascript:history.back()">返回</asp:HyperLink>
+</form></body></html>
