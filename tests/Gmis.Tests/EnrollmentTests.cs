@@ -580,4 +580,44 @@ public class EnrollmentTests
 		Assert.Contains("cWeb.SetCellString(3,7,0,'E九博'); ", b.Html);
 		Assert.Contains("cWeb.SetCellString(5,7,0,'女'); ", b.Html);
 	}
+
+	[Fact]
+	public void VoteSummaryListsTheCommitteesUnapprovedApplicantsAndPrintsThem()
+	{
+		Site.Sql(@"insert into xk_xwh (xwhbh, xwhmc, qybz) values ('E9F1', N'E九分委会', '1') insert into xw_fwh_yx (fwhbh, yxsh) values ('E9F1', 'E9X')
+			insert into py_xs (xsbh, xsmc) values ('E9X', N'E九院')
+			insert into xk_ssdssqb_jbxx (userid, xm, sqxkzymc, dw, sqrq, pzzt, fwhbjty, fwhbjbty) values ('e9a', N'E九甲', N'E专业', 'E9X', '2093-03-01', null, 7, '1'), ('e9b', N'E九乙', N'E专业', 'E9X', '2093-03-02', '1', 8, '0')");
+		var b = Admin();
+		Assert.Contains("<a href=\"Enrollment/dssbhzbjpPrint.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=18"));
+		b.Get("Enrollment/dssbhzbjpPrint.aspx");
+		b.Post(new() { ["DegreeProgramDropDown"] = "E9F1", ["SupervisorTypeDropDown"] = "硕士", ["YearDropDown"] = "2093" }, "cmdQuery.x");
+		Assert.Contains("<td>e9a</td><td>E九甲</td><td>E专业</td><td>7</td><td>1</td>", b.Html);
+		Assert.DoesNotContain("E九乙", b.Html);	// 已批准
+		Assert.Contains("window.open('dssbhzbjpPrint1.aspx')", b.Post(new(), "$cmdRefresh"));
+		b.Get("Enrollment/dssbhzbjpPrint1.aspx");
+		Assert.Contains("2093年度硕导申请表决汇总表", b.Html);
+		Assert.Contains("<td>1</td><td>E九甲</td><td>E专业</td><td>7</td><td>1</td>", b.Html);
+	}
+
+	[Fact]
+	public void DoctoralApplicationFeesAreSavedAndTheirListPrinted()
+	{
+		Site.Sql(@"insert into xk_bsdssqb_jbxx (userid, xm, sqxkzymc, dw, sqrq, status) values ('e9c', N'E九丙', N'E博专业', 'E9Y', '2092-04-01', '1'), ('e9d', N'E九丁', N'E博专业', 'E9Y', '2092-04-01', '0')");
+		var b = Admin();
+		Assert.Contains("<a href=\"Enrollment/bdsqjflr.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=18"));
+		b.Get("Enrollment/bdsqjflr.aspx");
+		b.Post(new() { ["drpnd"] = "2092" }, "cmdQuery.x");
+		Assert.Contains("<td>1</td><td>e9c</td><td>E九丙</td>", b.Html);
+		Assert.DoesNotContain("E九丁", b.Html);	// 未提交
+		var je = Regex.Match(b.Html, "name=\"(dgData\\$ctl\\d+\\$txtje)\"").Groups[1].Value;
+		var zh = je.Replace("txtje", "txtzzzh");
+		Assert.Contains("请输入正确的数值金额数值!", b.Post(new() { [je] = "abc" }, "$LinkButton1"));
+		Assert.Contains("保存成功!", b.Post(new() { [je] = "300", [zh] = "E9账号" }, "$LinkButton1"));
+		b.Post(new(), "cmdQuery.x");
+		Assert.Contains("value=\"E9账号\"", b.Html);
+		Assert.Contains("window.open('bdsqjfmdprint.aspx')", b.Post(new(), "$cmdprint"));
+		b.Get("Enrollment/bdsqjfmdprint.aspx");
+		Assert.Contains("2092年博导申请交费名单", b.Html);
+		Assert.Contains("<td>1</td><td>e9c</td><td>E九丙</td><td>E博专业</td><td>E9账号</td><td>300", b.Html);
+	}
 }
