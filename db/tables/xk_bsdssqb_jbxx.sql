@@ -29,7 +29,7 @@ CREATE TABLE xk_bsdssqb_jbxx (
 	sqrq datetime NULL,	-- 申请日期
 	status nvarchar(2) NULL,	-- 审核状态
 	fwhbjty int NULL, fwhbjbty nvarchar(10) NULL, fwhbjqq nvarchar(10) NULL, fwhbjrs int NULL,	-- 分委员会表决
-	wsty nvarchar(10) NULL, wsbty nvarchar(10) NULL, wsqq nvarchar(10) NULL,	-- 外审
+	wsty nvarchar(10) NULL, wsbty nvarchar(10) NULL, wsqq nvarchar(10) NULL, wsrs nvarchar(10) NULL,	-- 外审
 	zjzbjty int NULL, zjzbjbty int NULL, zjzbjqq nvarchar(10) NULL, zjzbjrs nvarchar(10) NULL,	-- 专家组表决
 	bjty int NULL, bjbty nvarchar(10) NULL, bjqq nvarchar(10) NULL, bjrs int NULL,	-- 学位委员会表决
 	pzzt nvarchar(2) NULL,	-- 批准状态

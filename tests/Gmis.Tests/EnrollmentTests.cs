@@ -620,4 +620,43 @@ public class EnrollmentTests
 		Assert.Contains("2092年博导申请交费名单", b.Html);
 		Assert.Contains("<td>1</td><td>e9c</td><td>E九丙</td><td>E博专业</td><td>E9账号</td><td>300", b.Html);
 	}
+
+	[Fact]
+	public void ReviewUnitsAreAssignedToADoctoralApplicant()
+	{
+		Site.Sql(@"insert into xk_bsdssqb_jbxx (userid, xm, sqxkzymc, sqrq, status) values ('e9f', N'E九戊', N'E博专业', '2091-05-01', '1')
+			insert into xk_wsdwjbxx (dwdm, dwmc, dwbz) values ('E9W1', N'E九外审甲', '1'), ('E9W2', N'E九外审乙', '1')");
+		var b = Admin();
+		Assert.Contains("<a href=\"Enrollment/ReportingUnitAssignmentPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=18"));
+		b.Get("Enrollment/ReportingUnitAssignmentPage.aspx");
+		b.Post(new() { ["drpnd"] = "2091" }, "cmdQuery.x");
+		Assert.Contains("<td>1</td><td>e9f</td><td>E九戊</td>", b.Html);
+		var d1 = Regex.Match(b.Html, "name=\"(dgData\\$ctl\\d+\\$drpssdw1)\"").Groups[1].Value;
+		Click(b, "lnkUpdate", new() { [d1] = "E9W1", [d1.Replace("drpssdw1", "drpssdw2")] = "E9W2" });
+		Assert.Contains("保存成功!", b.Html);
+		b.Post(new(), "cmdQuery.x");
+		Assert.Contains("<option selected=\"selected\" value=\"E9W1\">E九外审甲</option>", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"E9W2\">E九外审乙</option>", b.Html);
+	}
+
+	[Fact]
+	public void ReviewResultsAreEnteredForAssignedApplicants()
+	{
+		Site.Sql(@"insert into xk_bsdssqb_jbxx (userid, xm, sqxkzymc, sqrq, status) values ('e9g', N'E九己', N'E博专业', '2090-05-01', '1'), ('e9h', N'E九庚', N'E博专业', '2090-05-01', '1')
+			insert into xw_bsdswsjlb (sqnd, sqid, wsdwdm) values ('2090', 'e9g', 'E9W1')");
+		var b = Admin();
+		Assert.Contains("<a href=\"Enrollment/OnlineResultEntryPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=18"));
+		b.Get("Enrollment/OnlineResultEntryPage.aspx");
+		b.Post(new() { ["drpnd"] = "2090" }, "cmdQuery.x");
+		Assert.Contains("<td>1</td><td>e9g</td><td>E九己</td>", b.Html);
+		Assert.DoesNotContain("E九庚", b.Html);	// 未分配外审单位
+		var t1 = Regex.Match(b.Html, "name=\"(dgData\\$ctl\\d+\\$TextBox1)\"").Groups[1].Value;
+		Assert.Contains("保存成功!", b.Post(new() { [t1] = "5", [t1.Replace("TextBox1", "TextBox2")] = "1", [t1.Replace("TextBox1", "TextBox3")] = "0" }, "$cmdRefresh"));
+		b.Post(new(), "cmdQuery.x");
+		Assert.Contains("value=\"5\"", b.Html);
+		Assert.Contains("value=\"1\"", b.Html);
+		Site.Sql("delete from xk_bsdssqb_jbxx where userid = 'e9g' and status = '2' and wsty = '5'");	// 已送审状态
+		b.Post(new(), "cmdQuery.x");
+		Assert.DoesNotContain("E九己", b.Html);
+	}
 }
