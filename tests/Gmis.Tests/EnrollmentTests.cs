@@ -659,4 +659,26 @@ public class EnrollmentTests
 		b.Post(new(), "cmdQuery.x");
 		Assert.DoesNotContain("E九己", b.Html);
 	}
+
+	[Fact]
+	public void DeclaredSupervisorsAreListed()
+	{
+		Site.Sql("insert into xk_dsxxsb (dsbh, dsxm, xbm, dslbm) values ('E9S1', N'E九申报', '2', '0'), ('E9S2', N'E九申博', '1', '1')");
+		var b = Admin();
+		Assert.Contains("<a href=\"Enrollment/yjsdssbwh.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=18"));
+		b.Get("Enrollment/yjsdssbwh.aspx");
+		Assert.Contains("<td>E9S1</td><td>E九申报</td><td>女</td><td>&nbsp;</td><td>&nbsp;</td><td>硕导</td>", b.Html);
+		Assert.Contains("<td>E9S2</td><td>E九申博</td><td>男</td><td>&nbsp;</td><td>&nbsp;</td><td>博导</td>", b.Html);
+	}
+
+	[Fact]
+	public void SupervisorListShowsEachSupervisorWithItsMajor()
+	{
+		Site.Sql("insert into py_zy (zydm, mc, jwzydm) values ('E9Z1', N'E九专业', 'E9J1') insert into xk_dsxx (dsbh, dsxm, xbm, cszym) values ('E9L1', N'E九列表', '1', 'E9J1')");
+		var b = Admin();
+		Assert.Contains("<a href=\"Enrollment/dsxk.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=18"));
+		b.Get("Enrollment/dsxk.aspx");
+		Assert.Contains("研究生指导教师列表", b.Html);
+		Assert.Contains("<tr><td>E九专业</td><td>E9L1</td><td>E九列表</td><td>男</td>", b.Html);
+	}
 }
