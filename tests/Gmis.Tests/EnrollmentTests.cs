@@ -681,4 +681,40 @@ public class EnrollmentTests
 		Assert.Contains("研究生指导教师列表", b.Html);
 		Assert.Contains("<tr><td>E九专业</td><td>E9L1</td><td>E九列表</td><td>男</td>", b.Html);
 	}
+
+	[Fact]
+	public void SupervisorExportListsTheChosenFieldsAndWritesADbf()
+	{
+		Site.Sql(@"if not exists (select * from common_table_field where tableid = 'xk_dsxx' and fieldid = 'dsbh') insert into common_table_field (tableid, fieldid, fieldname, fieldsel, fieldtype) values ('xk_dsxx', 'dsbh', N'导师编号', '', '1')
+			if not exists (select * from common_table_field where tableid = 'xk_dsxx' and fieldid = 'dsxm') insert into common_table_field (tableid, fieldid, fieldname, fieldsel, fieldtype) values ('xk_dsxx', 'dsxm', N'姓名', '', '1')
+			insert into py_xs (xsbh, xsmc) values ('E9Y', N'E九导出院')
+			insert into xk_dsxx (dsbh, dsxm, yxsh, dslbm) values ('E9X1', N'E九导出甲', 'E9Y', '1'), ('E9X2', N'E九导出乙', 'E9Y', '2'), ('E9X3', N'E九他院', 'C1', '1')");
+		var b = Admin();
+		Assert.Contains("<a href=\"Enrollment/dsexp.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=18"));
+		b.Get("Enrollment/dsexp.aspx");
+		b.Post(new() { ["SearchYx1$drpyx"] = "E9Y", ["drpdslb"] = "1" }, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains(">E九导出甲</td>", b.Html);
+		Assert.DoesNotContain("E九导出乙", b.Html);
+		Assert.DoesNotContain("E九他院", b.Html);
+		Assert.Contains("window.open('/out/dsexp.dbf')", b.Post(new(), "$lnkToExcel"));
+	}
+
+	[Fact]
+	public void YearlyFundingStandardIsCheckedSavedAndShown()
+	{
+		Site.Sql("insert into xj (xh, xm, nj) values ('E9NJ', N'E九年级生', '2089')");
+		var b = Admin();
+		Assert.Contains("<a href=\"Enrollment/dsjf_talraro.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=18"));
+		b.Get("Enrollment/dsjf_talraro.aspx");
+		Assert.Contains("请选择年度!", b.Post(new(), "$Linkbutton6"));
+		var f = new Dictionary<string, string> { ["drpnd"] = "2089", ["ssyjf"] = "", ["ssejf"] = "1200", ["bsyjf"] = "3000", ["bsejf"] = "2500", ["bssjf"] = "2000", ["ssysm"] = "E9说明" };
+		Assert.Contains("一年级硕士经费不可为空!", b.Post(f, "$Linkbutton6"));
+		f["ssyjf"] = "1500";
+		Assert.Contains("保存成功！", b.Post(f, "$Linkbutton6"));
+		b.Get("Enrollment/dsjf_talraro.aspx");
+		b.Post(new() { ["drpnd"] = "2089" }, "cmdQuery.x");
+		Assert.Contains("value=\"1500.00\"", b.Html);
+		Assert.Contains("value=\"E9说明\"", b.Html);
+	}
 }
