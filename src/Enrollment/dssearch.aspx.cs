@@ -192,7 +192,7 @@ namespace Gmis.Enrollment
 			dgdData.Visible=false;		
 			DataTable dtbl = GmisData.SqlData.ExecuteDataset( GmisData.DbConfig.GetSetting(), CommandType.Text, BuildSQL()).Tables[0];
 			lblNum.Text = " 导师信息共：(" + dtbl.Rows.Count + "条)";
-			dgData.CurrentPageIndex = int.Parse(ts.IsNull(Session["page"],"1").ToString());
+			dgData.CurrentPageIndex = int.Parse(ts.IsNull(Session["page"],"0").ToString());
 			// 根据排序状态设置dv的排序方向排序
 			dtbl.DefaultView.Sort = ts.IsNull(Session["xkdsxxsort"],"").ToString();
 			dgData.DataSource = dtbl;

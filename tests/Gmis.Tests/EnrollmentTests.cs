@@ -717,4 +717,24 @@ public class EnrollmentTests
 		Assert.Contains("value=\"1500.00\"", b.Html);
 		Assert.Contains("value=\"E9说明\"", b.Html);
 	}
+
+	[Fact]
+	public void SupervisorSearchListsADepartmentAndCountsItBySex()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('E9V', N'E九统计院')
+			insert into xk_dsxx (dsbh, dsxm, xbm, yxsh, sfzg) values ('E9T1', N'E九统甲', '1', 'E9V', '1'), ('E9T2', N'E九统乙', '2', 'E9V', '0'), ('E9T3', N'E九统丙', '1', 'E9V', '1')");
+		var b = Admin();
+		Assert.Contains("<a href=\"Enrollment/dssearch.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=18"));
+		b.Get("Enrollment/dssearch.aspx");
+		b.Post(new() { ["SearchYx1$drpyx"] = "E9V" }, "cmdQuery.x");
+		Assert.Contains("导师信息共：(3条)", b.Html);
+		Assert.Contains("<td>E9T2</td><td><a href = ./ssdsjbxx/ssdsjbxx.aspx?returnUrl=../yjsdsxxwh.aspx&id=E9T2&Action=view target=_blank >E九统乙</a></td><td>女</td><td>E九统计院</td>", b.Html);
+		b.Post(new(), "$SummaryTabLink");
+		b.Post(new() { ["drpSum"] = "xb" }, "cmdQuery.x");
+		Assert.Contains("<td>男</td><td>女</td>", b.Html);
+		Assert.Contains("<td>2</td><td>1</td>", b.Html);
+		Assert.Contains("<td>66.67%</td><td>33.33%</td>", b.Html);
+		b.Post(new(), "$ListTabLink");
+		Assert.Contains("E九统甲", b.Html);
+	}
 }
