@@ -1,5 +1,5 @@
--- 导师发表论文刊物类型代码(国内/国外)
+-- 代码: 导师发表论文的刊物类型
 CREATE TABLE dm_dsfblwqklx (
-	dm nvarchar(10) NOT NULL PRIMARY KEY,	-- 代码
-	dmmc nvarchar(50) NULL	-- 名称
+	dm nvarchar(10) NOT NULL PRIMARY KEY,
+	dmmc nvarchar(50) NULL
 )
