@@ -94,7 +94,7 @@ namespace  Gmis.Enrollment
 			if(txtnd.Text=="")
 				PageCtrl.ShowMessage(this,"请输入年度");
 			else
-				this.Page.RegisterStartupScript("1","<script language=javascript>window.open('zdjx_talraro_dy.aspx?nd="+txtnd.Text+"&yxsh="+CollegeList.SelectedValue+"')</script>");
+				this.Page.RegisterStartupScript("1","<script language=javascript>window.open('TeachingWorkloadPrint.aspx?nd="+txtnd.Text+"&yxsh="+CollegeList.SelectedValue+"')</script>");
 
 		}
 
