@@ -10,11 +10,9 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Text;
-using Gmis.Login;
 using System.Collections.Generic;
 using GmisData;
 using LogicLayer;
-using Common;
 #endregion
 namespace Gmis.Scheduling
 {
