@@ -229,7 +229,7 @@ namespace Gmis.Scheduling
 
 				SqlData.ExecuteNonQuery(DbConfig.GetSetting(), CommandType.Text,"delete from jsbh_dsbh where jsbh='"+this.staffCodeBox.Text.Replace("'","''")+"'   insert into jsbh_dsbh values('"+this.staffCodeBox.Text.Replace("'","''")+"','"+this.tutorCodeBox.Text.Replace("'","''")+"')");
 
-                Response.Redirect("rkjs.aspx");
+                Response.Redirect("StaffEntryPage.aspx");
 			}
 			catch(Exception ex)
 			{

@@ -578,4 +578,24 @@ public class Scheduling4Tests
 		Assert.Contains("pyjhcx_mx.aspx?kcbh=JTK", b.Url.ToString());
 		Assert.Contains("<td>JTX2</td><td>计乙</td>", b.Html);
 	}
+
+	[Fact]
+	public void TeachersAreAddedAndChangedFromTheTeacherList()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'RJ1', N'任课学院') insert into dm_zyjszw (zyjszwm, zyjszw) values ('RJ9', N'任讲师')");
+		var b = Admin();
+		b.Get("Scheduling/StaffEntryPage.aspx");
+		b.Post(new(), "$cmdAdd");
+		Assert.EndsWith("rkjsedit.aspx", b.Url.AbsolutePath);
+		b.Post(new() { ["staffCodeBox"] = "RJT01", ["staffNameBox"] = "任一", ["drossyx"] = "RJ1", ["jobTitleDrop"] = "RJ9", ["birthDateEdit"] = "1980-05-06", ["tutorCodeBox"] = "RJD01", ["emailBox"] = "r@j.k" }, "$cmdAdd");
+		Assert.EndsWith("StaffEntryPage.aspx", b.Url.AbsolutePath);
+		b.Post(new() { ["SearchYx1$drpyx"] = "RJ1", ["txtSearch"] = "" }, "cmdQuery.x");
+		Assert.Contains("<td>RJT01</td><td>任一</td><td>1</td><td>1980/05/06</td><td>任课学院</td><td>&nbsp;</td><td>任讲师</td><td>r@j.k</td><td>RJD01</td>", b.Html);
+		b.Get("Scheduling/rkjsedit.aspx?jsbh=RJT01");
+		Assert.Contains("value=\"1980-05-06\"", b.Html);
+		Assert.Contains("value=\"RJD01\"", b.Html);
+		b.Post(new() { ["staffNameBox"] = "任二", ["tutorCodeBox"] = "RJD02" }, "$cmdAdd");
+		b.Post(new() { ["SearchYx1$drpyx"] = "RJ1", ["txtSearch"] = "" }, "cmdQuery.x");
+		Assert.Contains("<td>RJT01</td><td>任二</td><td>1</td><td>1980/05/06</td><td>任课学院</td><td>&nbsp;</td><td>任讲师</td><td>r@j.k</td><td>RJD02</td>", b.Html);
+	}
 }
