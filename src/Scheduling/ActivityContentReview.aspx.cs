@@ -101,11 +101,11 @@ namespace Gmis.Scheduling
         {
             if (ts.IsNull(Request.QueryString["rule"], "").ToString() == "system")
             {
-                Response.Redirect("StudentChangeList.aspx", true);
+                Response.Redirect("xsbglist.aspx", true);
             }
             else
             {
-                Response.Redirect("StudentChangeReviewList.aspx", true);
+                Response.Redirect("xsbglist_dssh.aspx", true);
             }
         }
     }

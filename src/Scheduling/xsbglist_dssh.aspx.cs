@@ -43,7 +43,7 @@ namespace Gmis.Scheduling
                 string xh = row[0].ToString();
                 string viewUrl = PageBase.UrlBase + "/pygl/xsbgView.aspx?xh=" + HttpUtility.UrlEncode(xh) + "&Action=view";
                 row[2] = "<a href=# onclick=\"javascript:window.open('" + HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(viewUrl)) + "','','toolbar=yes,scrollbar=yes;status=yes,resizable=yes')\">" + HttpUtility.HtmlEncode(row[1].ToString()) + "</a>";
-                row[3] = "<a href=\"xshdnr.aspx?rule=ds&amp;xh=" + HttpUtility.UrlEncode(xh) + "\">" + HttpUtility.HtmlEncode(row[3].ToString()) + "</a>";
+                row[3] = "<a href=\"ActivityContentReview.aspx?rule=ds&amp;xh=" + HttpUtility.UrlEncode(xh) + "\">" + HttpUtility.HtmlEncode(row[3].ToString()) + "</a>";
             }
             table.AcceptChanges();
         }
@@ -140,7 +140,7 @@ namespace Gmis.Scheduling
 
         private void dgData_DeleteCommand(object source, DataGridCommandEventArgs e)
         {
-            base.Response.Redirect("xsbgsh_ds.aspx?xh=" + e.Item.Cells[0].Text);
+            base.Response.Redirect("ReportReviewDsPage.aspx?xh=" + e.Item.Cells[0].Text);
         }
 
         private void dgData_ItemCreated(object sender, DataGridItemEventArgs e)
@@ -173,7 +173,13 @@ namespace Gmis.Scheduling
 
         private void dgData_UpdateCommand(object source, DataGridCommandEventArgs e)
         {
-            base.Response.Redirect("xsbgsh_ds.aspx?xh=" + e.Item.Cells[0].Text);
+            base.Response.Redirect("ReportReviewDsPage.aspx?xh=" + e.Item.Cells[0].Text);
+        }
+
+        protected override void OnInit(EventArgs e)
+        {
+            this.InitializeComponent();
+            base.OnInit(e);
         }
 
         private void InitializeComponent()

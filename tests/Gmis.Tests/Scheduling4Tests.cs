@@ -598,4 +598,55 @@ public class Scheduling4Tests
 		b.Post(new() { ["SearchYx1$drpyx"] = "RJ1", ["txtSearch"] = "" }, "cmdQuery.x");
 		Assert.Contains("<td>RJT01</td><td>任二</td><td>1</td><td>1980/05/06</td><td>任课学院</td><td>&nbsp;</td><td>任讲师</td><td>r@j.k</td><td>RJD02</td>", b.Html);
 	}
+
+	[Fact]
+	public void AcademicReportsOfTheCollegeAreListedByStateWithTheirActivitiesAndReviewed()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'BG1', N'报告学院') insert into xj (xh, xm, yxsh, nj) values (N'BGX1', N'报甲', N'BG1', '2026'), (N'BGX2', N'报乙', N'BG1', '2026')");
+		Site.Sql("insert into py_zxsbgdjb (xh, bgtm, status) values (N'BGX1', N'题甲', '0'), (N'BGX2', N'题乙', '1') insert into py_xscjxshddjb (xh, xshdnr) values (N'BGX1', N'讲座一'), (N'BGX1', N'讲座二')");
+		var b = Admin();
+		Assert.Contains("<a href=\"Scheduling/xsbglist.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/xsbglist.aspx");
+		b.Post(new() { ["drpyx"] = "BG1" }, "cmdQuery.x");
+		Assert.Contains("<td>BGX1</td><td><a href=# onclick=", b.Html);
+		Assert.Contains(">报甲</a></td><td><a href=\"ActivityContentReview.aspx?rule=system&amp;xh=BGX1\">2</a></td><td>题甲</td><td>报告学院</td>", b.Html);
+		Assert.DoesNotContain("<td>BGX2</td>", b.Html);
+		Assert.Contains("window.open('/out/xsbgxx.dbf')", b.Post(new(), "$lnkToExcel"));
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$lnkSh").Value);
+		Assert.Contains("ReportReviewPage2.aspx?xh=BGX1", b.Url.ToString());
+		b.Get("Scheduling/xsbglist.aspx");
+		b.Post(new() { ["drpyx"] = "BG1" }, "cmdQuery.x");
+		b.Post(new() { ["sh"] = "rdoys" }, "$rdoys");
+		Assert.Contains("<td>题乙</td><td>报告学院</td>", b.Html);
+		Assert.DoesNotContain("<td>BGX1</td>", b.Html);
+		b.Get("Scheduling/ActivityContentReview.aspx?rule=system&xh=BGX1");
+		b.Post(new(), "$LinkButton2");
+		Assert.EndsWith("xsbglist.aspx", b.Url.AbsolutePath);
+	}
+
+	[Fact]
+	public void SupervisorListsTheAcademicReportsOfHisStudentsAndReviewsThem()
+	{
+		Site.Sql("insert into jsbh_dsbh (jsbh, dsbh) values ('admin', 'BGD1')");
+		try
+		{
+			Site.Sql("insert into xj (xh, xm, dsbh) values (N'BGX3', N'报丙', 'BGD1'), (N'BGX4', N'报丁', 'BGD2') insert into py_zxsbgdjb (xh, bgtm, status) values (N'BGX3', N'题丙', '0'), (N'BGX4', N'题丁', '0')");
+			var b = Admin();
+			Assert.Contains("<a href=\"Scheduling/xsbglist_dssh.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+			b.Get("Scheduling/xsbglist_dssh.aspx");
+			Assert.Contains("<td>BGX3</td>", b.Html);
+			Assert.Contains("<a href=\"ActivityContentReview.aspx?rule=ds&amp;xh=BGX3\">0</a></td><td>题丙</td>", b.Html);
+			Assert.DoesNotContain("<td>BGX4</td>", b.Html);
+			b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$lnkSh").Value);
+			Assert.Contains("ReportReviewDsPage.aspx?xh=BGX3", b.Url.ToString());
+			b.Post(new() { ["ResultDropDown"] = "优秀", ["LeaderOpinionBox"] = "好" }, "$cmdAdd");
+			Assert.EndsWith("xsbglist_dssh.aspx", b.Url.AbsolutePath);
+			Assert.DoesNotContain("<td>BGX3</td>", b.Html);
+			b.Post(new() { ["sh"] = "rdoys" }, "$rdoys");
+			b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$lnkXg").Value);
+			Assert.Contains("ReportReviewDsPage.aspx?xh=BGX3", b.Url.ToString());
+			Assert.Contains("好</textarea>", b.Html);
+		}
+		finally { Site.Sql("delete from jsbh_dsbh where jsbh = 'admin'"); }
+	}
 }

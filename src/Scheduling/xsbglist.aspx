@@ -1,0 +1,33 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Gmis.Scheduling.StudentChangeList" %>
+<%@ Register TagPrefix="uc1" TagName="SearchYx" Src="../SearchYx.ascx" %>
+<%@ Register TagPrefix="uc1" TagName="SearchNj" Src="../SearchNj.ascx" %>
+<%@ Register TagPrefix="webdiyer" Namespace="Wuqi.Webdiyer" Assembly="AspNetPager" %>
+<html>
+<head><title>学术报告院系审核</title></head>
+<body>
+<form id="Form1" method="post" runat="server">
+学号 从 <asp:TextBox id="txtbxh" runat="server" /> 到 <asp:TextBox id="txtexh" runat="server" />
+<asp:RadioButton id="rdows" runat="server" GroupName="sh" Text="未审" Checked="True" AutoPostBack="True" />
+<asp:RadioButton id="rdoys" runat="server" GroupName="sh" Text="已审" AutoPostBack="True" />
+<asp:RadioButton id="Radiobutton1" runat="server" GroupName="sh2" Visible="False" /><asp:RadioButton id="Radiobutton2" runat="server" GroupName="sh2" Visible="False" />
+<asp:TextBox id="Textbox1" runat="server" Visible="False" /><asp:TextBox id="Textbox2" runat="server" Visible="False" />
+<input id="Image1" type="image" alt="" runat="server" visible="false" />
+<uc1:SearchYx id="SearchYx1" runat="server" /> <uc1:SearchNj id="SearchNj1" runat="server" />
+<input id="cmdQuery" type="image" alt="查询" runat="server" />
+<asp:Label id="lblNum" runat="server" /> <asp:LinkButton id="lnkToExcel" runat="server">导出</asp:LinkButton>
+<asp:HyperLink id="lnkExit" runat="server" NavigateUrl="javascript:history.back()">返回</asp:HyperLink>
+<asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False" AllowPaging="True" PageSize="14">
+	<PagerStyle Visible="False" />
+	<Columns>
+		<asp:BoundColumn DataField="xh" HeaderText="学号" />
+		<asp:BoundColumn DataField="xm1" HeaderText="姓名" />
+		<asp:BoundColumn DataField="cjcs" HeaderText="参加学术活动次数" />
+		<asp:BoundColumn DataField="bgtm" HeaderText="报告题目" />
+		<asp:BoundColumn DataField="xsmc" HeaderText="院系" />
+		<asp:TemplateColumn><ItemTemplate><asp:LinkButton id="lnkSh" runat="server" CommandName="Update">审核</asp:LinkButton></ItemTemplate></asp:TemplateColumn>
+	</Columns>
+</asp:DataGrid>
+<webdiyer:AspNetPager id="pager" runat="server" />
+</form>
+</body>
+</html>
