@@ -649,4 +649,32 @@ public class Scheduling4Tests
 		}
 		finally { Site.Sql("delete from jsbh_dsbh where jsbh = 'admin'"); }
 	}
+
+	[Fact]
+	public void CollegeClassListShowsTheChosenClassesStudentsAndExportsThem()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('QB1', N'院名单学院') insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx) values (1, N'院名单班', 'QBK', N'院名单课', 'QB1')");
+		Site.Sql("insert into xj (xh, xm, yxsh, qfbj) values ('QBX1', N'院甲', 'QB1', '1') insert into xj_jxsjbxx (xh, xm, yxsh) values ('QBX2', N'院进修', 'QB1') insert into py_pyjh (xh, kcbh, xklx) values ('QBX1', 'QBK', '1') insert into py_cxxsjl (xh, kcbh, xqbh, bz) values ('QBX1', 'QBK', 1, '6')");
+		Site.Sql("insert into py_kkbj_xkjg (xh, bjid, lb, xksj) select 'QBX1', id, '0', '2026-09-03' from py_kkbj where kcbh='QBK' union all select 'QBX2', id, '0', '2026-09-04' from py_kkbj where kcbh='QBK'");
+		try
+		{
+			var b = Admin();
+			Assert.Contains("<a href=\"Scheduling/pygzcx.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+			b.Get("Scheduling/pygzcx.aspx");
+			b.Post(new() { ["CollegeList"] = "QB1" }, "$CollegeList");
+			b.Post(new() { ["TermList"] = "1" }, "$TermList");
+			b.Post(new() { ["CourseList"] = "QBK" }, "$CourseList");
+			var bj = Regex.Match(b.Html, @"<option[^>]*value=""(\d+)"">院名单班</option>").Groups[1].Value;
+			b.Post(new() { ["drobj"] = bj }, "$drobj");
+			Assert.Contains("<span id=\"lblCourseName\">院名单课</span>", b.Html);
+			Assert.Contains("(共:2条记录)", b.Html);
+			Assert.Contains("<td>QBX1</td><td>院甲</td><td>院名单学院</td>", b.Html);
+			Assert.Contains("<td>院名单班</td><td>院名单课</td><td>是</td><td>2026/09/03</td><td>缓考</td>", b.Html);
+			Assert.Contains("style=\"color:Red;\"", b.Html);
+			Assert.Contains("<td>QBX2</td><td>院进修</td><td>QB1</td>", b.Html);
+			Assert.Contains("window.open('/out/xxmdtj.dbf')", b.Post(new(), "$lnkToExcel"));
+			Assert.Contains("window.open('skmdsearchprint.aspx?bj=" + bj + "')", b.Post(new(), "$Linkbutton1"));
+		}
+		finally { Site.Sql("delete from py_kkbj where kcbh='QBK'"); }
+	}
 }
