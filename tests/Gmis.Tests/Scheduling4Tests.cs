@@ -677,4 +677,28 @@ public class Scheduling4Tests
 		}
 		finally { Site.Sql("delete from py_kkbj where kcbh='QBK'"); }
 	}
+
+	[Fact]
+	public void CollegeScheduleListsTheTermsClassesOfTheCollegeTheSmallOnesAndPrintsThem()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('PS1', N'排学院') insert into py_rkjs (jsbh, jsxm) values ('PSJ', N'排老师') insert into py_jsjbxx (jslbh, dz) values ('PSR', N'一教101')");
+		Site.Sql("insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, zjjsbh, jsbh, kkfs, xkrs, kcxf, kczxs, sksj) values (1, N'排1班', 'PSK', N'排课', 'PS1', 'PSJ', 'PSR', '1', 3, 2, 36, N'周一1-2节'), (1, N'排2班', 'PSK', N'排课', 'PS1', 'PSJ', null, '0', 9, 2, 36, null)");
+		try
+		{
+			var b = Admin();
+			Assert.Contains("<a href=\"Scheduling/xsms_pkSearch.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+			b.Get("Scheduling/xsms_pkSearch.aspx");
+			b.Post(new() { ["drpxq"] = "1", ["drpyx"] = "PS1" }, "btnSearch.x");
+			Assert.Contains("<td>PSK</td><td>排课</td><td>排1班</td><td>周一1-2节</td><td>排老师</td><td>2.0</td><td>36</td><td>3</td><td>网上选课</td><td>一教101</td>", b.Html);
+			Assert.Contains("<td>排2班</td><td>&nbsp;</td><td>排老师</td><td>2.0</td><td>36</td><td>9</td><td>人工安排</td>", b.Html);
+			b.Post(new() { ["chkrs"] = "on" }, "$chkrs");
+			Assert.Contains("(共:1条记录)", b.Html);
+			Assert.DoesNotContain("排2班", b.Html);
+			Assert.Contains("doPrint.aspx?reportID=yxpkqkReport", b.Post(new() { ["chkrs"] = "on" }, "$Linkbutton1"));
+			var r = b.Get("NsoftReport/doPrint.aspx?reportID=yxpkqkReport");
+			Assert.Contains("院系排课情况", r);
+			Assert.Contains("周一1-2节", r);
+		}
+		finally { Site.Sql("delete from py_kkbj where kcbh='PSK'"); }
+	}
 }
