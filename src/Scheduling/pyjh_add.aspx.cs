@@ -138,7 +138,7 @@ namespace Gmis.Scheduling
 
                 lblzxf.Text = dtf.Rows[0]["zxf"].ToString();
                 lblxwxf.Text = dtf.Rows[0]["xwxf"].ToString();
-                lblzgxf.Text = dtf.Rows[0]["zgxf"].ToString();
+                lblzgxf.Text = ts.IsNull(dtf.Rows[0]["zgxf"],"无限制").ToString();
 			}
 		}
 		#endregion
@@ -166,6 +166,7 @@ namespace Gmis.Scheduling
 			this.dgData.DeleteCommand += new System.Web.UI.WebControls.DataGridCommandEventHandler(this.dgData_DeleteCommand);
 			this.dgData.ItemDataBound += new System.Web.UI.WebControls.DataGridItemEventHandler(this.dgData_ItemDataBound);
 			this.Imagebutton1.Click += new System.Web.UI.ImageClickEventHandler(this.Imagebutton1_Click);
+			this.linkchkc.Click += new System.EventHandler(this.linkchkc_Click);
 			this.Linkbutton4.Click += new System.EventHandler(this.Linkbutton4_Click);
 			this.dgDataYyKc.ItemCreated += new System.Web.UI.WebControls.DataGridItemEventHandler(this.dgDataYyKc_ItemCreated);
 			this.Imagebutton2.Click += new System.Web.UI.ImageClickEventHandler(this.Imagebutton2_Click);
@@ -438,7 +439,7 @@ namespace Gmis.Scheduling
 					//检查课程是否已选起来
 					if(((TableRow)dgData.Items[i]).Cells[1].Text!="&nbsp;")
 					{
-						if(kcbh!=((TableRow)dgi).Cells[1].Text)
+						if(x1!=((TableRow)dgi).Cells[1].Text)
 						{
 							if(x3>0)
 							{

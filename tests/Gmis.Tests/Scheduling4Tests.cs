@@ -701,4 +701,60 @@ public class Scheduling4Tests
 		}
 		finally { Site.Sql("delete from py_kkbj where kcbh='PSK'"); }
 	}
+
+	// a student of a major whose 2035 plan holds a course and a group of two, and a catalogue course of the college
+	static void PlanToEnter(string p, string xsfl)
+	{
+		Site.Sql("insert into xj (xh, xm, zydm, xsfl, yxsh) values (@p0 + 'X', N'录生', @p0 + 'Z', @p1, @p0)", p, xsfl);
+		Site.Sql("insert into py_pyfa_m (zydm, xsfl, nd, yxsh, xwxf, zxf, zgxf) values (@p0 + 'Z', @p1, '2035', @p0, 3, 5, 8)", p, xsfl);
+		Site.Sql("insert into py_kc (kcbh, kcmc, kcxf, kczxs, kclbm, yxsh, kkjj) values (@p0 + 'K1', N'录课一', 3, 54, 'A', @p0, '1'), (@p0 + 'K2', N'录课二', 2, 36, 'A', @p0, '1'), (@p0 + 'K3', N'录课三', 2, 36, 'A', @p0, '1'), (@p0 + 'K4', N'录选修', 2, 36, 'B', @p0, '2')", p);
+		Site.Sql("insert into py_pyfa (zydm, xsfl, nd, yxsh, kcbh, kcxf, kcxs, kksj, zu, zunum1, zunum2, kclx) values (@p0 + 'Z', @p1, '2035', @p0, @p0 + 'K1', 3, 54, '1', '', 0, 0, 'A'), (@p0 + 'Z', @p1, '2035', @p0, @p0 + 'K2', 2, 36, '9', '1', 1, 0, 'A'), (@p0 + 'Z', @p1, '2035', @p0, @p0 + 'K3', 2, 36, '9', '1', 1, 0, 'A')", p, xsfl);
+	}
+
+	[Fact]
+	public void APlanIsEnteredForAStudentWithItsGroupAndCreditRulesAndACatalogueCourse()
+	{
+		PlanToEnter("PJ", "10");
+		var b = Admin();
+		Assert.Contains("<a href=\"Scheduling/pyjh_add.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/pyjh_add.aspx");
+		Assert.Contains("该学号不存在", b.Post(new() { ["txtxh"] = "PJNONE" }, "btnOK"));
+		b.Post(new() { ["txtxh"] = "PJX", ["drpnd"] = "2035" }, "btnOK");
+		Assert.Contains("本专业最低要求(学位分:3.0 总学分:5.0 最高学分:8.0)", b.Html);
+		Assert.Contains("<td>PJK1</td><td>录课一</td><td>学位课</td><td>3.0</td><td>54</td>", b.Html);
+		Assert.Equal(2, Regex.Matches(b.Html, "第1组，选1门").Count);
+		string Row(string kcbh) => Regex.Match(b.Html, @"name=""(dgData\$ctl\d+)\$chkSel""[^<]*</td><td>第1组，选1门</td><td>1</td><td>1</td><td>0</td><td>" + kcbh + "</td>").Groups[1].Value;
+		Assert.Contains("第1组，选1门,你选择了0门", b.Post(new(), "$cmdAdd"));
+		b.Post(new(), "$choosekc");
+		b.Post(new(), "$" + Regex.Match(b.Html, @"PJK4</td>.*?(dgDatakc\$ctl\d+\$LinkButton2)", RegexOptions.Singleline).Groups[1].Value);
+		Assert.Contains("<td>PJK4</td><td>录选修</td><td>非学位课</td><td>2.0</td>", b.Html);
+		Assert.Contains("第1组，选1门,你选择了2门", b.Post(new() { [Row("PJK2") + "$chkSel"] = "on", [Row("PJK3") + "$chkSel"] = "on" }, "$cmdAdd"));
+		b.Get("Scheduling/pyjh_add.aspx");
+		b.Post(new() { ["txtxh"] = "PJX", ["drpnd"] = "2035" }, "btnOK");
+		Assert.Contains("保存成功", b.Post(new() { [Row("PJK2") + "$chkSel"] = "on" }, "$cmdAdd"));
+		Assert.Contains("当前学位课:2门,5.0学分 非学位课:1门,2.0学分", b.Html);
+		Assert.Matches("checked=\"checked\"[^<]*</td><td>第1组，选1门</td><td>1</td><td>1</td><td>0</td><td>PJK2</td>", b.Html);
+		b.Post(new(), "$" + Regex.Match(b.Html, @"PJK4</td>.*?(dgData\$ctl\d+\$LinkButton1)", RegexOptions.Singleline).Groups[1].Value);
+		Assert.DoesNotContain("<td>PJK4</td><td>录选修</td><td>非学位课</td>", b.Html);
+		b.Get("Scheduling/pyjh_add.aspx");
+		Assert.Contains("该学生已提交培养计划", b.Post(new() { ["txtxh"] = "PJX", ["drpnd"] = "2035" }, "btnOK"));
+	}
+
+	[Fact]
+	public void ADoctorsEnglishCoursesAreChosenByOneOfTheWaysOfChoosing()
+	{
+		PlanToEnter("PK", "11");
+		Site.Sql("insert into py_kc (kcbh, kcmc, kcxf, kclbm) values ('PKE1', N'博英写作', 2, 'A'), ('PKE2', N'博英交流', 1, 'A') insert into py_bsyyxk (sbhkcbh, bsyykcbh, sfmx, bj, xkfa1) values ('PKE1', 'B00002', '0', 'A', 'AB'), ('PKE2', 'B00002', '0', 'B', 'AB')");
+		var b = Admin();
+		b.Get("Scheduling/pyjh_add.aspx");
+		b.Post(new() { ["txtxh"] = "PKX", ["drpnd"] = "2035" }, "btnOK");
+		b.Post(new(), "Imagebutton1.x");
+		Assert.Contains("博士英语非免修的学生的选课方法", b.Html);
+		string Row(string kcbh) => Regex.Match(b.Html, @"name=""(dgDataYyKc\$ctl\d+)\$chkSel1""[^<]*</td><td>" + kcbh + "</td>").Groups[1].Value;
+		Assert.Contains("请选择博士英语课程", b.Post(new(), "$Linkbutton4"));
+		Assert.Contains("所选博士英语课程请完全遵守下面的选课方法", b.Post(new() { [Row("PKE1") + "$chkSel1"] = "on" }, "$Linkbutton4"));
+		b.Post(new() { [Row("PKE1") + "$chkSel1"] = "on", [Row("PKE2") + "$chkSel1"] = "on" }, "$Linkbutton4");
+		Assert.Contains("<td>PKE1</td><td>博英写作</td><td>学位课</td><td>2.0</td>", b.Html);
+		Assert.Contains("<td>PKE2</td><td>博英交流</td><td>学位课</td><td>1.0</td>", b.Html);
+	}
 }
