@@ -11,7 +11,7 @@ namespace LogicLayer
 	/// </summary>
 	public class DbFileMapDataSet
 	{
-		public enum TableType { Dbf, DBF, dBase, Foxpro, GDU04Xml, EXCEL, dBaseIV, dBaseIII, JSApb, FoxPro, PyXwyyk, dBASEⅢ, dBase3, DBase, Xml, XML, Access, MDB, Excel, ACCESS, AccessTableType, Dbase, DbaseTableType, ExcelTableType, xmlTableType, ctDbf, DB, Dbf4, Dbase5, Table, DBase4, DBASE, AccessType, DbaseType, ExcelType, XmlType, dbf, With57, Elseself, Visual, dBASEIV, Lotus123, MSAccess, MSExcel, DataBase, AccessDb }
+		public enum TableType { Dbf, DBF, dBase, Foxpro, GDU04Xml, EXCEL, dBaseIV, dBaseIII, JSApb, FoxPro, PyXwyyk, dBASEⅢ, dBase3, DBase, Xml, XML, Access, MDB, Excel, ACCESS, AccessTableType, Dbase, DbaseTableType, ExcelTableType, xmlTableType, ctDbf, DB, Dbf4, Dbase5, Table, DBase4, DBASE, AccessType, DbaseType, ExcelType, XmlType, dbf, With57, Elseself, Visual, dBASEIV, Lotus123, MSAccess, MSExcel, DataBase, AccessDb, Txt }
 
 		private string path;
 		private string tableName;

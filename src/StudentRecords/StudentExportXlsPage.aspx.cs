@@ -86,7 +86,7 @@ namespace Gmis.StudentRecords
 
 		private void BindSelField()
 		{
-			System.Data.DataTable dt = Gmis.GmisData.SqlData.ExecuteDataset(Gmis.GmisData.DbConfig.GetSetting(),System.Data.CommandType.Text,"select case when fieldsel='' then fieldid else fieldsel end field,fieldname,'' fieldsum from common_table_field where tableid = 'xj'   ").Tables[0];
+			System.Data.DataTable dt = GmisData.SqlData.ExecuteDataset(GmisData.DbConfig.GetSetting(),System.Data.CommandType.Text,"select case when fieldsel='' then fieldid else fieldsel end field,fieldname,'' fieldsum from common_table_field where tableid = 'xj'   ").Tables[0];
 			chkSelField.DataSource = dt;
 			chkSelField.DataBind();
 			for(int i = 0;i<chkSelField.Items.Count && i<6;i++)
@@ -100,7 +100,7 @@ namespace Gmis.StudentRecords
 		{
 			string sSql = BuildSQL();
 
-			System.Data.DataView dv = ((System.Data.DataTable)Gmis.GmisData.SqlData.ExecuteDataset(Gmis.GmisData.DbConfig.GetSetting(),System.Data.CommandType.Text,sSql).Tables[0]).DefaultView;		
+			System.Data.DataView dv = ((System.Data.DataTable)GmisData.SqlData.ExecuteDataset(GmisData.DbConfig.GetSetting(),System.Data.CommandType.Text,sSql).Tables[0]).DefaultView;		
 			lblNum.Text = "(共:"+dv.Table.Rows.Count.ToString()+"人)";			
 			setDataGrid();
 
@@ -298,7 +298,7 @@ namespace Gmis.StudentRecords
 			int i;
 			string sField = "";
 			string sFieldText = "";
-			System.Data.DataTable dtField = Gmis.GmisData.SqlData.ExecuteDataset(Gmis.GmisData.DbConfig.GetSetting(),System.Data.CommandType.Text,"select case when fieldsel='' then fieldid else fieldsel end field,fieldname,'' fieldsum from common_table_field where tableid = 'xj'   ").Tables[0];
+			System.Data.DataTable dtField = GmisData.SqlData.ExecuteDataset(GmisData.DbConfig.GetSetting(),System.Data.CommandType.Text,"select case when fieldsel='' then fieldid else fieldsel end field,fieldname,'' fieldsum from common_table_field where tableid = 'xj'   ").Tables[0];
 			for(i=0;i < chkSelField.Items.Count;i++)
 			{
 				if(chkSelField.Items[i].Selected && IsListedField(dtField,chkSelField.Items[i].Value))
@@ -364,7 +364,7 @@ namespace Gmis.StudentRecords
 			BindData();//执行查询
 			string sDbfFile = Server.MapPath("../out/");
 			LogicLayer.DbFileMapDataSet ds = new LogicLayer.DbFileMapDataSet(sDbfFile,"xls",LogicLayer.DbFileMapDataSet.TableType.Txt);
-			System.Data.DataSet myDs = Gmis.GmisData.SqlData.ExecuteDataset(Gmis.GmisData.DbConfig.GetSetting(), System.Data.CommandType.Text, BuildSQL());
+			System.Data.DataSet myDs = GmisData.SqlData.ExecuteDataset(GmisData.DbConfig.GetSetting(), System.Data.CommandType.Text, BuildSQL());
 			string sOutUrl = "";
 			if(ds.Convert(myDs))
 			{

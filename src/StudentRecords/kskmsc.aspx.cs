@@ -273,6 +273,7 @@ namespace Gmis.StudentRecords
 		{    
 			this.btnInsert.Click += new System.Web.UI.ImageClickEventHandler(this.btnInsert_Click);
 			this.btnClear.Click += new System.Web.UI.ImageClickEventHandler(this.btnClear_Click);
+			this.cmdExit.Click += new System.EventHandler(this.cmdExit_Click);
 			this.Load += new System.EventHandler(this.Page_Load);
 
 		}

@@ -4,7 +4,7 @@ using Xunit;
 namespace Gmis.Tests;
 
 /// <summary>studentrecords-1: StudentLoanPage, SupervisorTaskNotice with SupervisorTaskNoticePrint, student_cfxx (学生处分),
-/// VisitingStudentQueryPage (进修生查询), ptslist, pts (进修生管理, 登记), RegistrationFieldControl (信息录入字段控制), ExamScoreListPage, StudentTestScoreList (统考成绩), changeds, changedsView (导师变更, 变更记录), StudentInfoListPage with StudentInfoPrintPage (学籍卡打印), PoliticalStatusPage (政治面貌修改), dabsgl with dabsprint (档案报送管理, 信封打印) and student_dadj (档案材料登记), DadjGl with student_dadj1 (档案登记管理, 批量登记), exportfile (下载导出的 xj.dbf), StudentRosterPrint (学历生名单打印) with xlsmddy1 (its print page, of studentrecords-2), qfxxtj (欠费信息统计), dkxxtj (贷款信息统计), jfmxSearch (缴费明细查询), StudentListPage (同等学力人员名单), StudentList (专业学位研究生名单), byzInfoList (毕业证信息, empty page), FundAllocationPage (学费分配设置), jffpqkSearch (学费分配情况查询), StatusChangeReport (学籍异动信息查询), StudentDisciplineStatistics (学生违纪处分统计), StatusChangeSummary (学生异动情况统计), PunishmentStatistics (奖惩合计统计), MajorRegAudit (专业学位研究生注册审核), StudentRegAuditList (学历生注册审核), VisitingStudentPage (进修生信息转入), apzyxwsds, apzyxwsds_xls (安排专业学位/学历研究生导师), StudentArrearsImportPage (学生欠费信息导入), StudentFeeImportPage (学生交费信息导入).</summary>
+/// VisitingStudentQueryPage (进修生查询), ptslist, pts (进修生管理, 登记), RegistrationFieldControl (信息录入字段控制), ExamScoreListPage, StudentTestScoreList (统考成绩), changeds, changedsView (导师变更, 变更记录), StudentInfoListPage with StudentInfoPrintPage (学籍卡打印), PoliticalStatusPage (政治面貌修改), dabsgl with dabsprint (档案报送管理, 信封打印) and student_dadj (档案材料登记), DadjGl with student_dadj1 (档案登记管理, 批量登记), exportfile (下载导出的 xj.dbf), StudentRosterPrint (学历生名单打印) with xlsmddy1 (its print page, of studentrecords-2), qfxxtj (欠费信息统计), dkxxtj (贷款信息统计), jfmxSearch (缴费明细查询), StudentListPage (同等学力人员名单), StudentList (专业学位研究生名单), byzInfoList (毕业证信息, empty page), FundAllocationPage (学费分配设置), jffpqkSearch (学费分配情况查询), StatusChangeReport (学籍异动信息查询), StudentDisciplineStatistics (学生违纪处分统计), StatusChangeSummary (学生异动情况统计), PunishmentStatistics (奖惩合计统计), MajorRegAudit (专业学位研究生注册审核), StudentRegAuditList (学历生注册审核), VisitingStudentPage (进修生信息转入), apzyxwsds, apzyxwsds_xls (安排专业学位/学历研究生导师), StudentArrearsImportPage (学生欠费信息导入), StudentFeeImportPage (学生交费信息导入), StudentExportXlsPage (学历生注册名单导出), ZyxwsStudentListPage (专业学位研究生名单导出), kskmsc (博士招生考试科目导入).</summary>
 [Collection("site")]
 public class StudentRecords1Tests
 {
@@ -841,5 +841,66 @@ public class StudentRecords1Tests
 			Assert.DoesNotContain("D98", b.Html);
 		}
 		finally { Site.Sql("delete from xj_xsjfjlb where xh = 'R1FI1' delete from xj where xh = 'R1FI1'"); }
+	}
+
+	[Fact]
+	public void RegisteredStudentsExportListsOnlyAuditedRegistrations()
+	{
+		CoreTests.Codes();
+		Site.Sql("insert into xj (xh, xm, xb, yxsh, xsfl, status) values ('R1E01', N'注册甲', N'男', 'C2', '11', '1'), ('R1E02', N'注册乙', N'女', 'C2', '11', '1') insert into xj_xszcxx (xh, shzt) values ('R1E01', '1'), ('R1E02', '0')");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			Assert.Contains("<a href=\"StudentRecords/StudentExportXlsPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=11"));
+			b.Get("StudentRecords/StudentExportXlsPage.aspx");
+			b.Post(new() { ["SearchYx1$drpyx"] = "C2" }, "cmdQuery.x");
+			Assert.Contains(";\">注册甲</td>", b.Html);
+			Assert.DoesNotContain("注册乙", b.Html);	// registration not audited
+			Assert.DoesNotContain("李二", b.Html);	// not registered
+			Assert.Contains("window.open('/out/xls.dbf')", b.Post(new(), "$lnkToExcel"));
+		}
+		finally { Site.Sql("delete from xj where xh like 'R1E%' delete from xj_xszcxx where xh like 'R1E%'"); }
+	}
+
+	[Fact]
+	public void ProfessionalDegreeExportListsEnrolledOrLeftStudents()
+	{
+		CoreTests.Codes();
+		Site.Sql("insert into xj (xh, xm, yxsh, xsfl, status) values ('R1Z01', N'出档丙', 'C1', '21', '2')");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			Assert.Contains("<a href=\"StudentRecords/ZyxwsStudentListPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=11"));
+			b.Get("StudentRecords/ZyxwsStudentListPage.aspx");
+			b.Post(new() { ["SearchYx1$drpyx"] = "C1" }, "cmdQuery.x");
+			Assert.Contains(";\">赵三</td>", b.Html);
+			Assert.DoesNotContain("张一", b.Html);	// xsfl 1x
+			Assert.DoesNotContain("出档丙", b.Html);
+			b.Post(new() { ["RadioButtonList1"] = "2" }, "cmdQuery.x");
+			Assert.Contains(";\">出档丙</td>", b.Html);
+			Assert.DoesNotContain("赵三", b.Html);
+			Assert.Contains("window.open('/out/zyxws.dbf')", b.Post(new(), "$lnkToExcel"));
+		}
+		finally { Site.Sql("delete from xj where xh like 'R1Z%'"); }
+	}
+
+	[Fact]
+	public void ExamSubjectImportAddsTheFilesRowsToTheYearAndClearsThem()
+	{
+		Site.Sql("if not exists (select * from zs_bszsbmsz1 where zsnd = '2096') insert into zs_bszsbmsz1 (zsnd) values ('2096')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"StudentRecords/kskmsc.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=11"));
+		b.Get("StudentRecords/kskmsc.aspx");
+		b.Post(new() { ["drpnj"] = "2096" }, "btnClear.x");
+		var xml = System.Text.Encoding.UTF8.GetBytes("<NewDataSet><Table><yxsdm>C1</yxsdm><zydm>C101</zydm><yjfxdm>01</yjfxdm><yjfxmc>方向一</yjfxmc><dsbh>CD1</dsbh><dssx>1</dssx><kskmdm>2001</kskmdm><kskmmc>科目甲</kskmmc></Table></NewDataSet>");
+		Assert.Contains("alert('请选择正确的ACCESS/EXCEL/DBF/XML文件!')", ScholarshipEnglishTests.Upload(b, "btnInsert", "km.txt", xml));
+		Assert.Contains("alert('导入成功')", ScholarshipEnglishTests.Upload(b, "btnInsert", "km.xml", xml));
+		Assert.Contains("科目甲", b.Html);
+		Site.Sql("if not exists (select * from bszs_km where nd = '2096' and yxsh = 'C1' and kskmdm = '2001' and dsxm is null) raiserror('not imported', 16, 1)");
+		b.Post(new() { ["drpnj"] = "2096" }, "btnClear.x");
+		Assert.DoesNotContain("科目甲", b.Html);
 	}
 }
