@@ -106,3 +106,6 @@ GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('11r1', N'博士招生考试科目导入', 'StudentRecords/kskmsc.aspx', '2', '11', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '11r1')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('11r2', N'专业学位研究生信息统计', 'Pelvaro/StudentRecords/StudentSummaryPage.aspx', '2', '11', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '11r2')
+GO

@@ -4,7 +4,7 @@ using Xunit;
 namespace Gmis.Tests;
 
 /// <summary>studentrecords-1: StudentLoanPage, SupervisorTaskNotice with SupervisorTaskNoticePrint, student_cfxx (学生处分),
-/// VisitingStudentQueryPage (进修生查询), ptslist, pts (进修生管理, 登记), RegistrationFieldControl (信息录入字段控制), ExamScoreListPage, StudentTestScoreList (统考成绩), changeds, changedsView (导师变更, 变更记录), StudentInfoListPage with StudentInfoPrintPage (学籍卡打印), PoliticalStatusPage (政治面貌修改), dabsgl with dabsprint (档案报送管理, 信封打印) and student_dadj (档案材料登记), DadjGl with student_dadj1 (档案登记管理, 批量登记), exportfile (下载导出的 xj.dbf), StudentRosterPrint (学历生名单打印) with xlsmddy1 (its print page, of studentrecords-2), qfxxtj (欠费信息统计), dkxxtj (贷款信息统计), jfmxSearch (缴费明细查询), StudentListPage (同等学力人员名单), StudentList (专业学位研究生名单), byzInfoList (毕业证信息, empty page), FundAllocationPage (学费分配设置), jffpqkSearch (学费分配情况查询), StatusChangeReport (学籍异动信息查询), StudentDisciplineStatistics (学生违纪处分统计), StatusChangeSummary (学生异动情况统计), PunishmentStatistics (奖惩合计统计), MajorRegAudit (专业学位研究生注册审核), StudentRegAuditList (学历生注册审核), VisitingStudentPage (进修生信息转入), apzyxwsds, apzyxwsds_xls (安排专业学位/学历研究生导师), StudentArrearsImportPage (学生欠费信息导入), StudentFeeImportPage (学生交费信息导入), StudentExportXlsPage (学历生注册名单导出), ZyxwsStudentListPage (专业学位研究生名单导出), kskmsc (博士招生考试科目导入).</summary>
+/// VisitingStudentQueryPage (进修生查询), ptslist, pts (进修生管理, 登记), RegistrationFieldControl (信息录入字段控制), ExamScoreListPage, StudentTestScoreList (统考成绩), changeds, changedsView (导师变更, 变更记录), StudentInfoListPage with StudentInfoPrintPage (学籍卡打印), PoliticalStatusPage (政治面貌修改), dabsgl with dabsprint (档案报送管理, 信封打印) and student_dadj (档案材料登记), DadjGl with student_dadj1 (档案登记管理, 批量登记), exportfile (下载导出的 xj.dbf), StudentRosterPrint (学历生名单打印) with xlsmddy1 (its print page, of studentrecords-2), qfxxtj (欠费信息统计), dkxxtj (贷款信息统计), jfmxSearch (缴费明细查询), StudentListPage (同等学力人员名单), StudentList (专业学位研究生名单), byzInfoList (毕业证信息, empty page), FundAllocationPage (学费分配设置), jffpqkSearch (学费分配情况查询), StatusChangeReport (学籍异动信息查询), StudentDisciplineStatistics (学生违纪处分统计), StatusChangeSummary (学生异动情况统计), PunishmentStatistics (奖惩合计统计), MajorRegAudit (专业学位研究生注册审核), StudentRegAuditList (学历生注册审核), VisitingStudentPage (进修生信息转入), apzyxwsds, apzyxwsds_xls (安排专业学位/学历研究生导师), StudentArrearsImportPage (学生欠费信息导入), StudentFeeImportPage (学生交费信息导入), StudentExportXlsPage (学历生注册名单导出), ZyxwsStudentListPage (专业学位研究生名单导出), kskmsc (博士招生考试科目导入), Pelvaro/StudentRecords/StudentSummaryPage (专业学位研究生信息统计).</summary>
 [Collection("site")]
 public class StudentRecords1Tests
 {
@@ -902,5 +902,23 @@ public class StudentRecords1Tests
 		Site.Sql("if not exists (select * from bszs_km where nd = '2096' and yxsh = 'C1' and kskmdm = '2001' and dsxm is null) raiserror('not imported', 16, 1)");
 		b.Post(new() { ["drpnj"] = "2096" }, "btnClear.x");
 		Assert.DoesNotContain("科目甲", b.Html);
+	}
+
+	[Fact]
+	public void ProfessionalDegreeSummaryCountsEnrolledStudentsAndDrawsTheChart()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('R1S', N'综合统计院') insert into xj (xh, xm, xb, yxsh, xsfl, status) values ('R1S01', N'统甲', N'男', 'R1S', '20', '1'), ('R1S02', N'统乙', N'女', 'R1S', '20', '1'), ('R1S03', N'统丙', N'女', 'R1S', '11', '1'), ('R1S04', N'统丁', N'女', 'R1S', '20', '2')");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			Assert.Contains("<a href=\"Pelvaro/StudentRecords/StudentSummaryPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=11"));
+			b.Get("Pelvaro/StudentRecords/StudentSummaryPage.aspx");
+			b.Post(new() { ["SearchYxZy1$drpyx"] = "R1S" }, "$SearchYxZy1$drpyx");
+			b.Post(new() { ["drpSum"] = "xb", ["drpGroup"] = "py_xs.xsmc" }, "cmdQuery.x");	// 统丙 is no professional degree student, 统丁 left
+			Assert.Contains("<td>综合统计院</td><td>1</td><td>1</td>", b.Html);
+			Assert.Contains("; 女: 1", StudentRecords2Tests.Alt(b.Html));
+		}
+		finally { Site.Sql("delete from xj where xh like 'R1S%' delete from py_xs where xsbh = 'R1S'"); }
 	}
 }
