@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>small-modules: zxdkInfo (its date box takes and returns a date); 宿舍管理: 宿舍楼维护(dmwh_ssl), 宿舍信息维护(ssxxwh, ssxxwhedit), 学生宿舍分配(StudentDormAssign), 宿舍已分配学生(StudentDormAssignedList), 学生住宿查询(StudentDormSearch); 学科专业查询: 学科门类(xkmlSearch), 一级学科(yjxkSearch), 二级学科(ejxksearch), 学历硕士专业(xlszySearch), 专业学位专业(fxlszySearch1), 专业学位类别(gclySearch); 学生创业管理(xscygl, xscyglInfo, xscyglcyInfo), 学生社团管理(xsstgl, xsstglinfo, xsstglcyInfo); 党建: 党支部维护(dzblist, dzbadd), 党支部学生分配(dzb_xhadd), 学生党团信息录入(xsdtxxlrlist, xsdtxxlredit); 助学贷款: 助学贷款审核(LoanAuditPage, studentInfo_zxdk), 助学贷款汇总(zxdkhz, zxdkhzprint); 注册: 学生注册控制(xsxqzckz), 院系批量注册(xsyxplzc), 学生注册审核(xszcsh_xls), 学生注册名单(xszcmdcx); 财务: 欠费名单导入(ArrearsImportPage), 助学金导入(GrantImport), 学籍异动审核(StatusChangeReview); 学生论文与科技成果的打印(PublishedPaperRegistrationPrint, StudentTechEntryPrint, 由学位管理的登记页打开); 本科教务编码对照(bklpxx); 统计: 研究生分专业学生数(GraduateMajorStudentCountPage), 研究生分培养类别统计(GraduateTrainingTypeStatsPage), 学生变动情况统计(StudentChangeStatisticsPage); EAS/Degree: 分委员会讨论学生清单(SubcommitteeDiscussionPage), 分委员会讨论信息修改(fwhtlxxxgedit, 由 ?id=学号 打开, 存后回到 Degree/fwhtlxxxg); 导师所带学生查询(dssdxsSearch).</summary>
+/// <summary>small-modules: zxdkInfo (its date box takes and returns a date); 宿舍管理: 宿舍楼维护(dmwh_ssl), 宿舍信息维护(ssxxwh, ssxxwhedit), 学生宿舍分配(StudentDormAssign), 宿舍已分配学生(StudentDormAssignedList), 学生住宿查询(StudentDormSearch); 学科专业查询: 学科门类(xkmlSearch), 一级学科(yjxkSearch), 二级学科(ejxksearch), 学历硕士专业(xlszySearch), 专业学位专业(fxlszySearch1), 专业学位类别(gclySearch); 学生创业管理(xscygl, xscyglInfo, xscyglcyInfo), 学生社团管理(xsstgl, xsstglinfo, xsstglcyInfo); 党建: 党支部维护(dzblist, dzbadd), 党支部学生分配(dzb_xhadd), 学生党团信息录入(xsdtxxlrlist, xsdtxxlredit); 助学贷款: 助学贷款审核(LoanAuditPage, studentInfo_zxdk), 助学贷款汇总(zxdkhz, zxdkhzprint); 注册: 学生注册控制(xsxqzckz), 院系批量注册(xsyxplzc), 学生注册审核(xszcsh_xls), 学生注册名单(xszcmdcx); 财务: 欠费名单导入(ArrearsImportPage), 助学金导入(GrantImport), 学籍异动审核(StatusChangeReview); 学生论文与科技成果的打印(PublishedPaperRegistrationPrint, StudentTechEntryPrint, 由学位管理的登记页打开); 本科教务编码对照(bklpxx); 统计: 研究生分专业学生数(GraduateMajorStudentCountPage), 研究生分培养类别统计(GraduateTrainingTypeStatsPage), 学生变动情况统计(StudentChangeStatisticsPage); EAS/Degree: 分委员会讨论学生清单(SubcommitteeDiscussionPage), 分委员会讨论信息修改(fwhtlxxxgedit, 由 ?id=学号 打开, 存后回到 Degree/fwhtlxxxg); 导师所带学生查询(dssdxsSearch); 导师基本信息(ssdsjbxx, 由导师信息维护的添加打开)与其页签 BasicInfoTab: 已指导学生(yzdxs), 在学学生(zxxs).</summary>
 [Collection("site")]
 public class SmallModulesTests
 {
@@ -562,5 +562,38 @@ public class SmallModulesTests
 		Assert.Contains("(共:1人)", b.Html);
 		Assert.Contains("<td>BY902</td>", b.Html);
 		Site.Sql("delete xj where xh like 'DX90%'; delete xk_dsxx where dsbh in ('DS91', 'DS92'); delete py_xs where xsbh='D91'");
+	}
+
+	[Fact]
+	public void TutorFormAddsAndEditsATutorAndItsTabsListHisStudents()
+	{
+		CoreTests.Codes();
+		Site.Sql("if not exists (select * from dm_dslb where dslbm = 'T9') insert into dm_dslb (dslbm, dslb) values ('T9', N'测试导师类别') insert into xj (xh, xm, dsbh, status, xsfl, zydm) values ('R1T01', N'已毕业生', 'R1T1', '2', '11', 'C101'), ('R1T02', N'在学生', 'R1T1', '1', '11', 'C101')");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			Assert.Contains("<a href=\"Enrollment/yjsdsxxwh.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=18"));
+			b.Get("Enrollment/yjsdsxxwh.aspx");
+			b.Post(new(), "$cmdAdd");	// to ssdsjbxx.aspx?returnUrl=yjsdsxxwh.aspx
+			Assert.Contains("alert('请选择导师类别!')", b.Post(new() { ["TutorNumber"] = "R1T1", ["TutorName"] = "新导师" }, "Imagebutton1.x"));
+			b.Post(new() { ["TutorNumber"] = "R1T1", ["TutorName"] = "新导师", ["txtYXSH"] = "C1", ["TutorCategoryCode"] = "T9", ["ResearchDirection"] = "方向甲" }, "Imagebutton1.x");
+			Assert.Contains("ssdsjbxx.aspx?id=R1T1", b.Url.ToString());
+			Assert.Contains("value=\"R1T1\" readonly=\"ReadOnly\" name=\"TutorNumber\"", b.Html);
+			Assert.Contains("value=\"方向甲\"", b.Html);
+			b.Post(new() { ["TutorName"] = "改名导师" }, "Imagebutton1.x");
+			Site.Sql("if not exists (select * from xk_dsxx where dsbh = 'R1T1' and dsxm = N'改名导师' and yxsh = 'C1' and dslbm = 'T9') raiserror('not saved', 16, 1)");
+			b.Post(new(), "$BasicInfoTab1$SupervisedStudentsTabLink");
+			Assert.Contains("yzdxs.aspx?id=R1T1", b.Url.ToString());
+			Assert.Contains("已毕业生", b.Html);
+			Assert.DoesNotContain("在学生<", b.Html);
+			b.Post(new(), "$ssdsjbxxTab1$EnrolledStudentsTabLink");
+			Assert.Contains("zxxs.aspx?id=R1T1", b.Url.ToString());
+			Assert.Contains("(共:1人)", b.Html);
+			Assert.Contains("在学生<", b.Html);
+			b.Post(new(), "$ssdsjbxxTab1$BasicInfoTabLink");	// back to the form
+			Assert.Contains("value=\"改名导师\"", b.Html);
+		}
+		finally { Site.Sql("delete from xj where xh like 'R1T0%' delete from xk_dsxx where dsbh = 'R1T1'"); }
 	}
 }

@@ -119,17 +119,17 @@ namespace Gmis.DisciplineBuild.TutorInfo
         #region 页首链接
         private void cmdMr3_Click(object sender, System.EventArgs e)
         {
-            ReUrl(UrlBase+"/xkjsb/ssdsjbxx/ssdsjbxx.aspx", 1);
+            ReUrl(UrlBase+"/DisciplineBuild/TutorInfo/ssdsjbxx.aspx", 1);
         }
 
         private void cmdMr31_Click(object sender, System.EventArgs e)
         {
-            ReUrl(UrlBase+"/xkjsb/ssdsjbxx/yzdxs.aspx", 2);
+            ReUrl(UrlBase+"/DisciplineBuild/TutorInfo/yzdxs.aspx", 2);
         }
 
         private void cmdMr32_Click(object sender, System.EventArgs e)
         {
-            ReUrl(UrlBase+"/xkjsb/ssdsjbxx/zxxs.aspx", 3);
+            ReUrl(UrlBase+"/DisciplineBuild/TutorInfo/zxxs.aspx", 3);
         }
 
         private void cmdMr33_Click(object sender, System.EventArgs e)

@@ -585,7 +585,7 @@ namespace Gmis.DisciplineBuild.TutorInfo
                             sql = " update xk_dsxx set cszym2='" + SqlText(DMCSZYM2) + "'  where dsbh='" + SqlText(TutorNumber.Text) + "' ";
                             GmisData.SqlData.ExecuteNonQuery(GmisData.DbConfig.GetSetting(), CommandType.Text, sql);
                             if (action == "exit")
-                                Response.Redirect(UrlBase + "/xkjsb/" + ts.IsNull(Request.QueryString["returnUrl"], "").ToString(), true);
+                                Response.Redirect(UrlBase + "/Enrollment/" + ts.IsNull(Request.QueryString["returnUrl"], "").ToString(), true);
                         }
                         else
                         {
@@ -596,7 +596,7 @@ namespace Gmis.DisciplineBuild.TutorInfo
                             sql = " update xk_dsxx set cszym2='" + SqlText(DMCSZYM2) + "'  where dsbh='" + SqlText(TutorNumber.Text) + "' ";
                             GmisData.SqlData.ExecuteNonQuery(GmisData.DbConfig.GetSetting(), CommandType.Text, sql);
                             if (action == "exit")
-                                Response.Redirect(UrlBase + "/xkjsb/" + ts.IsNull(Request.QueryString["returnUrl"], "").ToString(), true);
+                                Response.Redirect(UrlBase + "/Enrollment/" + ts.IsNull(Request.QueryString["returnUrl"], "").ToString(), true);
                             else
                                 Response.Redirect("ssdsjbxx.aspx?id=" + TutorNumber.Text);
                         }
@@ -615,11 +615,11 @@ namespace Gmis.DisciplineBuild.TutorInfo
         #region 退出
         private void cmdExit_Click(object sender, System.Web.UI.ImageClickEventArgs e)
         {
-            // Without returnUrl the page goes to the site root; with one it goes under /xkjsb/.
+            // Without returnUrl the page goes to the site root; with one it goes under /Enrollment/.
             if (Request.QueryString["returnUrl"] == null)
                 Response.Redirect(UrlBase + "", true);
             else
-                Response.Redirect(UrlBase + "/xkjsb/" + ts.IsNull(Request.QueryString["returnUrl"], "").ToString(), true);
+                Response.Redirect(UrlBase + "/Enrollment/" + ts.IsNull(Request.QueryString["returnUrl"], "").ToString(), true);
         }
         #endregion
          
