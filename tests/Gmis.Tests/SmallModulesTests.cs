@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>small-modules: zxdkInfo (its date box takes and returns a date); 宿舍管理: 宿舍楼维护(dmwh_ssl), 宿舍信息维护(ssxxwh, ssxxwhedit), 学生宿舍分配(StudentDormAssign), 宿舍已分配学生(StudentDormAssignedList), 学生住宿查询(StudentDormSearch); 学科专业查询: 学科门类(xkmlSearch), 一级学科(yjxkSearch), 二级学科(ejxksearch), 学历硕士专业(xlszySearch), 专业学位专业(fxlszySearch1), 专业学位类别(gclySearch); 学生创业管理(xscygl, xscyglInfo, xscyglcyInfo), 学生社团管理(xsstgl, xsstglinfo, xsstglcyInfo); 党建: 党支部维护(dzblist, dzbadd), 党支部学生分配(dzb_xhadd), 学生党团信息录入(xsdtxxlrlist, xsdtxxlredit); 助学贷款: 助学贷款审核(LoanAuditPage, studentInfo_zxdk), 助学贷款汇总(zxdkhz, zxdkhzprint); 注册: 学生注册控制(xsxqzckz), 院系批量注册(xsyxplzc), 学生注册审核(xszcsh_xls), 学生注册名单(xszcmdcx); 财务: 欠费名单导入(ArrearsImportPage), 助学金导入(GrantImport), 学籍异动审核(StatusChangeReview); 学生论文与科技成果的打印(PublishedPaperRegistrationPrint, StudentTechEntryPrint, 由学位管理的登记页打开); 本科教务编码对照(bklpxx); 统计: 研究生分专业学生数(GraduateMajorStudentCountPage), 研究生分培养类别统计(GraduateTrainingTypeStatsPage), 学生变动情况统计(StudentChangeStatisticsPage); EAS/Degree: 分委员会讨论学生清单(SubcommitteeDiscussionPage), 分委员会讨论信息修改(fwhtlxxxgedit, 由 ?id=学号 打开, 存后回到 Degree/fwhtlxxxg); 导师所带学生查询(dssdxsSearch); 导师基本信息(ssdsjbxx, 由导师信息维护的添加打开)与其页签 BasicInfoTab: 已指导学生(yzdxs), 在学学生(zxxs).</summary>
+/// <summary>small-modules: zxdkInfo (its date box takes and returns a date); 宿舍管理: 宿舍楼维护(dmwh_ssl), 宿舍信息维护(ssxxwh, ssxxwhedit), 学生宿舍分配(StudentDormAssign), 宿舍已分配学生(StudentDormAssignedList), 学生住宿查询(StudentDormSearch); 学科专业查询: 学科门类(xkmlSearch), 一级学科(yjxkSearch), 二级学科(ejxksearch), 学历硕士专业(xlszySearch), 专业学位专业(fxlszySearch1), 专业学位类别(gclySearch); 学生创业管理(xscygl, xscyglInfo, xscyglcyInfo), 学生社团管理(xsstgl, xsstglinfo, xsstglcyInfo); 党建: 党支部维护(dzblist, dzbadd), 党支部学生分配(dzb_xhadd), 学生党团信息录入(xsdtxxlrlist, xsdtxxlredit); 助学贷款: 助学贷款审核(LoanAuditPage, studentInfo_zxdk), 助学贷款汇总(zxdkhz, zxdkhzprint); 注册: 学生注册控制(xsxqzckz), 院系批量注册(xsyxplzc), 学生注册审核(xszcsh_xls), 学生注册名单(xszcmdcx); 财务: 欠费名单导入(ArrearsImportPage), 助学金导入(GrantImport), 学籍异动审核(StatusChangeReview); 学生论文与科技成果的打印(PublishedPaperRegistrationPrint, StudentTechEntryPrint, 由学位管理的登记页打开); 本科教务编码对照(bklpxx); 统计: 研究生分专业学生数(GraduateMajorStudentCountPage), 研究生分培养类别统计(GraduateTrainingTypeStatsPage), 学生变动情况统计(StudentChangeStatisticsPage); EAS/Degree: 分委员会讨论学生清单(SubcommitteeDiscussionPage), 分委员会讨论信息修改(fwhtlxxxgedit, 由 ?id=学号 打开, 存后回到 Degree/fwhtlxxxg); 导师所带学生查询(dssdxsSearch); 导师基本信息(ssdsjbxx, 由导师信息维护的添加打开)与其页签 BasicInfoTab: 已指导学生(yzdxs), 在学学生(zxxs); 统计: 研究生指导教师情况(GraduateSupervisorStats), 在校学生中其他情况(CampusStudentOtherStats), 来源(StudentSourceStats), 年龄(StudentAgeStats), 在职人员攻读学位分科学学生数(InServiceDegreeStats); 通知公告管理(NoticeDeletePage, 标题打开 NoticeDetailPage).</summary>
 [Collection("site")]
 public class SmallModulesTests
 {
@@ -595,5 +595,75 @@ public class SmallModulesTests
 			Assert.Contains("value=\"改名导师\"", b.Html);
 		}
 		finally { Site.Sql("delete from xj where xh like 'R1T0%' delete from xk_dsxx where dsbh = 'R1T1'"); }
+	}
+
+	[Fact]
+	public void InSchoolStatisticsCountTheStudentsOfEachCategory()
+	{
+		Site.Sql(@"insert into dm_xslb (xslbm, xslb, xsfl) values ('RQ', N'统计其他类', '11') insert into dm_xsly (xslym, xsly) values ('RW', N'统计来源') insert into xk_sbxwzy (xwzydm, xwzymc) values ('RWZ', N'统计专业学位')
+			insert into xj (xh, xm, xb, xslb, status, mzm, zzmmm, kslym, csrq, xsfl, nj, zydm) values
+			('R1W01', N'统一', N'女', 'RQ', '1', '03', '01', 'RW', '2000-01-01', '11', '2024', null),
+			('R1W02', N'统二', N'男', 'RQ', '1', '01', '13', 'RW', '1980-01-01', '11', '2024', null),
+			('R1W03', N'统三', N'女', 'RQ', '2', '03', '01', 'RW', '2000-01-01', '11', '2024', null),
+			('R1W04', N'统四', N'男', 'RQX', '1', '01', '13', null, '1990-01-01', '21', '2093', 'RWZ')");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			var menu = b.Get("leftmenu.aspx?ma=11");
+			foreach (var p in new[] { "CampusStudentOtherStats", "StudentSourceStats", "StudentAgeStats", "InServiceDegreeStats" })
+				Assert.Contains($"<a href=\"TjBbInfo/{p}.aspx\" target=\"main\">", menu);
+			Assert.Contains("<td>统计其他类</td><td>2</td><td>1</td><td>1</td><td>1</td>", b.Get("TjBbInfo/CampusStudentOtherStats.aspx"));	// 统三 left school
+			Assert.Contains("<td>统计来源</td><td>2</td>", b.Get("TjBbInfo/StudentSourceStats.aspx"));
+			Assert.Matches("window.open\\('[^']*在校学生来源情况统计.csv", b.Post(new(), "$lnkToExcel"));
+			Assert.Contains("<td>统计其他类</td><td>2</td><td>0</td><td>1</td><td>0</td><td>0</td><td>1</td>", b.Get("TjBbInfo/StudentAgeStats.aspx"));
+			b.Get("TjBbInfo/InServiceDegreeStats.aspx");
+			Assert.Contains("alert('请输入正确的年度格式 如：2005')", b.Post(new() { ["YearInput"] = "abc" }, "cmdQuery.x"));
+			Assert.Contains("<td>统计专业学位</td><td>1</td>", b.Post(new() { ["YearInput"] = "2093" }, "cmdQuery.x"));
+		}
+		finally { Site.Sql("delete from xj where xh like 'R1W0%' delete from dm_xslb where xslbm = 'RQ' delete from dm_xsly where xslym = 'RW' delete from xk_sbxwzy where xwzydm = 'RWZ'"); }
+	}
+
+	[Fact]
+	public void SupervisorStatisticsCountTheTutorsOfEachCategory()
+	{
+		Site.Sql("insert into dm_dslb (dslbm, dslb) values ('RW', N'统计导师类') insert into xk_dsxx (dsbh, dsxm, xbm, zgxx, dslbm) values ('R1WD1', N'导一', '2', '1', 'RW'), ('R1WD2', N'导二', '1', '2', 'RW')");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			Assert.Contains("<a href=\"TjBbInfo/GraduateSupervisorStats.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=18"));
+			Assert.Contains("<td>统计导师类</td><td>2</td><td>1</td><td>1</td>", b.Get("TjBbInfo/GraduateSupervisorStats.aspx"));
+		}
+		finally { Site.Sql("delete from xk_dsxx where dsbh like 'R1WD%' delete from dm_dslb where dslbm = 'RW'"); }
+	}
+
+	[Fact]
+	public void NoticeManagementFiltersShowsAndDeletesNotices()
+	{
+		CoreTests.Codes();
+		Site.Sql("insert into tzgg (tm, nr, rq, jzrq, yx, yjmc) values (N'一院通知R1N', N'内容甲', '2091-05-01', '2091-06-01', 'C1', ''), (N'二院通知R1N', N'内容乙', '2091-05-02', '2091-06-02', 'C2', 'fj.doc')");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			Assert.Contains("<a href=\"Notice/NoticeDeletePage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=11"));
+			b.Get("Notice/NoticeDeletePage.aspx");
+			Assert.Contains("一院通知R1N", b.Html);
+			b.Post(new() { ["SearchYx1$drpyx"] = "C2", ["StartDateBox"] = "2091-01-01" }, "cmdQuery.x");
+			Assert.DoesNotContain("一院通知R1N", b.Html);
+			var id = Regex.Match(b.Html, "NoticeDetailPage.aspx\\?id=(\\d+)\"[^>]*>二院通知R1N").Groups[1].Value;
+			var detail = new Browser();
+			detail.Login("admin", "admin123");
+			detail.Get("Notice/NoticeDetailPage.aspx?id=" + id);
+			Assert.Contains("内容乙<br>附件:<a href='../../photo/fj.doc' target=_blank >fj.doc</a>", detail.Html);
+			Assert.Contains("发布院系:测试二院", detail.Html);
+			b.Post(new(), "$" + Regex.Match(b.Html, "二院通知R1N.*?(dgData\\$ctl\\d+\\$linkDel)", RegexOptions.Singleline).Groups[1].Value);
+			Assert.DoesNotContain("二院通知R1N", b.Html);
+			Site.Sql("if exists (select * from tzgg where tm = N'二院通知R1N') raiserror('not deleted', 16, 1)");
+			b.Post(new(), "$cmdAdd");
+			Assert.Contains("TZGGedit.aspx", b.Url.ToString());
+		}
+		finally { Site.Sql("delete from tzgg where tm like N'%R1N'"); }
 	}
 }

@@ -1,0 +1,16 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Gmis.TjBbInfo.CampusStudentOtherStats" %>
+<html><head><title>在校学生中其他情况统计</title></head>
+<body>
+<form id="Form1" method="post" runat="server">
+<asp:LinkButton id="Linkbutton1" runat="server">打印</asp:LinkButton> <asp:LinkButton id="lnkToExcel" runat="server">导出</asp:LinkButton> <asp:HyperLink id="lnkExit" runat="server" NavigateUrl="javascript:history.back()">返回</asp:HyperLink>
+<asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False">
+<Columns>
+<asp:BoundColumn DataField="xslb" HeaderText="学生类别" />
+<asp:BoundColumn DataField="rs" HeaderText="人数" />
+<asp:BoundColumn DataField="nrs" HeaderText="其中女" />
+<asp:BoundColumn DataField="ssmz" HeaderText="少数民族" />
+<asp:BoundColumn DataField="dy" HeaderText="中共党员" />
+</Columns>
+</asp:DataGrid>
+</form>
+</body></html>
