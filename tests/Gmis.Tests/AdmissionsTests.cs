@@ -36,7 +36,8 @@ public class AdmissionsTests
 	[Fact]
 	public void StudentInfoTabsShowAndSaveTheStudent()
 	{
-		Site.Sql(@"insert into xj (xh, xm, xb, nj, xsfl, status, csrq, sjhm) values ('AS001', N'孙一', N'男', '2024', '11', '1', '1999-01-01', '13800000001')
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('ASY', N'招生测试院') insert into py_zy (zydm, mc) values ('ASZ1', N'招生测试专业') insert into py_xs_zy (xslb, xsbh, zydm) values ('0', 'ASY', 'ASZ1')
+			insert into xj (xh, xm, xb, yxsh, zydm, nj, xsfl, status, csrq, sjhm) values ('AS001', N'孙一', N'男', 'ASY', 'ASZ1', '2024', '11', '1', '1999-01-01', '13800000001')
 			insert into xj_dblwxxb (xh, lwtm) values ('AS001', N'招生测试论文')
 			insert into py_kc (kcbh, kcmc, kcxf) values ('AS1', N'招生测试课', 2)
 			insert into py_cj (xh, kcbh, cj, kcxf, xwk) values ('AS001', 'AS1', 90, 2, '1')");

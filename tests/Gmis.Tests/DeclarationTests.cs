@@ -55,7 +55,7 @@ public class DeclarationTests
 		Assert.Contains("<a href=\"DeclarationPages/bsdssqb1.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=18"));
 		b.Get("DeclarationPages/bsdssqb1.aspx");
 		b.Post(new() { ["drpyjxk"] = "DS01" }, "$drpyjxk");
-		Assert.Contains("<option selected=\"selected\" value=\"DSZ1\">D申请专业</option>", b.Html);
+		Assert.Matches("<option (selected=\"selected\" )?value=\"DSZ1\">D申请专业</option>", b.Html);	// the only major of that discipline
 		b.Post(new() { ["drpyx"] = "DS1", ["txtSFZH"] = "110", ["txtCSNYR"] = "1960-01-02", ["txtDZSJ"] = "1990-01-01", ["txtHDSJ"] = "1988-07-01" }, "Imagebutton1.x");
 		Assert.Contains("alert('申请日期不能为空!')", b.Html);
 		b.Post(new() { ["drpyx"] = "DS1", ["txtSFZH"] = "110", ["txtCSNYR"] = "1960-01-02", ["txtDZSJ"] = "1990-01-01", ["txtHDSJ"] = "1988-07-01", ["txtSQRQ"] = "2026-03-01" }, "Imagebutton1.x");

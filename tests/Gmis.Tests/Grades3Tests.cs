@@ -419,7 +419,9 @@ public class Grades3Tests
 	public void ClassScoresAreEnteredAveragedPrintedAndDeleted()
 	{
 		CoreTests.Codes();
-		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('G3C', N'录入院')
+		Site.Sql(@"if not exists (select * from dm_cjsx where cjsxm='1') insert into dm_cjsx (cjsxm, cjsx) values ('1', N'正常')
+			if not exists (select * from dm_cjsx where cjsxm='2') insert into dm_cjsx (cjsxm, cjsx) values ('2', N'补考')
+			insert into py_xs (xsbh, xsmc) values ('G3C', N'录入院')
 			insert into py_kc (kcbh, kcmc, sj) values ('G3LK1', N'录入课', '0')
 			insert into py_kc_xslb (kcbh, xslb) values ('G3LK1', 'C')
 			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, kcxf) values (1, N'录入一班', 'G3LK1', N'录入课', 'G3C', 3)
@@ -437,8 +439,8 @@ public class Grades3Tests
 		var scores = new Dictionary<string, string> { ["dgData$ctl02$txtCJ"] = "84.6", ["dgData$ctl03$txtCJ"] = "0" };
 		Assert.Contains("平均成绩:84.6分", b.Post(scores, "$Linkbutton1"));	// an absent student (0) is left out
 		Assert.Contains("alert('保存成功')", b.Post(scores, "$Linkbutton2"));
-		Assert.Contains("<td>G3L01</td><td>录一</td><td>&nbsp;</td><td><input type=\"text\" value=\"85.0\"", b.Html);	// saved, rounded
-		Assert.Contains("<td>G3L02</td><td>录二</td><td>&nbsp;</td><td><input type=\"text\" value=\"0.0\"", b.Html);
+		Assert.Contains("<td>G3L01</td><td>录一</td><td>正常</td><td><input type=\"text\" value=\"85.0\"", b.Html);	// saved, rounded
+		Assert.Contains("<td>G3L02</td><td>录二</td><td>补考</td><td><input type=\"text\" value=\"0.0\"", b.Html);
 		Assert.Contains("window.open('xls_cjlr_kc1.aspx')", b.Post(new(), "$linkPrint"));
 		b.Get("Grades/xls_cjlr_kc1.aspx");
 		Assert.Contains("2026-2027学年第一学期  录入院  录入课", b.Html);

@@ -558,25 +558,25 @@ public class Scheduling4Tests
 	[Fact]
 	public void TeachingTaskQueryCountsThePlannedStudentsOfTheSeasonsCoursesAndPrintsTheNotice()
 	{
-		PlannedCourse("JT");
-		Site.Sql("update py_kc set kkjj='1' where kcbh='JTK'");
+		PlannedCourse("JQ");
+		Site.Sql("update py_kc set kkjj='1' where kcbh='JQK'");
 		var b = Admin();
 		Assert.Contains("<a href=\"Scheduling/xyskrwscx.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
 		b.Get("Scheduling/xyskrwscx.aspx");
-		b.Post(new() { ["drpyx"] = "JT1", ["drpkkjj"] = "0" }, "btnSearch.x");
-		Assert.DoesNotContain("<td>JTK</td>", b.Html);
+		b.Post(new() { ["drpyx"] = "JQ1", ["drpkkjj"] = "0" }, "btnSearch.x");
+		Assert.DoesNotContain("<td>JQK</td>", b.Html);
 		b.Post(new() { ["drpkkjj"] = "1", ["chkglyxxs"] = "on" }, "btnSearch.x");
-		Assert.Contains("<td>JTK</td><td>计课</td><td>&nbsp;</td><td>36</td><td>2.0</td><td>计学院</td><td>1</td>", b.Html);
+		Assert.Contains("<td>JQK</td><td>计课</td><td>&nbsp;</td><td>36</td><td>2.0</td><td>计学院</td><td>1</td>", b.Html);
 		Assert.Contains("window.open('xyskrwscx_print.aspx')", b.Post(new() { ["chkglyxxs"] = "on" }, "$linkPrint"));
 		b.Get("Scheduling/xyskrwscx_print.aspx");
 		Assert.Contains("秋学期教学任务通知书", b.Html);
-		foreach (var c in new[] { "(2,4,0,'计学院')", "(3,4,0,'JTK')", "(4,4,0,'计课')", "(6,4,0,'36')", "(8,4,0,'所有年级')", "(10,4,0,'1')" })
+		foreach (var c in new[] { "(2,4,0,'计学院')", "(3,4,0,'JQK')", "(4,4,0,'计课')", "(6,4,0,'36')", "(8,4,0,'所有年级')", "(10,4,0,'1')" })
 			Assert.Contains("cWeb.SetCellString" + c, b.Html);
 		b.Get("Scheduling/xyskrwscx.aspx");
-		b.Post(new() { ["drpyx"] = "JT1", ["drpkkjj"] = "2" }, "btnSearch.x");
+		b.Post(new() { ["drpyx"] = "JQ1", ["drpkkjj"] = "2" }, "btnSearch.x");
 		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$lnkMx").Value);
-		Assert.Contains("pyjhcx_mx.aspx?kcbh=JTK", b.Url.ToString());
-		Assert.Contains("<td>JTX2</td><td>计乙</td>", b.Html);
+		Assert.Contains("pyjhcx_mx.aspx?kcbh=JQK", b.Url.ToString());
+		Assert.Contains("<td>JQX2</td><td>计乙</td>", b.Html);
 	}
 
 	[Fact]
