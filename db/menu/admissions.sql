@@ -35,3 +35,12 @@ GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('10c3', N'教务公告管理', 'Admissions/fbzsksInfolist.aspx', '2', '10', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '10c3')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('10c4', N'博士招生报名设置', 'Admissions/EnrollmentSettingsPage.aspx', '2', '10', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '10c4')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('10c5', N'博士招生研究方向', 'Admissions/ResearchDirectionPage.aspx', '2', '10', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '10c5')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('10c6', N'博士报名考试科目', 'Admissions/bsbmkskmwh.aspx', '2', '10', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '10c6')
+GO

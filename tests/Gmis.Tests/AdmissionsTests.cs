@@ -4,7 +4,7 @@ namespace Gmis.Tests;
 
 /// <summary>admissions: ScoreUploadPage (初试成绩上传), ScoreUploadBsPage (博士初试成绩上传), ScoreUploadXtPage (统考初试成绩上传);
 /// Student/student_info1..9 (学生信息的九个页签, opened with ?studentid=); the score queries that read the uploaded score files;
-/// fbzsjzInfoalist, fbzsksInfolist (招生简章, 教务公告) with their add and edit pages.</summary>
+/// fbzsjzInfoalist, fbzsksInfolist (招生简章, 教务公告) with their add and edit pages; the doctoral admission settings.</summary>
 [Collection("site")]
 public class AdmissionsTests
 {
@@ -154,10 +154,59 @@ public class AdmissionsTests
 		Grades1Tests.Upload(b, new() { ["__EVENTTARGET"] = "cmdAdd", ["txtbt"] = title + "改", ["txtfbdw"] = "研究生院", ["txtfbrq"] = "2026-12-01", ["txtJZRQ"] = "2026-12-31", ["message"] = "<p>内容</p>" }, "filefj", "empty.txt", new byte[0], "x");
 		Grades1Tests.Check($"exists (select * from fbxx where id={id} and bt=N'{title}改' and fj='fj{lxm}.txt')");
 		b.Get("Admissions/" + list + ".aspx");
-		var row = System.Text.RegularExpressions.Regex.Match(b.Html, "<tr[^>]*>((?!</tr>).)*" + title + "改.*?</tr>", System.Text.RegularExpressions.RegexOptions.Singleline).Value;
-		var del = System.Text.RegularExpressions.Regex.Match(row, @"__doPostBack\(&#39;([^&]*LinkButton1)").Groups[1].Value;
-		b.Post(new(), "$" + del);
+		b.Post(new(), Cmd(b, title + "改", "LinkButton1"));
 		Grades1Tests.Check($"not exists (select * from fbxx where id={id})");
+	}
+
+	static string Cmd(Browser b, string after, string id) => "$" + System.Text.RegularExpressions.Regex.Match(b.Html, System.Text.RegularExpressions.Regex.Escape(after) + ".*?__doPostBack\\(&#39;([^&]*\\$" + id + ")&#39;", System.Text.RegularExpressions.RegexOptions.Singleline).Groups[1].Value;
+
+	[Fact]
+	public void EnrollmentSettingsAreSavedAsOneRow()
+	{
+		var b = Admin();
+		Assert.Contains("Admissions/EnrollmentSettingsPage.aspx", b.Get("leftmenu.aspx?ma=10"));
+		b.Get("Admissions/EnrollmentSettingsPage.aspx");
+		Assert.Contains("设置成功", b.Post(new() { ["YearText"] = "2027", ["EntryTypeList"] = "2", ["StartDateEdit"] = "2026-11-01", ["EndDateEdit"] = "2026-11-30", ["message"] = "简章内容" }, "$btnSave"));
+		b.Get("Admissions/EnrollmentSettingsPage.aspx");
+		b.Post(new() { ["YearText"] = "2028" }, "$btnSave");
+		Grades1Tests.Check("(select count(*) from zs_bszsbmsz1)=1 and exists (select * from zs_bszsbmsz1 where zsnd='2028' and rxjj='2' and wbksrq='2026-11-01' and zsjz like N'简章内容%')");
+	}
+
+	[Fact]
+	public void ExamSubjectsAreAddedEditedAndDeleted()
+	{
+		var b = Admin();
+		Assert.Contains("Admissions/bsbmkskmwh.aspx", b.Get("leftmenu.aspx?ma=10"));
+		b.Get("Admissions/bsbmkskmwh.aspx");
+		b.Post(new() { ["txtkmdm"] = "AK1", ["txtkm"] = "招生数学" }, Cmd(b, "", "cmdAdd"));
+		Assert.Contains("代码不可重复", b.Post(new() { ["txtkmdm"] = "AK1", ["txtkm"] = "又一科" }, Cmd(b, "", "cmdAdd")));
+		b.Post(new(), Cmd(b, ">AK1<", "cmdEdit"));
+		b.Post(new() { ["txtkm1"] = "招生高数" }, Cmd(b, "", "cmdUpdate"));
+		Grades1Tests.Check("exists (select * from zs_kskm where kmdm='AK1' and kmmc=N'招生高数')");
+		b.Post(new(), Cmd(b, ">AK1<", "LinkButton1"));
+		Grades1Tests.Check("not exists (select * from zs_kskm where kmdm='AK1')");
+	}
+
+	[Fact]
+	public void ResearchDirectionsOfADoctoralMajorAreMaintained()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('AR1', N'方向学院')
+			insert into py_zy (zydm, mc) values ('AR101', N'方向专业')
+			insert into py_xs_zy (xslb, xsbh, zydm, sfbszy) values ('1', 'AR1', 'AR101', '1')
+			insert into xk_dsxx (dsbh, dsxm, yxsh, dslbm) values ('ARD1', N'方向博导', 'AR1', '1')");
+		var b = Admin();
+		Assert.Contains("Admissions/ResearchDirectionPage.aspx", b.Get("leftmenu.aspx?ma=10"));
+		b.Get("Admissions/ResearchDirectionPage.aspx");
+		b.Post(new() { ["DepartmentList"] = "AR1" }, "$DepartmentList");
+		b.Post(new() { ["MajorList"] = "AR101" }, "$MajorList");
+		b.Post(new() { ["txtdm"] = "01", ["txtmc"] = "方向一", ["drpds"] = "ARD1" }, Cmd(b, "", "cmdAdd"));
+		Assert.Contains("方向博导", b.Html);
+		Assert.Contains("此研究方向码已存在", b.Post(new() { ["txtdm"] = "01", ["txtmc"] = "方向二" }, Cmd(b, "", "cmdAdd")));
+		b.Post(new(), Cmd(b, "方向一", "cmdEdit"));
+		b.Post(new() { ["txtmc1"] = "方向一改" }, Cmd(b, "", "cmdUpdate"));
+		Grades1Tests.Check("exists (select * from py_yjfx where yjfxm='01' and yjfx=N'方向一改' and zydm='AR101' and xsbh='AR1' and dsbh='ARD1')");
+		b.Post(new(), Cmd(b, "方向一改", "LinkButton1"));
+		Grades1Tests.Check("not exists (select * from py_yjfx where xsbh='AR1')");
 	}
 
 	static string Repo()
