@@ -44,3 +44,6 @@ GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('10c6', N'博士报名考试科目', 'Admissions/bsbmkskmwh.aspx', '2', '10', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '10c6')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('10c7', N'研究方向考试科目', 'Admissions/ExamSubjectMappingPage.aspx', '2', '10', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '10c7')
+GO

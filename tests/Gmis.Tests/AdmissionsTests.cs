@@ -209,6 +209,24 @@ public class AdmissionsTests
 		Grades1Tests.Check("not exists (select * from py_yjfx where xsbh='AR1')");
 	}
 
+	[Fact]
+	public void ExamSubjectsAreSetForEachResearchDirection()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('AM1', N'科目学院')
+			insert into py_zy (zydm, mc) values ('AM101', N'科目专业')
+			insert into py_xs_zy (xslb, xsbh, zydm, sfbszy) values ('1', 'AM1', 'AM101', '1')
+			insert into py_yjfx (yjfxm, yjfx, zydm, xsbh) values ('01', N'科目方向', 'AM101', 'AM1')
+			insert into zs_kskm (kmdm, kmmc) values ('1M1', N'科目英语'), ('2M1', N'科目高数'), ('3M1', N'科目有机')");
+		var b = Admin();
+		Assert.Contains("Admissions/ExamSubjectMappingPage.aspx", b.Get("leftmenu.aspx?ma=10"));
+		b.Get("Admissions/ExamSubjectMappingPage.aspx");
+		b.Post(new() { ["DepartmentDropDown"] = "AM1" }, "$DepartmentDropDown");
+		Assert.Contains("科目方向", b.Post(new() { ["MajorDropDown"] = "AM101" }, "$MajorDropDown"));
+		Assert.Contains("保存成功", b.Post(new() { ["drpwgy"] = "1M1", ["drpywk1"] = "2M1", ["drpywk2"] = "3M1" }, "$cmdSave"));
+		b.Post(new() { ["drpywk3"] = "3M1" }, "$cmdSave");
+		Grades1Tests.Check("(select count(*) from zs_yjfx_kskm where xsbh='AM1')=1 and exists (select * from zs_yjfx_kskm where xsbh='AM1' and zydm='AM101' and yjfxm='01' and km1='1M1' and km2='2M1' and km3='3M1' and km4='3M1')");
+	}
+
 	static string Repo()
 	{
 		var d = AppContext.BaseDirectory;
