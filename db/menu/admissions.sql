@@ -47,3 +47,6 @@ GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('10c7', N'研究方向考试科目', 'Admissions/ExamSubjectMappingPage.aspx', '2', '10', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '10c7')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('10c8', N'博士网上报名信息', 'Admissions/DoctoralApplicationList.aspx', '2', '10', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '10c8')
+GO

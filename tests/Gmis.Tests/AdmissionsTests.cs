@@ -4,7 +4,7 @@ namespace Gmis.Tests;
 
 /// <summary>admissions: ScoreUploadPage (初试成绩上传), ScoreUploadBsPage (博士初试成绩上传), ScoreUploadXtPage (统考初试成绩上传);
 /// Student/student_info1..9 (学生信息的九个页签, opened with ?studentid=); the score queries that read the uploaded score files;
-/// fbzsjzInfoalist, fbzsksInfolist (招生简章, 教务公告) with their add and edit pages; the doctoral admission settings.</summary>
+/// fbzsjzInfoalist, fbzsksInfolist (招生简章, 教务公告) with their add and edit pages; the doctoral admission settings, subjects, directions and applications.</summary>
 [Collection("site")]
 public class AdmissionsTests
 {
@@ -225,6 +225,32 @@ public class AdmissionsTests
 		Assert.Contains("保存成功", b.Post(new() { ["drpwgy"] = "1M1", ["drpywk1"] = "2M1", ["drpywk2"] = "3M1" }, "$cmdSave"));
 		b.Post(new() { ["drpywk3"] = "3M1" }, "$cmdSave");
 		Grades1Tests.Check("(select count(*) from zs_yjfx_kskm where xsbh='AM1')=1 and exists (select * from zs_yjfx_kskm where xsbh='AM1' and zydm='AM101' and yjfxm='01' and km1='1M1' and km2='2M1' and km3='3M1' and km4='3M1')");
+	}
+
+	[Fact]
+	public void DoctoralApplicationsAreListedShownExportedAndDeleted()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('AB1', N'报名学院'), ('AB2', N'别的学院')
+			delete from zs_bszsbmsz1 insert into zs_bszsbmsz1 (zsnd, dwmc) values ('2027', N'示范大学')
+			insert into zs_bswbxxb (userid, sqrq, xm, xbm, zjhm, csrq, bkyxsm, bkbdxm, xxgzjl, xsxwny) values
+			(9001, '2026-11-05', N'报名甲', '1', '110101199002030011', '1990-02-03', 'AB1', N'王博导', N'2010.09-2014.07#示范大学#学生#2014.09-2017.07#示范大学#硕士生', '201407'),
+			(9002, '2026-11-06', N'报名乙', '2', '110101199102030022', '1991-02-03', 'AB2', N'李博导', null, null)");
+		var b = Admin();
+		Assert.Contains("Admissions/DoctoralApplicationList.aspx", b.Get("leftmenu.aspx?ma=10"));
+		b.Get("Admissions/DoctoralApplicationList.aspx");
+		b.Post(new() { ["drpCollege"] = "AB1" }, "$drpCollege");
+		var html = b.Post(new(), "cmdQuery.x");
+		Assert.Contains("bsbmxxview.aspx?id=9001", html);
+		Assert.DoesNotContain("报名乙", html);
+		var form = Text(new Browser().Get("Admissions/bsbmxxview.aspx?id=9001"));
+		Assert.Contains("2027年报考示范大学博士学位研究生登记表", form);
+		Assert.Contains("获学士学位年月 2014年07月", form);
+		Assert.Contains("2014.09-2017.07 示范大学 硕士生", form);
+		Assert.Contains("window.open('/out/2027博士报名.DBF')", b.Post(new(), "$lnkToExcel"));
+		Assert.True(File.Exists(Path.Combine(Repo(), "src/out/2027博士报名.dbf")));
+		b.Get("Admissions/DoctoralApplicationList.aspx");
+		b.Post(new(), Cmd(b, "报名乙", "LinkButton1"));
+		Grades1Tests.Check("not exists (select * from zs_bswbxxb where userid=9002) and exists (select * from zs_bswbxxb where userid=9001)");
 	}
 
 	static string Repo()
