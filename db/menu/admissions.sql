@@ -50,3 +50,6 @@ GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('10c8', N'博士网上报名信息', 'Admissions/DoctoralApplicationList.aspx', '2', '10', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '10c8')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('10c9', N'资格审查表', 'Admissions/sczgscbInfo.aspx', '2', '10', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '10c9')
+GO

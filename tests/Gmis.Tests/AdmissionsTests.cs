@@ -253,6 +253,23 @@ public class AdmissionsTests
 		Grades1Tests.Check("not exists (select * from zs_bswbxxb where userid=9002) and exists (select * from zs_bswbxxb where userid=9001)");
 	}
 
+	[Fact]
+	public void QualificationFormsAreUploadedListedAndDeleted()
+	{
+		var b = Admin();
+		Assert.Contains("Admissions/sczgscbInfo.aspx", b.Get("leftmenu.aspx?ma=10"));
+		b.Get("Admissions/sczgscbInfo.aspx");
+		b.Post(new(), "$btnAdd");
+		var name = "审查表" + Guid.NewGuid().ToString("N")[..6];
+		var file = "form" + name[3..] + ".doc";
+		var html = Grades1Tests.Upload(b, new() { ["__EVENTTARGET"] = "cmdAdd", ["txtMC"] = name, ["txtBZ"] = "备注" }, "myFile", file, System.Text.Encoding.ASCII.GetBytes("form"), "x");
+		Assert.Contains("href=\"uploadfiles/" + file + "\"", html);
+		Assert.Equal("form", new Browser().Get("Admissions/uploadfiles/" + file));
+		Grades1Tests.Check($"exists (select * from ZS_SCBG where MC=N'{name}' and LX='2' and LJ='{file}' and BZ=N'备注')");
+		b.Post(new(), Cmd(b, name, "LinkButton1"));
+		Grades1Tests.Check($"not exists (select * from ZS_SCBG where MC=N'{name}')");
+	}
+
 	static string Repo()
 	{
 		var d = AppContext.BaseDirectory;
