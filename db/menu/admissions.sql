@@ -53,3 +53,15 @@ GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('10c9', N'资格审查表', 'Admissions/sczgscbInfo.aspx', '2', '10', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '10c9')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('19c1', N'调查类别', 'dcpg/dclblist.aspx', '2', '19', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '19c1')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('19c2', N'调查管理', 'dcpg/dcpglist.aspx', '2', '19', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '19c2')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('19c3', N'参加调查', 'dcpg/joindcpg.aspx', '2', '19', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '19c3')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('19c4', N'调查结果分析', 'dcpg/SurveyAnalysis.aspx', '2', '19', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '19c4')
+GO

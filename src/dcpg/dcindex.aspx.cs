@@ -44,7 +44,7 @@ public class dcindex : PageBase
        DataSet dsexam =SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,strsql);
        if((dsexam.Tables[0].Rows.Count)!=0)
        {
-        Response.Redirect("dcfx1.aspx?dcid="+dcid);
+        Response.Redirect("SurveyDetail.aspx?dcid="+dcid);
         // Response.End stops the request, so nothing below runs for a user who has already
         // answered.
         Response.End();
@@ -283,7 +283,7 @@ public class dcindex : PageBase
      {
       // The redirect ends the request, so the line hiding the button runs only if an exception
       // leads back here and is caught.
-      Response.Redirect("dcfx1.aspx?dcid="+dcid.ToString());
+      Response.Redirect("SurveyDetail.aspx?dcid="+dcid.ToString());
      }
      catch(Exception ex)
      {

@@ -4,7 +4,8 @@ namespace Gmis.Tests;
 
 /// <summary>admissions: ScoreUploadPage (初试成绩上传), ScoreUploadBsPage (博士初试成绩上传), ScoreUploadXtPage (统考初试成绩上传);
 /// Student/student_info1..9 (学生信息的九个页签, opened with ?studentid=); the score queries that read the uploaded score files;
-/// fbzsjzInfoalist, fbzsksInfolist (招生简章, 教务公告) with their add and edit pages; the doctoral admission settings, subjects, directions and applications.</summary>
+/// fbzsjzInfoalist, fbzsksInfolist (招生简章, 教务公告) with their add and edit pages; the doctoral admission settings, subjects, directions and applications;
+/// dcpg (调查: categories, surveys with their questions, answering, results).</summary>
 [Collection("site")]
 public class AdmissionsTests
 {
@@ -268,6 +269,60 @@ public class AdmissionsTests
 		Grades1Tests.Check($"exists (select * from ZS_SCBG where MC=N'{name}' and LX='2' and LJ='{file}' and BZ=N'备注')");
 		b.Post(new(), Cmd(b, name, "LinkButton1"));
 		Grades1Tests.Check($"not exists (select * from ZS_SCBG where MC=N'{name}')");
+	}
+
+	[Fact]
+	public void SurveyCategoriesAreAddedEditedAndDeleted()
+	{
+		var b = Admin();
+		Assert.Contains("dcpg/dclblist.aspx", b.Get("leftmenu.aspx?ma=19"));
+		b.Get("dcpg/dclblist.aspx");
+		Assert.Contains("类别名称不可为空", b.Post(new(), Cmd(b, "", "cmdNew")));
+		b.Post(new() { ["txtlbmc"] = "类别甲" }, Cmd(b, "", "cmdNew"));
+		b.Post(new(), Cmd(b, "类别甲", "cmdEdit"));
+		b.Post(new() { ["txtlbmc1"] = "类别乙" }, Cmd(b, "", "cmdUpdate"));
+		Grades1Tests.Check("exists (select * from dclb where dclbmc=N'类别乙') and not exists (select * from dclb where dclbmc=N'类别甲')");
+		b.Post(new(), Cmd(b, "类别乙", "LinkButton1"));
+		Grades1Tests.Check("not exists (select * from dclb where dclbmc=N'类别乙')");
+	}
+
+	[Fact]
+	public void ASurveyIsBuiltAnsweredAndCounted()
+	{
+		Site.Sql("insert into dclb (dclbmc) values (N'满意度') insert into sys_user (userid, username, passwd, ssyx, role, status) values ('880001', N'调查人', 'pw1', '', '', '0')");
+		var b = Admin();
+		Assert.Contains("dcpg/dcpglist.aspx", b.Get("leftmenu.aspx?ma=19"));
+		b.Get("dcpg/dcpglist.aspx");
+		b.Post(new(), "$cmdAdd");
+		var lb = System.Text.RegularExpressions.Regex.Match(b.Html, @"<option value=""(\d+)"">满意度</option>").Groups[1].Value;
+		var title = "调查" + Guid.NewGuid().ToString("N")[..6];
+		var today = DateTime.Today.ToString("yyyy-MM-dd");
+		Assert.Contains("课程满意吗", b.Post(new() { ["txtdcmc"] = title, ["txtdclbid"] = lb, ["txtdckssj"] = today, ["txtdctmnr"] = "课程满意吗", ["txtdctmda1"] = "满意", ["txtdctmda2"] = "一般", ["txtdctmda3"] = "不满意", ["txtdctmda4"] = "不了解", ["txtdczdy"] = "on" }, "btnSaveTm"));
+		b.Post(new() { ["txtdcdasm"] = "2" }, "$txtdcdasm");
+		Assert.DoesNotContain("txtdctmda3", b.Html);
+		b.Post(new() { ["txtdctmnr"] = "还会再选吗", ["txttmlx"] = "2", ["txtdctmda1"] = "会", ["txtdctmda2"] = "不会" }, "btnSaveTm");
+		b.Post(new(), "$cmdAdd");
+		Grades1Tests.Check($"exists (select * from dcmain where dcmc=N'{title}' and dcfs='2' and dcjlrenid='admin' and dcfw=1) and (select count(*) from dcdetail a join dcmain b on a.dcid=b.dcid where b.dcmc=N'{title}')=2");
+		var id = System.Text.RegularExpressions.Regex.Match(b.Html, @"dcpgedit\.aspx\?id=(\d+)"">" + title).Groups[1].Value;
+
+
+		var u = new Browser();
+		u.Login("880001", "pw1");
+		Assert.Contains($"joindcpg(&#39;{id}&#39;)", u.Get("dcpg/joindcpg.aspx"));
+		u.Get("dcpg/dcindex.aspx?dcid=" + id);
+		Assert.Contains("第2题还没有答", u.Post(new() { ["dltm$ctl00$radlda"] = "b" }, "btnSumbit"));
+		var html = Text(u.Post(new() { ["dltm$ctl00$radlda"] = "b", ["dltm$ctl00$txtda1"] = "还行", ["dltm$ctl01$chklda$0"] = "on", ["dltm$ctl01$chklda$1"] = "on" }, "btnSumbit"));
+		Assert.EndsWith("SurveyDetail.aspx?dcid=" + id, u.Url.ToString());
+		Assert.Contains("一般: 1 票 100%", html);
+		Assert.Contains("满意: 0 票 0%", html);
+		Assert.Contains("还行", html);
+		Assert.DoesNotContain($"joindcpg(&#39;{id}&#39;)", u.Get("dcpg/joindcpg.aspx"));
+
+		b.Get("dcpg/SurveyAnalysis.aspx");
+		Assert.Contains("SurveyDetail.aspx?dcid=" + id, b.Post(new() { ["ddlSurveyCategory"] = lb }, "$ddlSurveyCategory"));
+		b.Get("dcpg/dcpglist.aspx");
+		b.Post(new(), Cmd(b, title, "linkDel"));
+		Grades1Tests.Check($"not exists (select * from dcmain where dcid={id}) and not exists (select * from dcdetail where dcid={id}) and not exists (select * from dcmaster where dcid={id})");
 	}
 
 	static string Repo()
