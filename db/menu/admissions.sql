@@ -65,3 +65,6 @@ GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('19c4', N'调查结果分析', 'dcpg/SurveyAnalysis.aspx', '2', '19', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '19c4')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('12c1', N'课程评教管理', 'dcpg/dcpglist1.aspx', '2', '12', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '12c1')
+GO

@@ -1,7 +1,11 @@
 <%@ Page Language="C#" AutoEventWireup="false" Inherits="Gmis.dcpg.dcpgedit" %>
 <%@ Register TagPrefix="igtxt" Namespace="Infragistics.WebUI.WebDataInput" Assembly="Infragistics.WebUI" %>
 <html><head><title>调查编辑</title>
-<script language="javascript">function selemp1(){document.getElementById('txtempid1').focus();}</script></head>
+<script language="javascript">
+// 选用户: selmultemp 把编号写回 txtempid1、名称写回 txtempid1mc, 关窗后由 selemp 填入
+function selemp1(){if(window.event)window.event.preventDefault();var f=document.forms[0],w=window.open('../WebControl/selmultemp.aspx?type=txtempid1&selempid='+f.txtempid1.value,'selemp','width=700,height=500');
+var t=setInterval(function(){if(w.closed){clearInterval(t);f.txtname1.value=f.txtempid1mc.value;f.selemp.click();}},500);}
+</script></head>
 <body>
 <form id="Form1" method="post" runat="server">
 <h3>调查编辑</h3>
@@ -13,7 +17,7 @@
 <tr><td>开始时间</td><td><igtxt:WebDateTimeEdit id="txtdckssj" runat="server" /></td></tr>
 <tr><td>结束时间</td><td><igtxt:WebDateTimeEdit id="txtdcjssj" runat="server" /></td></tr>
 <tr><td>用户范围</td><td><asp:RadioButtonList id="tdyhfw" runat="server" RepeatDirection="Horizontal" AutoPostBack="True"><asp:ListItem Value="1" Selected="True">全部用户</asp:ListItem><asp:ListItem Value="2">指定用户</asp:ListItem></asp:RadioButtonList> <asp:Button id="btnxzyh" runat="server" Text="选择用户" Enabled="False" CausesValidation="False" /></td></tr>
-<tr><td>指定用户</td><td>编号(逗号分隔) <asp:TextBox id="txtempid1" runat="server" /> 姓名 <asp:TextBox id="txtname1" runat="server" /> <asp:Button id="selemp" runat="server" Text="确定" CausesValidation="False" /><br /><asp:TextBox id="txtdcfw" runat="server" ReadOnly="True" /></td></tr>
+<tr><td>指定用户</td><td>编号(逗号分隔) <asp:TextBox id="txtempid1" runat="server" /> 姓名 <asp:TextBox id="txtname1" runat="server" /> <input name="txtempid1mc" type="hidden" /><asp:Button id="selemp" runat="server" Text="确定" CausesValidation="False" /><br /><asp:TextBox id="txtdcfw" runat="server" ReadOnly="True" /></td></tr>
 <tr><td>建立人</td><td><asp:TextBox id="txtdcjlrenid" runat="server" ReadOnly="True" /> <asp:TextBox id="txtdcjlrxm" runat="server" ReadOnly="True" /><asp:TextBox id="txtdcsx" runat="server" Visible="False" /></td></tr>
 </table>
 <asp:LinkButton id="cmdAdd" runat="server">保存</asp:LinkButton> <asp:LinkButton id="lnkExit" runat="server" CausesValidation="False">返回</asp:LinkButton>

@@ -5,7 +5,7 @@ namespace Gmis.Tests;
 /// <summary>admissions: ScoreUploadPage (初试成绩上传), ScoreUploadBsPage (博士初试成绩上传), ScoreUploadXtPage (统考初试成绩上传);
 /// Student/student_info1..9 (学生信息的九个页签, opened with ?studentid=); the score queries that read the uploaded score files;
 /// fbzsjzInfoalist, fbzsksInfolist (招生简章, 教务公告) with their add and edit pages; the doctoral admission settings, subjects, directions and applications;
-/// dcpg (调查: categories, surveys with their questions, answering, results).</summary>
+/// dcpg (调查: categories, surveys with their questions, answering, results; course evaluations).</summary>
 [Collection("site")]
 public class AdmissionsTests
 {
@@ -323,6 +323,29 @@ public class AdmissionsTests
 		b.Get("dcpg/dcpglist.aspx");
 		b.Post(new(), Cmd(b, title, "linkDel"));
 		Grades1Tests.Check($"not exists (select * from dcmain where dcid={id}) and not exists (select * from dcdetail where dcid={id}) and not exists (select * from dcmaster where dcid={id})");
+	}
+
+	[Fact]
+	public void CourseEvaluationsAreMadeForEachChosenCourse()
+	{
+		Site.Sql("insert into dclb (dclbmc) values (N'评教类') insert into dm_dclx (dclxm, dclx) values ('P', N'理论课') insert into py_kc (kcbh, kcmc, kcxf) values ('PJ1', N'评教课一', 2), ('PJ2', N'评教课二', 2)");
+		var b = Admin();
+		Assert.Contains("dcpg/dcpglist1.aspx", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("dcpg/dcpglist1.aspx");
+		b.Post(new(), "$cmdAdd");
+		var lb = System.Text.RegularExpressions.Regex.Match(b.Html, @"<option value=""(\d+)"">评教类</option>").Groups[1].Value;
+		Assert.Contains("讲得好吗", b.Post(new() { ["SurveyTitleBox"] = "期末评教", ["SurveyKindList"] = "P", ["CategoryList"] = lb, ["txtempid1"] = "PJ1,PJ2", ["StartTimeBox"] = "2026-12-01", ["QuestionContentBox"] = "讲得好吗", ["OptionBox1"] = "好", ["OptionBox2"] = "中", ["OptionBox3"] = "差", ["OptionBox4"] = "未听" }, "btnSaveTm"));
+		b.Post(new(), "$cmdAdd");
+		Grades1Tests.Check("(select count(*) from dcmain a join dcdetail b on a.dcid=b.dcid where a.dcfs='3' and a.dcmc1=N'期末评教' and a.dclx='P' and a.dcmc in ('PJ1','PJ2') and b.dctmnr=N'讲得好吗')=2");
+		Assert.Contains("评教课二", b.Html);
+		var sel = System.Text.RegularExpressions.Regex.Match(b.Html, @"name=""([^""]*chkSel)""").Groups[1].Value;
+		b.Post(new() { [sel] = "on", ["kssj1"] = "2026-12-10", ["jssj1"] = "2027-01-10" }, "Button1");
+		Grades1Tests.Check("(select count(*) from dcmain where dcfs='3' and dckssj='2026-12-10' and dcjssj='2027-01-10')=1");
+		b.Get("dcpg/SurveyAnalysis.aspx");
+		Assert.Contains("评教课一", b.Post(new() { ["ddlSurveyCategory"] = lb, ["ddlSurveyType"] = "P" }, "$ddlSurveyType"));
+		b.Get("dcpg/dcpglist1.aspx");
+		b.Post(new(), "$cmdRefresh");
+		Grades1Tests.Check("not exists (select * from dcmain where dcfs='3') and not exists (select * from dcdetail a where not exists (select * from dcmain b where b.dcid=a.dcid))");
 	}
 
 	static string Repo()
