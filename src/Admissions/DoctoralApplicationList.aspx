@@ -15,6 +15,7 @@
 <Columns>
 <asp:BoundColumn DataField="userid" HeaderText="报名号" />
 <asp:HyperLinkColumn DataTextField="xm" HeaderText="姓名" DataNavigateUrlField="userid" DataNavigateUrlFormatString="bsbmxxview.aspx?id={0}" Target="_blank" />
+<asp:HyperLinkColumn Text="修改" HeaderText="修改" DataNavigateUrlField="userid" DataNavigateUrlFormatString="bsbmxxedit.aspx?id={0}" />
 <asp:BoundColumn DataField="xb" HeaderText="性别" />
 <asp:BoundColumn DataField="xsmc" HeaderText="报考院系" />
 <asp:BoundColumn DataField="zjhm" HeaderText="证件号码" />

@@ -277,7 +277,7 @@ namespace Gmis.Admissions
 			// The page goes back to the list only after a successful save; on failure it stays and
 			// shows the message.
 			if(SaveData())
-				Response.Redirect("bsbmxxlist.aspx");
+				Response.Redirect("DoctoralApplicationList.aspx");
 		}
 		private bool SaveData()
 		{
@@ -366,6 +366,8 @@ namespace Gmis.Admissions
 		/// </summary>
 		private void InitializeComponent()
 		{    
+			this.txtyxsm.SelectedIndexChanged += new System.EventHandler(this.txtyxsm_SelectedIndexChanged);
+			this.txtzydm.SelectedIndexChanged += new System.EventHandler(this.txtzydm_SelectedIndexChanged);
 			this.drpdsxx.SelectedIndexChanged += new System.EventHandler(this.drpdsxx_SelectedIndexChanged);
 			this.drpyjfx.SelectedIndexChanged += new System.EventHandler(this.drpyjfx_SelectedIndexChanged);
 			this.txtksfsm.SelectedIndexChanged += new System.EventHandler(this.txtksfsm_SelectedIndexChanged);
@@ -377,7 +379,7 @@ namespace Gmis.Admissions
 
 		private void Button2_Click(object sender, System.EventArgs e)
 		{
-			Response.Redirect("bsbmxxlist.aspx");
+			Response.Redirect("DoctoralApplicationList.aspx");
 		}
 
 		/// <summary>

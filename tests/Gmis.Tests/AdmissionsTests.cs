@@ -348,6 +348,27 @@ public class AdmissionsTests
 		Grades1Tests.Check("not exists (select * from dcmain where dcfs='3') and not exists (select * from dcdetail a where not exists (select * from dcmain b where b.dcid=a.dcid))");
 	}
 
+	[Fact]
+	public void ADoctoralApplicationIsEditedFromTheList()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('AE1', N'编辑学院')
+			insert into xk_xwzydm (jwzydm, jwzymc) values ('AE0101', N'编辑数学')
+			insert into py_zy (zydm, mc, jwzydm, sfbszy) values ('AE0101', N'编辑数学', 'AE0101', '1')
+			insert into py_xs_zy (xslb, xsbh, zydm, sfbszy) values ('1', 'AE1', 'AE0101', '1')
+			insert into xk_dsxx (dsbh, dsxm, yxsh, dslbm) values ('AED1', N'编辑博导', 'AE1', '1')
+			insert into py_yjfx (yjfxm, yjfx, zydm, dsbh, xsbh) values ('01', N'编辑方向', 'AE0101', 'AED1', 'AE1')
+			insert into zs_bswbxxb (userid, xm, xbm, zjhm, csrq, bkyxsm, bkzydm, bkbdbh, bkyjfxm, ssxwny, ksfsm, bklbm) values (9101, N'编辑甲', '1', '110101199002030033', '1990-02-03', 'AE1', 'AE0101', 'AED1', '01', '201407', '21', '12')");
+		var b = Admin();
+		b.Get("Admissions/DoctoralApplicationList.aspx");
+		Assert.Contains("bsbmxxedit.aspx?id=9101", b.Html);
+		var html = b.Get("Admissions/bsbmxxedit.aspx?id=9101");
+		Assert.Contains("value=\"编辑甲\"", html);
+		Assert.Contains("<option selected=\"selected\" value=\"AED1\">编辑博导</option>", html);
+		b.Post(new() { ["txtxm"] = "编辑乙", ["txtlxsj"] = "13900000000", ["txtbklbm"] = "11" }, "Button1");
+		Assert.EndsWith("Admissions/DoctoralApplicationList.aspx", b.Url.ToString());
+		Grades1Tests.Check("exists (select * from zs_bswbxxb where userid=9101 and xm=N'编辑乙' and yddh='13900000000' and bklbm='11' and bkzymc=N'编辑数学' and bkbdxm=N'编辑博导' and csrq='1990-02-03' and ssxwny='201407')");
+	}
+
 	static string Repo()
 	{
 		var d = AppContext.BaseDirectory;
