@@ -35,3 +35,36 @@ GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('10c3', N'教务公告管理', 'Admissions/fbzsksInfolist.aspx', '2', '10', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '10c3')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('10c4', N'博士招生报名设置', 'Admissions/EnrollmentSettingsPage.aspx', '2', '10', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '10c4')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('10c5', N'博士招生研究方向', 'Admissions/ResearchDirectionPage.aspx', '2', '10', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '10c5')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('10c6', N'博士报名考试科目', 'Admissions/bsbmkskmwh.aspx', '2', '10', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '10c6')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('10c7', N'研究方向考试科目', 'Admissions/ExamSubjectMappingPage.aspx', '2', '10', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '10c7')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('10c8', N'博士网上报名信息', 'Admissions/DoctoralApplicationList.aspx', '2', '10', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '10c8')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('10c9', N'资格审查表', 'Admissions/sczgscbInfo.aspx', '2', '10', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '10c9')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('19c1', N'调查类别', 'dcpg/dclblist.aspx', '2', '19', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '19c1')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('19c2', N'调查管理', 'dcpg/dcpglist.aspx', '2', '19', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '19c2')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('19c3', N'参加调查', 'dcpg/joindcpg.aspx', '2', '19', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '19c3')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('19c4', N'调查结果分析', 'dcpg/SurveyAnalysis.aspx', '2', '19', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '19c4')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('12c1', N'课程评教管理', 'dcpg/dcpglist1.aspx', '2', '12', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '12c1')
+GO

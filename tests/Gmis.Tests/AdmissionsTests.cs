@@ -4,7 +4,8 @@ namespace Gmis.Tests;
 
 /// <summary>admissions: ScoreUploadPage (初试成绩上传), ScoreUploadBsPage (博士初试成绩上传), ScoreUploadXtPage (统考初试成绩上传);
 /// Student/student_info1..9 (学生信息的九个页签, opened with ?studentid=); the score queries that read the uploaded score files;
-/// fbzsjzInfoalist, fbzsksInfolist (招生简章, 教务公告) with their add and edit pages.</summary>
+/// fbzsjzInfoalist, fbzsksInfolist (招生简章, 教务公告) with their add and edit pages; the doctoral admission settings, subjects, directions and applications;
+/// dcpg (调查: categories, surveys with their questions, answering, results; course evaluations).</summary>
 [Collection("site")]
 public class AdmissionsTests
 {
@@ -155,10 +156,218 @@ public class AdmissionsTests
 		Grades1Tests.Upload(b, new() { ["__EVENTTARGET"] = "cmdAdd", ["txtbt"] = title + "改", ["txtfbdw"] = "研究生院", ["txtfbrq"] = "2026-12-01", ["txtJZRQ"] = "2026-12-31", ["message"] = "<p>内容</p>" }, "filefj", "empty.txt", new byte[0], "x");
 		Grades1Tests.Check($"exists (select * from fbxx where id={id} and bt=N'{title}改' and fj='fj{lxm}.txt')");
 		b.Get("Admissions/" + list + ".aspx");
-		var row = System.Text.RegularExpressions.Regex.Match(b.Html, "<tr[^>]*>((?!</tr>).)*" + title + "改.*?</tr>", System.Text.RegularExpressions.RegexOptions.Singleline).Value;
-		var del = System.Text.RegularExpressions.Regex.Match(row, @"__doPostBack\(&#39;([^&]*LinkButton1)").Groups[1].Value;
-		b.Post(new(), "$" + del);
+		b.Post(new(), Cmd(b, title + "改", "LinkButton1"));
 		Grades1Tests.Check($"not exists (select * from fbxx where id={id})");
+	}
+
+	static string Cmd(Browser b, string after, string id) => "$" + System.Text.RegularExpressions.Regex.Match(b.Html, System.Text.RegularExpressions.Regex.Escape(after) + ".*?__doPostBack\\(&#39;([^&]*\\$" + id + ")&#39;", System.Text.RegularExpressions.RegexOptions.Singleline).Groups[1].Value;
+
+	[Fact]
+	public void EnrollmentSettingsAreSavedAsOneRow()
+	{
+		var b = Admin();
+		Assert.Contains("Admissions/EnrollmentSettingsPage.aspx", b.Get("leftmenu.aspx?ma=10"));
+		b.Get("Admissions/EnrollmentSettingsPage.aspx");
+		Assert.Contains("设置成功", b.Post(new() { ["YearText"] = "2027", ["EntryTypeList"] = "2", ["StartDateEdit"] = "2026-11-01", ["EndDateEdit"] = "2026-11-30", ["message"] = "简章内容" }, "$btnSave"));
+		b.Get("Admissions/EnrollmentSettingsPage.aspx");
+		b.Post(new() { ["YearText"] = "2028" }, "$btnSave");
+		Grades1Tests.Check("(select count(*) from zs_bszsbmsz1)=1 and exists (select * from zs_bszsbmsz1 where zsnd='2028' and rxjj='2' and wbksrq='2026-11-01' and zsjz like N'简章内容%')");
+	}
+
+	[Fact]
+	public void ExamSubjectsAreAddedEditedAndDeleted()
+	{
+		var b = Admin();
+		Assert.Contains("Admissions/bsbmkskmwh.aspx", b.Get("leftmenu.aspx?ma=10"));
+		b.Get("Admissions/bsbmkskmwh.aspx");
+		b.Post(new() { ["txtkmdm"] = "AK1", ["txtkm"] = "招生数学" }, Cmd(b, "", "cmdAdd"));
+		Assert.Contains("代码不可重复", b.Post(new() { ["txtkmdm"] = "AK1", ["txtkm"] = "又一科" }, Cmd(b, "", "cmdAdd")));
+		b.Post(new(), Cmd(b, ">AK1<", "cmdEdit"));
+		b.Post(new() { ["txtkm1"] = "招生高数" }, Cmd(b, "", "cmdUpdate"));
+		Grades1Tests.Check("exists (select * from zs_kskm where kmdm='AK1' and kmmc=N'招生高数')");
+		b.Post(new(), Cmd(b, ">AK1<", "LinkButton1"));
+		Grades1Tests.Check("not exists (select * from zs_kskm where kmdm='AK1')");
+	}
+
+	[Fact]
+	public void ResearchDirectionsOfADoctoralMajorAreMaintained()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('AR1', N'方向学院')
+			insert into py_zy (zydm, mc) values ('AR101', N'方向专业')
+			insert into py_xs_zy (xslb, xsbh, zydm, sfbszy) values ('1', 'AR1', 'AR101', '1')
+			insert into xk_dsxx (dsbh, dsxm, yxsh, dslbm) values ('ARD1', N'方向博导', 'AR1', '1')");
+		var b = Admin();
+		Assert.Contains("Admissions/ResearchDirectionPage.aspx", b.Get("leftmenu.aspx?ma=10"));
+		b.Get("Admissions/ResearchDirectionPage.aspx");
+		b.Post(new() { ["DepartmentList"] = "AR1" }, "$DepartmentList");
+		b.Post(new() { ["MajorList"] = "AR101" }, "$MajorList");
+		b.Post(new() { ["txtdm"] = "01", ["txtmc"] = "方向一", ["drpds"] = "ARD1" }, Cmd(b, "", "cmdAdd"));
+		Assert.Contains("方向博导", b.Html);
+		Assert.Contains("此研究方向码已存在", b.Post(new() { ["txtdm"] = "01", ["txtmc"] = "方向二" }, Cmd(b, "", "cmdAdd")));
+		b.Post(new(), Cmd(b, "方向一", "cmdEdit"));
+		b.Post(new() { ["txtmc1"] = "方向一改" }, Cmd(b, "", "cmdUpdate"));
+		Grades1Tests.Check("exists (select * from py_yjfx where yjfxm='01' and yjfx=N'方向一改' and zydm='AR101' and xsbh='AR1' and dsbh='ARD1')");
+		b.Post(new(), Cmd(b, "方向一改", "LinkButton1"));
+		Grades1Tests.Check("not exists (select * from py_yjfx where xsbh='AR1')");
+	}
+
+	[Fact]
+	public void ExamSubjectsAreSetForEachResearchDirection()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('AM1', N'科目学院')
+			insert into py_zy (zydm, mc) values ('AM101', N'科目专业')
+			insert into py_xs_zy (xslb, xsbh, zydm, sfbszy) values ('1', 'AM1', 'AM101', '1')
+			insert into py_yjfx (yjfxm, yjfx, zydm, xsbh) values ('01', N'科目方向', 'AM101', 'AM1')
+			insert into zs_kskm (kmdm, kmmc) values ('1M1', N'科目英语'), ('2M1', N'科目高数'), ('3M1', N'科目有机')");
+		var b = Admin();
+		Assert.Contains("Admissions/ExamSubjectMappingPage.aspx", b.Get("leftmenu.aspx?ma=10"));
+		b.Get("Admissions/ExamSubjectMappingPage.aspx");
+		b.Post(new() { ["DepartmentDropDown"] = "AM1" }, "$DepartmentDropDown");
+		Assert.Contains("科目方向", b.Post(new() { ["MajorDropDown"] = "AM101" }, "$MajorDropDown"));
+		Assert.Contains("保存成功", b.Post(new() { ["drpwgy"] = "1M1", ["drpywk1"] = "2M1", ["drpywk2"] = "3M1" }, "$cmdSave"));
+		b.Post(new() { ["drpywk3"] = "3M1" }, "$cmdSave");
+		Grades1Tests.Check("(select count(*) from zs_yjfx_kskm where xsbh='AM1')=1 and exists (select * from zs_yjfx_kskm where xsbh='AM1' and zydm='AM101' and yjfxm='01' and km1='1M1' and km2='2M1' and km3='3M1' and km4='3M1')");
+	}
+
+	[Fact]
+	public void DoctoralApplicationsAreListedShownExportedAndDeleted()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('AB1', N'报名学院'), ('AB2', N'别的学院')
+			delete from zs_bszsbmsz1 insert into zs_bszsbmsz1 (zsnd, dwmc) values ('2027', N'示范大学')
+			insert into zs_bswbxxb (userid, sqrq, xm, xbm, zjhm, csrq, bkyxsm, bkbdxm, xxgzjl, xsxwny) values
+			(9001, '2026-11-05', N'报名甲', '1', '110101199002030011', '1990-02-03', 'AB1', N'王博导', N'2010.09-2014.07#示范大学#学生#2014.09-2017.07#示范大学#硕士生', '201407'),
+			(9002, '2026-11-06', N'报名乙', '2', '110101199102030022', '1991-02-03', 'AB2', N'李博导', null, null)");
+		var b = Admin();
+		Assert.Contains("Admissions/DoctoralApplicationList.aspx", b.Get("leftmenu.aspx?ma=10"));
+		b.Get("Admissions/DoctoralApplicationList.aspx");
+		b.Post(new() { ["drpCollege"] = "AB1" }, "$drpCollege");
+		var html = b.Post(new(), "cmdQuery.x");
+		Assert.Contains("bsbmxxview.aspx?id=9001", html);
+		Assert.DoesNotContain("报名乙", html);
+		var form = Text(new Browser().Get("Admissions/bsbmxxview.aspx?id=9001"));
+		Assert.Contains("2027年报考示范大学博士学位研究生登记表", form);
+		Assert.Contains("获学士学位年月 2014年07月", form);
+		Assert.Contains("2014.09-2017.07 示范大学 硕士生", form);
+		Assert.Contains("window.open('/out/2027博士报名.DBF')", b.Post(new(), "$lnkToExcel"));
+		Assert.True(File.Exists(Path.Combine(Repo(), "src/out/2027博士报名.dbf")));
+		b.Get("Admissions/DoctoralApplicationList.aspx");
+		b.Post(new(), Cmd(b, "报名乙", "LinkButton1"));
+		Grades1Tests.Check("not exists (select * from zs_bswbxxb where userid=9002) and exists (select * from zs_bswbxxb where userid=9001)");
+	}
+
+	[Fact]
+	public void QualificationFormsAreUploadedListedAndDeleted()
+	{
+		var b = Admin();
+		Assert.Contains("Admissions/sczgscbInfo.aspx", b.Get("leftmenu.aspx?ma=10"));
+		b.Get("Admissions/sczgscbInfo.aspx");
+		b.Post(new(), "$btnAdd");
+		var name = "审查表" + Guid.NewGuid().ToString("N")[..6];
+		var file = "form" + name[3..] + ".doc";
+		var html = Grades1Tests.Upload(b, new() { ["__EVENTTARGET"] = "cmdAdd", ["txtMC"] = name, ["txtBZ"] = "备注" }, "myFile", file, System.Text.Encoding.ASCII.GetBytes("form"), "x");
+		Assert.Contains("href=\"uploadfiles/" + file + "\"", html);
+		Assert.Equal("form", new Browser().Get("Admissions/uploadfiles/" + file));
+		Grades1Tests.Check($"exists (select * from ZS_SCBG where MC=N'{name}' and LX='2' and LJ='{file}' and BZ=N'备注')");
+		b.Post(new(), Cmd(b, name, "LinkButton1"));
+		Grades1Tests.Check($"not exists (select * from ZS_SCBG where MC=N'{name}')");
+	}
+
+	[Fact]
+	public void SurveyCategoriesAreAddedEditedAndDeleted()
+	{
+		var b = Admin();
+		Assert.Contains("dcpg/dclblist.aspx", b.Get("leftmenu.aspx?ma=19"));
+		b.Get("dcpg/dclblist.aspx");
+		Assert.Contains("类别名称不可为空", b.Post(new(), Cmd(b, "", "cmdNew")));
+		b.Post(new() { ["txtlbmc"] = "类别甲" }, Cmd(b, "", "cmdNew"));
+		b.Post(new(), Cmd(b, "类别甲", "cmdEdit"));
+		b.Post(new() { ["txtlbmc1"] = "类别乙" }, Cmd(b, "", "cmdUpdate"));
+		Grades1Tests.Check("exists (select * from dclb where dclbmc=N'类别乙') and not exists (select * from dclb where dclbmc=N'类别甲')");
+		b.Post(new(), Cmd(b, "类别乙", "LinkButton1"));
+		Grades1Tests.Check("not exists (select * from dclb where dclbmc=N'类别乙')");
+	}
+
+	[Fact]
+	public void ASurveyIsBuiltAnsweredAndCounted()
+	{
+		Site.Sql("insert into dclb (dclbmc) values (N'满意度') insert into sys_user (userid, username, passwd, ssyx, role, status) values ('880001', N'调查人', 'pw1', '', '', '0')");
+		var b = Admin();
+		Assert.Contains("dcpg/dcpglist.aspx", b.Get("leftmenu.aspx?ma=19"));
+		b.Get("dcpg/dcpglist.aspx");
+		b.Post(new(), "$cmdAdd");
+		var lb = System.Text.RegularExpressions.Regex.Match(b.Html, @"<option value=""(\d+)"">满意度</option>").Groups[1].Value;
+		var title = "调查" + Guid.NewGuid().ToString("N")[..6];
+		var today = DateTime.Today.ToString("yyyy-MM-dd");
+		Assert.Contains("课程满意吗", b.Post(new() { ["txtdcmc"] = title, ["txtdclbid"] = lb, ["txtdckssj"] = today, ["txtdctmnr"] = "课程满意吗", ["txtdctmda1"] = "满意", ["txtdctmda2"] = "一般", ["txtdctmda3"] = "不满意", ["txtdctmda4"] = "不了解", ["txtdczdy"] = "on" }, "btnSaveTm"));
+		b.Post(new() { ["txtdcdasm"] = "2" }, "$txtdcdasm");
+		Assert.DoesNotContain("txtdctmda3", b.Html);
+		b.Post(new() { ["txtdctmnr"] = "还会再选吗", ["txttmlx"] = "2", ["txtdctmda1"] = "会", ["txtdctmda2"] = "不会" }, "btnSaveTm");
+		b.Post(new(), "$cmdAdd");
+		Grades1Tests.Check($"exists (select * from dcmain where dcmc=N'{title}' and dcfs='2' and dcjlrenid='admin' and dcfw=1) and (select count(*) from dcdetail a join dcmain b on a.dcid=b.dcid where b.dcmc=N'{title}')=2");
+		var id = System.Text.RegularExpressions.Regex.Match(b.Html, @"dcpgedit\.aspx\?id=(\d+)"">" + title).Groups[1].Value;
+
+
+		var u = new Browser();
+		u.Login("880001", "pw1");
+		Assert.Contains($"joindcpg(&#39;{id}&#39;)", u.Get("dcpg/joindcpg.aspx"));
+		u.Get("dcpg/dcindex.aspx?dcid=" + id);
+		Assert.Contains("第2题还没有答", u.Post(new() { ["dltm$ctl00$radlda"] = "b" }, "btnSumbit"));
+		var html = Text(u.Post(new() { ["dltm$ctl00$radlda"] = "b", ["dltm$ctl00$txtda1"] = "还行", ["dltm$ctl01$chklda$0"] = "on", ["dltm$ctl01$chklda$1"] = "on" }, "btnSumbit"));
+		Assert.EndsWith("SurveyDetail.aspx?dcid=" + id, u.Url.ToString());
+		Assert.Contains("一般: 1 票 100%", html);
+		Assert.Contains("满意: 0 票 0%", html);
+		Assert.Contains("还行", html);
+		Assert.DoesNotContain($"joindcpg(&#39;{id}&#39;)", u.Get("dcpg/joindcpg.aspx"));
+
+		b.Get("dcpg/SurveyAnalysis.aspx");
+		Assert.Contains("SurveyDetail.aspx?dcid=" + id, b.Post(new() { ["ddlSurveyCategory"] = lb }, "$ddlSurveyCategory"));
+		b.Get("dcpg/dcpglist.aspx");
+		b.Post(new(), Cmd(b, title, "linkDel"));
+		Grades1Tests.Check($"not exists (select * from dcmain where dcid={id}) and not exists (select * from dcdetail where dcid={id}) and not exists (select * from dcmaster where dcid={id})");
+	}
+
+	[Fact]
+	public void CourseEvaluationsAreMadeForEachChosenCourse()
+	{
+		Site.Sql("insert into dclb (dclbmc) values (N'评教类') insert into dm_dclx (dclxm, dclx) values ('P', N'理论课') insert into py_kc (kcbh, kcmc, kcxf) values ('PJ1', N'评教课一', 2), ('PJ2', N'评教课二', 2)");
+		var b = Admin();
+		Assert.Contains("dcpg/dcpglist1.aspx", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("dcpg/dcpglist1.aspx");
+		b.Post(new(), "$cmdAdd");
+		var lb = System.Text.RegularExpressions.Regex.Match(b.Html, @"<option value=""(\d+)"">评教类</option>").Groups[1].Value;
+		Assert.Contains("讲得好吗", b.Post(new() { ["SurveyTitleBox"] = "期末评教", ["SurveyKindList"] = "P", ["CategoryList"] = lb, ["txtempid1"] = "PJ1,PJ2", ["StartTimeBox"] = "2026-12-01", ["QuestionContentBox"] = "讲得好吗", ["OptionBox1"] = "好", ["OptionBox2"] = "中", ["OptionBox3"] = "差", ["OptionBox4"] = "未听" }, "btnSaveTm"));
+		b.Post(new(), "$cmdAdd");
+		Grades1Tests.Check("(select count(*) from dcmain a join dcdetail b on a.dcid=b.dcid where a.dcfs='3' and a.dcmc1=N'期末评教' and a.dclx='P' and a.dcmc in ('PJ1','PJ2') and b.dctmnr=N'讲得好吗')=2");
+		Assert.Contains("评教课二", b.Html);
+		var sel = System.Text.RegularExpressions.Regex.Match(b.Html, @"name=""([^""]*chkSel)""").Groups[1].Value;
+		b.Post(new() { [sel] = "on", ["kssj1"] = "2026-12-10", ["jssj1"] = "2027-01-10" }, "Button1");
+		Grades1Tests.Check("(select count(*) from dcmain where dcfs='3' and dckssj='2026-12-10' and dcjssj='2027-01-10')=1");
+		b.Get("dcpg/SurveyAnalysis.aspx");
+		Assert.Contains("评教课一", b.Post(new() { ["ddlSurveyCategory"] = lb, ["ddlSurveyType"] = "P" }, "$ddlSurveyType"));
+		b.Get("dcpg/dcpglist1.aspx");
+		b.Post(new(), "$cmdRefresh");
+		Grades1Tests.Check("not exists (select * from dcmain where dcfs='3') and not exists (select * from dcdetail a where not exists (select * from dcmain b where b.dcid=a.dcid))");
+	}
+
+	[Fact]
+	public void ADoctoralApplicationIsEditedFromTheList()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('AE1', N'编辑学院')
+			insert into xk_xwzydm (jwzydm, jwzymc) values ('AE0101', N'编辑数学')
+			insert into py_zy (zydm, mc, jwzydm, sfbszy) values ('AE0101', N'编辑数学', 'AE0101', '1')
+			insert into py_xs_zy (xslb, xsbh, zydm, sfbszy) values ('1', 'AE1', 'AE0101', '1')
+			insert into xk_dsxx (dsbh, dsxm, yxsh, dslbm) values ('AED1', N'编辑博导', 'AE1', '1')
+			insert into py_yjfx (yjfxm, yjfx, zydm, dsbh, xsbh) values ('01', N'编辑方向', 'AE0101', 'AED1', 'AE1')
+			insert into zs_bswbxxb (userid, xm, xbm, zjhm, csrq, bkyxsm, bkzydm, bkbdbh, bkyjfxm, ssxwny, ksfsm, bklbm) values (9101, N'编辑甲', '1', '110101199002030033', '1990-02-03', 'AE1', 'AE0101', 'AED1', '01', '201407', '21', '12')");
+		var b = Admin();
+		b.Get("Admissions/DoctoralApplicationList.aspx");
+		Assert.Contains("bsbmxxedit.aspx?id=9101", b.Html);
+		var html = b.Get("Admissions/bsbmxxedit.aspx?id=9101");
+		Assert.Contains("value=\"编辑甲\"", html);
+		Assert.Contains("<option selected=\"selected\" value=\"AED1\">编辑博导</option>", html);
+		b.Post(new() { ["txtxm"] = "编辑乙", ["txtlxsj"] = "13900000000", ["txtbklbm"] = "11" }, "Button1");
+		Assert.EndsWith("Admissions/DoctoralApplicationList.aspx", b.Url.ToString());
+		Grades1Tests.Check("exists (select * from zs_bswbxxb where userid=9101 and xm=N'编辑乙' and yddh='13900000000' and bklbm='11' and bkzymc=N'编辑数学' and bkbdxm=N'编辑博导' and csrq='1990-02-03' and ssxwny='201407')");
 	}
 
 	static string Repo()
