@@ -40,3 +40,12 @@ GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('18de', N'博导申请专家组表决票', 'DeclarationPages/zjzbjpPint.aspx', '2', '18', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '18de')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('18df', N'博导申请外审名单', 'DeclarationPages/bssqwsmdPrint.aspx', '2', '18', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '18df')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('18dg', N'博导外审汇款清单', 'DeclarationPages/WorkUnitRefundPage.aspx', '2', '18', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '18dg')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('18dh', N'导师基本信息录入', 'DeclarationPages/SupervisorInfoPage.aspx', '2', '18', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '18dh')
+GO

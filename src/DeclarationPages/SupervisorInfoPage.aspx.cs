@@ -202,8 +202,8 @@ namespace Gmis.DeclarationPages
 					}
 					RemarksBox.Text=lgsd.BZ;
 					ContentEditor.Text=lgsd.dsjl;
-					if (System.IO.File.Exists(Server.MapPath("../../dsphoto/" + lgsd.DSBH + ".jpg"))==true)					
-						imgPhoto.ImageUrl="../../dsphoto/" + lgsd.DSBH + ".jpg";
+					if (System.IO.File.Exists(Server.MapPath("../dsphoto/" + lgsd.DSBH + ".jpg"))==true)					
+						imgPhoto.ImageUrl="../dsphoto/" + lgsd.DSBH + ".jpg";
 				}
 				else
 				{
@@ -383,7 +383,7 @@ namespace Gmis.DeclarationPages
 					if (action=="exit")
 						Response.Redirect(UrlBase + "/" + ts.IsNull(Request.QueryString["returnUrl"],"").ToString(),true);
 					else
-						Response.Redirect("ssdsjbxx.aspx?id=" + SupervisorIdBox.Text);
+						Response.Redirect("SupervisorInfoPage.aspx?id=" + SupervisorIdBox.Text);
 				}
 			}
 			catch(Exception ex)
@@ -408,7 +408,7 @@ namespace Gmis.DeclarationPages
 			{
 				try
 				{
-					string photoDir = System.IO.Path.GetFullPath(Server.MapPath("../../dsphoto/")).TrimEnd(System.IO.Path.DirectorySeparatorChar, System.IO.Path.AltDirectorySeparatorChar) + System.IO.Path.DirectorySeparatorChar;
+					string photoDir = System.IO.Path.GetFullPath(Server.MapPath("../dsphoto/")).TrimEnd(System.IO.Path.DirectorySeparatorChar, System.IO.Path.AltDirectorySeparatorChar) + System.IO.Path.DirectorySeparatorChar;
 					string photoPath = System.IO.Path.GetFullPath(System.IO.Path.Combine(photoDir, SupervisorIdBox.Text.Trim() + ".jpg"));
 					if (!photoPath.StartsWith(photoDir, StringComparison.OrdinalIgnoreCase))
 					{
@@ -416,7 +416,7 @@ namespace Gmis.DeclarationPages
 						return;
 					}
 					this.file1.PostedFile.SaveAs(photoPath);
-					imgPhoto.ImageUrl="../../dsphoto/" + SupervisorIdBox.Text + ".jpg";
+					imgPhoto.ImageUrl="../dsphoto/" + SupervisorIdBox.Text + ".jpg";
 				}
 				catch
 				{

@@ -136,7 +136,7 @@ namespace Gmis.DeclarationPages
 			// before the popup opens it.
 			Session["bdwshkqdPrint"]=GetTable();
 			Session["bdwshkqd_nd"]=this.YearDropDown.SelectedValue;
-			Page.RegisterStartupScript("1","<script language=javascript>window.open('bdwshkqd1.aspx','','height=10;width=10;');</script>");
+			Page.RegisterStartupScript("1","<script language=javascript>window.open('RefundPrintPage.aspx','','height=10;width=10;');</script>");
 		}
 		private void YearDropDown_SelectedIndexChanged(object sender, System.EventArgs e)
 		{

@@ -285,4 +285,58 @@ public class DeclarationTests
 		Assert.Contains($"window.open('{print}.aspx')", b.Html);
 		Assert.Contains($"<td>1</td><td>DDW{year}</td><td>D审核专业</td><td>6</td>", b.Get($"DeclarationPages/{print}.aspx"));
 	}
+
+	// applicants sent out for review in 1994, to the units DWU1 and DWU2
+	static void Reviewed()
+	{
+		Site.Sql("delete from xk_bsdssqb_jbxx where userid = 'DU1'");
+		Applicant("DU1", "1994", "1");
+		Site.Sql(@"if not exists (select * from xk_wsdwjbxx where dwdm = 'DWU1')
+			begin insert into xk_wsdwjbxx (dwdm, dwmc, psfbz, glfbz, dwbz, yzbm, skrxm, skrdz) values ('DWU1', N'D大学甲', 200, 50, '1', '100000', N'D收款人', N'D地址'), ('DWU2', N'D大学乙', 100, 0, '1', '200000', N'D收乙', N'D址乙')
+			insert into xw_bsdswsjlb (sqnd, sqid, wsdwdm) values ('1994', 'DU1', 'DWU1'), ('1994', 'DU1', 'DWU2') end");	// once for the tests that use them
+	}
+
+	[Fact]
+	public void ReviewListShowsEachApplicantsUnitsAndPrints()
+	{
+		Reviewed();
+		var b = Admin();
+		Assert.Contains("<a href=\"DeclarationPages/bssqwsmdPrint.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=18"));
+		b.Get("DeclarationPages/bssqwsmdPrint.aspx");
+		b.Post(new() { ["drpnd"] = "1994" }, "cmdQuery.x");
+		const string row = "<td>1</td><td>DU1</td><td>DDU1</td><td>D审核专业</td><td><span id=\"dgData_ctl0{0}_lblwsdw1\">D大学甲</span></td><td><span id=\"dgData_ctl0{0}_lblwsdw2\">D大学乙</span></td>";
+		Assert.Contains(string.Format(row, 2), b.Html);
+		b.Post(new(), "$cmdRefresh");
+		Assert.Contains("window.open('bssqwsmdPrint1.aspx')", b.Html);
+		Assert.Contains(string.Format(row, 1), b.Get("DeclarationPages/bssqwsmdPrint1.aspx"));
+	}
+
+	[Fact]
+	public void RefundListSumsEachUnitsFeesAndPrints()
+	{
+		Reviewed();
+		var b = Admin();
+		b.Get("DeclarationPages/WorkUnitRefundPage.aspx");
+		b.Post(new() { ["YearDropDown"] = "1994" }, "$YearDropDown");
+		Assert.Contains("<td>DWU1</td><td>D大学甲</td><td>250</td><td>100000</td><td>D收款人</td><td>D地址</td><td>2.50</td>", b.Html);
+		Assert.Contains("<td>DWU2</td><td>D大学乙</td><td>100</td><td>200000</td><td>D收乙</td><td>D址乙</td><td>2", b.Html);
+		b.Post(new(), "$Linkbutton2");
+		Assert.Contains("window.open('RefundPrintPage.aspx'", b.Html);
+		b.Get("DeclarationPages/RefundPrintPage.aspx");
+		Assert.Contains("cWeb.SetCellString(3,1,0,'1994年博导外审汇款清单'); ", b.Html);
+		Assert.Contains("cWeb.SetCellString(6,4,0,'2.50'); ", b.Html);
+	}
+
+	[Fact]
+	public void SupervisorInfoAddsThenEditsASupervisor()
+	{
+		var b = Admin();
+		Assert.Contains("<a href=\"DeclarationPages/SupervisorInfoPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=18"));
+		b.Get("DeclarationPages/SupervisorInfoPage.aspx");
+		b.Post(new() { ["SupervisorIdBox"] = "DSI1", ["SupervisorNameBox"] = "D导师", ["IdCardBox"] = "123", ["message"] = "D简历" }, "Imagebutton1.x");
+		Assert.EndsWith("DeclarationPages/SupervisorInfoPage.aspx?id=DSI1", b.Url.ToString());
+		Assert.Contains("value=\"DSI1\" readonly=\"ReadOnly\"", b.Html);
+		b.Post(new() { ["SupervisorNameBox"] = "D导师改" }, "cmdSaveExi.x");
+		Grades1Tests.Check("exists (select * from xk_dsxx where dsbh = 'DSI1' and dsxm = N'D导师改' and sfz = '123' and dsjl = N'D简历' and sfcy = '0')");
+	}
 }
