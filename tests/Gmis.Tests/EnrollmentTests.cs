@@ -547,4 +547,194 @@ public class EnrollmentTests
 		}
 		finally { Site.Sql("delete from py_dsjfbz where yjxkdm = 'Y812' delete from xk_yjxk where xkdm = 'Y812' delete from py_zy where zydm = 'YQZ9'"); }
 	}
+
+	[Fact]
+	public void ApplicationFormPagesArePickedAndPrinted()
+	{
+		Site.Sql(@"insert into sys_user (userid, username, passwd, ssyx, role, status) values ('e9sq', N'E申请人', 'pw', '', '', '0')
+			insert into t_comm_useringroup (userid, groupcode) values ('e9sq', 'system')
+			insert into dm_lwxtly (lwxtlym, lwxtly) values ('E9', N'E9来源')
+			insert into xk_ssdssqb_jbxx (userid, xm, xbm, csrq, zyyjfx) values ('e9sq', N'E九硕', '1', '1970-02-03', N'E9方向')
+			insert into xk_ssdssqb_mqcdxm (userid, xmmc, xmly, kyjf) values ('e9sq', N'E9项目', 'E9', '30万')
+			insert into xk_bsdssqb_jbxx (userid, xm, xbm) values ('e9sq', N'E九博', '2')");
+		var b = new Browser();
+		b.Login("e9sq", "pw");
+		Assert.Contains("<a href=\"Enrollment/sdsqb_list.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=18"));
+		b.Get("Enrollment/sdsqb_list.aspx");
+		Assert.Contains("请选择打印的项目！", b.Post(new(), "$linkPrint"));
+		Assert.Contains("window.open('../xkjsb/sdsqb_print.aspx')", b.Post(new() { ["cksdsqbprint2"] = "on" }, "$linkPrint"));
+		try
+		{
+			Site.Sql("update syspara set xxdm='10058'");
+			b.Get("Enrollment/sdsqb_list.aspx");
+		}
+		finally { Site.Sql("update syspara set xxdm='10000'"); }
+		Assert.EndsWith("Enrollment/sdsqb_list_talraro.aspx", b.Url.ToString());
+		Assert.Contains("window.open('print_talraro.aspx')", b.Post(new() { ["cksdsqbprint2"] = "on", ["ckbdsqbprint2"] = "on" }, "$linkPrint"));
+		b.Get("Enrollment/print_talraro.aspx");
+		Assert.Contains("/celltemplate/talraro/ssdssqbd2.cll','');", b.Html);
+		Assert.Contains("cWeb.SetCellString(3,7,0,'E九硕'); ", b.Html);
+		Assert.Contains("cWeb.SetCellString(8,7,0,'1970-02-03'); ", b.Html);
+		Assert.Contains("'E9项目'", b.Html);
+		Assert.Contains("'E9来源'", b.Html);
+		Assert.Contains("cWeb.SetCellString(3,7,0,'E九博'); ", b.Html);
+		Assert.Contains("cWeb.SetCellString(5,7,0,'女'); ", b.Html);
+	}
+
+	[Fact]
+	public void VoteSummaryListsTheCommitteesUnapprovedApplicantsAndPrintsThem()
+	{
+		Site.Sql(@"insert into xk_xwh (xwhbh, xwhmc, qybz) values ('E9F1', N'E九分委会', '1') insert into xw_fwh_yx (fwhbh, yxsh) values ('E9F1', 'E9X')
+			insert into py_xs (xsbh, xsmc) values ('E9X', N'E九院')
+			insert into xk_ssdssqb_jbxx (userid, xm, sqxkzymc, dw, sqrq, pzzt, fwhbjty, fwhbjbty) values ('e9a', N'E九甲', N'E专业', 'E9X', '2093-03-01', null, 7, '1'), ('e9b', N'E九乙', N'E专业', 'E9X', '2093-03-02', '1', 8, '0')");
+		var b = Admin();
+		Assert.Contains("<a href=\"Enrollment/dssbhzbjpPrint.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=18"));
+		b.Get("Enrollment/dssbhzbjpPrint.aspx");
+		b.Post(new() { ["DegreeProgramDropDown"] = "E9F1", ["SupervisorTypeDropDown"] = "硕士", ["YearDropDown"] = "2093" }, "cmdQuery.x");
+		Assert.Contains("<td>e9a</td><td>E九甲</td><td>E专业</td><td>7</td><td>1</td>", b.Html);
+		Assert.DoesNotContain("E九乙", b.Html);	// 已批准
+		Assert.Contains("window.open('dssbhzbjpPrint1.aspx')", b.Post(new(), "$cmdRefresh"));
+		b.Get("Enrollment/dssbhzbjpPrint1.aspx");
+		Assert.Contains("2093年度硕导申请表决汇总表", b.Html);
+		Assert.Contains("<td>1</td><td>E九甲</td><td>E专业</td><td>7</td><td>1</td>", b.Html);
+	}
+
+	[Fact]
+	public void DoctoralApplicationFeesAreSavedAndTheirListPrinted()
+	{
+		Site.Sql(@"insert into xk_bsdssqb_jbxx (userid, xm, sqxkzymc, dw, sqrq, status) values ('e9c', N'E九丙', N'E博专业', 'E9Y', '2092-04-01', '1'), ('e9d', N'E九丁', N'E博专业', 'E9Y', '2092-04-01', '0')");
+		var b = Admin();
+		Assert.Contains("<a href=\"Enrollment/bdsqjflr.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=18"));
+		b.Get("Enrollment/bdsqjflr.aspx");
+		b.Post(new() { ["drpnd"] = "2092" }, "cmdQuery.x");
+		Assert.Contains("<td>1</td><td>e9c</td><td>E九丙</td>", b.Html);
+		Assert.DoesNotContain("E九丁", b.Html);	// 未提交
+		var je = Regex.Match(b.Html, "name=\"(dgData\\$ctl\\d+\\$txtje)\"").Groups[1].Value;
+		var zh = je.Replace("txtje", "txtzzzh");
+		Assert.Contains("请输入正确的数值金额数值!", b.Post(new() { [je] = "abc" }, "$LinkButton1"));
+		Assert.Contains("保存成功!", b.Post(new() { [je] = "300", [zh] = "E9账号" }, "$LinkButton1"));
+		b.Post(new(), "cmdQuery.x");
+		Assert.Contains("value=\"E9账号\"", b.Html);
+		Assert.Contains("window.open('bdsqjfmdprint.aspx')", b.Post(new(), "$cmdprint"));
+		b.Get("Enrollment/bdsqjfmdprint.aspx");
+		Assert.Contains("2092年博导申请交费名单", b.Html);
+		Assert.Contains("<td>1</td><td>e9c</td><td>E九丙</td><td>E博专业</td><td>E9账号</td><td>300", b.Html);
+	}
+
+	[Fact]
+	public void ReviewUnitsAreAssignedToADoctoralApplicant()
+	{
+		Site.Sql(@"insert into xk_bsdssqb_jbxx (userid, xm, sqxkzymc, sqrq, status) values ('e9f', N'E九戊', N'E博专业', '2091-05-01', '1')
+			insert into xk_wsdwjbxx (dwdm, dwmc, dwbz) values ('E9W1', N'E九外审甲', '1'), ('E9W2', N'E九外审乙', '1')");
+		var b = Admin();
+		Assert.Contains("<a href=\"Enrollment/ReportingUnitAssignmentPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=18"));
+		b.Get("Enrollment/ReportingUnitAssignmentPage.aspx");
+		b.Post(new() { ["drpnd"] = "2091" }, "cmdQuery.x");
+		Assert.Contains("<td>1</td><td>e9f</td><td>E九戊</td>", b.Html);
+		var d1 = Regex.Match(b.Html, "name=\"(dgData\\$ctl\\d+\\$drpssdw1)\"").Groups[1].Value;
+		Click(b, "lnkUpdate", new() { [d1] = "E9W1", [d1.Replace("drpssdw1", "drpssdw2")] = "E9W2" });
+		Assert.Contains("保存成功!", b.Html);
+		b.Post(new(), "cmdQuery.x");
+		Assert.Contains("<option selected=\"selected\" value=\"E9W1\">E九外审甲</option>", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"E9W2\">E九外审乙</option>", b.Html);
+	}
+
+	[Fact]
+	public void ReviewResultsAreEnteredForAssignedApplicants()
+	{
+		Site.Sql(@"insert into xk_bsdssqb_jbxx (userid, xm, sqxkzymc, sqrq, status) values ('e9g', N'E九己', N'E博专业', '2090-05-01', '1'), ('e9h', N'E九庚', N'E博专业', '2090-05-01', '1')
+			insert into xw_bsdswsjlb (sqnd, sqid, wsdwdm) values ('2090', 'e9g', 'E9W1')");
+		var b = Admin();
+		Assert.Contains("<a href=\"Enrollment/OnlineResultEntryPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=18"));
+		b.Get("Enrollment/OnlineResultEntryPage.aspx");
+		b.Post(new() { ["drpnd"] = "2090" }, "cmdQuery.x");
+		Assert.Contains("<td>1</td><td>e9g</td><td>E九己</td>", b.Html);
+		Assert.DoesNotContain("E九庚", b.Html);	// 未分配外审单位
+		var t1 = Regex.Match(b.Html, "name=\"(dgData\\$ctl\\d+\\$TextBox1)\"").Groups[1].Value;
+		Assert.Contains("保存成功!", b.Post(new() { [t1] = "5", [t1.Replace("TextBox1", "TextBox2")] = "1", [t1.Replace("TextBox1", "TextBox3")] = "0" }, "$cmdRefresh"));
+		b.Post(new(), "cmdQuery.x");
+		Assert.Contains("value=\"5\"", b.Html);
+		Assert.Contains("value=\"1\"", b.Html);
+		Site.Sql("delete from xk_bsdssqb_jbxx where userid = 'e9g' and status = '2' and wsty = '5'");	// 已送审状态
+		b.Post(new(), "cmdQuery.x");
+		Assert.DoesNotContain("E九己", b.Html);
+	}
+
+	[Fact]
+	public void DeclaredSupervisorsAreListed()
+	{
+		Site.Sql("insert into xk_dsxxsb (dsbh, dsxm, xbm, dslbm) values ('E9S1', N'E九申报', '2', '0'), ('E9S2', N'E九申博', '1', '1')");
+		var b = Admin();
+		Assert.Contains("<a href=\"Enrollment/yjsdssbwh.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=18"));
+		b.Get("Enrollment/yjsdssbwh.aspx");
+		Assert.Contains("<td>E9S1</td><td>E九申报</td><td>女</td><td>&nbsp;</td><td>&nbsp;</td><td>硕导</td>", b.Html);
+		Assert.Contains("<td>E9S2</td><td>E九申博</td><td>男</td><td>&nbsp;</td><td>&nbsp;</td><td>博导</td>", b.Html);
+	}
+
+	[Fact]
+	public void SupervisorListShowsEachSupervisorWithItsMajor()
+	{
+		Site.Sql("insert into py_zy (zydm, mc, jwzydm) values ('E9Z1', N'E九专业', 'E9J1') insert into xk_dsxx (dsbh, dsxm, xbm, cszym) values ('E9L1', N'E九列表', '1', 'E9J1')");
+		var b = Admin();
+		Assert.Contains("<a href=\"Enrollment/dsxk.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=18"));
+		b.Get("Enrollment/dsxk.aspx");
+		Assert.Contains("研究生指导教师列表", b.Html);
+		Assert.Contains("<tr><td>E九专业</td><td>E9L1</td><td>E九列表</td><td>男</td>", b.Html);
+	}
+
+	[Fact]
+	public void SupervisorExportListsTheChosenFieldsAndWritesADbf()
+	{
+		Site.Sql(@"if not exists (select * from common_table_field where tableid = 'xk_dsxx' and fieldid = 'dsbh') insert into common_table_field (tableid, fieldid, fieldname, fieldsel, fieldtype) values ('xk_dsxx', 'dsbh', N'导师编号', '', '1')
+			if not exists (select * from common_table_field where tableid = 'xk_dsxx' and fieldid = 'dsxm') insert into common_table_field (tableid, fieldid, fieldname, fieldsel, fieldtype) values ('xk_dsxx', 'dsxm', N'姓名', '', '1')
+			insert into py_xs (xsbh, xsmc) values ('E9Y', N'E九导出院')
+			insert into xk_dsxx (dsbh, dsxm, yxsh, dslbm) values ('E9X1', N'E九导出甲', 'E9Y', '1'), ('E9X2', N'E九导出乙', 'E9Y', '2'), ('E9X3', N'E九他院', 'C1', '1')");
+		var b = Admin();
+		Assert.Contains("<a href=\"Enrollment/dsexp.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=18"));
+		b.Get("Enrollment/dsexp.aspx");
+		b.Post(new() { ["SearchYx1$drpyx"] = "E9Y", ["drpdslb"] = "1" }, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains(">E九导出甲</td>", b.Html);
+		Assert.DoesNotContain("E九导出乙", b.Html);
+		Assert.DoesNotContain("E九他院", b.Html);
+		Assert.Contains("window.open('/out/dsexp.dbf')", b.Post(new(), "$lnkToExcel"));
+	}
+
+	[Fact]
+	public void YearlyFundingStandardIsCheckedSavedAndShown()
+	{
+		Site.Sql("insert into xj (xh, xm, nj) values ('E9NJ', N'E九年级生', '2089')");
+		var b = Admin();
+		Assert.Contains("<a href=\"Enrollment/dsjf_talraro.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=18"));
+		b.Get("Enrollment/dsjf_talraro.aspx");
+		Assert.Contains("请选择年度!", b.Post(new(), "$Linkbutton6"));
+		var f = new Dictionary<string, string> { ["drpnd"] = "2089", ["ssyjf"] = "", ["ssejf"] = "1200", ["bsyjf"] = "3000", ["bsejf"] = "2500", ["bssjf"] = "2000", ["ssysm"] = "E9说明" };
+		Assert.Contains("一年级硕士经费不可为空!", b.Post(f, "$Linkbutton6"));
+		f["ssyjf"] = "1500";
+		Assert.Contains("保存成功！", b.Post(f, "$Linkbutton6"));
+		b.Get("Enrollment/dsjf_talraro.aspx");
+		b.Post(new() { ["drpnd"] = "2089" }, "cmdQuery.x");
+		Assert.Contains("value=\"1500.00\"", b.Html);
+		Assert.Contains("value=\"E9说明\"", b.Html);
+	}
+
+	[Fact]
+	public void SupervisorSearchListsADepartmentAndCountsItBySex()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('E9V', N'E九统计院')
+			insert into xk_dsxx (dsbh, dsxm, xbm, yxsh, sfzg) values ('E9T1', N'E九统甲', '1', 'E9V', '1'), ('E9T2', N'E九统乙', '2', 'E9V', '0'), ('E9T3', N'E九统丙', '1', 'E9V', '1')");
+		var b = Admin();
+		Assert.Contains("<a href=\"Enrollment/dssearch.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=18"));
+		b.Get("Enrollment/dssearch.aspx");
+		b.Post(new() { ["SearchYx1$drpyx"] = "E9V" }, "cmdQuery.x");
+		Assert.Contains("导师信息共：(3条)", b.Html);
+		Assert.Contains("<td>E9T2</td><td><a href = ./ssdsjbxx/ssdsjbxx.aspx?returnUrl=../yjsdsxxwh.aspx&id=E9T2&Action=view target=_blank >E九统乙</a></td><td>女</td><td>E九统计院</td>", b.Html);
+		b.Post(new(), "$SummaryTabLink");
+		b.Post(new() { ["drpSum"] = "xb" }, "cmdQuery.x");
+		Assert.Contains("<td>男</td><td>女</td>", b.Html);
+		Assert.Contains("<td>2</td><td>1</td>", b.Html);
+		Assert.Contains("<td>66.67%</td><td>33.33%</td>", b.Html);
+		b.Post(new(), "$ListTabLink");
+		Assert.Contains("E九统甲", b.Html);
+	}
 }
