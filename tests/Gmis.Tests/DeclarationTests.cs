@@ -339,4 +339,20 @@ public class DeclarationTests
 		b.Post(new() { ["SupervisorNameBox"] = "D导师改" }, "cmdSaveExi.x");
 		Grades1Tests.Check("exists (select * from xk_dsxx where dsbh = 'DSI1' and dsxm = N'D导师改' and sfz = '123' and dsjl = N'D简历' and sfcy = '0')");
 	}
+
+	// bdsqwsmd_dwprint prints the master's transcripts that the transcript page put into the session
+	[Fact]
+	public void TranscriptPrintWritesTheChosenStudents()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj (xh, xm, xb, yxsh, zydm, nj, xsfl, status, rxrq) values ('DT01', N'D成绩', N'男', 'C1', 'C101', '2091', '10', '1', '2024-09-01')
+			insert into py_cj (xh, termcode, kcbh, cj, kcxf, xwk) values ('DT01', '1', 'DTK1', 80, 3, '1')");
+		var b = Admin();
+		b.Get("Grades/TranscriptPrintPage.aspx");
+		b.Post(new() { ["StudentTypeDropDown"] = "10", ["GradeDropDown"] = "2091" }, "cmdQuery.x");
+		b.Post(new() { ["dgData$ctl02$chkSel"] = "on", ["ReportTypeDropDown"] = "在校" }, "$linkPrint");
+		b.Get("DeclarationPages/bdsqwsmd_dwprint.aspx");
+		Assert.Contains("cWeb.SetCellString(2,3,0,'学号：DT01    姓名：D成绩'); ", b.Html);
+		Assert.Contains("cWeb.SetCellString(2,2,0,'硕士研究生成绩单（存档）'); ", b.Html);
+	}
 }
