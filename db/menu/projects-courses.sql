@@ -47,3 +47,15 @@ GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('12pg', N'硕士生指导教师申请表', 'ProjectApplication/SummaryPrint/SupervisorApplicationPage.aspx', '2', '12', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '12pg')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('12ph', N'硕导申请分委员会表决', 'ProjectApplication/SummaryPrint/CommitteeReviewPage.aspx', '2', '12', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '12ph')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('12pi', N'硕导申请学位会审查', 'ProjectApplication/SummaryPrint/ssdssqbxwhsc.aspx', '2', '12', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '12pi')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('12pj', N'硕导申请学位委员会表决', 'ProjectApplication/SummaryPrint/ssdssqbyjsysh.aspx', '2', '12', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '12pj')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('12pk', N'硕导申请批准', 'ProjectApplication/SummaryPrint/ssdssqbsh.aspx', '2', '12', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '12pk')
+GO

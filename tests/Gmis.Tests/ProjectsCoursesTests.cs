@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>projects-courses: 学位点类别代码维护(DegreeCodePage), 学科类别代码维护(DisciplineCodePage), 学位点基本信息(DegreePointInfoPage, xwdjbxx_edit), 重点学科信息录入(zdxkjbxx_edit), 重点学科信息查询(zdxkjbxxSearch), 重点学科经费(zdxkjbxx_xkjf, zdxkjbxx_xkjf_edit, zdxkjbxx_xkjf_view), 年度计划与总结(zdxkjbxx_ndjhzjwh, zdxkjbxx_ndjhzjwhdbd, CourseYearPlanListPage), 学科队伍(zdxkjbxx_xkddqk, _edit, _view), 学科项目(zdxkjbxx_xkxm, _edit, _view), 队伍/项目/经费导入(zdxkjbxx_xkddqkxxdr, zdxkjbxx_xkxmxxdr, zdxkjbxx_xkjfdr), 学位点学术团队(xwdjbxx_xstdqk), 重点学科维护(CourseSelectionPage), 验证码图片(checkimage); 硕士生指导教师申请(SummaryPrint/ssdssqblist, SupervisorApplicationPage with its tab bar ssdssqbTab and the tabs PersonalSummaryPage, WorkExperiencePage, PublicationsPage, PublicationsPage2, AwardsPage, ResultRecordPage, ProjectRecordPage, TeachingCoursePage, CurrentMembersPage).</summary>
+/// <summary>projects-courses: 学位点类别代码维护(DegreeCodePage), 学科类别代码维护(DisciplineCodePage), 学位点基本信息(DegreePointInfoPage, xwdjbxx_edit), 重点学科信息录入(zdxkjbxx_edit), 重点学科信息查询(zdxkjbxxSearch), 重点学科经费(zdxkjbxx_xkjf, zdxkjbxx_xkjf_edit, zdxkjbxx_xkjf_view), 年度计划与总结(zdxkjbxx_ndjhzjwh, zdxkjbxx_ndjhzjwhdbd, CourseYearPlanListPage), 学科队伍(zdxkjbxx_xkddqk, _edit, _view), 学科项目(zdxkjbxx_xkxm, _edit, _view), 队伍/项目/经费导入(zdxkjbxx_xkddqkxxdr, zdxkjbxx_xkxmxxdr, zdxkjbxx_xkjfdr), 学位点学术团队(xwdjbxx_xstdqk), 重点学科维护(CourseSelectionPage), 验证码图片(checkimage); 硕士生指导教师申请(SummaryPrint/ssdssqblist, SupervisorApplicationPage with its tab bar ssdssqbTab and the tabs PersonalSummaryPage, WorkExperiencePage, PublicationsPage, PublicationsPage2, AwardsPage, ResultRecordPage, ProjectRecordPage, TeachingCoursePage, CurrentMembersPage), its review: 分委员会表决(CommitteeReviewPage), 学位会审查(ssdssqbxwhsc), 学位委员会表决(ssdssqbyjsysh), 批准(ssdssqbsh, ssdssqbshedit).</summary>
 [Collection("site")]
 public class ProjectsCoursesTests
 {
@@ -294,5 +294,66 @@ public class ProjectsCoursesTests
 		Assert.Contains(">" + shown + "<", b.Html);
 		Click(b, "LinkButton1");
 		Assert.DoesNotContain(shown, b.Html);
+	}
+
+	// the name of the input id in the grid row that shows rowText
+	static string RowInput(Browser b, string rowText, string id) =>
+		Regex.Match(b.Html, Regex.Escape(rowText) + ".*?name=\"([^\"]*\\$" + id + ")\"", RegexOptions.Singleline).Groups[1].Value;
+
+	[Fact]
+	public void SupervisorApplicationsAreVotedReviewedAndApproved()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('PCB', N'审核学院') insert into xk_xwh (xwhbh, xwhmc, zrs, qybz) values ('PW01', N'审核分委会', 9, '1') insert into xw_fwh_yx (fwhbh, yxsh) values ('PW01', 'PCB')
+			insert into xk_ssdssqb_jbxx (userid, xm, xbm, dw, sqxkzymc, sqrq, status) values ('SH01', N'审核甲', '1', 'PCB', N'审核专业', '2031-04-05', '0')
+			insert into xk_ssdssqb_jbxx (userid, xm, xbm, dw, sqxkzymc, sqrq, status) values ('SH02', N'审核乙', '1', 'PCB', N'审核专业', '2031-04-05', '0')
+			insert into xk_ssdssqb_zjkc (userid, kcmc) values ('SH01', N'审核课程')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		var menu = b.Get("leftmenu.aspx?ma=12");
+		foreach (var p in new[] { "CommitteeReviewPage", "ssdssqbxwhsc", "ssdssqbyjsysh", "ssdssqbsh" })
+			Assert.Contains($"<a href=\"ProjectApplication/SummaryPrint/{p}.aspx\" target=\"main\">", menu);
+		// 分委员会表决: 票数多于总人数不存; 同意超过 2/3 的进学位会
+		b.Get("ProjectApplication/SummaryPrint/CommitteeReviewPage.aspx");
+		b.Post(new() { ["drpxwhdm"] = "PW01" }, "$drpxwhdm");
+		Assert.Contains("value=\"9\"", b.Html);
+		Assert.Contains("alert('审核甲表决票数与分委会人数不符,请确定后保存!')", b.Post(new() { [RowInput(b, ">审核甲<", "TextBox1")] = "7", [RowInput(b, ">审核甲<", "TextBox2")] = "2", [RowInput(b, ">审核甲<", "TextBox3")] = "1" }, "$cmdRefresh"));
+		b.Get("ProjectApplication/SummaryPrint/CommitteeReviewPage.aspx");
+		b.Post(new() { ["drpxwhdm"] = "PW01" }, "$drpxwhdm");
+		Assert.Contains("alert('保存成功!')", b.Post(new() { [RowInput(b, ">审核甲<", "TextBox1")] = "7", [RowInput(b, ">审核甲<", "TextBox2")] = "1", [RowInput(b, ">审核甲<", "TextBox3")] = "1", [RowInput(b, ">审核乙<", "TextBox1")] = "7", [RowInput(b, ">审核乙<", "TextBox2")] = "2", [RowInput(b, ">审核乙<", "TextBox3")] = "0" }, "$cmdRefresh"));
+		// 学位会审查: 打回的回到分委会
+		b.Get("ProjectApplication/SummaryPrint/ssdssqbxwhsc.aspx");
+		b.Post(new() { ["drpnd"] = "2031" }, "cmdQuery.x");
+		Assert.Matches("<td>审核甲</td>.*?<td>7</td><td>1</td><td>1</td><td>9</td>", b.Html);
+		b.Post(new(), Cmd(b, ">审核乙<", "LinkButton1"));
+		Assert.DoesNotContain(">审核乙<", b.Html);
+		// 学位委员会表决
+		b.Get("ProjectApplication/SummaryPrint/ssdssqbyjsysh.aspx");
+		b.Post(new() { ["drpnd"] = "2031" }, "cmdQuery.x");
+		Assert.Contains("alert('保存成功!')", b.Post(new() { ["txtzrs"] = "10", [RowInput(b, ">审核甲<", "TextBox1")] = "8", [RowInput(b, ">审核甲<", "TextBox2")] = "1", [RowInput(b, ">审核甲<", "TextBox3")] = "1" }, "$cmdRefresh"));
+		// 批准: 给导师编号, 申请及其各表改用导师编号, 成为导师
+		b.Get("ProjectApplication/SummaryPrint/ssdssqbsh.aspx");
+		b.Post(new() { ["drpnd"] = "2031" }, "cmdQuery.x");
+		Assert.Matches("<td>审核甲</td>.*?<td>7</td><td>8</td><td>10</td>", b.Html);
+		b.Post(new() { [RowInput(b, ">审核甲<", "TextBox1")] = "DSN01" }, "$cmdRefresh");
+		Assert.DoesNotContain(">审核甲<", b.Html);
+		b.Get("ProjectApplication/SummaryPrint/TeachingCoursePage.aspx?id=DSN01");	// the tab bar keeps the id for the next request
+		Assert.Contains(">审核课程<", b.Get("ProjectApplication/SummaryPrint/TeachingCoursePage.aspx?id=DSN01"));
+	}
+
+	[Fact]
+	public void ApprovalNeedsTwoThirdsOfTheVotes()
+	{
+		Site.Sql("insert into xk_ssdssqb_jbxx (userid, xm, dw, sqrq, status) values ('SH03', N'审批丙', 'PCB', '2032-01-02', '2')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("ProjectApplication/SummaryPrint/ssdssqbsh.aspx");
+		b.Post(new() { ["drpnd"] = "2032" }, "cmdQuery.x");
+		b.Get(Regex.Match(b.Html, "href=\"(ssdssqbshedit.aspx\\?id=SH03)\"").Groups[1].Value is var u && u != "" ? "ProjectApplication/SummaryPrint/" + u : "x");
+		Assert.Contains("value=\"审批丙\"", b.Html);
+		Assert.Contains("同意人数必须占总表决人数的2/3以上才能批准通过", b.Post(new() { ["isPz"] = "on", ["txtdsbh"] = "DSN03", ["txtpzrq"] = "2032-02-03", ["txtbjrs"] = "9", ["txttyrs"] = "5" }, "$cmdAdd"));
+		b.Post(new() { ["isPz"] = "on", ["txtdsbh"] = "DSN03", ["txtpzrq"] = "2032-02-03", ["txtbjrs"] = "9", ["txttyrs"] = "7" }, "$cmdAdd");
+		Assert.EndsWith("ssdssqbsh.aspx", b.Url.AbsolutePath);
+		b.Post(new() { ["drpnd"] = "2032" }, "cmdQuery.x");
+		Assert.Contains("<td>DSN03</td><td>审批丙</td>", b.Html);	// 批准后以导师编号列出
 	}
 }

@@ -136,10 +136,7 @@ namespace Gmis.ProjectApplication.SummaryPrint
 					sql += " from xk_ssdssqb_jbxx where userid=@dsbh";
 					SqlData.ExecuteNonQuery(tran,CommandType.Text,sql,new SqlParameter("@dsbh",txtdsbh.Text));
                     tran.Commit();
-					// Redirect ends the response by throwing, so it comes after Commit; that
-					// exception still reaches the catch below, which then calls Rollback on a
-					// transaction already committed.
-					Response.Redirect("ssdssqbsh.aspx",true);
+					Response.Redirect("ssdssqbsh.aspx",false);
 				}
 				catch
 				{
