@@ -59,3 +59,18 @@ GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('12pk', N'硕导申请批准', 'ProjectApplication/SummaryPrint/ssdssqbsh.aspx', '2', '12', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '12pk')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('12pl', N'硕导申请材料汇总', 'ProjectApplication/SummaryPrint/SummaryReportPage.aspx', '2', '12', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '12pl')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('12pm', N'硕导申请院系汇总', 'ProjectApplication/SummaryPrint/ssdssqbhz_yx.aspx', '2', '12', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '12pm')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('12pn', N'导师申请表决票打印', 'ProjectApplication/SummaryPrint/jsbjpPrint.aspx', '2', '12', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '12pn')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('12po', N'硕导申请专家表决汇总', 'ProjectApplication/SummaryPrint/jsbjp_xwbPrint.aspx', '2', '12', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '12po')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('12pp', N'硕导申请专家组表决票', 'ProjectApplication/SummaryPrint/zjbjpPint.aspx', '2', '12', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '12pp')
+GO

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>projects-courses: 学位点类别代码维护(DegreeCodePage), 学科类别代码维护(DisciplineCodePage), 学位点基本信息(DegreePointInfoPage, xwdjbxx_edit), 重点学科信息录入(zdxkjbxx_edit), 重点学科信息查询(zdxkjbxxSearch), 重点学科经费(zdxkjbxx_xkjf, zdxkjbxx_xkjf_edit, zdxkjbxx_xkjf_view), 年度计划与总结(zdxkjbxx_ndjhzjwh, zdxkjbxx_ndjhzjwhdbd, CourseYearPlanListPage), 学科队伍(zdxkjbxx_xkddqk, _edit, _view), 学科项目(zdxkjbxx_xkxm, _edit, _view), 队伍/项目/经费导入(zdxkjbxx_xkddqkxxdr, zdxkjbxx_xkxmxxdr, zdxkjbxx_xkjfdr), 学位点学术团队(xwdjbxx_xstdqk), 重点学科维护(CourseSelectionPage), 验证码图片(checkimage); 硕士生指导教师申请(SummaryPrint/ssdssqblist, SupervisorApplicationPage with its tab bar ssdssqbTab and the tabs PersonalSummaryPage, WorkExperiencePage, PublicationsPage, PublicationsPage2, AwardsPage, ResultRecordPage, ProjectRecordPage, TeachingCoursePage, CurrentMembersPage), its review: 分委员会表决(CommitteeReviewPage), 学位会审查(ssdssqbxwhsc), 学位委员会表决(ssdssqbyjsysh), 批准(ssdssqbsh, ssdssqbshedit).</summary>
+/// <summary>projects-courses: 学位点类别代码维护(DegreeCodePage), 学科类别代码维护(DisciplineCodePage), 学位点基本信息(DegreePointInfoPage, xwdjbxx_edit), 重点学科信息录入(zdxkjbxx_edit), 重点学科信息查询(zdxkjbxxSearch), 重点学科经费(zdxkjbxx_xkjf, zdxkjbxx_xkjf_edit, zdxkjbxx_xkjf_view), 年度计划与总结(zdxkjbxx_ndjhzjwh, zdxkjbxx_ndjhzjwhdbd, CourseYearPlanListPage), 学科队伍(zdxkjbxx_xkddqk, _edit, _view), 学科项目(zdxkjbxx_xkxm, _edit, _view), 队伍/项目/经费导入(zdxkjbxx_xkddqkxxdr, zdxkjbxx_xkxmxxdr, zdxkjbxx_xkjfdr), 学位点学术团队(xwdjbxx_xstdqk), 重点学科维护(CourseSelectionPage), 验证码图片(checkimage); 硕士生指导教师申请(SummaryPrint/ssdssqblist, SupervisorApplicationPage with its tab bar ssdssqbTab and the tabs PersonalSummaryPage, WorkExperiencePage, PublicationsPage, PublicationsPage2, AwardsPage, ResultRecordPage, ProjectRecordPage, TeachingCoursePage, CurrentMembersPage), its review: 分委员会表决(CommitteeReviewPage), 学位会审查(ssdssqbxwhsc), 学位委员会表决(ssdssqbyjsysh), 批准(ssdssqbsh, ssdssqbshedit), its summaries and ballots: 材料汇总(SummaryReportPage, printed by ssdssqbhzprint1 = ssdssqbhzprint; SummaryPrintPage and ssdssqbhzprint_lormetro = ApplicationSummaryPrintPage as cell reports), 院系汇总(ssdssqbhz_yx, ssdssqbhzprint_yx = SupervisorSummaryPrint), 表决票(jsbjpPrint, jsbjpPrint1), 专家表决汇总(jsbjp_xwbPrint, jsbjp_xwbPrint1), 专家组表决票(zjbjpPint, zjbjpPint1).</summary>
 [Collection("site")]
 public class ProjectsCoursesTests
 {
@@ -355,5 +355,54 @@ public class ProjectsCoursesTests
 		Assert.EndsWith("ssdssqbsh.aspx", b.Url.AbsolutePath);
 		b.Post(new() { ["drpnd"] = "2032" }, "cmdQuery.x");
 		Assert.Contains("<td>DSN03</td><td>审批丙</td>", b.Html);	// 批准后以导师编号列出
+	}
+
+	[Fact]
+	public void SupervisorApplicationSummariesAndBallotsArePrinted()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('PCC', N'汇总学院') insert into xk_xwh (xwhbh, xwhmc, zrs, qybz) values ('PW02', N'汇总分委会', 9, '1') insert into xw_fwh_yx (fwhbh, yxsh) values ('PW02', 'PCC')
+			insert into xk_ssdssqb_jbxx (userid, xm, xbm, dw, sqxkzymc, csrq, sqrq, status, fwhbjty, fwhbjbty, fwhbjqq, fwhbjrs, bjty, bjbty, bjqq, bjrs) values ('SP01', N'汇总甲', '1', 'PCC', N'汇总专业', '1970-03-04', '2033-04-05', '2', 6, '2', '1', 9, 5, '1', '0', 8)
+			insert into xk_ssdssqb_cbzzjcqk (userid, mc, lb, pm) values ('SP01', N'汇总著作', '1', '1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		var menu = b.Get("leftmenu.aspx?ma=12");
+		foreach (var p in new[] { "SummaryReportPage", "ssdssqbhz_yx", "jsbjpPrint", "jsbjp_xwbPrint", "zjbjpPint" })
+			Assert.Contains($"<a href=\"ProjectApplication/SummaryPrint/{p}.aspx\" target=\"main\">", menu);
+		// 材料汇总: 列出, 打印(表格与华表)
+		b.Get("ProjectApplication/SummaryPrint/SummaryReportPage.aspx");
+		b.Post(new() { ["drpnd"] = "2033", ["drpnd1"] = "2033" }, "cmdQuery.x");
+		Assert.Contains("<td>汇总甲</td><td>汇总专业</td>", b.Html);
+		Assert.Contains("window.open('ssdssqbhzprint1.aspx')", b.Post(new() { ["drpnd"] = "2033", ["drpnd1"] = "2033" }, "$Linkbutton1"));
+		Assert.Contains("2033年硕士生指导教师申请材料审核汇总表", b.Get("ProjectApplication/SummaryPrint/ssdssqbhzprint1.aspx"));
+		Assert.Contains("<td>汇总甲</td><td>汇总专业</td>", b.Html);
+		Assert.Contains("<td>1/1</td>", b.Html);	// 著作 1 部, 排名第 1
+		Assert.Contains("<td>6/9</td>", b.Html);
+		b.Get("ProjectApplication/SummaryPrint/SummaryReportPage.aspx");
+		b.Post(new() { ["drpnd"] = "2033", ["drpnd1"] = "2033" }, "$Linkbutton1");
+		Assert.Contains("cWeb.SetCellString(2,6,0,'汇总甲')", b.Get("ProjectApplication/SummaryPrint/SummaryPrintPage.aspx"));
+		Assert.Contains("汇总甲", b.Get("ProjectApplication/SummaryPrint/ssdssqbhzprint_lormetro.aspx"));
+		// 院系汇总: 打印按登录人的院系
+		b.Get("ProjectApplication/SummaryPrint/ssdssqbhz_yx.aspx");
+		Assert.Contains("window.open('ssdssqbhzprint_yx.aspx')", b.Post(new(), "$Linkbutton1"));
+		Assert.Contains("cWeb.Login(", b.Get("ProjectApplication/SummaryPrint/ssdssqbhzprint_yx.aspx"));
+		// 表决票
+		b.Get("ProjectApplication/SummaryPrint/jsbjpPrint.aspx");
+		b.Post(new() { ["drpxwhdm"] = "PW02" }, "$drpxwhdm");
+		b.Post(new() { ["drpnd"] = "2033" }, "$drpnd");
+		Assert.Contains("<td>SP01</td><td>汇总甲</td><td>汇总专业</td><td>6</td><td>9</td>", b.Html);
+		Assert.Contains("window.open('jsbjpPrint1.aspx')", b.Post(new(), "$cmdRefresh"));
+		Assert.Contains("汇总分委会2033年度硕士生指导教师表决票", b.Get("ProjectApplication/SummaryPrint/jsbjpPrint1.aspx"));
+		Assert.Contains("<td>汇总甲</td>", b.Html);
+		// 专家表决汇总, 专家组表决票
+		b.Get("ProjectApplication/SummaryPrint/jsbjp_xwbPrint.aspx");
+		b.Post(new() { ["drpnd"] = "2033" }, "cmdQuery.x");
+		Assert.Contains("window.open('jsbjp_xwbPrint1.aspx')", b.Post(new(), "$cmdRefresh"));
+		Assert.Contains("<td>汇总甲</td><td>汇总专业</td><td>5</td><td>1</td><td>0</td><td>8</td>", b.Get("ProjectApplication/SummaryPrint/jsbjp_xwbPrint1.aspx"));
+		Assert.Contains("2033年度硕导申请专家表决汇总表", b.Html);
+		b.Get("ProjectApplication/SummaryPrint/zjbjpPint.aspx");
+		b.Post(new() { ["drpnd"] = "2033" }, "cmdQuery.x");
+		Assert.Contains("<td>SP01</td><td>汇总甲</td><td>汇总专业</td><td>6</td><td>2</td><td>1</td>", b.Html);
+		Assert.Contains("window.open('zjbjpPint1.aspx')", b.Post(new(), "$cmdRefresh"));
+		Assert.Contains("<td>汇总甲</td>", b.Get("ProjectApplication/SummaryPrint/zjbjpPint1.aspx"));
 	}
 }
