@@ -1,4 +1,4 @@
--- publication-faculty 部分的菜单: 系统管理(19)下的发布信息维护、发布信息查询, 学籍管理(11)下的进修生信息管理、进修生班级信息、进修生专业信息、进修生信息查询、进修生密码查询、进修生年度信息报表, 成绩管理(13)下的进修生成绩录入、进修生开课班成绩录入、进修生成绩查询; 信息类别 ZS_InfoClass 登记为代码表(代码维护)
+-- publication-faculty 部分的菜单: 系统管理(19)下的发布信息维护、发布信息查询, 学籍管理(11)下的进修生信息管理、进修生班级信息、进修生专业信息、进修生信息查询、进修生密码查询、进修生年度信息报表、进修生成绩转入, 培养管理(12)下的进修生排课、进修生课表查询, 成绩管理(13)下的进修生成绩录入、进修生开课班成绩录入、进修生成绩查询、进修生成绩单打印; 信息类别 ZS_InfoClass 登记为代码表(代码维护)
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('19f1', N'发布信息维护', 'Publication/PublishListPage.aspx', '2', '19', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '19f1')
 GO
@@ -34,4 +34,16 @@ insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '13f2')
 GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('13f3', N'进修生成绩查询', 'Publication/jxscjSearch.aspx', '2', '13', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '13f3')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('13f4', N'进修生成绩单打印', 'Publication/jxscjdprint.aspx', '2', '13', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '13f4')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('11f7', N'进修生成绩转入', 'Publication/CourseTransferPage.aspx', '2', '11', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '11f7')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('12f1', N'进修生排课', 'Publication/pk_jxs.aspx', '2', '12', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '12f1')
+GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('12f2', N'进修生课表查询', 'Publication/jxspkSearch.aspx', '2', '12', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '12f2')
 GO

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>publication-faculty, Publication: 发布信息维护 (PublishListPage, PublishAddPage, fbrcxxedit), 发布信息查询 (fbrcxxSearch, fbrcxxView); 进修生: 班级信息 (jxsbjxx), 专业信息 (jxszyxx), 信息管理 (jxslist, jxsinfo), 信息查询 (jxsSearch), 密码查询 (jxsmmcx), 年度信息报表 (jxsInfoBb), 成绩录入 (ScoreEntryPage), 开课班成绩录入 (jxs_cjlr_kc), 成绩查询 (jxscjSearch).</summary>
+/// <summary>publication-faculty, Publication: 发布信息维护 (PublishListPage, PublishAddPage, fbrcxxedit), 发布信息查询 (fbrcxxSearch, fbrcxxView); 进修生: 班级信息 (jxsbjxx), 专业信息 (jxszyxx), 信息管理 (jxslist, jxsinfo), 信息查询 (jxsSearch), 密码查询 (jxsmmcx), 年度信息报表 (jxsInfoBb), 成绩录入 (ScoreEntryPage), 开课班成绩录入 (jxs_cjlr_kc), 成绩查询 (jxscjSearch), 成绩单打印 (jxscjdprint, jxscjdprint1), 成绩转入 (CourseTransferPage), 排课 (pk_jxs), 课表查询 (jxspkSearch).</summary>
 [Collection("site")]
 public class PublicationFacultyTests
 {
@@ -155,7 +155,7 @@ public class PublicationFacultyTests
 	{
 		Site.Sql("insert into py_xs (xsbh, xsmc) values ('PFE', N'成绩学院') insert into jxs_bjxx (bjbh, bjmc, ssyx) values ('PFE01', N'成绩班', 'PFE') insert into py_kc (kcbh, kcmc, kcxf) values ('PFEK', N'进修课', 3)");
 		Site.Sql("insert into xj_jxsjbxx (xh, xm, yxsh, bjbh) values ('PFE0101', N'成甲', 'PFE', 'PFE01'), ('PFE0102', N'成乙', 'PFE', 'PFE01')");
-		Site.Sql("if not exists (select * from dm_cjsx where cjsxm='1') insert into dm_cjsx (cjsxm, cjsx) values ('1', N'正常') if not exists (select * from dm_cjsx where cjsxm='2') insert into dm_cjsx (cjsxm, cjsx) values ('2', N'补考')");
+		Site.Sql("insert into dm_cjsx (cjsxm, cjsx) values ('PFE', N'进修改')");
 		var b = Admin();
 		var menu = b.Get("leftmenu.aspx?ma=13");
 		foreach (var page in new[] { "ScoreEntryPage", "jxs_cjlr_kc", "jxscjSearch" })
@@ -179,8 +179,8 @@ public class PublicationFacultyTests
 		Assert.Contains("(共:1条)", b.Html);
 		Assert.Contains("lblkcbh\">PFEK</span></td><td>进修课</td><td>3.0</td><td>85</td><td>是</td>", b.Html);
 		b.Post(new(), Cmd(b, ">PFEK<", "LinkButton2"));
-		b.Post(new() { ["txtcj"] = "55", ["droxwk"] = "0", ["drocjsx"] = "2" }, Cmd(b, "", "LinkButton3"));
-		Grades1Tests.Check("exists (select * from py_cj_jxs where xh='PFE0101' and kcbh='PFEK' and cj=55 and kcxf=0 and xwk='0' and kslx='2')");
+		b.Post(new() { ["txtcj"] = "55", ["droxwk"] = "0", ["drocjsx"] = "PFE" }, Cmd(b, "", "LinkButton3"));
+		Grades1Tests.Check("exists (select * from py_cj_jxs where xh='PFE0101' and kcbh='PFEK' and cj=55 and kcxf=0 and xwk='0' and kslx='PFE')");
 		b.Post(new(), Cmd(b, ">PFEK<", "LinkButton1"));
 		Grades1Tests.Check("not exists (select * from py_cj_jxs where xh='PFE0101')");
 	}
@@ -201,5 +201,82 @@ public class PublicationFacultyTests
 		Assert.Contains("保存成功", b.Html);
 		Grades1Tests.Check("exists (select * from py_cj c join py_kkbj k on k.id=c.bjid where c.xh='PFC0101' and c.kcbh='PFCK' and c.termcode='1' and c.cj=75 and c.kcxf=2 and c.kslx='1' and c.xklx='0' and c.xwbj='1')");
 		Assert.Contains("平均成绩:75", b.Post(new(), "$Linkbutton1"));
+	}
+
+	/// <summary>jxscjdprint lists a college's visiting students by number with their credits; the chosen ones are printed by jxscjdprint1 into the cell report with their degree and other courses passed.</summary>
+	[Fact]
+	public void VisitingStudentTranscriptsArePrinted()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('PFP', N'打印学院') insert into jxs_zyxx (zydm, zymc, ssyx, xz, zxf) values ('PFPZ', N'打印专业', 'PFP', '1', '30') insert into py_kc (kcbh, kcmc, kcxf) values ('PFPK1', N'学位课一', 2), ('PFPK2', N'选修课二', 1)");
+		Site.Sql("insert into xj_jxsjbxx (xh, xm, xb, yxsh, zydm, rxrq) values ('PFP0101', N'印甲', N'男', 'PFP', 'PFPZ', '2096-09-01'), ('PFP0102', N'印乙', N'女', 'PFP', 'PFPZ', '2096-09-01')");
+		Site.Sql("insert into py_cj_jxs (xh, termcode, xxxq, kcbh, cj, kcxf, kslx, xwk) values ('PFP0101', '1', '1', 'PFPK1', 90, 2, '1', '1'), ('PFP0101', '1', '2', 'PFPK2', 70, 1, '1', '0')");
+		var b = Admin();
+		Assert.Contains("<a href=\"Publication/jxscjdprint.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Publication/jxscjdprint.aspx");
+		b.Post(new() { ["CollegeDropDown"] = "PFP", ["StartNumberBox"] = "PFP0101", ["txtexh"] = "PFP0199" }, "cmdQuery.x");
+		Assert.Contains("(共:2人)", b.Html);
+		Assert.Contains("<td>PFP0101</td><td>印甲</td><td>打印学院</td><td>2096-09-01</td><td>3.0</td><td>2.0</td>", b.Html);
+		Assert.Contains("alert('请选择要打印的学生!')", b.Post(new(), "$linkPrint"));
+		var chk = Regex.Match(b.Html, "PFP0101</td>.*?name=\"([^\"]*chkSel)\"", RegexOptions.Singleline).Groups[1].Value;
+		Assert.Contains("window.open('jxscjdprint1.aspx')", b.Post(new() { [chk] = "on" }, "$linkPrint"));
+		b.Get("Publication/jxscjdprint1.aspx");
+		Assert.Contains("cWeb.SetCellString(2,3,0,'学号：PFP0101    姓名：印甲');", b.Html);
+		Assert.Contains("cWeb.SetCellString(9,4,0,'1年');", b.Html);
+		Assert.Contains("cWeb.SetCellString(2,7,0,'学位课一');  cWeb.SetCellDouble(3,7,0,2.0);", b.Html);
+		Assert.Contains("cWeb.SetCellString(6,7,0,'选修课二');", b.Html);
+		Assert.Contains("cWeb.SetCellString(3,39,0,'30');", b.Html);
+	}
+
+	/// <summary>CourseTransferPage: the chosen scores of a visiting student are copied into py_cj under a student of xj, and the transfer procedure runs; unknown numbers are refused.</summary>
+	[Fact]
+	public void VisitingStudentScoresAreTransferredToAStudent()
+	{
+		Site.Sql("insert into py_kc (kcbh, kcmc, kcxf) values ('PFTK1', N'转入课一', 2), ('PFTK2', N'转入课二', 1) insert into xj (xh, xm) values ('PFTXJ', N'转入生') insert into xj_jxsjbxx (xh, xm) values ('PFT0101', N'转甲')");
+		Site.Sql("insert into py_cj_jxs (xh, termcode, xxxq, kcbh, cj, kcxf, kslx, xwk) values ('PFT0101', '1', '1', 'PFTK1', 81, 2, '1', '1'), ('PFT0101', '1', '1', 'PFTK2', 62, 1, '1', '0')");
+		var b = Admin();
+		Assert.Contains("<a href=\"Publication/CourseTransferPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=11"));
+		b.Get("Publication/CourseTransferPage.aspx");
+		b.Post(new() { ["SourceStudentIdText"] = "PFT0101" }, "$SourceStudentIdText");
+		Assert.Contains("(共:2门)", b.Html);
+		Assert.Contains("<td>PFTK1</td><td>转入课一</td><td>1</td><td>81.0</td><td>1</td>", b.Html);
+		Assert.Contains("新转移的学号不存在", b.Post(new() { ["TargetStudentIdText"] = "PFTNO" }, "btnSearch.x"));
+		var chk = Regex.Match(b.Html, "PFTK1</td>.*?name=\"([^\"]*chkSel)\"", RegexOptions.Singleline).Groups[1].Value;
+		Assert.Contains("进修生信息转入成功", b.Post(new() { ["TargetStudentIdText"] = "PFTXJ", ["TransferModeList"] = "1", [chk] = "on" }, "btnSearch.x"));
+		Grades1Tests.Check("exists (select * from py_cj where xh='PFTXJ' and kcbh='PFTK1' and termcode='1' and cj=81 and kcxf=2 and xwk='1' and bjid='0')");
+		Grades1Tests.Check("not exists (select * from py_cj where xh='PFTXJ' and kcbh='PFTK2')");
+	}
+
+	/// <summary>pk_jxs lists a college's visiting-student class offerings with teacher and room, prints and exports them, and deletes one with its students; jxspkSearch lists a term's offerings, prints and exports them.</summary>
+	[Fact]
+	public void VisitingStudentClassOfferingsAreListedPrintedAndDeleted()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('PFK', N'排课学院') insert into py_rkjs (jsbh, jsxm) values ('PFKJ', N'排课老师') insert into py_jsjbxx (jslbh, dz) values ('PFKR', N'一教101')");
+		Site.Sql("insert into py_kkbj_jxs (termcode, bjmc, kcbh, kcmc, yx, kcxf, kczxs, zjjsbh, jsbh, rnrs, xkrs, sksj) values (1, N'进修排课班', 'PFKK', N'进修排课课', 'PFK', 2, 36, 'PFKJ', 'PFKR', 40, 1, N'周一1-2节')");
+		Site.Sql("insert into xj_jxsjbxx (xh, xm) values ('PFK0101', N'排甲') insert into py_kkbj_xkjg_jxs (xh, bjid, lb) select 'PFK0101', id, '0' from py_kkbj_jxs where kcbh='PFKK'");
+		var b = Admin();
+		var menu = b.Get("leftmenu.aspx?ma=12");
+		Assert.Contains("<a href=\"Publication/pk_jxs.aspx\" target=\"main\">", menu);
+		Assert.Contains("<a href=\"Publication/jxspkSearch.aspx\" target=\"main\">", menu);
+		b.Get("Publication/jxspkSearch.aspx");
+		b.Post(new() { ["drpxq"] = "1", ["SearchYx1$drpyx"] = "PFK" }, "btnSearch.x");
+		Assert.Contains("(共:1条记录)", b.Html);
+		Assert.Contains("<td>进修排课班</td><td>PFKK</td><td>进修排课课</td><td>2.0</td><td>36</td><td>排课老师</td><td>一教101</td><td>周一1-2节</td><td>1</td><td>40</td>", b.Html);
+		Assert.Contains("NsoftReport/doPrint.aspx?reportID=jxspkqkReport", b.Post(new(), "$Linkbutton1"));
+		Assert.Contains("进修排课课", b.Get("NsoftReport/doPrint.aspx?reportID=jxspkqkReport"));
+		b.Get("Publication/jxspkSearch.aspx");
+		b.Post(new() { ["drpxq"] = "1", ["SearchYx1$drpyx"] = "PFK" }, "btnSearch.x");
+		Assert.Contains("进修生课表信息.csv", b.Post(new(), "$lnkToExcel"));
+
+		b.Get("Publication/pk_jxs.aspx");
+		b.Post(new() { ["SearchYx1$drpyx"] = "PFK", ["txtkcbh"] = "PFKK" }, "btnSearch.x");
+		Assert.Contains("(共:1条记录)", b.Html);
+		Assert.Contains("<td>进修排课班</td><td>PFKK</td><td>进修排课课</td><td>周一1-2节</td><td>排课老师</td><td>一教101</td><td>40</td><td>1</td>", b.Html);
+		Assert.Contains("BelbedorReport/doPrint.aspx?reportID=pkqkReport", b.Post(new(), "$Linkbutton2"));
+		Assert.Contains("进修排课班", b.Get("BelbedorReport/doPrint.aspx?reportID=pkqkReport"));
+		b.Get("Publication/pk_jxs.aspx");
+		b.Post(new() { ["SearchYx1$drpyx"] = "PFK", ["txtkcbh"] = "PFKK" }, "btnSearch.x");
+		Assert.Contains("进修生排课情况", b.Post(new(), "$lnkToExcel"));
+		b.Post(new(), Cmd(b, "PFKK", "LinkButton1"));
+		Grades1Tests.Check("not exists (select * from py_kkbj_jxs where kcbh='PFKK') and not exists (select * from py_kkbj_xkjg_jxs where xh='PFK0101')");
 	}
 }

@@ -1,0 +1,15 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Gmis.Publication.jxscjdprint1" %>
+<html>
+<head><title>进修生成绩单</title></head>
+<body>
+<form id="Form1" method="post" runat="server">
+<%-- 华表(Cell)报表控件 --%>
+<object id="cWeb" width="100%" height="600"></object>
+<script type="text/javascript">
+window.onload = function () {
+<%= ScriptBuilder.ToString() %>
+};
+</script>
+</form>
+</body>
+</html>
