@@ -1261,10 +1261,9 @@ namespace Gmis.Publication
 						}
 						#endregion
 
-						// Commit comes only after both clash checks pass. The redirect sits inside
-						// the try block, and the catch block follows the same try.
+						// Commit comes only after both clash checks pass.
 						tran.Commit();
-						Response.Redirect("pk_jxs.aspx", true);						
+						Response.Redirect("pk_jxs.aspx", false);	// true would end the request inside the try: its catch rolls the committed transaction back
 					}
 					catch(Exception ex)
 					{

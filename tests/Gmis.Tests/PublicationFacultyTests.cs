@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>publication-faculty, Publication: 发布信息维护 (PublishListPage, PublishAddPage, fbrcxxedit), 发布信息查询 (fbrcxxSearch, fbrcxxView); 进修生: 班级信息 (jxsbjxx), 专业信息 (jxszyxx), 信息管理 (jxslist, jxsinfo), 信息查询 (jxsSearch), 密码查询 (jxsmmcx), 年度信息报表 (jxsInfoBb), 成绩录入 (ScoreEntryPage), 开课班成绩录入 (jxs_cjlr_kc), 成绩查询 (jxscjSearch), 成绩单打印 (jxscjdprint, jxscjdprint1), 成绩转入 (CourseTransferPage), 排课 (pk_jxs), 课表查询 (jxspkSearch).</summary>
+/// <summary>publication-faculty, Publication: 发布信息维护 (PublishListPage, PublishAddPage, fbrcxxedit), 发布信息查询 (fbrcxxSearch, fbrcxxView); 进修生: 班级信息 (jxsbjxx), 专业信息 (jxszyxx), 信息管理 (jxslist, jxsinfo), 信息查询 (jxsSearch), 密码查询 (jxsmmcx), 年度信息报表 (jxsInfoBb), 成绩录入 (ScoreEntryPage), 开课班成绩录入 (jxs_cjlr_kc), 成绩查询 (jxscjSearch), 成绩单打印 (jxscjdprint, jxscjdprint1), 成绩转入 (CourseTransferPage), 排课 (pk_jxs, pk_jxsedit), 课表查询 (jxspkSearch).</summary>
 [Collection("site")]
 public class PublicationFacultyTests
 {
@@ -278,5 +278,34 @@ public class PublicationFacultyTests
 		Assert.Contains("进修生排课情况", b.Post(new(), "$lnkToExcel"));
 		b.Post(new(), Cmd(b, "PFKK", "LinkButton1"));
 		Grades1Tests.Check("not exists (select * from py_kkbj_jxs where kcbh='PFKK') and not exists (select * from py_kkbj_xkjg_jxs where xh='PFK0101')");
+	}
+
+	/// <summary>pk_jxsedit, opened from pk_jxs's 修改: a visiting-student class offering shown with its room, sessions and students, its capacity required, saved in a transaction with its sessions and students, back to pk_jxs; 新增 opens it empty and adds one.</summary>
+	[Fact]
+	public void VisitingStudentClassOfferingIsEditedAndSaved()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('PFJ', N'编辑学院') insert into py_rkjs (jsbh, jsxm) values ('PFJT', N'编辑老师') insert into py_jsjbxx (jslbh, dz, skrl) values ('PFJR', N'二教202', 60)
+			insert into py_kc (kcbh, kcmc, kcxf, kczxs) values ('PFJC', N'编辑课', 2, 32) insert into xj_jxsjbxx (xh, xm, yxsh) values ('PFJ0101', N'进修编', 'PFJ')
+			insert into py_kcjc (mc, sortid, sjbz) values (N'PFJ第一节', 951, '1')
+			insert into py_kkbj_jxs (termcode, bjmc, kcbh, kcmc, yx, kcxf, kczxs, zjjsbh, jsbh, kkfs, rnrs, rnbxrs, rnxxrs, xkrs, sksj) values (1, N'进修编辑班', 'PFJC', N'编辑课', 'PFJ', 2, 32, 'PFJT', 'PFJR', '0', 30, 30, 30, 1, N'星期一')
+			insert into py_kkbj_sj_jxs (bjid, rq, jcid, jcmc) select k.id, '2026-09-07', c.id, N'PFJ第一节' from py_kkbj_jxs k, py_kcjc c where k.kcbh='PFJC' and c.sortid=951
+			insert into py_kkbj_xkjg_jxs (xh, bjid, lb, xksj) select 'PFJ0101', id, '0', '2026-09-01' from py_kkbj_jxs where kcbh='PFJC'");
+		var b = Admin();
+		b.Get("Publication/pk_jxs.aspx");
+		b.Post(new() { ["SearchYx1$drpyx"] = "PFJ", ["txtkcbh"] = "PFJC" }, "btnSearch.x");
+		var edit = Regex.Match(b.Html, "href=\"(pk_jxsedit.aspx\\?id=\\d+)\"").Groups[1].Value;
+		b.Get("Publication/" + edit);
+		Assert.Contains("value=\"进修编辑班\" name=\"txtbjmc\"", b.Html);
+		Assert.Contains("value=\"60\" name=\"txtjsrnrs\"", b.Html);
+		Assert.Contains("<label for=\"chklistrgap_0\">PFJ0101 进修编</label>", b.Html);
+		Assert.Contains("alert('请输入容纳人数!')", b.Post(new() { ["txtrnrs"] = "" }, "$cmdAdd"));
+		b.Post(new() { ["txtrnrs"] = "40" }, "$cmdAdd");
+		Assert.EndsWith("/Publication/pk_jxs.aspx", b.Url.AbsolutePath);
+		Grades1Tests.Check("exists (select * from py_kkbj_jxs k join py_kkbj_sj_jxs s on s.bjid=k.id join py_kkbj_xkjg_jxs x on x.bjid=k.id where k.kcbh='PFJC' and k.rnrs=40 and s.rq='2026-09-07' and x.xh='PFJ0101')");
+		b.Post(new(), "$cmdAdd");
+		Assert.EndsWith("/Publication/pk_jxsedit.aspx", b.Url.AbsolutePath);
+		b.Post(new() { ["txtbjmc"] = "进修新班", ["txtkcbh"] = "PFJC", ["txtkcmc"] = "编辑课", ["txtKCXF"] = "2", ["txtKCZXS"] = "32", ["txtzjjsbh"] = "PFJT", ["txtjsbh"] = "PFJR", ["txtrnrs"] = "20", ["txtYXSH"] = "PFJ", ["droxxxq"] = "1" }, "$cmdAdd");
+		Assert.EndsWith("/Publication/pk_jxs.aspx", b.Url.AbsolutePath);
+		Grades1Tests.Check("exists (select * from py_kkbj_jxs where bjmc=N'进修新班' and kcbh='PFJC' and yx='PFJ' and termcode=1 and rnrs=20 and jsbh='PFJR' and kccs=1)");
 	}
 }
