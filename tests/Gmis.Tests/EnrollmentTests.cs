@@ -38,6 +38,7 @@ public class EnrollmentTests
 		b.Get("Enrollment/dskyInfo/dsInfo.aspx?dsbh=E1BS");	// 博导: 博士生导师的页
 		Assert.Contains("src=\"main.aspx?dsbh=E1BS\"", b.Html);
 		Assert.Contains("href=\"dskyInfoBs1.aspx?id=E1BS\"", b.Get("Enrollment/dskyInfo/main.aspx?dsbh=E1BS"));
+		Assert.Contains("href=\"dskyInfoBs6.aspx?id=E1BS\"", b.Html);
 		var n = new Browser();
 		n.Login("e1nx", "pw");
 		Assert.Contains("批准通过后可以修改", n.Get("Enrollment/dskyInfo/dsInfo.aspx"));	// 不是导师
@@ -736,5 +737,33 @@ public class EnrollmentTests
 		Assert.Contains("<td>66.67%</td><td>33.33%</td>", b.Html);
 		b.Post(new(), "$ListTabLink");
 		Assert.Contains("E九统甲", b.Html);
+	}
+
+	[Fact]
+	public void PublicationGridAddsEditsDeletes() =>
+		GridJob("Enrollment/dskyInfo/dskyInfo5.aspx?id=E5DS", new() { ["txtmc"] = "E5著作", ["drolb"] = "2", ["txtcbdw"] = "E5出版社", ["txtrq"] = "2001-02-03", ["txtpm"] = "1" },
+			"txtcbdw", "请输入出版单位!", new[] { "E5著作", "教材", "E5出版社", "2001-02-03" }, "txtmc1", "E5新著");
+
+	[Fact]
+	public void DoctoralPublishedPaperGridAddsEditsDeletes() =>
+		GridJob("Enrollment/dskyInfo/dskyInfoBs6.aspx?id=E6DS", new() { ["txtlwtm"] = "E6论文", ["txtkwmc"] = "E6学报", ["drpgnw"] = "1", ["chkei"] = "on", ["txtjq"] = "3(2)", ["txtpm"] = "1" },
+			"txtjq", "请输入年期!", new[] { "E6论文", "国外", "EI", "E6学报" }, "txtlwtm1", "E6新题");
+
+	[Fact]
+	public void ApplicationSummaryPrintCountsEachApplicantsMaterials()
+	{
+		Site.Sql(@"insert into xk_bsdssqb_jbxx (userid, xm, sqxkzymc, sqrq, status, zgxw, hdsj, fwhbjty, fwhbjrs) values ('e9p', N'E九汇总', N'E汇总专业', '2088-03-01', '1', '2', '1995-07-01', 9, 11), ('e9q', N'E九未交', N'E汇总专业', '2088-03-01', '0', '2', null, null, null)
+			insert into xk_bsdssqb_fblwqk (userid, lwtm, gnw, pm, sci) values ('e9p', N'E9论文一', '1', '1', '1'), ('e9p', N'E9论文二', '2', '1', '0'), ('e9p', N'E9论文三', '1', '2', '0')");
+		var b = Admin();
+		b.Get("DeclarationPages/BsdssqbHz.aspx");
+		b.Post(new() { ["drpnd"] = "2088", ["drpnd1"] = "2088" }, "cmdQuery.x");
+		b.Post(new(), "$Linkbutton1");	// 汇总条件存入会话
+		b.Get("Enrollment/DeclarationPages/bsdssqbhzprint.aspx");
+		Assert.Contains("2088年度博士生指导教师申请材料汇总表", b.Html);
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains("<td>1</td><td>E九汇总</td><td>E汇总专业</td><td>1995-07-01</td><td></td>", b.Html);
+		Assert.Contains("<td>1</td><td>1</td><td>3</td><td>1</td>", b.Html);	// 国外第一作者, 国内第一作者, 总数, 收录
+		Assert.Contains("<td>9</td><td>11</td></tr>", b.Html);
+		Assert.DoesNotContain("E九未交", b.Html);
 	}
 }

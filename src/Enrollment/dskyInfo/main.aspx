@@ -6,6 +6,7 @@
 <a href="dskyInfoBs3.aspx?id=<%=id%>" target="dskyBody">主要研究方向</a><br>
 <a href="dskyInfoBs4.aspx?id=<%=id%>" target="dskyBody">近五年科研情况汇总</a><br>
 <a href="dskyInfoBs5.aspx?id=<%=id%>" target="dskyBody">代表性论文与成果</a><br>
+<a href="dskyInfoBs6.aspx?id=<%=id%>" target="dskyBody">发表论文情况</a><br>
 <a href="dskyInfoBs7.aspx?id=<%=id%>" target="dskyBody">出版著作教材情况</a><br>
 <a href="dskyInfoBs8.aspx?id=<%=id%>" target="dskyBody">成果获奖情况</a><br>
 <a href="dskyInfoBs9.aspx?id=<%=id%>" target="dskyBody">主持指导工程情况</a><br>

@@ -1,0 +1,12 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Gmis.Enrollment.DeclarationPages.bsdssqbhzprint" %>
+<html><head><title>博士生指导教师申请材料汇总表</title></head>
+<body onload="window.print()"><form id="Form1" method="post" runat="server">
+<h3><asp:Label id="lblTitle" runat="server" /></h3> <asp:Label id="lblNum" runat="server" />
+<table border="1" cellspacing="0">
+<tr><td>序号</td><td>姓名</td><td>申请学科专业</td><td>博士学位时间</td><td>硕士学位时间</td><td>专著部数</td><td>专著排名</td><td>教材部数</td><td>教材排名</td><td>国外论文</td><td>国内论文</td><td>论文总数</td><td>三大检索</td><td>国家级奖次数</td><td>国家级奖等级</td><td>国家级奖排名</td><td>省部级奖次数</td><td>省部级奖等级</td><td>省部级奖排名</td><td>其他奖次数</td><td>其他奖等级</td><td>其他奖排名</td><td>国家级在研项目</td><td>国家级项目类别</td><td>国家级经费</td><td>省部级在研项目</td><td>省部级项目类别</td><td>省部级经费</td><td>横向在研项目</td><td>横向项目类别</td><td>横向经费</td><td>国家级完成项目</td><td>国家级完成排名</td><td>省部级完成项目</td><td>省部级完成排名</td><td>横向完成项目</td><td>横向完成排名</td><td>协助指导博士</td><td>近三年指导硕士</td><td>硕士课程</td><td>博士课程</td><td>分委会同意</td><td>分委会人数</td></tr>
+<% if (ds.Tables.Count > 0) { int n = 0; foreach (System.Data.DataRow dr in ds.Tables[0].Rows) { n++; %>
+<tr><td><%= n %></td><td><%= Server.HtmlEncode(dr["xm"].ToString()) %></td><td><%= Server.HtmlEncode(dr["sqxkzymc"].ToString()) %></td><td><%= dr["dzsjs"] %></td><td><%= dr["sddzjs"] %></td><td><%= dr["cbzz1"] %></td><td><%= dr["cbzz2"] %></td><td><%= dr["cbjc1"] %></td><td><%= dr["cbjc2"] %></td><td><%= dr["fblw1"] %></td><td><%= dr["fblw2"] %></td><td><%= dr["fblw3"] %></td><td><%= dr["fblw4"] %></td><td><%= dr["hjgj1"] %></td><td><%= dr["hjgj2"] %></td><td><%= dr["hjgj3"] %></td><td><%= dr["hjsb1"] %></td><td><%= dr["hjsb2"] %></td><td><%= dr["hjsb3"] %></td><td><%= dr["hjqt1"] %></td><td><%= dr["hjqt2"] %></td><td><%= dr["hjqt3"] %></td><td><%= dr["mqcdxmgj1"] %></td><td><%= dr["mqcdxmgj2"] %></td><td><%= dr["mqcdxmgj3"] %></td><td><%= dr["mqcdxmsb1"] %></td><td><%= dr["mqcdxmsb2"] %></td><td><%= dr["mqcdxmsb3"] %></td><td><%= dr["mqcdxmjj1"] %></td><td><%= dr["mqcdxmjj2"] %></td><td><%= dr["mqcdxmjj3"] %></td><td><%= dr["wcxmgj1"] %></td><td><%= dr["wcxmgj2"] %></td><td><%= dr["wcxmsb1"] %></td><td><%= dr["wcxmsb2"] %></td><td><%= dr["wcxmjj1"] %></td><td><%= dr["wcxmjj2"] %></td><td><%= dr["xzzdbsqk"] %></td><td><%= dr["jsnzsssqk"] %></td><td><%= dr["bskc"] %></td><td><%= dr["sskc"] %></td><td><%= dr["fwhbjty"] %></td><td><%= dr["fwhbjzs"] %></td></tr>
+<% } } %>
+</table>
+打印时间:<asp:Label id="lblprinttime" runat="server" />
+</form></body></html>
