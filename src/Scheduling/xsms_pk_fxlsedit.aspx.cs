@@ -779,7 +779,7 @@ namespace Gmis.Scheduling
 							py_kkbjDetails.id =m.Add(py_kkbjDetails,tran);
 						else m.Update(py_kkbjDetails,tran);
 						if(ts.IsNull(Request.QueryString["id"], "").ToString()!="")
-							SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"delete py_kkbj_xkjg where bjid='"+py_kkbjDetails.id+"'");
+							SqlData.ExecuteNonQuery(tran,CommandType.Text,"delete py_kkbj_xkjg where bjid='"+py_kkbjDetails.id+"'");
 						py_kkbj_xkjgDetails py_kkbj_xkjgDetails; 
 						for(int j=0;j<chklistrgap.Items.Count;j++)
 						{
@@ -862,7 +862,7 @@ namespace Gmis.Scheduling
                         
 						//删除时间设置
 						if(ts.IsNull(Request.QueryString["id"], "").ToString()!="")
-							SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"delete py_kkbj_sj where bjid='"+py_kkbjDetails.id+"'");
+							SqlData.ExecuteNonQuery(tran,CommandType.Text,"delete py_kkbj_sj where bjid='"+py_kkbjDetails.id+"'");
 						for (int i1=1;i1<=drpweek2.Items.Count;i1++)
 						{
 							for (int j=1;j<=7;j++)

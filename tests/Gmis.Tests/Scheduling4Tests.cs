@@ -757,4 +757,38 @@ public class Scheduling4Tests
 		Assert.Contains("<td>PKE1</td><td>博英写作</td><td>学位课</td><td>2.0</td>", b.Html);
 		Assert.Contains("<td>PKE2</td><td>博英交流</td><td>学位课</td><td>1.0</td>", b.Html);
 	}
+
+	[Fact]
+	public void AProfessionalDegreeClassIsShownAndSavedWithItsTimesAndStudents()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values (N'XF1', N'专排学院') insert into py_rkjs (jsbh, jsxm) values ('XFJ', N'专排师') insert into py_jsjbxx (jslbh, dz, skrl) values ('XFR', N'九教901', 70)
+			insert into dm_xslb (xslbm, xslb, xsfl) values ('XFL', N'专业学位F', '20') insert into py_kc_xslb (kcbh, xslb) values ('XFK', 'XFL')
+			insert into xj (xh, xm, yxsh, status) values (N'XFX1', N'甲专', N'XF1', '1') insert into py_kcjc (mc, sortid, sjbz) values (N'XF第一节', 961, '1')
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, kcxf, kczxs, zjjsbh, jsbh, kkfs, rnrs, rnbxrs, rnxxrs, xkrs, sksj) values (1, N'专排班', 'XFK', N'专排课', 'XF1', 2, 32, 'XFJ', 'XFR', '1', 30, 30, 30, 1, N'周三')
+			insert into py_kkbj_xkjg (xh, bjid, lb, xksj) select 'XFX1', id, '0', '2049-02-01' from py_kkbj where kcbh = 'XFK'");
+		try
+		{
+			var b = Admin();
+			b.Get("Scheduling/OpenClassListPage.aspx");
+			b.Post(new() { ["TermDropDown"] = "1", ["drpyx"] = "XF1" }, "btnSearch.x");
+			var url = Regex.Match(b.Post(new(), "$" + Regex.Match(b.Html, @"__doPostBack\(&#39;([^&]*LinkButton2)&#39;").Groups[1].Value), @"window.open\('(xsms_pk_fxlsedit.aspx\?id=\d+)'\)").Groups[1].Value;
+			b.Get("Scheduling/" + url);
+			Assert.Contains("value=\"专排班\" name=\"txtbjmc\"", b.Html);
+			Assert.Contains("value=\"70\" name=\"txtjsrnrs\"", b.Html);
+			Assert.Contains("value=\"专排师\" name=\"txtzjjsxm\"", b.Html);
+			Assert.Contains("<label for=\"chklistrgap_0\">XFX1 甲专</label>", b.Html);
+			Assert.Contains("alert('请输入容纳人数!')", b.Post(new() { ["txtrnrs"] = "" }, "$cmdAdd"));
+			b.Post(new() { ["rblYf"] = "1" }, "$rblYf");
+			var cell = Regex.Match(b.Html, @"<span id=""lbl1\d"">([^<]+)</span><br /><span id=""chk1\d"">.*?name=""(chk1\d\$\d+)""[^>]*/><label for=""[^""]*"">上午XF第一节</label>");
+			string day = cell.Groups[1].Value, slot = cell.Groups[2].Value;
+			Assert.Contains("window.close()", b.Post(new() { ["txtrnrs"] = "40", [slot] = "on" }, "$cmdAdd"));
+			Site.Sql("if not exists (select * from py_kkbj k join py_kkbj_sj s on s.bjid = k.id join py_kkbj_xkjg x on x.bjid = k.id where k.kcbh = 'XFK' and k.rnrs = 40 and s.rq = @p0 and s.jcmc = N'上午XF第一节' and x.xh = 'XFX1') raiserror('not saved', 16, 1)", day);
+			b.Get("Scheduling/" + url);
+			b.Post(new() { ["rblYf"] = "1" }, "$rblYf");
+			Assert.Matches(@"checked=""checked""[^>]*/><label for=""[^""]*"">上午XF第一节</label>", b.Html);
+			b.Get("Scheduling/xsms_pk_fxlsedit.aspx");
+			Assert.Contains("alert('请选择课程！')", b.Post(new(), "$cmdAdd"));
+		}
+		finally { Site.Sql("delete from py_kcjc where sortid = 961 delete from py_kkbj where kcbh = 'XFK'"); }
+	}
 }
