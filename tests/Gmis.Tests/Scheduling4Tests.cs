@@ -791,4 +791,55 @@ public class Scheduling4Tests
 		}
 		finally { Site.Sql("delete from py_kcjc where sortid = 961 delete from py_kkbj where kcbh = 'XFK'"); }
 	}
+
+	[Fact]
+	public void AClassIsShownAndSavedWithItsTimesAndStudents()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values (N'XP1', N'排班学院') insert into py_rkjs (jsbh, jsxm) values ('XPJ', N'排班师') insert into py_jsjbxx (jslbh, dz, skrl) values ('XPR', N'十教1001', 90)
+			insert into xj (xh, xm, yxsh, status) values (N'XPX1', N'甲班', N'XP1', '1') insert into py_kcjc (mc, sortid, sjbz) values (N'XP第一节', 971, '1')
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, kcxf, kczxs, zjjsbh, jsbh, kkfs, rnrs, rnbxrs, rnxxrs, xkrs, sksj) values (1, N'排班班', 'XPK', N'排班课', 'XP1', 2, 32, 'XPJ', 'XPR', '1', 30, 30, 30, 1, N'周四')
+			insert into py_kkbj_xkjg (xh, bjid, lb, xksj) select 'XPX1', id, '1', '2049-02-01' from py_kkbj where kcbh = 'XPK'");
+		try
+		{
+			var b = Admin();
+			b.Get("Scheduling/CourseScheduleList.aspx");
+			b.Post(new() { ["TermDropDown"] = "1", ["drpyx"] = "XP1" }, "btnSearch.x");
+			var url = Regex.Match(b.Post(new(), "$" + Regex.Match(b.Html, @"__doPostBack\(&#39;([^&]*LinkButton2)&#39;").Groups[1].Value), @"window.open\('(xsms_pkedit.aspx\?id=\d+)'\)").Groups[1].Value;
+			b.Get("Scheduling/" + url);
+			Assert.Contains("value=\"排班班\" name=\"txtbjmc\"", b.Html);
+			Assert.Contains("value=\"90\" name=\"txtjsrnrs\"", b.Html);
+			Assert.Contains("<label for=\"chklistwsxk_0\">XPX1 甲班</label>", b.Html);
+			Assert.Contains("人工安排和网上选课的人数已经超过了班级的容纳人数", b.Post(new() { ["txtrnrs"] = "0" }, "$cmdAdd"));
+			b.Post(new() { ["rblYf"] = "1" }, "$rblYf");
+			var cell = Regex.Match(b.Html, @"<span id=""lbl1\d"">([^<]+)</span><br /><span id=""chk1\d"">.*?name=""(chk1\d\$\d+)""[^>]*/><label for=""[^""]*"">上午XP第一节</label>");
+			string day = cell.Groups[1].Value, slot = cell.Groups[2].Value;
+			Assert.Contains("window.close()", b.Post(new() { ["txtrnrs"] = "50", [slot] = "on" }, "$cmdAdd"));
+			Site.Sql("if not exists (select * from py_kkbj k join py_kkbj_sj s on s.bjid = k.id join py_kkbj_xkjg x on x.bjid = k.id where k.kcbh = 'XPK' and k.rnrs = 50 and s.rq = @p0 and s.jcmc = N'上午XP第一节' and x.xh = 'XPX1' and x.lb = '1') raiserror('not saved', 16, 1)", day);
+		}
+		finally { Site.Sql("delete from py_kcjc where sortid = 971 delete from py_kkbj where kcbh = 'XPK'"); }
+	}
+
+	[Fact]
+	public void ANewClassIsMadeFromACourseAndARoomOfTheCollege()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values (N'XN1', N'新班学院') insert into py_rkjs (jsbh, jsxm) values ('XNJ', N'新班师') insert into py_jsjbxx (jslbh, dz, skrl, yxsh) values ('XNR', N'新教1', 50, N'XN1')
+			insert into py_kc (kcbh, kcmc, kcxf, kczxs, pybj, yxsh, kkjj, jsbh) values (N'XNK', N'新班课', 3, 48, '1', N'XN1', '2', 'XNJ')");
+		try
+		{
+			var b = Admin();
+			b.Get("Scheduling/xsms_pkedit.aspx");
+			Assert.Contains("alert('请选择课程！')", b.Post(new(), "$cmdAdd"));
+			b.Post(new() { ["txtYXSH"] = "XN1" }, "$choosekc");
+			b.Post(new(), "$" + Regex.Match(b.Html, @"XNK</td>.*?(dgDatakc\$ctl\d+\$lnkSel)", RegexOptions.Singleline).Groups[1].Value);
+			Assert.Contains("value=\"新班课\" name=\"txtkcmc\"", b.Html);
+			Assert.Contains("value=\"新班师\" name=\"txtzjjsxm\"", b.Html);
+			Assert.Contains("alert('请选择上课教室!')", b.Post(new(), "$cmdAdd"));
+			b.Post(new() { ["txtsearchjs"] = "XNR" }, "$LinkButton2");
+			b.Post(new(), "$" + Regex.Match(b.Html, @"XNR</td>.*?(dgDataJs\$ctl\d+\$lnkSel)", RegexOptions.Singleline).Groups[1].Value);
+			Assert.Contains("value=\"新教1\" name=\"txtjsmc\"", b.Html);
+			Assert.Contains("window.close()", b.Post(new() { ["txtrnrs"] = "30" }, "$cmdAdd"));
+			Site.Sql("if not exists (select * from py_kkbj where kcbh = 'XNK' and bjmc = N'新班课' and yx = 'XN1' and zjjsbh = 'XNJ' and jsbh = 'XNR' and rnrs = 30 and kcxf = 3) raiserror('not saved', 16, 1)");
+		}
+		finally { Site.Sql("delete from py_kkbj where kcbh = 'XNK'"); }
+	}
 }
