@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scheduling-4: Scheduling pages (本院系学生选外院课程统计 wyxktj/wyxktj_mx, 外院系学生选本院课程统计 wyxbyxktj/wyxbyxktj_mx, 培养业务费标准维护 py_ywfbzwh, 导师培养业务费统计 py_ywfbztj/py_ywfbztjdy, 学位点培养业务费统计 py_xwdywfbztj/py_xwdbztjdy, 硕士培养方案 pyfa_xls, 专业学位培养方案 pyfa_zyxws, 培养方案 pyfa_edit, 培养方案课程安排 pyfa_editkc, 培养方案查询 pyfasearch, 培养方案打印 pyfa_searchprint, pyfaprint, 培养方案调入 pyfa_intopyfa, 培养计划选课人数 pyjhcx/pyjhcx_mx, 学生培养计划 pyjhcx_yxms, 培养计划导出 pyjhdc, 培养计划审核查询 pyjhshcx, 培养计划导师审核 pyjh_dssh, 学历硕士培养计划 pyjh_xlss, 学历博士培养计划 pyjh_xlbs, 专业学位班级培养计划 pyjhzd_zyxws, 社会实践院系审核 shsjshlist, 社会实践导师审核 shsjshlist_dssh/shsjsh_ds, 教学实践审核 sjhd, 实践环节考核表 sjhdkhPrint, 文献阅读考核表 wxydkhPrint, 上课名单查询 skmdsearch/skmdsearchprint, 学期节假日设置 tabtermjr, 选课限制设置 xkxzsz, 选课人数统计 xkrstj, ...).</summary>
+/// <summary>scheduling-4: Scheduling pages (本院系学生选外院课程统计 wyxktj/wyxktj_mx, 外院系学生选本院课程统计 wyxbyxktj/wyxbyxktj_mx, 培养业务费标准维护 py_ywfbzwh, 导师培养业务费统计 py_ywfbztj/py_ywfbztjdy, 学位点培养业务费统计 py_xwdywfbztj/py_xwdbztjdy, 硕士培养方案 pyfa_xls, 专业学位培养方案 pyfa_zyxws, 培养方案 pyfa_edit, 培养方案课程安排 pyfa_editkc, 培养方案查询 pyfasearch, 培养方案打印 pyfa_searchprint, pyfaprint, 培养方案调入 pyfa_intopyfa, 培养计划选课人数 pyjhcx/pyjhcx_mx, 学生培养计划 pyjhcx_yxms, 培养计划导出 pyjhdc, 培养计划审核查询 pyjhshcx, 培养计划导师审核 pyjh_dssh, 学历硕士培养计划 pyjh_xlss, 学历博士培养计划 pyjh_xlbs, 专业学位班级培养计划 pyjhzd_zyxws, 社会实践院系审核 shsjshlist, 社会实践导师审核 shsjshlist_dssh/shsjsh_ds, 教学实践审核 sjhd, 实践环节考核表 sjhdkhPrint, 文献阅读考核表 wxydkhPrint, 上课名单查询 skmdsearch/skmdsearchprint, 学期节假日设置 tabtermjr, 选课限制设置 xkxzsz, 选课人数统计 xkrstj, 学院上课任务生成查询 xyskrwscx/xyskrwscx_print, 任课教师信息 rkjsedit, 学术报告院系审核 xsbglist, 学术报告导师审核 xsbglist_dssh, 院系上课名单查询 pygzcx, 院系排课情况 xsms_pkSearch, 培养计划录入 pyjh_add, 专业学位排课 xsms_pk_fxlsedit, 开课班级排课 xsms_pkedit).</summary>
 [Collection("site")]
 public class Scheduling4Tests
 {
@@ -558,25 +558,25 @@ public class Scheduling4Tests
 	[Fact]
 	public void TeachingTaskQueryCountsThePlannedStudentsOfTheSeasonsCoursesAndPrintsTheNotice()
 	{
-		PlannedCourse("JT");
-		Site.Sql("update py_kc set kkjj='1' where kcbh='JTK'");
+		PlannedCourse("RW");
+		Site.Sql("update py_kc set kkjj='1' where kcbh='RWK'");
 		var b = Admin();
 		Assert.Contains("<a href=\"Scheduling/xyskrwscx.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
 		b.Get("Scheduling/xyskrwscx.aspx");
-		b.Post(new() { ["drpyx"] = "JT1", ["drpkkjj"] = "0" }, "btnSearch.x");
-		Assert.DoesNotContain("<td>JTK</td>", b.Html);
+		b.Post(new() { ["drpyx"] = "RW1", ["drpkkjj"] = "0" }, "btnSearch.x");
+		Assert.DoesNotContain("<td>RWK</td>", b.Html);
 		b.Post(new() { ["drpkkjj"] = "1", ["chkglyxxs"] = "on" }, "btnSearch.x");
-		Assert.Contains("<td>JTK</td><td>计课</td><td>&nbsp;</td><td>36</td><td>2.0</td><td>计学院</td><td>1</td>", b.Html);
+		Assert.Contains("<td>RWK</td><td>计课</td><td>&nbsp;</td><td>36</td><td>2.0</td><td>计学院</td><td>1</td>", b.Html);
 		Assert.Contains("window.open('xyskrwscx_print.aspx')", b.Post(new() { ["chkglyxxs"] = "on" }, "$linkPrint"));
 		b.Get("Scheduling/xyskrwscx_print.aspx");
 		Assert.Contains("秋学期教学任务通知书", b.Html);
-		foreach (var c in new[] { "(2,4,0,'计学院')", "(3,4,0,'JTK')", "(4,4,0,'计课')", "(6,4,0,'36')", "(8,4,0,'所有年级')", "(10,4,0,'1')" })
+		foreach (var c in new[] { "(2,4,0,'计学院')", "(3,4,0,'RWK')", "(4,4,0,'计课')", "(6,4,0,'36')", "(8,4,0,'所有年级')", "(10,4,0,'1')" })
 			Assert.Contains("cWeb.SetCellString" + c, b.Html);
 		b.Get("Scheduling/xyskrwscx.aspx");
-		b.Post(new() { ["drpyx"] = "JT1", ["drpkkjj"] = "2" }, "btnSearch.x");
+		b.Post(new() { ["drpyx"] = "RW1", ["drpkkjj"] = "2" }, "btnSearch.x");
 		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$lnkMx").Value);
-		Assert.Contains("pyjhcx_mx.aspx?kcbh=JTK", b.Url.ToString());
-		Assert.Contains("<td>JTX2</td><td>计乙</td>", b.Html);
+		Assert.Contains("pyjhcx_mx.aspx?kcbh=RWK", b.Url.ToString());
+		Assert.Contains("<td>RWX2</td><td>计乙</td>", b.Html);
 	}
 
 	[Fact]
