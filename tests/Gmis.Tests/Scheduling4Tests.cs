@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scheduling-4: Scheduling pages (本院系学生选外院课程统计 wyxktj/wyxktj_mx, 外院系学生选本院课程统计 wyxbyxktj/wyxbyxktj_mx, 培养业务费标准维护 py_ywfbzwh, 导师培养业务费统计 py_ywfbztj/py_ywfbztjdy, 学位点培养业务费统计 py_xwdywfbztj/py_xwdbztjdy, 硕士培养方案 pyfa_xls, 专业学位培养方案 pyfa_zyxws, 培养方案 pyfa_edit, 培养方案课程安排 pyfa_editkc, 培养方案查询 pyfasearch, 培养方案打印 pyfa_searchprint, pyfaprint, 培养方案调入 pyfa_intopyfa, 培养计划选课人数 pyjhcx/pyjhcx_mx, 学生培养计划 pyjhcx_yxms, 培养计划导出 pyjhdc, 培养计划审核查询 pyjhshcx, 培养计划导师审核 pyjh_dssh, 学历硕士培养计划 pyjh_xlss, 学历博士培养计划 pyjh_xlbs, 专业学位班级培养计划 pyjhzd_zyxws, 社会实践院系审核 shsjshlist, 社会实践导师审核 shsjshlist_dssh/shsjsh_ds, 教学实践审核 sjhd, 实践环节考核表 sjhdkhPrint, 文献阅读考核表 wxydkhPrint, 上课名单查询 skmdsearch/skmdsearchprint, 学期节假日设置 tabtermjr, 选课限制设置 xkxzsz, 选课人数统计 xkrstj, ...).</summary>
+/// <summary>scheduling-4: Scheduling pages (本院系学生选外院课程统计 wyxktj/wyxktj_mx, 外院系学生选本院课程统计 wyxbyxktj/wyxbyxktj_mx, 培养业务费标准维护 py_ywfbzwh, 导师培养业务费统计 py_ywfbztj/py_ywfbztjdy, 学位点培养业务费统计 py_xwdywfbztj/py_xwdbztjdy, 硕士培养方案 pyfa_xls, 专业学位培养方案 pyfa_zyxws, 培养方案 pyfa_edit, 培养方案课程安排 pyfa_editkc, 培养方案查询 pyfasearch, 培养方案打印 pyfa_searchprint, pyfaprint, 培养方案调入 pyfa_intopyfa, 培养计划选课人数 pyjhcx/pyjhcx_mx, 学生培养计划 pyjhcx_yxms, 培养计划导出 pyjhdc, 培养计划审核查询 pyjhshcx, 培养计划导师审核 pyjh_dssh, 学历硕士培养计划 pyjh_xlss, 学历博士培养计划 pyjh_xlbs, 专业学位班级培养计划 pyjhzd_zyxws, 社会实践院系审核 shsjshlist, 社会实践导师审核 shsjshlist_dssh/shsjsh_ds, 教学实践审核 sjhd, 实践环节考核表 sjhdkhPrint, 文献阅读考核表 wxydkhPrint, 上课名单查询 skmdsearch/skmdsearchprint, 学期节假日设置 tabtermjr, 选课限制设置 xkxzsz, 选课人数统计 xkrstj, 学院上课任务生成查询 xyskrwscx/xyskrwscx_print, 任课教师信息 rkjsedit, 学术报告院系审核 xsbglist, 学术报告导师审核 xsbglist_dssh, 院系上课名单查询 pygzcx, 院系排课情况 xsms_pkSearch, 培养计划录入 pyjh_add, 专业学位排课 xsms_pk_fxlsedit, 开课班级排课 xsms_pkedit).</summary>
 [Collection("site")]
 public class Scheduling4Tests
 {
@@ -558,25 +558,25 @@ public class Scheduling4Tests
 	[Fact]
 	public void TeachingTaskQueryCountsThePlannedStudentsOfTheSeasonsCoursesAndPrintsTheNotice()
 	{
-		PlannedCourse("JQ");
-		Site.Sql("update py_kc set kkjj='1' where kcbh='JQK'");
+		PlannedCourse("RW");
+		Site.Sql("update py_kc set kkjj='1' where kcbh='RWK'");
 		var b = Admin();
 		Assert.Contains("<a href=\"Scheduling/xyskrwscx.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
 		b.Get("Scheduling/xyskrwscx.aspx");
-		b.Post(new() { ["drpyx"] = "JQ1", ["drpkkjj"] = "0" }, "btnSearch.x");
-		Assert.DoesNotContain("<td>JQK</td>", b.Html);
+		b.Post(new() { ["drpyx"] = "RW1", ["drpkkjj"] = "0" }, "btnSearch.x");
+		Assert.DoesNotContain("<td>RWK</td>", b.Html);
 		b.Post(new() { ["drpkkjj"] = "1", ["chkglyxxs"] = "on" }, "btnSearch.x");
-		Assert.Contains("<td>JQK</td><td>计课</td><td>&nbsp;</td><td>36</td><td>2.0</td><td>计学院</td><td>1</td>", b.Html);
+		Assert.Contains("<td>RWK</td><td>计课</td><td>&nbsp;</td><td>36</td><td>2.0</td><td>计学院</td><td>1</td>", b.Html);
 		Assert.Contains("window.open('xyskrwscx_print.aspx')", b.Post(new() { ["chkglyxxs"] = "on" }, "$linkPrint"));
 		b.Get("Scheduling/xyskrwscx_print.aspx");
 		Assert.Contains("秋学期教学任务通知书", b.Html);
-		foreach (var c in new[] { "(2,4,0,'计学院')", "(3,4,0,'JQK')", "(4,4,0,'计课')", "(6,4,0,'36')", "(8,4,0,'所有年级')", "(10,4,0,'1')" })
+		foreach (var c in new[] { "(2,4,0,'计学院')", "(3,4,0,'RWK')", "(4,4,0,'计课')", "(6,4,0,'36')", "(8,4,0,'所有年级')", "(10,4,0,'1')" })
 			Assert.Contains("cWeb.SetCellString" + c, b.Html);
 		b.Get("Scheduling/xyskrwscx.aspx");
-		b.Post(new() { ["drpyx"] = "JQ1", ["drpkkjj"] = "2" }, "btnSearch.x");
+		b.Post(new() { ["drpyx"] = "RW1", ["drpkkjj"] = "2" }, "btnSearch.x");
 		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$lnkMx").Value);
-		Assert.Contains("pyjhcx_mx.aspx?kcbh=JQK", b.Url.ToString());
-		Assert.Contains("<td>JQX2</td><td>计乙</td>", b.Html);
+		Assert.Contains("pyjhcx_mx.aspx?kcbh=RWK", b.Url.ToString());
+		Assert.Contains("<td>RWX2</td><td>计乙</td>", b.Html);
 	}
 
 	[Fact]
@@ -756,5 +756,90 @@ public class Scheduling4Tests
 		b.Post(new() { [Row("PKE1") + "$chkSel1"] = "on", [Row("PKE2") + "$chkSel1"] = "on" }, "$Linkbutton4");
 		Assert.Contains("<td>PKE1</td><td>博英写作</td><td>学位课</td><td>2.0</td>", b.Html);
 		Assert.Contains("<td>PKE2</td><td>博英交流</td><td>学位课</td><td>1.0</td>", b.Html);
+	}
+
+	[Fact]
+	public void AProfessionalDegreeClassIsShownAndSavedWithItsTimesAndStudents()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values (N'XF1', N'专排学院') insert into py_rkjs (jsbh, jsxm) values ('XFJ', N'专排师') insert into py_jsjbxx (jslbh, dz, skrl) values ('XFR', N'九教901', 70)
+			insert into dm_xslb (xslbm, xslb, xsfl) values ('XFL', N'专业学位F', '20') insert into py_kc_xslb (kcbh, xslb) values ('XFK', 'XFL')
+			insert into xj (xh, xm, yxsh, status) values (N'XFX1', N'甲专', N'XF1', '1') insert into py_kcjc (mc, sortid, sjbz) values (N'XF第一节', 961, '1')
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, kcxf, kczxs, zjjsbh, jsbh, kkfs, rnrs, rnbxrs, rnxxrs, xkrs, sksj) values (1, N'专排班', 'XFK', N'专排课', 'XF1', 2, 32, 'XFJ', 'XFR', '1', 30, 30, 30, 1, N'周三')
+			insert into py_kkbj_xkjg (xh, bjid, lb, xksj) select 'XFX1', id, '0', '2049-02-01' from py_kkbj where kcbh = 'XFK'");
+		try
+		{
+			var b = Admin();
+			b.Get("Scheduling/OpenClassListPage.aspx");
+			b.Post(new() { ["TermDropDown"] = "1", ["drpyx"] = "XF1" }, "btnSearch.x");
+			var url = Regex.Match(b.Post(new(), "$" + Regex.Match(b.Html, @"__doPostBack\(&#39;([^&]*LinkButton2)&#39;").Groups[1].Value), @"window.open\('(xsms_pk_fxlsedit.aspx\?id=\d+)'\)").Groups[1].Value;
+			b.Get("Scheduling/" + url);
+			Assert.Contains("value=\"专排班\" name=\"txtbjmc\"", b.Html);
+			Assert.Contains("value=\"70\" name=\"txtjsrnrs\"", b.Html);
+			Assert.Contains("value=\"专排师\" name=\"txtzjjsxm\"", b.Html);
+			Assert.Contains("<label for=\"chklistrgap_0\">XFX1 甲专</label>", b.Html);
+			Assert.Contains("alert('请输入容纳人数!')", b.Post(new() { ["txtrnrs"] = "" }, "$cmdAdd"));
+			b.Post(new() { ["rblYf"] = "1" }, "$rblYf");
+			var cell = Regex.Match(b.Html, @"<span id=""lbl1\d"">([^<]+)</span><br /><span id=""chk1\d"">.*?name=""(chk1\d\$\d+)""[^>]*/><label for=""[^""]*"">上午XF第一节</label>");
+			string day = cell.Groups[1].Value, slot = cell.Groups[2].Value;
+			Assert.Contains("window.close()", b.Post(new() { ["txtrnrs"] = "40", [slot] = "on" }, "$cmdAdd"));
+			Site.Sql("if not exists (select * from py_kkbj k join py_kkbj_sj s on s.bjid = k.id join py_kkbj_xkjg x on x.bjid = k.id where k.kcbh = 'XFK' and k.rnrs = 40 and s.rq = @p0 and s.jcmc = N'上午XF第一节' and x.xh = 'XFX1') raiserror('not saved', 16, 1)", day);
+			b.Get("Scheduling/" + url);
+			b.Post(new() { ["rblYf"] = "1" }, "$rblYf");
+			Assert.Matches(@"checked=""checked""[^>]*/><label for=""[^""]*"">上午XF第一节</label>", b.Html);
+			b.Get("Scheduling/xsms_pk_fxlsedit.aspx");
+			Assert.Contains("alert('请选择课程！')", b.Post(new(), "$cmdAdd"));
+		}
+		finally { Site.Sql("delete from py_kcjc where sortid = 961 delete from py_kkbj where kcbh = 'XFK'"); }
+	}
+
+	[Fact]
+	public void AClassIsShownAndSavedWithItsTimesAndStudents()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values (N'XP1', N'排班学院') insert into py_rkjs (jsbh, jsxm) values ('XPJ', N'排班师') insert into py_jsjbxx (jslbh, dz, skrl) values ('XPR', N'十教1001', 90)
+			insert into xj (xh, xm, yxsh, status) values (N'XPX1', N'甲班', N'XP1', '1') insert into py_kcjc (mc, sortid, sjbz) values (N'XP第一节', 971, '1')
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, kcxf, kczxs, zjjsbh, jsbh, kkfs, rnrs, rnbxrs, rnxxrs, xkrs, sksj) values (1, N'排班班', 'XPK', N'排班课', 'XP1', 2, 32, 'XPJ', 'XPR', '1', 30, 30, 30, 1, N'周四')
+			insert into py_kkbj_xkjg (xh, bjid, lb, xksj) select 'XPX1', id, '1', '2049-02-01' from py_kkbj where kcbh = 'XPK'");
+		try
+		{
+			var b = Admin();
+			b.Get("Scheduling/CourseScheduleList.aspx");
+			b.Post(new() { ["TermDropDown"] = "1", ["drpyx"] = "XP1" }, "btnSearch.x");
+			var url = Regex.Match(b.Post(new(), "$" + Regex.Match(b.Html, @"__doPostBack\(&#39;([^&]*LinkButton2)&#39;").Groups[1].Value), @"window.open\('(xsms_pkedit.aspx\?id=\d+)'\)").Groups[1].Value;
+			b.Get("Scheduling/" + url);
+			Assert.Contains("value=\"排班班\" name=\"txtbjmc\"", b.Html);
+			Assert.Contains("value=\"90\" name=\"txtjsrnrs\"", b.Html);
+			Assert.Contains("<label for=\"chklistwsxk_0\">XPX1 甲班</label>", b.Html);
+			Assert.Contains("人工安排和网上选课的人数已经超过了班级的容纳人数", b.Post(new() { ["txtrnrs"] = "0" }, "$cmdAdd"));
+			b.Post(new() { ["rblYf"] = "1" }, "$rblYf");
+			var cell = Regex.Match(b.Html, @"<span id=""lbl1\d"">([^<]+)</span><br /><span id=""chk1\d"">.*?name=""(chk1\d\$\d+)""[^>]*/><label for=""[^""]*"">上午XP第一节</label>");
+			string day = cell.Groups[1].Value, slot = cell.Groups[2].Value;
+			Assert.Contains("window.close()", b.Post(new() { ["txtrnrs"] = "50", [slot] = "on" }, "$cmdAdd"));
+			Site.Sql("if not exists (select * from py_kkbj k join py_kkbj_sj s on s.bjid = k.id join py_kkbj_xkjg x on x.bjid = k.id where k.kcbh = 'XPK' and k.rnrs = 50 and s.rq = @p0 and s.jcmc = N'上午XP第一节' and x.xh = 'XPX1' and x.lb = '1') raiserror('not saved', 16, 1)", day);
+		}
+		finally { Site.Sql("delete from py_kcjc where sortid = 971 delete from py_kkbj where kcbh = 'XPK'"); }
+	}
+
+	[Fact]
+	public void ANewClassIsMadeFromACourseAndARoomOfTheCollege()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values (N'XN1', N'新班学院') insert into py_rkjs (jsbh, jsxm) values ('XNJ', N'新班师') insert into py_jsjbxx (jslbh, dz, skrl, yxsh) values ('XNR', N'新教1', 50, N'XN1')
+			insert into py_kc (kcbh, kcmc, kcxf, kczxs, pybj, yxsh, kkjj, jsbh) values (N'XNK', N'新班课', 3, 48, '1', N'XN1', '2', 'XNJ')");
+		try
+		{
+			var b = Admin();
+			b.Get("Scheduling/xsms_pkedit.aspx");
+			Assert.Contains("alert('请选择课程！')", b.Post(new(), "$cmdAdd"));
+			b.Post(new() { ["txtYXSH"] = "XN1" }, "$choosekc");
+			b.Post(new(), "$" + Regex.Match(b.Html, @"XNK</td>.*?(dgDatakc\$ctl\d+\$lnkSel)", RegexOptions.Singleline).Groups[1].Value);
+			Assert.Contains("value=\"新班课\" name=\"txtkcmc\"", b.Html);
+			Assert.Contains("value=\"新班师\" name=\"txtzjjsxm\"", b.Html);
+			Assert.Contains("alert('请选择上课教室!')", b.Post(new(), "$cmdAdd"));
+			b.Post(new() { ["txtsearchjs"] = "XNR" }, "$LinkButton2");
+			b.Post(new(), "$" + Regex.Match(b.Html, @"XNR</td>.*?(dgDataJs\$ctl\d+\$lnkSel)", RegexOptions.Singleline).Groups[1].Value);
+			Assert.Contains("value=\"新教1\" name=\"txtjsmc\"", b.Html);
+			Assert.Contains("window.close()", b.Post(new() { ["txtrnrs"] = "30" }, "$cmdAdd"));
+			Site.Sql("if not exists (select * from py_kkbj where kcbh = 'XNK' and bjmc = N'新班课' and yx = 'XN1' and zjjsbh = 'XNJ' and jsbh = 'XNR' and rnrs = 30 and kcxf = 3) raiserror('not saved', 16, 1)");
+		}
+		finally { Site.Sql("delete from py_kkbj where kcbh = 'XNK'"); }
 	}
 }
