@@ -1536,9 +1536,7 @@ namespace Gmis.Scheduling
                     sqltransation.Commit();
                     // Session["pkkz"] is reset before leaving for pk.aspx. btnClose does the same.
                     Session["pkkz"] = "0";
-                    // Redirect with endResponse true throws ThreadAbortException after Commit. The
-                    // catch below then tries Rollback on a transaction that is already committed.
-                    Response.Redirect("pk.aspx", true);
+                    Response.Redirect("pk.aspx", false);	// true would end the request inside the try: its catch rolls the committed transaction back
                 }
                 catch (Exception ex)
                 {

@@ -1008,4 +1008,43 @@ public class Scheduling1Tests
 		Assert.Contains("window.open('kbcx_zyPrint.aspx?xq=" + term, b.Post(new(), "$Linkbutton1"));
 		Site.Sql("delete from py_kcjc where mc = 'S1O'");	// CourseSectionsAddsEditsAndDeletesPeriods counts the periods
 	}
+
+	static string Period(string html, string cell, string period) => cell + "$" + System.Text.RegularExpressions.Regex.Match(html, "id=\"" + cell + "_(\\d+)\"[^>]*/><label for=\"" + cell + "_\\d+\">" + period + "</label>").Groups[1].Value;
+
+	[Fact]
+	public void PkList1EditsAClassFromAutoSchedulingItsSessionsStudentsAndRoomConflict()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('PKL', N'排表院') insert into py_rkjs (jsbh, jsxm) values ('PKLT', N'排老师') insert into py_jsjbxx (jslbh, dz, yxsh, skrl) values ('PKLR', N'排教室', 'PKL', 50)
+			insert into py_kcjc (mc, sortid, sjbz) values ('PKLP', 1, '1')
+			insert into xj (xh, xm, yxsh, status) values ('PKLX1', N'排甲', 'PKL', '1'), ('PKLX2', N'排乙', 'PKL', '1')
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, kcxf, kczxs, zjjsbh, jsbh, kkfs, rnrs, xkrs, sksj) values (1, N'排表班', 'PKL1', N'排表课', 'PKL', 2, 32, 'PKLT', 'PKLR', '0', 30, 1, N'星期二'), (1, N'他班', 'PKL2', N'他课', 'PKL', 2, 32, 'PKLT', 'PKLR', '0', 30, 0, '')
+			insert into py_kkbj_sj (bjid, rq, jcid, jcmc) select k.id, case k.kcbh when 'PKL1' then '2026-09-01' else '2026-09-03' end, c.id, N'上午PKLP' from py_kkbj k, py_kcjc c where k.kcbh in ('PKL1', 'PKL2') and c.mc = 'PKLP'
+			insert into py_kkbj_xkjg (xh, bjid, lb, xksj) select 'PKLX1', id, '0', '2026-08-01' from py_kkbj where kcbh = 'PKL1'");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			b.Get("Scheduling/pk_auto.aspx");
+			b.Post(new() { ["TermList"] = "1", ["drpyx"] = "PKL" }, "Button2");
+			var open = System.Text.RegularExpressions.Regex.Match(b.Post(new(), "$" + System.Text.RegularExpressions.Regex.Match(b.Html, @"dgData\$ctl0\d\$cmdEdit").Value), @"window.open\('(PKList1.aspx\?id=\d+)'\)").Groups[1].Value;
+			b.Get("Scheduling/" + open);
+			Assert.Contains("value=\"排表班\" name=\"ClassNameTextBox\"", b.Html);
+			Assert.Contains("value=\"排教室\" name=\"TeacherAddressTextBox\"", b.Html);
+			Assert.Contains("<label for=\"chklistrgap_0\">PKLX1 排甲</label>", b.Html);
+			b.Post(new() { ["StudentIdFromTextBox2"] = "PKLX2" }, "AddByIdButton");
+			Assert.Contains("PKLX2 排乙</label>", b.Html);
+			b.Post(new() { ["WeekRadioList"] = "1" }, "$WeekRadioList");	// week 1: Tuesday 2026-09-01 is the term's first day
+			Assert.Contains(">2026-09-03</span>", b.Html);
+			Assert.Matches("name=\"chk12\\$\\d+\" checked=\"checked\" /><label for=\"chk12_\\d+\">上午PKLP</label>", b.Html);
+			b.Post(new() { [Period(b.Html, "chk15", "上午PKLP")] = "on", ["ConflictCheckCheckBox"] = "on", ["ScheduleTimeTextBox"] = "星期五" }, "$cmdAdd");
+			Assert.EndsWith("/Scheduling/pk.aspx", b.Url.AbsolutePath);
+			Site.Sql(@"if (select count(*) from py_kkbj_sj s join py_kkbj k on k.id = s.bjid where k.kcbh = 'PKL1' and s.rq in ('2026-09-01', '2026-09-04') and k.sksj = N'星期五' and k.xkrs = 2) <> 2
+				or (select count(*) from py_kkbj_xkjg x join py_kkbj k on k.id = x.bjid where k.kcbh = 'PKL1' and x.xh in ('PKLX1', 'PKLX2') and x.lb = '0') <> 2 raiserror('not saved', 16, 1)");
+			b.Get("Scheduling/" + open);
+			b.Post(new() { ["WeekRadioList"] = "1" }, "$WeekRadioList");
+			Assert.Contains("教室冲突", b.Post(new() { [Period(b.Html, "chk14", "上午PKLP")] = "on", ["ConflictCheckCheckBox"] = "on" }, "$cmdAdd"));	// 他班 meets in the same room on Thursday
+			Site.Sql("if exists (select * from py_kkbj_sj s join py_kkbj k on k.id = s.bjid where k.kcbh = 'PKL1' and s.rq = '2026-09-03') or (select count(*) from py_kkbj_sj s join py_kkbj k on k.id = s.bjid where k.kcbh = 'PKL1') <> 2 raiserror('not rolled back', 16, 1)");
+		}
+		finally { Site.Sql("delete from py_kcjc where mc = 'PKLP'"); }
+	}
 }
