@@ -1069,7 +1069,7 @@ namespace Gmis.Scheduling
 				#endregion
 				trans.Commit();
 				Session["pk_fxlskz"] = "0";
-				Response.Redirect("pk_fxls.aspx", true);
+				Response.Redirect("ClassScheduleListPage.aspx", false);	// true would end the request inside the try: its catch rolls the committed transaction back
 			}
 			catch (Exception ex)
 			{
@@ -2229,7 +2229,7 @@ namespace Gmis.Scheduling
 		private void btnClose_Click(object sender, System.EventArgs e)
 		{
             Session["pk_fxlskz"] = "0";
-			Response.Redirect("pk_fxls.aspx");	
+			Response.Redirect("ClassScheduleListPage.aspx");	
 		}
 
 		private void drpyx_SelectedIndexChanged(object sender, System.EventArgs e)

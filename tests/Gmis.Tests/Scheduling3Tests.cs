@@ -652,4 +652,45 @@ public class Scheduling3Tests
 		}
 		finally { DropPeriod("SKU"); }
 	}
+
+	static string Period(string html, string cell, string period) => cell + "$" + Regex.Match(html, "id=\"" + cell + "_(\\d+)\"[^>]*/><label for=\"" + cell + "_\\d+\">" + period + "</label>").Groups[1].Value;
+
+	[Fact]
+	public void PkFxlseditEditsAClassFromTheListItsSessionsStudentsAndRoomConflict()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('PFX', N'非学院') insert into py_rkjs (jsbh, jsxm) values ('PFXT', N'非老师') insert into py_jsjbxx (jslbh, dz, yxsh, skrl) values ('PFXR', N'非教室', 'PFX', 50)
+			insert into dm_xslb (xslbm, xslb, xsfl) values ('PFX', N'非学历X', '20') insert into py_kc_xslb (kcbh, xslb) values ('PFX1', 'PFX')
+			insert into py_kcjc (mc, sortid, sjbz) values ('PFXP', 1, '1')
+			insert into xj (xh, xm, yxsh, status) values ('PFXX1', N'非甲', 'PFX', '1'), ('PFXX2', N'非乙', 'PFX', '1')
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, kcxf, kczxs, zjjsbh, jsbh, kkfs, rnrs, xkrs, sksj) values (1, N'非表班', 'PFX1', N'非表课', 'PFX', 2, 32, 'PFXT', 'PFXR', '0', 30, 1, N'星期二'), (1, N'非他班', 'PFX2', N'非他课', 'PFX', 2, 32, 'PFXT', 'PFXR', '0', 30, 0, '')
+			insert into py_kkbj_sj (bjid, rq, jcid, jcmc) select k.id, case k.kcbh when 'PFX1' then '2026-09-01' else '2026-09-03' end, c.id, N'上午PFXP' from py_kkbj k, py_kcjc c where k.kcbh in ('PFX1', 'PFX2') and c.mc = 'PFXP'
+			insert into py_kkbj_xkjg (xh, bjid, lb, xksj) select 'PFXX1', id, '0', '2026-08-01' from py_kkbj where kcbh = 'PFX1'");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			b.Get("Scheduling/ClassScheduleListPage.aspx");
+			b.Post(new() { ["TermDropDown"] = "1", ["drpyx"] = "PFX" }, "btnSearch.x");
+			b.Post(new(), "$" + Regex.Match(b.Html, @"__doPostBack\(&#39;([^&]*LinkButton2)&#39;").Groups[1].Value);
+			Assert.Matches(@"pk_fxlsedit.aspx\?id=\d+$", b.Url.PathAndQuery);
+			var open = b.Url.PathAndQuery;
+			Assert.Contains("value=\"非表班\" name=\"txtbjmc\"", b.Html);
+			Assert.Contains("value=\"非教室\" name=\"txtjsmc\"", b.Html);
+			Assert.Contains("<label for=\"chklistrgap_0\">PFXX1 非甲</label>", b.Html);
+			b.Post(new() { ["BatchStartNoTextBox"] = "PFXX2" }, "btnxh");
+			Assert.Contains("PFXX2 非乙</label>", b.Html);
+			b.Post(new() { ["rblYf"] = "1" }, "$rblYf");	// week 1: Tuesday 2026-09-01 is the term's first day
+			Assert.Contains(">2026-09-03</span>", b.Html);
+			Assert.Matches("name=\"chk12\\$\\d+\" checked=\"checked\" /><label for=\"chk12_\\d+\">上午PFXP</label>", b.Html);
+			b.Post(new() { [Period(b.Html, "chk15", "上午PFXP")] = "on", ["chksfyz"] = "on", ["txtsksjms"] = "星期五" }, "$cmdAdd");
+			Assert.EndsWith("/Scheduling/ClassScheduleListPage.aspx", b.Url.AbsolutePath);
+			Site.Sql(@"if (select count(*) from py_kkbj_sj s join py_kkbj k on k.id = s.bjid where k.kcbh = 'PFX1' and s.rq in ('2026-09-01', '2026-09-04') and k.sksj = N'星期五' and k.xkrs = 2) <> 2
+				or (select count(*) from py_kkbj_xkjg x join py_kkbj k on k.id = x.bjid where k.kcbh = 'PFX1' and x.xh in ('PFXX1', 'PFXX2') and x.lb = '0') <> 2 raiserror('not saved', 16, 1)");
+			b.Get(open);
+			b.Post(new() { ["rblYf"] = "1" }, "$rblYf");
+			Assert.Contains("教室冲突", b.Post(new() { [Period(b.Html, "chk14", "上午PFXP")] = "on", ["chksfyz"] = "on" }, "$cmdAdd"));	// 非他班 meets in the same room on Thursday
+			Site.Sql("if exists (select * from py_kkbj_sj s join py_kkbj k on k.id = s.bjid where k.kcbh = 'PFX1' and s.rq = '2026-09-03') or (select count(*) from py_kkbj_sj s join py_kkbj k on k.id = s.bjid where k.kcbh = 'PFX1') <> 2 raiserror('not rolled back', 16, 1)");
+		}
+		finally { DropPeriod("PFXP"); }
+	}
 }
