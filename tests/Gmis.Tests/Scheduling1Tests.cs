@@ -1047,4 +1047,28 @@ public class Scheduling1Tests
 		}
 		finally { Site.Sql("delete from py_kcjc where mc = 'PKLP'"); }
 	}
+
+	[Fact]
+	public void PkList1AddsAClassWithTheCourseAndRoomPickedFromTheirLists()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('PKN', N'新排院') insert into py_rkjs (jsbh, jsxm) values ('PKNT', N'新老师') insert into py_jsjbxx (jslbh, dz, yxsh, skrl) values ('PKNR', N'新教室', 'PKN', 40)
+			insert into py_kc (kcbh, kcmc, kcxf, kczxs, kkfs, jsbh, pybj, yxsh, kkjj) values ('PKN1', N'新排课', 3, 48, '0', 'PKNT', '1', 'PKN', '2')
+			insert into dm_xslb (xslbm, xslb, xsfl) values ('PKN', N'学术PKN', '10') insert into py_kc_xslb (kcbh, xslb) values ('PKN1', 'PKN')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Scheduling/pk.aspx");
+		b.Post(new(), "$cmdAdd");
+		Assert.EndsWith("/Scheduling/PKList1.aspx", b.Url.AbsolutePath);
+		Assert.Contains("alert('请选择课程！')", b.Post(new(), "$cmdAdd"));
+		b.Post(new() { ["txtYXSH"] = "PKN", ["txtSeachkc"] = "PKN" }, "$cmdSeachEmp");
+		b.Post(new(), "$dgDatakc$ctl02$lnkSel");
+		Assert.Contains("value=\"新排课\" name=\"ClassNameTextBox\"", b.Html);
+		Assert.Contains("value=\"新老师\" name=\"MainTeacherNameTextBox\"", b.Html);
+		b.Post(new() { ["txtsearchjs"] = "PKNR" }, "$Linkbutton6");
+		b.Post(new(), "$dgDataJs$ctl02$lnkSel");
+		Assert.Contains("value=\"40\" name=\"EnrollmentTextBox\"", b.Html);
+		b.Post(new(), "$cmdAdd");
+		Assert.EndsWith("/Scheduling/pk.aspx", b.Url.AbsolutePath);
+		Site.Sql("if not exists (select * from py_kkbj where kcbh = 'PKN1' and bjmc = N'新排课' and yx = 'PKN' and termcode = 1 and kcxf = 3 and kczxs = 48 and zjjsbh = 'PKNT' and jsbh = 'PKNR' and rnrs = 40 and kccs = 1) raiserror('not added', 16, 1)");
+	}
 }

@@ -693,4 +693,28 @@ public class Scheduling3Tests
 		}
 		finally { DropPeriod("PFXP"); }
 	}
+
+	[Fact]
+	public void PkFxlseditAddsAClassWithTheCourseAndRoomPickedFromTheirLists()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('PFN', N'非新院') insert into py_rkjs (jsbh, jsxm) values ('PFNT', N'非新师') insert into py_jsjbxx (jslbh, dz, yxsh, skrl) values ('PFNR', N'非新室', 'PFN', 40)
+			insert into py_kc (kcbh, kcmc, kcxf, kczxs, kkfs, jsbh, pybj, yxsh, kkjj) values ('PFN1', N'非新课', 3, 48, '0', 'PFNT', '1', 'PFN', '2')
+			insert into dm_xslb (xslbm, xslb, xsfl) values ('PFN', N'专业PFN', '20') insert into py_kc_xslb (kcbh, xslb) values ('PFN1', 'PFN')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Scheduling/ClassScheduleListPage.aspx");
+		b.Post(new(), "$cmdAdd");
+		Assert.EndsWith("/Scheduling/pk_fxlsedit.aspx", b.Url.AbsolutePath);
+		Assert.Contains("alert('请选择课程！')", b.Post(new(), "$cmdAdd"));
+		b.Post(new() { ["txtYXSH"] = "PFN", ["txtSeachkc"] = "PFN" }, "$cmdSeachEmp");
+		b.Post(new(), "$dgDatakc$ctl02$lnkSel");
+		Assert.Contains("value=\"非新课\" name=\"txtbjmc\"", b.Html);
+		Assert.Contains("alert('请选择上课教室!')", b.Post(new(), "$cmdAdd"));
+		b.Post(new() { ["txtsearchjs"] = "PFNR" }, "$Linkbutton6");
+		b.Post(new(), "$dgDataJs$ctl02$lnkSel");
+		Assert.Contains("value=\"40\" name=\"txtrnrs\"", b.Html);
+		b.Post(new(), "$cmdAdd");
+		Assert.EndsWith("/Scheduling/ClassScheduleListPage.aspx", b.Url.AbsolutePath);
+		Site.Sql("if not exists (select * from py_kkbj where kcbh = 'PFN1' and bjmc = N'非新课' and yx = 'PFN' and termcode = 1 and kcxf = 3 and kczxs = 48 and zjjsbh = 'PFNT' and jsbh = 'PFNR' and rnrs = 40) raiserror('not added', 16, 1)");
+	}
 }
