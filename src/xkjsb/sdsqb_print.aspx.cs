@@ -1,4 +1,3 @@
-using Belbedor.Common.Util;
 using Belbedor.Common;
 
 using System;

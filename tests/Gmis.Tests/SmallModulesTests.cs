@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>small-modules: zxdkInfo (its date box takes and returns a date); 宿舍管理: 宿舍楼维护(dmwh_ssl), 宿舍信息维护(ssxxwh, ssxxwhedit), 学生宿舍分配(StudentDormAssign), 宿舍已分配学生(StudentDormAssignedList), 学生住宿查询(StudentDormSearch); 学科专业查询: 学科门类(xkmlSearch), 一级学科(yjxkSearch), 二级学科(ejxksearch), 学历硕士专业(xlszySearch), 专业学位专业(fxlszySearch1), 专业学位类别(gclySearch); 学生创业管理(xscygl, xscyglInfo, xscyglcyInfo), 学生社团管理(xsstgl, xsstglinfo, xsstglcyInfo); 党建: 党支部维护(dzblist, dzbadd), 党支部学生分配(dzb_xhadd), 学生党团信息录入(xsdtxxlrlist, xsdtxxlredit); 助学贷款: 助学贷款审核(LoanAuditPage, studentInfo_zxdk), 助学贷款汇总(zxdkhz, zxdkhzprint); 注册: 学生注册控制(xsxqzckz), 院系批量注册(xsyxplzc), 学生注册审核(xszcsh_xls), 学生注册名单(xszcmdcx); 财务: 欠费名单导入(ArrearsImportPage), 助学金导入(GrantImport), 学籍异动审核(StatusChangeReview); 学生论文与科技成果的打印(PublishedPaperRegistrationPrint, StudentTechEntryPrint, 由学位管理的登记页打开); 本科教务编码对照(bklpxx); 统计: 研究生分专业学生数(GraduateMajorStudentCountPage), 研究生分培养类别统计(GraduateTrainingTypeStatsPage), 学生变动情况统计(StudentChangeStatisticsPage); EAS/Degree: 分委员会讨论学生清单(SubcommitteeDiscussionPage), 分委员会讨论信息修改(fwhtlxxxgedit, 由 ?id=学号 打开, 存后回到 Degree/fwhtlxxxg); 导师所带学生查询(dssdxsSearch); 导师基本信息(ssdsjbxx, 由导师信息维护的添加打开)与其页签 BasicInfoTab: 已指导学生(yzdxs), 在学学生(zxxs); 统计: 研究生指导教师情况(GraduateSupervisorStats), 在校学生中其他情况(CampusStudentOtherStats), 来源(StudentSourceStats), 年龄(StudentAgeStats), 在职人员攻读学位分科学学生数(InServiceDegreeStats); 通知公告管理(NoticeDeletePage, 标题打开 NoticeDetailPage).</summary>
+/// <summary>small-modules: zxdkInfo (its date box takes and returns a date); 宿舍管理: 宿舍楼维护(dmwh_ssl), 宿舍信息维护(ssxxwh, ssxxwhedit), 学生宿舍分配(StudentDormAssign), 宿舍已分配学生(StudentDormAssignedList), 学生住宿查询(StudentDormSearch); 学科专业查询: 学科门类(xkmlSearch), 一级学科(yjxkSearch), 二级学科(ejxksearch), 学历硕士专业(xlszySearch), 专业学位专业(fxlszySearch1), 专业学位类别(gclySearch); 学生创业管理(xscygl, xscyglInfo, xscyglcyInfo), 学生社团管理(xsstgl, xsstglinfo, xsstglcyInfo); 党建: 党支部维护(dzblist, dzbadd), 党支部学生分配(dzb_xhadd), 学生党团信息录入(xsdtxxlrlist, xsdtxxlredit); 助学贷款: 助学贷款审核(LoanAuditPage, studentInfo_zxdk), 助学贷款汇总(zxdkhz, zxdkhzprint); 注册: 学生注册控制(xsxqzckz), 院系批量注册(xsyxplzc), 学生注册审核(xszcsh_xls), 学生注册名单(xszcmdcx); 财务: 欠费名单导入(ArrearsImportPage), 助学金导入(GrantImport), 学籍异动审核(StatusChangeReview); 学生论文与科技成果的打印(PublishedPaperRegistrationPrint, StudentTechEntryPrint, 由学位管理的登记页打开); 本科教务编码对照(bklpxx); 统计: 研究生分专业学生数(GraduateMajorStudentCountPage), 研究生分培养类别统计(GraduateTrainingTypeStatsPage), 学生变动情况统计(StudentChangeStatisticsPage); EAS/Degree: 分委员会讨论学生清单(SubcommitteeDiscussionPage), 分委员会讨论信息修改(fwhtlxxxgedit, 由 ?id=学号 打开, 存后回到 Degree/fwhtlxxxg); 导师所带学生查询(dssdxsSearch); 导师基本信息(ssdsjbxx, 由导师信息维护的添加打开)与其页签 BasicInfoTab: 已指导学生(yzdxs), 在学学生(zxxs); 统计: 研究生指导教师情况(GraduateSupervisorStats), 在校学生中其他情况(CampusStudentOtherStats), 来源(StudentSourceStats), 年龄(StudentAgeStats), 在职人员攻读学位分科学学生数(InServiceDegreeStats); 通知公告管理(NoticeDeletePage, 标题打开 NoticeDetailPage); 导师申请表打印(xkjsb/sdsqb_print, 由 Enrollment/sdsqb_list 打开).</summary>
 [Collection("site")]
 public class SmallModulesTests
 {
@@ -665,5 +665,30 @@ public class SmallModulesTests
 			Assert.Contains("TZGGedit.aspx", b.Url.ToString());
 		}
 		finally { Site.Sql("delete from tzgg where tm like N'%R1N'"); }
+	}
+
+	[Fact]
+	public void ApplicationFormPrintFillsTheChosenPagesWithTheApplicantsData()
+	{
+		Site.Sql(@"insert into sys_user (userid, username, passwd, ssyx, role, status) values ('r1sq', N'R申请人', 'pw', '', '', '0')
+			insert into t_comm_useringroup (userid, groupcode) values ('r1sq', 'system')
+			insert into py_xs (xsbh, xsmc) values ('R1P', N'申请测试院')
+			insert into xk_ssdssqb_jbxx (userid, xm, xbm, dw, csrq) values ('r1sq', N'R一硕', '2', 'R1P', '1970-02-03')
+			insert into xk_ssdssqb_zyxlyjl (userid, qsny, jzny, gzbm, rz) values ('r1sq', '1990.09', '1995.07', N'R1工作部门', N'教师')
+			insert into xk_bsdssqb_zdyxsslw (userid, yjsxm, lwtm, dwkwsj, shpj) values ('r1sq', N'R1研究生', N'R1论文', N'R1刊物', N'好')");
+		try
+		{
+			var b = new Browser();
+			b.Login("r1sq", "pw");
+			b.Get("Enrollment/sdsqb_list.aspx");
+			Assert.Contains("window.open('../xkjsb/sdsqb_print.aspx')", b.Post(new() { ["cksdsqbprint1"] = "on", ["cksdsqbprint3"] = "on", ["ckbdsqbprint16"] = "on" }, "$linkPrint"));
+			b.Get("xkjsb/sdsqb_print.aspx");
+			Assert.Contains("/celltemplate/ssdssqbd1.cll','');cWeb.SetCellString(7,10,0,'申请测试院'); ", b.Html);
+			Assert.Contains("cWeb.SetCellString(7,19,0,'R一硕'); ", b.Html);
+			Assert.Contains("/celltemplate/ssdssqbd3.cll','');cWeb.SetCellString(3,4,0,'R一硕'); cWeb.SetCellString(6,4,0,'女'); cWeb.SetCellString(11,4,0,'1970-02-03'); ", b.Html);
+			Assert.Contains("cWeb.SetCellString(5,13,0,'R1工作部门'); ", b.Html);
+			Assert.Contains("/celltemplate/bsdssqbd16.cll','');cWeb.SetCellString(2,4,0,'R1研究生'); cWeb.SetCellString(3,4,0,'R1论文'); ", b.Html);
+		}
+		finally { Site.Sql("delete from xk_ssdssqb_jbxx where userid = 'r1sq' delete from xk_ssdssqb_zyxlyjl where userid = 'r1sq' delete from xk_bsdssqb_zdyxsslw where userid = 'r1sq' delete from py_xs where xsbh = 'R1P'"); }
 	}
 }

@@ -1,0 +1,15 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="gmis.xkjsb.sdsqb_print" %>
+<html>
+<head><title>导师申请表打印</title></head>
+<body>
+<form id="Form1" method="post" runat="server">
+<%-- 华表(Cell)报表控件 --%>
+<object id="cWeb" width="100%" height="600"></object>
+<script type="text/javascript">
+window.onload = function () {
+<%= Script.ToString() %>
+};
+</script>
+</form>
+</body>
+</html>
