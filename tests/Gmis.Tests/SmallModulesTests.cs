@@ -691,4 +691,23 @@ public class SmallModulesTests
 		}
 		finally { Site.Sql("delete from xk_ssdssqb_jbxx where userid = 'r1sq' delete from xk_ssdssqb_zyxlyjl where userid = 'r1sq' delete from xk_bsdssqb_zdyxsslw where userid = 'r1sq' delete from py_xs where xsbh = 'R1P'"); }
 	}
+
+	[Fact]
+	public void TutorFormUploadsThePhotoUnderTheTutorNumber()
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("DisciplineBuild/TutorInfo/ssdsjbxx.aspx");
+		Assert.Contains("alert('必须先输入导师编号!')", b.Post(new(), "$LinkButton1"));
+		// the form as the browser posts it: its hidden fields, the tutor number and the file, LinkButton1 clicked
+		var form = new MultipartFormDataContent();
+		foreach (Match m in Regex.Matches(b.Html, "<input type=\"hidden\" name=\"([^\"]*)\" id=\"[^\"]*\" value=\"([^\"]*)\""))
+			if (m.Groups[1].Value != "__EVENTTARGET") form.Add(new StringContent(System.Net.WebUtility.HtmlDecode(m.Groups[2].Value)), m.Groups[1].Value);
+		form.Add(new StringContent("LinkButton1"), "__EVENTTARGET");
+		form.Add(new StringContent("R1T2"), "TutorNumber");
+		form.Add(new ByteArrayContent(new byte[] { 0xFF, 0xD8, 0xFF }), "file1", "me.jpg");
+		var html = b.Http.PostAsync(b.Url, form).Result.Content.ReadAsStringAsync().Result;
+		Assert.Contains("src=\"../../dsphoto/R1T2.jpg\"", html);
+		Assert.DoesNotContain("上传失败", html);	// the image is set after the file is saved
+	}
 }
