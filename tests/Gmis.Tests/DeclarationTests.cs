@@ -330,10 +330,12 @@ public class DeclarationTests
 	[Fact]
 	public void SupervisorInfoAddsThenEditsASupervisor()
 	{
+		// 所学专业的值是专业名: 取一个只此一行的名, 别的测试所加的同名或无名的专业不会同时选中
+		Site.Sql("insert into xk_xwzydm (jwzydm, jwzymc) values ('DSIJ', N'D导师所学专业')");
 		var b = Admin();
 		Assert.Contains("<a href=\"DeclarationPages/SupervisorInfoPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=18"));
 		b.Get("DeclarationPages/SupervisorInfoPage.aspx");
-		b.Post(new() { ["SupervisorIdBox"] = "DSI1", ["SupervisorNameBox"] = "D导师", ["IdCardBox"] = "123", ["message"] = "D简历" }, "Imagebutton1.x");
+		b.Post(new() { ["SupervisorIdBox"] = "DSI1", ["SupervisorNameBox"] = "D导师", ["IdCardBox"] = "123", ["MajorList"] = "D导师所学专业", ["message"] = "D简历" }, "Imagebutton1.x");
 		Assert.EndsWith("DeclarationPages/SupervisorInfoPage.aspx?id=DSI1", b.Url.ToString());
 		Assert.Contains("value=\"DSI1\" readonly=\"ReadOnly\"", b.Html);
 		b.Post(new() { ["SupervisorNameBox"] = "D导师改" }, "cmdSaveExi.x");
