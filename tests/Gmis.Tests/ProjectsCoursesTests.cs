@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>projects-courses: 学位点类别代码维护(DegreeCodePage), 学科类别代码维护(DisciplineCodePage), 学位点基本信息(DegreePointInfoPage, xwdjbxx_edit), 重点学科信息录入(zdxkjbxx_edit), 重点学科信息查询(zdxkjbxxSearch), 重点学科经费(zdxkjbxx_xkjf, zdxkjbxx_xkjf_edit, zdxkjbxx_xkjf_view).</summary>
+/// <summary>projects-courses: 学位点类别代码维护(DegreeCodePage), 学科类别代码维护(DisciplineCodePage), 学位点基本信息(DegreePointInfoPage, xwdjbxx_edit), 重点学科信息录入(zdxkjbxx_edit), 重点学科信息查询(zdxkjbxxSearch), 重点学科经费(zdxkjbxx_xkjf, zdxkjbxx_xkjf_edit, zdxkjbxx_xkjf_view), 年度计划与总结(zdxkjbxx_ndjhzjwh, zdxkjbxx_ndjhzjwhdbd, CourseYearPlanListPage), 学科队伍(zdxkjbxx_xkddqk, _edit, _view), 学科项目(zdxkjbxx_xkxm, _edit, _view), 队伍/项目/经费导入(zdxkjbxx_xkddqkxxdr, zdxkjbxx_xkxmxxdr, zdxkjbxx_xkjfdr), 学位点学术团队(xwdjbxx_xstdqk), 重点学科维护(CourseSelectionPage), 验证码图片(checkimage); 硕士生指导教师申请(SummaryPrint/ssdssqblist, SupervisorApplicationPage with its tab bar ssdssqbTab and the tabs PersonalSummaryPage, WorkExperiencePage, PublicationsPage, PublicationsPage2, AwardsPage, ResultRecordPage, ProjectRecordPage, TeachingCoursePage, CurrentMembersPage).</summary>
 [Collection("site")]
 public class ProjectsCoursesTests
 {
@@ -97,5 +97,202 @@ public class ProjectsCoursesTests
 		b.Post(new() { ["drpzdxk"] = id }, "btnSearch.x");
 		b.Post(new(), Cmd(b, ">60万<", "LinkButton1"));
 		Assert.DoesNotContain(">60万<", b.Html);
+	}
+
+	[Fact]
+	public void AnnualPlansAreAddedListedEditedAndDeleted()
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		var id = AddDiscipline(b, "计划重点学科", "PC4");
+		Assert.Contains("<a href=\"DesignatedCourses/zdxkjbxx_ndjhzjwh.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("DesignatedCourses/zdxkjbxx_ndjhzjwh.aspx");
+		b.Post(new(), "$cmdAdd");
+		b.Post(new() { ["CourseDropDownList"] = id, ["YearTextBox"] = "2031", ["txturl1"] = "A计划.doc", ["RemarkTextBox"] = "备注甲" }, "$cmdAdd");
+		Assert.EndsWith("zdxkjbxx_ndjhzjwh.aspx", b.Url.AbsolutePath);
+		b.Post(new() { ["drpzdxk"] = id }, "btnSearch.x");
+		Assert.Matches("<td>2031</td><td><a href=\"../zdxk/UpLoadFiles/A计划.doc\" target=\"_blank\">A计划.doc</a></td><td><a[^>]*></a></td><td>备注甲</td>", b.Html);
+		b.Post(new(), Cmd(b, ">2031<", "btnEdit"));
+		Assert.Contains("value=\"A计划.doc\"", b.Html);
+		b.Post(new(), "$DeleteFileButton1");
+		b.Post(new() { ["YearTextBox"] = "2032", ["txturl2"] = "B总结.doc" }, "$cmdAdd");
+		Assert.Matches("<td>2032</td><td><a[^>]*></a></td><td><a[^>]*>B总结.doc</a></td>", b.Get("DesignatedCourses/CourseYearPlanListPage.aspx?id=" + id));
+		b.Get("DesignatedCourses/zdxkjbxx_ndjhzjwh.aspx");
+		b.Post(new() { ["drpzdxk"] = id }, "btnSearch.x");
+		b.Post(new(), Cmd(b, ">2032<", "LinkButton1"));
+		Assert.DoesNotContain(">2032<", b.Html);
+	}
+
+	[Fact]
+	public void TeamMembersAreAddedListedEditedAndDeleted()
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		var id = AddDiscipline(b, "队伍重点学科", "PC5");
+		Assert.Contains("<a href=\"DesignatedCourses/zdxkjbxx_xkddqk.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("DesignatedCourses/zdxkjbxx_xkddqk.aspx");
+		b.Post(new(), "$cmdAdd");
+		b.Post(new() { ["txtxm"] = "队员甲", ["txtcsrq"] = "1970-05-06", ["drpzdxk"] = id, ["txtzc"] = "教授", ["txtbd"] = "是" }, "$cmdAdd");
+		Assert.EndsWith("zdxkjbxx_xkddqk.aspx", b.Url.AbsolutePath);
+		b.Post(new() { ["CourseDropDownList"] = id }, "btnSearch.x");
+		Assert.Matches("<td>队员甲</td><td>1970-05-06</td><td>&nbsp;</td><td>教授</td>", b.Html);
+		b.Post(new(), Cmd(b, ">队员甲<", "btnEdit"));
+		b.Post(new() { ["txtzc"] = "副教授" }, "$cmdAdd");
+		Assert.Matches("<td>队员甲</td><td>1970-05-06</td><td>&nbsp;</td><td>副教授</td>.*<td>是</td>", b.Get("DesignatedCourses/zdxkjbxx_xkddqk_view.aspx?id=" + id));
+		b.Get("DesignatedCourses/zdxkjbxx_xkddqk.aspx");
+		b.Post(new() { ["CourseDropDownList"] = id }, "btnSearch.x");
+		b.Post(new(), Cmd(b, ">队员甲<", "LinkButton4"));
+		Assert.DoesNotContain(">队员甲<", b.Html);
+	}
+
+	[Fact]
+	public void ProjectsAreAddedListedEditedAndDeleted()
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		var id = AddDiscipline(b, "项目重点学科", "PC6");
+		Assert.Contains("<a href=\"DesignatedCourses/zdxkjbxx_xkxm.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("DesignatedCourses/zdxkjbxx_xkxm.aspx");
+		b.Post(new(), "$cmdAdd");
+		b.Post(new() { ["drpzdxk"] = id, ["txtxmpzh"] = "PZ-01", ["txtxmmc"] = "测试项目", ["txtqsn"] = "2020", ["drpqsy"] = "3", ["txtzzn"] = "2022", ["drpzzy"] = "12", ["txtxmzjf"] = "12.5", ["drpsfjt"] = "1" }, "$cmdAdd");
+		Assert.EndsWith("zdxkjbxx_xkxm.aspx", b.Url.AbsolutePath);
+		b.Post(new() { ["drpzdxk"] = id }, "btnSearch.x");
+		Assert.Matches("<td>PZ-01</td><td>测试项目</td><td>&nbsp;</td><td>&nbsp;</td><td>2020.3-2022.12</td><td>12.50</td><td>是</td>", b.Html);
+		b.Post(new(), Cmd(b, ">PZ-01<", "btnEdit"));
+		b.Post(new() { ["txtxmzjf"] = "很多", ["drpsfjt"] = "0" }, "$cmdAdd");
+		Assert.Matches("<td>PZ-01</td><td>测试项目</td>.*<td>0.00</td><td>否</td>", b.Get("DesignatedCourses/zdxkjbxx_xkxm_view.aspx?id=" + id));
+		b.Get("DesignatedCourses/zdxkjbxx_xkxm.aspx");
+		b.Post(new() { ["drpzdxk"] = id }, "btnSearch.x");
+		b.Post(new(), Cmd(b, ">PZ-01<", "LinkButton1"));
+		Assert.DoesNotContain(">PZ-01<", b.Html);
+	}
+
+	[Theory]
+	[InlineData("zdxkjbxx_xkddqkxxdr", "<xm>导入队员</xm><csny>1969-01-02</csny><xlxw>博士</xlxw><xkdm>{0}</xkdm><zc>教授</zc><yjfx/><lxdh/><email/><ys/><bd/><sd/><xkfzr/><fxfzr/><xkzjz/><bz/>", "zdxkjbxx_xkddqk_view", "<td>导入队员</td><td>1969-01-02</td><td>博士</td>")]
+	[InlineData("zdxkjbxx_xkxmxxdr", "<xkdm>{0}</xkdm><xmpzh>DR-01</xmpzh><xmmc>导入项目</xmmc><xmfzr/><fzrszdw/><qsn>2019</qsn><qsy>1</qsy><zzn>2021</zzn><zzy>6</zzy><xmzjf>8</xmzjf><sfjt>1</sfjt><jtn/><jty/><xmdkqk/><xmzcy/><bz/>", "zdxkjbxx_xkxm_view", "<td>DR-01</td><td>导入项目</td><td>&nbsp;</td><td>&nbsp;</td><td>2019.1-2021.6</td><td>8.00</td><td>是</td>")]
+	[InlineData("zdxkjbxx_xkjfdr", "<xkdm>{0}</xkdm><dwjf>70万</dwjf><bkrq>2022-07-08</bkrq><jfly>导入来源</jfly><nd>2022</nd><jbr/><bz/>", "zdxkjbxx_xkjf_view", "<td>70万</td><td>2022-07-08</td><td>导入来源</td><td>2022</td>")]
+	public void DisciplineDataAreImported(string page, string row, string view, string shown)
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		var id = AddDiscipline(b, page + "学科", "P" + page.Length + page[9..12]);
+		Assert.Contains($"<a href=\"DesignatedCourses/{page}.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get($"DesignatedCourses/{page}.aspx");
+		Assert.Contains($"<td>{id}</td><td>{page}学科</td>", b.Html);
+		Assert.Contains("alert('请选择正确的ACCESS/EXCEL/DBF/XML文件!')", ScholarshipEnglishTests.Upload(b, "btnInsert", "d.txt", "x"u8.ToArray()));
+		Assert.Contains("alert('导入成功')", ScholarshipEnglishTests.Upload(b, "btnInsert", page + ".xml", System.Text.Encoding.UTF8.GetBytes("<NewDataSet><r>" + string.Format(row, id) + "</r></NewDataSet>")));
+		Assert.Contains(shown, b.Get($"DesignatedCourses/{view}.aspx?id=" + id));
+	}
+
+	[Fact]
+	public void DegreePointTeamsAreListedAndDeleted()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('PC7', N'团队学院') insert into xwdxx_jbxx (zydm, zymc) values ('PC0701', N'团队学位点')");
+		Site.Sql("insert into xwdxx_tdxx (xwdid, yjfx, xm, csny, szxy, zc, xl, xw) select id, N'团队方向', N'团队成员', '1975-01', 'PC7', N'教授', N'研究生', N'博士' from xwdxx_jbxx where zydm='PC0701'");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"DesignatedCourses/xwdjbxx_xstdqk.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("DesignatedCourses/xwdjbxx_xstdqk.aspx");
+		var xwd = Regex.Match(b.Html, "<option value=\"(\\d+)\">团队学位点</option>").Groups[1].Value;
+		b.Post(new() { ["drpxwd"] = xwd }, "btnSearch.x");
+		Assert.Matches("<td>团队方向</td><td>团队成员</td><td>1975-01</td><td>团队学院</td><td>教授</td><td>研究生</td><td>博士</td>", b.Html);
+		b.Post(new(), Cmd(b, ">团队成员<", "LinkButton4"));
+		Assert.DoesNotContain(">团队成员<", b.Html);
+	}
+
+	[Fact]
+	public void KeyDisciplinesAreListedByCollegeAndDeleted()
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		AddDiscipline(b, "维护重点学科", "PC8");
+		Assert.Contains("<a href=\"DesignatedCourses/CourseSelectionPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("DesignatedCourses/CourseSelectionPage.aspx");
+		b.Post(new() { ["drpyx"] = "PC8" }, "btnSearch.x");
+		Assert.Matches("<td>0701</td><td>维护重点学科</td><td>维护重点学科学院</td>", b.Html);
+		b.Post(new(), Cmd(b, ">维护重点学科<", "btnEdit"));
+		Assert.Contains("zdxkjbxx_edit.aspx", b.Url.AbsolutePath);
+		b.Get("DesignatedCourses/CourseSelectionPage.aspx");
+		b.Post(new() { ["drpyx"] = "PC8" }, "btnSearch.x");
+		b.Post(new(), Cmd(b, ">维护重点学科<", "LinkButton1"));
+		Assert.DoesNotContain(">维护重点学科<", b.Html);
+	}
+
+	[Fact]
+	public void CheckImageIsAPng()
+	{
+		var b = new Browser();
+		var resp = b.Http.GetAsync("DesignatedCourses/checkimage.aspx").Result;
+		Assert.Equal("image/png", resp.Content.Headers.ContentType.MediaType);
+		Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, resp.Content.ReadAsByteArrayAsync().Result[..4]);
+	}
+
+	// clicks a LinkButton of the grid dgData (the first of that id)
+	static string Click(Browser b, string id, Dictionary<string, string> fields = null) =>
+		b.Post(fields ?? new(), "$" + Regex.Match(b.Html, @"__doPostBack\(&#39;(dgData\$ctl\d+\$" + id + ")&#39;").Groups[1].Value);
+
+	[Fact]
+	public void SupervisorApplicationIsFilledThroughItsTabsListedAndDeleted()
+	{
+		Site.Sql(@"delete from jsbh_dsbh where jsbh='admin' delete from py_rkjs where jsbh='admin' insert into py_rkjs (jsbh, jsxm) values ('admin', N'申请甲')
+			insert into py_xs (xsbh, xsmc) values ('PC9', N'申请学院') insert into xk_yjxk (xkdm, xkmc) values ('P901', N'申请一级学科')
+			insert into xk_xwzydm (jwzydm, jwzymc, yjxkdm) values ('P90101', N'申请二级学科', 'P901') insert into py_zy (zydm, mc, jwzydm) values ('PC9Z', N'申请专业', 'P90101')");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			var menu = b.Get("leftmenu.aspx?ma=12");
+			Assert.Contains("<a href=\"ProjectApplication/SummaryPrint/ssdssqblist.aspx\" target=\"main\">", menu);
+			Assert.Contains("<a href=\"ProjectApplication/SummaryPrint/SupervisorApplicationPage.aspx\" target=\"main\">", menu);
+			b.Get("ProjectApplication/SummaryPrint/ssdssqblist.aspx");
+			b.Post(new(), "$cmdAdd");
+			Assert.Contains("value=\"申请甲\"", b.Html);
+			b.Post(new() { ["FirstLevelDisciplineList"] = "P901" }, "$FirstLevelDisciplineList");
+			b.Post(new() { ["CollegeList"] = "PC9", ["SecondLevelDisciplineList"] = "P90101", ["ApplicationDisciplineList"] = "PC9Z", ["IdNumberBox"] = "110101197001020011", ["BirthDateBox"] = "1970-01-02", ["txtJG"] = "北京", ["ResearchDirectionBox"] = "申请方向", ["GenderList"] = "1", ["ApplicationDateBox"] = "2024-03-05" }, "Imagebutton1.x");
+			Assert.EndsWith("PersonalSummaryPage.aspx", b.Url.AbsolutePath);
+			b.Post(new() { ["SocialInsuranceAmountBox"] = "2项" }, "Imagebutton1.x");
+			Assert.Contains("value=\"2项\"", b.Get("ProjectApplication/SummaryPrint/PersonalSummaryPage.aspx?id=admin"));
+			b.Post(new(), "$SsdssqbTab1$cmdMr32");	// 主要学历与工作经历
+			Assert.EndsWith("WorkExperiencePage.aspx", b.Url.AbsolutePath);
+			Click(b, "lnkAdd", new() { ["txtqsny"] = "2001-09", ["txtjzny"] = "2005-07", ["txtgzbm"] = "申请部门", ["txtrz"] = "讲师" });
+			Assert.Contains(">申请部门<", b.Html);
+			b.Post(new(), "$SsdssqbTab1$cmdMr3");	// 基本信息
+			Assert.Contains("value=\"110101197001020011\"", b.Html);
+			Assert.Contains("<option selected=\"selected\" value=\"PC9Z\">申请专业</option>", b.Html);
+			b.Get("ProjectApplication/SummaryPrint/ssdssqblist.aspx");
+			b.Post(new() { ["drpyx"] = "PC9" }, "cmdQuery.x");
+			Assert.Matches("<td>admin</td><td>申请甲</td><td>男</td><td>&nbsp;</td><td>申请专业</td><td>2024-03-05</td>", b.Html);
+			Click(b, "LinkButton1");
+			Assert.DoesNotContain("<td>申请甲</td>", b.Html);
+			Assert.DoesNotContain(">申请部门<", b.Get("ProjectApplication/SummaryPrint/WorkExperiencePage.aspx?id=admin"));
+		}
+		finally { Site.Sql("delete from py_rkjs where jsbh='admin' delete from xk_ssdssqb_jbxx where userid='admin'"); }
+	}
+
+	[Theory]
+	[InlineData("WorkExperiencePage", "txtqsny=2001-09;txtjzny=2005-07;txtgzbm=P3部门;txtrz=P3讲师", "txtjzny", "请输入至何年月!", "P3部门")]
+	[InlineData("PublicationsPage", "txtlwtm=P4论文;txtzz=P4作者;txtkwmc=P4学报;drpgnw=P4;txtjq=3(2);txtpm=1", "txtkwmc", "请输入刊物名称!", "P4论文")]
+	[InlineData("PublicationsPage2", "txtmc=P5著作;drolb=2;txtcbdw=P5出版社;txtrq=2020-01-02;txtpm=1", "txtcbdw", "请输入出版单位!", "P5著作")]
+	[InlineData("AwardsPage", "txtcgmc=P6成果;drbjbm=2;drodj=P6;drojx=3;txtrq=2020-05-01;txtzsh=Z6;txtpm=2", "txtzsh", "请输入证书号", "P6成果")]
+	[InlineData("ResultRecordPage", "txtxmmc=P7工程;drorwly=P7;txtwcxs=报告;txtjdysdw=P7单位;txtzyjl=合格;txtsj=2021;dropm=1", "txtjdysdw", "请输入鉴定验收单位!", "P7工程")]
+	[InlineData("ProjectRecordPage", "txtxmmc=P8项目;droxmly=P7;droxmlb=P8;txtqzsj=2020-2022;txtkyjf=30万;txtbrcdrw=负责", "txtkyjf", "请输入科研经费!", "P8项目")]
+	[InlineData("TeachingCoursePage", "txtsj=2021;txtkcmc=P9课程;txtxs=48", "txtkcmc", "请输入课程名称!", "P9课程")]
+	[InlineData("CurrentMembersPage", "txtxm=P0协作;txtzc=副教授;txtcdgznr=实验", "txtzc", "请输入职称!", "P0协作")]
+	public void SupervisorApplicationGridsAddAndDeleteRows(string page, string fields, string missing, string message, string shown)
+	{
+		Site.Sql(@"insert into dm_dsfblwqklx (dm, dmmc) select 'P4', N'P4刊物' where not exists (select * from dm_dsfblwqklx where dm='P4')
+			insert into dm_lwhjdc (lwhjdcm, lwhjdc) select 'P6', N'P6等' where not exists (select * from dm_lwhjdc where lwhjdcm='P6')
+			insert into dm_lwxtly (lwxtlym, lwxtly) select 'P7', N'P7来源' where not exists (select * from dm_lwxtly where lwxtlym='P7')
+			insert into dm_xmlb (dm, dmmc) select 'P8', N'P8类别' where not exists (select * from dm_xmlb where dm='P8')");
+		var add = fields.Split(';').ToDictionary(f => f.Split('=')[0], f => f.Split('=')[1]);
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get($"ProjectApplication/SummaryPrint/{page}.aspx?id=SQ{page.Length}{page[..3]}");
+		Click(b, "lnkAdd", new(add) { [missing] = "" });
+		Assert.Contains("alert('" + message + "')", b.Html);
+		Click(b, "lnkAdd", add);
+		Assert.Contains(">" + shown + "<", b.Html);
+		Click(b, "LinkButton1");
+		Assert.DoesNotContain(shown, b.Html);
 	}
 }

@@ -554,4 +554,207 @@ public class Scheduling4Tests
 		}
 		finally { Site.Sql("delete from py_kkbj where kcbh='TCK'"); }
 	}
+
+	[Fact]
+	public void TeachingTaskQueryCountsThePlannedStudentsOfTheSeasonsCoursesAndPrintsTheNotice()
+	{
+		PlannedCourse("JT");
+		Site.Sql("update py_kc set kkjj='1' where kcbh='JTK'");
+		var b = Admin();
+		Assert.Contains("<a href=\"Scheduling/xyskrwscx.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/xyskrwscx.aspx");
+		b.Post(new() { ["drpyx"] = "JT1", ["drpkkjj"] = "0" }, "btnSearch.x");
+		Assert.DoesNotContain("<td>JTK</td>", b.Html);
+		b.Post(new() { ["drpkkjj"] = "1", ["chkglyxxs"] = "on" }, "btnSearch.x");
+		Assert.Contains("<td>JTK</td><td>计课</td><td>&nbsp;</td><td>36</td><td>2.0</td><td>计学院</td><td>1</td>", b.Html);
+		Assert.Contains("window.open('xyskrwscx_print.aspx')", b.Post(new() { ["chkglyxxs"] = "on" }, "$linkPrint"));
+		b.Get("Scheduling/xyskrwscx_print.aspx");
+		Assert.Contains("秋学期教学任务通知书", b.Html);
+		foreach (var c in new[] { "(2,4,0,'计学院')", "(3,4,0,'JTK')", "(4,4,0,'计课')", "(6,4,0,'36')", "(8,4,0,'所有年级')", "(10,4,0,'1')" })
+			Assert.Contains("cWeb.SetCellString" + c, b.Html);
+		b.Get("Scheduling/xyskrwscx.aspx");
+		b.Post(new() { ["drpyx"] = "JT1", ["drpkkjj"] = "2" }, "btnSearch.x");
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$lnkMx").Value);
+		Assert.Contains("pyjhcx_mx.aspx?kcbh=JTK", b.Url.ToString());
+		Assert.Contains("<td>JTX2</td><td>计乙</td>", b.Html);
+	}
+
+	[Fact]
+	public void TeachersAreAddedAndChangedFromTheTeacherList()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'RJ1', N'任课学院') insert into dm_zyjszw (zyjszwm, zyjszw) values ('RJ9', N'任讲师')");
+		var b = Admin();
+		b.Get("Scheduling/StaffEntryPage.aspx");
+		b.Post(new(), "$cmdAdd");
+		Assert.EndsWith("rkjsedit.aspx", b.Url.AbsolutePath);
+		b.Post(new() { ["staffCodeBox"] = "RJT01", ["staffNameBox"] = "任一", ["drossyx"] = "RJ1", ["jobTitleDrop"] = "RJ9", ["birthDateEdit"] = "1980-05-06", ["tutorCodeBox"] = "RJD01", ["emailBox"] = "r@j.k" }, "$cmdAdd");
+		Assert.EndsWith("StaffEntryPage.aspx", b.Url.AbsolutePath);
+		b.Post(new() { ["SearchYx1$drpyx"] = "RJ1", ["txtSearch"] = "" }, "cmdQuery.x");
+		Assert.Contains("<td>RJT01</td><td>任一</td><td>1</td><td>1980/05/06</td><td>任课学院</td><td>&nbsp;</td><td>任讲师</td><td>r@j.k</td><td>RJD01</td>", b.Html);
+		b.Get("Scheduling/rkjsedit.aspx?jsbh=RJT01");
+		Assert.Contains("value=\"1980-05-06\"", b.Html);
+		Assert.Contains("value=\"RJD01\"", b.Html);
+		b.Post(new() { ["staffNameBox"] = "任二", ["tutorCodeBox"] = "RJD02" }, "$cmdAdd");
+		b.Post(new() { ["SearchYx1$drpyx"] = "RJ1", ["txtSearch"] = "" }, "cmdQuery.x");
+		Assert.Contains("<td>RJT01</td><td>任二</td><td>1</td><td>1980/05/06</td><td>任课学院</td><td>&nbsp;</td><td>任讲师</td><td>r@j.k</td><td>RJD02</td>", b.Html);
+	}
+
+	[Fact]
+	public void AcademicReportsOfTheCollegeAreListedByStateWithTheirActivitiesAndReviewed()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'BG1', N'报告学院') insert into xj (xh, xm, yxsh, nj) values (N'BGX1', N'报甲', N'BG1', '2026'), (N'BGX2', N'报乙', N'BG1', '2026')");
+		Site.Sql("insert into py_zxsbgdjb (xh, bgtm, status) values (N'BGX1', N'题甲', '0'), (N'BGX2', N'题乙', '1') insert into py_xscjxshddjb (xh, xshdnr) values (N'BGX1', N'讲座一'), (N'BGX1', N'讲座二')");
+		var b = Admin();
+		Assert.Contains("<a href=\"Scheduling/xsbglist.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/xsbglist.aspx");
+		b.Post(new() { ["drpyx"] = "BG1" }, "cmdQuery.x");
+		Assert.Contains("<td>BGX1</td><td><a href=# onclick=", b.Html);
+		Assert.Contains(">报甲</a></td><td><a href=\"ActivityContentReview.aspx?rule=system&amp;xh=BGX1\">2</a></td><td>题甲</td><td>报告学院</td>", b.Html);
+		Assert.DoesNotContain("<td>BGX2</td>", b.Html);
+		Assert.Contains("window.open('/out/xsbgxx.dbf')", b.Post(new(), "$lnkToExcel"));
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$lnkSh").Value);
+		Assert.Contains("ReportReviewPage2.aspx?xh=BGX1", b.Url.ToString());
+		b.Get("Scheduling/xsbglist.aspx");
+		b.Post(new() { ["drpyx"] = "BG1" }, "cmdQuery.x");
+		b.Post(new() { ["sh"] = "rdoys" }, "$rdoys");
+		Assert.Contains("<td>题乙</td><td>报告学院</td>", b.Html);
+		Assert.DoesNotContain("<td>BGX1</td>", b.Html);
+		b.Get("Scheduling/ActivityContentReview.aspx?rule=system&xh=BGX1");
+		b.Post(new(), "$LinkButton2");
+		Assert.EndsWith("xsbglist.aspx", b.Url.AbsolutePath);
+	}
+
+	[Fact]
+	public void SupervisorListsTheAcademicReportsOfHisStudentsAndReviewsThem()
+	{
+		Site.Sql("insert into jsbh_dsbh (jsbh, dsbh) values ('admin', 'BGD1')");
+		try
+		{
+			Site.Sql("insert into xj (xh, xm, dsbh) values (N'BGX3', N'报丙', 'BGD1'), (N'BGX4', N'报丁', 'BGD2') insert into py_zxsbgdjb (xh, bgtm, status) values (N'BGX3', N'题丙', '0'), (N'BGX4', N'题丁', '0')");
+			var b = Admin();
+			Assert.Contains("<a href=\"Scheduling/xsbglist_dssh.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+			b.Get("Scheduling/xsbglist_dssh.aspx");
+			Assert.Contains("<td>BGX3</td>", b.Html);
+			Assert.Contains("<a href=\"ActivityContentReview.aspx?rule=ds&amp;xh=BGX3\">0</a></td><td>题丙</td>", b.Html);
+			Assert.DoesNotContain("<td>BGX4</td>", b.Html);
+			b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$lnkSh").Value);
+			Assert.Contains("ReportReviewDsPage.aspx?xh=BGX3", b.Url.ToString());
+			b.Post(new() { ["ResultDropDown"] = "优秀", ["LeaderOpinionBox"] = "好" }, "$cmdAdd");
+			Assert.EndsWith("xsbglist_dssh.aspx", b.Url.AbsolutePath);
+			Assert.DoesNotContain("<td>BGX3</td>", b.Html);
+			b.Post(new() { ["sh"] = "rdoys" }, "$rdoys");
+			b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$lnkXg").Value);
+			Assert.Contains("ReportReviewDsPage.aspx?xh=BGX3", b.Url.ToString());
+			Assert.Contains("好</textarea>", b.Html);
+		}
+		finally { Site.Sql("delete from jsbh_dsbh where jsbh = 'admin'"); }
+	}
+
+	[Fact]
+	public void CollegeClassListShowsTheChosenClassesStudentsAndExportsThem()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('QB1', N'院名单学院') insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx) values (1, N'院名单班', 'QBK', N'院名单课', 'QB1')");
+		Site.Sql("insert into xj (xh, xm, yxsh, qfbj) values ('QBX1', N'院甲', 'QB1', '1') insert into xj_jxsjbxx (xh, xm, yxsh) values ('QBX2', N'院进修', 'QB1') insert into py_pyjh (xh, kcbh, xklx) values ('QBX1', 'QBK', '1') insert into py_cxxsjl (xh, kcbh, xqbh, bz) values ('QBX1', 'QBK', 1, '6')");
+		Site.Sql("insert into py_kkbj_xkjg (xh, bjid, lb, xksj) select 'QBX1', id, '0', '2026-09-03' from py_kkbj where kcbh='QBK' union all select 'QBX2', id, '0', '2026-09-04' from py_kkbj where kcbh='QBK'");
+		try
+		{
+			var b = Admin();
+			Assert.Contains("<a href=\"Scheduling/pygzcx.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+			b.Get("Scheduling/pygzcx.aspx");
+			b.Post(new() { ["CollegeList"] = "QB1" }, "$CollegeList");
+			b.Post(new() { ["TermList"] = "1" }, "$TermList");
+			b.Post(new() { ["CourseList"] = "QBK" }, "$CourseList");
+			var bj = Regex.Match(b.Html, @"<option[^>]*value=""(\d+)"">院名单班</option>").Groups[1].Value;
+			b.Post(new() { ["drobj"] = bj }, "$drobj");
+			Assert.Contains("<span id=\"lblCourseName\">院名单课</span>", b.Html);
+			Assert.Contains("(共:2条记录)", b.Html);
+			Assert.Contains("<td>QBX1</td><td>院甲</td><td>院名单学院</td>", b.Html);
+			Assert.Contains("<td>院名单班</td><td>院名单课</td><td>是</td><td>2026/09/03</td><td>缓考</td>", b.Html);
+			Assert.Contains("style=\"color:Red;\"", b.Html);
+			Assert.Contains("<td>QBX2</td><td>院进修</td><td>QB1</td>", b.Html);
+			Assert.Contains("window.open('/out/xxmdtj.dbf')", b.Post(new(), "$lnkToExcel"));
+			Assert.Contains("window.open('skmdsearchprint.aspx?bj=" + bj + "')", b.Post(new(), "$Linkbutton1"));
+		}
+		finally { Site.Sql("delete from py_kkbj where kcbh='QBK'"); }
+	}
+
+	[Fact]
+	public void CollegeScheduleListsTheTermsClassesOfTheCollegeTheSmallOnesAndPrintsThem()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('PS1', N'排学院') insert into py_rkjs (jsbh, jsxm) values ('PSJ', N'排老师') insert into py_jsjbxx (jslbh, dz) values ('PSR', N'一教101')");
+		Site.Sql("insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, zjjsbh, jsbh, kkfs, xkrs, kcxf, kczxs, sksj) values (1, N'排1班', 'PSK', N'排课', 'PS1', 'PSJ', 'PSR', '1', 3, 2, 36, N'周一1-2节'), (1, N'排2班', 'PSK', N'排课', 'PS1', 'PSJ', null, '0', 9, 2, 36, null)");
+		try
+		{
+			var b = Admin();
+			Assert.Contains("<a href=\"Scheduling/xsms_pkSearch.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+			b.Get("Scheduling/xsms_pkSearch.aspx");
+			b.Post(new() { ["drpxq"] = "1", ["drpyx"] = "PS1" }, "btnSearch.x");
+			Assert.Contains("<td>PSK</td><td>排课</td><td>排1班</td><td>周一1-2节</td><td>排老师</td><td>2.0</td><td>36</td><td>3</td><td>网上选课</td><td>一教101</td>", b.Html);
+			Assert.Contains("<td>排2班</td><td>&nbsp;</td><td>排老师</td><td>2.0</td><td>36</td><td>9</td><td>人工安排</td>", b.Html);
+			b.Post(new() { ["chkrs"] = "on" }, "$chkrs");
+			Assert.Contains("(共:1条记录)", b.Html);
+			Assert.DoesNotContain("排2班", b.Html);
+			Assert.Contains("doPrint.aspx?reportID=yxpkqkReport", b.Post(new() { ["chkrs"] = "on" }, "$Linkbutton1"));
+			var r = b.Get("NsoftReport/doPrint.aspx?reportID=yxpkqkReport");
+			Assert.Contains("院系排课情况", r);
+			Assert.Contains("周一1-2节", r);
+		}
+		finally { Site.Sql("delete from py_kkbj where kcbh='PSK'"); }
+	}
+
+	// a student of a major whose 2035 plan holds a course and a group of two, and a catalogue course of the college
+	static void PlanToEnter(string p, string xsfl)
+	{
+		Site.Sql("insert into xj (xh, xm, zydm, xsfl, yxsh) values (@p0 + 'X', N'录生', @p0 + 'Z', @p1, @p0)", p, xsfl);
+		Site.Sql("insert into py_pyfa_m (zydm, xsfl, nd, yxsh, xwxf, zxf, zgxf) values (@p0 + 'Z', @p1, '2035', @p0, 3, 5, 8)", p, xsfl);
+		Site.Sql("insert into py_kc (kcbh, kcmc, kcxf, kczxs, kclbm, yxsh, kkjj) values (@p0 + 'K1', N'录课一', 3, 54, 'A', @p0, '1'), (@p0 + 'K2', N'录课二', 2, 36, 'A', @p0, '1'), (@p0 + 'K3', N'录课三', 2, 36, 'A', @p0, '1'), (@p0 + 'K4', N'录选修', 2, 36, 'B', @p0, '2')", p);
+		Site.Sql("insert into py_pyfa (zydm, xsfl, nd, yxsh, kcbh, kcxf, kcxs, kksj, zu, zunum1, zunum2, kclx) values (@p0 + 'Z', @p1, '2035', @p0, @p0 + 'K1', 3, 54, '1', '', 0, 0, 'A'), (@p0 + 'Z', @p1, '2035', @p0, @p0 + 'K2', 2, 36, '9', '1', 1, 0, 'A'), (@p0 + 'Z', @p1, '2035', @p0, @p0 + 'K3', 2, 36, '9', '1', 1, 0, 'A')", p, xsfl);
+	}
+
+	[Fact]
+	public void APlanIsEnteredForAStudentWithItsGroupAndCreditRulesAndACatalogueCourse()
+	{
+		PlanToEnter("PJ", "10");
+		var b = Admin();
+		Assert.Contains("<a href=\"Scheduling/pyjh_add.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/pyjh_add.aspx");
+		Assert.Contains("该学号不存在", b.Post(new() { ["txtxh"] = "PJNONE" }, "btnOK"));
+		b.Post(new() { ["txtxh"] = "PJX", ["drpnd"] = "2035" }, "btnOK");
+		Assert.Contains("本专业最低要求(学位分:3.0 总学分:5.0 最高学分:8.0)", b.Html);
+		Assert.Contains("<td>PJK1</td><td>录课一</td><td>学位课</td><td>3.0</td><td>54</td>", b.Html);
+		Assert.Equal(2, Regex.Matches(b.Html, "第1组，选1门").Count);
+		string Row(string kcbh) => Regex.Match(b.Html, @"name=""(dgData\$ctl\d+)\$chkSel""[^<]*</td><td>第1组，选1门</td><td>1</td><td>1</td><td>0</td><td>" + kcbh + "</td>").Groups[1].Value;
+		Assert.Contains("第1组，选1门,你选择了0门", b.Post(new(), "$cmdAdd"));
+		b.Post(new(), "$choosekc");
+		b.Post(new(), "$" + Regex.Match(b.Html, @"PJK4</td>.*?(dgDatakc\$ctl\d+\$LinkButton2)", RegexOptions.Singleline).Groups[1].Value);
+		Assert.Contains("<td>PJK4</td><td>录选修</td><td>非学位课</td><td>2.0</td>", b.Html);
+		Assert.Contains("第1组，选1门,你选择了2门", b.Post(new() { [Row("PJK2") + "$chkSel"] = "on", [Row("PJK3") + "$chkSel"] = "on" }, "$cmdAdd"));
+		b.Get("Scheduling/pyjh_add.aspx");
+		b.Post(new() { ["txtxh"] = "PJX", ["drpnd"] = "2035" }, "btnOK");
+		Assert.Contains("保存成功", b.Post(new() { [Row("PJK2") + "$chkSel"] = "on" }, "$cmdAdd"));
+		Assert.Contains("当前学位课:2门,5.0学分 非学位课:1门,2.0学分", b.Html);
+		Assert.Matches("checked=\"checked\"[^<]*</td><td>第1组，选1门</td><td>1</td><td>1</td><td>0</td><td>PJK2</td>", b.Html);
+		b.Post(new(), "$" + Regex.Match(b.Html, @"PJK4</td>.*?(dgData\$ctl\d+\$LinkButton1)", RegexOptions.Singleline).Groups[1].Value);
+		Assert.DoesNotContain("<td>PJK4</td><td>录选修</td><td>非学位课</td>", b.Html);
+		b.Get("Scheduling/pyjh_add.aspx");
+		Assert.Contains("该学生已提交培养计划", b.Post(new() { ["txtxh"] = "PJX", ["drpnd"] = "2035" }, "btnOK"));
+	}
+
+	[Fact]
+	public void ADoctorsEnglishCoursesAreChosenByOneOfTheWaysOfChoosing()
+	{
+		PlanToEnter("PK", "11");
+		Site.Sql("insert into py_kc (kcbh, kcmc, kcxf, kclbm) values ('PKE1', N'博英写作', 2, 'A'), ('PKE2', N'博英交流', 1, 'A') insert into py_bsyyxk (sbhkcbh, bsyykcbh, sfmx, bj, xkfa1) values ('PKE1', 'B00002', '0', 'A', 'AB'), ('PKE2', 'B00002', '0', 'B', 'AB')");
+		var b = Admin();
+		b.Get("Scheduling/pyjh_add.aspx");
+		b.Post(new() { ["txtxh"] = "PKX", ["drpnd"] = "2035" }, "btnOK");
+		b.Post(new(), "Imagebutton1.x");
+		Assert.Contains("博士英语非免修的学生的选课方法", b.Html);
+		string Row(string kcbh) => Regex.Match(b.Html, @"name=""(dgDataYyKc\$ctl\d+)\$chkSel1""[^<]*</td><td>" + kcbh + "</td>").Groups[1].Value;
+		Assert.Contains("请选择博士英语课程", b.Post(new(), "$Linkbutton4"));
+		Assert.Contains("所选博士英语课程请完全遵守下面的选课方法", b.Post(new() { [Row("PKE1") + "$chkSel1"] = "on" }, "$Linkbutton4"));
+		b.Post(new() { [Row("PKE1") + "$chkSel1"] = "on", [Row("PKE2") + "$chkSel1"] = "on" }, "$Linkbutton4");
+		Assert.Contains("<td>PKE1</td><td>博英写作</td><td>学位课</td><td>2.0</td>", b.Html);
+		Assert.Contains("<td>PKE2</td><td>博英交流</td><td>学位课</td><td>1.0</td>", b.Html);
+	}
 }

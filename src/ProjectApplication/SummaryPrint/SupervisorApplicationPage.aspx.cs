@@ -6,7 +6,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using Nsoft.Common;
-using Gmis.Model;
 using LogicLayer;
 using Infragistics.WebUI.WebDataInput;
 using GmisData;
@@ -331,7 +330,7 @@ namespace Gmis.ProjectApplication.SummaryPrint
 					Response.Redirect("../../index.aspx");
 				}
 				else
-				Response.Redirect("ssdssqb2.aspx?id="+jbindetail.userid);
+				Response.Redirect("PersonalSummaryPage.aspx?id="+jbindetail.userid);
 			}
             catch (System.Exception ex)
             {
