@@ -55,7 +55,7 @@ public class DeclarationTests
 		Assert.Contains("<a href=\"DeclarationPages/bsdssqb1.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=18"));
 		b.Get("DeclarationPages/bsdssqb1.aspx");
 		b.Post(new() { ["drpyjxk"] = "DS01" }, "$drpyjxk");
-		Assert.Contains("<option selected=\"selected\" value=\"DSZ1\">D申请专业</option>", b.Html);
+		Assert.Matches("<option (selected=\"selected\" )?value=\"DSZ1\">D申请专业</option>", b.Html);	// the only major of that discipline
 		b.Post(new() { ["drpyx"] = "DS1", ["txtSFZH"] = "110", ["txtCSNYR"] = "1960-01-02", ["txtDZSJ"] = "1990-01-01", ["txtHDSJ"] = "1988-07-01" }, "Imagebutton1.x");
 		Assert.Contains("alert('申请日期不能为空!')", b.Html);
 		b.Post(new() { ["drpyx"] = "DS1", ["txtSFZH"] = "110", ["txtCSNYR"] = "1960-01-02", ["txtDZSJ"] = "1990-01-01", ["txtHDSJ"] = "1988-07-01", ["txtSQRQ"] = "2026-03-01" }, "Imagebutton1.x");
@@ -284,5 +284,75 @@ public class DeclarationTests
 		b.Post(new(), "$cmdRefresh");
 		Assert.Contains($"window.open('{print}.aspx')", b.Html);
 		Assert.Contains($"<td>1</td><td>DDW{year}</td><td>D审核专业</td><td>6</td>", b.Get($"DeclarationPages/{print}.aspx"));
+	}
+
+	// applicants sent out for review in 1994, to the units DWU1 and DWU2
+	static void Reviewed()
+	{
+		Site.Sql("delete from xk_bsdssqb_jbxx where userid = 'DU1'");
+		Applicant("DU1", "1994", "1");
+		Site.Sql(@"if not exists (select * from xk_wsdwjbxx where dwdm = 'DWU1')
+			begin insert into xk_wsdwjbxx (dwdm, dwmc, psfbz, glfbz, dwbz, yzbm, skrxm, skrdz) values ('DWU1', N'D大学甲', 200, 50, '1', '100000', N'D收款人', N'D地址'), ('DWU2', N'D大学乙', 100, 0, '1', '200000', N'D收乙', N'D址乙')
+			insert into xw_bsdswsjlb (sqnd, sqid, wsdwdm) values ('1994', 'DU1', 'DWU1'), ('1994', 'DU1', 'DWU2') end");	// once for the tests that use them
+	}
+
+	[Fact]
+	public void ReviewListShowsEachApplicantsUnitsAndPrints()
+	{
+		Reviewed();
+		var b = Admin();
+		Assert.Contains("<a href=\"DeclarationPages/bssqwsmdPrint.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=18"));
+		b.Get("DeclarationPages/bssqwsmdPrint.aspx");
+		b.Post(new() { ["drpnd"] = "1994" }, "cmdQuery.x");
+		const string row = "<td>1</td><td>DU1</td><td>DDU1</td><td>D审核专业</td><td><span id=\"dgData_ctl0{0}_lblwsdw1\">D大学甲</span></td><td><span id=\"dgData_ctl0{0}_lblwsdw2\">D大学乙</span></td>";
+		Assert.Contains(string.Format(row, 2), b.Html);
+		b.Post(new(), "$cmdRefresh");
+		Assert.Contains("window.open('bssqwsmdPrint1.aspx')", b.Html);
+		Assert.Contains(string.Format(row, 1), b.Get("DeclarationPages/bssqwsmdPrint1.aspx"));
+	}
+
+	[Fact]
+	public void RefundListSumsEachUnitsFeesAndPrints()
+	{
+		Reviewed();
+		var b = Admin();
+		b.Get("DeclarationPages/WorkUnitRefundPage.aspx");
+		b.Post(new() { ["YearDropDown"] = "1994" }, "$YearDropDown");
+		Assert.Contains("<td>DWU1</td><td>D大学甲</td><td>250</td><td>100000</td><td>D收款人</td><td>D地址</td><td>2.50</td>", b.Html);
+		Assert.Contains("<td>DWU2</td><td>D大学乙</td><td>100</td><td>200000</td><td>D收乙</td><td>D址乙</td><td>2", b.Html);
+		b.Post(new(), "$Linkbutton2");
+		Assert.Contains("window.open('RefundPrintPage.aspx'", b.Html);
+		b.Get("DeclarationPages/RefundPrintPage.aspx");
+		Assert.Contains("cWeb.SetCellString(3,1,0,'1994年博导外审汇款清单'); ", b.Html);
+		Assert.Contains("cWeb.SetCellString(6,4,0,'2.50'); ", b.Html);
+	}
+
+	[Fact]
+	public void SupervisorInfoAddsThenEditsASupervisor()
+	{
+		var b = Admin();
+		Assert.Contains("<a href=\"DeclarationPages/SupervisorInfoPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=18"));
+		b.Get("DeclarationPages/SupervisorInfoPage.aspx");
+		b.Post(new() { ["SupervisorIdBox"] = "DSI1", ["SupervisorNameBox"] = "D导师", ["IdCardBox"] = "123", ["message"] = "D简历" }, "Imagebutton1.x");
+		Assert.EndsWith("DeclarationPages/SupervisorInfoPage.aspx?id=DSI1", b.Url.ToString());
+		Assert.Contains("value=\"DSI1\" readonly=\"ReadOnly\"", b.Html);
+		b.Post(new() { ["SupervisorNameBox"] = "D导师改" }, "cmdSaveExi.x");
+		Grades1Tests.Check("exists (select * from xk_dsxx where dsbh = 'DSI1' and dsxm = N'D导师改' and sfz = '123' and dsjl = N'D简历' and sfcy = '0')");
+	}
+
+	// bdsqwsmd_dwprint prints the master's transcripts that the transcript page put into the session
+	[Fact]
+	public void TranscriptPrintWritesTheChosenStudents()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj (xh, xm, xb, yxsh, zydm, nj, xsfl, status, rxrq) values ('DT01', N'D成绩', N'男', 'C1', 'C101', '2091', '10', '1', '2024-09-01')
+			insert into py_cj (xh, termcode, kcbh, cj, kcxf, xwk) values ('DT01', '1', 'DTK1', 80, 3, '1')");
+		var b = Admin();
+		b.Get("Grades/TranscriptPrintPage.aspx");
+		b.Post(new() { ["StudentTypeDropDown"] = "10", ["GradeDropDown"] = "2091" }, "cmdQuery.x");
+		b.Post(new() { ["dgData$ctl02$chkSel"] = "on", ["ReportTypeDropDown"] = "在校" }, "$linkPrint");
+		b.Get("DeclarationPages/bdsqwsmd_dwprint.aspx");
+		Assert.Contains("cWeb.SetCellString(2,3,0,'学号：DT01    姓名：D成绩'); ", b.Html);
+		Assert.Contains("cWeb.SetCellString(2,2,0,'硕士研究生成绩单（存档）'); ", b.Html);
 	}
 }
