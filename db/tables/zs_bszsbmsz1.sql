@@ -1,4 +1,4 @@
--- 博士招生网上报名设置(Admissions/EnrollmentSettingsPage 存一行: 先删后插)
+-- 博士招生网上报名设置(一行: Admissions/EnrollmentSettingsPage 先删后插; StudentRecords/kskmsc 读招生年度)
 CREATE TABLE zs_bszsbmsz1 (
 	wbksrq datetime NULL,	-- 网上报名开始日期
 	wbjzrq datetime NULL,	-- 网上报名截止日期
