@@ -22,7 +22,7 @@ namespace Gmis.DeclarationPages
 		{
 			PageCtrl.EnterCtrl(this,ts.IsNull(Request.QueryString["Action"],"").ToString());
 
-			SsdssqbTab1.SetHotTab(14);
+			SsdssqbTab1.SetHotTab(15);
 
 			if (!this.Page.IsPostBack)
 			{

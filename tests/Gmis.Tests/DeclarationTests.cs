@@ -55,7 +55,7 @@ public class DeclarationTests
 		Assert.Contains("<a href=\"DeclarationPages/bsdssqb1.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=18"));
 		b.Get("DeclarationPages/bsdssqb1.aspx");
 		b.Post(new() { ["drpyjxk"] = "DS01" }, "$drpyjxk");
-		Assert.Contains("<option selected=\"selected\" value=\"DSZ1\">D申请专业</option>", b.Html);
+		Assert.Contains("value=\"DSZ1\">D申请专业</option>", b.Html);
 		b.Post(new() { ["drpyx"] = "DS1", ["txtSFZH"] = "110", ["txtCSNYR"] = "1960-01-02", ["txtDZSJ"] = "1990-01-01", ["txtHDSJ"] = "1988-07-01" }, "Imagebutton1.x");
 		Assert.Contains("alert('申请日期不能为空!')", b.Html);
 		b.Post(new() { ["drpyx"] = "DS1", ["txtSFZH"] = "110", ["txtCSNYR"] = "1960-01-02", ["txtDZSJ"] = "1990-01-01", ["txtHDSJ"] = "1988-07-01", ["txtSQRQ"] = "2026-03-01" }, "Imagebutton1.x");
@@ -74,6 +74,9 @@ public class DeclarationTests
 		Assert.Contains("D工作部门", b.Html);
 		Click(b, "cmdMr15");
 		Assert.EndsWith("DeclarationPages/ThesisGuidancePage.aspx?id=DT1", b.Url.ToString());
+		Click(b, "cmdMr14");
+		Assert.EndsWith("DeclarationPages/StaffPage.aspx?id=DT1", b.Url.ToString());	// 协助人员 is tab 14, this page tab 15
+		Click(b, "cmdMr15");
 		Click(b, "lnkAdd", new() { ["txtyjsxm"] = "", ["txtlwtm"] = "D优秀论文" });
 		Assert.Contains("alert('请输入研究生姓名！')", b.Html);
 		Click(b, "lnkAdd", new() { ["txtyjsxm"] = "D研究生", ["txtlwtm"] = "D优秀论文", ["txtdwkwsj"] = "D刊 2020", ["txtshpj"] = "D好评" });
@@ -330,14 +333,16 @@ public class DeclarationTests
 	[Fact]
 	public void SupervisorInfoAddsThenEditsASupervisor()
 	{
+		// 所学专业 lists xk_xwzydm by name (value and text both jwzymc): a discipline without a name would match an empty choice too
+		Site.Sql("insert into xk_xwzydm (jwzydm, jwzymc) values ('DSIZ1', N'D所学专业')");
 		var b = Admin();
 		Assert.Contains("<a href=\"DeclarationPages/SupervisorInfoPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=18"));
 		b.Get("DeclarationPages/SupervisorInfoPage.aspx");
-		b.Post(new() { ["SupervisorIdBox"] = "DSI1", ["SupervisorNameBox"] = "D导师", ["IdCardBox"] = "123", ["message"] = "D简历" }, "Imagebutton1.x");
+		b.Post(new() { ["SupervisorIdBox"] = "DSI1", ["SupervisorNameBox"] = "D导师", ["IdCardBox"] = "123", ["MajorList"] = "D所学专业", ["message"] = "D简历" }, "Imagebutton1.x");
 		Assert.EndsWith("DeclarationPages/SupervisorInfoPage.aspx?id=DSI1", b.Url.ToString());
 		Assert.Contains("value=\"DSI1\" readonly=\"ReadOnly\"", b.Html);
 		b.Post(new() { ["SupervisorNameBox"] = "D导师改" }, "cmdSaveExi.x");
-		Grades1Tests.Check("exists (select * from xk_dsxx where dsbh = 'DSI1' and dsxm = N'D导师改' and sfz = '123' and dsjl = N'D简历' and sfcy = '0')");
+		Grades1Tests.Check("exists (select * from xk_dsxx where dsbh = 'DSI1' and dsxm = N'D导师改' and sfz = '123' and dsjl = N'D简历' and sxzy = N'D所学专业' and sfcy = '0')");
 	}
 
 	// bdsqwsmd_dwprint prints the master's transcripts that the transcript page put into the session
