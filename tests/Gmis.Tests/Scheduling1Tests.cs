@@ -1057,7 +1057,7 @@ public class Scheduling1Tests
 		var b = new Browser();
 		b.Login("admin", "admin123");
 		b.Get("Scheduling/pk.aspx");
-		b.Post(new(), "$cmdAdd");
+		b.Post(new() { ["drpxq"] = "1" }, "$cmdAdd");	// the term the class is for
 		Assert.EndsWith("/Scheduling/PKList1.aspx", b.Url.AbsolutePath);
 		Assert.Contains("alert('请选择课程！')", b.Post(new(), "$cmdAdd"));
 		b.Post(new() { ["txtYXSH"] = "PKN", ["txtSeachkc"] = "PKN" }, "$cmdSeachEmp");

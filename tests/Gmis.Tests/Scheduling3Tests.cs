@@ -703,7 +703,7 @@ public class Scheduling3Tests
 		var b = new Browser();
 		b.Login("admin", "admin123");
 		b.Get("Scheduling/ClassScheduleListPage.aspx");
-		b.Post(new(), "$cmdAdd");
+		b.Post(new() { ["TermDropDown"] = "1" }, "$cmdAdd");	// the term the class is for
 		Assert.EndsWith("/Scheduling/pk_fxlsedit.aspx", b.Url.AbsolutePath);
 		Assert.Contains("alert('请选择课程！')", b.Post(new(), "$cmdAdd"));
 		b.Post(new() { ["txtYXSH"] = "PFN", ["txtSeachkc"] = "PFN" }, "$cmdSeachEmp");
