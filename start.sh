@@ -70,6 +70,8 @@ http {
 		listen 127.0.0.1:$HTTP_PORT;
 		root $ROOT/src;
 		index login.aspx default.aspx default.htm;
+		# 学生信息页在 Student/ 下, 各处的链接还指向旧目录 xjgl/、StudentRecords/ 或链接所在的目录
+		location ~ ^/(xjgl|StudentRecords|Scheduling|Enrollment)/(student_info\d\.aspx)$ { return 302 /Student/\$2\$is_args\$args; }
 		location ~* (^/(bin|obj)/|\.(aspx|ascx|asax|ashx|asmx|axd|config|cs|csproj)$) {
 			include /etc/nginx/fastcgi_params;
 			fastcgi_param SCRIPT_FILENAME \$document_root\$fastcgi_script_name;

@@ -43,6 +43,8 @@ public class AdmissionsTests
 			insert into py_kc (kcbh, kcmc, kcxf) values ('AS1', N'招生测试课', 2)
 			insert into py_cj (xh, kcbh, cj, kcxf, xwk) values ('AS001', 'AS1', 90, 2, '1')");
 		var b = Admin();
+		Assert.Contains("孙一", b.Get("xjgl/student_info1.aspx?studentid=AS001&Action=view"));	// the lists of other parts link the page in its old folder
+		Assert.EndsWith("/Student/student_info1.aspx?studentid=AS001&Action=view", b.Url.ToString());
 		b.Get("Student/student_info1.aspx?studentid=AS001");
 		b.Post(new() { ["txtxm"] = "孙改", ["txtsfzh"] = "110101199901010011" }, "Imagebutton1.x");
 		Grades1Tests.Check("exists (select * from xj where xh='AS001' and xm=N'孙改' and sfzh='110101199901010011' and status='1')");
