@@ -108,7 +108,7 @@ namespace Gmis.Degree
 		}
 		private void cmdAdd_Click(object sender, System.EventArgs e)
 		{
-			Response.Redirect("dbwyhwh.aspx");
+			Response.Redirect("../Graduation/DefenseCommitteePage.aspx");
 		}
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{

@@ -161,7 +161,7 @@ namespace Gmis.Graduation
         }
         private void cmdAdd_Click(object sender, System.EventArgs e)
         {
-            Response.Redirect("dbwyhwh.aspx");
+            Response.Redirect("DefenseCommitteePage.aspx");
         }
 
         private void dgData_PageIndexChanged(object source, DataGridPageChangedEventArgs e)

@@ -122,7 +122,7 @@ namespace Gmis.Graduation
 
 		private void cmdAdd_Click(object sender, System.EventArgs e)
 		{
-			Response.Redirect("dbwyhwh.aspx");
+			Response.Redirect("DefenseCommitteePage.aspx");
 		}
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
