@@ -190,7 +190,7 @@ namespace Gmis.Degree
 		//新界
 		private void Button1_Click(object sender, System.EventArgs e)
 		{
-			Response.Write("<script language=javascript>window.open('xkpdwyhInto_xkpdwyh.aspx','','toolbar=no,status=no,resizable=no,scrollbars= no,width=485,height=200');</script>");
+			Response.Write("<script language=javascript>window.open('../SysMsg/DegreeCommitteeCreate.aspx','','toolbar=no,status=no,resizable=no,scrollbars= no,width=485,height=200');</script>");
 		}
 		#endregion
 	}

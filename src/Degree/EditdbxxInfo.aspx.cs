@@ -64,7 +64,7 @@ namespace Gmis.Degree
 				this.cmdAdd.Visible=true;
 			}else
 			{
-				this.lnkExit.NavigateUrl="xsdbsqxxcx.aspx";
+				this.lnkExit.NavigateUrl="DefenseApplicationQuery.aspx";
 				this.cmdAdd.Visible=false;
 			}
 			

@@ -128,7 +128,7 @@ namespace Gmis.Degree
 
         private void dgData_UpdateCommand(object source, DataGridCommandEventArgs e)
         {
-            base.Response.Redirect("xskycgdj.aspx?xh=" + e.Item.Cells[0].Text);
+            base.Response.Redirect("StudentTechEntry.aspx?xh=" + e.Item.Cells[0].Text);
         }
 
         private void InitializeComponent()
