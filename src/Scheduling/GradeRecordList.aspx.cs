@@ -83,9 +83,9 @@ namespace Gmis.Scheduling
 		private void cmdRefresh_Click(object sender, System.EventArgs e)
 		{
 			if (ts.IsNull(Request.QueryString["n"],"").ToString()=="")
-				Response.Redirect("xsbgsh.aspx?xh="+ts.IsNull(Request.QueryString["xh"],"").ToString());
+				Response.Redirect("ReportReviewPage2.aspx?xh="+ts.IsNull(Request.QueryString["xh"],"").ToString());
 			else
-				Response.Redirect("xsbgsh_ds.aspx?xh="+ts.IsNull(Request.QueryString["xh"],"").ToString());
+				Response.Redirect("ReportReviewDsPage.aspx?xh="+ts.IsNull(Request.QueryString["xh"],"").ToString());
 		}
 
 	}

@@ -52,15 +52,15 @@ namespace Gmis.Scheduling
 				if (ts.IsNull(Request.QueryString["xslb"],"").ToString()=="10"){
 				lnkExit.NavigateUrl="pyfa_xls.aspx";
 				}else if (ts.IsNull(Request.QueryString["xslb"],"").ToString()=="11"){
-					lnkExit.NavigateUrl="pyfa_xlbs.aspx";
+					lnkExit.NavigateUrl="DoctoralPlanPage.aspx";
 				}else if (ts.IsNull(Request.QueryString["xslb"],"").ToString()=="12"){
-					lnkExit.NavigateUrl="pyfa_sbld.aspx";
+					lnkExit.NavigateUrl="DualDegreePlanPage.aspx";
 				}else if (ts.IsNull(Request.QueryString["xslb"],"").ToString()=="20"){
 					lnkExit.NavigateUrl="pyfa_zyxws.aspx";
 				}else if (ts.IsNull(Request.QueryString["xslb"],"").ToString()=="30"){
-					lnkExit.NavigateUrl="pyfa_tdxlss.aspx";
+					lnkExit.NavigateUrl="EquivalentDegreePlanPage.aspx";
 				}else if (ts.IsNull(Request.QueryString["xslb"],"").ToString()=="31"){
-					lnkExit.NavigateUrl="pyfa_tdxlbs.aspx";
+					lnkExit.NavigateUrl="EquivalentDoctoratePlans.aspx";
 				}
 			}
 		}
@@ -105,17 +105,17 @@ namespace Gmis.Scheduling
 				}
 				if (ts.IsNull(Request.QueryString["xslb"],"").ToString()=="10"){
 					if (ts.IsNull(Request.QueryString["xslbmc"],"").ToString()=="硕博连读")
-						Response.Redirect("pyfa_sbld.aspx");
+						Response.Redirect("DualDegreePlanPage.aspx");
 					else
 						Response.Redirect("pyfa_xls.aspx");
 				}else if (ts.IsNull(Request.QueryString["xslb"],"").ToString()=="11"){
-					Response.Redirect("pyfa_xlbs.aspx");
+					Response.Redirect("DoctoralPlanPage.aspx");
 				}else if (ts.IsNull(Request.QueryString["xslb"],"").ToString()=="20"){
 					Response.Redirect("pyfa_zyxws.aspx");
 				}else if (ts.IsNull(Request.QueryString["xslb"],"").ToString()=="30"){
-					Response.Redirect("pyfa_tdxlss.aspx");
+					Response.Redirect("EquivalentDegreePlanPage.aspx");
 				}else if (ts.IsNull(Request.QueryString["xslb"],"").ToString()=="31"){
-					Response.Redirect("pyfa_tdxlbs.aspx");
+					Response.Redirect("EquivalentDoctoratePlans.aspx");
 				}
 			}
 		}

@@ -67,19 +67,19 @@ namespace Gmis.Scheduling
 						lnkExit.NavigateUrl="pyfa_xls.aspx";
 						break;
 					case "11":
-						lnkExit.NavigateUrl="pyfa_xlbs.aspx";
+						lnkExit.NavigateUrl="DoctoralPlanPage.aspx";
 						break;
 					case "12":
-						lnkExit.NavigateUrl="pyfa_sbld.aspx";
+						lnkExit.NavigateUrl="DualDegreePlanPage.aspx";
 						break;
 					case "20":
 						lnkExit.NavigateUrl="pyfa_zyxws.aspx";
 						break;
 					case "30":
-						lnkExit.NavigateUrl="pyfa_tdxlss.aspx";
+						lnkExit.NavigateUrl="EquivalentDegreePlanPage.aspx";
 						break;
 					case "31":
-						lnkExit.NavigateUrl="pyfa_tdxlbs.aspx";
+						lnkExit.NavigateUrl="EquivalentDoctoratePlans.aspx";
 						break;
 					default:
 						break;

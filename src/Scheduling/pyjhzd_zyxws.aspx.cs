@@ -48,7 +48,7 @@ namespace Gmis.Scheduling
                 // This check runs only on the first request; postbacks from this page never reach
                 // it. The call to ToString assumes syspara returns a row.
                 if (SqlData.ExecuteScalar(DbConfig.GetSetting(), CommandType.Text, "select xxdm from syspara").ToString() == "10345")//根据学校进行跳转
-                    Response.Redirect("pyjhzd_zyxws_zy.aspx");
+                    Response.Redirect("MajorCoursePlanPage.aspx");
                 // BindDrop must run before BindData, because BindData reads the class from drpbj,
                 // which BindDrop fills.
                 BindDrop();
