@@ -613,7 +613,7 @@ public class NoticeDeletePage : Nsoft.Common.PageBase
 	{
 	  // The department choice is kept in the session before redirecting to the edit page.
 	  this.Session["yxvalue"]=this.SearchYx1.yxValue;
-	  this.Response.Redirect("TZGGedit.aspx");
+	  this.Response.Redirect("tzggedit.aspx");
 	}
 
 	private void cmdQuery_ServerClick(object sender, System.Web.UI.ImageClickEventArgs e)

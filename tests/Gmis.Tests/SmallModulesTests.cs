@@ -662,7 +662,8 @@ public class SmallModulesTests
 			Assert.DoesNotContain("二院通知R1N", b.Html);
 			Site.Sql("if exists (select * from tzgg where tm = N'二院通知R1N') raiserror('not deleted', 16, 1)");
 			b.Post(new(), "$cmdAdd");
-			Assert.Contains("TZGGedit.aspx", b.Url.ToString());
+			Assert.EndsWith("Notice/tzggedit.aspx", b.Url.ToString());
+			Assert.Contains("txttm", b.Html);
 		}
 		finally { Site.Sql("delete from tzgg where tm like N'%R1N'"); }
 	}

@@ -134,43 +134,43 @@ namespace Gmis.DisciplineBuild.TutorInfo
 
         private void cmdMr33_Click(object sender, System.EventArgs e)
         {
-            ReUrl(UrlBase+"/xkjsb/ssdssqb/ssdssqb3.aspx",
+            ReUrl(UrlBase+"/ProjectApplication/SummaryPrint/WorkExperiencePage.aspx",
                 4);
         }
 
         private void cmdMr34_Click(object sender, System.EventArgs e)
         {
-            ReUrl(UrlBase+"/xkjsb/ssdssqb/ssdssqb4.aspx",
+            ReUrl(UrlBase+"/ProjectApplication/SummaryPrint/PublicationsPage.aspx",
                 5);
         }
 
         private void cmdMr35_Click(object sender, System.EventArgs e)
         {
-            ReUrl(UrlBase+"/xkjsb/ssdssqb/ssdssqb5.aspx",
+            ReUrl(UrlBase+"/ProjectApplication/SummaryPrint/PublicationsPage2.aspx",
                 6);
         }
 
         private void cmdMr36_Click(object sender, System.EventArgs e)
         {
-            ReUrl(UrlBase+"/xkjsb/ssdssqb/ssdssqb6.aspx",
+            ReUrl(UrlBase+"/ProjectApplication/SummaryPrint/AwardsPage.aspx",
                 7);
         }
 
         private void cmdMr37_Click(object sender, System.EventArgs e)
         {
-            ReUrl(UrlBase+"/xkjsb/ssdssqb/ssdssqb7.aspx",
+            ReUrl(UrlBase+"/ProjectApplication/SummaryPrint/ResultRecordPage.aspx",
                 8);
         }
 
         private void cmdMr38_Click(object sender, System.EventArgs e)
         {
-            ReUrl(UrlBase+"/xkjsb/ssdssqb/ssdssqb8.aspx",
+            ReUrl(UrlBase+"/ProjectApplication/SummaryPrint/ProjectRecordPage.aspx",
                 9);
         }
 
         private void cmdMr39_Click(object sender, System.EventArgs e)
         {
-            ReUrl(UrlBase+"/xkjsb/ssdssqb/ssdssqb9.aspx",
+            ReUrl(UrlBase+"/ProjectApplication/SummaryPrint/TeachingCoursePage.aspx",
                 10);
         }
 
