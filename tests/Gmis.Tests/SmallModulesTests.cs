@@ -593,6 +593,8 @@ public class SmallModulesTests
 			Assert.Contains("在学生<", b.Html);
 			b.Post(new(), "$ssdsjbxxTab1$BasicInfoTabLink");	// back to the form
 			Assert.Contains("value=\"改名导师\"", b.Html);
+			b.Post(new(), "$BasicInfoTab1$ApplicationForm3TabLink");	// the application form's tab pages
+			Assert.Contains("ProjectApplication/SummaryPrint/WorkExperiencePage.aspx?id=R1T1", b.Url.ToString());
 		}
 		finally { Site.Sql("delete from xj where xh like 'R1T0%' delete from xk_dsxx where dsbh = 'R1T1'"); }
 	}
