@@ -15,23 +15,7 @@ namespace LogicLayer
 		/// </summary>
 		public PublishInfoDetails GetDetailsLXM(string lxm)
 		{
-			PublishInfoDetails d = new PublishInfoDetails();
-			DataTable dt = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text,
-				"select top 1 id,bt,lxm,convert(varchar(10),fbrq,120) fbrq,convert(varchar(10),jzrq,120) jzrq,fbdw,xxnr,fj from fbxx where lxm=@lxm order by id desc",
-				new SqlParameter("@lxm", lxm)).Tables[0];
-			if (dt.Rows.Count > 0)
-			{
-				DataRow dr = dt.Rows[0];
-				d.ID = dr["id"].ToString();
-				d.BT = dr["bt"].ToString();
-				d.LXM = dr["lxm"].ToString();
-				d.FBRQ = dr["fbrq"].ToString();
-				d.JZRQ = dr["jzrq"].ToString();
-				d.FBDW = dr["fbdw"].ToString();
-				d.XXNR = dr["xxnr"].ToString();
-				d.FJ = dr["fj"].ToString();
-			}
-			return d;
+			return Details("select top 1 id,bt,lxm,convert(varchar(10),fbrq,120) fbrq,convert(varchar(10),jzrq,120) jzrq,fbdw,xxnr,fj from fbxx where lxm=@p order by id desc", lxm);
 		}
 
 		/// <summary>
@@ -39,10 +23,14 @@ namespace LogicLayer
 		/// </summary>
 		public PublishInfoDetails GetDetails(string id)
 		{
+			return Details("select id,bt,lxm,convert(varchar(10),fbrq,120) fbrq,convert(varchar(10),jzrq,120) jzrq,fbdw,xxnr,fj from fbxx where id=@p", V(id));
+		}
+
+		// 查询结果的第一行; 没有行时各字段为 null
+		private static PublishInfoDetails Details(string sql, object p)
+		{
 			PublishInfoDetails d = new PublishInfoDetails();
-			DataTable dt = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text,
-				"select id,bt,lxm,convert(varchar(10),fbrq,120) fbrq,convert(varchar(10),jzrq,120) jzrq,fbdw,xxnr,fj from fbxx where id=@id",
-				new SqlParameter("@id", V(id))).Tables[0];
+			DataTable dt = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, sql, new SqlParameter("@p", p)).Tables[0];
 			if (dt.Rows.Count > 0)
 			{
 				DataRow dr = dt.Rows[0];
