@@ -9,7 +9,9 @@ namespace Gmis.Tests;
 /// 博导的 dskyInfoBs3 (主要研究方向), dskyInfoBs4 (近五年科研情况汇总) and the grids dskyInfoBs2, 5, 7, 8, 9, 10, 11, 12, 13, 14;
 /// yjsdsxxwh (导师信息维护), yjsdsxxSearch (导师信息查询), GraduateTutorMaintenance (导师在职维护), yjsdsfc (导师风采, ?id=),
 /// dsyz (导师延招), dsyzsearch (导师延招查询), dstz (导师停招) with dstz_kxxPrint (停招通知打印),
-/// rkjs (研究生处教师信息) with rkjsedit, jsbh_dsbh_wh (教师对应导师编号), wsdwjbxx (外审单位信息维护), SupervisorStatistics (导师所带学生统计), SupervisorFundingSettings (导师经费标准设置).</summary>
+/// rkjs (研究生处教师信息) with rkjsedit, jsbh_dsbh_wh (教师对应导师编号), wsdwjbxx (外审单位信息维护), SupervisorStatistics (导师所带学生统计), SupervisorFundingSettings (导师经费标准设置),
+/// jfcx_talraro (导师经费查询) with jfcx_talraro_dy, dsjf_tdxy (研究生科研业务费) with jfcx_tyxy_dy, dsjf (导师经费汇总), kcjx_tdxy (课程教学工作量) with kcjx_talraro_dy,
+/// TeachingWorkloadReport (研究生指导教学工作量) with TeachingWorkloadPrint.</summary>
 [Collection("site")]
 public class EnrollmentTests
 {
@@ -765,5 +767,150 @@ public class EnrollmentTests
 		Assert.Contains("<td>1</td><td>1</td><td>3</td><td>1</td>", b.Html);	// 国外第一作者, 国内第一作者, 总数, 收录
 		Assert.Contains("<td>9</td><td>11</td></tr>", b.Html);
 		Assert.DoesNotContain("E九未交", b.Html);
+	}
+
+	// saves the 计划内 standards of a first-level discipline's master's and doctoral rows through SupervisorFundingSettings
+	static void DisciplineStandards(Browser b, string xkdm, string ss, string bs)
+	{
+		b.Get("Enrollment/SupervisorFundingSettings.aspx");
+		b.Post(new() { ["DisciplineDropDown"] = xkdm }, "$DisciplineDropDown");
+		var names = Regex.Matches(b.Html, "name=\"([^\"]*\\$jfbz)\"").Select(m => m.Groups[1].Value).ToArray();
+		Assert.Contains("保存成功", b.Post(new() { [names[0]] = ss, [names[1]] = bs }, "$Linkbutton2"));
+	}
+
+	[Fact]
+	public void FundingQueryCountsEachSupervisorsStudentsByYearOfStudyAndPrints()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('EF1', N'EF一院')
+			insert into xk_dsxx (dsbh, dsxm, yxsh) values ('EFD1', N'EF甲', 'EF1'), ('EFD2', N'EF乙', 'EF1')
+			insert into xj (xh, xm, dsbh, nj, xslb) values ('EFS1', N'EF生一', 'EFD1', '2053', '2'), ('EFS2', N'EF生二', 'EFD1', '2052', '2'), ('EFS3', N'EF生三', 'EFD1', '2051', '9'),
+				('EFS4', N'EF生四', 'EFD2', '2053', '2'), ('EFS5', N'EF生五', 'EFD1', '2050', '2')");
+		var b = Admin();
+		b.Get("Enrollment/dsjf_talraro.aspx");
+		Assert.Contains("保存成功！", b.Post(new() { ["drpnd"] = "2053", ["ssyjf"] = "1000", ["ssejf"] = "800", ["bsyjf"] = "3000", ["bsejf"] = "2500", ["bssjf"] = "2000", ["ssysm"] = "EF硕一", ["bsssm"] = "EF博三" }, "$Linkbutton6"));
+		Assert.Contains("<a href=\"Enrollment/jfcx_talraro.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=18"));
+		b.Get("Enrollment/jfcx_talraro.aspx");
+		b.Post(new() { ["txtnd"] = "2053", ["drpyx"] = "EF1" }, "cmdQuery.x");
+		foreach (var html in new[] { b.Html, b.Get("Enrollment/" + Regex.Match(b.Post(new(), "$linkPrint"), @"window.open\('(jfcx_talraro_dy.aspx\?nd=2053&yxsh=EF1)'\)").Groups[1].Value) })
+		{
+			Assert.Contains("信息列表（共：3条记录）", html);
+			// 导师与导师合计两格合并其各行; 硕士一、二年级按 1000、800, 博士三年级按 2000
+			Assert.Contains("<td rowspan=\"2\">EFD1 EF甲</td><td>硕士</td><td>1</td><td>1</td><td>0</td><td>1800.00</td><td rowspan=\"2\">3800.00</td><td>EF硕一</td>", html);
+			Assert.Contains("<td>博士</td><td>0</td><td>0</td><td>1</td><td>2000.00</td><td>EF博三</td>", html);
+			Assert.Contains("<td rowspan=\"1\">EFD2 EF乙</td><td>硕士</td><td>1</td><td>0</td><td>0</td><td>1000.00</td><td rowspan=\"1\">1000.00</td>", html);
+		}
+		Assert.Contains("EF一院(2053年)", b.Html);
+	}
+
+	[Fact]
+	public void FundingQueryRefusesABadYearAYearWithoutStandardsAndAPrintWithoutDepartment()
+	{
+		var b = Admin();
+		b.Get("Enrollment/jfcx_talraro.aspx");
+		Assert.Contains("alert('请输入正确的年度格式 如：2005')", b.Post(new() { ["txtnd"] = "20x3" }, "cmdQuery.x"));
+		Assert.Contains("alert('请维护该年度经费标准!')", b.Post(new() { ["txtnd"] = "2058" }, "cmdQuery.x"));
+		Assert.DoesNotContain("信息列表", b.Html);
+		Assert.Contains("alert('请输入年度')", b.Post(new() { ["txtnd"] = "" }, "$linkPrint"));
+		Assert.Contains("alert('请选择院系')", b.Post(new() { ["txtnd"] = "2058", ["drpyx"] = "" }, "$linkPrint"));
+	}
+
+	[Fact]
+	public void GradeFundingSheetListsEachStudentAtItsDisciplineStandardAndPrints()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('EF2', N'EF二院') insert into xk_yjxk (xkdm, xkmc) values ('EF12', N'EF学科') insert into py_zy (zydm, mc, jwzydm) values ('EFZ1', N'EF专业', 'EF1201')
+			insert into xk_dsxx (dsbh, dsxm, yxsh) values ('EFD3', N'EF丙', 'EF2'), ('EFD4', N'EF丁', 'EF2')
+			insert into xj (xh, xm, dsbh, nj, xslb, zydm) values ('EFT1', N'EF级一', 'EFD3', '2054', '2', 'EFZ1'), ('EFT2', N'EF级二', 'EFD3', '2054', '9', 'EFZ1'), ('EFT3', N'EF级三', 'EFD4', '2054', '2', 'EFZ1'), ('EFT4', N'EF级四', 'EFD4', '2053', '2', 'EFZ1')");
+		var b = Admin();
+		DisciplineStandards(b, "EF12", "1500", "3000");
+		Assert.Contains("<a href=\"Enrollment/dsjf_tdxy.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=18"));
+		b.Get("Enrollment/dsjf_tdxy.aspx");
+		b.Post(new() { ["drpnj"] = "2054", ["drpyx"] = "EF2" }, "cmdQuery.x");
+		foreach (var html in new[] { b.Html, b.Get("Enrollment/" + Regex.Match(b.Post(new(), "$linkPrint"), @"window.open\('(jfcx_tyxy_dy.aspx\?nj=2054&yxsh=EF2)'\)").Groups[1].Value) })
+		{
+			Assert.Contains("信息列表（共：3条记录）", html);
+			Assert.Contains("<td rowspan=\"2\">EFD3 EF丙</td><td>EFT1</td><td>EF级一</td><td>硕士</td><td>EF专业</td><td>EF学科</td><td>1500.00</td>", html);
+			Assert.Contains("<td>EFT2</td><td>EF级二</td><td>博士</td><td>EF专业</td><td>EF学科</td><td>3000.00</td>", html);
+			Assert.Contains("<td rowspan=\"1\">EFD4 EF丁</td><td>EFT3</td>", html);
+			Assert.DoesNotContain("EFT4", html);
+		}
+		Assert.Contains("2054级研究生科研业务费导师签收表", b.Html);
+	}
+
+	[Fact]
+	public void DisciplineFundingSumsTheYearsStudentsAtTheirStandards()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('EF3', N'EF三院') insert into xk_yjxk (xkdm, xkmc) values ('EF13', N'EF学科二') insert into py_zy (zydm, mc, jwzydm) values ('EFZ2', N'EF专业二', 'EF1301')
+			insert into xj (xh, xm, yxsh, nj, xslb, zydm) values ('EFU1', N'EF汇一', 'EF3', '2056', '2', 'EFZ2'), ('EFU2', N'EF汇二', 'EF3', '2055', '2', 'EFZ2'), ('EFU3', N'EF汇三', 'EF3', '2054', '9', 'EFZ2'), ('EFU4', N'EF汇四', 'EF3', '2054', '2', 'EFZ2')");
+		var b = Admin();
+		DisciplineStandards(b, "EF13", "1200", "2400");
+		Assert.Contains("<a href=\"Enrollment/dsjf.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=18"));
+		b.Get("Enrollment/dsjf.aspx");
+		b.Post(new() { ["SearchYx1$drpyx"] = "EF3", ["TextBox1"] = "2056" }, "cmdQuery.x");
+		Assert.Contains("<h3>EF三院 2056年度导师经费</h3>", b.Html);
+		// 硕士两个年级 2 人, 博士三个年级 1 人; 2054 级硕士已毕业
+		Assert.Contains("<tr><td>EF13</td><td>EF学科二</td><td>2</td><td>1200.00</td><td>2400.00</td><td>1</td><td>2400.00</td><td>2400.00</td><td>4800.00</td></tr>", b.Html);
+		b.Post(new() { ["Button1"] = "返回" });
+		Assert.EndsWith("/index.aspx", b.Url.ToString());
+	}
+
+	[Fact]
+	public void CourseWorkloadOfAYearCountsTheClassesOfItsTermsAndPrints()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('EF5', N'EF五院') insert into py_rkjs (jsbh, jsxm) values ('EFJ1', N'EF老师')
+			insert into py_tabterm (termName, year, term) values (N'EF2057学期', '2057', '1'), (N'EF2058学期', '2058', '1')
+			insert into py_kc (kcbh, kcmc, kcjbm, kclbm) values ('EFK1', N'EF课一', '10', 'EFL'), ('EFK2', N'EF课二', '11', '')
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, zjjsbh, kczxs) select termcode, N'EF1班', 'EFK1', N'EF课一', 'EF5', 'EFJ1', 40 from py_tabterm where termName = N'EF2057学期'
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, zjjsbh, kczxs) select termcode, N'EF2班', 'EFK2', N'EF课二', 'EF5', 'EFJ1', 20 from py_tabterm where termName = N'EF2057学期'
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, zjjsbh, kczxs) select termcode, N'EF3班', 'EFK1', N'EF课一', 'EF5', 'EFJ1', 30 from py_tabterm where termName = N'EF2058学期'
+			insert into py_kkbj_xkjg (xh, bjid, lb) select 'EFX' + bjmc, id, '0' from py_kkbj where kcbh in ('EFK1', 'EFK2')
+			insert into py_gzl_bjbzb (xsfl, kcjb, kclx, rsxx, rssx, bzxs) values ('10', '10', 'EFL', 1, 30, 1.5)
+			delete from py_gzl_kcxsbzb insert into py_gzl_kcxsbzb (bskcxs, sskcxs, zyxwkcxs, kcjqxs1, kcjqxs2) values (2, 1.2, 1, 1, 1.5)
+			insert into py_gzl_kcjqb (termcode, jsbh, kcbh, xkbj) select termcode, 'EFJ1', 'EFK2', '1' from py_tabterm where termName = N'EF2057学期'");
+		var b = Admin();
+		Assert.Contains("<a href=\"Enrollment/kcjx_tdxy.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=18"));
+		b.Get("Enrollment/kcjx_tdxy.aspx");
+		b.Post(new() { ["txtnd"] = "2057", ["drpyx"] = "EF5" }, "cmdQuery.x");
+		foreach (var html in new[] { b.Html, b.Get("Enrollment/" + Regex.Match(b.Post(new(), "$linkPrint"), @"window.open\('(kcjx_talraro_dy.aspx\?nd=2057&yxsh=EF5)'\)").Groups[1].Value) })
+		{
+			Assert.Contains("信息列表（共：2条记录）", html);	// 2058 年的学期不算
+			Assert.Contains("<td>EFJ1</td><td>EF老师</td><td>EF2057学期</td><td>EFK1</td><td>EF课一</td><td>EF1班</td><td>40</td><td>1</td><td>1.50</td><td>1.20</td><td>1.00</td><td>72.000000</td>", html);
+			Assert.Contains("<td>EFK2</td><td>EF课二</td><td>EF2班</td><td>20</td><td>1</td><td>1.00</td><td>2.00</td><td>1.50</td><td>60.000000</td>", html);	// 博士, 新开课
+		}
+		Assert.Contains("2057年度研究生课程教学工作量", b.Html);
+	}
+
+	[Fact]
+	public void SupervisionWorkloadOfAYearSumsTheCoefficientsOfTheStudentsByGradeAndPrints()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('EF6', N'EF六院') insert into xk_dsxx (dsbh, dsxm, yxsh) values ('EFD6', N'EF戊', 'EF6')
+			insert into xj (xh, xm, dsbh, nj, xsfl) values ('EFW1', N'EF指一', 'EFD6', '2058', '10'), ('EFW2', N'EF指二', 'EFD6', '2057', '11'), ('EFW3', N'EF指三', 'EFD6', '2056', '10'), ('EFW4', N'EF指四', 'EFD6', '2051', '10')
+			delete from py_gzl_yjszdbz insert into py_gzl_yjszdbz (xsfl, ynj, enj, snj) values ('10', 1, 0.8, 0.8), ('11', 2, 1.5, 1), ('20', 0.5, 0.5, 0.5)");
+		var b = Admin();
+		Assert.Contains("<a href=\"Enrollment/TeachingWorkloadReport.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=18"));
+		b.Get("Enrollment/TeachingWorkloadReport.aspx");
+		b.Post(new() { ["txtnd"] = "2058", ["CollegeList"] = "EF6" }, "cmdQuery.x");
+		foreach (var html in new[] { b.Html, b.Get("Enrollment/" + Regex.Match(b.Post(new(), "$linkPrint"), @"window.open\('(TeachingWorkloadPrint.aspx\?nd=2058&yxsh=EF6)'\)").Groups[1].Value) })
+		{
+			Assert.Contains("信息列表（共：1条记录）", html);
+			Assert.Contains("<td>EFD6</td><td>EF戊</td><td>EF六院</td><td>1</td><td>1</td><td>1</td><td>3.30</td>", html);
+		}
+		Assert.Contains("2058年度研究生指导教学工作量", b.Html);
+	}
+
+	[Fact]
+	public void WorkloadAndFundingQueriesRefuseAYearThatIsNotANumberAndPrintsNeedAYear()
+	{
+		var b = Admin();
+		foreach (var page in new[] { "kcjx_tdxy", "TeachingWorkloadReport" })
+		{
+			b.Get("Enrollment/" + page + ".aspx");
+			Assert.Contains("alert('请输入正确的年度格式 如：2005')", b.Post(new() { ["txtnd"] = "20x7" }, "cmdQuery.x"));
+			Assert.DoesNotContain("信息列表", b.Html);
+			Assert.Contains("alert('请输入年度')", b.Post(new() { ["txtnd"] = "" }, "$linkPrint"));
+		}
+		b.Get("Enrollment/dsjf.aspx");
+		b.Post(new() { ["TextBox1"] = "20x6" }, "cmdQuery.x");
+		Assert.Contains("<span id=\"RegularExpressionValidator1\" style=\"color:Red;\">请输入正确的年度格式 如：2005</span>", b.Html);
+		Assert.DoesNotContain("<tr><td>", b.Html);
 	}
 }
