@@ -78,6 +78,8 @@ http {
 			fastcgi_param PATH_INFO "";
 			fastcgi_pass 127.0.0.1:$FCGI_PORT;
 		}
+		# 华表(Cell)报表控件的替身脚本, 打印页面以 <script src> 载入
+		location = /stubs/Cell/cell.js { alias $ROOT/stubs/Cell/cell.js; }
 		# 导出文件写作 .dbf, 有的页面链接 .DBF (Windows 上不分大小写)
 		location ~ ^(/out/.*)\.DBF$ { try_files \$1.dbf =404; }
 	}
