@@ -80,6 +80,8 @@ http {
 		}
 		# 华表(Cell)报表控件的替身脚本, 打印页面以 <script src> 载入
 		location = /stubs/Cell/cell.js { alias $ROOT/stubs/Cell/cell.js; }
+		# 学生照片存在 studentphoto/, 打印页面的报表图片链接写作 /StudentPhoto/ (Windows 上不分大小写)
+		location ^~ /StudentPhoto/ { alias $ROOT/src/studentphoto/; }
 		# 导出文件写作 .dbf, 有的页面链接 .DBF (Windows 上不分大小写)
 		location ~ ^(/out/.*)\.DBF$ { try_files \$1.dbf =404; }
 	}
