@@ -4,13 +4,20 @@
 // a workbook of sheets whose cells SetCellString/SetCellDouble set and GetCellString reads back,
 // InsertSheet/CopySheet/SetCurSheet/SetRowHidden, images placed by AddImage/SetCellImage.
 // PrintPreview shows each sheet as a plain HTML table in place of the object; PrintSheet prints that.
+// A page that opens several files in turn (one preview or print each) gets one block of tables a file.
 // The .cll templates are layout art that can't be had: OpenFile starts a blank sheet.
 // Login is the control's registration: it checks nothing and changes nothing.
 var cWeb = (function () {
-	var sheets = [newSheet()];	// a sheet: cells by "row,col" ({ text, image }), hidden rows
-	var current = 0;
-	var images = [];	// AddImage's list, by the index it returns
-	var view = null;	// what stands where the object was
+	var sheets, current, images;	// the open file: sheets of cells by "row,col" ({ text, image }) and hidden rows
+	var file = 0;	// counts the files opened, so that each file's tables go into a block of their own
+	var view = null, blocks = {};	// what stands where the object was, and a block a file in it
+
+	function blank() {
+		sheets = [newSheet()];
+		current = 0;
+		images = [];	// AddImage's list, by the index it returns
+		file++;
+	}
 
 	function newSheet() { return { cells: {}, hidden: {} }; }
 
@@ -27,7 +34,8 @@ var cWeb = (function () {
 
 	function text(v) { return v === undefined || v === null ? "" : String(v); }
 
-	// Each sheet that holds a cell becomes a table of the rows and columns it uses, less its hidden rows.
+	// Each sheet of the open file that holds a cell becomes a table of the rows and columns it uses,
+	// less its hidden rows; the tables go into the file's block.
 	function render() {
 		if (!view) {
 			view = document.createElement("div");
@@ -37,14 +45,20 @@ var cWeb = (function () {
 			else
 				document.body.appendChild(view);
 		}
-		view.innerHTML = "";
-		var shown = 0;
+		var block = blocks[file];
+		if (!block) {
+			block = blocks[file] = document.createElement("div");
+			view.appendChild(block);
+		}
+		block.innerHTML = "";
 		for (var i = 0; i < sheets.length; i++) {
 			var s = sheets[i], r0 = Infinity, r1 = 0, c0 = Infinity, c1 = 0;
 			for (var key in s.cells) {
 				var p = key.split(","), r = Number(p[0]), c = Number(p[1]);
-				if (r < r0) r0 = r; if (r > r1) r1 = r;
-				if (c < c0) c0 = c; if (c > c1) c1 = c;
+				if (r < r0) r0 = r;
+				if (r > r1) r1 = r;
+				if (c < c0) c0 = c;
+				if (c > c1) c1 = c;
 			}
 			if (r1 == 0) continue;
 			var table = document.createElement("table");
@@ -54,7 +68,7 @@ var cWeb = (function () {
 			table.style.borderCollapse = "collapse";
 			table.style.whiteSpace = "pre-wrap";
 			table.style.marginBottom = "1em";
-			if (shown++ > 0) table.style.pageBreakBefore = "always";
+			if (view.getElementsByTagName("table").length > 0) table.style.pageBreakBefore = "always";
 			for (var row = r0; row <= r1; row++) {
 				if (s.hidden[row]) continue;
 				var tr = table.insertRow(-1);
@@ -70,22 +84,20 @@ var cWeb = (function () {
 					td.appendChild(document.createTextNode(ce.text));
 				}
 			}
-			view.appendChild(table);
+			block.appendChild(table);
 		}
+		return block;
 	}
 
+	blank();
 	return {
 		Login: function (user, pwd, serial, key) {
 		},
-		OpenFile: function (file, pwd) {
-			sheets = [newSheet()];
-			current = 0;
-			images = [];
+		OpenFile: function (url, pwd) {
+			blank();
 		},
 		CloseFile: function () {
-			sheets = [newSheet()];
-			current = 0;
-			images = [];
+			blank();
 		},
 		SetCellString: function (col, row, n, value) {
 			cell(col, row, n).text = text(value);
@@ -133,9 +145,16 @@ var cWeb = (function () {
 		PrintPreview: function (all, n) {
 			render();
 		},
+		// prints the open file's tables alone: the other files' blocks are hidden while the browser prints
 		PrintSheet: function (dialog, n) {
-			render();
+			var block = render(), others = [];
+			for (var f in blocks)
+				if (blocks[f] !== block && blocks[f].style.display != "none") {
+					blocks[f].style.display = "none";
+					others.push(blocks[f]);
+				}
 			window.print();
+			for (var i = 0; i < others.length; i++) others[i].style.display = "";
 		}
 	};
 })();
