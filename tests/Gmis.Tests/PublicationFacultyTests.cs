@@ -20,7 +20,6 @@ public class PublicationFacultyTests
 	[Fact]
 	public void NoticesArePublishedChangedSearchedAndDeleted()
 	{
-		Site.Sql("if not exists (select * from ZS_InfoClass where lxm='6') insert into ZS_InfoClass (lxm, lx) values ('6', N'进修信息')");
 		var b = Admin();
 		var menu = b.Get("leftmenu.aspx?ma=19");
 		Assert.Contains("<a href=\"Publication/PublishListPage.aspx\" target=\"main\">", menu);
@@ -265,7 +264,8 @@ public class PublicationFacultyTests
 		Assert.Contains("进修排课课", b.Get("NsoftReport/doPrint.aspx?reportID=jxspkqkReport"));
 		b.Get("Publication/jxspkSearch.aspx");
 		b.Post(new() { ["drpxq"] = "1", ["SearchYx1$drpyx"] = "PFK" }, "btnSearch.x");
-		Assert.Contains("进修生课表信息.csv", b.Post(new(), "$lnkToExcel"));
+		var csv = Regex.Match(b.Post(new(), "$lnkToExcel"), @"window.open\('\.\./(exportfile\.aspx\?url=[^']*进修生课表信息\.csv)'\)").Groups[1].Value;	// the download page at the web root
+		Assert.Contains("进修排课课", b.Get(csv));
 
 		b.Get("Publication/pk_jxs.aspx");
 		b.Post(new() { ["SearchYx1$drpyx"] = "PFK", ["txtkcbh"] = "PFKK" }, "btnSearch.x");
