@@ -72,6 +72,10 @@ http {
 		index login.aspx default.aspx default.htm;
 		# 学生信息页在 Student/ 下, 各处的链接还指向旧目录 xjgl/、StudentRecords/ 或链接所在的目录
 		location ~ ^/(xjgl|StudentRecords|Scheduling|Enrollment)/(student_info\d\.aspx)$ { return 302 /Student/\$2\$is_args\$args; }
+		# 学生信息页的 returnPage 还按旧目录写 (xlslist.aspx、StudentList.aspx), 这些列表在 StudentRecords/ 下
+		location ~ ^/Student/(xlslist|StudentList)\.aspx$ { return 302 /StudentRecords/\$1.aspx\$is_args\$args; }
+		# 导师基本信息页在 DisciplineBuild/TutorInfo/ 下, 各处的链接还指向旧目录 xkjsb/ssdsjbxx/、Enrollment/ssdsjbxx/
+		location ~ ^/(xkjsb|Enrollment)/ssdsjbxx/ssdsjbxx\.aspx$ { return 302 /DisciplineBuild/TutorInfo/ssdsjbxx.aspx\$is_args\$args; }
 		location ~* (^/(bin|obj)/|\.(aspx|ascx|asax|ashx|asmx|axd|config|cs|csproj)$) {
 			include /etc/nginx/fastcgi_params;
 			fastcgi_param SCRIPT_FILENAME \$document_root\$fastcgi_script_name;

@@ -85,7 +85,7 @@ namespace Gmis.Admissions
 
 		private void btnAdd_Click(object sender, System.EventArgs e)
 		{
-			Response.Redirect("sczgscbInfoAdd.aspx");
+			Response.Redirect("sczgscbinfoadd.aspx");
 		}
 
 		private void btnBruch_Click(object sender, System.EventArgs e)

@@ -87,7 +87,7 @@ namespace Gmis.Degree
                     row["xm"] = DBNull.Value;
                     continue;
                 }
-                string url = PageBase.UrlBase + "/xw/tdxlsjbxx.aspx?xh=" + HttpUtility.UrlEncode(row["xh"].ToString()) + "&Action=view";
+                string url = PageBase.UrlBase + "/StudentRecords/tdxlsjbxx.aspx?xh=" + HttpUtility.UrlEncode(row["xh"].ToString()) + "&Action=view";
                 string script = "javascript:window.open('" + HttpUtility.JavaScriptStringEncode(url) + "','','')";
                 row["xm"] = "<a href=\"#\" onclick=\"" + HttpUtility.HtmlAttributeEncode(script) + "\">" + HttpUtility.HtmlEncode(row["xm"].ToString()) + "</a>";
             }

@@ -31,7 +31,7 @@ namespace Gmis.Degree
             {
                 if (SqlData.ExecuteScalar(DbConfig.GetSetting(), CommandType.Text, "select xxdm from syspara").ToString() == "10462")
                 {
-                    base.Response.Redirect("ktbgktjgsh_tdxls_dradatra.aspx");
+                    base.Response.Redirect("ProposalReviewExtendedPage.aspx");
                 }
                 if (this.ApproveAllCheck.Checked)
                 {
@@ -90,7 +90,7 @@ namespace Gmis.Degree
                     row["xm"] = DBNull.Value;
                     continue;
                 }
-                string url = PageBase.UrlBase + "/xw/tdxlsjbxx.aspx?xh=" + HttpUtility.UrlEncode(row["xh"].ToString()) + "&Action=view";
+                string url = PageBase.UrlBase + "/StudentRecords/tdxlsjbxx.aspx?xh=" + HttpUtility.UrlEncode(row["xh"].ToString()) + "&Action=view";
                 string script = "javascript:window.open('" + HttpUtility.JavaScriptStringEncode(url) + "','','')";
                 row["xm"] = "<a href=\"#\" onclick=\"" + HttpUtility.HtmlAttributeEncode(script) + "\">" + HttpUtility.HtmlEncode(row["xm"].ToString()) + "</a>";
             }

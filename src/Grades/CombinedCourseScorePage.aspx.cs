@@ -169,7 +169,7 @@ namespace Gmis.Grades
 		
 		private void cmdAdd_Click(object sender, System.EventArgs e)
 		{
-			Response.Redirect("dmwh_kcedit.aspx");
+			Response.Redirect("../SysMsg/dmwh_kcedit.aspx");
 		}
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)

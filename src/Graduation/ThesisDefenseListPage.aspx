@@ -14,7 +14,7 @@
 <asp:Label id="lblNum" runat="server" />
 <asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False">
 <Columns>
-<asp:BoundColumn DataField="xh" HeaderText="学号" />
+<asp:HyperLinkColumn DataTextField="xh" DataNavigateUrlField="xh" DataNavigateUrlFormatString="xls_lwdbxxedit.aspx?id={0}&amp;exit=zyxws" HeaderText="学号" />
 <asp:BoundColumn DataField="xm" HeaderText="姓名" />
 <asp:BoundColumn DataField="xslb" HeaderText="学生类别" />
 <asp:BoundColumn DataField="lwtm" HeaderText="论文题目" />

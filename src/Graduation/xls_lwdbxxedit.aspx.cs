@@ -230,7 +230,7 @@ namespace Gmis.Graduation
 						Response.Redirect("tdxls_lwdbxx.aspx");
 					else
 						if(ts.IsNull(Request.QueryString["exit"],"").ToString()=="zyxws")
-						Response.Redirect("zyxws_lwdbxx.aspx");
+						Response.Redirect("ThesisDefenseListPage.aspx");
 				}
 				catch(Exception ep)
 				{
@@ -244,7 +244,7 @@ namespace Gmis.Graduation
 		private void linkSearch_Click(object sender, System.EventArgs e)
 		{
 			Session["dbwyhInfoview"]=droDBWYH.SelectedValue;
-			Response.Write("<script language=javascript>window.open('dbwyhwhWiew.aspx');</script>");
+			Response.Write("<script language=javascript>window.open('DefenseCommitteePage.aspx?id="+droDBWYH.SelectedValue+"');</script>");
 		}
 
 		private void cmdexit_Click(object sender, System.EventArgs e)
@@ -256,7 +256,7 @@ namespace Gmis.Graduation
 				Response.Redirect("tdxls_lwdbxx.aspx");
 			else
 				if(ts.IsNull(Request.QueryString["exit"],"").ToString()=="zyxws")
-				Response.Redirect("zyxws_lwdbxx.aspx");
+				Response.Redirect("ThesisDefenseListPage.aspx");
 		}
 	}
 }

@@ -434,7 +434,7 @@ namespace Gmis.Publication
 
         private void cmdAdd_Click(object sender, System.EventArgs e)
         {
-            Response.Redirect("xscjxgadd.aspx?exit=xls");
+            Response.Redirect("../Grades/xscjxgadd.aspx?exit=xls");
         }
         /// <summary>
         /// Runs once per row that has the exam-type dropdown, so each edit row queries dm_cjsx.

@@ -283,7 +283,7 @@ namespace Gmis.Publication
 			{			
 				sw.Close();
 			}
-			url="../Byyxwgl/exportfile.aspx?url="+url+"&filename="+sFileName+".csv";
+			url="../exportfile.aspx?url="+url+"&filename="+sFileName+".csv";
 			PrintToCsv="<script language=javascript>window.open('"+url+"')</script>";
 			if(oldAllowPaging)
 			{

@@ -30,7 +30,7 @@ namespace Gmis.Scheduling
 			if(!this.IsPostBack)
 			{
 				if(SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select xxdm from syspara").ToString()=="10462")
-					Response.Redirect("ktbgjgsh_fxls_dradatra.aspx");
+					Response.Redirect("OpenReportPendingPage.aspx");
 				if(OpenAtOnceCheckBox.Checked)
 					ApproveAllButton.Attributes.Add("onclick","return confirm('是否确定全部审核通过，审核通过后系统立即开题，确定吗？')");
 				else

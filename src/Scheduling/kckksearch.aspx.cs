@@ -110,7 +110,7 @@ public class kckksearch:PageBase
 		//新增
 		private void cmdAdd_Click(object sender, System.EventArgs e)
 		{
-			Response.Redirect("dmwh_kcedit.aspx");
+			Response.Redirect("../SysMsg/dmwh_kcedit.aspx");
 		}
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)

@@ -85,7 +85,7 @@ namespace Gmis.Scheduling
         public string BuildSQL()
         {
            
-            string mySQL = "select kcbh, '<a href=# onclick=javascript:window.open(''" + Nsoft.Common.PageBase.UrlBase + "/pygl/kcedit.aspx?id='+kcbh+'&Action=view'','''','''') >'+kcmc+'</a>' kcmc,kcywmc,case when kkjj='0' then '春季' when kkjj='1' then '秋季' when kkjj='2' then'春秋季' else '' end kkjj,case when pybj='1' then '开课' else '不开课' end pybj,kcxf,kczxs,kkjj,syzxs";
+            string mySQL = "select kcbh, '<a href=# onclick=javascript:window.open(''" + Nsoft.Common.PageBase.UrlBase + "/Scheduling/kcedit.aspx?id='+kcbh+'&Action=view'','''','''') >'+kcmc+'</a>' kcmc,kcywmc,case when kkjj='0' then '春季' when kkjj='1' then '秋季' when kkjj='2' then'春秋季' else '' end kkjj,case when pybj='1' then '开课' else '不开课' end pybj,kcxf,kczxs,kkjj,syzxs";
                     mySQL += " from py_kc where 1=1";
             if (SearchYx1.yxValue != "")
                 mySQL = mySQL + " and yxsh='" + SearchYx1.yxValue.Replace("'", "''") + "'";
@@ -135,7 +135,7 @@ namespace Gmis.Scheduling
 		#region 增加
 		private void cmdAdd_Click(object sender, System.EventArgs e)
 		{
-			Response.Redirect("dmwh_kcedit.aspx");
+			Response.Redirect("../SysMsg/dmwh_kcedit.aspx");
 		}
 		#endregion
 

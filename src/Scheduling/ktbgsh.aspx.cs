@@ -32,7 +32,7 @@ namespace Gmis.Scheduling
 			if( !this.Page.IsPostBack )
 			{
 				if (SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select xxdm from syspara").ToString()=="10462"){
-					Response.Redirect("ktbgsh_dradatra.aspx");
+					Response.Redirect("ProposalApprovalPage.aspx");
 				}
 				if(OpenTopicCheckBox.Checked) ApproveAllButton.Attributes.Add("onclick","return confirm('是否确定全部审核通过，审核通过后系统立即开题，确定吗？')");
 				else ApproveAllButton.Attributes.Add("onclick","return confirm('是否确定全部审核通过，确定吗？')");

@@ -43,7 +43,7 @@ namespace Gmis.Scheduling
             foreach (DataRow row in table.Rows)
             {
                 string xh = row[0].ToString();
-                string viewUrl = PageBase.UrlBase + "/pygl/xsbgView.aspx?xh=" + HttpUtility.UrlEncode(xh) + "&Action=view";
+                string viewUrl = PageBase.UrlBase + "/Scheduling/ReportStatusPrint.aspx?xh=" + HttpUtility.UrlEncode(xh) + "&Action=view";
                 row[2] = "<a href=# onclick=\"javascript:window.open('" + HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(viewUrl)) + "','','toolbar=yes,scrollbar=yes;status=yes,resizable=yes')\">" + HttpUtility.HtmlEncode(row[1].ToString()) + "</a>";
                 row[3] = "<a href=\"ActivityContentReview.aspx?rule=system&amp;xh=" + HttpUtility.UrlEncode(xh) + "\">" + HttpUtility.HtmlEncode(row[3].ToString()) + "</a>";
             }

@@ -256,7 +256,7 @@ namespace  Gmis.StudentRecords {
                 if(xh=="")
                     PageCtrl.ShowMessage(this,"请选择学生!");
                 else
-                    Response.Redirect("student_dadj1.aspx?pylbm="+pylbm+"&&returnPage=dadjgl.aspx&&xh="+xh);
+                    Response.Redirect("student_dadj1.aspx?pylbm="+pylbm+"&&returnPage=DadjGl.aspx&&xh="+xh);
             }
         }
 

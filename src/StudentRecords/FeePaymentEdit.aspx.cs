@@ -111,7 +111,7 @@ namespace Gmis.StudentRecords
 
 			else
 				SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"insert into xj_xsjfjlb select '"+EscapeSql(txtxh.Text)+"','"+EscapeSql(txtjfrq.Text)+"','"+EscapeSql(txtjfje.Text)+"','1','"+EscapeSql(txtbz.Text)+"'");
-			Response.Redirect("zyxwsjfdj.aspx");
+			Response.Redirect("FeePaymentPage.aspx");
 		}
 
 		

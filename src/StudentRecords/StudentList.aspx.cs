@@ -137,7 +137,7 @@ namespace Gmis.StudentRecords
 
 		private void cmdAdd_Click(object sender, System.EventArgs e)
 		{
-			Response.Redirect("student_info1.aspx?returnPage=zyxwslist.aspx&xsfl=20");
+			Response.Redirect("student_info1.aspx?returnPage=StudentList.aspx&xsfl=20");
 		}
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)

@@ -172,7 +172,7 @@ namespace Gmis.zcgl
 		public string BuildSQL()
 		{
 			string sql="select a.xh,'<a href=# onclick=javascript:window.open(''"
-				+ PageBase.UrlBase + "/xjgl/student_zcinfo.aspx?xh='+a.xh+'&Action=view'','''',''toolbar=yes,scrollbar=yes;"
+				+ PageBase.UrlBase + "/StudentRecords/student_zcinfo.aspx?xh='+a.xh+'&Action=view'','''',''toolbar=yes,scrollbar=yes;"
 				+ "status=yes,resizable=yes'')>'+a.xm+'</a>' xm,";
 
 			sql+="b.xsmc,c.mc,d.zcxq,";

@@ -264,6 +264,7 @@ public class AdmissionsTests
 		Assert.Contains("Admissions/sczgscbInfo.aspx", b.Get("leftmenu.aspx?ma=10"));
 		b.Get("Admissions/sczgscbInfo.aspx");
 		b.Post(new(), "$btnAdd");
+		Assert.EndsWith("/Admissions/sczgscbinfoadd.aspx", b.Url.AbsolutePath);	// the file's name, as Mono finds it
 		var name = "审查表" + Guid.NewGuid().ToString("N")[..6];
 		var file = "form" + name[3..] + ".doc";
 		var html = Grades1Tests.Upload(b, new() { ["__EVENTTARGET"] = "cmdAdd", ["txtMC"] = name, ["txtBZ"] = "备注" }, "myFile", file, System.Text.Encoding.ASCII.GetBytes("form"), "x");

@@ -378,6 +378,18 @@ public class Degree1Tests
 		Assert.Contains($"<td>{k}01</td>", b.Html);
 		Assert.Contains($"value=\"{DateTime.Now:yyyy-MM-dd}\" name=\"ksrq\"", b.Get($"Degree/EditdbxxInfo.aspx?xh={k}02&user=gly"));
 		Assert.Contains($"value=\"{DateTime.Now:yyyy-MM-dd}\" name=\"ksrq\"", b.Get($"Degree/EditdbxxInfo.aspx?xh={k}01&user=gly"));
+		b.Get($"Degree/{page}.aspx");
+		Assert.Contains($"/StudentRecords/tdxlsjbxx.aspx?xh={k}01", b.Html);	// the name's link
+		Assert.Contains($"value=\"开题{k}01\"", b.Get($"StudentRecords/tdxlsjbxx.aspx?xh={k}01&Action=view"));
+		if (page != "ProposalReviewPage") return;
+		try
+		{
+			Site.Sql("update syspara set xxdm='10462'");	// that school reviews with 评阅意见
+			b.Get("Degree/ProposalReviewPage.aspx");
+			Assert.EndsWith("/Degree/ProposalReviewExtendedPage.aspx", b.Url.AbsolutePath);
+			Assert.Contains("<td>选题有意义...</td>", b.Html);
+		}
+		finally { Site.Sql("update syspara set xxdm='10000'"); }
 	}
 	/// <summary>ProposalReviewPage2: topics of 同等学力 proposals (xsfl 30/31) not yet reviewed (sftg 0) or reviewed (1); 通过 passes one, 全部通过 the page, 打回 (reviewed ones) sends one back.</summary>
 	[Fact]

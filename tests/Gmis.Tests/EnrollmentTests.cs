@@ -324,7 +324,10 @@ public class EnrollmentTests
 			b.Get("Enrollment/GraduateTutorMaintenance.aspx");
 			b.Post(new() { ["drpyx"] = "YQ2" }, "cmdQuery.x");
 			Assert.Contains("导师信息共：(2条)", b.Html);
-			Assert.Contains("<td>YQ05</td><td><a href = ./ssdsjbxx/ssdsjbxx.aspx?returnUrl=../yjsdsxxwh.aspx&id=YQ05&Action=view target=_blank >YQ在职</a></td><td>女</td><td>YQ二院</td><td>YQ一院</td><td>在职</td><td>YQ类</td>", b.Html);
+			Assert.Contains("<td>YQ05</td><td><a href = ./ssdsjbxx/ssdsjbxx.aspx?returnUrl=yjsdsxxwh.aspx&id=YQ05&Action=view target=_blank >YQ在职</a></td><td>女</td><td>YQ二院</td><td>YQ一院</td><td>在职</td><td>YQ类</td>", b.Html);
+			var t = Admin();	// the link: nginx sends the old folder Enrollment/ssdsjbxx/ to DisciplineBuild/TutorInfo/
+			Assert.Contains("value=\"YQ在职\"", t.Get("Enrollment/ssdsjbxx/ssdsjbxx.aspx?returnUrl=yjsdsxxwh.aspx&id=YQ05&Action=view"));
+			Assert.EndsWith("/DisciplineBuild/TutorInfo/ssdsjbxx.aspx?returnUrl=yjsdsxxwh.aspx&id=YQ05&Action=view", t.Url.ToString());
 			b.Post(new() { ["RadioButtonList1"] = "1" }, "cmdQuery.x");
 			Assert.Contains("导师信息共：(1条)", b.Html);
 			Assert.Contains("转为不在职", b.Html);
@@ -729,7 +732,7 @@ public class EnrollmentTests
 		b.Get("Enrollment/dssearch.aspx");
 		b.Post(new() { ["SearchYx1$drpyx"] = "E9V" }, "cmdQuery.x");
 		Assert.Contains("导师信息共：(3条)", b.Html);
-		Assert.Contains("<td>E9T2</td><td><a href = ./ssdsjbxx/ssdsjbxx.aspx?returnUrl=../yjsdsxxwh.aspx&id=E9T2&Action=view target=_blank >E九统乙</a></td><td>女</td><td>E九统计院</td>", b.Html);
+		Assert.Contains("<td>E9T2</td><td><a href = ./ssdsjbxx/ssdsjbxx.aspx?returnUrl=yjsdsxxwh.aspx&id=E9T2&Action=view target=_blank >E九统乙</a></td><td>女</td><td>E九统计院</td>", b.Html);
 		b.Post(new(), "$SummaryTabLink");
 		b.Post(new() { ["drpSum"] = "xb" }, "cmdQuery.x");
 		Assert.Contains("<td>男</td><td>女</td>", b.Html);

@@ -211,7 +211,7 @@ public class Graduation1Tests
 		Assert.Contains("<td>G1BS-1</td><td>G1BS01</td>", b.Get("NsoftReport/doPrint.aspx?reportID=wjxstjReport"));
 	}
 
-	/// <summary>ThesisDefenseListPage: professional-degree students whose thesis is submitted and not yet defended, or those defended with their votes and result.</summary>
+	/// <summary>ThesisDefenseListPage: professional-degree students whose thesis is submitted and not yet defended, or those defended with their votes and result; their number opens xls_lwdbxxedit (exit=zyxws), whose 查看 shows the committee and whose 返回 comes back here.</summary>
 	[Fact]
 	public void ThesisDefenseListShowsTheUndefendedOrTheDefendedWithTheirVotes()
 	{
@@ -221,16 +221,22 @@ public class Graduation1Tests
 		Site.Sql("insert into xj (xh, xm, xsfl, xslb, yxsh, zydm, nj) values ('G1DB01', N'未答辩', '21', 'G1DBL', 'G1DB', 'G1DBZ', '2099'), ('G1DB02', N'已答辩', '21', 'G1DBL', 'G1DB', 'G1DBZ', '2099')");
 		Site.Sql("insert into xj_dblwxxb (xh, lwtm, lwdbrq, status) values ('G1DB01', N'题目一', '2099-05-01', '1'), ('G1DB02', N'题目二', '2099-05-02', '4')");
 		Site.Sql("insert into xw_lwdbxx (xh, dbrq, cjbjs, tys, qqs, fds, dbjl) values ('G1DB02', '2099-05-03', 5, 4, 1, 0, '1')");
+		Site.Sql("insert into by_dbwyhxx (bh, mc, zcry, ssyx) values ('G1DB01', N'未答辩委员会', N'委员丙', 'G1DB')");
 		var b = new Browser();
 		b.Login("admin", "admin123");
 		Assert.Contains("<a href=\"Graduation/ThesisDefenseListPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
 		b.Get("Graduation/ThesisDefenseListPage.aspx");
 		b.Post(new() { ["drpCode1"] = "like", ["txtxhValue"] = "G1DB" }, "Image2.x");
 		Assert.Contains("(共有1人)", b.Html);
-		Assert.Contains("<td>G1DB01</td><td>未答辩</td><td>工程硕士</td><td>题目一</td><td>2099/05/01</td>", b.Html);
+		Assert.Contains("<td><a href=\"xls_lwdbxxedit.aspx?id=G1DB01&amp;exit=zyxws\">G1DB01</a></td><td>未答辩</td><td>工程硕士</td><td>题目一</td><td>2099/05/01</td>", b.Html);
 		b.Post(new() { ["droStatus"] = "1" }, "$droStatus");
 		Assert.Contains("(共有1人)", b.Html);
-		Assert.Contains("<td>G1DB02</td><td>已答辩</td><td>工程硕士</td><td>题目二</td><td>2099/05/03</td><td>5</td><td>4</td><td>1</td><td>0</td><td>通过</td>", b.Html);
+		Assert.Contains(">G1DB02</a></td><td>已答辩</td><td>工程硕士</td><td>题目二</td><td>2099/05/03</td><td>5</td><td>4</td><td>1</td><td>0</td><td>通过</td>", b.Html);
+		b.Get("Graduation/xls_lwdbxxedit.aspx?id=G1DB01&exit=zyxws");	// the number's link: the defence form, which comes back here
+		Assert.Contains("window.open('DefenseCommitteePage.aspx?id=G1DB01')", b.Post(new(), "$linkSearch"));	// 查看: the chosen committee
+		b.Post(new(), "$cmdexit");
+		Assert.EndsWith("/Graduation/ThesisDefenseListPage.aspx", b.Url.AbsolutePath);
+		Assert.Contains("value=\"未答辩委员会\"", b.Get("Graduation/DefenseCommitteePage.aspx?id=G1DB01"));
 	}
 
 	/// <summary>ThesisInfoEntryPage lists the submitted theses without a defence record and opens DefenseEntryPage, which keeps the committee and saves the defence: at least 3 members for a master, no more voters than members, 2/3 agreeing unless failed.</summary>

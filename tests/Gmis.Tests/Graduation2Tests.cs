@@ -466,8 +466,10 @@ public class Graduation2Tests
 		b.Post(new() { ["drpxslb"] = "G2T1" }, "$btncx");
 		Assert.Contains("(共有1条)", b.Html);
 		Assert.Contains("<td>同审论文</td><td>甲刊</td>", b.Html);
+		Assert.Contains("window.open('/StudentRecords/tdxlsjbxx.aspx?xh=G2TS01&Action=view','','') >同审甲</a>", b.Html);
 		b.Post(new(), "$" + Button(b, "LinkButton2"));
 		Assert.Contains("(共有0条)", b.Html);
+		Assert.Contains("value=\"同审甲\"", b.Get("StudentRecords/tdxlsjbxx.aspx?xh=G2TS01&Action=view"));	// the name's link
 	}
 
 	/// <summary>zyxwdbsh (专业学位答辩申请审核): the category's applications waiting or passed; 通过 passes one, 取消 among the passed sends it back.</summary>

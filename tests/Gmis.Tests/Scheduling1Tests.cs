@@ -384,6 +384,16 @@ public class Scheduling1Tests
 		foreach (var xh in new[] { k + "01", k + "02" })
 			if (opens) Assert.Contains(started, b.Get($"Degree/EditdbxxInfo.aspx?xh={xh}&user=gly"));
 			else Assert.DoesNotContain(started, b.Get($"Degree/EditdbxxInfo.aspx?xh={xh}&user=gly"));
+		if (page != "ProposalReviewPage") return;
+		try
+		{
+			Site.Sql("update syspara set xxdm='10462'");	// that school reviews with 评阅意见
+			b.Get("Scheduling/ProposalReviewPage.aspx");
+			Assert.EndsWith("/Scheduling/OpenReportPendingPage.aspx", b.Url.AbsolutePath);
+			Assert.Contains($"<td>{k}01</td><td>开题{k}01</td>", b.Html);
+			Assert.Contains("<td>选题有意义...</td>", b.Html);
+		}
+		finally { Site.Sql("update syspara set xxdm='10000'"); }
 	}
 
 	// saving goes back to a list of scheduling-4 (xsbglist.aspx, ...), which may not be built yet: the redirect is followed, its answer not required

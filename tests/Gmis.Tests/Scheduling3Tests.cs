@@ -137,7 +137,9 @@ public class Scheduling3Tests
 		Assert.Matches("SZK1</td>.*开课甲.*<td>春季</td><td>不开课</td>", b.Html);
 		Assert.Contains("(共:0条记录)", b.Post(new() { ["rdoState"] = "1" }, "$rdoState"));
 		Assert.Contains("(共:2条记录)", b.Post(new() { ["rdoState"] = "0" }, "$rdoState"));
+		Assert.Contains("window.open('/Scheduling/kcedit.aspx?id=SZK1&Action=view','','') >开课甲</a>", b.Html);	// the course name's link
 		Assert.Matches("window.open\\('[^']*课程开课目录信息表.csv", b.Post(new(), "$lnkToExcel"));
+		Assert.Contains("value=\"开课甲\"", b.Get("Scheduling/kcedit.aspx?id=SZK1&Action=view"));
 	}
 
 	[Fact]
@@ -385,6 +387,15 @@ public class Scheduling3Tests
 		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl02\$LinkButton3").Value);
 		Assert.Contains("(共有1人)", b.Html);
 		Assert.Contains("(共有1人)", b.Post(new() { ["drostatus"] = "0" }, "$drostatus"));
+		try
+		{
+			Site.Sql("update syspara set xxdm='10462'");	// that school's list has the 详细 column
+			b.Get("Scheduling/ktbgsh.aspx");
+			Assert.EndsWith("/Scheduling/ProposalApprovalPage.aspx", b.Url.AbsolutePath);
+			Assert.Contains("<title>开题报告题目审核</title>", b.Html);
+			Assert.Matches("<td>SKH[12]</td><td>审[一二]</td>", b.Html);	// the one sent back
+		}
+		finally { Site.Sql("update syspara set xxdm='10000'"); }
 	}
 
 	[Fact]

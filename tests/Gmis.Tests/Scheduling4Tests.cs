@@ -622,6 +622,9 @@ public class Scheduling4Tests
 		b.Get("Scheduling/ActivityContentReview.aspx?rule=system&xh=BGX1");
 		b.Post(new(), "$LinkButton2");
 		Assert.EndsWith("xsbglist.aspx", b.Url.AbsolutePath);
+		b.Post(new() { ["drpyx"] = "BG1" }, "cmdQuery.x");
+		Assert.Contains("window.open('/Scheduling/ReportStatusPrint.aspx?xh=BGX1&amp;Action=view'", b.Html);	// the name's link: the student's report
+		Assert.Contains("题甲", b.Get("Scheduling/ReportStatusPrint.aspx?xh=BGX1&Action=view"));
 	}
 
 	[Fact]
@@ -636,6 +639,7 @@ public class Scheduling4Tests
 			b.Get("Scheduling/xsbglist_dssh.aspx");
 			Assert.Contains("<td>BGX3</td>", b.Html);
 			Assert.Contains("<a href=\"ActivityContentReview.aspx?rule=ds&amp;xh=BGX3\">0</a></td><td>题丙</td>", b.Html);
+			Assert.Contains("window.open('/Scheduling/ReportStatusPrint.aspx?xh=BGX3&amp;Action=view'", b.Html);	// the name's link
 			Assert.DoesNotContain("<td>BGX4</td>", b.Html);
 			b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$lnkSh").Value);
 			Assert.Contains("ReportReviewDsPage.aspx?xh=BGX3", b.Url.ToString());
@@ -646,6 +650,7 @@ public class Scheduling4Tests
 			b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$lnkXg").Value);
 			Assert.Contains("ReportReviewDsPage.aspx?xh=BGX3", b.Url.ToString());
 			Assert.Contains("好</textarea>", b.Html);
+			Assert.Contains("题丙", b.Get("Scheduling/ReportStatusPrint.aspx?xh=BGX3&Action=view"));
 		}
 		finally { Site.Sql("delete from jsbh_dsbh where jsbh = 'admin'"); }
 	}

@@ -373,6 +373,7 @@ public class SmallModulesTests
 		b.Post(new() { ["drpyx"] = "Y95" }, "$drpyx");
 		b.Post(new() { ["drpyx"] = "Y95", ["drpnj"] = "2195" }, "cmdQuery.x");
 		Assert.Contains("(共:2人)", b.Html);
+		Assert.Contains("window.open('/StudentRecords/student_zcinfo.aspx?xh=9501&Action=view'", b.Html);	// the name's link, to the page's folder
 		Assert.Contains("alert('请选择要注册对象!')", b.Post(new(), "btntjzc.x"));
 		b.Post(new() { ["drpyx"] = "Y95", ["drpnj"] = "2195" }, "cmdQuery.x");
 		var chk = Regex.Match(b.Html, "<td>9501</td>.*?name=\"([^\"]*chkSel)\"", RegexOptions.Singleline).Groups[1].Value;
@@ -388,6 +389,7 @@ public class SmallModulesTests
 		var xq = Regex.Match(b.Html, "value=\"([^\"]*)\">" + term + "<").Groups[1].Value;	// 当前学期
 		b.Post(new() { ["drpxq"] = xq, ["drpyx"] = "Y95", ["drpnj"] = "2195" }, "cmdQuery.x");
 		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains("window.open('/StudentRecords/student_zcinfo.aspx?xh=9501&Action=view'", b.Html);
 		chk = Regex.Match(b.Html, "name=\"([^\"]*chkSel)\"").Groups[1].Value;
 		var bz = Regex.Match(b.Html, "name=\"([^\"]*txtbz)\"").Groups[1].Value;
 		b.Post(new() { [chk] = "on", [bz] = "已缴费" }, "$Linkbutton3");	// 审核通过
@@ -403,8 +405,12 @@ public class SmallModulesTests
 		b.Get("zcgl/xszcmdcx.aspx");
 		b.Post(new() { ["drpyx"] = "Y95", ["drpnj"] = "2195", ["txtksxh"] = "9501", ["txtjsxh"] = "9502" }, "cmdQuery.x");
 		Assert.Contains("(共:2人)", b.Html);
+		Assert.Contains("window.open('/StudentRecords/student_zcinfo.aspx?xh=9502&Action=view'", b.Html);
 		Assert.Contains("<td>&nbsp;</td><td>★</td><td>&nbsp;</td>", b.Html);	// 9502 第 2 学期正常注册
 		Assert.Contains("alert('开始学号大于结束学号,请查实!')", b.Post(new() { ["txtksxh"] = "9502", ["txtjsxh"] = "9501" }, "cmdQuery.x"));
+		b.Get("StudentRecords/student_zcinfo.aspx?xh=9502&Action=view");
+		Assert.Contains("value=\"注乙\" readonly=\"ReadOnly\" name=\"txtxm\"", b.Html);
+		Assert.Contains("<td>正常注册</td>", b.Html);
 		Site.Sql("delete xj_xszcxx where xh like '950_'; delete xj where xh like '950_'; delete py_xs where xsbh='Y95'");
 	}
 

@@ -346,6 +346,7 @@ public class StudentRecords1Tests
 		string Box(string xh) => Regex.Match(b.Html, @"(dgData\$ctl\d+\$chkSel)"" /></td><td>" + xh + "<").Groups[1].Value;
 		b.Post(new() { [Box("R1H01")] = "on", [Box("R1H02")] = "on" }, "Button1");
 		Assert.Contains("student_dadj1.aspx?pylbm=11", b.Url.PathAndQuery);
+		Assert.Contains("returnPage=DadjGl.aspx", b.Url.PathAndQuery);
 		Assert.Contains("name=\"CheckBox12\"", b.Html);	// 非定向: the file itself
 		b.Post(new() { ["CheckBox1"] = "on", ["RemarkTextBox"] = "批量" }, "$cmdAdd");
 		Assert.Contains("alert('保存成功!')", b.Html);
@@ -495,6 +496,10 @@ public class StudentRecords1Tests
 			b.Post(new(), "$" + RowButton(b.Html, "R1W02", "LinkButton1"));
 			Assert.Contains("删除成功！", b.Html);
 			Assert.DoesNotContain("R1W02", b.Html);
+			b.Post(new(), "$cmdAdd");	// student_info1.aspx?returnPage=StudentList.aspx, in Student/ now
+			Assert.EndsWith("/Student/student_info1.aspx?returnPage=StudentList.aspx&xsfl=20", b.Url.PathAndQuery);
+			b.Post(new(), "cmdExit.x");
+			Assert.EndsWith("/StudentRecords/StudentList.aspx", b.Url.AbsolutePath);
 		}
 		finally { Site.Sql("delete from xj where xh like 'R1W%'"); }
 	}

@@ -97,6 +97,14 @@ public class StudentRecords2Tests
 		Assert.Contains("alert('删除成功！')", b.Html);
 		Assert.DoesNotContain("S2D01", b.Html);
 		Assert.Contains(">张一</a>", b.Html);
+		Assert.Contains("window.open('/xkjsb/ssdsjbxx/ssdsjbxx.aspx?id=CD1&Action=view'", b.Html);	// the supervisor, linked in his page's old folder
+		b.Post(new(), "$cmdAdd");	// student_info1.aspx?returnPage=xlslist.aspx, in Student/ now
+		Assert.EndsWith("/Student/student_info1.aspx?returnPage=xlslist.aspx&xsfl=10", b.Url.PathAndQuery);
+		b.Post(new(), "cmdExit.x");
+		Assert.EndsWith("/StudentRecords/xlslist.aspx", b.Url.AbsolutePath);
+		Assert.Contains(">张一</a>", b.Html);
+		Assert.Contains("value=\"王导师\"", b.Get("xkjsb/ssdsjbxx/ssdsjbxx.aspx?id=CD1&Action=view"));
+		Assert.EndsWith("/DisciplineBuild/TutorInfo/ssdsjbxx.aspx?id=CD1&Action=view", b.Url.PathAndQuery);
 	}
 
 	[Theory]
