@@ -110,8 +110,8 @@ namespace Gmis.StudentRecords
 				SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"update xj_xsjfjlb set jfrq='"+EscapeSql(txtjfrq.Text)+"',jfje='"+EscapeSql(txtjfje.Text)+"',bz='"+EscapeSql(txtbz.Text)+"' where id='"+EscapeSql(ts.IsNull(Request.QueryString["id"],"").ToString())+"'");
 
 			else
-				SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"insert into xj_xsjfjlb select '"+EscapeSql(txtxh.Text)+"','"+EscapeSql(txtjfrq.Text)+"','"+EscapeSql(txtjfje.Text)+"','1','"+EscapeSql(txtbz.Text)+"'");
-			Response.Redirect("zyxwsjfdj.aspx");
+				SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"insert into xj_xsjfjlb(xh,jfrq,jfje,sfjbx,bz) select '"+EscapeSql(txtxh.Text)+"','"+EscapeSql(txtjfrq.Text)+"','"+EscapeSql(txtjfje.Text)+"','1','"+EscapeSql(txtbz.Text)+"'");
+			Response.Redirect("FeePaymentPage.aspx");
 		}
 
 		

@@ -153,7 +153,7 @@ namespace Gmis.StudentRecords
 				PageCtrl.ShowMessage(this,"学号必须输入!");
 				return;
 			}
-			Response.Redirect("zyxwsjfdjEdit.aspx?xh="+this.txtxh.Text.Trim());
+			Response.Redirect("FeePaymentEdit.aspx?xh="+this.txtxh.Text.Trim());
 		}
 
 		private void dgData_DeleteCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
@@ -165,7 +165,7 @@ namespace Gmis.StudentRecords
 		private void dgData_UpdateCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
 		{
 			Session["zyxwsjf_xh"]=this.txtxh.Text;
-			Response.Redirect("zyxwsjfdjEdit.aspx?id="+dgData.DataKeys[e.Item.ItemIndex].ToString());
+			Response.Redirect("FeePaymentEdit.aspx?id="+dgData.DataKeys[e.Item.ItemIndex].ToString());
 		}
 	}
 }

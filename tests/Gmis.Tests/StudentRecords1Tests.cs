@@ -921,4 +921,44 @@ public class StudentRecords1Tests
 		}
 		finally { Site.Sql("delete from xj where xh like 'R1S%' delete from py_xs where xsbh = 'R1S'"); }
 	}
+
+	[Fact]
+	public void AddsListsEditsAndDeletesAProfessionalStudentsPayment()
+	{
+		CoreTests.Codes();
+		Site.Sql("insert into xj (xh, xm, yxsh, zydm, xsfl, status) values ('R1F01', N'交费甲', 'C1', 'C185', '20', '1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"StudentRecords/FeePaymentPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=11"));
+		b.Get("StudentRecords/FeePaymentPage.aspx");
+		Assert.Contains("alert('学号必须输入!')", b.Post(new(), "$cmdAdd"));
+		b.Post(new() { ["SearchYxZy1$drpyx"] = "C1" }, "$SearchYxZy1$drpyx");
+		b.Post(new() { ["drpzy"] = "C185", ["txtxh"] = "R1F01" }, "cmdQuery.x");
+		Assert.Contains("<td>R1F01</td><td>交费甲</td><td>&nbsp;</td><td>&nbsp;</td>", b.Html);	// no payment yet
+		b.Post(new(), "$cmdAdd");	// 添加: the payment form of the student
+		Assert.EndsWith("FeePaymentEdit.aspx?xh=R1F01", b.Url.PathAndQuery);
+		Assert.Contains("value=\"交费甲\"", b.Html);
+		b.Post(new() { ["txtjfrq"] = "2037-05-01", ["txtjfje"] = "3000", ["txtbz"] = "首期" }, "$cmdAdd");
+		Assert.EndsWith("FeePaymentPage.aspx", b.Url.AbsolutePath);
+		Assert.Contains("value=\"R1F01\"", b.Html);	// the number queried is kept
+		b.Post(new() { ["SearchYxZy1$drpyx"] = "C1" }, "$SearchYxZy1$drpyx");
+		b.Post(new() { ["drpzy"] = "C185" }, "cmdQuery.x");
+		Assert.Contains("<td>R1F01</td><td>交费甲</td><td>2037-05-01</td><td>3000.00</td>", b.Html);
+		b.Get("StudentRecords/xsjfdj.aspx");	// the payments list of studentrecords-2 shows it, marked 减免
+		b.Post(new() { ["txtxh"] = "R1F01" }, "cmdQuery.x");
+		Assert.Contains("<td>是</td><td>2037-05-01</td><td>首期</td>", b.Html);
+		b.Get("StudentRecords/FeePaymentPage.aspx");
+		b.Post(new() { ["SearchYxZy1$drpyx"] = "C1" }, "$SearchYxZy1$drpyx");
+		b.Post(new() { ["drpzy"] = "C185", ["txtxh"] = "R1F01" }, "cmdQuery.x");
+		b.Post(new(), "$" + RowButton(b.Html, "R1F01", "LinkButton2"));	// 修改
+		Assert.Contains("FeePaymentEdit.aspx?id=", b.Url.PathAndQuery);
+		Assert.Contains("value=\"3000.00\"", b.Html);
+		b.Post(new() { ["txtjfje"] = "3500", ["txtjfrq"] = "2037-05-02" }, "$cmdAdd");
+		b.Post(new() { ["SearchYxZy1$drpyx"] = "C1" }, "$SearchYxZy1$drpyx");
+		b.Post(new() { ["drpzy"] = "C185" }, "cmdQuery.x");
+		Assert.Contains("<td>R1F01</td><td>交费甲</td><td>2037-05-02</td><td>3500.00</td>", b.Html);
+		Assert.Contains("(共:1人)", b.Html);
+		b.Post(new(), "$" + RowButton(b.Html, "R1F01", "LinkButton1"));	// 删除
+		Assert.Contains("<td>R1F01</td><td>交费甲</td><td>&nbsp;</td><td>&nbsp;</td>", b.Html);
+	}
 }
