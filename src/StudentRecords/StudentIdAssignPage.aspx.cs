@@ -264,16 +264,15 @@ namespace Gmis.StudentRecords
 			foreach(DataGridItem dataitem in this.dgData.Items)
 			   {
 					System.Text.StringBuilder strSql=new System.Text.StringBuilder();
-					strSql.Append("insert into xj select ");
+					strSql.Append("insert into xj(xh,xm,passwd,xslb,nj,xmpy,sfzh,xb,jg,csrq,gbm,mzm,hyzkm,zzmmm,rdrq,rxrq,kslym,jtdqm,xzqh,jtdz,rxfsm,whcdm,rxqxwm,ybyyxm,ybyyx,ybyrq,ygzdw,dwdz,sfydwwp,sflxry,pylbm,yxsh,zydm,dsbh,xwlx,yjfx,byzh,bysj,xwzh,sqxwrq,sxwrq,fpdw,fpdwlb,zyjszcm,gbzwm,hxszy,hxssj,hssyxm,hsszym,hssxwzh,hssxwrq,xjydbj,jsxym,jsxyrq,qfbj,xsfl,email,lxdh,lxdz,sjhm,ssdh,jtdh,gzdw,tc,ah,xqbh,bz,status,dqxq,zczt,gghcj) select ");
 					strSql.Append("xh,xm,passwd,xslb,nj,xmpy,sfzh,xb,jg,csrq,gbm,mzm,hyzkm,zzmmm,");
 					strSql.Append("rdrq,rxrq,kslym,jtdqm,xzqh,jtdz,rxfsm,whcdm,rxqxwm,ybyyxm,ybyyx,");
 					strSql.Append("ybyrq,ygzdw,dwdz,sfydwwp,sflxry,pylbm,yxsh,zydm,dsbh,xwlx,yjfx,byzh,");
 					strSql.Append("bysj,xwzh,sqxwrq,sxwrq,fpdw,fpdwlb,zyjszcm,gbzwm,hxszy,hxssj,hssyxm,hsszym,");
-					strSql.Append("hssxwzh,hssxwrq,xjydbj,jcbj,jsxym,jsxyrq,qfbj,xsfl,email,lxdh,lxdz,sjhm,ssdh,");
+					strSql.Append("hssxwzh,hssxwrq,xjydbj,jsxym,jsxyrq,qfbj,xsfl,email,lxdh,lxdz,sjhm,ssdh,");
 					// The xh not in (select xh from xj) guard makes repeat saves skip students
-					// already copied, so a second click adds no duplicates. The trailing nulls pad
-					// the column list to match xj's column count.
-					strSql.Append("jtdh,gzdw,tc,ah,xqbh,zcrq,bz,status,dqxq,zczt,gghcj,null,null,null,null,null,null,null,null from zs_xj where id=@id and xh not in(select xh from xj)");
+					// already copied, so a second click adds no duplicates.
+					strSql.Append("jtdh,gzdw,tc,ah,xqbh,bz,status,dqxq,zczt,gghcj from zs_xj where id=@id and xh not in(select xh from xj)");
 					SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,strSql.ToString(),new SqlParameter[]{new SqlParameter("@id",dataitem.Cells[1].Text)});
 			   }
 				BindGrid();

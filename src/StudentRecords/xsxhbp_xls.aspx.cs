@@ -376,15 +376,14 @@ namespace Gmis.StudentRecords
 			foreach(DataGridItem dgItem in dgData.Items)
 			{
 				StringBuilder strSql=new StringBuilder();
-				// The insert has no column list, so this select list must match xj's column order
-				// one-for-one; the literal null fills the column at that position.
-				strSql.Append("insert into xj select ");
+				// The insert names its columns: each is copied into the xj column of the same name.
+				strSql.Append("insert into xj(xh,xm,passwd,xslb,nj,xmpy,sfzh,xb,jg,csrq,gbm,mzm,hyzkm,zzmmm,rdrq,rxrq,kslym,jtdqm,xzqh,jtdz,rxfsm,whcdm,rxqxwm,ybyyxm,ybyyx,ybyrq,ygzdw,dwdz,sfydwwp,sflxry,pylbm,yxsh,zydm,dsbh,xwlx,yjfx,byzh,bysj,xwzh,sqxwrq,sxwrq,fpdw,fpdwlb,zyjszcm,gbzwm,hxszy,hxssj,hssyxm,hsszym,hssxwzh,hssxwrq,xjydbj,jsxym,jsxyrq,qfbj,xsfl,email,lxdh,lxdz,sjhm,ssdh,jtdh,gzdw,tc,ah,xqbh,bz,status,dqxq,zczt,gghcj,xxfsm,hxsxkmlm,sxsxwdwm,zkzh,gzdwtxdz,gzdwym,gznx,xz,xxdd,bkbyzh,bkxwzh,zjlx) select ");
 				strSql.Append("xh,xm,passwd,xslb,nj,xmpy,sfzh,xb,jg,csrq,gbm,mzm,hyzkm,zzmmm,");
 				strSql.Append("rdrq,rxrq,kslym,jtdqm,xzqh,jtdz,rxfsm,whcdm,rxqxwm,ybyyxm,ybyyx,");
 				strSql.Append("ybyrq,ygzdw,dwdz,sfydwwp,sflxry,pylbm,yxsh,zydm,dsbh,xwlx,yjfx,byzh,");
 				strSql.Append("bysj,xwzh,sqxwrq,sxwrq,fpdw,fpdwlb,zyjszcm,gbzwm,hxszy,hxssj,hssyxm,hsszym,");
-				strSql.Append("hssxwzh,hssxwrq,xjydbj,jcbj,jsxym,jsxyrq,qfbj,xsfl,email,lxdh,lxdz,sjhm,ssdh,");
-				strSql.Append("jtdh,gzdw,tc,ah,xqbh,zcrq,bz,status,dqxq,zczt,gghcj,null,xxfsm,hxsxkmlm,sxsxwdwm,zkzh,gzdwtxdz,gzdwym,gznx,xz,xxdd,bkbyzh,bkxwzh,zjlx,dsbh1");
+				strSql.Append("hssxwzh,hssxwrq,xjydbj,jsxym,jsxyrq,qfbj,xsfl,email,lxdh,lxdz,sjhm,ssdh,");
+				strSql.Append("jtdh,gzdw,tc,ah,xqbh,bz,status,dqxq,zczt,gghcj,xxfsm,hxsxkmlm,sxsxwdwm,zkzh,gzdwtxdz,gzdwym,gznx,xz,xxdd,bkbyzh,bkxwzh,zjlx");
 				// Cells[1] is taken to hold the id; the "not in" guard skips the copy when that
 				// student number already exists in xj.
 				strSql.Append(" from zs_xj where id='"+SqlText(dgItem.Cells[1].Text)+"' and xh not in(select xh from xj)");

@@ -925,40 +925,112 @@ public class StudentRecords1Tests
 	[Fact]
 	public void AddsListsEditsAndDeletesAProfessionalStudentsPayment()
 	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('R1F', N'交费院') insert into xk_sbxwzy (xwzydm, xwzymc) values ('R1FZ', N'交费专业')
+			insert into py_xs_zy (xslb, xsbh, zydm) values ('1', 'R1F', 'R1FZ')
+			insert into xj (xh, xm, yxsh, zydm, xsfl, status) values ('R1F01', N'交费甲', 'R1F', 'R1FZ', '20', '1')");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			Assert.Contains("<a href=\"StudentRecords/FeePaymentPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=11"));
+			b.Get("StudentRecords/FeePaymentPage.aspx");
+			Assert.Contains("alert('学号必须输入!')", b.Post(new(), "$cmdAdd"));
+			b.Post(new() { ["SearchYxZy1$drpyx"] = "R1F" }, "$SearchYxZy1$drpyx");
+			b.Post(new() { ["drpzy"] = "R1FZ", ["txtxh"] = "R1F01" }, "cmdQuery.x");
+			Assert.Contains("<td>R1F01</td><td>交费甲</td><td>&nbsp;</td><td>&nbsp;</td>", b.Html);	// no payment yet
+			b.Post(new(), "$cmdAdd");	// 添加: the payment form of the student
+			Assert.EndsWith("FeePaymentEdit.aspx?xh=R1F01", b.Url.PathAndQuery);
+			Assert.Contains("value=\"交费甲\"", b.Html);
+			b.Post(new() { ["txtjfrq"] = "2037-05-01", ["txtjfje"] = "3000", ["txtbz"] = "首期" }, "$cmdAdd");
+			Assert.EndsWith("FeePaymentPage.aspx", b.Url.AbsolutePath);
+			Assert.Contains("value=\"R1F01\"", b.Html);	// the number queried is kept
+			b.Post(new() { ["SearchYxZy1$drpyx"] = "R1F" }, "$SearchYxZy1$drpyx");
+			b.Post(new() { ["drpzy"] = "R1FZ" }, "cmdQuery.x");
+			Assert.Contains("<td>R1F01</td><td>交费甲</td><td>2037-05-01</td><td>3000.00</td>", b.Html);
+			b.Get("StudentRecords/xsjfdj.aspx");	// the payments list of studentrecords-2 shows it, marked 减免
+			b.Post(new() { ["txtxh"] = "R1F01" }, "cmdQuery.x");
+			Assert.Contains("<td>是</td><td>2037-05-01</td><td>首期</td>", b.Html);
+			b.Get("StudentRecords/FeePaymentPage.aspx");
+			b.Post(new() { ["SearchYxZy1$drpyx"] = "R1F" }, "$SearchYxZy1$drpyx");
+			b.Post(new() { ["drpzy"] = "R1FZ", ["txtxh"] = "R1F01" }, "cmdQuery.x");
+			b.Post(new(), "$" + RowButton(b.Html, "R1F01", "LinkButton2"));	// 修改
+			Assert.Contains("FeePaymentEdit.aspx?id=", b.Url.PathAndQuery);
+			Assert.Contains("value=\"3000.00\"", b.Html);
+			b.Post(new() { ["txtjfje"] = "3500", ["txtjfrq"] = "2037-05-02" }, "$cmdAdd");
+			b.Post(new() { ["SearchYxZy1$drpyx"] = "R1F" }, "$SearchYxZy1$drpyx");
+			b.Post(new() { ["drpzy"] = "R1FZ" }, "cmdQuery.x");
+			Assert.Contains("<td>R1F01</td><td>交费甲</td><td>2037-05-02</td><td>3500.00</td>", b.Html);
+			Assert.Contains("(共:1人)", b.Html);
+			b.Post(new(), "$" + RowButton(b.Html, "R1F01", "LinkButton1"));	// 删除
+			Assert.Contains("<td>R1F01</td><td>交费甲</td><td>&nbsp;</td><td>&nbsp;</td>", b.Html);
+		}
+		finally { Site.Sql("delete from xj_xsjfjlb where xh = 'R1F01' delete from xj where xh = 'R1F01'"); }
+	}
+
+	[Fact]
+	public void NumbersProfessionalFreshmenAndCopiesThemIntoXj()
+	{
 		CoreTests.Codes();
-		Site.Sql("insert into xj (xh, xm, yxsh, zydm, xsfl, status) values ('R1F01', N'交费甲', 'C1', 'C185', '20', '1')");
-		var b = new Browser();
-		b.Login("admin", "admin123");
-		Assert.Contains("<a href=\"StudentRecords/FeePaymentPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=11"));
-		b.Get("StudentRecords/FeePaymentPage.aspx");
-		Assert.Contains("alert('学号必须输入!')", b.Post(new(), "$cmdAdd"));
-		b.Post(new() { ["SearchYxZy1$drpyx"] = "C1" }, "$SearchYxZy1$drpyx");
-		b.Post(new() { ["drpzy"] = "C185", ["txtxh"] = "R1F01" }, "cmdQuery.x");
-		Assert.Contains("<td>R1F01</td><td>交费甲</td><td>&nbsp;</td><td>&nbsp;</td>", b.Html);	// no payment yet
-		b.Post(new(), "$cmdAdd");	// 添加: the payment form of the student
-		Assert.EndsWith("FeePaymentEdit.aspx?xh=R1F01", b.Url.PathAndQuery);
-		Assert.Contains("value=\"交费甲\"", b.Html);
-		b.Post(new() { ["txtjfrq"] = "2037-05-01", ["txtjfje"] = "3000", ["txtbz"] = "首期" }, "$cmdAdd");
-		Assert.EndsWith("FeePaymentPage.aspx", b.Url.AbsolutePath);
-		Assert.Contains("value=\"R1F01\"", b.Html);	// the number queried is kept
-		b.Post(new() { ["SearchYxZy1$drpyx"] = "C1" }, "$SearchYxZy1$drpyx");
-		b.Post(new() { ["drpzy"] = "C185" }, "cmdQuery.x");
-		Assert.Contains("<td>R1F01</td><td>交费甲</td><td>2037-05-01</td><td>3000.00</td>", b.Html);
-		b.Get("StudentRecords/xsjfdj.aspx");	// the payments list of studentrecords-2 shows it, marked 减免
-		b.Post(new() { ["txtxh"] = "R1F01" }, "cmdQuery.x");
-		Assert.Contains("<td>是</td><td>2037-05-01</td><td>首期</td>", b.Html);
-		b.Get("StudentRecords/FeePaymentPage.aspx");
-		b.Post(new() { ["SearchYxZy1$drpyx"] = "C1" }, "$SearchYxZy1$drpyx");
-		b.Post(new() { ["drpzy"] = "C185", ["txtxh"] = "R1F01" }, "cmdQuery.x");
-		b.Post(new(), "$" + RowButton(b.Html, "R1F01", "LinkButton2"));	// 修改
-		Assert.Contains("FeePaymentEdit.aspx?id=", b.Url.PathAndQuery);
-		Assert.Contains("value=\"3000.00\"", b.Html);
-		b.Post(new() { ["txtjfje"] = "3500", ["txtjfrq"] = "2037-05-02" }, "$cmdAdd");
-		b.Post(new() { ["SearchYxZy1$drpyx"] = "C1" }, "$SearchYxZy1$drpyx");
-		b.Post(new() { ["drpzy"] = "C185" }, "cmdQuery.x");
-		Assert.Contains("<td>R1F01</td><td>交费甲</td><td>2037-05-02</td><td>3500.00</td>", b.Html);
-		Assert.Contains("(共:1人)", b.Html);
-		b.Post(new(), "$" + RowButton(b.Html, "R1F01", "LinkButton1"));	// 删除
-		Assert.Contains("<td>R1F01</td><td>交费甲</td><td>&nbsp;</td><td>&nbsp;</td>", b.Html);
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('R1B', N'专硕编排院')
+			insert into dm_xslb (xslbm, xslb, xsfl) values ('R1X', N'编排专硕', '21')
+			insert into dm_xhbpdmb (xslbm, xhbm) values ('R1X', 'R1YYYY')
+			insert into zs_xj (xm, xb, nj, xslb, xsfl, yxsh, zydm, status, sfzh, gzdw) values
+			(N'专编甲', N'男', '2092', 'R1X', '21', 'R1B', 'C185', '1', 'R1S1', N'某厂'), (N'专编乙', N'女', '2092', 'R1X', '21', 'R1B', 'C185', '1', 'R1S2', N'某所')");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			Assert.Contains("<a href=\"StudentRecords/StudentIdAssignPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=11"));
+			b.Get("StudentRecords/StudentIdAssignPage.aspx");
+			b.Post(new() { ["GradeDropDown"] = "2092", ["StudentCategoryDropDown"] = "R1X" }, "Image2.x");
+			Assert.Contains("(共:2人)", b.Html);
+			b.Post(new(), "GenerateNoButton.x");	// 编排学号: prefix R1 + the grade, four serial digits
+			b.Post(new() { ["bp"] = "rdoyp" }, "$rdoyp");
+			Assert.Contains("<td>R120920001</td><td>专编甲</td><td>男</td><td>2092</td>", b.Html);
+			Assert.Contains("<td>R120920002</td><td>专编乙</td>", b.Html);
+			b.Post(new(), "$btnSave");	// 保存: every numbered student into xj
+			Assert.Contains("alert('保存成功')", b.Html);
+			b.Post(new(), "$btnSave");	// a second save adds nothing
+			Assert.Contains("alert('保存成功')", b.Html);
+			b.Get("Student/student_info1.aspx?studentid=R120920001&Action=view");
+			Assert.Contains("value=\"专编甲\"", b.Html);
+			Assert.Contains("value=\"R1S1\"", b.Html);
+			b.Get("StudentRecords/StudentList.aspx");	// 专业学位研究生名单
+			b.Post(new() { ["drpyx"] = "R1B" }, "cmdQuery.x");
+			Assert.Matches("<td>R120920001</td><td><a [^>]*>专编甲</a></td><td>男</td>", b.Html);
+			Assert.Matches("<td>R120920002</td><td><a [^>]*>专编乙</a></td><td>女</td>", b.Html);
+		}
+		finally { Site.Sql("delete from xj where xh like 'R12092%' delete from zs_xj where xslb = 'R1X'"); }
+	}
+
+	// the form name of the check box that starts the grid row with the text key
+	static string RowCheck(string html, string key) =>
+		Regex.Matches(html[..html.IndexOf(key)], @"dgData\$ctl\d+\$chkSel").Last().Value;
+
+	[Fact]
+	public void ClearsTheChosenNumbersAndDeletesAdmittedStudents()
+	{
+		Site.Sql(@"insert into dm_xslb (xslbm, xslb, xsfl) values ('R1Y', N'清号专硕', '22')
+			insert into zs_xj (xh, xm, nj, xslb, xsfl, yxsh, zydm) values ('R1Y0001', N'清号甲', '2093', 'R1Y', '22', 'R1B', 'C185'), ('R1Y0002', N'清号乙', '2093', 'R1Y', '22', 'R1B', 'C185'), (null, N'清号丙', '2093', 'R1Y', '22', 'R1B', 'C185')");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			b.Get("StudentRecords/StudentIdAssignPage.aspx");
+			b.Post(new() { ["GradeDropDown"] = "2093", ["StudentCategoryDropDown"] = "R1Y", ["bp"] = "rdoyp" }, "$rdoyp");
+			Assert.Contains("(共:2人)", b.Html);
+			Assert.Contains("alert('请选择学生!')", b.Post(new(), "btnDel.x"));	// 清除学号 with none ticked
+			b.Post(new() { [RowCheck(b.Html, "R1Y0002")] = "on" }, "btnDel.x");
+			Assert.Contains("(共:1人)", b.Html);
+			Assert.DoesNotContain("清号乙", b.Html);
+			b.Post(new(), "$" + RowButton(b.Html, "R1Y0001", "Linkbutton2"));	// 删除
+			Assert.Contains("(共:0人)", b.Html);
+			b.Post(new() { ["bp"] = "rdowp" }, "$rdowp");	// the unnumbered: the cleared one with the one never numbered
+			Assert.Contains("(共:2人)", b.Html);
+			Assert.Contains("清号乙", b.Html);
+			b.Post(new() { [RowCheck(b.Html, "清号乙")] = "on", [RowCheck(b.Html, "清号丙")] = "on" }, "btnDelXs.x");	// 删除学生, those ticked
+			Assert.Contains("(共:0人)", b.Html);
+		}
+		finally { Site.Sql("delete from zs_xj where xslb = 'R1Y'"); }
 	}
 }

@@ -505,4 +505,39 @@ public class StudentRecords2Tests
 		Assert.DoesNotContain("合计", b.Html);
 		Assert.DoesNotContain(": ", Alt(b.Html));
 	}
+
+	[Fact]
+	public void NumbersAdmittedStudentsAndTransfersThemIntoXj()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('R2B', N'编排院')
+			insert into dm_xslb (xslbm, xslb, xsfl) values ('R2X', N'编排硕士', '11')
+			insert into dm_xhbpdmb (xslbm, xhbm) values ('R2X', 'R2YY')
+			insert into zs_xj (xm, xb, nj, xslb, xsfl, yxsh, zydm, status, csrq, sfzh, passwd, lxdh) values
+			(N'编排乙', N'女', '2091', 'R2X', '11', 'R2B', 'R2B2', '1', '1999-02-03', 'R2S2', '1', '139'),
+			(N'编排甲', N'男', '2091', 'R2X', '11', 'R2B', 'R2B1', '1', '1998-01-02', 'R2S1', '1', '138')");
+		try
+		{
+			var b = Menu("xsxhbp_xls.aspx");
+			b.Post(new() { ["drpnj"] = "2091", ["droXWLX"] = "R2X" }, "Image2.x");
+			Assert.Contains("(共:2人)", b.Html);
+			b.Post(new(), "ImageButton1.x");	// 编排学号: prefix R2 + the grade's last two digits, by major
+			Assert.Contains("(共:0人)", b.Html);	// none left unnumbered
+			b.Post(new() { ["bp"] = "rdoyp" }, "$rdoyp");
+			Assert.Contains("<td>R291000001</td><td>编排甲</td><td>男</td><td>2091</td><td>R2B</td><td>R2B1</td>", b.Html);
+			Assert.Contains("<td>R291000002</td><td>编排乙</td>", b.Html);
+			b.Post(new(), "$btnSave");	// 转入学籍
+			Assert.Contains("alert('转入成功！')", b.Html);
+			Assert.Contains("(共:0人)", b.Html);	// gone from zs_xj
+			b.Get("Student/student_info1.aspx?studentid=R291000001&Action=view");
+			Assert.Contains("value=\"编排甲\"", b.Html);
+			Assert.Contains("value=\"1998-01-02\"", b.Html);
+			Assert.Contains("value=\"R2S1\"", b.Html);
+			b = Menu("xlslist.aspx");
+			b.Post(new() { ["SearchYxZy1$drpyx"] = "R2B" }, "$SearchYxZy1$drpyx");
+			b.Post(new(), "cmdQuery.x");
+			Assert.Contains(">编排甲</a>", b.Html);
+			Assert.Contains(">编排乙</a>", b.Html);
+		}
+		finally { Site.Sql("delete from xj where xh like 'R291%' delete from zs_xj where xslb = 'R2X'"); }
+	}
 }
