@@ -162,18 +162,15 @@ namespace Gmis.Degree
 						}
 						SqlData.ExecuteNonQuery(DbConfig.GetSetting(), CommandType.Text, "update xj_tdxlssqb set xwbsh='1' where sqid='"+SqlText(sqid)+"'");
 						DataTable dtsqb=SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select * from xj_tdxlssqb where sqid='"+SqlText(sqid)+"'").Tables[0];
-						string sql="insert into xj select '"+SqlText(xhtb.Text)+"',";
+						string sql="insert into xj(xh,xm,passwd,xslb,nj,xmpy,sfzh,xb,jg,csrq,gbm,mzm,zzmmm,jtdqm,jtdz,whcdm,rxqxwm,ybyyx,ybyrq,ygzdw,yxsh,zydm,qfbj,xsfl,gzdw,status) select '"+SqlText(xhtb.Text)+"',";
 						sql+="'"+SqlText(dtsqb.Rows[0]["xm"].ToString())+"','"+DateTime.Parse(dtsqb.Rows[0]["csrq"].ToString()).ToString("yyyyMMdd")+"','5',";
 						sql+="'"+SqlText(dtsqb.Rows[0]["sqrq"].ToString().Substring(0,4))+"','','"+SqlText(dtsqb.Rows[0]["sfzh"].ToString())+"','"+SqlText(dtsqb.Rows[0]["xb"].ToString())+"',";
 						sql+=" '"+SqlText(dtsqb.Rows[0]["jg"].ToString())+"','"+SqlText(dtsqb.Rows[0]["csrq"].ToString())+"','156','"+SqlText(dtsqb.Rows[0]["mzm"].ToString())+"',";
-						sql+="null,'"+SqlText(dtsqb.Rows[0]["zzmmm"].ToString())+"',null,null,null,'"+SqlText(dtsqb.Rows[0]["yzbm"].ToString())+"',null,'"+SqlText(dtsqb.Rows[0]["jtdz"].ToString())+"',";
-						sql+="null,'"+SqlText(dtsqb.Rows[0]["xlm"].ToString())+"','"+SqlText(dtsqb.Rows[0]["rxqxw"].ToString())+"',null,'"+SqlText(dtsqb.Rows[0]["ybyyx"].ToString())+"',";
+						sql+="'"+SqlText(dtsqb.Rows[0]["zzmmm"].ToString())+"','"+SqlText(dtsqb.Rows[0]["yzbm"].ToString())+"','"+SqlText(dtsqb.Rows[0]["jtdz"].ToString())+"',";
+						sql+="'"+SqlText(dtsqb.Rows[0]["xlm"].ToString())+"','"+SqlText(dtsqb.Rows[0]["rxqxw"].ToString())+"','"+SqlText(dtsqb.Rows[0]["ybyyx"].ToString())+"',";
 						sql+="'"+SqlText(dtsqb.Rows[0]["ybyrq"].ToString())+"','"+SqlText(dtsqb.Rows[0]["gzdw"].ToString())+"',";
-						sql+="null,null,null,null,'"+SqlText(dtsqb.Rows[0]["yxsh"].ToString())+"','"+SqlText(dtsqb.Rows[0]["zydm"].ToString())+"',";
-						sql+="null,null,null,null,null,null,null,null,null,null,null,";
-						sql+="null,null,null,null,null,null,null,null,null,null,null,";
-						sql+="'0','30',null,null,null,null,null,null,'"+SqlText(dtsqb.Rows[0]["gzdw"].ToString())+"',null,null,null,null,null,'1',";
-						sql+="null,null,null,null,null,null,null,null,null,null,null";
+						sql+="'"+SqlText(dtsqb.Rows[0]["yxsh"].ToString())+"','"+SqlText(dtsqb.Rows[0]["zydm"].ToString())+"',";
+						sql+="'0','30','"+SqlText(dtsqb.Rows[0]["gzdw"].ToString())+"','1'";
 						SqlData.ExecuteNonQuery(DbConfig.GetSetting(), CommandType.Text, sql);
 						PageCtrl.ShowMessage(this, "审核通过!");
 					}
