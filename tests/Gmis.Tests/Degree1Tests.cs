@@ -1091,11 +1091,11 @@ public class Degree1Tests
 	public void ApprovesAnEquivalentDegreeApplicationIntoXj()
 	{
 		CoreTests.Codes();
-		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('EQY', N'同等审核院') insert into py_zy (zydm, mc) values ('EQZ', N'同等专业')
-			insert into dm_whcd (whcdm, whcd) values ('EQW', N'本科测') insert into dm_zgxw (xwm, xw) values ('EQX', N'学士测')
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('DQY', N'同等审核院') insert into py_zy (zydm, mc) values ('DQZ', N'同等专业')
+			insert into dm_whcd (whcdm, whcd) values ('DQW', N'本科测') insert into dm_zgxw (xwm, xw) values ('DQX', N'学士测')
 			insert into xj_tdxlssqb (xm, xb, csrq, sfzh, jg, mzm, zzmmm, yzbm, jtdz, xlm, rxqxw, ybyyx, ybyrq, hxszy, gzdw, yxsh, zydm, sqrq, xwbsh) values
-			(N'同等申甲', N'男', '1980-04-05', 'EQ110', N'江苏', '01', '13', '210000', N'南京路1号', 'EQW', 'EQX', N'某大学', '2002-07-01', N'机械', N'某公司', 'EQY', 'EQZ', '2038-03-01', '0'),
-			(N'同等申乙', N'女', '1981-01-01', 'EQ111', N'浙江', '01', '13', '310000', N'杭州路2号', 'EQW', 'EQX', N'某学院', '2003-07-01', N'化工', N'某厂', 'EQY', 'EQZ', '2038-03-02', '0')");
+			(N'同等申甲', N'男', '1980-04-05', 'DQ110', N'江苏', '01', '13', '210000', N'南京路1号', 'DQW', 'DQX', N'某大学', '2002-07-01', N'机械', N'某公司', 'DQY', 'DQZ', '2038-03-01', '0'),
+			(N'同等申乙', N'女', '1981-01-01', 'DQ111', N'浙江', '01', '13', '310000', N'杭州路2号', 'DQW', 'DQX', N'某学院', '2003-07-01', N'化工', N'某厂', 'DQY', 'DQZ', '2038-03-02', '0')");
 		try
 		{
 			var b = new Browser();
@@ -1104,21 +1104,21 @@ public class Degree1Tests
 			b.Get("Degree/EquivalentDegreeApplicationReview.aspx");
 			b.Post(new() { ["NameBox"] = "同等申" }, "cmdQuery.x");
 			Assert.Contains("(共:2人)", b.Html);
-			Assert.Contains("<td>同等申甲</td><td>2038-03-01</td><td>EQ110</td><td>某公司</td><td>某大学</td><td>本科测</td><td>2002-07-01</td><td>学士测</td><td>机械</td><td>同等专业</td>", b.Html);
+			Assert.Contains("<td>同等申甲</td><td>2038-03-01</td><td>DQ110</td><td>某公司</td><td>某大学</td><td>本科测</td><td>2002-07-01</td><td>学士测</td><td>机械</td><td>同等专业</td>", b.Html);
 			var row = Regex.Match(b.Html, @"同等申甲.*?(dgData\$ctl\d+\$)TextBox1", RegexOptions.Singleline).Groups[1].Value;
 			Assert.Contains("alert('分配的学号不可为空，请输入学号!')", b.Post(new(), "$" + row + "LinkButton1"));
 			Assert.Contains("alert('学号\\'C0001\\'已存在", b.Post(new() { [row + "TextBox1"] = "C0001" }, "$" + row + "LinkButton1"));
-			b.Post(new() { [row + "TextBox1"] = "EQ2038001" }, "$" + row + "LinkButton1");	// 通过
+			b.Post(new() { [row + "TextBox1"] = "DQ2038001" }, "$" + row + "LinkButton1");	// 通过
 			Assert.Contains("alert('审核通过!')", b.Html);
 			Assert.Contains("(共:1人)", b.Html);
 			Assert.DoesNotContain("同等申甲", b.Html);
-			Site.Sql(@"if not exists (select * from xj where xh = 'EQ2038001' and xm = N'同等申甲' and passwd = '19800405' and xslb = '5' and nj = '2038' and sfzh = 'EQ110'
-				and csrq = '1980-04-05' and gbm = '156' and jtdqm = '210000' and jtdz = N'南京路1号' and whcdm = 'EQW' and rxqxwm = 'EQX' and ybyyx = N'某大学' and ybyrq = '2002-07-01'
-				and ygzdw = N'某公司' and gzdw = N'某公司' and yxsh = 'EQY' and zydm = 'EQZ' and qfbj = '0' and xsfl = '30' and status = '1') raiserror('not copied', 16, 1)");
-			b.Get("Student/student_info1.aspx?studentid=EQ2038001&Action=view");
+			Site.Sql(@"if not exists (select * from xj where xh = 'DQ2038001' and xm = N'同等申甲' and passwd = '19800405' and xslb = '5' and nj = '2038' and sfzh = 'DQ110'
+				and csrq = '1980-04-05' and gbm = '156' and jtdqm = '210000' and jtdz = N'南京路1号' and whcdm = 'DQW' and rxqxwm = 'DQX' and ybyyx = N'某大学' and ybyrq = '2002-07-01'
+				and ygzdw = N'某公司' and gzdw = N'某公司' and yxsh = 'DQY' and zydm = 'DQZ' and qfbj = '0' and xsfl = '30' and status = '1') raiserror('not copied', 16, 1)");
+			b.Get("Student/student_info1.aspx?studentid=DQ2038001&Action=view");
 			Assert.Contains("value=\"同等申甲\"", b.Html);
 			b.Get("StudentRecords/tdxlslist.aspx");	// 同等学力人员学籍管理
-			b.Post(new() { ["SearchYxZy1$drpyx"] = "EQY" }, "$SearchYxZy1$drpyx");
+			b.Post(new() { ["SearchYxZy1$drpyx"] = "DQY" }, "$SearchYxZy1$drpyx");
 			b.Post(new(), "cmdQuery.x");
 			Assert.Contains(">同等申甲</a>", b.Html);
 			b.Get("Degree/EquivalentDegreeApplicationReview.aspx");
@@ -1126,6 +1126,6 @@ public class Degree1Tests
 			b.Post(new(), "$" + Regex.Match(b.Html, @"同等申乙.*?(dgData\$ctl\d+\$LinkButton2)", RegexOptions.Singleline).Groups[1].Value);	// 删除
 			Assert.Contains("(共:0人)", b.Html);
 		}
-		finally { Site.Sql("delete from xj where xh = 'EQ2038001'"); }
+		finally { Site.Sql("delete from xj where xh = 'DQ2038001'"); }
 	}
 }

@@ -8,7 +8,7 @@ namespace Gmis.Tests;
 /// xsjfdj, xsjfdjedit (学生交费登记), xjexp (学籍信息导出), student_xjydpl (学籍批量异动),
 /// tdxlscdsearch, tdxlsSearch, tdxlslist (同等学力出档查询, 人员查询, 学籍管理), tdxlsjbxx (同等学力人员基本信息),
 /// yx_tdxlslist_add (院系录入同等学力人员), student_zcinfo (学生注册信息),
-/// student_yjyd, student_yjydAction (学籍异动), student_ylbx, student_ylbxcx (学生医疗保险, 查询).</summary>
+/// student_yjyd, student_yjydAction (学籍异动), student_ylbx, student_ylbxcx (学生医疗保险, 查询), xsxhbp_xls (学历研究生学号编排).</summary>
 [Collection("site")]
 public class StudentRecords2Tests
 {
