@@ -256,7 +256,7 @@ namespace Gmis.Grades
 
 					//更新成绩表
 					SqlData.ExecuteNonQuery(myTrans, CommandType.Text,"delete py_cj where xh='"+SqlString(dgData.Items[i].Cells[2].Text)+"' and kcbh='"+SqlString(CourseCodeBox.Text)+"' and xxxq='"+SqlString(drpxq.SelectedValue)+"' ");					
-					string sql="insert into py_cj values('"+SqlString(dgData.Items[i].Cells[2].Text)+"','"+SqlString(droxqvalue)+"','"+SqlString(drpxq.SelectedValue)+"','"+SqlString(CourseCodeBox.Text)+"','0','"+SqlString(wsobj)+"','"+(decimal.Parse(wsobj)>=60? SqlString(jd):"0")+"','0','"+SqlString(drokslx.SelectedValue)+"','','','','','','"+SqlString(drpxwkvalue)+"')";
+					string sql="insert into py_cj(xh,termcode,xxxq,kcbh,bjid,cj,kcxf,cjsx,kslx,xwk) values('"+SqlString(dgData.Items[i].Cells[2].Text)+"','"+SqlString(droxqvalue)+"','"+SqlString(drpxq.SelectedValue)+"','"+SqlString(CourseCodeBox.Text)+"','0','"+SqlString(wsobj)+"','"+(decimal.Parse(wsobj)>=60? SqlString(jd):"0")+"','0','"+SqlString(drokslx.SelectedValue)+"','"+SqlString(drpxwkvalue)+"')";
 					SqlData.ExecuteNonQuery(myTrans, CommandType.Text,sql);
 				}
 				myTrans.Commit();

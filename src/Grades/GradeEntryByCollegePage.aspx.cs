@@ -231,13 +231,12 @@ namespace Gmis.Grades
 					Label lblBjid=(Label) this.dgData.Items[i].FindControl("Label2");
 					
 					string mysql;
-					// The insert lists no columns, so the order of these values must match the
-					// column order of py_cj.
-					mysql="insert into py_cj values(";
+					// @bjid carries Label2, the student's study term (dqxq): it goes to xxxq.
+					mysql="insert into py_cj(xh,termcode,xxxq,kcbh,bjid,cj,kcxf,cjsx,kslx,xklx,gghcj,xwbj,bz,xwk) values(";
 					mysql +="@xh,@termcode,@bjid,'1000','',@cj,";
 
-					// A score below 60 writes '0' into the field after cj and a score of 60 or
-					// more writes '2'; a non-numeric value throws and rolls back the save.
+					// A score below 60 writes credit (kcxf) '0' and a score of 60 or more writes
+					// '2'; a non-numeric value throws and rolls back the save.
 					if (decimal.Parse(mydrop.SelectedValue)<60)
 						mysql +="'0','1','1','','0','1',@bz,'1')";
 					else

@@ -197,7 +197,7 @@ namespace Gmis.Grades
 		    		
 		    		//更新成绩表
 					string sql;
-					sql="insert into py_cj values('"+SqlString(dgData.Items[i].Cells[2].Text)+"','"+SqlString(xq)+"','"+SqlString(Label2.Text) +"','1000','','"+SqlString(drosjhj.SelectedValue)+"',";
+					sql="insert into py_cj(xh,termcode,xxxq,kcbh,bjid,cj,kcxf,cjsx,kslx,xklx,gghcj,xwbj,bz,xwk) values('"+SqlString(dgData.Items[i].Cells[2].Text)+"','"+SqlString(xq)+"','"+SqlString(Label2.Text) +"','1000','','"+SqlString(drosjhj.SelectedValue)+"',";
 					if(decimal.Parse(drosjhj.SelectedValue)<60)
 						sql+="'0','1','1','','0','1','"+SqlString(txtBZ.Text)+"','1')";
 					else

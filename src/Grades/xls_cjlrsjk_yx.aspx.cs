@@ -166,7 +166,7 @@ private void dgData_ItemCreated(object sender,System.Web.UI.WebControls.DataGrid
 					DropDownList drocj=(DropDownList)dgData.Items[i].FindControl("drosjhj");
 					TextBox bz=(TextBox)dgData.Items[i].FindControl("txtBZ");
 					Label lblxn=(Label)dgData.Items[i].FindControl("Label2");
-					string sql="insert into py_cj values('"+dgData.Items[i].Cells[2].Text+"','"+term+"','"+lblxn.Text+"'";
+					string sql="insert into py_cj(xh,termcode,xxxq,kcbh,bjid,cj,kcxf,cjsx,kslx,xklx,gghcj,xwbj,bz,xwk) values('"+dgData.Items[i].Cells[2].Text+"','"+term+"','"+lblxn.Text+"'";
 					sql=sql+",'1000','','"+drocj.SelectedValue+"',";
 					if (Decimal.Parse(drocj.SelectedValue)<60)
 						sql=sql+"'0','1','1','','0','1','"+EscapeSql(bz.Text)+"','1')";
