@@ -16,7 +16,8 @@ namespace Gmis.Tests;
 /// CreditAuditPage (中期筛选审核, opened by zqsxsh_yjsy), CombinedCourseScorePage (组合课程成绩生成),
 /// CourseGradeEntryPage3 (专业学位按开课班录入成绩), GradeDataImportPage (同等学力成绩导入),
 /// bsscjdprint1_zgyk (博士研究生成绩单, opened by GradeReportPrintPage for school 10316),
-/// GradeReportPrint (专业学位研究生成绩单, opened by zyxws_xscjdprint).</summary>
+/// GradeReportPrint (专业学位研究生成绩单, opened by zyxws_xscjdprint),
+/// CourseGradeEntryPage4 (专业学位按课程录入成绩), GradeEntryByCollegePage (专业学位实践课成绩录入(院系)).</summary>
 [Collection("site")]
 public class Grades1Tests
 {
@@ -668,5 +669,85 @@ public class Grades1Tests
 			"SetCellString(6,7,0,'专选二')", "SetCellDouble(7,7,0,2.0)", "SetCellString(3,37,0,'3.0')", "SetCellString(7,37,0,'2.0')", "SetCellString(3,38,0,'未通过')", "SetCellString(3,39,0,'32.0')", "SetCellString(3,40,0,'5.0')", "cWeb.PrintPreview(0,0)" })
 			Assert.Contains(c, b.Html);
 		Assert.DoesNotContain("专挂三", b.Html);	// failed courses are left off
+	}
+
+	[Fact]
+	public void CourseGradeEntry4SavesACoursesScoresOfProfessionalStudents()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"if not exists (select * from py_xs where xsbh='G1PY') insert into py_xs (xsbh, xsmc) values ('G1PY', N'实践一院')
+			insert into py_kc (kcbh, kcmc, kcxf, sj) values ('G1P4K', N'专课四', 3, '0')
+			insert into xj (xh, xm, yxsh, zydm, nj, xsfl, status, dqxq) values ('G1P401', N'专四甲', 'G1PY', 'C185', '2093', '21', '1', '1'), ('G1P402', N'专四乙', 'G1PY', 'C185', '2093', '21', '1', '1')
+			if not exists (select * from dm_cjsx where cjsxm='1') insert into dm_cjsx (cjsxm, cjsx) values ('1', N'正常')");
+		var b = Admin();
+		Assert.Contains("<a href=\"Grades/CourseGradeEntryPage4.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/CourseGradeEntryPage4.aspx");
+		b.Post(new() { ["StudentIdBox"] = "G1P401", ["StudentIdEndBox"] = "G1P402", ["CourseCodeBox"] = "G1P4K" }, "cmdQuery.x");
+		Assert.Contains("(共:2人)", b.Html);
+		Assert.Contains("<span id=\"CourseNameLabel\">专课四</span>", b.Html);
+		b.Post(new() { ["dgData$ctl02$txtcj"] = "75", ["dgData$ctl02$drpxq"] = "2", ["dgData$ctl02$drokslx"] = "1", ["dgData$ctl03$txtcj"] = "55", ["TermDropDown"] = "1", ["ModeDropDown"] = "1" }, "$Linkbutton2");
+		Assert.Contains("alert('保存成功')", b.Html);
+		Check("exists (select * from py_cj where xh='G1P401' and kcbh='G1P4K' and cj=75 and kcxf=3 and xxxq='2' and kslx='1' and xwk='1' and termcode='1')");
+		Check("exists (select * from py_cj where xh='G1P402' and kcbh='G1P4K' and cj=55 and kcxf=0 and xxxq='1')");	// credit for 60 and above only
+		Assert.Contains("<td>G1P4K</td><td>专课四</td><td>3.0</td><td>2</td><td>75</td>", b.Get("Grades/zyxws_cjcx_mx.aspx?studentid=G1P401"));
+	}
+
+	[Fact]
+	public void CourseGradeEntry4AsksForAConditionAndAKnownCourseRollsBackABlankScoreAndTakesAGradedCoursesLevel()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"if not exists (select * from py_xs where xsbh='G1PY') insert into py_xs (xsbh, xsmc) values ('G1PY', N'实践一院')
+			insert into py_kc (kcbh, kcmc, kcxf, sj) values ('G1P4N', N'百分四', 2, '0'), ('G1P4G', N'等级四', 2, '1')
+			if not exists (select * from cjlrfs where lrcj=86) insert into cjlrfs (lrcj, mc) values (86, N'良好')
+			insert into xj (xh, xm, yxsh, zydm, nj, xsfl, status, dqxq) values ('G1P403', N'专四丙', 'G1PY', 'C185', '2093', '21', '1', '1'), ('G1P404', N'专四丁', 'G1PY', 'C185', '2093', '21', '1', '1')");
+		var b = Admin();
+		b.Get("Grades/CourseGradeEntryPage4.aspx");
+		Assert.Contains("alert('请输入查询条件！')", b.Post(new() { ["CourseCodeBox"] = "G1P4N" }, "cmdQuery.x"));
+		Assert.Contains("alert('课程编号输入不正确！')", b.Post(new() { ["StudentIdBox"] = "G1P403", ["CourseCodeBox"] = "NONE" }, "cmdQuery.x"));
+		b.Post(new() { ["StudentIdBox"] = "G1P403", ["StudentIdEndBox"] = "G1P404", ["CourseCodeBox"] = "G1P4N" }, "cmdQuery.x");
+		Assert.Contains("alert('保存出错!错误信息:", b.Post(new() { ["dgData$ctl02$txtcj"] = "80", ["dgData$ctl03$txtcj"] = "" }, "$Linkbutton2"));
+		Check("not exists (select * from py_cj where kcbh='G1P4N')");	// one blank score saves no row
+		b.Post(new() { ["StudentIdBox"] = "G1P403", ["StudentIdEndBox"] = "", ["CourseCodeBox"] = "G1P4G" }, "cmdQuery.x");
+		Assert.DoesNotContain("dgData$ctl02$txtcj", b.Html);	// a graded course (sj='1') shows the level list in place of the score box
+		b.Post(new() { ["dgData$ctl02$drpCJ"] = "86.0" }, "$Linkbutton2");
+		Assert.Contains("alert('保存成功')", b.Html);
+		Check("exists (select * from py_cj where xh='G1P403' and kcbh='G1P4G' and cj=86 and kcxf=2)");
+		Assert.Contains("<option selected=\"selected\" value=\"86.0\">良好</option>", b.Html);
+	}
+
+	[Fact]
+	public void GradeEntryByCollegeSavesAPracticeGradeShownInTheStudentsScoreList()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"if not exists (select * from py_xs where xsbh='G1PY') insert into py_xs (xsbh, xsmc) values ('G1PY', N'实践一院')
+			if not exists (select * from py_kc where kcbh='1000') insert into py_kc (kcbh, kcmc, kcxf, sj) values ('1000', N'实践环节', 2, '0')
+			insert into xj (xh, xm, yxsh, zydm, nj, xsfl, status, dqxq) values ('G1SJ01', N'实践甲', 'G1PY', 'C185', '2093', '20', '1', '3')");
+		var b = Admin();
+		Assert.Contains("<a href=\"Grades/GradeEntryByCollegePage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/GradeEntryByCollegePage.aspx");
+		b.Post(new() { ["StudentIdFromTextBox"] = "G1SJ01" }, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"50.0\">未通过</option>", b.Html);	// no grade yet reads as a fail
+		b.Post(new() { ["dgData$ctl02$drosjhj"] = "80.0", ["dgData$ctl02$txtBZ"] = "按时" }, "$Linkbutton2");
+		Assert.Contains("alert('保存成功')", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"80.0\">良好</option>", b.Html);
+		Check("exists (select * from py_cj where xh='G1SJ01' and kcbh='1000' and cj=80 and xxxq='3' and bz=N'按时' and kslx='1' and xwk='1' and termcode=(select termcode from py_tabterm where currentxq='1'))");
+		Assert.Contains("<td>1000</td><td>实践环节</td><td>良好</td>", b.Get("Grades/EquivalentScoreDetail.aspx?xh=G1SJ01"));
+	}
+
+	[Fact]
+	public void PracticeGradeCountsTwoCreditsFromSixtyAndASaveReplacesTheStudentsRow()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"if not exists (select * from py_xs where xsbh='G1PY') insert into py_xs (xsbh, xsmc) values ('G1PY', N'实践一院')
+			if not exists (select * from py_kc where kcbh='1000') insert into py_kc (kcbh, kcmc, kcxf, sj) values ('1000', N'实践环节', 2, '0')
+			insert into xj (xh, xm, yxsh, zydm, nj, xsfl, status, dqxq) values ('G1SJ02', N'实践乙', 'G1PY', 'C185', '2093', '20', '1', '2')");
+		var b = Admin();
+		b.Get("Grades/GradeEntryByCollegePage.aspx");
+		b.Post(new() { ["StudentIdFromTextBox"] = "G1SJ02" }, "cmdQuery.x");
+		b.Post(new() { ["dgData$ctl02$drosjhj"] = "50.0" }, "$Linkbutton2");
+		Check("exists (select * from py_cj where xh='G1SJ02' and kcbh='1000' and cj=50 and kcxf=0)");
+		b.Post(new() { ["dgData$ctl02$drosjhj"] = "60.0" }, "$Linkbutton2");
+		Check("(select count(*) from py_cj where xh='G1SJ02' and kcbh='1000')=1 and exists (select * from py_cj where xh='G1SJ02' and kcbh='1000' and cj=60 and kcxf=2)");
 	}
 }

@@ -20,7 +20,8 @@ namespace Gmis.Tests;
 /// StudentScoreSummary (学生成绩汇总), StudentCourseScorePage (专业学位课程成绩排名),
 /// cjlrsh_xls (成绩录入审核), qt_cjlr_kc (其他学生按开课班录入成绩), ScoreEntryByClassPage (教师按开课班录入成绩),
 /// akcjhlrcj-yxcx (按培养计划成绩查询(院系)), akcjhlrcj_ds_xq (class CourseGradeEntryPage2: 新增第二学期成绩, from CourseScorePage),
-/// ggkcjsc (class GradeImportPage: 公共课成绩上传), StudentScoreEditPage (学生成绩添加, ?exit=xls after xscjxg).</summary>
+/// ggkcjsc (class GradeImportPage: 公共课成绩上传), StudentScoreEditPage (学生成绩添加, ?exit=xls after xscjxg),
+/// SpecialGradeEntryPage (专业学位实践课成绩录入).</summary>
 [Collection("site")]
 public class Grades2Tests
 {
@@ -734,5 +735,24 @@ public class Grades2Tests
 		Assert.EndsWith("Grades/xscjxg.aspx", b.Url.ToString());
 		Site.Sql("if not exists (select * from py_cj where xh='G2SX01' and kcbh='G2SXK' and cj=66 and kcxf=0 and xwk='1' and xxxq='2' and bz=N'补录') or not exists (select * from py_pyjh where xh='G2SX01' and kcbh='G2SXK' and xklx='1') raiserror('py_cj', 16, 1)");	// a degree course passes at 70
 		Assert.Contains("alert('没有该学生信息!,请联系管理员!')", b.Get("Grades/StudentScoreEditPage.aspx?exit=jxs"));
+	}
+
+	[Fact]
+	public void SpecialGradeEntrySavesAProfessionalStudentsPracticeGrade()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"if not exists (select * from py_xs where xsbh='G2PY') insert into py_xs (xsbh, xsmc) values ('G2PY', N'实践二院')
+			if not exists (select * from py_kc where kcbh='1000') insert into py_kc (kcbh, kcmc, kcxf, sj) values ('1000', N'实践环节', 2, '0')
+			insert into xj (xh, xm, yxsh, zydm, nj, xsfl, status, dqxq) values ('G2SJ01', N'专实甲', 'G2PY', 'C185', '2093', '21', '1', '2')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Grades/SpecialGradeEntryPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/SpecialGradeEntryPage.aspx");
+		b.Post(new() { ["StudentIdBox"] = "G2SJ01" }, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);
+		b.Post(new() { ["dgData$ctl02$drosjhj"] = "70.0", ["dgData$ctl02$txtBZ"] = "补交" }, "$Linkbutton2");
+		Assert.Contains("alert('保存成功')", b.Html);
+		Site.Sql("if not exists (select * from py_cj where xh='G2SJ01' and kcbh='1000' and cj=70 and kcxf=2 and xxxq='2' and bz=N'补交') raiserror('py_cj', 16, 1)");
+		Assert.Contains("<td>1000</td><td>实践环节</td><td>2.0</td><td>2</td><td>70</td>", b.Get("Grades/zyxws_cjcx_mx.aspx?studentid=G2SJ01"));
 	}
 }

@@ -17,7 +17,7 @@ namespace Gmis.Tests;
 /// xls_cjlr_bj (任课教师录入成绩), zyxws_bjgxsmd (专业学位不及格学生名单),
 /// ssscjdprintshz (school 10759's transcript, from GradeReportPrintPage),
 /// ssscjdprint1_zgyk (硕士研究生成绩单, opened by TranscriptPrintPage),
-/// xls_cjcx_kcbh (按开课班修改成绩).</summary>
+/// xls_cjcx_kcbh (按开课班修改成绩), xls_cjlr_sjk (学历生实践课成绩录入), xls_cjlrsjk_yx (学历生实践课成绩录入(院系)).</summary>
 [Collection("site")]
 public class Grades3Tests
 {
@@ -642,5 +642,45 @@ public class Grades3Tests
 			Assert.Contains(c, b.Html);
 		Assert.Contains("SetCellString(9,41,0,'81.4')", Print("10107"));	// credit-weighted averages of p_xscjcx_xfj
 		Assert.Contains("SetCellString(11,41,0,'78.8')", b.Html);
+	}
+
+	[Fact]
+	public void PracticeGradeEntrySavesADegreeStudentsGrade()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"if not exists (select * from py_xs where xsbh='G3PY') insert into py_xs (xsbh, xsmc) values ('G3PY', N'实践三院')
+			if not exists (select * from py_kc where kcbh='1000') insert into py_kc (kcbh, kcmc, kcxf, sj) values ('1000', N'实践环节', 2, '0')
+			insert into xj (xh, xm, yxsh, zydm, nj, xsfl, status, dqxq) values ('G3SJ01', N'学实甲', 'G3PY', 'C101', '2093', '10', '1', '3')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Grades/xls_cjlr_sjk.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/xls_cjlr_sjk.aspx");
+		b.Post(new() { ["txtxh"] = "G3SJ01" }, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);
+		b.Post(new() { ["dgData$ctl02$drosjhj"] = "90.0" }, "$Linkbutton2");
+		Assert.Contains("alert('保存成功')", b.Html);
+		Grades1Tests.Check("exists (select * from py_cj where xh='G3SJ01' and kcbh='1000' and cj=90 and kcxf=2 and xxxq='3')");
+		Assert.Contains("<td>1000</td><td>实践环节</td><td>2.0</td><td>3</td><td>90</td>", b.Get("Grades/xls_cjcx_mx.aspx?studentid=G3SJ01"));
+	}
+
+	[Fact]
+	public void CollegePracticeGradeEntrySavesARangeOfStudentsShownOnTheCourseScoreList()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"if not exists (select * from py_xs where xsbh='G3PY') insert into py_xs (xsbh, xsmc) values ('G3PY', N'实践三院')
+			if not exists (select * from py_kc where kcbh='1000') insert into py_kc (kcbh, kcmc, kcxf, sj) values ('1000', N'实践环节', 2, '0')
+			insert into xj (xh, xm, yxsh, zydm, nj, xsfl, status, dqxq) values ('G3SJ02', N'学实乙', 'G3PY', 'C101', '2093', '11', '1', '3'), ('G3SJ03', N'学实丙', 'G3PY', 'C101', '2093', '11', '1', '3')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Grades/xls_cjlrsjk_yx.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/xls_cjlrsjk_yx.aspx");
+		b.Post(new() { ["txtxh"] = "G3SJ02", ["txtxh1"] = "G3SJ03" }, "cmdQuery.x");
+		Assert.Contains("(共:2人)", b.Html);
+		b.Post(new() { ["dgData$ctl02$drosjhj"] = "60.0", ["dgData$ctl03$txtBZ"] = "未交" }, "$Linkbutton2");
+		Assert.Contains("alert('保存成功')", b.Html);
+		b.Get("Grades/xls_zycjdprint.aspx");
+		b.Post(new() { ["txtkcbh"] = "1000" }, "Image2.x");
+		Assert.Contains("<td>G3SJ02</td><td>学实乙</td><td>实践三院</td><td>一院专业</td><td>1000</td><td>60</td>", b.Html);
+		Assert.Contains("<td>G3SJ03</td><td>学实丙</td><td>实践三院</td><td>一院专业</td><td>1000</td><td>50</td>", b.Html);	// left at 未通过
 	}
 }
