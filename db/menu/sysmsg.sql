@@ -135,3 +135,6 @@ GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('19a5', N'教室信息导入', 'SysMsg/skjsemp.aspx', '2', '19', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '19a5')
 GO
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('19a6', N'系统参数设置', 'SysMsg/SystemSetting.aspx', '2', '19', '1', '0')
+insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '19a6')
+GO
