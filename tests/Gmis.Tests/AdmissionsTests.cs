@@ -352,6 +352,35 @@ public class AdmissionsTests
 	}
 
 	[Fact]
+	public void SurveyAnalysisExportsTheAnswersOfTheChosenEvaluation()
+	{
+		Site.Sql("insert into dclb (dclbmc) values (N'导出类') insert into dm_dclx (dclxm, dclx) values ('AX', N'导出课') insert into py_kc (kcbh, kcmc, kcxf) values ('AXK1', N'导出课一', 2), ('AXK2', N'导出课二', 2) insert into sys_user (userid, username, passwd, ssyx, role, status) values ('880002', N'评教人', 'pw2', '', '', '0')");
+		var b = Admin();
+		b.Get("dcpg/dcpglist1.aspx");
+		b.Post(new(), "$cmdAdd");
+		var lb = System.Text.RegularExpressions.Regex.Match(b.Html, @"<option value=""(\d+)"">导出类</option>").Groups[1].Value;
+		b.Post(new() { ["SurveyTitleBox"] = "导出评教", ["SurveyKindList"] = "AX", ["CategoryList"] = lb, ["txtempid1"] = "AXK1,AXK2", ["StartTimeBox"] = "2026-12-01", ["QuestionContentBox"] = "讲得清楚吗", ["OptionBox1"] = "清楚", ["OptionBox2"] = "一般", ["OptionBox3"] = "不清楚", ["OptionBox4"] = "未听" }, "btnSaveTm");
+		b.Post(new(), "$cmdAdd");
+		Assert.Contains("dcpg/SurveyAnalysis.aspx", b.Get("leftmenu.aspx?ma=19"));
+		b.Get("dcpg/SurveyAnalysis.aspx");
+		Assert.Contains("alert('请选择调查类型！')", b.Post(new() { ["ddlSurveyCategory"] = lb }, "$lnkToExcel"));
+		var grid = b.Post(new() { ["ddlSurveyCategory"] = lb, ["ddlSurveyType"] = "AX" }, "$ddlSurveyType");
+		var u = new Browser();
+		u.Login("880002", "pw2");
+		foreach (var (kc, da, yj) in new[] { ("导出课一", "b", "板书小"), ("导出课二", "a", "") })
+		{
+			u.Get("dcpg/dcindex.aspx?dcid=" + System.Text.RegularExpressions.Regex.Match(grid, @"<td>(\d+)</td><td>导出课</td><td>" + kc + "</td>").Groups[1].Value);
+			u.Post(new() { ["dltm$ctl00$radlda"] = da, ["dltm$ctl00$txtda1"] = yj }, "btnSumbit");
+		}
+		Assert.Contains("window.open('/out/kcpj.dbf')", b.Post(new() { ["ddlSurveyName"] = "导出评教" }, "$lnkToExcel"));
+		System.Text.Encoding.RegisterProvider(System.Text.CodePagesEncodingProvider.Instance);
+		var dbf = System.Text.RegularExpressions.Regex.Replace(System.Text.Encoding.GetEncoding(936).GetString(b.Http.GetByteArrayAsync(Site.Root + "out/kcpj.dbf").Result), " +", "");	// fields are padded to their width
+		Assert.Equal(2, BitConverter.ToInt32(b.Http.GetByteArrayAsync(Site.Root + "out/kcpj.dbf").Result, 4));
+		Assert.Matches("AXK1导出课一\\d+880002评教人\\d{4}-\\d\\d-\\d\\d\\d+讲得清楚吗清楚,一般,不清楚,未听b板书小", dbf);
+		Assert.Matches("AXK2导出课二\\d+880002评教人\\d{4}-\\d\\d-\\d\\d\\d+讲得清楚吗清楚,一般,不清楚,未听a", dbf);
+	}
+
+	[Fact]
 	public void ADoctoralApplicationIsEditedFromTheList()
 	{
 		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('AE1', N'编辑学院')

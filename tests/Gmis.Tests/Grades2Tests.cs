@@ -735,4 +735,30 @@ public class Grades2Tests
 		Site.Sql("if not exists (select * from py_cj where xh='G2SX01' and kcbh='G2SXK' and cj=66 and kcxf=0 and xwk='1' and xxxq='2' and bz=N'补录') or not exists (select * from py_pyjh where xh='G2SX01' and kcbh='G2SXK' and xklx='1') raiserror('py_cj', 16, 1)");	// a degree course passes at 70
 		Assert.Contains("alert('没有该学生信息!,请联系管理员!')", b.Get("Grades/StudentScoreEditPage.aspx?exit=jxs"));
 	}
+
+	[Fact]
+	public void BsyycjjsComputesTheDoctoralEnglishScoresOfAGradeFromTheSubstituteCourses()
+	{
+		Site.Sql(@"insert into py_pyfa (zydm, xsfl, nd) values ('G2BYZ', '11', '2079'), ('G2BYZ', '11', '2078')
+			insert into py_zy (zydm, mc, zxf) values ('G2BYZ', N'博英专业', 10)
+			insert into py_kc (kcbh, kcmc, kcxf, sj) values ('G2BY0', N'博英总评', 4, '0'), ('G2BY1', N'博英写作', 2, '0'), ('G2BY2', N'博英交流', 1, '0'), ('G2BY3', N'博英口语', 1, '0')
+			insert into py_bsyyxk (sbhkcbh, bsyykcbh, sfmx, bj, xkfa1, xkfa2) values ('G2BY1', 'G2BY0', '0', 'A', 'AB', 'B'), ('G2BY2', 'G2BY0', '0', 'B', 'AB', 'B'), ('G2BY3', 'G2BY0', '1', 'C', 'C', '')
+			insert into xj (xh, xm, zydm, nj, xsfl, status) values ('G2BY01', N'博英一', 'G2BYZ', '2079', '11', '1'), ('G2BY02', N'博英二', 'G2BYZ', '2079', '11', '1'), ('G2BY03', N'博英三', 'G2BYZ', '2079', '11', '1'), ('G2BY04', N'博英四', 'G2BYZ', '2079', '11', '1')
+			insert into py_xsyymxmd values ('G2BY04', 'G2BY0', null)
+			insert into py_pyjh (xh, kcbh, xklx, kcxf) values ('G2BY01', 'G2BY0', '1', 4), ('G2BY01', 'G2BY1', '1', 2), ('G2BY01', 'G2BY2', '1', 1), ('G2BY02', 'G2BY1', '1', 2), ('G2BY03', 'G2BY1', '1', 2), ('G2BY03', 'G2BY2', '1', 1), ('G2BY04', 'G2BY3', '1', 1)
+			insert into py_cj (xh, termcode, kcbh, cj, kcxf, xwk, kslx) values ('G2BY01', '3', 'G2BY1', 90, 2, '1', '1'), ('G2BY01', '4', 'G2BY2', 60, 1, '1', '1'), ('G2BY01', '1', 'G2BY0', 10, 4, '1', '1'),
+				('G2BY02', '3', 'G2BY1', 80, 2, '1', '1'), ('G2BY03', '3', 'G2BY1', 80, 2, '1', '1'), ('G2BY04', '3', 'G2BY3', 75, 1, '1', '1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Grades/bsyycjjs.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
+		b.Get("Grades/bsyycjjs.aspx");
+		Assert.Contains("alert('计算成功!')", b.Post(new() { ["drpnj"] = "2079" }, "$btnjs"));
+		// 01: methods AB, credit-weighted (90*2+60*1)/3, over the old row; 04 (exempt): method C
+		Assert.Contains("<td>G2BY0</td><td>博英总评</td><td>4.0</td><td>&nbsp;</td><td>80</td><td>正常</td>", b.Get("Grades/xls_cjcx_mx.aspx?studentid=G2BY01"));
+		Assert.Contains("<td>G2BY0</td><td>博英总评</td><td>4.0</td><td>&nbsp;</td><td>75</td><td>正常</td>", b.Get("Grades/xls_cjcx_mx.aspx?studentid=G2BY04"));
+		// 02 chose A, which is no method; 03 has no score for G2BY2
+		Grades1Tests.Check("(select count(*) from py_cj where kcbh='G2BY0')=2 and (select count(*) from py_cj where kcbh='G2BY0' and xh='G2BY01' and termcode='4' and xwk='1')=1");
+		b.Get("Grades/bsyycjjs.aspx");
+		Assert.Contains("alert('计算失败!')", b.Post(new() { ["drpnj"] = "2078" }, "$btnjs"));	// no doctoral student of that grade chose the courses
+	}
 }

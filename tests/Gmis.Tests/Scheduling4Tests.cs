@@ -842,4 +842,19 @@ public class Scheduling4Tests
 		}
 		finally { Site.Sql("delete from py_kkbj where kcbh = 'XNK'"); }
 	}
+
+	[Fact]
+	public void ZykfszClosesAndReopensALanguageWhereCet46OffersIt()
+	{
+		Site.Sql("insert into dm_yzdmb (dm, dmmc) values ('Z4', N'四测语')");
+		var b = Admin();
+		Assert.Contains("<a href=\"Scheduling/zykfsz.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		var row = Regex.Match(b.Get("Scheduling/zykfsz.aspx"), "id=\"dgData_(ctl\\d+)_lblxh\">Z4</span>").Groups[1].Value;
+		Assert.Contains($"name=\"dgData${row}$rdozt\" value=\"1\" checked=\"checked\"", b.Html);	// a new language is open
+		Assert.Contains("alert('保存成功！')", b.Post(new() { [$"dgData${row}$rdozt"] = "0" }, "$cmdAdd"));
+		Assert.DoesNotContain("四测语", b.Get("Scheduling/cet46Manage.aspx"));
+		Assert.Contains($"name=\"dgData${row}$rdozt\" value=\"0\" checked=\"checked\"", b.Get("Scheduling/zykfsz.aspx"));
+		b.Post(new() { [$"dgData${row}$rdozt"] = "1" }, "$cmdAdd");
+		Assert.Contains("<option value=\"Z4\">四测语</option>", b.Get("Scheduling/cet46Manage.aspx"));
+	}
 }
