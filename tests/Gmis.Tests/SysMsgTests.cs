@@ -1219,4 +1219,45 @@ public class SysMsgTests
 		Assert.Contains("<a href=\"SysMsg/moduleGroupManage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
 		Assert.Contains("<h3>模块组管理</h3>", b.Get("SysMsg/moduleGroupManage.aspx"));
 	}
+
+	/// <summary>SystemSetting (系统参数设置) saves syspara; p_gmis_init then makes the committee term active and shows or hides the supervisors' review pages.</summary>
+	[Fact]
+	public void SystemSettingSavesAndCarriesTheCommitteeTermAndTheSupervisorReviews()
+	{
+		const string reviews = "'Scheduling/shsjshlist_dssh.aspx','Scheduling/jxsjshlist_dssh.aspx','Scheduling/PracticeGradingAudit.aspx','Scheduling/xsbglist_dssh.aspx','Scheduling/ProposalSupervisorList.aspx','Scheduling/pyjh_dssh.aspx','Grades/zqsxsh_dssh.aspx'";
+		Site.Sql("select * into sm_syspara from syspara select xwhbh into sm_qybz from xk_xwh where qybz='1' insert into xk_xwh (xwhbh, xwhmc, qybz) values ('Q800', N'Q八届', '1'), ('Q801', N'Q八分会', '1'), ('Q900', N'Q九届', '0'), ('Q901', N'Q九分会', '0')");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			Assert.Contains("<a href=\"SysMsg/SystemSetting.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=19"));
+			Assert.Contains("value=\"10000\"", b.Get("SysMsg/SystemSetting.aspx"));
+			Assert.Contains("alert('平时成绩所占百分比不能为空！')", b.Post(new() { ["cjlr"] = "rdocjlr", ["txtpscj"] = "" }, "$cmdAdd"));
+			Assert.Contains("alert('保存成功!')", b.Post(new() { ["txtxwhjs"] = "Q9", ["txtxwhmc"] = "Q九届学位评定委员会", ["cjlr"] = "rdocjlr", ["txtpscj"] = "40", ["txtqmcj"] = "60",
+				["rdoshsj"] = "rdoshsj1", ["rdojxsj"] = "rdojxsj", ["rdoxsbg"] = "rdoxsbg1", ["rdoxshd"] = "rdoxshd", ["rdowxbg"] = "rdowxbg1", ["rdopyjh"] = "rdopyjh", ["rdozskh"] = "rdozskh" }, "$cmdAdd"));
+			Grades1Tests.Check("exists (select * from syspara where xxdm='10000' and xwhjs='Q9' and pscj='40' and qmcj='60' and cjlr='1' and shsjdssh='0' and jxsjdssh='1' and cjxshddssh='1')");
+			var menu = b.Get("leftmenu.aspx?ma=12");
+			foreach (var on in new[] { "jxsjshlist_dssh", "PracticeGradingAudit", "xsbglist_dssh", "pyjh_dssh" })
+				Assert.Contains($"Scheduling/{on}.aspx", menu);
+			Assert.DoesNotContain("Scheduling/shsjshlist_dssh.aspx", menu);
+			Assert.DoesNotContain("Scheduling/ProposalSupervisorList.aspx", menu);
+			Assert.Contains("Grades/zqsxsh_dssh.aspx", b.Get("leftmenu.aspx?ma=13"));
+			b.Get("DeclarationPages/BsdssqbFwhsh.aspx");	// lists the active term's subcommittees
+			Assert.Contains(">Q九分会</option>", b.Html);
+			Assert.DoesNotContain("Q八分会", b.Html);
+			Grades1Tests.Check("exists (select * from xk_xwh where xwhbh='Q900' and xwhmc=N'Q九届学位评定委员会' and qybz='1') and exists (select * from xk_xwh where xwhbh='Q800' and qybz='0')");
+			b.Get("SysMsg/SystemSetting.aspx");
+			Assert.Contains("name=\"rdoshsj\" value=\"rdoshsj1\" checked=\"checked\"", b.Html);
+			Assert.Contains("alert('保存成功!')", b.Post(new() { ["rdoshsj"] = "rdoshsj" }, "$cmdAdd"));
+			Assert.Contains("Scheduling/shsjshlist_dssh.aspx", b.Get("leftmenu.aspx?ma=12"));
+			b.Get("SysMsg/SystemSetting.aspx");
+			b.Post(new() { ["SectionDropDown"] = "003" }, "$SectionDropDown");
+			Assert.Contains("alert('保存成功!')", b.Post(new() { ["message"] = "初试成绩Q说明" }, "$savesm"));
+			Grades1Tests.Check("exists (select * from syspara where rxkscscjsm like N'初试成绩Q说明')");
+		}
+		finally
+		{
+			Site.Sql("delete from syspara insert into syspara select * from sm_syspara drop table sm_syspara update xk_xwh set qybz='0' update xk_xwh set qybz='1' where xwhbh in (select xwhbh from sm_qybz) drop table sm_qybz update t_comm_module set visible='1' where target in (" + reviews + ")");
+		}
+	}
 }
