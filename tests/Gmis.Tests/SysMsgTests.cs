@@ -1257,7 +1257,7 @@ public class SysMsgTests
 		}
 		finally
 		{
-			Site.Sql("delete from syspara insert into syspara select * from sm_syspara drop table sm_syspara update xk_xwh set qybz='0' update xk_xwh set qybz='1' where xwhbh in (select xwhbh from sm_qybz) drop table sm_qybz update t_comm_module set visible='1' where target in (" + reviews + ")");
+			Site.Sql("delete from syspara insert into syspara select * from sm_syspara drop table sm_syspara delete from xk_xwh where left(xwhbh,2) in ('Q8','Q9') update xk_xwh set qybz='0' update xk_xwh set qybz='1' where xwhbh in (select xwhbh from sm_qybz) drop table sm_qybz update t_comm_module set visible='1' where target in (" + reviews + ")");
 		}
 	}
 }
