@@ -3,7 +3,7 @@ insert into t_comm_usergroup (groupcode, groupdesc) values ('system', N'系统�
 insert into sys_user (userid, username, passwd, ssyx, role, status) values ('admin', N'系统管理员', 'admin123', '', '', '0')
 insert into t_comm_useringroup (userid, groupcode) values ('admin', 'system')
 GO
-insert into syspara (xxdm, xxmc, xhlen, pscj, qmcj) values ('10000', N'示范大学', '10', '30', '70')
+insert into syspara (xxdm, xxmc, xhlen, pscj, qmcj, shsjdssh, jxsjdssh, cjxshddssh, zxsbgdssh, wxydbgdssh, pyjhdssh, zqkhdssh) values ('10000', N'示范大学', '10', '30', '70', '1', '1', '1', '1', '1', '1', '1')
 GO
 insert into py_tabterm (termName, year, term, weeks, beginDate, endDate, xqjj, currentxq) values (N'2026-2027学年第一学期', '2026', '1', 20, '2026-09-01', '2027-01-20', '1', '1')
 GO
