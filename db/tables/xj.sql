@@ -97,5 +97,8 @@ CREATE TABLE xj (
 	sflxry char(1) NULL,
 	sfydwwp char(1) NULL,
 	bz nvarchar(500) NULL,
-	gdlxm nvarchar(10) NULL	-- 攻读类型(dm_gdlx.gdlxm)
+	gdlxm nvarchar(10) NULL,	-- 攻读类型(dm_gdlx.gdlxm)
+	jqbbj char(1) NULL,	-- 加强班标记('0' 加强班)
+	rxqsfm char(1) NULL,	-- 招生科类(dm_rxqsf.rxqsfm)
+	rxklm char(1) NULL	-- 入学考类(dm_rxkl.rxklm)
 )

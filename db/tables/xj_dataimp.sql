@@ -97,5 +97,8 @@ CREATE TABLE xj_dataimp (
 	sflxry char(1) NULL,
 	sfydwwp char(1) NULL,
 	bz nvarchar(500) NULL,
-	gdlxm nvarchar(10) NULL
+	gdlxm nvarchar(10) NULL,
+	jqbbj char(1) NULL,
+	rxqsfm char(1) NULL,
+	rxklm char(1) NULL
 )

@@ -29,11 +29,20 @@ namespace LogicLayer
 		}
 
 		/// <summary>
-		/// 学生的学籍信息(xj 的各列, 列名为键, 不分大小写); 没有该学生时为空表
+		/// 学生的学籍信息(xj 的各列, 列名为键, 不分大小写; ZY 为 "[专业代码 专业名称]"); 没有该学生时为空表
 		/// </summary>
 		public static Hashtable GetaStudentForAll(string xh)
 		{
-			return Row("select * from xj where xh=@p", xh);
+			return Row("select *,ZY='['+xj.zydm+' '+(select zymc from v_zy where id=left(xj.xsfl,1)+xj.zydm)+']' from xj where xh=@p", xh);
+		}
+
+		/// <summary>
+		/// 学生的入学考类信息, 三个字符: 加强班标记(xj.jqbbj, '0' 加强班)、招生科类(xj.rxqsfm, dm_rxqsf)、入学考类(xj.rxklm, dm_rxkl); 空值为空格
+		/// </summary>
+		public static string GetaStudentRxkl(string xh)
+		{
+			return IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(), CommandType.Text,
+				"select isnull(jqbbj,' ')+isnull(rxqsfm,' ')+isnull(rxklm,' ') from xj where xh=@xh", new SqlParameter("@xh", xh)), "   ");
 		}
 
 		/// <summary>

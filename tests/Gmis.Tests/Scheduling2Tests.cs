@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scheduling-2: Scheduling pages (英语归档成绩查询, 教师密码查询, 教学实践院系审核 jxsjshlist/jxsjsh, 教学实践导师审核 jxsjshlist_dssh/jxsjsh_ds, 任课教师排课冲突 TeacherTimetablePage2/TeacherTimetableEditPage, 任课教师信息 StaffEntryPage, 导师所带学生信息 dssdXsInfor, 教师任务书 jsrws/jsrwsprint, 培养计划学生(30类) TrainingPlanCategory30Page, 培养计划学生(20类) TrainingPlanCategory20Page, 培养计划学生(12、13类) TrainingPlanCategory12Page, 未提交培养计划查询 UntrainingPlanQuery, 培养计划课程统计 TrainingPlanStatisticsPage/TrainingPlanDetailPage, 学生培养计划 TrainingPlanPage, 导师指导学生汇总 SupervisorSummaryPage, 教师课表分析 TeacherTimetableAnalysis, 教师课表查询 TeacherTimetableQuery, 教室课表查询 TeacherTimetablePage, 开题报告审核(20类) ThesisProposalReviewPage, 教师个人信息 TeacherInfoPage, 英语免修管理 __________ (englishNoStudy), 计算机免修管理 jsjNoStudy, 学位英语免修学分生成 englishCreditGen, 计算机免修学分生成 jsjCreditGen, 英语四六级报名管理 cet46Manage/cet46Print/cert46photo, 学位英语准考证打印 applyPrint_zkz, 学位英语分班设置 englishClassSet, 学位英语分班名单 englisClassList, 学位英语成绩导入 englishMarkImp, 英语档案成绩 _________ (englistArchiveMarkInput), 集中授课排课 jzsk_pkedit_fxls, 集中授课排课 jzsk_pkedit, ...).</summary>
+/// <summary>scheduling-2: Scheduling pages (英语归档成绩查询, 教师密码查询, 教学实践院系审核 jxsjshlist/jxsjsh, 教学实践导师审核 jxsjshlist_dssh/jxsjsh_ds, 任课教师排课冲突 TeacherTimetablePage2/TeacherTimetableEditPage, 任课教师信息 StaffEntryPage, 导师所带学生信息 dssdXsInfor, 教师任务书 jsrws/jsrwsprint, 培养计划学生(30类) TrainingPlanCategory30Page, 培养计划学生(20类) TrainingPlanCategory20Page, 培养计划学生(12、13类) TrainingPlanCategory12Page, 未提交培养计划查询 UntrainingPlanQuery, 培养计划课程统计 TrainingPlanStatisticsPage/TrainingPlanDetailPage, 学生培养计划 TrainingPlanPage, 导师指导学生汇总 SupervisorSummaryPage, 教师课表分析 TeacherTimetableAnalysis, 教师课表查询 TeacherTimetableQuery, 教室课表查询 TeacherTimetablePage, 开题报告审核(20类) ThesisProposalReviewPage, 教师个人信息 TeacherInfoPage, 英语免修管理 __________ (englishNoStudy), 计算机免修管理 jsjNoStudy, 学位英语免修学分生成 englishCreditGen, 计算机免修学分生成 jsjCreditGen, 英语四六级报名管理 cet46Manage/cet46Print/cert46photo, 学位英语准考证打印 applyPrint_zkz, 学位英语分班设置 englishClassSet, 学位英语分班名单 englisClassList, 学位英语成绩导入 englishMarkImp, 英语档案成绩 _________ (englistArchiveMarkInput), 集中授课排课 jzsk_pkedit_fxls, 集中授课排课 jzsk_pkedit, 省学位英语统考报名 englishExamReport, ...).</summary>
 [Collection("site")]
 public class Scheduling2Tests
 {
@@ -303,7 +303,7 @@ public class Scheduling2Tests
 		b.Post(new() { ["dgData$ctl02$droxklx"] = "0", ["dgData$ctl02$txtbz"] = "改选" }, "$cmdAdd");
 		Assert.Contains("alert('保存成功')", b.Html);
 		Assert.Contains("(共:1门,3.0分; 学位课:0门,0分)", b.Html);
-		b.Post(new(), "$dgData$ctl02$LinkButton1");
+		b.Post(new(), "$dgData$ctl01$LinkButton1");
 		Assert.Contains("(共:0门,0分; 学位课:0门,0分)", b.Html);
 	}
 
@@ -414,7 +414,7 @@ public class Scheduling2Tests
 		b.Post(new() { ["StudentIdFrom"] = "TPR01", ["StudentIdTo"] = "TPR09" }, "Image2.x");
 		Assert.Contains("(共有3人)", b.Html);
 		Assert.Contains("<td>TPR01</td><td>审TPR01</td>", b.Html);
-		b.Post(new(), "$dgData$ctl02$LinkButton1");
+		b.Post(new(), "$dgData$ctl01$LinkButton1");
 		Assert.Contains("(共有2人)", b.Html);
 		b.Post(new() { ["ApproveAllCheck"] = "on" }, "$ApproveAllCheck");
 		b.Post(new(), "$ApproveAllButton");
@@ -461,11 +461,11 @@ public class Scheduling2Tests
 		b.Get("Scheduling/__________.aspx");
 		b.Post(new() { ["drpnj"] = "2043", ["SearchYx1$drpyx"] = "S2EN" }, "btnSearch.x");
 		Assert.Contains("记录数共有：(2)条", b.Html);
-		Assert.Contains("系统参数设置里的英语免修课程编号不可为空", b.Post(new(), "$dgData$ctl02$LinkButton1"));
+		Assert.Contains("系统参数设置里的英语免修课程编号不可为空", b.Post(new(), "$dgData$ctl01$LinkButton1"));
 		Site.Sql("update syspara set yymxkcbh = 'ENK1'");
 		try
 		{
-			b.Post(new() { ["dgData$ctl02$drpxqs"] = "1" }, "$dgData$ctl02$LinkButton1");
+			b.Post(new() { ["dgData$ctl02$drpxqs"] = "1" }, "$dgData$ctl01$LinkButton1");
 			Assert.Contains("记录数共有：(1)条", b.Html);
 			Assert.Contains("该学号不正确", b.Post(new() { ["txtxh1"] = "ENX99" }, "btnInsert.x"));
 			Assert.Contains("alert('保存成功!')", b.Post(new() { ["txtxh1"] = "ENX02" }, "btnInsert.x"));
@@ -491,7 +491,7 @@ public class Scheduling2Tests
 		b.Get("Scheduling/jsjNoStudy.aspx");
 		b.Post(new() { ["drpnj"] = "2044", ["SearchYx1$drpyx"] = "S2JN" }, "btnSearch.x");
 		Assert.Contains("记录数共有：(2)条", b.Html);
-		b.Post(new(), "$dgData$ctl02$LinkButton1");
+		b.Post(new(), "$dgData$ctl01$LinkButton1");
 		Assert.Contains("记录数共有：(1)条", b.Html);
 		Assert.Contains("该学号不正确", b.Post(new() { ["txtxh1"] = "JNX99" }, "btnInsert.x"));
 		Assert.Contains("alert('保存成功!')", b.Post(new() { ["txtxh1"] = "JNX02" }, "btnInsert.x"));
@@ -521,7 +521,7 @@ public class Scheduling2Tests
 		{
 			Assert.Contains("学位英语免修学分生成完毕！", b.Post(new(), "button1"));
 			Site.Sql("if (select count(*) from py_cj where kcbh = 'ECK1' and kcxf = 3 and bz = N'免修' and xh in ('ECX01', 'ECX02')) <> 2 raiserror('no credit', 16, 1)");
-			b.Post(new(), "$dgData$ctl02$LinkButton1");
+			b.Post(new(), "$dgData$ctl01$LinkButton1");
 			Assert.Contains("记录数共有：(1)条", b.Html);
 			Site.Sql("if exists (select * from py_cj where xh = 'ECX01') raiserror('credit left', 16, 1)");
 		}
@@ -544,7 +544,7 @@ public class Scheduling2Tests
 		Assert.Contains("<td>甲算</td><td>计分学院</td>", b.Html);
 		Assert.Contains("计算机免修学分生成完毕！", b.Post(new(), "button1"));
 		Site.Sql("if not exists (select * from py_cj where xh = 'JCX01' and kcbh = 'c99900011' and kcxf = 2) raiserror('no credit', 16, 1)");
-		b.Post(new(), "$dgData$ctl02$LinkButton1");
+		b.Post(new(), "$dgData$ctl01$LinkButton1");
 		Assert.Contains("记录数共有：(0)条", b.Html);
 	}
 
@@ -573,7 +573,7 @@ public class Scheduling2Tests
 		Assert.Contains("<option selected=\"selected\" value=\"1CT\">四级CT</option>", b.Html);
 		b.Get("Scheduling/cet46Manage.aspx");
 		b.Post(new() { ["dlistxq"] = "1", ["SearchYx1$drpyx"] = "S2CT" }, "BtnCancel.x");
-		b.Post(new(), "$dgData$ctl02$LinkButton1");
+		b.Post(new(), "$dgData$ctl01$LinkButton1");
 		Assert.Contains("记录数共有：(1)条", b.Html);
 		Assert.Contains("<td>CTX02</td>", b.Html);
 	}
@@ -747,5 +747,102 @@ public class Scheduling2Tests
 			Site.Sql("if not exists (select * from py_kkbj k join py_kkbj_sj s on s.bjid = k.id join py_kkbj_xkjg x on x.bjid = k.id where k.kcbh = 'JKC1' and k.rnrs = 45 and s.rq = '2049-03-02' and x.xh = 'JKX01') raiserror('not saved', 16, 1)");
 		}
 		finally { Site.Sql("delete from py_kcjc where sortid = 951"); }
+	}
+
+	// 省学位英语统考报名 (englishExamReport): the student's 加强班 flag, 招生科类 and 入学考类 are on xj (jqbbj, rxqsfm, rxklm); EER05 has none of them
+	static void EnglishExamData()
+	{
+		Site.Sql(@"if not exists (select * from py_xs where xsbh = 'S2EE') begin insert into py_xs (xsbh, xsmc) values (N'S2EE', N'英考学院')
+			insert into py_zy (zydm, mc) values (N'EEZ1', N'英考专业') insert into dm_rxqsf (rxqsfm, rxqsf) values ('Q', N'英考统招') insert into dm_rxkl (rxklm, rxkl) values ('K', N'英考统考')
+			insert into xj (xh, xm, sfzh, yxsh, zydm, xsfl, jqbbj, rxqsfm, rxklm) values (N'EER01', N'英考甲', '110101200001010011', N'S2EE', N'EEZ1', '10', '0', 'Q', 'K'),
+				(N'EER02', N'英考乙', '110101200001010022', N'S2EE', N'EEZ1', '10', '1', 'Q', 'K'), (N'EER03', N'英考丙', '110101200001010033', N'S2EE', N'EEZ1', '10', '1', 'Q', 'K'),
+				(N'EER04', N'英考丁', '110101200001010044', N'S2EE', N'EEZ1', '10', '1', 'Q', 'K'), (N'EER05', N'英考戊', '110101200001010055', N'S2EE', N'EEZ1', '10', null, null, null) end");
+	}
+
+	// opens the page from the menu on a term of its own (kq: its code) with the registration form shown
+	static Browser EnglishExamReport(string term, out string kq)
+	{
+		EnglishExamData();
+		Site.Sql("insert into py_tabterm (termName, currentxq) values (@p0, '0')", term);
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<a href=\"Scheduling/englishExamReport.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/englishExamReport.aspx");
+		kq = System.Text.RegularExpressions.Regex.Match(b.Html, "<option value=\"(\\d+)\">" + term + "</option>").Groups[1].Value;
+		b.Post(new() { ["dlistxq"] = kq }, "$cmdAdd");
+		return b;
+	}
+
+	static void RegisterForEnglishExam(Browser b, string xh, string cs, string bz)
+	{
+		b.Post(new() { ["txtxh"] = xh }, "$txtxh");
+		b.Post(new() { ["dlistcs"] = cs, ["txtbz"] = bz }, "BtnSave2.x");
+	}
+
+	[Fact]
+	public void EnglishExamReportFillsTheStudentsFormAndListsTheRegistration()
+	{
+		var b = EnglishExamReport("EE统考一", out var kq);
+		b.Post(new() { ["txtxh"] = "EER01" }, "$txtxh");
+		Assert.Contains("value=\"英考甲\"", b.Html);
+		Assert.Contains("value=\"[EEZ1 英考专业]\"", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"Q\">英考统招</option>", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"K\">英考统考</option>", b.Html);
+		Assert.Contains("该生为加强班学生!", b.Html);
+		b.Post(new() { ["dlistcs"] = "1", ["txtbz"] = "首考" }, "BtnSave2.x");
+		Assert.Contains("<td>" + kq + "</td><td>EER01</td><td>英考甲</td><td>110101200001010011</td><td>英考学院</td><td>英考专业</td><td>1</td><td>首考</td>", b.Html);
+		Site.Sql("if not exists (select * from yytk_bxcj where kqbh = @p0 and xh = 'EER01' and zydm = 'EEZ1' and rxfs = 'Q' and rxkl = 'K') raiserror('not saved', 16, 1)", kq);
+	}
+
+	[Fact]
+	public void EnglishExamReportExportsTheTermsRegistrations()
+	{
+		var b = EnglishExamReport("EE统考二", out var kq);
+		RegisterForEnglishExam(b, "EER02", "2", "导出");
+		Assert.Contains("/exportfile.aspx?url=/Gmis/zs/uploadfiles/temp/EE统考二省学位英语统考报名表.csv", b.Post(new(), "$Linkbutton3"));
+		var csv = System.Text.Encoding.UTF8.GetString(b.Http.GetByteArrayAsync(Site.Root + "Gmis/zs/uploadfiles/temp/EE统考二省学位英语统考报名表.csv").Result);
+		Assert.Contains("考期,学号,姓名,身份证号,院系,专业,考试次数,备注,", csv);
+		Assert.Contains(kq + ",EER02,英考乙,110101200001010022,英考学院,英考专业,2,导出,", csv);
+	}
+
+	[Fact]
+	public void EnglishExamReportSecondSaveOfTheStudentAndTermUpdatesTheRow()
+	{
+		var b = EnglishExamReport("EE统考三", out var kq);
+		RegisterForEnglishExam(b, "EER03", "1", "首考");
+		b.Post(new() { ["txtbz"] = "", ["dlistcs"] = "3" }, "$dgData$ctl01$lnkEdit");
+		Assert.Matches("id=\"dlistcs\">\\s*<option selected=\"selected\" value=\"1\">", b.Html);
+		Assert.Contains("value=\"首考\"", b.Html);
+		b.Post(new() { ["txtsfzh"] = "11010120000101003X", ["dlistcs"] = "2", ["txtbz"] = "补考" }, "BtnSave2.x");
+		Assert.Contains("记录数共有：(1)条", b.Html);
+		Assert.Contains("<td>" + kq + "</td><td>EER03</td><td>英考丙</td><td>11010120000101003X</td><td>英考学院</td><td>英考专业</td><td>2</td><td>补考</td>", b.Html);
+	}
+
+	[Fact]
+	public void EnglishExamReportDeletesARegistration()
+	{
+		var b = EnglishExamReport("EE统考四", out var kq);
+		RegisterForEnglishExam(b, "EER04", "1", "删除");
+		Assert.Contains("<td>EER04</td>", b.Html);
+		b.Post(new(), "$dgData$ctl01$LinkButton1");
+		Assert.Contains("记录数共有：(0)条", b.Html);
+		Assert.DoesNotContain("<td>EER04</td>", b.Html);
+	}
+
+	[Fact]
+	public void EnglishExamReportFillsNothingForAnUnknownNumberAndRefusesAWrongIdNumber()
+	{
+		var b = EnglishExamReport("EE统考五", out var kq);
+		b.Post(new() { ["txtxh"] = "EENONE" }, "$txtxh");
+		Assert.DoesNotContain("value=\"英考", b.Html);
+		Assert.Contains("alert('身份证号长度不对，请重新输入!')", b.Post(new(), "BtnSave2.x"));
+		// no 加强班 flag nor codes on xj: not 加强班, the lists stay blank
+		b.Post(new() { ["txtxh"] = "EER05" }, "$txtxh");
+		Assert.Contains("value=\"英考戊\"", b.Html);
+		Assert.DoesNotContain("加强班", b.Html);
+		Assert.DoesNotContain("selected=\"selected\" value=\"Q\"", b.Html);
+		Assert.DoesNotContain("selected=\"selected\" value=\"K\"", b.Html);
+		Assert.Contains("alert('身份证号长度不对，请重新输入!')", b.Post(new() { ["txtsfzh"] = "1101012000" }, "BtnSave2.x"));
+		Assert.Contains("记录数共有：(0)条", b.Html);
 	}
 }
