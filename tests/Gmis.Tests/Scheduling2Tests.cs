@@ -303,7 +303,7 @@ public class Scheduling2Tests
 		b.Post(new() { ["dgData$ctl02$droxklx"] = "0", ["dgData$ctl02$txtbz"] = "改选" }, "$cmdAdd");
 		Assert.Contains("alert('保存成功')", b.Html);
 		Assert.Contains("(共:1门,3.0分; 学位课:0门,0分)", b.Html);
-		b.Post(new(), "$dgData$ctl01$LinkButton1");
+		b.Post(new(), "$dgData$ctl02$LinkButton1");
 		Assert.Contains("(共:0门,0分; 学位课:0门,0分)", b.Html);
 	}
 
@@ -414,7 +414,7 @@ public class Scheduling2Tests
 		b.Post(new() { ["StudentIdFrom"] = "TPR01", ["StudentIdTo"] = "TPR09" }, "Image2.x");
 		Assert.Contains("(共有3人)", b.Html);
 		Assert.Contains("<td>TPR01</td><td>审TPR01</td>", b.Html);
-		b.Post(new(), "$dgData$ctl01$LinkButton1");
+		b.Post(new(), "$dgData$ctl02$LinkButton1");
 		Assert.Contains("(共有2人)", b.Html);
 		b.Post(new() { ["ApproveAllCheck"] = "on" }, "$ApproveAllCheck");
 		b.Post(new(), "$ApproveAllButton");
@@ -461,11 +461,11 @@ public class Scheduling2Tests
 		b.Get("Scheduling/__________.aspx");
 		b.Post(new() { ["drpnj"] = "2043", ["SearchYx1$drpyx"] = "S2EN" }, "btnSearch.x");
 		Assert.Contains("记录数共有：(2)条", b.Html);
-		Assert.Contains("系统参数设置里的英语免修课程编号不可为空", b.Post(new(), "$dgData$ctl01$LinkButton1"));
+		Assert.Contains("系统参数设置里的英语免修课程编号不可为空", b.Post(new(), "$dgData$ctl02$LinkButton1"));
 		Site.Sql("update syspara set yymxkcbh = 'ENK1'");
 		try
 		{
-			b.Post(new() { ["dgData$ctl02$drpxqs"] = "1" }, "$dgData$ctl01$LinkButton1");
+			b.Post(new() { ["dgData$ctl02$drpxqs"] = "1" }, "$dgData$ctl02$LinkButton1");
 			Assert.Contains("记录数共有：(1)条", b.Html);
 			Assert.Contains("该学号不正确", b.Post(new() { ["txtxh1"] = "ENX99" }, "btnInsert.x"));
 			Assert.Contains("alert('保存成功!')", b.Post(new() { ["txtxh1"] = "ENX02" }, "btnInsert.x"));
@@ -491,7 +491,7 @@ public class Scheduling2Tests
 		b.Get("Scheduling/jsjNoStudy.aspx");
 		b.Post(new() { ["drpnj"] = "2044", ["SearchYx1$drpyx"] = "S2JN" }, "btnSearch.x");
 		Assert.Contains("记录数共有：(2)条", b.Html);
-		b.Post(new(), "$dgData$ctl01$LinkButton1");
+		b.Post(new(), "$dgData$ctl02$LinkButton1");
 		Assert.Contains("记录数共有：(1)条", b.Html);
 		Assert.Contains("该学号不正确", b.Post(new() { ["txtxh1"] = "JNX99" }, "btnInsert.x"));
 		Assert.Contains("alert('保存成功!')", b.Post(new() { ["txtxh1"] = "JNX02" }, "btnInsert.x"));
@@ -521,7 +521,7 @@ public class Scheduling2Tests
 		{
 			Assert.Contains("学位英语免修学分生成完毕！", b.Post(new(), "button1"));
 			Site.Sql("if (select count(*) from py_cj where kcbh = 'ECK1' and kcxf = 3 and bz = N'免修' and xh in ('ECX01', 'ECX02')) <> 2 raiserror('no credit', 16, 1)");
-			b.Post(new(), "$dgData$ctl01$LinkButton1");
+			b.Post(new(), "$dgData$ctl02$LinkButton1");
 			Assert.Contains("记录数共有：(1)条", b.Html);
 			Site.Sql("if exists (select * from py_cj where xh = 'ECX01') raiserror('credit left', 16, 1)");
 		}
@@ -544,7 +544,7 @@ public class Scheduling2Tests
 		Assert.Contains("<td>甲算</td><td>计分学院</td>", b.Html);
 		Assert.Contains("计算机免修学分生成完毕！", b.Post(new(), "button1"));
 		Site.Sql("if not exists (select * from py_cj where xh = 'JCX01' and kcbh = 'c99900011' and kcxf = 2) raiserror('no credit', 16, 1)");
-		b.Post(new(), "$dgData$ctl01$LinkButton1");
+		b.Post(new(), "$dgData$ctl02$LinkButton1");
 		Assert.Contains("记录数共有：(0)条", b.Html);
 	}
 
@@ -573,7 +573,7 @@ public class Scheduling2Tests
 		Assert.Contains("<option selected=\"selected\" value=\"1CT\">四级CT</option>", b.Html);
 		b.Get("Scheduling/cet46Manage.aspx");
 		b.Post(new() { ["dlistxq"] = "1", ["SearchYx1$drpyx"] = "S2CT" }, "BtnCancel.x");
-		b.Post(new(), "$dgData$ctl01$LinkButton1");
+		b.Post(new(), "$dgData$ctl02$LinkButton1");
 		Assert.Contains("记录数共有：(1)条", b.Html);
 		Assert.Contains("<td>CTX02</td>", b.Html);
 	}
@@ -759,17 +759,16 @@ public class Scheduling2Tests
 				(N'EER04', N'英考丁', '110101200001010044', N'S2EE', N'EEZ1', '10', '1', 'Q', 'K'), (N'EER05', N'英考戊', '110101200001010055', N'S2EE', N'EEZ1', '10', null, null, null) end");
 	}
 
-	// opens the page from the menu on a term of its own (kq: its code) with the registration form shown
-	static Browser EnglishExamReport(string term, out string kq)
+	// opens the page from the menu with the registration form shown, on term 2 (CoreTests.Codes) and the list narrowed to the student xh
+	static Browser EnglishExamReport(string xh)
 	{
+		CoreTests.Codes();
 		EnglishExamData();
-		Site.Sql("insert into py_tabterm (termName, currentxq) values (@p0, '0')", term);
 		var b = new Browser();
 		b.Login("admin", "admin123");
 		Assert.Contains("<a href=\"Scheduling/englishExamReport.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
 		b.Get("Scheduling/englishExamReport.aspx");
-		kq = System.Text.RegularExpressions.Regex.Match(b.Html, "<option value=\"(\\d+)\">" + term + "</option>").Groups[1].Value;
-		b.Post(new() { ["dlistxq"] = kq }, "$cmdAdd");
+		b.Post(new() { ["dlistxq"] = "2", ["txtstudentCode"] = xh }, "$cmdAdd");
 		return b;
 	}
 
@@ -782,7 +781,7 @@ public class Scheduling2Tests
 	[Fact]
 	public void EnglishExamReportFillsTheStudentsFormAndListsTheRegistration()
 	{
-		var b = EnglishExamReport("EE统考一", out var kq);
+		var b = EnglishExamReport("EER01");
 		b.Post(new() { ["txtxh"] = "EER01" }, "$txtxh");
 		Assert.Contains("value=\"英考甲\"", b.Html);
 		Assert.Contains("value=\"[EEZ1 英考专业]\"", b.Html);
@@ -790,38 +789,38 @@ public class Scheduling2Tests
 		Assert.Contains("<option selected=\"selected\" value=\"K\">英考统考</option>", b.Html);
 		Assert.Contains("该生为加强班学生!", b.Html);
 		b.Post(new() { ["dlistcs"] = "1", ["txtbz"] = "首考" }, "BtnSave2.x");
-		Assert.Contains("<td>" + kq + "</td><td>EER01</td><td>英考甲</td><td>110101200001010011</td><td>英考学院</td><td>英考专业</td><td>1</td><td>首考</td>", b.Html);
-		Site.Sql("if not exists (select * from yytk_bxcj where kqbh = @p0 and xh = 'EER01' and zydm = 'EEZ1' and rxfs = 'Q' and rxkl = 'K') raiserror('not saved', 16, 1)", kq);
+		Assert.Contains("<td>2</td><td>EER01</td><td>英考甲</td><td>110101200001010011</td><td>英考学院</td><td>英考专业</td><td>1</td><td>首考</td>", b.Html);
+		Site.Sql("if not exists (select * from yytk_bxcj where kqbh = '2' and xh = 'EER01' and zydm = 'EEZ1' and rxfs = 'Q' and rxkl = 'K') raiserror('not saved', 16, 1)");
 	}
 
 	[Fact]
 	public void EnglishExamReportExportsTheTermsRegistrations()
 	{
-		var b = EnglishExamReport("EE统考二", out var kq);
+		var b = EnglishExamReport("EER02");
 		RegisterForEnglishExam(b, "EER02", "2", "导出");
-		Assert.Contains("/exportfile.aspx?url=/Gmis/zs/uploadfiles/temp/EE统考二省学位英语统考报名表.csv", b.Post(new(), "$Linkbutton3"));
-		var csv = System.Text.Encoding.UTF8.GetString(b.Http.GetByteArrayAsync(Site.Root + "Gmis/zs/uploadfiles/temp/EE统考二省学位英语统考报名表.csv").Result);
+		Assert.Contains("/exportfile.aspx?url=/Gmis/zs/uploadfiles/temp/2025-2026学年第二学期省学位英语统考报名表.csv", b.Post(new(), "$Linkbutton3"));
+		var csv = System.Text.Encoding.UTF8.GetString(b.Http.GetByteArrayAsync(Site.Root + "Gmis/zs/uploadfiles/temp/2025-2026学年第二学期省学位英语统考报名表.csv").Result);
 		Assert.Contains("考期,学号,姓名,身份证号,院系,专业,考试次数,备注,", csv);
-		Assert.Contains(kq + ",EER02,英考乙,110101200001010022,英考学院,英考专业,2,导出,", csv);
+		Assert.Contains("2,EER02,英考乙,110101200001010022,英考学院,英考专业,2,导出,", csv);
 	}
 
 	[Fact]
 	public void EnglishExamReportSecondSaveOfTheStudentAndTermUpdatesTheRow()
 	{
-		var b = EnglishExamReport("EE统考三", out var kq);
+		var b = EnglishExamReport("EER03");
 		RegisterForEnglishExam(b, "EER03", "1", "首考");
 		b.Post(new() { ["txtbz"] = "", ["dlistcs"] = "3" }, "$dgData$ctl01$lnkEdit");
 		Assert.Matches("id=\"dlistcs\">\\s*<option selected=\"selected\" value=\"1\">", b.Html);
 		Assert.Contains("value=\"首考\"", b.Html);
 		b.Post(new() { ["txtsfzh"] = "11010120000101003X", ["dlistcs"] = "2", ["txtbz"] = "补考" }, "BtnSave2.x");
 		Assert.Contains("记录数共有：(1)条", b.Html);
-		Assert.Contains("<td>" + kq + "</td><td>EER03</td><td>英考丙</td><td>11010120000101003X</td><td>英考学院</td><td>英考专业</td><td>2</td><td>补考</td>", b.Html);
+		Assert.Contains("<td>2</td><td>EER03</td><td>英考丙</td><td>11010120000101003X</td><td>英考学院</td><td>英考专业</td><td>2</td><td>补考</td>", b.Html);
 	}
 
 	[Fact]
 	public void EnglishExamReportDeletesARegistration()
 	{
-		var b = EnglishExamReport("EE统考四", out var kq);
+		var b = EnglishExamReport("EER04");
 		RegisterForEnglishExam(b, "EER04", "1", "删除");
 		Assert.Contains("<td>EER04</td>", b.Html);
 		b.Post(new(), "$dgData$ctl01$LinkButton1");
@@ -832,7 +831,7 @@ public class Scheduling2Tests
 	[Fact]
 	public void EnglishExamReportFillsNothingForAnUnknownNumberAndRefusesAWrongIdNumber()
 	{
-		var b = EnglishExamReport("EE统考五", out var kq);
+		var b = EnglishExamReport("EER05");
 		b.Post(new() { ["txtxh"] = "EENONE" }, "$txtxh");
 		Assert.DoesNotContain("value=\"英考", b.Html);
 		Assert.Contains("alert('身份证号长度不对，请重新输入!')", b.Post(new(), "BtnSave2.x"));
@@ -843,6 +842,6 @@ public class Scheduling2Tests
 		Assert.DoesNotContain("selected=\"selected\" value=\"Q\"", b.Html);
 		Assert.DoesNotContain("selected=\"selected\" value=\"K\"", b.Html);
 		Assert.Contains("alert('身份证号长度不对，请重新输入!')", b.Post(new() { ["txtsfzh"] = "1101012000" }, "BtnSave2.x"));
-		Assert.Contains("记录数共有：(0)条", b.Html);
+		Site.Sql("if exists (select * from yytk_bxcj where xh in ('EENONE', 'EER05')) raiserror('saved', 16, 1)");
 	}
 }
