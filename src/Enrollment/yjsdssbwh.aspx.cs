@@ -136,7 +136,7 @@ namespace Gmis.Enrollment
         private  void dgData_DeleteCommand(object source, DataGridCommandEventArgs e)
         {
             string dh=dgData.DataKeys[e.Item.ItemIndex].ToString();
-            _xkdsxx.Delete(dh);
+            SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"delete from xk_dsxxsb where dsbh=@dsbh",new System.Data.SqlClient.SqlParameter("@dsbh",dh));
 
             BindData();
         }

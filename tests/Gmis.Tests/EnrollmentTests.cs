@@ -667,14 +667,28 @@ public class EnrollmentTests
 	}
 
 	[Fact]
-	public void DeclaredSupervisorsAreListed()
+	public void DeclaredSupervisorsAreListedAndDeleted()
 	{
-		Site.Sql("insert into xk_dsxxsb (dsbh, dsxm, xbm, dslbm) values ('E9S1', N'E九申报', '2', '0'), ('E9S2', N'E九申博', '1', '1')");
+		Site.Sql("insert into py_zy (zydm, mc) values ('E9SZ', N'E九申报专业') insert into xk_dsxx (dsbh, dsxm) values ('E9S1', N'E九在册')");
 		var b = Admin();
 		Assert.Contains("<a href=\"Enrollment/yjsdssbwh.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=18"));
 		b.Get("Enrollment/yjsdssbwh.aspx");
-		Assert.Contains("<td>E9S1</td><td>E九申报</td><td>女</td><td>&nbsp;</td><td>&nbsp;</td><td>硕导</td>", b.Html);
-		Assert.Contains("<td>E9S2</td><td>E九申博</td><td>男</td><td>&nbsp;</td><td>&nbsp;</td><td>博导</td>", b.Html);
+		b.Post(new(), "$cmdAdd");
+		Assert.Contains("alert('请选择导师类别!')", b.Post(new() { ["TutorNumber"] = "E9S1", ["TutorName"] = "E九申报" }, "cmdSaveExi.x"));
+		foreach (var (dsbh, xm, xb, lb) in new[] { ("E9S1", "E九申报", "2", "0"), ("E9S2", "E九申博", "1", "1") })
+		{
+			b.Get("Enrollment/yjsdssb.aspx");
+			b.Post(new() { ["TutorNumber"] = dsbh, ["TutorName"] = xm, ["GenderCode"] = xb, ["MajorName"] = "E9SZ", ["TutorCategoryCode"] = lb }, "cmdSaveExi.x");
+		}
+		Assert.Contains("<td>E9S1</td><td>E九申报</td><td>女</td><td>&nbsp;</td><td>E九申报专业</td><td>硕导</td>", b.Html);
+		Assert.Contains("<td>E9S2</td><td>E九申博</td><td>男</td><td>&nbsp;</td><td>E九申报专业</td><td>博导</td>", b.Html);
+		b.Get("Enrollment/yjsdssb.aspx");
+		Assert.Contains("alert('该导师编号已申报!')", b.Post(new() { ["TutorNumber"] = "E9S1", ["TutorName"] = "E九重复", ["TutorCategoryCode"] = "0" }, "cmdSaveExi.x"));
+		b.Get("Enrollment/yjsdssbwh.aspx");
+		Click(b, "LinkButton1");	// 第一行: E9S1
+		Assert.DoesNotContain("E九申报<", b.Html);
+		Assert.Contains("<td>E9S2</td>", b.Html);
+		Assert.Contains("value=\"E九在册\"", b.Get("DisciplineBuild/TutorInfo/ssdsjbxx.aspx?id=E9S1"));	// xk_dsxx 的导师还在
 	}
 
 	[Fact]

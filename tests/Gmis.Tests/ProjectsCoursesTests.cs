@@ -188,16 +188,27 @@ public class ProjectsCoursesTests
 	public void DegreePointTeamsAreListedAndDeleted()
 	{
 		Site.Sql("insert into py_xs (xsbh, xsmc) values ('PC7', N'团队学院') insert into xwdxx_jbxx (zydm, zymc) values ('PC0701', N'团队学位点')");
-		Site.Sql("insert into xwdxx_tdxx (xwdid, yjfx, xm, csny, szxy, zc, xl, xw) select id, N'团队方向', N'团队成员', '1975-01', 'PC7', N'教授', N'研究生', N'博士' from xwdxx_jbxx where zydm='PC0701'");
 		var b = new Browser();
 		b.Login("admin", "admin123");
 		Assert.Contains("<a href=\"DesignatedCourses/xwdjbxx_xstdqk.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
 		b.Get("DesignatedCourses/xwdjbxx_xstdqk.aspx");
 		var xwd = Regex.Match(b.Html, "<option value=\"(\\d+)\">团队学位点</option>").Groups[1].Value;
 		b.Post(new() { ["drpxwd"] = xwd }, "btnSearch.x");
+		b.Post(new(), "$cmdAdd");
+		Assert.Contains("alert('请选择学位点!')", b.Post(new() { ["txtxm"] = "团队成员" }, "$cmdAdd"));
+		foreach (var xm in new[] { "团队成员", "团队成员乙" })
+		{
+			b.Get("DesignatedCourses/xwdjbxx_xstdqk_edit.aspx");
+			b.Post(new() { ["drpxwd"] = xwd, ["txtyjfx"] = "团队方向", ["txtxm"] = xm, ["txtcsny"] = "1975-01", ["drpszxy"] = "PC7", ["txtzc"] = "讲师", ["txtxl"] = "研究生", ["txtxw"] = "博士" }, "$cmdAdd");
+		}
+		Assert.Contains("<td>团队方向</td><td>团队成员乙</td><td>1975-01</td><td>团队学院</td><td>讲师</td>", b.Html);
+		b.Post(new(), Cmd(b, ">团队成员<", "btnEdit"));
+		Assert.Contains("value=\"团队成员\"", b.Html);
+		b.Post(new() { ["txtzc"] = "教授" }, "$cmdAdd");
 		Assert.Matches("<td>团队方向</td><td>团队成员</td><td>1975-01</td><td>团队学院</td><td>教授</td><td>研究生</td><td>博士</td>", b.Html);
 		b.Post(new(), Cmd(b, ">团队成员<", "LinkButton4"));
 		Assert.DoesNotContain(">团队成员<", b.Html);
+		Assert.Contains(">团队成员乙<", b.Html);
 	}
 
 	[Fact]
