@@ -18,7 +18,6 @@ public partial class CoreTests
 				insert into xk_sbxwzy (xwzydm, xwzymc) values ('C185', N'一院工程硕士')
 				insert into py_xs_zy (xslb, xsbh, zydm) values ('0', 'C1', 'C101'), ('0', 'C2', 'C201'), ('1', 'C1', 'C185')
 				insert into dm_xslb (xslbm, xslb, xsfl) values ('C', N'测试硕士', '11'), ('D', N'不列出', '12'), ('E', N'测试工程硕士', '21')
-				insert into common_table_field (tableid, fieldid, fieldname, fieldsel, fieldtype) values ('xj', 'xm', N'姓名', '', '1'), ('xj', 'xb', N'性别', '', '1'), ('xj', 'csrq', N'出生日期', '', '1')
 				insert into xk_dsxx (dsbh, dsxm, yxsh) values ('CD1', N'王导师', 'C1')
 				insert into py_tabterm (termName, year, term, currentxq) values (N'2025-2026学年第二学期', '2025', '2', '0')
 				insert into xj (xh, xm, xb, yxsh, zydm, nj, xslb, xsfl, status, dsbh, csrq, rxrq) values
@@ -106,6 +105,10 @@ public partial class CoreTests
 		b.Get(page);
 		return b;
 	}
+
+	/// <summary>The form name of the CheckedListBox item labelled text.</summary>
+	public static string Box(string html, string text) =>
+		System.Text.RegularExpressions.Regex.Match(html, "name=\"([^\"]*)\"[^>]*/><label for=\"[^\"]*\">" + text + "<").Groups[1].Value;
 
 	/// <summary>The options of the select whose name ends with id.</summary>
 	public static string Select(string html, string id) =>

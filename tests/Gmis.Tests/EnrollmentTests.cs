@@ -691,9 +691,7 @@ public class EnrollmentTests
 	[Fact]
 	public void SupervisorExportListsTheChosenFieldsAndWritesADbf()
 	{
-		Site.Sql(@"if not exists (select * from common_table_field where tableid = 'xk_dsxx' and fieldid = 'dsbh') insert into common_table_field (tableid, fieldid, fieldname, fieldsel, fieldtype) values ('xk_dsxx', 'dsbh', N'导师编号', '', '1')
-			if not exists (select * from common_table_field where tableid = 'xk_dsxx' and fieldid = 'dsxm') insert into common_table_field (tableid, fieldid, fieldname, fieldsel, fieldtype) values ('xk_dsxx', 'dsxm', N'姓名', '', '1')
-			insert into py_xs (xsbh, xsmc) values ('E9Y', N'E九导出院')
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('E9Y', N'E九导出院')
 			insert into xk_dsxx (dsbh, dsxm, yxsh, dslbm) values ('E9X1', N'E九导出甲', 'E9Y', '1'), ('E9X2', N'E九导出乙', 'E9Y', '2'), ('E9X3', N'E九他院', 'C1', '1')");
 		var b = Admin();
 		Assert.Contains("<a href=\"Enrollment/dsexp.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=18"));
@@ -703,7 +701,13 @@ public class EnrollmentTests
 		Assert.Contains(">E九导出甲</td>", b.Html);
 		Assert.DoesNotContain("E九导出乙", b.Html);
 		Assert.DoesNotContain("E九他院", b.Html);
+		var f = new Dictionary<string, string>();	// the shipped fields, all ticked: two kept
+		foreach (System.Text.RegularExpressions.Match m in System.Text.RegularExpressions.Regex.Matches(b.Html, @"name=""(chkSelField\$\d+)"" checked")) f[m.Groups[1].Value] = "";
+		f[CoreTests.Box(b.Html, "导师编号")] = f[CoreTests.Box(b.Html, "姓名")] = "on";
+		b.Post(f, "cmdQuery.x");
 		Assert.Contains("window.open('/out/dsexp.dbf')", b.Post(new(), "$lnkToExcel"));
+		var dbf = System.Text.Encoding.ASCII.GetString(b.Http.GetByteArrayAsync("out/dsexp.dbf").Result);
+		Assert.Matches("(?s)^.{32}dsbh\0{7}C.{20}dsxm\0{7}C.{20}\r", dbf);
 	}
 
 	[Fact]

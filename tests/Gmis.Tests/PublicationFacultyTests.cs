@@ -109,6 +109,9 @@ public class PublicationFacultyTests
 		Assert.Contains("<td>PFS01</td><td>进修甲班</td><td>PFS0101</td>", b.Html);
 		Assert.Contains("/Publication/jxsinfo.aspx?xh=PFS0101&Action=view", b.Html);
 		Assert.Contains("<td>女</td><td>&nbsp;</td><td>进修生学院</td><td>进修甲专业</td><td>1990-02-03</td><td>2026-09-01</td><td>某医院</td>", b.Html);
+		b.Post(new() { ["SeachSel1$drpField"] = "xb" }, "$SeachSel1$drpField");	// a condition on the shipped fields: xj_jxsjbxx.xb
+		Assert.Contains("(共:0人)", b.Post(new() { ["SeachSel1$drpValue"] = "男" }, "cmdQuery.x"));
+		Assert.Contains("(共:1人)", b.Post(new() { ["SeachSel1$drpValue"] = "女" }, "cmdQuery.x"));
 		b.Get("Publication/jxsinfo.aspx?xh=PFS0101");
 		Assert.Contains("value=\"1990-02-03\"", b.Html);
 		b.Post(new() { ["txtgzdw"] = "另一医院" }, "$cmdAdd");

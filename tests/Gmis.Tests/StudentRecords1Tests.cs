@@ -859,7 +859,7 @@ public class StudentRecords1Tests
 			b.Login("admin", "admin123");
 			Assert.Contains("<a href=\"StudentRecords/StudentExportXlsPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=11"));
 			b.Get("StudentRecords/StudentExportXlsPage.aspx");
-			b.Post(new() { ["SearchYx1$drpyx"] = "C2" }, "cmdQuery.x");
+			b.Post(new() { ["SearchYx1$drpyx"] = "C2", [CoreTests.Box(b.Html, "姓名")] = "on" }, "cmdQuery.x");	// the first six shipped fields are ticked, 姓名 is not among them
 			Assert.Contains(";\">注册甲</td>", b.Html);
 			Assert.DoesNotContain("注册乙", b.Html);	// registration not audited
 			Assert.DoesNotContain("李二", b.Html);	// not registered
@@ -879,7 +879,7 @@ public class StudentRecords1Tests
 			b.Login("admin", "admin123");
 			Assert.Contains("<a href=\"StudentRecords/ZyxwsStudentListPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=11"));
 			b.Get("StudentRecords/ZyxwsStudentListPage.aspx");
-			b.Post(new() { ["SearchYx1$drpyx"] = "C1" }, "cmdQuery.x");
+			b.Post(new() { ["SearchYx1$drpyx"] = "C1", [CoreTests.Box(b.Html, "姓名")] = "on" }, "cmdQuery.x");
 			Assert.Contains(";\">赵三</td>", b.Html);
 			Assert.DoesNotContain("张一", b.Html);	// xsfl 1x
 			Assert.DoesNotContain("出档丙", b.Html);

@@ -206,15 +206,19 @@ public class StudentRecords2Tests
 	public void ExportsTheChosenFieldsOfTheChosenStudents()
 	{
 		var b = Menu("xjexp.aspx");
-		b.Post(new() { ["SearchYx1$drpyx"] = "C2" }, "cmdQuery.x");
+		var f = new Dictionary<string, string> { ["SearchYx1$drpyx"] = "C2" };	// 学号, 姓名, 性别 in place of the first six shipped fields
+		foreach (System.Text.RegularExpressions.Match m in System.Text.RegularExpressions.Regex.Matches(b.Html, @"name=""(chkSelField\$\d+)"" checked")) f[m.Groups[1].Value] = "";
+		foreach (var t in new[] { "学号", "姓名", "性别" }) f[CoreTests.Box(b.Html, t)] = "on";
+		b.Post(f, "cmdQuery.x");
 		Assert.Contains(";\">李二</td>", b.Html);	// cells: white-space:nowrap
 		Assert.Contains(";\">女</td>", b.Html);
 		Assert.DoesNotContain("张一", b.Html);
-		var xb = System.Text.RegularExpressions.Regex.Match(b.Html, @"name=""(chkSelField\$\d+)"" checked=""checked"" /><label for=""chkSelField_\d+"">性别<").Groups[1].Value;
-		b.Post(new() { [xb] = "" }, "cmdQuery.x");
+		Assert.Contains("window.open('/out/xjexp.dbf')", b.Post(new(), "$lnkToExcel"));
+		var dbf = System.Text.Encoding.ASCII.GetString(b.Http.GetByteArrayAsync("out/xjexp.dbf").Result);
+		Assert.Matches("(?s)^.{32}xb\0{9}C.{20}xh\0{9}C.{20}xm\0{9}C.{20}\r", dbf);	// its columns: the fields ticked
+		b.Post(new() { [CoreTests.Box(b.Html, "性别")] = "" }, "cmdQuery.x");
 		Assert.Contains(";\">李二</td>", b.Html);
 		Assert.DoesNotContain(";\">女</td>", b.Html);
-		Assert.Contains("window.open('/out/xjexp.dbf')", b.Post(new(), "$lnkToExcel"));
 		var none = new Dictionary<string, string>();	// no field: nothing listed
 		foreach (System.Text.RegularExpressions.Match m in System.Text.RegularExpressions.Regex.Matches(b.Html, @"name=""(chkSelField\$\d+)"" checked")) none[m.Groups[1].Value] = "";
 		b.Post(none, "cmdQuery.x");
