@@ -5,7 +5,6 @@
 申请年度:<asp:DropDownList id="drpnd" runat="server" /> 至 <asp:DropDownList id="drpnd1" runat="server" /> <input id="cmdQuery" type="image" alt="查询" runat="server" />
 <asp:LinkButton id="cmdRefresh" runat="server">刷新</asp:LinkButton> <asp:LinkButton id="Linkbutton1" runat="server">打印</asp:LinkButton> <asp:HyperLink id="lnkExit" runat="server" NavigateUrl="javascript:history.back()">返回</asp:HyperLink>
 <asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False" AllowPaging="True" PageSize="1000">
-<PagerStyle Visible="False" />
 <Columns>
 <asp:BoundColumn HeaderText="序号" />
 <asp:BoundColumn DataField="userid" HeaderText="代码" />

@@ -10,7 +10,7 @@
 <asp:LinkButton id="Linkbutton1" runat="server">打印</asp:LinkButton>
 <asp:Label id="lblRightID" runat="server" /> <asp:HyperLink id="lnkExit" runat="server" NavigateUrl="javascript:history.back()">返回</asp:HyperLink>
 <asp:ValidationSummary id="ValidationSummary1" runat="server" />
-<asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False" AllowPaging="True" PagerStyle-Visible="False">
+<asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False" AllowPaging="True">
 <Columns>
 <asp:BoundColumn DataField="xh" HeaderText="学号" />
 <asp:BoundColumn DataField="xm" HeaderText="姓名" />

@@ -8,7 +8,6 @@
 <asp:LinkButton id="cmdRefresh" runat="server">刷新</asp:LinkButton> <asp:LinkButton id="cmdAdd" runat="server">添加</asp:LinkButton>
 <asp:HyperLink id="lnkExit" runat="server" NavigateUrl="javascript:history.back()">返回</asp:HyperLink>
 <asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False" AllowPaging="True" PageSize="14" DataKeyField="dsbh">
-<PagerStyle Visible="False" />
 <Columns>
 <asp:BoundColumn DataField="dsbh" HeaderText="导师编号" />
 <asp:BoundColumn DataField="dsxm" HeaderText="姓名" />

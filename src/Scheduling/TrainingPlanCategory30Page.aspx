@@ -10,7 +10,6 @@
 <asp:LinkButton id="cmdRefresh" runat="server">刷新</asp:LinkButton> <asp:HyperLink id="lnkExit" runat="server" NavigateUrl="javascript:history.back()">返回</asp:HyperLink>
 <asp:Label id="lblNum" runat="server" />
 <asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False" AllowPaging="True">
-<PagerStyle Visible="False" />
 <Columns>
 <asp:BoundColumn DataField="xh" HeaderText="学号" />
 <asp:BoundColumn DataField="xm" HeaderText="姓名" />

@@ -17,7 +17,6 @@
 <asp:LinkButton id="lnkToExcel" runat="server">导出</asp:LinkButton>
 <asp:HyperLink id="lnkExit" runat="server" NavigateUrl="javascript:history.back()">返回</asp:HyperLink>
 <asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False" DataKeyField="id" AllowPaging="True" PageSize="20">
-<PagerStyle Visible="False" />
 <Columns>
 <asp:BoundColumn DataField="kcbh" HeaderText="课程编号" />
 <asp:BoundColumn DataField="kcmc" HeaderText="课程名称" />

@@ -11,7 +11,6 @@
 <asp:HyperLink id="lnkExit" runat="server" NavigateUrl="javascript:history.back()">返回</asp:HyperLink>
 已排班级<asp:Label id="lblNum" runat="server" />
 <asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False" DataKeyField="id" AllowPaging="True">
-<PagerStyle Visible="False" />
 <Columns>
 <asp:BoundColumn DataField="kcbh" HeaderText="课程编号" />
 <asp:BoundColumn DataField="kcmc" HeaderText="课程名称" />
@@ -27,7 +26,6 @@
 </asp:DataGrid>
 待排课程
 <asp:DataGrid id="dgData1" runat="server" AutoGenerateColumns="False" AllowPaging="True" PageSize="20">
-<PagerStyle Visible="False" />
 <Columns>
 <asp:BoundColumn DataField="kcbh" HeaderText="课程编号" />
 <asp:BoundColumn DataField="kcmc" HeaderText="课程名称" />

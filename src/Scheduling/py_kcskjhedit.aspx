@@ -7,7 +7,6 @@
 学分:<asp:Label id="lblxf" runat="server" /> 学时:<asp:Label id="lblxs" runat="server" /> 考核方式:<asp:Label id="lblksfs" runat="server" /><br>
 授课对象:<asp:TextBox id="txtskdx" runat="server" /> 教材及参考书:<asp:Label id="lblskjcjcks" runat="server" />
 <asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False" ShowFooter="True" AllowPaging="True" PageSize="20">
-<PagerStyle Visible="False" />
 <Columns>
 <asp:TemplateColumn HeaderText="课程">
 <ItemTemplate><asp:Label id="lblid" runat="server" Visible="False" Text='<%# DataBinder.Eval(Container.DataItem, "id") %>' /><asp:Label id="lblkcbh" runat="server" Text='<%# DataBinder.Eval(Container.DataItem, "kcbh") %>' /> <asp:Label id="lblkcmc" runat="server" /></ItemTemplate>

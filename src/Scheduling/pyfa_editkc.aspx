@@ -14,7 +14,7 @@
 <asp:ImageButton id="ImageButton3" runat="server" AlternateText="取消分组" />
 <asp:LinkButton id="cmdAdd" runat="server">保存</asp:LinkButton>
 <asp:HyperLink id="lnkExit" runat="server" NavigateUrl="javascript:history.back()">退出</asp:HyperLink>
-<asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False" DataKeyField="id" AllowPaging="True" PagerStyle-Visible="False">
+<asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False" DataKeyField="id" AllowPaging="True">
 <Columns>
 <asp:TemplateColumn HeaderText="选"><ItemTemplate><asp:CheckBox id="chkSel" runat="server" /></ItemTemplate></asp:TemplateColumn>
 <asp:BoundColumn DataField="kcbh" HeaderText="课程编号" />

@@ -12,7 +12,7 @@
 <asp:Label id="lblNum" runat="server" />
 <asp:LinkButton id="lnkToExcel" runat="server">导出</asp:LinkButton>
 <asp:HyperLink id="lnkExit" runat="server" NavigateUrl="javascript:history.back()">返回</asp:HyperLink>
-<asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False" AllowPaging="True" PagerStyle-Visible="False">
+<asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False" AllowPaging="True">
 <Columns>
 <asp:BoundColumn DataField="kcbh" HeaderText="课程编号" />
 <asp:BoundColumn DataField="kcmc" HeaderText="课程名称" />

@@ -27,7 +27,7 @@
 课程编号或名称:<asp:TextBox id="txtSeachkc" runat="server" />
 <asp:LinkButton id="cmdSeachEmp" runat="server">查找</asp:LinkButton>
 <asp:ImageButton id="Imagebutton2" runat="server" AlternateText="关闭" />
-<asp:DataGrid id="dgDatakc" runat="server" AutoGenerateColumns="False" AllowPaging="True" PagerStyle-Visible="False">
+<asp:DataGrid id="dgDatakc" runat="server" AutoGenerateColumns="False" AllowPaging="True">
 <Columns>
 <asp:BoundColumn DataField="kcbh" HeaderText="课程编号" />
 <asp:BoundColumn DataField="kcmc" HeaderText="课程名称" />

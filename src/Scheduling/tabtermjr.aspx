@@ -9,7 +9,7 @@
 <asp:Label id="lblNum" runat="server" />
 <asp:LinkButton id="cmdRefresh" runat="server">刷新</asp:LinkButton>
 <asp:HyperLink id="lnkExit" runat="server" NavigateUrl="javascript:history.back()">返回</asp:HyperLink>
-<asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False" ShowFooter="True" AllowPaging="True" PageSize="20" PagerStyle-Visible="False">
+<asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False" ShowFooter="True" AllowPaging="True" PageSize="20">
 <Columns>
 <asp:TemplateColumn HeaderText="节假日">
 <ItemTemplate><asp:Label id="lblrq" runat="server" Text='<%# DataBinder.Eval(Container.DataItem, "rq") %>' /></ItemTemplate>

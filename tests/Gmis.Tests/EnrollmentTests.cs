@@ -692,6 +692,32 @@ public class EnrollmentTests
 	}
 
 	[Fact]
+	public void DeclaredSupervisorsPastTheFirstPageAreReachedThroughThePager()
+	{
+		try
+		{
+			var b = Admin();
+			for (int i = 1; i <= 15; i++)
+			{
+				b.Get("Enrollment/yjsdssb.aspx");
+				b.Post(new() { ["TutorNumber"] = $"E9P{i:00}", ["TutorName"] = $"E九分页{i:00}", ["TutorCategoryCode"] = "0" }, "cmdSaveExi.x");
+			}
+			b.Get("Enrollment/yjsdssbwh.aspx");
+			Assert.Equal(14, Regex.Matches(b.Html, @"dgData\$ctl\d+\$LinkButton1").Count);	// 第 1 页 14 行
+			var seen = new HashSet<string>();
+			for (int p = 0; p < 10; p++)	// 翻到最后一页: 分页链接 ">" 的回发目标如 dgData$ctl17$page2
+			{
+				foreach (Match m in Regex.Matches(b.Html, @"<td>(E9P\d\d)</td>")) seen.Add(m.Groups[1].Value);
+				var next = Regex.Match(b.Html, @"__doPostBack\(&#39;(dgData\$ctl\d+\$page\d+)&#39;,&#39;&#39;\)"">&gt;</a>");
+				if (!next.Success) break;
+				b.Post(new(), "$" + next.Groups[1].Value);
+			}
+			Assert.Equal(15, seen.Count);
+		}
+		finally { Site.Sql("delete from xk_dsxxsb where dsbh like 'E9P%'"); }	// 其他测试的申报在第 1 页
+	}
+
+	[Fact]
 	public void SupervisorListShowsEachSupervisorWithItsMajor()
 	{
 		Site.Sql("insert into py_zy (zydm, mc, jwzydm) values ('E9Z1', N'E九专业', 'E9J1') insert into xk_dsxx (dsbh, dsxm, xbm, cszym) values ('E9L1', N'E九列表', '1', 'E9J1')");
