@@ -713,6 +713,9 @@ public class EnrollmentTests
 				b.Post(new(), "$" + next.Groups[1].Value);
 			}
 			Assert.Equal(15, seen.Count);
+			for (int n = 0; n < 14 && b.Html.Contains("&lt;</a>") && Regex.IsMatch(b.Html, @"dgData\$ctl\d+\$LinkButton1"); n++)	// 删去末页各行: 页号超出页数时回到前一页, 不留空页
+				b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkButton1").Value);
+			Assert.Equal(14, Regex.Matches(b.Html, @"dgData\$ctl\d+\$LinkButton1").Count);
 		}
 		finally { Site.Sql("delete from xk_dsxxsb where dsbh like 'E9P%'"); }	// 其他测试的申报在第 1 页
 	}
