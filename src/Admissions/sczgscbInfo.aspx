@@ -5,7 +5,7 @@
 <h3>资格审查表</h3>
 <asp:LinkButton id="btnBruch" runat="server">刷新</asp:LinkButton> <asp:LinkButton id="btnAdd" runat="server">上传</asp:LinkButton> <asp:HyperLink id="lnkExit" runat="server" NavigateUrl="javascript:history.back()">返回</asp:HyperLink>
 <asp:Label id="lblRightID" runat="server" />
-<asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False" DataKeyField="ID" AllowPaging="True" PageSize="20">
+<asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False" DataKeyField="ID" PageSize="20">
 <Columns>
 <asp:HyperLinkColumn DataTextField="MC" HeaderText="名称" DataNavigateUrlField="LJ" DataNavigateUrlFormatString="uploadfiles/{0}" Target="_blank" />
 <asp:BoundColumn DataField="SJ" HeaderText="上传时间" />

@@ -4,7 +4,7 @@
 <b>博导外审汇款清单</b> <asp:Label id="lblNum" runat="server" /> <asp:Label id="TotalLabel" runat="server" /><br>
 申请年度:<asp:DropDownList id="YearDropDown" runat="server" AutoPostBack="True" /> <input id="cmdQuery" type="image" alt="查询" runat="server" />
 <asp:LinkButton id="Linkbutton2" runat="server">打印</asp:LinkButton> <asp:HyperLink id="lnkExit" runat="server" NavigateUrl="javascript:history.back()">返回</asp:HyperLink>
-<asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False" AllowPaging="True">
+<asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False">
 <PagerStyle Visible="False" />
 <Columns>
 <asp:BoundColumn HeaderText="序号" />

@@ -11,7 +11,7 @@
 <asp:RadioButton id="rdofdw" runat="server" GroupName="dy" Text="分单位名单" />
 <asp:LinkButton id="cmdRefresh" runat="server">打印</asp:LinkButton>
 <asp:HyperLink id="lnkExit" runat="server" NavigateUrl="javascript:history.back()">返回</asp:HyperLink>
-<asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False" AllowPaging="True">
+<asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False">
 <PagerStyle Visible="False" />
 <Columns>
 <asp:BoundColumn HeaderText="序号" />

@@ -9,7 +9,7 @@
 <uc1:SearchYx id="SearchYx1" runat="server" /> 申请年度:<asp:DropDownList id="drpnd" runat="server" AutoPostBack="True" />
 <input id="cmdQuery" type="image" alt="查询" runat="server" />
 <asp:LinkButton id="cmdRefresh" runat="server">打印</asp:LinkButton> <asp:HyperLink id="lnkExit" runat="server" NavigateUrl="javascript:history.back()">返回</asp:HyperLink>
-<asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False" AllowPaging="True">
+<asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False">
 <PagerStyle Visible="False" />
 <Columns>
 <asp:BoundColumn HeaderText="序号" />

@@ -11,7 +11,7 @@
 姓名:<asp:TextBox id="txtxm" runat="server" />
 <input id="cmdQuery" type="image" alt="查询" runat="server" />
 <asp:HyperLink id="lnkExit" runat="server" NavigateUrl="javascript:history.back()">返回</asp:HyperLink>
-<asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False" AllowPaging="True" DataKeyField="userid">
+<asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False" DataKeyField="userid">
 <PagerStyle Visible="False" />
 <Columns>
 <asp:BoundColumn HeaderText="序号" />

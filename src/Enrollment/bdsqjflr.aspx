@@ -13,7 +13,7 @@
 <asp:LinkButton id="LinkButton1" runat="server">保存</asp:LinkButton>
 <asp:LinkButton id="cmdprint" runat="server">打印</asp:LinkButton>
 <asp:HyperLink id="lnkExit" runat="server" NavigateUrl="javascript:history.back()">返回</asp:HyperLink>
-<asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False" AllowPaging="True" DataKeyField="userid">
+<asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False" DataKeyField="userid">
 <PagerStyle Visible="False" />
 <Columns>
 <asp:BoundColumn HeaderText="序号" />

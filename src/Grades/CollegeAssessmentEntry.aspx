@@ -9,7 +9,7 @@
 <input id="cmdQuery" type="image" alt="查询" runat="server" />
 <asp:LinkButton id="Linkbutton2" runat="server">保存</asp:LinkButton>
 <asp:Label id="lblNum" runat="server" /> <asp:Label id="ScoreValueLabel" runat="server" /> <asp:HyperLink id="lnkExit" runat="server" NavigateUrl="javascript:history.back()">返回</asp:HyperLink>
-<asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False" AllowPaging="True">
+<asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False">
 <Columns>
 <asp:BoundColumn DataField="yxmc" HeaderText="院系" />
 <asp:BoundColumn DataField="nj" HeaderText="年级" />

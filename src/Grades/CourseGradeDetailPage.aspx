@@ -6,7 +6,7 @@
 <asp:Label id="lblkcmc" runat="server">课程</asp:Label> <asp:DropDownList id="drpkc" runat="server" /> 年级 <asp:DropDownList id="drpnj" runat="server" />
 <asp:LinkButton id="Linkbutton2" runat="server">保存</asp:LinkButton> <asp:LinkButton id="Linkbutton1" runat="server" Visible="False" />
 <asp:HyperLink id="lnkExit" runat="server" NavigateUrl="javascript:history.back()">返回</asp:HyperLink> <asp:Label id="lblNum" runat="server" />
-<asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False" AllowPaging="True">
+<asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False">
 <PagerStyle Mode="NumericPages" />
 <Columns>
 <asp:TemplateColumn HeaderText="学号"><ItemTemplate><asp:Label id="lblxh" runat="server" Text='<%# DataBinder.Eval(Container.DataItem, "xh") %>' /></ItemTemplate></asp:TemplateColumn>

@@ -9,7 +9,7 @@
 <asp:LinkButton id="Linkbutton2" runat="server">保存</asp:LinkButton> <asp:LinkButton id="Linkbutton6" runat="server">提交</asp:LinkButton> <asp:LinkButton id="linkPrint" runat="server">打印</asp:LinkButton>
 <asp:LinkButton id="cmdRefresh" runat="server">刷新</asp:LinkButton> <asp:HyperLink id="lnkExit" runat="server" NavigateUrl="javascript:history.back()">返回</asp:HyperLink>
 <asp:Label id="lblkcm" runat="server" /> <asp:Label id="lblNum" runat="server" />
-<asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False" AllowPaging="True">
+<asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False">
 <PagerStyle Mode="NumericPages" />
 <Columns>
 <asp:TemplateColumn HeaderText="学号"><ItemTemplate><asp:Label id="lblxh" runat="server" Text='<%# DataBinder.Eval(Container.DataItem, "xh") %>' /></ItemTemplate></asp:TemplateColumn>

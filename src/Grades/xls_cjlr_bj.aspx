@@ -17,7 +17,7 @@
 <asp:Button id="BackToHomeButton" runat="server" Text="安装打印控件" /> <asp:Label id="Label6" runat="server" /><asp:HyperLink id="HyperLink1" runat="server" /> <asp:HyperLink id="lnkExit" runat="server" NavigateUrl="javascript:history.back()">返回</asp:HyperLink>
 <asp:Image id="Image1" runat="server" Visible="False" /><asp:Image id="Image2" runat="server" Visible="False" />
 <asp:Label id="lblNum" runat="server" /><asp:Label id="AverageLabel" runat="server" />
-<asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False" AllowPaging="True">
+<asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False">
 <Columns>
 <asp:BoundColumn DataField="xsmc" HeaderText="院系" />
 <asp:BoundColumn DataField="zymc" HeaderText="专业" />

@@ -9,7 +9,7 @@
 <asp:ListItem Value="2">培养计划</asp:ListItem>
 </asp:DropDownList>
 <asp:ImageButton id="btnSearch" runat="server" AlternateText="转入" /> <asp:HyperLink id="lnkExit" runat="server" NavigateUrl="javascript:history.back()">返回</asp:HyperLink> <asp:Label id="lblNum" runat="server" />
-<asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False" AllowPaging="True">
+<asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False">
 <PagerStyle Visible="False" />
 <Columns>
 <asp:BoundColumn DataField="kcbh" HeaderText="课程编号" />

@@ -8,7 +8,7 @@
 <input id="cmdQuery" type="image" alt="查询" runat="server" />
 <asp:LinkButton id="Linkbutton1" runat="server">检查</asp:LinkButton> <asp:LinkButton id="Linkbutton2" runat="server">保存</asp:LinkButton> <asp:HyperLink id="lnkExit" runat="server" NavigateUrl="javascript:history.back()">返回</asp:HyperLink>
 <asp:Label id="lblNum" runat="server" /><asp:Label id="lblcj" runat="server" />
-<asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False" AllowPaging="True">
+<asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False">
 <PagerStyle Visible="False" />
 <Columns>
 <asp:BoundColumn DataField="xsmc" HeaderText="院系" />

@@ -3,7 +3,7 @@
 <body>
 <form id="Form1" method="post" runat="server">
 学号:<asp:TextBox id="txtxh" runat="server" /> <asp:ImageButton id="btnSearch" runat="server" AlternateText="查询" /> <asp:HyperLink id="lnkExit" runat="server" NavigateUrl="javascript:history.back()">返回</asp:HyperLink>
-<asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False" AllowPaging="True">
+<asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False">
 <PagerStyle Visible="False" />
 <Columns>
 <asp:BoundColumn DataField="xh" HeaderText="学号" />

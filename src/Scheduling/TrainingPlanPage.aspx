@@ -7,7 +7,7 @@
 <asp:HyperLink id="linkExit" runat="server">返回</asp:HyperLink>
 <asp:ValidationSummary id="valSum" runat="server" />
 <asp:Label id="lblNum" runat="server" /><asp:Label id="lbltitle" runat="server" />
-<asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False" DataKeyField="kcbh" AllowPaging="True" PageSize="14">
+<asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False" DataKeyField="kcbh" PageSize="14">
 <PagerStyle Visible="False" />
 <Columns>
 <asp:BoundColumn DataField="kcbh" HeaderText="课程编号" />

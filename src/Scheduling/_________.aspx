@@ -8,7 +8,7 @@
 <asp:LinkButton id="cmdAdd" runat="server">生成档案成绩</asp:LinkButton> <asp:LinkButton id="Linkbutton3" runat="server">导出</asp:LinkButton>
 <asp:LinkButton id="cmdRefresh" runat="server" Visible="False">刷新</asp:LinkButton> <asp:HyperLink id="lnkExit" runat="server" NavigateUrl="javascript:history.back()">返回</asp:HyperLink>
 <asp:Label id="lblNum" runat="server" />
-<asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False" AllowPaging="True" PageSize="14">
+<asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False" PageSize="14">
 <PagerStyle Visible="False" />
 <Columns>
 <asp:BoundColumn DataField="xh" HeaderText="学号" />

@@ -4,7 +4,7 @@
 <form id="Form1" method="post" runat="server">
 <asp:Label id="lblNum" runat="server" />
 <asp:LinkButton id="cmdRefresh" runat="server" Visible="False">刷新</asp:LinkButton> <asp:HyperLink id="lnkExit" runat="server" NavigateUrl="javascript:history.back()">返回</asp:HyperLink>
-<asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False" AllowPaging="True" PageSize="14">
+<asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False" PageSize="14">
 <PagerStyle Visible="False" />
 <Columns>
 <asp:TemplateColumn HeaderText="类别码"><ItemTemplate><asp:Label id="lblbjlbm" runat="server" Text='<%# DataBinder.Eval(Container.DataItem, "bjlbm") %>' /></ItemTemplate><EditItemTemplate><asp:Label id="lblbjlbm1" runat="server" Text='<%# DataBinder.Eval(Container.DataItem, "bjlbm") %>' /></EditItemTemplate></asp:TemplateColumn>

@@ -35,7 +35,7 @@
 <asp:TemplateColumn HeaderText="删除"><ItemTemplate><asp:LinkButton id="LinkButton1" runat="server" CommandName="Delete">删除</asp:LinkButton></ItemTemplate></asp:TemplateColumn>
 </Columns>
 </asp:DataGrid>
-<asp:DataGrid id="dgData1" runat="server" AutoGenerateColumns="False" DataKeyField="id" AllowPaging="True" PageSize="20">
+<asp:DataGrid id="dgData1" runat="server" AutoGenerateColumns="False" DataKeyField="id" PageSize="20">
 <PagerStyle Visible="False" />
 <Columns>
 <asp:BoundColumn DataField="kcbh" HeaderText="课程编号" />

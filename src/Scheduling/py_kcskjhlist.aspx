@@ -8,7 +8,7 @@
 <asp:LinkButton id="cmdRefresh" runat="server">刷新</asp:LinkButton>
 <asp:LinkButton id="lnkToExcel" runat="server" Visible="False">导出</asp:LinkButton>
 <asp:HyperLink id="lnkExit" runat="server" NavigateUrl="javascript:history.back()">返回</asp:HyperLink>
-<asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False" AllowPaging="True">
+<asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False">
 <PagerStyle Visible="False" />
 <Columns>
 <asp:BoundColumn DataField="kcbh" HeaderText="课程编号" />

@@ -14,7 +14,7 @@
 <asp:LinkButton id="Linkbutton1" runat="server">打印</asp:LinkButton>
 <asp:LinkButton id="lnkToExcel" runat="server">导出</asp:LinkButton>
 <asp:HyperLink id="lnkExit" runat="server" NavigateUrl="javascript:history.back()">返回</asp:HyperLink>
-<asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False" AllowPaging="True" PagerStyle-Visible="False" Visible="False">
+<asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False" PagerStyle-Visible="False" Visible="False">
 <Columns>
 <asp:BoundColumn DataField="xh" HeaderText="学号" />
 <asp:BoundColumn DataField="xm" HeaderText="姓名" />

@@ -12,7 +12,7 @@
 <asp:LinkButton id="cmdAdd" runat="server">提交</asp:LinkButton>
 <asp:HyperLink id="lnkExit" runat="server" NavigateUrl="javascript:history.back()">返回</asp:HyperLink>
 <asp:ValidationSummary id="valSum" runat="server" />
-<asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False" DataKeyField="kcbh" AllowPaging="True" PagerStyle-Visible="False">
+<asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False" DataKeyField="kcbh" PagerStyle-Visible="False">
 <Columns>
 <asp:BoundColumn DataField="kcbh" HeaderText="课程编号" />
 <asp:BoundColumn DataField="kcmc" HeaderText="课程名称" />

@@ -8,7 +8,7 @@
 <tr><td>内容</td><td><asp:TextBox id="txtnr" runat="server" ReadOnly="True" TextMode="MultiLine" Rows="6" Width="400" /></td></tr>
 </table>
 <table id="Table5" runat="server"><tr><td>回复
-<asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False" AllowPaging="True" DataKeyField="id">
+<asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False" DataKeyField="id">
 <PagerStyle Mode="NumericPages" />
 <Columns>
 <asp:BoundColumn DataField="bt" HeaderText="标题" />

@@ -5,7 +5,7 @@
 <h3>调查类别</h3>
 <asp:LinkButton id="cmdRefresh" runat="server">刷新</asp:LinkButton> <asp:LinkButton id="cmdAdd" runat="server" Visible="False">添加</asp:LinkButton> <asp:LinkButton id="lnkToExcel" runat="server" Visible="False">导出</asp:LinkButton> <asp:HyperLink id="lnkExit" runat="server" NavigateUrl="javascript:history.back()">返回</asp:HyperLink>
 <asp:Label id="lblNum" runat="server" />
-<asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False" ShowFooter="True" AllowPaging="True" PageSize="20">
+<asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False" ShowFooter="True" PageSize="20">
 <Columns>
 <asp:TemplateColumn HeaderText="编号">
 <ItemTemplate><asp:Label id="lbllbbh" runat="server" Text='<%# DataBinder.Eval(Container.DataItem, "dclbid") %>' /></ItemTemplate>

@@ -308,7 +308,7 @@ public class DeclarationTests
 		b.Get("DeclarationPages/bssqwsmdPrint.aspx");
 		b.Post(new() { ["drpnd"] = "1994" }, "cmdQuery.x");
 		const string row = "<td>1</td><td>DU1</td><td>DDU1</td><td>D审核专业</td><td><span id=\"dgData_ctl0{0}_lblwsdw1\">D大学甲</span></td><td><span id=\"dgData_ctl0{0}_lblwsdw2\">D大学乙</span></td>";
-		Assert.Contains(string.Format(row, 2), b.Html);
+		Assert.Contains(string.Format(row, 1), b.Html);
 		b.Post(new(), "$cmdRefresh");
 		Assert.Contains("window.open('bssqwsmdPrint1.aspx')", b.Html);
 		Assert.Contains(string.Format(row, 1), b.Get("DeclarationPages/bssqwsmdPrint1.aspx"));

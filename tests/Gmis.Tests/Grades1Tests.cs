@@ -131,7 +131,7 @@ public class Grades1Tests
 		Assert.Contains("(共:2人)", b.Html);
 		Assert.Contains("<td>测试一院</td><td>2024</td><td>C0001</td><td>张一</td>", b.Html);
 		Assert.Contains("<td>C0003</td><td>赵三</td>", b.Html);
-		b.Post(new() { ["dgData$ctl02$dronlzk"] = "优秀", ["dgData$ctl02$drozhnl"] = "良好", ["dgData$ctl02$drosxpd"] = "合格" }, "$Linkbutton2");
+		b.Post(new() { ["dgData$ctl01$dronlzk"] = "优秀", ["dgData$ctl01$drozhnl"] = "良好", ["dgData$ctl01$drosxpd"] = "合格" }, "$Linkbutton2");
 		Assert.Contains("alert('保存成功')", b.Html);
 		Assert.Contains("<option selected=\"selected\" value=\"良好\">", b.Html);	// shown again as saved
 		Check("(select nlzk+zhnl+sxpd from xw_yxysdkhjlb where xh='C0001')=N'优秀良好合格' and (select sxpd from xw_yxysdkhjlb where xh='C0003')=''");	// every listed row is saved
@@ -287,13 +287,13 @@ public class Grades1Tests
 		b.Get("Grades/CourseScorePage.aspx");
 		b.Post(new() { ["drpkc"] = "K02" }, "cmdQuery.x");
 		Assert.Contains("(共:2条)", b.Html);
-		Assert.Contains("alert('考核成绩出现非法数据(绿色标记部分)，请修正!')", b.Post(new() { ["dgData$ctl02$txtcj"] = "150" }, "$Linkbutton2"));
-		b.Post(new() { ["dgData$ctl02$txtcj"] = "65", ["dgData$ctl03$txtcj"] = "80" }, "$Linkbutton2");
+		Assert.Contains("alert('考核成绩出现非法数据(绿色标记部分)，请修正!')", b.Post(new() { ["dgData$ctl01$txtcj"] = "150" }, "$Linkbutton2"));
+		b.Post(new() { ["dgData$ctl01$txtcj"] = "65", ["dgData$ctl02$txtcj"] = "80" }, "$Linkbutton2");
 		Assert.Contains("alert('保存成功!')", b.Html);
 		Check("(select kcxf from py_cj where xh='C0001' and kcbh='K02' and termcode='1')=0 and (select kcxf from py_cj where xh='C0002' and kcbh='K02')=2");	// a degree course passes at 70
-		b.Post(new() { ["dgData$ctl03$txtcj"] = "85" }, "$Linkbutton6");
+		b.Post(new() { ["dgData$ctl02$txtcj"] = "85" }, "$Linkbutton6");
 		Check("(select cj from py_cj where xh='C0002' and kcbh='K02')=85 and (select count(*) from py_cj where kcbh='K02' and xwbj='1')=2");
-		Assert.Contains("disabled", System.Text.RegularExpressions.Regex.Match(b.Html, "<input[^>]*dgData\\$ctl03\\$txtcj[^>]*>").Value);	// submitted scores are locked
+		Assert.Contains("disabled", System.Text.RegularExpressions.Regex.Match(b.Html, "<input[^>]*dgData\\$ctl02\\$txtcj[^>]*>").Value);	// submitted scores are locked
 	}
 
 	[Fact]
@@ -310,10 +310,32 @@ public class Grades1Tests
 		b.Post(new() { ["CourseCodeBox"] = "K03" }, "cmdQuery.x");
 		Assert.Contains("(共:2条)", b.Html);
 		Assert.Contains("新增第二学期成绩", b.Html);	// a course over two terms
-		b.Post(new() { ["dgData$ctl02$txtcj"] = "59", ["dgData$ctl03$txtcj"] = "" }, "$Linkbutton2");
+		b.Post(new() { ["dgData$ctl01$txtcj"] = "59", ["dgData$ctl02$txtcj"] = "" }, "$Linkbutton2");
 		Assert.Contains("alert('保存成功!')", b.Html);
 		Check("(select cj from py_cj where xh='C0001' and kcbh='K03')=59 and (select kcxf from py_cj where xh='C0001' and kcbh='K03')=0 and not exists (select * from py_cj where xh='C0003' and kcbh='K03')");	// a blank score stores nothing
-		Assert.Contains("alert('考核成绩出现非法数据(绿色标记部分)，请修正!')", b.Post(new() { ["dgData$ctl03$txtcj"] = "abc" }, "$Linkbutton2"));
+		Assert.Contains("alert('考核成绩出现非法数据(绿色标记部分)，请修正!')", b.Post(new() { ["dgData$ctl02$txtcj"] = "abc" }, "$Linkbutton2"));
+	}
+
+	[Fact]
+	public void CourseGradeEntryListsEveryStudentOfACourseLargerThanAPage()
+	{
+		CoreTests.Codes();
+		// 21 students on one course, more than a page of PageBase.sPageSize; gone at the end, as other tests count the students
+		Site.Sql("insert into xj (xh, xm, yxsh, zydm, nj, xsfl, status) values " + string.Join(",", Enumerable.Range(1, 21).Select(i => $"('CQ{i:00}', N'满课{i:00}', 'C1', 'C101', '2024', '11', '1')"))
+			+ " insert into py_kc (kcbh, kcmc, kcxf, sj) values ('K42', N'满员课', 2, '0') insert into py_pyjh (xh, kcbh, xklx) select xh, 'K42', '0' from xj where xh like 'CQ%'");
+		try
+		{
+			var b = Admin();
+			b.Get("Grades/CourseGradeEntryPage.aspx");
+			b.Post(new() { ["CourseCodeBox"] = "K42" }, "cmdQuery.x");
+			Assert.Contains("(共:21条)", b.Html);
+			Assert.Equal(21, System.Text.RegularExpressions.Regex.Matches(b.Html, "name=\"dgData\\$ctl\\d+\\$txtcj\"").Count);	// every student's row, no pages
+			var last = System.Text.RegularExpressions.Regex.Match(b.Html, "dgData_(ctl\\d+)_lblxh\">CQ21<").Groups[1].Value;
+			b.Post(new() { ["dgData$" + last + "$txtcj"] = "77" }, "$Linkbutton2");
+			Assert.Contains("alert('保存成功!')", b.Html);
+			Check("(select cj from py_cj where xh='CQ21' and kcbh='K42')=77");
+		}
+		finally { Site.Sql("delete from xj where xh like 'CQ%' delete from py_pyjh where kcbh='K42' delete from py_cj where kcbh='K42'"); }
 	}
 
 	[Fact]
@@ -330,7 +352,7 @@ public class Grades1Tests
 		Assert.EndsWith("Grades/CourseGradeDetailPage.aspx", b.Url.AbsolutePath);
 		Assert.Contains("<span id=\"lblkc\">两学期课</span>", b.Html);
 		Assert.Contains("(共:1条)", b.Html);
-		b.Post(new() { ["dgData$ctl02$drpxq"] = "2", ["dgData$ctl02$txtcj"] = "75" }, "$Linkbutton2");
+		b.Post(new() { ["dgData$ctl01$drpxq"] = "2", ["dgData$ctl01$txtcj"] = "75" }, "$Linkbutton2");
 		Assert.EndsWith("Grades/CourseGradeEntryPage.aspx", b.Url.AbsolutePath);
 		Check("(select cj from py_cj where xh='C0001' and kcbh='K04' and termcode='2')=75 and (select kcxf from py_cj where xh='C0001' and kcbh='K04' and termcode='2')=2 and (select cj from py_cj where xh='C0001' and kcbh='K04' and termcode='1')=50");
 	}
@@ -685,7 +707,7 @@ public class Grades1Tests
 		b.Post(new() { ["StudentIdBox"] = "G1P401", ["StudentIdEndBox"] = "G1P402", ["CourseCodeBox"] = "G1P4K" }, "cmdQuery.x");
 		Assert.Contains("(共:2人)", b.Html);
 		Assert.Contains("<span id=\"CourseNameLabel\">专课四</span>", b.Html);
-		b.Post(new() { ["dgData$ctl02$txtcj"] = "75", ["dgData$ctl02$drpxq"] = "2", ["dgData$ctl02$drokslx"] = "1", ["dgData$ctl03$txtcj"] = "55", ["TermDropDown"] = "1", ["ModeDropDown"] = "1" }, "$Linkbutton2");
+		b.Post(new() { ["dgData$ctl01$txtcj"] = "75", ["dgData$ctl01$drpxq"] = "2", ["dgData$ctl01$drokslx"] = "1", ["dgData$ctl02$txtcj"] = "55", ["TermDropDown"] = "1", ["ModeDropDown"] = "1" }, "$Linkbutton2");
 		Assert.Contains("alert('保存成功')", b.Html);
 		Check("exists (select * from py_cj where xh='G1P401' and kcbh='G1P4K' and cj=75 and kcxf=3 and xxxq='2' and kslx='1' and xwk='1' and termcode='1')");
 		Check("exists (select * from py_cj where xh='G1P402' and kcbh='G1P4K' and cj=55 and kcxf=0 and xxxq='1')");	// credit for 60 and above only
@@ -705,11 +727,11 @@ public class Grades1Tests
 		Assert.Contains("alert('请输入查询条件！')", b.Post(new() { ["CourseCodeBox"] = "G1P4N" }, "cmdQuery.x"));
 		Assert.Contains("alert('课程编号输入不正确！')", b.Post(new() { ["StudentIdBox"] = "G1P403", ["CourseCodeBox"] = "NONE" }, "cmdQuery.x"));
 		b.Post(new() { ["StudentIdBox"] = "G1P403", ["StudentIdEndBox"] = "G1P404", ["CourseCodeBox"] = "G1P4N" }, "cmdQuery.x");
-		Assert.Contains("alert('保存出错!错误信息:", b.Post(new() { ["dgData$ctl02$txtcj"] = "80", ["dgData$ctl03$txtcj"] = "" }, "$Linkbutton2"));
+		Assert.Contains("alert('保存出错!错误信息:", b.Post(new() { ["dgData$ctl01$txtcj"] = "80", ["dgData$ctl02$txtcj"] = "" }, "$Linkbutton2"));
 		Check("not exists (select * from py_cj where kcbh='G1P4N')");	// one blank score saves no row
 		b.Post(new() { ["StudentIdBox"] = "G1P403", ["StudentIdEndBox"] = "", ["CourseCodeBox"] = "G1P4G" }, "cmdQuery.x");
-		Assert.DoesNotContain("dgData$ctl02$txtcj", b.Html);	// a graded course (sj='1') shows the level list in place of the score box
-		b.Post(new() { ["dgData$ctl02$drpCJ"] = "86.0" }, "$Linkbutton2");
+		Assert.DoesNotContain("dgData$ctl01$txtcj", b.Html);	// a graded course (sj='1') shows the level list in place of the score box
+		b.Post(new() { ["dgData$ctl01$drpCJ"] = "86.0" }, "$Linkbutton2");
 		Assert.Contains("alert('保存成功')", b.Html);
 		Check("exists (select * from py_cj where xh='G1P403' and kcbh='G1P4G' and cj=86 and kcxf=2)");
 		Assert.Contains("<option selected=\"selected\" value=\"86.0\">良好</option>", b.Html);
@@ -728,7 +750,7 @@ public class Grades1Tests
 		b.Post(new() { ["StudentIdFromTextBox"] = "G1SJ01" }, "cmdQuery.x");
 		Assert.Contains("(共:1人)", b.Html);
 		Assert.Contains("<option selected=\"selected\" value=\"50.0\">未通过</option>", b.Html);	// no grade yet reads as a fail
-		b.Post(new() { ["dgData$ctl02$drosjhj"] = "80.0", ["dgData$ctl02$txtBZ"] = "按时" }, "$Linkbutton2");
+		b.Post(new() { ["dgData$ctl01$drosjhj"] = "80.0", ["dgData$ctl01$txtBZ"] = "按时" }, "$Linkbutton2");
 		Assert.Contains("alert('保存成功')", b.Html);
 		Assert.Contains("<option selected=\"selected\" value=\"80.0\">良好</option>", b.Html);
 		Check("exists (select * from py_cj where xh='G1SJ01' and kcbh='1000' and cj=80 and xxxq='3' and bz=N'按时' and kslx='1' and xwk='1' and termcode=(select termcode from py_tabterm where currentxq='1'))");
@@ -745,9 +767,9 @@ public class Grades1Tests
 		var b = Admin();
 		b.Get("Grades/GradeEntryByCollegePage.aspx");
 		b.Post(new() { ["StudentIdFromTextBox"] = "G1SJ02" }, "cmdQuery.x");
-		b.Post(new() { ["dgData$ctl02$drosjhj"] = "50.0" }, "$Linkbutton2");
+		b.Post(new() { ["dgData$ctl01$drosjhj"] = "50.0" }, "$Linkbutton2");
 		Check("exists (select * from py_cj where xh='G1SJ02' and kcbh='1000' and cj=50 and kcxf=0)");
-		b.Post(new() { ["dgData$ctl02$drosjhj"] = "60.0" }, "$Linkbutton2");
+		b.Post(new() { ["dgData$ctl01$drosjhj"] = "60.0" }, "$Linkbutton2");
 		Check("(select count(*) from py_cj where xh='G1SJ02' and kcbh='1000')=1 and exists (select * from py_cj where xh='G1SJ02' and kcbh='1000' and cj=60 and kcxf=2)");
 	}
 }

@@ -750,7 +750,7 @@ public class Grades2Tests
 		b.Get("Grades/SpecialGradeEntryPage.aspx");
 		b.Post(new() { ["StudentIdBox"] = "G2SJ01" }, "cmdQuery.x");
 		Assert.Contains("(共:1人)", b.Html);
-		b.Post(new() { ["dgData$ctl02$drosjhj"] = "70.0", ["dgData$ctl02$txtBZ"] = "补交" }, "$Linkbutton2");
+		b.Post(new() { ["dgData$ctl01$drosjhj"] = "70.0", ["dgData$ctl01$txtBZ"] = "补交" }, "$Linkbutton2");
 		Assert.Contains("alert('保存成功')", b.Html);
 		Site.Sql("if not exists (select * from py_cj where xh='G2SJ01' and kcbh='1000' and cj=70 and kcxf=2 and xxxq='2' and bz=N'补交') raiserror('py_cj', 16, 1)");
 		Assert.Contains("<td>1000</td><td>实践环节</td><td>2.0</td><td>2</td><td>70</td>", b.Get("Grades/zyxws_cjcx_mx.aspx?studentid=G2SJ01"));

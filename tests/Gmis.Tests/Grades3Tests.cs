@@ -435,8 +435,8 @@ public class Grades3Tests
 		Assert.Contains("G3LK1 录入课</option>", b.Html);
 		b.Post(new(), "cmdQuery.x");
 		Assert.Contains("(共:2人)", b.Html);
-		Assert.Contains("alert('考核成绩出现非法数据(绿色标记部分)，请修正!')", b.Post(new() { ["dgData$ctl02$txtCJ"] = "abc" }, "$Linkbutton2"));
-		var scores = new Dictionary<string, string> { ["dgData$ctl02$txtCJ"] = "84.6", ["dgData$ctl03$txtCJ"] = "0" };
+		Assert.Contains("alert('考核成绩出现非法数据(绿色标记部分)，请修正!')", b.Post(new() { ["dgData$ctl01$txtCJ"] = "abc" }, "$Linkbutton2"));
+		var scores = new Dictionary<string, string> { ["dgData$ctl01$txtCJ"] = "84.6", ["dgData$ctl02$txtCJ"] = "0" };
 		Assert.Contains("平均成绩:84.6分", b.Post(scores, "$Linkbutton1"));	// an absent student (0) is left out
 		Assert.Contains("alert('保存成功')", b.Post(scores, "$Linkbutton2"));
 		Assert.Contains("<td>G3L01</td><td>录一</td><td>正常</td><td><input type=\"text\" value=\"85.0\"", b.Html);	// saved, rounded
@@ -526,15 +526,15 @@ public class Grades3Tests
 			b.Get("Grades/xls_cjlr_bj.aspx");
 			Assert.Contains("(共:2人)", b.Html);	// the user's class of the latest term
 			Assert.Contains("<span id=\"CourseTitleLabel\">教师课</span>", b.Html);
-			Assert.Contains("alert('考核成绩出现非法数据(绿色标记部分)，请修正!')", b.Post(new() { ["dgData$ctl02$txtCJ"] = "abc" }, "$Linkbutton2"));
-			b.Post(new() { ["dgData$ctl02$txtCJ"] = "88", ["dgData$ctl03$txtCJ"] = "55" }, "$Linkbutton2");
+			Assert.Contains("alert('考核成绩出现非法数据(绿色标记部分)，请修正!')", b.Post(new() { ["dgData$ctl01$txtCJ"] = "abc" }, "$Linkbutton2"));
+			b.Post(new() { ["dgData$ctl01$txtCJ"] = "88", ["dgData$ctl02$txtCJ"] = "55" }, "$Linkbutton2");
 			Assert.Contains("alert('保存成功')", b.Html);
 			Assert.Contains("平均成绩:71.5分", b.Html);
 			Site.Sql("if (select count(*) from py_cj where kcbh='G3BK1' and termcode='2' and ((xh='G3B01' and cj=88 and kcxf=2) or (xh='G3B02' and cj=55 and kcxf=0)))<>2 raiserror('py_cj', 16, 1)");	// a failed score earns no credit
 			Assert.Contains("cjlr_bj1.aspx?bj=", b.Post(new(), "$linkPrint"));
 			b.Get("Grades/xls_cjlr_bj.aspx");
 			Assert.Contains("alert('提交成功')", b.Post(new(), "$Linkbutton1"));
-			Assert.Contains("disabled=\"disabled\"", Regex.Match(b.Html, "<input[^>]*dgData\\$ctl02\\$txtCJ[^>]*>").Value);	// submitted scores are locked
+			Assert.Contains("disabled=\"disabled\"", Regex.Match(b.Html, "<input[^>]*dgData\\$ctl01\\$txtCJ[^>]*>").Value);	// submitted scores are locked
 		}
 		finally { Site.Sql("delete from py_kkbj where kcbh='G3BK1'"); }	// admin teaches nothing for the other tests
 	}
@@ -657,7 +657,7 @@ public class Grades3Tests
 		b.Get("Grades/xls_cjlr_sjk.aspx");
 		b.Post(new() { ["txtxh"] = "G3SJ01" }, "cmdQuery.x");
 		Assert.Contains("(共:1人)", b.Html);
-		b.Post(new() { ["dgData$ctl02$drosjhj"] = "90.0" }, "$Linkbutton2");
+		b.Post(new() { ["dgData$ctl01$drosjhj"] = "90.0" }, "$Linkbutton2");
 		Assert.Contains("alert('保存成功')", b.Html);
 		Grades1Tests.Check("exists (select * from py_cj where xh='G3SJ01' and kcbh='1000' and cj=90 and kcxf=2 and xxxq='3')");
 		Assert.Contains("<td>1000</td><td>实践环节</td><td>2.0</td><td>3</td><td>90</td>", b.Get("Grades/xls_cjcx_mx.aspx?studentid=G3SJ01"));
@@ -676,7 +676,7 @@ public class Grades3Tests
 		b.Get("Grades/xls_cjlrsjk_yx.aspx");
 		b.Post(new() { ["txtxh"] = "G3SJ02", ["txtxh1"] = "G3SJ03" }, "cmdQuery.x");
 		Assert.Contains("(共:2人)", b.Html);
-		b.Post(new() { ["dgData$ctl02$drosjhj"] = "60.0", ["dgData$ctl03$txtBZ"] = "未交" }, "$Linkbutton2");
+		b.Post(new() { ["dgData$ctl01$drosjhj"] = "60.0", ["dgData$ctl02$txtBZ"] = "未交" }, "$Linkbutton2");
 		Assert.Contains("alert('保存成功')", b.Html);
 		b.Get("Grades/xls_zycjdprint.aspx");
 		b.Post(new() { ["txtkcbh"] = "1000" }, "Image2.x");

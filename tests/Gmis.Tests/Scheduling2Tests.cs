@@ -300,10 +300,10 @@ public class Scheduling2Tests
 		b.Post(new(), "$dgDatakc$ctl02$lnkChoose");
 		Assert.Contains("(共:1门,3.0分; 学位课:1门,3.0分)", b.Html);
 		Assert.Contains("<option selected=\"selected\" value=\"2\">2</option>", b.Html);
-		b.Post(new() { ["dgData$ctl02$droxklx"] = "0", ["dgData$ctl02$txtbz"] = "改选" }, "$cmdAdd");
+		b.Post(new() { ["dgData$ctl01$droxklx"] = "0", ["dgData$ctl01$txtbz"] = "改选" }, "$cmdAdd");
 		Assert.Contains("alert('保存成功')", b.Html);
 		Assert.Contains("(共:1门,3.0分; 学位课:0门,0分)", b.Html);
-		b.Post(new(), "$dgData$ctl02$LinkButton1");
+		b.Post(new(), "$dgData$ctl01$LinkButton1");
 		Assert.Contains("(共:0门,0分; 学位课:0门,0分)", b.Html);
 	}
 
@@ -616,9 +616,9 @@ public class Scheduling2Tests
 		Assert.Contains("<a href=\"Scheduling/englishClassSet.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
 		b.Get("Scheduling/englishClassSet.aspx");
 		Assert.Contains("记录数 共有：(2)条", b.Html);
-		b.Post(new(), "$dgData$ctl03$lnkEdit");
-		Assert.Contains("alert('班级类别不可为空!')", b.Post(new() { ["dgData$ctl03$txtbjlb1"] = "" }, "$dgData$ctl03$lnkUpdate"));
-		b.Post(new() { ["dgData$ctl03$txtbjlb1"] = "普通班", ["dgData$ctl03$txtzdf1"] = "30" }, "$dgData$ctl03$lnkUpdate");
+		b.Post(new(), "$dgData$ctl02$lnkEdit");
+		Assert.Contains("alert('班级类别不可为空!')", b.Post(new() { ["dgData$ctl02$txtbjlb1"] = "" }, "$dgData$ctl02$lnkUpdate"));
+		b.Post(new() { ["dgData$ctl02$txtbjlb1"] = "普通班", ["dgData$ctl02$txtzdf1"] = "30" }, "$dgData$ctl02$lnkUpdate");
 		Assert.Contains("<td>普通班</td><td>79.0</td><td>30.0</td>", b.Html);
 		b.Post(new() { ["drpnj"] = "2049" }, "btnfb");
 		Assert.Contains("<td>合计</td><td>&nbsp;</td><td>&nbsp;</td><td>3</td>", b.Html);
