@@ -11,7 +11,7 @@
 <input id="cmdQuery" type="image" alt="查询" runat="server" />
 <uc1:SearchNj id="SearchNj1" runat="server" />
 <asp:Label id="lblNum" runat="server" /> <asp:HyperLink id="lnkExit" runat="server" NavigateUrl="javascript:history.back()">返回</asp:HyperLink>
-<asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False" AllowPaging="True" PageSize="14">
+<asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False" AllowPaging="True" PageSize="10">
 	<PagerStyle Visible="False" />
 	<Columns>
 		<asp:BoundColumn DataField="xh" HeaderText="学号" />

@@ -13,7 +13,7 @@
 <input id="cmdQuery" type="image" alt="查询" runat="server" />
 <asp:LinkButton id="cmdRefresh" runat="server">刷新</asp:LinkButton>
 <asp:Label id="lblNum" runat="server" /> <asp:HyperLink id="lnkExit" runat="server" NavigateUrl="javascript:history.back()">返回</asp:HyperLink>
-<asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False" AllowPaging="True" AllowSorting="True" PagerStyle-Visible="False">
+<asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False" AllowPaging="True" PageSize="14" AllowSorting="True" PagerStyle-Visible="False">
 <Columns>
 <asp:BoundColumn DataField="xh" HeaderText="学号" SortExpression="xh" />
 <asp:BoundColumn DataField="xm" HeaderText="姓名" SortExpression="xm" />

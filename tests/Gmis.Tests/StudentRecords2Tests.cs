@@ -108,6 +108,29 @@ public class StudentRecords2Tests
 	}
 
 	[Theory]
+	[InlineData("xlslist.aspx")]	// the grid's size in the view
+	[InlineData("xlsSearch.aspx")]	// the grid's size from PageBase.sPageSize
+	public void StudentListPageTwoHoldsTheStudentsAfterTheFirst14(string page)
+	{
+		CoreTests.Codes();
+		// 15 students of their own department, a grade each so that "order by nj desc" lists S2PG01 first; gone at the end
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('S2PG', N'翻页院') insert into xj (xh, xm, yxsh, nj, xsfl, status) values "
+			+ string.Join(",", Enumerable.Range(1, 15).Select(i => $"('S2PG{i:00}', N'翻页{i:00}', 'S2PG', '{2100 - i}', '11', '1')")));
+		try
+		{
+			string Xhs(string html) => string.Join(" ", System.Text.RegularExpressions.Regex.Matches(html, @"<td>S2PG(\d\d)</td>").Select(m => m.Groups[1].Value));
+			var b = Menu(page);
+			b.Post(new() { ["SearchYxZy1$drpyx"] = "S2PG" }, "$SearchYxZy1$drpyx");
+			b.Post(new(), "cmdQuery.x");
+			Assert.Contains("(共:15人)", b.Html);
+			Assert.Equal("01 02 03 04 05 06 07 08 09 10 11 12 13 14", Xhs(b.Html));
+			b.Post(new() { ["__EVENTARGUMENT"] = "2" }, "$pager");
+			Assert.Equal("15", Xhs(b.Html));
+		}
+		finally { Site.Sql("delete from xj where xh like 'S2PG%' delete from py_xs where xsbh = 'S2PG'"); }
+	}
+
+	[Theory]
 	[InlineData("xlscdlist.aspx", "11", "C101")]
 	[InlineData("xlscdsearch.aspx", "12", "C101")]
 	[InlineData("tdxlcdlist.aspx", "30", "C101")]

@@ -29,7 +29,7 @@ namespace Nsoft.Common
 		/// <summary>
 		/// 列表每页行数
 		/// </summary>
-		public static string sPageSize = "20";
+		public static string sPageSize = "14";
 
 		/// <summary>
 		/// 小列表每页行数
