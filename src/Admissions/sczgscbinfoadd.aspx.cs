@@ -64,6 +64,15 @@ namespace Gmis.Admissions
 
 				string fn = myFile.PostedFile.FileName;
 				string fileName=System.IO.Path.GetFileName(fn);
+				string ext=System.IO.Path.GetExtension(fileName.TrimEnd('.',' ')).ToLower();
+				string[] denied=new string[]{".aspx",".asp",".ashx",".asmx",".ascx",".asax",".asa",".cer",".cdx",".config",".axd",".rem",".soap",".svc",".cshtml",".vbhtml",".shtml",".shtm",".stm",".php",".jsp",".htr",".idc"};
+				if(fileName.IndexOf(';')>=0 || fileName.IndexOf(':')>=0 || Array.IndexOf(denied,ext)>=0)
+				{
+					Response.Write("<script language=javascript>alert('不允许上传该类型的文件!');</script>");
+					return;
+				}
+				if(System.IO.File.Exists(Request.MapPath(".")+"\\uploadfiles\\"+fileName))
+					fileName=Guid.NewGuid().ToString("N")+"_"+fileName;
 				string temp = myFile.PostedFile.ContentLength.ToString();
 				string filePath=Request.MapPath(".")+"\\uploadfiles\\"+fileName;
 
