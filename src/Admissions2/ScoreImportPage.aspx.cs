@@ -93,7 +93,7 @@ namespace Gmis.Admissions2
 			DataSet	dsmdb=new DataSet();
 			if (kz=="MDB")
 			{
-				DbFileMapDataSet f00=new DbFileMapDataSet(base.Server.MapPath(m_Path+k),k,DbFileMapDataSet.TableType.ACCESS);
+				DbFileMapDataSet f00=new DbFileMapDataSet(Path.Combine(m_Path,k),k,DbFileMapDataSet.TableType.ACCESS);
 				dsmdb=f00.Convert();
 			}
 			if (kz=="DBF")
@@ -202,7 +202,7 @@ namespace Gmis.Admissions2
 					}
 					catch(Exception ex)
 					{
-						returnRow=returnRow	+ ts.StringToAlert(ex.Message) +" 错误在第"+i.ToString()+"行,关键字："+a+"'<br>";
+						returnRow=returnRow	+ HttpUtility.HtmlEncode(ts.StringToAlert(ex.Message)) +" 错误在第"+i.ToString()+"行,关键字："+HttpUtility.HtmlEncode(a)+"'<br>";
 					}
 				}
 
