@@ -64,6 +64,7 @@ namespace Gmis.Admissions2
 			this.Button1.Click += new System.EventHandler(this.Button1_Click);
 			this.btnClear.Click += new System.EventHandler(this.btnClear_Click);
 			this.cmdExit.Click += new System.EventHandler(this.cmdExit_Click);
+			this.dgData1.PageIndexChanged += new Infragistics.WebUI.UltraWebGrid.PageIndexChangedEventHandler(this.dgData1_PageIndexChanged);
 			this.Load += new System.EventHandler(this.Page_Load);
 
 		}
@@ -78,7 +79,7 @@ namespace Gmis.Admissions2
 				return;
 			}
 			string FileExtend = this.upFile.PostedFile.FileName.Substring(this.upFile.PostedFile.FileName.Length - 3, 3).ToUpper();
-			if(this.upFile.PostedFile.ContentType!="application/msaccess"&&FileExtend != "DBF" && FileExtend != "XLS" && FileExtend != "MDB" && FileExtend != "XML")
+			if(FileExtend != "DBF" && FileExtend != "XLS" && FileExtend != "MDB" && FileExtend != "XML")
 			{
 				PageCtrl.ShowMessage(this,"请选择正确的ACCESS/EXCEL/DBF/XML文件!");
 				return;
@@ -135,6 +136,8 @@ namespace Gmis.Admissions2
 				SqlConnection xscn=new SqlConnection(GmisData.DbConfig.GetSetting());
 				xscn.Open();
 
+				try
+				{
 				SqlTransaction myTransaction = xscn.BeginTransaction();
 				SqlCommand cmd = new SqlCommand("", xscn,myTransaction);
 				foreach(DataRow row in dsAccess.Tables[0].Rows)
@@ -145,6 +148,7 @@ namespace Gmis.Admissions2
 					cmd.Parameters.Clear();
 					cmd.Parameters.Add(new SqlParameter("@nj",nd));
 					cmd.Parameters.Add(new SqlParameter("@rxrq",rxrq));
+					cmd.Parameters.Add(new SqlParameter("@xwlx",xwlxm));
 
 					key=row[0].ToString();
 					foreach(DataRow row0 in ds0.Tables[0].Rows)
@@ -191,7 +195,7 @@ namespace Gmis.Admissions2
 										sqlvalue = sqlvalue +"'5',";
 										break;
 									case "@xwlx":
-										sqlvalue = sqlvalue +"'3',";
+										sqlvalue = sqlvalue +"@xwlx,";
 										break;
 									default:
 										sqlvalue = sqlvalue + "'" + row0["sfield"].ToString()+"',";
@@ -223,8 +227,12 @@ namespace Gmis.Admissions2
 					myTransaction.Rollback();
 					throw new Exception(errmess);
 				}
-				xscn.Close();
 				return true;
+				}
+				finally
+				{
+					xscn.Close();
+				}
 			}
 		}
 		private string UploadFile()
