@@ -159,6 +159,8 @@ namespace Gmis.Admissions2
 				int paramIndex;
 				string paramName;
 				
+				try
+				{
 				//遍历链表中铆行数据
 				foreach(DataRow dr1 in sourceTable.Tables[0].Rows)
 				{	
@@ -263,6 +265,11 @@ namespace Gmis.Admissions2
 				}
 				conn.Close();
 				return true;
+				}
+				finally
+				{
+					conn.Close();
+				}
 			}
 		}
 
