@@ -59,7 +59,7 @@ namespace Gmis.Admissions2
 			//如果是ACCESS 文件类型
 			if ( Extension == "MDB" )
 			{
-				DbFileMapDataSet mapData=new DbFileMapDataSet( Server.MapPath(SourceFile + strFileName), strFileName, DbFileMapDataSet.TableType.Access );
+				DbFileMapDataSet mapData=new DbFileMapDataSet( System.IO.Path.Combine(SourceFile, strFileName), strFileName, DbFileMapDataSet.TableType.Access );
 				oDataSet=mapData.Convert();
 			}
 				
