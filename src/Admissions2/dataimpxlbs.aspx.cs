@@ -276,7 +276,7 @@ namespace Gmis.Admissions2
 				return;
 			}
 			string FileExtend = this.upFile.PostedFile.FileName.Substring(this.upFile.PostedFile.FileName.Length - 3, 3).ToUpper();
-			if(this.upFile.PostedFile.ContentType!="application/msaccess"&&FileExtend != "DBF" && FileExtend != "XLS" && FileExtend != "MDB" && FileExtend != "XML")
+			if((this.upFile.PostedFile.ContentType!="application/msaccess"||FileExtend != "MDB")&&FileExtend != "DBF" && FileExtend != "XLS" && FileExtend != "MDB" && FileExtend != "XML")
 			{
 				PageCtrl.ShowMessage(this,"请选择正确的ACCESS/EXCEL/DBF/XML文件!");
 				return;
