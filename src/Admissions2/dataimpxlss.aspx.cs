@@ -95,7 +95,7 @@ namespace Gmis.Admissions2
             DataSet dsmdb = new DataSet();
             if (kz == "MDB")
             {
-                DbFileMapDataSet f00 = new DbFileMapDataSet(base.Server.MapPath(m_Path + k), k, DbFileMapDataSet.TableType.ACCESS);
+                DbFileMapDataSet f00 = new DbFileMapDataSet(Path.Combine(m_Path, k), k, DbFileMapDataSet.TableType.ACCESS);
                 dsmdb = f00.Convert();
             }
             if (kz == "DBF")
