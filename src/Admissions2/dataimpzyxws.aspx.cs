@@ -116,6 +116,8 @@ namespace Gmis.Admissions2
             cn.Open();
             SqlTransaction tx = cn.BeginTransaction();
             SqlCommand cm = new SqlCommand("", cn, tx);
+            try
+            {
             foreach (DataRow dr in dsSrc.Tables[0].Rows)
             {
                 i++;
@@ -215,6 +217,12 @@ namespace Gmis.Admissions2
                 }
 
                 #endregion
+            }
+            }
+            catch
+            {
+                cn.Close();
+                throw;
             }
             if (iErr.Length == 0)
             {
