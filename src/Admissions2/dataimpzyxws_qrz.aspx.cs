@@ -118,6 +118,8 @@ namespace Gmis.Admissions2
             cn.Open();
             SqlTransaction tx = cn.BeginTransaction();
             SqlCommand cm = new SqlCommand("", cn, tx);
+            try
+            {
             foreach (DataRow dr in dsSrc.Tables[0].Rows)
             {
                 i++;
@@ -217,6 +219,13 @@ namespace Gmis.Admissions2
                 }
 
                 #endregion
+            }
+            }
+            catch
+            {
+                tx.Rollback();
+                cn.Close();
+                throw;
             }
             if (iErr.Length == 0)
             {
@@ -334,7 +343,7 @@ namespace Gmis.Admissions2
             else
             {
                 string sType = this.upFile.PostedFile.FileName.Substring(this.upFile.PostedFile.FileName.Length - 3, 3).ToUpper();
-                if (this.upFile.PostedFile.ContentType != "application/msaccess" & sType != "DBF" & sType != "XLS" & sType != "MDB" & sType != "XML")
+                if (sType != "DBF" & sType != "XLS" & sType != "MDB" & sType != "XML")
                     PageCtrl.ShowMessage(this, "请选择正确的ACCESS/EXCEL/DBF/XML文件!");
                 else
                 {
