@@ -48,14 +48,14 @@ namespace Gmis.Admissions2
 
             string filename = this.upFile.PostedFile.FileName;
 
-            filename = filename.Substring(0, filename.LastIndexOf("\\") + 1);
+            filename = System.IO.Path.GetFileName(filename);
 
             //存放位置 
             string webpath = "../StudentPhotoa/";
 
             if (!System.IO.Directory.Exists(Server.MapPath(webpath))) System.IO.Directory.CreateDirectory(Server.MapPath(webpath));
 
-            string[] mFile = System.IO.Directory.GetFiles(filename);//目录下的所有的文件 
+            string[] mFile = new string[] { filename };//上传的文件 
 
             string mFileName = "";
 
