@@ -47,7 +47,8 @@ namespace Gmis.DeclarationPages
 				this.drpxwhdm.DataTextField="xwhmc";
 				this.drpxwhdm.DataBind();
 				HttpCookie mycookie = Request.Cookies["XwhIndex"];
-				if (mycookie!=null) this.drpxwhdm.SelectedIndex=int.Parse(mycookie.Values["xwhselectindex"]); 
+				int xwhindex;
+				if (mycookie!=null && int.TryParse(mycookie.Values["xwhselectindex"],out xwhindex) && xwhindex>=0 && xwhindex<this.drpxwhdm.Items.Count) this.drpxwhdm.SelectedIndex=xwhindex; 
 			}
 			else
 			{
@@ -117,6 +118,7 @@ namespace Gmis.DeclarationPages
 			this.cmdRefresh.Click += new System.EventHandler(this.cmdRefresh_Click);
 			this.dgData.ItemCreated += new DataGridItemEventHandler(this.dgData_ItemCreated);
 			this.dgData.SortCommand += new DataGridSortCommandEventHandler(this.dgData_SortCommand);
+			this.dgData.PageIndexChanged += new DataGridPageChangedEventHandler(this.dgData_PageIndexChanged);
 			this.dgData.ItemDataBound += new DataGridItemEventHandler(dgData_ItemDataBound);
 			this.cmdQuery.ServerClick+=new System.Web.UI.ImageClickEventHandler(this.cmdQuery_ServerClick);
 			this.Load += new System.EventHandler(this.Page_Load);
