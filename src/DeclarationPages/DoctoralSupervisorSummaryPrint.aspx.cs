@@ -95,7 +95,7 @@ namespace Gmis.DeclarationPages
                             dr["hjsb2"] = dr["hjsb2"].ToString().Substring(0, dr["hjsb2"].ToString().Length - 4);
                             dr["hjsb3"] = dr["hjsb3"].ToString().Substring(0, dr["hjsb3"].ToString().Length - 4);
                         }
-                        dt = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select count(*) cs,dj=(select lwhjdc from dm_lwhjdc where lwhjdcm=xk_ssdssqb_cghjqk.dj),pm from xk_ssdssqb_cghjqk where  userid='" + userId + "' and bjbm='4' group by dj,pm order by dj,pm ").Tables[0];
+                        dt = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select count(*) cs,dj=(select lwhjdc from dm_lwhjdc where lwhjdcm=xk_bsdssqb_cghjqk.dj),pm from xk_bsdssqb_cghjqk where  userid='" + userId + "' and bjbm='4' group by dj,pm order by dj,pm ").Tables[0];
                         foreach (DataRow d in dt.Rows)
                         {
                             dr["hjqt1"] = dr["hjqt1"] + d["cs"].ToString() + "<hr>";
