@@ -15,12 +15,14 @@ namespace Gmis.DeclarationPages
 			DataTable dt=null;
 			if(Session["bdwshkqdPrint"]!=null)
 				dt=(DataTable)Session["bdwshkqdPrint"];
+			if(dt==null)
+				return;
 
 			// The cell report control is driven by the script built here, so every value inserted
 			// into its single-quoted string arguments goes through JsEncode.
 			ScriptBuilder.Append("  cWeb.Login( '东软通用报表系统','','YOUR_USER_ID','YOUR_SERIAL_NUMBER');");
 			int j,i;
-			for(int k=0;k<dt.Rows.Count;k++)
+			if(dt.Rows.Count>0)
 			{
 				ScriptBuilder.Append("cWeb.OpenFile('"+PageBase.UrlBase+"/celltemplate/"+"bdwshkqd.cll','');");
 				ScriptBuilder.Append(" cWeb.SetCellString(3,1,0,'"+JsEncode(ts.IsNull(Session["bdwshkqd_nd"],"").ToString())+"年博导外审汇款清单'); ");
