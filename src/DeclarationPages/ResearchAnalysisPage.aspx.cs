@@ -91,6 +91,7 @@ namespace Gmis.DeclarationPages
 			catch(Exception ex)
 			{
 
+				saveFailed = true;
 				Response.Write("<script language=javascript>alert('保存出错!"+ts.StringToAlert(ex.Message)+"');</script>");
 			}
 			
@@ -100,6 +101,8 @@ namespace Gmis.DeclarationPages
 		private void cmdSaveExi_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
 			Imagebutton1_Click(sender,e);
+			if (saveFailed)
+				return;
             Session.Remove("bsdssqbuserid");
 			Response.Redirect("../../index.aspx");
 			
@@ -113,6 +116,8 @@ namespace Gmis.DeclarationPages
 		}
 
 		LogicLayer.xk_bsdssqb_zyyjfx xk_bsdssqb_zyyjfx1 = new LogicLayer.xk_bsdssqb_zyyjfx();
+
+		private bool saveFailed = false;
 
 		private void DropBind()
 		{
