@@ -397,7 +397,13 @@ namespace Gmis.DeclarationPages
 			if (Request.QueryString["returnUrl"]==null)
 				Response.Redirect(UrlBase,true);
 			else
-				Response.Redirect(ts.IsNull(Request.QueryString["returnUrl"],"").ToString(),true);
+			{
+				string returnUrl=ts.IsNull(Request.QueryString["returnUrl"],"").ToString();
+				if (Uri.IsWellFormedUriString(returnUrl,UriKind.Relative) && !returnUrl.StartsWith("//") && !returnUrl.StartsWith("/\\") && !returnUrl.StartsWith("\\"))
+					Response.Redirect(returnUrl,true);
+				else
+					Response.Redirect(UrlBase,true);
+			}
 		}
 
 		private void LinkButton1_Click(object sender, System.EventArgs e)
