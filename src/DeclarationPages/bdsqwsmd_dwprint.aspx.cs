@@ -104,10 +104,11 @@ namespace Gmis.DeclarationPages
                 string xfz=ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select zxf from py_pyfa_m where zydm='"+(xjdetail.zydm+"").Replace("'","''")+"' and xsfl='"+(xjdetail.xsfl+"").Replace("'","''")+"' and nd='"+(xjdetail.nj+"").Replace("'","''")+"' and yxsh='"+(xjdetail.yxsh+"").Replace("'","''")+"'"),"").ToString();
                 stmp.Append(" cWeb.SetCellString(3,39,0,'"+JsString(xfz.ToString())+"'); ");
                 decimal lastxf;
+                decimal yxzxf=dt.Rows[0].IsNull("yxzxf")?0:decimal.Parse(dt.Rows[0]["yxzxf"].ToString());
                 if (strPY=="未通过")
-                    lastxf=decimal.Parse(dt.Rows[0]["yxzxf"].ToString());
+                    lastxf=yxzxf;
                 else
-                    lastxf=decimal.Parse(dt.Rows[0]["yxzxf"].ToString())+2;
+                    lastxf=yxzxf+2;
                 stmp.Append(" cWeb.SetCellString(3,40,0,'"+lastxf.ToString()+"'); ");
                 stmp.Append("cWeb.PrintPreview(0,0);");
             }
