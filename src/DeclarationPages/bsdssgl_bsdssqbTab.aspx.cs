@@ -73,6 +73,8 @@ namespace Gmis.DeclarationPages
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			if (!Page.IsPostBack)
+				this.Session["bsdssqbuserid"] = ts.IsNull(Request.QueryString["id"],"").ToString();
 			if( ts.IsNull(Session["bsdssqbuserid"],"").ToString() == "")
 			{
 				cmdMr1.Enabled = false ;
