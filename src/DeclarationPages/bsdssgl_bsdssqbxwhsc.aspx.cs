@@ -96,6 +96,7 @@ return sql;
 			this.drpnd.SelectedIndexChanged += new System.EventHandler(this.drpnd_SelectedIndexChanged);
 			this.dgData.ItemCreated += new DataGridItemEventHandler(dgData_ItemCreated);
 			this.dgData.SortCommand += new DataGridSortCommandEventHandler(dgData_SortCommand);
+			this.dgData.PageIndexChanged += new DataGridPageChangedEventHandler(dgData_PageIndexChanged);
 			this.dgData.UpdateCommand += new DataGridCommandEventHandler(dgData_UpdateCommand);
 			this.cmdQuery.ServerClick += new System.Web.UI.ImageClickEventHandler(this.cmdQuery_ServerClick);
 			this.Load += new System.EventHandler(this.Page_Load);
