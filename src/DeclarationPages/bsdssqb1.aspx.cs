@@ -57,7 +57,11 @@ namespace Gmis.DeclarationPages
 		protected System.Web.UI.WebControls.DropDownList drpsqxkzy;
 		protected System.Web.UI.WebControls.DropDownList drpxzzw;
 		protected System.Web.UI.WebControls.TextBox txtxkzc;
-		private static string status;
+		private string status
+		{
+			get { return (string)ViewState["status"]; }
+			set { ViewState["status"]=value; }
+		}
 
 		/// <summary>
 		/// 定义所使用类的实例
@@ -322,7 +326,7 @@ namespace Gmis.DeclarationPages
 				xk_bsdssqb_jbxxDetails1.yjxk=drpyjxk.SelectedValue;
 				xk_bsdssqb_jbxxDetails1.ejxk=drpejxk.SelectedValue;
 				xk_bsdssqb_jbxxDetails1.sqxkzydm=drpsqxkzy.SelectedValue;
-				xk_bsdssqb_jbxxDetails1.sqxkzymc=drpsqxkzy.SelectedItem.Text;
+				xk_bsdssqb_jbxxDetails1.sqxkzymc=drpsqxkzy.SelectedItem==null?"":drpsqxkzy.SelectedItem.Text;
 				xk_bsdssqb_jbxxDetails1.xbm=droXB.SelectedValue;
 				xk_bsdssqb_jbxxDetails1.sfsh=txtSFZH.Text;
 				xk_bsdssqb_jbxxDetails1.csrq=txtCSNYR.Text;
