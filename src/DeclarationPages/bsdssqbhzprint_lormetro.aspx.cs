@@ -87,7 +87,7 @@ namespace Gmis.DeclarationPages
                         // xmly joins the source name with the funding amount. If either part is
                         // null, the whole value is null and the cell is left blank.
                         string strsql1 = "select xmmc,xmly=(select lwxtly from dm_lwxtly where lwxtlym=xmly )+' '+convert(varchar,kyjf),";
-                        strsql1 = strsql1 + "qzsj,kyjf,brcdrw from xk_ssdssqb_mqcdxm where userid='" + userid + "'";
+                        strsql1 = strsql1 + "qzsj,kyjf,brcdrw from xk_bsdssqb_mqcdxm where userid='" + userid + "'";
                         DataTable dt1 = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, strsql1).Tables[0];
                         // i11 is the sheet row for the current item and starts at row 8. i10
                         // counts the rows already used in the current column stack.
@@ -115,7 +115,7 @@ namespace Gmis.DeclarationPages
                                             i10 = dt1.Rows.Count;
                                          }
                                   strsql1 = "select xmmc,pm,xmly=(select lwxtly from dm_lwxtly where lwxtlym=rwly)    ";
-                        strsql1 = strsql1 + "  from xk_ssdssqb_zczdgcqk where userid='" + userid + "'";
+                        strsql1 = strsql1 + "  from xk_bsdssqb_zczdgcqk where userid='" + userid + "'";
                        
                                 dt1 = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, strsql1).Tables[0];
 
@@ -147,7 +147,7 @@ namespace Gmis.DeclarationPages
                                 // When field1 is not 1 to 4, or no grade name matches, the
                                 // concatenation is null and the cell stays blank.
                                 strsql1 = "select convert(varchar(10),rq,120) rq,hdjx=(select lwhjdc from dm_lwhjdc where lwhjdcm=dj)+',奖项:'+case field1 when '1' then '科技进步奖' when '2' then '自然科学奖' when '3' then '发明奖' when '4' then '其他' end,";
-                        strsql1 = strsql1 + "cgmc,pm from xk_ssdssqb_cghjqk where  userid='" + userid + "'";
+                        strsql1 = strsql1 + "cgmc,pm from xk_bsdssqb_cghjqk where  userid='" + userid + "'";
 
                                 dt1 = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, strsql1).Tables[0];
 
@@ -175,7 +175,7 @@ namespace Gmis.DeclarationPages
                                 // Only one indexing label is shown, checked in the order ei, sci,
                                 // istp.
                                 strsql1 = strsql1 + "case when ei='1' then 'ei' when sci='1' then 'sci'  when istp='1' then 'istp' else '' end slqk  ,";
-                                strsql1 = strsql1 + "pm from  xk_ssdssqb_fblwqk  where userid='" + userid + "'";
+                                strsql1 = strsql1 + "pm from  xk_bsdssqb_fblwqk  where userid='" + userid + "'";
 
                                 dt1 = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, strsql1).Tables[0];
 
@@ -203,7 +203,7 @@ namespace Gmis.DeclarationPages
                                     }
                                 }
                                 // Any lb other than 1 is labelled as a textbook.
-                                strsql1 = "select mc,convert(varchar(10),rq,120) qk,pm,case when lb='1' then '专著' else '教材'end+',出版社:'+cbdw lb  from xk_ssdssqb_cbzzjcqk where userid='" + userid + "'";
+                                strsql1 = "select mc,convert(varchar(10),rq,120) qk,pm,case when lb='1' then '专著' else '教材'end+',出版社:'+cbdw lb  from xk_bsdssqb_cbzzjcqk where userid='" + userid + "'";
                                 dt1 = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, strsql1).Tables[0];
                                 i1 = 0;
                                 i11 = 0;
@@ -223,7 +223,7 @@ namespace Gmis.DeclarationPages
                                     }
                                 i1 = 0;
                                 i11 = 0;
-                                strsql1 = "select convert(varchar(10),sj,120) sj,kcmc,xs from xk_ssdssqb_zjkc where userid='" + userid + "'";
+                                strsql1 = "select convert(varchar(10),sj,120) sj,kcmc,ks xs from xk_bsdssqb_zjkc where userid='" + userid + "'";
                                 dt1 = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, strsql1).Tables[0];
                                 if (dt1.Rows.Count > 0)
                                     for (i1 = 0; i1 < dt1.Rows.Count; i1++)
@@ -334,7 +334,7 @@ namespace Gmis.DeclarationPages
                                         i10 = i10 + dt1.Rows.Count;
                                     }
                                 }
-                                strsql1 = "select convert(varchar(10),field1,120) rq,hdjx=(select lwhjdc from dm_lwhjdc where lwhjdcm=dj)+',奖项:'+case field1 when '1' then '科技进步奖' when '2' then '自然科学奖' when '3' then '发明奖' when '4' then '其他' end,";
+                                strsql1 = "select convert(varchar(10),rq,120) rq,hdjx=(select lwhjdc from dm_lwhjdc where lwhjdcm=dj)+',奖项:'+case field1 when '1' then '科技进步奖' when '2' then '自然科学奖' when '3' then '发明奖' when '4' then '其他' end,";
                                 strsql1 = strsql1 + "cgmc,pm from xk_bsdssqb_cghjqk where  userid='" + userid + "'";
 
                                 dt1 = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, strsql1).Tables[0];
