@@ -181,12 +181,13 @@ namespace Gmis.DeclarationPages
 						sql+=" from xk_bsdssqb_jbxx where userid='" + dsbh + "'";
 						SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,sql);
 				
-						BindData();
 					}
 				}
+				BindData();
 			}
-			catch
+			catch(Exception ex)
 			{
+				PageCtrl.ShowMessage(this,"操作失败：" + ex.Message);
 			}
 		}
 
