@@ -6,7 +6,6 @@
 总人数:<asp:TextBox id="txtzrs" runat="server" Columns="4" /><asp:RequiredFieldValidator id="RequiredFieldValidator1" runat="server" ControlToValidate="txtzrs" ErrorMessage="请输入总人数">*</asp:RequiredFieldValidator><asp:RegularExpressionValidator id="RegularExpressionValidator1" runat="server" ControlToValidate="txtzrs" ValidationExpression="\d+" ErrorMessage="总人数为数字">*</asp:RegularExpressionValidator>
 <asp:LinkButton id="cmdRefresh" runat="server" OnClientClick="if (!Page_ClientValidate('')) return false;">保存</asp:LinkButton> <asp:HyperLink id="lnkExit" runat="server" NavigateUrl="javascript:history.back()">返回</asp:HyperLink><br>
 <asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False" DataKeyField="userid" AllowPaging="True" PageSize="1000">
-<PagerStyle Visible="False" />
 <Columns>
 <asp:BoundColumn DataField="userid" HeaderText="代码" />
 <asp:BoundColumn DataField="xm" HeaderText="姓名" />

@@ -86,6 +86,7 @@ namespace Gmis.DeclarationPages
 			this.cmdRefresh.Click += new System.EventHandler(this.cmdRefresh_Click);
 			this.dgData.ItemCreated += new System.Web.UI.WebControls.DataGridItemEventHandler(this.dgData_ItemCreated);
 			this.dgData.SortCommand+=new DataGridSortCommandEventHandler(dgData_SortCommand);
+			this.dgData.PageIndexChanged += new System.Web.UI.WebControls.DataGridPageChangedEventHandler(this.dgData_PageIndexChanged);
 			this.dgData.ItemDataBound +=new DataGridItemEventHandler(this.dgData_ItemDataBound);
 			this.cmdQuery.ServerClick += new System.Web.UI.ImageClickEventHandler(this.cmdQuery_ServerClick);
 			this.Load += new System.EventHandler(this.Page_Load);
