@@ -135,23 +135,23 @@ public class DefenseResultPage : PageBase
 			CommandType.Text, this.BuildSQL()).Tables[0];
 		lblNum.Text="(共有"+dtData.Rows.Count.ToString()+"人)";
 		// Session["page"] holds the grid page index set by paging; before any paging it falls back
-		// to 1, which selects the second page. The index survives across searches, so a narrower
+		// to 0, which selects the first page. The index survives across searches, so a narrower
 		// filter can leave it past the last page.
-		dgData.CurrentPageIndex=int.Parse(ts.IsNull(this.Session["page"],"1").ToString());
+		dgData.CurrentPageIndex=int.Parse(ts.IsNull(this.Session["page"],"0").ToString());
 		// The sort is applied to the DefaultView after the query, so it overrides the fixed "order
 		// by a.xh" in BuildSQL for display only; an empty string keeps the SQL order.
 		dtData.DefaultView.Sort=ts.IsNull(this.Session["bydbjgxgsort"],"").ToString();
 		dgData.DataSource=dtData.DefaultView;
 		// DataBind throws when CurrentPageIndex is past the last page (for example index 3 when
 		// the new filter leaves two pages); the retry moves to the last page. With zero rows
-		// PageCount is 0, giving index -1.
+		// PageCount is 0, so the retry uses index 0.
 		try
 		{
 			dgData.DataBind();
 		}
 		catch
 		{
-			dgData.CurrentPageIndex=dgData.PageCount-1;
+			dgData.CurrentPageIndex=Math.Max(0,dgData.PageCount-1);
 			dgData.DataBind();
 		}
 	}
