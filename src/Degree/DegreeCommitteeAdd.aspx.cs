@@ -187,9 +187,9 @@ namespace Gmis.Degree
 						}
 					}
 					xwh.Update(xkpdwyh);
-					// IndexOf matches "00" anywhere in the code, not only at the end; for example
-					// "0012" also matches.
-					if(txtBH.Text.IndexOf("00").ToString()!="-1")
+					// Only a term's head record (code ending in "00") changes the active flag, the
+					// same check used when loading.
+					if(txtBH.Text.Substring(2,2)=="00")
 						if(enabledCheckBox.Checked)
 							SqlData.ExecuteNonQuery(DbConfig.GetSetting(), CommandType.Text, "update xk_xwh set qybz='0' update xk_xwh set qybz='1' where left(xwhbh,2)=@prefix", new SqlParameter("@prefix",txtBH.Text.Substring(0,2)));
 						else
