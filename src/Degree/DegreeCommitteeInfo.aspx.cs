@@ -135,7 +135,7 @@ namespace Gmis.Degree
 			else
 				maxcode= ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(), CommandType.Text, "select convert(varchar(4),right(max('1'+right(xwhbh,2))+1,2)) from xk_xwh where left(xwhbh,2)=@prefix", new SqlParameter("@prefix",degreeUnitDropDown.SelectedValue.Substring(0,2))),"0").ToString();
 
-			string newcode=degreeUnitDropDown.SelectedValue.Substring(0,2).ToString()+maxcode.ToString();
+			string newcode=(degreeUnitDropDown.SelectedValue!="" ? degreeUnitDropDown.SelectedValue.Substring(0,2) : "")+maxcode.ToString();
 			Response.Redirect("DegreeCommitteeAdd.aspx?MaxBH=" + newcode.ToString());
 		}
 	
