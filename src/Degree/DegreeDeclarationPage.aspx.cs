@@ -153,7 +153,7 @@ namespace Gmis.Degree
 		{
 			// Both the grid and the pager write the same Session key, so the two page positions
 			// stay in step.
-			Session["dyxwsbpage"]=e.NewPageIndex;
+			Session["dyxwsbpage"]=e.NewPageIndex+1;
 			BindData();
 		}
 		private void dgData_ItemCreated(object sender, System.Web.UI.WebControls.DataGridItemEventArgs e)
