@@ -66,7 +66,13 @@ namespace Gmis.Degree
             this.lblRightID.Text = "(共:" + dataTable.Rows.Count.ToString() + "人)";
             // Page index and sort order live in Session, so they persist across postbacks and are
             // shared by every page that reads the "page" key.
-            dgData.CurrentPageIndex = int.Parse(PageBase.ts.IsNull(Session["page"], "0").ToString());
+            int iPage = int.Parse(PageBase.ts.IsNull(Session["page"], "0").ToString());
+            if (iPage > 0 && iPage * int.Parse(PageBase.sPageSize) >= dataTable.Rows.Count)
+            {
+                iPage = 0;
+                Session["page"] = 0;
+            }
+            dgData.CurrentPageIndex = iPage;
             // The sort is applied to the DataView rather than in SQL, so the row count label above
             // reflects the full unsorted result.
             dataTable.DefaultView.Sort = PageBase.ts.IsNull(Session["gxwzsmdsort"], "").ToString();
