@@ -229,10 +229,12 @@ namespace Gmis.Degree
 
 		private void drpnf_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			BatchList.DataSource=SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,"select distinct pc from xw_fwhxx where pc <>'' and synd='"+YearList.SelectedValue.Replace("'","''")+"'  order by pc");
+			BatchList.DataSource=SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,"select distinct pc from xw_fwhxx where pc <>''"+(YearList.SelectedValue!="" ? " and synd='"+YearList.SelectedValue.Replace("'","''")+"'" : "")+"  order by pc");
 			BatchList.DataValueField="pc";
 			BatchList.DataTextField="pc";
 			BatchList.DataBind();
+			if(YearList.SelectedValue=="")
+				this.BatchList.Items.Insert(0,PageBase.newitem(BatchList));
 		}
 	}
 }
