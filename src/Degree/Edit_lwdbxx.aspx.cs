@@ -132,7 +132,7 @@ namespace Gmis.Degree
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["edit_lwdbxxpage"]=e.NewPageIndex;
+			Session["edit_lwdbxxpage"]=e.NewPageIndex+1;
 			BindData();
 		}
 		private void dgData_ItemCreated(object sender, System.Web.UI.WebControls.DataGridItemEventArgs e)
