@@ -120,7 +120,7 @@ namespace Gmis.Degree
 				PageCtrl.SetDrpValue(StudyModeDropDown,details.xxfsm);//学习方式
 				MajorLabel.Text = ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(),
 					CommandType.Text,"SELECT zymc FROM v_zy WHERE id=@xsfl+@zydm",
-					new SqlParameter[]{ new SqlParameter("@xsfl",details.xsfl.Substring(0,1)), new SqlParameter("@zydm",details.zydm ?? "") }),"").ToString();//获硕专业
+					new SqlParameter[]{ new SqlParameter("@xsfl",string.IsNullOrEmpty(details.xsfl) ? "" : details.xsfl.Substring(0,1)), new SqlParameter("@zydm",details.zydm ?? "") }),"").ToString();//获硕专业
 
 				PageCtrl.SetDrpValue(GraduateCollegeDropDown,details.ybyyxm);//毕业院校
 
