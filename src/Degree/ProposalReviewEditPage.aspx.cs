@@ -179,6 +179,7 @@ namespace Gmis.Degree
 			this.dgData.EditCommand += new DataGridCommandEventHandler(dgData_EditCommand);
 			this.dgData.UpdateCommand += new DataGridCommandEventHandler(dgData_UpdateCommand);
 			this.dgData.DeleteCommand += new DataGridCommandEventHandler(dgData_DeleteCommand);
+			this.dgData.SortCommand += new DataGridSortCommandEventHandler(this.dgData_SortCommand);
 			this.Load += new System.EventHandler(this.Page_Load);
 
 		}
@@ -191,7 +192,7 @@ namespace Gmis.Degree
 		
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["ktbgsh_tdxlspage"]=e.NewPageIndex;
+			Session["ktbgsh_tdxlspage"]=e.NewPageIndex+1;
 			BindData();
 		}
 
