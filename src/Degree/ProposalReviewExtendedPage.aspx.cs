@@ -146,6 +146,8 @@ namespace Gmis.Degree
             this.dgData.UpdateCommand += new DataGridCommandEventHandler(this.dgData_UpdateCommand);
             this.dgData.DeleteCommand += new DataGridCommandEventHandler(this.dgData_DeleteCommand);
             this.pager.PageChanged += new PageChangedEventHandler(this.pager_PageChanged);
+            this.cmdRefresh.Click += new EventHandler(this.cmdRefresh_Click);
+            this.Image2.ServerClick += new ImageClickEventHandler(this.Image2_ServerClick);
             base.Load += new System.EventHandler(this.Page_Load);
         }
 
@@ -156,7 +158,7 @@ namespace Gmis.Degree
 
         private void dgData_PageIndexChanged(object source, DataGridPageChangedEventArgs e)
         {
-            this.Session["ktbhktjgsh_tdxlspage"] = e.NewPageIndex;
+            this.Session["ktbhktjgsh_tdxlspage"] = e.NewPageIndex + 1;
             this.BindData();
         }
 
