@@ -144,6 +144,9 @@ namespace Gmis.Degree
             this.ApproveAllCheck.CheckedChanged += new System.EventHandler(this.chkkt_CheckedChanged);
             this.drostatus.SelectedIndexChanged += new System.EventHandler(this.drostatus_SelectedIndexChanged);
             this.ApproveAllButton.Click += new System.EventHandler(this.btnqbshtg_Click);
+            this.cmdRefresh.Click += new System.EventHandler(this.cmdRefresh_Click);
+            this.Image2.ServerClick += new ImageClickEventHandler(this.Image2_ServerClick);
+            this.dgData.SortCommand += new System.Web.UI.WebControls.DataGridSortCommandEventHandler(this.dgData_SortCommand);
             this.dgData.ItemCreated += new System.Web.UI.WebControls.DataGridItemEventHandler(this.dgData_ItemCreated);
             this.dgData.PageIndexChanged += new System.Web.UI.WebControls.DataGridPageChangedEventHandler(this.dgData_PageIndexChanged);
             this.dgData.UpdateCommand += new System.Web.UI.WebControls.DataGridCommandEventHandler(this.dgData_UpdateCommand);
