@@ -203,7 +203,7 @@ namespace Gmis.Degree
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
 			// Shares its session key with pager_PageChanged.
-			Session["ktbgsh_tdxlspage"]=e.NewPageIndex;
+			Session["ktbgsh_tdxlspage"]=e.NewPageIndex+1;
 			BindData();
 		}
 
