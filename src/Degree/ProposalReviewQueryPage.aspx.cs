@@ -40,10 +40,12 @@ namespace Gmis.Degree
 		/// </summary>
 		private void InitializeComponent()
 		{
+            this.cmdRefresh.Click += new System.EventHandler(this.cmdRefresh_Click);
             this.drostatus.SelectedIndexChanged += new System.EventHandler(this.drostatus_SelectedIndexChanged);
             this.Image2.ServerClick += new System.Web.UI.ImageClickEventHandler(this.Image2_ServerClick);
             this.dgData.ItemCreated += new System.Web.UI.WebControls.DataGridItemEventHandler(this.dgData_ItemCreated);
             this.dgData.PageIndexChanged += new System.Web.UI.WebControls.DataGridPageChangedEventHandler(this.dgData_PageIndexChanged);
+            this.dgData.SortCommand += new System.Web.UI.WebControls.DataGridSortCommandEventHandler(this.dgData_SortCommand);
             this.dgData.UpdateCommand += new System.Web.UI.WebControls.DataGridCommandEventHandler(this.dgData_UpdateCommand);
             this.dgData.DeleteCommand += new System.Web.UI.WebControls.DataGridCommandEventHandler(this.dgData_DeleteCommand);
             this.pager.PageChanged += new Wuqi.Webdiyer.PageChangedEventHandler(this.pager_PageChanged);
@@ -153,7 +155,7 @@ namespace Gmis.Degree
 
         private void dgData_PageIndexChanged(object source, DataGridPageChangedEventArgs e)
         {
-            this.Session["ktbgsh_cxxgpage"] = e.NewPageIndex;
+            this.Session["ktbgsh_cxxgpage"] = e.NewPageIndex + 1;
             this.BindData();
         }
 
