@@ -82,7 +82,7 @@ namespace Gmis.Degree
 
 		private void cmdRefresh_Click(object sender, System.EventArgs e)
 		{
-			Response.Write("<script>location.href='"+Request.CurrentExecutionFilePath+"'</script>");
+			Response.Redirect(Request.RawUrl);
 		}
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
