@@ -147,16 +147,16 @@ namespace Gmis.Degree
                         drphdxw.Items[ilen].Selected = true;
                     }
                 }
-                DataTable dt1 = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select * from xj_tkxxb where xh=@xh", new SqlParameter("@xh", ts.IsNull(this.Session["Gmis_LoginXh"], "").ToString())).Tables[0];
+                DataTable dt1 = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select * from xj_tkxxb where xh=@xh", new SqlParameter("@xh", ts.IsNull(Request.QueryString["xh"], "").ToString())).Tables[0];
                 if (dt1.Rows.Count > 0)
                 {
                     txttkwyyz.Text = dt1.Rows[0]["tkwymc"].ToString();
                     txtcj.Text = dt1.Rows[0]["tkwycj"].ToString();
-                    txttkwysj.Text = System.DateTime.Parse(dt1.Rows[0]["tkwyrq"].ToString()).ToString("yyyy-MM-dd");
+                    txttkwysj.Text = dt1.Rows[0]["tkwyrq"].ToString() == "" ? "" : System.DateTime.Parse(dt1.Rows[0]["tkwyrq"].ToString()).ToString("yyyy-MM-dd");
                     txttkzshm.Text = dt1.Rows[0]["tkwyzh"].ToString();
                     txtzhksmc.Text = dt1.Rows[0]["zhksmc"].ToString();
                     txtzhkscj.Text = dt1.Rows[0]["zhkscj"].ToString();
-                    txtzhkssj.Text = System.DateTime.Parse(dt1.Rows[0]["zhksrq"].ToString()).ToString("yyyy-MM-dd");
+                    txtzhkssj.Text = dt1.Rows[0]["zhksrq"].ToString() == "" ? "" : System.DateTime.Parse(dt1.Rows[0]["zhksrq"].ToString()).ToString("yyyy-MM-dd");
                     txtzhzshm.Text = dt1.Rows[0]["zhkshgzh"].ToString();
                     txtbz1.Text = dt1.Rows[0]["bz"].ToString();
                 }
