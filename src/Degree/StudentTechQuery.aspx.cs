@@ -30,6 +30,7 @@ namespace Gmis.Degree
             DataTable defaultView = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, this.BuildSQL()).Tables[0];
             this.lblNum.Text = "共" + defaultView.Rows.Count + "条信息";
             this.dgData.CurrentPageIndex = int.Parse(ts.IsNull(this.Session["page"], "0").ToString());
+            defaultView.DefaultView.Sort = ts.IsNull(this.Session["xskjcgglsort"], "").ToString();
             this.dgData.DataSource = defaultView.DefaultView;
             try
             {
@@ -136,6 +137,9 @@ namespace Gmis.Degree
             this.cmdQuery.Click += new EventHandler(this.cmdQuery_Click);
             this.dgData.UpdateCommand += new DataGridCommandEventHandler(this.dgData_UpdateCommand);
             this.dgData.DeleteCommand += new DataGridCommandEventHandler(this.dgData_DeleteCommand);
+            this.dgData.PageIndexChanged += new DataGridPageChangedEventHandler(this.dgData_PageIndexChanged);
+            this.dgData.SortCommand += new DataGridSortCommandEventHandler(this.dgData_SortCommand);
+            this.dgData.ItemCreated += new DataGridItemEventHandler(this.dgData_ItemCreated);
             base.Load += new EventHandler(this.Page_Load);
         }
 
