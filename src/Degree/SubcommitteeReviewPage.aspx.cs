@@ -42,8 +42,9 @@ namespace Gmis.Degree
                 this.DegreeDropDown.DataTextField = "xwhmc";
                 this.DegreeDropDown.DataBind();
                 HttpCookie xwhcookie = Request.Cookies["XwhIndex"];
-                if (xwhcookie != null)
-                    this.DegreeDropDown.SelectedIndex = int.Parse(xwhcookie.Values["xwhselectindex"]);
+                int xwhIndex;
+                if (xwhcookie != null && int.TryParse(xwhcookie.Values["xwhselectindex"], out xwhIndex) && xwhIndex >= 0 && xwhIndex < this.DegreeDropDown.Items.Count)
+                    this.DegreeDropDown.SelectedIndex = xwhIndex;
             }
             else
             {
@@ -95,7 +96,7 @@ namespace Gmis.Degree
             string SqlStr = "select xw_fwhxx.xh,xw_fwhxx.xm,xw_fwhxx.xwlx,xw_fwhxx.dsxm,xw_fwhxx.zymc,synd+' '+pc ndpc,";
             SqlStr += " case shjg when '1' then '通过' when '0' then '未通过' end shjg,py_xs.xsmc";
             SqlStr += " from xw_fwhxx left join xj on xw_fwhxx.xh=xj.xh left join py_xs on xj.yxsh=py_xs.xsbh where 1=1";
-            if (DegreeDropDown.SelectedValue.Substring(2, 2) == "00")
+            if (DegreeDropDown.SelectedValue.Length >= 4 && DegreeDropDown.SelectedValue.Substring(2, 2) == "00")
             {
                 SqlStr = SqlStr + " and left(xw_fwhxx.xwhdm,2) = @xwhdm";
             }
@@ -116,7 +117,7 @@ namespace Gmis.Degree
 		private SqlParameter[] BuildParameters()
 		{
             string xwhdm = DegreeDropDown.SelectedValue;
-            if (xwhdm.Substring(2, 2) == "00")
+            if (xwhdm.Length >= 4 && xwhdm.Substring(2, 2) == "00")
                 xwhdm = xwhdm.Substring(0, 2);
             return new SqlParameter[] {
                 new SqlParameter("@xwhdm", xwhdm),
