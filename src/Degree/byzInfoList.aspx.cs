@@ -220,7 +220,7 @@ namespace Gmis.Degree
                     new SqlParameter("@prefix", xwzh),
                     new SqlParameter("@xwlx", droXWLX.SelectedValue)).ToString());
                 c = c + 1;
-                string tmp = "00000" + c.ToString();
+                string tmp = c.ToString().PadLeft(lenth, '0');
                 xwzh = xwzh + tmp.Substring(tmp.Length - lenth,lenth);
                 txtxwzh.Text = xwzh;
             }
@@ -373,6 +373,9 @@ namespace Gmis.Degree
 					string xh=dgData.DataKeys[ss.ItemIndex].ToString(); 
 					try
 					{
+							// Rows that already hold a number keep it.
+							if (ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select xwzh from xj where xh=@xh",new SqlParameter("@xh",xh)),"").ToString().Trim()!="")
+								continue;
 							// The duplicate check and the update are separate statements with no
 							// transaction around them.
 							if (SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select count(xwzh) from xj where xwzh=@xwzh",new SqlParameter("@xwzh",txtxwzh.Text.Trim())).ToString()!="0")
