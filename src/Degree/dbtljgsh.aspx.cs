@@ -307,9 +307,9 @@ namespace Gmis.Degree
 				// no division by zero.
 				if (mct>0)
 					mid=mct1/mct;
-				// The pass threshold is a ratio of agree votes to attendance. For example, 3 of 5
-				// gives 0.6 and passes, while 2 of 5 gives 0.4 and fails.
-				if (mid < 0.6)
+				// The pass threshold is a ratio of agree votes to attendance, which must reach two
+				// thirds. For example, 2 of 3 passes, while 3 of 5 gives 0.6 and fails.
+				if (mid < 2.0/3)
 				{
 					Response.Write("<script>alert('同意人数未超过总人数的2/3,不能提交保存!');</script>");
 					return;
