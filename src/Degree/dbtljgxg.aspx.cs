@@ -160,10 +160,10 @@ namespace Gmis.Degree
                 {
                     agreeRatio = agreeCount / attendeeTotal;
                 }
-                // Saving is blocked when fewer than 60% of the attendees agreed. For example, 3
-                // agreeing votes out of 5 attendees gives 0.6, which passes, while 2 out of 4
-                // gives 0.5, which is rejected.
-                if (agreeRatio < 0.6)
+                // Saving is blocked when fewer than two-thirds of the attendees agreed. For example,
+                // 4 agreeing votes out of 6 attendees gives 2/3, which passes, while 3 out of 5
+                // gives 0.6, which is rejected.
+                if (agreeRatio < (2.0 / 3.0))
                 {
                     base.Response.Write("<script>alert('同意人数未超过总人数的2/3,不能提交保存!');</script>");
                     return;
