@@ -178,7 +178,7 @@ namespace Gmis.Degree
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
 			// Every later BindData reads the page number from the session.
-			this.Session["fwhcltjpage"]=e.NewPageIndex;
+			this.Session["fwhcltjpage"]=e.NewPageIndex+1;
 			BindData();
 		}
 
