@@ -70,7 +70,7 @@ namespace Gmis.Degree
                 }
                 // The committee must be restored before this call, because the year and batch
                 // lists are loaded for the committee selected at that moment. The saved year and
-                // batch are applied afterwards, against the lists built here.
+                // batch are applied afterwards, the batch list being reloaded for the saved year.
                 BindDrop();
                 if (ts.IsNull(Session["fwhlrxx_xwlx"], "").ToString() != "")
                 {
@@ -83,6 +83,12 @@ namespace Gmis.Degree
                     PageCtrl.ClearDrpSelect(drpnf);
                     PageCtrl.SetDrpValue(drpnf, Session["fwhlrxx_nd"].ToString());
                     Session.Remove("fwhlrxx_nd");
+                    drppc.DataSource = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select distinct pc from xw_fwh_tlmdscb where pc <>'' and nd=@nd and fwhbh=@fwhbh order by pc",
+                        new SqlParameter("@nd", drpnf.SelectedValue),
+                        new SqlParameter("@fwhbh", drpxwhdm.SelectedValue));
+                    drppc.DataValueField = "pc";
+                    drppc.DataTextField = "pc";
+                    drppc.DataBind();
                 }
                 if (ts.IsNull(Session["fwhlrxx_pc"], "").ToString() != "")
                 {
@@ -156,7 +162,7 @@ namespace Gmis.Degree
         {
             // The new page is kept in session because BindData reads the page index only from
             // there.
-            Session["fwhlrxxpage"] = e.NewPageIndex;
+            Session["fwhlrxxpage"] = e.NewPageIndex + 1;
             BindData();
         }
 
