@@ -375,10 +375,9 @@ namespace Gmis.Degree
 			c=a/b;
 			// The approval option "1" is accepted only when approvals divided by attendees reach
 			// two thirds. For example, 6 of 9 gives 0.6667, which passes, while 5 of 8 gives
-			// 0.625, which is rejected. The threshold is 2/3 as a double, turned into text and
-			// parsed back as a decimal, so the parse follows the current culture's decimal
-			// separator.
-			if(c<decimal.Parse((2d/3d).ToString()) && DegreeApprovalDropDown.SelectedValue=="1")
+			// 0.625, which is rejected. The threshold is 2/3 computed as a decimal, the same
+			// precision as the quotient.
+			if(c<2m/3m && DegreeApprovalDropDown.SelectedValue=="1")
 			{
 				Response.Write("<script language=javascript>alert('只有当同意人数占出席人数三分之二以上时,您才能选择建议授予学位!');</script>");
 			}
