@@ -61,9 +61,10 @@ namespace Gmis.Degree
    
    
    dgData.CurrentPageIndex=int.Parse(ts.IsNull(Session["page"],"0").ToString());
-   GetReportTable().DefaultView.Sort=ts.IsNull(Session["fwhtljksort"],"").ToString();
-    lblNum.Text="共有：("+GetReportTable().Rows.Count+"人)";
-   dgData.DataSource=GetReportTable().DefaultView;
+   DataTable dt=GetReportTable();
+   dt.DefaultView.Sort=ts.IsNull(Session["fwhtljksort"],"").ToString();
+    lblNum.Text="共有：("+dt.Rows.Count+"人)";
+   dgData.DataSource=dt.DefaultView;
    try{
     dgData.DataBind();
    }
@@ -111,6 +112,9 @@ namespace Gmis.Degree
 			this.BatchList.SelectedIndexChanged += new System.EventHandler(this.drppc_SelectedIndexChanged);
 			this.DegreeTypeList.SelectedIndexChanged += new System.EventHandler(this.drpxwlx_SelectedIndexChanged);
 			this.Linkbutton1.Click += new System.EventHandler(this.Linkbutton1_Click);
+			this.dgData.ItemCreated += new System.Web.UI.WebControls.DataGridItemEventHandler(this.dgData_ItemCreated);
+			this.dgData.PageIndexChanged += new System.Web.UI.WebControls.DataGridPageChangedEventHandler(this.dgData_PageIndexChanged);
+			this.dgData.SortCommand += new System.Web.UI.WebControls.DataGridSortCommandEventHandler(this.dgData_SortCommand);
 			this.cmdQuery.ServerClick += new System.Web.UI.ImageClickEventHandler(this.cmdQuery_ServerClick);
 			this.Load += new System.EventHandler(this.Page_Load);
 
