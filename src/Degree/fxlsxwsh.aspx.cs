@@ -79,7 +79,7 @@ namespace Gmis.Degree
 			}
 			this.lblNum.Text="(共有" + dt.Rows.Count.ToString() + "条)";
 
-			dgData.CurrentPageIndex=int.Parse(ts.IsNull(Session["page"],"1").ToString());
+			dgData.CurrentPageIndex=int.Parse(ts.IsNull(Session["page"],"0").ToString());
             dt.DefaultView.Sort=ts.IsNull(Session["xlsdbshsort"],"").ToString();
             dgData.DataSource = dt.DefaultView ;
             try
