@@ -128,7 +128,7 @@ namespace Gmis.Degree
             if(drpnf.SelectedValue != "")
                strSql = strSql + " and synd='" + drpnf.SelectedValue.Replace("'", "''") + "'";
 
-            if (drppc.SelectedValue != null)
+            if (drppc.SelectedValue != "")
                 strSql = strSql + " and pc='" + drppc.SelectedValue.Replace("'", "''") + "'";
 
             if (droxwlx.SelectedValue != "")
@@ -169,6 +169,9 @@ namespace Gmis.Degree
             
             
             this.dgData.DeleteCommand += new System.Web.UI.WebControls.DataGridCommandEventHandler(this.dgData_DeleteCommand);
+            this.dgData.PageIndexChanged += new System.Web.UI.WebControls.DataGridPageChangedEventHandler(this.dgData_PageIndexChanged);
+            this.dgData.ItemCreated += new System.Web.UI.WebControls.DataGridItemEventHandler(this.dgData_ItemCreated);
+            this.dgData.SortCommand += new System.Web.UI.WebControls.DataGridSortCommandEventHandler(this.dgData_SortCommand);
             this.cmdQuery.ServerClick += new System.Web.UI.ImageClickEventHandler(this.cmdQuery_ServerClick);
             this.Load += new System.EventHandler(this.Page_Load);
 
