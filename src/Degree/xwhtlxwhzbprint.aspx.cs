@@ -56,7 +56,7 @@ namespace Gmis.Degree
                 try
                 {
                     dr.BeginEdit();
-                    DetailData = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select left(xh,2) nj,xh,left(xh,2)+':'+xm xm from xw_fwhxx where xwhdm='" + dr["xwhdm"].ToString().Replace("'", "''") + "' and xwlxm='2' and xwsyyf='建议' and cxrs=tyrs order by xh ");
+                    DetailData = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select left(xh,2) nj,xh,left(xh,2)+':'+xm xm from xw_fwhxx where xwhdm='" + dr["xwhdm"].ToString().Replace("'", "''") + "' and pc='" + (PageBase.ts.IsNull(Session["fwhtlxwjkhzbpc"], "")).ToString().Replace("'", "''") + "' and xwlxm='2' and xwsyyf='建议' and cxrs=tyrs order by xh ");
 
                     foreach (DataRow ddr in DetailData.Tables[0].Rows)
                     {
