@@ -49,8 +49,8 @@ namespace Gmis.Degree
 				new SqlParameter("@qsrq", SqlDbType.DateTime),
 				new SqlParameter("@jzrq", SqlDbType.DateTime)
 			};
-            parm[0].Value = txtksrq.Text;
-            parm[1].Value = txtjzrq.Text;
+            parm[0].Value = txtksrq.Text == "" ? (object)DBNull.Value : txtksrq.Text;
+            parm[1].Value = txtjzrq.Text == "" ? (object)DBNull.Value : txtjzrq.Text;
            
 
             dt = GmisData.SqlData.ExecuteDataset(GmisData.DbConfig.GetSetting(), CommandType.StoredProcedure, "p_xwsb_tdxlss_proc1", parm).Tables[0];
@@ -85,6 +85,7 @@ namespace Gmis.Degree
 			this.lnkToExcel.Click += new System.EventHandler(this.lnkToExcel_Click);
 			this.Linkbutton1.Click += new System.EventHandler(this.Linkbutton1_Click);
 			this.Linkbutton2.Click += new System.EventHandler(this.Linkbutton2_Click);
+			this.dgData.PageIndexChanged += new Infragistics.WebUI.UltraWebGrid.PageIndexChangedEventHandler(this.dgData_PageIndexChanged);
 			this.Load += new System.EventHandler(this.Page_Load);
 		}
 		#endregion
@@ -101,8 +102,8 @@ namespace Gmis.Degree
 				new SqlParameter("@qsrq", SqlDbType.DateTime),
 				new SqlParameter("@jzrq", SqlDbType.DateTime)
 			};
-            parm[0].Value = txtksrq.Text;
-            parm[1].Value = txtjzrq.Text;
+            parm[0].Value = txtksrq.Text == "" ? (object)DBNull.Value : txtksrq.Text;
+            parm[1].Value = txtjzrq.Text == "" ? (object)DBNull.Value : txtjzrq.Text;
 
 			// This export uses p_xwsb_tdxlss_proc. Linkbutton1 and the grid use
 			// p_xwsb_tdxlss_proc1. Both write to sb_tdxls.dbf.
@@ -132,8 +133,8 @@ namespace Gmis.Degree
 				new SqlParameter("@qsrq", SqlDbType.DateTime),
 				new SqlParameter("@jzrq", SqlDbType.DateTime)
 			};
-            parm[0].Value = txtksrq.Text;
-            parm[1].Value = txtjzrq.Text;
+            parm[0].Value = txtksrq.Text == "" ? (object)DBNull.Value : txtksrq.Text;
+            parm[1].Value = txtjzrq.Text == "" ? (object)DBNull.Value : txtjzrq.Text;
 
 			DataSet ds = GmisData.SqlData.ExecuteDataset(GmisData.DbConfig.GetSetting() , CommandType.StoredProcedure , "p_xwsb_tdxlss_proc1" , parm);
 			string url="";
@@ -155,8 +156,8 @@ namespace Gmis.Degree
 				new SqlParameter("@qsrq", SqlDbType.DateTime),
 				new SqlParameter("@jzrq", SqlDbType.DateTime)
 			};
-            parm[0].Value = txtksrq.Text;
-            parm[1].Value = txtjzrq.Text;
+            parm[0].Value = txtksrq.Text == "" ? (object)DBNull.Value : txtksrq.Text;
+            parm[1].Value = txtjzrq.Text == "" ? (object)DBNull.Value : txtjzrq.Text;
 			DataSet ds=GmisData.SqlData.ExecuteDataset(GmisData.DbConfig.GetSetting(), CommandType.StoredProcedure, "p_xwsb_tdxlss_proc1", parm);
 			// With an empty result, only a message is shown, and no folder or archive is produced.
 			if(ds.Tables[0].Rows.Count==0)
