@@ -513,12 +513,12 @@ namespace Gmis.Degree
 				new SqlParameter("@whcdm",drpzhxl.SelectedValue),
 				new SqlParameter("@hssyxm",drpssbyxxdm.SelectedValue),
 				new SqlParameter("@hsszym",drphszydm.SelectedValue),
-				new SqlParameter("@hssxwrq",txthsxwrq.Text ?? ""),
+				new SqlParameter("@hssxwrq",string.IsNullOrEmpty(txthsxwrq.Text) ? (object)DBNull.Value : txthsxwrq.Text),
 				new SqlParameter("@ybyyxm",drpbkbyxx.SelectedValue),
 				new SqlParameter("@sxsxwdwm",drpxsxwxx.SelectedValue),
 				new SqlParameter("@hxsxkmlm",drphxmlm.SelectedValue),
 				new SqlParameter("@hxzydm",drphxzydm.SelectedValue),
-				new SqlParameter("@hxssj",txthxxwrq.Text ?? ""),
+				new SqlParameter("@hxssj",string.IsNullOrEmpty(txthxxwrq.Text) ? (object)DBNull.Value : txthxxwrq.Text),
 				new SqlParameter("@bz",txtbz.Text ?? ""),
 				new SqlParameter("@xh",Nsoft.Common.PageBase.ts.IsNull(Request.QueryString["xh"],"").ToString()));
 
