@@ -314,7 +314,7 @@ namespace Gmis.Degree
                 new SqlParameter("@sxsxwdwm", drpxsxwxx.SelectedValue),
                 new SqlParameter("@hxsxkmlm", drphxmlm.SelectedValue),
                 new SqlParameter("@hxzydm", drphxzydm.SelectedValue),
-                new SqlParameter("@hxssj", txthxxwrq.Text),
+                new SqlParameter("@hxssj", txthxxwrq.Text == "" ? (object)DBNull.Value : txthxxwrq.Text),
                 new SqlParameter("@bz", txtbz.Text),
                 new SqlParameter("@zjlx", drpzjlx.SelectedValue),
                 new SqlParameter("@fpdwlb", this.drpjydwxzm.SelectedValue),
