@@ -348,6 +348,7 @@ namespace Gmis.Degree
 				lblzzszzymc.Text=dscx.Tables[0].Rows[0]["zzszzymc"].ToString();
 				
                 txtxm.Text=dscx.Tables[0].Rows[0]["xm"].ToString();
+				txtxmpy.Text=dscx.Tables[0].Rows[0]["xmpy"].ToString();
 				PageCtrl.SetDrpValue(drpxbm,dscx.Tables[0].Rows[0]["xbm"].ToString());
 				PageCtrl.SetDrpValue(drpmzm,dscx.Tables[0].Rows[0]["mzm"].ToString());
 				PageCtrl.SetDrpValue(drpgbm,dscx.Tables[0].Rows[0]["gbm"].ToString());
