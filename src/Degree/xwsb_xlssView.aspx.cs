@@ -132,7 +132,7 @@ namespace Gmis.Degree
                 SqlParameter[] parm  = new SqlParameter[2];
                 parm[0] = new SqlParameter("@xh", SqlDbType.NVarChar);
                 parm[1] = new SqlParameter("@lb", SqlDbType.NVarChar);
-                parm[0].Value = PageBase.ts.IsNull(Session["Gmis_LoginXh"],"").ToString();
+                parm[0].Value = xd.xh;
                 DataTable dt1 = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.StoredProcedure, "p_xscjcx_proc", parm).Tables[2];
                 if (dt1.Rows.Count > 0)
                 {
