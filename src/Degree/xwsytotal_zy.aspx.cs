@@ -67,9 +67,14 @@ namespace Gmis.Degree
 
             BoundColumn bc;
             DataTable dt = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, BuildSQL()).Tables[0];
-            // With no rows the grid keeps its old columns and ChartSet is not called, so an
-            // earlier chart can stay on the page.
-            if (dt.Rows.Count == 0) return;
+            // With no rows the grid is bound empty and the chart is cleared.
+            if (dt.Rows.Count == 0)
+            {
+                dgdData.DataSource = dt;
+                dgdData.DataBind();
+                ChartSet();
+                return;
+            }
             // Reshapes the rows by "zymc", so the grid's columns come from the data rather than
             // from the page markup.
             dt = PageCtrl.GetNewDsSum("zymc", dt);
