@@ -152,7 +152,7 @@ namespace Gmis.Degree
 		#region 翻页
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["xwzinfoprintpage"]=e.NewPageIndex;
+			Session["xwzinfoprintpage"]=e.NewPageIndex+1;
 			BindData();
 		}
 		#endregion
