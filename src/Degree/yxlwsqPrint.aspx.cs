@@ -49,7 +49,7 @@ namespace Gmis.Degree
 
 		private static string JsEscape(string s)
 		{
-			return s.Replace("\\","\\\\").Replace("'","\\'").Replace("\r","\\r").Replace("\n","\\n");
+			return s.Replace("\\","\\\\").Replace("'","\\'").Replace("\r","\\r").Replace("\n","\\n").Replace("<","\\x3c").Replace(">","\\x3e");
 		}
 
 		#region Web 窗体设计器生成的代码
