@@ -87,7 +87,7 @@ namespace Gmis.Degree
 			if(cboXWLX.SelectedValue!="") sql = sql + " and a.xh in (select xh from xj where xslb in(select xslbm from dm_xslb where xwlx='" + cboXWLX.SelectedValue + "'))";
 			sql = sql +" and a.nd='" + drpnf.SelectedValue + "'";
 			sql = sql +" and a.pc='" + drppc.SelectedValue + "'";
-			if(drofwh.SelectedValue.Substring(2,2)=="00")
+			if(drofwh.SelectedValue.Length>=4 && drofwh.SelectedValue.Substring(2,2)=="00")
 				sql = sql + " and left(a.fwhbh,2)='" + drofwh.SelectedValue.Substring(0,2) +"'";
 			else
 				sql = sql + " and a.fwhbh='" + drofwh.SelectedValue + "'";
