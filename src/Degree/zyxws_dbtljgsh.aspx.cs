@@ -142,7 +142,7 @@ namespace Gmis.Degree
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["zyxws_dbtljgshpage"] = e.NewPageIndex;
+			Session["zyxws_dbtljgshpage"] = e.NewPageIndex + 1;
 			BindData();
 		}
 
