@@ -306,8 +306,9 @@ namespace Gmis.DegreeEnglish
 
 				return true;
 			}
-			catch 
+			catch(Exception ex)
 			{
+				PageCtrl.ShowMessage(this,"导入失败："+ex.Message);
 				return false;
 			}
 			finally
@@ -339,6 +340,7 @@ namespace Gmis.DegreeEnglish
 		{
 			string sxh;
 			TextBox tb;
+			bool failed=false;
 			foreach(DataGridItem dgi in dgData.Items)
 			{
 				// DataKeys is indexed by the item's position on the current page, so this saves
@@ -351,10 +353,14 @@ namespace Gmis.DegreeEnglish
 				}
 				catch
 				{
+					failed=true;
 				}
 			}
 
-			PageCtrl.ShowMessage(this,"保存成功！");
+			if(failed)
+				PageCtrl.ShowMessage(this,"部分成绩保存失败！");
+			else
+				PageCtrl.ShowMessage(this,"保存成功！");
 		}
 
 		private string UploadFile()
