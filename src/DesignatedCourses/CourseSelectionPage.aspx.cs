@@ -123,6 +123,7 @@ namespace Gmis.DesignatedCourses
 			this.dgData.PageIndexChanged += new System.Web.UI.WebControls.DataGridPageChangedEventHandler(this.dgData_PageIndexChanged);
 			this.dgData.UpdateCommand += new System.Web.UI.WebControls.DataGridCommandEventHandler(this.dgData_UpdateCommand);
 			this.dgData.DeleteCommand += new System.Web.UI.WebControls.DataGridCommandEventHandler(this.dgData_DeleteCommand);
+			this.dgData.SortCommand += new System.Web.UI.WebControls.DataGridSortCommandEventHandler(this.dgData_SortCommand);
 			this.pager.PageChanged += new Wuqi.Webdiyer.PageChangedEventHandler(this.pager_PageChanged);
 			this.Load += new System.EventHandler(this.Page_Load);
 
@@ -142,7 +143,7 @@ namespace Gmis.DesignatedCourses
 		//分页改变
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["zdxkjbxx_page"] = e.NewPageIndex;
+			Session["zdxkjbxx_page"] = e.NewPageIndex + 1;
 			BindData();
 		}
 		
