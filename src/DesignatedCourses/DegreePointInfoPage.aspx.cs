@@ -139,7 +139,7 @@ namespace Gmis.DesignatedCourses
 		#region 翻页
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["xwdjbxx_page"]=e.NewPageIndex;
+			Session["xwdjbxx_page"]=e.NewPageIndex+1;
 			BindData();
 		}
 		#endregion
