@@ -192,11 +192,11 @@ namespace Gmis.DesignatedCourses
       
             try
             {
-                if (file1.PostedFile.ContentLength > 0) //判断是否选择了上传文件
+                if (file1.PostedFile != null && file1.PostedFile.ContentLength > 0) //判断是否选择了上传文件
                     txturl1.Text = UpFile(file1, "1");
-                if (File2.PostedFile.ContentLength > 0) //判断是否选择了上传文件
+                if (File2.PostedFile != null && File2.PostedFile.ContentLength > 0) //判断是否选择了上传文件
                     txturl2.Text = UpFile(File2, "2");
-                if (File3.PostedFile.ContentLength > 0) //判断是否选择了上传文件
+                if (File3.PostedFile != null && File3.PostedFile.ContentLength > 0) //判断是否选择了上传文件
                     txturl3.Text = UpFile(File3, "3");
             }
             catch { }
