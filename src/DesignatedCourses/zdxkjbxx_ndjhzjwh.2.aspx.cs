@@ -98,7 +98,7 @@ namespace Gmis.DesignatedCourses
 		private void dgData_DeleteCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
 		{
 			string id=dgData.DataKeys[e.Item.ItemIndex].ToString();
-			SqlData.ExecuteNonQuery(DbConfig.GetSetting(), CommandType.Text, "delete from xk_xkxx_xkddqk where id='"+e.Item.Cells[0].Text.Replace("'","''")+"'");
+			SqlData.ExecuteNonQuery(DbConfig.GetSetting(), CommandType.Text, "delete from zdxk_ndjhzj where id='"+e.Item.Cells[0].Text.Replace("'","''")+"'");
 			BindData();
 		}
 
@@ -145,6 +145,11 @@ namespace Gmis.DesignatedCourses
 		{    
 			this.btnSearch.Click += new System.Web.UI.ImageClickEventHandler(this.btnSearch_Click);
 			this.dgData.ItemCreated+=new DataGridItemEventHandler(this.dgData_ItemCreated);
+			this.dgData.DeleteCommand+=new DataGridCommandEventHandler(this.dgData_DeleteCommand);
+			this.dgData.UpdateCommand+=new DataGridCommandEventHandler(this.dgData_UpdateCommand);
+			this.dgData.PageIndexChanged+=new DataGridPageChangedEventHandler(this.dgData_PageIndexChanged);
+			this.dgData.SortCommand+=new DataGridSortCommandEventHandler(this.dgData_SortCommand);
+			this.pager.PageChanged+=new Wuqi.Webdiyer.PageChangedEventHandler(this.pager_PageChanged);
 			this.Load += new System.EventHandler(this.Page_Load);
 		}
 		#endregion
