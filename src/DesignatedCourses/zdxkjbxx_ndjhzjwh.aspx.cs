@@ -123,7 +123,7 @@ namespace Gmis.DesignatedCourses
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["zdxkjbxx_jhzj_page"]=e.NewPageIndex;
+			Session["zdxkjbxx_jhzj_page"]=e.NewPageIndex+1;
 			BindData();
 		}
 
