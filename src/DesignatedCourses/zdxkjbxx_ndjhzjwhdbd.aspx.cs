@@ -68,6 +68,7 @@ namespace Gmis.DesignatedCourses
 					if (dt.Rows.Count>0)
 					{
 						YearTextBox.Text=dt.Rows[0]["nd"].ToString();
+						RemarkTextBox.Text=dt.Rows[0]["bz"].ToString();
 						PageCtrl.SetDrpValue(CourseDropDownList,dt.Rows[0]["xkdm"].ToString());
 						 txturl1.Text=dt.Rows[0]["gzjh"].ToString();
 						 txturl2.Text=dt.Rows[0]["gzzj"].ToString();
@@ -149,11 +150,14 @@ namespace Gmis.DesignatedCourses
 			string runSting="";
 			try
 			{
-				if(file1.PostedFile.ContentLength>0){txturl1.Text=UpFile(file1,"1");}
-				if(File2.PostedFile.ContentLength>0){txturl2.Text=UpFile(File2,"2");}
+				if(file1.PostedFile!=null && file1.PostedFile.ContentLength>0){txturl1.Text=UpFile(file1,"1");}
+				if(File2.PostedFile!=null && File2.PostedFile.ContentLength>0){txturl2.Text=UpFile(File2,"2");}
 			}
 			catch
-			{			}
+			{
+				Page.ClientScript.RegisterStartupScript(this.GetType(),"upErr","alert('文件上传失败！');",true);
+				return;
+			}
 
 			//保存数据............2010-03-17新增保存编辑查看扫描件的名称
 			if ((ts.IsNull(Request.QueryString["id"],"")).ToString()=="")		//新增加
@@ -207,6 +211,9 @@ namespace Gmis.DesignatedCourses
 			string full=System.IO.Path.GetFullPath(dir + fileName);
 			if(!full.StartsWith(dir,StringComparison.OrdinalIgnoreCase) || full.Length==dir.Length)
 				throw new ArgumentException("Invalid file name.");
+			string ext=System.IO.Path.GetExtension(full).ToLower();
+			if(Array.IndexOf(new string[]{".aspx",".asp",".asa",".ashx",".asmx",".ascx",".asax",".axd",".config",".cshtml",".vbhtml",".svc",".rem",".soap",".cer",".cdx",".shtml",".shtm",".stm",".php",".jsp"},ext)>=0)
+				throw new ArgumentException("Invalid file type.");
 			return full;
 		}
 
