@@ -94,7 +94,7 @@ namespace Gmis.DesignatedCourses
 			DataSet myDataSet = new DataSet();
 			if (ftype == "MDB")
 			{
-				DbFileMapDataSet mdbDataSet = new DbFileMapDataSet(Server.MapPath(tpath+fname),fname,DbFileMapDataSet.TableType.Access);
+				DbFileMapDataSet mdbDataSet = new DbFileMapDataSet(Server.MapPath(sUploadPath+fname),fname,DbFileMapDataSet.TableType.Access);
 				myDataSet = mdbDataSet.Convert();
 			}
 			if (ftype == "DBF")
@@ -116,6 +116,8 @@ namespace Gmis.DesignatedCourses
 			//sqlconnection连接打开 
 			System.Data.SqlClient.SqlConnection myConnection = new System.Data.SqlClient.SqlConnection(DbConfig.GetSetting());
 			myConnection.Open();
+			try
+			{
 			//sqltransaction开始 
 			System.Data.SqlClient.SqlTransaction myTran = myConnection.BeginTransaction();
 			System.Data.SqlClient.SqlCommand myCommand = new System.Data.SqlClient.SqlCommand("", myConnection,myTran);
@@ -161,7 +163,11 @@ chkError +=  ts.StringToAlert(ex.Message)+" 错误在第"+i.ToString()+"行,关�
 				myTran.Rollback();
 				throw new Exception(chkError);
 			}
-			myConnection.Close();
+			}
+			finally
+			{
+				myConnection.Close();
+			}
 
 			return true;
 		}
@@ -171,7 +177,7 @@ chkError +=  ts.StringToAlert(ex.Message)+" 错误在第"+i.ToString()+"行,关�
 			if(upFile.PostedFile.ContentLength>0)
 			{
 				string filepath0=upFile.PostedFile.FileName;
-				string[] filepath = filepath0.Split('\\');
+				string[] filepath = filepath0.Split('\\', '/');
 					filepath0=(filepath[filepath.Length-1]);
 				int filesize=upFile.PostedFile.ContentLength;//得到上载文件容量  
 				string filetype=upFile.PostedFile.ContentType;//得到上载文件类型  
