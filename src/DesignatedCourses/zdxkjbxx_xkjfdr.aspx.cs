@@ -124,6 +124,8 @@ namespace Gmis.DesignatedCourses
 			//------------数据入库----------------
 			SqlConnection conn = new SqlConnection(DbConfig.GetSetting());
 			
+			try
+			{
 			conn.Open();
 			SqlTransaction td=conn.BeginTransaction();
 			SqlCommand cmd = new SqlCommand("",conn,td);
@@ -167,6 +169,11 @@ namespace Gmis.DesignatedCourses
 			
 			conn.Close();
 			return true;
+			}
+			finally
+			{
+				conn.Dispose();
+			}
 			
 		}
 
