@@ -56,6 +56,7 @@ namespace Gmis.DesignatedCourses
 		protected System.Web.UI.WebControls.TextBox txtxmdkqk;
 		protected System.Web.UI.WebControls.TextBox txtxmzcy;
 		protected System.Web.UI.WebControls.TextBox txtsd;
+		private bool xmzjfInvalid=false;
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
@@ -140,6 +141,7 @@ namespace Gmis.DesignatedCourses
 
 		private void cmdAdd_Click(object sender, System.EventArgs e)
 		{
+			if(xmzjfInvalid) return;
 			string strSql="";
 		    string qsy=(drpqsy.SelectedValue=="--请选择--"?"":drpqsy.SelectedValue);
 			string zzy=(drpzzy.SelectedValue=="--请选择--"?"":drpzzy.SelectedValue);
@@ -207,6 +209,7 @@ namespace Gmis.DesignatedCourses
 			catch
 			{
 				PageCtrl.ShowMessage(this,"项目总经费栏，请输入数值！");
+				xmzjfInvalid=this.txtxmzjf.Text.Trim()!="";
 				this.txtxmzjf.Text="";
 			}
 		}
