@@ -170,6 +170,8 @@ namespace Gmis.DesignatedCourses
 			else
 			{
 				tran.Rollback();
+				cmd.Dispose();
+				conn.Close();
 				throw new Exception(sTemp);
 			}
 			conn.Close();
