@@ -45,6 +45,7 @@ namespace Gmis.DisciplineBuild.TutorInfo
 			this.cmdRefresh.Click += new System.EventHandler(this.cmdRefresh_Click);
 			this.StatusList.SelectedIndexChanged += new System.EventHandler(this.drozt_SelectedIndexChanged);
 			this.dgData.ItemCreated += new System.Web.UI.WebControls.DataGridItemEventHandler(this.dgData_ItemCreated);
+			this.dgData.PageIndexChanged += new System.Web.UI.WebControls.DataGridPageChangedEventHandler(this.dgData_PageIndexChanged);
 			this.dgData.SortCommand += new System.Web.UI.WebControls.DataGridSortCommandEventHandler(this.dgData_SortCommand);
 			this.cmdQuery.ServerClick += new System.Web.UI.ImageClickEventHandler(this.cmdQuery_ServerClick);
 			this.Load += new System.EventHandler(this.Page_Load);
@@ -125,7 +126,7 @@ namespace Gmis.DisciplineBuild.TutorInfo
 		public string BuildSQL()
 		{
 			string strsql;
-			strsql="select xh,'<a href=# onclick=javascript:window.open(''"+UrlBase+"/xjgl/student_info1.aspx?studentid='+xh+'&Action=view'','''',''toolbar=yes,scrollbar=yes;status=yes,resizable=yes'') >'+xm+'</a>' xm, ";
+			strsql="select xh,'<a href=# onclick=javascript:window.open(''"+UrlBase+"/xjgl/student_info1.aspx?studentid='+xh+'&Action=view'','''',''toolbar=yes,scrollbar=yes;status=yes,resizable=yes'') >'+replace(replace(replace(xm,'&','&amp;'),'<','&lt;'),'>','&gt;')+'</a>' xm, ";
 			strsql=strsql+"zy=(select zymc from v_zy where id=left(a.xsfl,1)+a.zydm),byzh,xwzh,fpdw,lwtm=(select lwtm from xj_dblwxxb where xh=a.xh) from xj a where 1=1 ";
 			if (StatusList.SelectedValue=="1")
 			{
@@ -191,7 +192,10 @@ namespace Gmis.DisciplineBuild.TutorInfo
 
 		private void droyx_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-            drods.DataSource = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select * from xk_dsxx where yxsh='" + DepartmentList.SelectedValue.Replace("'","''") + "' order by dsxm");
+            if (xxdm() == "10107")
+                drods.DataSource = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select * from xk_dsxx where cszym in (select zydm from py_xs_zy where xslb='0' and  xsbh='" + DepartmentList.SelectedValue.Replace("'","''") + "') or cszym1 in (select zydm from py_xs_zy where xslb='0' and  xsbh='" + DepartmentList.SelectedValue.Replace("'","''") + "')  or cszym2 in (select zydm from py_xs_zy where xslb='0' and  xsbh='" + DepartmentList.SelectedValue.Replace("'","''") + "') order by dsxm");
+            else
+                drods.DataSource = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select * from xk_dsxx where yxsh='" + DepartmentList.SelectedValue.Replace("'","''") + "' order by dsxm");
             drods.DataTextField = "dsxm";
             drods.DataValueField = "dsbh";
             drods.DataBind();
