@@ -171,21 +171,21 @@ namespace Gmis.DisciplineBuild.TutorInfo
 					BirthDate.Text=xkdsxxDetail.CSRQ;
 
 
-                    // The stored code is confirmed against py_zy.jwzydm; a code no longer in py_zy
-                    // yields "" and selects the "--请选择--" item.
-                    string dm = ts.IsNull(GmisData.SqlData.ExecuteScalar(GmisData.DbConfig.GetSetting(), CommandType.Text, "select jwzydm from py_zy where jwzydm='" + SqlText(xkdsxxDetail.CSZYM) + "'"), "").ToString();
+                    // The stored jwzydm is mapped back to its py_zy.zydm, the lists' value; a code no
+                    // longer in py_zy yields "" and selects the "--请选择--" item.
+                    string dm = ts.IsNull(GmisData.SqlData.ExecuteScalar(GmisData.DbConfig.GetSetting(), CommandType.Text, "select zydm from py_zy where jwzydm='" + SqlText(xkdsxxDetail.CSZYM) + "'"), "").ToString();
                     for (int i = 0; i < FirstMajorCode.Items.Count; i++)
                         if (FirstMajorCode.Items[i].Value == dm)
                             FirstMajorCode.Items[i].Selected = true;
 
-                    string dm1 = ts.IsNull(GmisData.SqlData.ExecuteScalar(GmisData.DbConfig.GetSetting(), CommandType.Text, "select jwzydm from py_zy where jwzydm='" + SqlText(xkdsxxDetail.CSZYM1) + "'"), "").ToString();
+                    string dm1 = ts.IsNull(GmisData.SqlData.ExecuteScalar(GmisData.DbConfig.GetSetting(), CommandType.Text, "select zydm from py_zy where jwzydm='" + SqlText(xkdsxxDetail.CSZYM1) + "'"), "").ToString();
                     for (int i = 0; i < SecondMajorCode.Items.Count; i++)
                         if (SecondMajorCode.Items[i].Value == dm1)
                             SecondMajorCode.Items[i].Selected = true;
 
                     // The third major is read straight from xk_dsxx.cszym2 by tutor number,
                     // because the detail object used here does not carry that column.
-                    string dm2 = ts.IsNull(GmisData.SqlData.ExecuteScalar(GmisData.DbConfig.GetSetting(), CommandType.Text, "select jwzydm from py_zy where jwzydm in (select cszym2 from xk_dsxx where dsbh='" + SqlText(xkdsxxDetail.DSBH) + "' )"), "").ToString();
+                    string dm2 = ts.IsNull(GmisData.SqlData.ExecuteScalar(GmisData.DbConfig.GetSetting(), CommandType.Text, "select zydm from py_zy where jwzydm in (select cszym2 from xk_dsxx where dsbh='" + SqlText(xkdsxxDetail.DSBH) + "' )"), "").ToString();
                     for (int i = 0; i < ThirdMajorCode.Items.Count; i++)
                         if (ThirdMajorCode.Items[i].Value == dm2)
                             ThirdMajorCode.Items[i].Selected = true;
@@ -480,7 +480,7 @@ namespace Gmis.DisciplineBuild.TutorInfo
 			
 				xkdsxx.CSRQ=BirthDate.Text;
 				// On save the lists' values are matched on py_zy.zydm and turned into jwzydm,
-				// while loading matches jwzydm; a value with no zydm row saves as "".
+				// while loading maps the stored jwzydm back to zydm; a value with no zydm row saves as "".
 				string DMCSZYM = ts.IsNull(GmisData.SqlData.ExecuteScalar(GmisData.DbConfig.GetSetting(), CommandType.Text, "select jwzydm from py_zy where zydm='" + SqlText(FirstMajorCode.SelectedValue) + "'"), "").ToString();
 				string DMCSZYM1 = ts.IsNull(GmisData.SqlData.ExecuteScalar(GmisData.DbConfig.GetSetting(), CommandType.Text, "select jwzydm from py_zy where zydm='" + SqlText(SecondMajorCode.SelectedValue) + "'"), "").ToString();
 				string DMCSZYM2 = ts.IsNull(GmisData.SqlData.ExecuteScalar(GmisData.DbConfig.GetSetting(), CommandType.Text, "select jwzydm from py_zy where zydm='" + SqlText(ThirdMajorCode.SelectedValue) + "'"), "").ToString();
