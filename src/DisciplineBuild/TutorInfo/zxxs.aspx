@@ -8,7 +8,7 @@
 <uc1:SearchYx id="SearchYx1" runat="server" />
 学生类别 <asp:DropDownList id="DropDownList1" runat="server"><asp:ListItem Value="">--全部--</asp:ListItem></asp:DropDownList>
 <input id="cmdQuery" type="image" alt="查询" runat="server" /> <asp:ImageButton id="cmdExit" runat="server" AlternateText="返回" /> <asp:Label id="lblNum" runat="server" />
-<asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False">
+<asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False" AllowPaging="True">
 <Columns>
 <asp:BoundColumn DataField="xh" HeaderText="学号" />
 <asp:BoundColumn DataField="xm" HeaderText="姓名" />

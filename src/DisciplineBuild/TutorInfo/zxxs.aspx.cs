@@ -57,7 +57,7 @@ namespace Gmis.DisciplineBuild.TutorInfo
         public string BuildSQL()
         {
             string strsql;
-            strsql = "select xh,'<a href=# onclick=javascript:window.open(''"+UrlBase+"/xjgl/student_info1.aspx?studentid='+xh+'&Action=view'','''',''toolbar=yes,scrollbar=yes;status=yes,resizable=yes'') >'+xm+'</a>' xm,xb,csrq,xslb=(select xslb from dm_xslb where xslbm=a.xslb), ";
+            strsql = "select xh,'<a href=# onclick=javascript:window.open(''"+UrlBase+"/xjgl/student_info1.aspx?studentid='+replace(replace(replace(replace(replace(replace(replace(replace(xh,'%','%25'),'&','%26'),'''','%27'),' ','%20'),'<','%3C'),'>','%3E'),'\"','%22'),'\\','%5C')+'&Action=view'','''',''toolbar=yes,scrollbar=yes;status=yes,resizable=yes'') >'+replace(replace(replace(replace(replace(xm,'&','&amp;'),'<','&lt;'),'>','&gt;'),'\"','&quot;'),'''','&#39;')+'</a>' xm,xb,csrq,xslb=(select xslb from dm_xslb where xslbm=a.xslb), ";
             strsql +=
                 " yx=(select distinct xsmc from py_xs where xsbh=a.yxsh),zy=(select zymc from v_zy where id=left(a.xsfl,1)+a.zydm),nj,sxwrq ";
             strsql += "  from xj a where status='1' and dsbh='" + EscapeSql(ts.IsNull(Request.QueryString["id"], "").ToString()) + "'";
@@ -90,6 +90,7 @@ namespace Gmis.DisciplineBuild.TutorInfo
 	private void InitializeComponent()
 	{    
         this.dgData.ItemCreated += new System.Web.UI.WebControls.DataGridItemEventHandler(this.dgData_ItemCreated);
+        this.dgData.PageIndexChanged += new System.Web.UI.WebControls.DataGridPageChangedEventHandler(this.dgData_PageIndexChanged);
         this.dgData.SortCommand += new System.Web.UI.WebControls.DataGridSortCommandEventHandler(this.dgData_SortCommand);
         this.cmdExit.Click += new System.Web.UI.ImageClickEventHandler(this.cmdExit_Click);
         this.cmdQuery.ServerClick += new System.Web.UI.ImageClickEventHandler(this.cmdQuery_ServerClick);
