@@ -45,8 +45,9 @@ namespace EAS.Degree
 			// Restores the list position saved by SaveSelCookie. It stores an index, not a code,
 			// so it only holds while the list rows keep their order.
 			HttpCookie aCookie=Request.Cookies["XwhIndex"];  
-			if(aCookie!=null)
-				DegreeCommitteeList.SelectedIndex= int.Parse(aCookie.Values["xwhselectindex"]);
+			int savedIndex;
+			if(aCookie!=null && int.TryParse(aCookie.Values["xwhselectindex"],out savedIndex) && savedIndex>=0 && savedIndex<DegreeCommitteeList.Items.Count)
+				DegreeCommitteeList.SelectedIndex= savedIndex;
 
 			DegreeTypeList.DataSource  = SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,"select * from dm_xwlx");
 			DegreeTypeList.DataTextField="xwlx";
