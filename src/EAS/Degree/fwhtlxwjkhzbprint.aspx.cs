@@ -53,10 +53,12 @@ namespace EAS.Degree
     dr.BeginEdit();
     try
     {
-     SqlParameter[] committeeParam=new SqlParameter[1];
+     SqlParameter[] committeeParam=new SqlParameter[2];
      committeeParam[0]=new SqlParameter("@xwhdm",SqlDbType.VarChar);
      committeeParam[0].Value=dr["xwhdm"].ToString();
-     StudentDetailSet=GmisData.SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,"select left(xh,2) nj,xh,left(xh,2)+':'+xm xm from xw_fwhxx where xwhdm=@xwhdm and xwlxm='2' and xwsyyf='建议' and cxrs=tyrs order by xh ",committeeParam);
+     committeeParam[1]=new SqlParameter("@pc",SqlDbType.VarChar);
+     committeeParam[1].Value=ts.IsNull(Session["fwhtlxwjkhzbpc"],"").ToString();
+     StudentDetailSet=GmisData.SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,"select left(xh,2) nj,xh,left(xh,2)+':'+xm xm from xw_fwhxx where xwhdm=@xwhdm and pc=@pc and xwlxm='2' and xwsyyf='建议' and cxrs=tyrs order by xh ",committeeParam);
 				
      foreach (DataRow dr1 in StudentDetailSet.Tables[0].Rows)
      {
