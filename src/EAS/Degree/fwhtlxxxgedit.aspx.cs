@@ -138,6 +138,11 @@ namespace EAS.Degree
 						DisagreeCountBox.Text =ts.IsNull(dt.Rows[0]["btyrs"],"").ToString();
 						AbsentCountBox.Text =ts.IsNull(dt.Rows[0]["qqrs"],"").ToString();
 						txtsynd.Text =ts.IsNull(dt.Rows[0]["synd"],"").ToString();
+						dropc.ClearSelection();
+						for(int i=0;i<dropc.Items.Count;i++)
+						{
+							if(dropc.Items[i].Value==ts.IsNull(dt.Rows[0]["pc"],"").ToString()) dropc.Items[i].Selected=true;
+						}
 						RemarkBox.Text =ts.IsNull(dt.Rows[0]["bz"],"").ToString();
 					}
 
@@ -177,18 +182,19 @@ namespace EAS.Degree
 
 		private void cmdAdd_Click(object sender, System.EventArgs e)
 		{
-			decimal mtyrs=decimal.Parse(txttyrs.Text.Trim());
-			decimal mcxrs=decimal.Parse(AttendCountBox.Text.Trim());
+			if(!Page.IsValid) return;
+			decimal mtyrs=txttyrs.Text.Trim()==""?0:decimal.Parse(txttyrs.Text.Trim());
+			decimal mcxrs=AttendCountBox.Text.Trim()==""?0:decimal.Parse(AttendCountBox.Text.Trim());
 			decimal zbzs=0;
 			if(mcxrs>0)
 			{
 				zbzs=mtyrs/mcxrs;
 			}
-			if(zbzs<decimal.Parse((((double)2/(double)3)).ToString()) && DegreeGrantDropDown.SelectedValue=="建议")
+			if(zbzs*3<2 && DegreeGrantDropDown.SelectedValue=="建议")
 			{
 				Response.Write("<script language=javascript>alert('只有当同意人数占出席人数三分之二以上时,您才能选择建议授予学位!');</script>");			
 			}	
-			else if(zbzs<decimal.Parse((((double)2/(double)3)).ToString()) && DegreeGrantDropDown2.SelectedValue=="建议")
+			else if(zbzs*3<2 && DegreeGrantDropDown2.SelectedValue=="建议")
 			{
 				Response.Write("<script language=javascript>alert('只有当同意人数占出席人数三分之二以上时,您才能选择建议授予学位!');</script>");			
 			}	
