@@ -205,19 +205,21 @@ namespace Gmis.Enrollment
             try
 			{
 				string userid=e.Item.Cells[1].Text;
-				SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"delete from xw_bsdswsjlb where sqid='"+EscapeSql(userid)+"'");
+				string sql="set xact_abort on;begin tran;delete from xw_bsdswsjlb where sqid='"+EscapeSql(userid)+"';";
 				System.Web.UI.WebControls.DropDownList myDrop1 = (System.Web.UI.WebControls.DropDownList)e.Item.FindControl("drpssdw1");
 				System.Web.UI.WebControls.DropDownList myDrop2 = (System.Web.UI.WebControls.DropDownList)e.Item.FindControl("drpssdw2");
 				System.Web.UI.WebControls.DropDownList myDrop3 = (System.Web.UI.WebControls.DropDownList)e.Item.FindControl("drpssdw3");
 				if (myDrop1!=null&&myDrop2!=null&&myDrop3!=null)
 				{
 					if(myDrop1.SelectedValue!="")
-						SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"insert into xw_bsdswsjlb select '"+EscapeSql(this.drpnd.SelectedValue)+"','"+EscapeSql(userid)+"','"+EscapeSql(myDrop1.SelectedValue)+"' ");
+						sql+="insert into xw_bsdswsjlb select '"+EscapeSql(this.drpnd.SelectedValue)+"','"+EscapeSql(userid)+"','"+EscapeSql(myDrop1.SelectedValue)+"';";
 					if(myDrop2.SelectedValue!="")
-						SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"insert into xw_bsdswsjlb select '"+EscapeSql(this.drpnd.SelectedValue)+"','"+EscapeSql(userid)+"','"+EscapeSql(myDrop2.SelectedValue)+"' ");
+						sql+="insert into xw_bsdswsjlb select '"+EscapeSql(this.drpnd.SelectedValue)+"','"+EscapeSql(userid)+"','"+EscapeSql(myDrop2.SelectedValue)+"';";
 					if(myDrop3.SelectedValue!="")
-						SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"insert into xw_bsdswsjlb select '"+EscapeSql(this.drpnd.SelectedValue)+"','"+EscapeSql(userid)+"','"+EscapeSql(myDrop3.SelectedValue)+"' ");
+						sql+="insert into xw_bsdswsjlb select '"+EscapeSql(this.drpnd.SelectedValue)+"','"+EscapeSql(userid)+"','"+EscapeSql(myDrop3.SelectedValue)+"';";
 				}
+				sql+="commit tran;";
+				SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,sql);
 				PageCtrl.ShowMessage(this,"保存成功!");
 			}
 			catch
