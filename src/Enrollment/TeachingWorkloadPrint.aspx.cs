@@ -24,7 +24,7 @@ namespace Gmis.Enrollment
 			if (!Page.IsPostBack)
 			{
 				BindData();
-				Label1.Text=Request.QueryString["nd"].ToString()+"年度研究生指导教学工作量";
+				Label1.Text=HttpUtility.HtmlEncode(Request.QueryString["nd"].ToString())+"年度研究生指导教学工作量";
 			}
 		}
 		
