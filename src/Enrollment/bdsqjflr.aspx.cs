@@ -136,6 +136,19 @@ namespace Gmis.Enrollment
 			decimal je;
 			foreach (DataGridItem DataItem in dgData.Items)
 			{
+				txtje=(TextBox)DataItem.FindControl("txtje");
+				try
+				{
+					je=decimal.Parse(txtje.Text);
+				}
+				catch
+				{
+					PageCtrl.ShowMessage(this,"请输入正确的数值金额数值!");
+					return;
+				}
+			}
+			foreach (DataGridItem DataItem in dgData.Items)
+			{
 				txtbq=(TextBox)DataItem.FindControl("txtzzzh");
 				txtje=(TextBox)DataItem.FindControl("txtje");
 				try
