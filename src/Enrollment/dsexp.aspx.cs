@@ -37,6 +37,8 @@ namespace Gmis.Enrollment
 			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
 			//
 			InitializeComponent();
+			if (IsPostBack)
+				setDataGrid();	// the grid's columns are built in code: again, before its header links post back
 			base.OnInit(e);
 		}
 		
@@ -52,6 +54,7 @@ namespace Gmis.Enrollment
             this.dgData.ItemCreated += new System.Web.UI.WebControls.DataGridItemEventHandler(this.dgData_ItemCreated);
             this.dgData.PageIndexChanged += new System.Web.UI.WebControls.DataGridPageChangedEventHandler(this.dgData_PageIndexChanged);
             this.dgData.DeleteCommand += new System.Web.UI.WebControls.DataGridCommandEventHandler(this.dgData_DeleteCommand);
+            this.dgData.SortCommand += new System.Web.UI.WebControls.DataGridSortCommandEventHandler(this.dgData_SortCommand);
             this.pager.PageChanged += new Wuqi.Webdiyer.PageChangedEventHandler(this.pager_PageChanged);
             this.cmdQuery.ServerClick += new System.Web.UI.ImageClickEventHandler(this.cmdQuery_ServerClick);
             this.Load += new System.EventHandler(this.Page_Load);
@@ -208,7 +211,7 @@ namespace Gmis.Enrollment
 
         private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
         {
-            Session["dsexppage"] = e.NewPageIndex;
+            Session["dsexppage"] = e.NewPageIndex + 1;
             BindData();
         }
 
