@@ -131,7 +131,7 @@ namespace Gmis.Enrollment.dskyInfo
                         if (txtCSZYM1.Items[i].Value == strxm1)
                             txtCSZYM1.Items[i].Selected = true;
 
-                    string sqlmdlxm2 = "select jwzydm from py_zy where jwzydm in (select cszym2 from xk_dsxx where dsbh=@dsbh )";
+                    string sqlmdlxm2 = "select zydm from py_zy where jwzydm in (select cszym2 from xk_dsxx where dsbh=@dsbh )";
                     string strxm2 = ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text, sqlmdlxm2, new SqlParameter("@dsbh", ts.IsNull(obj.DSBH, "").ToString())), "").ToString();
                     for (int i = 0; i < txtCSZYM2.Items.Count; i++)
                         if (txtCSZYM2.Items[i].Value == strxm2)
