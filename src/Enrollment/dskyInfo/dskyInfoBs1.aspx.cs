@@ -516,8 +516,30 @@ namespace Gmis.Enrollment.dskyInfo
 			if(Request.QueryString["returnUrl"]==null)
 				Response.Redirect(UrlBase,true);
 			else
-				Response.Redirect(ts.IsNull(Request.QueryString["returnUrl"],"").ToString(),true);
+			{
+				string returnUrl=ts.IsNull(Request.QueryString["returnUrl"],"").ToString();
+				Response.Redirect(IsLocalUrl(returnUrl)?returnUrl:UrlBase,true);
+			}
 
+		}
+
+		private static bool IsLocalUrl(string url)
+		{
+			Uri uri;
+			if(url==null)
+				return false;
+			foreach(char c in url)
+			{
+				if(c<' ')
+					return false;
+			}
+			string u=url.Trim();
+			if(u.StartsWith("//") || u.StartsWith("/\\") || u.StartsWith("\\"))
+				return false;
+			// a rooted path is local (Mono parses it as an absolute file: URI)
+			if(u.StartsWith("/"))
+				return true;
+			return !Uri.TryCreate(u,UriKind.Absolute,out uri);
 		}
 
 		private void LinkButton1_Click(object sender, System.EventArgs e)
