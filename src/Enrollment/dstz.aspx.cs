@@ -166,7 +166,7 @@ namespace Gmis.Enrollment
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["dstzpage"]=e.NewPageIndex;
+			Session["dstzpage"]=e.NewPageIndex+1;
 			BindData();
 		}
 
