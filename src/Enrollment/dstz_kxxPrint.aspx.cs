@@ -35,7 +35,7 @@ namespace Gmis.Enrollment
 				// blank.
 				if(dt.Rows.Count>0)
 				{
-					stmp.Append(" cWeb.SetCellString(2,4,0,'"+dt.Rows[0]["dsxm"].ToString()+"'); ");
+					stmp.Append(" cWeb.SetCellString(2,4,0,'"+JsEscape(dt.Rows[0]["dsxm"].ToString())+"'); ");
 					stmp.Append(" cWeb.SetCellString(7,11,0,'"+dt.Rows[0]["tzrq"].ToString()+"年'); ");
 				}
 				stmp.Append(" cWeb.SetCellString(6,23,0,'"+System.DateTime.Now.ToString("yyyy年MM月dd日")+"'); ");
@@ -43,6 +43,11 @@ namespace Gmis.Enrollment
 			}//for
 			// The selection is used once. Printing again needs a new selection on the list page.
 			this.Session.Remove("dstzgxxprint");
+		}
+
+		private static string JsEscape(string v)
+		{
+			return v.Replace("\\","\\\\").Replace("'","\\'").Replace("\"","\\\"").Replace("\r","\\r").Replace("\n","\\n").Replace("<","\\x3c").Replace(">","\\x3e").Replace("&","\\x26");
 		}
 
 		#region Web 窗体设计器生成的代码
