@@ -122,7 +122,7 @@ namespace Gmis.Enrollment
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["dsyzSearchpage"]=e.NewPageIndex;
+			Session["dsyzSearchpage"]=e.NewPageIndex+1;
 			BindData();
 		}
 
