@@ -317,9 +317,9 @@ namespace Gmis.Enrollment
             sql += "select xm,case when xbm='1' then '男' else  '女'end xb,convert(varchar(10),csrq,120) csrq,dwdh,zhxl,zyyjfx,";
             sql += "jsmz=(select mz from dm_mz where mzm=(select mzm from xk_bsdssqb_jbxx where userid=@userid)),";
             sql += "zyjszc=(select zyjszw from dm_zyjszw where zyjszwm=(select zyjszw from xk_bsdssqb_jbxx where userid=@userid)),";
-            // The date is formatted as mm-dd-yyyy with style 126 and then cut up with right, left
+            // The date is formatted as mm-dd-yyyy with style 110 and then cut up with right, left
             // and substring. An empty dzsj gives NULL and a blank cell.
-            sql += "dzsj=convert(varchar(8),(right(convert(varchar(10),dzsj,126),4)+left(convert(varchar(10),dzsj,126),2)+substring(convert(varchar(10),dzsj,126),4,2)),120) ,zzmm=(select zzmm from dm_zzmm where zzmmm=(select zzmmm from xk_bsdssqb_jbxx where userid=@userid)),";
+            sql += "dzsj=convert(varchar(8),(right(convert(varchar(10),dzsj,110),4)+left(convert(varchar(10),dzsj,110),2)+substring(convert(varchar(10),dzsj,110),4,2)),120) ,zzmm=(select zzmm from dm_zzmm where zzmmm=(select zzmmm from xk_bsdssqb_jbxx where userid=@userid)),";
             sql += "jsxzzw=(select gbzw from dm_gbzwmc where gbzwm=(select xzzw from xk_bsdssqb_jbxx where userid=@userid))";
             sql += " from xk_bsdssqb_jbxx where userid=@userid";
             DataTable dt = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, sql, UserIdParameter()).Tables[0];
