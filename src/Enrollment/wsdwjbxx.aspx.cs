@@ -96,7 +96,7 @@ namespace Gmis.Enrollment
 
         private void dgData_PageIndexChanged(object source, DataGridPageChangedEventArgs e)
         {
-            Session["wsdmjbxxpage"]=e.NewPageIndex;
+            Session["wsdmjbxxpage"]=e.NewPageIndex+1;
             this.BindData();
         }
 
