@@ -170,7 +170,7 @@ namespace Gmis.Enrollment
 		/// <param name="e"></param>
 		private void dgData_PageIndexChanged(object source , System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			this.Session["yjsdsxxwhpage"] = e.NewPageIndex;
+			this.Session["yjsdsxxwhpage"] = e.NewPageIndex + 1;
 			this.BindData();
 		}
 		
@@ -238,6 +238,8 @@ namespace Gmis.Enrollment
 				vsql+=" and zgxx='"+SqlText(drpzzxx.SelectedValue)+"'";
 			if(drpdslb.SelectedValue != "")
 				vsql+=" and dslbm='"+SqlText(drpdslb.SelectedValue)+"'";
+			if(Drpsxzy.SelectedValue != "")
+				vsql+=" and (cszym1='"+SqlText(Drpsxzy.SelectedValue)+"' or cszym='"+SqlText(Drpsxzy.SelectedValue)+"'  or cszym2='"+SqlText(Drpsxzy.SelectedValue)+"' )";
 			vsql+=SeachSel1.QuerySql;
 
 			return vsql;
