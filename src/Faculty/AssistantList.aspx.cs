@@ -137,7 +137,7 @@ namespace Gmis.Faculty
 
         private void dgData_PageIndexChanged(object source, DataGridPageChangedEventArgs e)
 		{
-			this.Session["page"]=e.NewPageIndex;
+			this.Session["page"]=e.NewPageIndex+1;
 			BindData();
 		}
 
