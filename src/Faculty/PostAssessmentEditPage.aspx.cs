@@ -70,10 +70,12 @@ namespace Gmis.Faculty
 			strSql +=" from sz_xsgwkhb a";
 			strSql=strSql+" left join xj b on a.xh=b.xh left join sz_bmgwsbb c on a.gwid=c.gwid where a.xh='"+SqlEscape((ts.IsNull(Request.QueryString["xh"],"")).ToString())+"'";
 			strSql=strSql+" and a.termcode='"+SqlEscape((ts.IsNull(Request.QueryString["termcode"],"")).ToString())+"'";
+			if((ts.IsNull(Request.QueryString["gwid"],"")).ToString()!="")
+				strSql=strSql+" and a.gwid=@gwid";
 
 	
 			//执行查询
-			DataSet ds=SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,strSql);
+			DataSet ds=SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,strSql,new System.Data.SqlClient.SqlParameter("@gwid",(ts.IsNull(Request.QueryString["gwid"],"")).ToString()));
 			DataTable dt=ds.Tables[0];
 			if(dt.Rows.Count>0)
 			{
@@ -114,7 +116,9 @@ namespace Gmis.Faculty
 			strSql=strSql+"qtjy='"+SqlEscape(txtOtherComments.Text)+"',bz='"+SqlEscape(txtRemark.Text)+"',status='1'";
 			strSql=strSql+"where xh='"+SqlEscape((ts.IsNull(Request.QueryString["xh"],"")).ToString())+"'";
 			strSql=strSql+" and termcode='"+SqlEscape((ts.IsNull(Request.QueryString["termcode"],"")).ToString())+"'";
-			SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,strSql);
+			if(strGwid!="")
+				strSql=strSql+" and gwid=@gwid";
+			SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,strSql,new System.Data.SqlClient.SqlParameter("@gwid",strGwid));
 			Response.Redirect("PostAssessmentPage.aspx");
 		}
 
