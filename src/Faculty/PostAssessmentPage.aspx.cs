@@ -35,9 +35,9 @@ namespace Gmis.Faculty
 			{
 				//设置页码返回时停留位置
 				drpTerm.SelectedIndex = int.Parse(ts.IsNull(Session["szgwkhindex"],"0").ToString());
-				drpPostType.SelectedIndex = int.Parse(ts.IsNull(Session["szgwkhgwlxindex"],"0").ToString());
 				//绑定字典
 				BindDrop();
+				drpPostType.SelectedIndex = int.Parse(ts.IsNull(Session["szgwkhgwlxindex"],"0").ToString());
 				//绑定数据
 				BindData();
 			}
@@ -112,7 +112,7 @@ namespace Gmis.Faculty
 			strSql +="yx=(select xsmc from py_xs where xsbh=b.yxsh),c.gwxx,convert(varchar(10),sqrq,120) sqrq,";
 			strSql +="zy=(select zymc from v_zy where id=left(b.xsfl,1)+b.zydm),case when d.status='1' then '己考核' else '未考核' end status,";
 			strSql +="a.status status1,dsxm=(select dsxm from xk_dsxx where dsbh=b.dsbh) from sz_xsgwsqb a";
-			strSql +=" left join xj b on a.xh=b.xh left join sz_bmgwsbb c on a.gwid=c.gwid left join sz_xsgwkhb d on a.gwid=d.gwid where 1=1";
+			strSql +=" left join xj b on a.xh=b.xh left join sz_bmgwsbb c on a.gwid=c.gwid left join sz_xsgwkhb d on a.gwid=d.gwid and a.xh=d.xh where 1=1";
 			if(SearchYx1.yxValue!="")strSql=strSql+" and b.yxsh='"+SqlEscape(SearchYx1.yxValue)+"'";
 
 			if(drpTerm.SelectedValue!="")strSql=strSql+" and a.termcode='"+SqlEscape(drpTerm.SelectedValue)+"'";
@@ -200,7 +200,7 @@ namespace Gmis.Faculty
 			string strXh=dgData.DataKeys[e.Item.ItemIndex].ToString();
 			Session["szgwkhindex"] = drpTerm.SelectedIndex;
 			Session["szgwkhgwlxindex"] = drpPostType.SelectedIndex;
-			Response.Redirect("PostAssessmentEditPage.aspx?xh="+strXh+"&termcode="+drpTerm.SelectedValue+"&status="+e.Item.Cells[8].Text);
+			Response.Redirect("PostAssessmentEditPage.aspx?xh="+strXh+"&termcode="+drpTerm.SelectedValue+"&status="+e.Item.Cells[8].Text+"&gwid="+e.Item.Cells[11].Text);
 		}
 		#endregion 
 	
