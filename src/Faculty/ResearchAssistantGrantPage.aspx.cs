@@ -172,7 +172,7 @@ namespace Gmis.Faculty
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["page"]=e.NewPageIndex;
+			Session["page"]=e.NewPageIndex+1;
 			BindData();
 		}
 
