@@ -79,11 +79,11 @@ namespace Gmis.Faculty
 			sql+=" left join xj b on a.xh=b.xh left join sz_bmgwsbb c on a.gwid=c.gwid left join sz_xsgwkhb d on a.gwid=d.gwid where 1=1";
 
 			if (this.SearchYx1.yxValue!="")
-				sql+=" and b.yxsh='"+this.SearchYx1.yxValue+"'";
+				sql+=" and b.yxsh='"+this.SearchYx1.yxValue.Replace("'","''")+"'";
 			if (TermList.SelectedValue!="")
-				sql+=" and a.termcode='"+TermList.SelectedValue+"'";
+				sql+=" and a.termcode='"+TermList.SelectedValue.Replace("'","''")+"'";
 			if (PostTypeList.SelectedValue!="")
-				sql+=" and c.gwlx='"+PostTypeList.SelectedValue+"'";
+				sql+=" and c.gwlx='"+PostTypeList.SelectedValue.Replace("'","''")+"'";
 			if (this.rdoffje.Checked)
 			{
 				sql+=" and d.status>='2'";
