@@ -161,6 +161,7 @@ namespace Gmis.Faculty
 							this.tr2Html.Visible=false;
 						}
 					}
+					dr.Close();
 				}
 				#endregion
 			}
@@ -173,7 +174,7 @@ namespace Gmis.Faculty
 			string yxsh;
 			if(Nsoft.Common.PageBase.ts.IsNull(this.Session["Gmis_LoginUserYx"],"").ToString()!="")
 			{
-				yxsh=GmisData.SqlData.ExecuteScalar(GmisData.DbConfig.GetSetting(),CommandType.Text,"select xwhbh from xk_xwh where qybz='1' and right(xwhbh,2)!='00' and xwhbh in(select fwhbh from xw_fwh_yx where yxsh='"+SqlText(Nsoft.Common.PageBase.ts.IsNull(this.Session["Gmis_LoginUserYx"],"").ToString())+"')").ToString();
+				yxsh=Nsoft.Common.PageBase.ts.IsNull(GmisData.SqlData.ExecuteScalar(GmisData.DbConfig.GetSetting(),CommandType.Text,"select xwhbh from xk_xwh where qybz='1' and right(xwhbh,2)!='00' and xwhbh in(select fwhbh from xw_fwh_yx where yxsh='"+SqlText(Nsoft.Common.PageBase.ts.IsNull(this.Session["Gmis_LoginUserYx"],"").ToString())+"')"),"").ToString();
 				this.drpyx.DataSource=GmisData.SqlData.ExecuteDataset(GmisData.DbConfig.GetSetting(),CommandType.Text,"select a.yxsh,b.xsmc from xw_fwh_yx a,py_xs b where a.yxsh=b.xsbh and a.fwhbh='"+SqlText(yxsh)+"'");
 				this.drpyx.DataValueField="yxsh";
 				this.drpyx.DataTextField="xsmc";
@@ -375,7 +376,7 @@ namespace Gmis.Faculty
 					if(Nsoft.Common.PageBase.ts.IsNull(Request.QueryString["gwid"],"").ToString()!="")
 					{
 						//修改专家信息
-						strSql1="update sz_bmgwsbb_zj set";
+						strSql1="if not exists(select gwid from sz_bmgwsbb_zj where gwid=@gwid) insert into sz_bmgwsbb_zj(gwid) values(@gwid) update sz_bmgwsbb_zj set";
 
 						if(this.txtkcmc.Text.Trim()!="")
 							strSql1=strSql1+" kcmc='"+SqlText(this.txtkcmc.Text)+"',";
@@ -489,7 +490,7 @@ namespace Gmis.Faculty
 
 						strSql1=strSql1+"'"+SqlText(this.txtbz1.Text)+"'";
 					}
-					GmisData.SqlData.ExecuteNonQuery(GmisData.DbConfig.GetSetting(),CommandType.Text,strSql1);
+					GmisData.SqlData.ExecuteNonQuery(GmisData.DbConfig.GetSetting(),CommandType.Text,strSql1,new SqlParameter("@gwid",Nsoft.Common.PageBase.ts.IsNull(Request.QueryString["gwid"],"").ToString()));
 				}
 
 
