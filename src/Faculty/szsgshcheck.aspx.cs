@@ -64,7 +64,7 @@ namespace Gmis.Faculty
 					strSQL+="convert(varchar(10),gwjzrq,120) gwjzrq,sgdsxm,sgdszc,cdkcqk,";
 					strSQL+="gwxx,gwzz,gwzgnr,gwryyq,sqgwly,yqrs,sfyx,";
 					strSQL+="lxr,lxdh,bz,yjsbshyj,status from sz_bmgwsbb where gwid='"+SqlQuote(Request.QueryString["gwid"].ToString())+"'";
-					SqlDataReader dr=SqlData.ExecuteReader(DbConfig.GetSetting(), CommandType.Text, strSQL);
+					using(SqlDataReader dr=SqlData.ExecuteReader(DbConfig.GetSetting(), CommandType.Text, strSQL))
 					while(dr.Read())
 					{
 						PageCtrl.SetDrpValue(this.drpgwlx,dr["gwlx"].ToString());
@@ -140,7 +140,7 @@ namespace Gmis.Faculty
 		{
 			if(ts.IsNull(Session["Gmis_LoginUserYx"],"").ToString()!="")
 			{
-				string xwhbh=SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select xwhbh from xk_xwh where qybz='1' and right(xwhbh,2)!='00' and xwhbh in(select fwhbh from xw_fwh_yx where yxsh='"+SqlQuote(ts.IsNull(Session["Gmis_LoginUserYx"],"").ToString())+"')").ToString();
+				string xwhbh=ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select xwhbh from xk_xwh where qybz='1' and right(xwhbh,2)!='00' and xwhbh in(select fwhbh from xw_fwh_yx where yxsh='"+SqlQuote(ts.IsNull(Session["Gmis_LoginUserYx"],"").ToString())+"')"),"").ToString();
 				drpyx.DataSource=SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,"select a.yxsh,b.xsmc from xw_fwh_yx a,py_xs b where a.yxsh=b.xsbh and a.fwhbh='"+SqlQuote(xwhbh)+"'");
 				drpyx.DataValueField="yxsh";
 				drpyx.DataTextField="xsmc";
