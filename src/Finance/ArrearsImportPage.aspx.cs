@@ -37,7 +37,7 @@ namespace Gmis.Finance
             DataSet dt=new DataSet();
             if(filetype=="MDB")
             {   
-                DbFileMapDataSet dfmds=new DbFileMapDataSet(Server.MapPath(xlspath+strExcelName),strExcelName,DbFileMapDataSet.TableType.ACCESS);
+                DbFileMapDataSet dfmds=new DbFileMapDataSet(Path.Combine(xlspath,strExcelName),strExcelName,DbFileMapDataSet.TableType.ACCESS);
                 dt=dfmds.Convert();
             }    
             if(filetype=="DBF")
@@ -63,6 +63,8 @@ namespace Gmis.Finance
             string lastkey="";
             SqlConnection conn = new SqlConnection(DbConfig.GetSetting());
             conn.Open();
+            try
+            {
 
             SqlTransaction st = conn.BeginTransaction();
             SqlCommand cmdAddNew = new SqlCommand("",conn,st);
@@ -92,7 +94,11 @@ namespace Gmis.Finance
                 st.Rollback();
                 throw new Exception(ErrMsg);
             }
-            conn.Close();
+            }
+            finally
+            {
+                conn.Close();
+            }
             return true;
 		}
 
