@@ -33,7 +33,7 @@ namespace Gmis.Finance
 			DataSet dstImp=new DataSet();
 			if(fileType=="MDB")
 			{
-				DbFileMapDataSet dbFileMap=new DbFileMapDataSet(Server.MapPath(uploadPath+fileName),fileName,DbFileMapDataSet.TableType.AccessDb);
+				DbFileMapDataSet dbFileMap=new DbFileMapDataSet(System.IO.Path.Combine(uploadPath,fileName),fileName,DbFileMapDataSet.TableType.AccessDb);
 				dstImp=dbFileMap.Convert();
 			}
 			if(fileType=="DBF")
@@ -54,6 +54,8 @@ namespace Gmis.Finance
 			int iSucc=0;
 			string skey="";
 			System.Data.SqlClient.SqlConnection cn=new System.Data.SqlClient.SqlConnection(GmisData.DbConfig.GetSetting());
+			try
+			{
 			cn.Open();
 			System.Data.SqlClient.SqlTransaction tran=cn.BeginTransaction();
 			System.Data.SqlClient.SqlCommand cmd=new System.Data.SqlClient.SqlCommand("",cn,tran);
@@ -86,7 +88,11 @@ namespace Gmis.Finance
 				tran.Rollback();
 				throw new Exception(slog);
 			}
-			cn.Close();
+			}
+			finally
+			{
+				cn.Close();
+			}
 			return true;
 		}
 
