@@ -174,9 +174,9 @@ namespace Gmis.Grades
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			// The grid's 0-based NewPageIndex is stored in the same key the pager treats as
-			// 1-based.
-			this.Session["fhcjscpage"]=e.NewPageIndex;
+			// The grid's 0-based NewPageIndex is stored as 1-based, as the pager treats the same
+			// key.
+			this.Session["fhcjscpage"]=e.NewPageIndex+1;
 			BindData();
 		}
 
