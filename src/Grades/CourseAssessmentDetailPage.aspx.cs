@@ -170,14 +170,11 @@ namespace Gmis.Grades
 					dgData2.DataSource = ds.Tables[1].DefaultView;
 					dgData3.DataSource = ds.Tables[2].DefaultView;
 					dgData4.DataSource = ds.Tables[3].DefaultView;
-					// One failing grid drops every grid into the catch. All four are then moved to
-					// their last page, including grids whose saved page was valid.
+					// Each grid is bound on its own. Only a grid whose saved page is out of range
+					// is moved to its last page.
 					try
 					{				
 						dgData1.DataBind();
-						dgData2.DataBind();
-						dgData3.DataBind();
-						dgData4.DataBind();
 					}
 					catch
 					{
@@ -185,10 +182,31 @@ namespace Gmis.Grades
 						// the rows.
 						dgData1.CurrentPageIndex = dgData1.PageCount-1;
 						dgData1.DataBind();
+					}
+					try
+					{
+						dgData2.DataBind();
+					}
+					catch
+					{
 						dgData2.CurrentPageIndex = dgData2.PageCount-1;
 						dgData2.DataBind();
+					}
+					try
+					{
+						dgData3.DataBind();
+					}
+					catch
+					{
 						dgData3.CurrentPageIndex = dgData3.PageCount-1;
 						dgData3.DataBind();
+					}
+					try
+					{
+						dgData4.DataBind();
+					}
+					catch
+					{
 						dgData4.CurrentPageIndex = dgData4.PageCount-1;
 						dgData4.DataBind();
 					}
