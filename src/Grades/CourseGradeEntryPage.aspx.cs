@@ -194,6 +194,7 @@ namespace Gmis.Grades
                         }
                     }
                     this.Session["xscjxg_kcbh"] = this.CourseCodeBox.Text;
+                    this.ViewState["akcjh_kcbh"] = this.CourseCodeBox.Text.Trim();
                 }
                 else
                 {
@@ -288,7 +289,7 @@ namespace Gmis.Grades
                     DropDownList drpcj = (DropDownList)dgi.FindControl("drpCJ");
                     TextBox txtcj = (TextBox)dgi.FindControl("txtcj");
                     // This must agree with the sj check in SaveKc. The drop-down is used only when
-                    // sj is "1", but SaveKc reads it for any sj other than "0".
+                    // sj is "1", and SaveKc reads it only then.
                     if (txq == "1")
                     {
                         if ((drpcj != null) && (txtcj != null))
@@ -371,6 +372,7 @@ namespace Gmis.Grades
 			string xnxq="";
 			string sqltxt="";
 
+            if (this.ViewState["akcjh_kcbh"] != null) this.CourseCodeBox.Text = this.ViewState["akcjh_kcbh"].ToString();
             string yx = ts.IsNull(this.Session["Gmis_LoginUserYx"], "").ToString();
             if (yx != "")
             {
@@ -398,9 +400,9 @@ namespace Gmis.Grades
 				try
 				{
                     #region 单学期学生成绩
-                    // When the course's sj is "0", the mark is typed as a number from 0 to 100.
+                    // Unless the course's sj is "1", the mark is typed as a number from 0 to 100.
                     // Otherwise it is the value of the grade-level drop-down.
-                    if (sj == "0")
+                    if (sj != "1")
 					{
                         if (txtcj.Text == "") txtcj.Text = "0";
 						if(!CtypeInt(txtcj.Text.ToString()) || (decimal.Parse(txtcj.Text)<0) || (decimal.Parse(txtcj.Text)>100))
