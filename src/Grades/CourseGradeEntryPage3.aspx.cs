@@ -552,10 +552,11 @@ namespace Gmis.Grades
 
         private void drpkc_SelectedIndexChanged(object sender, System.EventArgs e)
         {
-            // Unlike BindDropBj, this query does not filter by department.
-            drpClass.DataSource = QueryDataSet("select id,bjmc from py_kkbj where termcode=@termcode and kcbh=@kcbh",
+            // Like BindDropBj, this query filters by department.
+            drpClass.DataSource = QueryDataSet("select id,bjmc from py_kkbj where termcode=@termcode and kcbh=@kcbh and yx=@yx",
                 new SqlParameter("@termcode", drpTerm.SelectedValue),
-                new SqlParameter("@kcbh", drpCourse.SelectedValue)).Tables[0].DefaultView;
+                new SqlParameter("@kcbh", drpCourse.SelectedValue),
+                new SqlParameter("@yx", drpDepartment.SelectedValue)).Tables[0].DefaultView;
             drpClass.DataTextField = "bjmc";
             drpClass.DataValueField = "id";
             drpClass.DataBind();
