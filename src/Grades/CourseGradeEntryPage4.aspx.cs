@@ -236,7 +236,7 @@ namespace Gmis.Grades
 			conn.Open();
 			SqlTransaction myTrans = conn.BeginTransaction(); 
 
-			string sj=SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text, "select sj from py_kc where kcbh='"+SqlString(ts.IsNull(CourseCodeBox.Text.Trim(),"").ToString())+"'").ToString();
+			string sj=ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text, "select sj from py_kc where kcbh='"+SqlString(ts.IsNull(CourseCodeBox.Text.Trim(),"").ToString())+"'"),"").ToString();
 			string wsobj="";
 			try
 			{
