@@ -343,7 +343,7 @@ namespace Gmis.Grades
 				if(drpkc.SelectedValue!="")
 					jlcs=SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select sj from py_kc where kcbh='"+SqlText(drpkc.SelectedValue)+"'").ToString();
 
-				foreach(DataGridItem dgi in dgData.Items)
+				DataGridItem dgi=e.Item;
 				{
 					DropDownList drpxq=(DropDownList)dgi.FindControl("drpxq");
 					Label lblxq=(Label)dgi.FindControl("lblxq");
@@ -419,6 +419,7 @@ namespace Gmis.Grades
 			string cj2="";
 			string cjlrbj="";
 			string sqlstr="";
+			bool saveErr=false;
 			jlcs=SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select sj from py_kc where kcbh='"+SqlText(drpkc.SelectedValue)+"'").ToString();
 
 			for(int i=0;i<dgData.Items.Count;i++)
@@ -485,10 +486,12 @@ namespace Gmis.Grades
 				catch
 				{
 					PageCtrl.ShowMessage(this,"保存出错！");
+					saveErr=true;
 				}
 			}
 
-			PageCtrl.ShowMessage(this,"保存成功!");
+			if(!saveErr)
+				PageCtrl.ShowMessage(this,"保存成功!");
 
 			BindData();
 		}
