@@ -254,6 +254,7 @@ namespace Gmis.Grades
             }
             Label lblxh=(Label)e.Item.FindControl("lblxh");
             Label lblxxxq=(Label)e.Item.FindControl("lblxxxq");
+            Label lblksxq1=(Label)e.Item.FindControl("lblksxq1");
 
 			string strSql;
 			// The row is copied to py_cj_temp before it is deleted, so a backup exists. Any
@@ -261,11 +262,11 @@ namespace Gmis.Grades
 			// is kept.
 			strSql=" delete py_cj_temp where xh='"+SqlText(lblxh.Text.Trim())+"' and kcbh='"+SqlText(CourseCodeBox.Text)+"' and xxxq='"+SqlText(lblxxxq.Text)+"' "+
 				" insert into py_cj_temp(xh,termcode,xxxq,kcbh,bjid,cj,kcxf,cjsx,kslx,xklx,gghcj,xwbj,bz,xwk)";
-			strSql=strSql+"select xh,termcode,xxxq,kcbh,bjid,cj,kcxf,cjsx,kslx,xklx,gghcj,xwbj,bz,xwk from py_cj where id='"+SqlText(lblbjid.Text)+"'";
+			strSql=strSql+"select xh,termcode,xxxq,kcbh,bjid,cj,kcxf,cjsx,kslx,xklx,gghcj,xwbj,bz,xwk from py_cj where xh='"+SqlText(lblxh.Text.Trim())+"' and kcbh='"+SqlText(CourseCodeBox.Text)+"' and termCode='"+SqlText(lblksxq1.Text.Trim())+"'";
 			SqlData.ExecuteNonQuery(DbConfig.GetSetting(), CommandType.Text,strSql);
-			// lblbjid holds the py_cj id here, not a class id, and the delete goes by that id
-			// alone.
-			strSql="delete from py_cj where id='"+SqlText(lblbjid.Text)+"'";
+			// The delete goes by student, course and the row's term, the key the backup and the
+			// save use; lblxxxq is never filled on this page.
+			strSql="delete from py_cj where xh='"+SqlText(lblxh.Text.Trim())+"' and kcbh='"+SqlText(CourseCodeBox.Text)+"' and termCode='"+SqlText(lblksxq1.Text.Trim())+"'";
 			SqlData.ExecuteNonQuery(DbConfig.GetSetting(), CommandType.Text,strSql);
 
 			BindData();
@@ -476,10 +477,9 @@ namespace Gmis.Grades
                 try
                 {   string kcxf="0";
 
-                    // sj "0" means the course takes numeric marks. Any other value reads the grade
-                    // dropdowns instead. The row binding only fills those dropdowns when sj is
-                    // "1".
-                    if (strsj == "0")
+                    // sj "1" means the course takes grade marks from the dropdowns, which the row
+                    // binding only fills in that case. Any other value reads the numeric box.
+                    if (strsj != "1")
                     {
                         if (txtcj.Text == "")
                         {
@@ -488,12 +488,11 @@ namespace Gmis.Grades
                             // row is flagged for deletion rather than saved as a zero.
                             kcflag = 1;
                         }
-                        // YellowGreen marks text that is non-numeric or outside 0 to 100. A
-                        // non-numeric value then throws on the next parse, so the row falls to the
-                        // catch and is not saved.
-                        if (!this.CtypeInt(txtcj.Text) || Decimal.Parse(txtcj.Text) < 0 || Decimal.Parse(txtcj.Text) > 100) txtcj.BackColor = Color.YellowGreen;
+                        // YellowGreen marks text that is non-numeric or outside 0 to 100. Such a
+                        // row then throws, so it falls to the catch and is not saved.
+                        if (!this.CtypeInt(txtcj.Text) || Decimal.Parse(txtcj.Text) < 0 || Decimal.Parse(txtcj.Text) > 100) { txtcj.BackColor = Color.YellowGreen; throw new FormatException(); }
                         // Red marks a fail below 60, whatever the course pass line is. Every other
-                        // value sets White, which replaces the YellowGreen set above.
+                        // value sets White.
                         if (Decimal.Parse(txtcj.Text) < 60 && Decimal.Parse(txtcj.Text) >= 0) txtcj.BackColor = Color.Red;
                         else txtcj.BackColor = Color.White;
 
@@ -568,7 +567,7 @@ namespace Gmis.Grades
                         // insert below adds one row. If the term dropdown now holds a different
                         // term, the mark moves to that term.
                         strSql = "delete from py_cj where xh='" + SqlText(lblxh.Text) + "' and kcbh='" + SqlText(this.CourseCodeBox.Text) + "'  and termCode='"+SqlText(lblksxq1.Text.Trim())+"'";
-                        SqlData.ExecuteNonQuery(DbConfig.GetSetting(), CommandType.Text, strSql);
+                        string strDel = "set xact_abort on begin tran " + strSql + " ";
                         // Rows with no bjid are stored with bjid '0'.
                         if (lblbjid != null&&lblbjid.Text!="")
                         {
@@ -578,7 +577,7 @@ namespace Gmis.Grades
                         {
                             strSql = " insert into py_cj(xh,termcode,xxxq,kcbh,bjid,cj,kcxf,xwk,kslx,xwbj,cjsx,xklx) select '" + SqlText(lblxh.Text) + "','" + SqlText(drpksxq.SelectedValue) + "','" + SqlText(droxxxq.SelectedValue) + "','" + SqlText(this.CourseCodeBox.Text) + "','0','" + SqlText(strcj) + "','" + SqlText(kcxf) + "','" + SqlText(droxwk.SelectedValue) + "','1','1','0','1'";
                         }
-                        SqlData.ExecuteNonQuery(DbConfig.GetSetting(), CommandType.Text, strSql);
+                        SqlData.ExecuteNonQuery(DbConfig.GetSetting(), CommandType.Text, strDel + strSql + " commit tran");
                         // Each save writes one log row: old mark cj1, new mark cj2, the login user
                         // and the date only (yyyy-MM-dd), so several edits on one day share one
                         // date.
