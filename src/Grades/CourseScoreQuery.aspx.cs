@@ -319,6 +319,9 @@ namespace Gmis.Grades
 							if (this.CtypeInt(txtcj.Text)==false || decimal.Parse(txtcj.Text)<0 || decimal.Parse(txtcj.Text)>100)
 							{
 								txtcj.BackColor=System.Drawing.Color.YellowGreen;
+								sqlTran.Rollback();
+								PageCtrl.ShowMessage(this,"成绩必须在0到100之间!");
+								return;
 							}
 							if (decimal.Parse(txtcj.Text)<60 && decimal.Parse(txtcj.Text)>0)
 							{
@@ -399,7 +402,7 @@ namespace Gmis.Grades
 
 		private void dgData_PageIndexChanged(object source, DataGridPageChangedEventArgs e)
 		{
-			this.Session["zyxws_cjcx_kcbhpage"]=e.NewPageIndex;
+			this.Session["zyxws_cjcx_kcbhpage"]=e.NewPageIndex+1;
 			BindData();
 		}
 
@@ -441,6 +444,7 @@ namespace Gmis.Grades
                 Response.Write("<script>alert('课程编号不可为空!');</script>");
                 return;
             }
+            Session["xscjxg_kcbh"] = this.CourseCodeBox.Text;
             
             ClassDropDown.DataSource = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select kcbh+' '+bjmc as bjmc,[id] as bjid from py_kkbj where termcode='" + SqlText(TermDropDown.SelectedValue) + "' and kcbh='" + SqlText(CourseCodeBox.Text.Trim()) + "'");
             ClassDropDown.DataTextField = "bjmc";
