@@ -405,9 +405,10 @@ namespace Gmis.Grades
                         }
                         else
                         {
-                            // For other courses the score is not read from the text box, and the
-                            // credit lookup uses the queried student number rather than the row's
-                            // own.
+                            // For other courses the score is taken from the text box unchecked, and
+                            // the credit lookup uses the queried student number rather than the
+                            // row's own.
+                            cj = txtcj.Text;
                             kcxf = ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(),
                                     CommandType.Text, "select top 1 kcxf from py_cj where kcbh=@kcbh and xh=@xh", new SqlParameter("@kcbh", lblkcbh.Text), new SqlParameter("@xh", StudentIdBox.Text)), "").ToString();
                             if (kcxf == "0")
@@ -480,6 +481,7 @@ namespace Gmis.Grades
                 termcode = dt.Rows[0]["termcode"].ToString();
             Label lblxh = (Label)e.Item.FindControl("lblxh");
             Label lblxxxq = (Label)e.Item.FindControl("lblxxxq");
+            Label lblkcbh = (Label)e.Item.FindControl("lblkcbh");
             // Before the grade row is removed, a copy goes to py_cj_temp. Any earlier copy for the
             // same student, course and term is deleted first, so at most one backup per key is
             // kept. The two statements run as one batch.
@@ -487,7 +489,7 @@ namespace Gmis.Grades
             strMsg = strMsg + "select xh,termcode,xxxq,kcbh,bjid,cj,kcxf,cjsx,kslx,xklx,gghcj,xwbj,bz,xwk from py_cj where id=@id";
             // The student number comes from session, not from the row.
             SqlData.ExecuteNonQuery(DbConfig.GetSetting(), CommandType.Text, strMsg,
-                new SqlParameter("@xh", ts.IsNull(this.Session["tdxlscjrl_xh"], "").ToString()), new SqlParameter("@kcbh", lblxh.Text),
+                new SqlParameter("@xh", ts.IsNull(this.Session["tdxlscjrl_xh"], "").ToString()), new SqlParameter("@kcbh", lblkcbh.Text),
                 new SqlParameter("@xxxq", lblxxxq.Text), new SqlParameter("@id", lblxqbh.Text));
             // The main delete is a separate call outside any transaction, so it still runs if the
             // backup copied nothing.
