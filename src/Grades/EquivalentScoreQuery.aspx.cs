@@ -161,7 +161,7 @@ namespace Gmis.Grades
 
         private void dgData_PageIndexChanged(object source, DataGridPageChangedEventArgs e)
         {
-            Session["tdxls_cjcxpage"] = e.NewPageIndex;
+            Session["tdxls_cjcxpage"] = e.NewPageIndex + 1;
             BindData();
 
 
