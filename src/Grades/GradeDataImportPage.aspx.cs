@@ -90,9 +90,9 @@ namespace Gmis.Grades
 				// "data.xls" gives "XLS" while a name shorter than three characters makes
 				// Substring throw.
 				string sx = upFile.PostedFile.FileName.Substring(upFile.PostedFile.FileName.Length -3, 3).ToUpper();
-				// The non-short-circuit & means a file passes when its content type is
-				// application/msaccess or its extension is DBF, XLS, MDB or XML.
-				if (upFile.PostedFile.ContentType!="application/msaccess" & sx!="DBF" & sx!="XLS"&  sx!="MDB" & sx !="XML")
+				// The non-short-circuit & means a file passes only when its extension is
+				// DBF, XLS, MDB or XML.
+				if (sx!="DBF" & sx!="XLS"&  sx!="MDB" & sx !="XML")
 				{
 					PageCtrl.ShowMessage(this,"请选择正确的ACCESS/EXCEL/DBF/XML文件!");
 
