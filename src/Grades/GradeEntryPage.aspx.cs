@@ -530,12 +530,12 @@ namespace Gmis.Grades
                     if (strcj.ToString() != "0")
                     {
                         //把学期下有这门课程入物理表先delete,再insert
-                        sql = sql + "delete from py_cj where xh=@xh" +
+                        sql = sql + "set xact_abort on begin tran delete from py_cj where xh=@xh" +
                                             " and kcbh=@kcbh" +
                                             " and termCode=@oldterm";
                         sql = sql + " insert into py_cj(xh,termcode,xxxq,kcbh,bjid,cj,kcxf,xwk,kslx,xwbj,cjsx,xklx)";
                         sql = sql + " select @xh,@termcode,@xxxq,@kcbhins,@bjid" +
-                                             ",@cj,@kcxf,@xwk,@kslx,@xwbj,'0','1'";
+                                             ",@cj,@kcxf,@xwk,@kslx,@xwbj,'0','1' commit tran";
                         SqlParameter[] parmsSave = new SqlParameter[12]{
                             new SqlParameter("@xh", lblxh.Text),
                             new SqlParameter("@kcbh", lblkcbh.Text.Trim()),
@@ -679,12 +679,12 @@ namespace Gmis.Grades
                     if (strcj.ToString() != "0")
                     {
                         //把学期下有这门课程入物理表先delete,再insert
-                        sql = sql + "delete from py_cj where xh=@xh" +
+                        sql = sql + "set xact_abort on begin tran delete from py_cj where xh=@xh" +
                                             " and kcbh=@kcbh" +
                                             " and termCode=@oldterm";
                         sql = sql + " insert into py_cj(xh,termcode,xxxq,kcbh,bjid,cj,kcxf,xwk,kslx,xwbj,cjsx,xklx)";
                         sql = sql + " select @xh,@termcode,@xxxq,@kcbhins,@bjid" +
-                                             ",@cj,@kcxf,@xwk,@kslx,@xwbj,'0','1'";
+                                             ",@cj,@kcxf,@xwk,@kslx,@xwbj,'0','1' commit tran";
                         SqlParameter[] parmsSave = new SqlParameter[12]{
                             new SqlParameter("@xh", lblxh.Text),
                             new SqlParameter("@kcbh", lblkcbh.Text.Trim()),
