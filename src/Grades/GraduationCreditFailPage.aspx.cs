@@ -163,9 +163,9 @@ namespace Gmis.Grades
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			// The DataGrid passes a 0-based index, but BindData reads this key as 1-based, so a
-			// page taken from the grid's own pager shows one page earlier than chosen.
-			Session["xls_byxfbhgmdpage"]=e.NewPageIndex;
+			// The DataGrid passes a 0-based index, but BindData reads this key as 1-based, so the
+			// index is stored plus 1.
+			Session["xls_byxfbhgmdpage"]=e.NewPageIndex+1;
 			BindData();
 		}
 		
