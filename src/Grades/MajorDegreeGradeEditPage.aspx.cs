@@ -414,6 +414,9 @@ namespace Gmis.Grades
 								if ((!CtypeInt( txtcj.Text)) || decimal.Parse(txtcj.Text) < 0 || decimal.Parse(txtcj.Text) > 100 )
 								{
 									txtcj.BackColor = Color.YellowGreen;
+									trans.Rollback();
+									PageCtrl.ShowMessage(this,"成绩必须在0到100之间!");
+									return;
 								}
 
 								// Scores strictly between 0 and 60 are marked red. A score of
@@ -505,8 +508,8 @@ namespace Gmis.Grades
 					return;
 				}
 				// After a save attempt, including one rolled back by the inner catch, the row
-				// leaves edit mode. Only an exception reaching the outer catch returns early and
-				// keeps the row open for editing.
+				// leaves edit mode. Only an out-of-range score or an exception reaching the
+				// outer catch returns early and keeps the row open for editing.
 				dgData.EditItemIndex = -1;
 				BindData();
 			}
@@ -526,6 +529,7 @@ namespace Gmis.Grades
 			string strSql;
 			Label lblxh =(Label)e.Item.FindControl("lblxh");
 			Label lblxxxq =(Label)e.Item.FindControl("lblxxxq");
+			Label lblkcbh =(Label)e.Item.FindControl("lblkcbh");
 
 			//所删除的
 			strSql = " delete py_cj_temp where xh=@xh and kcbh=@kcbh and xxxq=@xxxq"
@@ -533,7 +537,7 @@ namespace Gmis.Grades
 			strSql = strSql + "select xh,termcode,xxxq,kcbh,bjid,cj,kcxf,cjsx,kslx,xklx,gghcj,xwbj,bz,xwk from py_cj where id=@id";
 			SqlParameter[] tempParameters = new SqlParameter[] {
 				new SqlParameter("@xh", ts.IsNull(Session["zyxwscjxg_xh"],"").ToString()),
-				new SqlParameter("@kcbh", lblxh.Text),
+				new SqlParameter("@kcbh", lblkcbh.Text),
 				new SqlParameter("@xxxq", lblxxxq.Text),
 				new SqlParameter("@id", lblid.Text) };
 			// The copy and the delete run as two separate calls. If the second fails, the copy
