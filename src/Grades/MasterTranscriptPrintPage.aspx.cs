@@ -20,6 +20,7 @@ namespace Gmis.Grades
 			xjDetails xjd;
 			Student2 xju =new Student2();
 			LogicLayer.CultivationMajor zy = new LogicLayer.CultivationMajor(); //专业
+			if (this.Session["yx_zyxwscjdprintid"] == null) return;
 			string sss = this.Session["yx_zyxwscjdprintid"].ToString() ;
 			LogicLayer.PY_ZYDetails zyd;
 
@@ -50,18 +51,18 @@ namespace Gmis.Grades
 				dsXsInfo = SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.StoredProcedure, "p_xscjcx_proc", param);
 
 				PrintScript.Append("cWeb.OpenFile('"+PageBase.UrlBase+"/celltemplate/yx_cjd_zyxw.cll','');");
-				PrintScript.Append(" cWeb.SetCellString(2,3,0,'学号："+xjd.xh+"    姓名："+xjd.xm+"'); ");
+				PrintScript.Append(" cWeb.SetCellString(2,3,0,'学号："+JsEscape(xjd.xh+"")+"    姓名："+JsEscape(xjd.xm+"")+"'); ");
 				string yxzyy = PageBase.ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select xz from xk_sbxwzy where xwzydm=@xwzydm",new SqlParameter[]{new SqlParameter("@xwzydm",xjd.zydm+"")}),"").ToString();
-				PrintScript.Append(" cWeb.SetCellString(9,3,0,'"+xjd.xb+"'); ");
-				PrintScript.Append(" cWeb.SetCellString(6,3,0,'"+CommonData.GetYx(xjd.yxsh)+"'); ");
-				PrintScript.Append(" cWeb.SetCellString(6,4,0,'"+CommonData.GetSbxwzy(xjd.zydm)+"'); ");
+				PrintScript.Append(" cWeb.SetCellString(9,3,0,'"+JsEscape(xjd.xb+"")+"'); ");
+				PrintScript.Append(" cWeb.SetCellString(6,3,0,'"+JsEscape(CommonData.GetYx(xjd.yxsh)+"")+"'); ");
+				PrintScript.Append(" cWeb.SetCellString(6,4,0,'"+JsEscape(CommonData.GetSbxwzy(xjd.zydm)+"")+"'); ");
 				if(xjd.xslb=="8"){
 					//工程领域
 					PrintScript.Append(" cWeb.SetCellString(3,4,0,'工程领域：'); ");
 				}else{//专业
 					PrintScript.Append(" cWeb.SetCellString(3,4,0,'专业：'); ");
 				}
-				PrintScript.Append(" cWeb.SetCellString(9,4,0,'"+(yxzyy)+"年'); ");
+				PrintScript.Append(" cWeb.SetCellString(9,4,0,'"+JsEscape(yxzyy)+"年'); ");
 				try{
 					PrintScript.Append(" cWeb.SetCellString(2,4,0,'入学年月："+DateTime.Parse(xjd.rxrq).ToString("yyyy年MM月")+"'); ");
 				}catch{}
@@ -71,10 +72,10 @@ namespace Gmis.Grades
 				{
 				
 					i =j+7;
-					PrintScript.Append(" cWeb.SetCellString(2,"+i.ToString()+",0,'"+dr["kcmc"].ToString()+"'); ");
+					PrintScript.Append(" cWeb.SetCellString(2,"+i.ToString()+",0,'"+JsEscape(dr["kcmc"].ToString())+"'); ");
 					PrintScript.Append(" cWeb.SetCellDouble(3,"+i.ToString()+",0,"+dr["kcxf"].ToString()+"); ");
-					PrintScript.Append(" cWeb.SetCellString(4,"+i.ToString()+",0,'"+dr["xxxq"].ToString()+"'); ");
-					PrintScript.Append(" cWeb.SetCellString(5,"+i.ToString()+",0,'"+dr["cj"].ToString()+"'); ");
+					PrintScript.Append(" cWeb.SetCellString(4,"+i.ToString()+",0,'"+JsEscape(dr["xxxq"].ToString())+"'); ");
+					PrintScript.Append(" cWeb.SetCellString(5,"+i.ToString()+",0,'"+JsEscape(dr["cj"].ToString())+"'); ");
 					j=j+1;
 				}
 
@@ -83,10 +84,10 @@ namespace Gmis.Grades
 				{
 				
 					i =k+7;
-					PrintScript.Append(" cWeb.SetCellString(6,"+i.ToString()+",0,'"+dr["kcmc"].ToString()+"'); ");
+					PrintScript.Append(" cWeb.SetCellString(6,"+i.ToString()+",0,'"+JsEscape(dr["kcmc"].ToString())+"'); ");
 					PrintScript.Append(" cWeb.SetCellDouble(7,"+i.ToString()+",0,"+dr["kcxf"].ToString()+"); ");
-					PrintScript.Append(" cWeb.SetCellString(8,"+i.ToString()+",0,'"+dr["xxxq"].ToString()+"'); ");
-					PrintScript.Append(" cWeb.SetCellString(9,"+i.ToString()+",0,'"+dr["cj"].ToString()+"'); ");
+					PrintScript.Append(" cWeb.SetCellString(8,"+i.ToString()+",0,'"+JsEscape(dr["xxxq"].ToString())+"'); ");
+					PrintScript.Append(" cWeb.SetCellString(9,"+i.ToString()+",0,'"+JsEscape(dr["cj"].ToString())+"'); ");
 					k=k+1;
 				}
 				i=(k>=j?k:j)+7;
@@ -106,6 +107,13 @@ namespace Gmis.Grades
 			this.Session.Remove("yx_zyxwscjdprintid");
 			this.Session.Remove("yx_zyxwsxwlx");
 
+		}
+
+		private static string JsEscape(string s)
+		{
+			if (s == null) return "";
+			return s.Replace("\\", "\\\\").Replace("'", "\\'").Replace("\"", "\\\"")
+				.Replace("\r", "\\r").Replace("\n", "\\n").Replace("<", "\\x3C");
 		}
 
 		#region Web 窗体设计器生成的代码
