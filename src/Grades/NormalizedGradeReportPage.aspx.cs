@@ -116,7 +116,7 @@ namespace Gmis.Grades
         {
             // Both paging events write the same session key, so the grid pager and AspNetPager
             // share one current page.
-            Session["gghcjcxpage"]=e.NewPageIndex;
+            Session["gghcjcxpage"]=e.NewPageIndex+1;
             BindData();
         }
 
