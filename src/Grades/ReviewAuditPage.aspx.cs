@@ -147,6 +147,7 @@ namespace Gmis.Grades
 					sql0=dr.GetName(0);
 					sql1=dr.GetName(1);
 					sql2=dr.GetName(2);
+					dr.Close();
 					if(dt2.Rows.Count>0)
 					{
 						DataTable dt3=SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,"select zxf=(select isnull(sum(kcxf),0) from  py_pyjh where xh=@xh),xwxf=(select isnull(sum(kcxf),0) from  py_pyjh where xh=@xh and xklx='1' ) ",XhParams(ts.IsNull(Request.QueryString["xh"],"").ToString())).Tables[0];
