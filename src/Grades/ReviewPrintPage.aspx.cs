@@ -170,6 +170,7 @@ namespace Gmis.Grades
 			sql0=dr.GetName(0);
 			sql1=dr.GetName(1);
 			sql2=dr.GetName(2);
+			dr.Close();
 			if(dt2.Rows.Count>0)
 			{
 				ScriptBuffer.Append(" cWeb.SetCellString(4,11,0,'"+JsText(dt2.Rows[0]["yxxwxf"].ToString())+"'); ");
