@@ -41,6 +41,11 @@ namespace Gmis.Grades
 		private void BindData()
 		{
 			DataView dv = SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,BuildSQL(false)).Tables[0].DefaultView;
+			foreach(DataRow r in dv.Table.Rows)
+			{
+				if(r["mx"] != DBNull.Value)
+					r["mx"] = DetailLink(r);
+			}
 			// The count is taken from the whole result table, not the current page, so it shows
 			// every matching student.
 			lblNum.Text = "(共:"+dv.Table.Rows.Count.ToString()+"人)";
@@ -70,6 +75,16 @@ namespace Gmis.Grades
 		private static string SqlText(string s)
 		{
 			return s == null ? "" : s.Replace("'", "''");
+		}
+
+		private string DetailLink(DataRow r)
+		{
+			System.Text.Encoding enc = Request.ContentEncoding;
+			string url = "xls_cjcx_mx.aspx?xh=" + HttpUtility.UrlEncode(r["xh"].ToString(), enc)
+				+ "&xsmc=" + HttpUtility.UrlEncode(r["xsmc"].ToString(), enc)
+				+ "&zymc=" + HttpUtility.UrlEncode(r["zymc"].ToString(), enc)
+				+ "&xm=" + HttpUtility.UrlEncode(r["xm"].ToString(), enc);
+			return "<a href=\"" + HttpUtility.HtmlEncode(url) + "\" target=\"_black\">明细</a>";
 		}
 
 		//构造查询语句
