@@ -137,7 +137,7 @@ namespace Gmis.Grades
         
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["xspjcjcxpage"]=e.NewPageIndex;
+			Session["xspjcjcxpage"]=e.NewPageIndex+1;
 			BindData();
 		}
 
@@ -194,6 +194,9 @@ namespace Gmis.Grades
             this.lnkToExcel.Click += new System.EventHandler(this.lnkToExcel_Click);
             this.cmdRefresh.Click += new System.EventHandler(this.cmdRefresh_Click);
             this.pager.PageChanged += new Wuqi.Webdiyer.PageChangedEventHandler(this.pager_PageChanged);
+            this.dgData.ItemCreated += new System.Web.UI.WebControls.DataGridItemEventHandler(this.dgData_ItemCreated);
+            this.dgData.PageIndexChanged += new System.Web.UI.WebControls.DataGridPageChangedEventHandler(this.dgData_PageIndexChanged);
+            this.dgData.SortCommand += new System.Web.UI.WebControls.DataGridSortCommandEventHandler(this.dgData_SortCommand);
             this.cmdQuery.ServerClick += new System.Web.UI.ImageClickEventHandler(this.cmdQuery_ServerClick);
             this.Load += new System.EventHandler(this.Page_Load);
 		}
