@@ -75,6 +75,10 @@ namespace Gmis.Grades
 			{
 				this.MinTotalCreditsLabel.Text=" 专业最低要求(学位分:<font color=red>"+dt.Rows[0]["xwxf"].ToString()+"</font> 总学分:<font color=red>"+dt.Rows[0]["zxf"].ToString()+"</font>)";
 			}
+			else
+			{
+				this.MinTotalCreditsLabel.Text="";
+			}
 		}
 
 		private SqlParameter[] StudentIdParams()
@@ -122,6 +126,7 @@ namespace Gmis.Grades
 			this.dgData.ItemCreated += new System.Web.UI.WebControls.DataGridItemEventHandler(this.dgData_ItemCreated);
 			this.dgData.PageIndexChanged += new System.Web.UI.WebControls.DataGridPageChangedEventHandler(this.dgData_PageIndexChanged);
 			this.dgData.ItemDataBound += new System.Web.UI.WebControls.DataGridItemEventHandler(this.dgData_ItemDataBound);
+			this.dgData.SortCommand += new System.Web.UI.WebControls.DataGridSortCommandEventHandler(this.dgData_SortCommand);
 			this.cmdQuery.ServerClick+=new ImageClickEventHandler(cmdQuery_ServerClick);
 			this.Load += new System.EventHandler(this.Page_Load);
 		}
