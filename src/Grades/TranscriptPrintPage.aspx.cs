@@ -208,9 +208,15 @@ namespace Gmis.Grades
 					//判断是否为盲审通过
 					string strMsjg=ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select isnull(msjg,'2') msjg FROM db_msxsxx where xh=@xh",new SqlParameter[]{new SqlParameter("@xh",sChkId[i])}),"").ToString();
 					if (strMsjg=="0")
+					{
 						PageCtrl.ShowMessage(this,"学号："+sChkId[i].ToString()+"盲审结果未通过，答辩成绩单不能打印");
+						return;
+					}
 					if(strMsjg=="2")
+					{
 						PageCtrl.ShowMessage(this,"学号："+sChkId[i].ToString()+"盲审结果未返回，答辩成绩单不能打印");
+						return;
+					}
 				}
 			}
 
