@@ -98,7 +98,7 @@ namespace Gmis.Grades {
           scps8[1]=new System.Data.SqlClient.SqlParameter("@lb",System.Data.SqlDbType.NVarChar);
           scps8[0].Value=kk[i].ToString();
           // The @lb argument depends on the school code in syspara. It is "1" only for code 10273.
-          // The remainder branch below always passes "0".
+          // The remainder branch below applies the same rule.
           if(SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select isnull(xxdm,0) from syspara ").ToString() == "10273")
             scps8[1].Value="1";
           else
@@ -218,14 +218,14 @@ namespace Gmis.Grades {
 
             ScriptBuffer.Append(" cWeb.SetCellString(9,40,"+s+",''); ");
             ScriptBuffer.Append(" cWeb.SetCellString(9,40,"+s+",'"+JsString(dsXsInfo.Tables[2].Rows[0]["yxzxf"])+"'); ");			
-            // Closes a full batch, so the user previews each 250 sheets before the next OpenFile
-            // replaces them.
-            if((i+1)%250==0)
-            {
-              ScriptBuffer.Append("cWeb.PrintSetSheetOpt(3);");
-              ScriptBuffer.Append("cWeb.PrintPreview(0,0);");   
-            }    
           }
+          // Closes a full batch, so the user previews each 250 sheets before the next OpenFile
+          // replaces them.
+          if((i+1)%250==0)
+          {
+            ScriptBuffer.Append("cWeb.PrintSetSheetOpt(3);");
+            ScriptBuffer.Append("cWeb.PrintPreview(0,0);");   
+          }    
         }
       }
 
@@ -246,7 +246,10 @@ namespace Gmis.Grades {
           scps8[0]=new System.Data.SqlClient.SqlParameter("@xh",System.Data.SqlDbType.NVarChar);
           scps8[1]=new System.Data.SqlClient.SqlParameter("@lb",System.Data.SqlDbType.NVarChar);
           scps8[0].Value=kk[i].ToString();
-          scps8[1].Value="0";                                                       
+          if(SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select isnull(xxdm,0) from syspara ").ToString() == "10273")
+            scps8[1].Value="1";
+          else
+            scps8[1].Value="0";                                                       
           dsXsInfo=SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.StoredProcedure,"p_xscjcx_proc",scps8);  
 
           if(details.xsfl=="30" && details.xslb.ToUpper()!= "D")
