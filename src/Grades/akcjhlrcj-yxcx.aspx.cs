@@ -218,7 +218,7 @@ namespace Gmis.Grades
 		//分页
 		private void dgData_PageIndexChanged(object source, DataGridPageChangedEventArgs e)
 		{
-			this.Session["page"]=e.NewPageIndex;
+			this.Session["akcjhlrcj_dspage"]=e.NewPageIndex;
 			BindData();
 		}
 		//判断字符串能否转换为数字
