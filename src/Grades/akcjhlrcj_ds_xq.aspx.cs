@@ -96,7 +96,7 @@ namespace Gmis.Grades
 				+" left join xj c on a.xh=c.xh   where 1=1 " ;
 			//开课班不考虑重修
 			strTemp+= " and a.kcbh='"+drpkc.SelectedValue+"' "
-                    +"     and d.kslx<>'3'and  (a.xh+a.kcbh)  not  in (select xh+kcbh from py_cj where kcbh='"+drpkc.SelectedValue+"' and xxxq in ('2','3') and kslx!='3') ";
+                    +"     and isnull(d.kslx,'')<>'3'and  (a.xh+a.kcbh)  not  in (select xh+kcbh from py_cj where kcbh='"+drpkc.SelectedValue+"' and xxxq in ('2','3') and kslx!='3') ";
 			if(drpnj.SelectedValue!="") strTemp=strTemp+" and c.nj='"+drpnj.SelectedValue+"'";
 			strTemp+=" and c.status='1' ";
             strTemp+=" order by a.xklx desc,a.xh ";
@@ -150,7 +150,7 @@ namespace Gmis.Grades
                 if(drpkc.SelectedValue!="")
                     tjcs=SqlData.ExecuteScalar(DbConfig.GetSetting(),System.Data.CommandType.Text,"select sj from py_kc where kcbh='"+drpkc.SelectedValue+"'").ToString();
                 //提交标志1表示校外班   0 表示一转普             
-                foreach(DataGridItem dgTemp in dgData.Items)
+                foreach(DataGridItem dgTemp in new DataGridItem[]{e.Item})
                 {
                     DropDownList ddlTemp=(DropDownList)dgTemp.FindControl("drpxq");
                     Label lbl=(Label)dgTemp.FindControl("lblxq");
