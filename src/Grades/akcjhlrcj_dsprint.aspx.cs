@@ -70,10 +70,10 @@ namespace Gmis.Grades
 					{
 						if (dt.Rows.Count>0) 
 						{
-							stmp.Append("cWeb.SetCellString(3,4,"+rowNum+",'" +dt.Rows[0]["kcbh"].ToString()+ "'); ");//5 写入左对齐的符串  
-							stmp.Append("cWeb.SetCellString(13,4,"+rowNum+",'" +dt.Rows[0]["kcmc"].ToString()+ "'); ");//5 写入左对齐的符串  
+							stmp.Append("cWeb.SetCellString(3,4,"+rowNum+",'" +JsEsc(dt.Rows[0]["kcbh"].ToString())+ "'); ");//5 写入左对齐的符串  
+							stmp.Append("cWeb.SetCellString(13,4,"+rowNum+",'" +JsEsc(dt.Rows[0]["kcmc"].ToString())+ "'); ");//5 写入左对齐的符串  
 							stmp.Append("cWeb.SetCellString(3,5,"+rowNum+",'" +dt.Rows.Count.ToString()+ "'); ");//5 写入左对齐的符串  
-							stmp.Append("cWeb.SetCellString(13,5,"+rowNum+",'" +dttemp.Rows[0]["jsxm"].ToString()+ "'); ");//5 写入左对齐的符串  
+							stmp.Append("cWeb.SetCellString(13,5,"+rowNum+",'" +JsEsc(dttemp.Rows[0]["jsxm"].ToString())+ "'); ");//5 写入左对齐的符串  
 
 							stmp.Append("cWeb.SetCellString(6,51,"+rowNum+",'" +DateTime.Now.ToString("yyyy年MM月dd日")+ "'); ");
 						}
@@ -83,12 +83,12 @@ namespace Gmis.Grades
 					 
 					j=7+i%44;
 
-					stmp.Append("cWeb.SetCellString(2,"+j+","+rowNum+",'" +dt.Rows[i]["xh"].ToString()+ "'); ");//5 写入左对齐的符串  
+					stmp.Append("cWeb.SetCellString(2,"+j+","+rowNum+",'" +JsEsc(dt.Rows[i]["xh"].ToString())+ "'); ");//5 写入左对齐的符串  
 						
-					stmp.Append("cWeb.SetCellString(6,"+j+","+rowNum+",'" +dt.Rows[i]["xm"].ToString()+ "'); ");//5 写入左对齐的符串  
-					stmp.Append("cWeb.SetCellString(8,"+j+","+rowNum+",'" +dt.Rows[i]["kcxf"].ToString()+ "'); ");//5 写入左对齐的符串  
-					stmp.Append("cWeb.SetCellString(13,"+j+","+rowNum+",'" +dt.Rows[i]["cj"].ToString()+ "'); ");//5 写入左对齐的符串  
-					stmp.Append("cWeb.SetCellString(14,"+j+","+rowNum+",'" +dt.Rows[i]["xklx"].ToString()+ "'); ");//5 写入左对齐的符串  
+					stmp.Append("cWeb.SetCellString(6,"+j+","+rowNum+",'" +JsEsc(dt.Rows[i]["xm"].ToString())+ "'); ");//5 写入左对齐的符串  
+					stmp.Append("cWeb.SetCellString(8,"+j+","+rowNum+",'" +JsEsc(dt.Rows[i]["kcxf"].ToString())+ "'); ");//5 写入左对齐的符串  
+					stmp.Append("cWeb.SetCellString(13,"+j+","+rowNum+",'" +JsEsc(dt.Rows[i]["cj"].ToString())+ "'); ");//5 写入左对齐的符串  
+					stmp.Append("cWeb.SetCellString(14,"+j+","+rowNum+",'" +JsEsc(dt.Rows[i]["xklx"].ToString())+ "'); ");//5 写入左对齐的符串  
 
 				}
 			}
@@ -107,6 +107,19 @@ namespace Gmis.Grades
 		public  string BuildSQL(bool print)
 		{
 			return   this.Session["sql"].ToString();
+		}
+
+		private static string JsEsc(string s)
+		{
+			StringBuilder sb=new StringBuilder();
+			foreach (char c in s)
+			{
+				if (c=='\\' || c=='\'' || c=='"' || c=='<' || c=='>' || c=='&' || c<0x20)
+					sb.Append("\\u"+((int)c).ToString("x4"));
+				else
+					sb.Append(c);
+			}
+			return sb.ToString();
 		}
 		#endregion
 		#region Web 窗体设计器生成的代码
