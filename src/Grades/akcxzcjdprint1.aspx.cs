@@ -221,22 +221,22 @@ namespace Gmis.Grades
 
 
             //学位课
-            if (ts.IsNull(Session["ssxwk"].ToString(), "").ToString() == "1")
+            if (ts.IsNull(Session["ssxwk"], "").ToString() == "1")
                 sqlStr1 += " and a.xklx='1' and a.xh in (select xh from xj where xslb in ('2','21','5','8')) ";
             //必修课
-            if (ts.IsNull(Session["ssbxk"].ToString(), "").ToString() == "1")
+            if (ts.IsNull(Session["ssbxk"], "").ToString() == "1")
                 sqlStr1 += " and a.xklx='0' and a.kclx='D' and a.xh in (select xh from xj where xslb in ('2','21','5','8'))";
             //选修课
-            if (ts.IsNull(Session["ssxxk"].ToString(), "").ToString() == "1")
+            if (ts.IsNull(Session["ssxxk"], "").ToString() == "1")
                 sqlStr1 += " and a.xklx='0' and a.kclx='E' and a.xh in (select xh from xj where xslb in ('2','21','5','8'))";
             //补修课
-            if (ts.IsNull(Session["ssbuxk"].ToString(), "").ToString() == "1")
+            if (ts.IsNull(Session["ssbuxk"], "").ToString() == "1")
                 sqlStr1 += " and a.xklx='0' and a.kclx='F' and a.xh in (select xh from xj where xslb in ('2','21','5','8'))";
             //博士学位课
-            if (ts.IsNull(Session["bsxwk"].ToString(), "").ToString() == "1")
+            if (ts.IsNull(Session["bsxwk"], "").ToString() == "1")
                 sqlStr1 += " and a.xklx='1' and a.xh in (select xh from xj where xslb in ('9','91'))";
             //博士选修课
-            if (ts.IsNull(Session["bsxxk"].ToString(), "").ToString() == "1")
+            if (ts.IsNull(Session["bsxxk"], "").ToString() == "1")
                 sqlStr1 += " and a.xklx='0' and a.kclx='E' and a.xh in (select xh from xj where xslb in ('9','91'))";
 
             //没有双证的学历学位条件
