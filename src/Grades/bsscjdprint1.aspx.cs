@@ -117,9 +117,10 @@ namespace Gmis.Grades
 							i = b+8;
 							stmp.Append(" cWeb.SetCellString(3,"+(i).ToString()+","+s+",'"+JsString(dr["kcmc"])+"'); ");
 							stmp.Append(" cWeb.SetCellString(7,"+(i).ToString()+","+s+",'"+JsString(dr["xs"])+"'); ");
-							// The credit goes in as a number, without escaping. A null credit
-							// gives an empty argument in the script.
-							stmp.Append(" cWeb.SetCellDouble(8,"+(i).ToString()+","+s+","+dr["kcxf"].ToString()+"); ");
+							// The credit goes in as a number, without escaping. A null or empty
+							// credit is skipped, so that cell keeps the template content.
+							if(dr["kcxf"].ToString()!="")
+								stmp.Append(" cWeb.SetCellDouble(8,"+(i).ToString()+","+s+","+dr["kcxf"].ToString()+"); ");
 							stmp.Append(" cWeb.SetCellString(9,"+(i).ToString()+","+s+",'"+JsString(dr["xxxq"])+"'); ");
 							stmp.Append(" cWeb.SetCellString(10,"+(i).ToString()+","+s+",'"+JsString(dr["cj"])+"'); ");
 							if(SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select isnull(xxdm,0) from syspara ").ToString()=="10273")
@@ -142,7 +143,8 @@ namespace Gmis.Grades
 							i = b+20;
 							stmp.Append(" cWeb.SetCellString(3,"+(i).ToString()+","+s+",'"+JsString(dr["kcmc"])+"'); ");
 							stmp.Append(" cWeb.SetCellString(7,"+(i).ToString()+","+s+",'"+JsString(dr["xs"])+"'); ");
-							stmp.Append(" cWeb.SetCellDouble(8,"+(i).ToString()+","+s+","+dr["kcxf"].ToString()+"); ");
+							if(dr["kcxf"].ToString()!="")
+								stmp.Append(" cWeb.SetCellDouble(8,"+(i).ToString()+","+s+","+dr["kcxf"].ToString()+"); ");
 							stmp.Append(" cWeb.SetCellString(9,"+(i).ToString()+","+s+",'"+JsString(dr["xxxq"])+"'); ");
 							stmp.Append(" cWeb.SetCellString(10,"+(i).ToString()+","+s+",'"+JsString(dr["cj"])+"'); ");
 							if(SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select isnull(xxdm,0) from syspara ").ToString()=="10273")
@@ -246,13 +248,13 @@ namespace Gmis.Grades
 							stmp.Append(" cWeb.SetCellString(5,37,"+s+",'" + JsString(dsXsInfo.Tables[2].Rows[0]["xsbgcj"]) + "'); ");
 
 						}
-						// After the 250th student of a batch, the print options are set and a
-						// preview is shown for that batch.
-						if((k+1)%250==0)
-						{
-							stmp.Append("cWeb.PrintSetSheetOpt(3);");
-							stmp.Append("cWeb.PrintPreview(0,0);");
-						}
+					}
+					// After the 250th student of a batch, the print options are set and a
+					// preview is shown for that batch.
+					if((k+1)%250==0)
+					{
+						stmp.Append("cWeb.PrintSetSheetOpt(3);");
+						stmp.Append("cWeb.PrintPreview(0,0);");
 					}
 				}
 			}
@@ -314,7 +316,8 @@ namespace Gmis.Grades
 							i = b+8;
 							stmp.Append(" cWeb.SetCellString(3,"+(i).ToString()+","+s+",'"+JsString(dr["kcmc"])+"'); ");
 							stmp.Append(" cWeb.SetCellString(7,"+(i).ToString()+","+s+",'"+JsString(dr["xs"])+"'); ");
-							stmp.Append(" cWeb.SetCellDouble(8,"+(i).ToString()+","+s+","+dr["kcxf"].ToString()+"); ");
+							if(dr["kcxf"].ToString()!="")
+								stmp.Append(" cWeb.SetCellDouble(8,"+(i).ToString()+","+s+","+dr["kcxf"].ToString()+"); ");
 							stmp.Append(" cWeb.SetCellString(9,"+(i).ToString()+","+s+",'"+JsString(dr["xxxq"])+"'); ");
 							stmp.Append(" cWeb.SetCellString(10,"+(i).ToString()+","+s+",'"+JsString(dr["cj"])+"'); ");
 							if(SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select isnull(xxdm,0) from syspara ").ToString()=="10273")
@@ -335,7 +338,8 @@ namespace Gmis.Grades
 							i = b+20;
 							stmp.Append(" cWeb.SetCellString(3,"+(i).ToString()+","+s+",'"+JsString(dr["kcmc"])+"'); ");
 							stmp.Append(" cWeb.SetCellString(7,"+(i).ToString()+","+s+",'"+JsString(dr["xs"])+"'); ");
-							stmp.Append(" cWeb.SetCellDouble(8,"+(i).ToString()+","+s+","+dr["kcxf"].ToString()+"); ");
+							if(dr["kcxf"].ToString()!="")
+								stmp.Append(" cWeb.SetCellDouble(8,"+(i).ToString()+","+s+","+dr["kcxf"].ToString()+"); ");
 							stmp.Append(" cWeb.SetCellString(9,"+(i).ToString()+","+s+",'"+JsString(dr["xxxq"])+"'); ");
 							stmp.Append(" cWeb.SetCellString(10,"+(i).ToString()+","+s+",'"+JsString(dr["cj"])+"'); ");
 							if(SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select isnull(xxdm,0) from syspara ").ToString()=="10273")
