@@ -24,7 +24,7 @@ namespace Gmis.Grades
 		/// <summary>
 		/// Builds one client script in stmp that opens a template, fills it and prints it once for
 		/// every id in Session["bsscjdprintid"]; both session keys are removed at the end, so a
-		/// reload after that finds no id list and the ToString call throws.
+		/// reload after that finds no id list and prints nothing.
 		/// </summary>
 		private void Page_Load(object sender, System.EventArgs e)
 		{
@@ -38,6 +38,8 @@ namespace Gmis.Grades
 
 			// The id list is comma separated; an empty entry, such as one left by a trailing
 			// comma, is still passed to GetDetails and the procedure.
+			if(Session["bsscjdprintid"]==null)
+				return;
 			string[] id=Session["bsscjdprintid"].ToString().Split(',');
 
 			for(int k=0;k<id.Length;k++)
