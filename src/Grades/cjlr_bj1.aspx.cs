@@ -34,9 +34,9 @@ namespace Gmis.Grades
                 string sfprint;
                 int i, j, k, cs, ys, zxss;
                 SheetScript.Append("  cWeb.Login( '东软通用报表系统','','CELL_USER_ID','CELL_SERIAL_KEY');");
-                    // The flag is read without a null check, so the page fails if the session
-                    // value has not been set before this request.
-                    sfprint=Session["sfdypscj"].ToString();
+                    // A missing session value is read as empty, so the template without usual
+                    // and final scores is used.
+                    sfprint=ts.IsNull(Session["sfdypscj"],"").ToString();
                     // Nothing is queried or filled without a class id; only the login call is
                     // emitted.
                     if(ts.IsNull(Request.QueryString["bj"],"").ToString()!="")
@@ -55,7 +55,7 @@ namespace Gmis.Grades
                     sql_zy+="select zymc=(select zymc from v_zy where  id=(select left(xsfl,1)+zydm from xj where xh=b.xh and  b.bjid=@bj)),";
                     // For courses whose sj flag is 1, the stored score is shown as a grade word
                     // rather than a number; any other score is rounded to an integer.
-                    sql_zy+="xm=(select xm from xj where  xh=b.xh and b.bjid=@bj\t),xh,b.qmcj,b.pscj,cj=(case when (select sj from py_kc where kcbh=@kcbh)=1 then case cj when 90 then '优' when 80 then '良' when 70 then '中' when 60 then '及格' when 50 then '不及格' when 0 then '未录入' end else convert(int,round(cj,0))  end ),";
+                    sql_zy+="xm=(select xm from xj where  xh=b.xh and b.bjid=@bj\t),xh,b.qmcj,b.pscj,cj=(case when (select sj from py_kc where kcbh=@kcbh)=1 then case cj when 90 then '优' when 80 then '良' when 70 then '中' when 60 then '及格' when 50 then '不及格' when 0 then '未录入' end else convert(varchar(20),convert(int,round(cj,0)))  end ),";
                     // The assessment form is taken from the first matching training plan row for
                     // the student and course; any value other than '1' is shown as the non-exam
                     // form.
