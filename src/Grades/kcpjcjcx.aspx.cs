@@ -130,7 +130,7 @@ namespace Gmis.Grades
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			this.Session["kcpjcjcxpage"]=e.NewPageIndex;
+			this.Session["kcpjcjcxpage"]=e.NewPageIndex+1;
 			BindData();
 		}
 
