@@ -129,7 +129,7 @@ namespace Gmis.Grades
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			this.Session["pjjdcxpage"]=e.NewPageIndex;
+			this.Session["pjjdcxpage"]=e.NewPageIndex+1;
 			BindData();
 		}
 
