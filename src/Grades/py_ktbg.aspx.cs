@@ -218,7 +218,14 @@ namespace Gmis.Grades
                         this.Response.Write("<script>alert('请输入正确的日期格式,如(2005-01-01)');</script>");
                         return;
                     }
-                SqlData.ExecuteNonQuery(DbConfig.GetSetting(), CommandType.Text, "update py_ktbg set ktrq=@ktrq where xh=@xh",
+                // Without a proposal row the student gets one only when the application passed,
+                // as py_ktbg_yx checks before it inserts.
+                if (PageBase.ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(), CommandType.Text, "select isnull(sftg,'0') from xw_lwktbgsqb where xh=@xh and not exists(select 1 from py_ktbg where xh=@xh)", new SqlParameter("@xh", e.Item.Cells[2].Text)), "").ToString() == "0")
+                {
+                    PageCtrl.ShowMessage(this, "学号为：" + e.Item.Cells[2].Text + "的学生，开题申请未审核通过，不可以开题!");
+                    return;
+                }
+                SqlData.ExecuteNonQuery(DbConfig.GetSetting(), CommandType.Text, "if exists(select 1 from py_ktbg where xh=@xh) update py_ktbg set ktrq=@ktrq where xh=@xh else insert into py_ktbg(xh,ktrq) values(@xh,@ktrq)",
                     new SqlParameter("@ktrq", txtktrq.Text.Trim()), new SqlParameter("@xh", e.Item.Cells[2].Text));
                 this.BindData();
                 this.Response.Write("<script>alert('修改成功!');</script>");              
