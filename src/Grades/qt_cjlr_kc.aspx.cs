@@ -205,9 +205,8 @@ namespace Gmis.Grades
 			SqlTransaction trans = objConn.BeginTransaction();
 			try
 			{
-				// All scores of the class are deleted and reinserted inside one transaction, so a
+				// The score of each listed student is deleted and reinserted inside one transaction, so a
 				// failure on any row rolls back to the old scores.
-				SqlData.ExecuteNonQuery(trans,CommandType.Text,"delete py_cj where bjid=@bjid",new SqlParameter[]{new SqlParameter("@bjid",drpbj.SelectedValue)});
 				for(;i<dgData.Items.Count;i++)
 				{
 					TextBox txtcj = (TextBox)dgData.Items[i].FindControl("txtCJ");
@@ -218,6 +217,7 @@ namespace Gmis.Grades
 					// Cells[6] is read as the py_kkbj_xkjg id used to load the enrolment row.
 					xkjg = jg.GetDetails(dgData.Items[i].Cells[6].Text); 
 					pyb=py.GetDetails(xkjg.bjid);
+					SqlData.ExecuteNonQuery(trans,CommandType.Text,"delete py_cj where bjid=@bjid and xh=@xh",new SqlParameter[]{new SqlParameter("@bjid",xkjg.bjid),new SqlParameter("@xh",xkjg.xh)});
 					xj=x.GetDetails(xkjg.xh);
 					
 					dt = SqlData.ExecuteDataset(trans,CommandType.Text,"select * from py_pyjh where xh=@xh and kcbh=@kcbh",new SqlParameter[]{new SqlParameter("@xh",xkjg.xh),new SqlParameter("@kcbh",pyb.kcbh)}).Tables[0];
