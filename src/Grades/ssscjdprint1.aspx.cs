@@ -547,6 +547,10 @@ namespace Gmis.Grades
                             {
                                 this.ScriptBuffer.Append(" cWeb.SetCellString(11," + rowNo + "," + sheet + ",'" + JsEncode(row["cjsx"].ToString()) + "'); ");
                             }
+                            if (SqlData.ExecuteScalar(DbConfig.GetSetting(), CommandType.Text, "select isnull(xxdm,0) from syspara ").ToString() == "10490")
+                            {
+                                this.ScriptBuffer.Append(" cWeb.SetCellString(11," + rowNo + "," + sheet + ",'" + JsEncode(row["cjsx"].ToString()) + "'); ");
+                            }
                             rowIndex++;
                         }
                         if (rowNo == 0)
@@ -561,7 +565,7 @@ namespace Gmis.Grades
                         this.ScriptBuffer.Append(" cWeb.SetRowHidden(" + rowNo + ",39);");
                         this.ScriptBuffer.Append(" cWeb.SetCellString(9,40," + sheet + ",''); ");
                         this.ScriptBuffer.Append(" cWeb.SetCellString(9,40," + sheet + ",'" + JsEncode(this.dsXsInfo.Tables[2].Rows[0]["yxxwxf"].ToString()) + "'); ");
-                        if (xxdm() == "10107")
+                        if ((xxdm() == "10107") && (PageBase.ts.IsNull(this.Session["xslb"], "2").ToString() == "2"))
                         {
                             SqlParameter[] creditParameters = new SqlParameter[] { new SqlParameter("@xh", SqlDbType.VarChar), new SqlParameter("@lb", SqlDbType.VarChar) };
                             creditParameters[0].Value = ids[k].ToString();
