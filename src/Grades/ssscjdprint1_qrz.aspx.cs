@@ -43,7 +43,7 @@ namespace Gmis.Grades
                 {
                     if (cnt % (250) == 0)
                     {
-                        PrintScript.Append("cWeb.OpenFile('../celltemplate/cjd_ss.cll','');");
+                        PrintScript.Append("cWeb.OpenFile('../celltemplate/cjd_ss_qrz.cll','');");
                         n = 250 - 1;
                         PrintScript.Append("cWeb.InsertSheet(1," + n + ");");
                         for (t = 1; t < 250; t++)
@@ -105,12 +105,12 @@ namespace Gmis.Grades
                             PrintScript.Append(" cWeb.SetCellString(16,4," + s + ",''); ");
                             PrintScript.Append(" cWeb.SetCellString(3,5," + s + ",''); ");
                             PrintScript.Append(" cWeb.SetCellString(8,5," + s + ",''); ");
-                            PrintScript.Append(" cWeb.SetCellString(3,4," + s + ",'" + stuDetail.xh + "'); ");
-                            PrintScript.Append(" cWeb.SetCellString(7,4," + s + ",'" + stuDetail.xm + "'); ");
-                            PrintScript.Append(" cWeb.SetCellString(10,4," + s + ",'" + stuDetail.xb + "'); ");
-                            PrintScript.Append(" cWeb.SetCellString(16,4," + s + ",'" + stuDetail.xz + "年'); ");
-                            PrintScript.Append(" cWeb.SetCellString(3,5," + s + ",'" + LogicLayer.CommonData.GetYx(stuDetail.yxsh) + "'); ");
-                            PrintScript.Append(" cWeb.SetCellString(8,5," + s + ",'" + LogicLayer.CommonData.GetZy(stuDetail.zydm) + "'); ");
+                            PrintScript.Append(" cWeb.SetCellString(3,4," + s + ",'" + JsEsc(stuDetail.xh) + "'); ");
+                            PrintScript.Append(" cWeb.SetCellString(7,4," + s + ",'" + JsEsc(stuDetail.xm) + "'); ");
+                            PrintScript.Append(" cWeb.SetCellString(10,4," + s + ",'" + JsEsc(stuDetail.xb) + "'); ");
+                            PrintScript.Append(" cWeb.SetCellString(16,4," + s + ",'" + JsEsc(stuDetail.xz) + "年'); ");
+                            PrintScript.Append(" cWeb.SetCellString(3,5," + s + ",'" + JsEsc(LogicLayer.CommonData.GetYx(stuDetail.yxsh)) + "'); ");
+                            PrintScript.Append(" cWeb.SetCellString(8,5," + s + ",'" + JsEsc(LogicLayer.CommonData.GetZy(stuDetail.zydm)) + "'); ");
                             try
                             {
                                 PrintScript.Append(" cWeb.SetCellString(5,6," + s + ",''); ");
@@ -118,7 +118,7 @@ namespace Gmis.Grades
                             }
                             catch { }
                             PrintScript.Append(" cWeb.SetCellString(9,6," + s + ",''); ");
-                            PrintScript.Append(" cWeb.SetCellString(9,6," + s + ",'" + ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(), CommandType.Text, "select dsxm from xk_dsxx where dsbh=@dsbh", new SqlParameter[] { new SqlParameter("@dsbh", (object)stuDetail.dsbh ?? "") }), "") + "'); ");
+                            PrintScript.Append(" cWeb.SetCellString(9,6," + s + ",'" + JsEsc(ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(), CommandType.Text, "select dsxm from xk_dsxx where dsbh=@dsbh", new SqlParameter[] { new SqlParameter("@dsbh", (object)stuDetail.dsbh ?? "") }), "")) + "'); ");
 
                             int rn = 0;
 
@@ -130,7 +130,7 @@ namespace Gmis.Grades
                                 PrintScript.Append(" cWeb.SetCellString(9," + (i).ToString() + "," + s + ",''); ");
                                 PrintScript.Append(" cWeb.SetCellString(10," + (i).ToString() + "," + s + ",''); ");
 
-                                PrintScript.Append(" cWeb.SetCellString(3," + (i).ToString() + "," + s + ",'" + dr["kcmc"].ToString() + "'); ");
+                                PrintScript.Append(" cWeb.SetCellString(3," + (i).ToString() + "," + s + ",'" + JsEsc(dr["kcmc"]) + "'); ");
                                 PrintScript.Append(" cWeb.SetCellString(7," + (i).ToString() + "," + s + ",'" + dr["xs"].ToString() + "'); ");
                                 PrintScript.Append(" cWeb.SetCellDouble(8," + (i).ToString() + "," + s + "," + dr["kcxf"].ToString() + "); ");
                                 PrintScript.Append(" cWeb.SetCellString(9," + (i).ToString() + "," + s + ",'" + dr["xxxq"].ToString() + "'); ");
@@ -170,7 +170,7 @@ namespace Gmis.Grades
                                 PrintScript.Append(" cWeb.SetCellString(9," + (i).ToString() + "," + s + ",'" + dr["xxxq"].ToString() + "'); ");
                                 PrintScript.Append(" cWeb.SetCellString(10," + (i).ToString() + "," + s + ",'" + dr["cj"].ToString() + "'); ");
 
-                                PrintScript.Append(" cWeb.SetCellString(3," + (i).ToString() + "," + s + ",'" + dr["kcmc"].ToString() + "'); ");
+                                PrintScript.Append(" cWeb.SetCellString(3," + (i).ToString() + "," + s + ",'" + JsEsc(dr["kcmc"]) + "'); ");
                                 PrintScript.Append(" cWeb.SetCellString(7," + (i).ToString() + "," + s + ",'" + dr["xs"].ToString() + "'); ");
                                 PrintScript.Append(" cWeb.SetCellDouble(8," + (i).ToString() + "," + s + "," + dr["kcxf"].ToString() + "); ");
                                 PrintScript.Append(" cWeb.SetCellString(9," + (i).ToString() + "," + s + ",'" + dr["xxxq"].ToString() + "'); ");
@@ -294,13 +294,13 @@ namespace Gmis.Grades
                             }
 
 
-                            if ((cnt + 1) % (250) == 0)
-                            {
-                                PrintScript.Append("cWeb.PrintSetSheetOpt(3);");
-                                PrintScript.Append("cWeb.PrintPreview(0,0);");
-                            }
-
                         }
+
+                    if ((cnt + 1) % (250) == 0)
+                    {
+                        PrintScript.Append("cWeb.PrintSetSheetOpt(3);");
+                        PrintScript.Append("cWeb.PrintPreview(0,0);");
+                    }
 
                 }
             }
@@ -369,12 +369,12 @@ namespace Gmis.Grades
                             PrintScript.Append(" cWeb.SetCellString(16,4," + s + ",''); ");
                             PrintScript.Append(" cWeb.SetCellString(3,5," + s + ",''); ");
                             PrintScript.Append(" cWeb.SetCellString(8,5," + s + ",''); ");
-                            PrintScript.Append(" cWeb.SetCellString(3,4," + s + ",'" + stuDetail.xh + "'); ");
-                            PrintScript.Append(" cWeb.SetCellString(7,4," + s + ",'" + stuDetail.xm + "'); ");
-                            PrintScript.Append(" cWeb.SetCellString(10,4," + s + ",'" + stuDetail.xb + "'); ");
-                            PrintScript.Append(" cWeb.SetCellString(16,4," + s + ",'" + stuDetail.xz + "年'); ");
-                            PrintScript.Append(" cWeb.SetCellString(3,5," + s + ",'" + LogicLayer.CommonData.GetYx(stuDetail.yxsh) + "'); ");
-                            PrintScript.Append(" cWeb.SetCellString(8,5," + s + ",'" + LogicLayer.CommonData.GetZy(stuDetail.zydm) + "'); ");
+                            PrintScript.Append(" cWeb.SetCellString(3,4," + s + ",'" + JsEsc(stuDetail.xh) + "'); ");
+                            PrintScript.Append(" cWeb.SetCellString(7,4," + s + ",'" + JsEsc(stuDetail.xm) + "'); ");
+                            PrintScript.Append(" cWeb.SetCellString(10,4," + s + ",'" + JsEsc(stuDetail.xb) + "'); ");
+                            PrintScript.Append(" cWeb.SetCellString(16,4," + s + ",'" + JsEsc(stuDetail.xz) + "年'); ");
+                            PrintScript.Append(" cWeb.SetCellString(3,5," + s + ",'" + JsEsc(LogicLayer.CommonData.GetYx(stuDetail.yxsh)) + "'); ");
+                            PrintScript.Append(" cWeb.SetCellString(8,5," + s + ",'" + JsEsc(LogicLayer.CommonData.GetZy(stuDetail.zydm)) + "'); ");
                             try
                             {
                                 PrintScript.Append(" cWeb.SetCellString(5,6," + s + ",''); ");
@@ -382,7 +382,7 @@ namespace Gmis.Grades
                             }
                             catch { }
                             PrintScript.Append(" cWeb.SetCellString(9,6," + s + ",''); ");
-                            PrintScript.Append(" cWeb.SetCellString(9,6," + s + ",'" + ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(), CommandType.Text, "select dsxm from xk_dsxx where dsbh=@dsbh", new SqlParameter[] { new SqlParameter("@dsbh", (object)stuDetail.dsbh ?? "") }), "") + "'); ");
+                            PrintScript.Append(" cWeb.SetCellString(9,6," + s + ",'" + JsEsc(ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(), CommandType.Text, "select dsxm from xk_dsxx where dsbh=@dsbh", new SqlParameter[] { new SqlParameter("@dsbh", (object)stuDetail.dsbh ?? "") }), "")) + "'); ");
 
                             int rn = 0;
                             foreach (DataRow dr in dsXsInfo.Tables[0].Rows)
@@ -393,7 +393,7 @@ namespace Gmis.Grades
                                 PrintScript.Append(" cWeb.SetCellString(9," + (i).ToString() + "," + s + ",''); ");
                                 PrintScript.Append(" cWeb.SetCellString(10," + (i).ToString() + "," + s + ",''); ");
 
-                                PrintScript.Append(" cWeb.SetCellString(3," + (i).ToString() + "," + s + ",'" + dr["kcmc"].ToString() + "'); ");
+                                PrintScript.Append(" cWeb.SetCellString(3," + (i).ToString() + "," + s + ",'" + JsEsc(dr["kcmc"]) + "'); ");
                                 PrintScript.Append(" cWeb.SetCellString(7," + (i).ToString() + "," + s + ",'" + dr["xs"].ToString() + "'); ");
                                 PrintScript.Append(" cWeb.SetCellDouble(8," + (i).ToString() + "," + s + "," + dr["kcxf"].ToString() + "); ");
                                 PrintScript.Append(" cWeb.SetCellString(9," + (i).ToString() + "," + s + ",'" + dr["xxxq"].ToString() + "'); ");
@@ -433,7 +433,7 @@ namespace Gmis.Grades
                                 PrintScript.Append(" cWeb.SetCellString(9," + (i).ToString() + "," + s + ",'" + dr["xxxq"].ToString() + "'); ");
                                 PrintScript.Append(" cWeb.SetCellString(10," + (i).ToString() + "," + s + ",'" + dr["cj"].ToString() + "'); ");
 
-                                PrintScript.Append(" cWeb.SetCellString(3," + (i).ToString() + "," + s + ",'" + dr["kcmc"].ToString() + "'); ");
+                                PrintScript.Append(" cWeb.SetCellString(3," + (i).ToString() + "," + s + ",'" + JsEsc(dr["kcmc"]) + "'); ");
                                 PrintScript.Append(" cWeb.SetCellString(7," + (i).ToString() + "," + s + ",'" + dr["xs"].ToString() + "'); ");
                                 PrintScript.Append(" cWeb.SetCellDouble(8," + (i).ToString() + "," + s + "," + dr["kcxf"].ToString() + "); ");
                                 PrintScript.Append(" cWeb.SetCellString(9," + (i).ToString() + "," + s + ",'" + dr["xxxq"].ToString() + "'); ");
@@ -552,6 +552,11 @@ namespace Gmis.Grades
             PrintScript.Append("cWeb.PrintPreview(0,0);");
             this.Session.Remove("ssscjdprintid");
 
+        }
+
+        private static string JsEsc(object v)
+        {
+            return Convert.ToString(v).Replace("\\", "\\\\").Replace("'", "\\'");
         }
 
 
