@@ -27,11 +27,14 @@ namespace Gmis.Grades
 			Student2 xjjbxx = new Student2();
 			CultivationMajor xylist=new CultivationMajor();
 			stmp.Append("  cWeb.Login( 'ExampleReports','','YOUR_LICENSE_ID','YOUR_LICENSE_KEY');");
-			// Only the remainder past the last full block of 250 is printed. With 530 ids, pageend
-			// is 2 and ysyms is 30, so only indices 500 to 529 are filled. A count that is an
-			// exact multiple of 250 opens no file at all.
+			// Ids are printed in blocks of 250. Each block is opened as its own file with one
+			// sheet per student and previewed before the next block is opened.
 			int pageend=xharr.Length/showpagenum;
 			int ysyms=xharr.Length%showpagenum;
+			for(int page=0;page*showpagenum<xharr.Length;page++)
+			{
+			pageend=page;
+			ysyms=Math.Min(showpagenum,xharr.Length-page*showpagenum);
 			if(ysyms>0)
 			{			
 				stmp.Append("cWeb.OpenFile('../celltemplate/cjd_ss_shz.cll','');");
@@ -43,7 +46,7 @@ namespace Gmis.Grades
 				{
 					stmp.Append("cWeb.CopySheet("+jj+",0);");
 				}
-				for(int i=pageend*showpagenum;i<xharr.Length;i++)
+				for(int i=pageend*showpagenum;i<pageend*showpagenum+ysyms;i++)
 				{
 					// jsx is the target sheet index. For example, i=503 gives sheet 3, and the
 					// double prints as "3" in the script.
@@ -180,6 +183,7 @@ namespace Gmis.Grades
 			// The sheet print option is set before the preview so that it applies to every sheet.
 			stmp.Append("cWeb.PrintSetSheetOpt(3);");			
 			stmp.Append("cWeb.PrintPreview(0,0);");	
+			}
 			// The id list is dropped after one use, so a refresh needs a new selection.
 			Session.Remove("ssscjdprintid");
 		}
