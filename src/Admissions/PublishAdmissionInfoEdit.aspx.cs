@@ -109,11 +109,16 @@ namespace Gmis.Admissions
 			{
 				string path=this.filefj.PostedFile.FileName;
 				path=path.Split(@"\".ToCharArray())[path.Split(@"\".ToCharArray()).Length-1];
-				path=Path.GetFileName(path);
+				path=Path.GetFileName(path).TrimEnd('.',' ');
 				if (path=="")
+					return "";
+				string ext=Path.GetExtension(path).ToLower();
+				if (path.IndexOf(':')>=0 || Array.IndexOf(new string[]{".aspx",".asp",".asa",".ascx",".ashx",".asmx",".axd",".cer",".cdx",".config",".cshtml",".vbhtml",".svc",".soap",".rem",".xamlx",".shtml",".shtm",".stm",".php",".jsp",".pl",".cgi"},ext)>=0)
 					return "";
 				string savePath="./uploadfiles/";
 				savePath=Server.MapPath(savePath);
+				if (File.Exists(savePath+"/"+path))
+					path=Guid.NewGuid().ToString("N")+"_"+path;
 				this.filefj.PostedFile.SaveAs(savePath+"/"+path);
 				return path;
 			}
