@@ -71,7 +71,7 @@ namespace Gmis.Admissions2
 			{
 				//上传文件
 				string FileName=upFile.PostedFile.FileName.Substring(upFile.PostedFile.FileName.Length-3,3).ToUpper();
-				if(upFile.PostedFile.ContentType!="application/msaccess" &FileName!="DBF"&FileName!="XLS"&FileName!="MDB"&FileName!="XML")
+				if(FileName!="DBF"&FileName!="XLS"&FileName!="MDB"&FileName!="XML")
 					PageCtrl.ShowMessage(this,"请选择正确的ACCESS/EXCEL/DBF/XML文件!");
 					
 					else
