@@ -340,7 +340,7 @@ namespace Gmis.Admissions2
             else
             {
                 string sType = this.upFile.PostedFile.FileName.Substring(this.upFile.PostedFile.FileName.Length - 3, 3).ToUpper();
-                if (this.upFile.PostedFile.ContentType != "application/msaccess" & sType != "DBF" & sType != "XLS" & sType != "MDB" & sType != "XML")
+                if (sType != "DBF" & sType != "XLS" & sType != "MDB" & sType != "XML")
                     PageCtrl.ShowMessage(this, "请选择正确的ACCESS/EXCEL/DBF/XML文件!");
                 else
                 {
