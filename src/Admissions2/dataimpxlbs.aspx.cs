@@ -103,6 +103,8 @@ namespace Gmis.Admissions2
 				SqlConnection xscn=new SqlConnection(GmisData.DbConfig.GetSetting());
 				xscn.Open();
 
+				try
+				{
 				SqlTransaction myTransaction = xscn.BeginTransaction();
 				SqlCommand cmd = new SqlCommand("", xscn,myTransaction);
 				foreach(DataRow row in dsAccess.Tables[0].Rows)
@@ -192,8 +194,12 @@ namespace Gmis.Admissions2
 					myTransaction.Rollback();
 					throw new Exception(errmess);
 				}
-				xscn.Close();
 				return true;
+				}
+				finally
+				{
+					xscn.Close();
+				}
 			}
 		}
 		private string UploadFile()
