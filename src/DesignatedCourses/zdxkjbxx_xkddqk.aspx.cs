@@ -106,7 +106,7 @@ namespace Gmis.DesignatedCourses
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["zdxkjbxx_xkddqk_page"]=e.NewPageIndex;
+			Session["zdxkjbxx_xkddqk_page"]=e.NewPageIndex+1;
 			BindData();
 		}
 
