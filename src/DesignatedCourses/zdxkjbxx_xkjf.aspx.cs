@@ -122,7 +122,7 @@ namespace Gmis.DesignatedCourses
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["zdxkjbxx_xkjf_page"]=e.NewPageIndex;
+			Session["zdxkjbxx_xkjf_page"]=e.NewPageIndex+1;
 			BindData();
 		}
 
