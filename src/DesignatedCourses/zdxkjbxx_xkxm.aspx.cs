@@ -121,7 +121,7 @@ namespace Gmis.DesignatedCourses
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["zdxkjbxx_xkxm_page"]=e.NewPageIndex;
+			Session["zdxkjbxx_xkxm_page"]=e.NewPageIndex+1;
 			BindData();
 		}
 
