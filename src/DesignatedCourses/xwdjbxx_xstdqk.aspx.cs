@@ -149,7 +149,7 @@ namespace Gmis.DesignatedCourses
 		//分页
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["xwdjbxx_xstdqk_page"]=e.NewPageIndex;
+			Session["xwdjbxx_xstdqk_page"]=e.NewPageIndex+1;
 			BindData();
 		}
 		#endregion
