@@ -116,7 +116,7 @@ public class ProjectsCoursesTests
 		Assert.Contains("value=\"A计划.doc\"", b.Html);
 		b.Post(new(), "$DeleteFileButton1");
 		b.Post(new() { ["YearTextBox"] = "2032", ["txturl2"] = "B总结.doc" }, "$cmdAdd");
-		Assert.Matches("<td>2032</td><td><a[^>]*></a></td><td><a[^>]*>B总结.doc</a></td>", b.Get("DesignatedCourses/CourseYearPlanListPage.aspx?id=" + id));
+		Assert.Matches("<td>2032</td><td><a[^>]*></a></td><td><a[^>]*>B总结.doc</a></td><td>备注甲</td>", b.Get("DesignatedCourses/CourseYearPlanListPage.aspx?id=" + id));
 		b.Get("DesignatedCourses/zdxkjbxx_ndjhzjwh.aspx");
 		b.Post(new() { ["drpzdxk"] = id }, "btnSearch.x");
 		b.Post(new(), Cmd(b, ">2032<", "LinkButton1"));
@@ -159,7 +159,12 @@ public class ProjectsCoursesTests
 		b.Post(new() { ["drpzdxk"] = id }, "btnSearch.x");
 		Assert.Matches("<td>PZ-01</td><td>测试项目</td><td>&nbsp;</td><td>&nbsp;</td><td>2020.3-2022.12</td><td>12.50</td><td>是</td>", b.Html);
 		b.Post(new(), Cmd(b, ">PZ-01<", "btnEdit"));
-		b.Post(new() { ["txtxmzjf"] = "很多", ["drpsfjt"] = "0" }, "$cmdAdd");
+		Assert.Contains("alert('项目总经费栏，请输入数值！')", b.Post(new() { ["txtxmzjf"] = "很多", ["drpsfjt"] = "0" }, "$cmdAdd"));	// a non-numeric amount is not saved
+		Assert.Matches("<td>PZ-01</td><td>测试项目</td>.*<td>12.50</td><td>是</td>", b.Get("DesignatedCourses/zdxkjbxx_xkxm_view.aspx?id=" + id));
+		b.Get("DesignatedCourses/zdxkjbxx_xkxm.aspx");
+		b.Post(new() { ["drpzdxk"] = id }, "btnSearch.x");
+		b.Post(new(), Cmd(b, ">PZ-01<", "btnEdit"));
+		b.Post(new() { ["txtxmzjf"] = "", ["drpsfjt"] = "0" }, "$cmdAdd");
 		Assert.Matches("<td>PZ-01</td><td>测试项目</td>.*<td>0.00</td><td>否</td>", b.Get("DesignatedCourses/zdxkjbxx_xkxm_view.aspx?id=" + id));
 		b.Get("DesignatedCourses/zdxkjbxx_xkxm.aspx");
 		b.Post(new() { ["drpzdxk"] = id }, "btnSearch.x");
