@@ -756,6 +756,17 @@ public class ScholarshipEnglishTests
 		Assert.Contains("<td>TD001</td><td>同甲</td>", b.Html);
 		b.Post(new() { ["StudentTypeDropDown"] = "3" }, "btnClear");
 		Assert.DoesNotContain("TD001", b.Html);
+		// 选了别的学位类型导入: 记录以所选类型存入, 按所选类型列出
+		Site.Sql("if not exists (select * from dm_xwlx where xwlxm='4') insert into dm_xwlx (xwlxm, xwlx) values ('4', N'同等学力乙')");
+		b.Get("Admissions2/TdxlssDataImportPage.aspx");
+		b.Html = Regex.Replace(b.Html, "value=\"[^\"]*\" name=\"YearTextBox\"", "value=\"2075\" name=\"YearTextBox\"");
+		b.Html = Regex.Replace(b.Html, "value=\"[^\"]*\" name=\"EnrollDateTextBox\"", "value=\"2075-09-01\" name=\"EnrollDateTextBox\"");
+		b.Html = Regex.Replace(b.Html.Replace("<option selected=\"selected\" value=", "<option value="), "<option value=\"4\">", "<option selected=\"selected\" value=\"4\">");
+		Assert.Contains("alert('导入成功')", UploadButton(b, "Button1", "td4.xml", "<NewDataSet><r><xh>TD002</xh><xm>同乙</xm></r></NewDataSet>"u8.ToArray()));
+		Assert.Contains("<td>TD002</td><td>同乙</td>", b.Html);
+		Grades1Tests.Check("exists (select * from xj where xh='TD002' and xwlx='4' and nj='2075')");
+		b.Post(new() { ["StudentTypeDropDown"] = "4" }, "btnClear");
+		Assert.DoesNotContain("TD002", b.Html);
 	}
 
 	[Fact]
@@ -811,9 +822,9 @@ public class ScholarshipEnglishTests
 	// 表格里 after 之后第一个 id 为 id 的 LinkButton 的 __EVENTTARGET
 	static string Cmd(Browser b, string after, string id) => "$" + Regex.Match(b.Html, Regex.Escape(after) + ".*?__doPostBack\\(&#39;([^&]*\\$" + id + ")&#39;", RegexOptions.Singleline).Groups[1].Value;
 
-	/// <summary>zpplsc (照片批量上传): for each file in the folder of the chosen file's path (up to its last '\'; Mono on Linux takes '\' as a separator too), saves the uploaded file under that file's name into StudentPhotoa/.</summary>
+	/// <summary>zpplsc (照片批量上传): saves the uploaded file under its own name (the part after the client path's last '\') into StudentPhotoa/; the other files of the client's folder are not touched.</summary>
 	[Fact]
-	public void PhotoBatchUploadSavesTheFileUnderTheNamesOfItsFolder()
+	public void PhotoBatchUploadSavesTheFileUnderItsName()
 	{
 		var dir = Path.Combine(Path.GetTempPath(), "zpplsc" + Guid.NewGuid().ToString("N")[..8]);
 		Directory.CreateDirectory(dir);
@@ -826,9 +837,8 @@ public class ScholarshipEnglishTests
 		b.Get("Admissions2/zpplsc.aspx");
 		Assert.Contains("上传成功", Upload(b, "btnInsert", dir + "\\ZP01.jpg", "photo"u8.ToArray()));
 		Assert.Equal("photo", File.ReadAllText(Path.Combine(photos, "ZP01.jpg")));
-		Assert.Equal("photo", File.ReadAllText(Path.Combine(photos, "ZP02.jpg")));
+		Assert.False(File.Exists(Path.Combine(photos, "ZP02.jpg")));	// not the same photo under every name of the folder
 		File.Delete(Path.Combine(photos, "ZP01.jpg"));
-		File.Delete(Path.Combine(photos, "ZP02.jpg"));
 		Directory.Delete(dir, true);
 	}
 }
