@@ -271,6 +271,15 @@ public class AdmissionsTests
 		Assert.Contains("href=\"uploadfiles/" + file + "\"", html);
 		Assert.Equal("form", new Browser().Get("Admissions/uploadfiles/" + file));
 		Grades1Tests.Check($"exists (select * from ZS_SCBG where MC=N'{name}' and LX='2' and LJ='{file}' and BZ=N'备注')");
+		// a second form with a file of the same name keeps the first form's file
+		b.Post(new(), "$btnAdd");
+		Grades1Tests.Upload(b, new() { ["__EVENTTARGET"] = "cmdAdd", ["txtMC"] = name + "二", ["txtBZ"] = "" }, "myFile", file, System.Text.Encoding.ASCII.GetBytes("form2"), "x");
+		Assert.Equal("form", new Browser().Get("Admissions/uploadfiles/" + file));
+		var second = System.Text.RegularExpressions.Regex.Match(b.Html, "href=\"uploadfiles/([^\"]*)\"[^>]*>" + name + "二<").Groups[1].Value;
+		Assert.NotEqual(file, second);
+		Assert.EndsWith(file, second);
+		Assert.Equal("form2", new Browser().Get("Admissions/uploadfiles/" + second));
+		b.Post(new(), Cmd(b, name + "二", "LinkButton1"));
 		b.Post(new(), Cmd(b, name, "LinkButton1"));
 		Grades1Tests.Check($"not exists (select * from ZS_SCBG where MC=N'{name}')");
 	}
