@@ -149,14 +149,15 @@ public class AdmissionsTests
 		b.Get("Admissions/" + list + ".aspx");
 		b.Post(new(), "$cmdAdd");
 		var title = "招生信息" + lxm + Guid.NewGuid().ToString("N")[..6];
-		var html = Grades1Tests.Upload(b, new() { ["__EVENTTARGET"] = "cmdAdd", ["txtbt"] = title, ["txtfbdw"] = "研究生院", ["txtfbrq"] = "2026-12-01", [deadline] = "2026-12-31", ["message"] = "<p>内容</p>" }, "filefj", "fj" + lxm + ".txt", System.Text.Encoding.ASCII.GetBytes("attachment"), "x");
+		var fj = "fj" + lxm + title[^6..] + ".txt";	// a name no earlier attachment has: a taken name is not overwritten
+		var html = Grades1Tests.Upload(b, new() { ["__EVENTTARGET"] = "cmdAdd", ["txtbt"] = title, ["txtfbdw"] = "研究生院", ["txtfbrq"] = "2026-12-01", [deadline] = "2026-12-31", ["message"] = "<p>内容</p>" }, "filefj", fj, System.Text.Encoding.ASCII.GetBytes("attachment"), "x");
 		Assert.Contains(title, html);
-		Grades1Tests.Check($"exists (select * from fbxx where bt=N'{title}' and lxm='{lxm}' and fj='fj{lxm}.txt' and fbdw=N'研究生院' and jzrq='2026-12-31')");
+		Grades1Tests.Check($"exists (select * from fbxx where bt=N'{title}' and lxm='{lxm}' and fj='{fj}' and fbdw=N'研究生院' and jzrq='2026-12-31')");
 		var id = System.Text.RegularExpressions.Regex.Match(html, edit + @"\.aspx\?id=(\d+)"">" + title).Groups[1].Value;
-		Assert.Contains("href=\"uploadfiles/fj" + lxm + ".txt\"", b.Get("Admissions/" + edit + ".aspx?id=" + id));
-		Assert.Equal("attachment", new Browser().Get("Admissions/uploadfiles/fj" + lxm + ".txt"));
+		Assert.Contains("href=\"uploadfiles/" + fj + "\"", b.Get("Admissions/" + edit + ".aspx?id=" + id));
+		Assert.Equal("attachment", new Browser().Get("Admissions/uploadfiles/" + fj));
 		Grades1Tests.Upload(b, new() { ["__EVENTTARGET"] = "cmdAdd", ["txtbt"] = title + "改", ["txtfbdw"] = "研究生院", ["txtfbrq"] = "2026-12-01", ["txtJZRQ"] = "2026-12-31", ["message"] = "<p>内容</p>" }, "filefj", "empty.txt", new byte[0], "x");
-		Grades1Tests.Check($"exists (select * from fbxx where id={id} and bt=N'{title}改' and fj='fj{lxm}.txt')");
+		Grades1Tests.Check($"exists (select * from fbxx where id={id} and bt=N'{title}改' and fj='{fj}')");
 		b.Get("Admissions/" + list + ".aspx");
 		b.Post(new(), Cmd(b, title + "改", "LinkButton1"));
 		Grades1Tests.Check($"not exists (select * from fbxx where id={id})");
