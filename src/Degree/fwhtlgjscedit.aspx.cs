@@ -187,7 +187,7 @@ namespace Gmis.Degree
             decimal deNum3=0;
             if(deNum2>0)
                 deNum3 = deNum1/deNum2;
-            if( deNum3 < decimal.Parse((2.0/3.0).ToString()) && this.txtxwsyyf1.SelectedValue == "1" )
+            if( deNum3 < 2m/3m && this.txtxwsyyf1.SelectedValue == "1" )
             {
                 Response.Write("<script language=javascript>alert('只有当同意人数占出席人数三分之二以上时,您才能选择建议授予学位!');</script>");
             }
