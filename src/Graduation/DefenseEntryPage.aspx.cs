@@ -248,7 +248,7 @@ namespace Gmis.Graduation
 				double l_ltbl=0;
 				if(i_cjrs>0)
 					l_ltbl=i_cytps/i_cjrs;
-				if(l_ltbl<0.6 && this.DefenseResultList.SelectedValue!="不合格")
+				if(l_ltbl<2.0/3 && this.DefenseResultList.SelectedValue!="不合格")
 					Response.Write("<script>alert('同意人数未超过总人数的2/3,请正确输入答辩成绩后,再提交保存!');</script>");
 				else
 				{
