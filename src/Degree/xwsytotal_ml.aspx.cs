@@ -56,7 +56,7 @@ namespace Gmis.Degree
             dgdData.Visible = true;
             dgdData.Columns.Clear();
 			DataTable dt = SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text ,BuildSQL()).Tables[0];
-            if (dt.Rows.Count == 0) { return; }
+            if (dt.Rows.Count == 0) { dgdData.DataSource = dt; dgdData.DataBind(); ChartSet(); return; }
             
             dt = PageCtrl.GetNewDsSum("zymc", dt);
 
