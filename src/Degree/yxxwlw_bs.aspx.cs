@@ -140,6 +140,7 @@ namespace Gmis.Degree
 		/// </summary>
 		private void InitializeComponent()
 		{    
+			this.cmdRefresh.Click += new System.EventHandler(this.cmdRefresh_Click);
 			this.rdogg.CheckedChanged += new System.EventHandler(this.rdogg_CheckedChanged);
 			this.rdowgg.CheckedChanged += new System.EventHandler(this.rdowgg_CheckedChanged);
 			this.dgData.ItemCreated += new System.Web.UI.WebControls.DataGridItemEventHandler(this.dgData_ItemCreated);
