@@ -66,9 +66,9 @@ namespace Gmis.Graduation
 			string sql=BuildSQL();
 			DataTable dt=SqlData.ExecuteDataset(DbConfig.GetSetting(),System.Data.CommandType.Text,sql,GetSqlParams()).Tables[0];
 			lblNum.Text="(共有"+dt.Rows.Count.ToString()+"人)";
-			// Zero-based page index, defaulting to "1", the second page. An index past the end is
+			// Zero-based page index, defaulting to "0", the first page. An index past the end is
 			// caught below and replaced with the last page.
-			this.dgData.CurrentPageIndex =int.Parse(ts.IsNull(Session["page"],"1").ToString());
+			this.dgData.CurrentPageIndex =int.Parse(ts.IsNull(Session["page"],"0").ToString());
 			// Holds "field" or "field desc" as set by dgData_SortCommand. An empty string leaves
 			// the rows in the SQL order.
 			dt.DefaultView.Sort=ts.IsNull(Session["bydbjgsort"],"").ToString();
