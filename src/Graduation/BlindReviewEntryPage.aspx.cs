@@ -47,7 +47,7 @@ namespace Gmis.Graduation
 			// queryParams is filled by BuildSQL, so BuildSQL must run before the array is read.
 			DataTable dt=SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,sql,(SqlParameter[])queryParams.ToArray(typeof(SqlParameter))).Tables[0];
 			lblNum.Text="(共："+dt.Rows.Count+"人)";
-			dgData.CurrentPageIndex=int.Parse(ts.IsNull(Session["page"],"1").ToString());
+			dgData.CurrentPageIndex=int.Parse(ts.IsNull(Session["page"],"0").ToString());
 			dt.DefaultView.Sort=ts.IsNull(Session["xlsdbtljgshsort"],"").ToString();
 			dgData.DataSource=dt.DefaultView;
 			try
