@@ -39,9 +39,9 @@ namespace Gmis.Graduation
             // The count is taken from the full table before paging, unlike the per-page count on
             // the request list.
             lblNum.Text="(共："+dt.Rows.Count+"条)";
-			// The default page index is 1 here, which is the second page because DataGrid pages
+			// The default page index is 0 here, which is the first page because DataGrid pages
 			// count from zero.
-			dgData.CurrentPageIndex=int.Parse(ts.IsNull(Session["page"],"1").ToString());
+			dgData.CurrentPageIndex=int.Parse(ts.IsNull(Session["page"],"0").ToString());
 			// An empty sort string leaves the rows in the order the procedure returned them.
 			dt.DefaultView.Sort=ts.IsNull(Session["bydbmsfysort"],"").ToString();
 			dgData.DataSource=dt.DefaultView;
