@@ -34,9 +34,9 @@ namespace Gmis.Graduation
 		{
 			DataTable dt=SqlData.ExecuteDataset(DbConfig.GetSetting(),System.Data.CommandType.Text,BiuldSQL(),new SqlParameter[]{new SqlParameter("@xh",this.txtxh.Text)}).Tables[0];
 			lblRightID.Text=" 信息共：("+dt.Rows.Count+"条)";
-			// The page index is zero-based and falls back to "1", the second page, when the
+			// The page index is zero-based and falls back to "0", the first page, when the
 			// session holds none. The "page" session key is also written by other pages.
-			this.dgData.CurrentPageIndex =int.Parse(ts.IsNull(Session["page"],"1").ToString());
+			this.dgData.CurrentPageIndex =int.Parse(ts.IsNull(Session["page"],"0").ToString());
 			dt.DefaultView.Sort=ts.IsNull(Session["wsdwjbxxsort"],"").ToString();
 			this.dgData.DataSource =dt;
 			try
