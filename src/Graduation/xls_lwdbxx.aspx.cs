@@ -50,7 +50,7 @@ namespace Gmis.Graduation
 		{
 			DataTable dt = SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,BuildSQL()).Tables[0];
 			this.lblNum.Text = "(共有" + dt.Rows.Count.ToString() + "人)";
-			dgData.CurrentPageIndex =int.Parse(ts.IsNull(Session["page"],"1").ToString());
+			dgData.CurrentPageIndex =int.Parse(ts.IsNull(Session["page"],"0").ToString());
 			dt.DefaultView.Sort = ts.IsNull(Session["xlslwdbxxsort"],"").ToString();
 			dgData.DataSource = dt.DefaultView;
 			try
