@@ -46,9 +46,9 @@ namespace Gmis.Graduation
 		{ 
 			DataTable myTable = SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,this.BiuldSQL()).Tables[0];
 			lblRightID.Text=" 信息共：("+myTable.Rows.Count+"条)";
-			// Session "page" defaults to "1", and the grid index is used as is, without
+			// Session "page" defaults to "0", and the grid index is used as is, without
 			// subtracting one.
-			dgData.CurrentPageIndex=int.Parse(ts.IsNull(Session["page"],"1").ToString());  	
+			dgData.CurrentPageIndex=int.Parse(ts.IsNull(Session["page"],"0").ToString());  	
 		
 			myTable.DefaultView.Sort=ts.IsNull(Session["wsdwjbxxsort"],"").ToString();
 
