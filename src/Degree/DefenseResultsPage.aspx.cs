@@ -134,7 +134,7 @@ namespace Gmis.Degree
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			this.Session["xls_dbtljgshpage"] = e.NewPageIndex;
+			this.Session["xls_dbtljgshpage"] = e.NewPageIndex + 1;
 			BindData();
 		}
 		private void dgData_ItemCreated(object sender, System.Web.UI.WebControls.DataGridItemEventArgs e)
