@@ -161,7 +161,7 @@ namespace Gmis.Degree
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			this.Session["tdxls_dbtljgshpage"]=e.NewPageIndex;
+			this.Session["tdxls_dbtljgshpage"]=e.NewPageIndex+1;
 			BindData();
 		}
 
