@@ -695,6 +695,28 @@ public class Degree1Tests
 		b.Post(new() { ["txtxhValue"] = "DX01" }, "Image2.x");
 		Assert.Contains("<td>DX01</td><td>修改甲</td><td>&nbsp;</td><td>修改学院</td><td>修改论文</td><td>2038/06/09</td><td>3</td><td>2</td><td>1</td><td>修改专业</td><td>通过</td>", b.Html);
 	}
+	/// <summary>dbtljgsh and dbtljgxg: the votes pass with two thirds agreeing (2 of 3) and not with 3 of 5.</summary>
+	[Fact]
+	public void DbtljgshAndDbtljgxgNeedTwoThirdsAgreeing()
+	{
+		Site.Sql("insert into dm_xslb (xslbm, xslb, xsfl) values ('D3TL', N'三分类', '10')");
+		Site.Sql("insert into xj (xh, xm, xslb, xsfl, status) values ('D3T01', N'三分甲', 'D3TL', '10', '1')");
+		Site.Sql("insert into xj_dblwxxb (xh, lwtm, status) values ('D3T01', N'三分论文', '1')");
+		Site.Sql("insert into xw_lwdbxx (xh, dbrq, dbwyhbh) values ('D3T01', '2038-06-03', '0')");
+		foreach (var m in new[] { "一", "二", "三", "四", "五" })
+			Site.Sql("insert into by_dbwyhxx (bh, zcry, zw) values ('D3T01', @p0, '1')", "三分委员" + m);
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Degree/dbtljgsh.aspx?id=D3T01&exit=xls");
+		Assert.Contains("三分委员五", b.Html);
+		Assert.Contains("alert('同意人数未超过总人数的2/3,不能提交保存!')", b.Post(new() { ["txtcxrs"] = "5", ["txttyrs"] = "3", ["txtbtyrs"] = "2", ["txtqqrs"] = "0" }, "$cmdAdd"));
+		b.Post(new() { ["txtcxrs"] = "3", ["txttyrs"] = "2", ["txtbtyrs"] = "1", ["txtqqrs"] = "0", ["drpdbcj"] = "良好" }, "$cmdAdd");
+		Assert.EndsWith("Degree/DefenseResultsPage.aspx", b.Url.ToString());
+		b.Get("Degree/dbtljgxg.aspx?id=D3T01&exit=xls");
+		Assert.Contains("alert('同意人数未超过总人数的2/3,不能提交保存!')", b.Post(new() { ["AttendeeCount"] = "5", ["txttyrs"] = "3", ["DisagreeCount"] = "2" }, "$cmdAdd"));
+		b.Post(new() { ["AttendeeCount"] = "3", ["txttyrs"] = "2", ["DisagreeCount"] = "1" }, "$cmdAdd");
+		Assert.EndsWith("Degree/DefenseResultPage.aspx", b.Url.ToString());
+	}
 	/// <summary>DoctoralDegreeAnnouncement: the doctors (学位类型 2 or 4) a committee (..00: all of its committees) passed in a year's batch; printed and exported.</summary>
 	[Fact]
 	public void DoctoralDegreeAnnouncementListsTheDoctorsOfABatch()
@@ -1003,6 +1025,50 @@ public class Degree1Tests
 		Assert.Contains("(共:2人)", b.Html);
 		Assert.Contains("value=\"1000022047000006\"", b.Html);
 		Assert.Contains("value=\"1000022047000007\"", b.Html);
+	}
+	/// <summary>byzInfoList: 自动编排 right after 分配, without a new query, leaves the number just given and numbers the rest from the next one.</summary>
+	[Fact]
+	public void ByzInfoListBulkAfterOneKeepsTheNumberGiven()
+	{
+		Site.Sql("insert into dm_xwlx (xwlxm, xwlx, xwzhqz) values ('ZU', N'续排学位', '100003YYYY')");
+		Site.Sql("insert into dm_xslb (xslbm, xslb, xwlx) values ('ZUL', N'续排类', 'ZU')");
+		foreach (var xh in new[] { "ZU01", "ZU02" })
+		{
+			Site.Sql("insert into xj (xh, xm, xb, nj, xslb) values (@p0, @p1, N'女', '2044', 'ZUL')", xh, "续排" + xh);
+			Site.Sql("insert into xj_dblwxxb (xh, lwtm, xwtltg) values (@p0, N'论文', '1')", xh);
+			Site.Sql("insert into xw_fwhxx (xh, synd, pc) values (@p0, '2046', '1')", xh);
+		}
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Degree/byzInfoList.aspx");
+		b.Post(new() { ["drpnf"] = "2046" }, "$drpnf");
+		b.Post(new() { ["droXWLX"] = "ZU", ["txtBYSJ"] = "2046-06-30" }, "Image1.x");
+		Assert.Contains("(共:2人)", b.Html);
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkButton1").Value);
+		b.Post(new(), "Button2");
+		b.Get("Degree/byzInfoListDel.aspx");
+		b.Post(new() { ["droXWLX"] = "ZU", ["txtksxhSearch"] = "ZU01", ["txtjsxhSearch"] = "ZU02" }, "$Linkbutton2");
+		Assert.Contains("(共:2人)", b.Html);
+		Assert.Contains("value=\"1000032046000001\"", b.Html);
+		Assert.Contains("value=\"1000032046000002\"", b.Html);
+		Assert.DoesNotContain("1000032046000003", b.Html);
+	}
+	/// <summary>byzInfoList: a type prefix of six characters (YYYY and two more) leaves ten digits to the sequence; the query proposes the first number.</summary>
+	[Fact]
+	public void ByzInfoListProposesANumberAfterASixCharacterPrefix()
+	{
+		Site.Sql("insert into dm_xwlx (xwlxm, xwlx, xwzhqz) values ('ZR', N'短前缀学位', 'YYYY13')");
+		Site.Sql("insert into dm_xslb (xslbm, xslb, xwlx) values ('ZRL', N'短前缀类', 'ZR')");
+		Site.Sql("insert into xj (xh, xm, xb, nj, xslb) values ('ZR01', N'短前缀', N'男', '2044', 'ZRL')");
+		Site.Sql("insert into xj_dblwxxb (xh, lwtm, xwtltg) values ('ZR01', N'论文', '1')");
+		Site.Sql("insert into xw_fwhxx (xh, synd, pc) values ('ZR01', '2045', '1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Degree/byzInfoList.aspx");
+		b.Post(new() { ["drpnf"] = "2045" }, "$drpnf");
+		b.Post(new() { ["droXWLX"] = "ZR", ["txtBYSJ"] = "2045-06-30" }, "Image1.x");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.Matches("value=\"2045130000000001\"[^>]*name=\"txtxwzh\"", b.Html);
 	}
 	/// <summary>DegreeApplicationView (?xh=): a student's degree application: the record's codes, the thesis and the counts of papers and awards (p_xwlwinfo_proc).</summary>
 	[Fact]
