@@ -514,6 +514,21 @@ public class Degree2Tests
 	}
 
 	[Fact]
+	public void AcceptsADecisionOfExactlyTwoThirdsOfTheVotes()
+	{
+		CommitteeStudents("D3V");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Degree/fwhlrxxedit.aspx?id=D3V01&status=0");
+		Assert.DoesNotContain("三分之二以上", b.Post(new() { ["txtcxrs"] = "9", ["txttyrs"] = "6", ["txtbtyrs"] = "3", ["txtqqrs"] = "0", ["DegreeApprovalDropDown"] = "1" }, "$cmdAdd"));
+		Assert.EndsWith("Degree/fwhlrxx.aspx", b.Url.ToString());
+		b.Get("Degree/fwhtlgjscedit.aspx?id=D3V01");
+		Assert.Contains("value=\"6\" name=\"txttyrs\"", b.Html);
+		Assert.DoesNotContain("三分之二以上", b.Post(new() { ["txtcxrs"] = "6", ["txttyrs"] = "4", ["txtxwsyyf1"] = "1", ["txtbz"] = "四比六" }, "$cmdAdd"));
+		Assert.Contains("value=\"四比六\"", b.Get("Degree/fwhtlgjscedit.aspx?id=D3V01"));
+	}
+
+	[Fact]
 	public void ChangesADiscussionResultAndShowsAStudentsMaterialReadOnly()
 	{
 		CommitteeStudents("D2M");
@@ -595,6 +610,30 @@ public class Degree2Tests
 		Assert.Contains("value=\"教师备注\"", b.Get("Degree/xwsb_gdxxjsEdit.aspx?xh=D2U04"));
 		b.Post(new(), "$linkExit");
 		Assert.EndsWith("Degree/xwsbinfolist.aspx", b.Url.ToString());
+	}
+
+	[Fact]
+	public void KeepsTheDoctorsPinyinWhenTheReportFormIsSavedUnchanged()
+	{
+		Site.Sql("insert into xj (xh, xm, xmpy, xb, xsfl, xslb) values ('D3Y01', N'拼音甲', 'PINYIN JIA', N'男', '11', '2')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Degree/xwsb_xlbsEdit.aspx?xh=D3Y01");
+		Assert.Contains("value=\"PINYIN JIA\" name=\"txtxmpy\"", b.Html);
+		b.Post(new() { ["txtbz"] = "拼音备注" }, "$cmdAdd");
+		Assert.EndsWith("Degree/xwsbinfolist.aspx", b.Url.ToString());
+		Assert.Contains("value=\"PINYIN JIA\" name=\"txtxmpy\"", b.Get("Degree/xwsb_xlbsEdit.aspx?xh=D3Y01"));
+	}
+
+	[Fact]
+	public void ListsNoEquivalentDegreeMastersWhenADateIsCleared()
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Degree/xwsb_tdxl.aspx");
+		b.Post(new() { ["txtksrq"] = "", ["txtjzrq"] = "2093-06-30" }, "$cmdQuery");
+		Assert.Contains("共0条信息", b.Html);
+		Assert.Contains("没有学生照片可以导出", b.Post(new() { ["txtksrq"] = "" }, "$Linkbutton2"));
 	}
 
 	[Fact]
