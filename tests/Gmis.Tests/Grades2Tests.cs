@@ -325,6 +325,25 @@ public class Grades2Tests
 	}
 
 	[Fact]
+	public void AverageScoresAreSortedByTheClickedColumn()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('G2VS', N'排序院')
+			insert into xj (xh, xm, yxsh, xsfl) values ('G2VS01', N'排甲', 'G2VS', '11'), ('G2VS02', N'排乙', 'G2VS', '11')
+			insert into py_cj (xh, termcode, kcbh, cj) values ('G2VS01', '1', 'G2VSK1', 90), ('G2VS02', '1', 'G2VSK1', 70)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Grades/StudentAverageScores.aspx");
+		b.Post(new() { ["DepartmentDropDown"] = "G2VS" }, "$DepartmentDropDown");
+		b.Post(new(), "cmdQuery.x");
+		Assert.Contains("(共:2人)", b.Html);
+		var sort = Regex.Match(b.Html, @"__doPostBack\(&#39;([^&]+)&#39;,&#39;&#39;\)"">平均成绩<").Groups[1].Value;
+		b.Post(new(), "$" + sort);
+		Assert.True(b.Html.IndexOf("<td>G2VS02</td>") < b.Html.IndexOf("<td>G2VS01</td>"), "ascending by the average");
+		b.Post(new(), "$" + sort);
+		Assert.True(b.Html.IndexOf("<td>G2VS01</td>") < b.Html.IndexOf("<td>G2VS02</td>"), "descending by the average");
+	}
+
+	[Fact]
 	public void NormalizedScoresOfTheYearsAcademicStudentsAndTheirExport()
 	{
 		CoreTests.Codes();
@@ -619,8 +638,10 @@ public class Grades2Tests
 		Assert.Contains("(共:2人)", b.Html);	// students not of class 1x or 2x
 		Assert.Contains("alert('考核成绩出现非法数据(绿色标记部分)，请修正!')", b.Post(new() { ["dgData$ctl01$txtCJ"] = "150" }, "$Linkbutton1"));
 		Assert.Contains("学生总成绩:75分    平均成绩:37.5分", b.Post(new() { ["dgData$ctl01$txtCJ"] = "75", ["dgData$ctl02$txtCJ"] = "" }, "$Linkbutton1"));
+		Site.Sql("insert into py_cj (xh, termcode, kcbh, bjid, cj, kcxf) select 'G2QT03', '1', 'G2QTK1', id, 88, 2 from py_kkbj where kcbh='G2QTK1'");
 		Assert.Contains("alert('保存成功')", b.Post(new() { ["dgData$ctl01$txtCJ"] = "75", ["dgData$ctl02$txtCJ"] = "" }, "$Linkbutton2"));
 		Site.Sql("if (select count(*) from py_cj where kcbh='G2QTK1' and ((xh='G2QT01' and cj=75 and kcxf=2 and kslx='1') or (xh='G2QT02' and cj=0 and kcxf=0 and kslx='3')))<>2 raiserror('py_cj', 16, 1)");	// 0 is 旷考
+		Site.Sql("if not exists (select * from py_cj where xh='G2QT03' and kcbh='G2QTK1' and cj=88) raiserror('py_cj G2QT03', 16, 1)");	// the score of a student not listed here stays
 	}
 
 	[Fact]
@@ -688,6 +709,27 @@ public class Grades2Tests
 			Site.Sql("if (select count(*) from py_cj where kcbh='G2DX1' and ((xh='G2DX01' and cj=65 and kcxf=0 and xwk='1') or (xh='G2DX02' and cj=66)))<>2 raiserror('py_cj', 16, 1)");	// a degree course passes at 70; a blank score is kept
 		}
 		finally { Site.Sql("delete from py_kc where kcbh='G2DX1'"); }	// admin teaches nothing for the other tests
+	}
+
+	[Fact]
+	public void EntersTheOtherTermScoreOfAStudentWithoutAScoreYet()
+	{
+		Site.Sql(@"insert into py_kc (kcbh, kcmc, sj, kcxf, jsbh, jlcs) values ('G2DY1', N'两期课二', '0', 2, 'admin', 2)
+			insert into xj (xh, xm, status) values ('G2DY01', N'两甲', '1'), ('G2DY02', N'两乙', '1')
+			insert into py_pyjh (xh, kcbh, xklx, kcxf) values ('G2DY01', 'G2DY1', '1', 2), ('G2DY02', 'G2DY1', '0', 2)
+			insert into py_cj (xh, termcode, kcbh, cj, kcxf, kslx, xxxq) values ('G2DY01', '1', 'G2DY1', 77, 2, '1', '1')");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			b.Get("Grades/CourseScorePage.aspx");
+			b.Post(new() { ["drpkc"] = "G2DY1" }, "cmdQuery.x");
+			b.Post(new(), "$Linkbutton3");
+			Assert.Contains("(共:2条)", b.Html);	// the student of the plan without a score is listed too
+			b.Post(new() { ["dgData$ctl02$txtcj"] = "75" }, "$Linkbutton2");
+			Site.Sql("if not exists (select * from py_cj a join v_current_term t on a.termcode=t.termcode where a.xh='G2DY02' and a.kcbh='G2DY1' and a.cj=75) raiserror('py_cj', 16, 1)");	// the last row's term is the current one
+		}
+		finally { Site.Sql("delete from py_kc where kcbh='G2DY1'"); }	// admin teaches nothing for the other tests
 	}
 
 	[Fact]
