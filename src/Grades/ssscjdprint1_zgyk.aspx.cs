@@ -435,6 +435,7 @@ namespace Gmis.Grades
                         Script.Append(" cWeb.SetCellString(5,42," + mcell1 + ",'" + JsString(this.dsXsInfo.Tables[2].Rows[0]["xsbgcj"]) + "'); ");
                     }
 
+                }
                     // After the 250th sheet of a batch, print preview is requested before the next
                     // OpenFile replaces the workbook in the control.
                     if ((z + 1) % 250 == 0)
@@ -442,7 +443,6 @@ namespace Gmis.Grades
                         Script.Append("cWeb.PrintSetSheetOpt(3);");
                         Script.Append("cWeb.PrintPreview(0,0);");
                     }
-                }
                 }
             }
 
