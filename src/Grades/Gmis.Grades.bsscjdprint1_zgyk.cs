@@ -319,6 +319,9 @@ namespace Gmis.Grades
                             ScriptBuffer.Append(@" cWeb.SetCellString(5,36," + s + ",'" + JsEncode(dsXsInfo.Tables[2].Rows[0]["sjkcj"]) + "'); ");
                             ScriptBuffer.Append(@" cWeb.SetCellString(5,37," + s + ",'" + JsEncode(dsXsInfo.Tables[2].Rows[0]["xsbgcj"]) + "'); ");
                         }
+                        #endregion
+                    }
+
                         #region 输出
                         // The preview for a full batch is issued after its 250th id. By that point
                         // every sheet of the open workbook has been written.
@@ -330,9 +333,6 @@ namespace Gmis.Grades
                             ScriptBuffer.Append(@"cWeb.PrintPreview(0,0);");
                         }
                         #endregion
-
-                        #endregion
-                    }
                 }
             }
             // Runs only when the id count is not a multiple of 250. Exact multiples end inside the
