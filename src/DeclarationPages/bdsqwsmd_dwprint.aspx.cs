@@ -79,7 +79,8 @@ namespace Gmis.DeclarationPages
                 {
                     ij=ilb+7;
                     stmp.Append(" cWeb.SetCellString(2,"+ij+",0,'"+JsString(dtrow["kcmc"].ToString())+"'); ");
-                    stmp.Append(" cWeb.SetCellDouble(3,"+ij+",0,"+dtrow["kcxf"].ToString()+"); ");
+                    if (dtrow["kcxf"].ToString() != "")
+                        stmp.Append(" cWeb.SetCellDouble(3,"+ij+",0,"+dtrow["kcxf"].ToString()+"); ");
                     stmp.Append(" cWeb.SetCellString(4,"+ij+",0,'"+JsString(dtrow["xxxq"].ToString())+"'); ");
                     stmp.Append(" cWeb.SetCellString(5,"+ij+",0,'"+JsString(dtrow["cj"].ToString())+"'); ");                    
                     ilb=ilb+1;
@@ -89,7 +90,8 @@ namespace Gmis.DeclarationPages
                 {
                     ij=ik+7;
                     stmp.Append(" cWeb.SetCellString(6,"+ij+",0,'"+JsString(dtrow["kcmc"].ToString())+"'); ");
-                    stmp.Append(" cWeb.SetCellDouble(7,"+ij+",0,"+dtrow["kcxf"].ToString()+"); ");
+                    if (dtrow["kcxf"].ToString() != "")
+                        stmp.Append(" cWeb.SetCellDouble(7,"+ij+",0,"+dtrow["kcxf"].ToString()+"); ");
                     stmp.Append(" cWeb.SetCellString(8,"+ij+",0,'"+JsString(dtrow["xxxq"].ToString())+"'); ");
                     stmp.Append(" cWeb.SetCellString(9,"+ij+",0,'"+JsString(dtrow["cj"].ToString())+"'); ");      
                     ik=ik+1;
