@@ -159,7 +159,8 @@ namespace Gmis.Grades
                                 // Credits go through SetCellDouble as a bare number literal, so
                                 // they are not quoted or encoded. The value must render as a plain
                                 // number.
-                                ScriptBuffer.Append(@" cWeb.SetCellDouble(8," + i.ToString() + "," + s + "," + dr["kcxf"].ToString() + "); ");
+                                if (dr["kcxf"].ToString() != "")
+                                    ScriptBuffer.Append(@" cWeb.SetCellDouble(8," + i.ToString() + "," + s + "," + dr["kcxf"].ToString() + "); ");
                                 ScriptBuffer.Append(@" cWeb.SetCellString(9," + i.ToString() + "," + s + ",'" + JsEncode(dr["xxxq"]) + "'); ");
                                 ScriptBuffer.Append(@" cWeb.SetCellString(10," + i.ToString() + "," + s + ",'" + JsEncode(dr["cj"]) + "'); ");
 
@@ -184,7 +185,8 @@ namespace Gmis.Grades
                             {
                                 ScriptBuffer.Append(@" cWeb.SetCellString(3," + i.ToString() + "," + s + ",'" + JsEncode(dr["kcmc"]) + "'); ");
                                 ScriptBuffer.Append(@" cWeb.SetCellString(7," + i.ToString() + "," + s + ",'" + JsEncode(dr["xs"]) + "'); ");
-                                ScriptBuffer.Append(@" cWeb.SetCellDouble(8," + i.ToString() + "," + s + "," + dr["kcxf"].ToString() + "); ");
+                                if (dr["kcxf"].ToString() != "")
+                                    ScriptBuffer.Append(@" cWeb.SetCellDouble(8," + i.ToString() + "," + s + "," + dr["kcxf"].ToString() + "); ");
                                 ScriptBuffer.Append(@" cWeb.SetCellString(9," + i.ToString() + "," + s + ",'" + JsEncode(dr["xxxq"]) + "'); ");
                                 ScriptBuffer.Append(@" cWeb.SetCellString(10," + i.ToString() + "," + s + ",'" + JsEncode(dr["cj"]) + "'); ");
                                 if (SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text, "select isnull(xxdm,0) from syspara ").ToString() == "10273")
@@ -206,7 +208,8 @@ namespace Gmis.Grades
                             {
                                 ScriptBuffer.Append(@" cWeb.SetCellString(3," + i.ToString() + "," + s + ",'" + JsEncode(dr["kcmc"]) + "'); ");
                                 ScriptBuffer.Append(@" cWeb.SetCellString(7," + i.ToString() + "," + s + ",'" + JsEncode(dr["xs"]) + "'); ");
-                                ScriptBuffer.Append(@" cWeb.SetCellDouble(8," + i.ToString() + "," + s + "," + dr["kcxf"].ToString() + "); ");
+                                if (dr["kcxf"].ToString() != "")
+                                    ScriptBuffer.Append(@" cWeb.SetCellDouble(8," + i.ToString() + "," + s + "," + dr["kcxf"].ToString() + "); ");
                                 ScriptBuffer.Append(@" cWeb.SetCellString(9," + i.ToString() + "," + s + ",'" + JsEncode(dr["xxxq"]) + "'); ");
                                 ScriptBuffer.Append(@" cWeb.SetCellString(10," + i.ToString() + "," + s + ",'" + JsEncode(dr["cj"]) + "'); ");
                                 if (SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text, "select isnull(xxdm,0) from syspara ").ToString() == "10273")
@@ -417,7 +420,8 @@ namespace Gmis.Grades
                             {
                                 ScriptBuffer.Append(@" cWeb.SetCellString(3," + i.ToString() + "," + s + ",'" + JsEncode(dr["kcmc"]) + "'); ");
                                 ScriptBuffer.Append(@" cWeb.SetCellString(7," + i.ToString() + "," + s + ",'" + JsEncode(dr["xs"]) + "'); ");
-                                ScriptBuffer.Append(@" cWeb.SetCellDouble(8," + i.ToString() + "," + s + "," + dr["kcxf"].ToString() + "); ");
+                                if (dr["kcxf"].ToString() != "")
+                                    ScriptBuffer.Append(@" cWeb.SetCellDouble(8," + i.ToString() + "," + s + "," + dr["kcxf"].ToString() + "); ");
                                 ScriptBuffer.Append(@" cWeb.SetCellString(9," + i.ToString() + "," + s + ",'" + JsEncode(dr["xxxq"]) + "'); ");
                                 ScriptBuffer.Append(@" cWeb.SetCellString(10," + i.ToString() + "," + s + ",'" + JsEncode(dr["cj"]) + "'); ");
 
@@ -439,7 +443,8 @@ namespace Gmis.Grades
                             {
                                 ScriptBuffer.Append(@" cWeb.SetCellString(3," + i.ToString() + "," + s + ",'" + JsEncode(dr["kcmc"]) + "'); ");
                                 ScriptBuffer.Append(@" cWeb.SetCellString(7," + i.ToString() + "," + s + ",'" + JsEncode(dr["xs"]) + "'); ");
-                                ScriptBuffer.Append(@" cWeb.SetCellDouble(8," + i.ToString() + "," + s + "," + dr["kcxf"].ToString() + "); ");
+                                if (dr["kcxf"].ToString() != "")
+                                    ScriptBuffer.Append(@" cWeb.SetCellDouble(8," + i.ToString() + "," + s + "," + dr["kcxf"].ToString() + "); ");
                                 ScriptBuffer.Append(@" cWeb.SetCellString(9," + i.ToString() + "," + s + ",'" + JsEncode(dr["xxxq"]) + "'); ");
                                 ScriptBuffer.Append(@" cWeb.SetCellString(10," + i.ToString() + "," + s + ",'" + JsEncode(dr["cj"]) + "'); ");
                                 if (SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text, "select isnull(xxdm,0) from syspara ").ToString() == "10273")
@@ -460,7 +465,8 @@ namespace Gmis.Grades
                             {
                                 ScriptBuffer.Append(@" cWeb.SetCellString(3," + i.ToString() + "," + s + ",'" + JsEncode(dr["kcmc"]) + "'); ");
                                 ScriptBuffer.Append(@" cWeb.SetCellString(7," + i.ToString() + "," + s + ",'" + JsEncode(dr["xs"]) + "'); ");
-                                ScriptBuffer.Append(@" cWeb.SetCellDouble(8," + i.ToString() + "," + s + "," + dr["kcxf"].ToString() + "); ");
+                                if (dr["kcxf"].ToString() != "")
+                                    ScriptBuffer.Append(@" cWeb.SetCellDouble(8," + i.ToString() + "," + s + "," + dr["kcxf"].ToString() + "); ");
                                 ScriptBuffer.Append(@" cWeb.SetCellString(9," + i.ToString() + "," + s + ",'" + JsEncode(dr["xxxq"]) + "'); ");
                                 ScriptBuffer.Append(@" cWeb.SetCellString(10," + i.ToString() + "," + s + ",'" + JsEncode(dr["cj"]) + "'); ");
                                 if (SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text, "select isnull(xxdm,0) from syspara ").ToString() == "10273")
