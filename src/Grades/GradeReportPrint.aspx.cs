@@ -69,7 +69,8 @@ namespace Gmis.Grades
                 {
                     i=j+7;
                     PrintScript.Append(" cWeb.SetCellString(2,"+i.ToString()+",0,'"+dr["kcmc"].ToString()+"'); ");
-                    PrintScript.Append(" cWeb.SetCellDouble(3,"+i.ToString()+",0,"+dr["kcxf"].ToString()+"); ");
+                    if (dr["kcxf"].ToString() != "")
+                        PrintScript.Append(" cWeb.SetCellDouble(3,"+i.ToString()+",0,"+dr["kcxf"].ToString()+"); ");
                     PrintScript.Append(" cWeb.SetCellString(4,"+i.ToString()+",0,'"+dr["xxxq"].ToString()+"'); ");
                     PrintScript.Append(" cWeb.SetCellString(5,"+i.ToString()+",0,'"+dr["cj"].ToString()+"'); ");
                     j++;
@@ -78,7 +79,8 @@ namespace Gmis.Grades
                 foreach(DataRow dr in dsK.Tables[0].Rows)
                 {
                     PrintScript.Append(" cWeb.SetCellString(6,"+(i+7).ToString()+",0,'"+dr["kcmc"].ToString()+"'); ");
-                    PrintScript.Append(" cWeb.SetCellDouble(7,"+(i+7).ToString()+",0,"+dr["kcxf"].ToString()+"); ");
+                    if (dr["kcxf"].ToString() != "")
+                        PrintScript.Append(" cWeb.SetCellDouble(7,"+(i+7).ToString()+",0,"+dr["kcxf"].ToString()+"); ");
                     PrintScript.Append(" cWeb.SetCellString(8,"+(i+7).ToString()+",0,'"+dr["xxxq"].ToString()+"'); ");
                     PrintScript.Append(" cWeb.SetCellString(9,"+(i+7).ToString()+",0,'"+dr["cj"].ToString()+"'); ");
                     i++;
