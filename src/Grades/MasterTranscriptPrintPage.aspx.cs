@@ -73,7 +73,8 @@ namespace Gmis.Grades
 				
 					i =j+7;
 					PrintScript.Append(" cWeb.SetCellString(2,"+i.ToString()+",0,'"+JsEscape(dr["kcmc"].ToString())+"'); ");
-					PrintScript.Append(" cWeb.SetCellDouble(3,"+i.ToString()+",0,"+dr["kcxf"].ToString()+"); ");
+					if(dr["kcxf"].ToString()!="")
+						PrintScript.Append(" cWeb.SetCellDouble(3,"+i.ToString()+",0,"+dr["kcxf"].ToString()+"); ");
 					PrintScript.Append(" cWeb.SetCellString(4,"+i.ToString()+",0,'"+JsEscape(dr["xxxq"].ToString())+"'); ");
 					PrintScript.Append(" cWeb.SetCellString(5,"+i.ToString()+",0,'"+JsEscape(dr["cj"].ToString())+"'); ");
 					j=j+1;
@@ -85,7 +86,8 @@ namespace Gmis.Grades
 				
 					i =k+7;
 					PrintScript.Append(" cWeb.SetCellString(6,"+i.ToString()+",0,'"+JsEscape(dr["kcmc"].ToString())+"'); ");
-					PrintScript.Append(" cWeb.SetCellDouble(7,"+i.ToString()+",0,"+dr["kcxf"].ToString()+"); ");
+					if(dr["kcxf"].ToString()!="")
+						PrintScript.Append(" cWeb.SetCellDouble(7,"+i.ToString()+",0,"+dr["kcxf"].ToString()+"); ");
 					PrintScript.Append(" cWeb.SetCellString(8,"+i.ToString()+",0,'"+JsEscape(dr["xxxq"].ToString())+"'); ");
 					PrintScript.Append(" cWeb.SetCellString(9,"+i.ToString()+",0,'"+JsEscape(dr["cj"].ToString())+"'); ");
 					k=k+1;
