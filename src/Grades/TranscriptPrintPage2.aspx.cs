@@ -107,7 +107,8 @@ namespace Gmis.Grades
 					// Course rows start at template row 7, so the nth course goes to row n+7.
 					k=i+7;
 					PrintScript.Append(" cWeb.SetCellString(2,"+k.ToString()+",0,'"+JsText(dr["kcmc"].ToString())+"'); "); 				//课程名称
-					PrintScript.Append(" cWeb.SetCellDouble(3,"+k.ToString()+",0,"+dr["kcxf"].ToString()+"); "); 				//课程学分
+					if(dr["kcxf"].ToString()!="")
+						PrintScript.Append(" cWeb.SetCellDouble(3,"+k.ToString()+",0,"+dr["kcxf"].ToString()+"); "); 				//课程学分
 					PrintScript.Append(" cWeb.SetCellString(4,"+k.ToString()+",0,'"+JsText(dr["xxxq"].ToString())+"'); "); 					//学时
 					PrintScript.Append(" cWeb.SetCellString(5,"+k.ToString()+",0,'"+JsText(dr["cj"].ToString())+"'); "); 				//成绩
 					i=i+1;
@@ -118,7 +119,8 @@ namespace Gmis.Grades
 				{
 					k=j1+7;
 					PrintScript.Append(" cWeb.SetCellString(6,"+k.ToString()+",0,'"+JsText(dr["kcmc"].ToString())+"'); "); 				//课程名称
-					PrintScript.Append(" cWeb.SetCellDouble(7,"+k.ToString()+",0,"+dr["kcxf"].ToString()+"); "); 				//课程学分
+					if(dr["kcxf"].ToString()!="")
+						PrintScript.Append(" cWeb.SetCellDouble(7,"+k.ToString()+",0,"+dr["kcxf"].ToString()+"); "); 				//课程学分
 					PrintScript.Append(" cWeb.SetCellString(8,"+k.ToString()+",0,'"+JsText(dr["xxxq"].ToString())+"'); "); 					//学时
 					PrintScript.Append(" cWeb.SetCellString(9,"+k.ToString()+",0,'"+JsText(dr["cj"].ToString())+"'); "); 				//成绩
 					j1=j1+1;
