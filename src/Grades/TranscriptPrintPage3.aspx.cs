@@ -154,8 +154,9 @@ namespace Gmis.Grades {
               ScriptBuffer.Append(" cWeb.SetCellString(3,"+n.ToString()+","+s+",'"+JsString(dsXsInfo.Tables[0].Rows[mm]["kcmc"])+"'); ");
               ScriptBuffer.Append(" cWeb.SetCellString(7,"+n.ToString()+","+s+",'"+JsString(dsXsInfo.Tables[0].Rows[mm]["xs"])+"'); ");
               // Credit goes in raw, not quoted, so the column must render as a script number. A
-              // null value produces an empty argument.
-              ScriptBuffer.Append(" cWeb.SetCellDouble(8,"+n.ToString()+","+s+","+dsXsInfo.Tables[0].Rows[mm]["kcxf"].ToString()+"); ");
+              // null value is skipped.
+              if(dsXsInfo.Tables[0].Rows[mm]["kcxf"].ToString()!="")
+                ScriptBuffer.Append(" cWeb.SetCellDouble(8,"+n.ToString()+","+s+","+dsXsInfo.Tables[0].Rows[mm]["kcxf"].ToString()+"); ");
               ScriptBuffer.Append(" cWeb.SetCellString(9,"+n.ToString()+","+s+",'"+JsString(dsXsInfo.Tables[0].Rows[mm]["xxxq"])+"'); ");
               ScriptBuffer.Append(" cWeb.SetCellString(10,"+n.ToString()+","+s+",'"+JsString(dsXsInfo.Tables[0].Rows[mm]["cj"])+"'); ");
 
@@ -193,7 +194,8 @@ namespace Gmis.Grades {
 
               ScriptBuffer.Append(" cWeb.SetCellString(3,"+n.ToString()+","+s+",'"+JsString(dsXsInfo.Tables[1].Rows[mm]["kcmc"])+"'); ");				
               ScriptBuffer.Append(" cWeb.SetCellString(7,"+n.ToString()+","+s+",'"+JsString(dsXsInfo.Tables[1].Rows[mm]["xs"])+"'); ");
-              ScriptBuffer.Append(" cWeb.SetCellDouble(8,"+n.ToString()+","+s+","+dsXsInfo.Tables[1].Rows[mm]["kcxf"].ToString()+"); ");
+              if(dsXsInfo.Tables[1].Rows[mm]["kcxf"].ToString()!="")
+                ScriptBuffer.Append(" cWeb.SetCellDouble(8,"+n.ToString()+","+s+","+dsXsInfo.Tables[1].Rows[mm]["kcxf"].ToString()+"); ");
               ScriptBuffer.Append(" cWeb.SetCellString(9,"+n.ToString()+","+s+",'"+JsString(dsXsInfo.Tables[1].Rows[mm]["xxxq"])+"'); ");
               ScriptBuffer.Append(" cWeb.SetCellString(10,"+n.ToString()+","+s+",'"+JsString(dsXsInfo.Tables[1].Rows[mm]["cj"])+"'); ");
 
@@ -290,7 +292,8 @@ namespace Gmis.Grades {
               ScriptBuffer.Append(" cWeb.SetCellString(10,"+n.ToString()+","+s+",''); ");
               ScriptBuffer.Append(" cWeb.SetCellString(3,"+n.ToString()+","+s+",'"+JsString(dsXsInfo.Tables[0].Rows[mmm]["kcmc"])+"'); ");
               ScriptBuffer.Append(" cWeb.SetCellString(7,"+n.ToString()+","+s+",'"+JsString(dsXsInfo.Tables[0].Rows[mmm]["xs"])+"'); ");		  
-              ScriptBuffer.Append(" cWeb.SetCellDouble(8,"+n.ToString()+","+s+","+dsXsInfo.Tables[0].Rows[mmm]["kcxf"].ToString()+"); ");
+              if(dsXsInfo.Tables[0].Rows[mmm]["kcxf"].ToString()!="")
+                ScriptBuffer.Append(" cWeb.SetCellDouble(8,"+n.ToString()+","+s+","+dsXsInfo.Tables[0].Rows[mmm]["kcxf"].ToString()+"); ");
               ScriptBuffer.Append(" cWeb.SetCellString(9,"+n.ToString()+","+s+",'"+JsString(dsXsInfo.Tables[0].Rows[mmm]["xxxq"])+"'); ");
               ScriptBuffer.Append(" cWeb.SetCellString(10,"+n.ToString()+","+s+",'"+JsString(dsXsInfo.Tables[0].Rows[mmm]["cj"])+"'); ");
 
@@ -319,7 +322,8 @@ namespace Gmis.Grades {
 
               ScriptBuffer.Append(" cWeb.SetCellString(3,"+n.ToString()+","+s+",'"+JsString(dsXsInfo.Tables[1].Rows[mmm]["kcmc"])+"'); ");				
               ScriptBuffer.Append(" cWeb.SetCellString(7,"+n.ToString()+","+s+",'"+JsString(dsXsInfo.Tables[1].Rows[mmm]["xs"])+"'); ");
-              ScriptBuffer.Append(" cWeb.SetCellDouble(8,"+n.ToString()+","+s+","+dsXsInfo.Tables[1].Rows[mmm]["kcxf"].ToString()+"); ");
+              if(dsXsInfo.Tables[1].Rows[mmm]["kcxf"].ToString()!="")
+                ScriptBuffer.Append(" cWeb.SetCellDouble(8,"+n.ToString()+","+s+","+dsXsInfo.Tables[1].Rows[mmm]["kcxf"].ToString()+"); ");
               ScriptBuffer.Append(" cWeb.SetCellString(9,"+n.ToString()+","+s+",'"+JsString(dsXsInfo.Tables[1].Rows[mmm]["xxxq"])+"'); ");
               ScriptBuffer.Append(" cWeb.SetCellString(10,"+n.ToString()+","+s+",'"+JsString(dsXsInfo.Tables[1].Rows[mmm]["cj"])+"'); ");
 
