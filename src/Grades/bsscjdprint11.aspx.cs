@@ -105,9 +105,10 @@ namespace Gmis.Grades
 					i=j+7;
 
 					stmp.Append(" cWeb.SetCellString(2,"+i.ToString()+",0,'"+JsStr(row["kcmc"])+"'); ");
-					// Credits are written as a bare script number, so an empty kcxf value would
-					// leave the generated call without its argument.
-					stmp.Append(" cWeb.SetCellDouble(3,"+i.ToString()+",0,"+row["kcxf"].ToString()+"); ");
+					// Credits are written as a bare script number, so an empty kcxf value is
+					// skipped rather than leaving the generated call without its argument.
+					if(row["kcxf"].ToString()!="")
+						stmp.Append(" cWeb.SetCellDouble(3,"+i.ToString()+",0,"+row["kcxf"].ToString()+"); ");
 					stmp.Append(" cWeb.SetCellString(4,"+i.ToString()+",0,'"+JsStr(row["xxxq"])+"'); ");
 					stmp.Append(" cWeb.SetCellString(5,"+i.ToString()+",0,'"+JsStr(row["cj"])+"'); ");
 
@@ -122,7 +123,8 @@ namespace Gmis.Grades
 					rowIndex=i+7;
 
 					stmp.Append(" cWeb.SetCellString(6,"+rowIndex.ToString()+",0,'"+JsStr(row["kcmc"])+"'); ");
-					stmp.Append(" cWeb.SetCellDouble(7,"+rowIndex.ToString()+",0,"+row["kcxf"].ToString()+"); ");
+					if(row["kcxf"].ToString()!="")
+						stmp.Append(" cWeb.SetCellDouble(7,"+rowIndex.ToString()+",0,"+row["kcxf"].ToString()+"); ");
 					stmp.Append(" cWeb.SetCellString(8,"+rowIndex.ToString()+",0,'"+JsStr(row["xxxq"])+"'); ");
 					stmp.Append(" cWeb.SetCellString(9,"+rowIndex.ToString()+",0,'"+JsStr(row["cj"])+"'); ");
 
