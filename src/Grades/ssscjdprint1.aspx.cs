@@ -170,7 +170,8 @@ namespace Gmis.Grades
                             this.ScriptBuffer.Append(" cWeb.SetCellString(7," + rowNo + "," + sheet + ",'" + JsEncode(row["xs"].ToString()) + "'); ");
                             // kcxf is written without quotes as a numeric argument, so its text
                             // must form a valid script number literal.
-                            this.ScriptBuffer.Append(" cWeb.SetCellDouble(8," + rowNo + "," + sheet + "," + row["kcxf"].ToString() + "); ");
+                            if (row["kcxf"].ToString() != "")
+                                this.ScriptBuffer.Append(" cWeb.SetCellDouble(8," + rowNo + "," + sheet + "," + row["kcxf"].ToString() + "); ");
                             this.ScriptBuffer.Append(" cWeb.SetCellString(9," + rowNo + "," + sheet + ",'" + JsEncode(row["xxxq"].ToString()) + "'); ");
                             this.ScriptBuffer.Append(" cWeb.SetCellString(10," + rowNo + "," + sheet + ",'" + JsEncode(row["cj"].ToString()) + "'); ");
                             // The grade attribute column 11 is filled only for xxdm values
@@ -219,7 +220,8 @@ namespace Gmis.Grades
                             this.ScriptBuffer.Append(" cWeb.SetCellString(10," + rowNo + "," + sheet + ",'" + JsEncode(row["cj"].ToString()) + "'); ");
                             this.ScriptBuffer.Append(" cWeb.SetCellString(3," + rowNo + "," + sheet + ",'" + JsEncode(row["kcmc"].ToString()) + "'); ");
                             this.ScriptBuffer.Append(" cWeb.SetCellString(7," + rowNo + "," + sheet + ",'" + JsEncode(row["xs"].ToString()) + "'); ");
-                            this.ScriptBuffer.Append(" cWeb.SetCellDouble(8," + rowNo + "," + sheet + "," + row["kcxf"].ToString() + "); ");
+                            if (row["kcxf"].ToString() != "")
+                                this.ScriptBuffer.Append(" cWeb.SetCellDouble(8," + rowNo + "," + sheet + "," + row["kcxf"].ToString() + "); ");
                             this.ScriptBuffer.Append(" cWeb.SetCellString(9," + rowNo + "," + sheet + ",'" + JsEncode(row["xxxq"].ToString()) + "'); ");
                             this.ScriptBuffer.Append(" cWeb.SetCellString(10," + rowNo + "," + sheet + ",'" + JsEncode(row["cj"].ToString()) + "'); ");
                             if (SqlData.ExecuteScalar(DbConfig.GetSetting(), CommandType.Text, "select isnull(xxdm,0) from syspara ").ToString() == "10273")
@@ -498,7 +500,8 @@ namespace Gmis.Grades
                             this.ScriptBuffer.Append(" cWeb.SetCellString(10," + rowNo + "," + sheet + ",''); ");
                             this.ScriptBuffer.Append(" cWeb.SetCellString(3," + rowNo + "," + sheet + ",'" + JsEncode(row["kcmc"].ToString()) + "'); ");
                             this.ScriptBuffer.Append(" cWeb.SetCellString(7," + rowNo + "," + sheet + ",'" + JsEncode(row["xs"].ToString()) + "'); ");
-                            this.ScriptBuffer.Append(" cWeb.SetCellDouble(8," + rowNo + "," + sheet + "," + row["kcxf"].ToString() + "); ");
+                            if (row["kcxf"].ToString() != "")
+                                this.ScriptBuffer.Append(" cWeb.SetCellDouble(8," + rowNo + "," + sheet + "," + row["kcxf"].ToString() + "); ");
                             this.ScriptBuffer.Append(" cWeb.SetCellString(9," + rowNo + "," + sheet + ",'" + JsEncode(row["xxxq"].ToString()) + "'); ");
                             this.ScriptBuffer.Append(" cWeb.SetCellString(10," + rowNo + "," + sheet + ",'" + JsEncode(row["cj"].ToString()) + "'); ");
                             if (SqlData.ExecuteScalar(DbConfig.GetSetting(), CommandType.Text, "select isnull(xxdm,0) from syspara ").ToString() == "10273")
@@ -536,7 +539,8 @@ namespace Gmis.Grades
                             this.ScriptBuffer.Append(" cWeb.SetCellString(10," + rowNo + "," + sheet + ",'" + JsEncode(row["cj"].ToString()) + "'); ");
                             this.ScriptBuffer.Append(" cWeb.SetCellString(3," + rowNo + "," + sheet + ",'" + JsEncode(row["kcmc"].ToString()) + "'); ");
                             this.ScriptBuffer.Append(" cWeb.SetCellString(7," + rowNo + "," + sheet + ",'" + JsEncode(row["xs"].ToString()) + "'); ");
-                            this.ScriptBuffer.Append(" cWeb.SetCellDouble(8," + rowNo + "," + sheet + "," + row["kcxf"].ToString() + "); ");
+                            if (row["kcxf"].ToString() != "")
+                                this.ScriptBuffer.Append(" cWeb.SetCellDouble(8," + rowNo + "," + sheet + "," + row["kcxf"].ToString() + "); ");
                             this.ScriptBuffer.Append(" cWeb.SetCellString(9," + rowNo + "," + sheet + ",'" + JsEncode(row["xxxq"].ToString()) + "'); ");
                             this.ScriptBuffer.Append(" cWeb.SetCellString(10," + rowNo + "," + sheet + ",'" + JsEncode(row["cj"].ToString()) + "'); ");
                             if (SqlData.ExecuteScalar(DbConfig.GetSetting(), CommandType.Text, "select isnull(xxdm,0) from syspara ").ToString() == "10273")
