@@ -77,7 +77,8 @@ namespace Gmis.Grades
 						stmp.Append(" cWeb.SetCellString(2,"+ j.ToString() + ",0,'"+ JsText(dr["kcmc"]) + "'); ");
 						// kcxf is written unquoted and unescaped as a script number. It must
 						// format with a '.' decimal separator or the script breaks.
-						stmp.Append(" cWeb.SetCellDouble(3,"+ j.ToString() + ",0,"+ dr["kcxf"].ToString() + "); ");
+						if(dr["kcxf"].ToString()!="")
+							stmp.Append(" cWeb.SetCellDouble(3,"+ j.ToString() + ",0,"+ dr["kcxf"].ToString() + "); ");
 						stmp.Append(" cWeb.SetCellString(4,"+ j.ToString() + ",0,'"+ JsText(dr["xxxq"]) + "'); ");
 						stmp.Append(" cWeb.SetCellString(5,"+ j.ToString() + ",0,'"+ JsText(dr["cj"]) + "'); ");
 						ixj = ixj + 1;
@@ -87,7 +88,8 @@ namespace Gmis.Grades
 					{
 						j = l + 7;
 						stmp.Append(" cWeb.SetCellString(6,"+ j.ToString() + ",0,'"+ JsText(dr["kcmc"]) + "'); ");
-						stmp.Append(" cWeb.SetCellDouble(7,"+ j.ToString() + ",0,"+ dr["kcxf"].ToString() + "); ");
+						if(dr["kcxf"].ToString()!="")
+							stmp.Append(" cWeb.SetCellDouble(7,"+ j.ToString() + ",0,"+ dr["kcxf"].ToString() + "); ");
 						stmp.Append(" cWeb.SetCellString(8,"+ j.ToString() + ",0,'"+ JsText(dr["xxxq"]) + "'); ");
 						stmp.Append(" cWeb.SetCellString(9,"+ j.ToString() + ",0,'"+ JsText(dr["cj"]) + "'); ");
 						l = l + 1;
@@ -123,7 +125,8 @@ namespace Gmis.Grades
 						j = ixj+7;
 						stmp.Append(" cWeb.SetCellString(2,"+ j.ToString() + ",0,'"+ JsText(dr["kcbh"]) + "'); ");
 						stmp.Append(" cWeb.SetCellString(5,"+ j.ToString() + ",0,'"+ JsText(dr["kcmc"]) + "'); ");
-						stmp.Append(" cWeb.SetCellDouble(7,"+ j.ToString() + ",0,"+ dr["kcxf"].ToString() + "); ");
+						if(dr["kcxf"].ToString()!="")
+							stmp.Append(" cWeb.SetCellDouble(7,"+ j.ToString() + ",0,"+ dr["kcxf"].ToString() + "); ");
 						stmp.Append(" cWeb.SetCellString(8,"+ j.ToString() + ",0,'"+ JsText(dr["xxxq"]) + "'); ");
 						stmp.Append(" cWeb.SetCellString(9,"+ j.ToString() + ",0,'"+ JsText(dr["cj"]) + "'); ");
 						ixj = ixj + 1;
@@ -136,7 +139,8 @@ namespace Gmis.Grades
 						j = k+7;
 						stmp.Append(" cWeb.SetCellString(2,"+ j.ToString() + ",0,'"+ JsText(dr["kcbh"]) + "'); ");
 						stmp.Append(" cWeb.SetCellString(5,"+ j.ToString() + ",0,'"+ JsText(dr["kcmc"]) + "'); ");
-						stmp.Append(" cWeb.SetCellDouble(7,"+ j.ToString() + ",0,"+ dr["kcxf"].ToString() + "); ");
+						if(dr["kcxf"].ToString()!="")
+							stmp.Append(" cWeb.SetCellDouble(7,"+ j.ToString() + ",0,"+ dr["kcxf"].ToString() + "); ");
 						stmp.Append(" cWeb.SetCellString(8,"+ j.ToString() + ",0,'"+ JsText(dr["xxxq"]) + "'); ");
 						stmp.Append(" cWeb.SetCellString(9,"+ j.ToString() + ",0,'"+ JsText(dr["cj"]) + "'); ");
 						k = k + 1;
