@@ -132,7 +132,8 @@ namespace Gmis.Grades
 
                                 PrintScript.Append(" cWeb.SetCellString(3," + (i).ToString() + "," + s + ",'" + JsEsc(dr["kcmc"]) + "'); ");
                                 PrintScript.Append(" cWeb.SetCellString(7," + (i).ToString() + "," + s + ",'" + dr["xs"].ToString() + "'); ");
-                                PrintScript.Append(" cWeb.SetCellDouble(8," + (i).ToString() + "," + s + "," + dr["kcxf"].ToString() + "); ");
+                                if (dr["kcxf"].ToString() != "")
+                                    PrintScript.Append(" cWeb.SetCellDouble(8," + (i).ToString() + "," + s + "," + dr["kcxf"].ToString() + "); ");
                                 PrintScript.Append(" cWeb.SetCellString(9," + (i).ToString() + "," + s + ",'" + dr["xxxq"].ToString() + "'); ");
                                 PrintScript.Append(" cWeb.SetCellString(10," + (i).ToString() + "," + s + ",'" + dr["cj"].ToString() + "'); ");
                                 if (SqlData.ExecuteScalar(DbConfig.GetSetting(), CommandType.Text, "select isnull(xxdm,0) from syspara ").ToString() == "10273")
@@ -172,7 +173,8 @@ namespace Gmis.Grades
 
                                 PrintScript.Append(" cWeb.SetCellString(3," + (i).ToString() + "," + s + ",'" + JsEsc(dr["kcmc"]) + "'); ");
                                 PrintScript.Append(" cWeb.SetCellString(7," + (i).ToString() + "," + s + ",'" + dr["xs"].ToString() + "'); ");
-                                PrintScript.Append(" cWeb.SetCellDouble(8," + (i).ToString() + "," + s + "," + dr["kcxf"].ToString() + "); ");
+                                if (dr["kcxf"].ToString() != "")
+                                    PrintScript.Append(" cWeb.SetCellDouble(8," + (i).ToString() + "," + s + "," + dr["kcxf"].ToString() + "); ");
                                 PrintScript.Append(" cWeb.SetCellString(9," + (i).ToString() + "," + s + ",'" + dr["xxxq"].ToString() + "'); ");
                                 PrintScript.Append(" cWeb.SetCellString(10," + (i).ToString() + "," + s + ",'" + dr["cj"].ToString() + "'); ");
                                 if (SqlData.ExecuteScalar(DbConfig.GetSetting(), CommandType.Text, "select isnull(xxdm,0) from syspara ").ToString() == "10273")
@@ -395,7 +397,8 @@ namespace Gmis.Grades
 
                                 PrintScript.Append(" cWeb.SetCellString(3," + (i).ToString() + "," + s + ",'" + JsEsc(dr["kcmc"]) + "'); ");
                                 PrintScript.Append(" cWeb.SetCellString(7," + (i).ToString() + "," + s + ",'" + dr["xs"].ToString() + "'); ");
-                                PrintScript.Append(" cWeb.SetCellDouble(8," + (i).ToString() + "," + s + "," + dr["kcxf"].ToString() + "); ");
+                                if (dr["kcxf"].ToString() != "")
+                                    PrintScript.Append(" cWeb.SetCellDouble(8," + (i).ToString() + "," + s + "," + dr["kcxf"].ToString() + "); ");
                                 PrintScript.Append(" cWeb.SetCellString(9," + (i).ToString() + "," + s + ",'" + dr["xxxq"].ToString() + "'); ");
                                 PrintScript.Append(" cWeb.SetCellString(10," + (i).ToString() + "," + s + ",'" + dr["cj"].ToString() + "'); ");
                                 if (SqlData.ExecuteScalar(DbConfig.GetSetting(), CommandType.Text, "select isnull(xxdm,0) from syspara ").ToString() == "10273")
@@ -435,7 +438,8 @@ namespace Gmis.Grades
 
                                 PrintScript.Append(" cWeb.SetCellString(3," + (i).ToString() + "," + s + ",'" + JsEsc(dr["kcmc"]) + "'); ");
                                 PrintScript.Append(" cWeb.SetCellString(7," + (i).ToString() + "," + s + ",'" + dr["xs"].ToString() + "'); ");
-                                PrintScript.Append(" cWeb.SetCellDouble(8," + (i).ToString() + "," + s + "," + dr["kcxf"].ToString() + "); ");
+                                if (dr["kcxf"].ToString() != "")
+                                    PrintScript.Append(" cWeb.SetCellDouble(8," + (i).ToString() + "," + s + "," + dr["kcxf"].ToString() + "); ");
                                 PrintScript.Append(" cWeb.SetCellString(9," + (i).ToString() + "," + s + ",'" + dr["xxxq"].ToString() + "'); ");
                                 PrintScript.Append(" cWeb.SetCellString(10," + (i).ToString() + "," + s + ",'" + dr["cj"].ToString() + "'); ");
                                 if (SqlData.ExecuteScalar(DbConfig.GetSetting(), CommandType.Text, "select isnull(xxdm,0) from syspara ").ToString() == "10273")
