@@ -201,7 +201,8 @@ namespace Gmis.Grades
                             Script.Append(" cWeb.SetCellString(7," + i.ToString() + "," + mcell1 + ",'" + JsString(row["xs"]) + "'); ");
                             // Credits go out as a bare number literal through SetCellDouble, so
                             // kcxf is not quoted or escaped.
-                            Script.Append(" cWeb.SetCellDouble(8," + i.ToString() + "," + mcell1 + "," + row["kcxf"].ToString() + "); ");
+                            if (row["kcxf"].ToString() != "")
+                                Script.Append(" cWeb.SetCellDouble(8," + i.ToString() + "," + mcell1 + "," + row["kcxf"].ToString() + "); ");
                             Script.Append(" cWeb.SetCellString(9," + i.ToString() + "," + mcell1 + ",'" + JsString(row["xxxq"]) + "'); ");
                             Script.Append(" cWeb.SetCellString(10," + i.ToString() + "," + mcell1 + ",'" + JsString(row["cj"]) + "'); ");
                             // For school codes 10273, 10344 and 10490, column 11 also shows the
@@ -249,7 +250,8 @@ namespace Gmis.Grades
 
                             Script.Append(" cWeb.SetCellString(3," + i.ToString() + "," + mcell1 + ",'" + JsString(row["kcmc"]) + "'); ");
                             Script.Append(" cWeb.SetCellString(7," + i.ToString() + "," + mcell1 + ",'" + JsString(row["xs"]) + "'); ");
-                            Script.Append(" cWeb.SetCellDouble(8," + i.ToString() + "," + mcell1 + "," + row["kcxf"].ToString() + "); ");
+                            if (row["kcxf"].ToString() != "")
+                                Script.Append(" cWeb.SetCellDouble(8," + i.ToString() + "," + mcell1 + "," + row["kcxf"].ToString() + "); ");
                             Script.Append(" cWeb.SetCellString(9," + i.ToString() + "," + mcell1 + ",'" + JsString(row["xxxq"]) + "'); ");
                             Script.Append(" cWeb.SetCellString(10," + i.ToString() + "," + mcell1 + ",'" + JsString(row["cj"]) + "'); ");
                             if (GmisData.SqlData.ExecuteScalar(GmisData.DbConfig.GetSetting(), CommandType.Text, "select isnull(xxdm,0) from syspara ").ToString() == "10273")
@@ -288,7 +290,8 @@ namespace Gmis.Grades
 
                             Script.Append(" cWeb.SetCellString(3," + i.ToString() + "," + mcell1 + ",'" + JsString(row["kcmc"]) + "'); ");
                             Script.Append(" cWeb.SetCellString(7," + i.ToString() + "," + mcell1 + ",'" + JsString(row["xs"]) + "'); ");
-                            Script.Append(" cWeb.SetCellDouble(8," + i.ToString() + "," + mcell1 + "," + row["kcxf"].ToString() + "); ");
+                            if (row["kcxf"].ToString() != "")
+                                Script.Append(" cWeb.SetCellDouble(8," + i.ToString() + "," + mcell1 + "," + row["kcxf"].ToString() + "); ");
                             Script.Append(" cWeb.SetCellString(9," + i.ToString() + "," + mcell1 + ",'" + JsString(row["xxxq"]) + "'); ");
                             Script.Append(" cWeb.SetCellString(10," + i.ToString() + "," + mcell1 + ",'" + JsString(row["cj"]) + "'); ");
                             if (GmisData.SqlData.ExecuteScalar(GmisData.DbConfig.GetSetting(), CommandType.Text, "select isnull(xxdm,0) from syspara ").ToString() == "10273")
@@ -549,7 +552,8 @@ namespace Gmis.Grades
 
                                     Script.Append(" cWeb.SetCellString(3," + i.ToString() + "," + mcell3 + ",'" + JsString(row["kcmc"]) + "'); ");
                                     Script.Append(" cWeb.SetCellString(7," + i.ToString() + "," + mcell3 + ",'" + JsString(row["xs"]) + "'); ");
-                                    Script.Append(" cWeb.SetCellDouble(8," + i.ToString() + "," + mcell3 + "," + row["kcxf"].ToString() + "); ");
+                                    if (row["kcxf"].ToString() != "")
+                                        Script.Append(" cWeb.SetCellDouble(8," + i.ToString() + "," + mcell3 + "," + row["kcxf"].ToString() + "); ");
                                     Script.Append(" cWeb.SetCellString(9," + i.ToString() + "," + mcell3 + ",'" + JsString(row["xxxq"]) + "'); ");
                                     Script.Append(" cWeb.SetCellString(10," + i.ToString() + "," + mcell3 + ",'" + JsString(row["cj"]) + "'); ");
                                     if (GmisData.SqlData.ExecuteScalar(GmisData.DbConfig.GetSetting(), CommandType.Text, "select isnull(xxdm,0) from syspara ").ToString() == "10273")
@@ -586,7 +590,8 @@ namespace Gmis.Grades
 
                                     Script.Append(" cWeb.SetCellString(3," + i.ToString() + "," + mcell3 + ",'" + JsString(row["kcmc"]) + "'); ");
                                     Script.Append(" cWeb.SetCellString(7," + i.ToString() + "," + mcell3 + ",'" + JsString(row["xs"]) + "'); ");
-                                    Script.Append(" cWeb.SetCellDouble(8," + i.ToString() + "," + mcell3 + "," + row["kcxf"].ToString() + "); ");
+                                    if (row["kcxf"].ToString() != "")
+                                        Script.Append(" cWeb.SetCellDouble(8," + i.ToString() + "," + mcell3 + "," + row["kcxf"].ToString() + "); ");
                                     Script.Append(" cWeb.SetCellString(9," + i.ToString() + "," + mcell3 + ",'" + JsString(row["xxxq"]) + "'); ");
                                     Script.Append(" cWeb.SetCellString(10," + i.ToString() + "," + mcell3 + ",'" + JsString(row["cj"]) + "'); ");
                                     if (GmisData.SqlData.ExecuteScalar(GmisData.DbConfig.GetSetting(), CommandType.Text, "select isnull(xxdm,0) from syspara ").ToString() == "10273")
@@ -621,7 +626,8 @@ namespace Gmis.Grades
 
                                     Script.Append(" cWeb.SetCellString(3," + i.ToString() + "," + mcell3 + ",'" + JsString(row["kcmc"]) + "'); ");
                                     Script.Append(" cWeb.SetCellString(7," + i.ToString() + "," + mcell3 + ",'" + JsString(row["xs"]) + "'); ");
-                                    Script.Append(" cWeb.SetCellDouble(8," + i.ToString() + "," + mcell3 + "," + row["kcxf"].ToString() + "); ");
+                                    if (row["kcxf"].ToString() != "")
+                                        Script.Append(" cWeb.SetCellDouble(8," + i.ToString() + "," + mcell3 + "," + row["kcxf"].ToString() + "); ");
                                     Script.Append(" cWeb.SetCellString(9," + i.ToString() + "," + mcell3 + ",'" + JsString(row["xxxq"]) + "'); ");
                                     Script.Append(" cWeb.SetCellString(10," + i.ToString() + "," + mcell3 + ",'" + JsString(row["cj"]) + "'); ");
                                     if (GmisData.SqlData.ExecuteScalar(GmisData.DbConfig.GetSetting(), CommandType.Text, "select isnull(xxdm,0) from syspara ").ToString() == "10273")
