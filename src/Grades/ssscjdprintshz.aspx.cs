@@ -133,7 +133,8 @@ namespace Gmis.Grades
 							stmp.Append(" cWeb.SetCellString(10,"+ j.ToString() + ","+jsx+",''); ");
 							stmp.Append(" cWeb.SetCellString(3,"+ j.ToString() + ","+jsx+",'"+ JsText(dr["kcmc"]) + "'); ");
 							stmp.Append(" cWeb.SetCellString(7,"+ j.ToString() + ","+jsx+",'"+ JsText(dr["xs"]) + "'); ");
-							stmp.Append(" cWeb.SetCellDouble(8,"+ j.ToString() + ","+jsx+"," + dr["kcxf"].ToString() + "); ");
+							if(dr["kcxf"].ToString()!="")
+								stmp.Append(" cWeb.SetCellDouble(8,"+ j.ToString() + ","+jsx+"," + dr["kcxf"].ToString() + "); ");
 							stmp.Append(" cWeb.SetCellString(9,"+ j.ToString() + ","+jsx+",'"+ JsText(dr["xxxq"]) + "'); ");
 							stmp.Append(" cWeb.SetCellString(10,"+ j.ToString() + ","+jsx+",'"+ JsText(dr["cj"]) + "'); ");
 							ixj = ixj + 1;
@@ -150,7 +151,8 @@ namespace Gmis.Grades
 							stmp.Append(" cWeb.SetCellString(10,"+ j.ToString() + ","+jsx+",'"+ JsText(dr["cj"]) + "'); ");
 							stmp.Append(" cWeb.SetCellString(3,"+ j.ToString() + ","+jsx+",'"+ JsText(dr["kcmc"]) + "'); ");
 							stmp.Append(" cWeb.SetCellString(7,"+ j.ToString() + ","+jsx+",'"+ JsText(dr["xs"]) + "'); ");
-							stmp.Append(" cWeb.SetCellDouble(8,"+ j.ToString() + ","+jsx+"," + dr["kcxf"].ToString() + "); ");
+							if(dr["kcxf"].ToString()!="")
+								stmp.Append(" cWeb.SetCellDouble(8,"+ j.ToString() + ","+jsx+"," + dr["kcxf"].ToString() + "); ");
 							stmp.Append(" cWeb.SetCellString(9,"+ j.ToString() + ","+jsx+",'"+ JsText(dr["xxxq"]) + "'); ");
 							stmp.Append(" cWeb.SetCellString(10,"+ j.ToString() + ","+jsx+",'"+ JsText(dr["cj"]) + "'); ");
 							ixj = ixj + 1;
