@@ -115,7 +115,8 @@ namespace Gmis.Grades
 					stmp.Append(" cWeb.SetCellString(2,"+j.ToString()+",0,'"+EncodeJs(row["kcmc"].ToString())+"'); ");
 					// Credits are written without quotes or encoding and must be numeric text
 					// valid in script.
-					stmp.Append(" cWeb.SetCellDouble(3,"+j.ToString()+",0,"+row["kcxf"].ToString()+"); ");
+					if(row["kcxf"].ToString()!="")
+						stmp.Append(" cWeb.SetCellDouble(3,"+j.ToString()+",0,"+row["kcxf"].ToString()+"); ");
 					stmp.Append(" cWeb.SetCellString(4,"+j.ToString()+",0,'"+EncodeJs(row["xxxq"].ToString())+"'); ");
 					stmp.Append(" cWeb.SetCellString(5,"+j.ToString()+",0,'"+EncodeJs(row["cj"].ToString())+"'); ");
 					cnt=cnt+1;
@@ -126,7 +127,8 @@ namespace Gmis.Grades
 				{
 					j=cnt1+7;
 					stmp.Append(" cWeb.SetCellString(6,"+j.ToString()+",0,'"+EncodeJs(row["kcmc"].ToString())+"'); ");
-					stmp.Append(" cWeb.SetCellDouble(7,"+j.ToString()+",0,"+row["kcxf"].ToString()+"); ");
+					if(row["kcxf"].ToString()!="")
+						stmp.Append(" cWeb.SetCellDouble(7,"+j.ToString()+",0,"+row["kcxf"].ToString()+"); ");
 					stmp.Append(" cWeb.SetCellString(8,"+j.ToString()+",0,'"+EncodeJs(row["xxxq"].ToString())+"'); ");
 					stmp.Append(" cWeb.SetCellString(9,"+j.ToString()+",0,'"+EncodeJs(row["cj"].ToString())+"'); ");
 					cnt1=cnt1+1;
