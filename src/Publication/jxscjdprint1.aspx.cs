@@ -74,7 +74,8 @@ namespace Gmis.Publication
 					// right list columns 6–9.
 					ijx=inttemp+7;
 					ScriptBuilder.Append(" cWeb.SetCellString(2,"+ijx+",0,'"+JsString(dr["kcmc"])+"'); ");
-					ScriptBuilder.Append(" cWeb.SetCellDouble(3,"+ijx+",0,"+dr["kcxf"].ToString()+"); ");
+					if(dr["kcxf"].ToString()!="")
+						ScriptBuilder.Append(" cWeb.SetCellDouble(3,"+ijx+",0,"+dr["kcxf"].ToString()+"); ");
 					ScriptBuilder.Append(" cWeb.SetCellString(4,"+ijx+",0,'"+JsString(dr["xxxq"])+"'); ");
 					ScriptBuilder.Append(" cWeb.SetCellString(5,"+ijx+",0,'"+JsString(dr["cj"])+"'); ");
 					inttemp++;
@@ -85,7 +86,8 @@ namespace Gmis.Publication
 				{
 					ijx=j1+7;
 					ScriptBuilder.Append(" cWeb.SetCellString(6,"+ijx+",0,'"+JsString(dr["kcmc"])+"'); ");
-					ScriptBuilder.Append(" cWeb.SetCellDouble(7,"+ijx+",0,"+dr["kcxf"].ToString()+"); ");
+					if(dr["kcxf"].ToString()!="")
+						ScriptBuilder.Append(" cWeb.SetCellDouble(7,"+ijx+",0,"+dr["kcxf"].ToString()+"); ");
 					ScriptBuilder.Append(" cWeb.SetCellString(8,"+ijx+",0,'"+JsString(dr["xxxq"])+"'); ");
 					ScriptBuilder.Append(" cWeb.SetCellString(9,"+ijx+",0,'"+JsString(dr["cj"])+"'); ");
 					j1++;
