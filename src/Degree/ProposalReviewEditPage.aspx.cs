@@ -180,6 +180,7 @@ namespace Gmis.Degree
 			this.dgData.UpdateCommand += new DataGridCommandEventHandler(dgData_UpdateCommand);
 			this.dgData.DeleteCommand += new DataGridCommandEventHandler(dgData_DeleteCommand);
 			this.dgData.SortCommand += new DataGridSortCommandEventHandler(this.dgData_SortCommand);
+			this.cmdRefresh.Click += new System.EventHandler(this.cmdRefresh_Click);
 			this.Load += new System.EventHandler(this.Page_Load);
 
 		}
