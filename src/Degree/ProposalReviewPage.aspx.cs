@@ -162,7 +162,7 @@ namespace Gmis.Degree
 
         private void dgData_PageIndexChanged(object source, DataGridPageChangedEventArgs e)
         {
-            this.Session["ktbhktjgsh_tdxlspage"] = e.NewPageIndex;
+            this.Session["ktbhktjgsh_tdxlspage"] = e.NewPageIndex + 1;
             this.BindData();
         }
 
