@@ -81,7 +81,7 @@ namespace Gmis.Degree
 		private string BuildSQL()
 		{
 			StringBuilder sql=new StringBuilder();
-			sql.Append(" select a.xh,'<a href=# onclick=javascript:window.open(''"+Belbedor.Common.PageBase.UrlBase+"/StudentRecords/student_info1.aspx?studentid='+a.xh+'&Action=view'','''',''toolbar=yes,scrollbar=yes;status=yes,resizable=yes'') >'+xm+'</a>' xm,b.xb, ");
+			sql.Append(" select a.xh,'<a href=# onclick=javascript:window.open(''"+Belbedor.Common.PageBase.UrlBase+"/StudentRecords/student_info1.aspx?studentid='+a.xh+'&Action=view'','''',''toolbar=yes,scrollbar=yes;status=yes,resizable=yes'') >'+replace(replace(replace(xm,'&','&amp;'),'<','&lt;'),'>','&gt;')+'</a>' xm,b.xb, ");
 			sql.Append(" a.lwtm,a.lwlx,a.lwztc,convert(varchar(7),lwksrq,111)+'-'+convert(varchar(7),lwjsrq,111) lwrq, ");
 			sql.Append(" convert(varchar,lwdbrq,111) lwdbrq,ywlwtm,ywztc ");
 			sql.Append(" from xj_dblwxxb a ");
