@@ -86,7 +86,7 @@ namespace Gmis.Degree
         private string BuildSQL()
         {
             System.Text.StringBuilder sb = new System.Text.StringBuilder();
-            sb.Append(" select a.xh,'<a href=# onclick=javascript:window.open(''" + PageBase.UrlBase + "/xjgl/student_info1.aspx?studentid='+a.xh+'&Action=view'','''',''toolbar=yes,scrollbar=yes;status=yes,resizable=yes'') >'+xm+'</a>' xm,b.xb, ");
+            sb.Append(" select a.xh,'<a href=# onclick=javascript:window.open(''" + PageBase.UrlBase + "/xjgl/student_info1.aspx?studentid='+a.xh+'&Action=view'','''',''toolbar=yes,scrollbar=yes;status=yes,resizable=yes'') >'+replace(replace(replace(xm,'&','&amp;'),'<','&lt;'),'>','&gt;')+'</a>' xm,b.xb, ");
             sb.Append(" a.lwtm,a.lwlx,a.lwztc,convert(varchar(7),lwksrq,111)+'-'+convert(varchar(7),lwjsrq,111) lwrq, ");
             sb.Append(" convert(varchar,lwdbrq,111) lwdbrq,ywlwtm,ywztc ");
             sb.Append(" from xj_dblwxxb a ");
