@@ -63,7 +63,7 @@ namespace Gmis.Degree
 				dgData.Columns[7].Visible=false;
 			else
 				dgData.Columns[7].Visible=true;
-			string strSql=" select xh,'<a href=# onclick=javascript:window.open(''"+UrlBase+"/Degree/yxlwsq.aspx?studentid='+xh+'&Action=view'','''',''toolbar=no,scrollbar=yes;status=yes,resizable=yes'') >'+xm+'</a>' xm,zymc,yjfx,xwjb,dsxm,xsmc ";
+			string strSql=" select xh,'<a href=# onclick=javascript:window.open(''"+UrlBase+"/Degree/yxlwsq.aspx?studentid='+xh+'&Action=view'','''',''toolbar=no,scrollbar=yes;status=yes,resizable=yes'') >'+replace(replace(replace(xm,'&','&amp;'),'<','&lt;'),'>','&gt;')+'</a>' xm,zymc,yjfx,xwjb,dsxm,xsmc ";
 			strSql+=" from yxlwsqb  where xwjb='学历博士'";
 			
 			if(SearchYxZy1.yxValue!="")
