@@ -90,11 +90,11 @@ namespace Gmis.Degree
 			sql.Append(" convert(varchar,lwdbrq,111) lwdbrq,ywlwtm,ywztc ");
 			sql.Append(" from xj_dblwxxb a ");
 			sql.Append(" join xj b on a.xh=b.xh");
-			sql.Append(" where b.xslb='"+this.CategoryList.SelectedValue +"'");
+			sql.Append(" where b.xslb='"+this.CategoryList.SelectedValue.Replace("'","''") +"'");
 			if(this.SearchYxZy1.yxValue!="")
-				sql.Append(" and b.yxsh='"+this.SearchYxZy1.yxValue+"'");			
+				sql.Append(" and b.yxsh='"+this.SearchYxZy1.yxValue.Replace("'","''")+"'");			
 			if(this.SearchYxZy1.zyValue!="")
-				sql.Append(" and b.zydm='"+this.SearchYxZy1.zyValue+"'");
+				sql.Append(" and b.zydm='"+this.SearchYxZy1.zyValue.Replace("'","''")+"'");
 			sql.Append(" and isnull(a.status,'0')='2' and bydbtg='1' ");
 			if(StartIdTextBox.Text.Trim()!="")
 			{
