@@ -44,8 +44,9 @@ namespace Gmis.Degree
             this.drpxwhdm.DataBind();
             // 恢复上次选择的分委员会
             HttpCookie cookie=Request.Cookies["XwhIndex"];
-            if(cookie!=null)
-                this.drpxwhdm.SelectedIndex=int.Parse(cookie.Values["xwhselectindex"]);
+            int xwhindex;
+            if(cookie!=null && int.TryParse(cookie.Values["xwhselectindex"],out xwhindex) && xwhindex>=0 && xwhindex<this.drpxwhdm.Items.Count)
+                this.drpxwhdm.SelectedIndex=xwhindex;
         }
 
         private void SaveSelCookie()
