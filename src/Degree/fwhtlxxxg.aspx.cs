@@ -45,8 +45,9 @@ namespace Gmis.Degree
    drpxwhdm.DataBind();
    HttpCookie currencyInfo = Request.Cookies["XwhIndex"];
 		
-   if (currencyInfo != null){
-    drpxwhdm.SelectedIndex=Int32.Parse(currencyInfo.Values["xwhselectindex"]);}
+   int xwhindex;
+   if (currencyInfo != null && Int32.TryParse(currencyInfo.Values["xwhselectindex"], out xwhindex) && xwhindex >= 0 && xwhindex < drpxwhdm.Items.Count){
+    drpxwhdm.SelectedIndex=xwhindex;}
 
 
   }
