@@ -84,8 +84,9 @@ namespace Gmis.ProjectApplication.SummaryPrint
 				drpxwhdm.DataTextField ="xwhmc";
 				drpxwhdm.DataBind();				
 				HttpCookie cookie=Request.Cookies ["XwhIndex"];	
-				if (cookie!=null)
-					drpxwhdm.SelectedIndex=int.Parse(cookie.Values["xwhselectindex"]);
+				int xwhindex;
+				if (cookie!=null && int.TryParse(cookie.Values["xwhselectindex"],out xwhindex) && xwhindex>=0 && xwhindex<drpxwhdm.Items.Count)
+					drpxwhdm.SelectedIndex=xwhindex;
 			}
 			else
 			{
