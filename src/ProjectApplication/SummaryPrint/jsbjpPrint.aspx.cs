@@ -43,7 +43,8 @@ namespace Gmis.ProjectApplication.SummaryPrint
 				this.drpxwhdm.DataTextField="xwhmc";
 				this.drpxwhdm.DataBind();
 				HttpCookie mycookie=Request.Cookies["XwhIndex"];
-				if(mycookie!=null) this.drpxwhdm.SelectedIndex = int.Parse(mycookie.Values["xwhselectindex"]);
+				int xwhindex;
+				if(mycookie!=null && int.TryParse(mycookie.Values["xwhselectindex"],out xwhindex) && xwhindex>=0 && xwhindex<this.drpxwhdm.Items.Count) this.drpxwhdm.SelectedIndex = xwhindex;
 			}
 			else	
 			{
