@@ -59,6 +59,7 @@ public class Degree1Tests
 		b.Post(new() { ["drpCode2"] = "like", ["txtxmvalue"] = "李" }, "$cmdQuery");
 		Assert.Contains("共1条信息", b.Html);
 		Assert.Contains("<td>KJ02</td>", b.Html);
+		Assert.Contains("确定要删除该学生的科技成果记录吗?", b.Html);	// 删除 asks first
 		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkButton2").Value);
 		Assert.Contains("共0条信息", b.Html);
 		b.Post(new() { ["txtxmvalue"] = "" }, "$cmdQuery");
