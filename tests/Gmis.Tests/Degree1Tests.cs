@@ -364,6 +364,11 @@ public class Degree1Tests
 		Assert.Contains($"<td>题目{k}01</td>", b.Html);
 		Assert.Contains("<td>2033-03-01</td>", b.Html);
 		if (page != "ProposalReviewPage") Assert.Contains("<td>选题有意义...</td>", b.Html);
+		b.Post(new() { ["StudentIdStart"] = k + "02" }, "Image2.x");	// 查询 with a student number
+		Assert.Contains("(共有1人)", b.Html);
+		Assert.DoesNotContain($"<td>{k}01</td>", b.Html);
+		b.Post(new() { ["StudentIdStart"] = "" }, "$cmdRefresh");	// 刷新 with the number cleared
+		Assert.Contains("(共有3人)", b.Html);
 		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl02\$LinkButton1").Value);
 		Assert.Contains("(共有2人)", b.Html);
 		b.Post(new() { ["ApproveAllCheck"] = "on" }, "$ApproveAllCheck");
