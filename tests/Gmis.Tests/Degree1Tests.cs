@@ -449,7 +449,9 @@ public class Degree1Tests
 		}
 		finally { Site.Sql("update syspara set xxdm='10000'"); }
 		Assert.EndsWith("Degree/ProposalReviewEditPage.aspx", b.Url.ToString());
-		b.Post(new() { ["StudentIdFromBox"] = "TE01", ["StudentIdToBox"] = "TE02" }, "Image2.x");
+		b.Post(new() { ["StudentIdFromBox"] = "TE02", ["StudentIdToBox"] = "" }, "Image2.x");
+		Assert.Contains("(共有1人)", b.Html);
+		b.Post(new() { ["StudentIdFromBox"] = "TE01", ["StudentIdToBox"] = "TE02" }, "$cmdRefresh");	// 刷新 lists with the numbers given
 		Assert.Contains("(共有2人)", b.Html);
 		Assert.Contains("window.open('../Scheduling/ktbgshdetail.aspx?xh=TE01'", b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl02\$LinkButton2").Value));
 		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl02\$LinkButton1").Value);
