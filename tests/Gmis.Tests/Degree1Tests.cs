@@ -476,6 +476,7 @@ public class Degree1Tests
 		Site.Sql("insert into xj (xh, xm, xb, yxsh, zydm, dsbh, zzmmm, mzm, whcdm, rxqxwm, csrq, jtdz, xsfl) values ('SB11', N'基本一', N'女', 'SBY', 'SBZ1', 'SBDS', 'B1', 'B1', 'B1', 'B2', '1990-02-03', N'三号路', '31')");
 		Site.Sql("insert into xj_dblwxxb (xh, lwtm, lwztc, lwksrq, lwzy) values ('SB11', N'基本论文', N'主题', '2034-01-02', N'摘要内容')");
 		Site.Sql("insert into xw_lwktbgsqb (xh, sftg) values ('SB11', '0')");
+		Site.Sql("insert into xj_tkxxb (xh, tkwymc, tkwyrq, zhksmc) values ('SB11', N'基本英语', '2033-06-01', N'基本综合')");	// no date of the 综合考试
 		var b = new Browser();
 		b.Login("admin", "admin123");
 		b.Get("Degree/ProposalReviewPage2.aspx");
@@ -489,6 +490,9 @@ public class Degree1Tests
 		Assert.Contains("value=\"基本论文\"", b.Html);
 		Assert.Contains("value=\"2034-01-02\"", b.Html);
 		Assert.Contains("摘要内容</textarea>", b.Html);
+		Assert.Contains("value=\"基本英语\"", b.Html);	// the exams of the student shown, not of the user logged in
+		Assert.Contains("value=\"2033-06-01\"", b.Html);
+		Assert.Contains("value=\"基本综合\"", b.Html);
 		Assert.Contains("window.close()", b.Post(new(), "$lnkExit"));
 	}
 	/// <summary>DefenseResultPage: the defence votes of the chosen students with their result (通过 when the thesis passed, bydbtg 1), all, passed or failed, by name or date; 打印 prints the list.</summary>
