@@ -752,6 +752,9 @@ public class Degree1Tests
 		b.Get("Degree/DoctoralDegreeAnnouncement.aspx");
 		b.Post(new() { ["SubjectList"] = "B901", ["YearList"] = "2039" }, "Button1");
 		Assert.Matches("window.open\\('[^']*博士生公示名单.csv", b.Post(new(), "$lnkToExcel"));
+		b.Post(new() { ["YearList"] = "" }, "$YearList");	// back to all years: all batches again, the blank one first
+		Assert.Matches("name=\"BatchList\"[^>]*>\\s*<option( selected=\"selected\")? value=\"\"></option>\\s*<option value=\"[^\"]+\">", b.Html);
+		Assert.Contains("doPrint.aspx?reportID=bssxxgsReport", b.Post(new(), "$Linkbutton1"));
 	}
 	/// <summary>DegreeRosterPrint: the students of a degree type holding a degree certificate, of a year's batch (xw_fwhxx), with their discipline (门类 of 学术学位 xwlx 1/2); printed and exported.</summary>
 	[Fact]
