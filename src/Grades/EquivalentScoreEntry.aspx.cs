@@ -341,18 +341,20 @@ namespace Gmis.Grades
                     try
                     {
                         string kcxf = "0";
-                        // Only when the flag is 0 is the typed score checked and used. The colours
-                        // mark a non-numeric or out-of-range score in yellow-green and a score
-                        // between 0 and 60 in red, but the update still goes ahead.
+                        // Only when the flag is 0 is the typed score checked. The colours
+                        // mark a non-numeric or out-of-range score in yellow-green, which stops
+                        // the update, and a score between 0 and 60 in red.
                         if (kkbj == "0")
                         {
                             if (txtcj.Text == "")
                                 txtcj.Text = "0";
                             if (!CtypeInt(txtcj.Text) || decimal.Parse(txtcj.Text) < 0 || decimal.Parse(txtcj.Text) > 100)
+                            {
                                 txtcj.BackColor = System.Drawing.Color.YellowGreen;//黄绿色
-                            // decimal.Parse throws on non-numeric text even after the yellow-green
-                            // marking. The inner catch then rolls back and reports a failed
-                            // change.
+                                Trans.Rollback();
+                                PageCtrl.ShowMessage(this, "成绩必须在0到100之间!");
+                                return;
+                            }
                             if (decimal.Parse(txtcj.Text) < 60 && decimal.Parse(txtcj.Text) > 0)
                                 txtcj.BackColor = System.Drawing.Color.Red;//红色
                             else
