@@ -351,7 +351,12 @@ namespace Gmis.Grades
                                 if (txtId.Text == "")
                                     txtId.Text = "0";
                                 if (!this.CtypeInt(txtId.Text) || decimal.Parse(txtId.Text) < 0 || decimal.Parse(txtId.Text) > 100)
+                                {
                                     txtId.BackColor = System.Drawing.Color.YellowGreen;
+                                    tran.Rollback();
+                                    PageCtrl.ShowMessage(this, "成绩必须在0到100之间!");
+                                    return;
+                                }
                                 if (decimal.Parse(txtId.Text) < 60 && decimal.Parse(txtId.Text) > 0)
                                     txtId.BackColor = System.Drawing.Color.Red;
                                 else
