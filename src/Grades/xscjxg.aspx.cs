@@ -395,7 +395,12 @@ private void cmdQuery_ServerClick(object sender, System.Web.UI.ImageClickEventAr
 							if(txtcj.Text=="")
 								txtcj.Text="0";
 							if(!CtypeInt(txtcj.Text)||decimal.Parse(txtcj.Text) < 0 || decimal.Parse(txtcj.Text)>100 )
+							{
 								txtcj.BackColor = Color.YellowGreen;
+								objtrans.Rollback();
+								PageCtrl.ShowMessage(this,"成绩必须在0到100之间!");
+								return;
+							}
 						
 							if(decimal.Parse(txtcj.Text) < 60 && decimal.Parse(txtcj.Text) > 0)
 								txtcj.BackColor = Color.Red;
