@@ -518,10 +518,13 @@ namespace Gmis.Grades
                         }
 
                         // Scores outside 0 to 100 or non-numeric are flagged yellow-green here,
-                        // but the next check overwrites the colour, and a non-numeric value throws
-                        // in decimal.Parse and drops into the row's catch.
+                        // and such a row throws and drops into the row's catch, so it is not
+                        // saved.
                         if (!this.CtypeInt(txtcj.Text) || decimal.Parse(txtcj.Text)<0 || decimal.Parse(txtcj.Text)>100)
+                        {
                             txtcj.BackColor=Color.YellowGreen;
+                            throw new FormatException();
+                        }
 
                         if (decimal.Parse(txtcj.Text)<60 && decimal.Parse(txtcj.Text)>=0)
                             txtcj.BackColor=Color.Red;
