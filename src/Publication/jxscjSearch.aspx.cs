@@ -298,8 +298,8 @@ namespace Gmis.Publication
                 drocjsx = (DropDownList)e.Item.FindControl("drocjsx");
                 lblxh = (Label)e.Item.FindControl("lblxh");
             }
-            // Only emptiness is checked here. Non-numeric text makes decimal.Parse throw inside
-            // the transaction, which rolls back and shows the generic error.
+            // Only emptiness is checked here. Non-numeric text is refused inside
+            // the transaction, which rolls back and shows the range message.
             if (txtcj.Text == "")
             {
                 PageCtrl.ShowMessage(this, "修改成绩不可为空!");
@@ -316,11 +316,13 @@ namespace Gmis.Publication
                     SqlTransaction trans = conn.BeginTransaction();
                     try
                     {
-                        // Colour only marks the box. Out-of-range numbers such as 120 are still
-                        // saved.
+                        // An out-of-range number such as 120 is marked and not saved.
                         if (!CtypeInt(txtcj.Text) || decimal.Parse(txtcj.Text) < 0 || decimal.Parse(txtcj.Text) > 100)
                         {
                             txtcj.BackColor = Color.YellowGreen;
+                            trans.Rollback();
+                            PageCtrl.ShowMessage(this, "成绩必须在0到100之间!");
+                            return;
                         }
                         // Scores strictly between 0 and 60 show red. Exactly 0, and everything
                         // else, resets to white.
