@@ -408,9 +408,9 @@ namespace Gmis.SysMsg
 			{
 				string fileext = this.upFile.PostedFile.FileName.Substring(this.upFile.PostedFile.FileName.Length-3,3).ToUpper();
 
-				// Uses & rather than &&, so every test is evaluated; a file passes if either its
-				// content type or one of its extensions matches.
-				if(this.upFile.PostedFile.ContentType!="application/msaccess" & fileext!="DBF" & fileext!="XLS" & fileext!="MDB" & fileext!="XML")
+				// Uses & rather than &&, so every test is evaluated; a file passes only when one
+				// of its extensions matches.
+				if(fileext!="DBF" & fileext!="XLS" & fileext!="MDB" & fileext!="XML")
 					PageCtrl.ShowMessage(this,"请选择正确的ACCESS/EXCEL/DBF/XML文件!");
 				else
 				{
