@@ -335,9 +335,8 @@ namespace Gmis.SysMsg
 			else
 			{
 				string sexname=upFile.PostedFile.FileName.Substring(upFile.PostedFile.FileName.Length-3,3).ToUpper();
-				// A file passes if it has the Access content type, whatever its extension, or if
-				// it has one of the listed extensions.
-				if (upFile.PostedFile.ContentType!="application/msaccess" && sexname!="DBF" && sexname!="XLS" && sexname!="MDB" && sexname!="XML")
+				// A file passes only when it has one of the listed extensions.
+				if (sexname!="DBF" && sexname!="XLS" && sexname!="MDB" && sexname!="XML")
 				{
 					PageCtrl.ShowMessage(this,"请选择正确的ACCESS/EXCEL/DBF/XML文件!");
 					return;
