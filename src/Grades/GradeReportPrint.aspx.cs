@@ -23,6 +23,7 @@ namespace Gmis.Grades
             string[] strArray;
             string gl;
             PY_ZYDetails zyD;
+            if (this.Session["zyxwsxscjdprintid"] == null) return;
             string xjid=this.Session["zyxwsxscjdprintid"].ToString();
             strArray=xjid.Split(',');
             PrintScript.Append("  cWeb.Login( '东软通用报表系统','','LICENSE_USER','LICENSE_KEY_PLACEHOLDER');");
@@ -44,20 +45,20 @@ namespace Gmis.Grades
                 DataTable dt=SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,gl).Tables[0];
 
                 PrintScript.Append("cWeb.OpenFile('"+Nsoft.Common.PageBase.UrlBase+"/celltemplate/cjd_zyxws.cll','');" );
-                PrintScript.Append(" cWeb.SetCellString(2,3,0,'学号："+xjD.xh+"    姓名："+xjD.xm+"'); ");
+                PrintScript.Append(" cWeb.SetCellString(2,3,0,'学号："+JsEscape(xjD.xh+"")+"    姓名："+JsEscape(xjD.xm+"")+"'); ");
                 if(ts.IsNull(this.Session["zyxwscjddylb"],"").ToString()=="答辩")
                     PrintScript.Append(" cWeb.SetCellString(2,2,0,'"+this.Session["zyxwsxwlx"].ToString()+"成绩单（答辩）'); ");
                 else
                     PrintScript.Append(" cWeb.SetCellString(2,2,0,'"+this.Session["zyxwsxwlx"].ToString()+"成绩单（存档）'); ");
                 string xz=ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(), CommandType.Text,"select xz from xk_sbxwzy where xwzydm='"+xjD.zydm+"'"),"").ToString();
-                PrintScript.Append(" cWeb.SetCellString(9,3,0,'"+xjD.xb+"'); ");
-                PrintScript.Append(" cWeb.SetCellString(6,3,0,'"+CommonData.GetYx(xjD.yxsh)+"'); ");
-                PrintScript.Append(" cWeb.SetCellString(6,4,0,'"+CommonData.GetSbxwzy(xjD.zydm)+"'); ");
+                PrintScript.Append(" cWeb.SetCellString(9,3,0,'"+JsEscape(xjD.xb+"")+"'); ");
+                PrintScript.Append(" cWeb.SetCellString(6,3,0,'"+JsEscape(CommonData.GetYx(xjD.yxsh)+"")+"'); ");
+                PrintScript.Append(" cWeb.SetCellString(6,4,0,'"+JsEscape(CommonData.GetSbxwzy(xjD.zydm)+"")+"'); ");
                 if (xjD.xslb=="8")
                     PrintScript.Append(" cWeb.SetCellString(3,4,0,'工程领域："+"'); ");
                 else
                     PrintScript.Append(" cWeb.SetCellString(3,4,0,'专业："+"'); ");
-                PrintScript.Append(" cWeb.SetCellString(9,4,0,'"+xz+"年'); ");
+                PrintScript.Append(" cWeb.SetCellString(9,4,0,'"+JsEscape(xz)+"年'); ");
                 try
                 {
                     PrintScript.Append(" cWeb.SetCellString(2,4,0,'入学年月："+DateTime.Parse(xjD.rxrq).ToString("yyyy年MM月")+"'); ");
@@ -68,21 +69,21 @@ namespace Gmis.Grades
                 foreach(DataRow dr in dsV.Tables[0].Rows)
                 {
                     i=j+7;
-                    PrintScript.Append(" cWeb.SetCellString(2,"+i.ToString()+",0,'"+dr["kcmc"].ToString()+"'); ");
+                    PrintScript.Append(" cWeb.SetCellString(2,"+i.ToString()+",0,'"+JsEscape(dr["kcmc"].ToString())+"'); ");
                     if (dr["kcxf"].ToString() != "")
                         PrintScript.Append(" cWeb.SetCellDouble(3,"+i.ToString()+",0,"+dr["kcxf"].ToString()+"); ");
-                    PrintScript.Append(" cWeb.SetCellString(4,"+i.ToString()+",0,'"+dr["xxxq"].ToString()+"'); ");
-                    PrintScript.Append(" cWeb.SetCellString(5,"+i.ToString()+",0,'"+dr["cj"].ToString()+"'); ");
+                    PrintScript.Append(" cWeb.SetCellString(4,"+i.ToString()+",0,'"+JsEscape(dr["xxxq"].ToString())+"'); ");
+                    PrintScript.Append(" cWeb.SetCellString(5,"+i.ToString()+",0,'"+JsEscape(dr["cj"].ToString())+"'); ");
                     j++;
                 }
                 i=0;
                 foreach(DataRow dr in dsK.Tables[0].Rows)
                 {
-                    PrintScript.Append(" cWeb.SetCellString(6,"+(i+7).ToString()+",0,'"+dr["kcmc"].ToString()+"'); ");
+                    PrintScript.Append(" cWeb.SetCellString(6,"+(i+7).ToString()+",0,'"+JsEscape(dr["kcmc"].ToString())+"'); ");
                     if (dr["kcxf"].ToString() != "")
                         PrintScript.Append(" cWeb.SetCellDouble(7,"+(i+7).ToString()+",0,"+dr["kcxf"].ToString()+"); ");
-                    PrintScript.Append(" cWeb.SetCellString(8,"+(i+7).ToString()+",0,'"+dr["xxxq"].ToString()+"'); ");
-                    PrintScript.Append(" cWeb.SetCellString(9,"+(i+7).ToString()+",0,'"+dr["cj"].ToString()+"'); ");
+                    PrintScript.Append(" cWeb.SetCellString(8,"+(i+7).ToString()+",0,'"+JsEscape(dr["xxxq"].ToString())+"'); ");
+                    PrintScript.Append(" cWeb.SetCellString(9,"+(i+7).ToString()+",0,'"+JsEscape(dr["cj"].ToString())+"'); ");
                     i++;
                 }
                 j=(i>=j?i:j)+7;
@@ -150,6 +151,13 @@ namespace Gmis.Grades
             this.Session.Remove("zyxwsxscjdprintid");
             this.Session.Remove("zyxwscjddylb");
             this.Session.Remove("zyxwsxwlx");
+        }
+
+        private static string JsEscape(string s)
+        {
+            if (s == null) return "";
+            return s.Replace("\\", "\\\\").Replace("'", "\\'").Replace("\"", "\\\"")
+                .Replace("\r", "\\r").Replace("\n", "\\n").Replace("<", "\\x3C");
         }
 
 		#region Web 窗体设计器生成的代码
