@@ -400,6 +400,8 @@ public class Grades1Tests
 		Assert.Contains("盲审结果己返回", b.Html);
 		b.Post(new(), "$dgData$ctl02$btnEdit");
 		Assert.Contains("alert('修改成绩不可为空!')", b.Post(new() { ["dgData$ctl02$txtcj"] = "" }, "$dgData$ctl02$btnUpdate"));
+		Assert.Contains("alert('成绩必须在0到100之间!')", b.Post(new() { ["dgData$ctl02$txtcj"] = "150" }, "$dgData$ctl02$btnUpdate"));
+		Check("(select cj from py_cj where xh='C0601' and kcbh='K05')=55");	// an out-of-range score is not saved
 		b.Post(new() { ["dgData$ctl02$txtcj"] = "75" }, "$dgData$ctl02$btnUpdate");
 		Check("(select cj from py_cj where xh='C0601' and kcbh='K05')=75 and (select xwk from py_cj where xh='C0601' and kcbh='K05')='1'");
 		Check("exists (select * from py_cj_xgjl where xh='C0601' and kcbh='K05' and cj1='55' and cj2='75')");
@@ -425,6 +427,8 @@ public class Grades1Tests
 		Assert.Contains("(共:2条)", b.Html);
 		Assert.Contains("已修总学分：<font color=red>5.0</font>", b.Html);
 		b.Post(new(), "$dgData$ctl02$btnEdit");
+		Assert.Contains("alert('成绩必须在0到100之间!')", b.Post(new() { ["dgData$ctl02$txtcj"] = "150" }, "$dgData$ctl02$btnUpdate"));
+		Check("(select cj from py_cj where xh='C0602' and kcbh='K07')=80");	// an out-of-range score is not saved
 		b.Post(new() { ["dgData$ctl02$txtcj"] = "65" }, "$dgData$ctl02$btnUpdate");
 		Check("(select cj from py_cj where xh='C0602' and kcbh='K07')=65 and (select kcxf from py_cj where xh='C0602' and kcbh='K07')=0");	// under the course's pass mark of 70
 		Check("exists (select * from py_cj_xgjl where xh='C0602' and kcbh='K07' and cj1='80' and cj2='65')");
@@ -432,6 +436,24 @@ public class Grades1Tests
 		b.Post(new(), "$dgData$ctl03$LinkButton1");
 		Assert.Contains("(共:1条)", b.Html);
 		Check("not exists (select * from py_cj where xh='C0602' and kcbh='K08') and exists (select * from py_cj_temp where xh='C0602' and kcbh='K08' and cj=88)");
+	}
+
+	[Fact]
+	public void EquivalentScoreEntryKeepsTheScoreOfAGradeLevelCourse()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj (xh, xm, yxsh, zydm, nj, xsfl, status) values ('C0605', N'同等等级', 'C1', 'C101', '2016', '30', '1')
+			insert into py_kc (kcbh, kcmc, kcxf, sj) values ('KD31', N'等级制课', 2, '1')
+			if not exists (select * from dm_cjsx where cjsxm='1') insert into dm_cjsx (cjsxm, cjsx) values ('1', N'正常')
+			insert into py_cj (xh, termcode, kcbh, cj, kcxf, xwk, xxxq, kslx) values ('C0605', '1', 'KD31', 80, 2, '0', '1', '1')");
+		var b = Admin();
+		b.Get("Grades/EquivalentScoreEntry.aspx");
+		b.Post(new() { ["StudentIdBox"] = "C0605" }, "cmdQuery.x");
+		Assert.Contains("(共:1条)", b.Html);
+		b.Post(new(), "$dgData$ctl02$btnEdit");
+		b.Post(new() { ["dgData$ctl02$txtcj"] = "90" }, "$dgData$ctl02$btnUpdate");
+		Check("(select cj from py_cj where xh='C0605' and kcbh='KD31')=90");	// a course whose flag is not 0 keeps the typed score, not an empty one
+		Check("exists (select * from py_cj_xgjl where xh='C0605' and kcbh='KD31' and cj2='90')");
 	}
 
 	[Fact]
@@ -529,11 +551,31 @@ public class Grades1Tests
 		b.Post(new() { ["CourseCodeBox"] = "K14", ["GradeYearList"] = "2012" }, "cmdQuery.x");
 		Assert.Contains("(共:2条)", b.Html);	// the plan's department and major only
 		Assert.DoesNotContain("C0903", b.Html);
+		Assert.Contains("alert('修改出错！')", b.Post(new() { ["dgData$ctl02$txtcj"] = "150", ["dgData$ctl03$txtcj"] = "" }, "$Linkbutton2"));
+		Check("(select cj from py_cj where xh='C0901' and kcbh='K14')=50");	// an out-of-range mark is not stored
 		b.Post(new() { ["dgData$ctl02$txtcj"] = "45", ["dgData$ctl03$txtcj"] = "70", ["dgData$ctl03$drpksxq"] = "1" }, "$Linkbutton2");
 		Assert.Contains("alert('保存成功!')", b.Html);
 		Check("exists (select * from py_cj where xh='C0901' and kcbh='K14' and termcode='1' and cj=45 and kcxf=0) and (select count(*) from py_cj where xh='C0901' and kcbh='K14')=1");
 		Check("exists (select * from py_cj where xh='C0902' and kcbh='K14' and termcode='1' and cj=70 and kcxf=3 and xwk='1')");
 		Check("exists (select * from py_cj_xgjl where xh='C0901' and kcbh='K14' and cj1='50.0' and cj2='45')");
+	}
+
+	[Fact]
+	public void CourseScorePage2DeletesTheStudentsOwnMark()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj (xh, xm, yxsh, zydm, nj, xsfl, status) values ('C0911', N'删成绩', 'C1', 'CD09', '1998', '11', '1')
+			insert into py_kc (kcbh, kcmc, kcxf, sj) values ('KD16', N'删除课', 3, '0')
+			insert into py_pyfa (zydm, xsfl, nd, yxsh, kcbh, kcxf, xwk) values ('CD09', '11', '1998', 'C1', 'KD16', 3, '1')
+			insert into py_cj (xh, termcode, xxxq, kcbh, bjid, cj, kcxf, xwk) values ('C0912', '1', '1', 'KD17', '0', 66, 2, '0')
+			insert into py_cj (xh, termcode, xxxq, kcbh, bjid, cj, kcxf, xwk) select 'C0911', '1', '1', 'KD16', convert(varchar, id), 77, 3, '1' from py_cj where xh='C0912' and kcbh='KD17'");	// its class id equals another mark's row id
+		var b = Admin();
+		b.Get("Grades/CourseScorePage2.aspx");
+		b.Post(new() { ["CourseCodeBox"] = "KD16", ["GradeYearList"] = "1998" }, "cmdQuery.x");
+		Assert.Contains("(共:1条)", b.Html);
+		b.Post(new(), "$dgData$ctl02$LinkButton1");
+		Check("not exists (select * from py_cj where xh='C0911' and kcbh='KD16') and exists (select * from py_cj_temp where xh='C0911' and kcbh='KD16' and cj=77)");
+		Check("exists (select * from py_cj where xh='C0912' and kcbh='KD17' and cj=66)");	// the other mark stays
 	}
 
 	[Fact]
