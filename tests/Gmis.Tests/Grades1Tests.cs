@@ -300,7 +300,7 @@ public class Grades1Tests
 	public void CourseGradeEntrySavesScoresOfTheCoursesStudents()
 	{
 		CoreTests.Codes();
-		Site.Sql(@"insert into py_kc (kcbh, kcmc, kcxf, sj, jlcs) values ('K03', N'课程录入', 2, '0', 2)
+		Site.Sql(@"insert into py_kc (kcbh, kcmc, kcxf, sj, jlcs) values ('K03', N'课程录入', 2, '0', 2), ('KD03', N'另一课程', 2, '0', 1)
 			insert into py_pyjh (xh, kcbh, xklx) values ('C0001', 'K03', '1'), ('C0003', 'K03', '0')");
 		var b = Admin();
 		Assert.Contains("<a href=\"Grades/CourseGradeEntryPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
@@ -310,8 +310,9 @@ public class Grades1Tests
 		b.Post(new() { ["CourseCodeBox"] = "K03" }, "cmdQuery.x");
 		Assert.Contains("(共:2条)", b.Html);
 		Assert.Contains("新增第二学期成绩", b.Html);	// a course over two terms
-		b.Post(new() { ["dgData$ctl01$txtcj"] = "59", ["dgData$ctl02$txtcj"] = "" }, "$Linkbutton2");
+		b.Post(new() { ["CourseCodeBox"] = "KD03", ["dgData$ctl01$txtcj"] = "59", ["dgData$ctl02$txtcj"] = "" }, "$Linkbutton2");	// the box edited after the query
 		Assert.Contains("alert('保存成功!')", b.Html);
+		Check("not exists (select * from py_cj where kcbh='KD03')");	// the scores go to the course queried
 		Check("(select cj from py_cj where xh='C0001' and kcbh='K03')=59 and (select kcxf from py_cj where xh='C0001' and kcbh='K03')=0 and not exists (select * from py_cj where xh='C0003' and kcbh='K03')");	// a blank score stores nothing
 		Assert.Contains("alert('考核成绩出现非法数据(绿色标记部分)，请修正!')", b.Post(new() { ["dgData$ctl02$txtcj"] = "abc" }, "$Linkbutton2"));
 	}
