@@ -117,7 +117,7 @@ namespace Gmis.DeclarationPages
 		
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["bsdssqbhzpage"] = e.NewPageIndex;
+			Session["bsdssqbhzpage"] = e.NewPageIndex + 1;
 			BindData();
 		}
 		// 当正在创建项时为动态执行 DataGrid 控件的 ItemCreated 事件添加事件处理程序。
