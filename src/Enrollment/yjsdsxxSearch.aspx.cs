@@ -200,7 +200,7 @@ namespace Gmis.Enrollment
 		/// <param name="e"></param>
 		private void dgData_PageIndexChanged(object source , System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			this.Session["yjsdsxxSearchpage"] = e.NewPageIndex;
+			this.Session["yjsdsxxSearchpage"] = e.NewPageIndex + 1;
 			this.BindData();
 		}
 		
