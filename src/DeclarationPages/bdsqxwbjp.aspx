@@ -5,7 +5,6 @@
 申请年度:<asp:DropDownList id="drpnd" runat="server" AutoPostBack="True" /> <input id="cmdQuery" type="image" alt="查询" runat="server" />
 <asp:LinkButton id="cmdRefresh" runat="server">打印</asp:LinkButton> <asp:HyperLink id="lnkExit" runat="server" NavigateUrl="javascript:history.back()">返回</asp:HyperLink>
 <asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False" DataKeyField="userid" AllowPaging="True" PageSize="1000">
-<PagerStyle Visible="False" />
 <Columns>
 <asp:BoundColumn DataField="userid" HeaderText="代码" />
 <asp:BoundColumn DataField="xm" HeaderText="姓名" />
