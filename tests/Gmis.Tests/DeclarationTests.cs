@@ -214,12 +214,17 @@ public class DeclarationTests
 	public void ApprovalMakesTheApplicantADoctoralSupervisor()
 	{
 		Applicant("DP1", "1985", "4");
+		Applicant("DP2", "1985", "4");
 		Site.Sql("insert into xk_bsdssqb_zyxlyjl (userid, gzbm) values ('DP1', N'D经历')");
 		var b = Admin();
 		b.Get("DeclarationPages/bsdssqbsh.aspx");
 		b.Post(new() { ["drpnd"] = "1985" }, "$drpnd");
-		b.Post(new(Row(b, "DDP1", "DPB1")) { ["txtFDate"] = "1985-12-01" }, "$cmdRefresh");
+		var f = Row(b, "DDP1", "DPB1");
+		foreach (var kv in Row(b, "DDP2", "DPB2")) f[kv.Key] = kv.Value;	// two rows at once: each gets its own number
+		b.Post(new(f) { ["txtFDate"] = "1985-12-01" }, "$cmdRefresh");
 		Assert.DoesNotContain("DDP1", b.Html);
+		Assert.DoesNotContain("DDP2", b.Html);
+		Grades1Tests.Check("exists (select * from xk_dsxx where dsbh = 'DPB2' and dsxm = N'DDP2') and exists (select * from xk_bsdssqb_jbxx where userid = 'DPB2' and status = '5')");
 		Grades1Tests.Check("exists (select * from xk_bsdssqb_jbxx where userid = 'DPB1' and status = '5' and pzzt = '1' and pzrq = '1985-12-01') and exists (select * from xk_dsxx where dsbh = 'DPB1' and dsxm = N'DDP1' and dslbm = '1') and exists (select * from jsbh_dsbh where jsbh = 'DP1' and dsbh = 'DPB1') and exists (select * from xk_bsdssqb_zyxlyjl where userid = 'DPB1')");
 	}
 
@@ -359,5 +364,21 @@ public class DeclarationTests
 		b.Get("DeclarationPages/bdsqwsmd_dwprint.aspx");
 		Assert.Contains("cWeb.SetCellString(2,3,0,'学号：DT01    姓名：D成绩'); ", b.Html);
 		Assert.Contains("cWeb.SetCellString(2,2,0,'硕士研究生成绩单（存档）'); ", b.Html);
+	}
+
+	// a student with no passed course but T courses: the total credits are none, the print still comes
+	[Fact]
+	public void TranscriptPrintOfAStudentWithoutPassedCredits()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj (xh, xm, xb, yxsh, zydm, nj, xsfl, status, rxrq) values ('DT02', N'D无学分', N'女', 'C1', 'C101', '2077', '10', '1', '2024-09-01')
+			insert into py_cj (xh, termcode, kcbh, cj, kcxf, xwk) values ('DT02', '1', 'TDK2', 80, 1, '0')");
+		var b = Admin();
+		b.Get("Grades/TranscriptPrintPage.aspx");
+		b.Post(new() { ["StudentTypeDropDown"] = "10", ["GradeDropDown"] = "2077" }, "cmdQuery.x");
+		b.Post(new() { ["dgData$ctl02$chkSel"] = "on", ["ReportTypeDropDown"] = "在校" }, "$linkPrint");
+		b.Get("DeclarationPages/bdsqwsmd_dwprint.aspx");
+		Assert.Contains("cWeb.SetCellString(2,3,0,'学号：DT02    姓名：D无学分'); ", b.Html);
+		Assert.Contains("cWeb.SetCellString(3,40,0,'0'); ", b.Html);
 	}
 }
