@@ -65,6 +65,7 @@ public class EnrollmentTests
 			Assert.Contains("value=\"1970-05-06\"", b.Html);
 			Assert.Contains("<option selected=\"selected\" value=\"E1\">E类导师</option>", b.Html);
 			Assert.Contains("<option selected=\"selected\" value=\"E101\">E专业</option>", b.Html);	// 存的是教委专业代码, 显示回本校专业
+			Assert.Equal(2, Regex.Matches(b.Html, "<option selected=\"selected\" value=\"E101\">E专业</option>").Count);	// 第二专业也选回
 			Assert.Contains("<option selected=\"selected\" value=\"2\">退休</option>", b.Html);
 			b.Get("Enrollment/dskyInfo/dskyInfo1.aspx");
 			b.Post(new(), "$LinkButton1");
@@ -395,6 +396,29 @@ public class EnrollmentTests
 		finally { Site.Sql("delete from xk_dsxx where dsbh = 'YQ07'"); }
 	}
 
+	// 16 supervisors: the list's pager (15 a page) leads to the second page and back
+	[Fact]
+	public void ExtensionListPagesWithItsPager()
+	{
+		var rows = string.Join(", ", Enumerable.Range(1, 16).Select(i => $"('YZP{i:00}', N'YZ翻页{i:00}', '1')"));
+		Site.Sql("insert into xk_dsxx (dsbh, dsxm, xbm) values " + rows);
+		try
+		{
+			var b = Admin();
+			b.Get("Enrollment/dsyz.aspx");
+			b.Post(new() { ["txtdsinfo"] = "YZ翻页" }, "cmdQuery.x");
+			Assert.Contains("<td>YZP01</td>", b.Html);
+			Assert.DoesNotContain("<td>YZP16</td>", b.Html);
+			b.Post(new() { ["__EVENTARGUMENT"] = "2" }, "$pager");
+			Assert.Contains("<td>YZP16</td>", b.Html);
+			Assert.DoesNotContain("<td>YZP01</td>", b.Html);
+			b.Post(new() { ["__EVENTARGUMENT"] = "1" }, "$pager");
+			Assert.Contains("<td>YZP01</td>", b.Html);
+			Assert.DoesNotContain("<td>YZP16</td>", b.Html);
+		}
+		finally { Site.Sql("delete from xk_dsxx where dsbh like 'YZP%'"); }
+	}
+
 	[Fact]
 	public void StopIsRecordedCancelledAndItsNoticePrinted()
 	{
@@ -562,7 +586,7 @@ public class EnrollmentTests
 			insert into dm_lwxtly (lwxtlym, lwxtly) values ('E9', N'E9来源')
 			insert into xk_ssdssqb_jbxx (userid, xm, xbm, csrq, zyyjfx) values ('e9sq', N'E九硕', '1', '1970-02-03', N'E9方向')
 			insert into xk_ssdssqb_mqcdxm (userid, xmmc, xmly, kyjf) values ('e9sq', N'E9项目', 'E9', '30万')
-			insert into xk_bsdssqb_jbxx (userid, xm, xbm) values ('e9sq', N'E九博', '2')");
+			insert into xk_bsdssqb_jbxx (userid, xm, xbm, dzsj) values ('e9sq', N'E九博', '2', '1990-01-02')");
 		var b = new Browser();
 		b.Login("e9sq", "pw");
 		Assert.Contains("<a href=\"Enrollment/sdsqb_list.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=18"));
@@ -585,6 +609,7 @@ public class EnrollmentTests
 		Assert.Contains("'E9来源'", b.Html);
 		Assert.Contains("cWeb.SetCellString(3,7,0,'E九博'); ", b.Html);
 		Assert.Contains("cWeb.SetCellString(5,7,0,'女'); ", b.Html);
+		Assert.Contains("cWeb.SetCellString(5,8,0,'19900102'); ", b.Html);	// 定职时间 yyyymmdd
 	}
 
 	[Fact]
