@@ -778,6 +778,22 @@ public class EnrollmentTests
 		Assert.Matches("(?s)^.{32}dsbh\0{7}C.{20}dsxm\0{7}C.{20}\r", dbf);
 	}
 
+	// a column header sorts the list, a second click the other way round
+	[Fact]
+	public void SupervisorExportSortsByAColumn()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('E9Q', N'E九排序院')
+			insert into xk_dsxx (dsbh, dsxm, yxsh, dslbm) values ('E9Q2', N'E九排乙', 'E9Q', '1'), ('E9Q1', N'E九排甲', 'E9Q', '1'), ('E9Q3', N'E九排丙', 'E9Q', '1')");
+		var b = Admin();
+		b.Get("Enrollment/dsexp.aspx");
+		b.Post(new() { ["SearchYx1$drpyx"] = "E9Q" }, "cmdQuery.x");
+		string header() => "$" + Regex.Match(b.Html, @"__doPostBack\(&#39;(dgData\$ctl\d+\$ctl\d+)&#39;,&#39;&#39;\)"">导师编号<").Groups[1].Value;
+		b.Post(new(), header());
+		Assert.Matches("(?s)>E9Q1<.*>E9Q2<.*>E9Q3<", b.Html);
+		b.Post(new(), header());
+		Assert.Matches("(?s)>E9Q3<.*>E9Q2<.*>E9Q1<", b.Html);
+	}
+
 	[Fact]
 	public void YearlyFundingStandardIsCheckedSavedAndShown()
 	{
