@@ -114,6 +114,7 @@ public class DeclarationTests
 	{
 		var b = Admin();
 		b.Get("DeclarationPages/ResearchAnalysisPage.aspx?id=DF1");
+		Assert.Contains("__doPostBack(&#39;bsdssqbTab1$cmdMr2&#39;", b.Html);	// the tabs lead on from the first visit
 		b.Post(new() { ["CompletedProjectBox"] = "D完成项目" }, "Imagebutton1.x");
 		b.Get("DeclarationPages/PersonalSummaryPage.aspx?id=DF1");
 		b.Post(new() { ["txtFBLW"] = "5", ["HbsjjBox"] = "3" }, "Imagebutton1.x");
