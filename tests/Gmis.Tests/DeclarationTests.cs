@@ -334,6 +334,7 @@ public class DeclarationTests
 		b.Get("DeclarationPages/RefundPrintPage.aspx");
 		Assert.Contains("cWeb.SetCellString(3,1,0,'1994年博导外审汇款清单'); ", b.Html);
 		Assert.Contains("cWeb.SetCellString(6,4,0,'2.50'); ", b.Html);
+		Assert.Single(Regex.Matches(b.Html, @"cWeb\.OpenFile\("));	// the list once, whatever its length
 	}
 
 	[Fact]
