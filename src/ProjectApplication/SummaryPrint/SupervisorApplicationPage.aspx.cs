@@ -285,7 +285,7 @@ namespace Gmis.ProjectApplication.SummaryPrint
 			jbindetail.yjxk=this.FirstLevelDisciplineList.SelectedValue;
 			jbindetail.ejxk=this.SecondLevelDisciplineList.SelectedValue;
 			jbindetail.sqxkzydm=this.ApplicationDisciplineList.SelectedValue;
-			jbindetail.sqxkzymc=this.ApplicationDisciplineList.SelectedItem.Text;
+			jbindetail.sqxkzymc=this.ApplicationDisciplineList.SelectedItem==null?"":this.ApplicationDisciplineList.SelectedItem.Text;
 			jbindetail.xbm=this.GenderList.SelectedValue;
 			jbindetail.sfsh=this.IdNumberBox.Text;
 			jbindetail.csrq=this.BirthDateBox.Text;
