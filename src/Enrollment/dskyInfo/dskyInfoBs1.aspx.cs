@@ -137,22 +137,24 @@ namespace Gmis.Enrollment.dskyInfo
 						}
 					}
 					txtCSRQ.Text=xkdsxxDetails.CSRQ;
+					string cszym=ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select zydm from py_zy where jwzydm=@jwzydm",new SqlParameter("@jwzydm",xkdsxxDetails.CSZYM ?? "")),"").ToString();
 					for (int i = 0;i<txtCSZYM.Items.Count;i++)
 					{
-						if(txtCSZYM.Items[i].Value==xkdsxxDetails.CSZYM)
+						if(txtCSZYM.Items[i].Value==cszym)
 						{
 							txtCSZYM.Items[i].Selected=true;
 						}
         
 					}
+					string cszym1=ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select zydm from py_zy where jwzydm=@jwzydm",new SqlParameter("@jwzydm",xkdsxxDetails.CSZYM1 ?? "")),"").ToString();
 					for (int i = 0;i<txtCSZYM1.Items.Count;i++)
 					{
-						if(txtCSZYM1.Items[i].Value==xkdsxxDetails.CSZYM1)
+						if(txtCSZYM1.Items[i].Value==cszym1)
 						{
 							txtCSZYM1.Items[i].Selected=true;
 						}
 					}
-					string cszym2=ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select jwzydm from py_zy where jwzydm in (select cszym2 from xk_dsxx where dsbh=@dsbh )",new SqlParameter("@dsbh",xkdsxxDetails.DSBH ?? "")),"").ToString();
+					string cszym2=ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select zydm from py_zy where jwzydm in (select cszym2 from xk_dsxx where dsbh=@dsbh )",new SqlParameter("@dsbh",xkdsxxDetails.DSBH ?? "")),"").ToString();
 					for (int i = 0;i<txtCSZYM2.Items.Count;i++)
 					{
 						if(txtCSZYM2.Items[i].Value==cszym2)
