@@ -41,7 +41,7 @@ namespace Gmis.ProjectApplication.SummaryPrint
 		{
 			if ( ts.IsNull(Session["Gmis_LoginUserYx"],"").ToString()!="")
 			{
-				string fwhbh = SqlData.ExecuteScalar( DbConfig.GetSetting(), CommandType.Text, "select xwhbh from xk_xwh where qybz='1' and right(xwhbh,2)!='00' and xwhbh in(select fwhbh from xw_fwh_yx where yxsh='"+SqlText(ts.IsNull(Session["Gmis_LoginUserYx"],"").ToString())+"')").ToString();
+				string fwhbh = ts.IsNull(SqlData.ExecuteScalar( DbConfig.GetSetting(), CommandType.Text, "select xwhbh from xk_xwh where qybz='1' and right(xwhbh,2)!='00' and xwhbh in(select fwhbh from xw_fwh_yx where yxsh='"+SqlText(ts.IsNull(Session["Gmis_LoginUserYx"],"").ToString())+"')"),"").ToString();
 				drpyx.DataSource = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select a.yxsh,b.xsmc from xw_fwh_yx a,py_xs b where a.yxsh=b.xsbh and a.fwhbh='"+SqlText(fwhbh)+"'");
 				drpyx.DataValueField = "yxsh";
 				drpyx.DataTextField = "xsmc";
