@@ -76,7 +76,7 @@ namespace Gmis.Faculty
 			sql+="yx=(select xsmc from py_xs where xsbh=b.yxsh),c.gwxx,convert(varchar(10),sqrq,120) sqrq,";
 			sql+="zy=(select zymc from v_zy where id=left(b.xsfl,1)+b.zydm),convert(varchar(10),c.gwksrq,120)+'至'+convert(varchar(10),c.gwjzrq,120) as pyqzrq,";
 			sql+="a.status status1,dsxm=(select dsxm from xk_dsxx where dsbh=b.dsbh) from sz_xsgwsqb a";
-			sql+=" left join xj b on a.xh=b.xh left join sz_bmgwsbb c on a.gwid=c.gwid left join sz_xsgwkhb d on a.gwid=d.gwid where 1=1";
+			sql+=" left join xj b on a.xh=b.xh left join sz_bmgwsbb c on a.gwid=c.gwid left join sz_xsgwkhb d on a.gwid=d.gwid and a.xh=d.xh where 1=1";
 
 			if (this.SearchYx1.yxValue!="")
 				sql+=" and b.yxsh='"+this.SearchYx1.yxValue.Replace("'","''")+"'";
