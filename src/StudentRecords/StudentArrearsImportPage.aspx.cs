@@ -83,7 +83,7 @@ namespace Gmis.StudentRecords
 
             if (sType == "MDB")
             {
-                DbFileMapDataSet o1 = new DbFileMapDataSet(Server.MapPath(sPath + sFile), sFile, DbFileMapDataSet.TableType.Access);
+                DbFileMapDataSet o1 = new DbFileMapDataSet(System.IO.Path.Combine(sPath, sFile), sFile, DbFileMapDataSet.TableType.Access);
                 dsTmpXls = o1.Convert();
             }
             if (sType == "DBF")
