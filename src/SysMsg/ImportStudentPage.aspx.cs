@@ -102,7 +102,7 @@ namespace Gmis.SysMsg
 			string msg="";
 			DataSet dsData=new DataSet();
 			if (tp=="MDB"){
-				DbFileMapDataSet db = new DbFileMapDataSet(Server.MapPath(dburl+filename),filename,DbFileMapDataSet.TableType.DB);//转化为DataSet
+				DbFileMapDataSet db = new DbFileMapDataSet(System.IO.Path.Combine(dburl,filename),filename,DbFileMapDataSet.TableType.DB);//转化为DataSet
 				dsData=db.Convert();
 			}
 			//dsData表里包含了 MDB 里表的数据
