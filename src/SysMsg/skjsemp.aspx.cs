@@ -89,7 +89,7 @@ namespace Gmis.SysMsg
 			path=Server.MapPath(sUploadPath);
 			if(sFileType=="MDB")
 			{
-				DbFm=new DbFileMapDataSet(Server.MapPath(path+FileName),FileName,DbFileMapDataSet.TableType.AccessType);
+				DbFm=new DbFileMapDataSet(System.IO.Path.Combine(path,FileName),FileName,DbFileMapDataSet.TableType.AccessType);
 				ds=DbFm.Convert();
 			}
 			if(sFileType=="DBF")
