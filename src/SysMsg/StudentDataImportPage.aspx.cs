@@ -99,7 +99,7 @@ namespace Gmis.SysMsg
 			LogicLayer.DbFileMapDataSet myDBFileDataSetAccess;
 			if(fileext=="MDB")
 			{
-				myDBFileDataSetAccess = new LogicLayer.DbFileMapDataSet(Server.MapPath(MyPath+s_FileName),s_FileName,LogicLayer.DbFileMapDataSet.TableType.ACCESS);
+				myDBFileDataSetAccess = new LogicLayer.DbFileMapDataSet(System.IO.Path.Combine(MyPath,s_FileName),s_FileName,LogicLayer.DbFileMapDataSet.TableType.ACCESS);
 				dsImp = myDBFileDataSetAccess.Convert();
 			}
 
