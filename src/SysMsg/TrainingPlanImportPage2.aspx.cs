@@ -82,7 +82,7 @@ namespace Gmis.SysMsg
 			
 			if (ext=="MDB")//mdb
 			{
-				tDbFileMapDataSet = new LogicLayer.DbFileMapDataSet(Server.MapPath(tmpsDataPath + sFilename),sFilename, LogicLayer.DbFileMapDataSet.TableType.Access);
+				tDbFileMapDataSet = new LogicLayer.DbFileMapDataSet(System.IO.Path.Combine(tmpsDataPath, sFilename),sFilename, LogicLayer.DbFileMapDataSet.TableType.Access);
 				tds = tDbFileMapDataSet.Convert();
 			}
 			if (ext=="DBF")//dbf
