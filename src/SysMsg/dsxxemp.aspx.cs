@@ -95,7 +95,7 @@ namespace Gmis.SysMsg
             if (strFileType=="MDB")
             {
 
-                DbFileMapDataSet dbfm = new DbFileMapDataSet(Server.MapPath(strPath + sFileName), sFileName, DbFileMapDataSet.TableType.Access);
+                DbFileMapDataSet dbfm = new DbFileMapDataSet(System.IO.Path.Combine(strPath, sFileName), sFileName, DbFileMapDataSet.TableType.Access);
                 ds = dbfm.Convert();
 
             }
