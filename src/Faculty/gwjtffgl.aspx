@@ -22,6 +22,7 @@
 <asp:BoundColumn DataField="status1" HeaderText="状态码" />
 <asp:TemplateColumn HeaderText="发放金额"><ItemTemplate><asp:TextBox id="txtje" runat="server" /></ItemTemplate></asp:TemplateColumn>
 <asp:TemplateColumn HeaderText="考核"><ItemTemplate><asp:LinkButton id="LinkUpdate" runat="server" CommandName="Update">考核</asp:LinkButton></ItemTemplate></asp:TemplateColumn>
+<asp:BoundColumn DataField="gwid" Visible="False" />
 </Columns>
 </asp:DataGrid>
 </form>

@@ -146,7 +146,7 @@ namespace Gmis.Faculty
 			string xh=this.dgData.DataKeys[e.Item.ItemIndex].ToString();
 			Session["szgwffindex"]=TermList.SelectedIndex;
 			Session["szgwffgwlxindex"]=PostTypeList.SelectedIndex;
-			Response.Redirect("PostAssessmentEditPage.aspx?xh="+xh+"&termcode="+TermList.SelectedValue+"&status="+e.Item.Cells[8].Text);
+			Response.Redirect("PostAssessmentEditPage.aspx?xh="+xh+"&termcode="+TermList.SelectedValue+"&status="+e.Item.Cells[8].Text+"&gwid="+e.Item.Cells[11].Text);
 		}
 
 		#region Web 窗体设计器生成的代码
@@ -201,11 +201,12 @@ namespace Gmis.Faculty
 				{
 					if (ch.Text.Trim()!="")
 					{
-						SqlParameter[] parames=new SqlParameter[3];
+						SqlParameter[] parames=new SqlParameter[4];
 						parames[0]=new SqlParameter("@ffje",ch.Text);
 						parames[1]=new SqlParameter("@xh",this.dgData.Items[i].Cells[0].Text);
 						parames[2]=new SqlParameter("@termcode",TermList.SelectedValue);
-						SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"update sz_xsgwkhb set ffje=@ffje,status='2' where xh=@xh and termcode=@termcode",parames);
+						parames[3]=new SqlParameter("@gwid",this.dgData.Items[i].Cells[11].Text);
+						SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"update sz_xsgwkhb set ffje=@ffje,status='2' where xh=@xh and termcode=@termcode and gwid=@gwid",parames);
 					}
 				}
 			}
