@@ -20,6 +20,7 @@
 <asp:BoundColumn DataField="ffje" HeaderText="发放金额" />
 <asp:BoundColumn DataField="sqrq" HeaderText="申请日期" />
 <asp:TemplateColumn HeaderText="考核通过"><ItemTemplate><asp:LinkButton id="LinkUpdate" runat="server" CommandName="Update">考核通过</asp:LinkButton></ItemTemplate></asp:TemplateColumn>
+<asp:BoundColumn DataField="gwid" Visible="False" />
 </Columns>
 </asp:DataGrid>
 </form>

@@ -197,7 +197,7 @@ namespace Gmis.Faculty
 		private void dgData_UpdateCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
 		{
 			string strXh= dgData.DataKeys[e.Item.ItemIndex].ToString();
-			SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"update sz_xsgwkhb set status='3' where xh='"+SqlEscape(strXh)+"' and termcode='"+SqlEscape(drpTerm.SelectedValue)+"'");
+			SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"update sz_xsgwkhb set status='3' where xh='"+SqlEscape(strXh)+"' and termcode='"+SqlEscape(drpTerm.SelectedValue)+"' and gwid=@gwid",new SqlParameter("@gwid",e.Item.Cells[9].Text));
 			BindData();
 
 		}
