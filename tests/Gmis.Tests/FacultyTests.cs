@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Gmis.Tests;
@@ -91,6 +92,16 @@ public class FacultyTests
 		Check("exists (select * from sz_bmgwsbb where gwxx=N'FB实验课助教二' and status='1' and yjsbshyj=N'同意')");
 		Assert.Contains("FB实验课助教二", b.Post(new() { ["SearchYx1$drpyx"] = "FB1", ["sh"] = "rdosh" }, "$rdosh"));
 
+		// a 助管 post changed to a 助教 post keeps the course entered with the change
+		Site.Sql("insert into sz_bmgwsbb (gwlx, termcode, yxsh, gwxx, gwksrq, gwjzrq, status) select '3', max(termcode), 'FB1', N'FB改类岗位', '2026-09-01', '2027-01-15', '0' from py_tabterm");
+		b.Get("Faculty/szsgsb.aspx");
+		html = b.Post(new() { ["SearchYx1$drpyx"] = "FB1" }, "btnSearch.x");
+		b.Post(new(), "$" + Regex.Match(Regex.Matches(html, "<tr.*?</tr>", RegexOptions.Singleline).First(m => m.Value.Contains("FB改类岗位")).Value, "([^;&]*\\$LinkButton2)").Groups[1].Value);
+		Assert.Contains("txtkcmc", b.Post(new() { ["drpgwlx"] = "1" }, "$drpgwlx"));
+		b.Post(new() { ["txtkcmc"] = "FB概率论" }, "$cmdAdd");
+		Check("exists (select * from sz_bmgwsbb a join sz_bmgwsbb_zj z on z.gwid=a.gwid where a.gwxx=N'FB改类岗位' and a.gwlx='1' and z.kcmc=N'FB概率论')");
+		Site.Sql("delete sz_bmgwsbb_zj where gwid in (select gwid from sz_bmgwsbb where gwxx=N'FB改类岗位'); delete sz_bmgwsbb where gwxx=N'FB改类岗位'");
+
 		// a declaration not yet approved is deleted from its list
 		Site.Sql("insert into sz_bmgwsbb (gwlx, termcode, yxsh, gwxx, status) select '3', max(termcode), 'FB1', N'FB待删岗位', '0' from py_tabterm");
 		b.Get("Faculty/szsgsb.aspx");
@@ -178,5 +189,38 @@ public class FacultyTests
 		b.Post(new(), "$dgData$ctl01$LinkUpdate");
 		Check("exists (select * from sz_xsgwkhb where xh='FD101' and status='3')");
 		Assert.Contains("FD101", Filter(b, "PostApprovalPage", "FD1", "rdosh"));
+	}
+	[Fact]
+	public void AStudentWithTwoPostsIsAssessedAndApprovedOnTheChosenPostOnly()
+	{
+		Applied("FE1", "FE101");
+		Site.Sql("insert into xj (xh, xm, yxsh, nj, zydm, xsfl) values ('FE102', N'申FE1乙', 'FE1', '2026', '0101', '1')");
+		Site.Sql("insert into sz_bmgwsbb (gwlx, fbrq, termcode, yxsh, gwxx, gwksrq, gwjzrq, gwzgnr, status) select '1', '2026-09-01', max(termcode), 'FE1', N'FE1岗位二', '2026-09-01', '2027-01-15', N'答疑', '1' from py_tabterm");
+		Site.Sql("insert into sz_xsgwsqb (xh, gwid, termcode, sqrq, status, sfpy) select 'FE101', gwid, termcode, '2026-09-06', '2', '1' from sz_bmgwsbb where gwxx=N'FE1岗位二'");
+		Site.Sql("insert into sz_xsgwsqb (xh, gwid, termcode, sqrq, status, sfpy) select 'FE102', gwid, termcode, '2026-09-06', '2', '1' from sz_bmgwsbb where gwxx=N'FE1岗位二'");	// another student on the second post
+		Site.Sql("update sz_xsgwsqb set status='2', sfpy='1' where xh='FE101'");
+		Site.Sql("insert into sz_xsgwkhb (xh, gwid, termcode, status) select xh, gwid, termcode, '0' from sz_xsgwsqb where xh in ('FE101', 'FE102')");
+		var b = Admin();
+		var html = Filter(b, "PostAssessmentPage", "FE1");
+		Assert.Contains("FE1岗位二", html);
+		b.Post(new(), "$" + Regex.Match(html, "<tr(?:(?!</tr>).)*FE101(?:(?!</tr>).)*FE1岗位二(?:(?!</tr>).)*?(dgData\\$ctl\\d+\\$LinkUpdate)", RegexOptions.Singleline).Groups[1].Value);
+		Assert.EndsWith("PostAssessmentEditPage.aspx", b.Url.AbsolutePath);
+		Assert.Contains("答疑", b.Html);	// the chosen post's duties
+		b.Post(new() { ["txtTotalScore"] = "88", ["drpGrade"] = "1", ["drpAnnualStatus"] = "能" }, "$cmdAdd");
+		Check("exists (select * from sz_xsgwkhb a join sz_bmgwsbb c on c.gwid=a.gwid where a.xh='FE101' and c.gwxx=N'FE1岗位二' and a.status='1' and a.zhpj='88')");
+		Check("exists (select * from sz_xsgwkhb a join sz_bmgwsbb c on c.gwid=a.gwid where a.xh='FE101' and c.gwxx=N'FE1岗位' and a.status='0' and a.zhpj is null)");	// the other post is not assessed
+		Assert.DoesNotContain("FE102", Filter(b, "PostAssessmentPage", "FE1", "rdosh"));	// the other student on the post is not assessed
+		Assert.Contains("FE102", Filter(b, "PostAssessmentPage", "FE1"));
+
+		html = Filter(b, "gwjtffgl", "FE1");
+		var je = Regex.Match(html, "FE1岗位二.*?name=\"(dgData\\$ctl\\d+\\$txtje)\"", RegexOptions.Singleline).Groups[1].Value;
+		b.Post(new() { [je] = "500" }, "$cmdAdd");
+		Check("exists (select * from sz_xsgwkhb a join sz_bmgwsbb c on c.gwid=a.gwid where a.xh='FE101' and c.gwxx=N'FE1岗位二' and a.status='2' and a.ffje=500)");
+		Check("exists (select * from sz_xsgwkhb a join sz_bmgwsbb c on c.gwid=a.gwid where a.xh='FE101' and c.gwxx=N'FE1岗位' and a.status='0' and a.ffje is null)");
+
+		html = Filter(b, "PostApprovalPage", "FE1");
+		b.Post(new(), "$" + Regex.Match(html, "FE1岗位二.*?(dgData\\$ctl\\d+\\$LinkUpdate)", RegexOptions.Singleline).Groups[1].Value);
+		Check("exists (select * from sz_xsgwkhb a join sz_bmgwsbb c on c.gwid=a.gwid where a.xh='FE101' and c.gwxx=N'FE1岗位二' and a.status='3')");
+		Check("exists (select * from sz_xsgwkhb a join sz_bmgwsbb c on c.gwid=a.gwid where a.xh='FE101' and c.gwxx=N'FE1岗位' and a.status='0')");
 	}
 }
