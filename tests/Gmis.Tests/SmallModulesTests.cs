@@ -548,6 +548,17 @@ public class SmallModulesTests
 		b.Post(new() { ["AttendCountBox"] = "9", ["txttyrs"] = "7", ["DegreeGrantDropDown"] = "建议", ["DegreeGrantDropDown2"] = "1", ["ThesisTitleBox"] = "新题目" }, "$cmdAdd");
 		Assert.EndsWith("/Degree/fwhtlxxxg.aspx", b.Url.AbsolutePath);
 		Grades1Tests.Check("exists (select * from xw_fwhxx where xh='EA901' and lwtm=N'新题目' and tyrs='7') and exists (select * from xj_dblwxxb where xh='EA901' and status='4' and xwtltg='1')");
+		// the stored batch is shown and kept; six of nine is two thirds; empty counts save
+		Site.Sql("update xw_fwhxx set pc=N'第二批' where xh='EA901'");
+		b.Get("EAS/Degree/fwhtlxxxgedit.aspx?id=EA901");
+		Assert.Contains("<option selected=\"selected\" value=\"第二批\">", b.Html);
+		b.Post(new() { ["AttendCountBox"] = "9", ["txttyrs"] = "6", ["DegreeGrantDropDown"] = "建议", ["ThesisTitleBox"] = "六票题目" }, "$cmdAdd");
+		Assert.EndsWith("/Degree/fwhtlxxxg.aspx", b.Url.AbsolutePath);
+		Grades1Tests.Check("exists (select * from xw_fwhxx where xh='EA901' and lwtm=N'六票题目' and tyrs='6' and pc=N'第二批')");
+		b.Get("EAS/Degree/fwhtlxxxgedit.aspx?id=EA901");
+		b.Post(new() { ["AttendCountBox"] = "", ["txttyrs"] = "", ["DegreeGrantDropDown"] = "不建议", ["ThesisTitleBox"] = "空票题目" }, "$cmdAdd");
+		Assert.EndsWith("/Degree/fwhtlxxxg.aspx", b.Url.AbsolutePath);
+		Grades1Tests.Check("exists (select * from xw_fwhxx where xh='EA901' and lwtm=N'空票题目')");
 		Site.Sql("delete xw_fwhxx where xh like 'EA90%'; delete xj_dblwxxb where xh like 'EA90%'; delete xj where xh like 'EA90%'; delete xw_fwh_yx where fwhbh='E901'; delete xk_xwh where xwhbh='E901'; delete py_xs where xsbh='E91'");
 	}
 
@@ -567,7 +578,22 @@ public class SmallModulesTests
 		b.Post(new() { ["drods"] = "DS91", ["StatusList"] = "2" }, "$StatusList$2");
 		Assert.Contains("(共:1人)", b.Html);
 		Assert.Contains("<td>BY902</td>", b.Html);
-		Site.Sql("delete xj where xh like 'DX90%'; delete xk_dsxx where dsbh in ('DS91', 'DS92'); delete py_xs where xsbh='D91'");
+		// twelve students page by ten, through the grid's own pager and back to the first page
+		Site.Sql("insert into xk_dsxx (dsbh, dsxm, yxsh) values ('DS93', N'导师丙', 'D91')");
+		for (int i = 10; i < 22; i++) Site.Sql("insert into xj (xh, xm, dsbh, status) values (@p0, N'多生', 'DS93', '1')", "DX9" + i);
+		b.Get("DisciplineBuild/TutorInfo/dssdxsSearch.aspx");
+		b.Post(new() { ["DepartmentList"] = "D91" }, "$DepartmentList");
+		b.Post(new() { ["drods"] = "DS93" }, "cmdQuery.x");
+		Assert.Contains("(共:12人)", b.Html);
+		Assert.Contains("<td>DX910</td>", b.Html);
+		Assert.DoesNotContain("<td>DX920</td>", b.Html);
+		b.Post(new(), "$" + Regex.Match(b.Html, "__doPostBack\\(&#39;(dgData\\$[^&]*)&#39;").Groups[1].Value);
+		Assert.Contains("<td>DX920</td>", b.Html);
+		Assert.DoesNotContain("<td>DX910</td>", b.Html);
+		b.Post(new(), "$" + Regex.Match(b.Html, "__doPostBack\\(&#39;(dgData\\$[^&]*)&#39;").Groups[1].Value);
+		Assert.Contains("<td>DX910</td>", b.Html);
+		Assert.DoesNotContain("<td>DX920</td>", b.Html);
+		Site.Sql("delete xj where xh like 'DX9%'; delete xk_dsxx where dsbh in ('DS91', 'DS92', 'DS93'); delete py_xs where xsbh='D91'");
 	}
 
 	[Fact]
