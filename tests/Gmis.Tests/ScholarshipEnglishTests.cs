@@ -593,8 +593,11 @@ public class ScholarshipEnglishTests
 		Assert.Contains("alert('保存成功！')", b.Post(new() { [cj] = "72" }, "$btnSave"));
 		b.Post(new(), "BtnCancel.x");
 		Assert.Matches("SE001</td>.*?value=\"72\" name=\"[^\"]*txtcj\"", b.Html);
+		Assert.Contains("alert('部分成绩保存失败！')", b.Post(new() { [cj] = "七十" }, "$btnSave"));
+		b.Post(new(), "BtnCancel.x");
 		b.Post(new(), "$cmdAdd");
 		Assert.Contains("alert('请选择正确的ACCESS/EXCEL/DBF/XML文件!')", Upload(b, "btnInsert", "cj.txt", "SE002,81"u8.ToArray()));
+		Assert.Contains("alert('导入失败：", Upload(b, "btnInsert", "cj0.xml", "<NewDataSet><row><xh>SE002</xh></row></NewDataSet>"u8.ToArray()));	// no cj column
 		Assert.Contains("alert('导入成功')", Upload(b, "btnInsert", "cj.xml", "<NewDataSet><row><xh>SE002</xh><cj>81</cj></row></NewDataSet>"u8.ToArray()));
 		Assert.Matches("SE002</td>.*?value=\"81\" name=\"[^\"]*txtcj\"", b.Html);
 	}
