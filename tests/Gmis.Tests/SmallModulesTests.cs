@@ -627,8 +627,14 @@ public class SmallModulesTests
 			Assert.Contains("value=\"改名导师\"", b.Html);
 			b.Post(new(), "$BasicInfoTab1$ApplicationForm3TabLink");	// the application form's tab pages
 			Assert.Contains("ProjectApplication/SummaryPrint/WorkExperiencePage.aspx?id=R1T1", b.Url.ToString());
+			// a major stored as its 教委 code (jwzydm) is shown by its own code (zydm) and saved back unchanged
+			Site.Sql("insert into py_zy (zydm, mc, jwzydm) values ('R1Z1', N'对照专业', 'R1J1') update xk_dsxx set cszym = 'R1J1' where dsbh = 'R1T1'");
+			b.Get("DisciplineBuild/TutorInfo/ssdsjbxx.aspx?id=R1T1");
+			Assert.Contains("<option selected=\"selected\" value=\"R1Z1\">对照专业</option>", b.Html);
+			b.Post(new(), "Imagebutton1.x");
+			Site.Sql("if not exists (select * from xk_dsxx where dsbh = 'R1T1' and cszym = 'R1J1') raiserror('major lost', 16, 1)");
 		}
-		finally { Site.Sql("delete from xj where xh like 'R1T0%' delete from xk_dsxx where dsbh = 'R1T1'"); }
+		finally { Site.Sql("delete from xj where xh like 'R1T0%' delete from xk_dsxx where dsbh = 'R1T1' delete from py_zy where zydm = 'R1Z1'"); }
 	}
 
 	[Fact]
