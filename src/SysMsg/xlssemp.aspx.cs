@@ -391,9 +391,9 @@ namespace Gmis.SysMsg
 			{
 				string fileName = upFile.PostedFile.FileName;
 				string  fileType = fileName.Substring(fileName.Length - 3, 3).ToUpper();
-				// The non-short-circuit & rejects a file only when every test holds, so an
-				// application/msaccess content type is accepted whatever its extension.
-				if(upFile.PostedFile.ContentType != "application/msaccess" & fileType != "DBF" & fileType != "XLS" & fileType != "MDB" & fileType != "XML")
+				// The non-short-circuit & rejects a file only when every test holds, so a file
+				// passes only when one of its extensions matches.
+				if(fileType != "DBF" & fileType != "XLS" & fileType != "MDB" & fileType != "XML")
 					PageCtrl.ShowMessage(this,"请选择正确的ACCESS/EXCEL/DBF/XML文件!");
 				else
 				{
