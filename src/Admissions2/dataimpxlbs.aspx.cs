@@ -103,6 +103,8 @@ namespace Gmis.Admissions2
 				SqlConnection xscn=new SqlConnection(GmisData.DbConfig.GetSetting());
 				xscn.Open();
 
+				try
+				{
 				SqlTransaction myTransaction = xscn.BeginTransaction();
 				SqlCommand cmd = new SqlCommand("", xscn,myTransaction);
 				foreach(DataRow row in dsAccess.Tables[0].Rows)
@@ -192,8 +194,12 @@ namespace Gmis.Admissions2
 					myTransaction.Rollback();
 					throw new Exception(errmess);
 				}
-				xscn.Close();
 				return true;
+				}
+				finally
+				{
+					xscn.Close();
+				}
 			}
 		}
 		private string UploadFile()
@@ -276,7 +282,7 @@ namespace Gmis.Admissions2
 				return;
 			}
 			string FileExtend = this.upFile.PostedFile.FileName.Substring(this.upFile.PostedFile.FileName.Length - 3, 3).ToUpper();
-			if(this.upFile.PostedFile.ContentType!="application/msaccess"&&FileExtend != "DBF" && FileExtend != "XLS" && FileExtend != "MDB" && FileExtend != "XML")
+			if((this.upFile.PostedFile.ContentType!="application/msaccess"||FileExtend != "MDB")&&FileExtend != "DBF" && FileExtend != "XLS" && FileExtend != "MDB" && FileExtend != "XML")
 			{
 				PageCtrl.ShowMessage(this,"请选择正确的ACCESS/EXCEL/DBF/XML文件!");
 				return;

@@ -79,7 +79,8 @@ namespace Gmis.DeclarationPages
                 {
                     ij=ilb+7;
                     stmp.Append(" cWeb.SetCellString(2,"+ij+",0,'"+JsString(dtrow["kcmc"].ToString())+"'); ");
-                    stmp.Append(" cWeb.SetCellDouble(3,"+ij+",0,"+dtrow["kcxf"].ToString()+"); ");
+                    if (dtrow["kcxf"].ToString() != "")
+                        stmp.Append(" cWeb.SetCellDouble(3,"+ij+",0,"+dtrow["kcxf"].ToString()+"); ");
                     stmp.Append(" cWeb.SetCellString(4,"+ij+",0,'"+JsString(dtrow["xxxq"].ToString())+"'); ");
                     stmp.Append(" cWeb.SetCellString(5,"+ij+",0,'"+JsString(dtrow["cj"].ToString())+"'); ");                    
                     ilb=ilb+1;
@@ -89,7 +90,8 @@ namespace Gmis.DeclarationPages
                 {
                     ij=ik+7;
                     stmp.Append(" cWeb.SetCellString(6,"+ij+",0,'"+JsString(dtrow["kcmc"].ToString())+"'); ");
-                    stmp.Append(" cWeb.SetCellDouble(7,"+ij+",0,"+dtrow["kcxf"].ToString()+"); ");
+                    if (dtrow["kcxf"].ToString() != "")
+                        stmp.Append(" cWeb.SetCellDouble(7,"+ij+",0,"+dtrow["kcxf"].ToString()+"); ");
                     stmp.Append(" cWeb.SetCellString(8,"+ij+",0,'"+JsString(dtrow["xxxq"].ToString())+"'); ");
                     stmp.Append(" cWeb.SetCellString(9,"+ij+",0,'"+JsString(dtrow["cj"].ToString())+"'); ");      
                     ik=ik+1;
@@ -104,10 +106,11 @@ namespace Gmis.DeclarationPages
                 string xfz=ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select zxf from py_pyfa_m where zydm='"+(xjdetail.zydm+"").Replace("'","''")+"' and xsfl='"+(xjdetail.xsfl+"").Replace("'","''")+"' and nd='"+(xjdetail.nj+"").Replace("'","''")+"' and yxsh='"+(xjdetail.yxsh+"").Replace("'","''")+"'"),"").ToString();
                 stmp.Append(" cWeb.SetCellString(3,39,0,'"+JsString(xfz.ToString())+"'); ");
                 decimal lastxf;
+                decimal yxzxf=dt.Rows[0].IsNull("yxzxf")?0:decimal.Parse(dt.Rows[0]["yxzxf"].ToString());
                 if (strPY=="未通过")
-                    lastxf=decimal.Parse(dt.Rows[0]["yxzxf"].ToString());
+                    lastxf=yxzxf;
                 else
-                    lastxf=decimal.Parse(dt.Rows[0]["yxzxf"].ToString())+2;
+                    lastxf=yxzxf+2;
                 stmp.Append(" cWeb.SetCellString(3,40,0,'"+lastxf.ToString()+"'); ");
                 stmp.Append("cWeb.PrintPreview(0,0);");
             }

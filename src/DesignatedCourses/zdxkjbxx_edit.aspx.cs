@@ -192,11 +192,11 @@ namespace Gmis.DesignatedCourses
       
             try
             {
-                if (file1.PostedFile.ContentLength > 0) //判断是否选择了上传文件
+                if (file1.PostedFile != null && file1.PostedFile.ContentLength > 0) //判断是否选择了上传文件
                     txturl1.Text = UpFile(file1, "1");
-                if (File2.PostedFile.ContentLength > 0) //判断是否选择了上传文件
+                if (File2.PostedFile != null && File2.PostedFile.ContentLength > 0) //判断是否选择了上传文件
                     txturl2.Text = UpFile(File2, "2");
-                if (File3.PostedFile.ContentLength > 0) //判断是否选择了上传文件
+                if (File3.PostedFile != null && File3.PostedFile.ContentLength > 0) //判断是否选择了上传文件
                     txturl3.Text = UpFile(File3, "3");
             }
             catch { }
@@ -242,6 +242,8 @@ namespace Gmis.DesignatedCourses
                 string contentType = file.PostedFile.ContentType;
                 name = DbConfig.FormatString(name); //去掉含有Ｆ：之类的符号
                 name = Path.GetFileName(name); //只保留文件名部分
+                if (Array.IndexOf(new string[] { ".aspx", ".asp", ".asa", ".ashx", ".asmx", ".ascx", ".asax", ".axd", ".config", ".cshtml", ".vbhtml", ".svc", ".rem", ".soap", ".cer", ".cdx", ".shtml", ".shtm", ".stm", ".php", ".jsp" }, Path.GetExtension(name).ToLower()) >= 0)
+                    throw new ArgumentException("Invalid file type.");
                 if (str == "1")
                 {
                     UpName = "A" + name; //生成的后台名称

@@ -112,7 +112,7 @@ namespace Gmis.Faculty
 			strSql +="yx=(select xsmc from py_xs where xsbh=b.yxsh),c.gwxx,convert(varchar(10),sqrq,120) sqrq,";
 			strSql +="zy=(select zymc from v_zy where id=left(b.xsfl,1)+b.zydm),";
 			strSql +="a.status status1,dsxm=(select dsxm from xk_dsxx where dsbh=b.dsbh) from sz_xsgwsqb a";
-			strSql +=" left join xj b on a.xh=b.xh left join sz_bmgwsbb c on a.gwid=c.gwid left join sz_xsgwkhb d on a.gwid=d.gwid where 1=1";
+			strSql +=" left join xj b on a.xh=b.xh left join sz_bmgwsbb c on a.gwid=c.gwid left join sz_xsgwkhb d on a.gwid=d.gwid and a.xh=d.xh where 1=1";
 			if(SearchYx1.yxValue!="")strSql=strSql+" and b.yxsh='"+SqlEscape(SearchYx1.yxValue)+"'";
 
 			if(drpTerm.SelectedValue!="")strSql=strSql+" and a.termcode='"+SqlEscape(drpTerm.SelectedValue)+"'";
@@ -197,7 +197,7 @@ namespace Gmis.Faculty
 		private void dgData_UpdateCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
 		{
 			string strXh= dgData.DataKeys[e.Item.ItemIndex].ToString();
-			SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"update sz_xsgwkhb set status='3' where xh='"+SqlEscape(strXh)+"' and termcode='"+SqlEscape(drpTerm.SelectedValue)+"'");
+			SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"update sz_xsgwkhb set status='3' where xh='"+SqlEscape(strXh)+"' and termcode='"+SqlEscape(drpTerm.SelectedValue)+"' and gwid=@gwid",new SqlParameter("@gwid",e.Item.Cells[9].Text));
 			BindData();
 
 		}

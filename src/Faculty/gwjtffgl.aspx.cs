@@ -76,14 +76,14 @@ namespace Gmis.Faculty
 			sql+="yx=(select xsmc from py_xs where xsbh=b.yxsh),c.gwxx,convert(varchar(10),sqrq,120) sqrq,";
 			sql+="zy=(select zymc from v_zy where id=left(b.xsfl,1)+b.zydm),convert(varchar(10),c.gwksrq,120)+'至'+convert(varchar(10),c.gwjzrq,120) as pyqzrq,";
 			sql+="a.status status1,dsxm=(select dsxm from xk_dsxx where dsbh=b.dsbh) from sz_xsgwsqb a";
-			sql+=" left join xj b on a.xh=b.xh left join sz_bmgwsbb c on a.gwid=c.gwid left join sz_xsgwkhb d on a.gwid=d.gwid where 1=1";
+			sql+=" left join xj b on a.xh=b.xh left join sz_bmgwsbb c on a.gwid=c.gwid left join sz_xsgwkhb d on a.gwid=d.gwid and a.xh=d.xh where 1=1";
 
 			if (this.SearchYx1.yxValue!="")
-				sql+=" and b.yxsh='"+this.SearchYx1.yxValue+"'";
+				sql+=" and b.yxsh='"+this.SearchYx1.yxValue.Replace("'","''")+"'";
 			if (TermList.SelectedValue!="")
-				sql+=" and a.termcode='"+TermList.SelectedValue+"'";
+				sql+=" and a.termcode='"+TermList.SelectedValue.Replace("'","''")+"'";
 			if (PostTypeList.SelectedValue!="")
-				sql+=" and c.gwlx='"+PostTypeList.SelectedValue+"'";
+				sql+=" and c.gwlx='"+PostTypeList.SelectedValue.Replace("'","''")+"'";
 			if (this.rdoffje.Checked)
 			{
 				sql+=" and d.status>='2'";
@@ -146,7 +146,7 @@ namespace Gmis.Faculty
 			string xh=this.dgData.DataKeys[e.Item.ItemIndex].ToString();
 			Session["szgwffindex"]=TermList.SelectedIndex;
 			Session["szgwffgwlxindex"]=PostTypeList.SelectedIndex;
-			Response.Redirect("PostAssessmentEditPage.aspx?xh="+xh+"&termcode="+TermList.SelectedValue+"&status="+e.Item.Cells[8].Text);
+			Response.Redirect("PostAssessmentEditPage.aspx?xh="+xh+"&termcode="+TermList.SelectedValue+"&status="+e.Item.Cells[8].Text+"&gwid="+e.Item.Cells[11].Text);
 		}
 
 		#region Web 窗体设计器生成的代码
@@ -201,11 +201,12 @@ namespace Gmis.Faculty
 				{
 					if (ch.Text.Trim()!="")
 					{
-						SqlParameter[] parames=new SqlParameter[3];
+						SqlParameter[] parames=new SqlParameter[4];
 						parames[0]=new SqlParameter("@ffje",ch.Text);
 						parames[1]=new SqlParameter("@xh",this.dgData.Items[i].Cells[0].Text);
 						parames[2]=new SqlParameter("@termcode",TermList.SelectedValue);
-						SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"update sz_xsgwkhb set ffje=@ffje,status='2' where xh=@xh and termcode=@termcode",parames);
+						parames[3]=new SqlParameter("@gwid",this.dgData.Items[i].Cells[11].Text);
+						SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"update sz_xsgwkhb set ffje=@ffje,status='2' where xh=@xh and termcode=@termcode and gwid=@gwid",parames);
 					}
 				}
 			}

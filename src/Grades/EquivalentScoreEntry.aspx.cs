@@ -341,18 +341,20 @@ namespace Gmis.Grades
                     try
                     {
                         string kcxf = "0";
-                        // Only when the flag is 0 is the typed score checked and used. The colours
-                        // mark a non-numeric or out-of-range score in yellow-green and a score
-                        // between 0 and 60 in red, but the update still goes ahead.
+                        // Only when the flag is 0 is the typed score checked. The colours
+                        // mark a non-numeric or out-of-range score in yellow-green, which stops
+                        // the update, and a score between 0 and 60 in red.
                         if (kkbj == "0")
                         {
                             if (txtcj.Text == "")
                                 txtcj.Text = "0";
                             if (!CtypeInt(txtcj.Text) || decimal.Parse(txtcj.Text) < 0 || decimal.Parse(txtcj.Text) > 100)
+                            {
                                 txtcj.BackColor = System.Drawing.Color.YellowGreen;//黄绿色
-                            // decimal.Parse throws on non-numeric text even after the yellow-green
-                            // marking. The inner catch then rolls back and reports a failed
-                            // change.
+                                Trans.Rollback();
+                                PageCtrl.ShowMessage(this, "成绩必须在0到100之间!");
+                                return;
+                            }
                             if (decimal.Parse(txtcj.Text) < 60 && decimal.Parse(txtcj.Text) > 0)
                                 txtcj.BackColor = System.Drawing.Color.Red;//红色
                             else
@@ -405,9 +407,10 @@ namespace Gmis.Grades
                         }
                         else
                         {
-                            // For other courses the score is not read from the text box, and the
-                            // credit lookup uses the queried student number rather than the row's
-                            // own.
+                            // For other courses the score is taken from the text box unchecked, and
+                            // the credit lookup uses the queried student number rather than the
+                            // row's own.
+                            cj = txtcj.Text;
                             kcxf = ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(),
                                     CommandType.Text, "select top 1 kcxf from py_cj where kcbh=@kcbh and xh=@xh", new SqlParameter("@kcbh", lblkcbh.Text), new SqlParameter("@xh", StudentIdBox.Text)), "").ToString();
                             if (kcxf == "0")
@@ -480,6 +483,7 @@ namespace Gmis.Grades
                 termcode = dt.Rows[0]["termcode"].ToString();
             Label lblxh = (Label)e.Item.FindControl("lblxh");
             Label lblxxxq = (Label)e.Item.FindControl("lblxxxq");
+            Label lblkcbh = (Label)e.Item.FindControl("lblkcbh");
             // Before the grade row is removed, a copy goes to py_cj_temp. Any earlier copy for the
             // same student, course and term is deleted first, so at most one backup per key is
             // kept. The two statements run as one batch.
@@ -487,7 +491,7 @@ namespace Gmis.Grades
             strMsg = strMsg + "select xh,termcode,xxxq,kcbh,bjid,cj,kcxf,cjsx,kslx,xklx,gghcj,xwbj,bz,xwk from py_cj where id=@id";
             // The student number comes from session, not from the row.
             SqlData.ExecuteNonQuery(DbConfig.GetSetting(), CommandType.Text, strMsg,
-                new SqlParameter("@xh", ts.IsNull(this.Session["tdxlscjrl_xh"], "").ToString()), new SqlParameter("@kcbh", lblxh.Text),
+                new SqlParameter("@xh", ts.IsNull(this.Session["tdxlscjrl_xh"], "").ToString()), new SqlParameter("@kcbh", lblkcbh.Text),
                 new SqlParameter("@xxxq", lblxxxq.Text), new SqlParameter("@id", lblxqbh.Text));
             // The main delete is a separate call outside any transaction, so it still runs if the
             // backup copied nothing.

@@ -24,7 +24,7 @@ namespace Gmis.Grades
 		/// <summary>
 		/// Builds one client script in stmp that opens a template, fills it and prints it once for
 		/// every id in Session["bsscjdprintid"]; both session keys are removed at the end, so a
-		/// reload after that finds no id list and the ToString call throws.
+		/// reload after that finds no id list and prints nothing.
 		/// </summary>
 		private void Page_Load(object sender, System.EventArgs e)
 		{
@@ -38,6 +38,8 @@ namespace Gmis.Grades
 
 			// The id list is comma separated; an empty entry, such as one left by a trailing
 			// comma, is still passed to GetDetails and the procedure.
+			if(Session["bsscjdprintid"]==null)
+				return;
 			string[] id=Session["bsscjdprintid"].ToString().Split(',');
 
 			for(int k=0;k<id.Length;k++)
@@ -103,9 +105,10 @@ namespace Gmis.Grades
 					i=j+7;
 
 					stmp.Append(" cWeb.SetCellString(2,"+i.ToString()+",0,'"+JsStr(row["kcmc"])+"'); ");
-					// Credits are written as a bare script number, so an empty kcxf value would
-					// leave the generated call without its argument.
-					stmp.Append(" cWeb.SetCellDouble(3,"+i.ToString()+",0,"+row["kcxf"].ToString()+"); ");
+					// Credits are written as a bare script number, so an empty kcxf value is
+					// skipped rather than leaving the generated call without its argument.
+					if(row["kcxf"].ToString()!="")
+						stmp.Append(" cWeb.SetCellDouble(3,"+i.ToString()+",0,"+row["kcxf"].ToString()+"); ");
 					stmp.Append(" cWeb.SetCellString(4,"+i.ToString()+",0,'"+JsStr(row["xxxq"])+"'); ");
 					stmp.Append(" cWeb.SetCellString(5,"+i.ToString()+",0,'"+JsStr(row["cj"])+"'); ");
 
@@ -120,7 +123,8 @@ namespace Gmis.Grades
 					rowIndex=i+7;
 
 					stmp.Append(" cWeb.SetCellString(6,"+rowIndex.ToString()+",0,'"+JsStr(row["kcmc"])+"'); ");
-					stmp.Append(" cWeb.SetCellDouble(7,"+rowIndex.ToString()+",0,"+row["kcxf"].ToString()+"); ");
+					if(row["kcxf"].ToString()!="")
+						stmp.Append(" cWeb.SetCellDouble(7,"+rowIndex.ToString()+",0,"+row["kcxf"].ToString()+"); ");
 					stmp.Append(" cWeb.SetCellString(8,"+rowIndex.ToString()+",0,'"+JsStr(row["xxxq"])+"'); ");
 					stmp.Append(" cWeb.SetCellString(9,"+rowIndex.ToString()+",0,'"+JsStr(row["cj"])+"'); ");
 

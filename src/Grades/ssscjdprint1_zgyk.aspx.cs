@@ -201,7 +201,8 @@ namespace Gmis.Grades
                             Script.Append(" cWeb.SetCellString(7," + i.ToString() + "," + mcell1 + ",'" + JsString(row["xs"]) + "'); ");
                             // Credits go out as a bare number literal through SetCellDouble, so
                             // kcxf is not quoted or escaped.
-                            Script.Append(" cWeb.SetCellDouble(8," + i.ToString() + "," + mcell1 + "," + row["kcxf"].ToString() + "); ");
+                            if (row["kcxf"].ToString() != "")
+                                Script.Append(" cWeb.SetCellDouble(8," + i.ToString() + "," + mcell1 + "," + row["kcxf"].ToString() + "); ");
                             Script.Append(" cWeb.SetCellString(9," + i.ToString() + "," + mcell1 + ",'" + JsString(row["xxxq"]) + "'); ");
                             Script.Append(" cWeb.SetCellString(10," + i.ToString() + "," + mcell1 + ",'" + JsString(row["cj"]) + "'); ");
                             // For school codes 10273, 10344 and 10490, column 11 also shows the
@@ -249,7 +250,8 @@ namespace Gmis.Grades
 
                             Script.Append(" cWeb.SetCellString(3," + i.ToString() + "," + mcell1 + ",'" + JsString(row["kcmc"]) + "'); ");
                             Script.Append(" cWeb.SetCellString(7," + i.ToString() + "," + mcell1 + ",'" + JsString(row["xs"]) + "'); ");
-                            Script.Append(" cWeb.SetCellDouble(8," + i.ToString() + "," + mcell1 + "," + row["kcxf"].ToString() + "); ");
+                            if (row["kcxf"].ToString() != "")
+                                Script.Append(" cWeb.SetCellDouble(8," + i.ToString() + "," + mcell1 + "," + row["kcxf"].ToString() + "); ");
                             Script.Append(" cWeb.SetCellString(9," + i.ToString() + "," + mcell1 + ",'" + JsString(row["xxxq"]) + "'); ");
                             Script.Append(" cWeb.SetCellString(10," + i.ToString() + "," + mcell1 + ",'" + JsString(row["cj"]) + "'); ");
                             if (GmisData.SqlData.ExecuteScalar(GmisData.DbConfig.GetSetting(), CommandType.Text, "select isnull(xxdm,0) from syspara ").ToString() == "10273")
@@ -288,7 +290,8 @@ namespace Gmis.Grades
 
                             Script.Append(" cWeb.SetCellString(3," + i.ToString() + "," + mcell1 + ",'" + JsString(row["kcmc"]) + "'); ");
                             Script.Append(" cWeb.SetCellString(7," + i.ToString() + "," + mcell1 + ",'" + JsString(row["xs"]) + "'); ");
-                            Script.Append(" cWeb.SetCellDouble(8," + i.ToString() + "," + mcell1 + "," + row["kcxf"].ToString() + "); ");
+                            if (row["kcxf"].ToString() != "")
+                                Script.Append(" cWeb.SetCellDouble(8," + i.ToString() + "," + mcell1 + "," + row["kcxf"].ToString() + "); ");
                             Script.Append(" cWeb.SetCellString(9," + i.ToString() + "," + mcell1 + ",'" + JsString(row["xxxq"]) + "'); ");
                             Script.Append(" cWeb.SetCellString(10," + i.ToString() + "," + mcell1 + ",'" + JsString(row["cj"]) + "'); ");
                             if (GmisData.SqlData.ExecuteScalar(GmisData.DbConfig.GetSetting(), CommandType.Text, "select isnull(xxdm,0) from syspara ").ToString() == "10273")
@@ -435,6 +438,7 @@ namespace Gmis.Grades
                         Script.Append(" cWeb.SetCellString(5,42," + mcell1 + ",'" + JsString(this.dsXsInfo.Tables[2].Rows[0]["xsbgcj"]) + "'); ");
                     }
 
+                }
                     // After the 250th sheet of a batch, print preview is requested before the next
                     // OpenFile replaces the workbook in the control.
                     if ((z + 1) % 250 == 0)
@@ -442,7 +446,6 @@ namespace Gmis.Grades
                         Script.Append("cWeb.PrintSetSheetOpt(3);");
                         Script.Append("cWeb.PrintPreview(0,0);");
                     }
-                }
                 }
             }
 
@@ -549,7 +552,8 @@ namespace Gmis.Grades
 
                                     Script.Append(" cWeb.SetCellString(3," + i.ToString() + "," + mcell3 + ",'" + JsString(row["kcmc"]) + "'); ");
                                     Script.Append(" cWeb.SetCellString(7," + i.ToString() + "," + mcell3 + ",'" + JsString(row["xs"]) + "'); ");
-                                    Script.Append(" cWeb.SetCellDouble(8," + i.ToString() + "," + mcell3 + "," + row["kcxf"].ToString() + "); ");
+                                    if (row["kcxf"].ToString() != "")
+                                        Script.Append(" cWeb.SetCellDouble(8," + i.ToString() + "," + mcell3 + "," + row["kcxf"].ToString() + "); ");
                                     Script.Append(" cWeb.SetCellString(9," + i.ToString() + "," + mcell3 + ",'" + JsString(row["xxxq"]) + "'); ");
                                     Script.Append(" cWeb.SetCellString(10," + i.ToString() + "," + mcell3 + ",'" + JsString(row["cj"]) + "'); ");
                                     if (GmisData.SqlData.ExecuteScalar(GmisData.DbConfig.GetSetting(), CommandType.Text, "select isnull(xxdm,0) from syspara ").ToString() == "10273")
@@ -586,7 +590,8 @@ namespace Gmis.Grades
 
                                     Script.Append(" cWeb.SetCellString(3," + i.ToString() + "," + mcell3 + ",'" + JsString(row["kcmc"]) + "'); ");
                                     Script.Append(" cWeb.SetCellString(7," + i.ToString() + "," + mcell3 + ",'" + JsString(row["xs"]) + "'); ");
-                                    Script.Append(" cWeb.SetCellDouble(8," + i.ToString() + "," + mcell3 + "," + row["kcxf"].ToString() + "); ");
+                                    if (row["kcxf"].ToString() != "")
+                                        Script.Append(" cWeb.SetCellDouble(8," + i.ToString() + "," + mcell3 + "," + row["kcxf"].ToString() + "); ");
                                     Script.Append(" cWeb.SetCellString(9," + i.ToString() + "," + mcell3 + ",'" + JsString(row["xxxq"]) + "'); ");
                                     Script.Append(" cWeb.SetCellString(10," + i.ToString() + "," + mcell3 + ",'" + JsString(row["cj"]) + "'); ");
                                     if (GmisData.SqlData.ExecuteScalar(GmisData.DbConfig.GetSetting(), CommandType.Text, "select isnull(xxdm,0) from syspara ").ToString() == "10273")
@@ -621,7 +626,8 @@ namespace Gmis.Grades
 
                                     Script.Append(" cWeb.SetCellString(3," + i.ToString() + "," + mcell3 + ",'" + JsString(row["kcmc"]) + "'); ");
                                     Script.Append(" cWeb.SetCellString(7," + i.ToString() + "," + mcell3 + ",'" + JsString(row["xs"]) + "'); ");
-                                    Script.Append(" cWeb.SetCellDouble(8," + i.ToString() + "," + mcell3 + "," + row["kcxf"].ToString() + "); ");
+                                    if (row["kcxf"].ToString() != "")
+                                        Script.Append(" cWeb.SetCellDouble(8," + i.ToString() + "," + mcell3 + "," + row["kcxf"].ToString() + "); ");
                                     Script.Append(" cWeb.SetCellString(9," + i.ToString() + "," + mcell3 + ",'" + JsString(row["xxxq"]) + "'); ");
                                     Script.Append(" cWeb.SetCellString(10," + i.ToString() + "," + mcell3 + ",'" + JsString(row["cj"]) + "'); ");
                                     if (GmisData.SqlData.ExecuteScalar(GmisData.DbConfig.GetSetting(), CommandType.Text, "select isnull(xxdm,0) from syspara ").ToString() == "10273")

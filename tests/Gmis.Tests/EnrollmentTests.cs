@@ -65,6 +65,7 @@ public class EnrollmentTests
 			Assert.Contains("value=\"1970-05-06\"", b.Html);
 			Assert.Contains("<option selected=\"selected\" value=\"E1\">E类导师</option>", b.Html);
 			Assert.Contains("<option selected=\"selected\" value=\"E101\">E专业</option>", b.Html);	// 存的是教委专业代码, 显示回本校专业
+			Assert.Equal(2, Regex.Matches(b.Html, "<option selected=\"selected\" value=\"E101\">E专业</option>").Count);	// 第二专业也选回
 			Assert.Contains("<option selected=\"selected\" value=\"2\">退休</option>", b.Html);
 			b.Get("Enrollment/dskyInfo/dskyInfo1.aspx");
 			b.Post(new(), "$LinkButton1");
@@ -395,6 +396,29 @@ public class EnrollmentTests
 		finally { Site.Sql("delete from xk_dsxx where dsbh = 'YQ07'"); }
 	}
 
+	// 16 supervisors: the list's pager (15 a page) leads to the second page and back
+	[Fact]
+	public void ExtensionListPagesWithItsPager()
+	{
+		var rows = string.Join(", ", Enumerable.Range(1, 16).Select(i => $"('YZP{i:00}', N'YZ翻页{i:00}', '1')"));
+		Site.Sql("insert into xk_dsxx (dsbh, dsxm, xbm) values " + rows);
+		try
+		{
+			var b = Admin();
+			b.Get("Enrollment/dsyz.aspx");
+			b.Post(new() { ["txtdsinfo"] = "YZ翻页" }, "cmdQuery.x");
+			Assert.Contains("<td>YZP01</td>", b.Html);
+			Assert.DoesNotContain("<td>YZP16</td>", b.Html);
+			b.Post(new() { ["__EVENTARGUMENT"] = "2" }, "$pager");
+			Assert.Contains("<td>YZP16</td>", b.Html);
+			Assert.DoesNotContain("<td>YZP01</td>", b.Html);
+			b.Post(new() { ["__EVENTARGUMENT"] = "1" }, "$pager");
+			Assert.Contains("<td>YZP01</td>", b.Html);
+			Assert.DoesNotContain("<td>YZP16</td>", b.Html);
+		}
+		finally { Site.Sql("delete from xk_dsxx where dsbh like 'YZP%'"); }
+	}
+
 	[Fact]
 	public void StopIsRecordedCancelledAndItsNoticePrinted()
 	{
@@ -562,7 +586,7 @@ public class EnrollmentTests
 			insert into dm_lwxtly (lwxtlym, lwxtly) values ('E9', N'E9来源')
 			insert into xk_ssdssqb_jbxx (userid, xm, xbm, csrq, zyyjfx) values ('e9sq', N'E九硕', '1', '1970-02-03', N'E9方向')
 			insert into xk_ssdssqb_mqcdxm (userid, xmmc, xmly, kyjf) values ('e9sq', N'E9项目', 'E9', '30万')
-			insert into xk_bsdssqb_jbxx (userid, xm, xbm) values ('e9sq', N'E九博', '2')");
+			insert into xk_bsdssqb_jbxx (userid, xm, xbm, dzsj) values ('e9sq', N'E九博', '2', '1990-01-02')");
 		var b = new Browser();
 		b.Login("e9sq", "pw");
 		Assert.Contains("<a href=\"Enrollment/sdsqb_list.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=18"));
@@ -585,6 +609,7 @@ public class EnrollmentTests
 		Assert.Contains("'E9来源'", b.Html);
 		Assert.Contains("cWeb.SetCellString(3,7,0,'E九博'); ", b.Html);
 		Assert.Contains("cWeb.SetCellString(5,7,0,'女'); ", b.Html);
+		Assert.Contains("cWeb.SetCellString(5,8,0,'19900102'); ", b.Html);	// 定职时间 yyyymmdd
 	}
 
 	[Fact]
@@ -751,6 +776,22 @@ public class EnrollmentTests
 		Assert.Contains("window.open('/out/dsexp.dbf')", b.Post(new(), "$lnkToExcel"));
 		var dbf = System.Text.Encoding.ASCII.GetString(b.Http.GetByteArrayAsync("out/dsexp.dbf").Result);
 		Assert.Matches("(?s)^.{32}dsbh\0{7}C.{20}dsxm\0{7}C.{20}\r", dbf);
+	}
+
+	// a column header sorts the list, a second click the other way round
+	[Fact]
+	public void SupervisorExportSortsByAColumn()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('E9Q', N'E九排序院')
+			insert into xk_dsxx (dsbh, dsxm, yxsh, dslbm) values ('E9Q2', N'E九排乙', 'E9Q', '1'), ('E9Q1', N'E九排甲', 'E9Q', '1'), ('E9Q3', N'E九排丙', 'E9Q', '1')");
+		var b = Admin();
+		b.Get("Enrollment/dsexp.aspx");
+		b.Post(new() { ["SearchYx1$drpyx"] = "E9Q" }, "cmdQuery.x");
+		string header() => "$" + Regex.Match(b.Html, @"__doPostBack\(&#39;(dgData\$ctl\d+\$ctl\d+)&#39;,&#39;&#39;\)"">导师编号<").Groups[1].Value;
+		b.Post(new(), header());
+		Assert.Matches("(?s)>E9Q1<.*>E9Q2<.*>E9Q3<", b.Html);
+		b.Post(new(), header());
+		Assert.Matches("(?s)>E9Q3<.*>E9Q2<.*>E9Q1<", b.Html);
 	}
 
 	[Fact]

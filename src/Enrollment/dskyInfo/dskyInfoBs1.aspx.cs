@@ -137,22 +137,24 @@ namespace Gmis.Enrollment.dskyInfo
 						}
 					}
 					txtCSRQ.Text=xkdsxxDetails.CSRQ;
+					string cszym=ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select zydm from py_zy where jwzydm=@jwzydm",new SqlParameter("@jwzydm",xkdsxxDetails.CSZYM ?? "")),"").ToString();
 					for (int i = 0;i<txtCSZYM.Items.Count;i++)
 					{
-						if(txtCSZYM.Items[i].Value==xkdsxxDetails.CSZYM)
+						if(txtCSZYM.Items[i].Value==cszym)
 						{
 							txtCSZYM.Items[i].Selected=true;
 						}
         
 					}
+					string cszym1=ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select zydm from py_zy where jwzydm=@jwzydm",new SqlParameter("@jwzydm",xkdsxxDetails.CSZYM1 ?? "")),"").ToString();
 					for (int i = 0;i<txtCSZYM1.Items.Count;i++)
 					{
-						if(txtCSZYM1.Items[i].Value==xkdsxxDetails.CSZYM1)
+						if(txtCSZYM1.Items[i].Value==cszym1)
 						{
 							txtCSZYM1.Items[i].Selected=true;
 						}
 					}
-					string cszym2=ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select jwzydm from py_zy where jwzydm in (select cszym2 from xk_dsxx where dsbh=@dsbh )",new SqlParameter("@dsbh",xkdsxxDetails.DSBH ?? "")),"").ToString();
+					string cszym2=ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select zydm from py_zy where jwzydm in (select cszym2 from xk_dsxx where dsbh=@dsbh )",new SqlParameter("@dsbh",xkdsxxDetails.DSBH ?? "")),"").ToString();
 					for (int i = 0;i<txtCSZYM2.Items.Count;i++)
 					{
 						if(txtCSZYM2.Items[i].Value==cszym2)
@@ -516,8 +518,30 @@ namespace Gmis.Enrollment.dskyInfo
 			if(Request.QueryString["returnUrl"]==null)
 				Response.Redirect(UrlBase,true);
 			else
-				Response.Redirect(ts.IsNull(Request.QueryString["returnUrl"],"").ToString(),true);
+			{
+				string returnUrl=ts.IsNull(Request.QueryString["returnUrl"],"").ToString();
+				Response.Redirect(IsLocalUrl(returnUrl)?returnUrl:UrlBase,true);
+			}
 
+		}
+
+		private static bool IsLocalUrl(string url)
+		{
+			Uri uri;
+			if(url==null)
+				return false;
+			foreach(char c in url)
+			{
+				if(c<' ')
+					return false;
+			}
+			string u=url.Trim();
+			if(u.StartsWith("//") || u.StartsWith("/\\") || u.StartsWith("\\"))
+				return false;
+			// a rooted path is local (Mono parses it as an absolute file: URI)
+			if(u.StartsWith("/"))
+				return true;
+			return !Uri.TryCreate(u,UriKind.Absolute,out uri);
 		}
 
 		private void LinkButton1_Click(object sender, System.EventArgs e)
