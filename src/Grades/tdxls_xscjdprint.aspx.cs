@@ -174,7 +174,7 @@ namespace Gmis.Grades
 
         private void dgData_PageIndexChanged(object source, DataGridPageChangedEventArgs e)
         {
-            base.Session["tdxls_xscjdprintpage"] = e.NewPageIndex;
+            base.Session["tdxls_xscjdprintpage"] = e.NewPageIndex + 1;
             this.BindData();
         }
 
@@ -219,10 +219,12 @@ namespace Gmis.Grades
                     if (str3 == "0")
                     {
                         PageCtrl.ShowMessage(this, "学号：" + strArray[i] + "盲审结果未通过，答辩成绩单不能打印");
+                        return;
                     }
                     if (str3 == "2")
                     {
                         PageCtrl.ShowMessage(this, "学号：" + strArray[i] + "盲审结果未返回，答辩成绩单不能打印");
+                        return;
                     }
                 }
             }
