@@ -148,7 +148,7 @@ namespace  Gmis.Grades
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
 			// The grid's own pager and the external pager share one session key.
-			Session["xls_cjcxpage"]=e.NewPageIndex;
+			Session["xls_cjcxpage"]=e.NewPageIndex+1;
 			BindData();				
 		}
 
