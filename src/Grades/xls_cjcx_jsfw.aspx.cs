@@ -226,8 +226,8 @@ namespace  Gmis.Grades
 			QueryModule qm = new QueryModule();
 			qdb = qm.dataToArray(qdb);
 
-			// When no course is selected, SelectedItem is null and this line throws.
-			qdb.setQueryName(Belbedor.Common.PageBase.ApplicationTitle.ToString()+ts.IsNull(drpkc.SelectedItem.Text,"").ToString()+"选修学生成绩表");
+			// When no course is selected, SelectedItem is null and the course name is left empty.
+			qdb.setQueryName(Belbedor.Common.PageBase.ApplicationTitle.ToString()+ts.IsNull(drpkc.SelectedItem==null?"":drpkc.SelectedItem.Text,"").ToString()+"选修学生成绩表");
 			qdb.setQueryType(1L);
 			qdb.setPrintPara("1,45,true");
 
