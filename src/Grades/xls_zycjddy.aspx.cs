@@ -55,21 +55,36 @@ namespace Gmis.Grades
 				n=j/52;
 				if(j%52==0)
 				{
-					ScriptBuffer.Append("cWeb.SetCellString(2,2,"+n+",'"+Session["zycjddybt"].ToString()+"'); ");
+					ScriptBuffer.Append("cWeb.SetCellString(2,2,"+n+",'"+JsStr(Session["zycjddybt"])+"'); ");
 				}
 				s=5+j%52;
-				ScriptBuffer.Append("cWeb.SetCellString(2,"+s+","+n+",'"+dt.Rows[j]["xsmc"].ToString()+"'); ");
-				ScriptBuffer.Append("cWeb.SetCellString(6,"+s+","+n+",'"+dt.Rows[j]["mc"].ToString()+"'); ");
-				ScriptBuffer.Append("cWeb.SetCellString(8,"+s+","+n+",'"+dt.Rows[j]["xh"].ToString()+"'); ");
+				ScriptBuffer.Append("cWeb.SetCellString(2,"+s+","+n+",'"+JsStr(dt.Rows[j]["xsmc"])+"'); ");
+				ScriptBuffer.Append("cWeb.SetCellString(6,"+s+","+n+",'"+JsStr(dt.Rows[j]["mc"])+"'); ");
+				ScriptBuffer.Append("cWeb.SetCellString(8,"+s+","+n+",'"+JsStr(dt.Rows[j]["xh"])+"'); ");
 								
-				ScriptBuffer.Append("cWeb.SetCellString(13,"+s+","+n+",'"+dt.Rows[j]["xm"].ToString()+"'); ");
-				ScriptBuffer.Append("cWeb.SetCellString(17,"+s+","+n+",'"+dt.Rows[j]["cj"].ToString()+"'); ");
-				ScriptBuffer.Append("cWeb.SetCellString(15,"+s+","+n+",'"+dt.Rows[j]["cjsx"].ToString()+"'); ");
+				ScriptBuffer.Append("cWeb.SetCellString(13,"+s+","+n+",'"+JsStr(dt.Rows[j]["xm"])+"'); ");
+				ScriptBuffer.Append("cWeb.SetCellString(17,"+s+","+n+",'"+JsStr(dt.Rows[j]["cj"])+"'); ");
+				ScriptBuffer.Append("cWeb.SetCellString(15,"+s+","+n+",'"+JsStr(dt.Rows[j]["cjsx"])+"'); ");
 			}
 			ScriptBuffer.Append("cWeb.PrintSetSheetOpt(3);");
 			ScriptBuffer.Append("cWeb.PrintPreview(0,0);");
 			Session.Remove("zycjddydt");
 			Session.Remove("zycjddybt");
+		}
+
+		private static string JsStr(object v)
+		{
+			StringBuilder sb=new StringBuilder();
+			foreach(char c in v.ToString())
+			{
+				if(c=='\\'||c=='\''||c=='"')
+					sb.Append('\\').Append(c);
+				else if(c<' '||c=='<'||c=='>'||c=='&'||c=='\u2028'||c=='\u2029')
+					sb.Append("\\u").Append(((int)c).ToString("x4"));
+				else
+					sb.Append(c);
+			}
+			return sb.ToString();
 		}
 		
 
