@@ -66,7 +66,7 @@ namespace Gmis.Grades
 		
 				string sql="";
 				sql=sql+"select b.kcmc,a.kcxf,a.xxxq,a.qmcj,a.pscj,cj=(case when b.sj='1' then case cj when 90 then '优' when 80 then '良' ";
-				sql=sql+"when 70 then '中' when 60 then '及格' when 50 then '不及格' when 0 then '未录入' end else convert(int,round(cj,0))  end ),case when ";
+				sql=sql+"when 70 then '中' when 60 then '及格' when 50 then '不及格' when 0 then '未录入' end else convert(varchar(20),convert(int,round(cj,0)))  end ),case when ";
 				sql=sql+"(select top 1 xklx from py_pyjh where xh+kcbh=a.xh+a.kcbh)='1' then '考试'else '考查' end khxs,case kslx when '1' then '正常'when '2' then '旷考'when '3' then '免考' ";
 				sql=sql+"when '4' then '作弊'when '5' then '重修' when '6' then '缓考' when '7' then '补考' end cjsx  from py_hiscj a left join py_kc b on a.kcbh=b.kcbh where xh='"+d.xh+"'";
 				sql +=" order by a.kcbh ";
