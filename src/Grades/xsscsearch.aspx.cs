@@ -66,16 +66,17 @@ namespace Gmis.Grades
 
 		/// <summary>
 		/// The student ID comes from one of two session keys, with xscjxg_xh winning when both are
-		/// set. Both keys are removed after reading, so a second call returns no rows unless a
-		/// caller sets them again.
+		/// set. Both keys are removed after reading; the ID is kept in view state so later
+		/// postbacks of this page still use it unless a caller sets the keys again.
 		/// </summary>
 		public string BuildSQL(bool print)
 		{
-			string xh="";
+			string xh=ts.IsNull(ViewState["xscjxg_xh"],"").ToString();
 			if(ts.IsNull(Session["zyxwscjxg_xh"],"").ToString()!="")
 			{xh = Session["zyxwscjxg_xh"].ToString();}
 			if(ts.IsNull(Session["xscjxg_xh"],"").ToString()!="")
 			{xh = Session["xscjxg_xh"].ToString();}
+			ViewState["xscjxg_xh"]=xh;
 			string strSQL=" select a.id,a.xh,a.kcbh,b.kcmc,a.kcxf,a.cj,a.gghcj,a.xwk,case a.xwk when '1' then'是' when '0' then '否' end xwk1,a.xxxq,c.xm,a.bz,d.cjsx,a.kslx cjsxm,a.kslx from py_cj_temp a left join py_kc b on a.kcbh=b.kcbh";
 			strSQL+=" left join xj c on a.xh=c.xh left join dm_cjsx d on a.kslx=d.cjsxm where 1=1 and a.xh='"+SqlText(xh)+"'";
 			Session.Remove("zyxwscjxg_xh");
@@ -187,9 +188,9 @@ namespace Gmis.Grades
 			Label lblkcbh=(Label) e.Item.FindControl("lblxh");
 			Label lblxxxq=(Label) e.Item.FindControl("lblxxxq");
 
-			// The student ID here is read from session xscjxg_xh, while the course code comes from
+			// The student ID here is read from view state xscjxg_xh, while the course code comes from
 			// the lblxh label.
-			string strSQL = " delete py_cj where xh='"+SqlText(ts.IsNull(Session["xscjxg_xh"],"").ToString())+"' and kcbh='"+SqlText(lblkcbh.Text)+"' and xxxq='"+SqlText(lblxxxq.Text)+"'" +
+			string strSQL = " delete py_cj where xh='"+SqlText(ts.IsNull(ViewState["xscjxg_xh"],"").ToString())+"' and kcbh='"+SqlText(lblkcbh.Text)+"' and xxxq='"+SqlText(lblxxxq.Text)+"'" +
 				" insert into py_cj(xh,termcode,xxxq,kcbh,bjid,cj,kcxf,cjsx,kslx,xklx,gghcj,xwbj,bz,xwk)";
 			strSQL += "select xh,termcode,xxxq,kcbh,bjid,cj,kcxf,cjsx,kslx,xklx,gghcj,xwbj,bz,xwk from py_cj_temp where id='"+SqlText(lblid.Text)+"'";
 		    SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,strSQL);
