@@ -323,8 +323,8 @@ namespace Gmis.Grades
 
 		/// <summary>
 		/// BindData runs first so the grid matches the current filters. The export then queries the
-		/// procedure again using the raw list values only: blanks are not turned into '%', and the
-		/// Boolean choice is not passed.
+		/// procedure again with the same values as BindData: blank school and course become '%',
+		/// and the Boolean choice is passed as '1' or '0'.
 		/// </summary>
 		private void lnkToExcel_Click(object sender, System.EventArgs e)
 		{
@@ -334,7 +334,7 @@ namespace Gmis.Grades
 			// Writes a dBase IV file named bjgxsmd under ../out. Every export uses the same file
 			// name, so one export overwrites the previous one.
 			LogicLayer.DbFileMapDataSet dbFileMapDataSet = new LogicLayer.DbFileMapDataSet(Server.MapPath("../out/"),"bjgxsmd",LogicLayer.DbFileMapDataSet.TableType.dBaseIV);
-			System.Data.DataSet dsData = GmisData.SqlData.ExecuteDataset(GmisData.DbConfig.GetSetting(),"P_cj_bjgxsmx",drpxslb.SelectedValue,drpnj.SelectedValue,drpyx.SelectedValue,drpkc.SelectedValue);
+			System.Data.DataSet dsData = GmisData.SqlData.ExecuteDataset(GmisData.DbConfig.GetSetting(),"P_cj_bjgxsmx",drpxslb.SelectedValue,drpnj.SelectedValue,(drpyx.SelectedValue!=""?drpyx.SelectedValue:"%"),(drpkc.SelectedValue!=""?drpkc.SelectedValue:"%"),(chkbk.Checked?"1":"0"));
 			string sPath = "";
 			if(dbFileMapDataSet.Convert(dsData))
 			{
