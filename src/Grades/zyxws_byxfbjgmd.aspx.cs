@@ -122,12 +122,11 @@ namespace Gmis.Grades
 
 		/// <summary>
 		/// The DataGrid reports a 0-based NewPageIndex, but BindData reads this key as 1-based.
-		/// Pages set through this handler and through the pager are therefore off by one from each
-		/// other.
+		/// The index is therefore stored plus one, matching what the pager stores.
 		/// </summary>
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			this.Session["zyxws_byxfbjgmdpage"]=e.NewPageIndex;
+			this.Session["zyxws_byxfbjgmdpage"]=e.NewPageIndex+1;
 			BindData();
 		}
 
