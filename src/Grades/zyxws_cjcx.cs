@@ -140,7 +140,7 @@ namespace Gmis.Grades
 			private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 			{
 				//switch the page index
-				this.Session["zyxws_cjcxpage"]=e.NewPageIndex;
+				this.Session["zyxws_cjcxpage"]=e.NewPageIndex+1;
 				//Execute the query
 				BindData();
 			}
