@@ -169,9 +169,15 @@ namespace Gmis.Grades
 				{
 					string stat=ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select isnull(msjg,'2') msjg FROM db_msxsxx where xh='"+ReceiveArray[i].Replace("'","''")+"'"),"").ToString();
 					if(stat=="0")
+					{
 						PageCtrl.ShowMessage(this,"学号："+dgData.Items[i].Cells[0].Text+"盲审结果未通过，答辩成绩单不能打印");
+						return;
+					}
 					if(stat=="2")
+					{
 						PageCtrl.ShowMessage(this,"学号："+dgData.Items[i].Cells[0].Text+"盲审结果未返回，答辩成绩单不能打印");
+						return;
+					}
 				}
 			}
             if(strReceiveID=="")
