@@ -87,6 +87,8 @@ namespace Gmis.Graduation
 				publishmodel.FBDW=txtPublishUnit.Text;
 				publishmodel.XXNR=HTMLEditor1.Text;
 				publishmodel.FJ=this.UploadFile();
+				if(publishmodel.FJ=="")
+					publishmodel.FJ=txtAttachment.Text;
 				try
 				{
 					_publisthinfo.Update(publishmodel);
@@ -125,8 +127,11 @@ namespace Gmis.Graduation
 			if(filefj.PostedFile.ContentLength>0)
 			{
 				string filename=filefj.PostedFile.FileName;
-				string [] filen= filename.Split('\\');
-				filename=filen[filen.Length-1];
+				string [] filen= filename.Split('\\','/');
+				filename=filen[filen.Length-1].TrimEnd('.',' ');
+				string ext=System.IO.Path.GetExtension(filename).ToLower();
+				if(filename==""||filename.IndexOf(':')>=0||Array.IndexOf(new string[]{".aspx",".asp",".ashx",".asmx",".ascx",".asax",".axd",".config",".cshtml",".vbhtml",".soap",".rem",".cer",".asa",".shtml",".shtm",".stm",".php",".jsp"},ext)>=0)
+					return "";
 				
 				//文件保存目录路径
 				string savePath = "./UploadFiles/";
