@@ -68,7 +68,7 @@ namespace Gmis.Graduation
             DataTable dt =GmisData.SqlData.ExecuteDataset(GmisData.DbConfig.GetSetting(), CommandType.Text, BuildSQL()).Tables[0];
             
             lblNum.Text = "共：" +dt.Rows.Count + "人";
-            dgData.CurrentPageIndex = int.Parse(Belbedor.Common.PageBase.ts.IsNull(Session["page"], "1").ToString());
+            dgData.CurrentPageIndex = int.Parse(Belbedor.Common.PageBase.ts.IsNull(Session["page"], "0").ToString());
            dt.DefaultView.Sort = Belbedor.Common.PageBase.ts.IsNull(Session["bydbmscxsort"], "").ToString();
             dgData.DataSource=dt.DefaultView;
             try
