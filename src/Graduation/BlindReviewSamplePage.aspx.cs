@@ -84,7 +84,7 @@ namespace Gmis.Graduation
             pager.CustomInfoText += " 总页数：<font color='blue'><b>" + pager.PageCount.ToString() + "</b></font>";
             pager.CustomInfoText += " 当前页：<font color='red'><b>" + pager.CurrentPageIndex.ToString() + "</b></font>";
             pager.CustomInfoText += " 每页：<font color='blue'><b>" + pager.PageSize.ToString() + "</b></font>条记录";
-            dgData.CurrentPageIndex = int.Parse(Belbedor.Common.PageBase.ts.IsNull(Session["bydbmscjpage"], "1").ToString());
+            dgData.CurrentPageIndex = int.Parse(Belbedor.Common.PageBase.ts.IsNull(Session["bydbmscjpage"], "1").ToString()) - 1;
 
             dv.Sort = Belbedor.Common.PageBase.ts.IsNull(Session["bydbmscjsort"], "").ToString();
             
