@@ -331,16 +331,17 @@ namespace Gmis.Graduation
             DataTable dt = GetDataTable();//要输出的表
             resultset.Add(dt);
 
-            // There are ten display widths, so dgData must have no more than ten columns or
-            // widths[i] throws. The first column is given 20 and the others 10.
+            // There are ten display widths, so dgData must have no more than ten bound columns or
+            // the widths lookup throws. The first bound column is given 20 and the others 10.
             int[] widths = new int[10] {20,10,10,10,10,10,10,10,10,10};
             for (int i = 0; i < this.dgData.Columns.Count ; i++)
             {
                 QueryDataItemBean queryItem = new QueryDataItemBean();
                 DataGridColumn dc = this.dgData.Columns[i];
-                // Every grid column is cast to BoundColumn, so adding a template or button column
-                // would make this cast throw.
-                BoundColumn bc = (BoundColumn)dc;
+                // Only bound columns go into the report; template and button columns are skipped.
+                BoundColumn bc = dc as BoundColumn;
+                if (bc == null)
+                    continue;
                 queryItem.setItemID(0);
                 queryItem.setItemName(bc.DataField);
                 queryItem.setLabel(bc.HeaderText);
@@ -368,7 +369,7 @@ namespace Gmis.Graduation
                         queryItem.setDataType(12);
                         break;
                 }
-                queryItem.setDisplayWidth(widths[i]);
+                queryItem.setDisplayWidth(widths[dataitems.Count]);
                 queryItem.setDisplayMask("");					//日期、实数格式
                 if (bc.DataField.Equals("GPICKLIST"))
                     queryItem.setVisible(false);
