@@ -77,7 +77,7 @@ namespace Gmis.Graduation
         {
             DataView dvData = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, BuildSQL()).Tables[0].DefaultView;
             lblNum.Text = "(共有" + dvData.Table.Rows.Count.ToString() + "条)";
-            dgData.CurrentPageIndex = int.Parse(ts.IsNull(Session["page"], "1").ToString());
+            dgData.CurrentPageIndex = int.Parse(ts.IsNull(Session["page"], "0").ToString());
             dvData.Sort = ts.IsNull(Session["lwdbxxsort"], "").ToString();
             dgData.DataSource = dvData;
             try
