@@ -25,16 +25,28 @@ namespace Gmis.Graduation
 				d=orderdata.GetDetails(sthisID[i]);								
 				
 				stmp.Append("cWeb.OpenFile('"+Nsoft.Common.PageBase.UrlBase+"/celltemplate/zyxwslxtzd.cll','');");				
-				stmp.Append(" stmp = cWeb.GetCellString(3,2,0); stmp=stmp.replace('[xh]','"+d.xh+"');");
+				stmp.Append(" stmp = cWeb.GetCellString(3,2,0); stmp=stmp.replace('[xh]','"+JsEncode(d.xh)+"');");
 				stmp.Append(" cWeb.SetCellString(3,2,0,stmp); ");
-				stmp.Append(" stmp = cWeb.GetCellString(1,3,0); stmp=stmp.replace('[xm]','"+d.xm+"');");
-				stmp.Append(" stmp=stmp.replace('[zy]','"+LogicLayer.CommonData.GetSbxwzy(d.zydm)+"');");
-				stmp.Append(" stmp=stmp.replace('[lqlb]','"+LogicLayer.CommonData.GetLqlb(d.pylbm)+"');");
+				stmp.Append(" stmp = cWeb.GetCellString(1,3,0); stmp=stmp.replace('[xm]','"+JsEncode(d.xm)+"');");
+				stmp.Append(" stmp=stmp.replace('[zy]','"+JsEncode(LogicLayer.CommonData.GetSbxwzy(d.zydm))+"');");
+				stmp.Append(" stmp=stmp.replace('[lqlb]','"+JsEncode(LogicLayer.CommonData.GetLqlb(d.pylbm))+"');");
 				stmp.Append(" cWeb.SetCellString(1,3,0,stmp); ");				
 				stmp.Append(" cWeb.SetCellString(4,5,0,'"+System.DateTime.Now.ToString("yyyy-MM-dd")+"');");
 				stmp.Append("cWeb.PrintSheet(0,0);");
 				stmp.Append("cWeb.CloseFile();");
 			}
+		}
+
+		private static string JsEncode(object o)
+		{
+			string s = o==null ? "" : o.ToString();
+			StringBuilder sb = new StringBuilder();
+			foreach(char c in s)
+			{
+				if(char.IsLetterOrDigit(c) || c==' ') sb.Append(c);
+				else sb.Append("\\u"+((int)c).ToString("x4"));
+			}
+			return sb.ToString();
 		}
 
 		#region Web 窗体设计器生成的代码
