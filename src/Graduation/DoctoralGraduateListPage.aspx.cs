@@ -195,7 +195,7 @@ namespace Gmis.Graduation
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["xlbsbysmdpage"]=e.NewPageIndex;
+			Session["xlbsbysmdpage"]=e.NewPageIndex+1;
 			BindData();
 		}
 		private void dgData_SortCommand(object source, System.Web.UI.WebControls.DataGridSortCommandEventArgs e)
