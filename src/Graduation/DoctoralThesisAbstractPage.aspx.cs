@@ -210,7 +210,7 @@ namespace Gmis.Graduation
 					for (j=iFromCol;j<=iToCol;j++)
 					{
 						if(dgdData.Items[iCount].Cells[j].Text != "&nbsp;")
-							strLine += dgdData.Items[iCount].Cells[j].Text.Replace(",","，") + ",";
+							strLine += "\"" + dgdData.Items[iCount].Cells[j].Text.Replace(",","，").Replace("\"","\"\"") + "\",";
 						else
 							strLine += ",";
 					}
