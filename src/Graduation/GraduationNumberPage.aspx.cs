@@ -118,6 +118,8 @@ namespace Gmis.Graduation
                 for (int j = iFromCol; j <= iToCol; j++)
                     if (dgdData.Items[i].Cells[j].Text != "&nbsp;")
                         strLine = strLine + dgdData.Items[i].Cells[j].Text + ",";
+                    else
+                        strLine = strLine + ",";
                 strLine = strLine.Substring(0, strLine.Length - 1);
                 objStreamWriter.WriteLine(strLine);
             }
