@@ -83,13 +83,17 @@ namespace Gmis.Graduation
 			//设置分页及参数
 			pager.PageSize=10;
 			pager.RecordCount = dv.Count;
-			pager.CurrentPageIndex=int.Parse(ts.IsNull(Session["jyszcdpage"],"1").ToString());
+			int page=int.Parse(ts.IsNull(Session["jyszcdpage"],"1").ToString());
+			if(page>pager.PageCount) page=pager.PageCount;
+			if(page<1) page=1;
+			Session["jyszcdpage"]=page;
+			pager.CurrentPageIndex=page;
 			pager.CustomInfoText="记录总数：<font color='blue'><b>"+pager.RecordCount+"</b></font>";
 			pager.CustomInfoText+=" 总页数：<font color='blue'><b>"+pager.PageCount+"</b></font>";
 			pager.CustomInfoText+=" 当前页：<font color='red'><b>"+pager.CurrentPageIndex+"</b></font>";
 			pager.CustomInfoText+=" 每页：<font color='blue'><b>"+pager.PageSize+"</b></font>条记录";
 
-			dgData.CurrentPageIndex=int.Parse(ts.IsNull(Session["jyszcdpage"],"1").ToString())-1;
+			dgData.CurrentPageIndex=page-1;
 			dv.Sort=ts.IsNull(Session["jyszcdsort"],"").ToString();
 
 			dgData.DataSource =dv;
@@ -101,8 +105,8 @@ namespace Gmis.Graduation
 		{
 			SaveSelCookie();
 
-			string strSQL=" select xh,xb,'<a href=# onclick=javascript:window.open(''"+UrlBase+"/xjgl/student_info1.aspx?studentid='+xh+'&Action=view'','''',''toolbar=yes,scrollbar=yes;status=yes,resizable=yes'') >'+xm+'</a>' xm,nj, ";
-			strSQL+=" rxrq=convert(varchar,rxrq,111),bysj=convert(varchar,bysj,111),byzh,csrq=convert(varchar,csrq,111),xslb,xslbmc=(select xslb from dm_xslb where xslbm=xj.xslb),sfzh,jg,dsbh,dsxm=(select '<a href=# onclick=javascript:window.open(''"+UrlBase+"/xkjsb/ssdsjbxx/ssdsjbxx.aspx?id='+dsbh+'&Action=view'','''',''toolbar=yes,scrollbar=yes;status=yes,resizable=yes'') >'+dsxm+'</a>' from xk_dsxx where dsbh=xj.dsbh), " +
+			string strSQL=" select xh,xb,'<a href=# onclick=javascript:window.open(''"+UrlBase+"/xjgl/student_info1.aspx?studentid='+xh+'&Action=view'','''',''toolbar=yes,scrollbar=yes;status=yes,resizable=yes'') >'+replace(replace(replace(xm,'&','&amp;'),'<','&lt;'),'>','&gt;')+'</a>' xm,nj, ";
+			strSQL+=" rxrq=convert(varchar,rxrq,111),bysj=convert(varchar,bysj,111),byzh,csrq=convert(varchar,csrq,111),xslb,xslbmc=(select xslb from dm_xslb where xslbm=xj.xslb),sfzh,jg,dsbh,dsxm=(select '<a href=# onclick=javascript:window.open(''"+UrlBase+"/xkjsb/ssdsjbxx/ssdsjbxx.aspx?id='+dsbh+'&Action=view'','''',''toolbar=yes,scrollbar=yes;status=yes,resizable=yes'') >'+replace(replace(replace(dsxm,'&','&amp;'),'<','&lt;'),'>','&gt;')+'</a>' from xk_dsxx where dsbh=xj.dsbh), " +
 				"yxsh=isnull(yxsh,''),zydm=isnull(zydm,'')";  //导师姓名
 				strSQL+=" from xj";
 				strSQL+=" where 1=1 ";					
@@ -164,7 +168,7 @@ namespace Gmis.Graduation
 		/// </summary>
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["jyszcdpage"] = e.NewPageIndex;
+			Session["jyszcdpage"] = e.NewPageIndex+1;
 			BindData();
 		}
 		
