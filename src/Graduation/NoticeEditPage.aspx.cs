@@ -19,11 +19,11 @@ namespace Gmis.Graduation
 		protected System.Web.UI.WebControls.ValidationSummary valSum;
 		protected System.Web.UI.HtmlControls.HtmlInputFile filefj;
 		protected HTMLEditor HTMLEditor1;
-		private static string sID;
+		private string sID;
 		protected System.Web.UI.WebControls.HyperLink linkAttachment;
 		protected System.Web.UI.WebControls.TextBox txtAttachment;
 		protected System.Web.UI.WebControls.TextBox txtDeadline;
-		private static string sLXM;
+		private string sLXM;
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
@@ -77,6 +77,9 @@ namespace Gmis.Graduation
 		private void cmdAdd_Click(object sender, System.EventArgs e)
 		{
 			LogicLayer.PublishInfoDetails publishmodel=new LogicLayer.PublishInfoDetails();
+			LogicLayer.PublishInfoDetails mmxdDetail=_publisthinfo.GetDetailsLXM(ts.IsNull("3","").ToString());
+			sLXM=ts.IsNull(mmxdDetail.LXM,"").ToString();
+			sID=mmxdDetail.ID;
 			//判断是否存在标题,存在且保存为修改数据
 			if(sLXM!="")
 			{
@@ -88,6 +91,8 @@ namespace Gmis.Graduation
 				publishmodel.FBDW=txtPublishUnit.Text;
 				publishmodel.XXNR=HTMLEditor1.Text;
 				publishmodel.FJ=this.UploadFile();
+				if(publishmodel.FJ=="")
+					publishmodel.FJ=mmxdDetail.FJ;
 				try
 				{
 					_publisthinfo.Update(publishmodel);
@@ -126,8 +131,11 @@ namespace Gmis.Graduation
 			if(filefj.PostedFile.ContentLength>0)
 			{
 				string filename=filefj.PostedFile.FileName;
-				string [] filen= filename.Split('\\');
-				filename=filen[filen.Length-1];
+				string [] filen= filename.Split('\\','/');
+				filename=filen[filen.Length-1].TrimEnd('.',' ');
+				string ext=System.IO.Path.GetExtension(filename).ToLower();
+				if(filename==""||filename.IndexOf(':')>=0||Array.IndexOf(new string[]{".aspx",".asp",".ashx",".asmx",".ascx",".asax",".config",".asa",".cer",".cshtml",".vbhtml",".svc",".soap",".rem",".axd",".shtml",".stm",".php",".jsp"},ext)>=0)
+					return "";
 				
 				//文件保存目录路径
 				string savePath = "./UploadFiles/";
