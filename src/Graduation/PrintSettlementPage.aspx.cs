@@ -8,6 +8,8 @@ namespace Gmis.Graduation
         protected System.Text.StringBuilder PrintScript = new System.Text.StringBuilder();
         private void Page_Load(object sender, System.EventArgs e)
         {
+            if (this.Session["bydbmsjshprint"] == null)
+                return;
             string[] sPrintDH = this.Session["bydbmsjshprint"].ToString().Split(new char[] { ',' });
             string time1 = ts.IsNull(Request.QueryString["time1"], "").ToString().Replace("'", "''");
             string time2 = ts.IsNull(Request.QueryString["time2"], "").ToString().Replace("'", "''");
@@ -49,11 +51,11 @@ namespace Gmis.Graduation
                 int bydbama = int.Parse(GmisData.SqlData.ExecuteScalar(GmisData.DbConfig.GetSetting(), CommandType.Text, "select count(wslwbh) from db_xswsjlb where left(wslwbh,1)='S' and wsdwdm='" + sPrintDH[s] + "' and wslwbh in(select wslwbh from xw_xwlwmsdjb where wslwdjrq between '" + time1 + "' and '" + time2 + "')").ToString());
                 int bydbamb = int.Parse(GmisData.SqlData.ExecuteScalar(GmisData.DbConfig.GetSetting(), CommandType.Text, "select count(wslwbh) from db_xswsjlb where left(wslwbh,1)='B' and wsdwdm='" + sPrintDH[s] + "' and wslwbh in(select wslwbh from xw_xwlwmsdjb where wslwdjrq between '" + time1 + "' and '" + time2 + "')").ToString());
                     
-                int dwmoney = bydbama * (int.Parse(psf) + int.Parse(gl));
-                int bdwmoney = bydbamb * (int.Parse(bpsf) + int.Parse(bgl));
-                int zmoney = dwmoney + bdwmoney;
-                int psfmoney = bydbama * int.Parse(psf) + bydbamb * int.Parse(bpsf);
-                int glfmoney = bydbama * int.Parse(gl) + bydbamb * int.Parse(bgl);
+                decimal dwmoney = bydbama * (ParseFee(psf) + ParseFee(gl));
+                decimal bdwmoney = bydbamb * (ParseFee(bpsf) + ParseFee(bgl));
+                decimal zmoney = dwmoney + bdwmoney;
+                decimal psfmoney = bydbama * ParseFee(psf) + bydbamb * ParseFee(bpsf);
+                decimal glfmoney = bydbama * ParseFee(gl) + bydbamb * ParseFee(bgl);
                 PrintScript.Append(" cWeb.SetCellString(8,12,0,'合计：" + zmoney + "元。'); ");
                 PrintScript.Append(" cWeb.SetCellString(11,39,0,'" + psfmoney + "'); ");
                 PrintScript.Append(" cWeb.SetCellString(5,40,0,'" + glfmoney + "'); ");
@@ -63,6 +65,11 @@ namespace Gmis.Graduation
 
             }
             this.Session.Remove("bydbmsjshprint");
+        }
+        private decimal ParseFee(string fee)
+        {
+            decimal value;
+            return decimal.TryParse(fee, out value) ? value : 0m;
         }
         #region getDate
         private string GetDate(System.DateTime time)
