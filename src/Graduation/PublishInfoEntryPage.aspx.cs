@@ -92,7 +92,8 @@ namespace Gmis.Graduation
 				details.FBRQ = txtfbrq.Text;
 				details.FBDW = txtfbdw.Text;
 				details.XXNR = this.HTMLEditor1.Text;
-				details.FJ = this.UploadFile();
+				string sFJ = this.UploadFile();
+				details.FJ = sFJ == "" ? txtfj.Text : sFJ;
 				details.JZRQ = txtJZRQ.Text;
 
 				try
@@ -133,7 +134,11 @@ namespace Gmis.Graduation
 			{ 
 				// 取文件名称
 				string strFileName = filefj.PostedFile.FileName;
-				strFileName = System.IO.Path.GetFileName(strFileName);
+				strFileName = System.IO.Path.GetFileName(strFileName).TrimEnd('.', ' ');
+				if(strFileName.IndexOf(':') >= 0 || strFileName.IndexOf(';') >= 0 || IsExecutableType(strFileName))
+				{
+					return "";
+				}
 				int nFileLen = filefj.PostedFile.ContentLength;
 				string strFileType = filefj.PostedFile.ContentType;
 				string sSaveDir ;
@@ -147,6 +152,13 @@ namespace Gmis.Graduation
 			{
 				return "";
 			}
+		}
+
+		private static bool IsExecutableType(string fileName)
+		{
+			string ext = System.IO.Path.GetExtension(fileName).ToLower();
+			string[] blocked = {".aspx", ".asp", ".asa", ".asax", ".ascx", ".ashx", ".asmx", ".axd", ".cer", ".config", ".master", ".svc", ".soap", ".rem", ".shtml", ".shtm", ".stm", ".cshtml", ".vbhtml", ".php", ".jsp"};
+			return Array.IndexOf(blocked, ext) >= 0;
 		}
 	}
 }
