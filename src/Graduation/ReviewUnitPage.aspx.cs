@@ -126,7 +126,7 @@ namespace Gmis.Graduation
 		}
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{ 
-			Session["bydbmsdwwhpage"]=e.NewPageIndex;
+			Session["bydbmsdwwhpage"]=e.NewPageIndex+1;
 			BindData();
 		}
 	
