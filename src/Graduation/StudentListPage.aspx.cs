@@ -108,7 +108,7 @@ namespace Gmis.Graduation
         #region 换页
         private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
         {
-            this.Session["byszcdpage"] = e.NewPageIndex;
+            this.Session["byszcdpage"] = e.NewPageIndex + 1;
             BindData();
         }
         #endregion
