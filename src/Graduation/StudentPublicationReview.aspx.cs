@@ -233,7 +233,7 @@ namespace Gmis.Graduation
 
 		private void dgData_PageIndexChanged(object source, DataGridPageChangedEventArgs e)
 		{
-			Session["xsfblwjgshpage"]= e.NewPageIndex;
+			Session["xsfblwjgshpage"]= e.NewPageIndex + 1;
 			BindData();
 		}
 
