@@ -191,7 +191,7 @@ namespace Gmis.Graduation
 
 		private void dgData_PageIndexChanged(object source, DataGridPageChangedEventArgs e)
 		{
-			Session["xskycgshpage"]= e.NewPageIndex;
+			Session["xskycgshpage"]= e.NewPageIndex + 1;
 			BindData();
 		}
 
