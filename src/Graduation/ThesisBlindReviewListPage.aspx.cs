@@ -63,9 +63,9 @@ namespace Gmis.Graduation
 
             lblNum.Text = "(共：" + dt.Rows.Count + "条)";
 			
-			// CurrentPageIndex is zero-based. The page number lives in Session["page"], so it
-			// outlasts a new search.
-			dgData.CurrentPageIndex=int.Parse((PageBase.ts.IsNull(this.Session["page"],"1")).ToString());
+			// CurrentPageIndex is zero-based. The page number lives in Session["page"] and a new
+			// search sets it back to the first page.
+			dgData.CurrentPageIndex=int.Parse((PageBase.ts.IsNull(this.Session["page"],"0")).ToString());
 			// The stored sort expression is applied to the view, not to the query. An empty string
 			// leaves the procedure's order as it is.
 			dt.DefaultView.Sort=(PageBase.ts.IsNull(this.Session["bydbmssbsort"],"")).ToString();
@@ -118,6 +118,7 @@ namespace Gmis.Graduation
 
 		private void cmdRefresh_Click(object sender, System.EventArgs e)
 		{
+			this.Session["page"]=0;
 			BindData();
 		}
 
@@ -157,6 +158,7 @@ namespace Gmis.Graduation
 
 		private void Image2_ServerClick(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
+			this.Session["page"]=0;
 			BindData();
 		}
 
