@@ -45,7 +45,7 @@ namespace Gmis.Graduation
 		{		
 			DataTable dt=GmisData.SqlData.ExecuteDataset(GmisData.DbConfig.GetSetting(),CommandType.Text,this.BuildSQL()).Tables[0];
 			lblNum.Text="(共有"+dt.Rows.Count.ToString()+"人)";				
-			dgData.CurrentPageIndex=int.Parse(Nsoft.Common.PageBase.ts.IsNull(this.Session["page"],"1").ToString());
+			dgData.CurrentPageIndex=int.Parse(Nsoft.Common.PageBase.ts.IsNull(this.Session["page"],"0").ToString());
 			dt.DefaultView.Sort=Nsoft.Common.PageBase.ts.IsNull(this.Session["zyxwslwdbxxsort"],"").ToString();
 			dgData.DataSource=dt.DefaultView;
 			try
