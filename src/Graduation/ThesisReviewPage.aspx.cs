@@ -166,7 +166,7 @@ namespace Gmis.Graduation
 
         private void dgData_PageIndexChanged(object source, DataGridPageChangedEventArgs e)
         {           
-            Session["xlsdbshpage"] = e.NewPageIndex;
+            Session["xlsdbshpage"] = e.NewPageIndex + 1;
             BindData();        
         }
 
