@@ -168,7 +168,7 @@ namespace Gmis.Graduation
 					}
 					string xh=e.Item.Cells[1].Text.Replace("'","''");
 					string xsfl=SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select xsfl from xj where xh='"+xh+"'").ToString();
-					string sysj=SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select top 1 convert(varchar(10),wslwdjrq,120) from xw_xwlwmsdjb where xh='"+xh+"'").ToString();
+					string sysj=Convert.ToString(SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select top 1 convert(varchar(10),wslwdjrq,120) from xw_xwlwmsdjb where xh='"+xh+"'"));
 					
 					if (chkecss.Checked)
 					{
