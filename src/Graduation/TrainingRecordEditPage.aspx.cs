@@ -91,7 +91,6 @@ namespace Gmis.Graduation
 				details.DW = txtDW.Text;
 				details.KTMC = txtKTMC.Text;
 				details.LXLB = txtLXLB.Text;
-				details.FJ = this.UploadFile();
 
 				details.SJ = txtfbrq.Text;	
 				details.JZRQ=txtJZRQ.Text;
@@ -122,13 +121,20 @@ namespace Gmis.Graduation
 			{ 
 				// 取文件名称
 				string strFileName = filefj.PostedFile.FileName;
-				strFileName = System.IO.Path.GetFileName(strFileName);
+				strFileName = System.IO.Path.GetFileName(strFileName).TrimEnd('.', ' ');
+				string strExt = System.IO.Path.GetExtension(strFileName).ToLower();
+				if(strFileName == "" || System.Array.IndexOf(new string[]{".aspx",".asp",".asa",".ascx",".ashx",".asmx",".axd",".asax",".cer",".cdx",".config",".cshtml",".vbhtml",".svc",".soap",".rem",".xamlx",".shtml",".shtm",".stm",".php",".jsp",".pl",".cgi"}, strExt) >= 0)
+				{
+					return "";
+				}
 				int nFileLen = filefj.PostedFile.ContentLength;
 				string strFileType = filefj.PostedFile.ContentType;
 				string sSaveDir ;
 				sSaveDir = "./UploadFiles/";
 
 				sSaveDir = Server.MapPath(sSaveDir);
+				if(System.IO.File.Exists(sSaveDir+"/"+strFileName))
+					strFileName = System.Guid.NewGuid().ToString("N") + "_" + strFileName;
 				filefj.PostedFile.SaveAs(sSaveDir+"/"+strFileName);
 				return strFileName;
 			}
