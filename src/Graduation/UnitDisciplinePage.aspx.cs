@@ -32,7 +32,7 @@ namespace Gmis.Graduation
 			// 在此处放置用户代码以初始化页面
 			if (!Page.IsPostBack)
 			{
-				this.UnitCodeLabel.Text = ts.IsNull(Request.QueryString["dwdm"],"").ToString();
+				this.UnitCodeLabel.Text = Server.HtmlEncode(ts.IsNull(Request.QueryString["dwdm"],"").ToString());
 				this.UnitNameLabel.Text = ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select dwmc from xk_wsdwjbxx where dwdm='"+SqlText(Request.QueryString["dwdm"])+"' and dwbz='2'"),"").ToString();
 				BindData();
 			}
@@ -115,7 +115,7 @@ namespace Gmis.Graduation
 				string sql;
 				//查找该学科代码在本单位是否已经存在
 
-				if(SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,"select * from dm_gxbsdjlb where bsdxkdm='"+SqlText(txtxkdm.Text)+"' and gxdwdm='"+SqlText(UnitCodeLabel.Text)+"'").Tables[0].Rows.Count>0)
+				if(SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,"select * from dm_gxbsdjlb where bsdxkdm='"+SqlText(txtxkdm.Text)+"' and gxdwdm='"+SqlText(Server.HtmlDecode(UnitCodeLabel.Text))+"'").Tables[0].Rows.Count>0)
 				{
 					PageCtrl.ShowMessage(this,"博士点学科代码不可以重复,请确定后输入!");
 					return;
@@ -129,7 +129,7 @@ namespace Gmis.Graduation
 				}
 				else// 添加记录
 				{	
-					sql = "insert into dm_gxbsdjlb values('"+SqlText(UnitCodeLabel.Text)+"','"+SqlText(txtxkdm.Text)+"')";
+					sql = "insert into dm_gxbsdjlb values('"+SqlText(Server.HtmlDecode(UnitCodeLabel.Text))+"','"+SqlText(txtxkdm.Text)+"')";
 					SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,sql);	
 				}
 			}
