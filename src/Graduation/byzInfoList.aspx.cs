@@ -53,6 +53,28 @@ namespace Gmis.Graduation
 			return value == null ? "" : value.Replace("'", "''");
 		}
 
+		/// <summary>
+		/// Adds 1 to the trailing digits of a number, keeping its prefix and leading zeros.
+		/// </summary>
+		private static string NextNumber(string number)
+		{
+			char[] c = number.Trim().ToCharArray();
+			if (c.Length == 0 || c[c.Length-1] < '0' || c[c.Length-1] > '9')
+				throw new FormatException();
+			int k = c.Length - 1;
+			while (k >= 0 && c[k] == '9')
+			{
+				c[k] = '0';
+				k--;
+			}
+			if (k >= 0 && c[k] >= '0' && c[k] <= '8')
+			{
+				c[k]++;
+				return new string(c);
+			}
+			return new string(c, 0, k + 1) + "1" + new string(c, k + 1, c.Length - k - 1);
+		}
+
 		private void BindDept()
 		{
 			DateTime tNow = DateTime.Now; 
@@ -137,8 +159,8 @@ namespace Gmis.Graduation
 			int i = int.Parse((string)SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select isnull(max(right(byzh,"+iLen.ToString()+")),0) from xj where byzh like '"+ SqlText(xh) +"%'"));
 		    i=i+1;
             // Left-pads with zeros to the serial width: serial 7 at width 8 gives 00000007. The
-            // pad has only eight zeros, so a wider serial cannot be filled.
-            string j = "00000000" + i.ToString();
+            // pad follows the serial width.
+            string j = i.ToString().PadLeft(iLen, '0');
 			xh+=j.Substring(j.Length-iLen, iLen);	
 
 			DiplomaNumberBox.Text=xh;
@@ -216,11 +238,9 @@ namespace Gmis.Graduation
 						
 						TextBox txtByzhText=(TextBox)Myitem.FindControl("txtbyzh");
 						txtByzhText.Text=this.DiplomaNumberBox.Text;
-						// The next number comes from parsing the whole number as a decimal and
-						// adding 1, so it only works when the number is all digits, and leading
-						// zeros are lost. A failure is reported per row and the loop goes on.
-						decimal i=decimal.Parse(DiplomaNumberBox.Text)+1;
-						DiplomaNumberBox.Text=i.ToString();
+						// The next number adds 1 to the trailing digits, keeping the prefix and
+						// leading zeros. A failure is reported per row and the loop goes on.
+						DiplomaNumberBox.Text=NextNumber(DiplomaNumberBox.Text);
 						LinkButton myLinkButton=(LinkButton)(Myitem.FindControl("LinkButton1"));
 						myLinkButton.Visible=false;
 					}
@@ -277,8 +297,7 @@ namespace Gmis.Graduation
 
 					TextBox txtByzhText=(TextBox)e.Item.FindControl("txtbyzh");
 					txtByzhText.Text=this.DiplomaNumberBox.Text;
-					decimal i=decimal.Parse(DiplomaNumberBox.Text)+1;
-					DiplomaNumberBox.Text=i.ToString();
+					DiplomaNumberBox.Text=NextNumber(DiplomaNumberBox.Text);
 					LinkButton myLinkButton=(LinkButton)(e.Item.FindControl("LinkButton1"));
 					myLinkButton.Visible=false;
 				}
