@@ -149,6 +149,7 @@ namespace Gmis.Graduation
 				catch
 				{
                     PageCtrl.ShowMessage(this, "分配出错，请与管理员联系!");
+                    break;
 				}
 			}
 			
