@@ -17,6 +17,8 @@ namespace Gmis.Graduation
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			if(Session["sxtjbprintid"]==null)
+				return;
 			string xhsz=Session["sxtjbprintid"].ToString();
 			String[] s=xhsz.Split(',');
 			stmp.Append("  cWeb.Login( 'ExampleReportUser','','LICENSE_SERIAL','LICENSE_KEY');");
