@@ -144,13 +144,12 @@ namespace Gmis.Graduation
 		private void cmdAdd_Click(object sender, System.EventArgs e)
 		{
             string xh=Request.QueryString["xh"].ToString().Replace("'","''");
-		    string sqlexi="delete from sxtjbxx where xh='"+xh+"'";
-		    SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,sqlexi);
+		    string sqlexi="set xact_abort on;begin tran;delete from sxtjbxx where xh='"+xh+"'";
 
 			string ad;
 			ad="insert into sxtjbxx(xh,zwwyzl,slcd,jsjsp,jkzt,jcqk,xxpy,xxtjyj,xl,lxfs,zxdrzw,tcah) values('"+xh+"','" +zwwyzl.Text.Replace("'","''")+"','"+slcd.Text.Replace("'","''")+"','"+jsjsp.Text.Replace("'","''")+"','"+jkzk.Text.Replace("'","''")+"','"+jcqk.Text.Replace("'","''")+"','"+xxpy.Text.Replace("'","''")+"','"+xxtjyj.Text.Replace("'","''")+"',";
 			ad=ad+"'"+xl.Text.Replace("'","''")+"','"+lxfs.Text.Replace("'","''")+"','"+zxzw.Text.Replace("'","''")+"','"+tcah.Text.Replace("'","''")+"')"; 
-			SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,ad); 
+			SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,sqlexi+";"+ad+";commit tran;set xact_abort off"); 
  
 			PageCtrl.ShowMessage(this,"保存成功!");  
 
