@@ -50,7 +50,7 @@ namespace Gmis.Graduation
 		{
 			DataTable dt = SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,BuildSQL()).Tables[0];
 			lblNum.Text = "(共有" + dt.Rows.Count.ToString() + "人)";
-			dgData.CurrentPageIndex = int.Parse(ts.IsNull(this.Session["page"],"1").ToString());
+			dgData.CurrentPageIndex = int.Parse(ts.IsNull(this.Session["page"],"0").ToString());
 			dt.DefaultView.Sort = ts.IsNull(this.Session["tdxlsslwdbxxsort"], "").ToString();
 			dgData.DataSource = dt.DefaultView;
 			try
@@ -146,6 +146,11 @@ namespace Gmis.Graduation
 		private void InitializeComponent()
 		{
             droStatus.SelectedIndexChanged += new System.EventHandler(this.droStatus_SelectedIndexChanged);
+            this.Image2.ServerClick += new System.Web.UI.ImageClickEventHandler(this.Image2_ServerClick);
+            this.cmdRefresh.Click += new System.EventHandler(this.cmdRefresh_Click);
+            this.dgData.ItemCreated += new System.Web.UI.WebControls.DataGridItemEventHandler(this.dgData_ItemCreated);
+            this.dgData.PageIndexChanged += new System.Web.UI.WebControls.DataGridPageChangedEventHandler(this.dgData_PageIndexChanged);
+            this.dgData.SortCommand += new System.Web.UI.WebControls.DataGridSortCommandEventHandler(this.dgData_SortCommand);
             this.Load += new System.EventHandler(this.Page_Load);
         }
 		#endregion
