@@ -168,8 +168,11 @@ namespace Gmis.Graduation
 		{
 			//论文答辩条件  声明通过人数需要达到出席人数的三分之二以上
 
-			decimal tys=decimal.Parse(txttyrs.Text.Trim());
-			decimal cxs=decimal.Parse(txtcxrs.Text.Trim());
+			Page.Validate();
+			if(!Page.IsValid)
+				return;
+			decimal tys=txttyrs.Text.Trim()==""?0:decimal.Parse(txttyrs.Text.Trim());
+			decimal cxs=txtcxrs.Text.Trim()==""?0:decimal.Parse(txtcxrs.Text.Trim());
 			decimal num=0;
 			if(cxs>0)
 				num=tys/cxs;
