@@ -19,7 +19,7 @@ namespace Gmis.Graduation
 		private void Page_Load(object sender, System.EventArgs e)
 		{
 			// 在此处放置用户代码以初始化页面
-			StudentIds = Session["xlslxtzdprintid"].ToString().Split(',');
+			StudentIds = Session["xlslxtzdprintid"] == null ? new string[0] : Session["xlslxtzdprintid"].ToString().Split(',');
 		}
 
 		#region Web 窗体设计器生成的代码
