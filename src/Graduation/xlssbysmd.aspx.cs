@@ -200,7 +200,7 @@ namespace Gmis.Graduation
 		}
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["xlssbysmdpage"]=e.NewPageIndex;
+			Session["xlssbysmdpage"]=e.NewPageIndex + 1;
 			BindData();
 		}
 
