@@ -26,6 +26,8 @@ namespace Gmis.Graduation
 			{
 				DataTable dt = SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,"select xm=(select xm from xj where xh=py_xszqkhjlb.xh),* from py_xszqkhjlb where xh='" + SqlText(StudentIds[i]) + "'").Tables[0];
 				
+				if (dt.Rows.Count == 0)
+					continue;
 				ScriptBuffer.Append("cWeb.OpenFile('" + UrlBase + "/celltemplate/yjszhkh.cll','');");
 				ScriptBuffer.Append(" cWeb.SetCellString(3,5,0,'" + JsText(dt.Rows[0]["xm"]) + "'); ");				
 				ScriptBuffer.Append(" cWeb.SetCellString(9,5,0,'" + JsText(dt.Rows[0]["sxzzkhdj"]) + "'); ");				
