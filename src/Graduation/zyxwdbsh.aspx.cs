@@ -101,7 +101,7 @@ namespace Gmis.Graduation
 			string ssql="",sdsbh;
 			sdsbh=ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select dsbh from jsbh_dsbh where jsbh='" + SqlText(ts.IsNull(Session["Gmis_LoginUserId"],"").ToString()) + "'"),"").ToString();
 			System.Text.StringBuilder sSQL = new System.Text.StringBuilder();
-			sSQL.Append(" select a.xh,'<a href=# onclick=javascript:window.open(''" + UrlBase + "/xjgl/student_info1.aspx?studentid='+a.xh+'&Action=view'','''',''toolbar=yes,scrollbar=yes;status=yes,resizable=yes'') >'+xm+'</a>' xm,b.xb, ");
+			sSQL.Append(" select a.xh,'<a href=# onclick=javascript:window.open(''" + UrlBase + "/xjgl/student_info1.aspx?studentid='+a.xh+'&Action=view'','''',''toolbar=yes,scrollbar=yes;status=yes,resizable=yes'') >'+replace(replace(replace(replace(xm,'&','&amp;'),'<','&lt;'),'>','&gt;'),'\"','&quot;')+'</a>' xm,b.xb, ");
 			sSQL.Append(" a.lwtm,a.lwksrq,a.lwjsrq,a.lwdbrq,a.dbdd");
 			sSQL.Append(" from xj_dblwxxb a ");
 			sSQL.Append(" join xj b on a.xh=b.xh ");
