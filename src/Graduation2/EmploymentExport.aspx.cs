@@ -148,7 +148,7 @@ namespace Gmis.Graduation2
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["jyxxdcpage"]=e.NewPageIndex;
+			Session["jyxxdcpage"]=e.NewPageIndex+1;
 			this.BindData();
 		}
 
