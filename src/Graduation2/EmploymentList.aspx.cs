@@ -130,7 +130,7 @@ namespace Gmis.Graduation2
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["jyxxdjpage"]=e.NewPageIndex;
+			Session["jyxxdjpage"]=e.NewPageIndex+1;
 			this.BindData();
 		}
 
