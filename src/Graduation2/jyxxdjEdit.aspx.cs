@@ -69,8 +69,20 @@ namespace Gmis.Graduation2
             {
                 this.BindDrop();
                 this.BindData();
-                this.lnkExit.NavigateUrl = ts.IsNull(Request.QueryString["returnvalue"], "").ToString();
+                string returnUrl = ts.IsNull(Request.QueryString["returnvalue"], "").ToString().Trim();
+                this.lnkExit.NavigateUrl = IsLocalUrl(returnUrl) ? returnUrl : "";
             }
+        }
+
+        private static bool IsLocalUrl(string url)
+        {
+            int colon = url.IndexOf(':');
+            int end = url.IndexOfAny(new char[] { '/', '\\', '?', '#' });
+            if (colon >= 0 && (end < 0 || colon < end))
+                return false;
+            if (url.Length > 1 && (url[0] == '/' || url[0] == '\\') && (url[1] == '/' || url[1] == '\\'))
+                return false;
+            return true;
         }
 
         private void BindDrop()
