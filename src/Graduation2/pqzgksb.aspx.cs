@@ -145,7 +145,7 @@ namespace Gmis.Graduation2
 		}
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["pqzgksbpage"]=e.NewPageIndex;
+			Session["pqzgksbpage"]=e.NewPageIndex+1;
 			BindData();
 		}
 
