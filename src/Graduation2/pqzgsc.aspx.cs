@@ -155,7 +155,7 @@ namespace Gmis.Graduation2
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["pqzgscpage"] = e.NewPageIndex;
+			Session["pqzgscpage"] = e.NewPageIndex + 1;
 			BindData();
 		}
 
