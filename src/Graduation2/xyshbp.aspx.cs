@@ -153,13 +153,14 @@ namespace Gmis.Graduation2
       // The seed is "10", two digits of the year, the school code from syspara and five zeros; for
       // example year 2024 gives "1024" followed by the code and "00000".
       xyshh = "10"+YearDropDown.SelectedValue.Substring(2,2) +xxdm +"00000" ;
+      xyshh = Convert.ToString(Int64.Parse(xyshh) + (long)dgData.CurrentPageIndex * dgData.PageSize);
       foreach(DataGridItem eachitem in dgData.Items)
       {
         TextBox bz = ((TextBox)eachitem.FindControl("txtxyzsbh"));
         if (bz != null)
         {
-          // Numbers follow the order of rows shown on the current grid page, starting at suffix
-          // 00001; the value is only filled into the text boxes and is not saved here.
+          // Numbers follow the order of rows shown on the current grid page, continuing after the
+          // rows of earlier pages; the value is only filled into the text boxes and is not saved here.
           xyshh = Convert.ToString(Int64.Parse(xyshh.ToString()) + 1);
           // Drops the leading "1" of the seed and keeps 13 characters, which assumes the school
           // code makes the seed 14 digits long.
