@@ -74,7 +74,7 @@ namespace Gmis.GroupManagement
 				strsel =  strsel.Substring(0,strsel.Length-1); //去掉最后一个","
 
 			System.Text.StringBuilder  sb=new System.Text.StringBuilder();
-			sb.Append("select a.xh,'<a href=# onclick=javascript:window.open(''" + UrlBase + "/xjgl/student_info1.aspx?studentid='+a.xh+'&Action=view'','''',''toolbar=yes,scrollbar=yes;status=yes,resizable=yes'') >'+xm+'</a>' xm,a.nj, ");
+			sb.Append("select a.xh,'<a href=# onclick=javascript:window.open(''" + UrlBase + "/xjgl/student_info1.aspx?studentid='+a.xh+'&Action=view'','''',''toolbar=yes,scrollbar=yes;status=yes,resizable=yes'') >'+replace(replace(replace(xm,'&','&amp;'),'<','&lt;'),'>','&gt;')+'</a>' xm,a.nj, ");
 			sb.Append(" xsmc=(select xsmc from py_xs where xsbh=a.yxsh),a.zydm,zymc=(select zymc from v_zy where id =left(a.xsfl,1)+a.zydm) from xj a where 1=1");
 
 			if (strsel!="")
