@@ -108,6 +108,7 @@ namespace Gmis.GroupManagement
 				catch
 				{
 					trans.Rollback();
+					throw;
 				}
 				finally
 				{
