@@ -213,6 +213,7 @@ namespace Gmis.GroupManagement
                 catch
                 {
                     sqlTran.Rollback();
+                    throw;
                 }
                 finally
                 {
