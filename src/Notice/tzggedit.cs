@@ -97,7 +97,9 @@ namespace Gmis.Notice
                     strpath = Server.MapPath(strpath);
                     string basePath = System.IO.Path.GetFullPath(strpath).TrimEnd('\\', '/') + System.IO.Path.DirectorySeparatorChar;
                     string savePath = System.IO.Path.GetFullPath(System.IO.Path.Combine(basePath, upfilename));
-                    if (upfilename == "" || !savePath.StartsWith(basePath, StringComparison.OrdinalIgnoreCase) || savePath.Length <= basePath.Length)
+                    string[] blockedExt = { ".aspx", ".asp", ".asa", ".ashx", ".asmx", ".ascx", ".asax", ".axd", ".svc", ".config", ".cshtml", ".vbhtml", ".master", ".soap", ".rem", ".cer", ".cdx", ".shtml", ".shtm", ".stm", ".php", ".exe", ".dll", ".bat", ".cmd" };
+                    string saveExt = System.IO.Path.GetExtension(savePath.TrimEnd('.', ' ')).ToLowerInvariant();
+                    if (upfilename == "" || !savePath.StartsWith(basePath, StringComparison.OrdinalIgnoreCase) || savePath.Length <= basePath.Length || blockedExt.Contains(saveExt))
                     {
                         PageCtrl.ShowMessage(this.Page, "附件文件名无效!");
                         return;
@@ -110,6 +112,11 @@ namespace Gmis.Notice
                     upfilename = "";
                     fwyjtype = "";
                 }
+            }
+            else if (ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0)
+            {
+                upfilename = ds.Tables[0].Rows[0]["yjmc"].ToString();
+                fwyjtype = ds.Tables[0].Rows[0]["fwyjtype"].ToString();
             }
             try
             {
