@@ -63,6 +63,7 @@ namespace Gmis.ProjectApplication.SummaryPrint
 			this.cmdRefresh.Click += new System.EventHandler(this.cmdRefresh_Click);
 			this.dgData.ItemCreated+=new DataGridItemEventHandler(dgData_ItemCreated);
 			this.dgData.SortCommand += new DataGridSortCommandEventHandler(dgData_SortCommand);
+			this.dgData.PageIndexChanged += new DataGridPageChangedEventHandler(dgData_PageIndexChanged);
 			this.dgData.ItemDataBound += new DataGridItemEventHandler(dgData_ItemDataBound);
 			this.cmdQuery.ServerClick += new System.Web.UI.ImageClickEventHandler(this.cmdQuery_ServerClick);
 			this.Load += new System.EventHandler(this.Page_Load);
