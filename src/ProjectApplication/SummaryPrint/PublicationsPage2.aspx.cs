@@ -107,10 +107,10 @@ namespace Gmis.ProjectApplication.SummaryPrint{
         private void dgData_UpdateCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
         {
             xk_ssdssqb_cbzzjcqkDetails myInfo = new xk_ssdssqb_cbzzjcqkDetails();
-            // EditItemIndex >= 0 means an existing row is being saved through the edit template's
-            // "...1" controls; otherwise the command came from the add row, whose controls have no
-            // suffix.
-            if (dgData.EditItemIndex >= 0)
+            // EditItemIndex >= 0 with a data row (ItemIndex >= 0) means an existing row is being
+            // saved through the edit template's "...1" controls; otherwise the command came from
+            // the add row, whose controls have no suffix.
+            if (dgData.EditItemIndex >= 0 && e.Item.ItemIndex >= 0)
             {
                 // Guards against a stale index after the data changed, so DataKeys below is never
                 // indexed out of range.
@@ -175,9 +175,9 @@ namespace Gmis.ProjectApplication.SummaryPrint{
                     myInfo.cbdw = txtcbdw.Text;
                     myInfo.rq = txtrq.Text;
                     myInfo.pm = txtpm.SelectedItem.Value;
-                    // In this branch EditItemIndex is always < 0, so this always adds; the new
-                    // row's id is not set here.
-                    if (dgData.EditItemIndex >= 0)
+                    // In this branch the outer condition is always false, so this always adds; the
+                    // new row's id is not set here.
+                    if (dgData.EditItemIndex >= 0 && e.Item.ItemIndex >= 0)
                         new xk_ssdssqb_cbzzjcqk().Update(myInfo);
                     else
                         new xk_ssdssqb_cbzzjcqk().Add(myInfo);
