@@ -181,7 +181,8 @@ namespace Gmis.ProjectApplication.SummaryPrint
                     scriptBuilder.Append(" cWeb.SetCellString(1," + r1.ToString() + ",0,'" + i.ToString () + "'); ");
                     scriptBuilder.Append(" cWeb.SetCellString(2," + r1.ToString() + ",0,'" + JsValue(r["xm"]) + "'); ");
                     scriptBuilder.Append(" cWeb.SetCellString(3," + r1.ToString() + ",0,'" + JsValue(r["sqxkzymc"]) + "'); ");
-                    scriptBuilder.Append(" cWeb.SetCellString(4," + r1.ToString() + ",0,'" + DateTime.Parse(r["csrq"].ToString()).ToString("yyyy-MM") + "'); ");
+                    DateTime csrq;
+                    scriptBuilder.Append(" cWeb.SetCellString(4," + r1.ToString() + ",0,'" + (DateTime.TryParse(r["csrq"].ToString(), out csrq) ? csrq.ToString("yyyy-MM") : JsValue(r["csrq"])) + "'); ");
                     scriptBuilder.Append(" cWeb.SetCellString(5," + r1.ToString() + ",0,'" + JsValue(r["zyjszw"]) + "'); ");                 
                     scriptBuilder.Append(" cWeb.SetCellString(6," + r1.ToString() + ",0,'" + JsValue(r["zgxw"]) + "'); ");
 
