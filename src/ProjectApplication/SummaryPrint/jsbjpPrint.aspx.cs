@@ -158,6 +158,9 @@ namespace Gmis.ProjectApplication.SummaryPrint
 			this.cmdRefresh.Click += new System.EventHandler(this.cmdRefresh_Click);
 			this.cmdQuery.ServerClick += new ImageClickEventHandler(this.cmdQuery_ServerClick);
 			this.drpnd.SelectedIndexChanged += new System.EventHandler(this.drpnd_SelectedIndexChanged);
+			this.dgData.PageIndexChanged += new System.Web.UI.WebControls.DataGridPageChangedEventHandler(this.dgData_PageIndexChanged);
+			this.dgData.SortCommand += new System.Web.UI.WebControls.DataGridSortCommandEventHandler(this.dgData_SortCommand);
+			this.dgData.ItemDataBound += new System.Web.UI.WebControls.DataGridItemEventHandler(this.dgData_ItemDataBound);
 			this.Load += new System.EventHandler(this.Page_Load);
 
 		}
