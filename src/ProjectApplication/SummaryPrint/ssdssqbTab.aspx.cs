@@ -61,7 +61,7 @@ namespace Gmis.ProjectApplication.SummaryPrint
 		{
 			// With no applicant id in session the section tabs other than the first are disabled,
 			// so only the first section can be opened.
-			if(ts.IsNull(Session["ssdssqbuserid"],"").ToString()=="")
+			if(ts.IsNull(Session["ssdssqbuserid"],"").ToString()=="" && (Page.IsPostBack || ts.IsNull(Request.QueryString["id"],"").ToString()==""))
 			{
 				cmdMr31.Enabled = false;
 				cmdMr31.Enabled = false;
