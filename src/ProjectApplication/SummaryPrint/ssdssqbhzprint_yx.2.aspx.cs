@@ -40,10 +40,10 @@ namespace Gmis.ProjectApplication.SummaryPrint
                             dr["cbzz1"] += dr1["bs"].ToString() + "/";
                             dr["cbzz2"] += dr1["pm"].ToString() + "/";
                         }
-                        if (dr["cbzz1"].ToString().Length > 4 && dr["cbzz2"].ToString().Length > 4)
+                        if (dr["cbzz1"].ToString().Length > 0 && dr["cbzz2"].ToString().Length > 0)
                         {
-                            dr["cbzz1"] = dr["cbzz1"].ToString().Substring(0, dr["cbzz1"].ToString().Length - 4);
-                            dr["cbzz2"] = dr["cbzz2"].ToString().Substring(0, dr["cbzz2"].ToString().Length - 4);
+                            dr["cbzz1"] = dr["cbzz1"].ToString().Substring(0, dr["cbzz1"].ToString().Length - 1);
+                            dr["cbzz2"] = dr["cbzz2"].ToString().Substring(0, dr["cbzz2"].ToString().Length - 1);
                         }
                         dt = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select count(*) bs,pm from xk_ssdssqb_cbzzjcqk where userid='" + dr["userid"].ToString().Replace("'", "''") + "' and lb='2' group by pm ").Tables[0];
                         foreach (DataRow dr1 in dt.Rows)
@@ -51,10 +51,10 @@ namespace Gmis.ProjectApplication.SummaryPrint
                             dr["cbjc1"] += dr1["bs"].ToString() + "/";
                             dr["cbjc2"] += dr1["pm"].ToString() + "/";
                         }
-                        if (dr["cbjc1"].ToString().Length > 4 && dr["cbjc2"].ToString().Length > 4)
+                        if (dr["cbjc1"].ToString().Length > 0 && dr["cbjc2"].ToString().Length > 0)
                         {
-                            dr["cbjc1"] = dr["cbjc1"].ToString().Substring(0, dr["cbjc1"].ToString().Length - 4);
-                            dr["cbjc2"] = dr["cbjc2"].ToString().Substring(0, dr["cbjc2"].ToString().Length - 4);
+                            dr["cbjc1"] = dr["cbjc1"].ToString().Substring(0, dr["cbjc1"].ToString().Length - 1);
+                            dr["cbjc2"] = dr["cbjc2"].ToString().Substring(0, dr["cbjc2"].ToString().Length - 1);
                         }
                         dt = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select sum(case when left(gnw,1)='1' and pm='1' then 1 else 0 end) gn,sum(case when left(gnw,1)='2' and pm='1' then 1 else 0 end) gw,sum(1) zs,sum(case when pm='1' then 1 else 0 end) dyzz from xk_ssdssqb_fblwqk  where  userid='" + dr["userid"].ToString().Replace("'", "''") + "' ").Tables[0];
 
@@ -70,11 +70,11 @@ namespace Gmis.ProjectApplication.SummaryPrint
                             dr["hjgj2"] += dr1["dj"].ToString() + "/";
                             dr["hjgj3"] += dr1["pm"].ToString() + "/";
                         }
-                        if (dr["hjgj1"].ToString().Length > 4 && dr["hjgj2"].ToString().Length > 4 && dr["hjgj3"].ToString().Length > 4)
+                        if (dr["hjgj1"].ToString().Length > 0 && dr["hjgj2"].ToString().Length > 0 && dr["hjgj3"].ToString().Length > 0)
                         {
-                            dr["hjgj1"] = dr["hjgj1"].ToString().Substring(0, dr["hjgj1"].ToString().Length - 4);
-                            dr["hjgj2"] = dr["hjgj2"].ToString().Substring(0, dr["hjgj2"].ToString().Length - 4);
-                            dr["hjgj3"] = dr["hjgj3"].ToString().Substring(0, dr["hjgj3"].ToString().Length - 4);
+                            dr["hjgj1"] = dr["hjgj1"].ToString().Substring(0, dr["hjgj1"].ToString().Length - 1);
+                            dr["hjgj2"] = dr["hjgj2"].ToString().Substring(0, dr["hjgj2"].ToString().Length - 1);
+                            dr["hjgj3"] = dr["hjgj3"].ToString().Substring(0, dr["hjgj3"].ToString().Length - 1);
                         }
                         dt = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select count(*) cs,dj=(select lwhjdc from dm_lwhjdc where lwhjdcm=xk_ssdssqb_cghjqk.dj),pm from xk_ssdssqb_cghjqk where  userid='" + dr["userid"].ToString().Replace("'", "''") + "' and bjbm='2' group by dj,pm order by dj,pm ").Tables[0];
                         foreach (DataRow dr1 in dt.Rows)
@@ -83,11 +83,11 @@ namespace Gmis.ProjectApplication.SummaryPrint
                             dr["hjsb2"] += dr1["dj"].ToString() + "/";
                             dr["hjsb3"] += dr1["pm"].ToString() + "/";
                         }
-                        if (dr["hjsb1"].ToString().Length > 4 && dr["hjsb2"].ToString().Length > 4 && dr["hjsb3"].ToString().Length > 4)
+                        if (dr["hjsb1"].ToString().Length > 0 && dr["hjsb2"].ToString().Length > 0 && dr["hjsb3"].ToString().Length > 0)
                         {
-                            dr["hjsb1"] = dr["hjsb1"].ToString().Substring(0, dr["hjsb1"].ToString().Length - 4);
-                            dr["hjsb2"] = dr["hjsb2"].ToString().Substring(0, dr["hjsb2"].ToString().Length - 4);
-                            dr["hjsb3"] = dr["hjsb3"].ToString().Substring(0, dr["hjsb3"].ToString().Length - 4);
+                            dr["hjsb1"] = dr["hjsb1"].ToString().Substring(0, dr["hjsb1"].ToString().Length - 1);
+                            dr["hjsb2"] = dr["hjsb2"].ToString().Substring(0, dr["hjsb2"].ToString().Length - 1);
+                            dr["hjsb3"] = dr["hjsb3"].ToString().Substring(0, dr["hjsb3"].ToString().Length - 1);
                         }
                         dt = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select count(*) cs,dj=(select lwhjdc from dm_lwhjdc where lwhjdcm=xk_ssdssqb_cghjqk.dj),pm from xk_ssdssqb_cghjqk where  userid='" + dr["userid"].ToString().Replace("'", "''") + "' and bjbm='3' group by dj,pm order by dj,pm ").Tables[0];
                         foreach (DataRow dr1 in dt.Rows)
@@ -96,11 +96,11 @@ namespace Gmis.ProjectApplication.SummaryPrint
                             dr["hjqt2"] += dr1["dj"].ToString() + "/";
                             dr["hjqt3"] += dr1["pm"].ToString() + "/";
                         }
-                        if (dr["hjqt1"].ToString().Length > 4 && dr["hjqt2"].ToString().Length > 4 && dr["hjqt3"].ToString().Length > 4)
+                        if (dr["hjqt1"].ToString().Length > 0 && dr["hjqt2"].ToString().Length > 0 && dr["hjqt3"].ToString().Length > 0)
                         {
-                            dr["hjqt1"] = dr["hjqt1"].ToString().Substring(0, dr["hjqt1"].ToString().Length - 4);
-                            dr["hjqt2"] = dr["hjqt2"].ToString().Substring(0, dr["hjqt2"].ToString().Length - 4);
-                            dr["hjqt3"] = dr["hjqt3"].ToString().Substring(0, dr["hjqt3"].ToString().Length - 4);
+                            dr["hjqt1"] = dr["hjqt1"].ToString().Substring(0, dr["hjqt1"].ToString().Length - 1);
+                            dr["hjqt2"] = dr["hjqt2"].ToString().Substring(0, dr["hjqt2"].ToString().Length - 1);
+                            dr["hjqt3"] = dr["hjqt3"].ToString().Substring(0, dr["hjqt3"].ToString().Length - 1);
                         }
 
                         sql = "select sum(case when left(xmly,1)='1' then 1 else 0 end) gj,sum(case when left(xmly,1)='1' then kyjf else 0 end) gjjf,";
@@ -153,7 +153,7 @@ namespace Gmis.ProjectApplication.SummaryPrint
                         this.ScriptBuilder.Append(" cWeb.SetCellString(1," + s + ",0,'" + k + "'); ");//序号
 						this.ScriptBuilder.Append(" cWeb.SetCellString(2,"+s+",0,'"+Js(dr["xm"])+"'); ");//姓名
                         this.ScriptBuilder.Append(" cWeb.SetCellString(3," + s + ",0,'" + Js(dr["sqxkzymc"]) + "'); ");
-						this.ScriptBuilder.Append(" cWeb.SetCellString(4,"+s+",0,'"+DateTime.Parse(dr["csrq"].ToString()).ToString("yyyy-MM")+"'); ");
+						this.ScriptBuilder.Append(" cWeb.SetCellString(4,"+s+",0,'"+(dr["csrq"].ToString()==""?"":DateTime.Parse(dr["csrq"].ToString()).ToString("yyyy-MM"))+"'); ");
                         this.ScriptBuilder.Append(" cWeb.SetCellString(5," + s + ",0,'" + Js(dr["zyjszw"]) + "'); ");
 						this.ScriptBuilder.Append(" cWeb.SetCellString(6,"+s+",0,'"+Js(dr["zgxw"])+"'); ");
 
