@@ -113,6 +113,8 @@ namespace Gmis.ProjectApplication.SummaryPrint
 		private void cmdRefresh_Click(object sender, System.EventArgs e)
 		{
 			try{
+				string all = "";
+				System.Collections.ArrayList ids = new System.Collections.ArrayList();
 				//添加到导师信息表
 				foreach (DataGridItem dgItem in dgData.Items)  
 				{
@@ -122,14 +124,15 @@ namespace Gmis.ProjectApplication.SummaryPrint
 						string userid =SqlText(dgData.DataKeys[dgItem.ItemIndex].ToString());  
 						string newid = SqlText(tb.Text);
 						string aaa=ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select dsbh from xk_dsxx where dsbh='"+newid+"'"),"").ToString();
-						if (aaa!="")
+						if (aaa!="" || ids.Contains(newid))
 						{
 							PageCtrl.ShowMessage(this, "导师编号'"+tb.Text+"'已存在，请重新输入一个导师编号!");
 							return ;
 						}
 						string dm=ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select sqxkzydm from xk_ssdssqb_jbxx where userid='"+userid+"'"),"").ToString();
 						string jwzydm = ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select jwzydm from py_zy where zydm='"+SqlText(dm)+"'"),"").ToString();
-						SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"delete from jsbh_dsbh where jsbh='"+userid+"'"+" insert into jsbh_dsbh select '"+userid+"','"+newid+"'");
+						ids.Add(newid);
+						all += " delete from jsbh_dsbh where jsbh='"+userid+"'"+" insert into jsbh_dsbh select '"+userid+"','"+newid+"'";
 						string sql = "update xk_ssdssqb_jbxx set userid='"+newid+"',pzzt='1',pzrq='"+SqlText(txtFDate.Text)+"',status='3'";
 						sql+="  where userid='"+userid+"'"
 							+"  update xk_ssdssqb_cbzzjcqk set userid='"+newid+"' where userid='"+userid+"'"
@@ -144,9 +147,11 @@ namespace Gmis.ProjectApplication.SummaryPrint
 						sql+="  insert into  xk_dsxx( dsbh,userid,dsxm,yxsh,xbm,sfz,jszcm,gzzwm,jg,zzmmm,mzm,csrq,cszym,dwdh,zzdh,email,whcdm,xwm,hxwyx,hxwsj,sxzy,sgzny,dslbm,pzsdny,pzbdny,sfzg,yjxkdm,zydm,zgxx)";
 						sql+="select userid,userid,xm,dw,xbm,sfsh,zyjszw,'',jg,zzmmm,mzm,convert(varchar(10),csrq,120),'"+SqlText(jwzydm)+"',dwdh,zzdh,email,'','',sydw,hdsj,'','','2',convert(varchar,pzrq,111),null,'0',yjxk,sqxkzydm,'1' ";
 						sql+=" from xk_ssdssqb_jbxx where userid='"+newid+"'";
-						SqlData.ExecuteNonQuery(DbConfig.GetSetting(), CommandType.Text, sql);
+						all += " " + sql;
 					}
 				}
+				if (all!="")
+					SqlData.ExecuteNonQuery(DbConfig.GetSetting(), CommandType.Text, "set xact_abort on begin tran "+all+" commit tran");
 				PageCtrl.ShowMessage(this, "保存成功!");
 			}
 			catch(Exception ex)
