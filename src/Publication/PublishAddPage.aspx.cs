@@ -91,6 +91,14 @@ namespace Gmis.Publication
 				string fullPath=System.IO.Path.GetFullPath(System.IO.Path.Combine(basePath,filename));
 				if(filename==""||!fullPath.StartsWith(basePath,StringComparison.OrdinalIgnoreCase))
 					return "";
+				string ext=System.IO.Path.GetExtension(filename.TrimEnd('.',' ')).ToLowerInvariant();
+				if(Array.IndexOf(new string[]{".aspx",".asp",".ashx",".asmx",".ascx",".asax",".asa",".cer",".cdx",".config",".cs",".vb",".cshtml",".vbhtml",".svc",".axd",".rem",".soap",".shtml",".shtm",".stm",".php",".jsp",".exe",".dll",".bat",".cmd",".ps1",".pl",".cgi",".py"},ext)>=0)
+					return "";
+				if(System.IO.File.Exists(fullPath))
+				{
+					filename=Guid.NewGuid().ToString("N")+"_"+filename;
+					fullPath=System.IO.Path.Combine(basePath,filename);
+				}
 				this.filefj.PostedFile.SaveAs(fullPath);
 				return filename;
 			}
