@@ -94,6 +94,7 @@ namespace Gmis.Publication
         private void InitializeComponent()
         {
             this.cmdRefresh.Click += new System.EventHandler(this.cmdRefresh_Click);
+            this.cmdAdd.Click += new System.EventHandler(this.cmdAdd_Click);
             this.dgData.ItemCreated += new System.Web.UI.WebControls.DataGridItemEventHandler(this.dgData_ItemCreated);
             this.dgData.PageIndexChanged += new System.Web.UI.WebControls.DataGridPageChangedEventHandler(this.dgData_PageIndexChanged);
             this.dgData.SortCommand += new System.Web.UI.WebControls.DataGridSortCommandEventHandler(this.dgData_SortCommand);
