@@ -41,7 +41,7 @@ namespace Gmis.Publication
 				DeadlineBox.Text=Details.JZRQ;
 				HTMLEditor1.Text=Details.XXNR;
 				this.AttachmentLink.NavigateUrl=Details.FJ==""?"":"UploadFiles/"+Details.FJ;
-				this.AttachmentLink.Text=Details.FJ==""?"":"点击查看附件:"+Details.FJ;
+				this.AttachmentLink.Text=Details.FJ==""?"":"点击查看附件:"+Server.HtmlEncode(Details.FJ);
 				this.AttachmentBox.Text=Details.FJ;
 			}
 
@@ -102,7 +102,10 @@ namespace Gmis.Publication
 		{
 			if(this.filefj.PostedFile.ContentLength>0)
 			{
-				string filename=System.IO.Path.GetFileName(filefj.PostedFile.FileName);
+				string filename=System.IO.Path.GetFileName(filefj.PostedFile.FileName).TrimEnd('.',' ');
+				string ext=System.IO.Path.GetExtension(filename).ToLower();
+				if(filename==""||Array.IndexOf(new string[]{".aspx",".asp",".asa",".ashx",".asmx",".ascx",".asax",".axd",".config",".cshtml",".vbhtml",".svc",".cer",".master",".soap",".rem",".shtml",".shtm",".stm",".php",".jsp",".exe",".dll",".bat",".cmd",".cs",".vb",".resx",".skin",".browser",".sitemap",".compiled",".licx"},ext)>=0)
+					return "";
 				//上传文档
 				string serverPath="./UploadFiles/";
 				serverPath=this.Server.MapPath(serverPath);
@@ -111,6 +114,11 @@ namespace Gmis.Publication
 				string fullPath=System.IO.Path.GetFullPath(System.IO.Path.Combine(basePath,filename));
 				if(filename==""||!fullPath.StartsWith(basePath,StringComparison.OrdinalIgnoreCase))
 					return "";
+				if(System.IO.File.Exists(fullPath))
+				{
+					filename=Guid.NewGuid().ToString("N")+"_"+filename;
+					fullPath=System.IO.Path.Combine(basePath,filename);
+				}
 				this.filefj.PostedFile.SaveAs(fullPath);
 				return filename;
 			}
