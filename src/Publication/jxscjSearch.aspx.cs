@@ -411,7 +411,7 @@ namespace Gmis.Publication
 		private void dgData_PageIndexChanged(object source, DataGridPageChangedEventArgs e)
 		{
 			//设置当前页
-            Session["jxscjSearchpage"] = e.NewPageIndex;
+            Session["jxscjSearchpage"] = e.NewPageIndex + 1;
 			//邦定数据列表并重新显示数据
 			BindData();
 		}
