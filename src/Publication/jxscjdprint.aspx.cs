@@ -146,7 +146,7 @@ namespace Gmis.Publication
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["jxscjdprintpage"]=e.NewPageIndex;
+			Session["jxscjdprintpage"]=e.NewPageIndex+1;
 			BindData();
 		}
 
