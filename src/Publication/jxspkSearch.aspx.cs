@@ -226,6 +226,7 @@ namespace Gmis.Publication
 
 		private void lnkToExcel_Click(object sender, System.EventArgs e)
 		{
+			this.dgData.DataSource=SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,this.BuildSQL()).Tables[0].DefaultView;
 			Response.Write(this.ExportDvToCsvFile(this.dgData, 0, dgData.Columns.Count-1, "进修生课表信息"));//excel输出
 		}
 
