@@ -67,7 +67,7 @@ namespace Gmis.Publication
 			if (this.txtjwzydm.Text.Trim()!="")
 				sql+=" and jwzydm='"+this.txtjwzydm.Text.Replace("'","''")+"'";
 			DataView dv=SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,sql).Tables[0].DefaultView;
-			lblNum.Text+="共"+dv.Count.ToString()+"条";
+			lblNum.Text="共"+dv.Count.ToString()+"条";
 			this.dgData.CurrentPageIndex=int.Parse(ts.IsNull(this.Session["page"],"0").ToString());
 			this.dgData.DataSource=dv;
 			try
