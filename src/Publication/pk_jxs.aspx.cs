@@ -58,8 +58,8 @@ namespace Gmis.Publication
 			{
 				// DataBind throws when the restored page index is past the last page, e.g. after
 				// deleting the only row on the last page; rebinding on the last existing page
-				// recovers. If the list is empty, PageCount is 0 and the index becomes -1.
-				dgData.CurrentPageIndex = dgData.PageCount - 1;                            //当发生删除情况，当前页自动跳转到上一页：
+				// recovers. If the list is empty, PageCount is 0 and the index becomes 0.
+				dgData.CurrentPageIndex = Math.Max(0, dgData.PageCount - 1);                            //当发生删除情况，当前页自动跳转到上一页：
 				dgData.DataBind();
 			}
 		}
