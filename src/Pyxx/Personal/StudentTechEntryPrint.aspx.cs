@@ -57,7 +57,7 @@ namespace Pyxx.Personal
             if (!this.Page.IsPostBack)
             {
                 this.BindData();
-                lblxh.Text = ts.IsNull(base.Request.QueryString["xh"], "").ToString();
+                lblxh.Text = this.Server.HtmlEncode(ts.IsNull(base.Request.QueryString["xh"], "").ToString());
                 lblxm.Text = Convert.ToString(SqlData.ExecuteScalar(DbConfig.GetSetting(), CommandType.Text, "select xm from xj where xh='" + SqlText(ts.IsNull(base.Request.QueryString["xh"], "").ToString()) + "'"));
             }
         }
