@@ -199,6 +199,7 @@ namespace Gmis.Scheduling
 			this.dgData.UpdateCommand += new System.Web.UI.WebControls.DataGridCommandEventHandler(this.dgData_UpdateCommand);
 			this.dgData.DeleteCommand += new System.Web.UI.WebControls.DataGridCommandEventHandler(this.dgData_DeleteCommand);
 			this.dgData1.ItemCreated += new System.Web.UI.WebControls.DataGridItemEventHandler(this.dgData1_ItemCreated);
+			this.dgData1.PageIndexChanged += new System.Web.UI.WebControls.DataGridPageChangedEventHandler(this.dgData_PageIndexChanged);
 			this.dgData1.EditCommand += new System.Web.UI.WebControls.DataGridCommandEventHandler(this.dgData1_EditCommand);
 			this.dgData1.SortCommand += new System.Web.UI.WebControls.DataGridSortCommandEventHandler(this.dgData1_SortCommand);
 			this.dgData1.UpdateCommand += new System.Web.UI.WebControls.DataGridCommandEventHandler(this.dgData1_UpdateCommand);
