@@ -238,6 +238,7 @@ namespace Gmis.Scheduling
 			this.rdowp.CheckedChanged += new System.EventHandler(this.rdowp_CheckedChanged);
 			this.rdoyp.CheckedChanged += new System.EventHandler(this.rdoyp_CheckedChanged);
 			this.dgData.UpdateCommand += new System.Web.UI.WebControls.DataGridCommandEventHandler(this.dgData_UpdateCommand);
+			this.dgData.PageIndexChanged += new System.Web.UI.WebControls.DataGridPageChangedEventHandler(this.dgData_PageIndexChanged);
 			this.Linkbutton4.Click += new System.EventHandler(this.Linkbutton4_Click);
 			this.RoomsGrid.PageIndexChanged += new System.Web.UI.WebControls.DataGridPageChangedEventHandler(this.jsxx_PageIndexChanged);
 			this.Image2.ServerClick += new System.Web.UI.ImageClickEventHandler(this.Image2_ServerClick);
@@ -344,7 +345,7 @@ namespace Gmis.Scheduling
 			else
 			{
 				for (i = 0; i <rows.Length; i++)
-					SqlData.ExecuteNonQuery(DbConfig.GetSetting(), CommandType.Text,"Delete from zs_xj where id=@id",new SqlParameter("@id",rows[i]));
+					SqlData.ExecuteNonQuery(DbConfig.GetSetting(), CommandType.Text,"Delete from yytk_bxcj where xh=@xh and kqbh=@kqbh",new SqlParameter("@xh",rows[i]),new SqlParameter("@kqbh",dlistxq.SelectedValue));
 			}
 			BindGrid();
 		}
@@ -444,15 +445,15 @@ namespace Gmis.Scheduling
 					// Seats already taken in this room for the session. This is read once per
 					// room, not after each insert.
 					sqlJs="select count(*) as aprs from py_xwyykcap  where kqbh=@kqbh and jsbh=@jsbh";//已排人数
-					DataTable dsJs=SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,sqlJs,
+					DataTable dsJs=QueryInTrans(trans,sqlJs,
 						new SqlParameter("@kqbh",dlistxq.SelectedValue),
-						new SqlParameter("@jsbh",RoomsGrid.Items[System.Convert.ToInt32(rowsJs[i])].Cells[0].Text)).Tables[0];
+						new SqlParameter("@jsbh",RoomsGrid.Items[System.Convert.ToInt32(rowsJs[i])].Cells[0].Text));
 					// A room that already has seatings keeps its existing exam-room number instead
 					// of taking a new one.
 					string sqlJslbh="select distinct kch  as kchm from py_xwyykcap where kqbh=@kqbh and jsbh=@jsbh";
-					DataTable dsJslbh=SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,sqlJslbh,
+					DataTable dsJslbh=QueryInTrans(trans,sqlJslbh,
 						new SqlParameter("@kqbh",dlistxq.SelectedValue),
-						new SqlParameter("@jsbh",RoomsGrid.Items[System.Convert.ToInt32(rowsJs[i])].Cells[0].Text)).Tables[0];
+						new SqlParameter("@jsbh",RoomsGrid.Items[System.Convert.ToInt32(rowsJs[i])].Cells[0].Text));
 
 					// Cell 0 is read as the room number and cell 5 as the capacity. Reordering the
 					// RoomsGrid columns changes both. A room that is already full is skipped
@@ -483,7 +484,7 @@ namespace Gmis.Scheduling
 
 								if(dsJslbh.Rows.Count>0)
 								{
-									SqlData.ExecuteNonQuery(DbConfig.GetSetting(), CommandType.Text,sqlSelectBegin,
+									ExecInTrans(trans,sqlSelectBegin,
 										new SqlParameter("@xh",ForZk),
 										new SqlParameter("@kqbh",dlistxq.SelectedValue),
 										new SqlParameter("@zkzh",dtZK.Rows[0]["zkzh"].ToString()),
@@ -492,7 +493,7 @@ namespace Gmis.Scheduling
 								}
 								else
 								{
-									SqlData.ExecuteNonQuery(DbConfig.GetSetting(), CommandType.Text,sqlSelectBegin,
+									ExecInTrans(trans,sqlSelectBegin,
 										new SqlParameter("@xh",ForZk),
 										new SqlParameter("@kqbh",dlistxq.SelectedValue),
 										new SqlParameter("@zkzh",dtZK.Rows[0]["zkzh"].ToString()),
@@ -515,6 +516,7 @@ namespace Gmis.Scheduling
 						}
 					}
 				}
+				trans.Commit();
 			}
 			catch (Exception ex)
 			{
@@ -524,6 +526,24 @@ namespace Gmis.Scheduling
 			finally
 			{	conn.Close();}
 			BindGrid();
+		}
+
+		private static DataTable QueryInTrans(SqlTransaction trans, string sql, params SqlParameter[] prms)
+		{
+			SqlCommand cmd = new SqlCommand(sql, trans.Connection, trans);
+			foreach (SqlParameter p in prms)
+				cmd.Parameters.Add(p);
+			DataTable dt = new DataTable();
+			new SqlDataAdapter(cmd).Fill(dt);
+			return dt;
+		}
+
+		private static void ExecInTrans(SqlTransaction trans, string sql, params SqlParameter[] prms)
+		{
+			SqlCommand cmd = new SqlCommand(sql, trans.Connection, trans);
+			foreach (SqlParameter p in prms)
+				cmd.Parameters.Add(p);
+			cmd.ExecuteNonQuery();
 		}
 
 		/// <summary>
