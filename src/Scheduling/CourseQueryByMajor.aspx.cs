@@ -243,16 +243,19 @@ namespace Gmis.Scheduling
 								// leaves that cell unmerged.
 								string sFilter = dgTemp.Columns[i].ColumnName +"='"+ ((TableRow)this.DataGrid1.Items[j]).Cells[i].Text +"' and "+dgTemp.Columns[i].ColumnName +"<>'' and "+dgTemp.Columns[1].ColumnName +"='"+ ((TableRow)this.DataGrid1.Items[j]).Cells[1].Text+"'" ;
 								DataRow[] dr = dgTemp.Select(sFilter);
-								if (dr.Length>1)
+								int span = 1;
+								while (j + span < this.DataGrid1.Items.Count && ((TableRow)this.DataGrid1.Items[j+span]).Cells[i].Text == ((TableRow)this.DataGrid1.Items[j]).Cells[i].Text && ((TableRow)this.DataGrid1.Items[j+span]).Cells[1].Text == ((TableRow)this.DataGrid1.Items[j]).Cells[1].Text)
+									span++;
+								if (dr.Length>1 && span>1)
 								{
-									((TableRow)this.DataGrid1.Items[j]).Cells[i].RowSpan =dr.Length;
+									((TableRow)this.DataGrid1.Items[j]).Cells[i].RowSpan =span;
 									// Only cells that hold text and share both this column's value
 									// and the period value in column 1 are merged. For example,
-									// three rows with the same text span three rows, the two below
+									// three adjacent rows with the same text span three rows, the two below
 									// are hidden, and j skips past them.
-									for (int k = j+1;k < j +dr.Length;k++)
+									for (int k = j+1;k < j +span;k++)
 										((TableRow)this.DataGrid1.Items[k]).Cells[i].Visible=false;   
-									j = j + dr.Length-1;
+									j = j + span-1;
 								}
 							}
 							catch
