@@ -264,17 +264,18 @@ namespace Gmis.Scheduling
                     throw new Exception(msg);
                 #endregion
 
-                tran.Commit();
+                SqlData.ExecuteNonQuery(tran, CommandType.Text, "update py_kkbj_xkjg set bjid='" + SqlText(dropbj.SelectedValue)+ "' where id='" + SqlText(pkid.ToString()) + "'");
+                SqlData.ExecuteNonQuery(tran, CommandType.Text, "update py_kkbj set xkrs=(select count(*) from py_kkbj_xkjg where bjid='" + SqlText(ts.IsNull(Request.QueryString["bjid"], "").ToString()) + "') where id='" + SqlText(ts.IsNull(Request.QueryString["bjid"], "").ToString()) + "'");
+                SqlData.ExecuteNonQuery(tran, CommandType.Text, "update py_kkbj set xkrs=(select count(*) from py_kkbj_xkjg where bjid='" + SqlText(dropbj.SelectedValue) + "') where id='" + SqlText(dropbj.SelectedValue) + "'");
 
-                SqlData.ExecuteNonQuery(DbConfig.GetSetting(), CommandType.Text, "update py_kkbj_xkjg set bjid='" + SqlText(dropbj.SelectedValue)+ "' where id='" + SqlText(pkid.ToString()) + "'");
-                SqlData.ExecuteNonQuery(DbConfig.GetSetting(), CommandType.Text, "update py_kkbj set xkrs=(select count(*) from py_kkbj_xkjg where bjid='" + SqlText(ts.IsNull(Request.QueryString["bjid"], "").ToString()) + "') where id='" + SqlText(ts.IsNull(Request.QueryString["bjid"], "").ToString()) + "'");
-                SqlData.ExecuteNonQuery(DbConfig.GetSetting(), CommandType.Text, "update py_kkbj set xkrs=(select count(*) from py_kkbj_xkjg where bjid='" + SqlText(dropbj.SelectedValue) + "') where id='" + SqlText(dropbj.SelectedValue) + "'");
+                tran.Commit();
 
                 BindData();
                 }
                 catch (Exception err)
                 {
-                    tran.Rollback();
+                    if (tran.Connection != null)
+                        tran.Rollback();
                     PageCtrl.ShowMessage(this, err.Message);
                 }
                 finally
