@@ -268,7 +268,7 @@ namespace Gmis.Scheduling
 		/// <param name="e"></param>
 		private void dgData_DeleteCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
 		{
-			SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"delete from zs_xj where id='"+SqlValue(dgData.DataKeys[(int)(e.Item.ItemIndex)].ToString())+"'");
+			SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"delete from yytk_bxcj where xh='"+SqlValue(dgData.DataKeys[(int)(e.Item.ItemIndex)].ToString())+"' and kqbh='"+SqlValue(this.dlistxq.SelectedValue)+"'");
 			BindGrid();
 		}
         /// <summary>
@@ -303,7 +303,7 @@ namespace Gmis.Scheduling
             else
             {
                 for (int i = 0; i < arrBook.Length; i++)
-                    SqlData.ExecuteNonQuery(DbConfig.GetSetting(), CommandType.Text, "Delete from zs_xj where id='" + SqlValue(arrBook[i]) + "'");                
+                    SqlData.ExecuteNonQuery(DbConfig.GetSetting(), CommandType.Text, "Delete from yytk_bxcj where xh='" + SqlValue(arrBook[i]) + "' and kqbh='" + SqlValue(this.dlistxq.SelectedValue) + "'");                
             }
             BindGrid();
         }
@@ -387,7 +387,7 @@ namespace Gmis.Scheduling
             else
             {
                 for (int i = 0; i < arrBook.Length; i++)
-                    SqlData.ExecuteNonQuery(DbConfig.GetSetting(), CommandType.Text, "update yytk_bxcj set zkzh=null where xh='" + SqlValue(arrBook[i]) + "' delete py_xwyykcap where xh='" + SqlValue(arrBook[i]) + "'");
+                    SqlData.ExecuteNonQuery(DbConfig.GetSetting(), CommandType.Text, "update yytk_bxcj set zkzh=null where xh='" + SqlValue(arrBook[i]) + "' and kqbh='" + SqlValue(this.dlistxq.SelectedValue) + "' delete py_xwyykcap where xh='" + SqlValue(arrBook[i]) + "' and kqbh='" + SqlValue(this.dlistxq.SelectedValue) + "'");
             }
             BindGrid(); 
         }
