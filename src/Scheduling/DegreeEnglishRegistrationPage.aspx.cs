@@ -176,11 +176,11 @@ namespace Gmis.Scheduling
 		private string BiuldSQL()
 		{
             string sql = "select a.xh,a.xm,b.xb,b.nj,yxmc=(select xsmc from py_xs where xsbh=b.yxsh),zymc=(select zymc from v_zy where id=left(b.xsfl,1)+b.zydm),";
-			// Room address and room number come from py_xwyykcap by student ID. The a.kqbh
+			// Room address and room number come from py_xwyykcap by student ID. The py_xwyykcap.kqbh
 			// condition ties them to the selected term, but each subquery must still return at
 			// most one row per student, or the query fails.
-			sql=sql+" b.sfzh sfzh,a.zkzh,kq=(select kqmc from yytk_kq where kqbh=a.kqbh),kcdz=(select dz from py_jsjbxx where jslbh=(select jsbh from py_xwyykcap where xh=a.xh and a.kqbh='"+dlistxq.SelectedValue.Replace("'","''")+"')),";
-            sql = sql + "kch=(select kch from py_xwyykcap where xh=a.xh and  a.kqbh='" + dlistxq.SelectedValue.Replace("'","''") + "') from yytk_bxcj a,xj b where b.xh=a.xh";
+			sql=sql+" b.sfzh sfzh,a.zkzh,kq=(select kqmc from yytk_kq where kqbh=a.kqbh),kcdz=(select dz from py_jsjbxx where jslbh=(select jsbh from py_xwyykcap where xh=a.xh and py_xwyykcap.kqbh='"+dlistxq.SelectedValue.Replace("'","''")+"')),";
+            sql = sql + "kch=(select kch from py_xwyykcap where xh=a.xh and  py_xwyykcap.kqbh='" + dlistxq.SelectedValue.Replace("'","''") + "') from yytk_bxcj a,xj b where b.xh=a.xh";
 			if (FacultyList.SelectedValue!="")
 				sql=sql+" and b.yxsh='"+FacultyList.SelectedValue.Replace("'","''")+"'";
 			if (StudentIdBox.Text.Trim()!="")
