@@ -102,7 +102,7 @@ namespace Gmis.Scheduling
 			pager.CustomInfoText +=" 当前页：<font color='red'><b>"+pager.CurrentPageIndex +"</b></font>";
 			pager.CustomInfoText +=" 每页：<font color='blue'><b>"+pager.PageSize +"</b></font>条记录";
 			// A stale index beyond the result makes DataBind throw; the catch falls back to the
-			// last page, which is -1 when there are no rows.
+			// last page, or the first page when there are no rows.
 			dgData.CurrentPageIndex = int.Parse(ts.IsNull(Session["pyfa_xlbspage"],"1").ToString())-1;
 			dvData.Sort=ts.IsNull(Session["pyfa_xlbssort"],"").ToString();
 			dgData.DataSource = dvData;
@@ -112,7 +112,7 @@ namespace Gmis.Scheduling
 			}
 			catch
 			{
-				dgData.CurrentPageIndex =dgData.PageCount-1;
+				dgData.CurrentPageIndex =Math.Max(dgData.PageCount-1,0);
 				dgData.DataBind();
 			}
 		}
@@ -138,8 +138,8 @@ namespace Gmis.Scheduling
 		}
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			// The grid reports a 0-based index, but BindData treats the stored value as 1-based.
-			Session["pyfa_xlbspage"]=e.NewPageIndex;
+			// The grid reports a 0-based index, and BindData treats the stored value as 1-based.
+			Session["pyfa_xlbspage"]=e.NewPageIndex+1;
 			BindData();
 		}
 
@@ -286,9 +286,8 @@ namespace Gmis.Scheduling
 					cmd.Parameters.AddWithValue("@zxf", zxf);
 					cmd.Parameters.AddWithValue("@zgxf", zgxf);
 					cmd.Parameters.AddWithValue("@zydm", dgData.Items[i].Cells[0].Text);
-					// The year is taken from the textbox and not from Session, so unsearched edits
-					// to the year change which rows match.
-					cmd.Parameters.AddWithValue("@nd", YearTextBox.Text);
+					// The year is taken from Session, matching the year of the listed rows.
+					cmd.Parameters.AddWithValue("@nd", ts.IsNull(Session["bspyfand"],"").ToString());
 					cmd.Parameters.AddWithValue("@yxsh", ts.IsNull(Session["bspyfayx"],"").ToString());
 					cmd.ExecuteNonQuery();
 				}
