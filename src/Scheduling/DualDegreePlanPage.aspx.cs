@@ -126,8 +126,8 @@ namespace Gmis.Scheduling
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
 			// e.NewPageIndex from the DataGrid is 0-based, but BindData reads this key as 1-based,
-			// so the two paging paths store the key differently.
-			Session["pyfa_sbldpage"] = e.NewPageIndex;
+			// so 1 is added to store it the same way as the pager does.
+			Session["pyfa_sbldpage"] = e.NewPageIndex + 1;
 			this.BindData();
 		}
 
@@ -281,7 +281,7 @@ namespace Gmis.Scheduling
 						new SqlParameter("@zxf", MiniumCapUnitCredit),
 						new SqlParameter("@zgxf", txtzgxf.Text.Trim()),
 						new SqlParameter("@zydm", dgData.Items[j].Cells[0].Text),
-						new SqlParameter("@nd", YearTextBox.Text),
+						new SqlParameter("@nd", ts.IsNull(Session["sbldpyfand"],"").ToString()),
 						new SqlParameter("@yxsh", ts.IsNull(Session["sbldpyfayx"],"").ToString())
 					};
 				
