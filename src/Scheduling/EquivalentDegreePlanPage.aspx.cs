@@ -136,7 +136,7 @@ namespace Gmis.Scheduling
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
 			// DataGrid page indexes are 0-based, while BindData reads this key as 1-based.
-			Session["pyfa_tdxlsspage"]=e.NewPageIndex;
+			Session["pyfa_tdxlsspage"]=e.NewPageIndex+1;
 			BindData();
 		}
 
@@ -274,9 +274,9 @@ namespace Gmis.Scheduling
 					// previous row's value but has no effect.
 					cmd.Parameters.AddWithValue("@zgxf", zgxf);
 					cmd.Parameters.AddWithValue("@zydm", dgData.Items[i].Cells[0].Text);
-					// Rows are matched by the textbox year and Session school, so an edited
-					// textbox without a search can update another year.
-					cmd.Parameters.AddWithValue("@nd", YearTextBox.Text);
+					// Rows are matched by the Session year and school, the same ones the grid
+					// shows.
+					cmd.Parameters.AddWithValue("@nd", ts.IsNull(Session["tdxlsspyfand"],"").ToString());
 					cmd.Parameters.AddWithValue("@yxsh", ts.IsNull(Session["tdxlsspyfayx"],"").ToString());
 					cmd.ExecuteNonQuery();
 				}
