@@ -155,7 +155,7 @@ namespace Gmis.Scheduling
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			this.Session["pyfa_tdxlbspage"]=e.NewPageIndex;
+			this.Session["pyfa_tdxlbspage"]=e.NewPageIndex+1;
 
 			BindData();
 		}
@@ -336,9 +336,8 @@ namespace Gmis.Scheduling
 				objCmd.Parameters.Add(new SqlParameter("@zxf",zxf));
 				objCmd.Parameters.Add(new SqlParameter("@zgxf",zgxf));
 				objCmd.Parameters.Add(new SqlParameter("@zydm",this.dgData.Items[i].Cells[0].Text));
-				// The year comes from the textbox, not session, so editing the box without
-				// searching updates plans of a year other than the one listed.
-				objCmd.Parameters.Add(new SqlParameter("@nd",YearTextBox.Text));
+				// The year comes from session, the same year the grid was bound with.
+				objCmd.Parameters.Add(new SqlParameter("@nd",ts.IsNull(this.Session["tdxlbspyfand"],"").ToString()));
 				objCmd.Parameters.Add(new SqlParameter("@yxsh",ts.IsNull(this.Session["tdxlbspyfayx"],"").ToString()));
 				objCmd.ExecuteNonQuery();
 			}
