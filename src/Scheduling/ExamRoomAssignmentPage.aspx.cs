@@ -161,7 +161,7 @@ namespace Gmis.Scheduling
 			string strSql="";
 			strSql="select a.jslbh,kq=(select kqmc from yytk_kq where kqbh='"+kqbh+"')," +
 				"ksxq=(select dmmc from dm_xq where dm=a.xqdm),kchm=(select distinct kch from py_xwyykcap where jsbh=a.jslbh and kqbh='"+kqbh+"')," +
-				"rs=(select count(xh) from py_xwyykcap where jsbh=a.jslbh),a.dz," +        
+				"rs=(select count(xh) from py_xwyykcap where jsbh=a.jslbh and kqbh='"+kqbh+"'),a.dz," +        
 				"kszh=(select min(zkzh) from py_xwyykcap where jsbh=a.jslbh and kqbh='"+kqbh+"')," +
 				"jszh=(select max(zkzh) from py_xwyykcap where jsbh=a.jslbh and kqbh='"+kqbh+"'),";
 			// Each scalar subquery must return at most one row: if a room has more than one
