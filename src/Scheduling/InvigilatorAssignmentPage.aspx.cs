@@ -171,7 +171,7 @@ namespace Gmis.Scheduling
 			strsql+= "select a.xndm,ssdw=(select dmmc from dm_xndw where dm=a.xndm),";
 			strsql+= "a.xm,a.id from dm_jkry a where 1=1";
 			if(invigilatorSearchBox.Text!="")
-				strsql=strsql+" and a.xndm=(select dm from dm_xndw where dmmc like '"+invigilatorSearchBox.Text.Replace("'","''")+"'+'%')";
+				strsql=strsql+" and a.xndm in(select dm from dm_xndw where dmmc like '"+invigilatorSearchBox.Text.Replace("'","''")+"'+'%')";
 			foreach(DataGridItem item in dgData.Items)
 			{
 				Label lb;
@@ -515,6 +515,8 @@ namespace Gmis.Scheduling
 
 		private void dgData_ItemCommand(object source, DataGridCommandEventArgs e)
 		{
+			if(e.Item.ItemIndex<0)
+				return;
 			invigilatorTable.Visible=true;
 			BindDatajkjs();
 			Session["jslb"]="4";
