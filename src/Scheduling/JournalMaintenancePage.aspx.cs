@@ -43,6 +43,7 @@ namespace Gmis.Scheduling
 		private void BindData()
 		{
 			DataView dv = GmisData.SqlData.ExecuteDataset(GmisData.DbConfig.GetSetting(),CommandType.Text,BuildSQL()).Tables[0].DefaultView;
+			dv.Sort = ts.IsNull(Session["rkjstsort"],"").ToString();
 			lblNum.Text="(共:"+dv.Table.Rows.Count.ToString()+"条)";
 			dgData.CurrentPageIndex=int.Parse(ts.IsNull(Session["page"],"0").ToString());
 			dgData.DataSource = dv;
