@@ -89,7 +89,8 @@ namespace Gmis.Scheduling
             Sql+=" order by xklx desc,a.zu,a.kcbh ";
 			DataView dv=SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,Sql,PlanParams()).Tables[0].DefaultView;
             dgData.CurrentPageIndex=int.Parse(ts.IsNull(Session["page"], "0").ToString());
-            dv.Sort = ts.IsNull(Session["pyfa_jhzdsort"], "").ToString();
+            string jhzdSort = ts.IsNull(Session["pyfa_jhzdsort"], "").ToString();
+            dv.Sort = jhzdSort == "" ? "" : "zu," + jhzdSort;
             dgData.PageSize=int.Parse(sPageSize);
             dgData.DataSource =dv;
 			try
@@ -438,7 +439,7 @@ namespace Gmis.Scheduling
 						
 						// Group limits are checked only when a row with a new group label appears,
 						// so the rows of one group must be adjacent. The ORDER BY on a.zu keeps
-						// them together, but a column sort stored in Session can split them. For a
+						// them together, and a column sort stored in Session is applied after zu. For a
 						// group with min 2 and max 3, 2 or 3 ticks pass. With max 0, exactly min
 						// must be ticked. Rows with an empty group cell leave the counters alone.
 						if(dr.Cells[1].Text!="&nbsp;")
@@ -614,12 +615,12 @@ namespace Gmis.Scheduling
 
         private void drpnj_SelectedIndexChanged(object sender, System.EventArgs e)
         {
-            // Changing the year rebinds only the major list. The grid stays as it is until the
-            // major changes or the query button is clicked.
+            // Changing the year rebinds the major list and then the grid for the selected major.
             this.MajorDropDown.DataSource = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select xwzydm,xwzymc from xk_sbxwzy where xwzydm in (select distinct zydm from xj where xsfl='20' and nj=@nj)", new SqlParameter("@nj", this.GradeDropDown.SelectedValue)).Tables[0].DefaultView;
             this.MajorDropDown.DataTextField = "xwzymc";
             this.MajorDropDown.DataValueField = "xwzydm";
             this.MajorDropDown.DataBind();
+            BindData();
         }
 
         private void drpzy_SelectedIndexChanged(object sender, System.EventArgs e)
