@@ -74,7 +74,8 @@ namespace Gmis.Scheduling
 				strSQL+="  where "+" yx='999' and termcode='"+TermList.SelectedValue.Replace("'","''")+"' ";
 				// A class qualifies when at least one student whose xj.yxsh equals the chosen
 				// department has a selection row in py_kkbj_xkjg for it.
-				strSQL+=" and id in ( select bjid from py_kkbj_xkjg where xh in (select xh from xj where yxsh='"+this.SearchYx1.yxValue.Replace("'","''")+"'))";
+				if(this.SearchYx1.yxValue!="")
+					strSQL+=" and id in ( select bjid from py_kkbj_xkjg where xh in (select xh from xj where yxsh='"+this.SearchYx1.yxValue.Replace("'","''")+"'))";
 			    // A blank course code box adds no filter; a non-blank one must match kcbh exactly,
 			    // untrimmed.
 			    if(CourseCodeBox.Text.Trim()!="")
