@@ -154,7 +154,7 @@ namespace Gmis.Scheduling
 		
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			this.Session["ktbhktjgshpage"]=e.NewPageIndex;
+			this.Session["ktbhktjgshpage"]=e.NewPageIndex+1;
 			BindData();    }
 		private void dgData_ItemCreated(object sender, System.Web.UI.WebControls.DataGridItemEventArgs e)
 		{
@@ -212,7 +212,8 @@ namespace Gmis.Scheduling
 		private void dgData_UpdateCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
 		{
 			SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"update xw_lwktbgsqb set sftg='2' where xh='"+SqlText(e.Item.Cells[0].Text)+"'");
-			SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"delete from py_ktbg where xh='"+SqlText(e.Item.Cells[0].Text)+"'  insert into py_ktbg values('"+SqlText(e.Item.Cells[0].Text)+"','"+DateTime.Now.ToString("yyyy-MM-dd")+"')");
+			if(OpenTopicCheck.Checked)
+				SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"delete from py_ktbg where xh='"+SqlText(e.Item.Cells[0].Text)+"'  insert into py_ktbg values('"+SqlText(e.Item.Cells[0].Text)+"','"+DateTime.Now.ToString("yyyy-MM-dd")+"')");
 
 			BindData();
 		}
@@ -220,10 +221,12 @@ namespace Gmis.Scheduling
 		private void btnqbshtg_Click(object sender, System.EventArgs e)
 		{
 			int i=0;
-			for(i=0;i<dgData.Items.Count;i++)
+			DataTable dtAll=SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text, this.BuildSQL()).Tables[0];
+			for(i=0;i<dtAll.Rows.Count;i++)
 			{
-				SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"update xw_lwktbgsqb set sftg='2' where xh='"+SqlText(dgData.Items[i].Cells[0].Text)+"'");
-				SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"delete from py_ktbg where xh='"+SqlText(dgData.Items[i].Cells[0].Text)+"' insert into py_ktbg values('"+SqlText(dgData.Items[i].Cells[0].Text)+"','"+DateTime.Now.ToString("yyyy-MM-dd")+"')");
+				string xh=dtAll.Rows[i]["xh"].ToString();
+				SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"update xw_lwktbgsqb set sftg='2' where xh='"+SqlText(xh)+"'");
+				SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"delete from py_ktbg where xh='"+SqlText(xh)+"' insert into py_ktbg values('"+SqlText(xh)+"','"+DateTime.Now.ToString("yyyy-MM-dd")+"')");
 			}
 
 			BindData();
