@@ -207,6 +207,7 @@ namespace Gmis.Scheduling
 		{
 			SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"update xw_lwktbgsqb set sftg='2' where xh='"+e.Item.Cells[0].Text.Replace("'","''")+"'");
 			//创建缺省开题信息
+			if(this.OpenAtOnceCheckBox.Checked)
 			SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"delete from py_ktbg where xh='"+e.Item.Cells[0].Text.Replace("'","''")+"'"+
 				"  insert into py_ktbg values('"+e.Item.Cells[0].Text.Replace("'","''")+"','"+System.DateTime.Now.ToString("yyyy-MM-dd")+"')");
 
@@ -216,20 +217,21 @@ namespace Gmis.Scheduling
 		private void ApproveAllButton_Click(object sender, System.EventArgs e)
 		{
 			int i=0;
+			DataTable dtAll=SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text, this.BuildSQL()).Tables[0];
 			if(this.OpenAtOnceCheckBox.Checked)
 			{
-				for(i=0;i<this.dgData.Items.Count;i++)
+				for(i=0;i<dtAll.Rows.Count;i++)
 				{
-					SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"update xw_lwktbgsqb set sftg='2' where xh='"+this.dgData.Items[i].Cells[0].Text.Replace("'","''")+"'");
+					SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"update xw_lwktbgsqb set sftg='2' where xh='"+dtAll.Rows[i]["xh"].ToString().Replace("'","''")+"'");
 					//创建缺省开题信息
-					SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"delete from py_ktbg where xh='"+this.dgData.Items[i].Cells[0].Text.Replace("'","''")+"'"+
-						" insert into py_ktbg values('"+this.dgData.Items[i].Cells[0].Text.Replace("'","''")+"','"+System.DateTime.Now.ToString("yyyy-MM-dd")+"')");
+					SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"delete from py_ktbg where xh='"+dtAll.Rows[i]["xh"].ToString().Replace("'","''")+"'"+
+						" insert into py_ktbg values('"+dtAll.Rows[i]["xh"].ToString().Replace("'","''")+"','"+System.DateTime.Now.ToString("yyyy-MM-dd")+"')");
 				}
 			}
 			else
 			{
-				for(i=0;i<this.dgData.Items.Count;i++)
-					SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"update xw_lwktbgsqb set sftg='2' where xh='"+this.dgData.Items[i].Cells[0].Text.Replace("'","''")+"'");
+				for(i=0;i<dtAll.Rows.Count;i++)
+					SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"update xw_lwktbgsqb set sftg='2' where xh='"+dtAll.Rows[i]["xh"].ToString().Replace("'","''")+"'");
 			}
 			BindData();
 		}
