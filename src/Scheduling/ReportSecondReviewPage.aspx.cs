@@ -197,7 +197,7 @@ namespace Gmis.Scheduling
 		#region 打印
 		private void Linkbutton1_Click(object sender, System.EventArgs e)
 		{
-            string sJS = "wxydkhPrint.aspx?xh=" + ts.IsNull(Request.QueryString["xh"],"").ToString();
+            string sJS = "wxydkhPrint.aspx?xh=" + HttpUtility.UrlEncode(ts.IsNull(Request.QueryString["xh"],"").ToString()).Replace("'", "%27");
 			Response.Write("<script language=javascript>window.open('"+sJS+"')</script>");
 		}
 
