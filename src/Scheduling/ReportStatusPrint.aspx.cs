@@ -28,12 +28,12 @@ namespace Gmis.Scheduling
              Request.QueryString["xh"].ToString().Replace("'", "''") + "'").Tables[0];
             if (dt.Rows.Count > 0)
             {
-                ScriptBuffer.Append(" cWeb.SetCellString(3,2,0,'" + dt.Rows[0]["xm"].ToString() + "'); ");
-                ScriptBuffer.Append(" cWeb.SetCellString(7,2,0,'" + dt.Rows[0]["xh"].ToString() + "'); ");
-                ScriptBuffer.Append(" cWeb.SetCellString(3,3,0,'" + dt.Rows[0]["sj"].ToString() + "'); ");
-                ScriptBuffer.Append(" cWeb.SetCellString(7,3,0,'" + dt.Rows[0]["dd"].ToString() + "'); ");
-                ScriptBuffer.Append(" cWeb.SetCellString(3,4,0,'" + dt.Rows[0]["cjry"].ToString() + "'); ");
-                ScriptBuffer.Append(" cWeb.SetCellString(3,5,0,'" + dt.Rows[0]["bgtm"].ToString() + "'); ");
+                ScriptBuffer.Append(" cWeb.SetCellString(3,2,0,'" + JsEncode(dt.Rows[0]["xm"].ToString()) + "'); ");
+                ScriptBuffer.Append(" cWeb.SetCellString(7,2,0,'" + JsEncode(dt.Rows[0]["xh"].ToString()) + "'); ");
+                ScriptBuffer.Append(" cWeb.SetCellString(3,3,0,'" + JsEncode(dt.Rows[0]["sj"].ToString()) + "'); ");
+                ScriptBuffer.Append(" cWeb.SetCellString(7,3,0,'" + JsEncode(dt.Rows[0]["dd"].ToString()) + "'); ");
+                ScriptBuffer.Append(" cWeb.SetCellString(3,4,0,'" + JsEncode(dt.Rows[0]["cjry"].ToString()) + "'); ");
+                ScriptBuffer.Append(" cWeb.SetCellString(3,5,0,'" + JsEncode(dt.Rows[0]["bgtm"].ToString()) + "'); ");
                 ScriptBuffer.Append(" cWeb.SetCellString(2,7,0,'" + this.StringToAlert(dt.Rows[0]["bgnr"].ToString()).ToString() + "'); ");
                 ScriptBuffer.Append(" cWeb.SetCellString(2,16,0,'" + this.StringToAlert(dt.Rows[0]["zdjsyj"].ToString()).ToString() + "'); ");
                 ScriptBuffer.Append(" cWeb.SetCellString(2,21,0,'" + this.StringToAlert(dt.Rows[0]["yxyj"].ToString()).ToString() + "'); ");
@@ -49,6 +49,18 @@ namespace Gmis.Scheduling
             str = str.Replace('"', ' ');
             str = str.Replace("'", "");
             return str;
+        }
+        private static string JsEncode(string value)
+        {
+            System.Text.StringBuilder sb = new System.Text.StringBuilder();
+            foreach (char c in value)
+            {
+                if (c == '\\' || c == '\'' || c == '"' || c == '<' || c == '>' || c == '&' || c < ' ' || c == '\u2028' || c == '\u2029')
+                    sb.Append("\\u" + ((int)c).ToString("x4"));
+                else
+                    sb.Append(c);
+            }
+            return sb.ToString();
         }
         #region Web 窗体设计器生成的代码
         override protected void OnInit(EventArgs e)
