@@ -59,7 +59,7 @@ namespace Gmis.Scheduling
 			sql+=" from py_rkjs a left join py_xs b on";
 			sql+=" a.yxsh=b.xsbh left join dm_gbzwmc c on a.zwbm=c.gbzwm left join dm_zyjszw d on a.zcbm=d.zyjszwm where 1=1";		
 			if(this.SearchYx1.yxValue !="")
-				sql+=" and a.yxsh='"+this.SearchYx1.yxValue +"'";
+				sql+=" and a.yxsh='"+this.SearchYx1.yxValue.Replace("'","''") +"'";
 			if(this.txtSearch.Text.Trim()!="")
 				sql+=" and (a.jsbh like '%"+this.txtSearch.Text.Replace("'","''")+"%' or a.jsxm like '%"+this.txtSearch.Text.Replace("'","''")+"%') ";
 
