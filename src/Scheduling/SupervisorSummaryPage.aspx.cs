@@ -118,6 +118,8 @@ namespace Gmis.Scheduling
             this.lnkToExcel.Click += new System.EventHandler(this.lnkToExcel_Click);
             this.dgData.ItemCreated += new DataGridItemEventHandler(this.dgData_ItemCreated);
             this.dgData.SortCommand += new DataGridSortCommandEventHandler(this.dgData_SortCommand);
+            this.dgData.PageIndexChanged += new DataGridPageChangedEventHandler(this.dgData_PageIndexChanged);
+            this.cmdQuery.ServerClick += new System.Web.UI.ImageClickEventHandler(this.cmdQuery_ServerClick);
             this.Load += new System.EventHandler(this.Page_Load);
         }
         #endregion
