@@ -102,7 +102,7 @@ namespace Gmis.Scheduling
             strb.Append(" select distinct  c.id id1, ");
             // Weekday comes from DATEPART on the slot date, so its numbering follows the server's
             // DATEFIRST setting.
-            strb.Append(" DATEPART(weekday,b.rq) type,a.bjmc+'<br>('+d.dz+')'+'<br>'+replace(substring(sksj,1,9),'星','')+'<br>' kc ");
+            strb.Append(" DATEPART(weekday,b.rq) type,a.bjmc+'<br>('+isnull(d.dz,'')+')'+'<br>'+replace(substring(isnull(sksj,''),1,9),'星','')+'<br>' kc ");
             strb.Append(" from py_kcjc c  ");
             strb.Append("  left join py_kkbj_sj b on c.id=b.jcid ");
             strb.Append("  left join py_kkbj a on a.id=b.bjid ");
