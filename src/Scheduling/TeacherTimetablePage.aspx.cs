@@ -229,24 +229,31 @@ namespace Gmis.Scheduling
 						// Cell text goes into the filter unescaped, so a quote in it breaks the
 						// filter; the catch leaves that cell unmerged.
 						try{
-							// Spans equal runs in one grid column: a cell joins the cells below it
-							// when another row has the same text in this column and the same
+							// Spans equal runs in one grid column: a cell joins the adjacent cells
+							// below it that have the same text in this column and the same
 							// period label in column 1. Example: three rows with period "1" and
 							// the same course text give RowSpan 3, and the next two cells in that
 							// column are hidden.
 							string strname = dt0.Columns[i].ColumnName+"='"+ this.DataGrid1.Items[j].Cells[i].Text+"' and "+dt0.Columns[i].ColumnName+"<>'' and "+dt0.Columns[1].ColumnName
 								+"='"+ this.DataGrid1.Items[j].Cells[1].Text+"'";
 							DataRow[] dr = dt0.Select(strname) ;
-							if(dr.Length>1)
+							int span = 1 ;
+							while(span < dr.Length && j+span < this.DataGrid1.Items.Count
+								&& this.DataGrid1.Items[j+span].Cells[i].Text == this.DataGrid1.Items[j].Cells[i].Text
+								&& this.DataGrid1.Items[j+span].Cells[1].Text == this.DataGrid1.Items[j].Cells[1].Text)
 							{
-								this.DataGrid1.Items[j].Cells[i].RowSpan = dr.Length ;
-								for(int k = j+1 ; k < j+dr.Length ; k++)
+								span++ ;
+							}
+							if(span>1)
+							{
+								this.DataGrid1.Items[j].Cells[i].RowSpan = span ;
+								for(int k = j+1 ; k < j+span ; k++)
 								{
 									this.DataGrid1.Items[k].Cells[i].Visible = false ;
 								}
 								// Jumps past the rows just merged so they are not checked again;
 								// the loop's own j++ moves to the first row after the span.
-								j = j+dr.Length-1 ;
+								j = j+span-1 ;
 							}
 						}catch{}
 					}
