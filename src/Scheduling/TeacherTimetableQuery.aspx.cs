@@ -239,16 +239,19 @@ namespace Gmis.Scheduling
                                 DataRow[] findrows = dt.Select(findstr);
                                 if (findrows.Length > 1)
                                 {
-                                    // With three matching rows, this cell spans 3 rows and the
+                                    // With three adjacent matching rows, this cell spans 3 rows and the
                                     // next 2 cells in the column are hidden, then i skips past
                                     // them so they are not re-examined.
-                                    DataGrid1.Items[i].Cells[j].RowSpan = findrows.Length;
-                                    for (int k = i + 1; k < i + findrows.Length; k++)
+                                    int span = 1;
+                                    while (i + span < DataGrid1.Items.Count && span < findrows.Length && DataGrid1.Items[i + span].Cells[j].Text == DataGrid1.Items[i].Cells[j].Text && DataGrid1.Items[i + span].Cells[1].Text == DataGrid1.Items[i].Cells[1].Text)
+                                        span++;
+                                    DataGrid1.Items[i].Cells[j].RowSpan = span;
+                                    for (int k = i + 1; k < i + span; k++)
 
                                         DataGrid1.Items[k].Cells[j].Visible = false;
-                                    // The skip assumes the matching rows are consecutive in the
-                                    // grid; the filter does not check adjacency, only equality.
-                                    i = i + findrows.Length - 1;
+                                    // The span counts only the consecutive matching rows in the
+                                    // grid, since the filter checks equality, not adjacency.
+                                    i = i + span - 1;
                                 }
                             }
                             catch { }
