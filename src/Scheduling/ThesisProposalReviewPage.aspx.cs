@@ -155,7 +155,7 @@ namespace Gmis.Scheduling
 		//页码发生更改时，响应的事件
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["ktbhsh_fxlspage"] = e.NewPageIndex;
+			Session["ktbhsh_fxlspage"] = e.NewPageIndex + 1;
 			BindData();
 		}
 
@@ -229,15 +229,16 @@ namespace Gmis.Scheduling
 		private void btnqbshtg_Click(object sender, System.EventArgs e)
 		{
 			int i=0;
+			DataTable dtAll = SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,BuildSQL()).Tables[0];
 			if(this.ApproveAllCheck.Checked)
 			{
-				for(i=0;i<this.dgData.Items.Count;i++)
-					{SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"update xw_lwktbgsqb set sftg='1' where xh='"+this.dgData.Items[i].Cells[0].Text.Replace("'","''")+"'");}
+				for(i=0;i<dtAll.Rows.Count;i++)
+					{SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"update xw_lwktbgsqb set sftg='1' where xh='"+dtAll.Rows[i]["xh"].ToString().Replace("'","''")+"'");}
 			}
 			else
 			{
-				for(i=0;i<this.dgData.Items.Count;i++)
-					{SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"update xw_lwktbgsqb set sftg='1' where xh='"+this.dgData.Items[i].Cells[0].Text.Replace("'","''")+"'");}
+				for(i=0;i<dtAll.Rows.Count;i++)
+					{SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"update xw_lwktbgsqb set sftg='1' where xh='"+dtAll.Rows[i]["xh"].ToString().Replace("'","''")+"'");}
 			}
 			BindData();
 		}
