@@ -132,7 +132,7 @@ namespace Gmis.Scheduling
 
 		private void dgData_PageIndexChanged(object source, DataGridPageChangedEventArgs e)
 		{
-			Session["pyjh_sbldpage"]=e.NewPageIndex;
+			Session["pyjh_sbldpage"]=e.NewPageIndex+1;
 			BindData();
 		}
 
