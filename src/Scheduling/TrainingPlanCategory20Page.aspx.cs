@@ -131,7 +131,7 @@ namespace Gmis.Scheduling
 
 		private void dgData_PageIndexChanged(object source, DataGridPageChangedEventArgs e)
 		{
-			Session["pyjh_fxlspage"]=e.NewPageIndex;
+			Session["pyjh_fxlspage"]=e.NewPageIndex+1;
 			BindData();
 		}
 
