@@ -37,7 +37,7 @@ namespace Gmis.Scheduling
 
 			if(!this.Page.IsPostBack)
 			{
-				linkExit.NavigateUrl=(ts.IsNull(Request.QueryString["returnUrl"],"")).ToString();
+				linkExit.NavigateUrl=LocalUrl((ts.IsNull(Request.QueryString["returnUrl"],"")).ToString());
 				BindData();
 				BindDrop();
 				CourseTable.Visible=false;
@@ -330,6 +330,15 @@ namespace Gmis.Scheduling
 			}
 		}
 		#endregion
+
+		private static string LocalUrl(string url)
+		{
+			if(url.StartsWith("//")||url.StartsWith("\\")||url.StartsWith("/\\"))
+				return "";
+			int q=url.IndexOfAny(new char[]{'?','#','/'});
+			string head=q<0?url:url.Substring(0,q);
+			return head.IndexOf(':')>=0?"":url;
+		}
 
 		private static string SqlEncode(string value)
 		{
