@@ -105,7 +105,7 @@ namespace Gmis.Scheduling
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["wtjpyjhcxpage"]=e.NewPageIndex;
+			Session["wtjpyjhcxpage"]=e.NewPageIndex+1;
 			BindData();
 		}
 
