@@ -62,11 +62,11 @@ namespace Gmis.Scheduling
                         l = 6;
 					}
 					l = 6+i%23;
-					ScriptBuilder.Append("cWeb.SetCellString(2,"+l+","+j+",'"+adt.Rows[i]["xh"]+"'); ");
-					ScriptBuilder.Append("cWeb.SetCellString(3,"+l+","+j+",'"+adt.Rows[i]["xm"]+"'); ");
-					ScriptBuilder.Append("cWeb.SetCellString(4,"+l+","+j+",'"+adt.Rows[i]["zymc"]+"'); ");
-					ScriptBuilder.Append("cWeb.SetCellString(6,"+l+","+j+",'"+adt.Rows[i]["yxmc"]+"'); ");
-					ScriptBuilder.Append("cWeb.SetCellString(8,"+l+","+j+",'"+adt.Rows[i]["yzjb"]+"'); ");					
+					ScriptBuilder.Append("cWeb.SetCellString(2,"+l+","+j+",'"+JsEscape(adt.Rows[i]["xh"])+"'); ");
+					ScriptBuilder.Append("cWeb.SetCellString(3,"+l+","+j+",'"+JsEscape(adt.Rows[i]["xm"])+"'); ");
+					ScriptBuilder.Append("cWeb.SetCellString(4,"+l+","+j+",'"+JsEscape(adt.Rows[i]["zymc"])+"'); ");
+					ScriptBuilder.Append("cWeb.SetCellString(6,"+l+","+j+",'"+JsEscape(adt.Rows[i]["yxmc"])+"'); ");
+					ScriptBuilder.Append("cWeb.SetCellString(8,"+l+","+j+",'"+JsEscape(adt.Rows[i]["yzjb"])+"'); ");					
 				}	
 				
 				ScriptBuilder.Append("cWeb.PrintSetSheetOpt(3);");
@@ -78,6 +78,19 @@ namespace Gmis.Scheduling
 			Session.Remove("cet46yx");
 			Session.Remove("cet46yz");
 			Session.Remove("cet46jb");
+		}
+
+		private static string JsEscape(object v)
+		{
+			StringBuilder sb=new StringBuilder();
+			foreach(char c in Convert.ToString(v))
+			{
+				if(c=='\\'||c=='\''||c=='"'||c=='<'||c=='>'||c=='&'||c<' '||c=='\u2028'||c=='\u2029')
+					sb.Append("\\u"+((int)c).ToString("x4"));
+				else
+					sb.Append(c);
+			}
+			return sb.ToString();
 		}
 
 		#region Web 窗体设计器生成的代码
