@@ -154,7 +154,7 @@ namespace Gmis.Scheduling
                 catch (Exception ex)
                 {
                     // The row stays in edit mode after an error so the input is not lost.
-                    Response.Write("<script language=javascript>alert('" + ex.Message + "');</script>");
+                    Response.Write("<script language=javascript>alert('" + ex.Message.Replace("\\", "\\\\").Replace("'", "\\'").Replace("\"", "\\\"").Replace("<", "\\x3c").Replace(">", "\\x3e").Replace("\r", "\\r").Replace("\n", "\\n") + "');</script>");
                     return;
                 }
             }
@@ -212,9 +212,12 @@ namespace Gmis.Scheduling
             BindData();
 
             #endregion
-            // The first summary row is highlighted; this throws if the procedure returns no rows.
-            dgDataTj.Items[0].ForeColor = Color.Red;
-            dgDataTj.Items[0].Font.Bold = true;
+            // The first summary row, if any, is highlighted.
+            if (dgDataTj.Items.Count > 0)
+            {
+                dgDataTj.Items[0].ForeColor = Color.Red;
+                dgDataTj.Items[0].Font.Bold = true;
+            }
         }
 
     }
