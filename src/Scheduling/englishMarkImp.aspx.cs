@@ -45,6 +45,7 @@ namespace Gmis.Scheduling
 		private void InitializeComponent()
 		{    
 			this.Button1.Click += new System.EventHandler(this.Button1_Click);
+			this.dgData.PageIndexChanged += new System.Web.UI.WebControls.DataGridPageChangedEventHandler(this.dgData_PageIndexChanged);
 			this.Load += new System.EventHandler(this.Page_Load);
 		}
 		#endregion
@@ -141,6 +142,7 @@ namespace Gmis.Scheduling
 						rowcount=myDataSet.Tables[0].Rows.Count/20;
 					else
 						rowcount=myDataSet.Tables[0].Rows.Count/20+1;
+						dgData.CurrentPageIndex=0;
 						dgData.Columns[1].FooterText="合计："+myDataSet.Tables[0].Rows.Count+"条";
 						dgData.Columns[2].FooterText="共有："+rowcount.ToString()+"页"+"当前页："+Convert.ToString(Convert.ToInt32(dgData.CurrentPageIndex)+1);
 						dgData.DataSource=myDataSet.Tables[0];
