@@ -69,7 +69,7 @@ namespace Gmis.Scheduling
                     {
                         for (int k2 = 0; k2 < ds.Tables[1].Rows.Count; k2++)
                         {
-                            n7 = 10 + ds.Tables[0].Rows.Count * 2 + j;
+                            n7 = 10 + (ds.Tables[0].Rows.Count + k2) * 2 + j;
                             stmp.Append("cWeb.SetCellString(3," + n7 + ",0,''); ");
                             stmp.Append("cWeb.SetCellString(5," + n7 + ",0,''); ");
                             stmp.Append("cWeb.SetCellString(10," + n7 + ",0,''); ");
@@ -132,7 +132,7 @@ namespace Gmis.Scheduling
                         {
                             for (int k2 = 0; k2 < ds.Tables[1].Rows.Count; k2++)
                             {
-                                n7 = 10 + ds.Tables[0].Rows.Count * 2 + j;
+                                n7 = 10 + (ds.Tables[0].Rows.Count + k2) * 2 + j;
                                 stmp.Append("cWeb.SetCellString(3," + n7 + ",0,''); ");
                                 stmp.Append("cWeb.SetCellString(5," + n7 + ",0,''); ");
                                 stmp.Append("cWeb.SetCellString(10," + n7 + ",0,''); ");
@@ -194,7 +194,7 @@ namespace Gmis.Scheduling
                         {
                             for (int k2 = 0; k2 < ds.Tables[1].Rows.Count; k2++)
                             {
-                                n7 = 10 + ds.Tables[0].Rows.Count * 2 + j;
+                                n7 = 10 + (ds.Tables[0].Rows.Count + k2) * 2 + j;
                                 stmp.Append("cWeb.SetCellString(3," + n7 + ",0,''); ");
                                 stmp.Append("cWeb.SetCellString(5," + n7 + ",0,''); ");
                                 stmp.Append("cWeb.SetCellString(10," + n7 + ",0,''); ");
