@@ -36,6 +36,7 @@ namespace Gmis.Scheduling
 			if(!Page.IsPostBack)
 			{
                 BindData();
+                drpsjcj.ClearSelection();
 
                 DataTable dtCj = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select jxsjcj from py_sjhjxshdxf where xh='" + ts.IsNull(Request.QueryString["xh"], "").ToString().Replace("'", "''") + "'").Tables[0];
                 if (dtCj.Rows.Count > 0)
@@ -148,7 +149,7 @@ namespace Gmis.Scheduling
 
         private void Linkbutton2_Click(object sender, System.EventArgs e)
         {
-            string url = "sjhdkhPrint.aspx?xh=" + HttpUtility.UrlEncode(ts.IsNull(Request.QueryString["xh"], "").ToString()) + "&sjlb=10";
+            string url = "sjhdkhPrint.aspx?xh=" + HttpUtility.UrlEncode(ts.IsNull(Request.QueryString["xh"], "").ToString()) + "&sjlb=20";
             Response.Write("<script language=javascript>window.open('" + url + "')</script>");
         }
 
