@@ -32,6 +32,7 @@ namespace Gmis.Scheduling
 			if(!Page.IsPostBack)
 			{
                 BindData();
+                drpsjcj.ClearSelection();
 
                 DataTable dtCj = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select jxsjcj from py_sjhjxshdxf where xh='" + ts.IsNull(Request.QueryString["xh"], "").ToString().Replace("'", "''") + "'").Tables[0];
                 if (dtCj.Rows.Count > 0)
