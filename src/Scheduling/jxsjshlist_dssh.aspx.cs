@@ -180,7 +180,7 @@ namespace Gmis.Scheduling
 			BindData();
 		}
 		private void dgData_PageIndexChanged(object source, DataGridPageChangedEventArgs e) {
-			Session["jxsjshlist_dsshpage"]=e.NewPageIndex;
+			Session["jxsjshlist_dsshpage"]=e.NewPageIndex+1;
 		    BindData();
 		}
 
