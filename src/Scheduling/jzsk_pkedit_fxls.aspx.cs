@@ -107,7 +107,7 @@ namespace Gmis.Scheduling
                     {
                         // isnull makes the week count 0 when there are no sessions, so the restore
                         // loop below does not run.
-                        string sql = "select min(convert(varchar(10),rq,120)),max(convert(varchar(10),rq,120)),isnull(datediff(week,min(rq),max(rq))+1,'0'),datediff(day,min(rq),max(rq))+1 from py_kkbj_sj where bjid='" + SqlText(ts.IsNull(Request.QueryString["id"], "").ToString()) + "'";
+                        string sql = "select min(convert(varchar(10),rq,120)),max(convert(varchar(10),rq,120)),isnull(datediff(week,dateadd(day,-1,min(rq)),dateadd(day,1,max(rq)))+1,'0'),datediff(day,min(rq),max(rq))+1 from py_kkbj_sj where bjid='" + SqlText(ts.IsNull(Request.QueryString["id"], "").ToString()) + "'";
                         DataTable dt = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, sql).Tables[0];
                         if (dt.Rows.Count > 0) zc = int.Parse(dt.Rows[0][2].ToString());
 
@@ -1109,14 +1109,14 @@ namespace Gmis.Scheduling
             if (txtjssksj.Text == "") txtjssksj.Text = System.DateTime.Now.ToString("yyyy-MM-dd");
             DataView dvkcjc = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select id,case when sjbz='1' then '上午' when sjbz='2' then '下午' when sjbz='3' then '晚上' end+mc mc from py_kcjc order by sjbz,sortid").Tables[0].DefaultView;
 
-            // The week count is SQL Server's datediff(week, start, end + 1 day) + 1. Datediff
+            // The week count is SQL Server's datediff(week, start - 1 day, end + 1 day) + 1. Datediff
             // counts crossed week boundaries, and those always start on Sunday, but the grid below
             // lays each week out Monday to Sunday. So the count can include a row whose seven days
             // all fall outside the range, and that row simply gets no dates. Example: a Monday to
             // Wednesday range in one week crosses no Sunday, which gives 0 + 1 = 1 week. The
             // result must not exceed 26, because chk and lbl only have rows 1 to 26 and there are
-            // only week1 to week26 tables; a larger count indexes past chk[26] and throws.
-            DataTable dt = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select '" + System.DateTime.Parse(txtkssksj.Text).ToString("yyyy-MM-dd") + "','" + System.DateTime.Parse(txtjssksj.Text).ToString("yyyy-MM-dd") + "',datediff(week,'" + System.DateTime.Parse(txtkssksj.Text) + "',dateadd(day,1,'" + System.DateTime.Parse(txtjssksj.Text) + "'))+1,datediff(day,'" + System.DateTime.Parse(txtkssksj.Text) + "','" + System.DateTime.Parse(txtjssksj.Text) + "')+1").Tables[0];
+            // only week1 to week26 tables; a larger count is cut to 26 below.
+            DataTable dt = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select '" + System.DateTime.Parse(txtkssksj.Text).ToString("yyyy-MM-dd") + "','" + System.DateTime.Parse(txtjssksj.Text).ToString("yyyy-MM-dd") + "',datediff(week,dateadd(day,-1,'" + System.DateTime.Parse(txtkssksj.Text) + "'),dateadd(day,1,'" + System.DateTime.Parse(txtjssksj.Text) + "'))+1,datediff(day,'" + System.DateTime.Parse(txtkssksj.Text) + "','" + System.DateTime.Parse(txtjssksj.Text) + "')+1").Tables[0];
             rblYf.Items.Clear();//清空所有选择项
             drpweek1.Items.Clear();
             drpweek2.Items.Clear();
@@ -1125,6 +1125,7 @@ namespace Gmis.Scheduling
                 DateTime dw = System.DateTime.Parse(dt.Rows[0][0].ToString());
                 DateTime dw1 = System.DateTime.Parse(dt.Rows[0][1].ToString());
                 int zc = int.Parse(dt.Rows[0][2].ToString()), jjz = int.Parse(dt.Rows[0][3].ToString());
+                if (zc > 26) zc = 26;
                 GetCheckbox();
                 for (int i = 1; i <= zc; i++)
                 {
@@ -1140,7 +1141,7 @@ namespace Gmis.Scheduling
                     // form as the cell labels.
                     ListItem myli = new ListItem(System.DateTime.Parse(txtkssksj.Text).AddDays(i - 1).ToString("yyyy-MM-dd"), i.ToString());
                     drpweek1.Items.Add(myli);
-                    drpweek2.Items.Add(myli);
+                    drpweek2.Items.Add(new ListItem(myli.Text, myli.Value));
                 }
 
                 rblYf.Items[0].Selected = true;
@@ -1385,7 +1386,7 @@ namespace Gmis.Scheduling
                         int zc = 0;
                         if (ts.IsNull(Request.QueryString["id"], "").ToString() != "")
                         {
-                            string sql = "select min(convert(varchar(10),rq,120)),max(convert(varchar(10),rq,120)),datediff(week,min(rq),max(rq))+1,datediff(day,min(rq),max(rq))+1 from py_kkbj_sj where bjid='" + SqlText(ts.IsNull(Request.QueryString["id"], "").ToString()) + "'";
+                            string sql = "select min(convert(varchar(10),rq,120)),max(convert(varchar(10),rq,120)),datediff(week,dateadd(day,-1,min(rq)),dateadd(day,1,max(rq)))+1,datediff(day,min(rq),max(rq))+1 from py_kkbj_sj where bjid='" + SqlText(ts.IsNull(Request.QueryString["id"], "").ToString()) + "'";
                             // This read uses its own connection, not myTrans. It sees only
                             // committed data, which means the old session rows, since they are not
                             // deleted until further down.
@@ -1396,13 +1397,13 @@ namespace Gmis.Scheduling
                             }
                             else
                             {
-                                DataTable dtrq1 = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select '" + System.DateTime.Parse(txtkssksj.Text).ToString("yyyy-MM-dd") + "','" + System.DateTime.Parse(txtjssksj.Text).ToString("yyyy-MM-dd") + "',datediff(week,'" + System.DateTime.Parse(txtkssksj.Text) + "',dateadd(day,1,'" + System.DateTime.Parse(txtjssksj.Text) + "'))+1,datediff(day,'" + System.DateTime.Parse(txtkssksj.Text) + "','" + System.DateTime.Parse(txtjssksj.Text) + "')+1").Tables[0];
+                                DataTable dtrq1 = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select '" + System.DateTime.Parse(txtkssksj.Text).ToString("yyyy-MM-dd") + "','" + System.DateTime.Parse(txtjssksj.Text).ToString("yyyy-MM-dd") + "',datediff(week,dateadd(day,-1,'" + System.DateTime.Parse(txtkssksj.Text) + "'),dateadd(day,1,'" + System.DateTime.Parse(txtjssksj.Text) + "'))+1,datediff(day,'" + System.DateTime.Parse(txtkssksj.Text) + "','" + System.DateTime.Parse(txtjssksj.Text) + "')+1").Tables[0];
                                 zc = int.Parse(dtrq1.Rows[0][2].ToString());
                             }
                         }
                         else
                         {
-                            DataTable dtrq = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select '" + System.DateTime.Parse(txtkssksj.Text).ToString("yyyy-MM-dd") + "','" + System.DateTime.Parse(txtjssksj.Text).ToString("yyyy-MM-dd") + "',datediff(week,'" + System.DateTime.Parse(txtkssksj.Text) + "',dateadd(day,1,'" + System.DateTime.Parse(txtjssksj.Text) + "'))+1,datediff(day,'" + System.DateTime.Parse(txtkssksj.Text) + "','" + System.DateTime.Parse(txtjssksj.Text) + "')+1").Tables[0];
+                            DataTable dtrq = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select '" + System.DateTime.Parse(txtkssksj.Text).ToString("yyyy-MM-dd") + "','" + System.DateTime.Parse(txtjssksj.Text).ToString("yyyy-MM-dd") + "',datediff(week,dateadd(day,-1,'" + System.DateTime.Parse(txtkssksj.Text) + "'),dateadd(day,1,'" + System.DateTime.Parse(txtjssksj.Text) + "'))+1,datediff(day,'" + System.DateTime.Parse(txtkssksj.Text) + "','" + System.DateTime.Parse(txtjssksj.Text) + "')+1").Tables[0];
                             zc = int.Parse(dtrq.Rows[0][2].ToString());
                         }
                         // Sessions are replaced wholesale from the grid. A period that is not
@@ -1470,6 +1471,7 @@ namespace Gmis.Scheduling
                                 throw new Exception(sql);//这时要处理事务
                             }
                             sql = "";
+                            string strxsct = "";
                             for (int z = 0; z < chklistrgap.Items.Count; z++)
                             {
                                 sql = " select kcbh,";
@@ -1498,10 +1500,10 @@ namespace Gmis.Scheduling
                                 DataTable dtxsxk = SqlData.ExecuteDataset(myTrans, CommandType.Text, sql).Tables[0];
                                 foreach (DataRow dr in dtxsxk.Rows)
                                 {
-                                    sql = sql + "学号为：" + chklistrgap.Items[z].Value + "的学生上课时间与" + dr["kcmc"].ToString() + "冲突\\n\\r";
+                                    strxsct = strxsct + "学号为：" + chklistrgap.Items[z].Value + "的学生上课时间与" + dr["kcmc"].ToString() + "冲突\\n\\r";
                                 }
                             }
-                            if (sql != "") throw new Exception(sql);//这时要处理事务
+                            if (strxsct != "") throw new Exception(strxsct);//这时要处理事务
 
                         }
                         myTrans.Commit();
@@ -1840,9 +1842,9 @@ namespace Gmis.Scheduling
             // weeks walked matches the grid that was built.
             if (ts.IsNull(Request.QueryString["id"], "").ToString() != "")
             {
-                // This stored count is datediff(week, min, max) + 1, without the one-day shift
-                // BindYf applies. It is only used when the stored range equals the fields.
-                string sql = "select min(convert(varchar(10),rq,120)),max(convert(varchar(10),rq,120)),datediff(week,min(rq),max(rq))+1,datediff(day,min(rq),max(rq))+1 from py_kkbj_sj where bjid='" + SqlText(ts.IsNull(Request.QueryString["id"], "").ToString()) + "'";
+                // This stored count uses BindYf's formula on the stored range. It is only used
+                // when the stored range equals the fields.
+                string sql = "select min(convert(varchar(10),rq,120)),max(convert(varchar(10),rq,120)),datediff(week,dateadd(day,-1,min(rq)),dateadd(day,1,max(rq)))+1,datediff(day,min(rq),max(rq))+1 from py_kkbj_sj where bjid='" + SqlText(ts.IsNull(Request.QueryString["id"], "").ToString()) + "'";
                 DataTable dtrq = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, sql).Tables[0];
                 if (dtrq.Rows[0][0].ToString() == txtkssksj.Text && dtrq.Rows[0][1].ToString() == txtjssksj.Text)
                 {
@@ -1850,19 +1852,20 @@ namespace Gmis.Scheduling
                 }
                 else
                 {
-                    DataTable dtrq1 = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select '" + System.DateTime.Parse(txtkssksj.Text).ToString("yyyy-MM-dd") + "','" + System.DateTime.Parse(txtjssksj.Text).ToString("yyyy-MM-dd") + "',datediff(week,'" + System.DateTime.Parse(txtkssksj.Text) + "',dateadd(day,1,'" + System.DateTime.Parse(txtjssksj.Text) + "'))+1,datediff(day,'" + System.DateTime.Parse(txtkssksj.Text) + "','" + System.DateTime.Parse(txtjssksj.Text) + "')+1").Tables[0];
+                    DataTable dtrq1 = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select '" + System.DateTime.Parse(txtkssksj.Text).ToString("yyyy-MM-dd") + "','" + System.DateTime.Parse(txtjssksj.Text).ToString("yyyy-MM-dd") + "',datediff(week,dateadd(day,-1,'" + System.DateTime.Parse(txtkssksj.Text) + "'),dateadd(day,1,'" + System.DateTime.Parse(txtjssksj.Text) + "'))+1,datediff(day,'" + System.DateTime.Parse(txtkssksj.Text) + "','" + System.DateTime.Parse(txtjssksj.Text) + "')+1").Tables[0];
                     intXQzs = int.Parse(dtrq1.Rows[0][2].ToString());
                 }
             }
             else
             {
-                DataTable dtrq = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select '" + System.DateTime.Parse(txtkssksj.Text).ToString("yyyy-MM-dd") + "','" + System.DateTime.Parse(txtjssksj.Text).ToString("yyyy-MM-dd") + "',datediff(week,'" + System.DateTime.Parse(txtkssksj.Text) + "',dateadd(day,1,'" + System.DateTime.Parse(txtjssksj.Text) + "'))+1,datediff(day,'" + System.DateTime.Parse(txtkssksj.Text) + "','" + System.DateTime.Parse(txtjssksj.Text) + "')+1").Tables[0];
+                DataTable dtrq = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select '" + System.DateTime.Parse(txtkssksj.Text).ToString("yyyy-MM-dd") + "','" + System.DateTime.Parse(txtjssksj.Text).ToString("yyyy-MM-dd") + "',datediff(week,dateadd(day,-1,'" + System.DateTime.Parse(txtkssksj.Text) + "'),dateadd(day,1,'" + System.DateTime.Parse(txtjssksj.Text) + "'))+1,datediff(day,'" + System.DateTime.Parse(txtkssksj.Text) + "','" + System.DateTime.Parse(txtjssksj.Text) + "')+1").Tables[0];
                 intXQzs = int.Parse(dtrq.Rows[0][2].ToString());
             }
 
+            if (intXQzs > 26) intXQzs = 26;
             // Other weeks are cleared before copying, so the repeat replaces earlier selections
             // instead of adding to them.
-            for (int d = 0; d < intXQzs; d++)
+            for (int d = 1; d <= intXQzs; d++)
             {
                 if (d != rblYf.SelectedIndex + 1)
                 {
@@ -1884,7 +1887,7 @@ namespace Gmis.Scheduling
                     Label lim = (Label)this.Page.FindControl("lbl" + h.ToString() + s.ToString());
                     // The source cell is the cell whose label text equals the start date picked in
                     // drpweek1. Because the loop walks dates in order, cells reached before that
-                    // date are compared against whatever myChk already holds.
+                    // date are left alone by the offset check below.
                     if (rqbsfw1.ToString() == lim.Text)
                     {
                         myChk = (CheckBoxList)this.Page.FindControl("chk" + h.ToString() + s.ToString());//取得起始日期的checkbox
@@ -1898,7 +1901,7 @@ namespace Gmis.Scheduling
                         // Example: starting on a Monday, the copies land on Wednesday, Friday and
                         // Sunday, then on Tuesday and Thursday of the next week.
                         TimeSpan ts2 = DateTime.Parse(lim.Text) - DateTime.Parse(rqbsfw1.ToString());
-                        if (ts2.Days % 2 == 0 && DateTime.Parse(lim.Text) <= DateTime.Parse(rqbsfw2.ToString()))
+                        if (ts2.Days >= 0 && ts2.Days % 2 == 0 && DateTime.Parse(lim.Text) <= DateTime.Parse(rqbsfw2.ToString()))
                         {
                             // The copy is by item index, so it assumes the source and target cells
                             // hold the same period list in the same order. BindYf guarantees that
@@ -1941,7 +1944,7 @@ namespace Gmis.Scheduling
             int intXQzs;
             if (ts.IsNull(Request.QueryString["id"], "").ToString() != "")
             {
-                string sql = "select min(convert(varchar(10),rq,120)),max(convert(varchar(10),rq,120)),datediff(week,min(rq),max(rq))+1,datediff(day,min(rq),max(rq))+1 from py_kkbj_sj where bjid='" + SqlText(ts.IsNull(Request.QueryString["id"], "").ToString()) + "'";
+                string sql = "select min(convert(varchar(10),rq,120)),max(convert(varchar(10),rq,120)),datediff(week,dateadd(day,-1,min(rq)),dateadd(day,1,max(rq)))+1,datediff(day,min(rq),max(rq))+1 from py_kkbj_sj where bjid='" + SqlText(ts.IsNull(Request.QueryString["id"], "").ToString()) + "'";
                 DataTable dtrq = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, sql).Tables[0];
                 if (dtrq.Rows[0][0].ToString() == txtkssksj.Text && dtrq.Rows[0][1].ToString() == txtjssksj.Text)
                 {
@@ -1949,16 +1952,17 @@ namespace Gmis.Scheduling
                 }
                 else
                 {
-                    DataTable dtrq1 = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select '" + System.DateTime.Parse(txtkssksj.Text).ToString("yyyy-MM-dd") + "','" + System.DateTime.Parse(txtjssksj.Text).ToString("yyyy-MM-dd") + "',datediff(week,'" + System.DateTime.Parse(txtkssksj.Text) + "',dateadd(day,1,'" + System.DateTime.Parse(txtjssksj.Text) + "'))+1,datediff(day,'" + System.DateTime.Parse(txtkssksj.Text) + "','" + System.DateTime.Parse(txtjssksj.Text) + "')+1").Tables[0];
+                    DataTable dtrq1 = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select '" + System.DateTime.Parse(txtkssksj.Text).ToString("yyyy-MM-dd") + "','" + System.DateTime.Parse(txtjssksj.Text).ToString("yyyy-MM-dd") + "',datediff(week,dateadd(day,-1,'" + System.DateTime.Parse(txtkssksj.Text) + "'),dateadd(day,1,'" + System.DateTime.Parse(txtjssksj.Text) + "'))+1,datediff(day,'" + System.DateTime.Parse(txtkssksj.Text) + "','" + System.DateTime.Parse(txtjssksj.Text) + "')+1").Tables[0];
                     intXQzs = int.Parse(dtrq1.Rows[0][2].ToString());
                 }
             }
             else
             {
-                DataTable dtrq = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select '" + System.DateTime.Parse(txtkssksj.Text).ToString("yyyy-MM-dd") + "','" + System.DateTime.Parse(txtjssksj.Text).ToString("yyyy-MM-dd") + "',datediff(week,'" + System.DateTime.Parse(txtkssksj.Text) + "',dateadd(day,1,'" + System.DateTime.Parse(txtjssksj.Text) + "'))+1,datediff(day,'" + System.DateTime.Parse(txtkssksj.Text) + "','" + System.DateTime.Parse(txtjssksj.Text) + "')+1").Tables[0];
+                DataTable dtrq = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select '" + System.DateTime.Parse(txtkssksj.Text).ToString("yyyy-MM-dd") + "','" + System.DateTime.Parse(txtjssksj.Text).ToString("yyyy-MM-dd") + "',datediff(week,dateadd(day,-1,'" + System.DateTime.Parse(txtkssksj.Text) + "'),dateadd(day,1,'" + System.DateTime.Parse(txtjssksj.Text) + "'))+1,datediff(day,'" + System.DateTime.Parse(txtkssksj.Text) + "','" + System.DateTime.Parse(txtjssksj.Text) + "')+1").Tables[0];
                 intXQzs = int.Parse(dtrq.Rows[0][2].ToString());
             }
-            for (int d = 0; d < intXQzs; d++)
+            if (intXQzs > 26) intXQzs = 26;
+            for (int d = 1; d <= intXQzs; d++)
             {
                 if (d != rblYf.SelectedIndex + 1)
                 {
@@ -1986,7 +1990,7 @@ namespace Gmis.Scheduling
                         // of days after the start date, and not past the end date, take the start
                         // cell's periods.
                         TimeSpan ts2 = System.DateTime.Parse(lim.Text) - System.DateTime.Parse(rqbsfw1.ToString());
-                        if (ts2.Days % 2 == 0 && System.DateTime.Parse(lim.Text) <= System.DateTime.Parse(rqbsfw2.ToString()))
+                        if (ts2.Days >= 0 && ts2.Days % 2 == 0 && System.DateTime.Parse(lim.Text) <= System.DateTime.Parse(rqbsfw2.ToString()))
                         {
                             for (int k = 0; k < chk.Items.Count; k++) chk.Items[k].Selected = myChk.Items[k].Selected;
                         }
@@ -2021,7 +2025,7 @@ namespace Gmis.Scheduling
             int intXQzs; //学期总周数
             if (ts.IsNull(Request.QueryString["id"], "").ToString() != "")
             {
-                string sql = "select min(convert(varchar(10),rq,120)),max(convert(varchar(10),rq,120)),datediff(week,min(rq),max(rq))+1,datediff(day,min(rq),max(rq))+1 from py_kkbj_sj where bjid='" + SqlText(ts.IsNull(Request.QueryString["id"], "").ToString()) + "'";
+                string sql = "select min(convert(varchar(10),rq,120)),max(convert(varchar(10),rq,120)),datediff(week,dateadd(day,-1,min(rq)),dateadd(day,1,max(rq)))+1,datediff(day,min(rq),max(rq))+1 from py_kkbj_sj where bjid='" + SqlText(ts.IsNull(Request.QueryString["id"], "").ToString()) + "'";
                 DataTable dtrq = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, sql).Tables[0];
                 if (dtrq.Rows[0][0].ToString() == txtkssksj.Text && dtrq.Rows[0][1].ToString() == txtjssksj.Text)
                 {
@@ -2029,16 +2033,17 @@ namespace Gmis.Scheduling
                 }
                 else
                 {
-                    DataTable dtrq1 = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select '" + System.DateTime.Parse(txtkssksj.Text).ToString("yyyy-MM-dd") + "','" + System.DateTime.Parse(txtjssksj.Text).ToString("yyyy-MM-dd") + "',datediff(week,'" + System.DateTime.Parse(txtkssksj.Text) + "',dateadd(day,1,'" + System.DateTime.Parse(txtjssksj.Text) + "'))+1,datediff(day,'" + System.DateTime.Parse(txtkssksj.Text) + "','" + System.DateTime.Parse(txtjssksj.Text) + "')+1").Tables[0];
+                    DataTable dtrq1 = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select '" + System.DateTime.Parse(txtkssksj.Text).ToString("yyyy-MM-dd") + "','" + System.DateTime.Parse(txtjssksj.Text).ToString("yyyy-MM-dd") + "',datediff(week,dateadd(day,-1,'" + System.DateTime.Parse(txtkssksj.Text) + "'),dateadd(day,1,'" + System.DateTime.Parse(txtjssksj.Text) + "'))+1,datediff(day,'" + System.DateTime.Parse(txtkssksj.Text) + "','" + System.DateTime.Parse(txtjssksj.Text) + "')+1").Tables[0];
                     intXQzs = int.Parse(dtrq1.Rows[0][2].ToString());
                 }
             }
             else
             {
-                DataTable dtrq = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select '" + System.DateTime.Parse(txtkssksj.Text).ToString("yyyy-MM-dd") + "','" + System.DateTime.Parse(txtjssksj.Text).ToString("yyyy-MM-dd") + "',datediff(week,'" + System.DateTime.Parse(txtkssksj.Text) + "',dateadd(day,1,'" + System.DateTime.Parse(txtjssksj.Text) + "'))+1,datediff(day,'" + System.DateTime.Parse(txtkssksj.Text) + "','" + System.DateTime.Parse(txtjssksj.Text) + "')+1").Tables[0];
+                DataTable dtrq = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select '" + System.DateTime.Parse(txtkssksj.Text).ToString("yyyy-MM-dd") + "','" + System.DateTime.Parse(txtjssksj.Text).ToString("yyyy-MM-dd") + "',datediff(week,dateadd(day,-1,'" + System.DateTime.Parse(txtkssksj.Text) + "'),dateadd(day,1,'" + System.DateTime.Parse(txtjssksj.Text) + "'))+1,datediff(day,'" + System.DateTime.Parse(txtkssksj.Text) + "','" + System.DateTime.Parse(txtjssksj.Text) + "')+1").Tables[0];
                 intXQzs = int.Parse(dtrq.Rows[0][2].ToString());
             }
-            for (int d = 0; d < intXQzs; d++)
+            if (intXQzs > 26) intXQzs = 26;
+            for (int d = 1; d <= intXQzs; d++)
             {
                 if (d != rblYf.SelectedIndex + 1)
                 {
@@ -2408,8 +2413,13 @@ namespace Gmis.Scheduling
 
             int i = 0;
             DataTable dt = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select xh+' '+xm xsxm,xh from xj where xh='" + SqlText(txtcxxsxh.Text) + "' ").Tables[0];
-            // If no student matches, Rows[0] throws. The student is added without checking for
-            // duplicates.
+            // If no student matches, nothing is added or recorded. The student is added without
+            // checking for duplicates.
+            if (dt.Rows.Count == 0)
+            {
+                PageCtrl.ShowMessage(this, "未找到该学号的学生!");
+                return;
+            }
             chklistrgap.Items.Insert(i, new ListItem(dt.Rows[i]["xsxm"].ToString(), dt.Rows[i]["xh"].ToString()));
             // The record is replaced, then written at once with type '5', outside the save
             // transaction. The match uses student number concatenated with course number.
@@ -2425,6 +2435,11 @@ namespace Gmis.Scheduling
 
             int i = 0;
             DataTable dt = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select xh+' '+xm xsxm,xh from xj where xh='" + SqlText(txthkxsxh.Text) + "' ").Tables[0];
+            if (dt.Rows.Count == 0)
+            {
+                PageCtrl.ShowMessage(this, "未找到该学号的学生!");
+                return;
+            }
             chklistrgap.Items.Insert(i, new ListItem(dt.Rows[i]["xsxm"].ToString(), dt.Rows[i]["xh"].ToString()));
             // Same as the resit handler, except the record type is '6'.
             SqlData.ExecuteNonQuery(DbConfig.GetSetting(), CommandType.Text, "delete from py_cxxsjl where xh+kcbh='" + SqlText(txthkxsxh.Text + txtkcbh.Text) + "' insert into py_cxxsjl select '" + SqlText(txthkxsxh.Text) + "','" + SqlText(txtkcbh.Text) + "','" + SqlText(droxxxq.SelectedValue) + "','6'");
