@@ -202,14 +202,17 @@ namespace Gmis.Scheduling
                         {
                             string sql2 = dt.Columns[j].ColumnName + "='" + DataGrid1.Items[i].Cells[j].Text + "' and " + dt.Columns[j].ColumnName + "<>'' and " + dt.Columns[1].ColumnName + "='" + DataGrid1.Items[i].Cells[1].Text + "'";
                             DataRow[] drs = dt.Select(sql2);
-                            if (drs.Length > 1)
+                            int n = 1;
+                            while (n < drs.Length && i + n < DataGrid1.Items.Count && DataGrid1.Items[i + n].Cells[j].Text == DataGrid1.Items[i].Cells[j].Text && DataGrid1.Items[i + n].Cells[1].Text == DataGrid1.Items[i].Cells[1].Text)
+                                n++;
+                            if (n > 1)
                             {
-                                DataGrid1.Items[i].Cells[j].RowSpan = drs.Length;
-                                for (int k = i + 1; k < i + drs.Length; k++)
+                                DataGrid1.Items[i].Cells[j].RowSpan = n;
+                                for (int k = i + 1; k < i + n; k++)
                                     DataGrid1.Items[k].Cells[j].Visible = false;
-                                // Skips the rows just hidden; drs.Length minus one, because the
+                                // Skips the rows just hidden; n minus one, because the
                                 // loop's own increment adds the last step.
-                                i= i + drs.Length - 1;
+                                i= i + n - 1;
                             }
                         }
                         catch
