@@ -220,19 +220,22 @@ namespace Gmis.Scheduling
                             // text breaks the expression, and the catch below skips that cell.
                             string sql = dt.Columns[j].ColumnName + "='" + DataGrid1.Items[i].Cells[j].Text + "' and " + dt.Columns[j].ColumnName + "<>'' and " + dt.Columns[1].ColumnName + "='" + DataGrid1.Items[i].Cells[1].Text + "'";
                             DataRow[] drs = dt.Select(sql);
-                            // Equal cells are assumed to sit on consecutive rows; the span covers
-                            // as many rows as match the whole table, not just adjacent ones.
-                            if (drs.Length > 1)
+                            // The span covers only the consecutive rows below that hold the same
+                            // value in the same section.
+                            int n = 1;
+                            while (i + n < DataGrid1.Items.Count && DataGrid1.Items[i + n].Cells[j].Text == DataGrid1.Items[i].Cells[j].Text && DataGrid1.Items[i + n].Cells[1].Text == DataGrid1.Items[i].Cells[1].Text)
+                                n++;
+                            if (drs.Length > 1 && n > 1)
                             {
                                 //合并指定数目的单元格
-                                DataGrid1.Items[i].Cells[j].RowSpan = drs.Length;
+                                DataGrid1.Items[i].Cells[j].RowSpan = n;
 
                                 //已合并的单元格不显示
-                                for (int k = i + 1; k < i + drs.Length; k++)
+                                for (int k = i + 1; k < i + n; k++)
                                     DataGrid1.Items[k].Cells[j].Visible = false;
 
                                 //处理但前层已合并剩余行数 "-1"减去当前已有的一行才是剩余显示行数
-                                i = i + drs.Length - 1;
+                                i = i + n - 1;
                             }
                         }
                         catch
