@@ -28,12 +28,12 @@ namespace Gmis.Scheduling
 		{
 			if (!Page.IsPostBack)
 			{
-				// ToString throws if the teacher number matches no row, since the scalar is then
+				// The name is empty if the teacher number matches no row, since the scalar is then
 				// null.
-				string jsxm = SqlData.ExecuteScalar(DbConfig.GetSetting(), CommandType.Text, "select jsxm from py_rkjs where jsbh=@jsbh", GetQueryParams()).ToString ();
+				string jsxm = Convert.ToString(SqlData.ExecuteScalar(DbConfig.GetSetting(), CommandType.Text, "select jsxm from py_rkjs where jsbh=@jsbh", GetQueryParams()));
 				lbltitle.Text = ApplicationTitle + HttpUtility.HtmlEncode(ts.IsNull(Request.QueryString["xqmc"],"").ToString()) + " " +  HttpUtility.HtmlEncode(jsxm) + " 老师课表";
 
-				lblskrq.Text = "开学日期：" + SqlData.ExecuteScalar(DbConfig.GetSetting(), CommandType.Text, "select convert(varchar(10),begindate,120) begindate from py_tabterm where termcode=@xq ", GetQueryParams()).ToString();
+				lblskrq.Text = "开学日期：" + Convert.ToString(SqlData.ExecuteScalar(DbConfig.GetSetting(), CommandType.Text, "select convert(varchar(10),begindate,120) begindate from py_tabterm where termcode=@xq ", GetQueryParams()));
 				BindData();
 				BindList();
 			}
@@ -233,22 +233,25 @@ namespace Gmis.Scheduling
 							string strsel = objDs.Columns[j].ColumnName + "='" + DataGrid1.Items[k].Cells[j].Text + "' and " + objDs.Columns[j].ColumnName+"<>'' and " +  objDs.Columns[1].ColumnName +"='"  + DataGrid1.Items[k].Cells[1].Text +"'";
 							DataRow[] drs = objDs.Select(strsel); 
 
-							// A count above 1 means the following rows repeat this cell; it spans
+							// A span above 1 means the following rows repeat this cell; it spans
 							// them and hides theirs, and k skips ahead so merged rows are not
 							// processed again.
-							if (drs.Length > 1)
+							int span = 1;
+							while (span < drs.Length && k + span < DataGrid1.Items.Count && DataGrid1.Items[k + span].Cells[j].Text == DataGrid1.Items[k].Cells[j].Text && DataGrid1.Items[k + span].Cells[1].Text == DataGrid1.Items[k].Cells[1].Text)
 							{
-								// The count covers all matching rows, not just adjacent ones, so
-								// it assumes equal cells sit in consecutive rows of the sorted
-								// view.
-								DataGrid1.Items[k].Cells[j].RowSpan = drs.Length;
+								span++;
+							}
+							if (span > 1)
+							{
+								// The span covers only the adjacent rows that repeat this cell.
+								DataGrid1.Items[k].Cells[j].RowSpan = span;
 
 
-								for (int q = k + 1;q < k + drs.Length;q++)
+								for (int q = k + 1;q < k + span;q++)
 								{
 									DataGrid1.Items[q].Cells[j].Visible = false;
 								}
-								k+=drs.Length-1;
+								k+=span-1;
 
 							}
 						}
