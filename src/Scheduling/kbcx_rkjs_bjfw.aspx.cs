@@ -193,15 +193,18 @@ namespace Gmis.Scheduling
 
 							if (drs.Length > 1)
 							{
-								DataGrid1.Items[k].Cells[j].RowSpan = drs.Length;
+								int span = 1;
+								while (k + span < DataGrid1.Items.Count && DataGrid1.Items[k + span].Cells[j].Text == DataGrid1.Items[k].Cells[j].Text && DataGrid1.Items[k + span].Cells[1].Text == DataGrid1.Items[k].Cells[1].Text)
+									span++;
+								DataGrid1.Items[k].Cells[j].RowSpan = span;
 
 
-								for (int q = k + 1;q < k + drs.Length;q++)
+								for (int q = k + 1;q < k + span;q++)
 								{
 									DataGrid1.Items[q].Cells[j].Visible = false;
 								}
 								// Skips the rows just hidden so they are not checked again.
-								k+=drs.Length-1;
+								k+=span-1;
 
 							}
 						}
