@@ -224,8 +224,8 @@ namespace Gmis.Scheduling
 				{					
 					Datagrid2.DataSource=SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,strSql,GetFilterParams());
 					Datagrid2.DataBind();
-					Label1.Visible=false;
-					Datagrid2.Visible=false;
+					Label1.Visible=true;
+					Datagrid2.Visible=true;
 				}
 				else
 				{					
@@ -257,23 +257,26 @@ namespace Gmis.Scheduling
 						{
 							try
 							{
-								// Counts rows in the same column with the same non-empty text
-								// whose column-1 value equals this row's. The span size is that
-								// count.
-								string filter=dt.Columns[j].ColumnName+"='"+DataGrid1.Items[i].Cells[j].Text+"' and "+dt.Columns[j].ColumnName+"<>'' and "+dt.Columns[1].ColumnName+"='"+DataGrid1.Items[i].Cells[1].Text+"'";
-								DataRow[] drs=dt.Select(filter);
+								// Counts the following neighbouring rows in the same column with the
+								// same non-empty text whose column-1 value equals this row's. The
+								// span size is that count.
+								string cellText=DataGrid1.Items[i].Cells[j].Text;
+								int span=1;
+								if (cellText.Trim()!="" && cellText!="&nbsp;")
+									while(i+span<DataGrid1.Items.Count && DataGrid1.Items[i+span].Cells[j].Text==cellText && DataGrid1.Items[i+span].Cells[1].Text==DataGrid1.Items[i].Cells[1].Text)
+										span++;
 								
-								if (drs.Length>1)
+								if (span>1)
 								{//把和后一节相同的课程提行合并到一个单元格中
-									// The merge assumes the equal rows are consecutive, starting
-									// at row i. For example, a match count of 3 at row 4 spans
-									// rows 4–6 and hides the cell in rows 5 and 6.
-									this.DataGrid1.Items[i].Cells[j].RowSpan=drs.Length;
+									// The merge covers the equal rows that follow row i. For
+									// example, a span of 3 at row 4 covers rows 4–6 and hides
+									// the cell in rows 5 and 6.
+									this.DataGrid1.Items[i].Cells[j].RowSpan=span;
 									//将和后一节相同的课程使用后一个单元格Invisible
-									for(int k=(i+1);k <(drs.Length+i);k++)
+									for(int k=(i+1);k <(span+i);k++)
 										this.DataGrid1.Items[k].Cells[j].Visible=false;
 									//合并后跳跃到此次课程最后一节
-									i =i+drs.Length-1;
+									i =i+span-1;
 								}
 							}
 							catch
@@ -387,6 +390,8 @@ namespace Gmis.Scheduling
 		private void Rd2_CheckedChanged(object sender, System.EventArgs e)
 		{
 			BindData();
+			Label1.Visible=false;
+			Datagrid2.Visible=false;
 			Label2.Visible=false;
 			Datagrid3.Visible=false;
 			dgData4.Visible=true;
