@@ -157,7 +157,7 @@ private void BindList()
 			strSql.Append(" select distinct  c.id id1, ");
 			// The weekday comes from the session date rq, so the values depend on the server's
 			// DATEFIRST setting; kc is HTML that the grid renders as part of the cell.
-			strSql.Append(" DATEPART(weekday,b.rq) type,a.bjmc+'<br>('+d.dz+')'+'('+e.jsxm+')'+replace(substring(sksj,1,9),'星','')+'<br>' kc ");
+			strSql.Append(" DATEPART(weekday,b.rq) type,a.bjmc+'<br>('+isnull(d.dz,'')+')'+'('+isnull(e.jsxm,'')+')'+replace(substring(sksj,1,9),'星','')+'<br>' kc ");
 			strSql.Append(" from py_kcjc c  ");
 			strSql.Append("  left join py_kkbj_sj b on c.id=b.jcid ");
 			strSql.Append("  left join py_kkbj a on a.id=b.bjid ");
