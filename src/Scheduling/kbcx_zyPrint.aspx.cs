@@ -170,16 +170,25 @@ namespace Gmis.Scheduling
                             {
                                 continue;
                             }
-                            // Spans the first cell over the matching rows and hides the cells
-                            // below it. This assumes those rows follow each other in the grid.
-                            this.DataGrid1.Items[k].Cells[j].RowSpan = rowArray.Length;
-                            for (int m = k + 1; m < (k + rowArray.Length); m++)
+                            // Spans the first cell over the matching rows that directly follow it
+                            // in the grid and hides the cells below it.
+                            int span = 1;
+                            while ((span < rowArray.Length) && ((k + span) < this.DataGrid1.Items.Count) && (this.DataGrid1.Items[k + span].Cells[j].Text == this.DataGrid1.Items[k].Cells[j].Text) && (this.DataGrid1.Items[k + span].Cells[1].Text == this.DataGrid1.Items[k].Cells[1].Text))
+                            {
+                                span++;
+                            }
+                            if (span <= 1)
+                            {
+                                continue;
+                            }
+                            this.DataGrid1.Items[k].Cells[j].RowSpan = span;
+                            for (int m = k + 1; m < (k + span); m++)
                             {
                                 this.DataGrid1.Items[m].Cells[j].Visible = false;
                             }
                             // Skips the rows just covered so that they do not start a span of
                             // their own.
-                            k += rowArray.Length - 1;
+                            k += span - 1;
                         }
                         catch
                         {
