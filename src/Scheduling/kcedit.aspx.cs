@@ -268,8 +268,9 @@ namespace Gmis.Scheduling
 				catch
 				{
 					// If any insert fails, the old student-type rows come back and the exception
-					// is swallowed, so the success alert below still appears.
+					// is passed on, so the error message is shown instead of the success alert.
 					objTrans.Rollback();
+					throw;
 				}
 				finally
 				{
