@@ -142,7 +142,7 @@ namespace Gmis.Scheduling
 		#region 网格页改变
 		private void dgData_PageIndexChanged(object source, DataGridPageChangedEventArgs e)
 		{
-            this.Session["kckkszpage"] = e.NewPageIndex;
+            this.Session["kckkszpage"] = e.NewPageIndex + 1;
 			BindData();
 		}
 		#endregion
