@@ -31,8 +31,8 @@ namespace Gmis.Scheduling
 		{
 			if (!Page.IsPostBack)
 			{
-                lblkclb.Text = Nsoft.Common.PageBase.ts.IsNull(Request.QueryString["kclb"], "").ToString();
-                lblkclbmc.Text = Nsoft.Common.PageBase.ts.IsNull(Request.QueryString["kclbmc"], "").ToString();   
+                lblkclb.Text = Server.HtmlEncode(Nsoft.Common.PageBase.ts.IsNull(Request.QueryString["kclb"], "").ToString());
+                lblkclbmc.Text = Server.HtmlEncode(Nsoft.Common.PageBase.ts.IsNull(Request.QueryString["kclbmc"], "").ToString());   
 				BindData();
 			}
            
