@@ -214,7 +214,7 @@ namespace Gmis.Scheduling
 
 			SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"update xw_lwktbgsqb set sftg='2' where xh='"+e.Item.Cells[0].Text.Replace("'","''")+"'");
 
-			SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"delete from py_ktbg where xh='"+e.Item.Cells[0].Text.Replace("'","''")+"'  insert into py_ktbg values('"+e.Item.Cells[0].Text.Replace("'","''")+"','"+DateTime.Now.ToString("yyyy-MM-dd")+"')");
+			if(OpenTopicCheckBox.Checked) SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"delete from py_ktbg where xh='"+e.Item.Cells[0].Text.Replace("'","''")+"'  insert into py_ktbg values('"+e.Item.Cells[0].Text.Replace("'","''")+"','"+DateTime.Now.ToString("yyyy-MM-dd")+"')");
 			BindData();
 		}
 	
@@ -226,7 +226,7 @@ namespace Gmis.Scheduling
 				{
 					
 					SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"update xw_lwktbgsqb set sftg='2' where xh='"+dgData.Items[i].Cells[0].Text.Replace("'","''")+"'");
-					SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"delete from py_ktbg where xh='"+dgData.Items[i].Cells[0].Text.Replace("'","''")+"' insert into py_ktbg values('"+dgData.Items[i].Cells[0].Text.Replace("'","''")+"','"+DateTime.Now.ToString("yyyy-MM-dd")+"')");
+					if(OpenTopicCheckBox.Checked) SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"delete from py_ktbg where xh='"+dgData.Items[i].Cells[0].Text.Replace("'","''")+"' insert into py_ktbg values('"+dgData.Items[i].Cells[0].Text.Replace("'","''")+"','"+DateTime.Now.ToString("yyyy-MM-dd")+"')");
 				}
 
 				BindData();
