@@ -223,11 +223,11 @@ namespace Gmis.Scheduling
 		private void btnqbshtg_Click(object sender, System.EventArgs e)
 		{
 			int i=0;
-
-				for(i=0;i<dgData.Items.Count;i++)
+			DataTable dt=SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,BuildSQL()).Tables[0];
+				for(i=0;i<dt.Rows.Count;i++)
 				{
 					
-					SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"update xw_lwktbgsqb set sftg='1' where xh='"+dgData.Items[i].Cells[0].Text.Replace("'","''")+"'");
+					SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"update xw_lwktbgsqb set sftg='1' where xh='"+dt.Rows[i]["xh"].ToString().Replace("'","''")+"'");
 				}
 
 				BindData();
