@@ -154,7 +154,7 @@ namespace Gmis.Scheduling
 		//页码发生更改时，响应的事件
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["ktbhsh_fxlspage"] = e.NewPageIndex;
+			Session["ktbhsh_fxlspage"] = e.NewPageIndex + 1;
 			BindData();
 		}
 
