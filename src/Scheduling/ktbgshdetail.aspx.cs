@@ -91,14 +91,14 @@ namespace Gmis.Scheduling
 							drpcj.SelectedIndex=0;
 						else
 							drpcj.SelectedIndex=1;
-						txttkwysj.Text=DateTime.Parse(dt.Rows[0]["tkwyrq"].ToString()).ToString("yyyy-MM-dd");
+						txttkwysj.Text=dt.Rows[0]["tkwyrq"].ToString().Trim()=="" ? "" : DateTime.Parse(dt.Rows[0]["tkwyrq"].ToString()).ToString("yyyy-MM-dd");
 						txttkzshm.Text=dt.Rows[0]["tkwyzh"].ToString();
 						txtzhksmc.Text=dt.Rows[0]["zhksmc"].ToString();
 						if(dt.Rows[0]["zhkscj"].ToString()=="合格")
 							drpzhkscj.SelectedIndex=0;
 						else
 							drpzhkscj.SelectedIndex=1;
-						txtzhkssj.Text=DateTime.Parse(dt.Rows[0]["zhksrq"].ToString()).ToString("yyyy-MM-dd");
+						txtzhkssj.Text=dt.Rows[0]["zhksrq"].ToString().Trim()=="" ? "" : DateTime.Parse(dt.Rows[0]["zhksrq"].ToString()).ToString("yyyy-MM-dd");
 						txtzhzshm.Text=dt.Rows[0]["zhkshgzh"].ToString();
 						txtbz1.Text=dt.Rows[0]["bz"].ToString();						
 					}
