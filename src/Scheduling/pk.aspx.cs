@@ -367,7 +367,8 @@ namespace Gmis.Scheduling
 		private void lnkToExcel_Click(object sender, System.EventArgs e)
 		{
 			BindData();           
-			Response.Write( PageCtrl.ExportDvToCsvFile(this,this.dgData,0,this.dgData.Columns.Count-3,this.SearchYx1.yxText));	
+			DataGrid dgExport=this.Rdjzpk.Checked?this.dgData1:this.dgData;
+			Response.Write( PageCtrl.ExportDvToCsvFile(this,dgExport,0,dgExport.Columns.Count-3,this.SearchYx1.yxText));	
 		}
 		#endregion		
 
