@@ -374,7 +374,7 @@ namespace Gmis.Scheduling
 			strsql+=" join py_rkjs c on rtrim(a.jsbh)=rtrim(c.jsbh)                       ";
 			strsql+=" where a.yxsh=@yxsh and pybj='1'                         ";
 			strsql+="   and (a.kkjj=2 or a.kkjj=case when @term=1 then 1 when @term=2 then 0 end)  ";
-			strsql+="   and a.kcbh not in (select kcbh from py_kkbj where termcode=@term and yx=@yxsh) ";
+			strsql+="   and a.kcbh not in (select kcbh from py_kkbj where termcode=@termcode and yx=@yxsh) ";
 			strsql+=" and isnull(a.jsbh,'')<>'' ";
 			// Courses with the most total hours are placed first, while the most free periods
 			// remain.
@@ -383,7 +383,7 @@ namespace Gmis.Scheduling
 
 
 
-			DataSet ds=GetDataSet(strsql,Param("@yxsh",yxsh),Param("@term",xxdm));
+			DataSet ds=GetDataSet(strsql,Param("@yxsh",yxsh),Param("@term",xxdm),Param("@termcode",this.TermList.SelectedValue));
 				
 		
 
@@ -628,7 +628,7 @@ namespace Gmis.Scheduling
 
 
 					//按第一周的安排逐日复制上课时间
-					while(dtsx < dend  || ideyr<kczxs)
+					while(dtsx < dend  && ideyr<kczxs)
 					{
 						// If nothing fit in the first week, nothing can be copied, so the loop
 						// ends and the next room is tried.
@@ -702,6 +702,10 @@ namespace Gmis.Scheduling
 						// offering.
 						break;
 					}
+					// This room could not complete the course: its offering and periods go, so
+					// only the next room's attempt is kept.
+					RunSql(trans," delete py_kkbj_sj where bjid=@id delete py_kkbj where id=@id ",Param("@id",id.ToString()));
+					ideyr=0;
 				}
 				// Closes the connection when no room completed the course, which discards its
 				// uncommitted rows.
