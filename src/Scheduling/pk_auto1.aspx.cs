@@ -198,8 +198,8 @@ namespace Gmis.Scheduling
 					System.Data.SqlClient.SqlTransaction trans= conn.BeginTransaction() ;
 				
 					int kkbjid =0;
-					// sksl counts lesson periods booked so far for this class. It carries over
-					// between rooms because kkbjid and its slots stay in the transaction.
+					// sksl counts lesson periods booked so far for this class. It restarts at 0
+					// when the class moves to another room and that room's slots are booked.
 					int sksl=0;
 					foreach (System.Data.DataRow dr_rkjs in ds_rkjs.Tables[0].Rows)
 					{
@@ -229,8 +229,12 @@ namespace Gmis.Scheduling
 						}
 						else
 						{
-							// The class row is created once. A later room only re-points the class
-							// to that room inside the same transaction.
+							// The class row is created once. A later room re-points the class
+							// to that room and drops the slots booked for the earlier room,
+							// inside the same transaction.
+							if (kkbjid !=0)
+								GmisData.SqlData.ExecuteNonQuery(trans,System.Data.CommandType.Text,"delete py_kkbj_sj where bjid=@bjid",new System.Data.SqlClient.SqlParameter("@bjid",kkbjid));
+							sksl=0;
 							if (kkbjid !=0)
 								GmisData.SqlData.ExecuteNonQuery(trans,System.Data.CommandType.Text,"update py_kkbj set jsbh='"+dr_rkjs["jslbh"].ToString()+"' where id="+kkbjid.ToString());					
 							else
@@ -314,15 +318,16 @@ namespace Gmis.Scheduling
 										// Lists students who would be double-booked. These are
 										// students already enrolled in a class at this date and
 										// period, united with the students due for this course.
-										// UNION removes duplicates within each side, so count > 1
-										// means the same student appears on both sides.
+										// Each side lists a student once and UNION ALL keeps both
+										// sides, so count > 1 means the same student appears on
+										// both sides.
 										sql+=" select a.xh,b.xm from (												";
-										sql+=" select xh  from py_kkbj_sj a               ";
+										sql+=" select distinct xh  from py_kkbj_sj a      ";
 										sql+=" join py_kkbj b on a.bjid=b.id              ";
 										sql+=" join py_kkbj_xkjg c on a.bjid=c.bjid       ";
 										sql+=" where a.rq='"+bc.ToString("yyyy-MM-dd")+"' and a.jcid = '"+dr2["jcid"].ToString()+"'  " ;
-										sql+=" union                                      ";
-										sql+=" select xh from xj,py_pyfa fa where xj.xsfl=fa.xsfl and xj.zydm=fa.zydm and xj.nj=fa.nd and xj.yxsh=fa.yxsh and fa.kcbh='"+dr_kc["kcbh"].ToString()+"' and isnull((datediff(month,xj.rxrq,(select begindate from py_tabterm  where termcode like "+ xq +" ))+7)/6,'1')=isnull(fa.kksj,'1') ";
+										sql+=" union all                                  ";
+										sql+=" select distinct xh from xj,py_pyfa fa where xj.xsfl=fa.xsfl and xj.zydm=fa.zydm and xj.nj=fa.nd and xj.yxsh=fa.yxsh and fa.kcbh='"+dr_kc["kcbh"].ToString()+"' and isnull((datediff(month,xj.rxrq,(select begindate from py_tabterm  where termcode like "+ xq +" ))+7)/6,'1')=isnull(fa.kksj,'1') ";
 										sql+=" and xh not in (select xh from py_cj where kcbh='"+dr_kc["kcbh"].ToString()+"') and isnull(status,'1')='1'";
 										sql+=" ) a                                        ";
 										sql+=" join xj b on a.xh=b.xh                     ";
@@ -413,12 +418,12 @@ namespace Gmis.Scheduling
 										//学生冲证检测
 										sql="";
 										sql+=" select a.xh,b.xm from (												";
-										sql+=" select xh  from py_kkbj_sj a               ";
+										sql+=" select distinct xh  from py_kkbj_sj a      ";
 										sql+=" join py_kkbj b on a.bjid=b.id              ";
 										sql+=" join py_kkbj_xkjg c on a.bjid=c.bjid       ";
 										sql+=" where a.rq='"+bc.ToString("yyyy-MM-dd")+"' and a.jcid = '"+dr2["jcid"].ToString()+"'  " ;
-										sql+=" union                                      ";
-										sql+=" select xh from xj,py_pyfa fa where xj.xsfl=fa.xsfl and xj.zydm=fa.zydm and xj.nj=fa.nd and xj.yxsh=fa.yxsh and fa.kcbh='"+dr_kc["kcbh"].ToString()+"' and isnull((datediff(month,xj.rxrq,(select begindate from py_tabterm  where termcode like "+ xq +" ))+7)/6,'1')=isnull(fa.kksj,'1') ";
+										sql+=" union all                                  ";
+										sql+=" select distinct xh from xj,py_pyfa fa where xj.xsfl=fa.xsfl and xj.zydm=fa.zydm and xj.nj=fa.nd and xj.yxsh=fa.yxsh and fa.kcbh='"+dr_kc["kcbh"].ToString()+"' and isnull((datediff(month,xj.rxrq,(select begindate from py_tabterm  where termcode like "+ xq +" ))+7)/6,'1')=isnull(fa.kksj,'1') ";
 										sql+=" and xh not in (select xh from py_cj where kcbh='"+dr_kc["kcbh"].ToString()+"') and isnull(status,'1')='1'";
 										sql+=" ) a                                        ";
 										sql+=" join xj b on a.xh=b.xh                     ";
@@ -465,7 +470,7 @@ namespace Gmis.Scheduling
 							}
 
 							//循环最后一周可用时间，有多少安排多少
-							bc=bc.AddDays(-1);
+							bc=sjrq.AddDays(7);
 							// The booked weekdays are repeated until the term ends or kczxs
 							// periods are reached. A first week with nothing booked leaves sksl at
 							// 0 and skips this.
@@ -485,7 +490,7 @@ namespace Gmis.Scheduling
 									// A date is used only if its weekday matches one of the days
 									// booked in the first week. rq is that first-week date whose
 									// periods are copied.
-									for (int j=0;j<kcls;j++)
+									for (int j=0;j<rs;j++)
 										if (bc.DayOfWeek.Equals(xzrq[j].DayOfWeek))
 										{
 											tshrq=true;
@@ -497,6 +502,17 @@ namespace Gmis.Scheduling
 									else
 									{
 
+										sql="";
+										// The date is skipped when the room or the course's teacher
+										// already has a class at any of the periods to be copied.
+										sql +=" select s.jcid from py_kkbj_sj s where s.bjid=@bjid and s.rq=@rq" ;
+										sql +=" and exists (select x.bjid from py_kkbj_sj x join py_kkbj y on x.bjid=y.id where x.rq=@rqcopy and x.jcid=s.jcid and (y.jsbh=@jslbh or y.zjjsbh=@jsbh))" ;
+										System.Data.DataSet ds_ct=GmisData.SqlData.ExecuteDataset(trans,System.Data.CommandType.Text,sql,new System.Data.SqlClient.SqlParameter("@bjid",kkbjid),new System.Data.SqlClient.SqlParameter("@rq",rq.ToString("yyyy-MM-dd")),new System.Data.SqlClient.SqlParameter("@rqcopy",bc.ToString("yyyy-MM-dd")),new System.Data.SqlClient.SqlParameter("@jslbh",dr_rkjs["jslbh"].ToString()),new System.Data.SqlClient.SqlParameter("@jsbh",dr_kc["jsbh"].ToString()));
+										if (ds_ct.Tables[0].Rows.Count>0)
+										{
+											bc=bc.AddDays(1);
+											continue;
+										}
 										sql="";
 										sql +="insert into py_kkbj_sj(bjid,rq,jcid,jcmc) " ;
 										// Copies every period booked on date rq to this date for
@@ -739,6 +755,10 @@ namespace Gmis.Scheduling
 						}
 						else
 						{
+							// A later room drops the slots booked for the earlier room.
+							if (kkbjid !=0)
+								GmisData.SqlData.ExecuteNonQuery(trans,System.Data.CommandType.Text,"delete py_kkbj_sj where bjid=@bjid",new System.Data.SqlClient.SqlParameter("@bjid",kkbjid));
+							sksl=0;
 							if (kkbjid !=0)
 								GmisData.SqlData.ExecuteNonQuery(trans,System.Data.CommandType.Text,"update py_kkbj set jsbh='"+dr_rkjs["jslbh"].ToString()+"' where id="+kkbjid.ToString());					
 							else
@@ -812,12 +832,12 @@ namespace Gmis.Scheduling
 										//学生冲证检测
 										sql="";
 										sql+=" select a.xh,b.xm from (												";
-										sql+=" select xh  from py_kkbj_sj a               ";
+										sql+=" select distinct xh  from py_kkbj_sj a      ";
 										sql+=" join py_kkbj b on a.bjid=b.id              ";
 										sql+=" join py_kkbj_xkjg c on a.bjid=c.bjid       ";
 										sql+=" where a.rq='"+bc.ToString("yyyy-MM-dd")+"' and a.jcid = '"+dr2["jcid"].ToString()+"'  " ;
-										sql+=" union                                      ";
-										sql+=" select a.xh from py_pyjh a                 ";
+										sql+=" union all                                  ";
+										sql+=" select distinct a.xh from py_pyjh a        ";
 										sql += " join xj b on a.xh=b.xh and a.xxxq=b.dqxq ";
 										sql+=" where kcbh='"+dr_kc["kcbh"].ToString()+"' ";
 										sql+=" ) a                                        ";
@@ -892,12 +912,12 @@ namespace Gmis.Scheduling
 										//学生冲证检测
 										sql="";
 										sql+=" select a.xh,b.xm from (												";
-										sql+=" select xh  from py_kkbj_sj a               ";
+										sql+=" select distinct xh  from py_kkbj_sj a      ";
 										sql+=" join py_kkbj b on a.bjid=b.id              ";
 										sql+=" join py_kkbj_xkjg c on a.bjid=c.bjid       ";
 										sql+=" where a.rq='"+bc.ToString("yyyy-MM-dd")+"' and a.jcid = '"+dr2["jcid"].ToString()+"'  " ;
-										sql+=" union                                      ";
-										sql+=" select a.xh from py_pyjh a                 ";
+										sql+=" union all                                  ";
+										sql+=" select distinct a.xh from py_pyjh a        ";
 										sql += " join xj b on a.xh=b.xh and a.xxxq=b.dqxq ";
 										sql+=" where kcbh='"+dr_kc["kcbh"].ToString()+"' ";
 										sql+=" ) a                                        ";
@@ -956,7 +976,7 @@ namespace Gmis.Scheduling
 									is1=0;
 									bool tshrq=false;
 									DateTime rq=DateTime.Now;
-									for (int j=0;j<kcls;j++)
+									for (int j=0;j<rs;j++)
 										if (bc.DayOfWeek.Equals(xzrq[j].DayOfWeek))
 										{
 											tshrq=true;
@@ -968,6 +988,17 @@ namespace Gmis.Scheduling
 									else
 									{
 
+										sql="";
+										// The date is skipped when the room or the course's teacher
+										// already has a class at any of the periods to be copied.
+										sql +=" select s.jcid from py_kkbj_sj s where s.bjid=@bjid and s.rq=@rq" ;
+										sql +=" and exists (select x.bjid from py_kkbj_sj x join py_kkbj y on x.bjid=y.id where x.rq=@rqcopy and x.jcid=s.jcid and (y.jsbh=@jslbh or y.zjjsbh=@jsbh))" ;
+										System.Data.DataSet ds_ct=GmisData.SqlData.ExecuteDataset(trans,System.Data.CommandType.Text,sql,new System.Data.SqlClient.SqlParameter("@bjid",kkbjid),new System.Data.SqlClient.SqlParameter("@rq",rq.ToString("yyyy-MM-dd")),new System.Data.SqlClient.SqlParameter("@rqcopy",bc.ToString("yyyy-MM-dd")),new System.Data.SqlClient.SqlParameter("@jslbh",dr_rkjs["jslbh"].ToString()),new System.Data.SqlClient.SqlParameter("@jsbh",dr_kc["jsbh"].ToString()));
+										if (ds_ct.Tables[0].Rows.Count>0)
+										{
+											bc=bc.AddDays(1);
+											continue;
+										}
 										sql="";
 										sql +="insert into py_kkbj_sj(bjid,rq,jcid,jcmc) " ;
 										sql +=" select bjid,'"+bc.ToString("yyyy-MM-dd")+"',jcid,jcmc from py_kkbj_sj where bjid="+kkbjid.ToString()+" and rq = '"+rq.ToString("yyyy-MM-dd")+"'" ;
@@ -1030,22 +1061,23 @@ namespace Gmis.Scheduling
 						sql="select  datediff(week,'"+begindate.ToString()+"',min(rq))+1,min(rq),max(rq), datediff(week,'"+begindate.ToString()+"',max(rq))+1  from py_kkbj_sj where bjid="+dr["id"].ToString() ;
 						System.Data.DataSet ds1=GmisData.SqlData.ExecuteDataset(GmisData.DbConfig.GetSetting(),System.Data.CommandType.Text,sql);
 						week="第"+ds1.Tables[0].Rows[0][0].ToString()+"周至第"+ds1.Tables[0].Rows[0][3].ToString()+"周 ";
-						// Only periods on the first booked date are listed, so the text names a
-						// single weekday, which is enough only when one weekday was booked.
-						sql="  select  rq,datepart(weekday,rq),jcid,jcmc   from py_kkbj_sj where bjid='"+kkbjid.ToString()+"' and   rq in (select  min(rq) from py_kkbj_sj where bjid='"+kkbjid.ToString()+"')" ;
+						// Distinct weekday and period pairs are listed by weekday, so each booked
+						// weekday is named once, followed by its period names.
+						sql="  select distinct datepart(weekday,rq),jcid,jcmc   from py_kkbj_sj where bjid='"+kkbjid.ToString()+"' order by datepart(weekday,rq)" ;
 						ds1=GmisData.SqlData.ExecuteDataset(GmisData.DbConfig.GetSetting(),System.Data.CommandType.Text,sql);
 						bool first=true;
 						foreach (System.Data.DataRow dr1 in ds1.Tables[0].Rows)
 						{
-							if (first )
+							if (first || rqbz != PageCtrl.GetWeekName1((int)dr1[0]))
 							{
-								rqbz =PageCtrl.GetWeekName1((int)dr1[1]);
+								rqbz =PageCtrl.GetWeekName1((int)dr1[0]);
+								rqbz1 +=rqbz+"-";
 							}
-							rqbz1 +=dr1[3].ToString()+",";
+							rqbz1 +=dr1[2].ToString()+",";
 							first =false;
 						}
 						if (rqbz1 !="")
-							sksj = " "+rqbz+"-"+rqbz1.Substring(0,rqbz1.Length-1) ;
+							sksj = " "+rqbz1.Substring(0,rqbz1.Length-1) ;
 						if (sksj !="")
 						{
 							sksj = week + sksj ;
