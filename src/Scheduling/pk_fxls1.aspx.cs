@@ -93,6 +93,8 @@ namespace Gmis.Scheduling
 		{
 			this.btnSearch.Click += new System.Web.UI.ImageClickEventHandler(this.btnSearch_Click);
 			this.cmdRefresh.Click += new System.EventHandler(this.cmdRefresh_Click);
+			this.dgData.PageIndexChanged += new System.Web.UI.WebControls.DataGridPageChangedEventHandler(this.dgData_PageIndexChanged);
+			this.dgData.SortCommand += new System.Web.UI.WebControls.DataGridSortCommandEventHandler(this.dgData_SortCommand);
 			this.Linkbutton2.Click += new System.EventHandler(this.Linkbutton2_Click);
 			this.Load += new System.EventHandler(this.Page_Load);
 		}
