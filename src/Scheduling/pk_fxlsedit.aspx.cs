@@ -1270,8 +1270,8 @@ namespace Gmis.Scheduling
 				{				
 					ListItem li=new ListItem("第"+i+"周",i.ToString());
 					rblYf.Items.Add(li);
-					StartWeekDropDown.Items.Add(li);
-					EndWeekDropDown.Items.Add(li);
+					StartWeekDropDown.Items.Add(new ListItem(li.Text, li.Value));
+					EndWeekDropDown.Items.Add(new ListItem(li.Text, li.Value));
 				}			
 				rblYf.Items[0].Selected=true;
 				StartWeekDropDown.Items[0].Selected=true;
@@ -2194,6 +2194,11 @@ namespace Gmis.Scheduling
 		{
             int i = 0;
             DataTable dt1 = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select xh+' '+xm xsxm,xh from xj where xh='" + EscapeSql(txtcxxsxh.Text) + "' ").Tables[0];
+            if (dt1.Rows.Count == 0)
+            {
+                PageCtrl.ShowMessage(this, "学号不存在!");
+                return;
+            }
 
             chklistrgap.Items.Insert(0, new ListItem(dt1.Rows[i]["xsxm"].ToString(), dt1.Rows[i]["xh"].ToString()));
             //插入选课结果表
@@ -2206,6 +2211,11 @@ namespace Gmis.Scheduling
         {
             int i = 0;
             DataTable dt1 = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select xh+' '+xm xsxm,xh from xj where xh='" + EscapeSql(txthkxsxh.Text) + "' ").Tables[0];
+            if (dt1.Rows.Count == 0)
+            {
+                PageCtrl.ShowMessage(this, "学号不存在!");
+                return;
+            }
 
             chklistrgap.Items.Insert(0, new ListItem(dt1.Rows[i]["xsxm"].ToString(), dt1.Rows[i]["xh"].ToString()));
             //插入选课结果表
