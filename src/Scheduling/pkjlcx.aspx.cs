@@ -103,7 +103,7 @@ namespace Gmis.Scheduling
             sql+="  zjjsmc=(select jsxm from py_rkjs where jsbh=py_kkbj.zjjsbh ),sksj";
             sql+=" from py_kkbj";
             sql=sql+"  where termcode=@termcode ";
-            sql=sql+" and yx=@yx";
+            if(drpyx.SelectedValue!="") sql=sql+" and yx=@yx";
             if(txtkcbh.Text.Trim()!="") sql=sql+" and kcbh=@kcbh";
             sql+=" order by kcbh ";
 
