@@ -113,16 +113,22 @@ namespace Gmis.Scheduling
             DataTable dt1 = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, sqlString).Tables[0];
             // Rows are read by position after ordering by xsfl: the save handler writes '10', '11'
             // and '20', so row 0 is the master's row, row 1 the doctoral row and row 2 the
-            // professional-degree row. A table with only one or two rows makes the index at row 1
-            // or row 2 throw.
+            // professional-degree row. With only one or two rows, the text boxes of the missing
+            // rows keep their current text.
             if (dt1.Rows.Count > 0)
             {
                 ss1.Text = dt1.Rows[0]["ynj"].ToString();
                 ss2.Text = dt1.Rows[0]["enj"].ToString();
+            }
+            if (dt1.Rows.Count > 1)
+            {
 
                 bs1.Text = dt1.Rows[1]["ynj"].ToString();
                 bs2.Text = dt1.Rows[1]["enj"].ToString();
                 bs3.Text = dt1.Rows[1]["snj"].ToString();
+            }
+            if (dt1.Rows.Count > 2)
+            {
 
                 zyxw.Text = dt1.Rows[2]["ynj"].ToString();
             }
@@ -395,7 +401,7 @@ namespace Gmis.Scheduling
             }
 
             // Delete and insert go in one batch, so the table keeps exactly one row; the
-            // statements are not wrapped in a transaction here.
+            // statements run in one transaction.
             string sqlString = " delete from py_gzl_kcxsbzb insert into py_gzl_kcxsbzb(bskcxs,sskcxs,zyxwkcxs,kcjqxs1,kcjqxs2)  ";
             sqlString += " select @bskcxs,@sskcxs,@zyxwkcxs,@kcjqxs1,@kcjqxs2 ";
             SqlParameter[] parm = new SqlParameter[] {
@@ -404,10 +410,34 @@ namespace Gmis.Scheduling
                 new SqlParameter("@zyxwkcxs", zyxwxs.Text),
                 new SqlParameter("@kcjqxs1", jqxs1.Text),
                 new SqlParameter("@kcjqxs2", jqxs2.Text) };
-            SqlData.ExecuteNonQuery(DbConfig.GetSetting(), CommandType.Text, sqlString, parm);
+            SaveInTransaction(sqlString, parm);
+
+        }
+
+        // Runs the delete and insert of the coefficients in one transaction: a failed insert
+        // keeps the old rows and shows the error.
+        private void SaveInTransaction(string sqlString, SqlParameter[] parm)
+        {
+            SqlConnection conn = new SqlConnection(DbConfig.GetSetting());
+            conn.Open();
+            SqlTransaction trans = conn.BeginTransaction();
+            try
+            {
+                SqlData.ExecuteNonQuery(trans, CommandType.Text, sqlString, parm);
+                trans.Commit();
+            }
+            catch (System.Exception err)
+            {
+                trans.Rollback();
+                PageCtrl.ShowMessage(this, err.Message);
+                return;
+            }
+            finally
+            {
+                conn.Close();
+            }
             PageCtrl.ShowMessage(this, "保存成功！");
             BindData();
-
         }
 
         private void Linkbutton6_Click(object sender, EventArgs e)
@@ -460,9 +490,7 @@ namespace Gmis.Scheduling
                 new SqlParameter("@ss2", ss2.Text),
                 new SqlParameter("@zyxw", zyxw.Text) };
 
-            SqlData.ExecuteNonQuery(DbConfig.GetSetting(), CommandType.Text, sqlString, parm);
-            PageCtrl.ShowMessage(this, "保存成功！");
-            BindData();
+            SaveInTransaction(sqlString, parm);
         }
     }
 }
