@@ -129,9 +129,12 @@ namespace Gmis.Scheduling
                 return;
             }
 
-            // The export writes a fixed file name in the shared out folder, so each export
-            // overwrites the last one. The link opened below points to that same file.
-            DbFileMapDataSet excels = new DbFileMapDataSet(Server.MapPath(@"../out/"), "kcjxks", DbFileMapDataSet.TableType.dbf);
+            // Each export writes its file into its own new folder under out, so exports do not
+            // share a file. The link opened below points to that folder's file.
+            string exportDir = Guid.NewGuid().ToString("N");
+            string exportPath = Server.MapPath(@"../out/" + exportDir + "/");
+            System.IO.Directory.CreateDirectory(exportPath);
+            DbFileMapDataSet excels = new DbFileMapDataSet(exportPath, "kcjxks", DbFileMapDataSet.TableType.dbf);
             // The parameters are built the same way as in BindData, so the file holds the same
             // rows as the grid.
             SqlParameter[] parm = new SqlParameter[3];
@@ -151,7 +154,7 @@ namespace Gmis.Scheduling
             string url = "";
             if (excels.Convert(ds))
             {
-                url = UrlBase + "/out/kcjxks.dbf";
+                url = UrlBase + "/out/" + exportDir + "/kcjxks.dbf";
                 Response.Write("<script language=javascript>window.open('" + url + "')</script>");
             }
             else
