@@ -60,7 +60,7 @@ namespace Gmis.Scheduling
 						
 			pager.PageSize=14;
 			this.pager.RecordCount = myview.Count;
-			pager.CurrentPageIndex=int.Parse(ts.IsNull(Session["page"],"1").ToString());
+			pager.CurrentPageIndex=int.Parse(ts.IsNull(Session["py_gzl_xkkcwhpage"],"1").ToString());
 			pager.CustomInfoText="记录总数：<font color='blue'><b>"+pager.RecordCount.ToString()+"</b></font>";
             pager.CustomInfoText+=" 总页数：<font color='blue'><b>"+pager.PageCount.ToString()+"</b></font>";
 			pager.CustomInfoText+=" 当前页：<font color='red'><b>"+pager.CurrentPageIndex.ToString()+"</b></font>";
