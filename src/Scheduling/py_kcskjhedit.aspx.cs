@@ -114,15 +114,15 @@ namespace Gmis.Scheduling
         dgData.DataBind();
       }
 
-      // Course details for the labels: the query-string course is used first, then the drop-down;
-      // with neither, the labels are cleared.
+      // Course details for the labels: the drop-down course is used first, then the query-string
+      // course; with neither, the labels are cleared.
       string ssql="select * from py_kc where 1=1";
       string coursekcbh="";
 
       if(querykcbh !="")
       {
         ssql=ssql+" and kcbh=@kcbh";
-        coursekcbh=querykcbh;
+        coursekcbh=listkcbh;
       }
       else 
       {
