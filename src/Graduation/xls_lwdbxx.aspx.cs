@@ -128,7 +128,9 @@ namespace Gmis.Graduation
 		private void InitializeComponent()
 		{    
 			this.droStatus.SelectedIndexChanged += new System.EventHandler(this.droStatus_SelectedIndexChanged);
+			this.cmdRefresh.Click += new System.EventHandler(this.cmdRefresh_Click);
 			this.dgData.ItemCreated += new System.Web.UI.WebControls.DataGridItemEventHandler(this.dgData_ItemCreated);
+			this.dgData.SortCommand += new System.Web.UI.WebControls.DataGridSortCommandEventHandler(this.dgData_SortCommand);
 			this.dgData.PageIndexChanged += new System.Web.UI.WebControls.DataGridPageChangedEventHandler(this.dgData_PageIndexChanged);
 			this.Image2.ServerClick += new System.Web.UI.ImageClickEventHandler(this.Image2_ServerClick);
 			this.Load += new System.EventHandler(this.Page_Load);
