@@ -101,7 +101,7 @@ namespace Gmis.Graduation
 		private void BindGrid()
 		{
 			StringBuilder strSearch = new StringBuilder();
-			strSearch.Append("select a.xh,'<a href=# onclick=javascript:window.open(''"+UrlBase+"/StudentRecords/student_info1.aspx?studentid='+a.xh+'&Action=view'','''',''toolbar=yes,scrollbar=yes;status=yes,resizable=yes'') >'+xm+'</a>' xm,a.xb,a.nj, ");
+			strSearch.Append("select a.xh,'<a href=# onclick=javascript:window.open(''"+UrlBase+"/StudentRecords/student_info1.aspx?studentid='+a.xh+'&Action=view'','''',''toolbar=yes,scrollbar=yes;status=yes,resizable=yes'') >'+replace(replace(replace(replace(xm,'&','&amp;'),'<','&lt;'),'>','&gt;'),'\"','&quot;')+'</a>' xm,a.xb,a.nj, ");
 			strSearch.Append(" a.yxsh,a.zydm,case when isnull(a.bysj,'')<>'' then convert(datetime,a.bysj,120) end bysj ");
 			strSearch.Append(" from xj a    ");
             // Keeps only students whose defence record has bydbtg of 1 and status of at least 2;
