@@ -58,7 +58,7 @@ namespace Gmis.Graduation
 		private void BindGrid()
 		{
 			StringBuilder strSearch = new StringBuilder();
-			strSearch.Append("select a.xh,'<a href=# onclick=javascript:window.open(''"+UrlBase+"/StudentRecords/student_info1.aspx?studentid='+a.xh+'&Action=view'','''',''toolbar=yes,scrollbar=yes;status=yes,resizable=yes'') >'+xm+'</a>' xm,a.xb,a.nj, ");
+			strSearch.Append("select a.xh,'<a href=# onclick=javascript:window.open(''"+UrlBase+"/StudentRecords/student_info1.aspx?studentid='+a.xh+'&Action=view'','''',''toolbar=yes,scrollbar=yes;status=yes,resizable=yes'') >'+replace(replace(replace(replace(xm,'&','&amp;'),'<','&lt;'),'>','&gt;'),'\"','&quot;')+'</a>' xm,a.xb,a.nj, ");
 			strSearch.Append(" a.yxsh,a.zydm,convert(varchar,bysj,111) bysj,byzh ");
 			strSearch.Append(" from xj a    ");
 			strSearch.Append(" where isnull(a.byzh,'')<>'' ");
