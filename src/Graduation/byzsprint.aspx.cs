@@ -73,7 +73,7 @@ namespace Gmis.Graduation
 		{
 			StringBuilder strSQL = new StringBuilder(1024);
 			
-			strSQL.Append("select a.xh,'<a href=# onclick=javascript:window.open(''"+UrlBase+@"/xjgl/student_info1.aspx?studentid='+a.xh+'&Action=view'','''',''toolbar=yes,scrollbar=yes;status=yes,resizable=yes'') >'+xm+'</a>' xm,a.xb,a.nj, ");
+			strSQL.Append("select a.xh,'<a href=# onclick=javascript:window.open(''"+UrlBase+@"/xjgl/student_info1.aspx?studentid='+a.xh+'&Action=view'','''',''toolbar=yes,scrollbar=yes;status=yes,resizable=yes'') >'+replace(replace(replace(replace(xm,'&','&amp;'),'<','&lt;'),'>','&gt;'),'""','&quot;')+'</a>' xm,a.xb,a.nj, ");
 			strSQL.Append(@" xsmc=(select xsmc from py_xs where xsbh=a.yxsh),zymc=(select zymc from v_zy where id=left(a.xsfl,1)+a.zydm),convert(varchar,bysj,111) bysj,byzh ");
 			strSQL.Append(@" from xj a    ");
 				
