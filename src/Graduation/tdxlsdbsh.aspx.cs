@@ -99,7 +99,7 @@ namespace Gmis.Graduation
 			
 			StringBuilder sb = new StringBuilder();
 			
-			sb.Append(" select a.xh,'<a href=# onclick=javascript:window.open(''"+PageBase.UrlBase+"/StudentRecords/tdxlsjbxx.aspx?xh='+a.xh+'&Action=view'','''','''') >'+xm+'</a>' xm,b.xb, " );
+			sb.Append(" select a.xh,'<a href=# onclick=javascript:window.open(''"+PageBase.UrlBase+"/StudentRecords/tdxlsjbxx.aspx?xh='+a.xh+'&Action=view'','''','''') >'+replace(replace(replace(replace(xm,'&','&amp;'),'<','&lt;'),'>','&gt;'),'\"','&quot;')+'</a>' xm,b.xb, " );
 			sb.Append(" a.*,c.fblb");
 			sb.Append(" from xw_lwcg a ");
 			sb.Append(" join xj b on a.xh=b.xh left join dm_lwfblb c on a.fbnb=c.fblbm");
