@@ -60,7 +60,7 @@ namespace Gmis.Graduation
 		private void BindGrid()
 		{
 			StringBuilder strSearch = new StringBuilder();
-			strSearch.Append("select a.xh,'<a href=# onclick=javascript:window.open(''"+UrlBase+"/StudentRecords/student_info1.aspx?studentid='+a.xh+'&Action=view'','''',''toolbar=yes,scrollbar=yes;status=yes,resizable=yes'') >'+xm+'</a>' xm,a.xb,a.nj, ");
+			strSearch.Append("select a.xh,'<a href=# onclick=javascript:window.open(''"+UrlBase+"/StudentRecords/student_info1.aspx?studentid='+a.xh+'&Action=view'','''',''toolbar=yes,scrollbar=yes;status=yes,resizable=yes'') >'+replace(replace(replace(replace(xm,'&','&amp;'),'<','&lt;'),'>','&gt;'),'\"','&quot;')+'</a>' xm,a.xb,a.nj, ");
 			strSearch.Append(" a.yxsh,a.zydm,bysj,byzh ");
 			strSearch.Append(" from xj a    ");
 			strSearch.Append(" where  isnull(a.byzh,'')<>'' ");
@@ -141,7 +141,7 @@ namespace Gmis.Graduation
 						// minus the prefix length, for example 0099 becomes 0100 at width 4.
 						int bh=int.Parse(byzh)+1;
 						int iLen =18-xh.Length;
-						string s = "00000000" + bh.ToString();
+						string s = bh.ToString().PadLeft(iLen, '0');
 						byzh = s.Substring( s.Length-iLen , iLen );
 						string str=xh+byzh;
 						DiplomaNumberBox.Text=str;
