@@ -19,6 +19,8 @@ namespace Gmis.Graduation
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			if(Session["yjszhkhid"]==null)
+				return;
 			StudentIds = Session["yjszhkhid"].ToString().Split(',');
 			
 			ScriptBuffer.Append("  cWeb.Login( 'ExampleOrg','','CELL_LICENSE_ID','CELL_LICENSE_KEY');");
