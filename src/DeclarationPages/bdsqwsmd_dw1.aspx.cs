@@ -17,6 +17,8 @@ namespace Gmis.DeclarationPages
         /// </summary>
         private void Page_Load(object sender, System.EventArgs e)
         {   
+            if (Session["bdsqwsmdPrint"]==null)
+                return;
             string[] iValue = Session["bdsqwsmdPrint"].ToString().Split(',');        
             stmp.Append("  cWeb.Login( 'REPORT_LICENSEE','','SERIAL_NUMBER','LICENSE_KEY');");
             // For each unit the report template is reopened, filled and previewed, so one preview
