@@ -16,6 +16,8 @@ namespace Gmis.DeclarationPages
         /// </summary>
         private void Page_Load(object sender, System.EventArgs e)
         {   
+            if (Session["bdsqwsmdPrint"]==null)
+                return;
             string[] iValue = Session["bdsqwsmdPrint"].ToString().Split(',');                    
             int iCount=0; 
             int iCount1;
