@@ -26,6 +26,8 @@ namespace Gmis.DeclarationPages
             string strPY;
             CultivationMajor pyzy=new CultivationMajor();
             PY_ZYDetails pyzydetail;
+            if (Session["ssscjdprintid"]==null)
+                return;
             string[] iValue = Session["ssscjdprintid"].ToString().Split(',');
             stmp.Append("  cWeb.Login( 'REPORT_LICENSEE','','SERIAL_NUMBER','LICENSE_KEY');");
             for (int i=0;i<iValue.Length;i++) 
