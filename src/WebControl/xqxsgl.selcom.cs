@@ -71,7 +71,7 @@ namespace Gmis.WebControl
             if (!Page.IsPostBack)
 			{
                 txttype.Text = ts.IsNull(Request.QueryString["type"], "").ToString();
-                lblSelEmpID.Text = ts.IsNull(Request.QueryString["selempid"], "").ToString();
+                lblSelEmpID.Text = Server.HtmlEncode(ts.IsNull(Request.QueryString["selempid"], "").ToString());
 
                 // With no "lb" in the query string, no permission row is read and every flag stays
                 // "". BindEmp, BindDrop and Bindzy then apply no per-category limits.
@@ -124,7 +124,7 @@ namespace Gmis.WebControl
 
                 // txtempid starts from the ids passed in by the caller. It is rebuilt by GetEmp
                 // whenever the selected list changes.
-                txtempid.Text = lblSelEmpID.Text;
+                txtempid.Text = Server.HtmlDecode(lblSelEmpID.Text);
                 string strClick = ts.IsNull(Request.QueryString["click"],"0").ToString();
                 txtclick.Text = strClick;
 
@@ -288,7 +288,7 @@ namespace Gmis.WebControl
                 if (lblSelEmpID.Text != "")
                 {
                     char[] param = { ',' };
-                    string[] array = lblSelEmpID.Text.Split(param);
+                    string[] array = Server.HtmlDecode(lblSelEmpID.Text).Split(param);
                     for (int i = 0; i < array.Length; i++)
                     {
                         selItem = new ListItem();
