@@ -375,13 +375,13 @@ namespace Gmis.DeclarationPages
 				{
 					_xkdsxx.Update(lgsd);
 					if (action=="exit")
-						Response.Redirect(UrlBase + "/" + ts.IsNull(Request.QueryString["returnUrl"],"").ToString(),true);
+						Response.Redirect(UrlBase + "/" + ts.IsNull(Request.QueryString["returnUrl"],"").ToString().TrimStart('/','\\'),true);
 				}
 				else
 				{
 					_xkdsxx.Add(lgsd);
 					if (action=="exit")
-						Response.Redirect(UrlBase + "/" + ts.IsNull(Request.QueryString["returnUrl"],"").ToString(),true);
+						Response.Redirect(UrlBase + "/" + ts.IsNull(Request.QueryString["returnUrl"],"").ToString().TrimStart('/','\\'),true);
 					else
 						Response.Redirect("SupervisorInfoPage.aspx?id=" + SupervisorIdBox.Text);
 				}
