@@ -151,11 +151,11 @@ namespace Gmis.Graduation
 			{
 				for(i=0;i<s.Length;i++)
 				{
-					GmisData.SqlData.ExecuteScalar(GmisData.DbConfig.GetSetting(),CommandType.Text,"delete from sxtjbxx where xh='"+s[i].Replace("'","''")+"'");
 					GmisData.SqlData.ExecuteScalar(GmisData.DbConfig.GetSetting(),CommandType.Text,
+						"set xact_abort on;begin tran;delete from sxtjbxx where xh='"+s[i].Replace("'","''")+"';"+
 						"insert into sxtjbxx(xh,zwwyzl,slcd,jsjsp,jkzt,jcqk,xxpy,xxtjyj) values('"+
 						s[i].Replace("'","''")+"','"+ForeignLanguage.Text.Replace("'","''")+"','"+PracticeLevel.Text.Replace("'","''")+"','"+ComputerSkill.Text.Replace("'","''")+"','"+HealthStatus.Text.Replace("'","''")+"','"+
-						AwardsRecord.Text.Replace("'","''")+"','"+StudyComment.Text.Replace("'","''")+"','"+SchoolRecommendation.Text.Replace("'","''")+"')");
+						AwardsRecord.Text.Replace("'","''")+"','"+StudyComment.Text.Replace("'","''")+"','"+SchoolRecommendation.Text.Replace("'","''")+"');commit tran;set xact_abort off");
 				}
 				PageCtrl.ShowMessage(this,"已成功填写评语!");
 			}
