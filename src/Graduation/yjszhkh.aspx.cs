@@ -79,7 +79,7 @@ namespace Gmis.Graduation
 
 		private void cmdAdd_Click(object sender, System.EventArgs e)
 		{
-			string sSQL="Delete from py_xszqkhjlb where xh='" + SqlText(this.txtxh.Text) + "' " +
+			string sSQL="set xact_abort on begin tran Delete from py_xszqkhjlb where xh='" + SqlText(this.txtxh.Text) + "' " +
 				"Insert Into py_xszqkhjlb Select '" + SqlText(this.txtxh.Text) + "','" +
 				SqlText(this.drpsxzzkh.SelectedValue) + "'," + 
 				"'" + SqlText(this.drpxxcjkh.SelectedValue) + "','" +
@@ -88,7 +88,7 @@ namespace Gmis.Graduation
 				"'" + SqlText(this.txtkhjl.Text) + "','" +
 				SqlText(this.txtyxyj.Text) + "','" +
 				SqlText(this.txtyjscyj.Text) + "','" +
-				SqlText(this.txtbz.Text) + "'";
+				SqlText(this.txtbz.Text) + "' commit tran set xact_abort off";
 
 			SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,sSQL);
 			Response.Redirect("yjszhkhlist.aspx");
