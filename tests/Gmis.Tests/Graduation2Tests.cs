@@ -45,6 +45,21 @@ public class Graduation2Tests
 		Assert.Contains("点击查看附件:G2LX2.doc", b.Html);
 	}
 
+	/// <summary>TrainingRecordAddPage: an attachment named as one already uploaded is stored under its own name and leaves the other record's file.</summary>
+	[Fact]
+	public void TrainingRecordAddKeepsAnAttachmentOfTheSameName()
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		foreach (var id in new[] { "G2LX7", "G2LX8" })
+		{
+			b.Get("Graduation/TrainingRecordAddPage.aspx");
+			PostWithFile(b, new() { ["txtBH"] = id, ["txtXM"] = "同名附件", ["txtKTMC"] = "同名课题", ["txtfbrq"] = "2098-04-01" }, "cmdAdd", "G2SAME.txt");
+		}
+		string Attachment(string id) => Regex.Match(b.Get("Graduation/TrainingRecordEditPage.aspx?id=" + id), "点击查看附件:([^<]*)").Groups[1].Value;
+		Assert.NotEqual(Attachment("G2LX7"), Attachment("G2LX8"));
+	}
+
 	/// <summary>yjszhkhlist: the students of a number range with their assessment; 考核 opens yjszhkh, which saves the grades and goes back; 打印 needs a chosen student and hands him to yjszhkhprint.</summary>
 	[Fact]
 	public void StudentAssessmentIsEnteredListedAndPrinted()
@@ -67,6 +82,20 @@ public class Graduation2Tests
 		b.Get("Graduation/yjszhkhprint.aspx");
 		Assert.Contains("cWeb.SetCellString(3,5,0,'考核甲');", b.Html);
 		Assert.Contains("cWeb.SetCellString(6,7,0,'通过考核');", b.Html);
+	}
+
+	/// <summary>yjszhkhprint: a chosen student without an assessment gets no form; the page opens again after its selection was used.</summary>
+	[Fact]
+	public void StudentAssessmentPrintSkipsAStudentWithoutAssessment()
+	{
+		Site.Sql("insert into xj (xh, xm, nj) values ('G2KH05', N'未考核', '2096')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Graduation/yjszhkhlist.aspx");
+		b.Post(new() { ["txtbxh"] = "G2KH05", ["txtexh"] = "G2KH05" }, "cmdQuery.x");
+		b.Post(new() { [Regex.Match(b.Html, @"dgData\$ctl\d+\$chkSel").Value] = "on" }, "$linkPrint");
+		Assert.DoesNotContain("yjszhkh.cll", b.Get("Graduation/yjszhkhprint.aspx"));
+		Assert.DoesNotContain("yjszhkh.cll", b.Get("Graduation/yjszhkhprint.aspx"));
 	}
 
 	/// <summary>EmploymentList: the masters registered for the chosen graduation year; 登记 opens jyxxdjEdit, which shows the student and saves his employment.</summary>
@@ -408,6 +437,23 @@ public class Graduation2Tests
 		Assert.Contains("value=\"772030123400000010\"", b.Html);
 	}
 
+	/// <summary>byzInfoList: a pattern with letters and a short prefix: the serial fills the rest of the 18 characters, and 自动编排 counts on in the serial.</summary>
+	[Fact]
+	public void ByzInfoListNumbersAShortLetterPrefix()
+	{
+		Site.Sql("insert into dm_xslb (xslbm, xslb, [by], byzh) values ('G2B5', N'字母类别', '1', 'QZYY')");
+		Site.Sql("insert into xj (xh, xm, xslb, byzh) values ('G2BZ51', N'字母甲', 'G2B5', null), ('G2BZ52', N'字母乙', 'G2B5', null)");
+		Site.Sql("insert into xj_dblwxxb (xh, status, bydbtg) values ('G2BZ51', '2', '1'), ('G2BZ52', '2', '1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Graduation/byzInfoList.aspx");
+		b.Post(new() { ["StudentCategoryDrop"] = "G2B5", ["YearDrop"] = "2032" }, "Image2.x");
+		Assert.Contains("value=\"QZ3200000000000001\"", b.Html);
+		b.Post(new() { ["GraduationDateBox"] = "2032-07-01" }, "Button1");
+		Assert.Contains("value=\"QZ3200000000000002\"", b.Html);
+		Assert.Contains("value=\"QZ3200000000000003\"", b.Html);
+	}
+
 	/// <summary>byzInfoListDel (毕业证号删除): needs a student or certificate number to search; 删除 clears the student's number and graduation date.</summary>
 	[Fact]
 	public void ByzInfoListDelClearsTheCertificateNumber()
@@ -448,6 +494,21 @@ public class Graduation2Tests
 		b.Post(new() { ["NumberSuffixBox"] = "00000001" }, "Image2.x");
 		Assert.Contains("(共:3人)", b.Html);
 		Assert.DoesNotContain("662031123400000006", b.Html);
+	}
+
+	/// <summary>byzInfoListcp: with a short prefix the serial fills the rest of the 18 characters, so each student gets his own number.</summary>
+	[Fact]
+	public void ByzInfoListcpRenumbersAShortPrefix()
+	{
+		Site.Sql("insert into dm_xslb (xslbm, xslb, [by], byzh) values ('G2B6', N'短前缀类别', '1', 'QCYY')");
+		Site.Sql("insert into xj (xh, xm, xslb, byzh) values ('G2BC61', N'短前缀甲', 'G2B6', 'QC3200000000000005'), ('G2BC62', N'短前缀乙', 'G2B6', 'QC3200000000000006')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Graduation/byzInfoListcp.aspx");
+		b.Post(new() { ["StudentCategoryDrop"] = "G2B6", ["YearDrop"] = "2032", ["NumberSuffixBox"] = "00000000000003" }, "Image2.x");
+		b.Post(new(), "Button1");
+		Assert.Contains("<td>QC3200000000000003</td>", b.Html);
+		Assert.Contains("<td>QC3200000000000004</td>", b.Html);
 	}
 
 	/// <summary>tdxlsdbsh (同等学力答辩申请审核): the papers of the category's students whose defence application waits (status 0); 通过 sets the application to 1, which leaves the list.</summary>
@@ -569,6 +630,36 @@ public class Graduation2Tests
 		Assert.Contains("<td>1</td><td>未通过</td>", b.Html);
 	}
 
+	/// <summary>xls_lwdbxx: 刷新 lists the students the number asks for.</summary>
+	[Fact]
+	public void XlsLwdbxxRefreshSearchesByNumber()
+	{
+		Site.Sql("insert into xj (xh, xm, xsfl) values ('G2XQ01', N'学查甲', '10'), ('G2XQ02', N'学查乙', '10')");
+		Site.Sql("insert into xj_dblwxxb (xh, lwtm, status) values ('G2XQ01', N'学查论文甲', '1'), ('G2XQ02', N'学查论文乙', '1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Graduation/xls_lwdbxx.aspx");
+		b.Post(new() { ["txtxhValue"] = "G2XQ01" }, "$cmdRefresh");
+		Assert.Contains("(共有1人)", b.Html);
+		Assert.Contains("href=\"xls_lwdbxxedit.aspx?id=G2XQ01&amp;exit=xls\"", b.Html);
+	}
+
+	/// <summary>xls_lwdbxxedit: a failed defence is saved with the attendance and the votes left empty.</summary>
+	[Fact]
+	public void XlsLwdbxxeditSavesAFailWithoutCounts()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('G2DE', N'空票学院')");
+		Site.Sql("insert into xj (xh, xm, xsfl, yxsh) values ('G2DE01', N'空票甲', '10', 'G2DE')");
+		Site.Sql("insert into xj_dblwxxb (xh, lwtm, status) values ('G2DE01', N'空票论文', '1')");
+		Site.Sql("insert into by_dbwyhxx (bh, mc, zcry, ssyx) values ('G2DE01', N'空票委员会', N'委员', 'G2DE')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Graduation/xls_lwdbxx.aspx");
+		b.Get("Graduation/xls_lwdbxxedit.aspx?id=G2DE01&exit=xls");
+		b.Post(new() { ["txtdbrq"] = "2096-06-01", ["rbldbjl"] = "0" }, "$cmdAdd");
+		Assert.EndsWith("Graduation/xls_lwdbxx.aspx", b.Url.AbsolutePath);
+	}
+
 	/// <summary>tdxls_lwdbxx (同等学力论文答辩信息): 同等学力 students' defences, those waiting under 未录入 and those recorded under 已录入 with the result; their number opens the edit form that comes back here.</summary>
 	[Fact]
 	public void TdxlsLwdbxxListsTheDefences()
@@ -589,6 +680,21 @@ public class Graduation2Tests
 		b.Post(new() { ["droStatus"] = "0" }, "$droStatus$0");
 		Assert.Contains("href=\"xls_lwdbxxedit.aspx?id=G2TB01&amp;exit=tdxls\"", b.Html);
 		Assert.DoesNotContain("G2TB02", b.Html);
+	}
+
+	/// <summary>tdxls_lwdbxx: 查询 lists the students the number asks for.</summary>
+	[Fact]
+	public void TdxlsLwdbxxSearchesByNumber()
+	{
+		Site.Sql("insert into dm_xslb (xslbm, xslb, xsfl) values ('G2D4', N'同查类别', '31')");
+		Site.Sql("insert into xj (xh, xm, xsfl, xslb) values ('G2TQ01', N'同查甲', '31', 'G2D4'), ('G2TQ02', N'同查乙', '31', 'G2D4')");
+		Site.Sql("insert into xj_dblwxxb (xh, lwtm, status) values ('G2TQ01', N'同查论文甲', '1'), ('G2TQ02', N'同查论文乙', '1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Graduation/tdxls_lwdbxx.aspx");
+		b.Post(new() { ["droxslb"] = "G2D4", ["txtxhValue"] = "G2TQ01" }, "Image2.x");
+		Assert.Contains("(共有1人)", b.Html);
+		Assert.Contains("href=\"xls_lwdbxxedit.aspx?id=G2TQ01&amp;exit=tdxls\"", b.Html);
 	}
 
 	/// <summary>ThesisScorePage (盲审论文成绩录入): the paper found by student or number; 保存 records its score and opinion, marks it for a second review when asked, and updates the student's blind-review result; the score must be a number.</summary>
@@ -619,6 +725,19 @@ public class Graduation2Tests
 		b.Post(new() { ["txtcj"] = "85", ["drpdbjl"] = "1" }, "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$drpdbjl").Value);
 		Assert.Contains("保存成功!", b.Post(new(), "$" + Button(b, "lnkSave")));
 		Assert.Contains("<option selected=\"selected\" value=\"1\">通过</option>", Result());
+	}
+
+	/// <summary>ThesisScorePage: the score of a paper whose student has no thesis registration is saved too.</summary>
+	[Fact]
+	public void ThesisScoreSavesWithoutThesisRegistration()
+	{
+		Site.Sql("insert into xj (xh, xm, xsfl) values ('G2CJ05', N'成绩戊', '11')");
+		Site.Sql("insert into db_xswsjlb (xh, wslwbh, wcbj) values ('G2CJ05', 'G2CJ05-1', '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Graduation/ThesisScorePage.aspx");
+		b.Post(new() { ["txtSearchInfo"] = "G2CJ05-1" }, "cmdQuery.x");
+		Assert.Contains("保存成功!", b.Post(new() { ["txtcj"] = "85" }, "$" + Button(b, "lnkSave")));
 	}
 
 	/// <summary>sxtjblist (毕业生推荐表) and sxtjbprint: the students of a grade and number range; 批量填写评语 writes the typed comments for the chosen students (some must be chosen); 打印 hands the chosen ones to the print page, which fills the form with the student and his comments.</summary>
@@ -684,6 +803,17 @@ public class Graduation2Tests
 		Assert.Contains("学号:G2LX01 姓名:离校甲 性别:男", b.Html);
 		Assert.Contains("入学日期:2093-09-01 毕业时间:2096-07-01", b.Html);
 		Assert.DoesNotContain("离校乙", b.Html);
+	}
+
+	/// <summary>The print pages open empty when opened again after their selection was used (or without one).</summary>
+	[Theory]
+	[InlineData("Graduation/sxtjbprint.aspx")]
+	[InlineData("Graduation/xlslxtzdprint1.aspx")]
+	public void PrintPageOpensWithoutAChosenStudent(string page)
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.DoesNotContain("学号:", b.Get(page));
 	}
 
 	/// <summary>byzsprint (毕业证书打印) and byzsprint1: students with a certificate number, by number or certificate range; 打印 needs chosen students and hands them to the certificate page, which prints each with his major's short name and length of study.</summary>
