@@ -41,6 +41,13 @@ public class DeclarationTests
 		Assert.Contains("cWeb.SetCellString(3,7,0,'D乙'); ", b.Html);
 	}
 
+	// the print pages open empty when opened again after their selection was used (or without one)
+	[Theory]
+	[InlineData("DeclarationPages/bdsqwsmd_dw1.aspx")]
+	[InlineData("DeclarationPages/bdsqwsmd_dw2.aspx")]
+	[InlineData("DeclarationPages/bdsqwsmd_dwprint.aspx")]
+	public void PrintPageOpensWithoutASelection(string page) => Assert.DoesNotContain("cWeb.OpenFile", Admin().Get(page));
+
 	// clicks a LinkButton (the first whose id ends so)
 	static string Click(Browser b, string id, Dictionary<string, string> fields = null) =>
 		b.Post(fields ?? new(), "$" + Regex.Match(b.Html, @"__doPostBack\(&#39;([^&]*\$" + id + ")&#39;").Groups[1].Value);
