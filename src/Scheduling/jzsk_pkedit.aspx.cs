@@ -807,7 +807,7 @@ namespace Gmis.Scheduling
 					int pyrs=0;
 					if(ts.IsNull(Request.QueryString["id"],"").ToString()!="")
 					{
-						string pysql="select min(convert(varchar(10),rq,120)),max(convert(varchar(10),rq,120)),isnull(datediff(week,min(rq),max(rq))+1,'0'),datediff(day,min(rq),max(rq))+1 from py_kkbj_sj where bjid='"+SqlEscape(ts.IsNull(Request.QueryString["id"],""))+"'";
+						string pysql="select min(convert(varchar(10),rq,120)),max(convert(varchar(10),rq,120)),isnull(datediff(week,dateadd(day,-1,min(rq)),dateadd(day,1,max(rq)))+1,'0'),datediff(day,min(rq),max(rq))+1 from py_kkbj_sj where bjid='"+SqlEscape(ts.IsNull(Request.QueryString["id"],""))+"'";
 						DataTable pyTmp = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text,pysql).Tables[0];
 						if(pyTmp.Rows.Count>0)
 							pyrs=int.Parse(pyTmp.Rows[0][2].ToString());
@@ -1012,7 +1012,7 @@ namespace Gmis.Scheduling
 			
 
 			//计算开始日期、结束日期、共(周、天)
-			string sql="select '"+DateTime.Parse(this.StartDateTextBox.Text).ToString("yyyy-MM-dd")+"','"+DateTime.Parse(this.EndDateTextBox.Text).ToString("yyyy-MM-dd")+"',datediff(week,'"+DateTime.Parse(this.StartDateTextBox.Text)+"',dateadd(day,1,'"+DateTime.Parse(this.EndDateTextBox.Text)+"'))+1,datediff(day,'"+DateTime.Parse(this.StartDateTextBox.Text)+"','"+DateTime.Parse(this.EndDateTextBox.Text)+"')+1";
+			string sql="select '"+DateTime.Parse(this.StartDateTextBox.Text).ToString("yyyy-MM-dd")+"','"+DateTime.Parse(this.EndDateTextBox.Text).ToString("yyyy-MM-dd")+"',datediff(week,dateadd(day,-1,'"+DateTime.Parse(this.StartDateTextBox.Text)+"'),dateadd(day,1,'"+DateTime.Parse(this.EndDateTextBox.Text)+"'))+1,datediff(day,'"+DateTime.Parse(this.StartDateTextBox.Text)+"','"+DateTime.Parse(this.EndDateTextBox.Text)+"')+1";
 			DataTable dtTmp = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text,sql).Tables[0];
 			this.WeekRadioList.Items.Clear();
 			this.StartWeekDropDown.Items.Clear();
@@ -1024,6 +1024,7 @@ namespace Gmis.Scheduling
 				DateTime endsj=DateTime.Parse(dtTmp.Rows[0][1].ToString());
 				int zxk=int.Parse(dtTmp.Rows[0][2].ToString());
 				int zxkday=int.Parse(dtTmp.Rows[0][3].ToString());
+				if (zxk>26) zxk=26;
 				GetCheckbox();
 				for (int i=1;i<=zxk;i++)
 				{					
@@ -1035,7 +1036,7 @@ namespace Gmis.Scheduling
 				{
 					ListItem lsi = new ListItem(DateTime.Parse(this.StartDateTextBox.Text).AddDays(i-1).ToString("yyyy-MM-dd"),i.ToString());
 					this.StartWeekDropDown.Items.Add(lsi);
-					this.EndWeekDropDown.Items.Add(lsi);
+					this.EndWeekDropDown.Items.Add(new ListItem(lsi.Text,lsi.Value));
 				}WeekRadioList.Items[0].Selected=true;
 				this.StartWeekDropDown.Items[0].Selected=true;
 				this.EndWeekDropDown.SelectedIndex=this.EndWeekDropDown.Items.Count-1;
@@ -1296,7 +1297,7 @@ namespace Gmis.Scheduling
 						int checkCount=0;
 						if(ts.IsNull(Request.QueryString["id"],"").ToString()!="")
 						{
-							string sqlTmp="select min(convert(varchar(10),rq,120)),max(convert(varchar(10),rq,120)),datediff(week,min(rq),max(rq))+1,datediff(day,min(rq),max(rq))+1 from py_kkbj_sj where bjid='"+SqlEscape(ts.IsNull(Request.QueryString["id"],""))+"'";
+							string sqlTmp="select min(convert(varchar(10),rq,120)),max(convert(varchar(10),rq,120)),datediff(week,dateadd(day,-1,min(rq)),dateadd(day,1,max(rq)))+1,datediff(day,min(rq),max(rq))+1 from py_kkbj_sj where bjid='"+SqlEscape(ts.IsNull(Request.QueryString["id"],""))+"'";
 							DataTable dtTmp1 = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text,sqlTmp).Tables[0];
 							if(dtTmp1.Rows[0][0].ToString()==StartDateTextBox.Text && dtTmp1.Rows[0][1].ToString()==EndDateTextBox.Text)
 							{
@@ -1304,14 +1305,14 @@ namespace Gmis.Scheduling
 							}
 							else
 							{
-								string strS="select '"+DateTime.Parse(this.StartDateTextBox.Text).ToString("yyyy-MM-dd")+"','"+DateTime.Parse(this.EndDateTextBox.Text).ToString("yyyy-MM-dd")+"',datediff(week,'"+DateTime.Parse(this.StartDateTextBox.Text)+"',dateadd(day,1,'"+DateTime.Parse(this.EndDateTextBox.Text)+"'))+1,datediff(day,'"+DateTime.Parse(this.StartDateTextBox.Text)+"','"+DateTime.Parse(this.EndDateTextBox.Text)+"')+1";
+								string strS="select '"+DateTime.Parse(this.StartDateTextBox.Text).ToString("yyyy-MM-dd")+"','"+DateTime.Parse(this.EndDateTextBox.Text).ToString("yyyy-MM-dd")+"',datediff(week,dateadd(day,-1,'"+DateTime.Parse(this.StartDateTextBox.Text)+"'),dateadd(day,1,'"+DateTime.Parse(this.EndDateTextBox.Text)+"'))+1,datediff(day,'"+DateTime.Parse(this.StartDateTextBox.Text)+"','"+DateTime.Parse(this.EndDateTextBox.Text)+"')+1";
 								DataTable dtTmp2 = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text,strS).Tables[0];
 								checkCount=int.Parse(dtTmp2.Rows[0][2].ToString());
 							}
 						}
 						else
 						{
-							string strS="select '"+DateTime.Parse(this.StartDateTextBox.Text).ToString("yyyy-MM-dd")+"','"+DateTime.Parse(this.EndDateTextBox.Text).ToString("yyyy-MM-dd")+"',datediff(week,'"+DateTime.Parse(this.StartDateTextBox.Text)+"',dateadd(day,1,'"+DateTime.Parse(this.EndDateTextBox.Text)+"'))+1,datediff(day,'"+DateTime.Parse(this.StartDateTextBox.Text)+"','"+DateTime.Parse(this.EndDateTextBox.Text)+"')+1";
+							string strS="select '"+DateTime.Parse(this.StartDateTextBox.Text).ToString("yyyy-MM-dd")+"','"+DateTime.Parse(this.EndDateTextBox.Text).ToString("yyyy-MM-dd")+"',datediff(week,dateadd(day,-1,'"+DateTime.Parse(this.StartDateTextBox.Text)+"'),dateadd(day,1,'"+DateTime.Parse(this.EndDateTextBox.Text)+"'))+1,datediff(day,'"+DateTime.Parse(this.StartDateTextBox.Text)+"','"+DateTime.Parse(this.EndDateTextBox.Text)+"')+1";
 							DataTable dtTmp2 = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text,strS).Tables[0];
 							checkCount=int.Parse(dtTmp2.Rows[0][2].ToString());
 						}
@@ -1718,24 +1719,25 @@ namespace Gmis.Scheduling
 			string sql;
 			if(ts.IsNull(Request.QueryString["id"],"").ToString()!="")
 			{
-				sql = "select min(convert(varchar(10),rq,120)),max(convert(varchar(10),rq,120)),datediff(week,min(rq),max(rq))+1,datediff(day,min(rq),max(rq))+1 from py_kkbj_sj where bjid='"+SqlEscape(ts.IsNull(Request.QueryString["id"],""))+"'";
+				sql = "select min(convert(varchar(10),rq,120)),max(convert(varchar(10),rq,120)),datediff(week,dateadd(day,-1,min(rq)),dateadd(day,1,max(rq)))+1,datediff(day,min(rq),max(rq))+1 from py_kkbj_sj where bjid='"+SqlEscape(ts.IsNull(Request.QueryString["id"],""))+"'";
 				DataTable tmp1 = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text,sql).Tables[0];
 				if(tmp1.Rows[0][0].ToString()==StartDateTextBox.Text && tmp1.Rows[0][1].ToString()==EndDateTextBox.Text)
 					weekCount=int.Parse(tmp1.Rows[0][2].ToString());
 				else
 				{
-					string strS="select '"+DateTime.Parse(this.StartDateTextBox.Text).ToString("yyyy-MM-dd")+"','"+DateTime.Parse(this.EndDateTextBox.Text).ToString("yyyy-MM-dd")+"',datediff(week,'"+DateTime.Parse(this.StartDateTextBox.Text)+"',dateadd(day,1,'"+DateTime.Parse(this.EndDateTextBox.Text)+"'))+1,datediff(day,'"+DateTime.Parse(this.StartDateTextBox.Text)+"','"+DateTime.Parse(this.EndDateTextBox.Text)+"')+1";
+					string strS="select '"+DateTime.Parse(this.StartDateTextBox.Text).ToString("yyyy-MM-dd")+"','"+DateTime.Parse(this.EndDateTextBox.Text).ToString("yyyy-MM-dd")+"',datediff(week,dateadd(day,-1,'"+DateTime.Parse(this.StartDateTextBox.Text)+"'),dateadd(day,1,'"+DateTime.Parse(this.EndDateTextBox.Text)+"'))+1,datediff(day,'"+DateTime.Parse(this.StartDateTextBox.Text)+"','"+DateTime.Parse(this.EndDateTextBox.Text)+"')+1";
 					DataTable dtTmp2 = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text,strS).Tables[0];
 					weekCount=int.Parse(dtTmp2.Rows[0][2].ToString());
 				}
 			}
 			else
 			{
-				sql = "select '"+DateTime.Parse(this.StartDateTextBox.Text).ToString("yyyy-MM-dd")+"','"+DateTime.Parse(this.EndDateTextBox.Text).ToString("yyyy-MM-dd")+"',datediff(week,'"+DateTime.Parse(this.StartDateTextBox.Text)+"',dateadd(day,1,'"+DateTime.Parse(this.EndDateTextBox.Text)+"'))+1,datediff(day,'"+DateTime.Parse(this.StartDateTextBox.Text)+"','"+DateTime.Parse(this.EndDateTextBox.Text)+"')+1";
+				sql = "select '"+DateTime.Parse(this.StartDateTextBox.Text).ToString("yyyy-MM-dd")+"','"+DateTime.Parse(this.EndDateTextBox.Text).ToString("yyyy-MM-dd")+"',datediff(week,dateadd(day,-1,'"+DateTime.Parse(this.StartDateTextBox.Text)+"'),dateadd(day,1,'"+DateTime.Parse(this.EndDateTextBox.Text)+"'))+1,datediff(day,'"+DateTime.Parse(this.StartDateTextBox.Text)+"','"+DateTime.Parse(this.EndDateTextBox.Text)+"')+1";
 				DataTable tmp1 = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text,sql).Tables[0];
 				weekCount=int.Parse(tmp1.Rows[0][2].ToString());
 			}
 
+			if (weekCount>26) weekCount=26;
 			//清空所选周以外的周次
 			for (i=1;i<=weekCount;i++)
 			{
@@ -1817,24 +1819,25 @@ namespace Gmis.Scheduling
 			string sql;
 			if(ts.IsNull(Request.QueryString["id"],"").ToString()!="")
 			{
-				sql = "select min(convert(varchar(10),rq,120)),max(convert(varchar(10),rq,120)),datediff(week,min(rq),max(rq))+1,datediff(day,min(rq),max(rq))+1 from py_kkbj_sj where bjid='"+SqlEscape(ts.IsNull(Request.QueryString["id"],""))+"'";
+				sql = "select min(convert(varchar(10),rq,120)),max(convert(varchar(10),rq,120)),datediff(week,dateadd(day,-1,min(rq)),dateadd(day,1,max(rq)))+1,datediff(day,min(rq),max(rq))+1 from py_kkbj_sj where bjid='"+SqlEscape(ts.IsNull(Request.QueryString["id"],""))+"'";
 				DataTable tmp1 = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text,sql).Tables[0];
 				if(tmp1.Rows[0][0].ToString()==StartDateTextBox.Text && tmp1.Rows[0][1].ToString()==EndDateTextBox.Text)
 					weekCount=int.Parse(tmp1.Rows[0][2].ToString());
 				else
 				{
-					string strS="select '"+DateTime.Parse(this.StartDateTextBox.Text).ToString("yyyy-MM-dd")+"','"+DateTime.Parse(this.EndDateTextBox.Text).ToString("yyyy-MM-dd")+"',datediff(week,'"+DateTime.Parse(this.StartDateTextBox.Text)+"',dateadd(day,1,'"+DateTime.Parse(this.EndDateTextBox.Text)+"'))+1,datediff(day,'"+DateTime.Parse(this.StartDateTextBox.Text)+"','"+DateTime.Parse(this.EndDateTextBox.Text)+"')+1";
+					string strS="select '"+DateTime.Parse(this.StartDateTextBox.Text).ToString("yyyy-MM-dd")+"','"+DateTime.Parse(this.EndDateTextBox.Text).ToString("yyyy-MM-dd")+"',datediff(week,dateadd(day,-1,'"+DateTime.Parse(this.StartDateTextBox.Text)+"'),dateadd(day,1,'"+DateTime.Parse(this.EndDateTextBox.Text)+"'))+1,datediff(day,'"+DateTime.Parse(this.StartDateTextBox.Text)+"','"+DateTime.Parse(this.EndDateTextBox.Text)+"')+1";
 					DataTable dtTmp2 = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text,strS).Tables[0];
 					weekCount=int.Parse(dtTmp2.Rows[0][2].ToString());
 				}
 			}
 			else
 			{
-				sql = "select '"+DateTime.Parse(this.StartDateTextBox.Text).ToString("yyyy-MM-dd")+"','"+DateTime.Parse(this.EndDateTextBox.Text).ToString("yyyy-MM-dd")+"',datediff(week,'"+DateTime.Parse(this.StartDateTextBox.Text)+"',dateadd(day,1,'"+DateTime.Parse(this.EndDateTextBox.Text)+"'))+1,datediff(day,'"+DateTime.Parse(this.StartDateTextBox.Text)+"','"+DateTime.Parse(this.EndDateTextBox.Text)+"')+1";
+				sql = "select '"+DateTime.Parse(this.StartDateTextBox.Text).ToString("yyyy-MM-dd")+"','"+DateTime.Parse(this.EndDateTextBox.Text).ToString("yyyy-MM-dd")+"',datediff(week,dateadd(day,-1,'"+DateTime.Parse(this.StartDateTextBox.Text)+"'),dateadd(day,1,'"+DateTime.Parse(this.EndDateTextBox.Text)+"'))+1,datediff(day,'"+DateTime.Parse(this.StartDateTextBox.Text)+"','"+DateTime.Parse(this.EndDateTextBox.Text)+"')+1";
 				DataTable tmp1 = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text,sql).Tables[0];
 				weekCount=int.Parse(tmp1.Rows[0][2].ToString());
 			}
 
+			if (weekCount>26) weekCount=26;
 			//清空所选周以外的周次
 			for (i=1;i<=weekCount;i++)
 			{
@@ -1916,24 +1919,25 @@ namespace Gmis.Scheduling
 			string sql;
 			if(ts.IsNull(Request.QueryString["id"],"").ToString()!="")
 			{
-				sql = "select min(convert(varchar(10),rq,120)),max(convert(varchar(10),rq,120)),datediff(week,min(rq),max(rq))+1,datediff(day,min(rq),max(rq))+1 from py_kkbj_sj where bjid='"+SqlEscape(ts.IsNull(Request.QueryString["id"],""))+"'";
+				sql = "select min(convert(varchar(10),rq,120)),max(convert(varchar(10),rq,120)),datediff(week,dateadd(day,-1,min(rq)),dateadd(day,1,max(rq)))+1,datediff(day,min(rq),max(rq))+1 from py_kkbj_sj where bjid='"+SqlEscape(ts.IsNull(Request.QueryString["id"],""))+"'";
 				DataTable tmp1 = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text,sql).Tables[0];
 				if(tmp1.Rows[0][0].ToString()==StartDateTextBox.Text && tmp1.Rows[0][1].ToString()==EndDateTextBox.Text)
 					weekCount=int.Parse(tmp1.Rows[0][2].ToString());
 				else
 				{
-					string strS="select '"+DateTime.Parse(this.StartDateTextBox.Text).ToString("yyyy-MM-dd")+"','"+DateTime.Parse(this.EndDateTextBox.Text).ToString("yyyy-MM-dd")+"',datediff(week,'"+DateTime.Parse(this.StartDateTextBox.Text)+"',dateadd(day,1,'"+DateTime.Parse(this.EndDateTextBox.Text)+"'))+1,datediff(day,'"+DateTime.Parse(this.StartDateTextBox.Text)+"','"+DateTime.Parse(this.EndDateTextBox.Text)+"')+1";
+					string strS="select '"+DateTime.Parse(this.StartDateTextBox.Text).ToString("yyyy-MM-dd")+"','"+DateTime.Parse(this.EndDateTextBox.Text).ToString("yyyy-MM-dd")+"',datediff(week,dateadd(day,-1,'"+DateTime.Parse(this.StartDateTextBox.Text)+"'),dateadd(day,1,'"+DateTime.Parse(this.EndDateTextBox.Text)+"'))+1,datediff(day,'"+DateTime.Parse(this.StartDateTextBox.Text)+"','"+DateTime.Parse(this.EndDateTextBox.Text)+"')+1";
 					DataTable dtTmp2 = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text,strS).Tables[0];
 					weekCount=int.Parse(dtTmp2.Rows[0][2].ToString());
 				}
 			}
 			else
 			{
-				sql = "select '"+DateTime.Parse(this.StartDateTextBox.Text).ToString("yyyy-MM-dd")+"','"+DateTime.Parse(this.EndDateTextBox.Text).ToString("yyyy-MM-dd")+"',datediff(week,'"+DateTime.Parse(this.StartDateTextBox.Text)+"',dateadd(day,1,'"+DateTime.Parse(this.EndDateTextBox.Text)+"'))+1,datediff(day,'"+DateTime.Parse(this.StartDateTextBox.Text)+"','"+DateTime.Parse(this.EndDateTextBox.Text)+"')+1";
+				sql = "select '"+DateTime.Parse(this.StartDateTextBox.Text).ToString("yyyy-MM-dd")+"','"+DateTime.Parse(this.EndDateTextBox.Text).ToString("yyyy-MM-dd")+"',datediff(week,dateadd(day,-1,'"+DateTime.Parse(this.StartDateTextBox.Text)+"'),dateadd(day,1,'"+DateTime.Parse(this.EndDateTextBox.Text)+"'))+1,datediff(day,'"+DateTime.Parse(this.StartDateTextBox.Text)+"','"+DateTime.Parse(this.EndDateTextBox.Text)+"')+1";
 				DataTable tmp1 = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text,sql).Tables[0];
 				weekCount=int.Parse(tmp1.Rows[0][2].ToString());
 			}
 
+			if (weekCount>26) weekCount=26;
 			//清空所选周以外的周次
 			for (i=1;i<=weekCount;i++)
 			{
@@ -2298,6 +2302,11 @@ namespace Gmis.Scheduling
 		{
 			int i=0;
 			DataTable tmp=SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text,"select xh+' '+xm xsxm,xh from xj where xh='"+SqlEscape(this.RetakeStudentNoTextBox.Text)+"' ").Tables[0];
+			if (tmp.Rows.Count==0)
+			{
+				PageCtrl.ShowMessage(this,"未找到该学号的学生!");
+				return;
+			}
 			this.chklistrgap.Items.Insert(i,new ListItem(tmp.Rows[i]["xsxm"].ToString(),tmp.Rows[i]["xh"].ToString()));	
 
 			SqlData.ExecuteNonQuery(DbConfig.GetSetting(), CommandType.Text,"delete from py_cxxsjl where xh+kcbh='"+SqlEscape(this.RetakeStudentNoTextBox.Text)+SqlEscape(this.CourseNoTextBox.Text)+"' insert into py_cxxsjl select '"+SqlEscape(this.RetakeStudentNoTextBox.Text)+"','"+SqlEscape(this.CourseNoTextBox.Text)+"','"+SqlEscape(this.TermDropDown.SelectedValue)+"','5'");
@@ -2309,6 +2318,11 @@ namespace Gmis.Scheduling
 			int i=0;
 
 			DataTable tmp=SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text,"select xh+' '+xm xsxm,xh from xj where xh='"+SqlEscape(this.ExtraStudentNoTextBox.Text)+"' ").Tables[0];
+			if (tmp.Rows.Count==0)
+			{
+				PageCtrl.ShowMessage(this,"未找到该学号的学生!");
+				return;
+			}
 			this.chklistrgap.Items.Insert(i,new ListItem(tmp.Rows[i]["xsxm"].ToString(),tmp.Rows[i]["xh"].ToString()));	
 
 			SqlData.ExecuteNonQuery(DbConfig.GetSetting(), CommandType.Text,"delete from py_cxxsjl where xh+kcbh='"+SqlEscape(this.ExtraStudentNoTextBox.Text)+SqlEscape(this.CourseNoTextBox.Text)+"' insert into py_cxxsjl select '"+SqlEscape(this.ExtraStudentNoTextBox.Text)+"','"+SqlEscape(this.CourseNoTextBox.Text)+"','"+SqlEscape(this.TermDropDown.SelectedValue)+"','6'");
