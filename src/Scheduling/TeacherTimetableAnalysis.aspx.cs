@@ -182,12 +182,15 @@ namespace Gmis.Scheduling
                             DataRow[] findrows = dtb.Select(findstr);
                             if (findrows.Length > 1)
                             {
-                                DataGrid1.Items[i].Cells[j].RowSpan = findrows.Length;
-                                for (int k = i + 1; k < i + findrows.Length; k++)
+                                int span = 1;
+                                while (i + span < DataGrid1.Items.Count && span < findrows.Length && DataGrid1.Items[i + span].Cells[j].Text == DataGrid1.Items[i].Cells[j].Text && DataGrid1.Items[i + span].Cells[1].Text == DataGrid1.Items[i].Cells[1].Text)
+                                    span++;
+                                DataGrid1.Items[i].Cells[j].RowSpan = span;
+                                for (int k = i + 1; k < i + span; k++)
                                     DataGrid1.Items[k].Cells[j].Visible = false;
-                                // Skips the rows just hidden; this relies on the matching rows
-                                // being consecutive in the grid.
-                                i = i + findrows.Length - 1;
+                                // Skips the rows just hidden; the span counts only the
+                                // consecutive matching rows in the grid.
+                                i = i + span - 1;
                             }
                         }
                         catch
