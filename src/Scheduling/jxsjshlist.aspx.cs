@@ -77,7 +77,7 @@ namespace Gmis.Scheduling
 			string s="select a.xh,b.xm,a.sjxs, xsmc=(select xsmc from py_xs where xsbh=b.yxsh),";
 				s+="case when a.status='1' then '己审' else '未审' end shzt from py_sjhjdjb a,xj b where a.xh=b.xh and a.sjlb='20'";
 			if(SearchYx1.yxValue!="")
-				s+=" and b.yxsh='"+SearchYx1.yxValue+"'";
+				s+=" and b.yxsh='"+SearchYx1.yxValue.Replace("'","''")+"'";
 			if(SearchNj1.njValue!="")
 				s +=" and b.nj='"+ SearchNj1.njValue+"'";
 			if(rdoys.Checked)
