@@ -100,7 +100,7 @@ namespace Gmis.Degree
 				if(this.SearchXlsXslb1.xslbValue!="") 
 					sql=sql + " and b.xslb ='" + this.SearchXlsXslb1.xslbValue + "'"; 
 				if(this.SearchYxZy1.yxValue!="") 
-					sql=sql + " and b.yxsh='" +this.SearchYxZy1.yxValue + "'"; 
+					sql=sql + " and b.yxsh='" +this.SearchYxZy1.yxValue.Replace("'","''") + "'"; 
 				if(this.SearchYxZy1.zyValue!="") 
 					sql=sql + " and b.zydm='" +this.SearchYxZy1.zyValue + "'"; 
 				if(this.SearchNj1.njValue!="") 
