@@ -28,9 +28,9 @@ namespace Gmis.StudentRecords
                 ScriptBuilder.Append("cWeb.OpenFile('"+UrlBase +"/celltemplate/dsrwtzs.cll','');");
                 if(dt.Rows.Count>0)
                 {
-                    ScriptBuilder.Append( " cWeb.SetCellString(2,2,0,'"+dt.Rows[0]["dsxm"].ToString()+"'); ");
-                    ScriptBuilder.Append( " cWeb.SetCellString(2,4,0,'"+dt.Rows[0]["nj"].ToString()+"'); ");
-                    ScriptBuilder.Append( " cWeb.SetCellString(6,4,0,'"+dt.Rows[0]["xm"].ToString()+"'); ");
+                    ScriptBuilder.Append( " cWeb.SetCellString(2,2,0,'"+JsEscape(dt.Rows[0]["dsxm"])+"'); ");
+                    ScriptBuilder.Append( " cWeb.SetCellString(2,4,0,'"+JsEscape(dt.Rows[0]["nj"])+"'); ");
+                    ScriptBuilder.Append( " cWeb.SetCellString(6,4,0,'"+JsEscape(dt.Rows[0]["xm"])+"'); ");
                 }
                 ScriptBuilder.Append("cWeb.PrintPreview(0,0);");
                 Session.Remove("dsrwlistprintsid");
@@ -39,6 +39,20 @@ namespace Gmis.StudentRecords
             }
         }
         #endregion
+
+        private static string JsEscape(object v)
+        {
+            StringBuilder sb=new StringBuilder();
+            foreach(char c in Convert.ToString(v))
+            {
+                if(c=='\\'||c=='\''||c=='"'||c=='<'||c=='>'||c=='&'||c<' '||c=='\u2028'||c=='\u2029')
+                    sb.Append("\\u"+((int)c).ToString("x4"));
+                else
+                    sb.Append(c);
+            }
+            return sb.ToString();
+        }
+
         #region       事件定义
         protected override void OnInit(EventArgs e)
         {
