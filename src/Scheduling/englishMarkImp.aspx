@@ -6,8 +6,7 @@
 <asp:Button id="Button1" runat="server" Text="上传导入" /> <asp:Button id="Button2" runat="server" Text="清空" Visible="False" /> <asp:Button id="Button3" runat="server" Text="返回" Visible="False" />
 <asp:LinkButton id="cmdRefresh" runat="server" Visible="False">刷新</asp:LinkButton> <asp:HyperLink id="lnkExit" runat="server" NavigateUrl="javascript:history.back()">返回</asp:HyperLink>
 <asp:Label id="lblNum" runat="server" />
-<asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False" PageSize="20" ShowFooter="True">
-<PagerStyle Visible="False" />
+<asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False" AllowPaging="True" PageSize="20" ShowFooter="True">
 <Columns>
 <asp:BoundColumn DataField="xh" HeaderText="学号" />
 <asp:BoundColumn DataField="kscj" HeaderText="考试成绩" />
