@@ -426,6 +426,26 @@ public class Scheduling2Tests
 	}
 
 	[Fact]
+	public void ThesisProposalReviewApprovesAllPendingTopicsOfEveryPage()
+	{
+		Site.Sql("insert into jsbh_dsbh (jsbh, dsbh) select 'admin', 'DS9' where not exists (select * from jsbh_dsbh where jsbh = 'admin')");
+		foreach (var xh in new[] { "TPA01", "TPA02", "TPA03", "TPA04", "TPA05", "TPA06" })
+		{
+			Site.Sql("insert into xj (xh, xm, xsfl, status, dsbh) select @p0, @p1, '20', '1', dsbh from jsbh_dsbh where jsbh = 'admin'", xh, "审" + xh);
+			Site.Sql("insert into xw_lwktbgsqb (xh, lwtm, sqrq, sftg) values (@p0, @p1, '2035-03-01', '0')", xh, "题" + xh);
+		}
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Scheduling/ThesisProposalReviewPage.aspx");
+		b.Post(new() { ["StudentIdFrom"] = "TPA01", ["StudentIdTo"] = "TPA09" }, "Image2.x");
+		Assert.Contains("(共有6人)", b.Html);	// 5 a page
+		b.Post(new(), "$ApproveAllButton");
+		Assert.Contains("(共有0人)", b.Html);
+		b.Post(new() { ["drostatus"] = "1" }, "$drostatus");
+		Assert.Contains("(共有6人)", b.Html);
+	}
+
+	[Fact]
 	public void TeacherInfoPageShowsAndSavesTheLoggedInTeachersOwnRecord()
 	{
 		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'S2TI', N'教师学院')");
