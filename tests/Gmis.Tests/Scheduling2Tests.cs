@@ -373,6 +373,24 @@ public class Scheduling2Tests
 	}
 
 	[Fact]
+	public void TeacherTimetableQueryMergesNoCellOverAnotherClassBetween()
+	{
+		Site.Sql("insert into py_rkjs (jsbh, jsxm) values ('TMJ01', N'合并师')");
+		Site.Sql("insert into py_kcjc (mc, sortid, sjbz) values (N'TM一', 922, '1'), (N'TM二', 923, '1'), (N'TM三', 924, '1')");
+		Site.Sql(@"insert into py_kkbj (termcode, bjmc, kcbh, kcmc, zjjsbh, sksj) values (1, N'TM甲班', 'TMC1', N'合并甲课', 'TMJ01', N'星期二'), (1, N'TM乙班', 'TMC2', N'合并乙课', 'TMJ01', N'星期二');
+			insert into py_kkbj_sj (bjid, rq, jcid, jcmc) select k.id, '2049-03-02', c.id, c.mc from py_kkbj k, py_kcjc c where k.kcbh = 'TMC1' and c.sortid in (922, 924) or k.kcbh = 'TMC2' and c.sortid = 923");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			b.Get("Scheduling/TeacherTimetableQuery.aspx");
+			b.Post(new() { ["TermDropDown"] = "1", ["TeacherCodeBox"] = "TMJ01" }, "btnSearch.x");
+			Assert.Contains("TM二</td><td>TM乙班<br>", b.Html);	// the class between the two periods of 甲班 stays in its cell
+		}
+		finally { Site.Sql("delete from py_kcjc where sortid in (922, 923, 924)"); }
+	}
+
+	[Fact]
 	public void ClassroomTimetableShowsTheRoomsWeekAndItsClassList()
 	{
 		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'S2CR', N'教室学院')");
