@@ -417,6 +417,26 @@ public class Scheduling2Tests
 	}
 
 	[Fact]
+	public void ClassroomTimetableMergesNoCellOverAnotherClassBetween()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'S2CM', N'合并学院')");
+		Site.Sql("insert into py_jsjbxx (jslbh, dz, yxsh) values ('CMR1', N'合并楼101', N'S2CM')");
+		Site.Sql("insert into py_kcjc (mc, sortid, sjbz) values (N'CM一', 932, '1'), (N'CM二', 933, '1'), (N'CM三', 934, '1')");
+		Site.Sql(@"insert into py_kkbj (termcode, bjmc, kcbh, kcmc, jsbh, sksj) values (1, N'CM甲班', 'CMC1', N'合并甲课', 'CMR1', N'星期三'), (1, N'CM乙班', 'CMC2', N'合并乙课', 'CMR1', N'星期三');
+			insert into py_kkbj_sj (bjid, rq, jcid, jcmc) select k.id, '2049-03-03', c.id, c.mc from py_kkbj k, py_kcjc c where k.kcbh = 'CMC1' and c.sortid in (932, 934) or k.kcbh = 'CMC2' and c.sortid = 933");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			b.Get("Scheduling/TeacherTimetablePage.aspx");
+			b.Post(new() { ["DepartmentDropDown"] = "S2CM" }, "$DepartmentDropDown");
+			b.Post(new() { ["TermDropDown"] = "1" }, "btnSearch.x");
+			Assert.Contains("CM二</td><td>CM乙班<br>", b.Html);
+		}
+		finally { Site.Sql("delete from py_kcjc where sortid in (932, 933, 934)"); }
+	}
+
+	[Fact]
 	public void ThesisProposalReviewPassesAndWithdrawsTheSupervisorsCategory20Topics()
 	{
 		Site.Sql("insert into jsbh_dsbh (jsbh, dsbh) select 'admin', 'DS9' where not exists (select * from jsbh_dsbh where jsbh = 'admin')");
