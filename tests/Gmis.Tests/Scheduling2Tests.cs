@@ -186,6 +186,23 @@ public class Scheduling2Tests
 	}
 
 	[Fact]
+	public void TeacherTaskPrintGivesEachClassOfADuplicateNameItsOwnRow()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'S2RD', N'重名学院')");
+		Site.Sql("insert into py_rkjs (jsbh, jsxm, yxsh) values ('RDJ01', N'钱四', 'S2RD')");
+		Site.Sql("insert into py_kkbj (termcode, bjmc, kcmc, zjjsbh, xkrs, kczxs, kcxf) values (1, N'RD重班', N'重课甲', 'RDJ01', 3, 16, 1), (1, N'RD重班', N'重课乙', 'RDJ01', 4, 16, 1)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Scheduling/jsrws.aspx");
+		b.Post(new() { ["dlistxq"] = "1", ["drpyx"] = "S2RD" }, "BtnCancel.x");
+		var chk = System.Text.RegularExpressions.Regex.Match(b.Html, @"RDJ01</td>.*?name=""(dgData\$ctl\d+\$chkSel)""", System.Text.RegularExpressions.RegexOptions.Singleline).Groups[1].Value;
+		b.Post(new() { [chk] = "on" }, "$linkPrint");
+		b.Get("Scheduling/jsrwsprint.aspx?xq=1");
+		Assert.Contains("cWeb.SetCellString(3,10,0,'重课甲')", b.Html);
+		Assert.Contains("cWeb.SetCellString(3,12,0,'重课乙')", b.Html);
+	}
+
+	[Fact]
 	public void TrainingPlanCategory30ListsTheDepartmentsStudentsOfCategory30InSchool()
 	{
 		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'S2TP', N'三十学院')");
