@@ -824,6 +824,52 @@ public class Scheduling2Tests
 		finally { Site.Sql("delete from py_kcjc where sortid = 951"); }
 	}
 
+	// a centrally scheduled class of department k with one staff-placed student and its sessions on the given dates (period sortid s); opened from the list
+	static Browser OpenCentralClass(string k, int s, params string[] dates)
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values (@p0, @p0) insert into py_rkjs (jsbh, jsxm) values (@p0, @p0) insert into py_jsjbxx (jslbh, dz, skrl) values (@p0, @p0, 60)
+			insert into py_kc (kcbh, kcmc, kcxf, kczxs, pybj, yxsh, kkjj) values (@p0, @p0, 2, 32, '1', @p0, '2')
+			insert into dm_xslb (xslbm, xslb, xsfl) values (@p0, @p0, '20') insert into py_kc_xslb (kcbh, xslb) values (@p0, @p0)
+			insert into xj (xh, xm, yxsh, status) values (@p0, @p0, @p0, '1')
+			insert into py_kcjc (mc, sortid, sjbz) values (@p0, @p1, '1')
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, kcxf, kczxs, zjjsbh, jsbh, kkfs, rnrs, rnbxrs, rnxxrs, xkrs, sksj, sfjzpk) values (1, @p0, @p0, @p0, @p0, 2, 32, @p0, @p0, '0', 30, 30, 30, 1, N'星期一', '1')
+			insert into py_kkbj_xkjg (xh, bjid, lb, xksj) select @p0, id, '0', '2049-02-01' from py_kkbj where kcbh = @p0", k, s);
+		foreach (var d in dates)
+			Site.Sql("insert into py_kkbj_sj (bjid, rq, jcid, jcmc) select k.id, @p2, c.id, @p0 from py_kkbj k, py_kcjc c where k.kcbh = @p0 and c.sortid = @p1", k, s, d);
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Scheduling/ClassScheduleListPage.aspx");
+		b.Post(new() { ["TermDropDown"] = "1", ["drpyx"] = k, ["pk"] = "RadioCentralized" }, "btnSearch.x");
+		b.Post(new(), "$" + System.Text.RegularExpressions.Regex.Match(b.Html, @"__doPostBack\(&#39;([^&]*LinkButton2)&#39;").Groups[1].Value);
+		return b;
+	}
+
+	[Fact]
+	public void JzskPkeditFxlsKeepsTheSessionsOfARangeStartingOnASunday()
+	{
+		try
+		{
+			var b = OpenCentralClass("S2JA", 942, "2049-03-07", "2049-03-08");	// a Sunday and the Monday after it
+			b.Post(new(), "$cmdAdd");
+			Assert.EndsWith("/Scheduling/ClassScheduleListPage.aspx", b.Url.AbsolutePath);
+			Site.Sql("if (select count(*) from py_kkbj_sj s join py_kkbj k on s.bjid = k.id where k.kcbh = 'S2JA' and s.rq in ('2049-03-07', '2049-03-08')) <> 2 raiserror('session lost', 16, 1)");
+		}
+		finally { Site.Sql("delete from py_kcjc where sortid = 942"); }
+	}
+
+	[Fact]
+	public void JzskPkeditFxlsSavesWithTheClashCheckAndAStaffPlacedStudent()
+	{
+		try
+		{
+			var b = OpenCentralClass("S2JB", 943, "2049-03-01");
+			Assert.Contains("<label for=\"chklistrgap_0\">S2JB S2JB</label>", b.Html);
+			b.Post(new() { ["chksfyz"] = "on" }, "$cmdAdd");
+			Assert.EndsWith("/Scheduling/ClassScheduleListPage.aspx", b.Url.AbsolutePath);
+		}
+		finally { Site.Sql("delete from py_kcjc where sortid = 943"); }
+	}
+
 	// 省学位英语统考报名 (englishExamReport): the student's 加强班 flag, 招生科类 and 入学考类 are on xj (jqbbj, rxqsfm, rxklm); EER05 has none of them
 	static void EnglishExamData()
 	{
