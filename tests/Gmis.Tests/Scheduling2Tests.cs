@@ -870,6 +870,19 @@ public class Scheduling2Tests
 		finally { Site.Sql("delete from py_kcjc where sortid = 943"); }
 	}
 
+	[Fact]
+	public void JzskPkeditKeepsTheSessionsOfARangeStartingOnASunday()
+	{
+		try
+		{
+			var b = OpenCentralClass("S2JD", 952, "2049-03-07", "2049-03-08");
+			b.Get("Scheduling/jzsk_pkedit.aspx" + b.Url.Query);
+			try { b.Post(new(), "$cmdAdd"); } catch (Xunit.Sdk.XunitException) { }	// goes back to pk.aspx
+			Site.Sql("if (select count(*) from py_kkbj_sj s join py_kkbj k on s.bjid = k.id where k.kcbh = 'S2JD' and s.rq in ('2049-03-07', '2049-03-08')) <> 2 raiserror('session lost', 16, 1)");
+		}
+		finally { Site.Sql("delete from py_kcjc where sortid = 952"); }
+	}
+
 	// 省学位英语统考报名 (englishExamReport): the student's 加强班 flag, 招生科类 and 入学考类 are on xj (jqbbj, rxqsfm, rxklm); EER05 has none of them
 	static void EnglishExamData()
 	{
