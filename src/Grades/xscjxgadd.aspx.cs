@@ -340,7 +340,7 @@ namespace Gmis.Grades
 				{					
 					Label lblkcbh = (Label)dgTtem.FindControl("lblkcbh");
 					if(lblkcbh != null)
-						sj=SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text ,"select sj from py_kc where kcbh=@kcbh",new SqlParameter("@kcbh",lblkcbh.Text)).ToString();
+						sj=ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text ,"select sj from py_kc where kcbh=@kcbh",new SqlParameter("@kcbh",lblkcbh.Text)),"").ToString();
 
 					//控件绑定
 					DropDownList droxwk1 = (DropDownList)dgTtem.FindControl("droxwk1");
@@ -362,9 +362,9 @@ namespace Gmis.Grades
 
                     // A score above 0 is locked for users whose session carries a non-empty
                     // Gmis_LoginUserYx. Other users can still change it.
-                    if (decimal.Parse(txtcj.Text)>decimal.Parse("0"))
+                    if (this.CtypeInt(txtcj.Text) && decimal.Parse(txtcj.Text)>decimal.Parse("0"))
                     {
-                        if (this.Session["Gmis_LoginUserYx"].ToString() != "")
+                        if (ts.IsNull(this.Session["Gmis_LoginUserYx"],"").ToString() != "")
                         {
                             txtcj.Enabled = false;
                         }
@@ -494,7 +494,7 @@ namespace Gmis.Grades
                 Label lblxh= (Label)dgData.Items[i].FindControl("lblxh");
                 Label lblksxq1= (Label)dgData.Items[i].FindControl("lblksxq1");
                 string sj ="";
-                sj=SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text ,"select sj from py_kc where kcbh=@kcbh",new SqlParameter("@kcbh",lblkcbh.Text)).ToString();
+                sj=ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text ,"select sj from py_kc where kcbh=@kcbh",new SqlParameter("@kcbh",lblkcbh.Text)),"").ToString();
                
                 
                 string cj="";
@@ -506,7 +506,7 @@ namespace Gmis.Grades
                     // a holds the credit written to py_cj.kcxf. It stays "0" when no pass-mark row
                     // exists for the course.
                     string a = "0";
-                    if (sj=="0") //如果不是时间类课程
+                    if (sj!="1") //如果不是时间类课程
                     {
                         // A blank score is treated as 0 only for validation. ii=1 then makes the
                         // save delete the grade without inserting a new one or writing a log
