@@ -57,7 +57,8 @@ namespace Gmis.Grades
 		{//如果txtxm的文本框有文本，那么做绑定操作
 			if (ts.IsNull(txtxm.Text, "").ToString()=="")
 				return;
-			drpxh.DataSource = GmisData.SqlData.ExecuteDataset(GmisData.DbConfig.GetSetting()  ,CommandType.Text,"select xh ,xh+' '+xm+' '+(select xsmc from py_xs where xsbh=xj.yxsh) xm from xj where (xm like '%"+SqlStr(txtxm.Text.Trim())+"%' or xh like '%"+SqlStr(txtxm.Text.Trim())+"%')").Tables[0].DefaultView;
+			string yx = ts.IsNull(this.Session["Gmis_LoginUserYx"], "").ToString();
+			drpxh.DataSource = GmisData.SqlData.ExecuteDataset(GmisData.DbConfig.GetSetting()  ,CommandType.Text,"select xh ,xh+' '+xm+' '+(select xsmc from py_xs where xsbh=xj.yxsh) xm from xj where (xm like '%"+SqlStr(txtxm.Text.Trim())+"%' or xh like '%"+SqlStr(txtxm.Text.Trim())+"%')"+(yx != "" ? " and yxsh like @yx" : ""),new SqlParameter("@yx",yx)).Tables[0].DefaultView;
 			drpxh.DataTextField ="xm";
 			drpxh.DataValueField ="xh";
 			drpxh.DataBind();
@@ -243,7 +244,7 @@ private void cmdQuery_ServerClick(object sender, System.Web.UI.ImageClickEventAr
 			Label lblkcbh=(Label)(e.Item.FindControl("lblkcbh"));
 			string kclx="";
 			if(lblkcbh!=null)
-				kclx=GmisData.SqlData.ExecuteScalar(GmisData.DbConfig.GetSetting()   ,CommandType.Text,"select sj from py_kc where kcbh='"+SqlStr(lblkcbh.Text)+"'").ToString();//判断课程的类型
+				kclx=ts.IsNull(GmisData.SqlData.ExecuteScalar(GmisData.DbConfig.GetSetting()   ,CommandType.Text,"select sj from py_kc where kcbh='"+SqlStr(lblkcbh.Text)+"'"),"").ToString();//判断课程的类型
 			this.dgData.EditItemIndex = e.Item.ItemIndex;
 			BindData();
 
@@ -382,7 +383,7 @@ private void cmdQuery_ServerClick(object sender, System.Web.UI.ImageClickEventAr
 				  SqlConnection objConnection =new SqlConnection(conn);
 				  objConnection.Open();
 				  SqlTransaction objtrans =objConnection.BeginTransaction();
-					string KCLX=GmisData.SqlData.ExecuteScalar(GmisData.DbConfig.GetSetting()  ,CommandType.Text,"select sj from py_kc where kcbh='"+SqlStr(lblkcbh.Text)+"'").ToString();//判断课程的类型
+					string KCLX=ts.IsNull(GmisData.SqlData.ExecuteScalar(GmisData.DbConfig.GetSetting()  ,CommandType.Text,"select sj from py_kc where kcbh='"+SqlStr(lblkcbh.Text)+"'"),"").ToString();//判断课程的类型
                     string kcxf = "0";
                     string cj = "";
                     string tj = "";
@@ -390,7 +391,7 @@ private void cmdQuery_ServerClick(object sender, System.Web.UI.ImageClickEventAr
 					try
 					{
 						
-						if(KCLX=="0")//分数制课程的成绩
+						if(KCLX!="1")//分数制课程的成绩
 						{
 							if(txtcj.Text=="")
 								txtcj.Text="0";
