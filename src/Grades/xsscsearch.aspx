@@ -8,7 +8,7 @@
 <asp:Label id="lblNum" runat="server" /> <asp:HyperLink id="lnkExit" runat="server" NavigateUrl="javascript:history.back()">返回</asp:HyperLink>
 <asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False" AllowPaging="True">
 <Columns>
-<asp:TemplateColumn HeaderText="学号"><ItemTemplate><asp:Label id="lblid" runat="server" Visible="False" Text='<%# DataBinder.Eval(Container.DataItem, "id") %>' /><asp:Label id="lblxh" runat="server" Text='<%# DataBinder.Eval(Container.DataItem, "xh") %>' /></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="学号"><ItemTemplate><asp:Label id="lblid" runat="server" Visible="False" Text='<%# DataBinder.Eval(Container.DataItem, "id") %>' /><asp:Label id="lblxh" runat="server" Visible="False" Text='<%# DataBinder.Eval(Container.DataItem, "kcbh") %>' /><%# DataBinder.Eval(Container.DataItem, "xh") %></ItemTemplate></asp:TemplateColumn>
 <asp:BoundColumn DataField="xm" HeaderText="姓名" />
 <asp:BoundColumn DataField="kcbh" HeaderText="课程编号" />
 <asp:BoundColumn DataField="kcmc" HeaderText="课程名称" />
