@@ -195,7 +195,7 @@ namespace Gmis.Grades
 
             NsoftReport.QueryModule queryModule = new NsoftReport.QueryModule();
             bean = queryModule.dataToArray(bean);
-            bean.setQueryName(ApplicationTitle.ToString()+drpkc.SelectedItem.Text+"选修学生成绩表");
+            bean.setQueryName(ApplicationTitle.ToString()+(drpkc.SelectedItem==null?"":drpkc.SelectedItem.Text)+"选修学生成绩表");
             bean.setQueryType(1);
             bean.setPrintPara("1,45,true");
             bean.setHeaderCenterText("");
