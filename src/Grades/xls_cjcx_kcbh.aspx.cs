@@ -344,7 +344,7 @@ namespace Gmis.Grades
                         try
                         {
                             string kcxf = "0";
-                            if (sj == "0")  //如果是百分制
+                            if (sj != "1")  //如果是百分制
 
 
                             {
