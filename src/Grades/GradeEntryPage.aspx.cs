@@ -478,9 +478,9 @@ namespace Gmis.Grades
                 //如果不是课内实践环节 
                 try
                 {
-                    // Only courses with sj 0 are checked as typed numbers. Any other sj value,
-                    // including one left over from a previous row, reads the dropdown.
-                    if (strjsj == "0")
+                    // Courses with any sj but 1 are checked as typed numbers. sj 1, including
+                    // one left over from a previous row, reads the dropdown.
+                    if (strjsj != "1")
                     {
                         //判断数据合法性
                         if (txtcj.Text == "")
@@ -640,7 +640,7 @@ namespace Gmis.Grades
                 //如果不是课内实践环节 
                 try
                 {
-                    if (strjsj == "0")
+                    if (strjsj != "1")
                     {
                         //判断数据合法性
                         if (txtcj.Text == "")
