@@ -239,7 +239,7 @@ namespace Gmis.Grades
 			Label lblkcbh =(Label)e.Item.FindControl("lblkcbh");
 			string strSj ="";
 			if (lblkcbh != null)
-				strSj = SqlData.ExecuteScalar(GmisData.DbConfig.GetSetting(),CommandType.Text ,"select sj from py_kc where kcbh=@kcbh", new SqlParameter[] { new SqlParameter("@kcbh", lblkcbh.Text) }).ToString() ;
+				strSj = ts.IsNull(SqlData.ExecuteScalar(GmisData.DbConfig.GetSetting(),CommandType.Text ,"select sj from py_kc where kcbh=@kcbh", new SqlParameter[] { new SqlParameter("@kcbh", lblkcbh.Text) }),"").ToString() ;
 
 			int eindex = e.Item.ItemIndex;
 			// EditItemIndex must be set before BindData so the edit template's controls exist when
@@ -397,7 +397,7 @@ namespace Gmis.Grades
 						SqlTransaction trans =conn.BeginTransaction();
 
 						// The sj flag is read on its own connection, outside the transaction.
-						string strSj =SqlData.ExecuteScalar(GmisData.DbConfig.GetSetting() , CommandType.Text ,"select sj from py_kc where kcbh=@kcbh", new SqlParameter[] { new SqlParameter("@kcbh", lblkcbh.Text) }).ToString() ;
+						string strSj =ts.IsNull(SqlData.ExecuteScalar(GmisData.DbConfig.GetSetting() , CommandType.Text ,"select sj from py_kc where kcbh=@kcbh", new SqlParameter[] { new SqlParameter("@kcbh", lblkcbh.Text) }),"").ToString() ;
 
 						string strCj = "";      //成绩
 						string strYcj = "";        //原成绩
@@ -408,7 +408,7 @@ namespace Gmis.Grades
 							string strKcxf;
 						
 							//判断分数是否正确(百分制)
-							if(strSj == "0")
+							if(strSj != "1")
 							{
 								//如果是百分制，要添加学分，不及格的学分为0
 								if ((!CtypeInt( txtcj.Text)) || decimal.Parse(txtcj.Text) < 0 || decimal.Parse(txtcj.Text) > 100 )
