@@ -314,7 +314,7 @@ namespace Gmis.Grades
 					string strycj="";
 					try
 					{
-						if (strSj=="0")
+						if (strSj!="1")
 						{
 							if (this.CtypeInt(txtcj.Text)==false || decimal.Parse(txtcj.Text)<0 || decimal.Parse(txtcj.Text)>100)
 							{
