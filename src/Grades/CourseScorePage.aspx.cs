@@ -440,7 +440,7 @@ namespace Gmis.Grades
 					if(int.Parse(SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select count(*) from py_cj where xh='"+SqlText(xh.Text)+"' and kcbh='"+SqlText(drpkc.SelectedValue)+"' and termCode='"+SqlText(drpxq.SelectedValue)+"' and xwbj='1'").ToString())>0)
 						continue;
 
-					if(jlcs=="0")
+					if(jlcs!="1")
 					{
 						if(txtcj.Text=="")
 							txtcj.Text="0";
