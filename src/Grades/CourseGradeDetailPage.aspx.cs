@@ -260,7 +260,7 @@ namespace Gmis.Grades
                 try
                 {
                   
-                    if(sql=="0")
+                    if(sql!="1")
                     {                    
                         if(cj.Text=="") cj.Text="0"; 
                         if(!this.CtypeInt(cj.Text)||decimal.Parse(cj.Text)<0||decimal.Parse(cj.Text)>100)
