@@ -247,7 +247,7 @@ namespace Gmis.Grades
                 try
                 {
                     //校外与非校外的（1,0）
-                    if(tjbj=="0")
+                    if(tjbj!="1")
                     {
                         if(txt.Text=="")
                             txt.Text="0";
