@@ -176,7 +176,7 @@ namespace Gmis.Grades
         {
             string strsql = "";
             string cjsx = "";                                         //分数属性
-            string sj = SqlData.ExecuteScalar(DbConfig.GetSetting(), CommandType.Text, "select sj from py_kc where kcbh=@kcbh", new SqlParameter("@kcbh", txtCourseCode.Text.Trim())).ToString();
+            string sj = Nsoft.Common.PageBase.ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(), CommandType.Text, "select sj from py_kc where kcbh=@kcbh", new SqlParameter("@kcbh", txtCourseCode.Text.Trim())), "0").ToString();
             string kclbm = SqlData.ExecuteScalar(DbConfig.GetSetting(), CommandType.Text, "select kclbm from py_kc where kcbh=@kcbh", new SqlParameter("@kcbh", txtCourseCode.Text.Trim())).ToString();
             string hcj = "";
             // The score source must match the input shown in Page_Load: the text box when sj is
@@ -376,8 +376,7 @@ namespace Gmis.Grades
                 txtCourseName.Text = Nsoft.Common.PageBase.ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(), CommandType.Text, "select kcmc from py_kc where kcbh=@kcbh", new SqlParameter("@kcbh", txtCourseCode.Text.Trim())), "").ToString();
                 txtCourseCredit.Text = Nsoft.Common.PageBase.ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(), CommandType.Text, "select kcxf from py_kc where kcbh=@kcbh", new SqlParameter("@kcbh", txtCourseCode.Text.Trim())), "").ToString();
 
-                // Unlike Page_Load, this has no null fallback for "sj".
-                string cjfs = SqlData.ExecuteScalar(DbConfig.GetSetting(), CommandType.Text, "select sj from py_kc where kcbh=@kcbh", new SqlParameter("@kcbh", txtCourseCode.Text.Trim())).ToString();
+                string cjfs = Nsoft.Common.PageBase.ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(), CommandType.Text, "select sj from py_kc where kcbh=@kcbh", new SqlParameter("@kcbh", txtCourseCode.Text.Trim())), "0").ToString();
                 if (cjfs == "0")
                 {
                     txtScore.Visible = true;
