@@ -63,6 +63,20 @@ public class Grades3Tests
 	}
 
 	[Fact]
+	public void PrintsANameWithAnApostropheIntoTheCellReport()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj (xh, xm, yxsh, zydm, nj, xsfl, status) values ('R3Q01', N'O''Neil', 'C1', 'C101', '1981', '10', '1')
+			insert into py_kc (kcbh, kcmc, sj, pybj, yxsh) values ('R3K04', N'撇号课程', '0', '1', 'C1')
+			insert into py_cj (xh, termcode, kcbh, cj, cjsx) values ('R3Q01', '1', 'R3K04', 80, null)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Grades/xls_zycjdprint.aspx");
+		b.Post(new() { ["txtkcbh"] = "R3K04" }, "$lnkToExcel");
+		Assert.Contains("cWeb.SetCellString(13,5,0,'O\\'Neil')", b.Get("Grades/xls_zycjddy.aspx"));
+	}
+
+	[Fact]
 	public void StudentSeesTheHistoryScoresWithTheRightPassword()
 	{
 		Site.Sql(@"insert into xj (xh, xm, passwd) values ('G3S01', N'查成绩', 'pw1')
