@@ -282,6 +282,16 @@ public class Grades3Tests
 	}
 
 	[Fact]
+	public void CourseScoreSheetOfADepartmentWithoutClassesPrints()
+	{
+		Site.Sql("insert into sys_user (userid, username, passwd, ssyx, role, status) values ('r3yx0', N'无课秘书', 'pw', 'R3N', '', '0') insert into t_comm_useringroup (userid, groupcode) values ('r3yx0', 'system')");
+		var b = new Browser();
+		b.Login("r3yx0", "pw");
+		b.Get("Grades/xls_cjcx_kcbhprint.aspx");
+		Assert.Contains("doPrint.aspx?reportID=bjxscxReport", b.Post(new(), "$linkPrint"));
+	}
+
+	[Fact]
 	public void TeacherSeesTheScoresOfTheCoursesTaught()
 	{
 		CoreTests.Codes();
@@ -304,6 +314,16 @@ public class Grades3Tests
 			Assert.Contains("<td>中等</td>", b.Get("BelbedorReport/doPrint.aspx?reportID=bjxscxReport"));
 		}
 		finally { Site.Sql("delete from py_kkbj where kcbh='G3JS1'"); }	// admin teaches nothing for the other tests
+	}
+
+	[Fact]
+	public void TeacherWithoutCoursesPrintsAnEmptySheet()
+	{
+		Site.Sql("insert into sys_user (userid, username, passwd, ssyx, role, status) values ('r3js0', N'无课教师', 'pw', '', '', '0') insert into t_comm_useringroup (userid, groupcode) values ('r3js0', 'system')");
+		var b = new Browser();
+		b.Login("r3js0", "pw");
+		b.Get("Grades/xls_cjcx_jsfw.aspx");
+		Assert.Contains("BelbedorReport/doPrint.aspx?reportID=bjxscxReport", b.Post(new(), "$linkPrint"));
 	}
 
 	[Fact]
