@@ -521,6 +521,38 @@ public class Grades3Tests
 	}
 
 	[Fact]
+	public void DepartmentUserFindsOnlyHisDepartmentsStudentsToEdit()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into sys_user (userid, username, passwd, ssyx, role, status) values ('r3yx2', N'改分秘书', 'pw', 'C2', '', '0') insert into t_comm_useringroup (userid, groupcode) values ('r3yx2', 'system')
+			insert into xj (xh, xm, yxsh, nj, xsfl, status) values ('R3W01', N'一院改', 'C1', '1982', '10', '1'), ('R3W02', N'二院改', 'C2', '1982', '10', '1')");
+		var b = new Browser();
+		b.Login("r3yx2", "pw");
+		b.Get("Grades/xscjxg.aspx");
+		b.Post(new() { ["txtxm"] = "R3W0" }, "cmdQuery.x");
+		Assert.Contains("value=\"R3W02\"", b.Html);
+		Assert.DoesNotContain("value=\"R3W01\"", b.Html);	// another department's student
+	}
+
+	[Fact]
+	public void RestoredScoreReplacesTheStudentsScoreAndTheOthersStayListed()
+	{
+		Site.Sql(@"insert into xj (xh, xm, nj, xsfl, status) values ('R3R01', N'还原生', '1983', '10', '1')
+			insert into py_kc (kcbh, kcmc, sj, kcxf) values ('R3RK1', N'还原一', '0', 2), ('R3RK2', N'还原二', '0', 2)
+			insert into py_cj (xh, termcode, xxxq, kcbh, cj, kcxf, xwk, kslx) values ('R3R01', '1', '1', 'R3RK1', 60, 2, '1', '1')
+			insert into py_cj_temp (xh, termcode, xxxq, kcbh, cj, kcxf, xwk, kslx) values ('R3R01', '1', '1', 'R3RK1', 88, 2, '1', '1'), ('R3R01', '1', '1', 'R3RK2', 77, 2, '1', '1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Grades/xscjxg.aspx");
+		b.Post(new() { ["txtxm"] = "R3R01" }, "cmdQuery.x");
+		b.Get("Grades/xsscsearch.aspx");
+		Assert.Contains("<td>还原生</td><td>R3RK1</td>", b.Html);
+		b.Post(new(), "$dgData$ctl02$LinkButton3");
+		Assert.Contains("<td>还原生</td><td>R3RK2</td>", b.Html);	// the other deleted score is still listed
+		Site.Sql("if (select count(*) from py_cj where xh='R3R01' and kcbh='R3RK1')<>1 or not exists (select * from py_cj where xh='R3R01' and kcbh='R3RK1' and cj=88) raiserror('py_cj', 16, 1)");
+	}
+
+	[Fact]
 	public void PlanCourseScoresAreEnteredFromTheRevisePage()
 	{
 		Site.Sql(@"insert into xj (xh, xm, nj, xsfl, status) values ('G3A01', N'补录', '2003', '10', '1')
