@@ -577,6 +577,48 @@ public class Grades3Tests
 	}
 
 	[Fact]
+	public void PlanCoursesAfterAnEmptyScoreKeepTheirExamTerm()
+	{
+		Site.Sql(@"insert into xj (xh, xm, nj, xsfl, status) values ('R3A11', N'补录二', '1984', '10', '1')
+			insert into py_kc (kcbh, kcmc, sj, kcxf) values ('R3AK11', N'计划空', '0', 2), ('R3AK12', N'计划有', '0', 1)
+			insert into py_pyjh (xh, kcbh, kcxf, xklx, xxxq) values ('R3A11', 'R3AK11', 2, '1', '1'), ('R3A11', 'R3AK12', 1, '1', '2')
+			insert into py_cj (xh, termcode, xxxq, kcbh, cj, kcxf, xwk, kslx) values ('R3A11', '1', '2', 'R3AK12', 70, 1, '1', '1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Grades/xscjxgadd.aspx");
+		b.Post(new() { ["txtxh"] = "R3A11" }, "cmdQuery.x");
+		Assert.Contains("<option selected=\"selected\" value=\"1\">2026-2027学年第一学期</option>", b.Html);	// the row after the empty score
+	}
+
+	[Fact]
+	public void PlanScoresAreSavedBesideACourseMissingFromTheCatalogue()
+	{
+		Site.Sql(@"insert into xj (xh, xm, nj, xsfl, status) values ('R3A21', N'补录三', '1985', '10', '1')
+			insert into py_kc (kcbh, kcmc, sj, kcxf) values ('R3AK21', N'计划三', '0', 2)
+			insert into py_pyjh (xh, kcbh, kcxf, xklx, xxxq) values ('R3A21', 'R3AK21', 2, '1', '1'), ('R3A21', 'R3AKX', 1, '0', '1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Grades/xscjxgadd.aspx");
+		b.Post(new() { ["txtxh"] = "R3A21" }, "cmdQuery.x");
+		Assert.Contains("alert('保存成功!')", b.Post(new() { ["dgData$ctl02$txtcj"] = "80" }, "$Linkbutton2"));
+		Site.Sql("if not exists (select * from py_cj where xh='R3A21' and kcbh='R3AK21' and cj=80) raiserror('py_cj', 16, 1)");
+	}
+
+	[Fact]
+	public void PlanScoreOfACourseWithoutGradeTypeIsSavedFromItsBox()
+	{
+		Site.Sql(@"insert into xj (xh, xm, nj, xsfl, status) values ('R3A31', N'补录四', '1986', '10', '1')
+			insert into py_kc (kcbh, kcmc, sj, kcxf) values ('R3AK31', N'计划四', null, 2)
+			insert into py_pyjh (xh, kcbh, kcxf, xklx, xxxq) values ('R3A31', 'R3AK31', 2, '1', '1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Grades/xscjxgadd.aspx");
+		b.Post(new() { ["txtxh"] = "R3A31" }, "cmdQuery.x");
+		b.Post(new() { ["dgData$ctl02$txtcj"] = "85" }, "$Linkbutton2");
+		Site.Sql("if not exists (select * from py_cj where xh='R3A31' and kcbh='R3AK31' and cj=85) raiserror('py_cj', 16, 1)");
+	}
+
+	[Fact]
 	public void TeacherEntersSavesAndSubmitsTheClassScores()
 	{
 		CoreTests.Codes();
