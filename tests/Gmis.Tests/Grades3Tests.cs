@@ -671,6 +671,19 @@ public class Grades3Tests
 	}
 
 	[Fact]
+	public void ProfessionalDegreeFailListExportsAllSchoolsAndCourses()
+	{
+		Site.Sql(@"insert into py_kc (kcbh, kcmc, pybj, xwkjgcj, fxwkjgcj) values ('R3HK2', N'导出挂课', '1', 60, 60)
+			insert into xj (xh, xm, yxsh, zydm, nj, xslb, xsfl, status) values ('R3H11', N'导挂', 'C1', 'C185', '1987', 'E', '21', '1')
+			insert into py_cj (xh, termcode, kcbh, cj, kcxf, xwk) values ('R3H11', '1', 'R3HK2', 30, 0, '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Grades/zyxws_bjgxsmd.aspx");
+		Assert.Contains("/out/bjgxsmd.DBF')", b.Post(new() { ["drpxslb"] = "E", ["drpnj"] = "1987" }, "$lnkToExcel"));
+		Assert.Contains("R3H11", b.Get("out/bjgxsmd.dbf"));	// no school and no course chosen: all of them
+	}
+
+	[Fact]
 	public void SchoolTenSevenFiveNineTranscriptFillsTheCellSheets()
 	{
 		CoreTests.Codes();
