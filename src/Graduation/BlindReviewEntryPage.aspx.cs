@@ -48,7 +48,7 @@ namespace Gmis.Graduation
 			DataTable dt=SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,sql,(SqlParameter[])queryParams.ToArray(typeof(SqlParameter))).Tables[0];
 			lblNum.Text="(共："+dt.Rows.Count+"人)";
 			dgData.CurrentPageIndex=int.Parse(ts.IsNull(Session["page"],"0").ToString());
-			dt.DefaultView.Sort=ts.IsNull(Session["xlsdbtljgshsort"],"").ToString();
+			dt.DefaultView.Sort=ts.IsNull(Session["bydbmscjsort"],"").ToString();
 			dgData.DataSource=dt.DefaultView;
 			try
 			{
@@ -133,6 +133,7 @@ public string BuildSQL()
 			this.dgData.ItemCreated += new System.Web.UI.WebControls.DataGridItemEventHandler(this.dgData_ItemCreated);
 			this.dgData.PageIndexChanged += new System.Web.UI.WebControls.DataGridPageChangedEventHandler(this.dgData_PageIndexChanged);
 			this.dgData.UpdateCommand += new System.Web.UI.WebControls.DataGridCommandEventHandler(this.dgData_UpdateCommand);
+			this.dgData.SortCommand += new System.Web.UI.WebControls.DataGridSortCommandEventHandler(this.dgData_SortCommand);
 			this.Image2.ServerClick += new System.Web.UI.ImageClickEventHandler(this.Image2_ServerClick);
 			this.Load += new System.EventHandler(this.Page_Load);
 
