@@ -105,7 +105,8 @@ namespace Gmis.Graduation
 					if(dt1.Rows.Count>0)
 					{
 						DataRow dr1=dt1.Rows[0];
-						DefenseDateBox.Text=DateTime.Parse(dr1["dbrq"].ToString()).ToString("yyyy-MM-dd");
+						DateTime dbrq;
+						if(DateTime.TryParse(dr1["dbrq"].ToString(),out dbrq)) DefenseDateBox.Text=dbrq.ToString("yyyy-MM-dd");
 						SeniorCountBox.Text=dr1["dbjss"].ToString();
 						DoctoralSupervisorCountBox.Text=dr1["dbbds"].ToString();
 						DeputySeniorCountBox.Text=dr1["dbfjss"].ToString();
