@@ -21,8 +21,8 @@ namespace Gmis.Graduation
 		protected System.Web.UI.WebControls.ValidationSummary valSum;
 		protected System.Web.UI.HtmlControls.HtmlInputFile filefj;
 		protected HTMLEditor HTMLEditor1;
-		private static string sLXM;
-		private static string sID;
+		private string sLXM;
+		private string sID;
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
@@ -76,6 +76,9 @@ namespace Gmis.Graduation
 		private void cmdAdd_Click(object sender, System.EventArgs e)
 		{
 			LogicLayer.PublishInfoDetails publishmodel=new LogicLayer.PublishInfoDetails();
+			LogicLayer.PublishInfoDetails mmxdDetail=_publisthinfo.GetDetailsLXM(ts.IsNull("4","").ToString());
+			sLXM=ts.IsNull(mmxdDetail.LXM,"").ToString();
+			sID=ts.IsNull(mmxdDetail.ID,"").ToString();
 			//判断是否存在标题,存在且保存为修改数据
 			if(sLXM!="")
 			{
