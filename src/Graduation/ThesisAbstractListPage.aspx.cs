@@ -99,7 +99,7 @@ namespace Gmis.Graduation
 					{
 						if (dgdData.Items[iRow].Cells[iCol].Text != "&nbsp;") 
 						{
-							sCsvText = sCsvText + (@dgdData.Items[iRow].Cells[iCol].Text).Replace(",","，") + ",";
+							sCsvText = sCsvText + "\"" + (@dgdData.Items[iRow].Cells[iCol].Text).Replace(",","，").Replace("\"","\"\"") + "\",";
 						}
 						else
 						{
