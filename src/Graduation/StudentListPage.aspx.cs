@@ -281,8 +281,8 @@ namespace Gmis.Graduation
         {
             this.SaveSelCookie();
             string wherestr = "";
-            wherestr = " select xh,xb,'<a href=# onclick=javascript:window.open(''" + UrlBase + "/StudentRecords/student_info1.aspx?studentid='+xh+'&Action=view'','''',''toolbar=yes,scrollbar=yes;status=yes,resizable=yes'') >'+xm+'</a>' xm,nj, ";
-            wherestr += " rxrq=convert(varchar,rxrq,111),bysj=convert(varchar,bysj,111),byzh,xwzh,csrq=convert(varchar,csrq,111),xslb,xslbmc=(select xslb from dm_xslb where xslbm=xj.xslb),sfzh,jg,dsbh,dsxm=(select '<a href=# onclick=javascript:window.open(''" + UrlBase + "/Enrollment/ssdsjbxx/ssdsjbxx.aspx?id='+dsbh+'&Action=view'','''',''toolbar=yes,scrollbar=yes;status=yes,resizable=yes'') >'+dsxm+'</a>' from xk_dsxx where dsbh=xj.dsbh), "; 
+            wherestr = " select xh,xb,'<a href=# onclick=javascript:window.open(''" + UrlBase + "/StudentRecords/student_info1.aspx?studentid='+xh+'&Action=view'','''',''toolbar=yes,scrollbar=yes;status=yes,resizable=yes'') >'+replace(replace(replace(xm,'&','&amp;'),'<','&lt;'),'>','&gt;')+'</a>' xm,nj, ";
+            wherestr += " rxrq=convert(varchar,rxrq,111),bysj=convert(varchar,bysj,111),byzh,xwzh,csrq=convert(varchar,csrq,111),xslb,xslbmc=(select xslb from dm_xslb where xslbm=xj.xslb),sfzh,jg,dsbh,dsxm=(select '<a href=# onclick=javascript:window.open(''" + UrlBase + "/Enrollment/ssdsjbxx/ssdsjbxx.aspx?id='+dsbh+'&Action=view'','''',''toolbar=yes,scrollbar=yes;status=yes,resizable=yes'') >'+replace(replace(replace(dsxm,'&','&amp;'),'<','&lt;'),'>','&gt;')+'</a>' from xk_dsxx where dsbh=xj.dsbh), "; 
             wherestr += " yxsh=isnull(yxsh,''),zydm=isnull(zydm,'') ";
             wherestr+=" from xj";
             wherestr += " where (isnull(status,'1')='1' or status='') ";
