@@ -64,7 +64,7 @@ namespace Gmis.Enrollment
         }
         public string BuildSQL()
         {
-            string strsql="select dsbh,'<a href = ./ssdsjbxx/ssdsjbxx.aspx?returnUrl=yjsdsxxwh.aspx&id='+a.dsbh+'&Action=view target=_blank >'+dsxm+'</a>' dsxm,case xbm when '1' then '男' else '女' end xbm,b.xsmc yxsh,.c.xsmc sxm,case when sfzg='1' then '在职' else '' end sfzg,dslbm from xk_dsxx a";
+            string strsql="select dsbh,'<a href = ./ssdsjbxx/ssdsjbxx.aspx?returnUrl=yjsdsxxwh.aspx&id='+a.dsbh+'&Action=view target=_blank >'+replace(replace(replace(dsxm,'&','&amp;'),'<','&lt;'),'>','&gt;')+'</a>' dsxm,case xbm when '1' then '男' else '女' end xbm,b.xsmc yxsh,.c.xsmc sxm,case when sfzg='1' then '在职' else '' end sfzg,dslbm from xk_dsxx a";
             strsql += " left join PY_XS b on a.yxsh = b.xsbh left join PY_XS c on a.sxm=c.xsbh where 1=1";
             if(this.SearchYx1.yxValue!="")
                 strsql=strsql+" and yxsh='"+(this.SearchYx1.yxValue+"").Replace("'","''")+"'";
