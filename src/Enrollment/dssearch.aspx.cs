@@ -123,7 +123,7 @@ namespace Gmis.Enrollment
 			switch (ts.IsNull(ViewState["tabindex"],"0").ToString())
 			{
 				case "0":	
-					strSql="select dsbh,'<a href = ./ssdsjbxx/ssdsjbxx.aspx?returnUrl=yjsdsxxwh.aspx&id='+a.dsbh+'&Action=view target=_blank >'+dsxm+'</a>' dsxm,case xbm when '1' then '男' else '女' end xbm,b.xsmc yxsh,.c.xsmc sxm,case when sfzg='1' then '在职' else '' end sfzg,dslbm from xk_dsxx a";
+					strSql="select dsbh,'<a href = ./ssdsjbxx/ssdsjbxx.aspx?returnUrl=yjsdsxxwh.aspx&id='+a.dsbh+'&Action=view target=_blank >'+replace(replace(replace(dsxm,'&','&amp;'),'<','&lt;'),'>','&gt;')+'</a>' dsxm,case xbm when '1' then '男' else '女' end xbm,b.xsmc yxsh,.c.xsmc sxm,case when sfzg='1' then '在职' else '' end sfzg,dslbm from xk_dsxx a";
 					strSql+=" left join PY_XS b on a.yxsh = b.xsbh left join PY_XS c on a.sxm=c.xsbh where 1=1";
 					if(SearchYx1.yxValue !="")
 						strSql+=" and yxsh='" + SearchYx1.yxValue.Replace("'","''") +"'";
