@@ -87,7 +87,7 @@ namespace Gmis.Enrollment
 		public string BuildSQL()
 		{
 			string vsql = "select a.dsbh,";
-			vsql += "  " + "'<a href = ./dskyInfo/dsInfo.aspx?returnUrl=../yjsdsxxwh.aspx&dsbh='+a.dsbh+'&Action=view target=_blank >'+a.dsxm+'</a>'" + "    dsxm,";
+			vsql += "  " + "'<a href = ./dskyInfo/dsInfo.aspx?returnUrl=../yjsdsxxwh.aspx&dsbh='+a.dsbh+'&Action=view target=_blank >'+replace(replace(replace(a.dsxm,'&','&amp;'),'<','&lt;'),'>','&gt;')+'</a>'" + "    dsxm,";
 			vsql += " case xbm when '1' then '男' else '女' end xbm,xsmc=(select xsmc from py_xs where xsbh=a.yxsh),zgxw=(select xw from dm_zgxw where xwm=a.xwm),";
 			vsql += " case when zgxx='1' then '在岗' when zgxx='2' then '退休' when zgxx='3' then '调离' when zgxx='4' then '出国' when zgxx='5' then '过世' when zgxx='6' then '其他' end sfzg,dslb=(select dslb from dm_dslb where dslbm=a.dslbm),";
 			vsql += "pzbdny,pzsdny,cszym=(select mc from py_zy where zydm=a.cszym),cszym1=(select mc from py_zy where zydm=a.cszym1),cszym2=(select mc from py_zy where zydm=a.cszym2),jszc=(select zyjszw from dm_zyjszw where zyjszwm=a.jszcm),sgzny,sxzy from xk_dsxx a where 1=1";
