@@ -172,6 +172,25 @@ public class Graduation1Tests
 		Assert.Contains("cWeb.SetCellString(8,12,0,'合计：600元。');", b.Html);
 	}
 
+	/// <summary>PrintSettlementPage: a unit whose fee standards are not set prints its papers with a total of 0.</summary>
+	[Fact]
+	public void SettlementOfAUnitWithoutFeeStandardsPrintsAZeroTotal()
+	{
+		Site.Sql("insert into xk_wsdwjbxx (dwdm, dwmc, dwbz) values ('G1HW', N'无费大学', '2')");
+		Site.Sql("insert into xj (xh, xm, xsfl) values ('G1HW01', N'无费硕', '10')");
+		Site.Sql("insert into xw_xwlwmsdjb (xh, wslwbh, wslwdjrq, sfjf) values ('G1HW01', 'S-G1HW-1', '2094-06-01', '1')");
+		Site.Sql("insert into db_xswsjlb (xh, wslwbh, wsdwdm) values ('G1HW01', 'S-G1HW-1', 'G1HW')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Graduation/ReviewFeeListPage.aspx");
+		b.Post(new() { ["StartDateTextBox"] = "2094-06-01", ["EndDateTextBox"] = "2094-06-30" }, "cmdQuery.x");
+		Assert.Contains("<td>无费大学</td>", b.Html);
+		b.Post(new() { [Regex.Match(b.Html, @"dgData\$ctl\d+\$chkSel").Value] = "on" }, "$Linkbutton1");
+		b.Get("Graduation/PrintSettlementPage.aspx?time1=2094-06-01&time2=2094-06-30");
+		Assert.Contains("cWeb.SetCellString(4,15,0,'S-G1HW-1');", b.Html);
+		Assert.Contains("cWeb.SetCellString(8,12,0,'合计：0元。');", b.Html);
+	}
+
 	/// <summary>BlindReviewStatsPage: the year's reviewed papers of the category by department with a total row (p_xwlwmsqktjb_proc); prints it.</summary>
 	[Fact]
 	public void BlindReviewStatsCountsTheYearsPapersByDepartmentAndPrints()
@@ -429,6 +448,23 @@ public class Graduation1Tests
 		Assert.Contains("(共:0人)", b.Html);	// 勾选的转为结业生
 	}
 
+	/// <summary>GraduationTransferPage: from the second page, a query whose students fit on one page shows them.</summary>
+	[Fact]
+	public void GraduationTransferShowsANarrowerQueryFromTheSecondPage()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('G1JP', N'翻页学院'), ('G1JQ', N'单页学院')");
+		Site.Sql("insert into xj (xh, xm, yxsh, status) values " + string.Join(", ", Enumerable.Range(1, 11).Select(i => $"('G1JP{i:00}', N'翻页生', 'G1JP', '1')")) + ", ('G1JQ01', N'单页生', 'G1JQ', '1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Graduation/GraduationTransferPage.aspx");
+		b.Post(new() { ["SearchYxZy1$drpyx"] = "G1JP" }, "cmdQuery.x");
+		Assert.Contains("(共:11人)", b.Html);
+		b.Post(new() { ["__EVENTARGUMENT"] = "2" }, "$pager");
+		Assert.Contains("<td>G1JP11</td>", b.Html);
+		b.Post(new() { ["SearchYxZy1$drpyx"] = "G1JQ" }, "cmdQuery.x");
+		Assert.Contains("<td>G1JQ01</td><td>", b.Html);
+	}
+
 	/// <summary>StudentPublicationReview: a student's papers waiting for review are approved, exported, and the approval taken back.</summary>
 	[Fact]
 	public void StudentPublicationsAreApprovedExportedAndTakenBack()
@@ -593,6 +629,37 @@ public class Graduation1Tests
 		Assert.Contains(">六月答辩</textarea>", b.Get($"Graduation/{page}.aspx"));
 	}
 
+	/// <summary>NoticeEditPage, ArticleEditPage, PublishInfoEntryPage: a change saved without a new file keeps the attachment.</summary>
+	[Theory]
+	[InlineData("NoticeEditPage", "txtTitle", "txtPublishUnit")]
+	[InlineData("ArticleEditPage", "txtTitle", "txtPublishUnit")]
+	[InlineData("PublishInfoEntryPage", "txtbt", "txtfbdw")]
+	public void NoticePagesKeepTheAttachmentWhenChangedWithoutAFile(string page, string title, string unit)
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get($"Graduation/{page}.aspx");
+		PostWithFile(b, new() { [title] = "附件" + page, [unit] = "研究生院" }, "cmdAdd", page + "-fj.txt");
+		b.Get($"Graduation/{page}.aspx");
+		PostWithFile(b, new() { [title] = "再改" + page, [unit] = "研究生院" }, "cmdAdd", null);
+		Assert.Contains($"点击查看附件:{page}-fj.txt</a>", b.Get($"Graduation/{page}.aspx"));
+	}
+
+	/// <summary>NoticeEditPage, ArticleEditPage: saving twice from the page opened before the notice existed keeps one notice.</summary>
+	[Theory]
+	[InlineData("NoticeEditPage", "3")]
+	[InlineData("ArticleEditPage", "4")]
+	public void NoticePagesSavedTwiceKeepOneNotice(string page, string lxm)
+	{
+		Site.Sql("delete from fbxx where lxm = @p0", lxm);
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get($"Graduation/{page}.aspx");
+		PostWithFile(b, new() { ["txtTitle"] = "一条" + page, ["txtPublishUnit"] = "研究生院" }, "cmdAdd", null);
+		PostWithFile(b, new() { ["txtTitle"] = "一条" + page, ["txtPublishUnit"] = "研究生院" }, "cmdAdd", null);
+		Site.Sql("if (select count(*) from fbxx where lxm = @p0) <> 1 raiserror(N'通知不止一条', 16, 1)", lxm);
+	}
+
 	// posts the form as multipart/form-data (the pages read their file input), with a small file in filefj when fileName is given
 	static void PostWithFile(Browser b, Dictionary<string, string> fields, string target, string fileName)
 	{
@@ -679,6 +746,23 @@ public class Graduation1Tests
 		Assert.Contains("window.open('../exportfile.aspx?url=/Gmis/Byyxwgl/uploadfiles/temp/学历博士生学位论文摘要.csv", b.Post(new(), "$lnkToExcel"));
 	}
 
+	/// <summary>DoctoralThesisAbstractPage, ThesisAbstractListPage: an abstract of two paragraphs is exported as one CSV field.</summary>
+	[Theory]
+	[InlineData("DoctoralThesisAbstractPage", "13", "drpCode2", "txtxmvalue", "学历博士生学位论文摘要.csv")]
+	[InlineData("ThesisAbstractListPage", "10", "drpCode1", "txtxhValue", "学历硕士生学位论文摘要.csv")]
+	public void ThesisAbstractsOfTwoParagraphsAreExportedAsOneField(string page, string xsfl, string code, string box, string file)
+	{
+		var xh = "G1D" + xsfl;
+		Site.Sql("insert into xj (xh, xm, nj, xsfl) values (@p0, @p0, '2097', @p1)", xh, xsfl);
+		Site.Sql("insert into xj_dblwxxb (xh, lwtm, lwzy, bydbtg) values (@p0, N'分段论文', @p1, '1')", xh, "第一段\n第二段");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get($"Graduation/{page}.aspx");
+		b.Post(new() { [code] = "like", [box] = xh }, "Image2.x");
+		var url = Regex.Match(b.Post(new(), "$lnkToExcel"), @"url=([^&']*" + file + ")").Groups[1].Value;
+		Assert.Contains("\"第一段\n第二段\"", b.Get("exportfile.aspx?url=" + url + "&filename=a.csv"));
+	}
+
 	/// <summary>RecordListPage: the records of a date range or with a number or title containing the keyword; deletes one.</summary>
 	[Fact]
 	public void RecordListFindsTheRecordsAndDeletesOne()
@@ -724,6 +808,21 @@ public class Graduation1Tests
 		Assert.Contains("<td>孙委员</td><td>正高</td><td>博导</td><td>777</td><td>某大学</td><td>&nbsp;</td><td>是</td>", b.Html);
 		b.Post(new(), Cmd(b, "孙委员", "LinkButton1"));
 		Assert.DoesNotContain("孙委员", b.Html);
+	}
+
+	/// <summary>DefenseCommitteeEditPage, DefenseEntryPage: a defence record without a date opens with the date box empty.</summary>
+	[Theory]
+	[InlineData("DefenseCommitteeEditPage.aspx?id=", "G1WD01")]
+	[InlineData("DefenseEntryPage.aspx?xh=", "G1WD02")]
+	public void DefencePagesOpenARecordWithoutADate(string page, string xh)
+	{
+		Site.Sql("insert into xj (xh, xm, xsfl) values (@p0, N'无日期生', '10')", xh);
+		Site.Sql("insert into xw_lwdbxx (xh, cjbjs, tys, dbcj, dbwyhbh) values (@p0, 5, 5, N'良好', '0')", xh);
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Graduation/" + page + xh);
+		Assert.Contains("无日期生", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"良好\">", b.Html);
 	}
 
 	// the LinkButton id of the first grid row after the text after
