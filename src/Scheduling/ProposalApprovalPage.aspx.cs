@@ -208,9 +208,10 @@ namespace Gmis.Scheduling
 		private void btnqbshtg_Click(object sender, System.EventArgs e)
 		{
 			int i=0;
-			for(i=0;i<dgData.Items.Count;i++)
+			DataTable dtAll=SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text, this.BuildSQL()).Tables[0];
+			for(i=0;i<dtAll.Rows.Count;i++)
 			{
-				SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"update xw_lwktbgsqb set sftg='1' where xh='"+dgData.Items[i].Cells[0].Text+"'");
+				SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"update xw_lwktbgsqb set sftg='1' where xh='"+dtAll.Rows[i]["xh"].ToString().Replace("'","''")+"'");
 			}
 			BindData();
 
