@@ -226,26 +226,28 @@ namespace Gmis.Degree
         private void dgData_UpdateCommand(object source, DataGridCommandEventArgs e)
         {
             SqlData.ExecuteNonQuery(DbConfig.GetSetting(), CommandType.Text, "update xw_lwktbgsqb set sftg='2' where xh='" + SqlEscape(e.Item.Cells[0].Text) + "'");
-            SqlData.ExecuteNonQuery(DbConfig.GetSetting(), CommandType.Text, "delete from py_ktbg where xh='" + SqlEscape(e.Item.Cells[0].Text) + "'  insert into py_ktbg values('" + SqlEscape(e.Item.Cells[0].Text) + "','" + DateTime.Now.ToString("yyyy-MM-dd") + "')");
+            if (this.ApproveAllCheck.Checked)
+                SqlData.ExecuteNonQuery(DbConfig.GetSetting(), CommandType.Text, "delete from py_ktbg where xh='" + SqlEscape(e.Item.Cells[0].Text) + "'  insert into py_ktbg values('" + SqlEscape(e.Item.Cells[0].Text) + "','" + DateTime.Now.ToString("yyyy-MM-dd") + "')");
             this.BindData();
         }
 
         private void btnqbshtg_Click(object sender, EventArgs e)
         {
             int num;
+            DataTable dtAll = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, this.BuildSQL()).Tables[0];
             if (this.ApproveAllCheck.Checked)
             {
-                for (num = 0; num < this.dgData.Items.Count; num++)
+                for (num = 0; num < dtAll.Rows.Count; num++)
                 {
-                    SqlData.ExecuteNonQuery(DbConfig.GetSetting(), CommandType.Text, "update xw_lwktbgsqb set sftg='2' where xh='" + SqlEscape(this.dgData.Items[num].Cells[0].Text) + "'");
-                    SqlData.ExecuteNonQuery(DbConfig.GetSetting(), CommandType.Text, "delete from py_ktbg where xh='" + SqlEscape(this.dgData.Items[num].Cells[0].Text) + "' insert into py_ktbg values('" + SqlEscape(this.dgData.Items[num].Cells[0].Text) + "','" + DateTime.Now.ToString("yyyy-MM-dd") + "')");
+                    SqlData.ExecuteNonQuery(DbConfig.GetSetting(), CommandType.Text, "update xw_lwktbgsqb set sftg='2' where xh='" + SqlEscape(dtAll.Rows[num]["xh"].ToString()) + "'");
+                    SqlData.ExecuteNonQuery(DbConfig.GetSetting(), CommandType.Text, "delete from py_ktbg where xh='" + SqlEscape(dtAll.Rows[num]["xh"].ToString()) + "' insert into py_ktbg values('" + SqlEscape(dtAll.Rows[num]["xh"].ToString()) + "','" + DateTime.Now.ToString("yyyy-MM-dd") + "')");
                 }
             }
             else
             {
-                for (num = 0; num < this.dgData.Items.Count; num++)
+                for (num = 0; num < dtAll.Rows.Count; num++)
                 {
-                    SqlData.ExecuteNonQuery(DbConfig.GetSetting(), CommandType.Text, "update xw_lwktbgsqb set sftg='2' where xh='" + SqlEscape(this.dgData.Items[num].Cells[0].Text) + "'");
+                    SqlData.ExecuteNonQuery(DbConfig.GetSetting(), CommandType.Text, "update xw_lwktbgsqb set sftg='2' where xh='" + SqlEscape(dtAll.Rows[num]["xh"].ToString()) + "'");
                 }
             }
             this.BindData();
