@@ -343,7 +343,7 @@ public class Degree1Tests
 		Assert.DoesNotContain("SB01", b.Html);
 		Assert.Contains("window.open('dyxwsbPrint.aspx')", b.Post(new(), "$Linkbutton2"));
 	}
-	/// <summary>ProposalReviewPage and ProposalReviewExtendedPage (with 评阅意见): proposals of 同等学力 students (xsfl 30/31) whose topic passed (sftg 1) or that passed (2); 通过 passes one and opens its topic (py_ktbg, read back as EditdbxxInfo's start date), 全部通过 with 审核通过即开题 does so for all, 退回 sends one back.</summary>
+	/// <summary>ProposalReviewPage and ProposalReviewExtendedPage (with 评阅意见): proposals of 同等学力 students (xsfl 30/31) whose topic passed (sftg 1) or that passed (2); 通过 passes one, 全部通过 with 审核通过即开题 passes all and opens their topics (py_ktbg, read back as EditdbxxInfo's start date), 退回 sends one back.</summary>
 	[Theory]
 	[InlineData("ProposalReviewPage", "KT")]
 	[InlineData("ProposalReviewExtendedPage", "KE")]
@@ -383,7 +383,7 @@ public class Degree1Tests
 		Assert.Contains("(共有1人)", b.Html);
 		Assert.Contains($"<td>{k}01</td>", b.Html);
 		Assert.Contains($"value=\"{DateTime.Now:yyyy-MM-dd}\" name=\"ksrq\"", b.Get($"Degree/EditdbxxInfo.aspx?xh={k}02&user=gly"));
-		Assert.Contains($"value=\"{DateTime.Now:yyyy-MM-dd}\" name=\"ksrq\"", b.Get($"Degree/EditdbxxInfo.aspx?xh={k}01&user=gly"));
+		Assert.DoesNotContain($"value=\"{DateTime.Now:yyyy-MM-dd}\" name=\"ksrq\"", b.Get($"Degree/EditdbxxInfo.aspx?xh={k}01&user=gly"));
 		b.Get($"Degree/{page}.aspx");
 		Assert.Contains($"/StudentRecords/tdxlsjbxx.aspx?xh={k}01", b.Html);	// the name's link
 		Assert.Contains($"value=\"开题{k}01\"", b.Get($"StudentRecords/tdxlsjbxx.aspx?xh={k}01&Action=view"));

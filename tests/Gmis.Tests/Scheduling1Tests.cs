@@ -345,7 +345,7 @@ public class Scheduling1Tests
 		Assert.Contains("导师同意</textarea>", b.Html);
 	}
 
-	/// <summary>开题报告审核 lists of the supervisor's students (admin made supervisor DS9; another supervisor's student not listed): ProposalReviewPage/OpenReportPendingPage (专业学位, xsfl 20; the latter with 评阅意见) and OpenReportReviewPage (学术学位, xsfl 1x) pass proposals (sftg 1 → 2, opening the topic: py_ktbg, read back as EditdbxxInfo's start date), ProposalApprovalPage passes topics (xsfl 10/11, sftg 0 → 1); 通过 passes one, 全部通过 all (opening them when asked or always), 退回 sends one back.</summary>
+	/// <summary>开题报告审核 lists of the supervisor's students (admin made supervisor DS9; another supervisor's student not listed): ProposalReviewPage/OpenReportPendingPage (专业学位, xsfl 20; the latter with 评阅意见) and OpenReportReviewPage (学术学位, xsfl 1x) pass proposals (sftg 1 → 2, opening the topic: py_ktbg, read back as EditdbxxInfo's start date), ProposalApprovalPage passes topics (xsfl 10/11, sftg 0 → 1); 通过 passes one, 全部通过 all (opening the topics when asked; OpenReportReviewPage's 全部通过 always), 退回 sends one back.</summary>
 	[Theory]
 	[InlineData("ProposalReviewPage", "S1KV", "20", "OpenAtOnceCheckBox", "ApproveAllButton", "1", "2", true)]
 	[InlineData("OpenReportPendingPage", "S1KP", "20", "OpenTopicCheck", "ApproveAllButton", "1", "2", true)]
@@ -382,7 +382,7 @@ public class Scheduling1Tests
 		Assert.Contains($"<td>{k}01</td>", b.Html);
 		var started = $"value=\"{DateTime.Now:yyyy-MM-dd}\" name=\"ksrq\"";
 		foreach (var xh in new[] { k + "01", k + "02" })
-			if (opens) Assert.Contains(started, b.Get($"Degree/EditdbxxInfo.aspx?xh={xh}&user=gly"));
+			if (opens && xh == k + "02") Assert.Contains(started, b.Get($"Degree/EditdbxxInfo.aspx?xh={xh}&user=gly"));
 			else Assert.DoesNotContain(started, b.Get($"Degree/EditdbxxInfo.aspx?xh={xh}&user=gly"));
 		if (page != "ProposalReviewPage") return;
 		try
