@@ -57,6 +57,15 @@ public class Scheduling1Tests
 	}
 
 	[Fact]
+	public void ReportStatusPrintKeepsAQuoteInTheReportsTitle()
+	{
+		Site.Sql("insert into py_zxsbgdjb (xh, sj, dd, cjry, bgtm, status) values (N'BG02', '2030-03-04', N'一楼', N'同组', @p0, '1')", "Students' day");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("cWeb.SetCellString(3,5,0,'Students\\u0027 day')", b.Get("Scheduling/ReportStatusPrint.aspx?xh=BG02"));
+	}
+
+	[Fact]
 	public void ActivityContentReviewListsTheStudentsActivitiesNotYetReviewed()
 	{
 		Site.Sql("insert into xj (xh, xm) values (N'HD01', N'王五')");
@@ -147,6 +156,17 @@ public class Scheduling1Tests
 		Assert.Contains("(共:1条记录)", b.Html);
 		Assert.Contains("(共:0条记录)", b.Post(new() { ["drpyx"] = "S1K2", ["CourseCodeBox"] = "" }, "btnSearch.x"));
 		Assert.Matches("window.open\\('[^']*物理院.csv", b.Post(new(), "$lnkToExcel"));
+	}
+
+	[Fact]
+	public void OpenClassPageListsEveryDepartmentsClassesWhenNoneIsChosen()
+	{
+		Site.Sql("insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx) select min(termCode), N'全校班', 'S1KA1', N'全校课', '999' from py_tabterm");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Scheduling/OpenClassPage.aspx");
+		var term = System.Text.RegularExpressions.Regex.Match(b.Html, "<option[^>]*value=\"(\\d+)\">2026-2027学年第一学期").Groups[1].Value;
+		Assert.Contains("(共:1条记录)", b.Post(new() { ["TermList"] = term, ["drpyx"] = "", ["CourseCodeBox"] = "S1KA1" }, "btnSearch.x"));
 	}
 
 	[Fact]
@@ -394,6 +414,25 @@ public class Scheduling1Tests
 			Assert.Contains("<td>选题有意义...</td>", b.Html);
 		}
 		finally { Site.Sql("update syspara set xxdm='10000'"); }
+	}
+
+	[Theory]
+	[InlineData("ProposalReviewPage", "S1KW", "20", "ApproveAllButton", "1")]
+	[InlineData("OpenReportPendingPage", "S1KQ", "20", "ApproveAllButton", "1")]
+	[InlineData("OpenReportReviewPage", "S1KR", "11", "ApproveAllButton", "1")]
+	[InlineData("ProposalApprovalPage", "S1KB", "10", "btnqbshtg", "0")]
+	public void ProposalListsPassAllPagesOfTheList(string page, string k, string xsfl, string all, string from)
+	{
+		Site.Sql("update xw_lwktbgsqb set sftg='9' insert into jsbh_dsbh (jsbh, dsbh) select 'admin', 'DS9' where not exists (select * from jsbh_dsbh where jsbh = 'admin')");
+		for (int i = 1; i <= 6; i++)
+		{
+			Site.Sql("insert into xj (xh, xm, xsfl, status, dsbh) values (@p0, @p1, @p2, '1', 'DS9')", k + "0" + i, "全过" + i, xsfl);
+			Site.Sql("insert into xw_lwktbgsqb (xh, lwtm, sqrq, sftg) values (@p0, N'题目', '2034-03-01', @p1)", k + "0" + i, from);
+		}
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("(共有6人)", b.Get($"Scheduling/{page}.aspx"));
+		Assert.Contains("(共有0人)", b.Post(new(), "$" + all));
 	}
 
 	// saving goes back to a list of scheduling-4 (xsbglist.aspx, ...), which may not be built yet: the redirect is followed, its answer not required
@@ -655,6 +694,26 @@ public class Scheduling1Tests
 		Assert.Contains($"zydm={k}1", b.Url.Query);
 	}
 
+	[Theory]
+	[InlineData("DualDegreePlanPage", "S1FE")]
+	[InlineData("DoctoralPlanPage", "S1FF")]
+	[InlineData("EquivalentDegreePlanPage", "S1FG")]
+	[InlineData("EquivalentDoctoratePlans", "S1FH")]
+	public void PlanPagesSaveTheCreditsOfTheListedYearWhateverTheYearBoxHolds(string page, string k)
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values (@p0, N'年度院')
+			insert into py_zy (zydm, mc, jwzydm, xwxf, zxf, sfbszy) values (@p0 + '1', N'年度一', '070103', 18, 32, '1')
+			insert into py_xs_zy (xslb, xsbh, zydm) values ('0', @p0, @p0 + '1')", k);
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get($"Scheduling/{page}.aspx");
+		b.Post(new() { ["drpyx"] = k, ["YearTextBox"] = "2044" }, "btnSearch.x");
+		Assert.Contains("(共:1条记录)", b.Html);
+		var xwxf = System.Text.RegularExpressions.Regex.Match(b.Html, "name=\"([^\"]*xwxf)\"").Groups[1].Value;
+		b.Post(new() { ["YearTextBox"] = "2045", [xwxf] = "20" }, "$Linkbutton3");
+		Assert.Contains("value=\"20.0\"", b.Html);
+	}
+
 	[Fact]
 	public void DegreeEnglishCardAssignPageAssignsCardNumbersOneByOneOrAllAndTakesThemBack()
 	{
@@ -689,6 +748,42 @@ public class Scheduling1Tests
 	}
 
 	[Fact]
+	public void DegreeEnglishCardAssignPageDeletesTheListedStudentsOneOrTicked()
+	{
+		Site.Sql(@"insert into yytk_kq (kqbh, kqmc) values ('S1QK', N'删除考期')
+			insert into xj (xh, xm, nj) values (N'S1QE01', N'删一', '2045'), (N'S1QE02', N'删二', '2045'), (N'S1QE03', N'删三', '2045')
+			insert into yytk_bxcj (kqbh, xh, xm, sfzh) values ('S1QK', N'S1QE01', N'删一', '1'), ('S1QK', N'S1QE02', N'删二', '2'), ('S1QK', N'S1QE03', N'删三', '3')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Scheduling/DegreeEnglishCardAssignPage.aspx");
+		Assert.Contains("(共:3人)", b.Post(new() { ["dlistxq"] = "S1QK" }, "Image2.x"));
+		b.Post(new(), "$" + System.Text.RegularExpressions.Regex.Match(b.Html, @"S1QE01.*?__doPostBack\(&#39;([^&]*Linkbutton2)&#39;", System.Text.RegularExpressions.RegexOptions.Singleline).Groups[1].Value);
+		Assert.Contains("(共:2人)", b.Html);
+		Assert.DoesNotContain("S1QE01", b.Html);
+		b.Post(new() { [System.Text.RegularExpressions.Regex.Match(b.Html, "name=\"([^\"]*chkSel)\"").Groups[1].Value] = "on" }, "btnDelXs.x");
+		Assert.Contains("(共:1人)", b.Html);
+	}
+
+	[Fact]
+	public void DegreeEnglishCardAssignPageTakesBackTheCardsOfTheChosenSessionOnly()
+	{
+		Site.Sql(@"insert into yytk_kq (kqbh, kqmc) values ('S1PK', N'本期'), ('S1PJ', N'前期') insert into py_jsjbxx (jslbh, dz) values ('S1PR', N'九教901')
+			insert into xj (xh, xm, nj) values (N'S1PE01', N'两期', '2045')
+			insert into yytk_bxcj (kqbh, zkzh, xh, xm, sfzh) values ('S1PK', '103156001', N'S1PE01', N'两期', '1'), ('S1PJ', '103156901', N'S1PE01', N'两期', '1')
+			insert into py_xwyykcap (kqbh, xh, zkzh, jsbh, kch) values ('S1PK', N'S1PE01', '103156001', 'S1PR', '01'), ('S1PJ', N'S1PE01', '103156901', 'S1PR', '09')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Scheduling/DegreeEnglishCardAssignPage.aspx");
+		b.Post(new() { ["dlistxq"] = "S1PK" }, "Image2.x");
+		b.Post(new() { ["fp"] = "rdoyp" }, "$rdoyp");
+		b.Post(new() { [System.Text.RegularExpressions.Regex.Match(b.Html, "name=\"([^\"]*chkSel)\"").Groups[1].Value] = "on" }, "DeleteCardButton");
+		Assert.Contains("(共:0人)", b.Html);
+		Assert.Contains("<td>S1PE01</td><td>两期</td><td>103156901</td>", b.Post(new() { ["dlistxq"] = "S1PJ" }, "Image2.x"));
+		b.Get("Scheduling/DegreeEnglishRegistrationPage.aspx");
+		Assert.Contains("<td>103156901</td><td>前期</td><td>九教901</td><td>09</td>", b.Post(new() { ["dlistxq"] = "S1PJ", ["StudentIdBox"] = "S1PE01" }, "BtnCancel.x"));
+	}
+
+	[Fact]
 	public void ExamRoomAssignmentListsASessionsRoomsAndPrintsTheLabelsOfTheTickedOnes()
 	{
 		Site.Sql(@"insert into yytk_kq (kqbh, kqmc, ksrq, kssj) values ('S1XK', N'英语考期X', '2045-06-01', '09:00') insert into dm_xq (dm, dmmc) values ('S1X', N'东校区'), ('S1W', N'西校区')
@@ -710,6 +805,18 @@ public class Scheduling1Tests
 		foreach (var c in new[] { "(1,5,0,'东校区')", "(5,6,0,'三教301')", "(11,6,0,'01')", "(5,8,0,'103159001')", "(9,8,0,'103159002')" })
 			Assert.Contains("cWeb.SetCellString" + c, b.Html);
 		Assert.Contains("cWeb.PrintPreview(0,0);", b.Html);
+	}
+
+	[Fact]
+	public void ExamRoomAssignmentCountsTheCandidatesOfTheChosenSession()
+	{
+		Site.Sql(@"insert into yytk_kq (kqbh, kqmc) values ('S1EK', N'计数考期'), ('S1EJ', N'他期') insert into dm_xq (dm, dmmc) values ('S1E', N'计数校区') insert into py_jsjbxx (jslbh, dz, xqdm) values ('S1ER1', N'计数楼', 'S1E')
+			insert into py_xwyykcap (kqbh, xh, zkzh, jsbh, kch) values ('S1EK', N'S1EA01', '103154001', 'S1ER1', '04'), ('S1EJ', N'S1EA02', '103154901', 'S1ER1', '08'), ('S1EJ', N'S1EA03', '103154902', 'S1ER1', '08')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Scheduling/ExamRoomAssignmentPage.aspx");
+		b.Post(new() { ["dlistxq"] = "S1EK", ["CampusFilter"] = "S1E" }, "BtnCancel.x");
+		Assert.Matches("<td>S1ER1</td><td>.*</td><td>计数考期</td><td>计数校区</td><td>04</td><td>计数楼</td><td>1</td>", b.Html);
 	}
 
 	[Fact]
@@ -740,6 +847,22 @@ public class Scheduling1Tests
 		Assert.Contains("return confirm(&#39;确定取消吗?&#39;)", b.Html);
 		Assert.Contains("取消成功!", b.Post(new(), Target(b, "S1VR1", "LinkButton1")));
 		Assert.DoesNotContain("value=\"监考乙\"", b.Post(new() { ["dlistxq"] = "S1VK", ["campusList"] = "S1V" }, "BtnCancel.x"));
+	}
+
+	[Fact]
+	public void InvigilatorAssignmentFindsInvigilatorsOfEveryDepartmentTheSearchBegins()
+	{
+		Site.Sql(@"insert into yytk_kq (kqbh, kqmc) values ('S1IK', N'前缀考期') insert into dm_xq (dm, dmmc) values ('S1I', N'前缀校区') insert into py_jsjbxx (jslbh, dz, xqdm) values ('S1IR1', N'前缀楼', 'S1I')
+			insert into py_xwyykcap (kqbh, xh, zkzh, jsbh, kch) values ('S1IK', N'S1IA01', '103153001', 'S1IR1', '06') insert into dm_xndw (dm, dmmc) values ('S1ID1', N'S1前缀一院'), ('S1ID2', N'S1前缀二院')
+			insert into dm_jkry (xndm, xm) values ('S1ID1', N'前缀甲'), ('S1ID2', N'前缀乙')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Scheduling/InvigilatorAssignmentPage.aspx");
+		b.Post(new() { ["dlistxq"] = "S1IK", ["campusList"] = "S1I" }, "BtnCancel.x");
+		b.Post(new(), "$" + System.Text.RegularExpressions.Regex.Match(b.Html, @"S1IR1.*?__doPostBack\(&#39;([^&]*LinkButton2)&#39;", System.Text.RegularExpressions.RegexOptions.Singleline).Groups[1].Value);
+		b.Post(new() { ["invigilatorSearchBox"] = "S1前缀" }, "$Linkbutton4");
+		Assert.Contains("前缀甲", b.Html);
+		Assert.Contains("前缀乙", b.Html);
 	}
 
 	[Fact]
@@ -842,6 +965,19 @@ public class Scheduling1Tests
 	}
 
 	[Fact]
+	public void DegreeEnglishRegistrationPageShowsTheRoomOfTheChosenSession()
+	{
+		Site.Sql(@"insert into yytk_kq (kqbh, kqmc) values ('S1HK', N'两场本期'), ('S1HJ', N'两场前期') insert into py_jsjbxx (jslbh, dz) values ('S1HR1', N'甲楼'), ('S1HR2', N'乙楼')
+			insert into xj (xh, xm) values (N'S1HG01', N'两场')
+			insert into yytk_bxcj (kqbh, zkzh, xh, xm) values ('S1HK', '103152001', N'S1HG01', N'两场'), ('S1HJ', '103152901', N'S1HG01', N'两场')
+			insert into py_xwyykcap (kqbh, xh, zkzh, jsbh, kch) values ('S1HK', N'S1HG01', '103152001', 'S1HR1', '02'), ('S1HJ', N'S1HG01', '103152901', 'S1HR2', '12')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Scheduling/DegreeEnglishRegistrationPage.aspx");
+		Assert.Contains("<td>103152001</td><td>两场本期</td><td>甲楼</td><td>02</td>", b.Post(new() { ["dlistxq"] = "S1HK", ["StudentIdBox"] = "S1HG01" }, "BtnCancel.x"));
+	}
+
+	[Fact]
 	public void ClassroomAllocationSeatsTheTickedCandidatesRoomByRoomAndRemovesSeatings()
 	{
 		Site.Sql(@"insert into yytk_kq (kqbh, kqmc) values ('S1AK', N'编排考期') insert into dm_xq (dm, dmmc) values ('S1A', N'编排校区') insert into dm_jxl (dm, dmmc, xqdm) values ('S1AL', N'一号楼', 'S1A')
@@ -873,6 +1009,21 @@ public class Scheduling1Tests
 	}
 
 	[Fact]
+	public void ClassroomAllocationDeletesTheTickedCandidates()
+	{
+		Site.Sql(@"insert into yytk_kq (kqbh, kqmc) values ('S1LK', N'删编考期') insert into dm_xq (dm, dmmc) values ('S1L', N'删编校区')
+			insert into yytk_bxcj (kqbh, zkzh, xh, xm, ksdd) values ('S1LK', '102869001', N'S1LC01', N'删编一', 'S1L'), ('S1LK', '102869002', N'S1LC02', N'删编二', 'S1L')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Scheduling/ClassroomAllocationPage.aspx");
+		b.Post(new() { ["dlistxq"] = "S1LK", ["CampusList"] = "S1L" }, "$CampusList");
+		Assert.Contains("(共:2人)", b.Post(new() { ["dlistxq"] = "S1LK" }, "Image2.x"));
+		b.Post(new() { [System.Text.RegularExpressions.Regex.Match(b.Html, "name=\"([^\"]*chkSel)\"").Groups[1].Value] = "on" }, "btnDelXs.x");
+		Assert.Contains("(共:1人)", b.Html);
+		Assert.DoesNotContain("S1LC01", b.Html);
+	}
+
+	[Fact]
 	public void CourseSchedulePageListsADepartmentsClassesOfATermAndPrintsThem()
 	{
 		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('S1N1', N'药学院') insert into py_rkjs (jsbh, jsxm) values ('S1NT', N'吴老师')
@@ -890,6 +1041,18 @@ public class Scheduling1Tests
 		Assert.Contains("<td>人工安排</td>", b.Html);
 		Assert.Contains("/NsoftReport/doPrint.aspx?reportID=pkqkReport", b.Post(new(), "$Linkbutton2"));
 		Assert.Contains("药化1班", b.Get("NsoftReport/doPrint.aspx?reportID=pkqkReport"));
+	}
+
+	[Fact]
+	public void CourseSchedulePageExportsTheListedClasses()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('S1X1', N'导出院') insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx) select min(termCode), N'导出班', 'S1XC1', N'导出课', 'S1X1' from py_tabterm");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Scheduling/CourseSchedulePage.aspx");
+		var term = System.Text.RegularExpressions.Regex.Match(b.Html, "<option[^>]*value=\"(\\d+)\">2026-2027学年第一学期").Groups[1].Value;
+		Assert.Contains("(共:1条记录)", b.Post(new() { ["TermDropDown"] = term, ["drpyx"] = "S1X1", ["CourseCodeBox"] = "" }, "btnSearch.x"));
+		Assert.Matches("window.open\\('[^']*导出院.csv", b.Post(new(), "$lnkToExcel"));
 	}
 
 	[Fact]
@@ -988,6 +1151,22 @@ public class Scheduling1Tests
 	}
 
 	[Fact]
+	public void MajorCoursePlanPageListsThePlanOfTheNewlyChosenYear()
+	{
+		Site.Sql(@"insert into xk_sbxwzy (xwzydm, xwzymc) values ('S1MA', N'甲年专业'), ('S1MB', N'乙年专业') insert into xj (xh, xm, xsfl, nj, zydm) values (N'S1MQ01', N'甲年生', '20', '2050', 'S1MA'), (N'S1MQ02', N'乙年生', '20', '2051', 'S1MB')
+			insert into py_kc (kcbh, kcmc, kcxf, kczxs, pybj) values ('S1MKA', N'甲年课', 2, 32, '1'), ('S1MKB', N'乙年课', 2, 32, '1')
+			insert into py_pyfa (zydm, xsfl, nd, kcbh, xwk, kcxf, kcxs, kksj, zu, zunum1, zunum2, sm) values ('S1MA', '20', '2050', 'S1MKA', '1', 2, 32, '1', '', 0, 0, ''), ('S1MB', '20', '2051', 'S1MKB', '1', 2, 32, '1', '', 0, 0, '')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Scheduling/MajorCoursePlanPage.aspx");
+		b.Post(new() { ["GradeDropDown"] = "2050" }, "$GradeDropDown");
+		Assert.Contains("<td>S1MKA</td>", b.Post(new() { ["MajorDropDown"] = "S1MA" }, "cmdQuery.x"));
+		b.Post(new() { ["GradeDropDown"] = "2051" }, "$GradeDropDown");
+		Assert.Contains("<td>S1MKB</td>", b.Html);
+		Assert.DoesNotContain("S1MKA", b.Html);
+	}
+
+	[Fact]
 	public void CourseQueryByMajorListsAndTimetablesTheClassesAMajorsStudentsChose()
 	{
 		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('S1O1', N'史院') insert into py_zy (zydm, mc) values ('S1OZ', N'历史学') insert into py_xs_zy (xslb, xsbh, zydm) values ('0', 'S1O1', 'S1OZ')
@@ -1017,6 +1196,30 @@ public class Scheduling1Tests
 		Assert.Contains("<td>史料班</td><td>史料</td>", b.Html);
 		Assert.Contains("window.open('kbcx_zyPrint.aspx?xq=" + term, b.Post(new(), "$Linkbutton1"));
 		Site.Sql("delete from py_kcjc where mc = 'S1O'");	// CourseSectionsAddsEditsAndDeletesPeriods counts the periods
+	}
+
+	[Fact]
+	public void CourseQueryByMajorMergesOnlyAdjacentEqualCells()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('S1A1', N'并格院') insert into py_zy (zydm, mc) values ('S1AZ', N'并格学') insert into py_xs_zy (xslb, xsbh, zydm) values ('0', 'S1A1', 'S1AZ')
+			insert into xj (xh, xm, zydm) values (N'S1AX01', N'并格生', 'S1AZ')
+			insert into py_kcjc (mc, sortid, sjbz, btime, etime) values ('S1A1', 1, '3', '18:00', '18:45'), ('S1A2', 2, '3', '18:50', '19:35'), ('S1A3', 3, '3', '19:40', '20:25')
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, kkfs) select min(termCode), N'并格甲班', 'S1AC1', N'并格甲', 'S1A1', '1' from py_tabterm
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, kkfs) select min(termCode), N'并格乙班', 'S1AC2', N'并格乙', 'S1A1', '1' from py_tabterm
+			insert into py_kkbj_xkjg (xh, bjid, lb) select N'S1AX01', id, '0' from py_kkbj where kcbh in ('S1AC1', 'S1AC2')
+			insert into py_kkbj_sj (bjid, rq, jcid, jcmc) select k.id, '2049-03-03', c.id, c.mc from py_kkbj k, py_kcjc c where k.kcbh = 'S1AC1' and c.mc in ('S1A1', 'S1A3') or k.kcbh = 'S1AC2' and c.mc = 'S1A2'");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			b.Get("Scheduling/CourseQueryByMajor.aspx");
+			var term = System.Text.RegularExpressions.Regex.Match(b.Html, "<option[^>]*value=\"(\\d+)\">2026-2027学年第一学期").Groups[1].Value;
+			b.Post(new() { ["TermDropDown"] = term, ["drpyx"] = "S1A1" }, "$drpyx");
+			b.Post(new() { ["drpzy"] = "S1AZ", ["view"] = "GridViewRadio" }, "$GridViewRadio");
+			Assert.Contains("并格乙班", b.Html);
+			Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(b.Html, "并格甲班").Count);
+		}
+		finally { Site.Sql("delete from py_kcjc where mc like 'S1A_'"); }
 	}
 
 	static string Period(string html, string cell, string period) => cell + "$" + System.Text.RegularExpressions.Regex.Match(html, "id=\"" + cell + "_(\\d+)\"[^>]*/><label for=\"" + cell + "_\\d+\">" + period + "</label>").Groups[1].Value;
