@@ -397,6 +397,22 @@ public class Degree1Tests
 		}
 		finally { Site.Sql("update syspara set xxdm='10000'"); }
 	}
+	[Theory]
+	[InlineData("ProposalReviewPage", "KU")]
+	[InlineData("ProposalReviewExtendedPage", "KX")]
+	public void ProposalReviewPagePassesAllPagesOfTheList(string page, string k)
+	{
+		Site.Sql("update xw_lwktbgsqb set sftg='9' delete from jsbh_dsbh where jsbh='admin'");
+		for (int i = 1; i <= 6; i++)
+		{
+			Site.Sql("insert into xj (xh, xm, xsfl, status, yxsh) values (@p0, @p1, '30', '1', 'KTY')", k + "0" + i, "全过" + i);
+			Site.Sql("insert into xw_lwktbgsqb (xh, lwtm, sqrq, sftg) values (@p0, N'题目', '2033-03-01', '1')", k + "0" + i);
+		}
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("(共有6人)", b.Get($"Degree/{page}.aspx"));
+		Assert.Contains("(共有0人)", b.Post(new(), "$ApproveAllButton"));
+	}
 	/// <summary>ProposalReviewPage2: topics of 同等学力 proposals (xsfl 30/31) not yet reviewed (sftg 0) or reviewed (1); 通过 passes one, 全部通过 the page, 打回 (reviewed ones) sends one back.</summary>
 	[Fact]
 	public void ProposalReviewPage2PassesTopicsAndSendsOneBack()
