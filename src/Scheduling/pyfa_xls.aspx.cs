@@ -262,9 +262,8 @@ namespace Gmis.Scheduling
 					cmd.Parameters.AddWithValue("@zxf",zxf);
 					cmd.Parameters.AddWithValue("@zgxf",zgxf.Text.Trim());
 					cmd.Parameters.AddWithValue("@zydm",this.dgData.Items[i].Cells[0].Text);
-					// Rows are matched by the year in the text box, not the session year, so
-					// editing the box without searching updates plans for a different year.
-					cmd.Parameters.AddWithValue("@nd",this.txtnd.Text);
+					// Rows are matched by the session year, the year the list was loaded with.
+					cmd.Parameters.AddWithValue("@nd",Nsoft.Common.PageBase.ts.IsNull(Session["sspyfand"],"").ToString());
 					cmd.Parameters.AddWithValue("@yxsh",Nsoft.Common.PageBase.ts.IsNull(Session["sspyfayx"],"").ToString());
 					cmd.ExecuteNonQuery();
 
