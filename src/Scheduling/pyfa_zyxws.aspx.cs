@@ -277,8 +277,8 @@ namespace Gmis.Scheduling
 					cmd.Parameters.AddWithValue("@zxf",zxf);
 					cmd.Parameters.AddWithValue("@zgxf",zgxf.Text.Trim());
 					cmd.Parameters.AddWithValue("@zydm",this.dgData.Items[i].Cells[0].Text);
-					// Uses the text box year, not the session year used to load the list.
-					cmd.Parameters.AddWithValue("@nd",this.txtnd.Text);
+					// Uses the session year used to load the list.
+					cmd.Parameters.AddWithValue("@nd",Nsoft.Common.PageBase.ts.IsNull(Session["zyxwspyfand"],"").ToString());
 					cmd.ExecuteNonQuery();
 				}
 			myTrans.Commit();
