@@ -136,6 +136,18 @@ public class Scheduling4Tests
 	}
 
 	[Fact]
+	public void MasterPlansSaveTheCreditsOfTheListedYearWhateverTheYearBoxHolds()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('P4Y1', N'年度学院') insert into py_zy (zydm, mc, jwzydm, xwxf, zxf) values ('P4Z1', N'年度专业', '070101', 12, 30) insert into py_xs_zy (xslb, xsbh, zydm) values ('0', 'P4Y1', 'P4Z1')");
+		var b = Admin();
+		b.Get("Scheduling/pyfa_xls.aspx");
+		b.Post(new() { ["drpyx"] = "P4Y1", ["txtnd"] = "2033" }, "btnSearch.x");
+		var row = Regex.Match(b.Html, @"<td>P4Z1</td>.*?name=""(dgData\$ctl\d+)\$xwxf""", RegexOptions.Singleline).Groups[1].Value;
+		b.Post(new() { ["txtnd"] = "2034", [row + "$zxf"] = "33" }, "$Linkbutton3");
+		Assert.Contains("value=\"33.0\"", b.Html);
+	}
+
+	[Fact]
 	public void PlanCoursesAreAddedGroupedSavedAndDeletedOnlyOutsideAGroup()
 	{
 		Site.Sql("insert into py_pyfa_m (zydm, xsfl, nd, yxsh, zxf) values ('PBZ1', '10', '2031', 'PB1', 30) insert into dm_kclb (kclbm, kclb) values ('PBA', N'方案类') insert into dm_ksfs (ksfsm, ksfs) values ('PB', N'方案考')");
@@ -178,6 +190,18 @@ public class Scheduling4Tests
 		Assert.Contains("pyfa_editkc.aspx?xslb=20", b.Url.ToString());
 		Assert.EndsWith("&nd=2031&yxsh=PC1", b.Url.ToString());
 		Assert.Contains("本专业最低要求学分为:29.0", b.Html);
+	}
+
+	[Fact]
+	public void ProfessionalPlansSaveTheCreditsOfTheListedYearWhateverTheYearBoxHolds()
+	{
+		Site.Sql("insert into xk_gclydm (dm, dmmc) values ('P4L', N'年度领域') insert into xk_sbxwzy (xwzydm, xwzymc, lbdm, zxf) values ('P4W1', N'年度专学', 'P4L', 28) insert into py_xs_zy (xslb, xsbh, zydm) values ('1', 'P4C1', 'P4W1')");
+		var b = Admin();
+		b.Get("Scheduling/pyfa_zyxws.aspx");
+		b.Post(new() { ["drolylb"] = "P4L", ["txtnd"] = "2033" }, "btnSearch.x");
+		var row = Regex.Match(b.Html, @"<td>P4W1</td>.*?name=""(dgData\$ctl\d+)\$xwxf""", RegexOptions.Singleline).Groups[1].Value;
+		b.Post(new() { ["txtnd"] = "2034", [row + "$zxf"] = "31" }, "$Linkbutton3");
+		Assert.Contains("value=\"31.0\"", b.Html);
 	}
 
 	// a college's master plan of 2032 with a course of its own and a group of two
