@@ -111,9 +111,9 @@ namespace Gmis.ProjectApplication.SummaryPrint{
         private void dgData_UpdateCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
         {
             xk_ssdssqb_cghjqkDetails myInfo = new xk_ssdssqb_cghjqkDetails();
-            // EditItemIndex >= 0 means an existing award is saved from the edit template's "...1"
+            // EditItemIndex >= 0 with a data row means an existing award is saved from the edit template's "...1"
             // controls; otherwise the add row's unsuffixed controls are read.
-            if (dgData.EditItemIndex >= 0)
+            if (dgData.EditItemIndex >= 0 && e.Item.ItemIndex >= 0)
             {
                 // A stale index after a data change would otherwise overrun DataKeys below.
                 if (e.Item.ItemIndex < 0 || e.Item.ItemIndex >= dgData.Items.Count)
@@ -191,7 +191,7 @@ namespace Gmis.ProjectApplication.SummaryPrint{
                     myInfo.pm = txtpm.SelectedItem.Value;
                     // Always false in this branch, so the add row always inserts; no id is
                     // assigned here.
-                    if (dgData.EditItemIndex >= 0)
+                    if (dgData.EditItemIndex >= 0 && e.Item.ItemIndex >= 0)
                         new xk_ssdssqb_cghjqk().Update(myInfo);
                     else
                         new xk_ssdssqb_cghjqk().Add(myInfo);
