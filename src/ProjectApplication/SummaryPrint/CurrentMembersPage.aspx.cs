@@ -73,7 +73,7 @@ namespace Gmis.ProjectApplication.SummaryPrint
 		{
 			LogicLayer.xk_ssdssqb_xzryDetails xzryDetails=new xk_ssdssqb_xzryDetails() ;
 			TextBox txtxm,txtzc,txtcdgznr;
-			if (dgData.EditItemIndex >= 0)
+			if (dgData.EditItemIndex >= 0 && e.Item.ItemIndex >= 0)
 			{
 				if (e.Item.ItemIndex < 0 || e.Item.ItemIndex >= dgData.Items.Count)
 					return;
@@ -108,7 +108,7 @@ namespace Gmis.ProjectApplication.SummaryPrint
 			xzryDetails.zc=txtzc.Text;
 			xzryDetails.cdgznr=txtcdgznr.Text;
 
-            if (dgData.EditItemIndex >= 0)
+            if (dgData.EditItemIndex >= 0 && e.Item.ItemIndex >= 0)
                 new MemberDao().Update(xzryDetails);
             else
                 new MemberDao().Add(xzryDetails);
