@@ -158,7 +158,7 @@ namespace Gmis.ProjectApplication.SummaryPrint
 		
 			// Existing rows use the controls with the "1" suffix and the key from DataKeys; the
 			// add row uses the unsuffixed controls and sends no id.
-			if(dgData.EditItemIndex>=0)//更新记录
+			if(dgData.EditItemIndex>=0 && e.Item.ItemIndex>=0)//更新记录
 			{
 				if(e.Item.ItemIndex<0 || e.Item.ItemIndex>=dgData.Items.Count)
 					return;
@@ -202,7 +202,7 @@ namespace Gmis.ProjectApplication.SummaryPrint
 				xk_ssdssqb_mqcdxmDetails.brcdrw=txtbrcdrw.Text;
 				
 				
-				if(dgData.EditItemIndex>=0)//更新记录
+				if(dgData.EditItemIndex>=0 && e.Item.ItemIndex>=0)//更新记录
 					new LogicLayer.xk_ssdssqb_mqcdxm().Update(xk_ssdssqb_mqcdxmDetails);
 				else//添加新记录
 					new LogicLayer.xk_ssdssqb_mqcdxm().Add(xk_ssdssqb_mqcdxmDetails);
