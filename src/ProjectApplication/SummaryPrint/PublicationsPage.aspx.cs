@@ -130,7 +130,7 @@ namespace Gmis.ProjectApplication.SummaryPrint
 			DropDownList txtpm,drpgnw;
 			System.Web.UI.WebControls.CheckBox chkei,chksci,chkistp;
 
-			if(dgData.EditItemIndex>=0)
+			if(dgData.EditItemIndex>=0 && e.Item.ItemIndex>=0)
 			{
 				// Same bounds guard as for work history: only a valid data row may be updated.
 				if (e.Item.ItemIndex <0 ||e.Item.ItemIndex>=dgData.Items.Count)
@@ -187,7 +187,7 @@ namespace Gmis.ProjectApplication.SummaryPrint
 				// The author list from txtzz is kept in field1.
 				fblwqk.field1=txtzz.Text;
 
-				if (dgData.EditItemIndex>=0)
+				if (dgData.EditItemIndex>=0 && e.Item.ItemIndex>=0)
 					new LogicLayer.PublicationDao().Update(fblwqk);
 				else
 					new LogicLayer.PublicationDao().Add(fblwqk);
