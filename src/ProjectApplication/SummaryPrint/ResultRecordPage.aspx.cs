@@ -132,9 +132,9 @@ namespace Gmis.ProjectApplication.SummaryPrint
 			TextBox txtxmmc,txtwcxs,txtjdysdw,txtzyjl,txtsj;
 			DropDownList drorwly,dropm;
 		
-			// An edit index of zero or more means an existing row is being saved; otherwise the
+			// An edit index of zero or more on a data row means an existing row is being saved; otherwise the
 			// event came from the add row, whose controls carry names without the "1" suffix.
-			if(dgData.EditItemIndex>=0)//更新记录
+			if(dgData.EditItemIndex>=0 && e.Item.ItemIndex>=0)//更新记录
 			{
 				// Rejects an item index outside the bound rows, so the DataKeys lookup below
 				// cannot go out of range.
@@ -182,7 +182,7 @@ namespace Gmis.ProjectApplication.SummaryPrint
 				xk_ssdssqb_zczdgcqkDetails.field1=txtsj.Text;
 				
 				
-				if(dgData.EditItemIndex>=0)//更新记录
+				if(dgData.EditItemIndex>=0 && e.Item.ItemIndex>=0)//更新记录
 					new LogicLayer.xk_ssdssqb_zczdgcqk().Update(xk_ssdssqb_zczdgcqkDetails);
 				else//添加新记录
 					new LogicLayer.xk_ssdssqb_zczdgcqk().Add(xk_ssdssqb_zczdgcqkDetails);
