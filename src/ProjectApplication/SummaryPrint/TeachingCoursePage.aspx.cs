@@ -115,7 +115,7 @@ namespace Gmis.ProjectApplication.SummaryPrint
 		{
 			LogicLayer.xk_ssdssqb_zjkcDetails ur = new LogicLayer.xk_ssdssqb_zjkcDetails();
 			TextBox td1,td2,td3;		
-			if (dgData.EditItemIndex>=0)
+			if (dgData.EditItemIndex>=0 && e.Item.ItemIndex>=0)
 			{
 					if(e.Item.ItemIndex<0||e.Item.ItemIndex>=dgData.Items.Count)
 						return;
@@ -138,7 +138,7 @@ namespace Gmis.ProjectApplication.SummaryPrint
 			ur.sj=td1.Text;
 			ur.kcmc=td2.Text;
 			ur.xs=td3.Text;
-			if (dgData.EditItemIndex>=0)
+			if (dgData.EditItemIndex>=0 && e.Item.ItemIndex>=0)
 			{			
 				new LogicLayer.xk_ssdssqb_zjkc().Update(ur);					    
 			}
