@@ -86,14 +86,14 @@ namespace Gmis.ProjectApplication.SummaryPrint
 
 			TextBox txtqsny,txtjzny,txtgzbm,txtrz;
 
-			if(dgData.EditItemIndex>=0)
+			if(dgData.EditItemIndex>=0 && e.Item.ItemIndex>=0)
 			{
 				// Guards against an update event from an item that is not a data row of the
 				// current binding.
 				if (e.Item.ItemIndex <0 ||e.Item.ItemIndex>=dgData.Items.Count)
 					return;
 				// Edit-mode controls carry a "1" suffix; controls without it belong to the add
-				// row, so EditItemIndex decides both the control names and whether Update or Add
+				// row, so EditItemIndex and the row decide both the control names and whether Update or Add
 				// is called.
 				txtqsny = (TextBox) e.Item.FindControl("txtqsny1");
 				txtjzny = (TextBox) e.Item.FindControl("txtjzny1");
@@ -129,7 +129,7 @@ namespace Gmis.ProjectApplication.SummaryPrint
 				zyxlyjl.gzbm=txtgzbm.Text;
 				zyxlyjl.rz=txtrz.Text;
 
-				if (dgData.EditItemIndex>=0)
+				if (dgData.EditItemIndex>=0 && e.Item.ItemIndex>=0)
 					new LogicLayer.HistoryDao().Update(zyxlyjl);
 				else
 					new LogicLayer.HistoryDao().Add(zyxlyjl);
