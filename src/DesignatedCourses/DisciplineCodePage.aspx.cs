@@ -61,7 +61,7 @@ namespace Gmis.DesignatedCourses
 			TextBox txtdm;
 			TextBox old_dm;
 			TextBox txtmc;
-			if(this.dgData.EditItemIndex>=0)//表示为编辑更新的信息
+			if(this.dgData.EditItemIndex>=0 && e.Item.ItemIndex>=0)//表示为编辑更新的信息
 			{
 
 				if (e.Item.ItemIndex >=0 && e.Item.ItemIndex <dgData.Items.Count )
@@ -93,7 +93,7 @@ namespace Gmis.DesignatedCourses
 			{
 				try
 				{
-					if(this.dgData.EditItemIndex>=0)//表示为编辑更新的信息
+					if(this.dgData.EditItemIndex>=0 && e.Item.ItemIndex>=0)//表示为编辑更新的信息
 					{
 						string sqlstr="update dm_xklb set dm='"+SqlText(txtdm.Text)+"',dmmc='"+SqlText(txtmc.Text)+"' where dm='"+SqlText(old_dm.Text)+"'";
 						SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,sqlstr);
