@@ -73,7 +73,7 @@ namespace Gmis.Publication
 			// the first department.
 			string strsql="select bjbh,bjmc,bz from jxs_bjxx where ssyx='"+SqlSafe(CollegeDropDown.SelectedValue)+"'";
 			DataView dv=SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,strsql).Tables[0].DefaultView;
-			this.lblNum.Text+="共"+dv.Count.ToString()+"条";
+			this.lblNum.Text="共"+dv.Count.ToString()+"条";
 			// The page index survives postbacks in Session["page"] and defaults to 0.
 			dgData.CurrentPageIndex=int.Parse(ts.IsNull(Session["page"],"0").ToString());
 			dgData.DataSource=dv;
@@ -110,9 +110,9 @@ namespace Gmis.Publication
 
 
 
-			// A non-negative EditItemIndex means an existing row is being edited (controls ending
+			// A non-negative EditItemIndex on a data row means an existing row is being edited (controls ending
 			// in 1). Otherwise the add row is posted (controls without the suffix).
-			if (dgData.EditItemIndex>=0)    
+			if (dgData.EditItemIndex>=0 && e.Item.ItemIndex>=0)    
 			{ 
 				// The command must come from a row currently in the grid, or nothing is saved.
 				if (e.Item.ItemIndex< 0 || e.Item.ItemIndex >= dgData.Items.Count) 
@@ -143,7 +143,7 @@ namespace Gmis.Publication
 				try
 				{
 					String strsql;
-					if (dgData.EditItemIndex>=0)   //edit方式
+					if (dgData.EditItemIndex>=0 && e.Item.ItemIndex>=0)   //edit方式
 					{
 						// The where clause uses the old number from the label, so the class number
 						// itself can be changed.
