@@ -98,7 +98,7 @@ namespace Gmis.Publication
 			System.Web.UI.WebControls.TextBox dgtxtzydm,dgtxtzymc,dgtxtjwzydm,dgtxtxwxf,dgtxtzxf,dgtxtxz,dgtxtbz;
 			System.Web.UI.WebControls.Label dglblzydm;
 
-			if (this.dgData.EditItemIndex>=0)
+			if (this.dgData.EditItemIndex>=0 && e.Item.ItemIndex>=0)
 			{
 				if ((e.Item.ItemIndex<0)||(e.Item.ItemIndex>=this.dgData.Items.Count)) return;
 				dgtxtzydm=(System.Web.UI.WebControls.TextBox)e.Item.FindControl("txtzydm1");
@@ -137,7 +137,7 @@ namespace Gmis.Publication
 				string sql;
 				try
 				{
-					if (this.dgData.EditItemIndex>=0)
+					if (this.dgData.EditItemIndex>=0 && e.Item.ItemIndex>=0)
 					{	
 						sql="UPDATE jxs_zyxx SET zydm='"+dgtxtzydm.Text.Replace("'","''")+"',zymc='"+dgtxtzymc.Text.Replace("'","''")+"'"
 							+",jwzydm='"+dgtxtjwzydm.Text.Replace("'","''")+"'"
