@@ -73,7 +73,7 @@ namespace Gmis.ssgl
             TextBox txtsslmc;
             TextBox txtldjc;
             TextBox txtbz;
-            if(dgData.EditItemIndex>=0)
+            if(dgData.EditItemIndex>=0 && e.Item.ItemIndex>=0)
             {
                 //先判断是否正确的行索引
                 if(e.Item.ItemIndex<0 || e.Item.ItemIndex >= dgData.Items.Count)
@@ -107,7 +107,7 @@ namespace Gmis.ssgl
             try
             {
                 string sql="";
-                if(dgData.EditItemIndex>=0) //修改，生成修改sql
+                if(dgData.EditItemIndex>=0 && e.Item.ItemIndex>=0) //修改，生成修改sql
                     sql="update xg_ssgl_slw set sslbh='"+txtsslbh.Text.Trim().Replace("'","''")+"',sslmc='"+txtsslmc.Text.Trim().Replace("'","''")+"',ssldz='"+txtldjc.Text.Trim().Replace("'","''")+"',bz='"+txtbz.Text.Replace("'","''")+"' where sslbh='"+txtsslbh1.Text.Replace("'","''")+"'";
                 else   //添加，生成添加sql
                 {
