@@ -266,7 +266,7 @@ namespace Gmis.SysMsg
 			DropDownList droSSYX;
 			DropDownList droxq;
 			DropDownList drojxl;
-			if( dgData.EditItemIndex >=0 )
+			if( dgData.EditItemIndex >=0 && e.Item.ItemIndex >=0 )
 			{
 				if( e.Item.ItemIndex < 0 || e.Item.ItemIndex >= dgData.Items.Count )
 					return ;
@@ -303,7 +303,7 @@ namespace Gmis.SysMsg
 			try
 			{
 				string SQL;
-				if (dgData.EditItemIndex>=0)
+				if (dgData.EditItemIndex>=0 && e.Item.ItemIndex>=0)
 				{
 					 SQL = "update PY_JSJBXX set JSLXBM='"+SqlEscape(droJSLX.SelectedValue)+"',";
 					 SQL += "YXSH='"+SqlEscape(droSSYX.SelectedValue)+"',DZ='"+SqlEscape(txtDZ.Text)+"',SKRL='"+SqlEscape(txtSKRL.Text)+"',";
