@@ -102,7 +102,7 @@ namespace Gmis.SysMsg
 			TextBox txt2;
 			TextBox txt3;
 			TextBox txt4;
-			if (dgData.EditItemIndex >= 0)
+			if (dgData.EditItemIndex >= 0 && e.Item.ItemIndex >= 0)
 			{
 				// A row outside the current page's items is ignored rather than saved.
 				if (e.Item.ItemIndex < 0 || e.Item.ItemIndex > dgData.Items.Count - 1)
@@ -159,7 +159,7 @@ namespace Gmis.SysMsg
 					string strSQL;
 					DataTable dt;
 					string sqlstring;
-					if (dgData.EditItemIndex >= 0)
+					if (dgData.EditItemIndex >= 0 && e.Item.ItemIndex >= 0)
 					{//保存修改
 						// YJXKDM and MLDM are derived again from the code, so editing the code
 						// moves the row to the matching discipline and category.
