@@ -110,7 +110,7 @@ namespace Gmis.SysMsg
 		{
             TextBox b;
             DropDownList drp;
-            if (dgData.EditItemIndex >= 0)
+            if (dgData.EditItemIndex >= 0 && e.Item.ItemIndex >= 0)
             {
                 if (e.Item.ItemIndex < 0 || e.Item.ItemIndex >= dgData.Items.Count)
                     return;
@@ -126,7 +126,7 @@ namespace Gmis.SysMsg
             string sql;
             try
             {
-                if (dgData.EditItemIndex >= 0)
+                if (dgData.EditItemIndex >= 0 && e.Item.ItemIndex >= 0)
                 {
                     Label tt1 = (Label)e.Item.FindControl("lblxslb1");
                     sql = "Update dm_xhbpdmb set xslbm=@xslbm,xhbm=@xhbm where xslbm=@oldxslbm ";
