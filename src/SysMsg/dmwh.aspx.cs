@@ -27,7 +27,7 @@ namespace Gmis.SysMsg
                 table = Request.QueryString["Table"].ToString();
                 field1 = Request.QueryString["Field1"].ToString();
                 field2 = Request.QueryString["Field2"].ToString();
-                if (Request.QueryString["Title"] != null) lblTitle.Text = Request.QueryString["Title"].ToString();
+                if (Request.QueryString["Title"] != null) lblTitle.Text = Server.HtmlEncode(Request.QueryString["Title"].ToString());
                 if (!IsSafeName(table) || !IsSafeName(field1) || !IsSafeName(field2))
                 {
                     table = "";
@@ -121,7 +121,7 @@ namespace Gmis.SysMsg
         private void dgData_UpdateCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
         {
             TextBox txtbm, txtbm1, txtmc;
-            if (dgData.EditItemIndex >= 0)
+            if (dgData.EditItemIndex >= 0 && e.Item.ItemIndex >= 0)
             {
                 if (e.Item.ItemIndex < 0 || e.Item.ItemIndex >= dgData.Items.Count)
                     return;
@@ -145,7 +145,7 @@ namespace Gmis.SysMsg
                 try
                 {
                     string sql;
-                    if (dgData.EditItemIndex >= 0)
+                    if (dgData.EditItemIndex >= 0 && e.Item.ItemIndex >= 0)
                     {
                         sql = "UPDATE " + table + " set " + field1 + "=@bm, " + field2 + "=@mc where " + field1 + "=@oldbm";
                         SqlData.ExecuteNonQuery(DbConfig.GetSetting(), CommandType.Text, sql,
