@@ -109,7 +109,7 @@ namespace Gmis.SysMsg
         private void dgData_UpdateCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
         {
             TextBox txtbjbh, txtbjbh1, txtbjmc, txtbz;
-            if (dgData.EditItemIndex >= 0)
+            if (dgData.EditItemIndex >= 0 && e.Item.ItemIndex >= 0)
             {
                 if (e.Item.ItemIndex < 0 || e.Item.ItemIndex >= dgData.Items.Count)
                     return;
@@ -136,7 +136,7 @@ namespace Gmis.SysMsg
                 try
                 {
                     string sql;
-                    if (dgData.EditItemIndex >= 0)
+                    if (dgData.EditItemIndex >= 0 && e.Item.ItemIndex >= 0)
                     {
                         sql = "update xj_zyxwbjxx set bjbh=@bjbh,bjmc=@bjmc,nj=@nj,bz=@bz where bjbh=@oldbjbh";
                         SqlData.ExecuteNonQuery(DbConfig.GetSetting(), CommandType.Text, sql,
