@@ -76,7 +76,7 @@ namespace Gmis.SysMsg
 			TextBox txt;
 			Label lbl;
 			TextBox txt1;
-			if (dgData.EditItemIndex >= 0)
+			if (dgData.EditItemIndex >= 0 && e.Item.ItemIndex >= 0)
 			{
 				if (e.Item.ItemIndex < 0 || e.Item.ItemIndex > dgData.Items.Count - 1)
 					return;
@@ -109,7 +109,7 @@ namespace Gmis.SysMsg
 					string strSql;
 					DataTable dt;
 					string sqlstring;
-					if (dgData.EditItemIndex >= 0)
+					if (dgData.EditItemIndex >= 0 && e.Item.ItemIndex >= 0)
 					{
 						strSql="update xk_gclydm set dmmc=@dmmc where dm=@dm";
 						SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,strSql,new SqlParameter("@dmmc",txt1.Text),new SqlParameter("@dm",lbl.Text));
