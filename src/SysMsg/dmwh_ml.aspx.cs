@@ -68,9 +68,9 @@ namespace Gmis.SysMsg
 		private void dgData_UpdateCommand(object source, DataGridCommandEventArgs e)
 		{
 			TextBox txtmldm,txtmldm2,txtmlmc;
-			// An edit index of 0 or more means an existing row is being edited; otherwise the
+			// An edit index of 0 or more on a data row means an existing row is being edited; otherwise the
 			// input comes from the new-row text boxes.
-			if (dgData.EditItemIndex >=0) 
+			if (dgData.EditItemIndex >=0 && e.Item.ItemIndex >=0) 
 			{
 				// The row can be gone after a rebind, so an index outside the current items is
 				// ignored.
@@ -104,7 +104,7 @@ namespace Gmis.SysMsg
 				try
 				{
 					string MlSql;
-					if (dgData.EditItemIndex >=0) 
+					if (dgData.EditItemIndex >=0 && e.Item.ItemIndex >=0) 
 					{
 						// The WHERE clause uses the original code from txtmldm11, which lets the
 						// category code itself be changed.
