@@ -127,7 +127,7 @@ namespace Gmis.SysMsg
             TextBox txtmc, txtyear, txtweeks, txtbeginTime1, txtendTime1, txtbeginTime2, txtendTime2, txtBeginDate, txtendDate, txtbz; //定义列中控件
             DropDownList droXQ, drpxxxq;
 
-            if (dgData.EditItemIndex >= 0) //选中行编辑状态时
+            if (dgData.EditItemIndex >= 0 && e.Item.ItemIndex >= 0) //选中行编辑状态时
             {
                 // A row index outside the current page's items ends the save with no message.
                 if (e.Item.ItemIndex < 0 || e.Item.ItemIndex >= this.dgData.Items.Count)
@@ -173,7 +173,7 @@ namespace Gmis.SysMsg
 
             try
             {
-                if (dgData.EditItemIndex >= 0)
+                if (dgData.EditItemIndex >= 0 && e.Item.ItemIndex >= 0)
                 {
                     Label lbldm = (Label)e.Item.FindControl("lbldm1");
                     string strOne = "update py_tabterm set termName=@termName,year=@year,term=@term,weeks=@weeks,beginTime1=@beginTime1,endTime1=@endTime1,beginTime2=@beginTime2,endTime2=@endTime2,beginDate=@beginDate,endDate=@endDate,xqjj=@xqjj where termCode=@termCode";
