@@ -155,7 +155,7 @@ namespace Gmis.SysMsg
             DropDownList droxwlx, droxslx;
             RadioButtonList rdoby;
 
-            if (dgData.EditItemIndex >= 0) //选中行编辑状态时
+            if (dgData.EditItemIndex >= 0 && e.Item.ItemIndex >= 0) //选中行编辑状态时
             {
                 if (e.Item.ItemIndex < 0 || e.Item.ItemIndex >= this.dgData.Items.Count)
                     return;//索引出界
@@ -191,7 +191,7 @@ namespace Gmis.SysMsg
 
             try
             {
-                if (dgData.EditItemIndex >= 0)
+                if (dgData.EditItemIndex >= 0 && e.Item.ItemIndex >= 0)
                 {
                     string strMC = "update dm_xslb set xslb=@xslb,xwlx=@xwlx,[by]=@by,xsfl=@xsfl,byzh=@byzh where xslbm=@xslbm";
                     GmisData.SqlData.ExecuteNonQuery(GmisData.DbConfig.GetSetting(), CommandType.Text, strMC,
