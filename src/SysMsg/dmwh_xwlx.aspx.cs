@@ -80,7 +80,7 @@ namespace Gmis.SysMsg
 		{
 			System.Web.UI.WebControls.TextBox txtdm,txtmc,txtQZ;
 			System.Web.UI.WebControls.Label lbldm;
-			if(dgData.EditItemIndex>=0)
+			if(dgData.EditItemIndex>=0 && e.Item.ItemIndex>=0)
 			{
 				if(e.Item.ItemIndex<0 || e.Item.ItemIndex>=dgData.Items.Count) {return;}
 				lbldm=(Label)e.Item.FindControl("lbldm1");
@@ -108,7 +108,7 @@ namespace Gmis.SysMsg
                 {
                     string strSql;
                     string strDm;
-                    if (dgData.EditItemIndex >= 0)
+                    if (dgData.EditItemIndex >= 0 && e.Item.ItemIndex >= 0)
                     {
                         strDm = lbldm.Text;
                         strSql = "update dm_xwlx set XWLX=@XWLX,XWZHQZ=@XWZHQZ where XWLXM=@XWLXM";
