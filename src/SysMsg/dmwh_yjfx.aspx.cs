@@ -85,7 +85,7 @@ namespace Gmis.SysMsg
 		private void dgData_UpdateCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
 		{
 			System.Web.UI.WebControls.TextBox txtyjfxm,txtyjfxm1,txtyjfx;
-			if(dgData.EditItemIndex>=0)
+			if(dgData.EditItemIndex>=0 && e.Item.ItemIndex>=0)
 			{
 				if(e.Item.ItemIndex<0 || e.Item.ItemIndex>=dgData.Items.Count) {return;}
 				txtyjfxm=(TextBox)e.Item.FindControl("txtyjfxm1");
@@ -107,7 +107,7 @@ namespace Gmis.SysMsg
                 try
 				{
 					string strSql;
-					if(dgData.EditItemIndex>=0)
+					if(dgData.EditItemIndex>=0 && e.Item.ItemIndex>=0)
 					{
 						strSql = "update py_yjfx set yjfxm=@yjfxm,yjfx=@yjfx,zydm=@zydm where yjfxm=@oldyjfxm";
 					}
