@@ -82,7 +82,7 @@ namespace Gmis.SysMsg
 		private void dgData_UpdateCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
 		{
 			System.Web.UI.WebControls.TextBox txtdm,txtmc,txtdm1,txtbz,txtxkjsxz;
-			if(dgData.EditItemIndex>=0)
+			if(dgData.EditItemIndex>=0 && e.Item.ItemIndex>=0)
 			{
 				if(e.Item.ItemIndex<0 || e.Item.ItemIndex>=dgData.Items.Count) {return;}
 				txtdm=(TextBox)e.Item.FindControl("txtdm1");
@@ -108,7 +108,7 @@ namespace Gmis.SysMsg
 				try
 				{
 					string strSql;
-					if(dgData.EditItemIndex>=0)
+					if(dgData.EditItemIndex>=0 && e.Item.ItemIndex>=0)
                         strSql = "update xk_yjxk set xkdm=@xkdm,xkmc=@xkmc,bz=@bz,xkjsxz=@xkjsxz where xkdm=@oldxkdm";
 					else
 					{
