@@ -87,7 +87,7 @@ namespace Gmis.SysMsg
 		{
 			Label lbl;
 			TextBox txtdm,txtmc;
-			if (dgData.EditItemIndex >= 0)
+			if (dgData.EditItemIndex >= 0 && e.Item.ItemIndex >= 0)
 			{
 				if (e.Item.ItemIndex < 0 || e.Item.ItemIndex >= dgData.Items.Count)
 					return;
@@ -113,7 +113,7 @@ namespace Gmis.SysMsg
 			}
 			try
 			{
-				if(dgData.EditItemIndex>=0)
+				if(dgData.EditItemIndex>=0 && e.Item.ItemIndex>=0)
 				{
 					string strsqlins="update PY_XS set xsmc='"+SqlText(txtmc.Text)+"' where xsbh='"+SqlText(lbl.Text)+"'"; 
 					SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,strsqlins);
