@@ -61,7 +61,7 @@ namespace Gmis.DegreeEnglish
 		private void dgData_UpdateCommand(object source, DataGridCommandEventArgs e)
 		{
 			TextBox tx1,tx11,tx2;
-			if(dgData.EditItemIndex>=0)//更新
+			if(dgData.EditItemIndex>=0 && e.Item.ItemIndex>=0)//更新
 			{
 				// Guards against an update event for a row that is no longer in the grid.
 				if(e.Item.ItemIndex<0||e.Item.ItemIndex>=dgData.Items.Count)
@@ -93,7 +93,7 @@ namespace Gmis.DegreeEnglish
 			try
 			{
 				string strSql;
-				if(dgData.EditItemIndex>=0)
+				if(dgData.EditItemIndex>=0 && e.Item.ItemIndex>=0)
 				{
 					strSql="update dm_xq set dm=@dm,dmmc=@dmmc where dm=@olddm ";
 					SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,strSql,
