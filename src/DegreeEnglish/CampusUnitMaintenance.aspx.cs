@@ -70,7 +70,7 @@ namespace Gmis.DegreeEnglish
 			TextBox txtmc1;
 			// In edit mode, txtdm1 holds the new code and txtdm11 the old one used to find the
 			// row.
-			if(dgData.EditItemIndex>=0) //编辑模式
+			if(dgData.EditItemIndex>=0 && e.Item.ItemIndex>=0) //编辑模式
 			{
 				if(e.Item.ItemIndex<0||e.Item.ItemIndex>=dgData.Items.Count)
 					return;		
@@ -94,7 +94,7 @@ namespace Gmis.DegreeEnglish
 			{PageCtrl.ShowMessage(this,"校内单位名称不可为空!");return;}
 			try
 			{
-				if(dgData.EditItemIndex>=0)
+				if(dgData.EditItemIndex>=0 && e.Item.ItemIndex>=0)
 				{
 					string sql="update dm_xndw set dm=@dm,"
 						+"dmmc=@dmmc "
