@@ -90,7 +90,7 @@ namespace Gmis.DegreeEnglish
 			TextBox txtksrq = null;
 			TextBox txtkssj = null;
 			Label lbltxt = null;	
-			if(dgData.EditItemIndex>=0)
+			if(dgData.EditItemIndex>=0 && e.Item.ItemIndex>=0)
 			{
 				//如果行索引无效，退出
 				if(e.Item.ItemIndex <0 || e.Item.ItemIndex >= dgData.Items.Count)
@@ -166,7 +166,7 @@ namespace Gmis.DegreeEnglish
 				}
 				string strsql="";
 
-				if(dgData.EditItemIndex>=0)
+				if(dgData.EditItemIndex>=0 && e.Item.ItemIndex>=0)
 				{
 
                     // The key itself can be changed. The WHERE uses the original number held in
