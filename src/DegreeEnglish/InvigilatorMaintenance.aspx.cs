@@ -85,9 +85,9 @@ namespace Gmis.DegreeEnglish
 			TextBox txtxm1;
 			TextBox txtbz1;
 			Label lblid;
-			// With a row in edit mode, the edit template controls (suffix 1) are read. Otherwise
+			// From the row in edit mode, the edit template controls (suffix 1) are read. Otherwise
 			// the command comes from the add row, whose controls have no suffix.
-			if(dgData.EditItemIndex>=0) //编辑模式
+			if(dgData.EditItemIndex>=0 && e.Item.ItemIndex>=0) //编辑模式
 			{
 				// Guards against an item index that no longer matches the bound rows.
 				if(e.Item.ItemIndex<0||e.Item.ItemIndex>=dgData.Items.Count)
@@ -110,7 +110,7 @@ namespace Gmis.DegreeEnglish
 			{
 				if(txtxm1.Text=="")
 				{PageCtrl.ShowMessage(this,"监考人员不可为空!");return;}
-				if(dgData.EditItemIndex>=0)
+				if(dgData.EditItemIndex>=0 && e.Item.ItemIndex>=0)
 				{
 					string sql="update dm_jkry set xndm=@xndm,xm=@xm,bz=@bz where id=@id";
                     SqlData.ExecuteNonQuery(DbConfig.GetSetting(), CommandType.Text, sql,
