@@ -86,7 +86,7 @@ namespace Gmis.DegreeEnglish
 			Label lblDM = null;
 			// A row in edit mode reads the "...1" controls and keys the update on the old number
 			// in lbltxt; otherwise the controls come from the insert row.
-			if (dgData.EditItemIndex>=0)
+			if (dgData.EditItemIndex>=0 && e.Item.ItemIndex>=0)
 			{
 				// Guards against an event from a row no longer in the grid after a rebind.
 				if (e.Item.ItemIndex<0 || e.Item.ItemIndex>=dgData.Items.Count)
@@ -143,7 +143,7 @@ namespace Gmis.DegreeEnglish
 					PageCtrl.ShowMessage(this,"总分数不能为空!");
 					return;
 				}		
-				if (dgData.EditItemIndex >= 0)
+				if (dgData.EditItemIndex >= 0 && e.Item.ItemIndex >= 0)
 				{
 					// The number itself may change, so the row is found by the old number from
 					// lbltxt, not the edited one.
