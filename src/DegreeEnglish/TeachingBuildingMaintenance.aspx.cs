@@ -80,7 +80,7 @@ namespace Gmis.DegreeEnglish
 			Label lbljxlbm1;
 			// Edit mode reads the suffix-1 controls. The add row reads unsuffixed ones but the
 			// same lbljxlbm1 label.
-			if(dgData.EditItemIndex>=0) //编辑模式
+			if(dgData.EditItemIndex>=0 && e.Item.ItemIndex>=0) //编辑模式
 			{
 				if(e.Item.ItemIndex<0||e.Item.ItemIndex>=dgData.Items.Count)
 					return;		
@@ -107,7 +107,7 @@ namespace Gmis.DegreeEnglish
 			{PageCtrl.ShowMessage(this,"教学楼名称不可为空!");return;}
 			try
 			{
-				if(dgData.EditItemIndex>=0)
+				if(dgData.EditItemIndex>=0 && e.Item.ItemIndex>=0)
 				{
 					// The code itself can be changed. The row is found by the old code held in
 					// lbljxlbm1.
