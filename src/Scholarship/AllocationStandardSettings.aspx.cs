@@ -74,7 +74,7 @@ namespace Gmis.Scholarship
             TextBox box3;
             TextBox box4;
             TextBox box5;
-            if (this.dgData.EditItemIndex >= 0)
+            if (this.dgData.EditItemIndex >= 0 && e.Item.ItemIndex >= 0)
             {
                 if ((e.Item.ItemIndex >= this.dgData.Items.Count) || (e.Item.ItemIndex < 0))
                 {
@@ -117,7 +117,7 @@ namespace Gmis.Scholarship
                 details.gznxq = box3.Text;
                 details.gznxz = box4.Text;
                 details.bz = box5.Text;                
-                if (this.dgData.EditItemIndex >= 0)
+                if (this.dgData.EditItemIndex >= 0 && e.Item.ItemIndex >= 0)
                 {
                     Label label = (Label) e.Item.FindControl("Label2");
                     details.fpszdm = label.Text;
