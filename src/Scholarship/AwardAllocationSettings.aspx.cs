@@ -94,7 +94,7 @@ namespace Gmis.Scholarship
 			LogicLayer.dm_yxjxjfpszbDetails fpszbDetail = new LogicLayer.dm_yxjxjfpszbDetails();
 			TextBox lblfpszmc,lblyqrs,lblfped,lblbz;
 
-			if(dgData.EditItemIndex>=0)
+			if(dgData.EditItemIndex>=0 && e.Item.ItemIndex>=0)
 			{
 				if(e.Item.ItemIndex < 0 || e.Item.ItemIndex >= dgData.Items.Count) return;
 				lblfpszmc=(TextBox)e.Item.FindControl("txtfpszmc1");
@@ -120,7 +120,7 @@ namespace Gmis.Scholarship
 				fpszbDetail.yqrs=lblyqrs.Text;
 				fpszbDetail.sjdm=AwardCategoryList.SelectedValue;
 				fpszbDetail.bz=lblbz.Text;
-				if(dgData.EditItemIndex>=0)
+				if(dgData.EditItemIndex>=0 && e.Item.ItemIndex>=0)
 				{
 					Label lbl = (Label)e.Item.FindControl("Label2");
 					fpszbDetail.fpszdm=lbl.Text;
