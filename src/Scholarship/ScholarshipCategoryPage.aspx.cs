@@ -94,7 +94,7 @@ namespace Gmis.Scholarship
 			LogicLayer.dm_jxjlbdmbDetails m_Info=new LogicLayer.dm_jxjlbdmbDetails();
 			System.Web.UI.WebControls.TextBox txtlbdm,txtlbmc,txtbz;
 
-			if(dgData.EditItemIndex>= 0)
+			if(dgData.EditItemIndex>= 0 && e.Item.ItemIndex>= 0)
 			{
 				// A command from a row outside the currently bound items is ignored.
 				if (e.Item.ItemIndex < 0 || e.Item.ItemIndex >= dgData.Items.Count) 
@@ -122,7 +122,7 @@ namespace Gmis.Scholarship
 				m_Info.lbmc=txtlbmc.Text;
 				m_Info.bz=txtbz.Text;
 				// An update does not re-check the code for duplicates.
-				if(dgData.EditItemIndex >= 0)
+				if(dgData.EditItemIndex >= 0 && e.Item.ItemIndex >= 0)
 				{
 					new LogicLayer.dm_jxjlbdmb().Update(m_Info);
 				}
