@@ -119,7 +119,7 @@ namespace Gmis.Scholarship
 			Label lblxh,lblid;
 			DropDownList ddltfyydm;
 			#region 公共赋值
-			if(this.dgData.EditItemIndex >=0)
+			if(this.dgData.EditItemIndex >=0 && e.Item.ItemIndex >=0)
 			{
 				// Guards against a command from an item that is outside the bound data rows.
 				if (e.Item.ItemIndex < 0 || e.Item.ItemIndex >= this.dgData.Items.Count)
@@ -147,7 +147,7 @@ namespace Gmis.Scholarship
 			{
 				//更新
 				string sqlstr;
-				if(this.dgData.EditItemIndex >=0)
+				if(this.dgData.EditItemIndex >=0 && e.Item.ItemIndex >=0)
 				{
 				
 					sqlstr="";
