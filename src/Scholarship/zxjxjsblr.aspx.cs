@@ -166,7 +166,7 @@ namespace Gmis.Scholarship
                 DropDownList droYx;
                 TextBox txtssrs, txtbsrs, txtsbrs;
                 //更新获取编辑模板的文本
-                if (dgData.EditItemIndex >= 0)
+                if (dgData.EditItemIndex >= 0 && e.Item.ItemIndex >= 0)
                 {
                     // This guards against a command item outside the bound rows, for example after
                     // the data changed between postbacks.
@@ -271,7 +271,7 @@ namespace Gmis.Scholarship
                 else
                 {
                     dmzxjxjyxfpjlbDetails.yxzed = yxzed.ToString();//将计算得到的的值赋给相应属性
-                    if (dgData.EditItemIndex >= 0)
+                    if (dgData.EditItemIndex >= 0 && e.Item.ItemIndex >= 0)
                     {
                         // "lblid1" in the edit template carries the record's key, which Update
                         // uses to find the row.
