@@ -112,7 +112,7 @@ namespace Gmis.Scholarship
             AllocationStandardDetails dmzxjxjfpbzszbDetails = new AllocationStandardDetails();
             TextBox txtfpszmc, txtslz, txtyqrs, txtfpzed, txtssbzed, txtbsbzed, txtsb, txtbz;
             //更新获取编辑模板的文本
-            if (dgData.EditItemIndex >= 0)
+            if (dgData.EditItemIndex >= 0 && e.Item.ItemIndex >= 0)
             {
                 // This guards against a command item outside the bound rows.
                 if (e.Item.ItemIndex < 0 || e.Item.ItemIndex >= dgData.Items.Count)
@@ -183,7 +183,7 @@ namespace Gmis.Scholarship
                 dmzxjxjfpbzszbDetails.bsbzed = txtbsbzed.Text;
                 dmzxjxjfpbzszbDetails.sbbzed = txtsb.Text;
                 dmzxjxjfpbzszbDetails.bz = txtbz.Text;
-                if (dgData.EditItemIndex >= 0)
+                if (dgData.EditItemIndex >= 0 && e.Item.ItemIndex >= 0)
                 {
                     // "Label2" in the edit template holds the standard's code, the key used by
                     // Update.
