@@ -286,6 +286,7 @@ namespace Gmis.SysMsg
                 catch
                 {
                     trans.Rollback();
+                    throw;
                 }
                 finally
                 {
