@@ -400,7 +400,7 @@ namespace Gmis.SysMsg {
           for (i=0;i<chkxslb.Items.Count;i++)  if (chkxslb.Items[i].Selected) GmisData.SqlData.ExecuteNonQuery (tran ,CommandType.Text ,"insert into py_kc_xslb(xslb,kcbh) values('"+SqlText(chkxslb.Items[i].Value) +"','"+ SqlText(deKC.KCBH) +"')");
           tran.Commit ();
         }catch 
-        {tran.Rollback ();}
+        {tran.Rollback (); throw;}
         finally{ 
           conn.Close ();
         }
