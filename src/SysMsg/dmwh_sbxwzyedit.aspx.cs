@@ -152,6 +152,7 @@ namespace Gmis.SysMsg
 					catch
 					{   
 						tran.Rollback();
+						throw;
 					}   
 					finally   
 					{   
