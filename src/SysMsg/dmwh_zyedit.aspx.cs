@@ -149,6 +149,7 @@ namespace Gmis.SysMsg
 				catch
 				{
 					tran.Rollback();
+					throw;
 				}
 				finally
 				{
