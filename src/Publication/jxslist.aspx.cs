@@ -116,7 +116,7 @@ namespace Gmis.Publication
 		public string BuildSQL()
 		{	
 			this.SaveSelCookie();
-			string sql=" select bjbh,bjmc=(select bjmc from jxs_bjxx where  bjbh=xj_jxsjbxx.bjbh),xh,xb,'<a href=# onclick=javascript:window.open(''"+UrlBase+"/Publication/jxsinfo.aspx?xh='+xh+'&Action=view'','''',''toolbar=yes,scrollbar=yes;status=yes,resizable=yes'') >'+xm+'</a>' xm, ";
+			string sql=" select bjbh,bjmc=(select bjmc from jxs_bjxx where  bjbh=xj_jxsjbxx.bjbh),xh,xb,'<a href=# onclick=javascript:window.open(''"+UrlBase+"/Publication/jxsinfo.aspx?xh='+xh+'&Action=view'','''',''toolbar=yes,scrollbar=yes;status=yes,resizable=yes'') >'+replace(replace(replace(xm,'&','&amp;'),'<','&lt;'),'>','&gt;')+'</a>' xm, ";
 			sql=sql+"xb,jg,xsmc=(select xsmc from py_xs where xsbh=yxsh),zymc=(select zymc from jxs_zyxx where zydm=xj_jxsjbxx.zydm and ssyx=xj_jxsjbxx.yxsh),";
 			sql=sql+"convert(varchar(10),csrq,120) csrq,convert(varchar(10),rxrq,120) rxrq,gzdw from xj_jxsjbxx ";
 			sql=sql+" where   1=1";
