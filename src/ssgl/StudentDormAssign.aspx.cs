@@ -83,7 +83,7 @@ namespace Gmis.ssgl
 		{			
 			StringBuilder strSql = new StringBuilder();
 
-			strSql.Append("select a.xh,'<a href=# onclick=javascript:window.open(''"+UrlBase+"/xjgl/student_info1.aspx?studentid='+a.xh+'&Action=view'','''',''toolbar=yes,scrollbar=yes;status=yes,resizable=yes'') >'+xm+'</a>' xm,a.nj, ");
+			strSql.Append("select a.xh,'<a href=# onclick=javascript:window.open(''"+UrlBase+"/xjgl/student_info1.aspx?studentid='+a.xh+'&Action=view'','''',''toolbar=yes,scrollbar=yes;status=yes,resizable=yes'') >'+replace(replace(replace(xm,'&','&amp;'),'<','&lt;'),'>','&gt;')+'</a>' xm,a.nj, ");
 			strSql.Append(" a.yxsh,a.zydm,zymc=(select zymc from v_zy where id =left(a.xsfl,1)+a.zydm) from xj a where 1=1 ");
 
 			if(this.SearchYxZy1.yxValue!="")
