@@ -53,7 +53,7 @@ namespace Gmis.ssgl
 		{			
 			StringBuilder strSql = new StringBuilder();
 
-			strSql.Append("select b.id,a.xh,'<a href=# onclick=javascript:window.open(''"+UrlBase+"/xjgl/student_info1.aspx?studentid='+a.xh+'&Action=view'','''',''toolbar=yes,scrollbar=yes;status=yes,resizable=yes'') >'+xm+'</a>' xm,a.nj, ");
+			strSql.Append("select b.id,a.xh,'<a href=# onclick=javascript:window.open(''"+UrlBase+"/xjgl/student_info1.aspx?studentid='+a.xh+'&Action=view'','''',''toolbar=yes,scrollbar=yes;status=yes,resizable=yes'') >'+replace(replace(replace(xm,'&','&amp;'),'<','&lt;'),'>','&gt;')+'</a>' xm,a.nj, ");
 			strSql.Append(" a.yxsh,a.zydm,zymc=(select zymc from v_zy where id =left(a.xsfl,1)+a.zydm),ss=(select ssbh+' '+ssdz from xg_ssgl_ssxx where id=b.ssid),convert(varchar(10),b.ksrq,120) ksrq,convert(varchar(10),b.jzrq,120) jzrq from xj a,xg_ssgl_ssfpb b where a.xh=b.xh ");
 
 			if(this.SearchYxZy1.yxValue!="")
