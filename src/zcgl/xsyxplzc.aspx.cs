@@ -173,7 +173,7 @@ namespace Gmis.zcgl
 		{
 			string sql="select a.xh,'<a href=# onclick=javascript:window.open(''"
 				+ PageBase.UrlBase + "/StudentRecords/student_zcinfo.aspx?xh='+a.xh+'&Action=view'','''',''toolbar=yes,scrollbar=yes;"
-				+ "status=yes,resizable=yes'')>'+a.xm+'</a>' xm,";
+				+ "status=yes,resizable=yes'')>'+replace(replace(replace(a.xm,'&','&amp;'),'<','&lt;'),'>','&gt;')+'</a>' xm,";
 
 			sql+="b.xsmc,c.mc,d.zcxq,";
 			sql+="case when d.zclx='1' then '正常注册' when d.zclx='2' then '院系注册' end zclx,d.bz,d.id from xj a left join py_xs b on a.yxsh=b.xsbh";
