@@ -105,7 +105,7 @@ namespace Gmis.zcgl {
 		{
 			string sql;
 			
-			sql="select  a.xh,'<a href=# onclick=javascript:window.open(''"+UrlBase+"/StudentRecords/student_zcinfo.aspx?xh='+a.xh+'&Action=view'','''',''toolbar=yes,scrollbar=yes;status=yes,resizable=yes'')>'+a.xm+'</a>' xm,";
+			sql="select  a.xh,'<a href=# onclick=javascript:window.open(''"+UrlBase+"/StudentRecords/student_zcinfo.aspx?xh='+a.xh+'&Action=view'','''',''toolbar=yes,scrollbar=yes;status=yes,resizable=yes'')>'+replace(replace(replace(a.xm,'&','&amp;'),'<','&lt;'),'>','&gt;')+'</a>' xm,";
 			sql +="b.xsmc,c.mc,zcxq1=(select top 1 case when zcxq='1' then case when zclx='1' then  '★' else '●' end  end  from xj_xszcxx where xh=a.xh and zcxq='1'),zcxq2=(select top 1 case when zcxq='2' then case when zclx='1' then  '★' else '●' end  end from xj_xszcxx where xh=a.xh and zcxq='2'),";
 			sql +="zcxq3=(select top 1 case when zcxq='3' then case when zclx='1' then  '★' else '●' end  end from xj_xszcxx where xh=a.xh and zcxq='3'),zcxq4=(select top 1 case when zcxq='4' then case when zclx='1' then  '★' else '●' end  end from xj_xszcxx where xh=a.xh and zcxq='4'),";
 			sql +="zcxq5=(select top 1 case when zcxq='5' then case when zclx='1' then  '★' else '●' end  end from xj_xszcxx where xh=a.xh and zcxq='5'),zcxq6=(select top 1 case when zcxq='6' then case when zclx='1' then  '★' else '●' end  end from xj_xszcxx where xh=a.xh and zcxq='6'), ";
