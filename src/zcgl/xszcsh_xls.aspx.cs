@@ -129,7 +129,7 @@ namespace Gmis.zcgl
 		{
 			
 			string sql;
-            sql="select a.xh,'<a href=# onclick=javascript:window.open(''"+UrlBase+"/StudentRecords/student_zcinfo.aspx?xh='+a.xh+'&Action=view'','''',''toolbar=yes,scrollbar=yes;status=yes,resizable=yes'')>'+a.xm+'</a>' xm,";
+            sql="select a.xh,'<a href=# onclick=javascript:window.open(''"+UrlBase+"/StudentRecords/student_zcinfo.aspx?xh='+a.xh+'&Action=view'','''',''toolbar=yes,scrollbar=yes;status=yes,resizable=yes'')>'+replace(replace(replace(a.xm,'&','&amp;'),'<','&lt;'),'>','&gt;')+'</a>' xm,";
 			sql +="b.xsmc,c.zymc,d.zcxq,";
 			sql +="case when d.zclx='1' then '正常注册' when d.zclx='2' then '院系注册' end zclx,d.bz,d.id from xj a left join py_xs b on a.yxsh=b.xsbh";
 			sql += " left join v_zy c on (left(a.xsfl,1)+a.zydm)=c.id left join xj_xszcxx d on d.xh=a.xh and d.termcode='"+drpxq.SelectedValue+"' where 1=1  and a.status='1'";
