@@ -104,6 +104,11 @@ namespace Gmis.Notice
                         PageCtrl.ShowMessage(this.Page, "附件文件名无效!");
                         return;
                     }
+                    if (System.IO.File.Exists(savePath))
+                    {
+                        upfilename = Guid.NewGuid().ToString("N") + "_" + upfilename;
+                        savePath = System.IO.Path.Combine(basePath, upfilename);
+                    }
                     imgfile.PostedFile.SaveAs(savePath);
                 }
                 else
