@@ -189,6 +189,8 @@ namespace Gmis.DesignatedCourses
 				int fileSize=file.PostedFile.ContentLength;   //获取文件长度
 				string fileType=file.PostedFile.ContentType;   //获取文件类型
 				savePath=DbConfig.FormatString(savePath);
+				if(System.IO.File.Exists(UploadTarget((str=="1"?"A":"B")+savePath)))
+					savePath=Guid.NewGuid().ToString("N")+"_"+savePath;
 				if(str=="1")
 				{
 					sName="A"+savePath;
