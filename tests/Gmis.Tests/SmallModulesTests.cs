@@ -248,6 +248,18 @@ public class SmallModulesTests
 	}
 
 	[Fact]
+	public void PartyBranchWithATakenCodeIsNotReportedAsSaved()
+	{
+		Site.Sql("insert into dt_dzbxx (zbdm, zbmc) values ('ZB91', N'九一支部')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("GroupManagement/dzbadd.aspx");
+		Assert.Contains("alert('保存出错!", b.Post(new() { ["txtdzbdm"] = "ZB91", ["txtdzbmc"] = "重号支部" }, "$cmdAdd"));
+		Assert.EndsWith("/GroupManagement/dzbadd.aspx", b.Url.AbsolutePath);
+		Site.Sql("delete dt_dzbxx where zbdm='ZB91'");
+	}
+
+	[Fact]
 	public void StudentsAreAssignedToABranchAndTheirPartyRecordsEntered()
 	{
 		Site.Sql(@"insert into dt_dzbxx (zbdm, zbmc) values ('ZB81', N'八一支部'), ('ZB82', N'八二支部');
