@@ -538,6 +538,17 @@ public class SysMsgTests
 		Assert.Contains("?id=" + id + "\">公告N2<", b.Get("Notice/tzgglist.aspx"));
 	}
 
+	[Fact]
+	public void NoticeKeepsItsAttachmentWhenSavedWithoutANewFile()
+	{
+		Site.Sql("insert into tzgg (TM, ZT, RQ, jzrq, Yjmc, fwyjtype) values (N'附件公告N3', N'甲', '2026-01-05', '2027-01-05', 'n3.doc', 'application/msword')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		var id = Regex.Match(b.Get("Notice/tzgglist.aspx"), "tzggedit.aspx\\?id=(\\d+)\">附件公告N3<").Groups[1].Value;
+		Assert.Contains("alert('保存成功!')", Multipart.Post(Multipart.Admin(), "Notice/tzggedit.aspx?id=" + id, new() { ["__EVENTTARGET"] = "cmdAdd", ["txttm"] = "附件公告N3", ["txtnr"] = "改", ["txtfwyj"] = "n3.doc" }));
+		Assert.Contains("href=\"../../photo/n3.doc\"", b.Get("Notice/tzggedit.aspx?id=" + id));
+	}
+
 	// 带文件框(附件未选)的表单以 multipart 提交
 	static class Multipart
 	{
