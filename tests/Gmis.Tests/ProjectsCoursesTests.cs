@@ -312,6 +312,31 @@ public class ProjectsCoursesTests
 		Assert.DoesNotContain(shown, b.Html);
 	}
 
+	[Theory]
+	[InlineData("WorkExperiencePage", "txtqsny=2001-09;txtjzny=2005-07;txtgzbm=E3部门;txtrz=讲师", "E3部门")]
+	[InlineData("PublicationsPage", "txtlwtm=E4论文;txtzz=E4作者;txtkwmc=E4学报;drpgnw=P4;txtjq=3(2);txtpm=1", "E4论文")]
+	[InlineData("PublicationsPage2", "txtmc=E5著作;drolb=2;txtcbdw=E5出版社;txtrq=2020-01-02;txtpm=1", "E5著作")]
+	[InlineData("AwardsPage", "txtcgmc=E6成果;drbjbm=2;drodj=P6;drojx=3;txtrq=2020-05-01;txtzsh=Z6;txtpm=2", "E6成果")]
+	[InlineData("ResultRecordPage", "txtxmmc=E7工程;drorwly=P7;txtwcxs=报告;txtjdysdw=E7单位;txtzyjl=合格;txtsj=2021;dropm=1", "E7工程")]
+	[InlineData("ProjectRecordPage", "txtxmmc=E8项目;droxmly=P7;droxmlb=P8;txtqzsj=2020-2022;txtkyjf=30万;txtbrcdrw=负责", "E8项目")]
+	[InlineData("TeachingCoursePage", "txtsj=2021;txtkcmc=E9课程;txtxs=48", "E9课程")]
+	[InlineData("CurrentMembersPage", "txtxm=E0协作;txtzc=副教授;txtcdgznr=实验", "E0协作")]
+	public void SupervisorApplicationGridsAddARowWhileAnotherIsInEdit(string page, string fields, string shown)
+	{
+		Site.Sql(@"insert into dm_dsfblwqklx (dm, dmmc) select 'P4', N'P4刊物' where not exists (select * from dm_dsfblwqklx where dm='P4')
+			insert into dm_lwhjdc (lwhjdcm, lwhjdc) select 'P6', N'P6等' where not exists (select * from dm_lwhjdc where lwhjdcm='P6')
+			insert into dm_lwxtly (lwxtlym, lwxtly) select 'P7', N'P7来源' where not exists (select * from dm_lwxtly where lwxtlym='P7')
+			insert into dm_xmlb (dm, dmmc) select 'P8', N'P8类别' where not exists (select * from dm_xmlb where dm='P8')");
+		var add = fields.Split(';').ToDictionary(f => f.Split('=')[0], f => f.Split('=')[1]);
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get($"ProjectApplication/SummaryPrint/{page}.aspx?id=SE{page.Length}{page[..3]}");
+		Click(b, "lnkAdd", add);
+		Click(b, "lnkEdit");
+		Click(b, "lnkAdd", add.ToDictionary(f => f.Key, f => f.Value.Replace(shown, shown + "乙")));
+		Assert.Contains(">" + shown + "乙<", b.Html);
+	}
+
 	// the name of the input id in the grid row that shows rowText
 	static string RowInput(Browser b, string rowText, string id) =>
 		Regex.Match(b.Html, Regex.Escape(rowText) + ".*?name=\"([^\"]*\\$" + id + ")\"", RegexOptions.Singleline).Groups[1].Value;
@@ -371,6 +396,29 @@ public class ProjectsCoursesTests
 		Assert.EndsWith("ssdssqbsh.aspx", b.Url.AbsolutePath);
 		b.Post(new() { ["drpnd"] = "2032" }, "cmdQuery.x");
 		Assert.Contains("<td>DSN03</td><td>审批丙</td>", b.Html);	// 批准后以导师编号列出
+	}
+
+	[Fact]
+	public void ApprovalWithOneNumberGivenToTwoApplicantsSavesNeither()
+	{
+		Site.Sql("insert into xk_ssdssqb_jbxx (userid, xm, dw, sqrq, status) values ('SH05', N'同号甲', 'PCB', '2036-01-02', '2'), ('SH06', N'同号乙', 'PCB', '2036-01-02', '2')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("ProjectApplication/SummaryPrint/ssdssqbsh.aspx");
+		b.Post(new() { ["drpnd"] = "2036" }, "cmdQuery.x");
+		Assert.Contains("已存在", b.Post(new() { [RowInput(b, ">同号甲<", "TextBox1")] = "DSN05", [RowInput(b, ">同号乙<", "TextBox1")] = "DSN05" }, "$cmdRefresh"));
+		Grades1Tests.Check("not exists (select * from xk_dsxx where dsbh='DSN05') and exists (select * from xk_ssdssqb_jbxx where userid='SH05' and status='2')");
+	}
+
+	[Fact]
+	public void SummaryPrintsAnApplicantWithoutABirthDate()
+	{
+		Site.Sql("insert into xk_ssdssqb_jbxx (userid, xm, dw, sqxkzymc, sqrq, status) values ('SP09', N'无生日甲', 'PCB', N'汇总专业', '2035-04-05', '2')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("ProjectApplication/SummaryPrint/SummaryReportPage.aspx");
+		b.Post(new() { ["drpnd"] = "2035", ["drpnd1"] = "2035" }, "$Linkbutton1");
+		Assert.Contains("cWeb.SetCellString(2,6,0,'无生日甲')", b.Get("ProjectApplication/SummaryPrint/SummaryPrintPage.aspx"));
 	}
 
 	[Fact]
