@@ -21,23 +21,24 @@ public class PublicationFacultyTests
 	public void NoticesArePublishedChangedSearchedAndDeleted()
 	{
 		var b = Admin();
+		var fj = "pf" + Guid.NewGuid().ToString("N")[..8] + ".txt";	// an earlier run's file of the same name is kept, not overwritten
 		var menu = b.Get("leftmenu.aspx?ma=19");
 		Assert.Contains("<a href=\"Publication/PublishListPage.aspx\" target=\"main\">", menu);
 		Assert.Contains("<a href=\"Publication/fbrcxxSearch.aspx\" target=\"main\">", menu);
 		b.Get("Publication/PublishListPage.aspx");
 		b.Post(new(), "$cmdAdd");
 		Assert.EndsWith("Publication/PublishAddPage.aspx", b.Url.AbsolutePath);
-		Grades1Tests.Upload(b, new() { ["__EVENTTARGET"] = "cmdAdd", ["TitleBox"] = "PF进修通知", ["PublisherBox"] = "研究生院", ["DeadlineBox"] = "2099-05-31", ["message"] = "报名进修" }, "filefj", "pf1.txt", "AB"u8.ToArray(), "x");
-		Grades1Tests.Check("exists (select * from fbxx where bt=N'PF进修通知' and lxm='6' and fj='pf1.txt' and jzrq='2099-05-31')");
+		Grades1Tests.Upload(b, new() { ["__EVENTTARGET"] = "cmdAdd", ["TitleBox"] = "PF进修通知", ["PublisherBox"] = "研究生院", ["DeadlineBox"] = "2099-05-31", ["message"] = "报名进修" }, "filefj", fj, "AB"u8.ToArray(), "x");
+		Grades1Tests.Check("exists (select * from fbxx where bt=N'PF进修通知' and lxm='6' and fj='" + fj + "' and jzrq='2099-05-31')");
 		b.Get("Publication/PublishListPage.aspx");
 		b.Post(new() { ["txtKeyword"] = "PF进修" }, "cmdQuery.x");
 		var id = Regex.Match(b.Html, "fbrcxxedit.aspx\\?id=(\\d+)\">PF进修通知</a>").Groups[1].Value;
 		Assert.NotEqual("", id);
 		b.Get("Publication/fbrcxxedit.aspx?id=" + id);
 		Assert.Contains(">报名进修</textarea>", b.Html);
-		Assert.Contains("href=\"UploadFiles/pf1.txt\">点击查看附件:pf1.txt</a>", b.Html);
+		Assert.Contains("href=\"UploadFiles/" + fj + "\">点击查看附件:" + fj + "</a>", b.Html);
 		Grades1Tests.Upload(b, new() { ["__EVENTTARGET"] = "cmdAdd", ["TitleBox"] = "PF进修通知改", ["message"] = "改后内容" }, "filefj", "none.txt", new byte[0], "x");
-		Grades1Tests.Check("exists (select * from fbxx where bt=N'PF进修通知改' and xxnr=N'改后内容' and fj='pf1.txt')");
+		Grades1Tests.Check("exists (select * from fbxx where bt=N'PF进修通知改' and xxnr=N'改后内容' and fj='" + fj + "')");
 		b.Get("Publication/fbrcxxSearch.aspx");
 		b.Post(new() { ["txtKeyword"] = "PF进修" }, "cmdQuery.x");
 		Assert.Contains("/Publication/fbrcxxView.aspx?id=" + id + "&Action=view", b.Html);
@@ -46,6 +47,34 @@ public class PublicationFacultyTests
 		b.Get("Publication/PublishListPage.aspx");
 		b.Post(new(), Cmd(b, "PF进修通知改", "LinkButton1"));
 		Grades1Tests.Check("not exists (select * from fbxx where bt like N'PF进修%')");
+	}
+
+	[Fact]
+	public void NoticesWithSameNamedAttachmentsKeepTheirOwnFiles()
+	{
+		var b = Admin();
+		var fj = "pf" + Guid.NewGuid().ToString("N")[..8] + ".txt";
+		foreach (var (title, data) in new[] { ("PF同名甲", "AA"), ("PF同名乙", "BB") })
+		{
+			b.Get("Publication/PublishAddPage.aspx");
+			Grades1Tests.Upload(b, new() { ["__EVENTTARGET"] = "cmdAdd", ["TitleBox"] = title, ["PublisherBox"] = "研究生院", ["DeadlineBox"] = "2099-05-31", ["message"] = "同名附件" }, "filefj", fj, System.Text.Encoding.ASCII.GetBytes(data), "x");
+		}
+		b.Get("Publication/PublishListPage.aspx");
+		b.Post(new() { ["txtKeyword"] = "PF同名甲" }, "cmdQuery.x");
+		var id = Regex.Match(b.Html, "fbrcxxedit.aspx\\?id=(\\d+)\">PF同名甲</a>").Groups[1].Value;
+		Assert.Equal("AA", b.Get("Publication/" + Regex.Match(b.Get("Publication/fbrcxxedit.aspx?id=" + id), "href=\"(UploadFiles/[^\"]+)\"").Groups[1].Value));
+		Site.Sql("delete from fbxx where bt like N'PF同名%'");
+	}
+
+	[Fact]
+	public void VisitingMajorsCountIsShownOnceAfterPostbacks()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('RZ9', N'计数学院') insert into jxs_zyxx (zydm, zymc, ssyx) values ('RZ91', N'计数专业', 'RZ9')");
+		var b = Admin();
+		b.Get("Publication/jxszyxx.aspx");
+		b.Post(new() { ["drpyx"] = "RZ9" }, "$drpyx");
+		b.Post(new(), Cmd(b, ">RZ91<", "btnEdit"));
+		Assert.Contains(">共1条</span>", b.Html);
 	}
 
 	/// <summary>jxsbjxx and jxszyxx: a college's visiting-student classes and majors added from the footer (codes required, unique), renamed and deleted.</summary>
