@@ -120,7 +120,8 @@ namespace Gmis.Graduation
 					if(dt.Rows.Count>0)
 					{
 						DataRow drr=dt.Rows[0];
-						txtdbrq.Text=DateTime.Parse(drr["dbrq"].ToString()).ToString("yyyy-MM-dd");
+						DateTime dbrq;
+						if(DateTime.TryParse(drr["dbrq"].ToString(),out dbrq)) txtdbrq.Text=dbrq.ToString("yyyy-MM-dd");
 						txtjsrs.Text=drr["dbjss"].ToString();
 						txtbdrs.Text=drr["dbbds"].ToString();
 						txtfjsrs.Text=drr["dbfjss"].ToString();
