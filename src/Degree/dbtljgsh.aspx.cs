@@ -113,9 +113,9 @@ namespace Gmis.Degree
 					{
 						DataRow dr=objDateTable.Rows[0];
 
-						// dbrq must hold a parseable date, or DateTime.Parse throws and the page
-						// fails to load.
-						txtdbrq.Text=DateTime.Parse(dr["dbrq"].ToString()).ToString("yyyy-MM-dd");
+						// A dbrq that is null or not a date leaves the date box empty.
+						DateTime dbrq;
+						if(DateTime.TryParse(dr["dbrq"].ToString(),out dbrq)) txtdbrq.Text=dbrq.ToString("yyyy-MM-dd");
 						txtjsrs.Text=dr["dbjss"].ToString();
 						txtbdrs.Text=dr["dbbds"].ToString();
 						txtfjsrs.Text=dr["dbfjss"].ToString();
