@@ -33,6 +33,7 @@ namespace Gmis.Scheduling
 			if(!Page.IsPostBack)
 			{
 				BindData();
+				drpsjcj.ClearSelection();
 				DataTable dt=SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,"select shsjcj from py_sjhjxshdxf where xh='"+SqlStr(ts.IsNull(Request.QueryString["xh"],"").ToString())+"'").Tables[0];
 				if(dt.Rows.Count>0)
 				{
