@@ -221,12 +221,12 @@ namespace Gmis.Scheduling
 		private void btnqbshtg_Click(object sender, System.EventArgs e)
 		{
 			int i=0;
-
-				for(i=0;i<dgData.Items.Count;i++)
+			DataTable dt=SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,BuildSQL()).Tables[0];
+				for(i=0;i<dt.Rows.Count;i++)
 				{
 					
-					SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"update xw_lwktbgsqb set sftg='2' where xh='"+dgData.Items[i].Cells[0].Text.Replace("'","''")+"'");
-					if(OpenTopicCheckBox.Checked) SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"delete from py_ktbg where xh='"+dgData.Items[i].Cells[0].Text.Replace("'","''")+"' insert into py_ktbg values('"+dgData.Items[i].Cells[0].Text.Replace("'","''")+"','"+DateTime.Now.ToString("yyyy-MM-dd")+"')");
+					SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"update xw_lwktbgsqb set sftg='2' where xh='"+dt.Rows[i]["xh"].ToString().Replace("'","''")+"'");
+					if(OpenTopicCheckBox.Checked) SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"delete from py_ktbg where xh='"+dt.Rows[i]["xh"].ToString().Replace("'","''")+"' insert into py_ktbg values('"+dt.Rows[i]["xh"].ToString().Replace("'","''")+"','"+DateTime.Now.ToString("yyyy-MM-dd")+"')");
 				}
 
 				BindData();
