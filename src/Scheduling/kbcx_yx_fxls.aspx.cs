@@ -111,7 +111,7 @@ namespace Gmis.Scheduling {
 			sbSql.Append(" select distinct  c.id id1, ");
 			// type comes from DATEPART(weekday), whose numbering depends on the server's
 			// first-day-of-week setting.
-			sbSql.Append(" DATEPART(weekday,b.rq) type,a.bjmc+'<br>('+d.dz+')'+'('+e.jsxm+')'+replace(substring(sksj,1,9),'星','')+'<br>' kc ");
+			sbSql.Append(" DATEPART(weekday,b.rq) type,a.bjmc+'<br>('+isnull(d.dz,'')+')'+'('+isnull(e.jsxm,'')+')'+replace(substring(sksj,1,9),'星','')+'<br>' kc ");
 			sbSql.Append(" from py_kcjc c  ");
 			sbSql.Append("  left join py_kkbj_sj b on c.id=b.jcid ");
 			sbSql.Append("  left join py_kkbj a on a.id=b.bjid ");
