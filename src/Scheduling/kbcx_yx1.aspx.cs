@@ -108,7 +108,7 @@ namespace Gmis.Scheduling {
 			sbSql.Append(" left join ( ");
 
 			sbSql.Append(" select distinct  c.id id1, ");
-			sbSql.Append(" DATEPART(weekday,b.rq) type,a.bjmc+'<br>('+d.dz+')'+'('+e.jsxm+')'+replace(substring(sksj,1,9),'星','')+'<br>' kc ");
+			sbSql.Append(" DATEPART(weekday,b.rq) type,a.bjmc+'<br>('+isnull(d.dz,'')+')'+'('+isnull(e.jsxm,'')+')'+replace(substring(sksj,1,9),'星','')+'<br>' kc ");
 			sbSql.Append(" from py_kcjc c  ");
 			sbSql.Append("  left join py_kkbj_sj b on c.id=b.jcid ");
 			sbSql.Append("  left join py_kkbj a on a.id=b.bjid ");
@@ -188,12 +188,14 @@ namespace Gmis.Scheduling {
 								string strWhere=dt.Columns[j].ColumnName+"='"+DataGrid1.Items[i].Cells[j].Text.ToString()+"' and "+ dt.Columns[j].ColumnName+"<>'' and "+dt.Columns[1].ColumnName+"='"+DataGrid1.Items[i].Cells[1].Text.ToString()+"'";
 								System.Data.DataRow [] dr=((DataTable)dt).Select(strWhere);						
 								if (dr.Length>1) {
-									DataGrid1.Items[i].Cells[j].RowSpan=dr.Length;
-									for(int k=i+1;k<i+dr.Length;k++) 
+									int span=1;
+									while(span<dr.Length && i+span<DataGrid1.Items.Count && DataGrid1.Items[i+span].Cells[j].Text==DataGrid1.Items[i].Cells[j].Text && DataGrid1.Items[i+span].Cells[1].Text==DataGrid1.Items[i].Cells[1].Text)
+										span++;
+									DataGrid1.Items[i].Cells[j].RowSpan=span;
+									for(int k=i+1;k<i+span;k++) 
 										DataGrid1.Items[k].Cells[j].Visible=false;
-									// Skips the rows just hidden, which assumes the matching rows
-									// sit next to each other in grid order.
-									i=i+dr.Length-1;
+									// Skips the adjacent matching rows just hidden.
+									i=i+span-1;
 								}
 							}catch{}
 						}
