@@ -225,8 +225,8 @@ private void BindList()
 				Datagrid2.Visible=false;
 			}
 			// Merges equal, non-empty vertical cells within the same column-1 group, skipping
-			// column 2. When a run of N is found, the rows after the first are hidden and i moves
-			// ahead by N-1.
+			// column 2. When a run of N adjacent rows is found, the rows after the first are hidden
+			// and i moves ahead by N-1.
 			for(int j=1;j<DataGrid1.Columns.Count;j++)
 				if(j!=2)
 				{
@@ -236,12 +236,15 @@ private void BindList()
 						{
 							string str=dt.Columns[j].ColumnName+"='"+DataGrid1.Items[i].Cells[j].Text+"' and "+dt.Columns[j].ColumnName+"<>'' and "+dt.Columns[1].ColumnName+"='"+DataGrid1.Items[i].Cells[1].Text+"'";
 							DataRow[] drs=dt.Select(str);
-							if(drs.Length>1)
+							int span=1;
+							while(span<drs.Length && i+span<DataGrid1.Items.Count && DataGrid1.Items[i+span].Cells[j].Text==DataGrid1.Items[i].Cells[j].Text && DataGrid1.Items[i+span].Cells[1].Text==DataGrid1.Items[i].Cells[1].Text)
+								span++;
+							if(span>1)
 							{
-								DataGrid1.Items[i].Cells[j].RowSpan=drs.Length;
-								for(int k=i+1;k<i+drs.Length;k++)
+								DataGrid1.Items[i].Cells[j].RowSpan=span;
+								for(int k=i+1;k<i+span;k++)
 									DataGrid1.Items[k].Cells[j].Visible=false;
-								i=i+drs.Length-1;
+								i=i+span-1;
 							}
 						}
 						catch{}
