@@ -193,28 +193,30 @@ namespace Gmis.Scheduling
                 {
                         for (i=0; i<this.DataGrid1.Items.Count;i++)
                         {
-                            // A quote in the cell text breaks the filter expression, and a span
-                            // past the last item throws when indexing Items; the catch leaves that
-                            // cell unmerged.
+                            // A quote in the cell text breaks the filter expression; the catch
+                            // leaves that cell unmerged.
                             try
                             {
                                 // Cell text is matched against the same column's value, non-empty,
                                 // and against column 1, so only cells with equal text that share
                                 // the same column-1 value count as one run. The grid is bound to
                                 // the view sorted by id, while dt.Select searches the unsorted
-                                // table, so the matches are only assumed to be adjacent rows.
+                                // table, so the run is cut at the first row below that differs.
                                 string str = dt.Columns[j].ColumnName + "='" + this.DataGrid1.Items[i].Cells[j].Text + "' and " + dt.Columns[j].ColumnName + "<>'' and " + dt.Columns[1].ColumnName + "='" + this.DataGrid1.Items[i].Cells[1].Text + "'";
 
                                 DataRow[] myd = dt.Select(str); 
-                                if (myd.Length>1)
+                                int span=1;
+                                while (span<myd.Length && i+span<this.DataGrid1.Items.Count && this.DataGrid1.Items[i+span].Cells[j].Text==this.DataGrid1.Items[i].Cells[j].Text && this.DataGrid1.Items[i+span].Cells[1].Text==this.DataGrid1.Items[i].Cells[1].Text)
+                                    span++;
+                                if (span>1)
                                 {
-                                    // Example: three rows share the text, so RowSpan is 3, rows
-                                    // i+1 and i+2 hide this cell, and i jumps by 2 so the hidden
-                                    // rows are not merged again.
-                                    this.DataGrid1.Items[i].Cells[j].RowSpan=myd.Length;
-                                    for (int k=i+1; k<i+myd.Length;k++)
+                                    // Example: three adjacent rows share the text, so RowSpan is
+                                    // 3, rows i+1 and i+2 hide this cell, and i jumps by 2 so the
+                                    // hidden rows are not merged again.
+                                    this.DataGrid1.Items[i].Cells[j].RowSpan=span;
+                                    for (int k=i+1; k<i+span;k++)
                                         this.DataGrid1.Items[k].Cells[j].Visible=false;
-                                    i=i+(myd.Length-1);
+                                    i=i+(span-1);
                                 }
                             }
                             catch
