@@ -9,7 +9,7 @@
 <asp:LinkButton id="cmdRefresh" runat="server">刷新</asp:LinkButton>
 <asp:LinkButton id="Linkbutton2" runat="server">打印</asp:LinkButton>
 <asp:HyperLink id="lnkExit" runat="server" NavigateUrl="javascript:history.back()">返回</asp:HyperLink>
-<asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False">
+<asp:DataGrid id="dgData" runat="server" AutoGenerateColumns="False" AllowPaging="True" PageSize="20">
 <Columns>
 <asp:BoundColumn DataField="kcbh" HeaderText="课程编号" />
 <asp:BoundColumn DataField="kcmc" HeaderText="课程名称" />
