@@ -516,8 +516,8 @@ namespace Gmis.Scheduling
 					//每周各次课的上课日期
 					DateTime[] dtpk = new DateTime[kccs];
 
-					// Every slot starts at 1900-01-01 so an unfilled meeting's day of week can
-					// still be compared in the copy loop below.
+					// Every slot starts at 1900-01-01; the copy loop below compares only the ii1
+					// meetings that were filled.
 					for (int i=0;i<kccs;i++)
 						dtpk[i]=DateTime.Parse("1900-01-01");
 					//每周各次课的课次编号,kccs行kcjs列
@@ -559,12 +559,12 @@ namespace Gmis.Scheduling
 							//查询该课次与本课程学生冲突的学生
 							strsql="";
 							strsql+="select a.xh,b.xm from (						";
-							strsql+=" select xh  from py_kkbj_sj a               ";
+							strsql+=" select distinct xh  from py_kkbj_sj a      ";
 							strsql+=" join py_kkbj b on a.bjid=b.id              ";
 							strsql+=" join py_kkbj_xkjg c on a.bjid=c.bjid       ";
 							strsql+=" where a.rq='"+dtsx.ToString("yyyy-MM-dd")+"' and a.jcid = @jcid  ";
-							strsql+=" union                                      ";
-							strsql+=" select a.xh from py_pyjh a                 ";
+							strsql+=" union all                                  ";
+							strsql+=" select distinct a.xh from py_pyjh a        ";
 							strsql+=" join xj b on a.xh=b.xh and a.xxxq=b.dqxq   ";
 							strsql+=" where kcbh=@kcbh ";
 							strsql+=" ) a                                        ";
@@ -573,8 +573,8 @@ namespace Gmis.Scheduling
 							strsql+=" having count(*)>1                          ";
 							DataSet dsxjbc=GetDataSet(trans ,strsql,Param("@jcid",dr2["jcid"].ToString()),Param("@kcbh",dr["kcbh"].ToString()));
 							// Only more than two clashing students rejects the period; up to two
-							// clashes are tolerated. A student counts as clashing when listed more
-							// than once in the union, which removes exact duplicates.
+							// clashes are tolerated. Each side lists a student once, so a student
+							// counts as clashing when listed on both sides.
 							if(dsxjbc.Tables[0].Rows.Count>2)
 							{
 								continue;
@@ -639,7 +639,7 @@ namespace Gmis.Scheduling
 						ii=0;
 						bool bool1=false;
 						DateTime dszj=DateTime.Now;
-						for(int i=0;i<kccs;i++)
+						for(int i=0;i<ii1;i++)
 							if(dtsx.DayOfWeek.Equals(dtpk[i].DayOfWeek))
 							{
 								bool1=true;
@@ -650,6 +650,16 @@ namespace Gmis.Scheduling
 							dtsx = dtsx.AddDays(1);	//推迟一天
 						else
 						{
+							// The date is skipped when the room or the course's teacher already has
+							// a class at any of the periods to be copied.
+							strsql="";
+							strsql+=" select s.jcid from py_kkbj_sj s where s.bjid=@id and s.rq=@rq ";
+							strsql+=" and exists (select x.bjid from py_kkbj_sj x join py_kkbj y on x.bjid=y.id where x.rq=@rqcopy and x.jcid=s.jcid and (y.jsbh=@jslbh or y.zjjsbh=@jsbh)) ";
+							if(GetDataSet(trans,strsql,Param("@id",id.ToString()),Param("@rq",dszj.ToString("yyyy-MM-dd")),Param("@rqcopy",dtsx.ToString("yyyy-MM-dd")),Param("@jslbh",dr1["jslbh"].ToString()),Param("@jsbh",dr["jsbh"].ToString())).Tables[0].Rows.Count>0)
+							{
+								dtsx = dtsx.AddDays(1);
+								continue;
+							}
 							strsql="";
 							strsql+="insert into py_kkbj_sj(bjid,rq,jcid,jcmc) ";
 							// Re-selects the periods already stored for the matching first-week
