@@ -728,4 +728,84 @@ public class Scheduling3Tests
 		Assert.EndsWith("/Scheduling/ClassScheduleListPage.aspx", b.Url.AbsolutePath);
 		Site.Sql("if not exists (select * from py_kkbj where kcbh = 'PFN1' and bjmc = N'非新课' and yx = 'PFN' and termcode = 1 and kcxf = 3 and kczxs = 48 and zjjsbh = 'PFNT' and jsbh = 'PFNR' and rnrs = 40) raiserror('not added', 16, 1)");
 	}
+
+	/// <summary>Department p with teacher p+"T", two morning periods named p, and course p+"1" (8 hours, 1 meeting of 2 periods a week from 2026-09-07) for the auto scheduling page.</summary>
+	static void AutoCourse(string p)
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values (@p0, @p0) insert into py_rkjs (jsbh, jsxm) values (@p0 + 'T', @p0)
+			insert into py_kcjc (mc, sortid, sjbz, btime, etime) values (@p0, 1, '1', '08:00', '08:45'), (@p0, 2, '1', '08:55', '09:40')
+			insert into py_kc (kcbh, kcmc, yxsh, pybj, kkjj, jsbh, kczxs, kcxf, kkfs) values (@p0 + '1', @p0, @p0, '1', '1', @p0 + 'T', 8, 2, '0')
+			insert into py_kc_pksz (kcbh, cs, js, ksrq) values (@p0 + '1', 1, 2, '2026-09-07')", p);
+	}
+
+	static void AutoSchedule(string p)
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Scheduling/pk_auto.aspx");
+		b.Post(new() { ["TermList"] = "1", ["drpyx"] = p }, "Button1");
+	}
+
+	[Fact]
+	public void AutoSchedulingBooksTheCoursesHoursOnly()
+	{
+		AutoCourse("SKX");
+		Site.Sql("insert into py_jsjbxx (jslbh, dz, yxsh, skrl) values ('SKXR', N'SKX室', 'SKX', 50)");
+		try
+		{
+			AutoSchedule("SKX");
+			Site.Sql("if (select count(*) from py_kkbj_sj s join py_kkbj k on k.id = s.bjid where k.kcbh = 'SKX1') <> 8 raiserror('not 8 periods', 16, 1)");
+		}
+		finally { DropPeriod("SKX"); }
+	}
+
+	[Fact]
+	public void AutoSchedulingKeepsNoClassOfARoomThatCouldNotTakeTheCourse()
+	{
+		AutoCourse("SKY");
+		Site.Sql(@"insert into py_jsjbxx (jslbh, dz, yxsh, skrl) values ('SKYA', N'SKY小室', 'SKY', 10), ('SKYB', N'SKY大室', 'SKY', 50)
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, jsbh) values (1, N'SKY占', 'SKYX', N'SKY占', 'SKY', 'SKYA')
+			insert into py_kkbj_sj (bjid, rq, jcid, jcmc) select k.id, d.rq, c.id, c.mc from py_kkbj k, py_kcjc c, (select '2026-09-01' rq union select '2026-09-02' union select '2026-09-03' union select '2026-09-04' union select '2026-09-07') d
+				where k.kcbh = 'SKYX' and not (c.mc = 'SKY' and c.sortid = 2)");	// the small room has one free period a morning in the first week
+		try
+		{
+			AutoSchedule("SKY");
+			Site.Sql("if (select count(*) from py_kkbj where kcbh = 'SKY1') <> 1 or not exists (select * from py_kkbj where kcbh = 'SKY1' and jsbh = 'SKYB') raiserror('not one class in the big room', 16, 1)");
+		}
+		finally { DropPeriod("SKY"); }
+	}
+
+	[Fact]
+	public void AutoSchedulingSkipsAWeekWhereTheTeacherHasAnotherClass()
+	{
+		AutoCourse("SKZ");
+		Site.Sql(@"insert into py_jsjbxx (jslbh, dz, yxsh, skrl) values ('SKZR', N'SKZ室', 'SKZ', 50)
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, jsbh, zjjsbh) values (1, N'SKZ他班', 'SKZX', N'SKZ他课', 'SKZO', 'SKZO', 'SKZT')
+			insert into py_kkbj_sj (bjid, rq, jcid, jcmc) select k.id, '2026-09-08', c.id, c.mc from py_kkbj k, py_kcjc c where k.kcbh = 'SKZX' and c.mc = 'SKZ' and c.sortid = 1");	// the second Tuesday
+		try
+		{
+			AutoSchedule("SKZ");
+			Site.Sql("if (select count(*) from py_kkbj_sj s join py_kkbj k on k.id = s.bjid where k.kcbh = 'SKZ1') <> 8 or exists (select * from py_kkbj_sj s join py_kkbj k on k.id = s.bjid where k.kcbh = 'SKZ1' and s.rq = '2026-09-08') raiserror('teacher booked twice', 16, 1)");
+		}
+		finally { DropPeriod("SKZ"); }
+	}
+
+	[Fact]
+	public void GroupAutoSchedulingRepeatsOnlyTheWeekdaysItBooked()
+	{
+		AutoCourse("SKV");
+		Site.Sql(@"update py_kc_pksz set cs = 2 where kcbh = 'SKV1' insert into py_jsjbxx (jslbh, dz, yxsh, skrl) values ('SKVR', N'SKV室', 'SKV', 50)
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, jsbh) values (1, N'SKV占', 'SKVX', N'SKV占', 'SKV', 'SKVR')
+			insert into py_kkbj_sj (bjid, rq, jcid, jcmc) select k.id, d.rq, c.id, c.mc from py_kkbj k, py_kcjc c, (select '2026-09-07' rq union select '2026-09-09' union select '2026-09-10' union select '2026-09-11' union select '2026-09-14') d
+				where k.kcbh = 'SKVX'");	// of the first week only Tuesday 2026-09-08 is free
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			b.Get("Scheduling/pk_auto1.aspx?gs=5&yx=SKV&xq=1");
+			b.Post(new(), "Button1");
+			Site.Sql("if (select count(*) from py_kkbj_sj s join py_kkbj k on k.id = s.bjid where k.kcbh = 'SKV1' and datepart(weekday, s.rq) = 3) <> 8 raiserror('not 4 Tuesdays', 16, 1)");
+		}
+		finally { DropPeriod("SKV"); }
+	}
 }
