@@ -147,7 +147,11 @@ namespace Gmis.Scheduling
 				PageCtrl.ShowMessage(this,"请选择开始学期！");
 			else
 			{
-				LogicLayer.DbFileMapDataSet saveDbf=new LogicLayer.DbFileMapDataSet(Server.MapPath("../out/"),"kcjxks",LogicLayer.DbFileMapDataSet.TableType.Visual);
+				// Each export writes its file into its own new folder under out, so exports do not
+				// share a file.
+				string exportDir=Guid.NewGuid().ToString("N");
+				System.IO.Directory.CreateDirectory(Server.MapPath("../out/"+exportDir+"/"));
+				LogicLayer.DbFileMapDataSet saveDbf=new LogicLayer.DbFileMapDataSet(Server.MapPath("../out/"+exportDir+"/"),"kcjxks",LogicLayer.DbFileMapDataSet.TableType.Visual);
 				//开始学期
 				SqlParameter [] parms=new SqlParameter[]{
 															new SqlParameter("@termcode",SqlDbType.VarChar),
@@ -172,7 +176,7 @@ namespace Gmis.Scheduling
 				bool b=saveDbf.Convert(ds);
 				if(b)
 				{
-					filename = UrlBase +"/out/kcjxks.dbf";
+					filename = UrlBase +"/out/"+exportDir+"/kcjxks.dbf";
 					Response.Write ("<script language=javascript>window.open('" + filename +"')</script>");
 				}
 				else
