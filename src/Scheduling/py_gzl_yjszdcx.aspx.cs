@@ -117,7 +117,11 @@ namespace Gmis.Scheduling
 
 		private void lnkToExcel_Click(object sender, System.EventArgs e)
 		{
-			LogicLayer.DbFileMapDataSet saveDbf=new LogicLayer.DbFileMapDataSet(Server.MapPath("../out/"),"kcjxks",LogicLayer.DbFileMapDataSet.TableType.Visual);
+			// Each export writes its file into its own new folder under out, so exports do not
+			// share a file.
+			string exportDir=Guid.NewGuid().ToString("N");
+			System.IO.Directory.CreateDirectory(Server.MapPath("../out/"+exportDir+"/"));
+			LogicLayer.DbFileMapDataSet saveDbf=new LogicLayer.DbFileMapDataSet(Server.MapPath("../out/"+exportDir+"/"),"kcjxks",LogicLayer.DbFileMapDataSet.TableType.Visual);
 			SqlParameter [] parms=new SqlParameter[]{
 													 new SqlParameter("@nd",SqlDbType.VarChar),
 													 new SqlParameter("@yxsh",SqlDbType.VarChar)
@@ -133,7 +137,7 @@ namespace Gmis.Scheduling
 			bool b=saveDbf.Convert(ds);
 			if(b)
 			{
-				filename = UrlBase +"/out/kcjxks.dbf";
+				filename = UrlBase +"/out/"+exportDir+"/kcjxks.dbf";
 				Response.Write ("<script language=javascript>window.open('" + filename +"')</script>");
 			}
 			else
