@@ -160,13 +160,17 @@ namespace Gmis.Scheduling
 
 		private void lnkToExcel_Click(object sender, System.EventArgs e)
 		{
-			LogicLayer.DbFileMapDataSet saveDbf=new LogicLayer.DbFileMapDataSet(Server.MapPath("../out/"),"xkkcxx",LogicLayer.DbFileMapDataSet.TableType.Visual);
+			// Each export writes its file into its own new folder under out, so exports do not
+			// share a file.
+			string exportDir=Guid.NewGuid().ToString("N");
+			System.IO.Directory.CreateDirectory(Server.MapPath("../out/"+exportDir+"/"));
+			LogicLayer.DbFileMapDataSet saveDbf=new LogicLayer.DbFileMapDataSet(Server.MapPath("../out/"+exportDir+"/"),"xkkcxx",LogicLayer.DbFileMapDataSet.TableType.Visual);
 			DataSet mydataset=SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,BuildSQL(),BuildParams());
 			string filename="";
 			bool b=saveDbf.Convert(mydataset);
 			if(b)
 			{
-				filename = UrlBase +"/out/xkkcxx.dbf";
+				filename = UrlBase +"/out/"+exportDir+"/xkkcxx.dbf";
 				Response.Write ("<script language=javascript>window.open('" + filename +"')</script>");
 			}
 			else
