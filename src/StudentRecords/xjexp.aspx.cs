@@ -286,12 +286,16 @@ namespace Gmis.StudentRecords
 		private void lnkToExcel_Click(object sender, System.EventArgs e)
 		{
 			BindData();
-			LogicLayer.DbFileMapDataSet dbf = new LogicLayer.DbFileMapDataSet(Server.MapPath("../out/"),"xjexp",LogicLayer.DbFileMapDataSet.TableType.DBF);
+			// Each export writes its file into its own new folder under out, so exports do not
+			// share a file.
+			string exportDir = Guid.NewGuid().ToString("N");
+			System.IO.Directory.CreateDirectory(Server.MapPath("../out/" + exportDir + "/"));
+			LogicLayer.DbFileMapDataSet dbf = new LogicLayer.DbFileMapDataSet(Server.MapPath("../out/" + exportDir + "/"),"xjexp",LogicLayer.DbFileMapDataSet.TableType.DBF);
 			DataSet ds = SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text, BuildSQL());
 			string ww = "";
 			if(dbf.Convert(ds))
 			{
-				ww = UrlBase + "/out/xjexp.dbf";
+				ww = UrlBase + "/out/" + exportDir + "/xjexp.dbf";
 				Response.Write("<script language=javascript>window.open('"+ww+"')</script>");
 			}
 			else
