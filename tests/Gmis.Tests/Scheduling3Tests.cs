@@ -536,7 +536,7 @@ public class Scheduling3Tests
 		Assert.Contains("(共:0条记录)", b.Html);
 		b.Post(new() { ["qd"] = "rdoyqd" }, "$rdoyqd");
 		Assert.Contains("<td>新开1班</td><td>SKN1</td><td>新课一</td><td>新老师</td><td>新开课</td>", b.Html);
-		Assert.Matches("window.open\\('[^']*/out/xkkcxx.dbf'\\)", b.Post(new(), "$lnkToExcel"));
+		Assert.Matches("window.open\\('[^']*/out/\\w+/xkkcxx.dbf'\\)", b.Post(new(), "$lnkToExcel"));
 		b.Post(new() { ["dgData$ctl02$chkSel"] = "on" }, "Button2");
 		Assert.Contains("(共:0条记录)", b.Html);
 	}
@@ -563,7 +563,7 @@ public class Scheduling3Tests
 			Assert.Contains("信息列表（共：2条记录）", b.Html);
 			Assert.Contains("<td>SKOT</td><td>量老师</td><td>2026-2027学年第一学期</td><td>SKO1</td><td>量课一</td><td>量1班</td><td>40</td><td>1</td><td>1.50</td><td>1.20</td><td>1.00</td><td>72.000000</td>", b.Html);
 			Assert.Contains("<td>SKO2</td><td>量课二</td><td>量2班</td><td>20</td><td>1</td><td>1.00</td><td>2.00</td><td>1.50</td><td>60.000000</td>", b.Html);	// 博士, 新开课
-			Assert.Matches("window.open\\('[^']*/out/kcjxks.dbf'\\)", b.Post(new(), "$lnkToExcel"));
+			Assert.Matches("window.open\\('[^']*/out/\\w+/kcjxks.dbf'\\)", b.Post(new(), "$lnkToExcel"));
 		}
 	}
 
@@ -581,7 +581,7 @@ public class Scheduling3Tests
 		b.Post(new() { ["txtnd"] = "2046", ["drpyx"] = "SKP" }, "cmdQuery.x");
 		Assert.Contains("信息列表（共：1条记录）", b.Html);
 		Assert.Contains("<td>SKPD</td><td>钱导师</td><td>导院</td><td>1</td><td>1</td><td>1</td><td>3.00</td>", b.Html);
-		Assert.Matches("window.open\\('[^']*/out/kcjxks.dbf'\\)", b.Post(new(), "$lnkToExcel"));
+		Assert.Matches("window.open\\('[^']*/out/\\w+/kcjxks.dbf'\\)", b.Post(new(), "$lnkToExcel"));
 	}
 
 	[Fact]
