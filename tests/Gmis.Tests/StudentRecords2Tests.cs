@@ -236,8 +236,8 @@ public class StudentRecords2Tests
 		Assert.Contains(";\">李二</td>", b.Html);	// cells: white-space:nowrap
 		Assert.Contains(";\">女</td>", b.Html);
 		Assert.DoesNotContain("张一", b.Html);
-		Assert.Contains("window.open('/out/xjexp.dbf')", b.Post(new(), "$lnkToExcel"));
-		var dbf = System.Text.Encoding.ASCII.GetString(b.Http.GetByteArrayAsync("out/xjexp.dbf").Result);
+		Assert.Matches("window.open\\('/out/\\w+/xjexp.dbf'\\)", b.Post(new(), "$lnkToExcel"));
+		var dbf = System.Text.Encoding.ASCII.GetString(b.Http.GetByteArrayAsync(System.Text.RegularExpressions.Regex.Match(b.Html, @"/(out/\w+/xjexp.dbf)").Groups[1].Value).Result);
 		Assert.Matches("(?s)^.{32}xb\0{9}C.{20}xh\0{9}C.{20}xm\0{9}C.{20}\r", dbf);	// its columns: the fields ticked
 		b.Post(new() { [CoreTests.Box(b.Html, "性别")] = "" }, "cmdQuery.x");
 		Assert.Contains(";\">李二</td>", b.Html);
