@@ -690,7 +690,7 @@ public class Scheduling3Tests
 			Assert.Contains("<label for=\"chklistrgap_0\">PFXX1 非甲</label>", b.Html);
 			b.Post(new() { ["BatchStartNoTextBox"] = "PFXX2" }, "btnxh");
 			Assert.Contains("PFXX2 非乙</label>", b.Html);
-			b.Post(new() { ["rblYf"] = "1" }, "$rblYf");	// week 1: Tuesday 2026-09-01 is the term's first day
+			b.Post(new(), "$LinkButton8");	// the selected week 1: Tuesday 2026-09-01 is the term's first day
 			Assert.Contains(">2026-09-03</span>", b.Html);
 			Assert.Matches("name=\"chk12\\$\\d+\" checked=\"checked\" /><label for=\"chk12_\\d+\">上午PFXP</label>", b.Html);
 			b.Post(new() { [Period(b.Html, "chk15", "上午PFXP")] = "on", ["chksfyz"] = "on", ["txtsksjms"] = "星期五" }, "$cmdAdd");
@@ -698,11 +698,22 @@ public class Scheduling3Tests
 			Site.Sql(@"if (select count(*) from py_kkbj_sj s join py_kkbj k on k.id = s.bjid where k.kcbh = 'PFX1' and s.rq in ('2026-09-01', '2026-09-04') and k.sksj = N'星期五' and k.xkrs = 2) <> 2
 				or (select count(*) from py_kkbj_xkjg x join py_kkbj k on k.id = x.bjid where k.kcbh = 'PFX1' and x.xh in ('PFXX1', 'PFXX2') and x.lb = '0') <> 2 raiserror('not saved', 16, 1)");
 			b.Get(open);
-			b.Post(new() { ["rblYf"] = "1" }, "$rblYf");
+			b.Post(new(), "$LinkButton8");
 			Assert.Contains("教室冲突", b.Post(new() { [Period(b.Html, "chk14", "上午PFXP")] = "on", ["chksfyz"] = "on" }, "$cmdAdd"));	// 非他班 meets in the same room on Thursday
 			Site.Sql("if exists (select * from py_kkbj_sj s join py_kkbj k on k.id = s.bjid where k.kcbh = 'PFX1' and s.rq = '2026-09-03') or (select count(*) from py_kkbj_sj s join py_kkbj k on k.id = s.bjid where k.kcbh = 'PFX1') <> 2 raiserror('not rolled back', 16, 1)");
 		}
 		finally { DropPeriod("PFXP"); }
+	}
+
+	[Fact]
+	public void PkFxlseditSaysAStudentNumberThatIsNotThereIsNot()
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Scheduling/ClassScheduleListPage.aspx");
+		b.Post(new() { ["TermDropDown"] = "1" }, "$cmdAdd");
+		Assert.Contains("alert('学号不存在!')", b.Post(new() { ["txtcxxsxh"] = "PFZ0" }, "btncxxs"));	// 插班生
+		Assert.Contains("alert('学号不存在!')", b.Post(new() { ["txthkxsxh"] = "PFZ0" }, "btnhkxs"));	// 后补选
 	}
 
 	[Fact]
