@@ -819,4 +819,167 @@ public class Scheduling3Tests
 		}
 		finally { DropPeriod("SKV"); }
 	}
+
+	[Fact]
+	public void TimetablesShowAClassBetweenTwoPeriodsOfAnotherClass()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('S3A', N'S3A院') insert into py_jsjbxx (jslbh, dz) values ('S3AR', N'S3A室') insert into py_rkjs (jsbh, jsxm) values ('admin', N'S3A师')
+			insert into py_kcjc (mc, sortid, sjbz, btime, etime) values ('S3A', 1, '1', '08:00', '08:45'), ('S3A', 2, '1', '08:55', '09:40'), ('S3A', 3, '1', '10:00', '10:45')
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, zjjsbh, jsbh, kkfs, sksj) values (1, N'S3A甲班', 'S3A1', N'S3A课甲', 'S3A', 'admin', 'S3AR', '1', N'星期三1,3节'), (1, N'S3A乙班', 'S3A2', N'S3A课乙', 'S3A', 'admin', 'S3AR', '1', N'星期三2节')
+			insert into py_kkbj_sj (bjid, rq, jcid, jcmc) select k.id, '2049-03-03', c.id, c.mc from py_kkbj k, py_kcjc c where c.mc = 'S3A' and (k.kcbh = 'S3A1' and c.sortid <> 2 or k.kcbh = 'S3A2' and c.sortid = 2)
+			insert into xj (xh, xm, zydm) values ('S3AX', N'S3A生', 'S3AZ') insert into py_kkbj_xkjg (xh, bjid, lb) select 'S3AX', id, '0' from py_kkbj where yx = 'S3A'");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			foreach (var page in new[] { "kbcx_yxPrint.aspx?xq=1&xqmc=T&yxsh=S3A&yxmc=M", "kbcx_yxPrint1.aspx?xq=1&xqmc=T&yxsh=S3A&yxmc=M", "kbcx_rkjsPrint.aspx?xq=1&xqmc=T&jsbh=admin",
+				"kbcx_rkjsPrint1.aspx?xq=1&xqmc=T&jsbh=admin", "kbcx_jsapPrint.aspx?xq=1&xqmc=T&jsbh=S3AR", "kbcx_zyPrint.aspx?xq=1&xqmc=T&yxsh=S3A&zydm=S3AZ&zymc=Z", "kbcx_jsPrint.aspx?xq=1&xqmc=T" })
+				Assert.True(b.Get("Scheduling/" + page).Contains("S3A乙班<br>"), page);
+			foreach (var page in new[] { "kbcx_yx", "kbcx_yx1", "kbcx_yx_fxls", "kbcx_rkjs_bjfw" })
+			{
+				b.Get("Scheduling/" + page + ".aspx");
+				Assert.True(b.Post(new() { ["drpxq"] = "1", ["drpyx"] = "S3A" }, "btnSearch.x").Contains("S3A乙班<br>"), page);
+			}
+		}
+		finally { DropPeriod("S3A"); Site.Sql("delete from py_rkjs where jsbh = 'admin' delete from py_kkbj where zjjsbh = 'admin'"); }
+	}
+
+	[Fact]
+	public void DepartmentTimetableListsItsClassesWithoutTimeUnderTheTimetable()
+	{
+		Timetable("S3B");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			b.Get("Scheduling/kbcx_yx.aspx");
+			b.Post(new() { ["drpxq"] = "1", ["drpyx"] = "S3B" }, "btnSearch.x");
+			Assert.Contains("未排上课时间的班级", b.Html);
+			Assert.Contains("<td>S3B2班</td><td>S3B课二</td><td>S3B老师</td>", b.Html);
+			Assert.DoesNotContain("未排上课时间的班级", b.Post(new() { ["view"] = "Rd2" }, "$Rd2"));	// the list holds them
+		}
+		finally { DropPeriod("S3B"); }
+	}
+
+	[Fact]
+	public void DepartmentTimetablesShowAClassWithoutRoom()
+	{
+		Timetable("S3C");
+		Site.Sql("update py_kkbj set jsbh = null where kcbh = 'S3CC1'");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			Assert.Contains("<td>S3C1班<br>()(S3C老师)期三1节<br></td>", b.Get("Scheduling/kbcx_yxPrint1.aspx?xq=1&xqmc=T&yxsh=S3C&yxmc=M"));
+			foreach (var page in new[] { "kbcx_yx1", "kbcx_yx_fxls" })
+			{
+				b.Get("Scheduling/" + page + ".aspx");
+				Assert.Contains("<td>S3C1班<br>()(S3C老师)期三1节<br></td>", b.Post(new() { ["drpxq"] = "1", ["drpyx"] = "S3C" }, "btnSearch.x"));
+			}
+		}
+		finally { DropPeriod("S3C"); }
+	}
+
+	[Fact]
+	public void TeacherTimetablePrintOpensForATeacherOrTermThatIsNotThere()
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("T  老师课表", b.Get("Scheduling/kbcx_rkjsPrint.aspx?xq=1&xqmc=T&jsbh=S3D0"));
+		Assert.Contains("开学日期：", b.Get("Scheduling/kbcx_rkjsPrint.aspx?xq=99&xqmc=T&jsbh=S3D0"));
+	}
+
+	[Fact]
+	public void TopicReviewPassesAllStudentsOfAllPages()
+	{
+		Site.Sql("delete from jsbh_dsbh where jsbh = 'admin'");
+		Site.Sql(@"insert into xj (xh, xm, xsfl, yxsh) select 'S3E' + n, N'全' + n, '10', 'S3E' from (select '1' n union select '2' union select '3' union select '4' union select '5' union select '6') t
+			insert into xw_lwktbgsqb (xh, lwtm, sqrq, sftg) select 'S3E' + n, N'题' + n, '2034-03-01', '0' from (select '1' n union select '2' union select '3' union select '4' union select '5' union select '6') t");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Scheduling/ktbgsh.aspx");
+		Assert.Contains("(共有6人)", b.Post(new() { ["StudentIdFromBox"] = "S3E1", ["StudentIdToBox"] = "S3E6" }, "Image2.x"));	// 5 a page
+		Assert.Contains("(共有0人)", b.Post(new(), "$ApproveAllButton"));
+	}
+
+	[Fact]
+	public void OpeningResultReviewOpensTheTopicOnlyWhenTickedAndPassesAllPages()
+	{
+		Site.Sql("delete from jsbh_dsbh where jsbh = 'admin'");
+		Site.Sql(@"insert into xj (xh, xm, xsfl, yxsh, status) select 'S3F' + n, N'开' + n, '10', 'S3F', '1' from (select '1' n union select '2' union select '3' union select '4' union select '5' union select '6' union select '7') t
+			insert into xw_lwktbgsqb (xh, lwtm, sqrq, sftg) select 'S3F' + n, N'题' + n, '2034-03-01', '1' from (select '1' n union select '2' union select '3' union select '4' union select '5' union select '6' union select '7') t");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Scheduling/ktbgktjgsh_dradatra.aspx");
+		Assert.Contains("(共有7人)", b.Post(new() { ["StudentIdFromBox"] = "S3F1", ["StudentIdToBox"] = "S3F7" }, "Image2.x"));
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl02\$LinkButton1").Value);	// 审核通过即开题 not ticked
+		Assert.Contains("(共有6人)", b.Html);
+		Site.Sql("if exists (select * from py_ktbg where xh like 'S3F%') raiserror('topic opened', 16, 1)");
+		b.Post(new() { ["OpenTopicCheckBox"] = "on" }, "$OpenTopicCheckBox");
+		Assert.Contains("(共有0人)", b.Post(new(), "$ApproveAllButton"));
+		Site.Sql("if (select count(*) from py_ktbg where xh like 'S3F%') <> 6 raiserror('not 6 topics opened', 16, 1)");
+	}
+
+	[Fact]
+	public void TopicDetailOpensForAStudentWhoseExamDatesAreEmpty()
+	{
+		Site.Sql("insert into xj (xh, xm, xsfl) values ('S3G1', N'统考生', '30') insert into xj_tkxxb (xh, tkwymc, zhksmc) values ('S3G1', N'英语', N'综合')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("value=\"英语\"", b.Get("Scheduling/ktbgshdetail.aspx?xh=S3G1"));
+	}
+
+	[Fact]
+	public void SchedulingListExportsTheTemplateClasses()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('S3H', N'S3H院')
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, kkfs, sfjzpk) values (1, N'S3H模板班', 'S3H1', N'S3H课', 'S3H', '1', '1'), (1, N'S3H普通班', 'S3H2', N'S3H课二', 'S3H', '1', null)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Scheduling/pk.aspx");
+		b.Post(new() { ["drpxq"] = "1", ["drpyx"] = "S3H" }, "btnSearch.x");
+		b.Post(new() { ["pklx"] = "Rdjzpk" }, "$Rdjzpk");
+		var csv = System.Text.Encoding.UTF8.GetString(b.Http.GetByteArrayAsync(Site.Root + Regex.Match(b.Post(new(), "$lnkToExcel"), @"window.open\('/([^']*)'").Groups[1].Value).Result);
+		Assert.Contains("S3H模板班", csv);
+		Assert.DoesNotContain("S3H普通班", csv);
+	}
+
+	[Fact]
+	public void ScheduleQueryListsAllDepartmentsClassesAtFirst()
+	{
+		Site.Sql("insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx) select max(termCode), N'S3I班', 'S3I1', N'S3I课', 'S3I' from py_tabterm");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<td>S3I1</td><td>S3I课</td><td>S3I班</td>", b.Get("Scheduling/pkjlcx.aspx"));
+	}
+
+	[Fact]
+	public void WorkloadCoefficientsOpenWithOneRowAndAreKeptWhenASaveFails()
+	{
+		Site.Sql(@"delete from py_gzl_yjszdbz insert into py_gzl_yjszdbz (xsfl, ynj, enj, snj) values ('10', 1.1, 0.9, 0.9)
+			delete from py_gzl_kcxsbzb insert into py_gzl_kcxsbzb (bskcxs, sskcxs, zyxwkcxs, kcjqxs1, kcjqxs2) values (2, 1.2, 1, 1, 1.5)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("value=\"1.10\" name=\"ss1\"", b.Get("Scheduling/py_gzl_bzbxs.aspx"));
+		Assert.DoesNotContain("保存成功", b.Post(new() { ["bsxs"] = "2,5", ["ssxs"] = "1", ["zyxwxs"] = "1", ["jqxs1"] = "1", ["jqxs2"] = "1" }, "$cmdAdd"));
+		Site.Sql("if not exists (select * from py_gzl_kcxsbzb where bskcxs = 2 and kcjqxs2 = 1.5) raiserror('course coefficients lost', 16, 1)");
+		Assert.DoesNotContain("保存成功", b.Post(new() { ["bs1"] = "2", ["bs2"] = "1.5", ["bs3"] = "1", ["ss1"] = "1", ["ss2"] = "0,8", ["zyxw"] = "0.5" }, "$Linkbutton6"));
+		Site.Sql("if not exists (select * from py_gzl_yjszdbz where xsfl = '10' and ynj = 1.1) raiserror('year coefficients lost', 16, 1)");
+	}
+
+	[Fact]
+	public void TeachingPlanShowsTheDetailsOfTheCourseChosenInTheList()
+	{
+		Site.Sql("insert into py_kc (kcbh, kcmc, kczxs, jsbh, ckwx) values ('S3J1', N'S3J课一', 36, 'admin', N'教材一'), ('S3J2', N'S3J课二', 18, 'admin', N'教材二')");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			b.Get("Scheduling/py_kcskjhlist.aspx");
+			b.Post(new() { ["drpxq"] = "1" }, "$cmdAdd");
+			Assert.Contains("<span id=\"lblskjcjcks\">教材一</span>", b.Get("Scheduling/py_kcskjhedit.aspx?kcbh=S3J1"));
+			Assert.Contains("<span id=\"lblskjcjcks\">教材二</span>", b.Post(new() { ["drpkcmc"] = "S3J2" }, "$drpkcmc"));
+		}
+		finally { Site.Sql("delete from py_kc where kcbh in ('S3J1', 'S3J2')"); }
+	}
 }
