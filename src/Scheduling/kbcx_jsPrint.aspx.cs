@@ -29,9 +29,9 @@ namespace Gmis.Scheduling
 				{
                     // The teacher name comes from py_rkjs by the session user id; without a
                     // session value the lookup uses an empty id.
-                    string jsxm = SqlData.ExecuteScalar(DbConfig.GetSetting(), CommandType.Text, "select jsxm from py_rkjs where jsbh=@jsbh", new SqlParameter("@jsbh", ts.IsNull(Session["Gmis_LoginUserId"], "").ToString())).ToString();
+                    string jsxm = Convert.ToString(SqlData.ExecuteScalar(DbConfig.GetSetting(), CommandType.Text, "select jsxm from py_rkjs where jsbh=@jsbh", new SqlParameter("@jsbh", ts.IsNull(Session["Gmis_LoginUserId"], "").ToString())));
                     lbltitle.Text = ApplicationTitle + HttpUtility.HtmlEncode(ts.IsNull(Request.QueryString["xqmc"], "").ToString()) + " " + jsxm + " 老师课表";
-                    lblskrq.Text = "开学日期：" + SqlData.ExecuteScalar(DbConfig.GetSetting(), CommandType.Text, "select convert(varchar(10),begindate,120) begindate from py_tabterm where termcode=@xq ", new SqlParameter("@xq", ts.IsNull(Request.QueryString["xq"], "").ToString())).ToString();
+                    lblskrq.Text = "开学日期：" + Convert.ToString(SqlData.ExecuteScalar(DbConfig.GetSetting(), CommandType.Text, "select convert(varchar(10),begindate,120) begindate from py_tabterm where termcode=@xq ", new SqlParameter("@xq", ts.IsNull(Request.QueryString["xq"], "").ToString())));
                     BindData();
                     BindList();
 				}
