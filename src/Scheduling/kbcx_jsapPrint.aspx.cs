@@ -29,13 +29,13 @@ namespace Gmis.Scheduling
             // 在此处放置用户代码以初始化页面
             if (!this.Page.IsPostBack)
             {
-                // ExecuteScalar returns null when the room is not found, and ToString then throws;
-                // the same holds for the term start date below.
-                string xq = SqlData.ExecuteScalar(DbConfig.GetSetting(), CommandType.Text, "select dz from PY_JSJBXX where jslbh=@jsbh", new SqlParameter("@jsbh", ts.IsNull(Request.QueryString["jsbh"], "").ToString())).ToString();
+                // ExecuteScalar returns null when the room is not found, and the name is then
+                // empty; the same holds for the term start date below.
+                string xq = Convert.ToString(SqlData.ExecuteScalar(DbConfig.GetSetting(), CommandType.Text, "select dz from PY_JSJBXX where jslbh=@jsbh", new SqlParameter("@jsbh", ts.IsNull(Request.QueryString["jsbh"], "").ToString())));
                 // Term name comes from the query string and is HTML-encoded; the room address from
                 // the database is not.
                 lbltitle.Text = ApplicationTitle + HttpUtility.HtmlEncode(ts.IsNull(Request.QueryString["xqmc"], "").ToString()) + " " + xq + " 教室使用情况表";
-                lblskrq.Text = "开学日期：" + SqlData.ExecuteScalar(DbConfig.GetSetting(), CommandType.Text, "select convert(varchar(10),begindate,120) begindate from py_tabterm where termcode=@xq ", new SqlParameter("@xq", ts.IsNull(Request.QueryString["xq"], "").ToString())).ToString();
+                lblskrq.Text = "开学日期：" + Convert.ToString(SqlData.ExecuteScalar(DbConfig.GetSetting(), CommandType.Text, "select convert(varchar(10),begindate,120) begindate from py_tabterm where termcode=@xq ", new SqlParameter("@xq", ts.IsNull(Request.QueryString["xq"], "").ToString())));
                 // BindData and BindList run only on the first request, so a postback relies on
                 // view state to keep the grids.
                 BindData();
