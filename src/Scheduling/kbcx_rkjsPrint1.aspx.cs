@@ -25,13 +25,13 @@ namespace Gmis.Scheduling
         {
             if(!Page.IsPostBack)
             {
-                // ToString on the scalar result throws if no teacher matches jsbh, since
-                // ExecuteScalar then returns null.
-                string jsxm=SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select jsxm from py_rkjs where jsbh=@jsbh",new SqlParameter("@jsbh",ts.IsNull(Request.QueryString["jsbh"],"").ToString())).ToString();
+                // The name is empty if no teacher matches jsbh, since ExecuteScalar then returns
+                // null.
+                string jsxm=Convert.ToString(SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select jsxm from py_rkjs where jsbh=@jsbh",new SqlParameter("@jsbh",ts.IsNull(Request.QueryString["jsbh"],"").ToString())));
 
                 // Query-string text and the name are HTML-encoded before being put in the label.
                 lbltitle.Text=ApplicationTitle+HttpUtility.HtmlEncode(ts.IsNull(Request.QueryString["xqmc"],"").ToString())+" "+HttpUtility.HtmlEncode(jsxm)+" 老师研究生课程表";
-                StartDateLabel.Text="开学日期："+SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select convert(varchar(10),begindate,120) begindate from py_tabterm where termcode=@xq ",new SqlParameter("@xq",ts.IsNull(Request.QueryString["xq"],"").ToString())).ToString();
+                StartDateLabel.Text="开学日期："+Convert.ToString(SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select convert(varchar(10),begindate,120) begindate from py_tabterm where termcode=@xq ",new SqlParameter("@xq",ts.IsNull(Request.QueryString["xq"],"").ToString())));
                 BindData();
                 this.Label3.Text = System.DateTime.Now.ToString("yyyy-MM-dd");
             }
