@@ -881,12 +881,15 @@ public class Scheduling3Tests
 	}
 
 	[Fact]
-	public void TeacherTimetablePrintOpensForATeacherOrTermThatIsNotThere()
+	public void TimetablePrintsOpenForATeacherRoomOrTermThatIsNotThere()
 	{
 		var b = new Browser();
 		b.Login("admin", "admin123");
 		Assert.Contains("T  老师课表", b.Get("Scheduling/kbcx_rkjsPrint.aspx?xq=1&xqmc=T&jsbh=S3D0"));
 		Assert.Contains("开学日期：", b.Get("Scheduling/kbcx_rkjsPrint.aspx?xq=99&xqmc=T&jsbh=S3D0"));
+		Assert.Contains("T  老师研究生课程表", b.Get("Scheduling/kbcx_rkjsPrint1.aspx?xq=99&xqmc=T&jsbh=S3D0"));
+		Assert.Contains("T  教室使用情况表", b.Get("Scheduling/kbcx_jsapPrint.aspx?xq=99&xqmc=T&jsbh=S3D0"));
+		Assert.Contains("T  老师课表", b.Get("Scheduling/kbcx_jsPrint.aspx?xq=99&xqmc=T"));	// admin teaches nothing
 	}
 
 	[Fact]
