@@ -200,14 +200,14 @@ namespace Gmis.StudentRecords
 							drpcj.SelectedIndex =0;
 						else
 							drpcj.SelectedIndex=1;
-						drptkwysj.Text =DateTime.Parse(dt1.Rows[0]["tkwyrq"].ToString()).ToString("yyyy-MM-dd");
+						drptkwysj.Text =dt1.Rows[0]["tkwyrq"].ToString().Trim()=="" ? "" : DateTime.Parse(dt1.Rows[0]["tkwyrq"].ToString()).ToString("yyyy-MM-dd");
 						txttkzshm.Text =dt1.Rows[0]["tkwyzh"].ToString();
 						txtzhksmc.Text =dt1.Rows[0]["zhksmc"].ToString();
 						if(dt1.Rows[0]["zhkscj"].ToString()=="合格")
 							drpzhkscj.SelectedIndex=0;
 						else
 							drpzhkscj.SelectedIndex=1;
-						drpzhkssj.Text =DateTime.Parse(dt1.Rows[0]["zhksrq"].ToString()).ToString("yyyy-MM-dd");
+						drpzhkssj.Text =dt1.Rows[0]["zhksrq"].ToString().Trim()=="" ? "" : DateTime.Parse(dt1.Rows[0]["zhksrq"].ToString()).ToString("yyyy-MM-dd");
 						txtzhzshm.Text =dt1.Rows[0]["zhkshgzh"].ToString();
 						txtbz1.Text =dt1.Rows[0]["bz"].ToString();
 					}
