@@ -304,6 +304,15 @@ public class StudentRecords2Tests
 	}
 
 	[Fact]
+	public void ShowsAnEquivalentDegreeApplicantWhoseExamDatesAreEmpty()
+	{
+		Site.Sql("insert into xj (xh, xm, xsfl) values ('S2E301', N'同等丙', '30') insert into xj_tkxxb (xh, tkwymc, zhksmc) values ('S2E301', N'日语', N'综合')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("value=\"日语\"", b.Get("StudentRecords/tdxlsjbxx.aspx?xh=S2E301&Action=view"));
+	}
+
+	[Fact]
 	public void AddsAndEditsAnEquivalentDegreeApplicant()
 	{
 		CoreTests.Codes();
