@@ -191,7 +191,7 @@ private void BindList()
 			string sql="select bjmc,kcmc,zjjs=(select jsxm from py_rkjs where jsbh=py_kkbj.zjjsbh),skdd=(select dz from py_jsjbxx where jslbh=py_kkbj.jsbh)";
 			// Unscheduled means the class id has no row in py_kkbj_sj and sfjzpk is not '1'.
 			sql+=",sksj from py_kkbj where isnull(sfjzpk,'')<>'1' and id in(select distinct id from py_kkbj where id not in(select distinct bjid from py_kkbj_sj))";
-			sql=sql+" and termcode=@xq and yx=@yx";
+			sql=sql+" and termcode=@xq and yx like @yx";
 			// The same query runs a second time to bind, so the grid is shown only when the first
 			// run found at least one row.
 			if(SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,sql,GetTermParams()).Tables[0].Rows.Count>0)
@@ -211,7 +211,7 @@ private void BindList()
 			// Centrally scheduled means sfjzpk is '1' and the class has at least one time slot.
 			sql1+=",sksj from py_kkbj where sfjzpk='1' and id in(select distinct id from py_kkbj where id in(select distinct bjid from py_kkbj_sj))";
 			sql1=sql1+" and termcode=@xq";
-			sql1=sql1+" and yx=@yx";
+			sql1=sql1+" and yx like @yx";
 			
 			if(SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,sql1,GetTermParams()).Tables[0].Rows.Count>0)
 			{
