@@ -857,6 +857,7 @@ public class Scheduling3Tests
 			Assert.Contains("未排上课时间的班级", b.Html);
 			Assert.Contains("<td>S3B2班</td><td>S3B课二</td><td>S3B老师</td>", b.Html);
 			Assert.DoesNotContain("未排上课时间的班级", b.Post(new() { ["view"] = "Rd2" }, "$Rd2"));	// the list holds them
+			Assert.Contains("<td>S3B2班</td><td>S3B课二</td>", b.Get("Scheduling/kbcx_yxPrint.aspx?xq=1&xqmc=T&yxsh=%25&yxmc="));	// printed for all departments
 		}
 		finally { DropPeriod("S3B"); }
 	}
