@@ -104,12 +104,14 @@ namespace Gmis.Scheduling
 		}
 
 		/// <summary>
-		/// Runs the same query as BindData and writes it to out/pyywf.dbf. The file name is fixed,
-		/// so every export overwrites the previous one.
+		/// Runs the same query as BindData and writes it to pyywf.dbf in a new folder of its own
+		/// under out, so exports do not share a file.
 		/// </summary>
 		private void lnkToExcel_Click(object sender, System.EventArgs e)
 		{
-			LogicLayer.DbFileMapDataSet xls=new LogicLayer.DbFileMapDataSet(Server.MapPath("../out/"),"pyywf",LogicLayer.DbFileMapDataSet.TableType.Dbf);
+			string exportDir = Guid.NewGuid().ToString("N");
+			System.IO.Directory.CreateDirectory(Server.MapPath("../out/" + exportDir + "/"));
+			LogicLayer.DbFileMapDataSet xls=new LogicLayer.DbFileMapDataSet(Server.MapPath("../out/" + exportDir + "/"),"pyywf",LogicLayer.DbFileMapDataSet.TableType.Dbf);
 			SqlParameter[] parameters = {  
 											new SqlParameter("@nd",SqlDbType.NVarChar),
 											new SqlParameter("@yxsh",SqlDbType.NVarChar),
@@ -127,7 +129,7 @@ namespace Gmis.Scheduling
 			// The file is opened in a new window only when conversion succeeds.
 			if(xls.Convert(ds))
 			{
-				url=Nsoft.Common.PageBase.UrlBase + "/out/pyywf.dbf";
+				url=Nsoft.Common.PageBase.UrlBase + "/out/" + exportDir + "/pyywf.dbf";
 				Response.Write("<script language=javascript>window.open('" + url + "')</script>");
 			}
 			else
