@@ -105,12 +105,14 @@ namespace Gmis.Scheduling
 
 		private void lnkToExcel_Click(object sender, System.EventArgs e)
 		{
-			LogicLayer.DbFileMapDataSet xls=new LogicLayer.DbFileMapDataSet(Server.MapPath("../out/"),"ywfxx",LogicLayer.DbFileMapDataSet.TableType.Dbf);
+			string exportDir = Guid.NewGuid().ToString("N");
+			System.IO.Directory.CreateDirectory(Server.MapPath("../out/" + exportDir + "/"));
+			LogicLayer.DbFileMapDataSet xls=new LogicLayer.DbFileMapDataSet(Server.MapPath("../out/" + exportDir + "/"),"ywfxx",LogicLayer.DbFileMapDataSet.TableType.Dbf);
 			DataSet ds = SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,BindSql());
 			string url="";
 			if(xls.Convert(ds))
 			{
-				url=Nsoft.Common.PageBase.UrlBase + "/out/ywfxx.dbf";
+				url=Nsoft.Common.PageBase.UrlBase + "/out/" + exportDir + "/ywfxx.dbf";
 				Response.Write("<script language=javascript>window.open('" + url + "')</script>");
 			}
 			else
