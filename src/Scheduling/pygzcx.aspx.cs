@@ -321,9 +321,11 @@ namespace Gmis.Scheduling
 				sql=sql+" py_xs c on b.yxsh=c.xsbh left join py_kkbj d on a.bjid=d.id left join py_pyjh e on a.xh=e.xh and d.kcbh=e.kcbh where 1=1";
 				sql=sql+" and d.termCode='"+SqlEscape(TermList.SelectedValue)+"' and d.id='"+SqlEscape(ts.IsNull(drobj.SelectedValue,""))+"' and a.xh in(select xh from xj_jxsjbxx) order by a.xh";
 			
-				// Every export writes to the same xxmdtj.dbf under ../out, so each export replaces
-				// the previous file.
-				LogicLayer.DbFileMapDataSet dbMap = new LogicLayer.DbFileMapDataSet(Server.MapPath("../out/"), "xxmdtj",DbFileMapDataSet.TableType.FoxPro);
+				// Each export writes xxmdtj.dbf into a new folder of its own under ../out, so exports
+				// do not share a file.
+				string exportDir=Guid.NewGuid().ToString("N");
+				System.IO.Directory.CreateDirectory(Server.MapPath("../out/"+exportDir+"/"));
+				LogicLayer.DbFileMapDataSet dbMap = new LogicLayer.DbFileMapDataSet(Server.MapPath("../out/"+exportDir+"/"), "xxmdtj",DbFileMapDataSet.TableType.FoxPro);
 				// 加载目标数据
 				DataSet TargetDataset = GmisData.SqlData.ExecuteDataset(GmisData.DbConfig.GetSetting(),CommandType.Text,sql);
 				string rest="";
@@ -331,7 +333,7 @@ namespace Gmis.Scheduling
 				// is shown.
 				if (dbMap.Convert(TargetDataset))
 				{
-				rest=PageBase.UrlBase +"/out/xxmdtj.dbf";
+				rest=PageBase.UrlBase +"/out/"+exportDir+"/xxmdtj.dbf";
 				Response.Write("<script language=javascript>window.open('"+rest+"')</script>"); 
 				}
 				else
