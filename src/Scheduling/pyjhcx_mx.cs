@@ -96,7 +96,9 @@ namespace Gmis.Scheduling
 
         private void lnkToExcel_Click(object sender, EventArgs e)
         {
-            LogicLayer.DbFileMapDataSet dbFile = new LogicLayer.DbFileMapDataSet(base.Server.MapPath("../out/"), "pyjhxx", LogicLayer.DbFileMapDataSet.TableType.Lotus123);
+            string exportDir = Guid.NewGuid().ToString("N");
+            System.IO.Directory.CreateDirectory(base.Server.MapPath("../out/" + exportDir + "/"));
+            LogicLayer.DbFileMapDataSet dbFile = new LogicLayer.DbFileMapDataSet(base.Server.MapPath("../out/" + exportDir + "/"), "pyjhxx", LogicLayer.DbFileMapDataSet.TableType.Lotus123);
             string strSQL = "";
             strSQL = strSQL + "select a.xh,b.xm,b.nj,zymc=(select zymc from v_zy where id=left(b.xsfl,1)+b.zydm),a.xxxq,case when a.xklx='1' then '学位课' else '非学位课' end xklx,";
             strSQL = strSQL + "case when (select count(xh) from py_cj where xh+kcbh=a.xh+a.kcbh)>0 then '己修' else '未修' end zt from py_pyjh a,xj b where a.xh=b.xh";
@@ -114,7 +116,7 @@ namespace Gmis.Scheduling
             string strFileName = "";
             if (dbFile.Convert(ds))
             {
-                strFileName = PageBase.UrlBase + "/out/pyjhxx.dbf";
+                strFileName = PageBase.UrlBase + "/out/" + exportDir + "/pyjhxx.dbf";
                 base.Response.Write("<script language=javascript>window.open('" + strFileName + "')</script>");
             }
             else
