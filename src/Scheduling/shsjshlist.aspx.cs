@@ -176,12 +176,14 @@ namespace Gmis.Scheduling
 
 		private void lnkToExcel_Click(object sender, System.EventArgs e)
 		{
-			DbFileMapDataSet dbFileMapDataset1=new DbFileMapDataSet(Server.MapPath("../out/"),"shsjxx",DbFileMapDataSet.TableType.DataBase);
+			string exportDir=Guid.NewGuid().ToString("N");
+			System.IO.Directory.CreateDirectory(Server.MapPath("../out/"+exportDir+"/"));
+			DbFileMapDataSet dbFileMapDataset1=new DbFileMapDataSet(Server.MapPath("../out/"+exportDir+"/"),"shsjxx",DbFileMapDataSet.TableType.DataBase);
 			DataSet dstemp=SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,this.BindSQL());	//获取数据
 			string strExcelName="";
 			if (dbFileMapDataset1.Convert(dstemp))
 			{ 
-				strExcelName=PageBase.UrlBase+@"/out/shsjxx.dbf";
+				strExcelName=PageBase.UrlBase+"/out/"+exportDir+@"/shsjxx.dbf";
 				Response.Write("<script language=javascript>window.open('"+strExcelName+"')</script>");
 			}
 			else
