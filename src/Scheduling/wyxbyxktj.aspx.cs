@@ -252,9 +252,11 @@ namespace Gmis.Scheduling
 		private void lnkToExcel_Click(object sender, System.EventArgs e)
 		{
 			#region
-			// Every user writes to the same wyxktj.dbf under ../out/, so two exports made at once
-			// can overwrite each other.
-			LogicLayer.DbFileMapDataSet map = new LogicLayer.DbFileMapDataSet(Server.MapPath("../out/"),"wyxktj",LogicLayer.DbFileMapDataSet.TableType.Dbf);
+			// Each export writes wyxktj.dbf into a new folder of its own under ../out/, so two
+			// exports made at once do not share a file.
+			string exportDir=Guid.NewGuid().ToString("N");
+			System.IO.Directory.CreateDirectory(Server.MapPath("../out/"+exportDir+"/"));
+			LogicLayer.DbFileMapDataSet map = new LogicLayer.DbFileMapDataSet(Server.MapPath("../out/"+exportDir+"/"),"wyxktj",LogicLayer.DbFileMapDataSet.TableType.Dbf);
 			SqlParameter[] param=new SqlParameter[3];
 			param[0]=new SqlParameter("@xq",SqlDbType.VarChar);
 			param[1]=new SqlParameter("@ssyx",SqlDbType.VarChar);
@@ -272,7 +274,7 @@ namespace Gmis.Scheduling
 			string file="";
 			if(map.Convert(ds))
 			{
-				file = Belbedor.Common.PageBase.UrlBase+"/out/"+"wyxktj.dbf";
+				file = Belbedor.Common.PageBase.UrlBase+"/out/"+exportDir+"/"+"wyxktj.dbf";
 				Response.Write("<script language=javascript>window.open('"+file+"')</script>");
 			}
 			else PageCtrl.ShowMessage(this,"导出失败，请联系管理员!");
