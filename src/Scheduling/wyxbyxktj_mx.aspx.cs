@@ -89,8 +89,10 @@ namespace Gmis.Scheduling
 		{
 			#region
 			// This export repeats the grid query so the file matches the grid. Both copies must
-			// stay in step, and every user shares the same wyxkmx.dbf.
-			LogicLayer.DbFileMapDataSet map = new LogicLayer.DbFileMapDataSet(Server.MapPath("../out/"),"wyxkmx",LogicLayer.DbFileMapDataSet.TableType.Dbf);
+			// stay in step.
+			string exportDir=Guid.NewGuid().ToString("N");
+			System.IO.Directory.CreateDirectory(Server.MapPath("../out/"+exportDir+"/"));
+			LogicLayer.DbFileMapDataSet map = new LogicLayer.DbFileMapDataSet(Server.MapPath("../out/"+exportDir+"/"),"wyxkmx",LogicLayer.DbFileMapDataSet.TableType.Dbf);
 			string strGetNJ;
 			strGetNJ="select distinct a.xh,b.xm,b.nj,zymc=(select zymc from v_zy where id=left(b.xsfl,1)+b.zydm) from py_kkbj_xkjg a left join xj b on a.xh=b.xh where bjid in ";
 			strGetNJ=strGetNJ+" (select id from py_kkbj where termcode=@xq and kcbh+bjmc=@kcbj)";
@@ -104,7 +106,7 @@ namespace Gmis.Scheduling
 			string file="";
 			if(map.Convert(ds))
 			{
-				file = Belbedor.Common.PageBase.UrlBase+"/out/"+"wyxkmx.dbf";
+				file = Belbedor.Common.PageBase.UrlBase+"/out/"+exportDir+"/"+"wyxkmx.dbf";
 				Response.Write("<script language=javascript>window.open('"+file+"')</script>");
 			}
 			else PageCtrl.ShowMessage(this,"导出失败，请联系管理员!");
