@@ -254,7 +254,9 @@ namespace Gmis.Scheduling
 		#region 导出EXCEL
 		private void lnkToExcel_Click(object sender, System.EventArgs e)
 		{
-			LogicLayer.DbFileMapDataSet ObjMDBFile= new LogicLayer.DbFileMapDataSet(Server.MapPath("../out/"),"wyxktj",LogicLayer.DbFileMapDataSet.TableType.Excel);
+			string exportDir=Guid.NewGuid().ToString("N");
+			System.IO.Directory.CreateDirectory(Server.MapPath("../out/"+exportDir+"/"));
+			LogicLayer.DbFileMapDataSet ObjMDBFile= new LogicLayer.DbFileMapDataSet(Server.MapPath("../out/"+exportDir+"/"),"wyxktj",LogicLayer.DbFileMapDataSet.TableType.Excel);
 					
 			// Uses the same parameters as BindData, so the export matches the grid's filters,
 			// without paging or sorting.
@@ -277,7 +279,7 @@ namespace Gmis.Scheduling
 			string msg="";
 			if (ObjMDBFile.Convert(ds1))
 			{
-				msg=PageBase.UrlBase+"/out/wyxktj.dbf";
+				msg=PageBase.UrlBase+"/out/"+exportDir+"/wyxktj.dbf";
 				Response.Write("<script language=javascript>window.open('"+msg+"')</script>");
 			}
 			else
