@@ -95,7 +95,9 @@ namespace Gmis.Scheduling
 		#region 导出EXCEL
 		private void lnkToExcel_Click(object sender, System.EventArgs e)
 		{
-			LogicLayer.DbFileMapDataSet ObjMDBFile= new LogicLayer.DbFileMapDataSet(Server.MapPath("../out/"),"wyxkmx",LogicLayer.DbFileMapDataSet.TableType.Excel);
+			string exportDir=Guid.NewGuid().ToString("N");
+			System.IO.Directory.CreateDirectory(Server.MapPath("../out/"+exportDir+"/"));
+			LogicLayer.DbFileMapDataSet ObjMDBFile= new LogicLayer.DbFileMapDataSet(Server.MapPath("../out/"+exportDir+"/"),"wyxkmx",LogicLayer.DbFileMapDataSet.TableType.Excel);
 			// Repeats BindData's query exactly, so the export matches the list on screen.
 			string str0="select distinct a.xh,b.xm,b.nj,zymc=(select zymc from v_zy where id=left(b.xsfl,1)+b.zydm) from py_kkbj_xkjg a left join xj b on a.xh=b.xh where bjid in ";
 			str0=str0+" (select id from py_kkbj where termcode=@xq and kcbh+bjmc=@kcbj)";
@@ -111,7 +113,7 @@ namespace Gmis.Scheduling
 			string msg="";
 			if (ObjMDBFile.Convert(ds1))
 			{
-				msg=PageBase.UrlBase+"/out/wyxkmx.dbf";
+				msg=PageBase.UrlBase+"/out/"+exportDir+"/wyxkmx.dbf";
 				Response.Write("<script language=javascript>window.open('"+msg+"')</script>");
 			}
 			else
