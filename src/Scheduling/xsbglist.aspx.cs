@@ -232,12 +232,14 @@ namespace Gmis.Scheduling
 
         private void lnkToExcel_Click(object sender, EventArgs e)
         {
-            DbFileMapDataSet dataSet = new DbFileMapDataSet(base.Server.MapPath("../out/"), "xsbgxx", DbFileMapDataSet.TableType.DBF);
+            string exportDir = Guid.NewGuid().ToString("N");
+            System.IO.Directory.CreateDirectory(base.Server.MapPath("../out/" + exportDir + "/"));
+            DbFileMapDataSet dataSet = new DbFileMapDataSet(base.Server.MapPath("../out/" + exportDir + "/"), "xsbgxx", DbFileMapDataSet.TableType.DBF);
             System.Data.DataSet dataset = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, this.BuildSQL1());
             string url = "";
             if (dataSet.Convert(dataset))
             {
-                url = PageBase.UrlBase + "/out/" + "xsbgxx" + ".dbf";
+                url = PageBase.UrlBase + "/out/" + exportDir + "/" + "xsbgxx" + ".dbf";
                 base.Response.Write("<script language=javascript>window.open('" + url + "')</script>");
             }
             else
