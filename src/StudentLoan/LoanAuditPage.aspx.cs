@@ -340,9 +340,11 @@ namespace Gmis.StudentLoan
 			if (this.LoanTypeList.SelectedValue != "")
 				sql += " and a.kncd='" + SqlText(this.LoanTypeList.SelectedValue) + "'";
 
-			// The export always writes the same file name in ../out, so each export replaces the
-			// previous file.
-			LogicLayer.DbFileMapDataSet dfmp = new DbFileMapDataSet(Server.MapPath("../out/"), "bankexp", DbFileMapDataSet.TableType.Dbase);
+			// Each export writes its file into a new folder of its own under ../out, so exports
+			// do not share a file.
+			string exportDir = Guid.NewGuid().ToString("N");
+			System.IO.Directory.CreateDirectory(Server.MapPath("../out/" + exportDir + "/"));
+			LogicLayer.DbFileMapDataSet dfmp = new DbFileMapDataSet(Server.MapPath("../out/" + exportDir + "/"), "bankexp", DbFileMapDataSet.TableType.Dbase);
 
 			DataSet ds = GmisData.SqlData.ExecuteDataset(GmisData.DbConfig.GetSetting(), CommandType.Text, sql);
 			string FilePath = "";
@@ -352,7 +354,7 @@ namespace Gmis.StudentLoan
 				{
 					// The file is opened in a new browser window through a script written into the
 					// response.
-					FilePath = UrlBase + "/out/bankexp.dbf";
+					FilePath = UrlBase + "/out/" + exportDir + "/bankexp.dbf";
 					Response.Write("<script language=javascript>window.open('" + FilePath + "')</script>");
 				}
 				else
@@ -569,7 +571,9 @@ namespace Gmis.StudentLoan
 			if (this.LoanTypeList.SelectedValue != "")
 				sql += " and a.kncd='" + SqlText(this.LoanTypeList.SelectedValue) + "'";
 
-			LogicLayer.DbFileMapDataSet dfmp = new DbFileMapDataSet(Server.MapPath("../out/"), "finexp", DbFileMapDataSet.TableType.Dbase);
+			string exportDir = Guid.NewGuid().ToString("N");
+			System.IO.Directory.CreateDirectory(Server.MapPath("../out/" + exportDir + "/"));
+			LogicLayer.DbFileMapDataSet dfmp = new DbFileMapDataSet(Server.MapPath("../out/" + exportDir + "/"), "finexp", DbFileMapDataSet.TableType.Dbase);
 
 			DataSet ds = GmisData.SqlData.ExecuteDataset(GmisData.DbConfig.GetSetting(), CommandType.Text, sql);
 			string FilePath = "";
@@ -577,7 +581,7 @@ namespace Gmis.StudentLoan
 			{
 				if (dfmp.Convert(ds))
 				{
-					FilePath = UrlBase + "/out/finexp.dbf";
+					FilePath = UrlBase + "/out/" + exportDir + "/finexp.dbf";
 					Response.Write("<script language=javascript>window.open('" + FilePath + "')</script>");
 				}
 				else
@@ -612,7 +616,9 @@ namespace Gmis.StudentLoan
 			if (this.LoanTypeList.SelectedValue != "")
 				sql += " and a.kncd='" + SqlText(this.LoanTypeList.SelectedValue) + "'";
 
-			LogicLayer.DbFileMapDataSet dfmp = new DbFileMapDataSet(Server.MapPath("../out/"), "sbexp", DbFileMapDataSet.TableType.Dbase);
+			string exportDir = Guid.NewGuid().ToString("N");
+			System.IO.Directory.CreateDirectory(Server.MapPath("../out/" + exportDir + "/"));
+			LogicLayer.DbFileMapDataSet dfmp = new DbFileMapDataSet(Server.MapPath("../out/" + exportDir + "/"), "sbexp", DbFileMapDataSet.TableType.Dbase);
 
 			DataSet ds = GmisData.SqlData.ExecuteDataset(GmisData.DbConfig.GetSetting(), CommandType.Text, sql);
 			string FilePath = "";
@@ -620,7 +626,7 @@ namespace Gmis.StudentLoan
 			{
 				if (dfmp.Convert(ds))
 				{
-					FilePath = UrlBase + "/out/sbexp.dbf";
+					FilePath = UrlBase + "/out/" + exportDir + "/sbexp.dbf";
 					Response.Write("<script language=javascript>window.open('" + FilePath + "')</script>");
 				}
 				else
