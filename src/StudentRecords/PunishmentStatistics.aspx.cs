@@ -121,14 +121,16 @@ namespace Gmis.StudentRecords
         }
         private void lnkToExcel_Click(object sender, System.EventArgs e)
         {
-            LogicLayer.DbFileMapDataSet objIdcDS=new LogicLayer.DbFileMapDataSet(Server.MapPath("../out/"),"jchj",LogicLayer.DbFileMapDataSet.TableType.dbf );
+            string exportDir=Guid.NewGuid().ToString("N");
+            System.IO.Directory.CreateDirectory(Server.MapPath("../out/"+exportDir+"/"));
+            LogicLayer.DbFileMapDataSet objIdcDS=new LogicLayer.DbFileMapDataSet(Server.MapPath("../out/"+exportDir+"/"),"jchj",LogicLayer.DbFileMapDataSet.TableType.dbf );
             DataSet ds=GmisData.SqlData.ExecuteDataset(GmisData.DbConfig.GetSetting(), System.Data.
                 CommandType.Text,this.BuildSQL());
 
             string path="";
             if(objIdcDS.Convert (ds))
             {
-                path=UrlBase+"/out/jchj.dbf";
+                path=UrlBase+"/out/"+exportDir+"/jchj.dbf";
                 Response.Write ("<script language=javascript>window.open('"+ path+"')</script>");
             }
             else
