@@ -361,13 +361,15 @@ namespace Gmis.StudentRecords
 		private void lnkToExcel_Click(object sender, System.EventArgs e)
 		{
 			BindData();//执行查询
-			string sDbfFile = Server.MapPath("../out/");
+			string exportDir = Guid.NewGuid().ToString("N");
+			string sDbfFile = Server.MapPath("../out/" + exportDir + "/");
+			System.IO.Directory.CreateDirectory(sDbfFile);
 			LogicLayer.DbFileMapDataSet ds = new LogicLayer.DbFileMapDataSet(sDbfFile,"zyxws",LogicLayer.DbFileMapDataSet.TableType.Txt);
 			System.Data.DataSet myDs = GmisData.SqlData.ExecuteDataset(GmisData.DbConfig.GetSetting(), System.Data.CommandType.Text, BuildSQL());
 			string sOutUrl = "";
 			if(ds.Convert(myDs))
 			{
-				sOutUrl = UrlBase+"/out/zyxws.dbf";
+				sOutUrl = UrlBase+"/out/"+exportDir+"/zyxws.dbf";
 				Response.Write("<script language=javascript>window.open('"+sOutUrl+"')</script>");
 			}
 			else
