@@ -346,12 +346,14 @@ namespace Gmis.StudentRecords
 			if(this.SearchYxZy1.yxValue!="") sYxZy+=" and xj.yxsh='"+this.SearchYxZy1.yxValue.Replace("'","''")+"'";
 			if(this.SearchYxZy1.zyValue!="") sYxZy+=" and xj.zydm='"+this.SearchYxZy1.zyValue.Replace("'","''")+"'";
 			sql+=sYxZy+SeachSel3.QuerySql+SeachSel4.QuerySql+SeachSel1.QuerySql+SeachSel2.QuerySql+"order by nj desc";
-			DbFileMapDataSet map=new DbFileMapDataSet(Server.MapPath("../out/"),"档案报送",DbFileMapDataSet.TableType.dBaseIV);
+			string exportDir=Guid.NewGuid().ToString("N");
+			System.IO.Directory.CreateDirectory(Server.MapPath("../out/"+exportDir+"/"));
+			DbFileMapDataSet map=new DbFileMapDataSet(Server.MapPath("../out/"+exportDir+"/"),"档案报送",DbFileMapDataSet.TableType.dBaseIV);
 			DataSet ds=SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,sql);
 			string sPath="";
 			if(map.Convert(ds))
 			{
-				sPath=UrlBase+"/out/档案报送.dbf";
+				sPath=UrlBase+"/out/"+exportDir+"/档案报送.dbf";
 				Response.Write("<script language=javascript>window.open('"+sPath+"')</script>");
 			}
 			else
