@@ -177,7 +177,9 @@ namespace Gmis.dcpg
 				this.Page.Response.Write("<script language=javascript>alert('请选择调查类型！')</script>");
 			else
 			{
-				DbFileMapDataSet dbFileMap=new DbFileMapDataSet(Server.MapPath("../out/"),"kcpj",DbFileMapDataSet.TableType.DBase);
+				string exportDir=Guid.NewGuid().ToString("N");
+				System.IO.Directory.CreateDirectory(Server.MapPath("../out/"+exportDir+"/"));
+				DbFileMapDataSet dbFileMap=new DbFileMapDataSet(Server.MapPath("../out/"+exportDir+"/"),"kcpj",DbFileMapDataSet.TableType.DBase);
 				System.Data.SqlClient.SqlParameter [] param=new System.Data.SqlClient.SqlParameter[2];
 				param[0]=new System.Data.SqlClient.SqlParameter("@dclb",SqlDbType.VarChar);
 				param[0].Value=ddlSurveyType.SelectedValue;
@@ -189,7 +191,7 @@ namespace Gmis.dcpg
 				string src="";
 				if(dbFileMap.Convert(dt))
 				{
-					src=UrlBase+"/out/kcpj.dbf";
+					src=UrlBase+"/out/"+exportDir+"/kcpj.dbf";
 					Response.Write("<script language=javascript>window.open('"+src+"')</script>");
 				}
 				else
