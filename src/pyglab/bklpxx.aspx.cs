@@ -281,12 +281,14 @@ namespace Gmis.pyglab
                     if (drpxq.SelectedValue != "")
                         sql += " and bjid in (select id from py_kkbj where termcode='" + drpxq.SelectedValue.Replace("'", "''") + "')";
                 }
-                DbFileMapDataSet dbFile = new DbFileMapDataSet(Server.MapPath("../out/"), ModuleCode, DbFileMapDataSet.TableType.Access);
+                string exportDir = Guid.NewGuid().ToString("N");
+                System.IO.Directory.CreateDirectory(Server.MapPath("../out/" + exportDir + "/"));
+                DbFileMapDataSet dbFile = new DbFileMapDataSet(Server.MapPath("../out/" + exportDir + "/"), ModuleCode, DbFileMapDataSet.TableType.Access);
                 DataSet ds = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, sql);
                 string FileUrl = "";
                 if (dbFile.Convert(ds))
                 {
-                    FileUrl = UrlBase + "/out/" + ModuleCode + ".dbf";
+                    FileUrl = UrlBase + "/out/" + exportDir + "/" + ModuleCode + ".dbf";
                     Response.Write("<script language=javascript>window.open('" + FileUrl + "')</script>");
                 }
                 else
