@@ -144,7 +144,9 @@ namespace Gmis.ssgl
         private void lnkToExcel_Click(object sender, System.EventArgs e)
         {
             //导出报表
-            LogicLayer.DbFileMapDataSet dbexcel=new LogicLayer.DbFileMapDataSet(Server.MapPath("../out/"),"ssxxb",LogicLayer.DbFileMapDataSet.TableType.dBaseIII);
+            string exportDir=Guid.NewGuid().ToString("N");
+            System.IO.Directory.CreateDirectory(Server.MapPath("../out/"+exportDir+"/"));
+            LogicLayer.DbFileMapDataSet dbexcel=new LogicLayer.DbFileMapDataSet(Server.MapPath("../out/"+exportDir+"/"),"ssxxb",LogicLayer.DbFileMapDataSet.TableType.dBaseIII);
             //还得调出待导出的数据
             DataSet dsexcel=SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, BuildSQL());
 
@@ -152,7 +154,7 @@ namespace Gmis.ssgl
             //执行导出！
             if(dbexcel.Convert(dsexcel))
             {
-                url=UrlBase+"/out/ssxxb.dbf";
+                url=UrlBase+"/out/"+exportDir+"/ssxxb.dbf";
                 Response.Write("<script language=javascript>"+
                     "window.open('"+url+"')</script>");
             }
