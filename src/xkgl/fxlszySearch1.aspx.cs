@@ -154,12 +154,14 @@ namespace Gmis.xkgl
 		/// </summary>
 		private void lnkToExcel_Click(object sender, System.EventArgs e)
 		{
-			DbFileMapDataSet d =new DbFileMapDataSet(Server.MapPath("../out/"),"zyInfo",DbFileMapDataSet.TableType.dbf);
+			string exportDir=Guid.NewGuid().ToString("N");
+			System.IO.Directory.CreateDirectory(Server.MapPath("../out/"+exportDir+"/"));
+			DbFileMapDataSet d =new DbFileMapDataSet(Server.MapPath("../out/"+exportDir+"/"),"zyInfo",DbFileMapDataSet.TableType.dbf);
 			DataSet ds=SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,this.BuildSQL());	
 			string UrlFile="";
 			if (d.Convert(ds)) 
 			{
-				UrlFile=UrlBase + "/out/zyInfo.DBF"; 
+				UrlFile=UrlBase + "/out/" + exportDir + "/zyInfo.DBF"; 
 				Response.Write("<script language=javascript>window.open('" + UrlFile + "')</script>");							
 			}
 			else
