@@ -153,17 +153,19 @@ namespace Gmis.xkgl
 		}
 
 		/// <summary>
-		/// Writes the export as zyInfo.DBF under ../out and opens it in a new window; a failed
-		/// conversion shows a message instead.
+		/// Writes the export as zyInfo.DBF in a new folder of its own under ../out and opens it
+		/// in a new window; a failed conversion shows a message instead.
 		/// </summary>
 		private void lnkToExcel_Click(object sender, System.EventArgs e)
 		{
-			DbFileMapDataSet xlszy=new DbFileMapDataSet(this.Server.MapPath("../out/"),"zyInfo",DbFileMapDataSet.TableType.DBF);
+			string exportDir=Guid.NewGuid().ToString("N");
+			System.IO.Directory.CreateDirectory(this.Server.MapPath("../out/"+exportDir+"/"));
+			DbFileMapDataSet xlszy=new DbFileMapDataSet(this.Server.MapPath("../out/"+exportDir+"/"),"zyInfo",DbFileMapDataSet.TableType.DBF);
 			DataSet ds = SqlData.ExecuteDataset(DbConfig.GetSetting(),System.Data.CommandType.Text,this.ToDBFSQL());
 			string strFilePath="";
 			if(xlszy.Convert(ds))
 			{
-				strFilePath=UrlBase+"/out/zyInfo.DBF"; 
+				strFilePath=UrlBase+"/out/"+exportDir+"/zyInfo.DBF"; 
 				Response.Write("<script language=javascript>window.open('"+strFilePath+"')</script>");						
 			}
 			else
