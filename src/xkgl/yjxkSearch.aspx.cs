@@ -152,12 +152,14 @@ namespace Gmis.xkgl
 		private void lnkToExcel_Click(object sender, System.EventArgs e)
 		{
 			// The export reuses BuildSQL, so it follows the current category filter.
-			DbFileMapDataSet yjxk=new DbFileMapDataSet(this.Server.MapPath("../out/"),"yjxk",DbFileMapDataSet.TableType.DBF);
+			string exportDir=Guid.NewGuid().ToString("N");
+			System.IO.Directory.CreateDirectory(this.Server.MapPath("../out/"+exportDir+"/"));
+			DbFileMapDataSet yjxk=new DbFileMapDataSet(this.Server.MapPath("../out/"+exportDir+"/"),"yjxk",DbFileMapDataSet.TableType.DBF);
 			DataSet ds = SqlData.ExecuteDataset(DbConfig.GetSetting(),System.Data.CommandType.Text,this.BuildSQL());
 			string strFilePath="";
 			if(yjxk.Convert(ds))
 			{
-				strFilePath=UrlBase+"/out/YJXK.DBF"; 
+				strFilePath=UrlBase+"/out/"+exportDir+"/YJXK.DBF"; 
 				Response.Write("<script language=javascript>window.open('"+strFilePath+"')</script>");						
 			}
 			else
