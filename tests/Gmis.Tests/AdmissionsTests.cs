@@ -383,10 +383,10 @@ public class AdmissionsTests
 			u.Get("dcpg/dcindex.aspx?dcid=" + System.Text.RegularExpressions.Regex.Match(grid, @"<td>(\d+)</td><td>导出课</td><td>" + kc + "</td>").Groups[1].Value);
 			u.Post(new() { ["dltm$ctl00$radlda"] = da, ["dltm$ctl00$txtda1"] = yj }, "btnSumbit");
 		}
-		Assert.Contains("window.open('/out/kcpj.dbf')", b.Post(new() { ["ddlSurveyName"] = "导出评教" }, "$lnkToExcel"));
+		Assert.Matches("window.open\\('/out/\\w+/kcpj.dbf'\\)", b.Post(new() { ["ddlSurveyName"] = "导出评教" }, "$lnkToExcel"));
 		System.Text.Encoding.RegisterProvider(System.Text.CodePagesEncodingProvider.Instance);
-		var dbf = System.Text.RegularExpressions.Regex.Replace(System.Text.Encoding.GetEncoding(936).GetString(b.Http.GetByteArrayAsync(Site.Root + "out/kcpj.dbf").Result), " +", "");	// fields are padded to their width
-		Assert.Equal(2, BitConverter.ToInt32(b.Http.GetByteArrayAsync(Site.Root + "out/kcpj.dbf").Result, 4));
+		var dbf = System.Text.RegularExpressions.Regex.Replace(System.Text.Encoding.GetEncoding(936).GetString(b.Http.GetByteArrayAsync(Site.Root + System.Text.RegularExpressions.Regex.Match(b.Html, @"/(out/\w+/kcpj.dbf)").Groups[1].Value).Result), " +", "");	// fields are padded to their width
+		Assert.Equal(2, BitConverter.ToInt32(b.Http.GetByteArrayAsync(Site.Root + System.Text.RegularExpressions.Regex.Match(b.Html, @"/(out/\w+/kcpj.dbf)").Groups[1].Value).Result, 4));
 		Assert.Matches("AXK1导出课一\\d+880002评教人\\d{4}-\\d\\d-\\d\\d\\d+讲得清楚吗清楚,一般,不清楚,未听b板书小", dbf);
 		Assert.Matches("AXK2导出课二\\d+880002评教人\\d{4}-\\d\\d-\\d\\d\\d+讲得清楚吗清楚,一般,不清楚,未听a", dbf);
 	}

@@ -38,7 +38,7 @@ public class Scheduling4Tests
 		Assert.Contains("<td>WAX1</td><td>甲生</td><td>2026</td>", b.Html);
 		Assert.DoesNotContain("WAX2", b.Html);
 		b.Post(new(), "$lnkToExcel");
-		Assert.Contains("window.open('/out/wyxkmx.dbf')", b.Html);
+		Assert.Matches("window.open\\('/out/\\w+/wyxkmx.dbf'\\)", b.Html);
 	}
 
 	[Fact]
@@ -299,7 +299,7 @@ public class Scheduling4Tests
 		Assert.Contains("pyjhcx_mx.aspx?kcbh=JAK", b.Url.ToString());
 		Assert.Contains("<td>JAX2</td><td>计乙</td><td>2025</td><td>&nbsp;</td><td>2</td><td>非学位课</td><td>未修</td>", b.Html);
 		Assert.Contains("<td>JAX1</td><td>计甲</td><td>2026</td><td>&nbsp;</td><td>1</td><td>学位课</td><td>己修</td>", b.Html);
-		Assert.Contains("window.open('/out/pyjhxx.dbf')", b.Post(new(), "$lnkToExcel"));
+		Assert.Matches("window.open\\('/out/\\w+/pyjhxx.dbf'\\)", b.Post(new(), "$lnkToExcel"));
 	}
 
 	[Fact]
@@ -437,7 +437,7 @@ public class Scheduling4Tests
 		Assert.Contains("<td>SSA01</td><td>社甲</td><td>社学院</td><td>调研</td><td>未审</td>", b.Html);
 		Assert.DoesNotContain("助教", b.Html);
 		Assert.DoesNotContain("<td>SSA02<", b.Html);
-		Assert.Contains("/out/shsjxx.dbf')", b.Post(new(), "$lnkToExcel"));
+		Assert.Matches("/out/\\w+/shsjxx.dbf'\\)", b.Post(new(), "$lnkToExcel"));
 		b.Post(new() { ["sh"] = "rdoys" }, "cmdQuery.x");
 		Assert.Contains("<td>SSA02</td><td>社乙</td><td>社学院</td><td>支教</td><td>己审</td>", b.Html);
 		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$lnkSh").Value);
@@ -635,7 +635,7 @@ public class Scheduling4Tests
 		Assert.Contains("<td>BGX1</td><td><a href=# onclick=", b.Html);
 		Assert.Contains(">报甲</a></td><td><a href=\"ActivityContentReview.aspx?rule=system&amp;xh=BGX1\">2</a></td><td>题甲</td><td>报告学院</td>", b.Html);
 		Assert.DoesNotContain("<td>BGX2</td>", b.Html);
-		Assert.Contains("window.open('/out/xsbgxx.dbf')", b.Post(new(), "$lnkToExcel"));
+		Assert.Matches("window.open\\('/out/\\w+/xsbgxx.dbf'\\)", b.Post(new(), "$lnkToExcel"));
 		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$lnkSh").Value);
 		Assert.Contains("ReportReviewPage2.aspx?xh=BGX1", b.Url.ToString());
 		b.Get("Scheduling/xsbglist.aspx");
@@ -701,7 +701,7 @@ public class Scheduling4Tests
 			Assert.Contains("<td>院名单班</td><td>院名单课</td><td>是</td><td>2026/09/03</td><td>缓考</td>", b.Html);
 			Assert.Contains("style=\"color:Red;\"", b.Html);
 			Assert.Contains("<td>QBX2</td><td>院进修</td><td>QB1</td>", b.Html);
-			Assert.Contains("window.open('/out/xxmdtj.dbf')", b.Post(new(), "$lnkToExcel"));
+			Assert.Matches("window.open\\('/out/\\w+/xxmdtj.dbf'\\)", b.Post(new(), "$lnkToExcel"));
 			Assert.Contains("window.open('skmdsearchprint.aspx?bj=" + bj + "')", b.Post(new(), "$Linkbutton1"));
 		}
 		finally { Site.Sql("delete from py_kkbj where kcbh='QBK'"); }

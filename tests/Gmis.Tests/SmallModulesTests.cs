@@ -70,7 +70,7 @@ public class SmallModulesTests
 		b.Post(new() { ["txtssbhdz"] = "八一楼" }, "cmdQuery.x");
 		Assert.Contains("<td>1500</td>", b.Html);
 		b.Post(new(), "$lnkToExcel");
-		Assert.Contains("/out/ssxxb.dbf", b.Html);
+		Assert.Matches("/out/\\w+/ssxxb.dbf", b.Html);
 		b.Get("ssgl/ssxxwh.aspx");
 		b.Post(new() { ["txtssbhdz"] = "R811" }, "cmdQuery.x");
 		b.Post(new(), Cmd(b, ">R811<", "LinkButton1"));
@@ -137,7 +137,7 @@ public class SmallModulesTests
 		b.Post(new() { ["droMl"] = "Z7" }, "Image2.x");
 		Assert.Contains("(共2条)", b.Html);
 		Assert.Contains("<td>Z701</td><td>七一学科 重点</td><td>1</td>", b.Html);
-		Assert.Contains("/out/YJXK.DBF", b.Post(new(), "$lnkToExcel"));
+		Assert.Matches("/out/\\w+/YJXK.DBF", b.Post(new(), "$lnkToExcel"));
 
 		b.Get("xkgl/ejxksearch.aspx");
 		b.Post(new() { ["droMl"] = "Z7" }, "$droMl");	// 选门类后列出其一级学科
@@ -145,14 +145,14 @@ public class SmallModulesTests
 		b.Post(new() { ["droyjxk"] = "Z702" }, "Image2.x");
 		Assert.Contains("(共1条)", b.Html);
 		Assert.Contains("<td>Z70201</td><td>七二专业 </td>", b.Html);
-		Assert.Contains("/out/EJXK.DBF", b.Post(new(), "$lnkToExcel"));
+		Assert.Matches("/out/\\w+/EJXK.DBF", b.Post(new(), "$lnkToExcel"));
 
 		Site.Sql("insert into py_xs (xsbh, xsmc) values ('Y71', N'七一院')");
 		b.Get("xkgl/xlszySearch.aspx");
 		b.Post(new() { ["drpyx"] = "Y71" }, "Image2.x");
 		Assert.Contains("(共1条)", b.Html);
 		Assert.Contains("<td>ZZ71</td><td>七一硕士专业</td><td>七一专业</td><td>七一学科</td><td>七门类</td>", b.Html);
-		Assert.Contains("/out/zyInfo.DBF", b.Post(new(), "$lnkToExcel"));
+		Assert.Matches("/out/\\w+/zyInfo.DBF", b.Post(new(), "$lnkToExcel"));
 		Site.Sql(@"delete py_xs_zy where zydm like 'ZZ7%'; delete py_zy where zydm like 'ZZ7%'; delete xk_xwzydm where jwzydm like 'Z70%';
 			delete xk_yjxk where xkdm like 'Z[67]%'; delete xk_ml where mldm in ('Z7', 'Z6'); delete py_xs where xsbh='Y71'");
 	}
@@ -323,8 +323,8 @@ public class SmallModulesTests
 		b.Post(new() { [Chk("DK902")] = "on" }, "$cmddel1");	// 审核不通过
 		Assert.Contains("当前审核通过人数：1人,未通过人数：1人", b.Html);
 		Assert.Matches("DK901</td><td><a[^>]*>贷甲</a></td><td>2189</td><td>九一院</td><td>[^<]*</td><td>[^<]*</td><td>特困</td><td>通过</td>", b.Html);
-		Assert.Contains("/out/bankexp.dbf", b.Post(new(), "$lnkToExcel"));
-		var dbf = System.Text.Encoding.Latin1.GetString(b.Http.GetByteArrayAsync(Site.Root + "out/bankexp.dbf").Result);
+		Assert.Matches("/out/\\w+/bankexp.dbf", b.Post(new(), "$lnkToExcel"));
+		var dbf = System.Text.Encoding.Latin1.GetString(b.Http.GetByteArrayAsync(Site.Root + Regex.Match(b.Html, @"/(out/\w+/bankexp.dbf)").Groups[1].Value).Result);
 		Assert.Contains("DK901", dbf);
 		Assert.DoesNotContain("DK902", dbf);	// 只导出审核通过的
 
@@ -510,8 +510,8 @@ public class SmallModulesTests
 		Assert.Contains("value=\"U01\"", b.Html);
 		Assert.DoesNotContain("B92", b.Html);	// 未录入本科编码的不在已录入中
 		Assert.Contains("alert('请选择导出类型！')", b.Post(new(), "$lnkToExcel"));
-		Assert.Contains("/out/kcxx.dbf", b.Post(new() { ["lx"] = "kcxx" }, "$lnkToExcel"));
-		Assert.Contains("U01", System.Text.Encoding.Latin1.GetString(b.Http.GetByteArrayAsync(Site.Root + "out/kcxx.dbf").Result));	// 课程的院系用本科编码
+		Assert.Matches("/out/\\w+/kcxx.dbf", b.Post(new() { ["lx"] = "kcxx" }, "$lnkToExcel"));
+		Assert.Contains("U01", System.Text.Encoding.Latin1.GetString(b.Http.GetByteArrayAsync(Site.Root + Regex.Match(b.Html, @"/(out/\w+/kcxx.dbf)").Groups[1].Value).Result));	// 课程的院系用本科编码
 		Site.Sql("delete py_bklpdzb where yjsdm in ('B91', 'B92'); delete py_kc where kcbh='BK91'; delete py_xs where xsbh in ('B91', 'B92')");
 	}
 

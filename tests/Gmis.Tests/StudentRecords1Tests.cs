@@ -303,7 +303,7 @@ public class StudentRecords1Tests
 		b.Get("StudentRecords/dabsprint.aspx");
 		Assert.Contains("cWeb.SetCellString(1,2,0,'某路1号');  cWeb.SetCellString(1,4,0,'原单位甲');  cWeb.SetCellString(4,6,0,'档案甲');  cWeb.SetCellString(7,6,0,'R1B01'); cWeb.PrintPreview(0,0);", b.Html);
 		b.Get("StudentRecords/dabsgl.aspx");
-		Assert.Contains("/out/档案报送.dbf')", b.Post(new(), "$lnkToExcel"));
+		Assert.Matches("/out/\\w+/档案报送.dbf'\\)", b.Post(new(), "$lnkToExcel"));
 	}
 
 	[Fact]
@@ -665,7 +665,7 @@ public class StudentRecords1Tests
 			Assert.Contains("<td>R1U02</td><td>合二</td><td>测试二院</td><td>二院专业</td><td>5</td>", b.Html);
 			b.Post(new() { ["SearchYxZy1$drpyx"] = "", ["StudentIdBox"] = "R1U01" }, "Image2.x");
 			Assert.Contains("(共:1人)", b.Html);
-			Assert.Contains("/out/jchj.dbf')", b.Post(new(), "$lnkToExcel"));
+			Assert.Matches("/out/\\w+/jchj.dbf'\\)", b.Post(new(), "$lnkToExcel"));
 		}
 		finally { Site.Sql("delete from xj_cfxx where cfm = 'R1U' delete from xj where xh like 'R1U%'"); }
 	}
@@ -863,7 +863,7 @@ public class StudentRecords1Tests
 			Assert.Contains(";\">注册甲</td>", b.Html);
 			Assert.DoesNotContain("注册乙", b.Html);	// registration not audited
 			Assert.DoesNotContain("李二", b.Html);	// not registered
-			Assert.Contains("window.open('/out/xls.dbf')", b.Post(new(), "$lnkToExcel"));
+			Assert.Matches("window.open\\('/out/\\w+/xls.dbf'\\)", b.Post(new(), "$lnkToExcel"));
 		}
 		finally { Site.Sql("delete from xj where xh like 'R1E%' delete from xj_xszcxx where xh like 'R1E%'"); }
 	}
@@ -886,7 +886,7 @@ public class StudentRecords1Tests
 			b.Post(new() { ["RadioButtonList1"] = "2" }, "cmdQuery.x");
 			Assert.Contains(";\">出档丙</td>", b.Html);
 			Assert.DoesNotContain("赵三", b.Html);
-			Assert.Contains("window.open('/out/zyxws.dbf')", b.Post(new(), "$lnkToExcel"));
+			Assert.Matches("window.open\\('/out/\\w+/zyxws.dbf'\\)", b.Post(new(), "$lnkToExcel"));
 		}
 		finally { Site.Sql("delete from xj where xh like 'R1Z%'"); }
 	}
