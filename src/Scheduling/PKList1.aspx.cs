@@ -1059,11 +1059,8 @@ namespace Gmis.Scheduling
                 {
                     ListItem li = new ListItem("第" + i + "周", i.ToString());
                     WeekRadioList.Items.Add(li);
-                    // The same ListItem instance goes into three lists. Setting Selected on it
-                    // through one list also changes the other two until postback restores them
-                    // from view state.
-                    StartWeekDropDown.Items.Add(li);
-                    EndWeekDropDown.Items.Add(li);
+                    StartWeekDropDown.Items.Add(new ListItem(li.Text, li.Value));
+                    EndWeekDropDown.Items.Add(new ListItem(li.Text, li.Value));
                 }
                 // Items[0] throws if the term yields no weeks, so the term must span at least one
                 // day.
