@@ -998,8 +998,8 @@ namespace Gmis.Scheduling
                     li = new ListItem("第" + i.ToString() + "周", i.ToString());
                     
                     rblYf.Items.Add(li);
-                    drpweek1.Items.Add(li);
-                    drpweek2.Items.Add(li);
+                    drpweek1.Items.Add(new ListItem(li.Text, li.Value));
+                    drpweek2.Items.Add(new ListItem(li.Text, li.Value));
                 }
                 // The first week is selected by default and the range runs from the first week to
                 // the last.
