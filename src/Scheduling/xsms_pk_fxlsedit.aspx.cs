@@ -568,8 +568,8 @@ namespace Gmis.Scheduling
 					monthdate=sday.AddMonths(i);
 					ListItem li=new ListItem("第"+i.ToString()+"周",i.ToString());
 					rblYf.Items.Add(li);
-					drpweek1.Items.Add(li);
-					drpweek2.Items.Add(li);
+					drpweek1.Items.Add(new ListItem(li.Text, li.Value));
+					drpweek2.Items.Add(new ListItem(li.Text, li.Value));
 				}
 				rblYf.Items[0].Selected=true;
 				drpweek1.Items[0].Selected=true;
