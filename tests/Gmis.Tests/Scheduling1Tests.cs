@@ -1246,7 +1246,7 @@ public class Scheduling1Tests
 			Assert.Contains("<label for=\"chklistrgap_0\">PKLX1 排甲</label>", b.Html);
 			b.Post(new() { ["StudentIdFromTextBox2"] = "PKLX2" }, "AddByIdButton");
 			Assert.Contains("PKLX2 排乙</label>", b.Html);
-			b.Post(new() { ["WeekRadioList"] = "1" }, "$WeekRadioList");	// week 1: Tuesday 2026-09-01 is the term's first day
+			b.Post(new(), "$LinkButton8");	// the selected week 1: Tuesday 2026-09-01 is the term's first day
 			Assert.Contains(">2026-09-03</span>", b.Html);
 			Assert.Matches("name=\"chk12\\$\\d+\" checked=\"checked\" /><label for=\"chk12_\\d+\">上午PKLP</label>", b.Html);
 			b.Post(new() { [Period(b.Html, "chk15", "上午PKLP")] = "on", ["ConflictCheckCheckBox"] = "on", ["ScheduleTimeTextBox"] = "星期五" }, "$cmdAdd");
@@ -1254,11 +1254,21 @@ public class Scheduling1Tests
 			Site.Sql(@"if (select count(*) from py_kkbj_sj s join py_kkbj k on k.id = s.bjid where k.kcbh = 'PKL1' and s.rq in ('2026-09-01', '2026-09-04') and k.sksj = N'星期五' and k.xkrs = 2) <> 2
 				or (select count(*) from py_kkbj_xkjg x join py_kkbj k on k.id = x.bjid where k.kcbh = 'PKL1' and x.xh in ('PKLX1', 'PKLX2') and x.lb = '0') <> 2 raiserror('not saved', 16, 1)");
 			b.Get("Scheduling/" + open);
-			b.Post(new() { ["WeekRadioList"] = "1" }, "$WeekRadioList");
+			b.Post(new(), "$LinkButton8");
 			Assert.Contains("教室冲突", b.Post(new() { [Period(b.Html, "chk14", "上午PKLP")] = "on", ["ConflictCheckCheckBox"] = "on" }, "$cmdAdd"));	// 他班 meets in the same room on Thursday
 			Site.Sql("if exists (select * from py_kkbj_sj s join py_kkbj k on k.id = s.bjid where k.kcbh = 'PKL1' and s.rq = '2026-09-03') or (select count(*) from py_kkbj_sj s join py_kkbj k on k.id = s.bjid where k.kcbh = 'PKL1') <> 2 raiserror('not rolled back', 16, 1)");
 		}
 		finally { Site.Sql("delete from py_kcjc where mc = 'PKLP'"); }
+	}
+
+	[Fact]
+	public void PkList1SelectsWeek1AsTheWeekAndStartWeekAtFirst()
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Scheduling/PKList1.aspx");
+		Assert.Matches("id=\"WeekRadioList_0\"[^>]*checked=\"checked\"", b.Html);
+		Assert.Matches("id=\"StartWeekDropDown\">\\s*<option selected=\"selected\" value=\"1\">", b.Html);
 	}
 
 	[Fact]
