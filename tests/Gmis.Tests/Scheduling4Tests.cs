@@ -807,13 +807,13 @@ public class Scheduling4Tests
 			Assert.Contains("value=\"专排师\" name=\"txtzjjsxm\"", b.Html);
 			Assert.Contains("<label for=\"chklistrgap_0\">XFX1 甲专</label>", b.Html);
 			Assert.Contains("alert('请输入容纳人数!')", b.Post(new() { ["txtrnrs"] = "" }, "$cmdAdd"));
-			b.Post(new() { ["rblYf"] = "1" }, "$rblYf");
+			b.Post(new(), "$LinkButton8");	// the selected week 1
 			var cell = Regex.Match(b.Html, @"<span id=""lbl1\d"">([^<]+)</span><br /><span id=""chk1\d"">.*?name=""(chk1\d\$\d+)""[^>]*/><label for=""[^""]*"">上午XF第一节</label>");
 			string day = cell.Groups[1].Value, slot = cell.Groups[2].Value;
 			Assert.Contains("window.close()", b.Post(new() { ["txtrnrs"] = "40", [slot] = "on" }, "$cmdAdd"));
 			Site.Sql("if not exists (select * from py_kkbj k join py_kkbj_sj s on s.bjid = k.id join py_kkbj_xkjg x on x.bjid = k.id where k.kcbh = 'XFK' and k.rnrs = 40 and s.rq = @p0 and s.jcmc = N'上午XF第一节' and x.xh = 'XFX1') raiserror('not saved', 16, 1)", day);
 			b.Get("Scheduling/" + url);
-			b.Post(new() { ["rblYf"] = "1" }, "$rblYf");
+			b.Post(new(), "$LinkButton8");
 			Assert.Matches(@"checked=""checked""[^>]*/><label for=""[^""]*"">上午XF第一节</label>", b.Html);
 			b.Get("Scheduling/xsms_pk_fxlsedit.aspx");
 			Assert.Contains("alert('请选择课程！')", b.Post(new(), "$cmdAdd"));
@@ -839,13 +839,24 @@ public class Scheduling4Tests
 			Assert.Contains("value=\"90\" name=\"txtjsrnrs\"", b.Html);
 			Assert.Contains("<label for=\"chklistwsxk_0\">XPX1 甲班</label>", b.Html);
 			Assert.Contains("人工安排和网上选课的人数已经超过了班级的容纳人数", b.Post(new() { ["txtrnrs"] = "0" }, "$cmdAdd"));
-			b.Post(new() { ["rblYf"] = "1" }, "$rblYf");
+			b.Post(new(), "$LinkButton8");	// the selected week 1
 			var cell = Regex.Match(b.Html, @"<span id=""lbl1\d"">([^<]+)</span><br /><span id=""chk1\d"">.*?name=""(chk1\d\$\d+)""[^>]*/><label for=""[^""]*"">上午XP第一节</label>");
 			string day = cell.Groups[1].Value, slot = cell.Groups[2].Value;
 			Assert.Contains("window.close()", b.Post(new() { ["txtrnrs"] = "50", [slot] = "on" }, "$cmdAdd"));
 			Site.Sql("if not exists (select * from py_kkbj k join py_kkbj_sj s on s.bjid = k.id join py_kkbj_xkjg x on x.bjid = k.id where k.kcbh = 'XPK' and k.rnrs = 50 and s.rq = @p0 and s.jcmc = N'上午XP第一节' and x.xh = 'XPX1' and x.lb = '1') raiserror('not saved', 16, 1)", day);
 		}
 		finally { Site.Sql("delete from py_kcjc where sortid = 971 delete from py_kkbj where kcbh = 'XPK'"); }
+	}
+
+	[Theory]
+	[InlineData("xsms_pk_fxlsedit")]
+	[InlineData("xsms_pkedit")]
+	public void AClassPageSelectsWeek1AsTheWeekAndStartWeekAtFirst(string page)
+	{
+		var b = Admin();
+		b.Get("Scheduling/" + page + ".aspx");
+		Assert.Matches("id=\"rblYf_0\"[^>]*checked=\"checked\"", b.Html);
+		Assert.Matches("id=\"drpweek1\">\\s*<option selected=\"selected\" value=\"1\">", b.Html);
 	}
 
 	[Fact]
