@@ -148,14 +148,16 @@ namespace Gmis.Graduation
 
 		private void lnkToExcel_Click(object sender, System.EventArgs e)
 		{
-			// Exports the current filtered query to a fixed-name DBF file, replacing the previous
-			// export, and opens it in a new window.
-			LogicLayer.DbFileMapDataSet TheDbFile=new LogicLayer.DbFileMapDataSet(Server.MapPath("../out/"),"ybytj",LogicLayer.DbFileMapDataSet.TableType.DBF);
+			// Exports the current filtered query to a DBF file in its own new folder under out, so
+			// exports do not share a file, and opens it in a new window.
+			string exportDir = Guid.NewGuid().ToString("N");
+			System.IO.Directory.CreateDirectory(Server.MapPath("../out/" + exportDir + "/"));
+			LogicLayer.DbFileMapDataSet TheDbFile=new LogicLayer.DbFileMapDataSet(Server.MapPath("../out/" + exportDir + "/"),"ybytj",LogicLayer.DbFileMapDataSet.TableType.DBF);
 			DataSet MyDataSet = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text , this.BuildSQL());
 			string Url = "";
 			if(TheDbFile.Convert(MyDataSet))
 			{
-				Url= UrlBase+"/out/ybytj.dbf";
+				Url= UrlBase+"/out/" + exportDir + "/ybytj.dbf";
 				Response.Write("<script language=javascript>window.open('"+Url+"')</script>");
 			}
 			else
