@@ -156,15 +156,17 @@ namespace Gmis.Graduation
 
 		private void lnkToExcel_Click(object sender, System.EventArgs e)
 		{
-			// Writes the query result to a DBF file under the out folder and opens it in a new
-			// window; the file name is fixed, so each export replaces the previous file.
-			LogicLayer.DbFileMapDataSet TheDbFile=new LogicLayer.DbFileMapDataSet(Server.MapPath("../out/"),"yjsjyxx",LogicLayer.DbFileMapDataSet.TableType.DBF);
+			// Writes the query result to a DBF file in its own new folder under out, so exports do
+			// not share a file, and opens it in a new window.
+			string exportDir = Guid.NewGuid().ToString("N");
+			System.IO.Directory.CreateDirectory(Server.MapPath("../out/" + exportDir + "/"));
+			LogicLayer.DbFileMapDataSet TheDbFile=new LogicLayer.DbFileMapDataSet(Server.MapPath("../out/" + exportDir + "/"),"yjsjyxx",LogicLayer.DbFileMapDataSet.TableType.DBF);
 			// The export runs the same query as the grid, so it uses the current filters.
 			DataSet MyDataSet = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text , this.BuildSQL());
 			string Url = "";
 			if(TheDbFile.Convert(MyDataSet))
 			{
-				Url= UrlBase+"/out/yjsjyxx.DBF";
+				Url= UrlBase+"/out/" + exportDir + "/yjsjyxx.DBF";
 				Response.Write("<script language=javascript>window.open('"+Url+"')</script>");
 			}
 			else
