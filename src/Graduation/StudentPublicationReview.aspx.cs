@@ -317,14 +317,16 @@ namespace Gmis.Graduation
 
 		private void lnkToExcel_Click(object sender, System.EventArgs e)
 		{
-			DbFileMapDataSet exporter = new DbFileMapDataSet(Server.MapPath("../out/"), "xskycg", DbFileMapDataSet.TableType.dBase3);
+			string exportDir = Guid.NewGuid().ToString("N");
+			System.IO.Directory.CreateDirectory(Server.MapPath("../out/" + exportDir + "/"));
+			DbFileMapDataSet exporter = new DbFileMapDataSet(Server.MapPath("../out/" + exportDir + "/"), "xskycg", DbFileMapDataSet.TableType.dBase3);
 			DataSet dataset=SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,this.BuildSQL1());
 			string filename="";
 			// Convert returns false when writing the dBase file fails. Staff then see a message
 			// and no window opens.
 			if(exporter.Convert(dataset) == true)
 			{
-				filename = PageBase.UrlBase + "/out/xskycg.dbf";
+				filename = PageBase.UrlBase + "/out/" + exportDir + "/xskycg.dbf";
 				// The file is opened in a new window by script, so the current page and its
 				// filters stay as they are.
 				Response.Write("<script language=javascript>window.open('"+filename+"')</script>");
