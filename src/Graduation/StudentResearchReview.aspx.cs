@@ -304,13 +304,15 @@ namespace Gmis.Graduation
 
 		private void lnkToExcel_Click(object sender, System.EventArgs e)
 		{
-			DbFileMapDataSet exporter = new DbFileMapDataSet(Server.MapPath("../out/"), "xskycg", DbFileMapDataSet.TableType.dBase3);
+			string exportDir = Guid.NewGuid().ToString("N");
+			System.IO.Directory.CreateDirectory(Server.MapPath("../out/" + exportDir + "/"));
+			DbFileMapDataSet exporter = new DbFileMapDataSet(Server.MapPath("../out/" + exportDir + "/"), "xskycg", DbFileMapDataSet.TableType.dBase3);
 			DataSet dataset=SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,this.BuildSQL1());
 			string filename="";
 			// When Convert fails, a message is shown and no file link is opened.
 			if(exporter.Convert(dataset) == true)
 			{
-				filename = PageBase.UrlBase + "/out/xskycg.dbf";
+				filename = PageBase.UrlBase + "/out/" + exportDir + "/xskycg.dbf";
 				// The export opens in a separate window, so the list stays on screen.
 				Response.Write("<script language=javascript>window.open('"+filename+"')</script>");
 			}
