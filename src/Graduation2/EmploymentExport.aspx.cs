@@ -176,6 +176,8 @@ namespace Gmis.Graduation2
 			//导出时取得"研招办学校代码"   但统招和非统招要求不同的6位代码
 			string xxdm=GmisData.SqlData.ExecuteScalar(GmisData.DbConfig.GetSetting(),CommandType.Text,"select xxdm from syspara").ToString();
             string sql="";
+			string exportDir = Guid.NewGuid().ToString("N");
+			System.IO.Directory.CreateDirectory(Server.MapPath("../out/" + exportDir + "/"));
 			if(this.MasterStudentRadio.Checked)
 			{
 
@@ -191,15 +193,15 @@ namespace Gmis.Graduation2
 				// them, because their xslb is NULL.
 				sql+=" from jy_jyxxb a left join xj b on a.xh=b.xh where a.nd='"+this.YearDropDown.SelectedValue.Replace("'","''")+"' and b.xslb='2' order by a.xh";
 
-				DbFileMapDataSet db = new DbFileMapDataSet(Server.MapPath("../out/"),"ss"+xxdm,DbFileMapDataSet.TableType.ctDbf);			
+				DbFileMapDataSet db = new DbFileMapDataSet(Server.MapPath("../out/" + exportDir + "/"),"ss"+xxdm,DbFileMapDataSet.TableType.ctDbf);			
 				DataSet ds = GmisData.SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,sql);
 				string file ="";
 				// The browser opens the file only when Convert reports success. The file's URL is
-				// built from UrlBase and must match the physical ../out/ folder passed to
+				// built from UrlBase and must match the physical folder under ../out/ passed to
 				// DbFileMapDataSet.
 				if(db.Convert(ds))
 				{
-					file=Nsoft.Common.PageBase.UrlBase+"/out/ss"+xxdm+".DBF";
+					file=Nsoft.Common.PageBase.UrlBase+"/out/" + exportDir + "/ss"+xxdm+".DBF";
 					// Response.Write writes this script ahead of the page markup, so the download
 					// window opens when the page loads.
 					Response.Write("<script language=javascript>window.open('"+file+"')</script>");
@@ -219,12 +221,12 @@ namespace Gmis.Graduation2
 				sql+="a.jsdwlsbmdm as dwlsbmdm,a.jsdw as dwmc,";
 				sql+="a.jsdwszddm as dwszddm,a.jsdwxzdm as dwxzdm,a.bz";
 				sql+=" from jy_jyxxb a left join xj b on a.xh=b.xh where a.nd='"+this.YearDropDown.SelectedValue.Replace("'","''")+"' and b.xslb='9' order by a.xh";
-				DbFileMapDataSet db = new DbFileMapDataSet(Server.MapPath("../out/"),"bs"+xxdm,DbFileMapDataSet.TableType.ctDbf);			
+				DbFileMapDataSet db = new DbFileMapDataSet(Server.MapPath("../out/" + exportDir + "/"),"bs"+xxdm,DbFileMapDataSet.TableType.ctDbf);			
 				DataSet ds = GmisData.SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,sql);
 				string file ="";
 				if(db.Convert(ds))
 				{
-					file=Nsoft.Common.PageBase.UrlBase+"/out/bs"+xxdm+".DBF";
+					file=Nsoft.Common.PageBase.UrlBase+"/out/" + exportDir + "/bs"+xxdm+".DBF";
 					Response.Write("<script language=javascript>window.open('"+file+"')</script>");
 				}
 				else 
@@ -252,13 +254,15 @@ namespace Gmis.Graduation2
 
 		/// <summary>
 		/// This export has the same structure and the same file names as cmdAdd_Click but carries
-		/// the full column set, so whichever export runs last overwrites the other's file.
+		/// the full column set; each export writes into a new folder of its own under ../out/.
 		/// </summary>
 		private void Linkbutton1_Click(object sender, System.EventArgs e)
 		{
 			//导出时取得"研招办学校代码"   但统招和非统招要求不同的6位代码
 			string xxdm=GmisData.SqlData.ExecuteScalar(GmisData.DbConfig.GetSetting(),CommandType.Text,"select xxdm from syspara").ToString();
 			string sql="";
+			string exportDir = Guid.NewGuid().ToString("N");
+			System.IO.Directory.CreateDirectory(Server.MapPath("../out/" + exportDir + "/"));
 			if(this.MasterStudentRadio.Checked)
 			{
 				sql+="select a.xh,b.zkzh as ksh,b.zkzh,a.xm,case when b.xb='男' then '1' else '2' end  as xbm,b.xb,";
@@ -277,12 +281,12 @@ namespace Gmis.Graduation2
 				sql+="a.sddwyb,a.sddwdz,a.dasffc,convert(varchar(10),a.jsxblsj,120) as jsxblsj,a.jsxdycs";
 				sql+=" from jy_jyxxb a left join xj b on a.xh=b.xh where a.nd='"+this.YearDropDown.SelectedValue.Replace("'","''")+"' and b.xslb='2' order by a.xh";
 
-				DbFileMapDataSet db = new DbFileMapDataSet(Server.MapPath("../out/"),"ss"+xxdm,DbFileMapDataSet.TableType.ctDbf);			
+				DbFileMapDataSet db = new DbFileMapDataSet(Server.MapPath("../out/" + exportDir + "/"),"ss"+xxdm,DbFileMapDataSet.TableType.ctDbf);			
 				DataSet ds = GmisData.SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,sql);
 				string file ="";
 				if(db.Convert(ds))
 				{
-					file=Nsoft.Common.PageBase.UrlBase+"/out/ss"+xxdm+".DBF";
+					file=Nsoft.Common.PageBase.UrlBase+"/out/" + exportDir + "/ss"+xxdm+".DBF";
 					Response.Write("<script language=javascript>window.open('"+file+"')</script>");
 				}
 				else 
@@ -307,12 +311,12 @@ namespace Gmis.Graduation2
 				sql+="(select dqmc from dm_xzqh where xzqh=a.gzdwdzdm) as gzdwdz,b.sfzh,convert(varchar(10),b.csrq,120) as csrq,a.dajyh,a.dafwdw,";
 				sql+="a.sddwyb,a.sddwdz,a.dasffc,convert(varchar(10),a.jsxblsj,120) as jsxblsj,a.jsxdycs";
 				sql+=" from jy_jyxxb a left join xj b on a.xh=b.xh where a.nd='"+this.YearDropDown.SelectedValue.Replace("'","''")+"' and b.xslb='9' order by a.xh";
-				DbFileMapDataSet db = new DbFileMapDataSet(Server.MapPath("../out/"),"bs"+xxdm,DbFileMapDataSet.TableType.ctDbf);			
+				DbFileMapDataSet db = new DbFileMapDataSet(Server.MapPath("../out/" + exportDir + "/"),"bs"+xxdm,DbFileMapDataSet.TableType.ctDbf);			
 				DataSet ds = GmisData.SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,sql);
 				string file ="";
 				if(db.Convert(ds))
 				{
-					file=Nsoft.Common.PageBase.UrlBase+"/out/bs"+xxdm+".DBF";
+					file=Nsoft.Common.PageBase.UrlBase+"/out/" + exportDir + "/bs"+xxdm+".DBF";
 					Response.Write("<script language=javascript>window.open('"+file+"')</script>");
 				}
 				else 
