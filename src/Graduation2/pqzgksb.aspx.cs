@@ -169,11 +169,13 @@ namespace Gmis.Graduation2
 		{
 			// The school code from syspara names the export file: "ss" plus the code for masters,
 			// "bs" plus the code otherwise. For example, code 10001 gives ss10001.DBF. Every
-			// export of the same branch uses that same name.
+			// export of the same branch uses that same name, in a new folder of its own under out.
 			string xxdm=GmisData.SqlData.ExecuteScalar(GmisData.DbConfig.GetSetting(),CommandType.Text,"select xxdm from syspara").ToString();
 			string year=this.YearDropDown.SelectedValue.Replace("'","''");
 			string strSQL="";
 			string outFiles="";
+			string exportDir = Guid.NewGuid().ToString("N");
+			System.IO.Directory.CreateDirectory(Server.MapPath("../out/" + exportDir + "/"));
 
 			if (MasterRadio.Checked)
 			{
@@ -194,13 +196,13 @@ namespace Gmis.Graduation2
 				// on-screen list. Because of the left join, registrations with no xj row are
 				// dropped by this filter.
 				strSQL=strSQL+" from jy_jyxxb a left join xj b on a.xh=b.xh where a.nd='"+year+"' and b.xslb='2' order by a.xh";
-				// The DBF is written to the out folder one level above this page, and line 483
-				// opens the same path through UrlBase.
-				LogicLayer.DbFileMapDataSet dbfMap = new LogicLayer.DbFileMapDataSet(Server.MapPath("../out/"),"ss"+xxdm,LogicLayer.DbFileMapDataSet.TableType.Dbf4);
+				// The DBF is written to a new folder under the out folder one level above this page,
+				// and the link below opens the same path through UrlBase.
+				LogicLayer.DbFileMapDataSet dbfMap = new LogicLayer.DbFileMapDataSet(Server.MapPath("../out/" + exportDir + "/"),"ss"+xxdm,LogicLayer.DbFileMapDataSet.TableType.Dbf4);
 				System.Data.DataSet ds = GmisData.SqlData.ExecuteDataset(GmisData.DbConfig.GetSetting(),CommandType.Text,strSQL);
 				if (dbfMap.Convert(ds))
 				{
-					outFiles=UrlBase+"/out/ss"+xxdm+".DBF";
+					outFiles=UrlBase+"/out/" + exportDir + "/ss"+xxdm+".DBF";
 					// The file is opened in a new browser window by script written into the
 					// response.
 					Response.Write("<script language=javascript>window.open('"+outFiles+"')</script>");
@@ -225,11 +227,11 @@ namespace Gmis.Graduation2
 				strSQL+="(select dqmc from dm_xzqh where xzqh=a.gzdwdzdm) as gzdwdz,b.sfzh,convert(varchar(10),b.csrq,120) as csrq,a.dajyh,a.dafwdw,";
 				strSQL+="a.sddwyb,a.sddwdz,a.dasffc,convert(varchar(10),a.jsxblsj,120) as jsxblsj,a.jsxdycs";
 				strSQL=strSQL+" from jy_jyxxb a left join xj b on a.xh=b.xh where a.nd='"+year+"' and b.xslb='9' order by a.xh";
-				LogicLayer.DbFileMapDataSet dbfMap = new LogicLayer.DbFileMapDataSet(Server.MapPath("../out/"),"bs"+xxdm,LogicLayer.DbFileMapDataSet.TableType.Dbf4);
+				LogicLayer.DbFileMapDataSet dbfMap = new LogicLayer.DbFileMapDataSet(Server.MapPath("../out/" + exportDir + "/"),"bs"+xxdm,LogicLayer.DbFileMapDataSet.TableType.Dbf4);
 				System.Data.DataSet ds = GmisData.SqlData.ExecuteDataset(GmisData.DbConfig.GetSetting(),CommandType.Text,strSQL);
 				if (dbfMap.Convert(ds))
 				{
-					outFiles=UrlBase+"/out/bs"+xxdm+".DBF";
+					outFiles=UrlBase+"/out/" + exportDir + "/bs"+xxdm+".DBF";
 					Response.Write("<script language=javascript>window.open('"+outFiles+"')</script>");
 				}
 				else
