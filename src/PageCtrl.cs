@@ -561,13 +561,15 @@ namespace Gmis
         public static void DbFileMapDataSet(System.Web.UI.Page page, string query,string tablename)
         {
            
-            LogicLayer.DbFileMapDataSet component = new LogicLayer.DbFileMapDataSet(page.Server.MapPath("../out/"), tablename, LogicLayer.DbFileMapDataSet.TableType.Dbf);
+            string exportDir = Guid.NewGuid().ToString("N");
+            System.IO.Directory.CreateDirectory(page.Server.MapPath("../out/" + exportDir + "/"));
+            LogicLayer.DbFileMapDataSet component = new LogicLayer.DbFileMapDataSet(page.Server.MapPath("../out/" + exportDir + "/"), tablename, LogicLayer.DbFileMapDataSet.TableType.Dbf);
             DataSet ds = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, query);
 
             string downFileName = "";
             if (component.Convert(ds))
             {
-                downFileName = UrlBase + "/out/" + tablename + ".dbf";
+                downFileName = UrlBase + "/out/" + exportDir + "/" + tablename + ".dbf";
                 page.Response.Write("<script language=javascript>window.open('" + downFileName + "')</script>");
             }
             else
