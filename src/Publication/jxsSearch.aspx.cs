@@ -332,7 +332,9 @@ namespace Gmis.Publication
 		private void lnkToExcel_Click(object sender, System.EventArgs e)
 		{
 			//数据库文件地图
-			DbFileMapDataSet fileMap=new DbFileMapDataSet(Server.MapPath("../out/"),"jxsInfo",DbFileMapDataSet.TableType.DBF);
+			string exportDir = Guid.NewGuid().ToString("N");
+			System.IO.Directory.CreateDirectory(Server.MapPath("../out/" + exportDir + "/"));
+			DbFileMapDataSet fileMap=new DbFileMapDataSet(Server.MapPath("../out/" + exportDir + "/"),"jxsInfo",DbFileMapDataSet.TableType.DBF);
 
 			//查询records
 			DataSet ds=SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, BuildDBFSQL());
@@ -341,7 +343,7 @@ namespace Gmis.Publication
 			string ff="";
 			if (fileMap.Convert(ds))
 			{
-				ff=Nsoft.Common.PageBase.UrlBase+"/out/jxsInfo.dbf";
+				ff=Nsoft.Common.PageBase.UrlBase+"/out/" + exportDir + "/jxsInfo.dbf";
 				Response.Write("<script language=javascript>window.open('"+ff+"')</script>");
 			}
 			else
