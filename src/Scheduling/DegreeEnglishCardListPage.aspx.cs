@@ -288,19 +288,21 @@ namespace Gmis.Scheduling
             this.BindData();
         }
         /// <summary>
-        /// The DBF file is written under ../out with a fixed name, so each export replaces the
-        /// previous one. The query is re-run so that the file holds every matching row, not just
+        /// The DBF file is written with a fixed name into a new folder of its own under ../out,
+        /// so exports do not share a file. The query is re-run so that the file holds every matching row, not just
         /// the current page.
         /// </summary>
         private void lnkToExcel_Click(object sender, System.EventArgs e)
         {
             this.BindData();
-            DbFileMapDataSet dbfConvert = new DbFileMapDataSet(Server.MapPath("../out/"), "学位英语", DbFileMapDataSet.TableType.PyXwyyk);
+            string exportDir = Guid.NewGuid().ToString("N");
+            System.IO.Directory.CreateDirectory(Server.MapPath("../out/" + exportDir + "/"));
+            DbFileMapDataSet dbfConvert = new DbFileMapDataSet(Server.MapPath("../out/" + exportDir + "/"), "学位英语", DbFileMapDataSet.TableType.PyXwyyk);
             DataSet ds = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, this.BiuldSQL());
             string path = "";
             if (dbfConvert.Convert(ds))
             {
-                path = PageBase.UrlBase + "/out/学位英语.dbf";
+                path = PageBase.UrlBase + "/out/" + exportDir + "/学位英语.dbf";
                 Response.Write("<script language=javascript>window.open('" + path + "')</script>");
             }
             else
