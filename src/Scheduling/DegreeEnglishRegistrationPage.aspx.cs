@@ -254,14 +254,16 @@ namespace Gmis.Scheduling
 
             BindData();
             // The export is built from a fresh run of the same query as the grid. Every run writes
-            // over bkxxjg.dbf in ../out.
-            DbFileMapDataSet filemap = new DbFileMapDataSet(Server.MapPath("../out/"), "bkxxjg", DbFileMapDataSet.TableType.dBASEⅢ);
+            // bkxxjg.dbf into a new folder of its own under ../out.
+            string exportDir = Guid.NewGuid().ToString("N");
+            System.IO.Directory.CreateDirectory(Server.MapPath("../out/" + exportDir + "/"));
+            DbFileMapDataSet filemap = new DbFileMapDataSet(Server.MapPath("../out/" + exportDir + "/"), "bkxxjg", DbFileMapDataSet.TableType.dBASEⅢ);
             DataSet ds = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, BiuldSQL());
             //转成功后把url地址打开
             string posturl = "";
             if (filemap.Convert(ds))
             {
-                posturl = UrlBase + "/out/bkxxjg.dbf";
+                posturl = UrlBase + "/out/" + exportDir + "/bkxxjg.dbf";
                 Response.Write("<script language=javascript>window.open('" + posturl + "')</script>");
             }
 
