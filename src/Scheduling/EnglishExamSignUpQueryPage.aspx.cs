@@ -299,14 +299,16 @@ namespace Gmis.Scheduling
 		private void lnkToExcel_Click(object sender, System.EventArgs e)
 		{
 			BindData();
-			LogicLayer.DbFileMapDataSet dbfToExcel = new DbFileMapDataSet(Server.MapPath("../out/"),"学位英语",DbFileMapDataSet.TableType.FoxPro);
+			string exportDir = Guid.NewGuid().ToString("N");
+			Directory.CreateDirectory(Server.MapPath("../out/" + exportDir + "/"));
+			LogicLayer.DbFileMapDataSet dbfToExcel = new DbFileMapDataSet(Server.MapPath("../out/" + exportDir + "/"),"学位英语",DbFileMapDataSet.TableType.FoxPro);
 			// The query is run again rather than reusing the grid, so the export is not paged or
 			// sorted.
 			DataSet ds = SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,BiuldSQL(),BuildParameters());
 			string path="";
 			if(dbfToExcel.Convert(ds))
 			{
-				path=Nsoft.Common.PageBase.UrlBase+"/out/学位英语.dbf";
+				path=Nsoft.Common.PageBase.UrlBase+"/out/" + exportDir + "/学位英语.dbf";
 				Response.Write("<script language=javascript>window.open('"+path+"')</script>");
 			}
 			else
