@@ -343,7 +343,9 @@ namespace Gmis.Scheduling
 			if(campusList.SelectedValue!="")
 				sqlsc=sqlsc+" and a.xqdm=@xqdm";
 			DbFileMapDataSet ds1;
-			ds1=new DbFileMapDataSet(Server.MapPath("../out/"),"jsapb", DbFileMapDataSet.TableType.JSApb );
+			string exportDir = Guid.NewGuid().ToString("N");
+			System.IO.Directory.CreateDirectory(Server.MapPath("../out/" + exportDir + "/"));
+			ds1=new DbFileMapDataSet(Server.MapPath("../out/" + exportDir + "/"),"jsapb", DbFileMapDataSet.TableType.JSApb );
 
 			DataSet All;
 			//取数据集
@@ -356,7 +358,7 @@ namespace Gmis.Scheduling
 				PageCtrl.ShowMessage(this,"导出失败，请联系管理员!");
 			else
 			{//生成下载文件路径
-				destfilename= Nsoft.Common.PageBase.UrlBase + "/out/jsapb.dbf";
+				destfilename= Nsoft.Common.PageBase.UrlBase + "/out/" + exportDir + "/jsapb.dbf";
 				Response.Write("<script language=javascript>window.open('"+destfilename+"')</script>");
 				return;
 			}
