@@ -149,12 +149,14 @@ namespace Gmis.Scheduling
 
 		private void lnkToExcel_Click(object sender, System.EventArgs e)
 		{
-			LogicLayer.DbFileMapDataSet d = new LogicLayer.DbFileMapDataSet(Server.MapPath("../out/"), "jsxxb", LogicLayer.DbFileMapDataSet.TableType.Table);        
+			string exportDir = Guid.NewGuid().ToString("N");
+			System.IO.Directory.CreateDirectory(Server.MapPath("../out/" + exportDir + "/"));
+			LogicLayer.DbFileMapDataSet d = new LogicLayer.DbFileMapDataSet(Server.MapPath("../out/" + exportDir + "/"), "jsxxb", LogicLayer.DbFileMapDataSet.TableType.Table);        
 			DataSet ds = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, BuildSQL());
 			string file="";
 			if(d.Convert(ds))
 			{
-				file = UrlBase + "/out/jsxxb.dbf";
+				file = UrlBase + "/out/" + exportDir + "/jsxxb.dbf";
 				Response.Write("<script language=javascript>window.open('"+file+"')</script>");
 			
 			}
