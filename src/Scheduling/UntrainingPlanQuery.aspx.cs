@@ -206,14 +206,16 @@ namespace Gmis.Scheduling
 
 		private void lnkToExcel_Click(object sender, System.EventArgs e)
 		{
-			DbFileMapDataSet dmds=new DbFileMapDataSet(Server.MapPath("../out/"),"wtjrs",DbFileMapDataSet.TableType.Dbf);
+			string exportDir = Guid.NewGuid().ToString("N");
+			System.IO.Directory.CreateDirectory(Server.MapPath("../out/" + exportDir + "/"));
+			DbFileMapDataSet dmds=new DbFileMapDataSet(Server.MapPath("../out/" + exportDir + "/"),"wtjrs",DbFileMapDataSet.TableType.Dbf);
 			DataSet ds =SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,BindSQL());
 			
 			
 			String url="";
 			if (dmds.Convert(ds) )
 			{
-				url=PageBase.UrlBase+"/out/wtjrs.dbf";
+				url=PageBase.UrlBase+"/out/" + exportDir + "/wtjrs.dbf";
 				Response.Write("<script language=javascript>window.open('"+url+"')</script>");
 			}
 			else
