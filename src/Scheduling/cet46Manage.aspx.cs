@@ -291,13 +291,15 @@ namespace Gmis.Scheduling
             //导出dBASE文件
             DbFileMapDataSet convert;
             DataSet outDs;
-            convert = new DbFileMapDataSet(Server.MapPath("../out/"), "En46", DbFileMapDataSet.TableType.With57);
+            string exportDir = Guid.NewGuid().ToString("N");
+            System.IO.Directory.CreateDirectory(Server.MapPath("../out/" + exportDir + "/"));
+            convert = new DbFileMapDataSet(Server.MapPath("../out/" + exportDir + "/"), "En46", DbFileMapDataSet.TableType.With57);
             string outFileUrl = "";
             outDs = SqlData.ExecuteDataset(DbConfig.GetSetting(), System.Data.CommandType.Text, BiuldSQL1());
 
             if (convert.Convert(outDs))
             {
-                outFileUrl = "/out/En46.dbf";
+                outFileUrl = "/out/" + exportDir + "/En46.dbf";
                 outFileUrl = UrlBase + outFileUrl;
                 Response.Write("<script language=javascript>window.open('" + outFileUrl + "')</script>");
                 return;
