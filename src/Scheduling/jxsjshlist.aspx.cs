@@ -175,12 +175,14 @@ namespace Gmis.Scheduling
 
 		private void lnkToExcel_Click(object sender, System.EventArgs e)
 		{
-			DbFileMapDataSet dfms = new DbFileMapDataSet(Server.MapPath("../out/"),"jxsjxx",DbFileMapDataSet.TableType.Dbase5);
+			string exportDir = Guid.NewGuid().ToString("N");
+			System.IO.Directory.CreateDirectory(Server.MapPath("../out/" + exportDir + "/"));
+			DbFileMapDataSet dfms = new DbFileMapDataSet(Server.MapPath("../out/" + exportDir + "/"),"jxsjxx",DbFileMapDataSet.TableType.Dbase5);
 			DataSet ds =SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,BindSQL());
 			string url="";
 			if(dfms.Convert(ds))
 			{
-				url = UrlBase + "/out/jxsjxx.dbf";
+				url = UrlBase + "/out/" + exportDir + "/jxsjxx.dbf";
 				Response.Write("<script language=javascript>window.open('"+url+"')</script>");
 			}
 			else
