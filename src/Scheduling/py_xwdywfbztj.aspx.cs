@@ -68,7 +68,9 @@ namespace Gmis.Scheduling
 
         private void lnkToExcel_Click(object sender, System.EventArgs e)
 		{
-			DbFileMapDataSet dt=new DbFileMapDataSet(Server.MapPath("../out/"),"pyywf",DbFileMapDataSet.TableType.DBF);
+			string exportDir = Guid.NewGuid().ToString("N");
+			System.IO.Directory.CreateDirectory(Server.MapPath("../out/" + exportDir + "/"));
+			DbFileMapDataSet dt=new DbFileMapDataSet(Server.MapPath("../out/" + exportDir + "/"),"pyywf",DbFileMapDataSet.TableType.DBF);
 
 			SqlParameter[] parameters = new SqlParameter[2] {					
 																new SqlParameter("@nd",SqlDbType.VarChar)	
@@ -80,7 +82,7 @@ namespace Gmis.Scheduling
 			string filename="";
 			if(dt.Convert(ds))
 			{
-				filename=PageBase.UrlBase+"/out/pyywf.dbf";
+				filename=PageBase.UrlBase+"/out/" + exportDir + "/pyywf.dbf";
 				Response.Write("<script language=javascript>window.open('"+filename+"')</script>" );
 			}
 			else
