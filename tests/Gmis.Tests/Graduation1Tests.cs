@@ -482,7 +482,7 @@ public class Graduation1Tests
 		Assert.Contains("(共有0条)", b.Html);
 		b.Post(new() { ["zt"] = "RadioButton1" }, "$RadioButton1");
 		Assert.Contains("(共有1条)", b.Html);
-		Assert.Contains("window.open('/out/xskycg.dbf')", b.Post(new(), "$lnkToExcel"));
+		Assert.Matches("window.open\\('/out/\\w+/xskycg.dbf'\\)", b.Post(new(), "$lnkToExcel"));
 		b.Post(new(), Cmd(b, "发表论文甲", "LinkButton2"));
 		Assert.Contains("(共有0条)", b.Html);
 	}
@@ -506,7 +506,7 @@ public class Graduation1Tests
 		Assert.Contains("(共有0条)", b.Html);
 		b.Post(new() { ["zt"] = "RadioButton1" }, "$RadioButton1");
 		Assert.Contains("(共有1条)", b.Html);
-		Assert.Contains("window.open('/out/xskycg.dbf')", b.Post(new(), "$lnkToExcel"));
+		Assert.Matches("window.open\\('/out/\\w+/xskycg.dbf'\\)", b.Post(new(), "$lnkToExcel"));
 		b.Post(new(), Cmd(b, "科研成果甲", "LinkButton2"));
 		Assert.Contains("(共有0条)", b.Html);
 	}
@@ -569,8 +569,8 @@ public class Graduation1Tests
 		b.Get("Graduation/StudentEvaluationSearch.aspx");
 		Assert.Contains("(共:2人)", b.Post(new() { ["txtBxh"] = "G1CS01", ["txtExh"] = "G1CS02" }, "cmdQuery.x"));
 		Assert.Contains("(共:1人)", b.Post(new() { ["txtBxh"] = "G1CS02", ["txtExh"] = "" }, "cmdQuery.x"));
-		Assert.Contains("window.open('/out/yjsjyxx.DBF')", b.Post(new() { ["txtBxh"] = "G1CP01" }, "$lnkToExcel"));
-		b.Get("out/yjsjyxx.DBF");	// 链接的 .DBF 取到写出的 .dbf
+		Assert.Matches("window.open\\('/out/\\w+/yjsjyxx.DBF'\\)", b.Post(new() { ["txtBxh"] = "G1CP01" }, "$lnkToExcel"));
+		b.Get(Regex.Match(b.Html, "out/\\w+/yjsjyxx.DBF").Value);	// 链接的 .DBF 取到写出的 .dbf
 	}
 
 	/// <summary>GraduationQuery: enrolled academic students registered to graduate (xw_ybydj), by category; exports them.</summary>
@@ -587,7 +587,7 @@ public class Graduation1Tests
 		b.Post(new() { ["drpxslb"] = "G1YB" }, "Image2.x");
 		Assert.Contains("(共:1人)", b.Html);
 		Assert.Contains("<td>G1YB01</td><td>应毕一</td><td>男</td><td>S01</td><td>&nbsp;</td><td>&nbsp;</td><td>应毕硕士</td>", b.Html);
-		Assert.Contains("window.open('/out/ybytj.dbf')", b.Post(new(), "$lnkToExcel"));
+		Assert.Matches("window.open\\('/out/\\w+/ybytj.dbf'\\)", b.Post(new(), "$lnkToExcel"));
 	}
 
 	/// <summary>EmploymentSearch: the employment records of a department's students; exports them.</summary>
@@ -604,7 +604,7 @@ public class Graduation1Tests
 		b.Post(new() { ["SearchYxZy1$drpyx"] = "G1JE" }, "$LinkButton1");
 		Assert.Contains("(共有1人)", b.Html);
 		Assert.Contains("<td>G1JE01</td><td>就业生</td><td>某公司</td><td>&nbsp;</td><td>&nbsp;</td><td>5550</td><td>&nbsp;</td><td>2099-07-07</td>", b.Html);
-		Assert.Contains("window.open('/out/xszhcp.DBF')", b.Post(new(), "$lnkToExcel"));
+		Assert.Matches("window.open\\('/out/\\w+/xszhcp.DBF'\\)", b.Post(new(), "$lnkToExcel"));
 	}
 
 /// <summary>NoticeEditPage, ArticleEditPage, PublishInfoEntryPage: each publishes the notice of its type with an attachment, then shows it and changes it in place.</summary>

@@ -138,13 +138,13 @@ public class Graduation2Tests
 		b.Get("Graduation2/EmploymentExport.aspx");
 		b.Post(new() { ["YearDropDown"] = "2094" }, "Image2.x");
 		Assert.Contains("(共有2人)", b.Html);
-		Assert.Contains("window.open('/out/ss10000.DBF')", b.Post(new() { ["YearDropDown"] = "2094" }, "$cmdAdd"));
-		var dbf = Dbf(b, "out/ss10000.dbf");
+		Assert.Matches("window.open\\('/out/\\w+/ss10000.DBF'\\)", b.Post(new() { ["YearDropDown"] = "2094" }, "$cmdAdd"));
+		var dbf = Dbf(b, Regex.Match(b.Html, "out/\\w+/").Value + "ss10000.dbf");
 		Assert.Contains("\xb5\xbc\xb3\xf6\xb9\xab\xcb\xbe", dbf);	// 导出公司 in GBK
 		Assert.DoesNotContain("\xd2\xd2\xb9\xab\xcb\xbe", dbf);	// 乙公司: the 单证 student (xslb 9) is not in it
-		Assert.Contains("window.open('/out/ss10000.DBF')", b.Post(new() { ["YearDropDown"] = "2094" }, "$Linkbutton1"));
-		Assert.Contains("G2DC01", Dbf(b, "out/ss10000.dbf"));
-		Assert.DoesNotContain("G2DC02", Dbf(b, "out/ss10000.dbf"));
+		Assert.Matches("window.open\\('/out/\\w+/ss10000.DBF'\\)", b.Post(new() { ["YearDropDown"] = "2094" }, "$Linkbutton1"));
+		Assert.Contains("G2DC01", Dbf(b, Regex.Match(b.Html, "out/\\w+/").Value + "ss10000.dbf"));
+		Assert.DoesNotContain("G2DC02", Dbf(b, Regex.Match(b.Html, "out/\\w+/").Value + "ss10000.dbf"));
 	}
 
 	// a file the program wrote, its bytes as Latin-1 text
@@ -254,9 +254,9 @@ public class Graduation2Tests
 		b.Get("Graduation2/pqzgksb.aspx");
 		b.Post(new() { ["YearDropDown"] = "2087" }, "Image2.x");
 		Assert.Contains("(共有2人)", b.Html);
-		Assert.Contains("window.open('/out/ss10000.DBF')", b.Post(new() { ["YearDropDown"] = "2087" }, "$cmdAdd"));
-		Assert.Contains("G2ZG01", Dbf(b, "out/ss10000.dbf"));
-		Assert.DoesNotContain("G2ZG02", Dbf(b, "out/ss10000.dbf"));
+		Assert.Matches("window.open\\('/out/\\w+/ss10000.DBF'\\)", b.Post(new() { ["YearDropDown"] = "2087" }, "$cmdAdd"));
+		Assert.Contains("G2ZG01", Dbf(b, Regex.Match(b.Html, "out/\\w+/").Value + "ss10000.dbf"));
+		Assert.DoesNotContain("G2ZG02", Dbf(b, Regex.Match(b.Html, "out/\\w+/").Value + "ss10000.dbf"));
 		b.Post(new() { ["YearDropDown"] = "2087" }, "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$lnkEdit").Value);
 		Assert.Contains("jyxxdjEdit.aspx", b.Url.AbsolutePath);
 		Assert.Contains("href=\"pqzgksb.aspx\"", b.Html);

@@ -166,7 +166,7 @@ public class PublicationFacultyTests
 		Assert.Contains("(共:2人)", b.Html);
 		Assert.Contains("<td>PFQ01</td><td>查询班</td><td>PFQ0101</td>", b.Html);
 		Assert.Contains("<td>查询学院</td><td>查询专业</td><td>&nbsp;</td><td>2095-09-01</td><td>甲单位</td><td>甲地址</td>", b.Html);
-		Assert.Contains("window.open('/out/jxsInfo.dbf')", b.Post(new(), "$lnkToExcel"));
+		Assert.Matches("window.open\\('/out/\\w+/jxsInfo.dbf'\\)", b.Post(new(), "$lnkToExcel"));
 
 		b.Get("Publication/jxsmmcx.aspx");
 		b.Post(new() { ["txtxh"] = "PFQ0102" }, "btnSearch.x");

@@ -843,7 +843,7 @@ public class Scheduling1Tests
 		Assert.Contains("保存成功!", b.Post(new(), "$btnSave"));
 		b.Post(new() { ["dlistxq"] = "S1VK", ["campusList"] = "S1V" }, "BtnCancel.x");
 		Assert.Matches("value=\"监考乙\"[\\s\\S]*value=\"监考丙\"", b.Html);
-		Assert.Contains("/out/jsapb.dbf')", b.Post(new(), "$lnkToExcel"));
+		Assert.Matches("/out/\\w+/jsapb.dbf'\\)", b.Post(new(), "$lnkToExcel"));
 		Assert.Contains("return confirm(&#39;确定取消吗?&#39;)", b.Html);
 		Assert.Contains("取消成功!", b.Post(new(), Target(b, "S1VR1", "LinkButton1")));
 		Assert.DoesNotContain("value=\"监考乙\"", b.Post(new() { ["dlistxq"] = "S1VK", ["campusList"] = "S1V" }, "BtnCancel.x"));
@@ -907,7 +907,7 @@ public class Scheduling1Tests
 		Assert.Contains("<td>S1UB01</td><td>查询一</td><td>男</td><td>2046</td><td>文院</td><td>&nbsp;</td><td>1101</td><td>103157001</td><td>查询考期</td><td>中校区</td>", b.Html);
 		Assert.Contains("记录数共有：(1)条", b.Post(new() { ["StudentNoFilter"] = "S1UB02" }, "BtnCancel.x"));
 		Assert.Contains("(共:2人)", b.Post(new() { ["StudentNoFilter"] = "" }, "PhotoCheckButton"));
-		Assert.Contains("/out/学位英语.dbf')", b.Post(new(), "$lnkToExcel"));
+		Assert.Matches("/out/\\w+/学位英语.dbf'\\)", b.Post(new(), "$lnkToExcel"));
 		Assert.Contains("window.open('EnglishExamSignUpPage.aspx')", b.Post(new(), "$cmdAdd"));
 		Assert.Contains("return confirm(&#39;确定要删除该记录吗?&#39;)", b.Html);
 		b.Post(new(), "$" + System.Text.RegularExpressions.Regex.Match(b.Html, @"S1UB01</td>.*?__doPostBack\(&#39;([^&]*LinkButton1)&#39;", System.Text.RegularExpressions.RegexOptions.Singleline).Groups[1].Value);
@@ -935,7 +935,7 @@ public class Scheduling1Tests
 		Assert.Contains("alert('请选择学生!')", b.Post(new(), "$linkPrint"));
 		var chk = System.Text.RegularExpressions.Regex.Match(b.Html, "name=\"([^\"]*chkSel)\"").Groups[1].Value;
 		Assert.Contains("window.open('applyPrint_zkz.aspx?xq=S1ZK')", b.Post(new() { [chk] = "on" }, "$linkPrint"));
-		Assert.Contains("/out/学位英语.dbf')", b.Post(new(), "$lnkToExcel"));
+		Assert.Matches("/out/\\w+/学位英语.dbf'\\)", b.Post(new(), "$lnkToExcel"));
 		Assert.Contains("return confirm(&#39;确定要删除该记录吗?&#39;)", b.Html);
 		b.Post(new(), "$" + System.Text.RegularExpressions.Regex.Match(b.Html, @"S1ZB02</td>.*?__doPostBack\(&#39;([^&]*LinkButton1)&#39;", System.Text.RegularExpressions.RegexOptions.Singleline).Groups[1].Value);
 		Assert.Contains("记录数共有：(1)条", b.Html);
@@ -958,7 +958,7 @@ public class Scheduling1Tests
 		Assert.Contains("<td>S1RG01</td><td>考场一</td><td>男</td><td>2048</td><td>工院</td><td>&nbsp;</td><td>3301</td><td>103155001</td><td>考场考期</td><td>五教501</td><td>05</td>", b.Html);
 		Assert.Contains("记录数共有：(1)条", b.Post(new() { ["StudentIdBox"] = "S1RG02" }, "BtnCancel.x"));
 		Assert.Contains("window.open('../DegreeEnglish/applyPrint_zmb.aspx')", b.Post(new(), "$linkPrint"));
-		Assert.Contains("/out/bkxxjg.dbf')", b.Post(new(), "$lnkToExcel"));
+		Assert.Matches("/out/\\w+/bkxxjg.dbf'\\)", b.Post(new(), "$lnkToExcel"));
 		b.Post(new(), "$" + System.Text.RegularExpressions.Regex.Match(b.Html, @"__doPostBack\(&#39;([^&]*LinkButton1)&#39;").Groups[1].Value);
 		Assert.Contains("记录数共有：(0)条", b.Html);
 		Assert.Contains("记录数共有：(1)条", b.Post(new() { ["StudentIdBox"] = "" }, "BtnCancel.x"));

@@ -44,7 +44,7 @@ public class Scheduling2Tests
 		b.Post(new() { ["txtbxh"] = "SJY01", ["txtexh"] = "SJY02" }, "cmdQuery.x");
 		Assert.Contains("<td>SJY01</td><td>周一</td><td>实践学院</td><td>助教</td><td>未审</td>", b.Html);
 		Assert.DoesNotContain("<td>SJY02<", b.Html);
-		Assert.Contains("/out/jxsjxx.dbf')", b.Post(new(), "$lnkToExcel"));
+		Assert.Matches("/out/\\w+/jxsjxx.dbf'\\)", b.Post(new(), "$lnkToExcel"));
 		b.Post(new() { ["txtbxh"] = "SJY01", ["txtexh"] = "" }, "$dgData$ctl02$lnkSh");
 		Assert.Contains("SJY01 周一", b.Html);
 		Assert.Contains("认真", b.Html);
@@ -131,7 +131,7 @@ public class Scheduling2Tests
 		Assert.Contains("(共:1人)", b.Html);
 		Assert.Contains("<td>SEJ01</td><td>蒋一</td><td>1</td><td>1970/02/03</td><td>师资学院</td><td>系主任</td><td>副教授</td><td>j@a.b</td><td>SED01</td><td><a href=\"rkjsedit.aspx?jsbh=SEJ01\">修改</a></td>", b.Html);
 		Assert.Contains("return confirm(&#39;确定要删除该记录吗?&#39;)", b.Html);
-		Assert.Contains("/out/jsxxb.dbf')", b.Post(new(), "$lnkToExcel"));
+		Assert.Matches("/out/\\w+/jsxxb.dbf'\\)", b.Post(new(), "$lnkToExcel"));
 		Assert.Contains("(共:0人)", b.Post(new(), "$" + System.Text.RegularExpressions.Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkButton1").Value));
 		b.Post(new() { ["txtSearch"] = "" }, "cmdQuery.x");
 		Assert.Contains("(共:1人)", b.Html);
@@ -237,7 +237,7 @@ public class Scheduling2Tests
 		Assert.Contains("(共:1人)", b.Html);
 		Assert.Contains("<td>TQX01</td>", b.Html);
 		Assert.Contains("alert('请选择导出学生！')", b.Post(new(), "$Linkbutton1"));
-		Assert.Contains("/out/pyjhxxb.dbf')", b.Post(new() { ["dgData$ctl02$chkSel"] = "on" }, "$Linkbutton1"));
+		Assert.Matches("/out/\\w+/pyjhxxb.dbf'\\)", b.Post(new() { ["dgData$ctl02$chkSel"] = "on" }, "$Linkbutton1"));
 	}
 
 	[Fact]
@@ -271,7 +271,7 @@ public class Scheduling2Tests
 		b.Post(new() { ["CollegeDrop"] = "S2UP", ["GradeDrop"] = "2031", ["CategoryDrop"] = "11" }, "cmdQuery.x");
 		Assert.Contains("(共:1人)", b.Html);
 		Assert.Contains("<td>UPX01</td><td>甲未交</td><td>未交学院</td><td>&nbsp;</td><td>139</td><td>在校</td>", b.Html);
-		Assert.Contains("/out/wtjrs.dbf')", b.Post(new(), "$lnkToExcel"));
+		Assert.Matches("/out/\\w+/wtjrs.dbf'\\)", b.Post(new(), "$lnkToExcel"));
 		b.Post(new() { ["StudentNoBox"] = "UPX0", ["tj"] = "SubmittedRadio" }, "cmdQuery.x");
 		Assert.Contains("(共:1人)", b.Html);
 		Assert.Contains("<td>UPX02</td><td>乙已交</td><td>未交学院</td><td>&nbsp;</td><td>&nbsp;</td><td>存档</td>", b.Html);
@@ -641,7 +641,7 @@ public class Scheduling2Tests
 		b.Post(new() { ["LanguageList"] = "10" }, "$LanguageList");
 		Assert.Contains("记录数共有：(1)条", b.Html);
 		Assert.Contains("<td>110101</td><td>英语四级</td><td>四级CT</td><td>2047-03-01</td>", b.Html);
-		Assert.Contains("/out/En46.dbf')", b.Post(new(), "$lnkToExcel"));
+		Assert.Matches("/out/\\w+/En46.dbf'\\)", b.Post(new(), "$lnkToExcel"));
 		Assert.Contains("window.open('cet46Print.aspx')", b.Post(new(), "$linkPrint"));
 		Assert.Contains("cWeb.SetCellString(2,6,0,'CTX01');", b.Get("Scheduling/cet46Print.aspx"));
 		Assert.Contains("已经报名", b.Get("Scheduling/cert46photo.aspx?xh=CTX01&Action=view"));

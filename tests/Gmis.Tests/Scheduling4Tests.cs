@@ -323,7 +323,7 @@ public class Scheduling4Tests
 		b.Post(new() { ["drpyx"] = "JC1" }, "cmdQuery.x");
 		Assert.Contains(">计甲</a></td><td>男</td><td>计类别</td><td>计学院</td>", b.Html);
 		Assert.DoesNotContain(">计乙</a>", b.Html);
-		Assert.Contains("window.open('/out/pyjhxxb.dbf')", b.Post(new(), "$lnkToExcel"));
+		Assert.Matches("window.open\\('/out/\\w+/pyjhxxb.dbf'\\)", b.Post(new(), "$lnkToExcel"));
 	}
 
 	[Fact]
@@ -381,7 +381,7 @@ public class Scheduling4Tests
 		Assert.DoesNotContain("LAX3", b.Html);
 		Assert.Contains("请选择导出学生", b.Post(new(), "$Linkbutton1"));
 		var chk = Regex.Match(b.Html, @"name=""(dgData\$ctl\d+\$chkSel)""").Groups[1].Value;
-		Assert.Contains("window.open('/out/pyjhxxb.dbf')", b.Post(new() { [chk] = "on" }, "$Linkbutton1"));
+		Assert.Matches("window.open\\('/out/\\w+/pyjhxxb.dbf'\\)", b.Post(new() { [chk] = "on" }, "$Linkbutton1"));
 		b.Post(new() { ["tj"] = "rdowtj" }, "$rdowtj");
 		Assert.Contains("<td>LAX2</td>", b.Html);
 		Assert.DoesNotContain("LAX1", b.Html);
