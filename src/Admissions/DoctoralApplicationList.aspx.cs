@@ -306,11 +306,13 @@ namespace Gmis.Admissions
             sql += " order by ksbh";
 
             // The first zsnd value from zs_bszsbmsz1 prefixes every file name. Each export
-            // overwrites the previous file of the same name in ../out/.
+            // writes its files into its own new folder under ../out/.
             string lndq = SqlData.ExecuteScalar(DbConfig.GetSetting(), CommandType.Text, " select zsnd  From zs_bszsbmsz1").ToString();
+            string exportDir = Guid.NewGuid().ToString("N");
+            System.IO.Directory.CreateDirectory(Server.MapPath("../out/" + exportDir + "/"));
 
             ////报名信息
-            DbFileMapDataSet _export = new DbFileMapDataSet(Server.MapPath("../out/"), lndq + "博士报名", DbFileMapDataSet.TableType.DBF);
+            DbFileMapDataSet _export = new DbFileMapDataSet(Server.MapPath("../out/" + exportDir + "/"), lndq + "博士报名", DbFileMapDataSet.TableType.DBF);
             DataSet dt = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, sql, GetQueryParameters());
             if (snum.Rows[0]["xxdm"].ToString() == "10288")
             {
@@ -319,34 +321,34 @@ namespace Gmis.Admissions
                 string sqlspec2 = "select * from zs_bswb_zcxm";
                 string sqlspec3 = "select * from zs_bswb_shjl";
                 string sqlspec4 = "select * from zs_bswb_qtxx";
-                DbFileMapDataSet _namepy1 = new DbFileMapDataSet(Server.MapPath("../out/"), lndq + "参加项目", DbFileMapDataSet.TableType.DBF);
-                DbFileMapDataSet _namepy2 = new DbFileMapDataSet(Server.MapPath("../out/"), lndq + "主持项目", DbFileMapDataSet.TableType.DBF);
-                DbFileMapDataSet _namepy3 = new DbFileMapDataSet(Server.MapPath("../out/"), lndq + "所获奖励", DbFileMapDataSet.TableType.DBF);
-                DbFileMapDataSet _namepy4 = new DbFileMapDataSet(Server.MapPath("../out/"), lndq + "其他信息", DbFileMapDataSet.TableType.DBF);
+                DbFileMapDataSet _namepy1 = new DbFileMapDataSet(Server.MapPath("../out/" + exportDir + "/"), lndq + "参加项目", DbFileMapDataSet.TableType.DBF);
+                DbFileMapDataSet _namepy2 = new DbFileMapDataSet(Server.MapPath("../out/" + exportDir + "/"), lndq + "主持项目", DbFileMapDataSet.TableType.DBF);
+                DbFileMapDataSet _namepy3 = new DbFileMapDataSet(Server.MapPath("../out/" + exportDir + "/"), lndq + "所获奖励", DbFileMapDataSet.TableType.DBF);
+                DbFileMapDataSet _namepy4 = new DbFileMapDataSet(Server.MapPath("../out/" + exportDir + "/"), lndq + "其他信息", DbFileMapDataSet.TableType.DBF);
                 DataSet dt1 = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, sqlspec1);
                 DataSet dt2 = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, sqlspec2);
                 DataSet dt3 = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, sqlspec3);
                 DataSet dt4 = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, sqlspec4);
                 if (_namepy1.Convert(dt1) == true)
                 {
-                    strfilename = PageBase.UrlBase + "/out/" + lndq + "参加项目.DBF";
+                    strfilename = PageBase.UrlBase + "/out/" + exportDir + "/" + lndq + "参加项目.DBF";
                     // Each script block is written straight into the response, so every successful
                     // file opens its own window.
                     Response.Write("<script language=javascript>window.open('" + strfilename + "')</script>");
                 }
                 if (_namepy2.Convert(dt2) == true)
                 {
-                    strfilename = PageBase.UrlBase + "/out/" + lndq + "主持项目.DBF";
+                    strfilename = PageBase.UrlBase + "/out/" + exportDir + "/" + lndq + "主持项目.DBF";
                     Response.Write("<script language=javascript>window.open('" + strfilename + "')</script>");
                 }
                 if (_namepy3.Convert(dt3) == true)
                 {
-                    strfilename = PageBase.UrlBase + "/out/" + lndq + "所获奖励.DBF";
+                    strfilename = PageBase.UrlBase + "/out/" + exportDir + "/" + lndq + "所获奖励.DBF";
                     Response.Write("<script language=javascript>window.open('" + strfilename + "')</script>");
                 }
                 if (_namepy4.Convert(dt4) == true)
                 {
-                    strfilename = PageBase.UrlBase + "/out/" + lndq + "其他信息.DBF";
+                    strfilename = PageBase.UrlBase + "/out/" + exportDir + "/" + lndq + "其他信息.DBF";
                     Response.Write("<script language=javascript>window.open('" + strfilename + "')</script>");
                 }
                 else
@@ -358,7 +360,7 @@ namespace Gmis.Admissions
 
             if (_export.Convert(dt) == true)
             {
-                strfilename = PageBase.UrlBase + "/out/" + lndq + "博士报名.DBF";
+                strfilename = PageBase.UrlBase + "/out/" + exportDir + "/" + lndq + "博士报名.DBF";
                 Response.Write("<script language=javascript>window.open('" + strfilename + "')</script>");
             }
             else
