@@ -191,7 +191,9 @@ namespace Gmis.Degree
 
 		private void Linkbutton1_Click(object sender, System.EventArgs e)
 		{
-			LogicLayer.DbFileMapDataSet dbOut=new LogicLayer.DbFileMapDataSet(Server.MapPath("../out/")
+			string exportDir = Guid.NewGuid().ToString("N");
+			Directory.CreateDirectory(Server.MapPath("../out/" + exportDir + "/"));
+			LogicLayer.DbFileMapDataSet dbOut=new LogicLayer.DbFileMapDataSet(Server.MapPath("../out/" + exportDir + "/")
 								,"sb_xlbs" ,LogicLayer.DbFileMapDataSet.TableType.MDB);
 			System.Data.SqlClient.SqlParameter[] parms = new SqlParameter[2];
 			parms[0]=new SqlParameter("@qsrq",SqlDbType.VarChar);
@@ -206,7 +208,7 @@ namespace Gmis.Degree
 			{
 				// The link is built from UrlBase and the "sb_xlbs" name passed to
 				// DbFileMapDataSet. Keep the two in step.
-				urlTemp=UrlBase+ "/out/sb_xlbs.dbf"; 
+				urlTemp=UrlBase+ "/out/" + exportDir + "/sb_xlbs.dbf"; 
                 Response.Write("<script language=javascript>window.open('"+urlTemp+"')</script>");
 			}
 			else
@@ -220,7 +222,9 @@ namespace Gmis.Degree
 
 		private void lnkToExcel_Click(object sender, System.EventArgs e)
 		{
-			LogicLayer.DbFileMapDataSet dbOut=new LogicLayer.DbFileMapDataSet(Server.MapPath("../out/")
+			string exportDir = Guid.NewGuid().ToString("N");
+			Directory.CreateDirectory(Server.MapPath("../out/" + exportDir + "/"));
+			LogicLayer.DbFileMapDataSet dbOut=new LogicLayer.DbFileMapDataSet(Server.MapPath("../out/" + exportDir + "/")
 								,"sb_xlbs" ,LogicLayer.DbFileMapDataSet.TableType.MDB);
 			System.Data.SqlClient.SqlParameter[] parms = new SqlParameter[2];
 			parms[0]=new SqlParameter("@qsrq",SqlDbType.VarChar);
@@ -230,13 +234,13 @@ namespace Gmis.Degree
 			parms[1].Value = EndDateEdit.Text;
 
 			// This export uses p_xwsb_xlbs_proc, while the grid, the photo zip and Linkbutton1 use
-			// p_xwsb_xlbs_proc1. Both write the same sb_xlbs output, so the last export run
-			// decides its contents.
+			// p_xwsb_xlbs_proc1. Both write an sb_xlbs file, each run into its own new folder under
+			// out.
 			DataSet ds = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.StoredProcedure, "p_xwsb_xlbs_proc",parms);
 			string urlTemp="";
 			if(dbOut.Convert(ds)==true)
 			{
-				urlTemp=UrlBase+ "/out/sb_xlbs.dbf"; 
+				urlTemp=UrlBase+ "/out/" + exportDir + "/sb_xlbs.dbf"; 
                 Response.Write("<script language=javascript>window.open('"+urlTemp+"')</script>");
 			}
 			else
