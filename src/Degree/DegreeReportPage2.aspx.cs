@@ -201,9 +201,10 @@ namespace Gmis.Degree
 
 		private void Linkbutton1_Click(object sender, System.EventArgs e)
 		{
-			// Both dBase exports write to the same sb_xlss file under out, so concurrent exports
-			// overwrite each other.
-			LogicLayer.DbFileMapDataSet dbExcel=new LogicLayer.DbFileMapDataSet(Server.MapPath("../out/"),"sb_xlss",LogicLayer.DbFileMapDataSet.TableType.dBaseIV);
+			// Each dBase export writes its sb_xlss file into its own new folder under out.
+			string exportDir = Guid.NewGuid().ToString("N");
+			Directory.CreateDirectory(Server.MapPath("../out/" + exportDir + "/"));
+			LogicLayer.DbFileMapDataSet dbExcel=new LogicLayer.DbFileMapDataSet(Server.MapPath("../out/" + exportDir + "/"),"sb_xlss",LogicLayer.DbFileMapDataSet.TableType.dBaseIV);
 			SqlParameter[] prams = new SqlParameter[2];
 			prams[0] = new SqlParameter("@qsrq", SqlDbType.DateTime);
 			prams[1] = new SqlParameter("@jzrq", SqlDbType.DateTime);
@@ -215,7 +216,7 @@ namespace Gmis.Degree
 			string aa = "";
 			if (dbExcel.Convert(ds))
 			{
-				aa = PageBase.UrlBase + "/out/sb_xlss.dbf";
+				aa = PageBase.UrlBase + "/out/" + exportDir + "/sb_xlss.dbf";
 				Response.Write("<script language=javascript>window.open('"+aa+"')</script>");
 			}
 			else
@@ -229,7 +230,9 @@ namespace Gmis.Degree
 
 		private void lnkToExcel_Click(object sender, System.EventArgs e)
 		{
-			LogicLayer.DbFileMapDataSet dbExcel=new LogicLayer.DbFileMapDataSet(Server.MapPath("../out/"),"sb_xlss",LogicLayer.DbFileMapDataSet.TableType.dBaseIV);
+			string exportDir = Guid.NewGuid().ToString("N");
+			Directory.CreateDirectory(Server.MapPath("../out/" + exportDir + "/"));
+			LogicLayer.DbFileMapDataSet dbExcel=new LogicLayer.DbFileMapDataSet(Server.MapPath("../out/" + exportDir + "/"),"sb_xlss",LogicLayer.DbFileMapDataSet.TableType.dBaseIV);
 			SqlParameter[] prams = new SqlParameter[2];
 			prams[0] = new SqlParameter("@qsrq", SqlDbType.DateTime);
 			prams[1] = new SqlParameter("@jzrq", SqlDbType.DateTime);
@@ -243,7 +246,7 @@ namespace Gmis.Degree
 			string aa = "";
 			if (dbExcel.Convert(ds))
 			{
-				aa = PageBase.UrlBase + "/out/sb_xlss.dbf";
+				aa = PageBase.UrlBase + "/out/" + exportDir + "/sb_xlss.dbf";
 				Response.Write("<script language=javascript>window.open('"+aa+"')</script>");
 			}
 			else
