@@ -97,9 +97,11 @@ namespace Gmis.Degree
 		}
 		private void lnkToExcel_Click(object sender, System.EventArgs e)
 		{
-			// The export reruns the grid's procedure with the same dates, so gxjszzjs.dbf under
-			// ../out/ holds the listed rows.
-			DbFileMapDataSet dsd = new DbFileMapDataSet(Server.MapPath("../out/"), "gxjszzjs", DbFileMapDataSet.TableType.DBF);
+			// The export reruns the grid's procedure with the same dates, so gxjszzjs.dbf in its
+			// own new folder under ../out/ holds the listed rows.
+			string exportDir = Guid.NewGuid().ToString("N");
+			System.IO.Directory.CreateDirectory(Server.MapPath("../out/" + exportDir + "/"));
+			DbFileMapDataSet dsd = new DbFileMapDataSet(Server.MapPath("../out/" + exportDir + "/"), "gxjszzjs", DbFileMapDataSet.TableType.DBF);
             SqlParameter[] parm = new SqlParameter[]
 			{
 				new SqlParameter("@qsrq", SqlDbType.DateTime),
@@ -112,7 +114,7 @@ namespace Gmis.Degree
 			string url="";
 			if(dsd.Convert(ds))
 			{
-				url=PageBase.UrlBase + "/out/gxjszzjs.dbf";
+				url=PageBase.UrlBase + "/out/" + exportDir + "/gxjszzjs.dbf";
 				// The script is written into the response so the browser opens the new file in a
 				// separate window.
 				Response.Write("<script language=javascript>window.open('"+url+"')</script>");
