@@ -96,7 +96,9 @@ namespace Gmis.Degree
 		}
 		private void lnkToExcel_Click(object sender, System.EventArgs e)
 		{
-			DbFileMapDataSet dsd = new DbFileMapDataSet(Server.MapPath("../out/"), "sb_tdxls", DbFileMapDataSet.TableType.DBF);
+			string exportDir = Guid.NewGuid().ToString("N");
+			Directory.CreateDirectory(Server.MapPath("../out/" + exportDir + "/"));
+			DbFileMapDataSet dsd = new DbFileMapDataSet(Server.MapPath("../out/" + exportDir + "/"), "sb_tdxls", DbFileMapDataSet.TableType.DBF);
             SqlParameter[] parm = new SqlParameter[]
 			{
 				new SqlParameter("@qsrq", SqlDbType.DateTime),
@@ -106,12 +108,12 @@ namespace Gmis.Degree
             parm[1].Value = txtjzrq.Text == "" ? (object)DBNull.Value : txtjzrq.Text;
 
 			// This export uses p_xwsb_tdxlss_proc. Linkbutton1 and the grid use
-			// p_xwsb_tdxlss_proc1. Both write to sb_tdxls.dbf.
+			// p_xwsb_tdxlss_proc1. Both write an sb_tdxls.dbf, each run into its own new folder.
 			DataSet ds = GmisData.SqlData.ExecuteDataset(GmisData.DbConfig.GetSetting() , CommandType.StoredProcedure , "p_xwsb_tdxlss_proc" , parm);
 			string url="";
 			if(dsd.Convert(ds))
 			{
-				url=PageBase.UrlBase + "/out/sb_tdxls.dbf";
+				url=PageBase.UrlBase + "/out/" + exportDir + "/sb_tdxls.dbf";
 				Response.Write("<script language=javascript>window.open('"+url+"')</script>");
 
 			}
@@ -127,7 +129,9 @@ namespace Gmis.Degree
 
 		private void Linkbutton1_Click(object sender, System.EventArgs e)
 		{
-			DbFileMapDataSet dsd = new DbFileMapDataSet(Server.MapPath("../out/"), "sb_tdxls", DbFileMapDataSet.TableType.DBF);
+			string exportDir = Guid.NewGuid().ToString("N");
+			Directory.CreateDirectory(Server.MapPath("../out/" + exportDir + "/"));
+			DbFileMapDataSet dsd = new DbFileMapDataSet(Server.MapPath("../out/" + exportDir + "/"), "sb_tdxls", DbFileMapDataSet.TableType.DBF);
             SqlParameter[] parm = new SqlParameter[]
 			{
 				new SqlParameter("@qsrq", SqlDbType.DateTime),
@@ -140,7 +144,7 @@ namespace Gmis.Degree
 			string url="";
 			if(dsd.Convert(ds))
 			{
-				url=PageBase.UrlBase + "/out/sb_tdxls.dbf";
+				url=PageBase.UrlBase + "/out/" + exportDir + "/sb_tdxls.dbf";
 				Response.Write("<script language=javascript>window.open('"+url+"')</script>");
 
 			}
