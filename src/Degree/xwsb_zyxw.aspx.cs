@@ -157,7 +157,9 @@ namespace Gmis.Degree
 	
 		private void Linkbutton1_Click(object sender, System.EventArgs e)
 		{
-			DbFileMapDataSet Convert=new DbFileMapDataSet(Server.MapPath("../out/"),"sb_zyxw",DbFileMapDataSet.TableType.DBF);
+			string exportDir = Guid.NewGuid().ToString("N");
+			Directory.CreateDirectory(Server.MapPath("../out/" + exportDir + "/"));
+			DbFileMapDataSet Convert=new DbFileMapDataSet(Server.MapPath("../out/" + exportDir + "/"),"sb_zyxw",DbFileMapDataSet.TableType.DBF);
             SqlParameter[] parms = new SqlParameter[2];
             parms[0] = new SqlParameter("@qsrq", SqlDbType.NVarChar);
             parms[1] = new SqlParameter("@jzrq", SqlDbType.NVarChar);
@@ -167,7 +169,7 @@ namespace Gmis.Degree
 			string url="";
 			if(Convert.Convert(dt))
 			{
-				url=UrlBase+"/out/sb_zyxw.dbf";
+				url=UrlBase+"/out/" + exportDir + "/sb_zyxw.dbf";
 				Response.Write("<script language=javascript>window.open('"+url+"')</script>");
 			}
 			else
@@ -181,7 +183,9 @@ namespace Gmis.Degree
 
 		private void lnkToExcel_Click(object sender, System.EventArgs e)
 		{
-			DbFileMapDataSet Convert=new DbFileMapDataSet(Server.MapPath("../out/"),"sb_zyxw",DbFileMapDataSet.TableType.DBF);
+			string exportDir = Guid.NewGuid().ToString("N");
+			Directory.CreateDirectory(Server.MapPath("../out/" + exportDir + "/"));
+			DbFileMapDataSet Convert=new DbFileMapDataSet(Server.MapPath("../out/" + exportDir + "/"),"sb_zyxw",DbFileMapDataSet.TableType.DBF);
             SqlParameter[] parms = new SqlParameter[2];
             parms[0] = new SqlParameter("@qsrq", SqlDbType.NVarChar);
             parms[1] = new SqlParameter("@jzrq", SqlDbType.NVarChar);
@@ -191,7 +195,7 @@ namespace Gmis.Degree
 			string url="";
 			if(Convert.Convert(dt))
 			{
-				url=UrlBase+"/out/sb_zyxw.dbf";
+				url=UrlBase+"/out/" + exportDir + "/sb_zyxw.dbf";
 				Response.Write("<script language=javascript>window.open('"+url+"')</script>");
 			}
 			else
