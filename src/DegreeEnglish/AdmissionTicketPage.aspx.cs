@@ -228,12 +228,14 @@ namespace Gmis.DegreeEnglish
 		private void lnkToExcel_Click(object sender, System.EventArgs e)
 		{
 			BindData();
-			DbFileMapDataSet dbmap = new DbFileMapDataSet(Server.MapPath("../out/"),"学位英语",DbFileMapDataSet.TableType.DBF);
+			string exportDir = Guid.NewGuid().ToString("N");
+			System.IO.Directory.CreateDirectory(Server.MapPath("../out/" + exportDir + "/"));
+			DbFileMapDataSet dbmap = new DbFileMapDataSet(Server.MapPath("../out/" + exportDir + "/"),"学位英语",DbFileMapDataSet.TableType.DBF);
 			DataSet ds = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, BiuldSQL(), BuildParameters());//生成语句
 			string url = "";
 			if(dbmap.Convert(ds))
 			{
-				url = PageBase.UrlBase+"/out/学位英语.dbf";
+				url = PageBase.UrlBase+"/out/" + exportDir + "/学位英语.dbf";
 				Response.Write("<script language=javascript>window.open('"+url+"')</script>");
 			}
 			else
