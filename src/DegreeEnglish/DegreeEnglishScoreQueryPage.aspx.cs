@@ -239,15 +239,17 @@ namespace Gmis.DegreeEnglish
 			// The file is built from a fresh run of the same query the grid uses, so it holds
 			// every filtered row, not just the page on screen.
 			BindData();
-			DbFileMapDataSet filemap=new DbFileMapDataSet(Server.MapPath("../out/"),"学位英语",DbFileMapDataSet.TableType.dBASEⅢ);
+			string exportDir = Guid.NewGuid().ToString("N");
+			System.IO.Directory.CreateDirectory(Server.MapPath("../out/" + exportDir + "/"));
+			DbFileMapDataSet filemap=new DbFileMapDataSet(Server.MapPath("../out/" + exportDir + "/"),"学位英语",DbFileMapDataSet.TableType.dBASEⅢ);
 			DataSet ds =SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,BiuldSQL());
 			//转成功后把url地址打开
 			string posturl="";
 			// The script opens the file only when the conversion succeeds. Every export writes
-			// over the same file name in ../out.
+			// into its own new folder under ../out.
 			if(filemap.Convert(ds))
 			{
-				posturl=UrlBase+"/out/学位英语.dbf";
+				posturl=UrlBase+"/out/" + exportDir + "/学位英语.dbf";
 				Response.Write("<script language=javascript>window.open('"+posturl+"')</script>");
 			}
 			else
