@@ -323,13 +323,15 @@ namespace Gmis.DegreeEnglish
 			// The grid is rebound first; the export itself reruns the same filtered query without
 			// paging.
 			BindData();
-			LogicLayer.DbFileMapDataSet db=new LogicLayer.DbFileMapDataSet(Server.MapPath("../out/"),"学位英语",LogicLayer.DbFileMapDataSet.TableType.DBF);
+			string exportDir = Guid.NewGuid().ToString("N");
+			Directory.CreateDirectory(Server.MapPath("../out/" + exportDir + "/"));
+			LogicLayer.DbFileMapDataSet db=new LogicLayer.DbFileMapDataSet(Server.MapPath("../out/" + exportDir + "/"),"学位英语",LogicLayer.DbFileMapDataSet.TableType.DBF);
 
 			DataSet dst=GmisData.SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,this.BiuldSQL());
 			string ms="";
 			if(db.Convert(dst))
 			{
-				ms=PageBase.UrlBase+"/out/"+ "学位英语.dbf";
+				ms=PageBase.UrlBase+"/out/" + exportDir + "/"+ "学位英语.dbf";
 				Response.Write("<script language=javascript>window.open('"+ms+"')</script>");
 			}
 			else
