@@ -220,12 +220,14 @@ chkError +=  ts.StringToAlert(ex.Message)+" 错误在第"+i.ToString()+"行,关�
 		{
 			string strSql = "select '姓名' xm,'出生年月' csny,'学历、学位' xlxw,'重点学科' xkdm,'职称' zc,'研究方向' yjfx,'联系电话' lxdh,'Email' email,'院士' ys,'博导' bd,";
             strSql += "'硕导' sd,'学科负责人' xkfzr,'方向负责人' fxfzr,'学科专家组' xkzjz,'备注' bz";
-			DbFileMapDataSet myDbFileMapDataSet = new DbFileMapDataSet(Server.MapPath("../out/"),"xktdqk",DbFileMapDataSet.TableType.Dbf);
+			string exportDir = Guid.NewGuid().ToString("N");
+			Directory.CreateDirectory(Server.MapPath("../out/" + exportDir + "/"));
+			DbFileMapDataSet myDbFileMapDataSet = new DbFileMapDataSet(Server.MapPath("../out/" + exportDir + "/"),"xktdqk",DbFileMapDataSet.TableType.Dbf);
 			DataSet ds = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, strSql);
 			string strResult = "";
 			if(myDbFileMapDataSet.Convert(ds))
 			{
-				strResult=PageBase.UrlBase+"/out/xktdqk.dbf";
+				strResult=PageBase.UrlBase+"/out/" + exportDir + "/xktdqk.dbf";
 				Response.Write("<script language=javascript>window.open('"+strResult+"')</script>");
 			}
 			else
