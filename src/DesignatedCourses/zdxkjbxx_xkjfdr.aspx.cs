@@ -245,12 +245,14 @@ namespace Gmis.DesignatedCourses
 		{
 			string strcmd = "select '重点学科代码' xkdm,'到位经费' dwjf,'拨款日期' bkrq,'经费来源' jfly,'经费所属年度' nd,'经办人' jbr,'备注' bz";
             DbFileMapDataSet TableOnXML = null;			
-			TableOnXML=new DbFileMapDataSet(Server.MapPath("../out/"), "xkjf",DbFileMapDataSet.TableType.DBASE); 
+			string exportDir = Guid.NewGuid().ToString("N");
+			System.IO.Directory.CreateDirectory(Server.MapPath("../out/" + exportDir + "/"));
+			TableOnXML=new DbFileMapDataSet(Server.MapPath("../out/" + exportDir + "/"), "xkjf",DbFileMapDataSet.TableType.DBASE); 
 			DataSet ds= SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,strcmd);
 			string path="";
 			if (TableOnXML.Convert(ds))
 			{
-				path = PageBase.UrlBase + "/out/xkjf.dbf";
+				path = PageBase.UrlBase + "/out/" + exportDir + "/xkjf.dbf";
 				Response.Write("<script language=javascript>window.open('"+path+"')</script>");
 			}
 			else
