@@ -238,12 +238,14 @@ namespace Gmis.DesignatedCourses
 		private void lnkToExcel_Click(object sender, System.EventArgs e)
 		{
 			string sql="select '重点学科代码' xkdm,'项目批准号' xmpzh,'项目名称' xmmc,'项目负责人' xmfzr,'负责人所在单位' fzrszdw,'起始年' qsn,'起始月' qsy,'终止年' zzn,'终止月' zzy,'项目总经费' xmzjf,'是否结题(1：是，0：否)' sfjt,'结题年' jtn,'结题月' jty,'项目到款情况' xmdkqk,'项目组成人员' xmzcy,'备注' bz";
-			DbFileMapDataSet fmap = new DbFileMapDataSet(Server.MapPath("../out/"),"xkxm",DbFileMapDataSet.TableType.DBF) ;
+			string exportDir = Guid.NewGuid().ToString("N");
+			System.IO.Directory.CreateDirectory(Server.MapPath("../out/" + exportDir + "/"));
+			DbFileMapDataSet fmap = new DbFileMapDataSet(Server.MapPath("../out/" + exportDir + "/"),"xkxm",DbFileMapDataSet.TableType.DBF) ;
 			DataSet ds=SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text ,sql);
 			string imgfilename="" ;
 			if(fmap.Convert(ds)==true)
 			{
-				imgfilename=PageBase.UrlBase+"/out/"+"xkxm"+".dbf";	
+				imgfilename=PageBase.UrlBase+"/out/" + exportDir + "/"+"xkxm"+".dbf";	
 				Response.Write("<script language=javascript>window.open('"+imgfilename+"')</script>");
 			}
 			else
