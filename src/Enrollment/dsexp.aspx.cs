@@ -301,12 +301,14 @@ namespace Gmis.Enrollment
         private void lnkToExcel_Click(object sender, System.EventArgs e)
         {
             BindData();
-            DbFileMapDataSet dds = new DbFileMapDataSet(Server.MapPath("../out/"), @"dsexp", DbFileMapDataSet.TableType.dBASE3Exp);
+            string exportDir = Guid.NewGuid().ToString("N");
+            System.IO.Directory.CreateDirectory(Server.MapPath("../out/" + exportDir + "/"));
+            DbFileMapDataSet dds = new DbFileMapDataSet(Server.MapPath("../out/" + exportDir + "/"), @"dsexp", DbFileMapDataSet.TableType.dBASE3Exp);
             DataSet ds = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, this.BuildSQL());
             string url = "";
             if (dds.Convert(ds))
             {
-                url = PageBase.UrlBase + @"/out/dsexp.dbf";
+                url = PageBase.UrlBase + @"/out/" + exportDir + @"/dsexp.dbf";
                 Response.Write("<script language=javascript>window.open('" + url + "')</script>");
             }
             else PageCtrl.ShowMessage(this, "导出失败，请联系管理员!");
