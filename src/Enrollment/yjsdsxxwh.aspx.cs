@@ -216,12 +216,14 @@ namespace Gmis.Enrollment
 
 		private void lnkToExcel_Click(object sender, System.EventArgs e)
 		{
-			DbFileMapDataSet dbTable=new DbFileMapDataSet(Server.MapPath("../out/"),"DsInfo",DbFileMapDataSet.TableType.dBASEIV);
+			string exportDir = Guid.NewGuid().ToString("N");
+			System.IO.Directory.CreateDirectory(Server.MapPath("../out/" + exportDir + "/"));
+			DbFileMapDataSet dbTable=new DbFileMapDataSet(Server.MapPath("../out/" + exportDir + "/"),"DsInfo",DbFileMapDataSet.TableType.dBASEIV);
 			DataSet tbDataSet = SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,this.ToDBFSQL());
 			string fileName = "";
 			if (dbTable.Convert(tbDataSet))	
 			{
-				fileName = UrlBase+"/out/DsInfo.dbf";
+				fileName = UrlBase+"/out/" + exportDir + "/DsInfo.dbf";
 				Response.Write("<script language=javascript>window.open('"+fileName+"')</script>"); 
 			}  
 			else		
