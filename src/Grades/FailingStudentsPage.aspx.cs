@@ -346,9 +346,10 @@ namespace Gmis.Grades
 
 		private void lnkToExcel_Click(object sender, System.EventArgs e)
 		{
-			// Every export writes the same file name in the shared out folder, so concurrent
-			// exports overwrite each other's file.
-			DbFileMapDataSet db=new DbFileMapDataSet(Server.MapPath("../out/"),"bjgxsmd",DbFileMapDataSet.TableType.dBaseIII);
+			// Every export writes its file into its own new folder under out.
+			string exportDir = Guid.NewGuid().ToString("N");
+			System.IO.Directory.CreateDirectory(Server.MapPath("../out/" + exportDir + "/"));
+			DbFileMapDataSet db=new DbFileMapDataSet(Server.MapPath("../out/" + exportDir + "/"),"bjgxsmd",DbFileMapDataSet.TableType.dBaseIII);
 			SqlParameter[] parms = new SqlParameter[5];
 			parms[0] = new SqlParameter("@xslb",SqlDbType.VarChar);
 			parms[0].Value = StudentTypeList.SelectedValue;
@@ -375,7 +376,7 @@ namespace Gmis.Grades
 			string sURL="";
 			if(db.Convert(ds))
 			{
-				sURL=UrlBase+"/out/bjgxsmd.DBF";
+				sURL=UrlBase+"/out/" + exportDir + "/bjgxsmd.DBF";
 				Response.Write("<script language=javascript>window.open('"+sURL+"')</script>");
 			}
 			else
