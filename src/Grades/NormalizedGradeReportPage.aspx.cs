@@ -155,7 +155,9 @@ namespace Gmis.Grades
         private void lnkToExcel_Click(object sender, System.EventArgs e)
         {            
             //规格化成绩查询到导
-            LogicLayer.DbFileMapDataSet outputs=new LogicLayer.DbFileMapDataSet(Server.MapPath("../out/"),"gghcj",LogicLayer.DbFileMapDataSet.TableType.DBF);
+            string exportDir = Guid.NewGuid().ToString("N");
+            System.IO.Directory.CreateDirectory(Server.MapPath("../out/" + exportDir + "/"));
+            LogicLayer.DbFileMapDataSet outputs=new LogicLayer.DbFileMapDataSet(Server.MapPath("../out/" + exportDir + "/"),"gghcj",LogicLayer.DbFileMapDataSet.TableType.DBF);
 
             // Same query as BindData without paging or session sort, so the file holds every
             // matching row ordered by xh.
@@ -190,11 +192,10 @@ namespace Gmis.Grades
             
             //导入文件
             string url="";
-            // The file name is fixed, so each export replaces the previous gghcj.dbf under
-            // ../out/.
+            // Each export writes its gghcj.dbf into its own new folder under ../out/.
             if(outputs.Convert(myDataSet))
             {
-                url=UrlBase+"/out/gghcj.dbf";
+                url=UrlBase+"/out/" + exportDir + "/gghcj.dbf";
                 // The file opens in a new browser window through an injected script rather than
                 // being streamed in this response.
                 Response.Write("<script language=javascript>window.open('"+url+"')</script>");
