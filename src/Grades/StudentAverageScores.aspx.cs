@@ -214,18 +214,20 @@ namespace Gmis.Grades
 		#endregion
 
 		/// <summary>
-		/// Writes the current query to xspjcj.dbf under ../out, replacing the file name shared by
-		/// every export, then opens it in a new window.
+		/// Writes the current query to xspjcj.dbf in a new folder of its own under ../out, then
+		/// opens it in a new window.
 		/// </summary>
 		private void lnkToExcel_Click(object sender, System.EventArgs e)
 		{
 			BindData();
-			DbFileMapDataSet file = new DbFileMapDataSet(Server.MapPath("../out/"), "xspjcj", DbFileMapDataSet.TableType.dBaseIII);
+			string exportDir = Guid.NewGuid().ToString("N");
+			System.IO.Directory.CreateDirectory(Server.MapPath("../out/" + exportDir + "/"));
+			DbFileMapDataSet file = new DbFileMapDataSet(Server.MapPath("../out/" + exportDir + "/"), "xspjcj", DbFileMapDataSet.TableType.dBaseIII);
 			DataSet ds= SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,BuildSQL()); 
 			string url="";
 			if (file.Convert(ds))
 			{
-				url = PageBase.UrlBase + "/out/xspjcj.dbf";
+				url = PageBase.UrlBase + "/out/" + exportDir + "/xspjcj.dbf";
 				this.Response.Write("<script language=javascript>window.open('"+url+"')</script>");
 			}
 			else
