@@ -200,12 +200,14 @@ namespace Gmis.Grades
         private void lnkToExcel_Click(object sender, System.EventArgs e)
         {
             BindData();
-            DbFileMapDataSet dbFileMap = new DbFileMapDataSet(Server.MapPath("../out/"), "xscjhz", DbFileMapDataSet.TableType.DBF);
+            string exportDir = Guid.NewGuid().ToString("N");
+            System.IO.Directory.CreateDirectory(Server.MapPath("../out/" + exportDir + "/"));
+            DbFileMapDataSet dbFileMap = new DbFileMapDataSet(Server.MapPath("../out/" + exportDir + "/"), "xscjhz", DbFileMapDataSet.TableType.DBF);
             DataSet drData = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, BuildSQL());
             string sFilePath = "";
             if (dbFileMap.Convert(drData))
             {
-                sFilePath = PageBase.UrlBase + "/out/xscjhz.dbf";
+                sFilePath = PageBase.UrlBase + "/out/" + exportDir + "/xscjhz.dbf";
                 Response.Write("<script language=javascript>window.open('" + sFilePath + "')</script>");
             }
             else
