@@ -171,8 +171,10 @@ namespace Gmis.Grades
 
 		private void lnkToExcel_Click(object sender, System.EventArgs e)
 		{
-			// The export overwrites xwkcjd.dbf in ../out/ and then opens it through UrlBase.
-			DbFileMapDataSet filemapdata=new DbFileMapDataSet(Server.MapPath("../out/"),"xwkcjd", DbFileMapDataSet.TableType.DBase4);
+			// The export writes xwkcjd.dbf into its own new folder under ../out/ and then opens it through UrlBase.
+			string exportDir = Guid.NewGuid().ToString("N");
+			System.IO.Directory.CreateDirectory(Server.MapPath("../out/" + exportDir + "/"));
+			DbFileMapDataSet filemapdata=new DbFileMapDataSet(Server.MapPath("../out/" + exportDir + "/"),"xwkcjd", DbFileMapDataSet.TableType.DBase4);
 
 			SqlParameter[] pp=new SqlParameter[5];
 			pp[0]=new SqlParameter("@nj",SqlDbType.NVarChar);
@@ -192,7 +194,7 @@ namespace Gmis.Grades
 			// Convert returns false when the file cannot be written.
 			if(filemapdata.Convert(tb))
 			{
-				path=UrlBase+"/out/xwkcjd.dbf";
+				path=UrlBase+"/out/" + exportDir + "/xwkcjd.dbf";
 				Response.Write("<script language=javascript>window.open('"+path+"')</script>");
 			}
 			else
