@@ -331,14 +331,16 @@ namespace Gmis.Grades
 			//绑定数据
 			this.BindData();
 
-			// Writes a dBase IV file named bjgxsmd under ../out. Every export uses the same file
-			// name, so one export overwrites the previous one.
-			LogicLayer.DbFileMapDataSet dbFileMapDataSet = new LogicLayer.DbFileMapDataSet(Server.MapPath("../out/"),"bjgxsmd",LogicLayer.DbFileMapDataSet.TableType.dBaseIV);
+			// Writes a dBase IV file named bjgxsmd into its own new folder under ../out, so
+			// exports do not share a file.
+			string exportDir = Guid.NewGuid().ToString("N");
+			System.IO.Directory.CreateDirectory(Server.MapPath("../out/" + exportDir + "/"));
+			LogicLayer.DbFileMapDataSet dbFileMapDataSet = new LogicLayer.DbFileMapDataSet(Server.MapPath("../out/" + exportDir + "/"),"bjgxsmd",LogicLayer.DbFileMapDataSet.TableType.dBaseIV);
 			System.Data.DataSet dsData = GmisData.SqlData.ExecuteDataset(GmisData.DbConfig.GetSetting(),"P_cj_bjgxsmx",drpxslb.SelectedValue,drpnj.SelectedValue,(drpyx.SelectedValue!=""?drpyx.SelectedValue:"%"),(drpkc.SelectedValue!=""?drpkc.SelectedValue:"%"),(chkbk.Checked?"1":"0"));
 			string sPath = "";
 			if(dbFileMapDataSet.Convert(dsData))
 			{
-				sPath = UrlBase + "/out/bjgxsmd.DBF";
+				sPath = UrlBase + "/out/" + exportDir + "/bjgxsmd.DBF";
 				Response.Write("<script language=javascript>window.open('" + sPath + "')</script>");
 			}
 			else
