@@ -251,8 +251,9 @@ public class AdmissionsTests
 		Assert.Contains("2027年报考示范大学博士学位研究生登记表", form);
 		Assert.Contains("获学士学位年月 2014年07月", form);
 		Assert.Contains("2014.09-2017.07 示范大学 硕士生", form);
-		Assert.Contains("window.open('/out/2027博士报名.DBF')", b.Post(new(), "$lnkToExcel"));
-		Assert.True(File.Exists(Path.Combine(Repo(), "src/out/2027博士报名.dbf")));
+		var dir = System.Text.RegularExpressions.Regex.Match(b.Post(new(), "$lnkToExcel"), @"window.open\('/out/(\w+)/2027博士报名.DBF'\)").Groups[1].Value;
+		Assert.NotEmpty(dir);
+		Assert.True(File.Exists(Path.Combine(Repo(), "src/out/" + dir + "/2027博士报名.dbf")));
 		b.Get("Admissions/DoctoralApplicationList.aspx");
 		b.Post(new(), Cmd(b, "报名乙", "LinkButton1"));
 		Grades1Tests.Check("not exists (select * from zs_bswbxxb where userid=9002) and exists (select * from zs_bswbxxb where userid=9001)");

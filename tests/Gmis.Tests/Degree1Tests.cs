@@ -311,8 +311,8 @@ public class Degree1Tests
 		Assert.Contains("<td>XS01</td><td>上报一</td><td>男</td><td>ID01</td>", b.Html);
 		Assert.DoesNotContain("XS02", b.Html);
 		Assert.DoesNotContain("XS03", b.Html);
-		Assert.Contains("/out/sb_xlss.dbf')", b.Post(new(), "$lnkToExcel"));
-		Assert.Contains("/out/sb_xlss.dbf')", b.Post(new(), "$Linkbutton1"));
+		Assert.Matches("/out/\\w+/sb_xlss.dbf'\\)", b.Post(new(), "$lnkToExcel"));
+		Assert.Matches("/out/\\w+/sb_xlss.dbf'\\)", b.Post(new(), "$Linkbutton1"));
 		b.Post(new() { ["txtksrq"] = "2040-01-01", ["txtjzrq"] = "2040-12-31" }, "$cmdQuery");
 		Assert.Contains("共0条信息", b.Html);
 		Assert.Contains("alert('没有学生照片可以导出！')", b.Post(new(), "$Linkbutton2"));
@@ -987,8 +987,8 @@ public class Degree1Tests
 		Assert.Contains("共1条信息", b.Html);
 		Assert.Contains("<td>XB01</td><td>博报一</td><td>男</td><td>IDB1</td>", b.Html);
 		Assert.DoesNotContain("XB02", b.Html);
-		Assert.Contains("/out/sb_xlbs.dbf')", b.Post(new(), "$lnkToExcel"));
-		Assert.Contains("/out/sb_xlbs.dbf')", b.Post(new(), "$Linkbutton1"));
+		Assert.Matches("/out/\\w+/sb_xlbs.dbf'\\)", b.Post(new(), "$lnkToExcel"));
+		Assert.Matches("/out/\\w+/sb_xlbs.dbf'\\)", b.Post(new(), "$Linkbutton1"));
 		b.Post(new() { ["StartDateEdit"] = "2046-01-01", ["EndDateEdit"] = "2046-12-31" }, "$cmdQuery");
 		Assert.Contains("共0条信息", b.Html);
 		Assert.Contains("alert('没有学生照片可以导出！')", b.Post(new(), "$Linkbutton2"));

@@ -27,7 +27,7 @@ public class Degree2Tests
 		b.Post(new() { ["__EVENTARGUMENT"] = "2" }, "$dgData");
 		Assert.Contains("<td>GX13</td>", b.Html);
 		Assert.DoesNotContain("GX01", b.Html);
-		Assert.Contains("/out/gxjszzjs.dbf')", b.Post(new(), "$lnkToExcel"));
+		Assert.Matches("/out/\\w+/gxjszzjs.dbf'\\)", b.Post(new(), "$lnkToExcel"));
 	}
 
 	[Fact]
@@ -651,8 +651,8 @@ public class Degree2Tests
 		Assert.Contains("<td>D2T02</td><td>同D2T02</td><td>男</td><td>SFZD2T02</td><td></td><td>同等专业</td><td>某单位</td><td>ZHD2T02</td><td>2093-06-30</td>", b.Html);
 		Assert.DoesNotContain("D2T03", b.Html);
 		Assert.DoesNotContain("D2T04", b.Html);
-		Assert.Contains("window.open('/out/sb_tdxls.dbf')", b.Post(new(), "$lnkToExcel"));
-		Assert.Contains("window.open('/out/sb_tdxls.dbf')", b.Post(new(), "$Linkbutton1"));
+		Assert.Matches("window.open\\('/out/\\w+/sb_tdxls.dbf'\\)", b.Post(new(), "$lnkToExcel"));
+		Assert.Matches("window.open\\('/out/\\w+/sb_tdxls.dbf'\\)", b.Post(new(), "$Linkbutton1"));
 		b.Post(new() { ["txtksrq"] = "2094-06-01", ["txtjzrq"] = "2094-06-30" }, "$cmdQuery");
 		Assert.Contains("没有学生照片可以导出", b.Post(new(), "$Linkbutton2"));
 	}
@@ -671,8 +671,8 @@ public class Degree2Tests
 		Assert.Contains("<td>D2W01</td><td>专D2W01</td><td>女</td><td>SFZD2W01</td><td></td><td>工程硕士D2</td><td>ZHD2W01</td><td>2091-06-30</td>", b.Html);
 		Assert.DoesNotContain("D2W02", b.Html);
 		Assert.DoesNotContain("D2W03", b.Html);
-		Assert.Contains("window.open('/out/sb_zyxw.dbf')", b.Post(new(), "$lnkToExcel"));
-		Assert.Contains("window.open('/out/sb_zyxw.dbf')", b.Post(new(), "$Linkbutton1"));
+		Assert.Matches("window.open\\('/out/\\w+/sb_zyxw.dbf'\\)", b.Post(new(), "$lnkToExcel"));
+		Assert.Matches("window.open\\('/out/\\w+/sb_zyxw.dbf'\\)", b.Post(new(), "$Linkbutton1"));
 		b.Post(new() { ["txtksrq"] = "2089-06-01", ["txtjzrq"] = "2089-06-30" }, "$cmdQuery");
 		Assert.Contains("没有学生照片可以导出", b.Post(new(), "$Linkbutton2"));
 	}

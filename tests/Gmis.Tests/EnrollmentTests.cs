@@ -291,7 +291,7 @@ public class EnrollmentTests
 		b.Post(new() { ["drpyx"] = "", ["drpzzxx"] = "", ["drpdslb"] = "", ["Drpsxzy"] = "YQZ" }, "cmdQuery.x");	// 从事专业: 任一
 		Assert.Contains("导师信息共：(2条)", b.Html);
 		Assert.Contains("YQ乙", b.Html);
-		Assert.Contains("out/DsInfo.dbf", b.Post(new(), "$lnkToExcel"));
+		Assert.Matches("out/\\w+/DsInfo.dbf", b.Post(new(), "$lnkToExcel"));
 		b.Post(new() { ["Drpsxzy"] = "", ["drpzzxx"] = "3" }, "cmdQuery.x");
 		Assert.Contains("YQ删", b.Html);
 		Click(b, "LinkButton1");
@@ -773,8 +773,9 @@ public class EnrollmentTests
 		foreach (System.Text.RegularExpressions.Match m in System.Text.RegularExpressions.Regex.Matches(b.Html, @"name=""(chkSelField\$\d+)"" checked")) f[m.Groups[1].Value] = "";
 		f[CoreTests.Box(b.Html, "导师编号")] = f[CoreTests.Box(b.Html, "姓名")] = "on";
 		b.Post(f, "cmdQuery.x");
-		Assert.Contains("window.open('/out/dsexp.dbf')", b.Post(new(), "$lnkToExcel"));
-		var dbf = System.Text.Encoding.ASCII.GetString(b.Http.GetByteArrayAsync("out/dsexp.dbf").Result);
+		var dir = Regex.Match(b.Post(new(), "$lnkToExcel"), "window.open\\('/out/(\\w+)/dsexp.dbf'\\)").Groups[1].Value;
+		Assert.NotEmpty(dir);
+		var dbf = System.Text.Encoding.ASCII.GetString(b.Http.GetByteArrayAsync("out/" + dir + "/dsexp.dbf").Result);
 		Assert.Matches("(?s)^.{32}dsbh\0{7}C.{20}dsxm\0{7}C.{20}\r", dbf);
 	}
 

@@ -509,7 +509,7 @@ public class Grades1Tests
 		b.Post(new() { ["CourseList"] = "K11" }, "cmdQuery.x");
 		Assert.Contains("(共:1人次)", b.Html);
 		Assert.Contains("<td>C0701</td><td>吕二十</td><td>测试一院</td><td>一院专业</td><td>K11</td>", b.Html);
-		Assert.Contains("/out/bjgxsmd.DBF')", b.Post(new(), "$lnkToExcel"));
+		Assert.Matches("/out/\\w+/bjgxsmd.DBF'\\)", b.Post(new(), "$lnkToExcel"));
 		b.Post(new(), "$Linkbutton1");
 		Assert.Contains("吕二十", b.Get("NsoftReport/doPrint.aspx?reportID=wjxstjReport"));
 	}

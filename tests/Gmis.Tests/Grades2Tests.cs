@@ -260,7 +260,7 @@ public class Grades2Tests
 		Assert.Contains("<td>G2P01</td><td>绩点一</td><td>测试一院</td><td>一院专业</td><td>2.00</td>", b.Html);	// (4*2 + 0*2) / 4 over the degree courses
 		b.Post(new() { ["SearchNj1$drpnj"] = "2061", ["StudentIdTextBox"] = "G2P02" }, "Image2.x");
 		Assert.Contains("(共有1人)", b.Html);
-		Assert.Contains("/out/xwkcjd.dbf')", b.Post(new() { ["SearchNj1$drpnj"] = "2061" }, "$lnkToExcel"));
+		Assert.Matches("/out/\\w+/xwkcjd.dbf'\\)", b.Post(new() { ["SearchNj1$drpnj"] = "2061" }, "$lnkToExcel"));
 	}
 
 	[Fact]
@@ -321,7 +321,7 @@ public class Grades2Tests
 		b.Post(new() { ["TermDropDown"] = "1" }, "cmdQuery.x");
 		Assert.Contains("(共:1人)", b.Html);	// academic students only, scores above 0 of the term
 		Assert.Contains("<td>G2V01</td><td>均甲</td><td>82.50</td><td>165</td><td>2</td>", b.Html);
-		Assert.Contains("/out/xspjcj.dbf')", b.Post(new(), "$lnkToExcel"));
+		Assert.Matches("/out/\\w+/xspjcj.dbf'\\)", b.Post(new(), "$lnkToExcel"));
 	}
 
 	[Fact]
@@ -355,7 +355,7 @@ public class Grades2Tests
 		b.Post(new() { ["SearchNj1$drpnj"] = "2063" }, "Image2.x");
 		Assert.Contains("(共有1人)", b.Html);	// academic students at school only
 		Assert.Contains("<td>G2H01</td><td>规一</td><td>&nbsp;</td><td>测试一院</td><td>一院专业</td><td>87.5</td>", b.Html);
-		Assert.Contains("/out/gghcj.dbf')", b.Post(new() { ["SearchNj1$drpnj"] = "2063" }, "$lnkToExcel"));
+		Assert.Matches("/out/\\w+/gghcj.dbf'\\)", b.Post(new() { ["SearchNj1$drpnj"] = "2063" }, "$lnkToExcel"));
 	}
 
 	[Fact]
@@ -576,7 +576,7 @@ public class Grades2Tests
 		Assert.Contains("(共:2人)", b.Html);
 		Assert.Contains("<td>G2SU01</td><td>汇一</td><td>G2SUK1</td><td>汇总课</td><td>85</td>", b.Html);
 		Assert.Contains("<td>G2SU02</td><td>汇二</td><td>G2SUK1</td><td>汇总课</td><td>免修</td>", b.Html);
-		Assert.Contains("window.open('/out/xscjhz.dbf')", b.Post(new(), "$lnkToExcel"));
+		Assert.Matches("window.open\\('/out/\\w+/xscjhz.dbf'\\)", b.Post(new(), "$lnkToExcel"));
 	}
 
 	[Fact]

@@ -667,7 +667,7 @@ public class Grades3Tests
 		Assert.Contains("BelbedorReport/doPrint.aspx?reportID=wjxstjReport", b.Post(q, "$Linkbutton1"));
 		Assert.Contains("<td>挂一</td>", b.Get("BelbedorReport/doPrint.aspx?reportID=wjxstjReport"));
 		b.Get("Grades/zyxws_bjgxsmd.aspx");
-		Assert.Contains("/out/bjgxsmd.DBF')", b.Post(q, "$lnkToExcel"));
+		Assert.Matches("/out/\\w+/bjgxsmd.DBF'\\)", b.Post(q, "$lnkToExcel"));
 	}
 
 	[Fact]
@@ -679,8 +679,9 @@ public class Grades3Tests
 		var b = new Browser();
 		b.Login("admin", "admin123");
 		b.Get("Grades/zyxws_bjgxsmd.aspx");
-		Assert.Contains("/out/bjgxsmd.DBF')", b.Post(new() { ["drpxslb"] = "E", ["drpnj"] = "1987" }, "$lnkToExcel"));
-		Assert.Contains("R3H11", b.Get("out/bjgxsmd.dbf"));	// no school and no course chosen: all of them
+		var dir = Regex.Match(b.Post(new() { ["drpxslb"] = "E", ["drpnj"] = "1987" }, "$lnkToExcel"), "/out/(\\w+)/bjgxsmd.DBF'\\)").Groups[1].Value;
+		Assert.NotEmpty(dir);
+		Assert.Contains("R3H11", b.Get("out/" + dir + "/bjgxsmd.dbf"));	// no school and no course chosen: all of them
 	}
 
 	[Fact]

@@ -290,7 +290,7 @@ public class ScholarshipEnglishTests
 		b.Post(new() { ["dlistxq"] = "K91", ["FacultyList"] = "EQ1" }, "BtnCancel.x");
 		Assert.Contains("记录数共有：(1)条", b.Html);
 		Assert.Matches("<td>EQ001</td><td>查分甲</td><td>女</td><td>2097</td><td>成绩学院</td><td>[^<]*</td><td>[^<]*</td><td>Q1</td><td>66</td><td>66</td>", b.Html);
-		Assert.Contains("/out/学位英语.dbf')", b.Post(new(), "$lnkToExcel"));
+		Assert.Matches("/out/\\w+/学位英语.dbf'\\)", b.Post(new(), "$lnkToExcel"));
 		b.Post(new() { ["FacultyList"] = "" }, "BtnCancel.x");
 		b.Post(new(), Cmd(b, "EQ002", "LinkButton1"));
 		Assert.Contains("记录数共有：(1)条", b.Html);
