@@ -378,7 +378,7 @@ public class Grades1Tests
 		b.Post(new(), "cmdQuery.x");	// unchecks the rows
 		Assert.Contains("alert('学号：C0502的学生己修学分不够或未开题，成绩单不能打印')", b.Post(new() { ["dgData$ctl03$chkSel"] = "on", ["ReportTypeList"] = "答辩" }, "$linkPrint"));
 		Assert.Contains("window.open('bsscjdprint1.aspx')", b.Post(new() { ["ReportTypeList"] = "在校" }, "$linkPrint"));
-		Assert.Contains("/out/xscjxxb.dbf')", b.Post(new(), "$Linkbutton1"));
+		Assert.Matches("/out/\\w+/xscjxxb.dbf'\\)", b.Post(new(), "$Linkbutton1"));
 	}
 
 	[Fact]
@@ -690,8 +690,9 @@ public class Grades1Tests
 		var e = Admin();
 		e.Get("Grades/GradeReportPrintPage.aspx");
 		e.Post(new() { ["CollegeList"] = "11", ["YearList"] = "2006" }, "cmdQuery.x");
-		Assert.Contains("/out/xscjxxb.dbf')", e.Post(new() { ["dgData$ctl02$chkSel"] = "on" }, "$Linkbutton1"));
-		var dbf = e.Http.GetByteArrayAsync(Site.Root + "out/xscjxxb.dbf").Result;
+		var dir = System.Text.RegularExpressions.Regex.Match(e.Post(new() { ["dgData$ctl02$chkSel"] = "on" }, "$Linkbutton1"), "/out/(\\w+)/xscjxxb.dbf'\\)").Groups[1].Value;
+		Assert.NotEmpty(dir);
+		var dbf = e.Http.GetByteArrayAsync(Site.Root + "out/" + dir + "/xscjxxb.dbf").Result;
 		Assert.Contains("alert('导入成功')", Upload(b, new(q) { ["drptermcode"] = "1" }, "upFile", "cj.dbf", dbf, "Button1"));
 		Check("exists (select * from py_cj where xh='C1301' and kcbh='K16' and termcode='1' and cj=77 and kcxf=2)");
 	}

@@ -282,7 +282,7 @@ public class Grades2Tests
 		b.Post(new(), "cmdQuery.x");	// unchecks the rows
 		Assert.Contains("alert('学号：G2T02的学生己修学分不够或未开题，成绩单不能打印')", b.Post(new() { ["dgData$ctl03$chkSel"] = "on" }, "$linkPrint"));
 		Assert.Contains("window.open('ssscjdprint1_qrz.aspx')", b.Post(new() { ["ReportTypeDropDown"] = "在校", ["CheckBox1"] = "on" }, "$linkPrint"));
-		Assert.Contains("/out/xscjxxb.dbf')", b.Post(new() { ["dgData$ctl02$chkSel"] = "on" }, "$Linkbutton1"));
+		Assert.Matches("/out/\\w+/xscjxxb.dbf'\\)", b.Post(new() { ["dgData$ctl02$chkSel"] = "on" }, "$Linkbutton1"));
 	}
 
 	[Fact]
@@ -743,8 +743,9 @@ public class Grades2Tests
 		b.Login("admin", "admin123");
 		b.Get("Grades/GradeReportPrintPage.aspx");	// a dBASE file of these scores, as the program exports it
 		b.Post(new() { ["CollegeList"] = "11", ["YearList"] = "2098" }, "cmdQuery.x");
-		b.Post(new() { ["dgData$ctl02$chkSel"] = "on", ["dgData$ctl03$chkSel"] = "on" }, "$Linkbutton1");
-		var dbf = b.Http.GetByteArrayAsync(Site.Root + "out/xscjxxb.dbf").Result;
+		var dir = Regex.Match(b.Post(new() { ["dgData$ctl02$chkSel"] = "on", ["dgData$ctl03$chkSel"] = "on" }, "$Linkbutton1"), "/out/(\\w+)/xscjxxb.dbf'\\)").Groups[1].Value;
+		Assert.NotEmpty(dir);
+		var dbf = b.Http.GetByteArrayAsync(Site.Root + "out/" + dir + "/xscjxxb.dbf").Result;
 		Assert.Contains("<a href=\"Grades/ggkcjsc.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
 		b.Get("Grades/ggkcjsc.aspx");
 		Assert.Contains("alert('请选择正确的DBF文件!')", Grades1Tests.Upload(b, new() { ["TermDropDown"] = "1" }, "file1", "cj.txt", dbf, "ImportButton"));

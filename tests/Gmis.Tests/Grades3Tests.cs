@@ -388,7 +388,7 @@ public class Grades3Tests
 		Assert.Contains("学号：G3D01盲审结果未通过，答辩成绩单不能打印", b.Html);
 		Assert.DoesNotContain("GradeReportPrint", b.Html);	// the message takes the place of the print window
 		Assert.Contains("window.open('GradeReportPrint.aspx')", b.Post(new() { ["txtbxh"] = "G3D01", ["dgData$ctl02$chkSel"] = "on", ["drpcjdlb"] = "存档" }, "$linkPrint"));
-		Assert.Contains("/out/xscjxxb.dbf')", b.Post(new() { ["txtbxh"] = "G3D01", ["dgData$ctl02$chkSel"] = "on" }, "$Linkbutton1"));
+		Assert.Matches("/out/\\w+/xscjxxb.dbf'\\)", b.Post(new() { ["txtbxh"] = "G3D01", ["dgData$ctl02$chkSel"] = "on" }, "$Linkbutton1"));
 	}
 
 	[Fact]
@@ -446,7 +446,7 @@ public class Grades3Tests
 		Assert.Contains("学号：G3F01盲审结果未返回，答辩成绩单不能打印", b.Post(chosen, "$linkPrint"));
 		chosen["drpcjdlb"] = "存档";
 		Assert.Contains("window.open('TranscriptPrintPage2.aspx')", b.Post(chosen, "$linkPrint"));
-		Assert.Contains("/out/xscjxxb.dbf')", b.Post(chosen, "$Linkbutton1"));
+		Assert.Matches("/out/\\w+/xscjxxb.dbf'\\)", b.Post(chosen, "$Linkbutton1"));
 	}
 
 	[Fact]
