@@ -206,7 +206,7 @@ namespace Gmis
 				dgdData.DataBind();
 			}
 			//导出的文件
-            strVirtualPath = "/Gmis/zs/uploadfiles/temp/";
+            strVirtualPath = "/Gmis/zs/uploadfiles/temp/" + Guid.NewGuid().ToString("N") + "/";
             string strFileDirPath = page.Server.MapPath(strVirtualPath);
             if (!System.IO.Directory.Exists(page.Server.MapPath(strVirtualPath)))
                 System.IO.Directory.CreateDirectory(page.Server.MapPath(strVirtualPath));
@@ -265,7 +265,7 @@ namespace Gmis
                 dgdData.DataBind();
             }
             //导出的文件
-            strVirtualPath = "/Gmis/zs/uploadfiles/temp/";
+            strVirtualPath = "/Gmis/zs/uploadfiles/temp/" + Guid.NewGuid().ToString("N") + "/";
             if (!System.IO.Directory.Exists(page.Server.MapPath(strVirtualPath)))
                 System.IO.Directory.CreateDirectory(page.Server.MapPath(strVirtualPath));
             System.IO.File.Delete(page.Server.MapPath(strVirtualPath+sFileName+".dbf"));
