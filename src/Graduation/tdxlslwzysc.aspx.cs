@@ -177,7 +177,7 @@ namespace Gmis.Graduation
 				dgdData.AllowPaging=false;
 				dgdData.DataBind();
 			}
-			FilePath="/Gmis/Byyxwgl/uploadfiles/temp";
+			FilePath="/Gmis/Byyxwgl/uploadfiles/"+Guid.NewGuid().ToString("N")+"/temp";
 			if(!System.IO.Directory.Exists(Server.MapPath(FilePath)))
 				System.IO.Directory.CreateDirectory(Server.MapPath(FilePath));
 			FilePath+=sFileName+".csv";
