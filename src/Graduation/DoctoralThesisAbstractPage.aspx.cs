@@ -188,7 +188,7 @@ namespace Gmis.Graduation
 				dgdData.DataBind();
 			}
 
-			sUrlPath = "/Gmis/Byyxwgl/uploadfiles/temp";
+			sUrlPath = "/Gmis/Byyxwgl/uploadfiles/temp/" + Guid.NewGuid().ToString("N");
 			if(!Directory.Exists(Server.MapPath(sUrlPath)))
 				Directory.CreateDirectory(Server.MapPath(sUrlPath));
 
