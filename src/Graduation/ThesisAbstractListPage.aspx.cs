@@ -70,7 +70,7 @@ namespace Gmis.Graduation
 			}
 
 			//导出文件的存放目录
-			sFilePath = @"/Gmis/Byyxwgl/uploadfiles/temp";
+			sFilePath = @"/Gmis/Byyxwgl/uploadfiles/" + Guid.NewGuid().ToString("N") + "/temp";
 			if (!System.IO.Directory.Exists(Server.MapPath(sFilePath))) 
 			{
 				System.IO.Directory.CreateDirectory(Server.MapPath(sFilePath));
