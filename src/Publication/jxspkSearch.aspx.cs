@@ -250,7 +250,7 @@ namespace Gmis.Publication
 			string url;
 
 			string PrintToCsv;
-			url = @"/Gmis/Byyxwgl/uploadfiles/temp";
+			url = @"/Gmis/Byyxwgl/uploadfiles/" + Guid.NewGuid().ToString("N") + "/temp";
 			if(!Directory.Exists(Server.MapPath(url)))
 			{
 				Directory.CreateDirectory(Server.MapPath(url));
