@@ -140,7 +140,7 @@ namespace Gmis.Publication
 				dgdData.AllowPaging=false;
 				dgdData.DataBind();
 			}
-			reval= "/Gmis/Graduation/uploadfiles/temp";
+			reval= "/Gmis/Graduation/uploadfiles/temp/"+Guid.NewGuid().ToString("N");
 			if (!System.IO.Directory.Exists(this.Server.MapPath(reval)))
 				System.IO.Directory.CreateDirectory(this.Server.MapPath(reval));			
 			reval=reval+"/"+sFileName+".csv";
