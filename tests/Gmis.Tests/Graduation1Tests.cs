@@ -93,7 +93,7 @@ public class Graduation1Tests
 		b.Post(new() { ["xsfl"] = "StudentTypeRadio4", ["drpnj"] = "2091", ["SampleRatioText"] = "50" }, "Image2.x");
 		Assert.Contains("(未抽审总人数共有4人) 被抽出2人", b.Html);
 		Assert.Equal(2, Regex.Matches(b.Html, "<td>G1CJ0[1-4]</td>").Count);
-		Assert.Contains("/exportfile.aspx?url=/Gmis/zs/uploadfiles/temp/毕业答辩盲审抽检名单.csv", b.Post(new(), "$lnkToExcel"));
+		Assert.Matches("/exportfile.aspx\\?url=/Gmis/zs/uploadfiles/temp/\\w+/毕业答辩盲审抽检名单.csv", b.Post(new(), "$lnkToExcel"));
 		Assert.Contains("alert('保存成功')", b.Post(new(), "$cmdAdd"));
 		b.Post(new() { ["SampleRatioText"] = "100" }, "Image2.x");
 		Assert.Contains("(未抽审总人数共有2人) 被抽出2人", b.Html);
@@ -692,7 +692,7 @@ public class Graduation1Tests
 		b.Post(new() { ["drpCode1"] = "like", ["txtxhValue"] = "G1ZY" }, "Image2.x");
 		Assert.Contains("(共有1人)", b.Html);
 		Assert.Contains("<td>G1ZY01</td><td>摘要一</td><td>2097</td><td>&nbsp;</td><td>&nbsp;</td><td>摘要论文</td><td>主题</td><td>摘要内容</td>", b.Html);
-		Assert.Contains("window.open('../exportfile.aspx?url=/Gmis/Byyxwgl/uploadfiles/temp学历硕士生学位论文摘要.csv", b.Post(new(), "$lnkToExcel"));
+		Assert.Matches("window.open\\('../exportfile.aspx\\?url=/Gmis/Byyxwgl/uploadfiles/\\w+/temp学历硕士生学位论文摘要.csv", b.Post(new(), "$lnkToExcel"));
 	}
 
 	/// <summary>CampusUnitListPage: the committees of a department, each opening its member page; 添加 opens an empty one; deletes a committee with its members.</summary>
@@ -743,7 +743,7 @@ public class Graduation1Tests
 		b.Post(new() { ["drpCode2"] = "like", ["txtxmvalue"] = "博摘" }, "Image2.x");
 		Assert.Contains("(共有1人)", b.Html);
 		Assert.Contains("<td>G1BZ01</td><td>博摘一</td><td>2097</td><td>&nbsp;</td><td>&nbsp;</td><td>博士摘要论文</td>", b.Html);
-		Assert.Contains("window.open('../exportfile.aspx?url=/Gmis/Byyxwgl/uploadfiles/temp/学历博士生学位论文摘要.csv", b.Post(new(), "$lnkToExcel"));
+		Assert.Matches("window.open\\('../exportfile.aspx\\?url=/Gmis/Byyxwgl/uploadfiles/temp/\\w+/学历博士生学位论文摘要.csv", b.Post(new(), "$lnkToExcel"));
 	}
 
 	/// <summary>DoctoralThesisAbstractPage, ThesisAbstractListPage: an abstract of two paragraphs is exported as one CSV field.</summary>

@@ -590,8 +590,8 @@ public class Graduation2Tests
 		b.Post(new() { ["drpCode1"] = "like", ["txtxhValue"] = "G2ZY" }, "Image2.x");
 		Assert.Contains("(共有1人)", b.Html);
 		Assert.Contains("<td>G2ZY01</td><td>同摘甲</td><td>2095</td><td>&nbsp;</td><td>&nbsp;</td><td>同等摘要论文</td><td>主题</td>", b.Html);
-		Assert.Contains("window.open('../Graduation/exportfile.aspx?url=/Gmis/Byyxwgl/uploadfiles/temp同等学力生学位论文摘要.csv", b.Post(new(), "$lnkToExcel"));
-		Assert.Contains("G2ZY01,同摘甲,2095,,,同等摘要论文,主题", System.Text.Encoding.UTF8.GetString(b.Http.GetByteArrayAsync(Site.Root + "Gmis/Byyxwgl/uploadfiles/temp同等学力生学位论文摘要.csv").Result));
+		Assert.Matches("window.open\\('../Graduation/exportfile.aspx\\?url=/Gmis/Byyxwgl/uploadfiles/\\w+/temp同等学力生学位论文摘要.csv", b.Post(new(), "$lnkToExcel"));
+		Assert.Contains("G2ZY01,同摘甲,2095,,,同等摘要论文,主题", System.Text.Encoding.UTF8.GetString(b.Http.GetByteArrayAsync(Site.Root + Regex.Match(b.Html, @"Gmis/Byyxwgl/uploadfiles/\w+/temp同等学力生学位论文摘要.csv").Value).Result));
 	}
 
 	/// <summary>xls_lwdbxx (学历生论文答辩信息) and xls_lwdbxxedit: the submitted defences wait under 未录入; the edit form records the committee's vote (passing needs two thirds of those present, and a committee of the college), after which the defence shows under 已录入 and can be changed.</summary>

@@ -177,7 +177,7 @@ public class PublicationFacultyTests
 		b.Post(new() { ["SearchYx1$drpyx"] = "PFQ", ["txtnd"] = "2095" }, "btnSearch.x");
 		Assert.Contains("(共:1条记录)", b.Html);
 		Assert.Contains("<td>查询学院</td><td>查询专业</td><td>查询班</td><td>PFQ0101</td><td>查甲</td><td>男</td><td>2095-09-01</td><td>甲单位</td>", b.Html);
-		Assert.Contains("window.open('../Graduation/exportfile.aspx?url=/Gmis/Graduation/uploadfiles/temp/进修生年度信息报表.csv", b.Post(new(), "$lnkToExcel"));
+		Assert.Matches("window.open\\('../Graduation/exportfile.aspx\\?url=/Gmis/Graduation/uploadfiles/temp/\\w+/进修生年度信息报表.csv", b.Post(new(), "$lnkToExcel"));
 	}
 
 	/// <summary>ScoreEntryPage lists a visiting-student class for a course and term and saves their scores into py_cj_jxs (credits for a pass, 旷考 for 0, out-of-range refused); jxscjSearch shows a student's scores, changes one and deletes it.</summary>

@@ -932,8 +932,8 @@ public class Scheduling2Tests
 	{
 		var b = EnglishExamReport("EER02");
 		RegisterForEnglishExam(b, "EER02", "2", "导出");
-		Assert.Contains("/exportfile.aspx?url=/Gmis/zs/uploadfiles/temp/2025-2026学年第二学期省学位英语统考报名表.csv", b.Post(new(), "$Linkbutton3"));
-		var csv = System.Text.Encoding.UTF8.GetString(b.Http.GetByteArrayAsync(Site.Root + "Gmis/zs/uploadfiles/temp/2025-2026学年第二学期省学位英语统考报名表.csv").Result);
+		Assert.Matches("/exportfile.aspx\\?url=/Gmis/zs/uploadfiles/temp/\\w+/2025-2026学年第二学期省学位英语统考报名表.csv", b.Post(new(), "$Linkbutton3"));
+		var csv = System.Text.Encoding.UTF8.GetString(b.Http.GetByteArrayAsync(Site.Root + System.Text.RegularExpressions.Regex.Match(b.Html, @"Gmis/zs/uploadfiles/temp/\w+/2025-2026学年第二学期省学位英语统考报名表.csv").Value).Result);
 		Assert.Contains("考期,学号,姓名,身份证号,院系,专业,考试次数,备注,", csv);
 		Assert.Contains("2,EER02,英考乙,110101200001010022,英考学院,英考专业,2,导出,", csv);
 	}

@@ -587,7 +587,7 @@ public class StudentRecords1Tests
 			Assert.Contains("<td>R1Y02</td>", print);
 			Assert.DoesNotContain("R1Y01", print);
 			b.Get("StudentRecords/StatusChangeReport.aspx");
-			Assert.Contains("/exportfile.aspx?url=/Gmis/zs/uploadfiles/temp/学生学籍异动信息.csv", b.Post(new() { ["TransferTypeList"] = "R1Y" }, "$lnkToExcel"));
+			Assert.Matches("/exportfile.aspx\\?url=/Gmis/zs/uploadfiles/temp/\\w+/学生学籍异动信息.csv", b.Post(new() { ["TransferTypeList"] = "R1Y" }, "$lnkToExcel"));
 		}
 		finally { Site.Sql("delete from xj_xjyd where xh like 'R1Y%' delete from xj where xh like 'R1Y%' delete from dm_xjyd where ydlbm = 'R1Y'"); }
 	}
