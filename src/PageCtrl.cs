@@ -206,7 +206,7 @@ namespace Gmis
 				dgdData.DataBind();
 			}
 			//导出的文件
-            strVirtualPath = "/Gmis/zs/uploadfiles/temp/";
+            strVirtualPath = "/Gmis/zs/uploadfiles/temp/" + Guid.NewGuid().ToString("N") + "/";
             string strFileDirPath = page.Server.MapPath(strVirtualPath);
             if (!System.IO.Directory.Exists(page.Server.MapPath(strVirtualPath)))
                 System.IO.Directory.CreateDirectory(page.Server.MapPath(strVirtualPath));
@@ -265,7 +265,7 @@ namespace Gmis
                 dgdData.DataBind();
             }
             //导出的文件
-            strVirtualPath = "/Gmis/zs/uploadfiles/temp/";
+            strVirtualPath = "/Gmis/zs/uploadfiles/temp/" + Guid.NewGuid().ToString("N") + "/";
             if (!System.IO.Directory.Exists(page.Server.MapPath(strVirtualPath)))
                 System.IO.Directory.CreateDirectory(page.Server.MapPath(strVirtualPath));
             System.IO.File.Delete(page.Server.MapPath(strVirtualPath+sFileName+".dbf"));
@@ -561,13 +561,15 @@ namespace Gmis
         public static void DbFileMapDataSet(System.Web.UI.Page page, string query,string tablename)
         {
            
-            LogicLayer.DbFileMapDataSet component = new LogicLayer.DbFileMapDataSet(page.Server.MapPath("../out/"), tablename, LogicLayer.DbFileMapDataSet.TableType.Dbf);
+            string exportDir = Guid.NewGuid().ToString("N");
+            System.IO.Directory.CreateDirectory(page.Server.MapPath("../out/" + exportDir + "/"));
+            LogicLayer.DbFileMapDataSet component = new LogicLayer.DbFileMapDataSet(page.Server.MapPath("../out/" + exportDir + "/"), tablename, LogicLayer.DbFileMapDataSet.TableType.Dbf);
             DataSet ds = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, query);
 
             string downFileName = "";
             if (component.Convert(ds))
             {
-                downFileName = UrlBase + "/out/" + tablename + ".dbf";
+                downFileName = UrlBase + "/out/" + exportDir + "/" + tablename + ".dbf";
                 page.Response.Write("<script language=javascript>window.open('" + downFileName + "')</script>");
             }
             else

@@ -323,22 +323,24 @@ namespace Gmis.Grades
 
 		/// <summary>
 		/// BindData runs first so the grid matches the current filters. The export then queries the
-		/// procedure again using the raw list values only: blanks are not turned into '%', and the
-		/// Boolean choice is not passed.
+		/// procedure again with the same values as BindData: blank school and course become '%',
+		/// and the Boolean choice is passed as '1' or '0'.
 		/// </summary>
 		private void lnkToExcel_Click(object sender, System.EventArgs e)
 		{
 			//绑定数据
 			this.BindData();
 
-			// Writes a dBase IV file named bjgxsmd under ../out. Every export uses the same file
-			// name, so one export overwrites the previous one.
-			LogicLayer.DbFileMapDataSet dbFileMapDataSet = new LogicLayer.DbFileMapDataSet(Server.MapPath("../out/"),"bjgxsmd",LogicLayer.DbFileMapDataSet.TableType.dBaseIV);
-			System.Data.DataSet dsData = GmisData.SqlData.ExecuteDataset(GmisData.DbConfig.GetSetting(),"P_cj_bjgxsmx",drpxslb.SelectedValue,drpnj.SelectedValue,drpyx.SelectedValue,drpkc.SelectedValue);
+			// Writes a dBase IV file named bjgxsmd into its own new folder under ../out, so
+			// exports do not share a file.
+			string exportDir = Guid.NewGuid().ToString("N");
+			System.IO.Directory.CreateDirectory(Server.MapPath("../out/" + exportDir + "/"));
+			LogicLayer.DbFileMapDataSet dbFileMapDataSet = new LogicLayer.DbFileMapDataSet(Server.MapPath("../out/" + exportDir + "/"),"bjgxsmd",LogicLayer.DbFileMapDataSet.TableType.dBaseIV);
+			System.Data.DataSet dsData = GmisData.SqlData.ExecuteDataset(GmisData.DbConfig.GetSetting(),"P_cj_bjgxsmx",drpxslb.SelectedValue,drpnj.SelectedValue,(drpyx.SelectedValue!=""?drpyx.SelectedValue:"%"),(drpkc.SelectedValue!=""?drpkc.SelectedValue:"%"),(chkbk.Checked?"1":"0"));
 			string sPath = "";
 			if(dbFileMapDataSet.Convert(dsData))
 			{
-				sPath = UrlBase + "/out/bjgxsmd.DBF";
+				sPath = UrlBase + "/out/" + exportDir + "/bjgxsmd.DBF";
 				Response.Write("<script language=javascript>window.open('" + sPath + "')</script>");
 			}
 			else

@@ -188,7 +188,7 @@ namespace Gmis.Graduation
 				dgdData.DataBind();
 			}
 
-			sUrlPath = "/Gmis/Byyxwgl/uploadfiles/temp";
+			sUrlPath = "/Gmis/Byyxwgl/uploadfiles/temp/" + Guid.NewGuid().ToString("N");
 			if(!Directory.Exists(Server.MapPath(sUrlPath)))
 				Directory.CreateDirectory(Server.MapPath(sUrlPath));
 
@@ -210,7 +210,7 @@ namespace Gmis.Graduation
 					for (j=iFromCol;j<=iToCol;j++)
 					{
 						if(dgdData.Items[iCount].Cells[j].Text != "&nbsp;")
-							strLine += dgdData.Items[iCount].Cells[j].Text.Replace(",","，") + ",";
+							strLine += "\"" + dgdData.Items[iCount].Cells[j].Text.Replace(",","，").Replace("\"","\"\"") + "\",";
 						else
 							strLine += ",";
 					}

@@ -19,6 +19,8 @@ namespace Gmis.Graduation
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			if(Session["yjszhkhid"]==null)
+				return;
 			StudentIds = Session["yjszhkhid"].ToString().Split(',');
 			
 			ScriptBuffer.Append("  cWeb.Login( 'ExampleOrg','','CELL_LICENSE_ID','CELL_LICENSE_KEY');");
@@ -26,6 +28,8 @@ namespace Gmis.Graduation
 			{
 				DataTable dt = SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,"select xm=(select xm from xj where xh=py_xszqkhjlb.xh),* from py_xszqkhjlb where xh='" + SqlText(StudentIds[i]) + "'").Tables[0];
 				
+				if (dt.Rows.Count == 0)
+					continue;
 				ScriptBuffer.Append("cWeb.OpenFile('" + UrlBase + "/celltemplate/yjszhkh.cll','');");
 				ScriptBuffer.Append(" cWeb.SetCellString(3,5,0,'" + JsText(dt.Rows[0]["xm"]) + "'); ");				
 				ScriptBuffer.Append(" cWeb.SetCellString(9,5,0,'" + JsText(dt.Rows[0]["sxzzkhdj"]) + "'); ");				

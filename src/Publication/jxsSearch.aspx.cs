@@ -153,7 +153,7 @@ namespace Gmis.Publication
 			SaveSelCookie();//保存组合查询条件
 
 		    string sql=" select bjbh,bjmc=(select bjmc from jxs_bjxx where  bjbh=xj_jxsjbxx.bjbh),xh,xb,'<a href=# onclick=javascript:window.open(''"
-				+Nsoft.Common.PageBase.UrlBase+"/Publication/jxsinfo.aspx?xh='+xh+'&Action=view'','''',''toolbar=yes,scrollbar=yes;status=yes,resizable=yes'') >'+xm+'</a>' xm, "; 
+				+Nsoft.Common.PageBase.UrlBase+"/Publication/jxsinfo.aspx?xh='+xh+'&Action=view'','''',''toolbar=yes,scrollbar=yes;status=yes,resizable=yes'') >'+replace(replace(replace(xm,'&','&amp;'),'<','&lt;'),'>','&gt;')+'</a>' xm, "; 
             sql+="xb,jg,xsmc=(select xsmc from py_xs where xsbh=yxsh),zymc=(select zymc from jxs_zyxx where zydm=xj_jxsjbxx.zydm and ssyx=xj_jxsjbxx.yxsh),";
             sql+="convert(varchar(10),csrq,120) csrq,convert(varchar(10),rxrq,120) rxrq,gzdw,txdz from xj_jxsjbxx";
 
@@ -175,7 +175,7 @@ namespace Gmis.Publication
 		{
 			SaveSelCookie();//保存组合查询条件
 			string sql=" select bjbh,bjmc=(select bjmc from jxs_bjxx where  bjbh=xj_jxsjbxx.bjbh),xh,xb,xm, "; 
-            sql+="xb,jg,xsmc=(select xsmc from py_xs where xsbh=yxsh),zymc=(select zymc from jxs_zyxx where zydm=xj_jxsjbxx.zydm),";
+            sql+="xb,jg,xsmc=(select xsmc from py_xs where xsbh=yxsh),zymc=(select zymc from jxs_zyxx where zydm=xj_jxsjbxx.zydm and ssyx=xj_jxsjbxx.yxsh),";
             sql+="convert(varchar(10),csrq,120) csrq,convert(varchar(10),rxrq,120) rxrq,gzdw,txdz from xj_jxsjbxx";
 
 			sql+=" where 1=1";
@@ -332,7 +332,9 @@ namespace Gmis.Publication
 		private void lnkToExcel_Click(object sender, System.EventArgs e)
 		{
 			//数据库文件地图
-			DbFileMapDataSet fileMap=new DbFileMapDataSet(Server.MapPath("../out/"),"jxsInfo",DbFileMapDataSet.TableType.DBF);
+			string exportDir = Guid.NewGuid().ToString("N");
+			System.IO.Directory.CreateDirectory(Server.MapPath("../out/" + exportDir + "/"));
+			DbFileMapDataSet fileMap=new DbFileMapDataSet(Server.MapPath("../out/" + exportDir + "/"),"jxsInfo",DbFileMapDataSet.TableType.DBF);
 
 			//查询records
 			DataSet ds=SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, BuildDBFSQL());
@@ -341,7 +343,7 @@ namespace Gmis.Publication
 			string ff="";
 			if (fileMap.Convert(ds))
 			{
-				ff=Nsoft.Common.PageBase.UrlBase+"/out/jxsInfo.dbf";
+				ff=Nsoft.Common.PageBase.UrlBase+"/out/" + exportDir + "/jxsInfo.dbf";
 				Response.Write("<script language=javascript>window.open('"+ff+"')</script>");
 			}
 			else

@@ -59,7 +59,7 @@ namespace Gmis.Scheduling
 			sql+=" from py_rkjs a left join py_xs b on";
 			sql+=" a.yxsh=b.xsbh left join dm_gbzwmc c on a.zwbm=c.gbzwm left join dm_zyjszw d on a.zcbm=d.zyjszwm where 1=1";		
 			if(this.SearchYx1.yxValue !="")
-				sql+=" and a.yxsh='"+this.SearchYx1.yxValue +"'";
+				sql+=" and a.yxsh='"+this.SearchYx1.yxValue.Replace("'","''") +"'";
 			if(this.txtSearch.Text.Trim()!="")
 				sql+=" and (a.jsbh like '%"+this.txtSearch.Text.Replace("'","''")+"%' or a.jsxm like '%"+this.txtSearch.Text.Replace("'","''")+"%') ";
 
@@ -149,12 +149,14 @@ namespace Gmis.Scheduling
 
 		private void lnkToExcel_Click(object sender, System.EventArgs e)
 		{
-			LogicLayer.DbFileMapDataSet d = new LogicLayer.DbFileMapDataSet(Server.MapPath("../out/"), "jsxxb", LogicLayer.DbFileMapDataSet.TableType.Table);        
+			string exportDir = Guid.NewGuid().ToString("N");
+			System.IO.Directory.CreateDirectory(Server.MapPath("../out/" + exportDir + "/"));
+			LogicLayer.DbFileMapDataSet d = new LogicLayer.DbFileMapDataSet(Server.MapPath("../out/" + exportDir + "/"), "jsxxb", LogicLayer.DbFileMapDataSet.TableType.Table);        
 			DataSet ds = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, BuildSQL());
 			string file="";
 			if(d.Convert(ds))
 			{
-				file = UrlBase + "/out/jsxxb.dbf";
+				file = UrlBase + "/out/" + exportDir + "/jsxxb.dbf";
 				Response.Write("<script language=javascript>window.open('"+file+"')</script>");
 			
 			}

@@ -102,7 +102,7 @@ namespace Gmis.Scheduling
             strb.Append(" select distinct  c.id id1, ");
             // Weekday comes from DATEPART on the slot date, so its numbering follows the server's
             // DATEFIRST setting.
-            strb.Append(" DATEPART(weekday,b.rq) type,a.bjmc+'<br>('+d.dz+')'+'<br>'+replace(substring(sksj,1,9),'星','')+'<br>' kc ");
+            strb.Append(" DATEPART(weekday,b.rq) type,a.bjmc+'<br>('+isnull(d.dz,'')+')'+'<br>'+replace(substring(isnull(sksj,''),1,9),'星','')+'<br>' kc ");
             strb.Append(" from py_kcjc c  ");
             strb.Append("  left join py_kkbj_sj b on c.id=b.jcid ");
             strb.Append("  left join py_kkbj a on a.id=b.bjid ");
@@ -182,12 +182,15 @@ namespace Gmis.Scheduling
                             DataRow[] findrows = dtb.Select(findstr);
                             if (findrows.Length > 1)
                             {
-                                DataGrid1.Items[i].Cells[j].RowSpan = findrows.Length;
-                                for (int k = i + 1; k < i + findrows.Length; k++)
+                                int span = 1;
+                                while (i + span < DataGrid1.Items.Count && span < findrows.Length && DataGrid1.Items[i + span].Cells[j].Text == DataGrid1.Items[i].Cells[j].Text && DataGrid1.Items[i + span].Cells[1].Text == DataGrid1.Items[i].Cells[1].Text)
+                                    span++;
+                                DataGrid1.Items[i].Cells[j].RowSpan = span;
+                                for (int k = i + 1; k < i + span; k++)
                                     DataGrid1.Items[k].Cells[j].Visible = false;
-                                // Skips the rows just hidden; this relies on the matching rows
-                                // being consecutive in the grid.
-                                i = i + findrows.Length - 1;
+                                // Skips the rows just hidden; the span counts only the
+                                // consecutive matching rows in the grid.
+                                i = i + span - 1;
                             }
                         }
                         catch

@@ -77,7 +77,7 @@ namespace Gmis.Scheduling
 			string s="select a.xh,b.xm,a.sjxs, xsmc=(select xsmc from py_xs where xsbh=b.yxsh),";
 				s+="case when a.status='1' then '己审' else '未审' end shzt from py_sjhjdjb a,xj b where a.xh=b.xh and a.sjlb='20'";
 			if(SearchYx1.yxValue!="")
-				s+=" and b.yxsh='"+SearchYx1.yxValue+"'";
+				s+=" and b.yxsh='"+SearchYx1.yxValue.Replace("'","''")+"'";
 			if(SearchNj1.njValue!="")
 				s +=" and b.nj='"+ SearchNj1.njValue+"'";
 			if(rdoys.Checked)
@@ -175,12 +175,14 @@ namespace Gmis.Scheduling
 
 		private void lnkToExcel_Click(object sender, System.EventArgs e)
 		{
-			DbFileMapDataSet dfms = new DbFileMapDataSet(Server.MapPath("../out/"),"jxsjxx",DbFileMapDataSet.TableType.Dbase5);
+			string exportDir = Guid.NewGuid().ToString("N");
+			System.IO.Directory.CreateDirectory(Server.MapPath("../out/" + exportDir + "/"));
+			DbFileMapDataSet dfms = new DbFileMapDataSet(Server.MapPath("../out/" + exportDir + "/"),"jxsjxx",DbFileMapDataSet.TableType.Dbase5);
 			DataSet ds =SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,BindSQL());
 			string url="";
 			if(dfms.Convert(ds))
 			{
-				url = UrlBase + "/out/jxsjxx.dbf";
+				url = UrlBase + "/out/" + exportDir + "/jxsjxx.dbf";
 				Response.Write("<script language=javascript>window.open('"+url+"')</script>");
 			}
 			else

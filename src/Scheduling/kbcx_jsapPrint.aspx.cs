@@ -29,13 +29,13 @@ namespace Gmis.Scheduling
             // 在此处放置用户代码以初始化页面
             if (!this.Page.IsPostBack)
             {
-                // ExecuteScalar returns null when the room is not found, and ToString then throws;
-                // the same holds for the term start date below.
-                string xq = SqlData.ExecuteScalar(DbConfig.GetSetting(), CommandType.Text, "select dz from PY_JSJBXX where jslbh=@jsbh", new SqlParameter("@jsbh", ts.IsNull(Request.QueryString["jsbh"], "").ToString())).ToString();
+                // ExecuteScalar returns null when the room is not found, and the name is then
+                // empty; the same holds for the term start date below.
+                string xq = Convert.ToString(SqlData.ExecuteScalar(DbConfig.GetSetting(), CommandType.Text, "select dz from PY_JSJBXX where jslbh=@jsbh", new SqlParameter("@jsbh", ts.IsNull(Request.QueryString["jsbh"], "").ToString())));
                 // Term name comes from the query string and is HTML-encoded; the room address from
                 // the database is not.
                 lbltitle.Text = ApplicationTitle + HttpUtility.HtmlEncode(ts.IsNull(Request.QueryString["xqmc"], "").ToString()) + " " + xq + " 教室使用情况表";
-                lblskrq.Text = "开学日期：" + SqlData.ExecuteScalar(DbConfig.GetSetting(), CommandType.Text, "select convert(varchar(10),begindate,120) begindate from py_tabterm where termcode=@xq ", new SqlParameter("@xq", ts.IsNull(Request.QueryString["xq"], "").ToString())).ToString();
+                lblskrq.Text = "开学日期：" + Convert.ToString(SqlData.ExecuteScalar(DbConfig.GetSetting(), CommandType.Text, "select convert(varchar(10),begindate,120) begindate from py_tabterm where termcode=@xq ", new SqlParameter("@xq", ts.IsNull(Request.QueryString["xq"], "").ToString())));
                 // BindData and BindList run only on the first request, so a postback relies on
                 // view state to keep the grids.
                 BindData();
@@ -220,19 +220,22 @@ namespace Gmis.Scheduling
                             // text breaks the expression, and the catch below skips that cell.
                             string sql = dt.Columns[j].ColumnName + "='" + DataGrid1.Items[i].Cells[j].Text + "' and " + dt.Columns[j].ColumnName + "<>'' and " + dt.Columns[1].ColumnName + "='" + DataGrid1.Items[i].Cells[1].Text + "'";
                             DataRow[] drs = dt.Select(sql);
-                            // Equal cells are assumed to sit on consecutive rows; the span covers
-                            // as many rows as match the whole table, not just adjacent ones.
-                            if (drs.Length > 1)
+                            // The span covers only the consecutive rows below that hold the same
+                            // value in the same section.
+                            int n = 1;
+                            while (i + n < DataGrid1.Items.Count && DataGrid1.Items[i + n].Cells[j].Text == DataGrid1.Items[i].Cells[j].Text && DataGrid1.Items[i + n].Cells[1].Text == DataGrid1.Items[i].Cells[1].Text)
+                                n++;
+                            if (drs.Length > 1 && n > 1)
                             {
                                 //合并指定数目的单元格
-                                DataGrid1.Items[i].Cells[j].RowSpan = drs.Length;
+                                DataGrid1.Items[i].Cells[j].RowSpan = n;
 
                                 //已合并的单元格不显示
-                                for (int k = i + 1; k < i + drs.Length; k++)
+                                for (int k = i + 1; k < i + n; k++)
                                     DataGrid1.Items[k].Cells[j].Visible = false;
 
                                 //处理但前层已合并剩余行数 "-1"减去当前已有的一行才是剩余显示行数
-                                i = i + drs.Length - 1;
+                                i = i + n - 1;
                             }
                         }
                         catch

@@ -251,8 +251,9 @@ public class AdmissionsTests
 		Assert.Contains("2027年报考示范大学博士学位研究生登记表", form);
 		Assert.Contains("获学士学位年月 2014年07月", form);
 		Assert.Contains("2014.09-2017.07 示范大学 硕士生", form);
-		Assert.Contains("window.open('/out/2027博士报名.DBF')", b.Post(new(), "$lnkToExcel"));
-		Assert.True(File.Exists(Path.Combine(Repo(), "src/out/2027博士报名.dbf")));
+		var dir = System.Text.RegularExpressions.Regex.Match(b.Post(new(), "$lnkToExcel"), @"window.open\('/out/(\w+)/2027博士报名.DBF'\)").Groups[1].Value;
+		Assert.NotEmpty(dir);
+		Assert.True(File.Exists(Path.Combine(Repo(), "src/out/" + dir + "/2027博士报名.dbf")));
 		b.Get("Admissions/DoctoralApplicationList.aspx");
 		b.Post(new(), Cmd(b, "报名乙", "LinkButton1"));
 		Grades1Tests.Check("not exists (select * from zs_bswbxxb where userid=9002) and exists (select * from zs_bswbxxb where userid=9001)");
@@ -383,10 +384,10 @@ public class AdmissionsTests
 			u.Get("dcpg/dcindex.aspx?dcid=" + System.Text.RegularExpressions.Regex.Match(grid, @"<td>(\d+)</td><td>导出课</td><td>" + kc + "</td>").Groups[1].Value);
 			u.Post(new() { ["dltm$ctl00$radlda"] = da, ["dltm$ctl00$txtda1"] = yj }, "btnSumbit");
 		}
-		Assert.Contains("window.open('/out/kcpj.dbf')", b.Post(new() { ["ddlSurveyName"] = "导出评教" }, "$lnkToExcel"));
+		Assert.Matches("window.open\\('/out/\\w+/kcpj.dbf'\\)", b.Post(new() { ["ddlSurveyName"] = "导出评教" }, "$lnkToExcel"));
 		System.Text.Encoding.RegisterProvider(System.Text.CodePagesEncodingProvider.Instance);
-		var dbf = System.Text.RegularExpressions.Regex.Replace(System.Text.Encoding.GetEncoding(936).GetString(b.Http.GetByteArrayAsync(Site.Root + "out/kcpj.dbf").Result), " +", "");	// fields are padded to their width
-		Assert.Equal(2, BitConverter.ToInt32(b.Http.GetByteArrayAsync(Site.Root + "out/kcpj.dbf").Result, 4));
+		var dbf = System.Text.RegularExpressions.Regex.Replace(System.Text.Encoding.GetEncoding(936).GetString(b.Http.GetByteArrayAsync(Site.Root + System.Text.RegularExpressions.Regex.Match(b.Html, @"/(out/\w+/kcpj.dbf)").Groups[1].Value).Result), " +", "");	// fields are padded to their width
+		Assert.Equal(2, BitConverter.ToInt32(b.Http.GetByteArrayAsync(Site.Root + System.Text.RegularExpressions.Regex.Match(b.Html, @"/(out/\w+/kcpj.dbf)").Groups[1].Value).Result, 4));
 		Assert.Matches("AXK1导出课一\\d+880002评教人\\d{4}-\\d\\d-\\d\\d\\d+讲得清楚吗清楚,一般,不清楚,未听b板书小", dbf);
 		Assert.Matches("AXK2导出课二\\d+880002评教人\\d{4}-\\d\\d-\\d\\d\\d+讲得清楚吗清楚,一般,不清楚,未听a", dbf);
 	}

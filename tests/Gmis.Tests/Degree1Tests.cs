@@ -311,8 +311,8 @@ public class Degree1Tests
 		Assert.Contains("<td>XS01</td><td>上报一</td><td>男</td><td>ID01</td>", b.Html);
 		Assert.DoesNotContain("XS02", b.Html);
 		Assert.DoesNotContain("XS03", b.Html);
-		Assert.Contains("/out/sb_xlss.dbf')", b.Post(new(), "$lnkToExcel"));
-		Assert.Contains("/out/sb_xlss.dbf')", b.Post(new(), "$Linkbutton1"));
+		Assert.Matches("/out/\\w+/sb_xlss.dbf'\\)", b.Post(new(), "$lnkToExcel"));
+		Assert.Matches("/out/\\w+/sb_xlss.dbf'\\)", b.Post(new(), "$Linkbutton1"));
 		b.Post(new() { ["txtksrq"] = "2040-01-01", ["txtjzrq"] = "2040-12-31" }, "$cmdQuery");
 		Assert.Contains("共0条信息", b.Html);
 		Assert.Contains("alert('没有学生照片可以导出！')", b.Post(new(), "$Linkbutton2"));
@@ -343,7 +343,7 @@ public class Degree1Tests
 		Assert.DoesNotContain("SB01", b.Html);
 		Assert.Contains("window.open('dyxwsbPrint.aspx')", b.Post(new(), "$Linkbutton2"));
 	}
-	/// <summary>ProposalReviewPage and ProposalReviewExtendedPage (with 评阅意见): proposals of 同等学力 students (xsfl 30/31) whose topic passed (sftg 1) or that passed (2); 通过 passes one and opens its topic (py_ktbg, read back as EditdbxxInfo's start date), 全部通过 with 审核通过即开题 does so for all, 退回 sends one back.</summary>
+	/// <summary>ProposalReviewPage and ProposalReviewExtendedPage (with 评阅意见): proposals of 同等学力 students (xsfl 30/31) whose topic passed (sftg 1) or that passed (2); 通过 passes one, 全部通过 with 审核通过即开题 passes all and opens their topics (py_ktbg, read back as EditdbxxInfo's start date), 退回 sends one back.</summary>
 	[Theory]
 	[InlineData("ProposalReviewPage", "KT")]
 	[InlineData("ProposalReviewExtendedPage", "KE")]
@@ -383,7 +383,7 @@ public class Degree1Tests
 		Assert.Contains("(共有1人)", b.Html);
 		Assert.Contains($"<td>{k}01</td>", b.Html);
 		Assert.Contains($"value=\"{DateTime.Now:yyyy-MM-dd}\" name=\"ksrq\"", b.Get($"Degree/EditdbxxInfo.aspx?xh={k}02&user=gly"));
-		Assert.Contains($"value=\"{DateTime.Now:yyyy-MM-dd}\" name=\"ksrq\"", b.Get($"Degree/EditdbxxInfo.aspx?xh={k}01&user=gly"));
+		Assert.DoesNotContain($"value=\"{DateTime.Now:yyyy-MM-dd}\" name=\"ksrq\"", b.Get($"Degree/EditdbxxInfo.aspx?xh={k}01&user=gly"));
 		b.Get($"Degree/{page}.aspx");
 		Assert.Contains($"/StudentRecords/tdxlsjbxx.aspx?xh={k}01", b.Html);	// the name's link
 		Assert.Contains($"value=\"开题{k}01\"", b.Get($"StudentRecords/tdxlsjbxx.aspx?xh={k}01&Action=view"));
@@ -396,6 +396,22 @@ public class Degree1Tests
 			Assert.Contains("<td>选题有意义...</td>", b.Html);
 		}
 		finally { Site.Sql("update syspara set xxdm='10000'"); }
+	}
+	[Theory]
+	[InlineData("ProposalReviewPage", "KU")]
+	[InlineData("ProposalReviewExtendedPage", "KX")]
+	public void ProposalReviewPagePassesAllPagesOfTheList(string page, string k)
+	{
+		Site.Sql("update xw_lwktbgsqb set sftg='9' delete from jsbh_dsbh where jsbh='admin'");
+		for (int i = 1; i <= 6; i++)
+		{
+			Site.Sql("insert into xj (xh, xm, xsfl, status, yxsh) values (@p0, @p1, '30', '1', 'KTY')", k + "0" + i, "全过" + i);
+			Site.Sql("insert into xw_lwktbgsqb (xh, lwtm, sqrq, sftg) values (@p0, N'题目', '2033-03-01', '1')", k + "0" + i);
+		}
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("(共有6人)", b.Get($"Degree/{page}.aspx"));
+		Assert.Contains("(共有0人)", b.Post(new(), "$ApproveAllButton"));
 	}
 	/// <summary>ProposalReviewPage2: topics of 同等学力 proposals (xsfl 30/31) not yet reviewed (sftg 0) or reviewed (1); 通过 passes one, 全部通过 the page, 打回 (reviewed ones) sends one back.</summary>
 	[Fact]
@@ -971,8 +987,8 @@ public class Degree1Tests
 		Assert.Contains("共1条信息", b.Html);
 		Assert.Contains("<td>XB01</td><td>博报一</td><td>男</td><td>IDB1</td>", b.Html);
 		Assert.DoesNotContain("XB02", b.Html);
-		Assert.Contains("/out/sb_xlbs.dbf')", b.Post(new(), "$lnkToExcel"));
-		Assert.Contains("/out/sb_xlbs.dbf')", b.Post(new(), "$Linkbutton1"));
+		Assert.Matches("/out/\\w+/sb_xlbs.dbf'\\)", b.Post(new(), "$lnkToExcel"));
+		Assert.Matches("/out/\\w+/sb_xlbs.dbf'\\)", b.Post(new(), "$Linkbutton1"));
 		b.Post(new() { ["StartDateEdit"] = "2046-01-01", ["EndDateEdit"] = "2046-12-31" }, "$cmdQuery");
 		Assert.Contains("共0条信息", b.Html);
 		Assert.Contains("alert('没有学生照片可以导出！')", b.Post(new(), "$Linkbutton2"));

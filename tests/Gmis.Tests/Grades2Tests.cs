@@ -260,7 +260,7 @@ public class Grades2Tests
 		Assert.Contains("<td>G2P01</td><td>绩点一</td><td>测试一院</td><td>一院专业</td><td>2.00</td>", b.Html);	// (4*2 + 0*2) / 4 over the degree courses
 		b.Post(new() { ["SearchNj1$drpnj"] = "2061", ["StudentIdTextBox"] = "G2P02" }, "Image2.x");
 		Assert.Contains("(共有1人)", b.Html);
-		Assert.Contains("/out/xwkcjd.dbf')", b.Post(new() { ["SearchNj1$drpnj"] = "2061" }, "$lnkToExcel"));
+		Assert.Matches("/out/\\w+/xwkcjd.dbf'\\)", b.Post(new() { ["SearchNj1$drpnj"] = "2061" }, "$lnkToExcel"));
 	}
 
 	[Fact]
@@ -282,7 +282,7 @@ public class Grades2Tests
 		b.Post(new(), "cmdQuery.x");	// unchecks the rows
 		Assert.Contains("alert('学号：G2T02的学生己修学分不够或未开题，成绩单不能打印')", b.Post(new() { ["dgData$ctl03$chkSel"] = "on" }, "$linkPrint"));
 		Assert.Contains("window.open('ssscjdprint1_qrz.aspx')", b.Post(new() { ["ReportTypeDropDown"] = "在校", ["CheckBox1"] = "on" }, "$linkPrint"));
-		Assert.Contains("/out/xscjxxb.dbf')", b.Post(new() { ["dgData$ctl02$chkSel"] = "on" }, "$Linkbutton1"));
+		Assert.Matches("/out/\\w+/xscjxxb.dbf'\\)", b.Post(new() { ["dgData$ctl02$chkSel"] = "on" }, "$Linkbutton1"));
 	}
 
 	[Fact]
@@ -321,7 +321,7 @@ public class Grades2Tests
 		b.Post(new() { ["TermDropDown"] = "1" }, "cmdQuery.x");
 		Assert.Contains("(共:1人)", b.Html);	// academic students only, scores above 0 of the term
 		Assert.Contains("<td>G2V01</td><td>均甲</td><td>82.50</td><td>165</td><td>2</td>", b.Html);
-		Assert.Contains("/out/xspjcj.dbf')", b.Post(new(), "$lnkToExcel"));
+		Assert.Matches("/out/\\w+/xspjcj.dbf'\\)", b.Post(new(), "$lnkToExcel"));
 	}
 
 	[Fact]
@@ -355,7 +355,7 @@ public class Grades2Tests
 		b.Post(new() { ["SearchNj1$drpnj"] = "2063" }, "Image2.x");
 		Assert.Contains("(共有1人)", b.Html);	// academic students at school only
 		Assert.Contains("<td>G2H01</td><td>规一</td><td>&nbsp;</td><td>测试一院</td><td>一院专业</td><td>87.5</td>", b.Html);
-		Assert.Contains("/out/gghcj.dbf')", b.Post(new() { ["SearchNj1$drpnj"] = "2063" }, "$lnkToExcel"));
+		Assert.Matches("/out/\\w+/gghcj.dbf'\\)", b.Post(new() { ["SearchNj1$drpnj"] = "2063" }, "$lnkToExcel"));
 	}
 
 	[Fact]
@@ -576,7 +576,7 @@ public class Grades2Tests
 		Assert.Contains("(共:2人)", b.Html);
 		Assert.Contains("<td>G2SU01</td><td>汇一</td><td>G2SUK1</td><td>汇总课</td><td>85</td>", b.Html);
 		Assert.Contains("<td>G2SU02</td><td>汇二</td><td>G2SUK1</td><td>汇总课</td><td>免修</td>", b.Html);
-		Assert.Contains("window.open('/out/xscjhz.dbf')", b.Post(new(), "$lnkToExcel"));
+		Assert.Matches("window.open\\('/out/\\w+/xscjhz.dbf'\\)", b.Post(new(), "$lnkToExcel"));
 	}
 
 	[Fact]
@@ -743,8 +743,9 @@ public class Grades2Tests
 		b.Login("admin", "admin123");
 		b.Get("Grades/GradeReportPrintPage.aspx");	// a dBASE file of these scores, as the program exports it
 		b.Post(new() { ["CollegeList"] = "11", ["YearList"] = "2098" }, "cmdQuery.x");
-		b.Post(new() { ["dgData$ctl02$chkSel"] = "on", ["dgData$ctl03$chkSel"] = "on" }, "$Linkbutton1");
-		var dbf = b.Http.GetByteArrayAsync(Site.Root + "out/xscjxxb.dbf").Result;
+		var dir = Regex.Match(b.Post(new() { ["dgData$ctl02$chkSel"] = "on", ["dgData$ctl03$chkSel"] = "on" }, "$Linkbutton1"), "/out/(\\w+)/xscjxxb.dbf'\\)").Groups[1].Value;
+		Assert.NotEmpty(dir);
+		var dbf = b.Http.GetByteArrayAsync(Site.Root + "out/" + dir + "/xscjxxb.dbf").Result;
 		Assert.Contains("<a href=\"Grades/ggkcjsc.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=13"));
 		b.Get("Grades/ggkcjsc.aspx");
 		Assert.Contains("alert('请选择正确的DBF文件!')", Grades1Tests.Upload(b, new() { ["TermDropDown"] = "1" }, "file1", "cj.txt", dbf, "ImportButton"));

@@ -63,6 +63,20 @@ public class Grades3Tests
 	}
 
 	[Fact]
+	public void PrintsANameWithAnApostropheIntoTheCellReport()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj (xh, xm, yxsh, zydm, nj, xsfl, status) values ('R3Q01', N'O''Neil', 'C1', 'C101', '1981', '10', '1')
+			insert into py_kc (kcbh, kcmc, sj, pybj, yxsh) values ('R3K04', N'撇号课程', '0', '1', 'C1')
+			insert into py_cj (xh, termcode, kcbh, cj, cjsx) values ('R3Q01', '1', 'R3K04', 80, null)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Grades/xls_zycjdprint.aspx");
+		b.Post(new() { ["txtkcbh"] = "R3K04" }, "$lnkToExcel");
+		Assert.Contains("cWeb.SetCellString(13,5,0,'O\\'Neil')", b.Get("Grades/xls_zycjddy.aspx"));
+	}
+
+	[Fact]
 	public void StudentSeesTheHistoryScoresWithTheRightPassword()
 	{
 		Site.Sql(@"insert into xj (xh, xm, passwd) values ('G3S01', N'查成绩', 'pw1')
@@ -268,6 +282,16 @@ public class Grades3Tests
 	}
 
 	[Fact]
+	public void CourseScoreSheetOfADepartmentWithoutClassesPrints()
+	{
+		Site.Sql("insert into sys_user (userid, username, passwd, ssyx, role, status) values ('r3yx0', N'无课秘书', 'pw', 'R3N', '', '0') insert into t_comm_useringroup (userid, groupcode) values ('r3yx0', 'system')");
+		var b = new Browser();
+		b.Login("r3yx0", "pw");
+		b.Get("Grades/xls_cjcx_kcbhprint.aspx");
+		Assert.Contains("doPrint.aspx?reportID=bjxscxReport", b.Post(new(), "$linkPrint"));
+	}
+
+	[Fact]
 	public void TeacherSeesTheScoresOfTheCoursesTaught()
 	{
 		CoreTests.Codes();
@@ -290,6 +314,16 @@ public class Grades3Tests
 			Assert.Contains("<td>中等</td>", b.Get("BelbedorReport/doPrint.aspx?reportID=bjxscxReport"));
 		}
 		finally { Site.Sql("delete from py_kkbj where kcbh='G3JS1'"); }	// admin teaches nothing for the other tests
+	}
+
+	[Fact]
+	public void TeacherWithoutCoursesPrintsAnEmptySheet()
+	{
+		Site.Sql("insert into sys_user (userid, username, passwd, ssyx, role, status) values ('r3js0', N'无课教师', 'pw', '', '', '0') insert into t_comm_useringroup (userid, groupcode) values ('r3js0', 'system')");
+		var b = new Browser();
+		b.Login("r3js0", "pw");
+		b.Get("Grades/xls_cjcx_jsfw.aspx");
+		Assert.Contains("BelbedorReport/doPrint.aspx?reportID=bjxscxReport", b.Post(new(), "$linkPrint"));
 	}
 
 	[Fact]
@@ -354,7 +388,7 @@ public class Grades3Tests
 		Assert.Contains("学号：G3D01盲审结果未通过，答辩成绩单不能打印", b.Html);
 		Assert.DoesNotContain("GradeReportPrint", b.Html);	// the message takes the place of the print window
 		Assert.Contains("window.open('GradeReportPrint.aspx')", b.Post(new() { ["txtbxh"] = "G3D01", ["dgData$ctl02$chkSel"] = "on", ["drpcjdlb"] = "存档" }, "$linkPrint"));
-		Assert.Contains("/out/xscjxxb.dbf')", b.Post(new() { ["txtbxh"] = "G3D01", ["dgData$ctl02$chkSel"] = "on" }, "$Linkbutton1"));
+		Assert.Matches("/out/\\w+/xscjxxb.dbf'\\)", b.Post(new() { ["txtbxh"] = "G3D01", ["dgData$ctl02$chkSel"] = "on" }, "$Linkbutton1"));
 	}
 
 	[Fact]
@@ -412,7 +446,7 @@ public class Grades3Tests
 		Assert.Contains("学号：G3F01盲审结果未返回，答辩成绩单不能打印", b.Post(chosen, "$linkPrint"));
 		chosen["drpcjdlb"] = "存档";
 		Assert.Contains("window.open('TranscriptPrintPage2.aspx')", b.Post(chosen, "$linkPrint"));
-		Assert.Contains("/out/xscjxxb.dbf')", b.Post(chosen, "$Linkbutton1"));
+		Assert.Matches("/out/\\w+/xscjxxb.dbf'\\)", b.Post(chosen, "$Linkbutton1"));
 	}
 
 	[Fact]
@@ -487,6 +521,38 @@ public class Grades3Tests
 	}
 
 	[Fact]
+	public void DepartmentUserFindsOnlyHisDepartmentsStudentsToEdit()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into sys_user (userid, username, passwd, ssyx, role, status) values ('r3yx2', N'改分秘书', 'pw', 'C2', '', '0') insert into t_comm_useringroup (userid, groupcode) values ('r3yx2', 'system')
+			insert into xj (xh, xm, yxsh, nj, xsfl, status) values ('R3W01', N'一院改', 'C1', '1982', '10', '1'), ('R3W02', N'二院改', 'C2', '1982', '10', '1')");
+		var b = new Browser();
+		b.Login("r3yx2", "pw");
+		b.Get("Grades/xscjxg.aspx");
+		b.Post(new() { ["txtxm"] = "R3W0" }, "cmdQuery.x");
+		Assert.Contains("value=\"R3W02\"", b.Html);
+		Assert.DoesNotContain("value=\"R3W01\"", b.Html);	// another department's student
+	}
+
+	[Fact]
+	public void RestoredScoreReplacesTheStudentsScoreAndTheOthersStayListed()
+	{
+		Site.Sql(@"insert into xj (xh, xm, nj, xsfl, status) values ('R3R01', N'还原生', '1983', '10', '1')
+			insert into py_kc (kcbh, kcmc, sj, kcxf) values ('R3RK1', N'还原一', '0', 2), ('R3RK2', N'还原二', '0', 2)
+			insert into py_cj (xh, termcode, xxxq, kcbh, cj, kcxf, xwk, kslx) values ('R3R01', '1', '1', 'R3RK1', 60, 2, '1', '1')
+			insert into py_cj_temp (xh, termcode, xxxq, kcbh, cj, kcxf, xwk, kslx) values ('R3R01', '1', '1', 'R3RK1', 88, 2, '1', '1'), ('R3R01', '1', '1', 'R3RK2', 77, 2, '1', '1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Grades/xscjxg.aspx");
+		b.Post(new() { ["txtxm"] = "R3R01" }, "cmdQuery.x");
+		b.Get("Grades/xsscsearch.aspx");
+		Assert.Contains("<td>还原生</td><td>R3RK1</td>", b.Html);
+		b.Post(new(), "$dgData$ctl02$LinkButton3");
+		Assert.Contains("<td>还原生</td><td>R3RK2</td>", b.Html);	// the other deleted score is still listed
+		Site.Sql("if (select count(*) from py_cj where xh='R3R01' and kcbh='R3RK1')<>1 or not exists (select * from py_cj where xh='R3R01' and kcbh='R3RK1' and cj=88) raiserror('py_cj', 16, 1)");
+	}
+
+	[Fact]
 	public void PlanCourseScoresAreEnteredFromTheRevisePage()
 	{
 		Site.Sql(@"insert into xj (xh, xm, nj, xsfl, status) values ('G3A01', N'补录', '2003', '10', '1')
@@ -508,6 +574,48 @@ public class Grades3Tests
 		Assert.Contains("value=\"75.0\"", b.Html);
 		Site.Sql("if not exists (select * from py_cj where xh='G3A01' and kcbh='G3AK1' and cj=75 and kcxf=2 and termcode='1') or exists (select * from py_cj where xh='G3A01' and kcbh='G3AK2') raiserror('py_cj', 16, 1)");	// an empty score saves nothing
 		Site.Sql("if not exists (select * from py_cj_xgjl where xh='G3A01' and kcbh='G3AK1' and cj1='61.0' and cj2='75') raiserror('xgjl', 16, 1)");
+	}
+
+	[Fact]
+	public void PlanCoursesAfterAnEmptyScoreKeepTheirExamTerm()
+	{
+		Site.Sql(@"insert into xj (xh, xm, nj, xsfl, status) values ('R3A11', N'补录二', '1984', '10', '1')
+			insert into py_kc (kcbh, kcmc, sj, kcxf) values ('R3AK11', N'计划空', '0', 2), ('R3AK12', N'计划有', '0', 1)
+			insert into py_pyjh (xh, kcbh, kcxf, xklx, xxxq) values ('R3A11', 'R3AK11', 2, '1', '1'), ('R3A11', 'R3AK12', 1, '1', '2')
+			insert into py_cj (xh, termcode, xxxq, kcbh, cj, kcxf, xwk, kslx) values ('R3A11', '1', '2', 'R3AK12', 70, 1, '1', '1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Grades/xscjxgadd.aspx");
+		b.Post(new() { ["txtxh"] = "R3A11" }, "cmdQuery.x");
+		Assert.Contains("<option selected=\"selected\" value=\"1\">2026-2027学年第一学期</option>", b.Html);	// the row after the empty score
+	}
+
+	[Fact]
+	public void PlanScoresAreSavedBesideACourseMissingFromTheCatalogue()
+	{
+		Site.Sql(@"insert into xj (xh, xm, nj, xsfl, status) values ('R3A21', N'补录三', '1985', '10', '1')
+			insert into py_kc (kcbh, kcmc, sj, kcxf) values ('R3AK21', N'计划三', '0', 2)
+			insert into py_pyjh (xh, kcbh, kcxf, xklx, xxxq) values ('R3A21', 'R3AK21', 2, '1', '1'), ('R3A21', 'R3AKX', 1, '0', '1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Grades/xscjxgadd.aspx");
+		b.Post(new() { ["txtxh"] = "R3A21" }, "cmdQuery.x");
+		Assert.Contains("alert('保存成功!')", b.Post(new() { ["dgData$ctl02$txtcj"] = "80" }, "$Linkbutton2"));
+		Site.Sql("if not exists (select * from py_cj where xh='R3A21' and kcbh='R3AK21' and cj=80) raiserror('py_cj', 16, 1)");
+	}
+
+	[Fact]
+	public void PlanScoreOfACourseWithoutGradeTypeIsSavedFromItsBox()
+	{
+		Site.Sql(@"insert into xj (xh, xm, nj, xsfl, status) values ('R3A31', N'补录四', '1986', '10', '1')
+			insert into py_kc (kcbh, kcmc, sj, kcxf) values ('R3AK31', N'计划四', null, 2)
+			insert into py_pyjh (xh, kcbh, kcxf, xklx, xxxq) values ('R3A31', 'R3AK31', 2, '1', '1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Grades/xscjxgadd.aspx");
+		b.Post(new() { ["txtxh"] = "R3A31" }, "cmdQuery.x");
+		b.Post(new() { ["dgData$ctl02$txtcj"] = "85" }, "$Linkbutton2");
+		Site.Sql("if not exists (select * from py_cj where xh='R3A31' and kcbh='R3AK31' and cj=85) raiserror('py_cj', 16, 1)");
 	}
 
 	[Fact]
@@ -559,7 +667,21 @@ public class Grades3Tests
 		Assert.Contains("BelbedorReport/doPrint.aspx?reportID=wjxstjReport", b.Post(q, "$Linkbutton1"));
 		Assert.Contains("<td>挂一</td>", b.Get("BelbedorReport/doPrint.aspx?reportID=wjxstjReport"));
 		b.Get("Grades/zyxws_bjgxsmd.aspx");
-		Assert.Contains("/out/bjgxsmd.DBF')", b.Post(q, "$lnkToExcel"));
+		Assert.Matches("/out/\\w+/bjgxsmd.DBF'\\)", b.Post(q, "$lnkToExcel"));
+	}
+
+	[Fact]
+	public void ProfessionalDegreeFailListExportsAllSchoolsAndCourses()
+	{
+		Site.Sql(@"insert into py_kc (kcbh, kcmc, pybj, xwkjgcj, fxwkjgcj) values ('R3HK2', N'导出挂课', '1', 60, 60)
+			insert into xj (xh, xm, yxsh, zydm, nj, xslb, xsfl, status) values ('R3H11', N'导挂', 'C1', 'C185', '1987', 'E', '21', '1')
+			insert into py_cj (xh, termcode, kcbh, cj, kcxf, xwk) values ('R3H11', '1', 'R3HK2', 30, 0, '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Grades/zyxws_bjgxsmd.aspx");
+		var dir = Regex.Match(b.Post(new() { ["drpxslb"] = "E", ["drpnj"] = "1987" }, "$lnkToExcel"), "/out/(\\w+)/bjgxsmd.DBF'\\)").Groups[1].Value;
+		Assert.NotEmpty(dir);
+		Assert.Contains("R3H11", b.Get("out/" + dir + "/bjgxsmd.dbf"));	// no school and no course chosen: all of them
 	}
 
 	[Fact]

@@ -93,7 +93,7 @@ public class Graduation1Tests
 		b.Post(new() { ["xsfl"] = "StudentTypeRadio4", ["drpnj"] = "2091", ["SampleRatioText"] = "50" }, "Image2.x");
 		Assert.Contains("(未抽审总人数共有4人) 被抽出2人", b.Html);
 		Assert.Equal(2, Regex.Matches(b.Html, "<td>G1CJ0[1-4]</td>").Count);
-		Assert.Contains("/exportfile.aspx?url=/Gmis/zs/uploadfiles/temp/毕业答辩盲审抽检名单.csv", b.Post(new(), "$lnkToExcel"));
+		Assert.Matches("/exportfile.aspx\\?url=/Gmis/zs/uploadfiles/temp/\\w+/毕业答辩盲审抽检名单.csv", b.Post(new(), "$lnkToExcel"));
 		Assert.Contains("alert('保存成功')", b.Post(new(), "$cmdAdd"));
 		b.Post(new() { ["SampleRatioText"] = "100" }, "Image2.x");
 		Assert.Contains("(未抽审总人数共有2人) 被抽出2人", b.Html);
@@ -170,6 +170,25 @@ public class Graduation1Tests
 		Assert.Contains("cWeb.SetCellString(2,2,0,'汇费大学');", b.Html);
 		Assert.Contains("cWeb.SetCellString(4,22,0,'B-G1HF-1,B-G1HF-2');", b.Html);
 		Assert.Contains("cWeb.SetCellString(8,12,0,'合计：600元。');", b.Html);
+	}
+
+	/// <summary>PrintSettlementPage: a unit whose fee standards are not set prints its papers with a total of 0.</summary>
+	[Fact]
+	public void SettlementOfAUnitWithoutFeeStandardsPrintsAZeroTotal()
+	{
+		Site.Sql("insert into xk_wsdwjbxx (dwdm, dwmc, dwbz) values ('G1HW', N'无费大学', '2')");
+		Site.Sql("insert into xj (xh, xm, xsfl) values ('G1HW01', N'无费硕', '10')");
+		Site.Sql("insert into xw_xwlwmsdjb (xh, wslwbh, wslwdjrq, sfjf) values ('G1HW01', 'S-G1HW-1', '2094-06-01', '1')");
+		Site.Sql("insert into db_xswsjlb (xh, wslwbh, wsdwdm) values ('G1HW01', 'S-G1HW-1', 'G1HW')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Graduation/ReviewFeeListPage.aspx");
+		b.Post(new() { ["StartDateTextBox"] = "2094-06-01", ["EndDateTextBox"] = "2094-06-30" }, "cmdQuery.x");
+		Assert.Contains("<td>无费大学</td>", b.Html);
+		b.Post(new() { [Regex.Match(b.Html, @"dgData\$ctl\d+\$chkSel").Value] = "on" }, "$Linkbutton1");
+		b.Get("Graduation/PrintSettlementPage.aspx?time1=2094-06-01&time2=2094-06-30");
+		Assert.Contains("cWeb.SetCellString(4,15,0,'S-G1HW-1');", b.Html);
+		Assert.Contains("cWeb.SetCellString(8,12,0,'合计：0元。');", b.Html);
 	}
 
 	/// <summary>BlindReviewStatsPage: the year's reviewed papers of the category by department with a total row (p_xwlwmsqktjb_proc); prints it.</summary>
@@ -429,6 +448,23 @@ public class Graduation1Tests
 		Assert.Contains("(共:0人)", b.Html);	// 勾选的转为结业生
 	}
 
+	/// <summary>GraduationTransferPage: from the second page, a query whose students fit on one page shows them.</summary>
+	[Fact]
+	public void GraduationTransferShowsANarrowerQueryFromTheSecondPage()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('G1JP', N'翻页学院'), ('G1JQ', N'单页学院')");
+		Site.Sql("insert into xj (xh, xm, yxsh, status) values " + string.Join(", ", Enumerable.Range(1, 11).Select(i => $"('G1JP{i:00}', N'翻页生', 'G1JP', '1')")) + ", ('G1JQ01', N'单页生', 'G1JQ', '1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Graduation/GraduationTransferPage.aspx");
+		b.Post(new() { ["SearchYxZy1$drpyx"] = "G1JP" }, "cmdQuery.x");
+		Assert.Contains("(共:11人)", b.Html);
+		b.Post(new() { ["__EVENTARGUMENT"] = "2" }, "$pager");
+		Assert.Contains("<td>G1JP11</td>", b.Html);
+		b.Post(new() { ["SearchYxZy1$drpyx"] = "G1JQ" }, "cmdQuery.x");
+		Assert.Contains("<td>G1JQ01</td><td>", b.Html);
+	}
+
 	/// <summary>StudentPublicationReview: a student's papers waiting for review are approved, exported, and the approval taken back.</summary>
 	[Fact]
 	public void StudentPublicationsAreApprovedExportedAndTakenBack()
@@ -446,7 +482,7 @@ public class Graduation1Tests
 		Assert.Contains("(共有0条)", b.Html);
 		b.Post(new() { ["zt"] = "RadioButton1" }, "$RadioButton1");
 		Assert.Contains("(共有1条)", b.Html);
-		Assert.Contains("window.open('/out/xskycg.dbf')", b.Post(new(), "$lnkToExcel"));
+		Assert.Matches("window.open\\('/out/\\w+/xskycg.dbf'\\)", b.Post(new(), "$lnkToExcel"));
 		b.Post(new(), Cmd(b, "发表论文甲", "LinkButton2"));
 		Assert.Contains("(共有0条)", b.Html);
 	}
@@ -470,7 +506,7 @@ public class Graduation1Tests
 		Assert.Contains("(共有0条)", b.Html);
 		b.Post(new() { ["zt"] = "RadioButton1" }, "$RadioButton1");
 		Assert.Contains("(共有1条)", b.Html);
-		Assert.Contains("window.open('/out/xskycg.dbf')", b.Post(new(), "$lnkToExcel"));
+		Assert.Matches("window.open\\('/out/\\w+/xskycg.dbf'\\)", b.Post(new(), "$lnkToExcel"));
 		b.Post(new(), Cmd(b, "科研成果甲", "LinkButton2"));
 		Assert.Contains("(共有0条)", b.Html);
 	}
@@ -533,8 +569,8 @@ public class Graduation1Tests
 		b.Get("Graduation/StudentEvaluationSearch.aspx");
 		Assert.Contains("(共:2人)", b.Post(new() { ["txtBxh"] = "G1CS01", ["txtExh"] = "G1CS02" }, "cmdQuery.x"));
 		Assert.Contains("(共:1人)", b.Post(new() { ["txtBxh"] = "G1CS02", ["txtExh"] = "" }, "cmdQuery.x"));
-		Assert.Contains("window.open('/out/yjsjyxx.DBF')", b.Post(new() { ["txtBxh"] = "G1CP01" }, "$lnkToExcel"));
-		b.Get("out/yjsjyxx.DBF");	// 链接的 .DBF 取到写出的 .dbf
+		Assert.Matches("window.open\\('/out/\\w+/yjsjyxx.DBF'\\)", b.Post(new() { ["txtBxh"] = "G1CP01" }, "$lnkToExcel"));
+		b.Get(Regex.Match(b.Html, "out/\\w+/yjsjyxx.DBF").Value);	// 链接的 .DBF 取到写出的 .dbf
 	}
 
 	/// <summary>GraduationQuery: enrolled academic students registered to graduate (xw_ybydj), by category; exports them.</summary>
@@ -551,7 +587,7 @@ public class Graduation1Tests
 		b.Post(new() { ["drpxslb"] = "G1YB" }, "Image2.x");
 		Assert.Contains("(共:1人)", b.Html);
 		Assert.Contains("<td>G1YB01</td><td>应毕一</td><td>男</td><td>S01</td><td>&nbsp;</td><td>&nbsp;</td><td>应毕硕士</td>", b.Html);
-		Assert.Contains("window.open('/out/ybytj.dbf')", b.Post(new(), "$lnkToExcel"));
+		Assert.Matches("window.open\\('/out/\\w+/ybytj.dbf'\\)", b.Post(new(), "$lnkToExcel"));
 	}
 
 	/// <summary>EmploymentSearch: the employment records of a department's students; exports them.</summary>
@@ -568,7 +604,7 @@ public class Graduation1Tests
 		b.Post(new() { ["SearchYxZy1$drpyx"] = "G1JE" }, "$LinkButton1");
 		Assert.Contains("(共有1人)", b.Html);
 		Assert.Contains("<td>G1JE01</td><td>就业生</td><td>某公司</td><td>&nbsp;</td><td>&nbsp;</td><td>5550</td><td>&nbsp;</td><td>2099-07-07</td>", b.Html);
-		Assert.Contains("window.open('/out/xszhcp.DBF')", b.Post(new(), "$lnkToExcel"));
+		Assert.Matches("window.open\\('/out/\\w+/xszhcp.DBF'\\)", b.Post(new(), "$lnkToExcel"));
 	}
 
 /// <summary>NoticeEditPage, ArticleEditPage, PublishInfoEntryPage: each publishes the notice of its type with an attachment, then shows it and changes it in place.</summary>
@@ -591,6 +627,37 @@ public class Graduation1Tests
 		b.Get($"Graduation/{page}.aspx");
 		PostWithFile(b, new() { [title] = "改后" + page, ["message"] = "六月答辩" }, "cmdAdd", null);
 		Assert.Contains(">六月答辩</textarea>", b.Get($"Graduation/{page}.aspx"));
+	}
+
+	/// <summary>NoticeEditPage, ArticleEditPage, PublishInfoEntryPage: a change saved without a new file keeps the attachment.</summary>
+	[Theory]
+	[InlineData("NoticeEditPage", "txtTitle", "txtPublishUnit")]
+	[InlineData("ArticleEditPage", "txtTitle", "txtPublishUnit")]
+	[InlineData("PublishInfoEntryPage", "txtbt", "txtfbdw")]
+	public void NoticePagesKeepTheAttachmentWhenChangedWithoutAFile(string page, string title, string unit)
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get($"Graduation/{page}.aspx");
+		PostWithFile(b, new() { [title] = "附件" + page, [unit] = "研究生院" }, "cmdAdd", page + "-fj.txt");
+		b.Get($"Graduation/{page}.aspx");
+		PostWithFile(b, new() { [title] = "再改" + page, [unit] = "研究生院" }, "cmdAdd", null);
+		Assert.Contains($"点击查看附件:{page}-fj.txt</a>", b.Get($"Graduation/{page}.aspx"));
+	}
+
+	/// <summary>NoticeEditPage, ArticleEditPage: saving twice from the page opened before the notice existed keeps one notice.</summary>
+	[Theory]
+	[InlineData("NoticeEditPage", "3")]
+	[InlineData("ArticleEditPage", "4")]
+	public void NoticePagesSavedTwiceKeepOneNotice(string page, string lxm)
+	{
+		Site.Sql("delete from fbxx where lxm = @p0", lxm);
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get($"Graduation/{page}.aspx");
+		PostWithFile(b, new() { ["txtTitle"] = "一条" + page, ["txtPublishUnit"] = "研究生院" }, "cmdAdd", null);
+		PostWithFile(b, new() { ["txtTitle"] = "一条" + page, ["txtPublishUnit"] = "研究生院" }, "cmdAdd", null);
+		Site.Sql("if (select count(*) from fbxx where lxm = @p0) <> 1 raiserror(N'通知不止一条', 16, 1)", lxm);
 	}
 
 	// posts the form as multipart/form-data (the pages read their file input), with a small file in filefj when fileName is given
@@ -625,7 +692,7 @@ public class Graduation1Tests
 		b.Post(new() { ["drpCode1"] = "like", ["txtxhValue"] = "G1ZY" }, "Image2.x");
 		Assert.Contains("(共有1人)", b.Html);
 		Assert.Contains("<td>G1ZY01</td><td>摘要一</td><td>2097</td><td>&nbsp;</td><td>&nbsp;</td><td>摘要论文</td><td>主题</td><td>摘要内容</td>", b.Html);
-		Assert.Contains("window.open('../exportfile.aspx?url=/Gmis/Byyxwgl/uploadfiles/temp学历硕士生学位论文摘要.csv", b.Post(new(), "$lnkToExcel"));
+		Assert.Matches("window.open\\('../exportfile.aspx\\?url=/Gmis/Byyxwgl/uploadfiles/\\w+/temp学历硕士生学位论文摘要.csv", b.Post(new(), "$lnkToExcel"));
 	}
 
 	/// <summary>CampusUnitListPage: the committees of a department, each opening its member page; 添加 opens an empty one; deletes a committee with its members.</summary>
@@ -676,7 +743,24 @@ public class Graduation1Tests
 		b.Post(new() { ["drpCode2"] = "like", ["txtxmvalue"] = "博摘" }, "Image2.x");
 		Assert.Contains("(共有1人)", b.Html);
 		Assert.Contains("<td>G1BZ01</td><td>博摘一</td><td>2097</td><td>&nbsp;</td><td>&nbsp;</td><td>博士摘要论文</td>", b.Html);
-		Assert.Contains("window.open('../exportfile.aspx?url=/Gmis/Byyxwgl/uploadfiles/temp/学历博士生学位论文摘要.csv", b.Post(new(), "$lnkToExcel"));
+		Assert.Matches("window.open\\('../exportfile.aspx\\?url=/Gmis/Byyxwgl/uploadfiles/temp/\\w+/学历博士生学位论文摘要.csv", b.Post(new(), "$lnkToExcel"));
+	}
+
+	/// <summary>DoctoralThesisAbstractPage, ThesisAbstractListPage: an abstract of two paragraphs is exported as one CSV field.</summary>
+	[Theory]
+	[InlineData("DoctoralThesisAbstractPage", "13", "drpCode2", "txtxmvalue", "学历博士生学位论文摘要.csv")]
+	[InlineData("ThesisAbstractListPage", "10", "drpCode1", "txtxhValue", "学历硕士生学位论文摘要.csv")]
+	public void ThesisAbstractsOfTwoParagraphsAreExportedAsOneField(string page, string xsfl, string code, string box, string file)
+	{
+		var xh = "G1D" + xsfl;
+		Site.Sql("insert into xj (xh, xm, nj, xsfl) values (@p0, @p0, '2097', @p1)", xh, xsfl);
+		Site.Sql("insert into xj_dblwxxb (xh, lwtm, lwzy, bydbtg) values (@p0, N'分段论文', @p1, '1')", xh, "第一段\n第二段");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get($"Graduation/{page}.aspx");
+		b.Post(new() { [code] = "like", [box] = xh }, "Image2.x");
+		var url = Regex.Match(b.Post(new(), "$lnkToExcel"), @"url=([^&']*" + file + ")").Groups[1].Value;
+		Assert.Contains("\"第一段\n第二段\"", b.Get("exportfile.aspx?url=" + url + "&filename=a.csv"));
 	}
 
 	/// <summary>RecordListPage: the records of a date range or with a number or title containing the keyword; deletes one.</summary>
@@ -724,6 +808,21 @@ public class Graduation1Tests
 		Assert.Contains("<td>孙委员</td><td>正高</td><td>博导</td><td>777</td><td>某大学</td><td>&nbsp;</td><td>是</td>", b.Html);
 		b.Post(new(), Cmd(b, "孙委员", "LinkButton1"));
 		Assert.DoesNotContain("孙委员", b.Html);
+	}
+
+	/// <summary>DefenseCommitteeEditPage, DefenseEntryPage: a defence record without a date opens with the date box empty.</summary>
+	[Theory]
+	[InlineData("DefenseCommitteeEditPage.aspx?id=", "G1WD01")]
+	[InlineData("DefenseEntryPage.aspx?xh=", "G1WD02")]
+	public void DefencePagesOpenARecordWithoutADate(string page, string xh)
+	{
+		Site.Sql("insert into xj (xh, xm, xsfl) values (@p0, N'无日期生', '10')", xh);
+		Site.Sql("insert into xw_lwdbxx (xh, cjbjs, tys, dbcj, dbwyhbh) values (@p0, 5, 5, N'良好', '0')", xh);
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Graduation/" + page + xh);
+		Assert.Contains("无日期生", b.Html);
+		Assert.Contains("<option selected=\"selected\" value=\"良好\">", b.Html);
 	}
 
 	// the LinkButton id of the first grid row after the text after

@@ -44,7 +44,7 @@ public class Scheduling2Tests
 		b.Post(new() { ["txtbxh"] = "SJY01", ["txtexh"] = "SJY02" }, "cmdQuery.x");
 		Assert.Contains("<td>SJY01</td><td>周一</td><td>实践学院</td><td>助教</td><td>未审</td>", b.Html);
 		Assert.DoesNotContain("<td>SJY02<", b.Html);
-		Assert.Contains("/out/jxsjxx.dbf')", b.Post(new(), "$lnkToExcel"));
+		Assert.Matches("/out/\\w+/jxsjxx.dbf'\\)", b.Post(new(), "$lnkToExcel"));
 		b.Post(new() { ["txtbxh"] = "SJY01", ["txtexh"] = "" }, "$dgData$ctl02$lnkSh");
 		Assert.Contains("SJY01 周一", b.Html);
 		Assert.Contains("认真", b.Html);
@@ -131,7 +131,7 @@ public class Scheduling2Tests
 		Assert.Contains("(共:1人)", b.Html);
 		Assert.Contains("<td>SEJ01</td><td>蒋一</td><td>1</td><td>1970/02/03</td><td>师资学院</td><td>系主任</td><td>副教授</td><td>j@a.b</td><td>SED01</td><td><a href=\"rkjsedit.aspx?jsbh=SEJ01\">修改</a></td>", b.Html);
 		Assert.Contains("return confirm(&#39;确定要删除该记录吗?&#39;)", b.Html);
-		Assert.Contains("/out/jsxxb.dbf')", b.Post(new(), "$lnkToExcel"));
+		Assert.Matches("/out/\\w+/jsxxb.dbf'\\)", b.Post(new(), "$lnkToExcel"));
 		Assert.Contains("(共:0人)", b.Post(new(), "$" + System.Text.RegularExpressions.Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkButton1").Value));
 		b.Post(new() { ["txtSearch"] = "" }, "cmdQuery.x");
 		Assert.Contains("(共:1人)", b.Html);
@@ -186,6 +186,23 @@ public class Scheduling2Tests
 	}
 
 	[Fact]
+	public void TeacherTaskPrintGivesEachClassOfADuplicateNameItsOwnRow()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'S2RD', N'重名学院')");
+		Site.Sql("insert into py_rkjs (jsbh, jsxm, yxsh) values ('RDJ01', N'钱四', 'S2RD')");
+		Site.Sql("insert into py_kkbj (termcode, bjmc, kcmc, zjjsbh, xkrs, kczxs, kcxf) values (1, N'RD重班', N'重课甲', 'RDJ01', 3, 16, 1), (1, N'RD重班', N'重课乙', 'RDJ01', 4, 16, 1)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Scheduling/jsrws.aspx");
+		b.Post(new() { ["dlistxq"] = "1", ["drpyx"] = "S2RD" }, "BtnCancel.x");
+		var chk = System.Text.RegularExpressions.Regex.Match(b.Html, @"RDJ01</td>.*?name=""(dgData\$ctl\d+\$chkSel)""", System.Text.RegularExpressions.RegexOptions.Singleline).Groups[1].Value;
+		b.Post(new() { [chk] = "on" }, "$linkPrint");
+		b.Get("Scheduling/jsrwsprint.aspx?xq=1");
+		Assert.Contains("cWeb.SetCellString(3,10,0,'重课甲')", b.Html);
+		Assert.Contains("cWeb.SetCellString(3,12,0,'重课乙')", b.Html);
+	}
+
+	[Fact]
 	public void TrainingPlanCategory30ListsTheDepartmentsStudentsOfCategory30InSchool()
 	{
 		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'S2TP', N'三十学院')");
@@ -220,7 +237,7 @@ public class Scheduling2Tests
 		Assert.Contains("(共:1人)", b.Html);
 		Assert.Contains("<td>TQX01</td>", b.Html);
 		Assert.Contains("alert('请选择导出学生！')", b.Post(new(), "$Linkbutton1"));
-		Assert.Contains("/out/pyjhxxb.dbf')", b.Post(new() { ["dgData$ctl02$chkSel"] = "on" }, "$Linkbutton1"));
+		Assert.Matches("/out/\\w+/pyjhxxb.dbf'\\)", b.Post(new() { ["dgData$ctl02$chkSel"] = "on" }, "$Linkbutton1"));
 	}
 
 	[Fact]
@@ -254,7 +271,7 @@ public class Scheduling2Tests
 		b.Post(new() { ["CollegeDrop"] = "S2UP", ["GradeDrop"] = "2031", ["CategoryDrop"] = "11" }, "cmdQuery.x");
 		Assert.Contains("(共:1人)", b.Html);
 		Assert.Contains("<td>UPX01</td><td>甲未交</td><td>未交学院</td><td>&nbsp;</td><td>139</td><td>在校</td>", b.Html);
-		Assert.Contains("/out/wtjrs.dbf')", b.Post(new(), "$lnkToExcel"));
+		Assert.Matches("/out/\\w+/wtjrs.dbf'\\)", b.Post(new(), "$lnkToExcel"));
 		b.Post(new() { ["StudentNoBox"] = "UPX0", ["tj"] = "SubmittedRadio" }, "cmdQuery.x");
 		Assert.Contains("(共:1人)", b.Html);
 		Assert.Contains("<td>UPX02</td><td>乙已交</td><td>未交学院</td><td>&nbsp;</td><td>&nbsp;</td><td>存档</td>", b.Html);
@@ -373,6 +390,24 @@ public class Scheduling2Tests
 	}
 
 	[Fact]
+	public void TeacherTimetableQueryMergesNoCellOverAnotherClassBetween()
+	{
+		Site.Sql("insert into py_rkjs (jsbh, jsxm) values ('TMJ01', N'合并师')");
+		Site.Sql("insert into py_kcjc (mc, sortid, sjbz) values (N'TM一', 922, '1'), (N'TM二', 923, '1'), (N'TM三', 924, '1')");
+		Site.Sql(@"insert into py_kkbj (termcode, bjmc, kcbh, kcmc, zjjsbh, sksj) values (1, N'TM甲班', 'TMC1', N'合并甲课', 'TMJ01', N'星期二'), (1, N'TM乙班', 'TMC2', N'合并乙课', 'TMJ01', N'星期二');
+			insert into py_kkbj_sj (bjid, rq, jcid, jcmc) select k.id, '2049-03-02', c.id, c.mc from py_kkbj k, py_kcjc c where k.kcbh = 'TMC1' and c.sortid in (922, 924) or k.kcbh = 'TMC2' and c.sortid = 923");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			b.Get("Scheduling/TeacherTimetableQuery.aspx");
+			b.Post(new() { ["TermDropDown"] = "1", ["TeacherCodeBox"] = "TMJ01" }, "btnSearch.x");
+			Assert.Contains("TM二</td><td>TM乙班<br>", b.Html);	// the class between the two periods of 甲班 stays in its cell
+		}
+		finally { Site.Sql("delete from py_kcjc where sortid in (922, 923, 924)"); }
+	}
+
+	[Fact]
 	public void ClassroomTimetableShowsTheRoomsWeekAndItsClassList()
 	{
 		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'S2CR', N'教室学院')");
@@ -396,6 +431,26 @@ public class Scheduling2Tests
 			Assert.Contains("doPrint.aspx?reportID=pkqkReport')", b.Post(new(), "$Linkbutton2"));
 		}
 		finally { Site.Sql("delete from py_kcjc where sortid = 931"); }
+	}
+
+	[Fact]
+	public void ClassroomTimetableMergesNoCellOverAnotherClassBetween()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'S2CM', N'合并学院')");
+		Site.Sql("insert into py_jsjbxx (jslbh, dz, yxsh) values ('CMR1', N'合并楼101', N'S2CM')");
+		Site.Sql("insert into py_kcjc (mc, sortid, sjbz) values (N'CM一', 932, '1'), (N'CM二', 933, '1'), (N'CM三', 934, '1')");
+		Site.Sql(@"insert into py_kkbj (termcode, bjmc, kcbh, kcmc, jsbh, sksj) values (1, N'CM甲班', 'CMC1', N'合并甲课', 'CMR1', N'星期三'), (1, N'CM乙班', 'CMC2', N'合并乙课', 'CMR1', N'星期三');
+			insert into py_kkbj_sj (bjid, rq, jcid, jcmc) select k.id, '2049-03-03', c.id, c.mc from py_kkbj k, py_kcjc c where k.kcbh = 'CMC1' and c.sortid in (932, 934) or k.kcbh = 'CMC2' and c.sortid = 933");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			b.Get("Scheduling/TeacherTimetablePage.aspx");
+			b.Post(new() { ["DepartmentDropDown"] = "S2CM" }, "$DepartmentDropDown");
+			b.Post(new() { ["TermDropDown"] = "1" }, "btnSearch.x");
+			Assert.Contains("CM二</td><td>CM乙班<br>", b.Html);
+		}
+		finally { Site.Sql("delete from py_kcjc where sortid in (932, 933, 934)"); }
 	}
 
 	[Fact]
@@ -423,6 +478,26 @@ public class Scheduling2Tests
 		Assert.Contains("(共有3人)", b.Html);
 		b.Post(new(), "$dgData$ctl02$LinkButton2");
 		Assert.Contains("(共有2人)", b.Html);
+	}
+
+	[Fact]
+	public void ThesisProposalReviewApprovesAllPendingTopicsOfEveryPage()
+	{
+		Site.Sql("insert into jsbh_dsbh (jsbh, dsbh) select 'admin', 'DS9' where not exists (select * from jsbh_dsbh where jsbh = 'admin')");
+		foreach (var xh in new[] { "TPA01", "TPA02", "TPA03", "TPA04", "TPA05", "TPA06" })
+		{
+			Site.Sql("insert into xj (xh, xm, xsfl, status, dsbh) select @p0, @p1, '20', '1', dsbh from jsbh_dsbh where jsbh = 'admin'", xh, "审" + xh);
+			Site.Sql("insert into xw_lwktbgsqb (xh, lwtm, sqrq, sftg) values (@p0, @p1, '2035-03-01', '0')", xh, "题" + xh);
+		}
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Scheduling/ThesisProposalReviewPage.aspx");
+		b.Post(new() { ["StudentIdFrom"] = "TPA01", ["StudentIdTo"] = "TPA09" }, "Image2.x");
+		Assert.Contains("(共有6人)", b.Html);	// 5 a page
+		b.Post(new(), "$ApproveAllButton");
+		Assert.Contains("(共有0人)", b.Html);
+		b.Post(new() { ["drostatus"] = "1" }, "$drostatus");
+		Assert.Contains("(共有6人)", b.Html);
 	}
 
 	[Fact]
@@ -566,7 +641,7 @@ public class Scheduling2Tests
 		b.Post(new() { ["LanguageList"] = "10" }, "$LanguageList");
 		Assert.Contains("记录数共有：(1)条", b.Html);
 		Assert.Contains("<td>110101</td><td>英语四级</td><td>四级CT</td><td>2047-03-01</td>", b.Html);
-		Assert.Contains("/out/En46.dbf')", b.Post(new(), "$lnkToExcel"));
+		Assert.Matches("/out/\\w+/En46.dbf'\\)", b.Post(new(), "$lnkToExcel"));
 		Assert.Contains("window.open('cet46Print.aspx')", b.Post(new(), "$linkPrint"));
 		Assert.Contains("cWeb.SetCellString(2,6,0,'CTX01');", b.Get("Scheduling/cet46Print.aspx"));
 		Assert.Contains("已经报名", b.Get("Scheduling/cert46photo.aspx?xh=CTX01&Action=view"));
@@ -749,6 +824,65 @@ public class Scheduling2Tests
 		finally { Site.Sql("delete from py_kcjc where sortid = 951"); }
 	}
 
+	// a centrally scheduled class of department k with one staff-placed student and its sessions on the given dates (period sortid s); opened from the list
+	static Browser OpenCentralClass(string k, int s, params string[] dates)
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values (@p0, @p0) insert into py_rkjs (jsbh, jsxm) values (@p0, @p0) insert into py_jsjbxx (jslbh, dz, skrl) values (@p0, @p0, 60)
+			insert into py_kc (kcbh, kcmc, kcxf, kczxs, pybj, yxsh, kkjj) values (@p0, @p0, 2, 32, '1', @p0, '2')
+			insert into dm_xslb (xslbm, xslb, xsfl) values (@p0, @p0, '20') insert into py_kc_xslb (kcbh, xslb) values (@p0, @p0)
+			insert into xj (xh, xm, yxsh, status) values (@p0, @p0, @p0, '1')
+			insert into py_kcjc (mc, sortid, sjbz) values (@p0, @p1, '1')
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, kcxf, kczxs, zjjsbh, jsbh, kkfs, rnrs, rnbxrs, rnxxrs, xkrs, sksj, sfjzpk) values (1, @p0, @p0, @p0, @p0, 2, 32, @p0, @p0, '0', 30, 30, 30, 1, N'星期一', '1')
+			insert into py_kkbj_xkjg (xh, bjid, lb, xksj) select @p0, id, '0', '2049-02-01' from py_kkbj where kcbh = @p0", k, s);
+		foreach (var d in dates)
+			Site.Sql("insert into py_kkbj_sj (bjid, rq, jcid, jcmc) select k.id, @p2, c.id, @p0 from py_kkbj k, py_kcjc c where k.kcbh = @p0 and c.sortid = @p1", k, s, d);
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Scheduling/ClassScheduleListPage.aspx");
+		b.Post(new() { ["TermDropDown"] = "1", ["drpyx"] = k, ["pk"] = "RadioCentralized" }, "btnSearch.x");
+		b.Post(new(), "$" + System.Text.RegularExpressions.Regex.Match(b.Html, @"__doPostBack\(&#39;([^&]*LinkButton2)&#39;").Groups[1].Value);
+		return b;
+	}
+
+	[Fact]
+	public void JzskPkeditFxlsKeepsTheSessionsOfARangeStartingOnASunday()
+	{
+		try
+		{
+			var b = OpenCentralClass("S2JA", 942, "2049-03-07", "2049-03-08");	// a Sunday and the Monday after it
+			b.Post(new(), "$cmdAdd");
+			Assert.EndsWith("/Scheduling/ClassScheduleListPage.aspx", b.Url.AbsolutePath);
+			Site.Sql("if (select count(*) from py_kkbj_sj s join py_kkbj k on s.bjid = k.id where k.kcbh = 'S2JA' and s.rq in ('2049-03-07', '2049-03-08')) <> 2 raiserror('session lost', 16, 1)");
+		}
+		finally { Site.Sql("delete from py_kcjc where sortid = 942"); }
+	}
+
+	[Fact]
+	public void JzskPkeditFxlsSavesWithTheClashCheckAndAStaffPlacedStudent()
+	{
+		try
+		{
+			var b = OpenCentralClass("S2JB", 943, "2049-03-01");
+			Assert.Contains("<label for=\"chklistrgap_0\">S2JB S2JB</label>", b.Html);
+			b.Post(new() { ["chksfyz"] = "on" }, "$cmdAdd");
+			Assert.EndsWith("/Scheduling/ClassScheduleListPage.aspx", b.Url.AbsolutePath);
+		}
+		finally { Site.Sql("delete from py_kcjc where sortid = 943"); }
+	}
+
+	[Fact]
+	public void JzskPkeditKeepsTheSessionsOfARangeStartingOnASunday()
+	{
+		try
+		{
+			var b = OpenCentralClass("S2JD", 952, "2049-03-07", "2049-03-08");
+			b.Get("Scheduling/jzsk_pkedit.aspx" + b.Url.Query);
+			try { b.Post(new(), "$cmdAdd"); } catch (Xunit.Sdk.XunitException) { }	// goes back to pk.aspx
+			Site.Sql("if (select count(*) from py_kkbj_sj s join py_kkbj k on s.bjid = k.id where k.kcbh = 'S2JD' and s.rq in ('2049-03-07', '2049-03-08')) <> 2 raiserror('session lost', 16, 1)");
+		}
+		finally { Site.Sql("delete from py_kcjc where sortid = 952"); }
+	}
+
 	// 省学位英语统考报名 (englishExamReport): the student's 加强班 flag, 招生科类 and 入学考类 are on xj (jqbbj, rxqsfm, rxklm); EER05 has none of them
 	static void EnglishExamData()
 	{
@@ -798,8 +932,8 @@ public class Scheduling2Tests
 	{
 		var b = EnglishExamReport("EER02");
 		RegisterForEnglishExam(b, "EER02", "2", "导出");
-		Assert.Contains("/exportfile.aspx?url=/Gmis/zs/uploadfiles/temp/2025-2026学年第二学期省学位英语统考报名表.csv", b.Post(new(), "$Linkbutton3"));
-		var csv = System.Text.Encoding.UTF8.GetString(b.Http.GetByteArrayAsync(Site.Root + "Gmis/zs/uploadfiles/temp/2025-2026学年第二学期省学位英语统考报名表.csv").Result);
+		Assert.Matches("/exportfile.aspx\\?url=/Gmis/zs/uploadfiles/temp/\\w+/2025-2026学年第二学期省学位英语统考报名表.csv", b.Post(new(), "$Linkbutton3"));
+		var csv = System.Text.Encoding.UTF8.GetString(b.Http.GetByteArrayAsync(Site.Root + System.Text.RegularExpressions.Regex.Match(b.Html, @"Gmis/zs/uploadfiles/temp/\w+/2025-2026学年第二学期省学位英语统考报名表.csv").Value).Result);
 		Assert.Contains("考期,学号,姓名,身份证号,院系,专业,考试次数,备注,", csv);
 		Assert.Contains("2,EER02,英考乙,110101200001010022,英考学院,英考专业,2,导出,", csv);
 	}

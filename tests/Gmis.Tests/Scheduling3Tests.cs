@@ -536,7 +536,7 @@ public class Scheduling3Tests
 		Assert.Contains("(共:0条记录)", b.Html);
 		b.Post(new() { ["qd"] = "rdoyqd" }, "$rdoyqd");
 		Assert.Contains("<td>新开1班</td><td>SKN1</td><td>新课一</td><td>新老师</td><td>新开课</td>", b.Html);
-		Assert.Matches("window.open\\('[^']*/out/xkkcxx.dbf'\\)", b.Post(new(), "$lnkToExcel"));
+		Assert.Matches("window.open\\('[^']*/out/\\w+/xkkcxx.dbf'\\)", b.Post(new(), "$lnkToExcel"));
 		b.Post(new() { ["dgData$ctl02$chkSel"] = "on" }, "Button2");
 		Assert.Contains("(共:0条记录)", b.Html);
 	}
@@ -563,7 +563,7 @@ public class Scheduling3Tests
 			Assert.Contains("信息列表（共：2条记录）", b.Html);
 			Assert.Contains("<td>SKOT</td><td>量老师</td><td>2026-2027学年第一学期</td><td>SKO1</td><td>量课一</td><td>量1班</td><td>40</td><td>1</td><td>1.50</td><td>1.20</td><td>1.00</td><td>72.000000</td>", b.Html);
 			Assert.Contains("<td>SKO2</td><td>量课二</td><td>量2班</td><td>20</td><td>1</td><td>1.00</td><td>2.00</td><td>1.50</td><td>60.000000</td>", b.Html);	// 博士, 新开课
-			Assert.Matches("window.open\\('[^']*/out/kcjxks.dbf'\\)", b.Post(new(), "$lnkToExcel"));
+			Assert.Matches("window.open\\('[^']*/out/\\w+/kcjxks.dbf'\\)", b.Post(new(), "$lnkToExcel"));
 		}
 	}
 
@@ -581,7 +581,7 @@ public class Scheduling3Tests
 		b.Post(new() { ["txtnd"] = "2046", ["drpyx"] = "SKP" }, "cmdQuery.x");
 		Assert.Contains("信息列表（共：1条记录）", b.Html);
 		Assert.Contains("<td>SKPD</td><td>钱导师</td><td>导院</td><td>1</td><td>1</td><td>1</td><td>3.00</td>", b.Html);
-		Assert.Matches("window.open\\('[^']*/out/kcjxks.dbf'\\)", b.Post(new(), "$lnkToExcel"));
+		Assert.Matches("window.open\\('[^']*/out/\\w+/kcjxks.dbf'\\)", b.Post(new(), "$lnkToExcel"));
 	}
 
 	[Fact]
@@ -690,7 +690,7 @@ public class Scheduling3Tests
 			Assert.Contains("<label for=\"chklistrgap_0\">PFXX1 非甲</label>", b.Html);
 			b.Post(new() { ["BatchStartNoTextBox"] = "PFXX2" }, "btnxh");
 			Assert.Contains("PFXX2 非乙</label>", b.Html);
-			b.Post(new() { ["rblYf"] = "1" }, "$rblYf");	// week 1: Tuesday 2026-09-01 is the term's first day
+			b.Post(new(), "$LinkButton8");	// the selected week 1: Tuesday 2026-09-01 is the term's first day
 			Assert.Contains(">2026-09-03</span>", b.Html);
 			Assert.Matches("name=\"chk12\\$\\d+\" checked=\"checked\" /><label for=\"chk12_\\d+\">上午PFXP</label>", b.Html);
 			b.Post(new() { [Period(b.Html, "chk15", "上午PFXP")] = "on", ["chksfyz"] = "on", ["txtsksjms"] = "星期五" }, "$cmdAdd");
@@ -698,11 +698,22 @@ public class Scheduling3Tests
 			Site.Sql(@"if (select count(*) from py_kkbj_sj s join py_kkbj k on k.id = s.bjid where k.kcbh = 'PFX1' and s.rq in ('2026-09-01', '2026-09-04') and k.sksj = N'星期五' and k.xkrs = 2) <> 2
 				or (select count(*) from py_kkbj_xkjg x join py_kkbj k on k.id = x.bjid where k.kcbh = 'PFX1' and x.xh in ('PFXX1', 'PFXX2') and x.lb = '0') <> 2 raiserror('not saved', 16, 1)");
 			b.Get(open);
-			b.Post(new() { ["rblYf"] = "1" }, "$rblYf");
+			b.Post(new(), "$LinkButton8");
 			Assert.Contains("教室冲突", b.Post(new() { [Period(b.Html, "chk14", "上午PFXP")] = "on", ["chksfyz"] = "on" }, "$cmdAdd"));	// 非他班 meets in the same room on Thursday
 			Site.Sql("if exists (select * from py_kkbj_sj s join py_kkbj k on k.id = s.bjid where k.kcbh = 'PFX1' and s.rq = '2026-09-03') or (select count(*) from py_kkbj_sj s join py_kkbj k on k.id = s.bjid where k.kcbh = 'PFX1') <> 2 raiserror('not rolled back', 16, 1)");
 		}
 		finally { DropPeriod("PFXP"); }
+	}
+
+	[Fact]
+	public void PkFxlseditSaysAStudentNumberThatIsNotThereIsNot()
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Scheduling/ClassScheduleListPage.aspx");
+		b.Post(new() { ["TermDropDown"] = "1" }, "$cmdAdd");
+		Assert.Contains("alert('学号不存在!')", b.Post(new() { ["txtcxxsxh"] = "PFZ0" }, "btncxxs"));	// 插班生
+		Assert.Contains("alert('学号不存在!')", b.Post(new() { ["txthkxsxh"] = "PFZ0" }, "btnhkxs"));	// 后补选
 	}
 
 	[Fact]
@@ -727,5 +738,252 @@ public class Scheduling3Tests
 		b.Post(new(), "$cmdAdd");
 		Assert.EndsWith("/Scheduling/ClassScheduleListPage.aspx", b.Url.AbsolutePath);
 		Site.Sql("if not exists (select * from py_kkbj where kcbh = 'PFN1' and bjmc = N'非新课' and yx = 'PFN' and termcode = 1 and kcxf = 3 and kczxs = 48 and zjjsbh = 'PFNT' and jsbh = 'PFNR' and rnrs = 40) raiserror('not added', 16, 1)");
+	}
+
+	/// <summary>Department p with teacher p+"T", two morning periods named p, and course p+"1" (8 hours, 1 meeting of 2 periods a week from 2026-09-07) for the auto scheduling page.</summary>
+	static void AutoCourse(string p)
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values (@p0, @p0) insert into py_rkjs (jsbh, jsxm) values (@p0 + 'T', @p0)
+			insert into py_kcjc (mc, sortid, sjbz, btime, etime) values (@p0, 1, '1', '08:00', '08:45'), (@p0, 2, '1', '08:55', '09:40')
+			insert into py_kc (kcbh, kcmc, yxsh, pybj, kkjj, jsbh, kczxs, kcxf, kkfs) values (@p0 + '1', @p0, @p0, '1', '1', @p0 + 'T', 8, 2, '0')
+			insert into py_kc_pksz (kcbh, cs, js, ksrq) values (@p0 + '1', 1, 2, '2026-09-07')", p);
+	}
+
+	static void AutoSchedule(string p)
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Scheduling/pk_auto.aspx");
+		b.Post(new() { ["TermList"] = "1", ["drpyx"] = p }, "Button1");
+	}
+
+	[Fact]
+	public void AutoSchedulingBooksTheCoursesHoursOnly()
+	{
+		AutoCourse("SKX");
+		Site.Sql("insert into py_jsjbxx (jslbh, dz, yxsh, skrl) values ('SKXR', N'SKX室', 'SKX', 50)");
+		try
+		{
+			AutoSchedule("SKX");
+			Site.Sql("if (select count(*) from py_kkbj_sj s join py_kkbj k on k.id = s.bjid where k.kcbh = 'SKX1') <> 8 raiserror('not 8 periods', 16, 1)");
+		}
+		finally { DropPeriod("SKX"); }
+	}
+
+	[Fact]
+	public void AutoSchedulingKeepsNoClassOfARoomThatCouldNotTakeTheCourse()
+	{
+		AutoCourse("SKY");
+		Site.Sql(@"insert into py_jsjbxx (jslbh, dz, yxsh, skrl) values ('SKYA', N'SKY小室', 'SKY', 10), ('SKYB', N'SKY大室', 'SKY', 50)
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, jsbh) values (1, N'SKY占', 'SKYX', N'SKY占', 'SKY', 'SKYA')
+			insert into py_kkbj_sj (bjid, rq, jcid, jcmc) select k.id, d.rq, c.id, c.mc from py_kkbj k, py_kcjc c, (select '2026-09-01' rq union select '2026-09-02' union select '2026-09-03' union select '2026-09-04' union select '2026-09-07') d
+				where k.kcbh = 'SKYX' and not (c.mc = 'SKY' and c.sortid = 2)");	// the small room has one free period a morning in the first week
+		try
+		{
+			AutoSchedule("SKY");
+			Site.Sql("if (select count(*) from py_kkbj where kcbh = 'SKY1') <> 1 or not exists (select * from py_kkbj where kcbh = 'SKY1' and jsbh = 'SKYB') raiserror('not one class in the big room', 16, 1)");
+		}
+		finally { DropPeriod("SKY"); }
+	}
+
+	[Fact]
+	public void AutoSchedulingSkipsAWeekWhereTheTeacherHasAnotherClass()
+	{
+		AutoCourse("SKZ");
+		Site.Sql(@"insert into py_jsjbxx (jslbh, dz, yxsh, skrl) values ('SKZR', N'SKZ室', 'SKZ', 50)
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, jsbh, zjjsbh) values (1, N'SKZ他班', 'SKZX', N'SKZ他课', 'SKZO', 'SKZO', 'SKZT')
+			insert into py_kkbj_sj (bjid, rq, jcid, jcmc) select k.id, '2026-09-08', c.id, c.mc from py_kkbj k, py_kcjc c where k.kcbh = 'SKZX' and c.mc = 'SKZ' and c.sortid = 1");	// the second Tuesday
+		try
+		{
+			AutoSchedule("SKZ");
+			Site.Sql("if (select count(*) from py_kkbj_sj s join py_kkbj k on k.id = s.bjid where k.kcbh = 'SKZ1') <> 8 or exists (select * from py_kkbj_sj s join py_kkbj k on k.id = s.bjid where k.kcbh = 'SKZ1' and s.rq = '2026-09-08') raiserror('teacher booked twice', 16, 1)");
+		}
+		finally { DropPeriod("SKZ"); }
+	}
+
+	[Fact]
+	public void GroupAutoSchedulingRepeatsOnlyTheWeekdaysItBooked()
+	{
+		AutoCourse("SKV");
+		Site.Sql(@"update py_kc_pksz set cs = 2 where kcbh = 'SKV1' insert into py_jsjbxx (jslbh, dz, yxsh, skrl) values ('SKVR', N'SKV室', 'SKV', 50)
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, jsbh) values (1, N'SKV占', 'SKVX', N'SKV占', 'SKV', 'SKVR')
+			insert into py_kkbj_sj (bjid, rq, jcid, jcmc) select k.id, d.rq, c.id, c.mc from py_kkbj k, py_kcjc c, (select '2026-09-07' rq union select '2026-09-09' union select '2026-09-10' union select '2026-09-11' union select '2026-09-14') d
+				where k.kcbh = 'SKVX'");	// of the first week only Tuesday 2026-09-08 is free
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			b.Get("Scheduling/pk_auto1.aspx?gs=5&yx=SKV&xq=1");
+			b.Post(new(), "Button1");
+			Site.Sql("if (select count(*) from py_kkbj_sj s join py_kkbj k on k.id = s.bjid where k.kcbh = 'SKV1' and datepart(weekday, s.rq) = 3) <> 8 raiserror('not 4 Tuesdays', 16, 1)");
+		}
+		finally { DropPeriod("SKV"); }
+	}
+
+	[Fact]
+	public void TimetablesShowAClassBetweenTwoPeriodsOfAnotherClass()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('S3A', N'S3A院') insert into py_jsjbxx (jslbh, dz) values ('S3AR', N'S3A室') insert into py_rkjs (jsbh, jsxm) values ('admin', N'S3A师')
+			insert into py_kcjc (mc, sortid, sjbz, btime, etime) values ('S3A', 1, '1', '08:00', '08:45'), ('S3A', 2, '1', '08:55', '09:40'), ('S3A', 3, '1', '10:00', '10:45')
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, zjjsbh, jsbh, kkfs, sksj) values (1, N'S3A甲班', 'S3A1', N'S3A课甲', 'S3A', 'admin', 'S3AR', '1', N'星期三1,3节'), (1, N'S3A乙班', 'S3A2', N'S3A课乙', 'S3A', 'admin', 'S3AR', '1', N'星期三2节')
+			insert into py_kkbj_sj (bjid, rq, jcid, jcmc) select k.id, '2049-03-03', c.id, c.mc from py_kkbj k, py_kcjc c where c.mc = 'S3A' and (k.kcbh = 'S3A1' and c.sortid <> 2 or k.kcbh = 'S3A2' and c.sortid = 2)
+			insert into xj (xh, xm, zydm) values ('S3AX', N'S3A生', 'S3AZ') insert into py_kkbj_xkjg (xh, bjid, lb) select 'S3AX', id, '0' from py_kkbj where yx = 'S3A'");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			foreach (var page in new[] { "kbcx_yxPrint.aspx?xq=1&xqmc=T&yxsh=S3A&yxmc=M", "kbcx_yxPrint1.aspx?xq=1&xqmc=T&yxsh=S3A&yxmc=M", "kbcx_rkjsPrint.aspx?xq=1&xqmc=T&jsbh=admin",
+				"kbcx_rkjsPrint1.aspx?xq=1&xqmc=T&jsbh=admin", "kbcx_jsapPrint.aspx?xq=1&xqmc=T&jsbh=S3AR", "kbcx_zyPrint.aspx?xq=1&xqmc=T&yxsh=S3A&zydm=S3AZ&zymc=Z", "kbcx_jsPrint.aspx?xq=1&xqmc=T" })
+				Assert.True(b.Get("Scheduling/" + page).Contains("S3A乙班<br>"), page);
+			foreach (var page in new[] { "kbcx_yx", "kbcx_yx1", "kbcx_yx_fxls", "kbcx_rkjs_bjfw" })
+			{
+				b.Get("Scheduling/" + page + ".aspx");
+				Assert.True(b.Post(new() { ["drpxq"] = "1", ["drpyx"] = "S3A" }, "btnSearch.x").Contains("S3A乙班<br>"), page);
+			}
+		}
+		finally { DropPeriod("S3A"); Site.Sql("delete from py_rkjs where jsbh = 'admin' delete from py_kkbj where zjjsbh = 'admin'"); }
+	}
+
+	[Fact]
+	public void DepartmentTimetableListsItsClassesWithoutTimeUnderTheTimetable()
+	{
+		Timetable("S3B");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			b.Get("Scheduling/kbcx_yx.aspx");
+			b.Post(new() { ["drpxq"] = "1", ["drpyx"] = "S3B" }, "btnSearch.x");
+			Assert.Contains("未排上课时间的班级", b.Html);
+			Assert.Contains("<td>S3B2班</td><td>S3B课二</td><td>S3B老师</td>", b.Html);
+			Assert.DoesNotContain("未排上课时间的班级", b.Post(new() { ["view"] = "Rd2" }, "$Rd2"));	// the list holds them
+			Assert.Contains("<td>S3B2班</td><td>S3B课二</td>", b.Get("Scheduling/kbcx_yxPrint.aspx?xq=1&xqmc=T&yxsh=%25&yxmc="));	// printed for all departments
+		}
+		finally { DropPeriod("S3B"); }
+	}
+
+	[Fact]
+	public void DepartmentTimetablesShowAClassWithoutRoom()
+	{
+		Timetable("S3C");
+		Site.Sql("update py_kkbj set jsbh = null where kcbh = 'S3CC1'");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			Assert.Contains("<td>S3C1班<br>()(S3C老师)期三1节<br></td>", b.Get("Scheduling/kbcx_yxPrint1.aspx?xq=1&xqmc=T&yxsh=S3C&yxmc=M"));
+			foreach (var page in new[] { "kbcx_yx1", "kbcx_yx_fxls" })
+			{
+				b.Get("Scheduling/" + page + ".aspx");
+				Assert.Contains("<td>S3C1班<br>()(S3C老师)期三1节<br></td>", b.Post(new() { ["drpxq"] = "1", ["drpyx"] = "S3C" }, "btnSearch.x"));
+			}
+		}
+		finally { DropPeriod("S3C"); }
+	}
+
+	[Fact]
+	public void TimetablePrintsOpenForATeacherRoomOrTermThatIsNotThere()
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("T  老师课表", b.Get("Scheduling/kbcx_rkjsPrint.aspx?xq=1&xqmc=T&jsbh=S3D0"));
+		Assert.Contains("开学日期：", b.Get("Scheduling/kbcx_rkjsPrint.aspx?xq=99&xqmc=T&jsbh=S3D0"));
+		Assert.Contains("T  老师研究生课程表", b.Get("Scheduling/kbcx_rkjsPrint1.aspx?xq=99&xqmc=T&jsbh=S3D0"));
+		Assert.Contains("T  教室使用情况表", b.Get("Scheduling/kbcx_jsapPrint.aspx?xq=99&xqmc=T&jsbh=S3D0"));
+		Assert.Contains("T  老师课表", b.Get("Scheduling/kbcx_jsPrint.aspx?xq=99&xqmc=T"));	// admin teaches nothing
+	}
+
+	[Fact]
+	public void TopicReviewPassesAllStudentsOfAllPages()
+	{
+		Site.Sql("delete from jsbh_dsbh where jsbh = 'admin'");
+		Site.Sql(@"insert into xj (xh, xm, xsfl, yxsh) select 'S3E' + n, N'全' + n, '10', 'S3E' from (select '1' n union select '2' union select '3' union select '4' union select '5' union select '6') t
+			insert into xw_lwktbgsqb (xh, lwtm, sqrq, sftg) select 'S3E' + n, N'题' + n, '2034-03-01', '0' from (select '1' n union select '2' union select '3' union select '4' union select '5' union select '6') t");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Scheduling/ktbgsh.aspx");
+		Assert.Contains("(共有6人)", b.Post(new() { ["StudentIdFromBox"] = "S3E1", ["StudentIdToBox"] = "S3E6" }, "Image2.x"));	// 5 a page
+		Assert.Contains("(共有0人)", b.Post(new(), "$ApproveAllButton"));
+	}
+
+	[Fact]
+	public void OpeningResultReviewOpensTheTopicOnlyWhenTickedAndPassesAllPages()
+	{
+		Site.Sql("delete from jsbh_dsbh where jsbh = 'admin'");
+		Site.Sql(@"insert into xj (xh, xm, xsfl, yxsh, status) select 'S3F' + n, N'开' + n, '10', 'S3F', '1' from (select '1' n union select '2' union select '3' union select '4' union select '5' union select '6' union select '7') t
+			insert into xw_lwktbgsqb (xh, lwtm, sqrq, sftg) select 'S3F' + n, N'题' + n, '2034-03-01', '1' from (select '1' n union select '2' union select '3' union select '4' union select '5' union select '6' union select '7') t");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Scheduling/ktbgktjgsh_dradatra.aspx");
+		Assert.Contains("(共有7人)", b.Post(new() { ["StudentIdFromBox"] = "S3F1", ["StudentIdToBox"] = "S3F7" }, "Image2.x"));
+		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl02\$LinkButton1").Value);	// 审核通过即开题 not ticked
+		Assert.Contains("(共有6人)", b.Html);
+		Site.Sql("if exists (select * from py_ktbg where xh like 'S3F%') raiserror('topic opened', 16, 1)");
+		b.Post(new() { ["OpenTopicCheckBox"] = "on" }, "$OpenTopicCheckBox");
+		Assert.Contains("(共有0人)", b.Post(new(), "$ApproveAllButton"));
+		Site.Sql("if (select count(*) from py_ktbg where xh like 'S3F%') <> 6 raiserror('not 6 topics opened', 16, 1)");
+	}
+
+	[Fact]
+	public void TopicDetailOpensForAStudentWhoseExamDatesAreEmpty()
+	{
+		Site.Sql("insert into xj (xh, xm, xsfl) values ('S3G1', N'统考生', '30') insert into xj_tkxxb (xh, tkwymc, zhksmc) values ('S3G1', N'英语', N'综合')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("value=\"英语\"", b.Get("Scheduling/ktbgshdetail.aspx?xh=S3G1"));
+	}
+
+	[Fact]
+	public void SchedulingListExportsTheTemplateClasses()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('S3H', N'S3H院')
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, kkfs, sfjzpk) values (1, N'S3H模板班', 'S3H1', N'S3H课', 'S3H', '1', '1'), (1, N'S3H普通班', 'S3H2', N'S3H课二', 'S3H', '1', null)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Scheduling/pk.aspx");
+		b.Post(new() { ["drpxq"] = "1", ["drpyx"] = "S3H" }, "btnSearch.x");
+		b.Post(new() { ["pklx"] = "Rdjzpk" }, "$Rdjzpk");
+		var csv = System.Text.Encoding.UTF8.GetString(b.Http.GetByteArrayAsync(Site.Root + Regex.Match(b.Post(new(), "$lnkToExcel"), @"window.open\('/([^']*)'").Groups[1].Value).Result);
+		Assert.Contains("S3H模板班", csv);
+		Assert.DoesNotContain("S3H普通班", csv);
+	}
+
+	[Fact]
+	public void ScheduleQueryListsAllDepartmentsClassesAtFirst()
+	{
+		Site.Sql("insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx) select max(termCode), N'S3I班', 'S3I1', N'S3I课', 'S3I' from py_tabterm");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("<td>S3I1</td><td>S3I课</td><td>S3I班</td>", b.Get("Scheduling/pkjlcx.aspx"));
+	}
+
+	[Fact]
+	public void WorkloadCoefficientsOpenWithOneRowAndAreKeptWhenASaveFails()
+	{
+		Site.Sql(@"delete from py_gzl_yjszdbz insert into py_gzl_yjszdbz (xsfl, ynj, enj, snj) values ('10', 1.1, 0.9, 0.9)
+			delete from py_gzl_kcxsbzb insert into py_gzl_kcxsbzb (bskcxs, sskcxs, zyxwkcxs, kcjqxs1, kcjqxs2) values (2, 1.2, 1, 1, 1.5)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("value=\"1.10\" name=\"ss1\"", b.Get("Scheduling/py_gzl_bzbxs.aspx"));
+		Assert.DoesNotContain("保存成功", b.Post(new() { ["bsxs"] = "2,5", ["ssxs"] = "1", ["zyxwxs"] = "1", ["jqxs1"] = "1", ["jqxs2"] = "1" }, "$cmdAdd"));
+		Site.Sql("if not exists (select * from py_gzl_kcxsbzb where bskcxs = 2 and kcjqxs2 = 1.5) raiserror('course coefficients lost', 16, 1)");
+		Assert.DoesNotContain("保存成功", b.Post(new() { ["bs1"] = "2", ["bs2"] = "1.5", ["bs3"] = "1", ["ss1"] = "1", ["ss2"] = "0,8", ["zyxw"] = "0.5" }, "$Linkbutton6"));
+		Site.Sql("if not exists (select * from py_gzl_yjszdbz where xsfl = '10' and ynj = 1.1) raiserror('year coefficients lost', 16, 1)");
+	}
+
+	[Fact]
+	public void TeachingPlanShowsTheDetailsOfTheCourseChosenInTheList()
+	{
+		Site.Sql("insert into py_kc (kcbh, kcmc, kczxs, jsbh, ckwx) values ('S3J1', N'S3J课一', 36, 'admin', N'教材一'), ('S3J2', N'S3J课二', 18, 'admin', N'教材二')");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			b.Get("Scheduling/py_kcskjhlist.aspx");
+			b.Post(new() { ["drpxq"] = "1" }, "$cmdAdd");
+			Assert.Contains("<span id=\"lblskjcjcks\">教材一</span>", b.Get("Scheduling/py_kcskjhedit.aspx?kcbh=S3J1"));
+			Assert.Contains("<span id=\"lblskjcjcks\">教材二</span>", b.Post(new() { ["drpkcmc"] = "S3J2" }, "$drpkcmc"));
+		}
+		finally { Site.Sql("delete from py_kc where kcbh in ('S3J1', 'S3J2')"); }
 	}
 }

@@ -38,7 +38,7 @@ public class Scheduling4Tests
 		Assert.Contains("<td>WAX1</td><td>甲生</td><td>2026</td>", b.Html);
 		Assert.DoesNotContain("WAX2", b.Html);
 		b.Post(new(), "$lnkToExcel");
-		Assert.Contains("window.open('/out/wyxkmx.dbf')", b.Html);
+		Assert.Matches("window.open\\('/out/\\w+/wyxkmx.dbf'\\)", b.Html);
 	}
 
 	[Fact]
@@ -136,6 +136,18 @@ public class Scheduling4Tests
 	}
 
 	[Fact]
+	public void MasterPlansSaveTheCreditsOfTheListedYearWhateverTheYearBoxHolds()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('P4Y1', N'年度学院') insert into py_zy (zydm, mc, jwzydm, xwxf, zxf) values ('P4Z1', N'年度专业', '070101', 12, 30) insert into py_xs_zy (xslb, xsbh, zydm) values ('0', 'P4Y1', 'P4Z1')");
+		var b = Admin();
+		b.Get("Scheduling/pyfa_xls.aspx");
+		b.Post(new() { ["drpyx"] = "P4Y1", ["txtnd"] = "2033" }, "btnSearch.x");
+		var row = Regex.Match(b.Html, @"<td>P4Z1</td>.*?name=""(dgData\$ctl\d+)\$xwxf""", RegexOptions.Singleline).Groups[1].Value;
+		b.Post(new() { ["txtnd"] = "2034", [row + "$zxf"] = "33" }, "$Linkbutton3");
+		Assert.Contains("value=\"33.0\"", b.Html);
+	}
+
+	[Fact]
 	public void PlanCoursesAreAddedGroupedSavedAndDeletedOnlyOutsideAGroup()
 	{
 		Site.Sql("insert into py_pyfa_m (zydm, xsfl, nd, yxsh, zxf) values ('PBZ1', '10', '2031', 'PB1', 30) insert into dm_kclb (kclbm, kclb) values ('PBA', N'方案类') insert into dm_ksfs (ksfsm, ksfs) values ('PB', N'方案考')");
@@ -178,6 +190,18 @@ public class Scheduling4Tests
 		Assert.Contains("pyfa_editkc.aspx?xslb=20", b.Url.ToString());
 		Assert.EndsWith("&nd=2031&yxsh=PC1", b.Url.ToString());
 		Assert.Contains("本专业最低要求学分为:29.0", b.Html);
+	}
+
+	[Fact]
+	public void ProfessionalPlansSaveTheCreditsOfTheListedYearWhateverTheYearBoxHolds()
+	{
+		Site.Sql("insert into xk_gclydm (dm, dmmc) values ('P4L', N'年度领域') insert into xk_sbxwzy (xwzydm, xwzymc, lbdm, zxf) values ('P4W1', N'年度专学', 'P4L', 28) insert into py_xs_zy (xslb, xsbh, zydm) values ('1', 'P4C1', 'P4W1')");
+		var b = Admin();
+		b.Get("Scheduling/pyfa_zyxws.aspx");
+		b.Post(new() { ["drolylb"] = "P4L", ["txtnd"] = "2033" }, "btnSearch.x");
+		var row = Regex.Match(b.Html, @"<td>P4W1</td>.*?name=""(dgData\$ctl\d+)\$xwxf""", RegexOptions.Singleline).Groups[1].Value;
+		b.Post(new() { ["txtnd"] = "2034", [row + "$zxf"] = "31" }, "$Linkbutton3");
+		Assert.Contains("value=\"31.0\"", b.Html);
 	}
 
 	// a college's master plan of 2032 with a course of its own and a group of two
@@ -275,7 +299,7 @@ public class Scheduling4Tests
 		Assert.Contains("pyjhcx_mx.aspx?kcbh=JAK", b.Url.ToString());
 		Assert.Contains("<td>JAX2</td><td>计乙</td><td>2025</td><td>&nbsp;</td><td>2</td><td>非学位课</td><td>未修</td>", b.Html);
 		Assert.Contains("<td>JAX1</td><td>计甲</td><td>2026</td><td>&nbsp;</td><td>1</td><td>学位课</td><td>己修</td>", b.Html);
-		Assert.Contains("window.open('/out/pyjhxx.dbf')", b.Post(new(), "$lnkToExcel"));
+		Assert.Matches("window.open\\('/out/\\w+/pyjhxx.dbf'\\)", b.Post(new(), "$lnkToExcel"));
 	}
 
 	[Fact]
@@ -299,7 +323,7 @@ public class Scheduling4Tests
 		b.Post(new() { ["drpyx"] = "JC1" }, "cmdQuery.x");
 		Assert.Contains(">计甲</a></td><td>男</td><td>计类别</td><td>计学院</td>", b.Html);
 		Assert.DoesNotContain(">计乙</a>", b.Html);
-		Assert.Contains("window.open('/out/pyjhxxb.dbf')", b.Post(new(), "$lnkToExcel"));
+		Assert.Matches("window.open\\('/out/\\w+/pyjhxxb.dbf'\\)", b.Post(new(), "$lnkToExcel"));
 	}
 
 	[Fact]
@@ -357,7 +381,7 @@ public class Scheduling4Tests
 		Assert.DoesNotContain("LAX3", b.Html);
 		Assert.Contains("请选择导出学生", b.Post(new(), "$Linkbutton1"));
 		var chk = Regex.Match(b.Html, @"name=""(dgData\$ctl\d+\$chkSel)""").Groups[1].Value;
-		Assert.Contains("window.open('/out/pyjhxxb.dbf')", b.Post(new() { [chk] = "on" }, "$Linkbutton1"));
+		Assert.Matches("window.open\\('/out/\\w+/pyjhxxb.dbf'\\)", b.Post(new() { [chk] = "on" }, "$Linkbutton1"));
 		b.Post(new() { ["tj"] = "rdowtj" }, "$rdowtj");
 		Assert.Contains("<td>LAX2</td>", b.Html);
 		Assert.DoesNotContain("LAX1", b.Html);
@@ -413,7 +437,7 @@ public class Scheduling4Tests
 		Assert.Contains("<td>SSA01</td><td>社甲</td><td>社学院</td><td>调研</td><td>未审</td>", b.Html);
 		Assert.DoesNotContain("助教", b.Html);
 		Assert.DoesNotContain("<td>SSA02<", b.Html);
-		Assert.Contains("/out/shsjxx.dbf')", b.Post(new(), "$lnkToExcel"));
+		Assert.Matches("/out/\\w+/shsjxx.dbf'\\)", b.Post(new(), "$lnkToExcel"));
 		b.Post(new() { ["sh"] = "rdoys" }, "cmdQuery.x");
 		Assert.Contains("<td>SSA02</td><td>社乙</td><td>社学院</td><td>支教</td><td>己审</td>", b.Html);
 		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$lnkSh").Value);
@@ -611,7 +635,7 @@ public class Scheduling4Tests
 		Assert.Contains("<td>BGX1</td><td><a href=# onclick=", b.Html);
 		Assert.Contains(">报甲</a></td><td><a href=\"ActivityContentReview.aspx?rule=system&amp;xh=BGX1\">2</a></td><td>题甲</td><td>报告学院</td>", b.Html);
 		Assert.DoesNotContain("<td>BGX2</td>", b.Html);
-		Assert.Contains("window.open('/out/xsbgxx.dbf')", b.Post(new(), "$lnkToExcel"));
+		Assert.Matches("window.open\\('/out/\\w+/xsbgxx.dbf'\\)", b.Post(new(), "$lnkToExcel"));
 		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$lnkSh").Value);
 		Assert.Contains("ReportReviewPage2.aspx?xh=BGX1", b.Url.ToString());
 		b.Get("Scheduling/xsbglist.aspx");
@@ -677,7 +701,7 @@ public class Scheduling4Tests
 			Assert.Contains("<td>院名单班</td><td>院名单课</td><td>是</td><td>2026/09/03</td><td>缓考</td>", b.Html);
 			Assert.Contains("style=\"color:Red;\"", b.Html);
 			Assert.Contains("<td>QBX2</td><td>院进修</td><td>QB1</td>", b.Html);
-			Assert.Contains("window.open('/out/xxmdtj.dbf')", b.Post(new(), "$lnkToExcel"));
+			Assert.Matches("window.open\\('/out/\\w+/xxmdtj.dbf'\\)", b.Post(new(), "$lnkToExcel"));
 			Assert.Contains("window.open('skmdsearchprint.aspx?bj=" + bj + "')", b.Post(new(), "$Linkbutton1"));
 		}
 		finally { Site.Sql("delete from py_kkbj where kcbh='QBK'"); }
@@ -783,13 +807,13 @@ public class Scheduling4Tests
 			Assert.Contains("value=\"专排师\" name=\"txtzjjsxm\"", b.Html);
 			Assert.Contains("<label for=\"chklistrgap_0\">XFX1 甲专</label>", b.Html);
 			Assert.Contains("alert('请输入容纳人数!')", b.Post(new() { ["txtrnrs"] = "" }, "$cmdAdd"));
-			b.Post(new() { ["rblYf"] = "1" }, "$rblYf");
+			b.Post(new(), "$LinkButton8");	// the selected week 1
 			var cell = Regex.Match(b.Html, @"<span id=""lbl1\d"">([^<]+)</span><br /><span id=""chk1\d"">.*?name=""(chk1\d\$\d+)""[^>]*/><label for=""[^""]*"">上午XF第一节</label>");
 			string day = cell.Groups[1].Value, slot = cell.Groups[2].Value;
 			Assert.Contains("window.close()", b.Post(new() { ["txtrnrs"] = "40", [slot] = "on" }, "$cmdAdd"));
 			Site.Sql("if not exists (select * from py_kkbj k join py_kkbj_sj s on s.bjid = k.id join py_kkbj_xkjg x on x.bjid = k.id where k.kcbh = 'XFK' and k.rnrs = 40 and s.rq = @p0 and s.jcmc = N'上午XF第一节' and x.xh = 'XFX1') raiserror('not saved', 16, 1)", day);
 			b.Get("Scheduling/" + url);
-			b.Post(new() { ["rblYf"] = "1" }, "$rblYf");
+			b.Post(new(), "$LinkButton8");
 			Assert.Matches(@"checked=""checked""[^>]*/><label for=""[^""]*"">上午XF第一节</label>", b.Html);
 			b.Get("Scheduling/xsms_pk_fxlsedit.aspx");
 			Assert.Contains("alert('请选择课程！')", b.Post(new(), "$cmdAdd"));
@@ -815,13 +839,24 @@ public class Scheduling4Tests
 			Assert.Contains("value=\"90\" name=\"txtjsrnrs\"", b.Html);
 			Assert.Contains("<label for=\"chklistwsxk_0\">XPX1 甲班</label>", b.Html);
 			Assert.Contains("人工安排和网上选课的人数已经超过了班级的容纳人数", b.Post(new() { ["txtrnrs"] = "0" }, "$cmdAdd"));
-			b.Post(new() { ["rblYf"] = "1" }, "$rblYf");
+			b.Post(new(), "$LinkButton8");	// the selected week 1
 			var cell = Regex.Match(b.Html, @"<span id=""lbl1\d"">([^<]+)</span><br /><span id=""chk1\d"">.*?name=""(chk1\d\$\d+)""[^>]*/><label for=""[^""]*"">上午XP第一节</label>");
 			string day = cell.Groups[1].Value, slot = cell.Groups[2].Value;
 			Assert.Contains("window.close()", b.Post(new() { ["txtrnrs"] = "50", [slot] = "on" }, "$cmdAdd"));
 			Site.Sql("if not exists (select * from py_kkbj k join py_kkbj_sj s on s.bjid = k.id join py_kkbj_xkjg x on x.bjid = k.id where k.kcbh = 'XPK' and k.rnrs = 50 and s.rq = @p0 and s.jcmc = N'上午XP第一节' and x.xh = 'XPX1' and x.lb = '1') raiserror('not saved', 16, 1)", day);
 		}
 		finally { Site.Sql("delete from py_kcjc where sortid = 971 delete from py_kkbj where kcbh = 'XPK'"); }
+	}
+
+	[Theory]
+	[InlineData("xsms_pk_fxlsedit")]
+	[InlineData("xsms_pkedit")]
+	public void AClassPageSelectsWeek1AsTheWeekAndStartWeekAtFirst(string page)
+	{
+		var b = Admin();
+		b.Get("Scheduling/" + page + ".aspx");
+		Assert.Matches("id=\"rblYf_0\"[^>]*checked=\"checked\"", b.Html);
+		Assert.Matches("id=\"drpweek1\">\\s*<option selected=\"selected\" value=\"1\">", b.Html);
 	}
 
 	[Fact]
