@@ -82,15 +82,7 @@ namespace Gmis.Scheduling
 
 		private static string JsEscape(object v)
 		{
-			StringBuilder sb=new StringBuilder();
-			foreach(char c in Convert.ToString(v))
-			{
-				if(c=='\\'||c=='\''||c=='"'||c=='<'||c=='>'||c=='&'||c<' '||c=='\u2028'||c=='\u2029')
-					sb.Append("\\u"+((int)c).ToString("x4"));
-				else
-					sb.Append(c);
-			}
-			return sb.ToString();
+			return System.Web.HttpUtility.JavaScriptStringEncode(Convert.ToString(v));
 		}
 
 		#region Web 窗体设计器生成的代码

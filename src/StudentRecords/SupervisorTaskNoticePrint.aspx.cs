@@ -42,15 +42,7 @@ namespace Gmis.StudentRecords
 
         private static string JsEscape(object v)
         {
-            StringBuilder sb=new StringBuilder();
-            foreach(char c in Convert.ToString(v))
-            {
-                if(c=='\\'||c=='\''||c=='"'||c=='<'||c=='>'||c=='&'||c<' '||c=='\u2028'||c=='\u2029')
-                    sb.Append("\\u"+((int)c).ToString("x4"));
-                else
-                    sb.Append(c);
-            }
-            return sb.ToString();
+            return System.Web.HttpUtility.JavaScriptStringEncode(Convert.ToString(v));
         }
 
         #region       事件定义
