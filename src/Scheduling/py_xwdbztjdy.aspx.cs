@@ -17,6 +17,20 @@ namespace Gmis.Scheduling
 	{
 		protected DataTable dt;
 		protected System.Text.StringBuilder stmp = new System.Text.StringBuilder();
+
+		private static string JsEsc(object o)
+		{
+			string v = o.ToString();
+			StringBuilder sb = new StringBuilder(v.Length);
+			foreach (char c in v)
+			{
+				if (c == '\\' || c == '\'' || c == '"' || c == '<' || c == '>' || c == '&' || c < ' ' || c == '\u2028' || c == '\u2029')
+					sb.Append("\\u" + ((int)c).ToString("x4"));
+				else
+					sb.Append(c);
+			}
+			return sb.ToString();
+		}
 		
 		private void Page_Load(object sender, System.EventArgs e)
 		{
@@ -52,18 +66,18 @@ namespace Gmis.Scheduling
 					foreach(DataRow dr in dt.Rows)
 					{							
 						
-					  stmp.Append(" cWeb.SetCellString(" + (m+2) + "," + k.ToString() + "," + d + ",'" + dr["zydm"].ToString() + "'); ");
+					  stmp.Append(" cWeb.SetCellString(" + (m+2) + "," + k.ToString() + "," + d + ",'" + JsEsc(dr["zydm"]) + "'); ");
 					  k+=2;			
-					  stmp.Append(" cWeb.SetCellString(" + m + "," + k.ToString() + "," + d + ",'" + dr["fzr"].ToString() + "'); ");
-					  stmp.Append(" cWeb.SetCellString(" + (m+2) + "," + k.ToString() + "," + d + ",'" + dr["xsmc"].ToString() + "'); ");
+					  stmp.Append(" cWeb.SetCellString(" + m + "," + k.ToString() + "," + d + ",'" + JsEsc(dr["fzr"]) + "'); ");
+					  stmp.Append(" cWeb.SetCellString(" + (m+2) + "," + k.ToString() + "," + d + ",'" + JsEsc(dr["xsmc"]) + "'); ");
 					  k++;			
-					  stmp.Append(" cWeb.SetCellString(" + m + "," + k.ToString() + "," + d + ",'" + dr["ynjjf"].ToString() + "'); ");
-					  stmp.Append(" cWeb.SetCellString(" + (m+2) + "," + k.ToString() + "," + d + ",'" + dr["enjjf"].ToString() + "'); ");
+					  stmp.Append(" cWeb.SetCellString(" + m + "," + k.ToString() + "," + d + ",'" + JsEsc(dr["ynjjf"]) + "'); ");
+					  stmp.Append(" cWeb.SetCellString(" + (m+2) + "," + k.ToString() + "," + d + ",'" + JsEsc(dr["enjjf"]) + "'); ");
 					  k++;			
-					  stmp.Append(" cWeb.SetCellString(" + m + "," + k.ToString() + "," + d + ",'" + dr["snjjf"].ToString() + "'); ");
-					  stmp.Append(" cWeb.SetCellString(" + (m+2) + "," + k.ToString() + "," + d + ",'" + dr["lhpyjf"].ToString() + "'); ");
+					  stmp.Append(" cWeb.SetCellString(" + m + "," + k.ToString() + "," + d + ",'" + JsEsc(dr["snjjf"]) + "'); ");
+					  stmp.Append(" cWeb.SetCellString(" + (m+2) + "," + k.ToString() + "," + d + ",'" + JsEsc(dr["lhpyjf"]) + "'); ");
 					  k++;			
-					  stmp.Append(" cWeb.SetCellString(" + m + "," + k.ToString() + "," + d + ",'" + dr["zjf"].ToString() + "'); ");
+					  stmp.Append(" cWeb.SetCellString(" + m + "," + k.ToString() + "," + d + ",'" + JsEsc(dr["zjf"]) + "'); ");
 					  k++;			
 					  stmp.Append(" cWeb.SetCellString(" + m + "," + k.ToString() + "," + d + ",'" + System.DateTime.Now.ToString("yyyy-MM-dd") + "'); ");
 					
@@ -128,18 +142,18 @@ namespace Gmis.Scheduling
 					foreach(DataRow dr in dt.Rows)
 					{
 						
-					  stmp.Append(" cWeb.SetCellString(" + (m+2) + "," + k.ToString() + "," + d + ",'" + dr["zydm"].ToString() + "'); ");
+					  stmp.Append(" cWeb.SetCellString(" + (m+2) + "," + k.ToString() + "," + d + ",'" + JsEsc(dr["zydm"]) + "'); ");
 					  k+=2;			
-					  stmp.Append(" cWeb.SetCellString(" + m + "," + k.ToString() + "," + d + ",'" + dr["fzr"].ToString() + "'); ");
-					  stmp.Append(" cWeb.SetCellString(" + (m+2) + "," + k.ToString() + "," + d + ",'" + dr["xsmc"].ToString() + "'); ");
+					  stmp.Append(" cWeb.SetCellString(" + m + "," + k.ToString() + "," + d + ",'" + JsEsc(dr["fzr"]) + "'); ");
+					  stmp.Append(" cWeb.SetCellString(" + (m+2) + "," + k.ToString() + "," + d + ",'" + JsEsc(dr["xsmc"]) + "'); ");
 					  k++;			
-					  stmp.Append(" cWeb.SetCellString(" + m + "," + k.ToString() + "," + d + ",'" + dr["ynjjf"].ToString() + "'); ");
-					  stmp.Append(" cWeb.SetCellString(" + (m+2) + "," + k.ToString() + "," + d + ",'" + dr["enjjf"].ToString() + "'); ");
+					  stmp.Append(" cWeb.SetCellString(" + m + "," + k.ToString() + "," + d + ",'" + JsEsc(dr["ynjjf"]) + "'); ");
+					  stmp.Append(" cWeb.SetCellString(" + (m+2) + "," + k.ToString() + "," + d + ",'" + JsEsc(dr["enjjf"]) + "'); ");
 					  k++;			
-					  stmp.Append(" cWeb.SetCellString(" + m + "," + k.ToString() + "," + d + ",'" + dr["snjjf"].ToString() + "'); ");
-					  stmp.Append(" cWeb.SetCellString(" + (m+2) + "," + k.ToString() + "," + d + ",'" + dr["lhpyjf"].ToString() + "'); ");
+					  stmp.Append(" cWeb.SetCellString(" + m + "," + k.ToString() + "," + d + ",'" + JsEsc(dr["snjjf"]) + "'); ");
+					  stmp.Append(" cWeb.SetCellString(" + (m+2) + "," + k.ToString() + "," + d + ",'" + JsEsc(dr["lhpyjf"]) + "'); ");
 					  k++;			
-					  stmp.Append(" cWeb.SetCellString(" + m + "," + k.ToString() + "," + d + ",'" + dr["zjf"].ToString() + "'); ");
+					  stmp.Append(" cWeb.SetCellString(" + m + "," + k.ToString() + "," + d + ",'" + JsEsc(dr["zjf"]) + "'); ");
 					  k++;			
 					  stmp.Append(" cWeb.SetCellString(" + m + "," + k.ToString() + "," + d + ",'" + System.DateTime.Now.ToString("yyyy-MM-dd") + "'); ");
 					
