@@ -51,10 +51,10 @@ namespace Gmis.Scheduling
 						{
 							stmp.Append("cWeb.CopySheet("+l+",0);");
 						}
+						i4=2;
+						i6=3;
 					}
 
-					i4=2;
-					i6=3;
 					// Each sheet holds 8 supervisors, so i/8 is the sheet index. For example, IDs
 					// 0–7 go on sheet 0 and ID 8 starts sheet 1.
 					i8=i/8;
@@ -139,7 +139,7 @@ namespace Gmis.Scheduling
 				}
 				
 				stmp.Append("cWeb.InsertSheet("+1+"," + j + ");");
-				for(int l=1;l<j1/8+1;l++)
+				for(int l=1;l<=j;l++)
 				{
 					stmp.Append("cWeb.CopySheet("+l+",0);");
 				}
@@ -147,7 +147,7 @@ namespace Gmis.Scheduling
 				i6=3;
 				for(int i=j3*2000;i<yd.Length;i++)
 				{
-					i8=i/8;
+					i8=(i-j3*2000)/8;
 					SqlParameter[] parameters = {  
 													new SqlParameter("@nd",SqlDbType.NVarChar),
 													new SqlParameter("@yxsh",SqlDbType.NVarChar),
