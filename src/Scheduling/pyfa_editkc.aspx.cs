@@ -393,7 +393,7 @@ namespace Gmis.Scheduling
 			}
 			// A trailing comma is added so the next line can always drop exactly one last
 			// character. "K1" becomes "K1," and then "K1", while "K1,K2," becomes ["K1","K2"].
-			if (txtkcbh.Text.IndexOf(",")==-1)
+			if (!txtkcbh.Text.EndsWith(","))
 				txtkcbh.Text+=",";
 
 			int i=0;
@@ -486,8 +486,10 @@ namespace Gmis.Scheduling
 				BindData();
 				
 			}
-			catch
+			catch(Exception ex)
 			{				
+				PageCtrl.ShowMessage(this,"添加失败!"+ex.Message);
+				return;
 			}
 			txtkcbh.Text="";
 			txtkcmc.Text="";
