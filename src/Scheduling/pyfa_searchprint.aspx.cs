@@ -105,12 +105,10 @@ namespace Gmis.Scheduling
 						// Only plans with a non-zero total credit are listed, so plans created but
 						// never saved are hidden.
 						strSql+=" where xsfl='10' and c.xslb='0'and a.zxf is not null and  a.zxf!=0 ";
-						// The department condition is added only for a non-empty department, yet
-						// a.yxsh=@yxsh is always appended, so an empty department matches only
-						// plans stored with an empty department.
+						// The department conditions are added only for a non-empty department.
 						if (!this.SearchYx1.yxValue.Equals(""))
-							strSql=strSql+ " and c.xsbh=@yxsh ";
-						strSql=strSql+" and a.nd=@nd and a.yxsh=@yxsh";
+							strSql=strSql+ " and c.xsbh=@yxsh and a.yxsh=@yxsh ";
+						strSql=strSql+" and a.nd=@nd";
 						break;
 					case "12":
 						strSql="select a.zydm,b.mc zymc,a.xsfl,b.jwzydm,a.nd,a.xwxf,a.zxf,a.zgxf";
@@ -118,8 +116,8 @@ namespace Gmis.Scheduling
 						strSql+=" left join py_xs_zy c on b.zydm=c.zydm ";
 						strSql+=" where xsfl='12' and c.xslb='0'and a.zxf is not null and  a.zxf!=0 ";
 						if (!this.SearchYx1.yxValue.Equals(""))
-							strSql=strSql+ " and c.xsbh=@yxsh ";
-						strSql=strSql+" and a.nd=@nd and a.yxsh=@yxsh";
+							strSql=strSql+ " and c.xsbh=@yxsh and a.yxsh=@yxsh ";
+						strSql=strSql+" and a.nd=@nd";
 						break;
 
 
@@ -129,8 +127,8 @@ namespace Gmis.Scheduling
 						strSql+=" left join py_xs_zy c on b.zydm=c.zydm ";
 						strSql+=" where xsfl='11' and c.xslb='0' and b.sfbszy='1' and a.zxf is not null and  a.zxf!=0 ";
 						if (!this.SearchYx1.yxValue.Equals(""))
-							strSql=strSql+ " and c.xsbh=@yxsh ";
-						strSql=strSql+" and a.nd=@nd and a.yxsh=@yxsh";
+							strSql=strSql+ " and c.xsbh=@yxsh and a.yxsh=@yxsh ";
+						strSql=strSql+" and a.nd=@nd";
 						break;
 					case "20":
 						strSql="select a.zydm,b.xwzymc zymc,a.xsfl,b.jwzydm,a.nd,a.xwxf,a.zxf,a.zgxf";
@@ -140,8 +138,8 @@ namespace Gmis.Scheduling
 						strSql+=" left join py_xs_zy c on b.xwzydm=c.zydm ";
 						strSql+=" where xsfl='20' and c.xslb='1' and a.zxf is not null and  a.zxf!=0 ";
 						if (!this.SearchYx1.yxValue.Equals(""))
-							strSql=strSql+ " and c.xsbh=@yxsh ";
-						strSql=strSql+" and a.nd=@nd and a.yxsh=@yxsh";
+							strSql=strSql+ " and c.xsbh=@yxsh and a.yxsh=@yxsh ";
+						strSql=strSql+" and a.nd=@nd";
 						break;
 					case "30":
 						strSql="select a.zydm,b.mc zymc,a.xsfl,b.jwzydm,a.nd,a.xwxf,a.zxf,a.zgxf";
@@ -149,8 +147,8 @@ namespace Gmis.Scheduling
 						strSql+=" left join py_xs_zy c on b.zydm=c.zydm ";
 						strSql+=" where xsfl='30' and c.xslb='0' and a.zxf is not null and  a.zxf!=0 ";
 						if (!this.SearchYx1.yxValue.Equals(""))
-							strSql=strSql+ " and c.xsbh=@yxsh ";
-						strSql=strSql+" and a.nd=@nd and a.yxsh=@yxsh";
+							strSql=strSql+ " and c.xsbh=@yxsh and a.yxsh=@yxsh ";
+						strSql=strSql+" and a.nd=@nd";
 						break;
 					case "31":
 						strSql="select a.zydm,b.mc zymc,a.xsfl,b.jwzydm,a.nd,a.xwxf,a.zxf,a.zgxf";
@@ -160,8 +158,8 @@ namespace Gmis.Scheduling
 						strSql+=" left join py_xs_zy c on b.zydm=c.zydm and a.zxf is not null and  a.zxf!=0  ";
 						strSql+=" where xsfl='31' and c.xslb='0' and b.sfbszy='1'";
 						if (!this.SearchYx1.yxValue.Equals(""))
-							strSql=strSql+ " and c.xsbh=@yxsh ";
-						strSql=strSql+" and a.nd=@nd and a.yxsh=@yxsh";
+							strSql=strSql+ " and c.xsbh=@yxsh and a.yxsh=@yxsh ";
+						strSql=strSql+" and a.nd=@nd";
 						break;
 				}
 				
