@@ -143,7 +143,7 @@ namespace Gmis.Scheduling
 						Strsql+=" where xsfl='10' and c.xslb='0'and a.zxf is not null and  a.zxf!=0 ";
 						if(drpyx.SelectedValue!="")
 							Strsql+=" and c.xsbh='"+SqlQuote(drpyx.SelectedValue)+"' ";
-						Strsql=Strsql+" and a.nd='"+SqlQuote(drond.SelectedValue)+"' and a.yxsh='"+SqlQuote(drpyx.SelectedValue)+"'";
+						Strsql=Strsql+" and a.nd='"+SqlQuote(drond.SelectedValue)+"'"+(drpyx.SelectedValue!=""?" and a.yxsh='"+SqlQuote(drpyx.SelectedValue)+"'":"");
 						break;
 					case "12":
 						Strsql="select a.zydm,b.mc zymc,a.xsfl,b.jwzydm,a.nd,a.xwxf,a.zxf";
@@ -152,7 +152,7 @@ namespace Gmis.Scheduling
 						Strsql+=" where xsfl='12' and c.xslb='0'and a.zxf is not null and  a.zxf!=0 ";
 						if(drpyx.SelectedValue!="")
 							Strsql+=" and c.xsbh='"+SqlQuote(drpyx.SelectedValue)+"' ";
-						Strsql=Strsql+" and a.nd='"+SqlQuote(drond.SelectedValue)+"' and a.yxsh='"+SqlQuote(drpyx.SelectedValue)+"'";
+						Strsql=Strsql+" and a.nd='"+SqlQuote(drond.SelectedValue)+"'"+(drpyx.SelectedValue!=""?" and a.yxsh='"+SqlQuote(drpyx.SelectedValue)+"'":"");
 						break;
 					case "11":
 						Strsql="select a.zydm,b.mc zymc,a.xsfl,b.jwzydm,a.nd,a.xwxf,a.zxf";
@@ -161,7 +161,7 @@ namespace Gmis.Scheduling
 						Strsql+=" where xsfl='11' and c.xslb='0' and b.sfbszy='1' and a.zxf is not null and  a.zxf!=0 ";
 						if(drpyx.SelectedValue!="")
 							Strsql+=" and c.xsbh='"+SqlQuote(drpyx.SelectedValue)+"' ";
-						Strsql=Strsql+" and a.nd='"+SqlQuote(drond.SelectedValue)+"' and a.yxsh='"+SqlQuote(drpyx.SelectedValue)+"'";
+						Strsql=Strsql+" and a.nd='"+SqlQuote(drond.SelectedValue)+"'"+(drpyx.SelectedValue!=""?" and a.yxsh='"+SqlQuote(drpyx.SelectedValue)+"'":"");
 						break;
 					// Category 20 takes its names from xk_sbxwzy and requires c.xslb='1'. Every
 					// other case uses py_zy with c.xslb='0'.
@@ -172,7 +172,7 @@ namespace Gmis.Scheduling
 						Strsql+=" where xsfl='20' and c.xslb='1' and a.zxf is not null and  a.zxf!=0 ";
 						if(drpyx.SelectedValue!="")
 							Strsql+=" and c.xsbh='"+SqlQuote(drpyx.SelectedValue)+"' ";
-						Strsql=Strsql+" and a.nd='"+SqlQuote(drond.SelectedValue)+"' and a.yxsh='"+SqlQuote(drpyx.SelectedValue)+"'";
+						Strsql=Strsql+" and a.nd='"+SqlQuote(drond.SelectedValue)+"'"+(drpyx.SelectedValue!=""?" and a.yxsh='"+SqlQuote(drpyx.SelectedValue)+"'":"");
 						break;
 					case "30":
 						Strsql="select a.zydm,b.mc zymc,a.xsfl,b.jwzydm,a.nd,a.xwxf,a.zxf";
@@ -181,7 +181,7 @@ namespace Gmis.Scheduling
 						Strsql+=" where xsfl='30' and c.xslb='0' and a.zxf is not null and  a.zxf!=0 ";
 						if(drpyx.SelectedValue!="")
 							Strsql+=" and c.xsbh='"+SqlQuote(drpyx.SelectedValue)+"' ";
-						Strsql=Strsql+" and a.nd='"+SqlQuote(drond.SelectedValue)+"' and a.yxsh='"+SqlQuote(drpyx.SelectedValue)+"'";
+						Strsql=Strsql+" and a.nd='"+SqlQuote(drond.SelectedValue)+"'"+(drpyx.SelectedValue!=""?" and a.yxsh='"+SqlQuote(drpyx.SelectedValue)+"'":"");
 						break;
 					case "31":
 						Strsql="select a.zydm,b.mc zymc,a.xsfl,b.jwzydm,a.nd,a.xwxf,a.zxf";
@@ -190,7 +190,7 @@ namespace Gmis.Scheduling
 						Strsql+=" where xsfl='31' and c.xslb='0' and b.sfbszy='1'";
 						if(drpyx.SelectedValue!="")
 							Strsql+=" and c.xsbh='"+SqlQuote(drpyx.SelectedValue)+"' ";
-						Strsql=Strsql+" and a.nd='"+SqlQuote(drond.SelectedValue)+"' and a.yxsh='"+SqlQuote(drpyx.SelectedValue)+"'";
+						Strsql=Strsql+" and a.nd='"+SqlQuote(drond.SelectedValue)+"'"+(drpyx.SelectedValue!=""?" and a.yxsh='"+SqlQuote(drpyx.SelectedValue)+"'":"");
 						break;
 				}
 			}
@@ -205,7 +205,7 @@ namespace Gmis.Scheduling
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["pyfa_searchprintpage"]=e.NewPageIndex;
+			Session["pyfa_searchprintpage"]=e.NewPageIndex+1;
 			BindData();
 		}
 
