@@ -121,7 +121,7 @@ namespace Gmis.Scheduling
 			// The page index is kept in Session so it survives rebinding after sorting or
 			// refreshing.
 			dgData.CurrentPageIndex=int.Parse(ts.IsNull(this.Session["page"],"0").ToString());
-			dv.Sort=ts.IsNull(this.Session["pyfa_xlssort"],"").ToString();
+			dv.Sort=ts.IsNull(this.Session["skmdsort"],"").ToString();
 			// sPageSize is a string setting. int.Parse throws if it is not a number.
 			dgData.PageSize=int.Parse(PageBase.sPageSize);
 			dgData.DataSource=dv;
@@ -168,7 +168,7 @@ namespace Gmis.Scheduling
 			// from that table, so the halves never share a student number.
 			sql=sql+" and d.termCode='"+SqlEscape(TermList.SelectedValue)+"' and d.id='"+SqlEscape(ts.IsNull(drobj.SelectedValue,""))+"' and a.xh not in(select xh from xj_jxsjbxx)";
 			sql=sql+" UNION ";
-			sql=sql+" select  case when isnull(xklx,'0')='1' then '是' else '否' end xklx  ,a.xh,b.xm,convert(varchar,a.xksj,111)xksj,b.xm,c.xsmc,b.yxsh,case when a.xksj=''then '' else '' end kb, term=(select termname from py_tabterm where termcode=d.termcode ),d.bjmc,rtrim(d.kcmc) as kcmc,";
+			sql=sql+" select  case when isnull(xklx,'0')='1' then '是' else '否' end xklx  ,a.xh,b.xm,convert(varchar,a.xksj,111)xksj,b.xm,c.xsmc,yxsh=(select xsmc from py_xs where xsbh=b.yxsh),case when a.xksj=''then '' else '' end kb, term=(select termname from py_tabterm where termcode=d.termcode ),d.bjmc,rtrim(d.kcmc) as kcmc,";
 			sql=sql+" case when (select isnull(bz,'') from py_cxxsjl where xh+kcbh+convert(varchar,xqbh)=a.xh+d.kcbh+convert(varchar,d.termcode))='5' then '重修'  ";
 			sql=sql+" when (select isnull(bz,'') from py_cxxsjl where xh+kcbh+convert(varchar,xqbh)=a.xh+d.kcbh+convert(varchar,d.termcode))='6' then '缓考' else '' end bz ";
 			sql=sql+" from py_kkbj_xkjg a left join xj_jxsjbxx b on a.xh=b.xh left join";

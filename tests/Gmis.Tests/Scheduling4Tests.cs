@@ -700,7 +700,7 @@ public class Scheduling4Tests
 			Assert.Contains("<td>QBX1</td><td>院甲</td><td>院名单学院</td>", b.Html);
 			Assert.Contains("<td>院名单班</td><td>院名单课</td><td>是</td><td>2026/09/03</td><td>缓考</td>", b.Html);
 			Assert.Contains("style=\"color:Red;\"", b.Html);
-			Assert.Contains("<td>QBX2</td><td>院进修</td><td>QB1</td>", b.Html);
+			Assert.Contains("<td>QBX2</td><td>院进修</td><td>院名单学院</td>", b.Html);
 			Assert.Matches("window.open\\('/out/\\w+/xxmdtj.dbf'\\)", b.Post(new(), "$lnkToExcel"));
 			Assert.Contains("window.open('skmdsearchprint.aspx?bj=" + bj + "')", b.Post(new(), "$Linkbutton1"));
 		}
