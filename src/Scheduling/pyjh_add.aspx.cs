@@ -404,7 +404,7 @@ namespace Gmis.Scheduling
 			string szSql="";
 
             //先删除在选  
-            szSql = "delete from py_pyjh where xh='" + SqlStr(this.Session["Gmis_LoginXh"].ToString()) + "'";
+            szSql = "delete from py_pyjh where xh='" + SqlStr(this.Session["Gmis_LoginXh"].ToString()) + "' and not (xklx='1' and kcbh in(select sbhkcbh from py_bsyyxk))";
 
 			i=0;
 			for(;i<dgData.Items.Count;i++)
@@ -416,8 +416,8 @@ namespace Gmis.Scheduling
 				if(dgi.Cells[7].Text!="学位课")
 				{
 					if(chk.Checked || !chk.Visible)
-						if(((TableRow)dgData.Items[i]).Cells[5].Text.Substring(0,1).ToUpper()!="T")
 					{
+						if(((TableRow)dgData.Items[i]).Cells[5].Text.Substring(0,1).ToUpper()!="T")
                             //把添加按钮放这里的原因是取消一课计过学分后.不点下一课计过了学分就不把此课计算了
                             dzxf += decimal.Parse(((TableRow)dgi).Cells[8].Text);
 
@@ -504,7 +504,7 @@ namespace Gmis.Scheduling
                     PageCtrl.ShowMessage(this, "总学分" + (dzxf + dxwxf).ToString() + "分小于本专业最低要求总学分" + dtf.Rows[0]["zxf"].ToString() + "分");
 					return;
 				}
-				if(!lblzgxf.Text.Trim().Equals("无限制"))
+				if(!lblzgxf.Text.Trim().Equals("无限制") && dtf.Rows[0]["zgxf"].ToString().Trim()!="")
 				{
                     if (dzxf + dxwxf > decimal.Parse(dtf.Rows[0]["zgxf"].ToString()))
                     {
@@ -563,12 +563,11 @@ namespace Gmis.Scheduling
 				PageCtrl.ShowMessage(this,"该学号不存在,请确定后输入!");
 			else
 			{
-				this.Session["Gmis_LoginXh"]=txtxh.Text;
-
-				if(ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select count(*) from py_pyjh where xh='"+SqlStr(this.Session["Gmis_LoginXh"].ToString())+"' and xklx='1'"),"").ToString()!="0")
+				if(ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select count(*) from py_pyjh where xh='"+SqlStr(txtxh.Text)+"' and xklx='1'"),"").ToString()!="0")
 					PageCtrl.ShowMessage(this,"该学生已提交培养计划,如若修改请到培养计划修改模块中进行修改!!");
 				else
 				{
+					this.Session["Gmis_LoginXh"]=txtxh.Text;
 					this.Session["Gmis_LoginZydm"]=ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select zydm from xj where xh='"+SqlStr(txtxh.Text.Trim())+"'"),"").ToString();
 					if(Session["Gmis_LoginZydm"].ToString().Length==3 && Session["Gmis_LoginZydm"].ToString().LastIndexOf("2")>0)
 						this.Session["Gmis_LoginXsfl"]="10";
