@@ -36,7 +36,6 @@ namespace Gmis.Scheduling
 			if (!this.Page.IsPostBack)
 			{
 				BindDrop();
-				BindData();
 
                 if (ts.IsNull(Session["status_dssh"], "").ToString() != "")
                 {
@@ -45,6 +44,7 @@ namespace Gmis.Scheduling
                     else
                         rdows.Checked = true;
                 }
+				BindData();
 			}
 		}
 		
@@ -176,7 +176,7 @@ namespace Gmis.Scheduling
 
 		private void dgData_PageIndexChanged(object source, DataGridPageChangedEventArgs e)
 		{
-			Session["py_pyjh_dsshpage"] = e.NewPageIndex;
+			Session["py_pyjh_dsshpage"] = e.NewPageIndex + 1;
 			BindData();
 		}
 
