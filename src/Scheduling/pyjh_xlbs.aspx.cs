@@ -129,7 +129,7 @@ namespace Gmis.Scheduling
 	
 		private void dgData_PageIndexChanged(object source, DataGridPageChangedEventArgs e)
 		{
-			Session["pyjh_xlbspage"] = e.NewPageIndex;
+			Session["pyjh_xlbspage"] = e.NewPageIndex + 1;
 			BindData();
 		}
 
