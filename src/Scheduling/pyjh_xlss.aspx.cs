@@ -153,7 +153,7 @@ namespace Gmis.Scheduling
 	
 		private void dgData_PageIndexChanged(object source, DataGridPageChangedEventArgs e)
 		{
-			Session["pyjh_xlsspage"] = e.NewPageIndex;
+			Session["pyjh_xlsspage"] = e.NewPageIndex + 1;
 			BindData();
 		}
 
