@@ -129,8 +129,8 @@ namespace Gmis.Scheduling
         {
             if (!base.Page.IsPostBack)
             {
-                this.lblkcbh.Text = ts.IsNull(base.Request.QueryString["kcbh"], "").ToString();
-                this.lblkcmc.Text = ts.IsNull(base.Request.QueryString["kcmc"], "").ToString();
+                this.lblkcbh.Text = HttpUtility.HtmlEncode(ts.IsNull(base.Request.QueryString["kcbh"], "").ToString());
+                this.lblkcmc.Text = HttpUtility.HtmlEncode(ts.IsNull(base.Request.QueryString["kcmc"], "").ToString());
                 this.BindData();
             }
         }
