@@ -61,12 +61,26 @@ namespace Gmis.Scheduling
         {
             if (!base.Page.IsPostBack)
             {
-                this.lnkExit.NavigateUrl = ts.IsNull(base.Request.QueryString["returnUrl"], "").ToString();
+                string returnUrl = ts.IsNull(base.Request.QueryString["returnUrl"], "").ToString();
+                this.lnkExit.NavigateUrl = IsLocalUrl(returnUrl) ? returnUrl : "";
                 DataTable dtxj = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select xm,xh from xj where xh='" + ts.IsNull(base.Request.QueryString["id"], "").ToString().Replace("'", "''") + "'").Tables[0];
                 this.lblxh.Text = dtxj.Rows[0]["xh"].ToString();
                 this.lblxm.Text = dtxj.Rows[0]["xm"].ToString();
                 this.BindData();
             }
+        }
+
+        private static bool IsLocalUrl(string url)
+        {
+            if (url.Length == 0)
+            {
+                return true;
+            }
+            if (url.StartsWith("//") || url.StartsWith("/\\") || url.StartsWith("\\"))
+            {
+                return false;
+            }
+            return Uri.IsWellFormedUriString(url, UriKind.Relative);
         }
 
         private void dgData_ItemCreated(object sender, DataGridItemEventArgs e)
