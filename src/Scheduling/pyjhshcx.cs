@@ -137,7 +137,7 @@ namespace Gmis.Scheduling
 
         private void dgData_PageIndexChanged(object source, DataGridPageChangedEventArgs e)
         {
-            base.Session["pyjhshcxpage"] = e.NewPageIndex;
+            base.Session["pyjhshcxpage"] = e.NewPageIndex + 1;
             this.BindData();
         }
 
