@@ -202,7 +202,7 @@ namespace Gmis.Scheduling
             {
                 // Same fallback as BindData: an out-of-range stored page falls back to the last
                 // page.
-                dgDatakc.CurrentPageIndex = dgDatakc.PageCount - 1;
+                dgDatakc.CurrentPageIndex = Math.Max(dgDatakc.PageCount - 1, 0);
                 dgDatakc.DataBind();
             }
         }
