@@ -150,7 +150,7 @@ namespace Gmis.Scheduling
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["shsjshlistpage"]=e.NewPageIndex;
+			Session["shsjshlistpage"]=e.NewPageIndex+1;
 			this.BindData();
 		}
 	
