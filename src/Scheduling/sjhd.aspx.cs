@@ -121,7 +121,7 @@ namespace Gmis.Scheduling
 			SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,strSQL);
 
 			string jxsjxf="0";
-			if(drpsjcj.SelectedValue!="不合格")
+			if(drpsjcj.SelectedValue!="不合格" && drpsjcj.SelectedValue!="未审核")
 				jxsjxf=ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select jxsjxf from syspara"),"0").ToString();
 			if(SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select count(*) from py_sjhjxshdxf where xh='"+SqlStr(ts.IsNull(Request.QueryString["xh"],"").ToString())+"'").ToString()!="0")
 			{
