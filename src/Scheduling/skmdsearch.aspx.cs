@@ -97,9 +97,10 @@ namespace Gmis.Scheduling
 			catch
 			{
 				// Falls back to the last page when the stored index is out of range, for example
-				// after the filter has shrunk the result. dgData1 is not rebound in this branch.
+				// after the filter has shrunk the result. dgData1 is rebound here as well.
 				dgData.CurrentPageIndex = dgData.PageCount - 1;
 				dgData.DataBind();
+				dgData1.DataBind();
 			}
 		}
 		///绑定datagrid控件的SQL语句
