@@ -37,14 +37,14 @@ namespace Gmis.Scheduling
 					if (SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select xxdm from syspara").ToString()=="10504")
 				{
 					//首页信息
-					stmp.Append("cWeb.SetCellString(3,5,0,'课程名称："+tabFile.Rows[0]["kcmc"].ToString()+"'); ");
+					stmp.Append("cWeb.SetCellString(3,5,0,'课程名称："+JsEsc(tabFile.Rows[0]["kcmc"].ToString())+"'); ");
 					stmp.Append("cWeb.SetCellString(3,6,0,'课程代码："+tabFile.Rows[0]["kcbh"].ToString()+"'); ");
 
 				}
 				else
 				{
 					//首页信息
-					stmp.Append("cWeb.SetCellString(3,4,0,'"+tabFile.Rows[0]["bjmc"].ToString()+"'); ");
+					stmp.Append("cWeb.SetCellString(3,4,0,'"+JsEsc(tabFile.Rows[0]["bjmc"].ToString())+"'); ");
 					stmp.Append("cWeb.SetCellString(13,4,0,'"+tabFile.Rows[0]["jsxm"].ToString().Trim()+"'); ");
 					stmp.Append("cWeb.SetCellString(17,4,0,'"+tabFile.Rows[0]["kcxf"].ToString()+"'); ");
 					stmp.Append("cWeb.SetCellString(3,5,0,'"+tabFile.Rows[0]["term"].ToString().Trim()+"'); ");
@@ -52,7 +52,7 @@ namespace Gmis.Scheduling
 					stmp.Append("cWeb.SetCellString(11,5,0,'"+tabFile.Rows[0]["jsbh"].ToString()+"'); ");
 					stmp.Append("cWeb.SetCellString(18,5,0,'"+tabFile.Rows[0]["xkrs"].ToString()+"'); ");
 
-					stmp.Append("cWeb.SetCellString(11,6,0,'"+tabFile.Rows[0]["kcmc"].ToString()+"'); ");
+					stmp.Append("cWeb.SetCellString(11,6,0,'"+JsEsc(tabFile.Rows[0]["kcmc"].ToString())+"'); ");
 					stmp.Append("cWeb.SetCellString(4,6,0,'"+tabFile.Rows[0]["kcbh"].ToString()+"'); ");
 				}
 				//课程有关的记录条数
@@ -112,7 +112,7 @@ namespace Gmis.Scheduling
 							//首页信息
 							if (tabFile.Rows.Count>0)
 							{
-                                stmp.Append("cWeb.SetCellString(3,5,0,'课程名称：" + tabFile.Rows[0]["kcmc"].ToString() + "'); ");
+                                stmp.Append("cWeb.SetCellString(3,5,0,'课程名称：" + JsEsc(tabFile.Rows[0]["kcmc"].ToString()) + "'); ");
                                 stmp.Append("cWeb.SetCellString(3,6,0,'课程代码：" + tabFile.Rows[0]["kcbh"].ToString() + "'); ");
 							}
 						}
@@ -120,8 +120,8 @@ namespace Gmis.Scheduling
 						//--2表示第2列
 						row = 9 + i%27;
 						stmp.Append("cWeb.SetCellString(2,"+row+","+r+",'"+(i+1).ToString()+"'); ");
-						stmp.Append("cWeb.SetCellString(3,"+row+","+r+",'"+tab.Rows[i]["xh"].ToString()+"'); ");
-						stmp.Append("cWeb.SetCellString(4,"+row+","+r+",'"+tab.Rows[i]["xm"].ToString()+"'); ");
+						stmp.Append("cWeb.SetCellString(3,"+row+","+r+",'"+JsEsc(tab.Rows[i]["xh"].ToString())+"'); ");
+						stmp.Append("cWeb.SetCellString(4,"+row+","+r+",'"+JsEsc(tab.Rows[i]["xm"].ToString())+"'); ");
 
 					}
 				}
@@ -163,7 +163,7 @@ namespace Gmis.Scheduling
 							if (tabFile.Rows.Count>0)
 							{
 								stmp.Append("cWeb.SetCellString(2,2,"+r+",'"+xxmc+"'); ");
-								stmp.Append("cWeb.SetCellString(3,4,"+r+",'"+tabFile.Rows[0]["bjmc"].ToString()+"'); ");
+								stmp.Append("cWeb.SetCellString(3,4,"+r+",'"+JsEsc(tabFile.Rows[0]["bjmc"].ToString())+"'); ");
 								stmp.Append("cWeb.SetCellString(13,4,"+r+",'"+tabFile.Rows[0]["jsxm"].ToString().Trim()+"'); ");
 								stmp.Append("cWeb.SetCellString(17,6,"+r+",'"+tabFile.Rows[0]["kcxf"].ToString()+"'); ");
 								stmp.Append("cWeb.SetCellString(3,5,"+r+",'"+tabFile.Rows[0]["term"].ToString().Trim()+"'); ");
@@ -171,17 +171,17 @@ namespace Gmis.Scheduling
 								stmp.Append("cWeb.SetCellString(11,5,"+r+",'"+tabFile.Rows[0]["jsbh"].ToString()+"'); ");
 								stmp.Append("cWeb.SetCellString(18,5,"+r+",'"+tabFile.Rows[0]["xkrs"].ToString()+"'); ");
 							
-								stmp.Append("cWeb.SetCellString(11,6,0,'"+tabFile.Rows[0]["kcmc"].ToString()+"'); ");
+								stmp.Append("cWeb.SetCellString(11,6,0,'"+JsEsc(tabFile.Rows[0]["kcmc"].ToString())+"'); ");
 								stmp.Append("cWeb.SetCellString(4,6,0,'"+tabFile.Rows[0]["kcbh"].ToString()+"'); ");
 							}
 						}
 
 						//--2表示第2列
 						row = 8 + i%45;
-						stmp.Append("cWeb.SetCellString(2,"+row+","+r+",'"+tab.Rows[i]["zymc"].ToString()+"'); ");
-						stmp.Append("cWeb.SetCellString(6,"+row+","+r+",'"+tab.Rows[i]["xh"].ToString()+"'); ");
-						stmp.Append("cWeb.SetCellString(8,"+row+","+r+",'"+tab.Rows[i]["xm"].ToString()+"'); ");
-						stmp.Append("cWeb.SetCellString(13,"+row+","+r+",'"+tab.Rows[i]["sfxwk"].ToString()+"'); ");
+						stmp.Append("cWeb.SetCellString(2,"+row+","+r+",'"+JsEsc(tab.Rows[i]["zymc"].ToString())+"'); ");
+						stmp.Append("cWeb.SetCellString(6,"+row+","+r+",'"+JsEsc(tab.Rows[i]["xh"].ToString())+"'); ");
+						stmp.Append("cWeb.SetCellString(8,"+row+","+r+",'"+JsEsc(tab.Rows[i]["xm"].ToString())+"'); ");
+						stmp.Append("cWeb.SetCellString(13,"+row+","+r+",'"+JsEsc(tab.Rows[i]["sfxwk"].ToString())+"'); ");
 
 					}
                 
@@ -190,6 +190,20 @@ namespace Gmis.Scheduling
 			}
 			stmp.Append ("cWeb.PrintSetSheetOpt(3);");
 			stmp.Append ( "cWeb.PrintPreview(0,0);");		
+		}
+		private static string JsEsc(string s)
+		{
+			System.Text.StringBuilder sb=new System.Text.StringBuilder();
+			foreach (char c in s)
+			{
+				if (c=='\\'||c=='\''||c=='"')
+					sb.Append('\\').Append(c);
+				else if (c<' '||c=='<'||c=='>'||c=='&'||c=='\u2028'||c=='\u2029')
+					sb.Append("\\u").Append(((int)c).ToString("x4"));
+				else
+					sb.Append(c);
+			}
+			return sb.ToString();
 		}
 		#region Web 窗体设计器生成的代码
 		override protected void OnInit(EventArgs e)
