@@ -55,14 +55,14 @@ namespace Gmis.Scheduling
 			if (dt.Rows.Count>0)
 			{
 				//写表头
-				ReportScript.Append("cWeb.SetCellString(3,4,0,'"+dt.Rows[0]["xm"].ToString()+"'); ");
-				ReportScript.Append("cWeb.SetCellString(7,4,0,'"+dt.Rows[0]["xh"].ToString()+"'); ");
-				ReportScript.Append("cWeb.SetCellString(13,4,0,'"+dt.Rows[0]["dsxm"].ToString()+"'); ");
-				ReportScript.Append("cWeb.SetCellString(17,4,0,'"+dt.Rows[0]["bgcs"].ToString()+"'); ");
-				ReportScript.Append("cWeb.SetCellString(3,5,0,'"+dt.Rows[0]["xymc"].ToString()+"'); ");
-				ReportScript.Append("cWeb.SetCellString(12,5,0,'"+dt.Rows[0]["zymc"].ToString()+"'); ");
-				ReportScript.Append("cWeb.SetCellString(3,6,0,'"+dt.Rows[0]["yjkt"].ToString()+"'); ");
-				ReportScript.Append("cWeb.SetCellString(13,6,0,'"+dt.Rows[0]["pdcj"].ToString()+"'); ");
+				ReportScript.Append("cWeb.SetCellString(3,4,0,'"+StringToAlert(dt.Rows[0]["xm"].ToString())+"'); ");
+				ReportScript.Append("cWeb.SetCellString(7,4,0,'"+StringToAlert(dt.Rows[0]["xh"].ToString())+"'); ");
+				ReportScript.Append("cWeb.SetCellString(13,4,0,'"+StringToAlert(dt.Rows[0]["dsxm"].ToString())+"'); ");
+				ReportScript.Append("cWeb.SetCellString(17,4,0,'"+StringToAlert(dt.Rows[0]["bgcs"].ToString())+"'); ");
+				ReportScript.Append("cWeb.SetCellString(3,5,0,'"+StringToAlert(dt.Rows[0]["xymc"].ToString())+"'); ");
+				ReportScript.Append("cWeb.SetCellString(12,5,0,'"+StringToAlert(dt.Rows[0]["zymc"].ToString())+"'); ");
+				ReportScript.Append("cWeb.SetCellString(3,6,0,'"+StringToAlert(dt.Rows[0]["yjkt"].ToString())+"'); ");
+				ReportScript.Append("cWeb.SetCellString(13,6,0,'"+StringToAlert(dt.Rows[0]["pdcj"].ToString())+"'); ");
 				ReportScript.Append("cWeb.SetCellString(2,8,0,'"+StringToAlert(dt.Rows[0]["wxydqk"].ToString()).ToString()+"'); ");
 			}
 			ReportScript.Append("cWeb.PrintPreview(0,0);");
