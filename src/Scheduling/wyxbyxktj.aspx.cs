@@ -129,14 +129,14 @@ namespace Gmis.Scheduling
 			dgData.DataSource=dv;
 			// If the stored page lies past the end (the result shrank after a new search),
 			// DataBind throws and the grid falls back to its last page. An empty result gives
-			// PageCount 0, so the fallback index is -1.
+			// PageCount 0, so the fallback index is held at 0.
 			try
 			{
 				dgData.DataBind();
 			}
 			catch
 			{
-				dgData.CurrentPageIndex=dgData.PageCount-1;
+				dgData.CurrentPageIndex=Math.Max(dgData.PageCount-1,0);
 				dgData.DataBind();
 			}
 		}
@@ -176,7 +176,7 @@ namespace Gmis.Scheduling
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
 			// The grid's NewPageIndex starts at 0, but BindData reads this key as starting at 1.
-			Session["wyxbyxktjpage"]=e.NewPageIndex;
+			Session["wyxbyxktjpage"]=e.NewPageIndex+1;
 			BindData();
 		}
 
@@ -245,6 +245,7 @@ namespace Gmis.Scheduling
 			{
 				PageCtrl.SetDrpValue(droxq,CookieReader.Values["xq"]);
 				PageCtrl.SetDrpValue(drpyx,CookieReader.Values["yx"]);
+				drpyx_SelectedIndexChanged(drpyx,EventArgs.Empty);
 				PageCtrl.SetDrpValue(drppyyx,CookieReader.Values["pyyx"]);
 			}
 		}
