@@ -174,7 +174,7 @@ namespace Gmis.Scheduling
 		#region 页索引改变
 		private void dgData_PageIndexChanged(object source, DataGridPageChangedEventArgs e)
 		{
-			Session["wyxktjpage"]=e.NewPageIndex;
+			Session["wyxktjpage"]=e.NewPageIndex+1;
 			BindData();
 		}
 		#endregion
