@@ -114,7 +114,7 @@ namespace Gmis.Scheduling
 		#region 页索引改变
 		private void dgData_PageIndexChanged(object source, DataGridPageChangedEventArgs e)
 		{
-			Session["xkrstjpage"]=e.NewPageIndex;
+			Session["xkrstjpage"]=e.NewPageIndex+1;
 			BindData();
 		}
 		#endregion
