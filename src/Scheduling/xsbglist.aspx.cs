@@ -188,7 +188,7 @@ namespace Gmis.Scheduling
 
         private void dgData_PageIndexChanged(object source, DataGridPageChangedEventArgs e)
         {
-            this.Session["xsbglistpage"] = e.NewPageIndex;
+            this.Session["xsbglistpage"] = e.NewPageIndex + 1;
             this.BindData();
         }
 
