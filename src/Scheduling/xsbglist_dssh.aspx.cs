@@ -154,7 +154,7 @@ namespace Gmis.Scheduling
 
         private void dgData_PageIndexChanged(object source, DataGridPageChangedEventArgs e)
         {
-            this.Session["xsbglist_dsshpage"] = e.NewPageIndex;
+            this.Session["xsbglist_dsshpage"] = e.NewPageIndex + 1;
             this.BindData();
         }
 
