@@ -105,7 +105,12 @@ namespace Gmis.Scholarship
 				MajorNameBox.Text=ts.IsNull(myDs.Tables[0].Rows[0]["zymc"],"").ToString();
 			}
 			else
+			{
+				StudentNameBox.Text="";
+				CollegeNameBox.Text="";
+				MajorNameBox.Text="";
 				PageCtrl.ShowMessage(this,"没有该学生的记录！");
+			}
 		}
 
 		private void cmdAdd_Click(object sender, System.EventArgs e)
