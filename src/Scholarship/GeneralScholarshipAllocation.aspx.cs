@@ -41,7 +41,7 @@ namespace Gmis.Scholarship
 
         private void BindData()
         {
-            string sql = "select xh,xm,fpnd,b.xsmc,gznx,c.fpszmc jxjlb,jxjje,a.bz from xj_jxjxsfpjlb a,py_xs b,xj_ptjxjfpszb c  where ";
+            string sql = "select a.id,xh,xm,fpnd,b.xsmc,gznx,c.fpszmc jxjlb,jxjje,a.bz from xj_jxjxsfpjlb a,py_xs b,xj_ptjxjfpszb c  where ";
 
             sql = sql + "a.ssyx=b.xsbh and a.jxjlb=c.fpszdm and fpnd='" + EscapeSql(this.YearBox.Text) + "' and a.xh in(select xh from xj where nj='" + EscapeSql(this.dronj.SelectedValue) + "' and xsfl='" + EscapeSql(this.StudentTypeDrop.SelectedValue) + "')";
 
@@ -56,6 +56,7 @@ namespace Gmis.Scholarship
             this.dgData.CurrentPageIndex = int.Parse(ts.IsNull(this.Session["ptjxjfppage"], "0").ToString());
             defaultView.Sort = ts.IsNull(this.Session["ptjxjfpsort"], "").ToString();
             this.dgData.PageSize = int.Parse(sPageSize);
+            this.dgData.DataKeyField = "id";
             this.dgData.DataSource = defaultView;
             try
             {
@@ -101,7 +102,7 @@ namespace Gmis.Scholarship
 
         private void dgData_DeleteCommand(object source, DataGridCommandEventArgs e)
         {
-            string id = e.Item.Cells[0].Text;
+            string id = this.dgData.DataKeys[e.Item.ItemIndex].ToString();
             new xj_jxjxsfpjlb().Delete(id);
             this.BindData();
         }
