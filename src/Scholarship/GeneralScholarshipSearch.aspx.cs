@@ -228,6 +228,7 @@ namespace Gmis.Scholarship
 			Session["ptjxjsort"]=e.SortExpression + " desc";
 			else
 			Session["ptjxjsort"]=e.SortExpression;
+			this.BindData();
 		}
         private void delete_Click(object sender, System.EventArgs e)
         {
