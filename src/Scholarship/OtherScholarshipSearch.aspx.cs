@@ -93,11 +93,11 @@ namespace Gmis.Scholarship
             string sql1 = "select sum(jxjje) jxjje from xj_jxjxsfpjlb a join xj b on a.xh=b.xh where 1=1";
             if (SearchYx1.yxValue != "")
             {
-                sql1 += " and b.yxsh='" + SearchYx1.yxValue + "'";
+                sql1 += " and a.ssyx='" + SearchYx1.yxValue + "'";
             }
             if (this.drojxjfl.SelectedValue != "")
             {
-                sql1 += " and left(a.jxjlb,2)='" + this.drojxjfl.SelectedValue + "'";
+                sql1 += " and left(a.jxjlb,1)='" + this.drojxjfl.SelectedValue.Substring(0, 1) + "'";
             }
             if (this.dronj.SelectedValue != "")
             {
@@ -216,6 +216,7 @@ namespace Gmis.Scholarship
                 Session["qtjxjsort"] = e.SortExpression + " desc";
             else
                 Session["qtjxjsort"] = e.SortExpression;
+            this.BindData();
         }
 	}
 }
