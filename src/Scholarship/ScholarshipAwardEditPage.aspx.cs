@@ -59,6 +59,7 @@ namespace Gmis.Scholarship
 						txtxm.Text=ts.IsNull(dr["xm"],"").ToString();
 						lblyx.Text=ts.IsNull(GmisData.SqlData.ExecuteScalar(GmisData.DbConfig.GetSetting(),CommandType.Text,"select xsmc from py_xs where xsbh='"+SqlEscape(ts.IsNull(dr["ssyx"],"").ToString())+"'"),"").ToString();
 						lblyx1.Text=ts.IsNull(dr["ssyx"],"").ToString();
+						lblnj.Text=ts.IsNull(GmisData.SqlData.ExecuteScalar(GmisData.DbConfig.GetSetting(),CommandType.Text,"select nj from xj where xh='"+SqlEscape(ts.IsNull(dr["xh"],"").ToString())+"'"),"").ToString();
 						txtjxjje.Text=ts.IsNull(dr["jxjje"],"").ToString();
 						txtbz.Text=ts.IsNull(dr["bz"],"").ToString();
 						// The stored year fills the box only when none came from the query string.
@@ -179,11 +180,11 @@ namespace Gmis.Scholarship
 				// students, 5.7 rounds to 6.
 				int bping=int.Parse(GmisData.SqlData.ExecuteScalar(GmisData.DbConfig.GetSetting(),CommandType.Text,"select convert(int,round(count(xh)*0.1,0)) from xj where yxsh='"+SqlEscape(this.lblyx1.Text)+"' and nj='"+SqlEscape(this.lblnj.Text)+"' and xh not in(select xh from xj where len(zydm)=3 and right(zydm,1)='2' and yxsh='"+SqlEscape(this.lblyx1.Text)+"' and nj='"+SqlEscape(this.lblnj.Text)+"')").ToString());
 				int num=0;
-				// Counts existing awards of the chosen type, leaving out the same excluded group
-				// of students.
-				num=int.Parse(GmisData.SqlData.ExecuteScalar(GmisData.DbConfig.GetSetting(),CommandType.Text,"select count(*) from xj_jxjxsfpjlb where jxjlb='"+SqlEscape(drojxjlb.SelectedValue)+"' and xh not in(select xh from xj where yxsh='"+SqlEscape(lblyx1.Text)+"' and nj='"+SqlEscape(this.lblnj.Text)+"' and len(zydm)=3 and right(zydm,1)='2' )").ToString());
-				// The save is refused only when the count is strictly above the quota.
-				if(num>bping)
+				// Counts existing awards of the chosen type for the department and intake year,
+				// leaving out the same excluded group of students and the record being edited.
+				num=int.Parse(GmisData.SqlData.ExecuteScalar(GmisData.DbConfig.GetSetting(),CommandType.Text,"select count(*) from xj_jxjxsfpjlb where jxjlb='"+SqlEscape(drojxjlb.SelectedValue)+"' and id<>'"+SqlEscape(Request.QueryString["id"])+"' and xh in(select xh from xj where yxsh='"+SqlEscape(lblyx1.Text)+"' and nj='"+SqlEscape(this.lblnj.Text)+"') and xh not in(select xh from xj where yxsh='"+SqlEscape(lblyx1.Text)+"' and nj='"+SqlEscape(this.lblnj.Text)+"' and len(zydm)=3 and right(zydm,1)='2' )").ToString());
+				// The save is refused when the count has already reached the quota.
+				if(num>=bping)
 				{
 					PageCtrl.ShowMessage(this,"分配名额以满!");
 				}
