@@ -87,7 +87,13 @@ namespace Gmis.Scholarship
 				txtyxmc.Text = ts.IsNull(dsAbout.Tables[0].Rows[0]["xsmc"], "").ToString();
 				txtzymc.Text = ts.IsNull(dsAbout.Tables[0].Rows[0]["zymc"], "").ToString();
 			}
-			else PageCtrl.ShowMessage(this, "没有该学生的记录！");
+			else
+			{
+				txtxm.Text = "";
+				txtyxmc.Text = "";
+				txtzymc.Text = "";
+				PageCtrl.ShowMessage(this, "没有该学生的记录！");
+			}
 		}
 
 		private void cmdAdd_Click(object sender, System.EventArgs e)
