@@ -401,7 +401,7 @@ namespace Gmis.Scholarship
 					{
 						sqlstr="insert into jxj_jcshjt(xh,jebz,qfsj,jssj) select @xh,";
 						// An empty amount is written as null rather than passed as an empty
-						// string. The dates have no such guard and are sent as typed.
+						// string. Empty dates are likewise passed as null.
 						if(txt.Text=="")
 							sqlstr=sqlstr+"null,";
 						else
@@ -417,7 +417,7 @@ namespace Gmis.Scholarship
 							sqlstr=sqlstr+"jebz=@jebz ";
 						sqlstr=sqlstr+" where xh=@xh";
 					}
-					SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,sqlstr,new SqlParameter("@xh",xh.ToString()),new SqlParameter("@jebz",txt.Text),new SqlParameter("@qfsj",txt2.Text),new SqlParameter("@jssj",txt3.Text));
+					SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,sqlstr,new SqlParameter("@xh",xh.ToString()),new SqlParameter("@jebz",txt.Text),new SqlParameter("@qfsj",txt2.Text==""?(object)DBNull.Value:txt2.Text),new SqlParameter("@jssj",txt3.Text==""?(object)DBNull.Value:txt3.Text));
 				}
 				PageCtrl.ShowMessage(this,"保存成功！");
 				BindData();
