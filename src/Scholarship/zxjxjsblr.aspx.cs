@@ -141,7 +141,7 @@ namespace Gmis.Scholarship
                 lblYxsh = (Label)e.Item.FindControl("lblyxsh");
                 //将下拉容器控件绑定到相应类型上
                 if (droYx != null && lblYxsh.Text != null)
-                    droYx.SelectedItem.Text = lblYxsh.Text;
+                    droYx.SelectedIndex = droYx.Items.IndexOf(droYx.Items.FindByText(lblYxsh.Text));
             }   
            
         }
