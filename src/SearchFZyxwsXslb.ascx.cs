@@ -71,6 +71,7 @@ namespace Gmis
             for(int i=0;i<drpxslb.Items.Count;i++)
                 if(drpxslb.Items[i].Value == id)
                 {
+                    drpxslb.ClearSelection();
                     drpxslb.Items[i].Selected = true;
                     // Pushing i to Count ends the loop after the first match, so a duplicate value
                     // never selects a second item.
