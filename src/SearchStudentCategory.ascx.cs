@@ -68,6 +68,7 @@ namespace Gmis
             for(int i=0;i<drpxslb.Items.Count;i++)
                 if(drpxslb.Items[i].Value == id)
                 {
+                    drpxslb.ClearSelection();
                     drpxslb.Items[i].Selected = true;
                     // Setting i to Count stops the loop once the first match is selected.
                     i = drpxslb.Items.Count;//for break
