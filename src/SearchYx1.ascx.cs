@@ -68,6 +68,7 @@ namespace Gmis
             for (int i = 0; i < drpyx.Items.Count; i++)
                 if (drpyx.Items[i].Value == id)
                 {
+                    drpyx.ClearSelection();
                     drpyx.Items[i].Selected = true;
                     i = drpyx.Items.Count;//for break
                 }
