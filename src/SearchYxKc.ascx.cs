@@ -81,7 +81,9 @@ namespace Gmis
                 if(GetAutoCookie())
                     SaveSelCookie();
                 // The course list has no placeholder, so a department with no courses leaves
-                // SelectedItem null and this throws.
+                // SelectedItem null and an empty text is returned.
+                if(drpkc.SelectedItem == null)
+                    return "";
                 return drpkc.SelectedItem.Text;
             }
             set
