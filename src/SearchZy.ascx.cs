@@ -40,7 +40,7 @@ namespace Gmis
 			for ( int intIndex = 0 ; intIndex < drpzy.Items.Count ; intIndex ++ )
 				if ( drpzy.Items[intIndex].Value == id )
 				{
-					drpzy.Items[intIndex].Selected = true ;
+					drpzy.SelectedIndex = intIndex ;
 					intIndex = drpzy.Items.Count ;					
 				}
 
