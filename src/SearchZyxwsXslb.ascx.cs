@@ -52,6 +52,7 @@ namespace Gmis
 			for ( int intIndex = 0 ; intIndex < drpxslb.Items.Count ; intIndex ++ )
 				if ( drpxslb.Items[intIndex].Value == id )
 				{
+					drpxslb.ClearSelection() ;
 					drpxslb.Items[intIndex].Selected = true ;
 					intIndex = drpxslb.Items.Count ;					
 				}
