@@ -40,8 +40,9 @@ namespace Gmis.Student
 		protected System.Web.UI.WebControls.DropDownList droxwlx;
 		protected System.Web.UI.WebControls.DropDownList droxb;
 		protected student_infotab student_infotab1;
-		protected static string sql_zy;
-		protected static string xsfl;
+		protected string sql_zy;
+		protected string xsfl;
+		private bool saveRejected;
 		protected System.Web.UI.WebControls.Label status;
 		protected System.Web.UI.WebControls.RequiredFieldValidator Requiredfieldvalidator2;
 		protected System.Web.UI.WebControls.Label lblygzdw;
@@ -166,7 +167,7 @@ namespace Gmis.Student
 					txtygzdw.Text = xjlist.ygzdw;
 					txtygzdwdz.Text = xjlist.dwdz;
 					txtdsbh.Text = xjlist.dsbh;
-					txtdsxm.Text = ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select dsxm from xk_dsxx where dsbh='"+xjlist.dsbh+"' "),"").ToString();
+					txtdsxm.Text = ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select dsxm from xk_dsxx where dsbh='"+(xjlist.dsbh+"").Replace("'","''")+"' "),"").ToString();
 					PageCtrl.SetDrpValue(droxslb,xjlist.xslb);
 					PageCtrl.SetDrpValue(droxb,xjlist.xb);
 					PageCtrl.SetDrpValue(drpmz,xjlist.mzm);
@@ -270,14 +271,14 @@ namespace Gmis.Student
 			this.dropylb.DataTextField="lqlb";
 			this.dropylb.DataValueField="lqlbm";
 			this.dropylb.DataBind();
-			this.dropylb.Items.Insert(0,new ListItem("--未选择--"));
+			this.dropylb.Items.Insert(0,new ListItem("--未选择--",""));
 
 			//绑定学位类型
 			this.droxwlx.DataSource=SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,"select * from dm_xwlx").Tables[0].DefaultView;
 			this.droxwlx.DataTextField="xwlx";
 			this.droxwlx.DataValueField="xwlxm";
 			this.droxwlx.DataBind();
-			this.droxwlx.Items.Insert(0,new ListItem("--未选择--"));
+			this.droxwlx.Items.Insert(0,new ListItem("--未选择--",""));
 
 			//绑定证件类型
 			this.drpzjlx.DataSource=SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,"select * from dm_zjlxm");
@@ -320,7 +321,7 @@ namespace Gmis.Student
 		#region 事件
 		private void cmdExit_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
-			if(Request.QueryString["returnPage"]!=null)
+			if(Request.QueryString["returnPage"]!=null && IsLocalUrl(Request.QueryString["returnPage"]))
 			{
 				string backUrl=Request.QueryString["returnPage"].ToString();
 				Response.Redirect(backUrl,true);
@@ -356,6 +357,7 @@ namespace Gmis.Student
 		private void cmdSaveExi_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
 			Save();
+			if(saveRejected) return;
 			SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"update xw_fwhxx set xwlxm=b.xwlx,xwlx=(select xwlx from dm_xwlx where xwlxm=b.xwlx) from xw_fwhxx a,xj b where a.xh=b.xh");
 			cmdExit_Click(sender,e);
 		}
@@ -409,7 +411,10 @@ namespace Gmis.Student
 			if(ts.IsNull(Request.QueryString["studentid"],"").ToString()=="")
 			{//新增
 				if(new LogicLayer.Student2().GetDetails(xjlist.xh).xh!=null)
+				{
 					PageCtrl.ShowMessage(this,"已存在该学号,请重新输入!");
+					saveRejected=true;
+				}
 				else
 				{
 					xjlist.status="1";
@@ -430,6 +435,7 @@ namespace Gmis.Student
 		private void Imagebutton1_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
 			Save();
+			if(saveRejected) return;
 			SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"update xw_fwhxx set xwlxm=b.xwlx,xwlx=(select xwlx from dm_xwlx where xwlxm=b.xwlx) from xw_fwhxx a,xj b where a.xh=b.xh");
 
 			if(ts.IsNull(Request.QueryString["studentid"],"").ToString()=="")
@@ -446,16 +452,19 @@ namespace Gmis.Student
 				xsfl=xjlist.xsfl.Substring(0,1);
 			}
 			else
-				xsfl=ts.IsNull(Request.QueryString["xsfl"].Substring(0,1),"").ToString();
+				xsfl=ts.IsNull(Request.QueryString["xsfl"],"").ToString().Length>0 ? Request.QueryString["xsfl"].Substring(0,1) : "";
 			if(xsfl=="1" || xsfl=="3")//学士与硕士
 				sql_zy="select zydm,zydm+' '+mc zymc from py_zy where zydm in(select zydm from py_xs_zy where xsbh='"+droyx.SelectedValue+"' and xslb='0')";
 			else if (xsfl=="2")//博士
 				sql_zy="select xwzydm zydm,xwzydm+' '+xwzymc zymc from xk_sbxwzy where xwzydm in (select zydm from py_xs_zy where xsbh='"+droyx.SelectedValue+"' and xslb='1')";
 	
-			drozy.DataSource=SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,sql_zy);
-			drozy.DataTextField="zymc";
-			drozy.DataValueField="zydm";
-			drozy.DataBind();
+			if(sql_zy!=null)
+			{
+				drozy.DataSource=SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,sql_zy);
+				drozy.DataTextField="zymc";
+				drozy.DataValueField="zydm";
+				drozy.DataBind();
+			}
 
 			drods.DataSource=SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,"select dsbh,dsbh+' '+dsxm dsxm from xk_dsxx where yxsh='"+droyx.SelectedValue+"' order by dsxm");
 			drods.DataTextField="dsxm";
@@ -474,6 +483,15 @@ namespace Gmis.Student
 					lblml.Text = PageCtrl.ExecuteScalar("select mldm+'  '+mlmc mlmc from xk_ml where mldm='"+drozy.SelectedValue.Substring(0,2)+"'");
 					lblyjxk.Text = PageCtrl.ExecuteScalar("select xkdm+'  '+xkmc yjxkmc from xk_yjxk where xkdm='"+drozy.SelectedValue.Substring(0,4) +"'");
 				}
+		}
+		private static bool IsLocalUrl(string url)
+		{
+			string u=url.TrimStart();
+			if(u.StartsWith("//") || u.StartsWith("/\\") || u.StartsWith("\\"))
+				return false;
+			int colon=u.IndexOf(':');
+			int sep=u.IndexOfAny(new char[]{'/','?','#'});
+			return colon<0 || (sep>=0 && sep<colon);
 		}
 		private void droxslb_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
@@ -494,7 +512,7 @@ namespace Gmis.Student
 		private void Lbzcd_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
 			SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,"update xj set status='2' where xh='"+txtxh.Text.Replace("'","''") +"' Delete from py_kkbj_xkjg where xh='"+txtxh.Text.Trim().Replace("'","''")+"'");
-			if(Request.QueryString["returnPage"]!=null)
+			if(Request.QueryString["returnPage"]!=null && IsLocalUrl(Request.QueryString["returnPage"]))
 			{
 				string backUrl=Request.QueryString["returnPage"].ToString();
 				Response.Redirect(backUrl,true);
@@ -508,7 +526,7 @@ namespace Gmis.Student
 		private void LBzzx_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
 			SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,"update xj set status='1' where xh='"+txtxh.Text.Replace("'","''")+"'");
-			if(Request.QueryString["returnPage"]!=null)
+			if(Request.QueryString["returnPage"]!=null && IsLocalUrl(Request.QueryString["returnPage"]))
 			{
 				string backUrl=Request.QueryString["returnPage"].ToString();
 				Response.Redirect(backUrl,true);
