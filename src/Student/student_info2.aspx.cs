@@ -65,6 +65,7 @@ namespace Gmis.Student
 		protected System.Web.UI.WebControls.DropDownList drpxxdd;
 		protected System.Web.UI.WebControls.DropDownList drpxz;
 		protected student_infotab student_infotab1;
+		private bool duplicateXh;
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
@@ -251,7 +252,7 @@ namespace Gmis.Student
 
 		private void cmdExit_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
-			if(Request.QueryString["returnPage"] != null)
+			if(Request.QueryString["returnPage"] != null && IsLocalUrl(Request.QueryString["returnPage"].ToString()))
 			{
 				String stu = Request.QueryString["returnPage"].ToString();
 				Response.Redirect(stu,true);
@@ -260,10 +261,22 @@ namespace Gmis.Student
 				Response.Write("<script language=javascript>window.close();</script>");
 		}
 
+		private bool IsLocalUrl(string url)
+		{
+			try
+			{
+				return new Uri(Request.Url, url).Authority == Request.Url.Authority;
+			}
+			catch(UriFormatException)
+			{
+				return false;
+			}
+		}
+
 		private void Imagebutton1_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
 			this.Save();
-			if(ts.IsNull(Request.QueryString["studentid"],"").ToString()=="")
+			if(!this.duplicateXh && ts.IsNull(Request.QueryString["studentid"],"").ToString()=="")
 				Response.Redirect("student_info1.aspx?studentid="+this.txtxh.Text+"&"+commons.getUrlAppData(Request,"studentid"));
 		}
 		private void Save()
@@ -320,6 +333,7 @@ namespace Gmis.Student
 				if(vv2.xh!=null)
 				{
 					PageCtrl.ShowMessage(this,"已存在该学号,请重新输入!");
+					this.duplicateXh = true;
 				}
 				else
 				{
@@ -337,7 +351,8 @@ namespace Gmis.Student
 		private void cmdSaveExi_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
 			this.Save();
-			this.cmdExit_Click(sender,e);
+			if(!this.duplicateXh)
+				this.cmdExit_Click(sender,e);
 		}
 
 
