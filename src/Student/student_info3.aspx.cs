@@ -53,7 +53,13 @@ namespace Gmis.Student
 			if(Request.QueryString["returnPage"] != null)
 			{
 				String stu = Request.QueryString["returnPage"].ToString();
-				Response.Redirect(stu,true);
+				Uri target;
+				if(Uri.TryCreate(Request.Url, stu, out target)
+					&& (target.Scheme == Uri.UriSchemeHttp || target.Scheme == Uri.UriSchemeHttps)
+					&& String.Compare(target.Host, Request.Url.Host, true) == 0)
+					Response.Redirect(stu,true);
+				else
+					Response.Write("<script language=javascript>window.close();</script>");
 			}
 			else
 				Response.Write("<script language=javascript>window.close();</script>");
