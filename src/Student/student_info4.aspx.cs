@@ -135,13 +135,20 @@ namespace Gmis.Student
 
 		private void cmdExit_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
-			if(Request.QueryString["returnPage"] != null)
+			if(Request.QueryString["returnPage"] != null && IsLocalReturn(Request.QueryString["returnPage"]))
 			{
 				String stu = Request.QueryString["returnPage"].ToString();
 				Response.Redirect(stu,true);
 			}
 			else
 				Response.Write("<script language=javascript>window.close();</script>");
+		}
+
+		private static bool IsLocalReturn(string url)
+		{
+			if(url.StartsWith("//") || url.StartsWith("/\\") || url.StartsWith("\\"))
+				return false;
+			return Uri.IsWellFormedUriString(url, UriKind.Relative);
 		}
 	}
 }
