@@ -51,13 +51,22 @@ namespace Gmis.Student
 
 		private void cmdExit_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
-			if(Request.QueryString["returnPage"] != null)
+			if(Request.QueryString["returnPage"] != null && IsLocalUrl(Request.QueryString["returnPage"].ToString()))
 			{
 				String stu = Request.QueryString["returnPage"].ToString();
 				Response.Redirect(stu,true);
 			}
 			else
 				Response.Write("<script language=javascript>window.close();</script>");
+		}
+
+		private static bool IsLocalUrl(string url)
+		{
+			string u = url.Trim();
+			if(u.StartsWith("//") || u.StartsWith("\\") || u.StartsWith("/\\"))
+				return false;
+			Uri parsed;
+			return Uri.TryCreate(u, UriKind.RelativeOrAbsolute, out parsed) && !parsed.IsAbsoluteUri;
 		}
 
 
