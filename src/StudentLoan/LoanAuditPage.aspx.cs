@@ -233,6 +233,8 @@ namespace Gmis.StudentLoan
 			string[] sArr=ids.Split(',');
 			if(ids=="")
 				PageCtrl.ShowMessage(this,"请选择学生！");
+			else if(this.LoanTypeList.SelectedValue=="")
+				PageCtrl.ShowMessage(this,"请选择要设置的类型！");
 			else
 			{
 				for(int i=0;i<sArr.Length;i++)
@@ -460,6 +462,8 @@ namespace Gmis.StudentLoan
 			con.Open();
 			SqlTransaction trans = con.BeginTransaction();
 			SqlCommand comm = new SqlCommand("", con, trans);
+			try
+			{
 
 			// The temp table is cleared inside the transaction, so a rollback brings back its
 			// previous contents.
@@ -491,6 +495,13 @@ namespace Gmis.StudentLoan
 					// Any error at all rolls back the whole import, including the delete.
 					rMsg = rMsg + ts.StringToAlert(err.Message) + " 错误在第" + i + "行,关键字：" + pkey + "'<br>";
 				}
+			}
+			}
+			catch
+			{
+				trans.Rollback();
+				con.Close();
+				throw;
 			}
 			if (rMsg.Length == 0)
 			{
