@@ -23,7 +23,7 @@ namespace Gmis.StudentLoan
 
             ScriptBuilder.Append("  cWeb.Login( 'ReportLicensee','','LICENSE_ID','LICENSE_KEY');");
 
-            DataTable bd1 = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, bindsql).Tables[0];
+            DataTable bd1 = bindsql == "" ? new DataTable() : SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, bindsql).Tables[0];
             ScriptBuilder.Append("cWeb.OpenFile('" + Nsoft.Common.PageBase.UrlBase + "/celltemplate/zxdkmd.cll','');");
 
             
