@@ -97,7 +97,7 @@ namespace Gmis.StudentRecords
 			if(this.SearchYxZy1.zyValue!="")sql=sql+" and a.zydm='"+SqlText(this.SearchYxZy1.zyValue)+"'";
 			if (GradeTextBox.Text.Trim()!="") sql=sql+" and a.nj='"+SqlText(GradeTextBox.Text)+"'";
 			// An empty term selection applies no term filter.
-			if (TermDropDown.SelectedValue!="") sql=sql+" and a.xh in(select xh from xj_xszcxx where termcode='"+SqlText(TermDropDown.SelectedValue)+"')";
+			if (TermDropDown.SelectedValue!="") sql=sql+" and d.termcode='"+SqlText(TermDropDown.SelectedValue)+"'";
 			// Exactly one audit state is always applied: 0 when rdosh is checked, otherwise 1.
 			if(rdosh.Checked)sql+="and d.shzt='0'";
 			else  sql+=" and d.shzt='1'";
