@@ -287,7 +287,7 @@ namespace Gmis.StudentRecords
 			// empty.
 			string lbxh=ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select xhbm from dm_xhbpdmb where xslbm=@xslbm",new SqlParameter[]{new SqlParameter("@xslbm",this.StudentCategoryDropDown.SelectedValue)}),"").ToString();
 			// If xhlen is not numeric, int.Parse on the next branch throws.
-			string xhlen=ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select xhlen from syspara").ToString(),"").ToString();
+			string xhlen=ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select xhlen from syspara"),"").ToString();
 			if(xhlen=="")
 				PageCtrl.ShowMessage(this,"学号自定义长度未维护,请在系统参数设置中维护！");
 			else if(lbxh.Length>int.Parse(xhlen))
