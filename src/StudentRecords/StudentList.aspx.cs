@@ -76,8 +76,8 @@ namespace Gmis.StudentRecords
 		{
 			SaveSelCookie();
 
-			string sSQL=" select xh,xb,'<a href=student_info1.aspx?studentid='+xh+'&Action=view target=_blank>'+xm+'</a>' xm,";
-			sSQL=sSQL+" rxrq=convert(varchar,rxrq,111),csrq=convert(varchar,csrq,111),xslb,xslbmc=(select xslb from dm_xslb where xslbm=xj.xslb),sfzh,jg,dsbh,dsxm=(select '<a href=# onclick=javascript:window.open(''"+UrlBase+"/xkjsb/ssdsjbxx/ssdsjbxx.aspx?id='+dsbh+'&Action=view'','''',''scrollbars=yes,toolbar=no,resizable=yes,status=yes'') >'+dsxm+'</a>' from xk_dsxx where dsbh=xj.dsbh), ";
+			string sSQL=" select xh,xb,'<a href=student_info1.aspx?studentid='+xh+'&Action=view target=_blank>'+replace(replace(replace(xm,'&','&amp;'),'<','&lt;'),'>','&gt;')+'</a>' xm,";
+			sSQL=sSQL+" rxrq=convert(varchar,rxrq,111),csrq=convert(varchar,csrq,111),xslb,xslbmc=(select xslb from dm_xslb where xslbm=xj.xslb),sfzh,jg,dsbh,dsxm=(select '<a href=# onclick=javascript:window.open(''"+UrlBase+"/xkjsb/ssdsjbxx/ssdsjbxx.aspx?id='+dsbh+'&Action=view'','''',''scrollbars=yes,toolbar=no,resizable=yes,status=yes'') >'+replace(replace(replace(dsxm,'&','&amp;'),'<','&lt;'),'>','&gt;')+'</a>' from xk_dsxx where dsbh=xj.dsbh), ";
 			sSQL=sSQL+" yxmc=(select xsmc from py_xs where py_xs.xsbh=xj.yxsh),zymc=(select zymc from v_zy where id =left(xj.xsfl,1)+xj.zydm) ";
 			sSQL=sSQL+" from xj";
 			sSQL=sSQL+" where (isnull(status,'1')='1' or status='')and left(xsfl,1)='2' ";
@@ -142,7 +142,7 @@ namespace Gmis.StudentRecords
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["pagezyxwslist"]=e.NewPageIndex;
+			Session["pagezyxwslist"]=e.NewPageIndex+1;
 			BindData();
 		}
 
