@@ -93,7 +93,7 @@ namespace Gmis.StudentRecords
 			string sql="select a.xh,'<a href=# onclick=javascript:window.open(''"+UrlBase+"/StudentRecords/student_zcinfo.aspx?xh='+a.xh+'&Action=view'','''',''toolbar=yes,scrollbar=yes;status=yes,resizable=yes'')>'+replace(replace(replace(replace(replace(a.xm,'&','&amp;'),'<','&lt;'),'>','&gt;'),'\"','&quot;'),'''','&#39;')+'</a>' xm,";
 				   sql+="b.xsmc,c.mc,d.zcxq,";
 				   sql+="case when d.zclx='1' then '正常注册' when d.zclx='2' then '注册请假' end zclx,d.bz,d.id from xj a left join py_xs b on a.yxsh=b.xsbh";
-				   sql+=" left join py_zy c on a.zydm=c.zydm left join xj_xszcxx d on a.xh=d.xh where left(xsfl,1)='1'and a.status='1'";
+				   sql+=" left join py_zy c on a.zydm=c.zydm left join xj_xszcxx d on a.xh=d.xh and d.termcode='"+SqlText(TermDropDown.SelectedValue)+"' where left(xsfl,1)='1'and a.status='1'";
 			if(this.SearchYxZy1.yxValue!="")sql=sql+" and a.yxsh='"+SqlText(this.SearchYxZy1.yxValue)+"'";
 			if(this.SearchYxZy1.zyValue!="")sql=sql+" and a.zydm='"+SqlText(this.SearchYxZy1.zyValue)+"'";
 			if (GradeTextBox.Text.Trim()!="") sql=sql+" and a.nj='"+SqlText(GradeTextBox.Text)+"'";
@@ -133,6 +133,7 @@ namespace Gmis.StudentRecords
 			this.Linkbutton4.Click += new System.EventHandler(this.Linkbutton4_Click);
 			this.cmdRefresh.Click += new System.EventHandler(this.cmdRefresh_Click);
 			this.dgData.ItemCreated += new System.Web.UI.WebControls.DataGridItemEventHandler(this.dgData_ItemCreated);
+			this.dgData.PageIndexChanged += new System.Web.UI.WebControls.DataGridPageChangedEventHandler(this.dgData_PageIndexChanged);
 			this.dgData.SortCommand += new System.Web.UI.WebControls.DataGridSortCommandEventHandler(this.dgData_SortCommand);
 			this.dgData.ItemDataBound += new System.Web.UI.WebControls.DataGridItemEventHandler(this.dgData_ItemDataBound);
 			this.cmdQuery.ServerClick += new System.Web.UI.ImageClickEventHandler(this.cmdQuery_ServerClick);
@@ -263,7 +264,7 @@ namespace Gmis.StudentRecords
 						{
 							TextBox yj=(TextBox)dgData.Items[j].FindControl("txtbz");
 							string yjz=yj.Text;
-							GmisData.SqlData.ExecuteNonQuery(GmisData.DbConfig.GetSetting(),CommandType.Text,"Update xj_xszcxx set shzt='1',bz='"+SqlText(yjz)+"' where xh='"+SqlText(((DataGridItem)dgData.Items[j]).Cells[0].Text)+"'");
+							GmisData.SqlData.ExecuteNonQuery(GmisData.DbConfig.GetSetting(),CommandType.Text,"Update xj_xszcxx set shzt='1',bz='"+SqlText(yjz)+"' where xh='"+SqlText(((DataGridItem)dgData.Items[j]).Cells[0].Text)+"' and termcode='"+SqlText(TermDropDown.SelectedValue)+"'");
 						}
 					}
 				}
@@ -296,7 +297,7 @@ namespace Gmis.StudentRecords
 						{
 							TextBox yj=(TextBox)dgData.Items[j].FindControl("txtbz");
 							string yjz=yj.Text;
-							GmisData.SqlData.ExecuteNonQuery(GmisData.DbConfig.GetSetting(),CommandType.Text,"Update xj_xszcxx set shzt='0',bz='"+SqlText(yjz)+"' where xh='"+SqlText(((DataGridItem)dgData.Items[j]).Cells[0].Text)+"'");
+							GmisData.SqlData.ExecuteNonQuery(GmisData.DbConfig.GetSetting(),CommandType.Text,"Update xj_xszcxx set shzt='0',bz='"+SqlText(yjz)+"' where xh='"+SqlText(((DataGridItem)dgData.Items[j]).Cells[0].Text)+"' and termcode='"+SqlText(TermDropDown.SelectedValue)+"'");
 						}
 					}
 				}
