@@ -108,7 +108,7 @@ namespace Gmis.StudentRecords
         }
         private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
         {
-            Session["apzyxwsdspage"]= e.NewPageIndex;
+            Session["apzyxwsdspage"]= e.NewPageIndex + 1;
             BindData();
         }
 
