@@ -75,7 +75,7 @@ namespace Gmis.StudentRecords
 			strSql=strSql+" from xj_changeds a left join xj b on a.xh=b.xh left join py_xs c on b.yxsh=xsbh where 1=1";
 			if(droyx.SelectedValue!="") strSql=strSql+" and c.xsbh='"+droyx.SelectedValue.Replace("'","''")+"'";
 			if(txtxhValue.Text!="")strSql=strSql+" and b.xh "+drpCode1.SelectedValue+" '"+((drpCode1.SelectedValue.IndexOf("like")>=0)?"%":"")+txtxhValue.Text.Replace("'","''")+((drpCode1.SelectedValue.IndexOf("like")>=0)?"%":"") +"'";
-			if(txtxmvalue.Text!="")strSql=strSql+" and b.xm "+drpCode1.SelectedValue+" '"+((drpCode1.SelectedValue.IndexOf("like")>=0)?"%":"")+txtxmvalue.Text.Replace("'","''")+((drpCode1.SelectedValue.IndexOf("like")>=0)?"%":"") +"'";
+			if(txtxmvalue.Text!="")strSql=strSql+" and b.xm "+drpCode2.SelectedValue+" '"+((drpCode2.SelectedValue.IndexOf("like")>=0)?"%":"")+txtxmvalue.Text.Replace("'","''")+((drpCode2.SelectedValue.IndexOf("like")>=0)?"%":"") +"'";
 			if(txtbdate.Text.Trim()!="" && txtedate.Text.Trim()!="")strSql=strSql+" and convert(varchar(10),bdrq,120) between '"+txtbdate.Text.Replace("'","''")+"' and '"+txtedate.Text.Replace("'","''")+"'";
 
 			return strSql;
