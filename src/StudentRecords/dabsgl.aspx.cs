@@ -86,8 +86,8 @@ namespace Gmis.StudentRecords
 			if(ts.IsNull(Session["xsfl"],"").ToString()=="3")      rdotdxl.Checked=true;
 
 			this.SaveSelCookie();
-			String sql=" select xj.xh,xb,'<a href=# onclick=javascript:window.open(''"+UrlBase+"/StudentRecords/student_dadj.aspx?studentid='+xj.xh+'&Action=view'','''','''') >'+xm+'</a>' xm, ";
-			sql+=" ygzdw rxqgzdw,csrq=convert(varchar,csrq,111),xslb,pylb=(select lqlb from dm_lqlb where lqlbm=xj.pylbm),sfzh,jg,dsbh,dsxm=(select '<a href=# onclick=javascript:window.open(''"+UrlBase+"/Enrollment/ssdsjbxx/ssdsjbxx.aspx?id='+dsbh+'&Action=view'','''',''scrollbars=yes,toolbar=no,resizable=yes,status=yes'') >'+dsxm+'</a>' from xk_dsxx where dsbh=xj.dsbh), ";
+			String sql=" select xj.xh,xb,'<a href=# onclick=javascript:window.open(''"+UrlBase+"/StudentRecords/student_dadj.aspx?studentid='+xj.xh+'&Action=view'','''','''') >'+replace(replace(replace(xm,'&','&amp;'),'<','&lt;'),'>','&gt;')+'</a>' xm, ";
+			sql+=" ygzdw rxqgzdw,csrq=convert(varchar,csrq,111),xslb,pylb=(select lqlb from dm_lqlb where lqlbm=xj.pylbm),sfzh,jg,dsbh,dsxm=(select '<a href=# onclick=javascript:window.open(''"+UrlBase+"/Enrollment/ssdsjbxx/ssdsjbxx.aspx?id='+dsbh+'&Action=view'','''',''scrollbars=yes,toolbar=no,resizable=yes,status=yes'') >'+replace(replace(replace(dsxm,'&','&amp;'),'<','&lt;'),'>','&gt;')+'</a>' from xk_dsxx where dsbh=xj.dsbh), ";
 			sql+=" yxmc=(select xsmc from py_xs where py_xs.xsbh=xj.yxsh),zymc=(select zymc from v_zy where id =left(xj.xsfl,1)+xj.zydm), ";
 			sql+=" xj_dabs.dwdz,jyh,jcsj=convert(varchar(10),jcsj,112),pylb=(select lqlb from  dm_lqlb where lqlbm=xj.pylbm) ,tjsj=(select   convert(varchar(12),tjsj,111) as tjsj  from xj_dadj where xh=xj.xh )";
 			sql+=" from xj left join xj_dabs on xj.xh=xj_dabs.xh ";
@@ -144,7 +144,7 @@ namespace Gmis.StudentRecords
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			this.Session["page"]=e.NewPageIndex;
+			this.Session["page"]=e.NewPageIndex+1;
 			BindData();
 		}
 
@@ -338,7 +338,7 @@ namespace Gmis.StudentRecords
 			sql+=" yxmc=(select xsmc from py_xs where py_xs.xsbh=xj.yxsh),zymc=(select zymc from v_zy where id =left(xj.xsfl,1)+xj.zydm),ygzdw gzdw, ";
 			sql+=" xj_dabs.dwdz,jyh,jcsj=convert(varchar(10),jcsj,112) ";
 			sql+=" from xj left join xj_dabs on xj.xh=xj_dabs.xh ";
-			sql+=" where 1=1 and xj.pylbm in ('12','23') ";
+			sql+=" where xj.status='1' and xj.pylbm in ('12','23') ";
 			if(rdoxls.Checked)	     sql+= " and left(xsfl,1)='1'";
 			if(rdozyxw.Checked)	     sql+= " and left(xsfl,1)='2'";
 			if(rdotdxl.Checked)      sql+= " and left(xsfl,1)='3'";
