@@ -67,10 +67,10 @@ namespace Gmis.StudentRecords {
                 strSql="select xj_dkxxb.dkje,dkksrq=convert(varchar(10),xj_dkxxb.dkksrq,120),";
                 strSql+="dkjzrq=convert(varchar(10),xj_dkxxb.dkjzrq,120),case xj_dkxxb.dklx when '1' then '当地贷款' when '2' then '到校贷款' end dklx,";
                 strSql+= "xj_dkxxb.dkyy,xj_dkxxb.bz,xj_dkxxb.nd1,xj_dkxxb.nd1je,xj_dkxxb.nd2,xj_dkxxb.nd2je,xj_dkxxb.nd3,xj_dkxxb.nd3je,xj.xh,"+
-                "'<a href=student_info1.aspx?studentid='+xj.xh+'&Action=view target=_blank>'+xj.xm+'</a>' xm,";
+                "'<a href=student_info1.aspx?studentid='+xj.xh+'&Action=view target=_blank>'+replace(replace(replace(xj.xm,'&','&amp;'),'<','&lt;'),'>','&gt;')+'</a>' xm,";
                 strSql+="py_xs.xsmc,py_zy.mc zymc,xk_dsxx.dsbh,"+
                 "'<a href=../xkjsb/ssdsjbxx/ssdsjbxx.aspx?id='+xk_dsxx.dsbh+'&Action=view target=_blank>";
-                strSql+="'+xk_dsxx.dsxm+'</a>' dsxm from xj_dkxxb left join xj on xj_dkxxb.xh=xj.xh left join py_xs on xj.yxsh=py_xs.xsbh left join py_zy";
+                strSql+="'+replace(replace(replace(xk_dsxx.dsxm,'&','&amp;'),'<','&lt;'),'>','&gt;')+'</a>' dsxm from xj_dkxxb left join xj on xj_dkxxb.xh=xj.xh left join py_xs on xj.yxsh=py_xs.xsbh left join py_zy";
                 strSql+=" on xj.zydm=py_zy.zydm left join xk_dsxx on xj.dsbh=xk_dsxx.dsbh where 1=1";
                 
             }
