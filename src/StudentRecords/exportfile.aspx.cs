@@ -20,6 +20,10 @@ namespace Gmis.StudentRecords
 
             try
             {
+                if (!System.IO.Path.GetFullPath(spath).StartsWith(Request.PhysicalApplicationPath, StringComparison.OrdinalIgnoreCase))
+                {
+                    throw new System.IO.FileNotFoundException();
+                }
                 System.IO.FileInfo fi=new System.IO.FileInfo(spath+"/xj.dbf");
                 long fl=fi.Length;//判断文件大小；根据文件大小获取该文件内容信息
                 
