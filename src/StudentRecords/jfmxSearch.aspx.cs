@@ -274,7 +274,7 @@ namespace Gmis.StudentRecords
 		}
 		private void dgData_PageIndexChanged(object source, DataGridPageChangedEventArgs e)
 		{
-			Session["jfmxSearchpage"]=e.NewPageIndex;
+			Session["jfmxSearchpage"]=e.NewPageIndex+1;
 			BindData();
 		}
 		#endregion
