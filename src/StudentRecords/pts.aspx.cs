@@ -121,7 +121,7 @@ namespace Gmis.StudentRecords
 				try
 				{
 					sql="update xj set xh='"+SqlEscape(this.txtxh.Text)+"',xm='"+SqlEscape(this.txtxm.Text)+"',xb='"+SqlEscape(this.droxb.SelectedValue)+"',sfzh='"+SqlEscape(this.txtsfzh.Text)+"',rxrq='"+SqlEscape(this.txtdjrq.Text)+"',";
-					sql=sql+"gzdw='"+SqlEscape(this.txtgzdw.Text)+"',lxdh='"+SqlEscape(this.txtlxdh.Text)+"',nj='"+SqlEscape(this.txtnj.Text)+"' where xh='"+SqlEscape(Label1.Text)+"' and xsfl='40'";
+					sql=sql+"xslb='"+SqlEscape(this.drpxslb.SelectedValue)+"',gzdw='"+SqlEscape(this.txtgzdw.Text)+"',lxdh='"+SqlEscape(this.txtlxdh.Text)+"',nj='"+SqlEscape(this.txtnj.Text)+"' where xh='"+SqlEscape(Label1.Text)+"' and xsfl='40'";
 					GmisData.SqlData.ExecuteNonQuery(GmisData.DbConfig.GetSetting(), System.Data.CommandType.Text,sql);
 					Response.Redirect("ptslist.aspx");
 				}
