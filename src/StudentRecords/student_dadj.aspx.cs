@@ -166,7 +166,7 @@ namespace Gmis.StudentRecords
 		    if (!CheckBox5.Checked) strtsinfo += "成绩单未接收\\n\\r";
 			if (!CheckBox6.Checked) strtsinfo += "授予学位决定书未接收\\n\\r";
 			if (!CheckBox9.Checked) strtsinfo += "报到证存根未接收\\n\\r";
-            if (pylbm == "11")
+            if (pylbm == "11" || pylbm == "24")
             {
                 if (!CheckBox12.Checked) strtsinfo1 = "档案未接收\\n\\r";
             }
