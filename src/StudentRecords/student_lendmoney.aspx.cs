@@ -47,7 +47,7 @@ namespace Gmis.StudentRecords
 			DataView dDataView=DataQueryClass.GetStudent_DKXX(this.txtRq1.Text, this.txtRq2.Text, this.SearchYx1.yxValue,dlistdklx.SelectedValue.Trim(),"");
 			lblNum.Text="记录数："+dDataView.Count.ToString();
 			dDataView.Sort = DataQueryClass.IsNull(Session["studentlendtasksort"],"").ToString();
-			dgData.CurrentPageIndex=int.Parse(DataQueryClass.IsNull(Session["studentlendtaskpage"],"1").ToString());
+			dgData.CurrentPageIndex=int.Parse(DataQueryClass.IsNull(Session["studentlendtaskpage"],"0").ToString());
 			dgData.DataSource=dDataView;
 			try //绑定数据
 			{
