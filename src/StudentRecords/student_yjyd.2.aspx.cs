@@ -219,11 +219,11 @@ namespace Gmis.StudentRecords
 				txtxm.Text = hastable["XM"].ToString();
 			// STATUS "2" selects rdtocd and any other value selects rdtozx; the same values are
 			// written back on save.
-			if(hastable["STATUS"].ToString()=="2")
+			if(Convert.ToString(hastable["STATUS"])=="2")
 				rdtocd.Checked=true;
 			else
 				rdtozx.Checked=true;
-			if(hastable["JSXYM"].ToString()=="3")
+			if(Convert.ToString(hastable["JSXYM"])=="3")
 				chjsxy.Checked=true;
 			else
 				chjsxy.Checked=false;
@@ -348,12 +348,14 @@ namespace Gmis.StudentRecords
 						{
 							strSql="update xj set yxsh=@yxsh,zydm=@zydm where xh=@xh";
 						}
-						SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,strSql,new SqlParameter[]{new SqlParameter("@yxsh",drpyx.SelectedValue),new SqlParameter("@zydm",drpzy.SelectedValue),new SqlParameter("@xh",txtxh.Text)});
+						if(strSql!="")
+							SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,strSql,new SqlParameter[]{new SqlParameter("@yxsh",drpyx.SelectedValue),new SqlParameter("@zydm",drpzy.SelectedValue),new SqlParameter("@xh",txtxh.Text)});
 						
 					}
 					catch
 					{
 						PageCtrl.ShowMessage(this,"保存出错！");
+						return;
 					}
 				}
 			}
@@ -377,6 +379,8 @@ namespace Gmis.StudentRecords
 						_sql+=",status='1'";
 					if(this.chjsxy.Checked)
 						_sql+=",jsxym='3'";
+					else
+						_sql+=",jsxym=''";
 					_sql=_sql+" where xh=@xh";
 					SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,_sql,new SqlParameter[]{new SqlParameter("@xh",txtxh.Text.Trim())});
 				
@@ -393,12 +397,14 @@ namespace Gmis.StudentRecords
 					{
 						strSql="update xj set yxsh=@yxsh,zydm=@zydm where xh=@xh";
 					}
-					SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,strSql,new SqlParameter[]{new SqlParameter("@yxsh",drpyx.SelectedValue),new SqlParameter("@zydm",drpzy.SelectedValue),new SqlParameter("@xh",txtxh.Text)});
+					if(strSql!="")
+						SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,strSql,new SqlParameter[]{new SqlParameter("@yxsh",drpyx.SelectedValue),new SqlParameter("@zydm",drpzy.SelectedValue),new SqlParameter("@xh",txtxh.Text)});
 						
 				}
 				catch
 				{
 					PageCtrl.ShowMessage(this,"保存出错！");
+					return;
 				}
 			}
 			// Both saving and leaving return to the list page and carry over App_no so the same
