@@ -58,7 +58,7 @@ namespace Gmis.StudentRecords
             DataView dv = DataQueryClass.GetStudent_YDXX(this.txtRq1.Text, this.txtRq2.Text, this.SearchYx1.yxValue, this.dlistyd.SelectedValue.Trim(), this.txtxh.Text, this.drpnx.SelectedValue);
             this.lblRightID.Text = "记录数共有：(" + dv.Count + ")条";
             dv.Sort = DataQueryClass.IsNull(this.Session["ydeditsort"], "").ToString();
-            this.dgData.CurrentPageIndex = int.Parse(DataQueryClass.IsNull(this.Session["page"], "1").ToString());
+            this.dgData.CurrentPageIndex = int.Parse(DataQueryClass.IsNull(this.Session["page"], "0").ToString());
             this.dgData.DataSource = dv;
 
             try
