@@ -269,7 +269,7 @@ namespace Gmis.StudentRecords
 		{
 			// The page is stored in the session so that sorting, filtering and saving keep the
 			// user on the same page.
-			Session["student_ylbxpage"] = e.NewPageIndex;
+			Session["student_ylbxpage"] = e.NewPageIndex + 1;
 			BindData();
 		}
 
