@@ -126,7 +126,7 @@ namespace Gmis.StudentRecords
 		}
 
 		/// <summary>
-		/// Runs one parameterised statement on its own connection, with no transaction. Each call
+		/// Runs one parameterised statement on its own connection, inside one transaction. Each call
 		/// commits independently.
 		/// </summary>
 		private void Execute(string sql, params SqlParameter[] parms)
@@ -137,7 +137,10 @@ namespace Gmis.StudentRecords
 				foreach (SqlParameter p in parms)
 					cmd.Parameters.Add(p);
 				cn.Open();
+				SqlTransaction tx = cn.BeginTransaction();
+				cmd.Transaction = tx;
 				cmd.ExecuteNonQuery();
+				tx.Commit();
 			}
 		}
 
