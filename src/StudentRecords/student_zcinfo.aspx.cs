@@ -39,9 +39,9 @@ namespace Gmis.StudentRecords
 		protected System.Web.UI.WebControls.Label status;
 		protected Infragistics.WebUI.WebDataInput.WebDateTimeEdit txtcsrq;
 		protected Infragistics.WebUI.WebDataInput.WebDateTimeEdit txtrxrq;
-		protected static string xsfl;
+		protected string xsfl;
 		protected System.Web.UI.WebControls.DataGrid dgData;
-		protected static string sql_zy;
+		protected string sql_zy;
 
 		#region Web 窗体设计器生成的代码
 		override protected void OnInit(EventArgs e)
@@ -230,7 +230,10 @@ namespace Gmis.StudentRecords
 				xsfl=xjs.xsfl.Substring(0,1);
 			}
 			else
-				xsfl = ts.IsNull(Request.QueryString["xsfl"].Substring(0,1),"").ToString();
+			{
+				xsfl = ts.IsNull(Request.QueryString["xsfl"],"").ToString();
+				if(xsfl!="") xsfl = xsfl.Substring(0,1);
+			}
 			if(xsfl=="1"||xsfl=="3")
 				sql_zy="select zydm,mc zymc from py_zy where zydm in(select zydm from py_xs_zy where xsbh='"+droyx.SelectedValue.Replace("'","''")+"' and xslb='0')";
 			else if(xsfl=="2")
