@@ -136,7 +136,7 @@ namespace Gmis.StudentRecords
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["tdxlscdlistpage"]=e.NewPageIndex;
+			Session["tdxlscdlistpage"]=e.NewPageIndex+1;
 			BindData();
 		}
 		private void dgData_ItemCreated(object sender, System.Web.UI.WebControls.DataGridItemEventArgs e)
