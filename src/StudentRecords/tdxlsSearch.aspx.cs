@@ -144,7 +144,7 @@ namespace Gmis.StudentRecords
 		
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			this.Session["tdxlsearchpage"]=e.NewPageIndex;
+			this.Session["tdxlsearchpage"]=e.NewPageIndex+1;
 			BindData();  
 		}
 
