@@ -118,7 +118,7 @@ namespace Gmis.StudentRecords
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["tdxlscdsearchpage"]=e.NewPageIndex;
+			Session["tdxlscdsearchpage"]=e.NewPageIndex+1;
 			BindData();
 		}
 
