@@ -149,7 +149,7 @@ namespace Gmis.StudentRecords
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			this.Session["tdxlslistpage"]=e.NewPageIndex;
+			this.Session["tdxlslistpage"]=e.NewPageIndex+1;
 			BindData();  
 		}
 
