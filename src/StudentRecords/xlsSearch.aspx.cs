@@ -158,7 +158,7 @@ namespace Gmis.StudentRecords {
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			this.Session["xlsSearchpage"]=e.NewPageIndex;
+			this.Session["xlsSearchpage"]=e.NewPageIndex+1;
 			BindData();
 		}
 
