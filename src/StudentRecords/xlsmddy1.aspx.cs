@@ -6,6 +6,8 @@ namespace Gmis.StudentRecords {
 			int m;
 			int n;int s;
 			System.Data.DataTable dt=(System.Data.DataTable) this.Session["xlsmddydt"];
+			if(dt==null)
+				return;
 			 ScriptBuilder.Append
 					("  cWeb.Login( '示例用户','','LICENSE_ID','LICENSE-KEY-PLACEHOLDER');");
 					 ScriptBuilder.Append
