@@ -83,8 +83,8 @@ namespace Gmis.StudentRecords
                 this.drpfylb.SelectedValue = ts.IsNull(dt.Rows[0]["fylb"], "").ToString();
                 this.drpfkfs.SelectedValue = ts.IsNull(dt.Rows[0]["fkfs"], "").ToString();
                 this.txtnd.Text = ts.IsNull(dt.Rows[0]["nd"], "").ToString();
-                if (this.drpbx.SelectedValue.ToString() == dt.Rows[0]["sfjbx"].ToString())
-                    this.drpbx.SelectedItem.Selected = true;
+                if (this.drpbx.Items.FindByValue(dt.Rows[0]["sfjbx"].ToString()) != null)
+                    this.drpbx.SelectedValue = dt.Rows[0]["sfjbx"].ToString();
                 else
                     this.drpbx.SelectedItem.Selected = true;
 
