@@ -387,8 +387,8 @@ namespace Gmis.StudentRecords
 				// Cells[1] is taken to hold the id; the "not in" guard skips the copy when that
 				// student number already exists in xj.
 				strSql.Append(" from zs_xj where id='"+SqlText(dgItem.Cells[1].Text)+"' and xh not in(select xh from xj)");
+				strSql.Append(" if @@rowcount>0 delete from zs_xj where id='"+SqlText(dgItem.Cells[1].Text)+"'");
 				SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,strSql.ToString());
-				SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"delete from zs_xj where id='"+SqlText(dgItem.Cells[1].Text)+"'");
 			}
 			PageCtrl.ShowMessage(this,"转入成功！");
 
