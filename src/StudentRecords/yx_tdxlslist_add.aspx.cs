@@ -52,8 +52,8 @@ namespace Gmis.StudentRecords
 		#endregion
 
 		#region 全局变量声明
-		protected static string sql_zy;
-		protected static string xsfl;
+		protected string sql_zy;
+		protected string xsfl;
 		#endregion
 
 		protected System.Web.UI.WebControls.Label status;
@@ -64,6 +64,7 @@ namespace Gmis.StudentRecords
 		protected System.Web.UI.WebControls.TextBox txthxsrq;
 		protected System.Web.UI.WebControls.RequiredFieldValidator Requiredfieldvalidator2;
 		protected static string xsbh;
+		private bool saved;
 
 		#region 页面事件区
 		private void Page_Load(object sender, System.EventArgs e)
@@ -162,9 +163,14 @@ namespace Gmis.StudentRecords
 					txtJTDZ.Text = adType.jtdz;					
 					PageCtrl.SetDrpValue(drprxfs,adType.rxfsm);
 	
+					try
+					{
 					if (ts.IsNull(adType.rxrq, "").ToString()!="")
 						txtrxrq.Text = DateTime.Parse(adType.rxrq).ToString("yyyy-MM-dd"); 	
 
+					}
+					catch
+					{}
 					txtgzdw.Text = adType.gzdw;
 					txtlxfs.Text = adType.dwdz;
 					txtybyxx.Text = adType.ybyyx;					
@@ -206,7 +212,11 @@ namespace Gmis.StudentRecords
                 xsfl = adType.xsfl.Substring(0, 1);
 			}
 			else
-			xsfl = ts.IsNull(Request.QueryString["xsfl"].Substring(0,1), "").ToString();
+			{
+			xsfl = ts.IsNull(Request.QueryString["xsfl"], "").ToString();
+			if (xsfl != "")
+				xsfl = xsfl.Substring(0,1);
+			}
 			if (xsfl=="1" || xsfl == "3")
 				sql_zy = "select zydm,mc zymc from py_zy where zydm in(select zydm from py_xs_zy where xsbh='"+SqlText(droyx.SelectedValue)+"' and xslb='0')";
 			else if (xsfl=="2")
@@ -250,7 +260,7 @@ namespace Gmis.StudentRecords
 			drprxfs.DataTextField = "rxfs";
 			drprxfs.DataValueField = "rxfsm";
 			drprxfs.DataBind();
-			drprxfs.Items.Insert(0,new ListItem("--请选择--"));
+			drprxfs.Items.Insert(0,new ListItem("--请选择--",""));
 			
 			droxwlx.DataSource =SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text, "select * from dm_xwlx").Tables[0].DefaultView;
 			droxwlx.DataTextField = "xwlx";
@@ -333,7 +343,8 @@ namespace Gmis.StudentRecords
 			else
 			{
 			Save();
-			cmdExit_Click(sender,e);
+			if (saved)
+				cmdExit_Click(sender,e);
 			}
 		}
 
@@ -387,6 +398,7 @@ namespace Gmis.StudentRecords
 				adType.xsfl = ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(), CommandType.Text, "select xsfl from dm_xslb where xslbm = '"+SqlText(droxslb.SelectedValue)+"'"), "").ToString();
 				adType.xwlx = ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(), CommandType.Text, "select xwlx from dm_xslb where xslbm = '"+SqlText(droxslb.SelectedValue)+"'"), "").ToString();
 				new Student2().Add(adType);
+				saved = true;
 				}
 			else
 			//修改
@@ -395,6 +407,7 @@ namespace Gmis.StudentRecords
 				adType.xsfl = ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(), CommandType.Text, "select xsfl from dm_xslb where xslbm = '"+SqlText(droxslb.SelectedValue)+"'"), "").ToString();
 				
 				new Student2().Update(adType);
+				saved = true;
 			}
 		}
 
