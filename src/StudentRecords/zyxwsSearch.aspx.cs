@@ -133,7 +133,7 @@ namespace Gmis.StudentRecords
 
     private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
     {
-      Session["zyxwssearchpage"]=e.NewPageIndex;
+      Session["zyxwssearchpage"]=e.NewPageIndex+1;
       BindData();
     }
 
