@@ -82,7 +82,7 @@ namespace Gmis.StudentRecords
 			DataSet DS = SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,str.ToString());
 			DataTable DT= DS.Tables[0];
 			lblNum.Text = "(共:"+DT.Rows.Count.ToString()+"人)";
-			dgData.CurrentPageIndex=int.Parse(ts.IsNull(Session["page"],"0").ToString());
+			dgData.CurrentPageIndex=Math.Min(int.Parse(ts.IsNull(Session["page"],"0").ToString()),Math.Max((DT.Rows.Count+dgData.PageSize-1)/dgData.PageSize-1,0));
 			dgData.DataSource = DT.DefaultView;
 			dgData.DataBind();
 		}
