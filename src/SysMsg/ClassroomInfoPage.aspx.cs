@@ -58,7 +58,10 @@ namespace Gmis.SysMsg
 				SqlDateSearch= SqlDateSearch + " and a.xqdm='"+SqlEscape(this.drpksxq.SelectedValue)+"'";
 			}
 			if(this.txtjscx.Text!="")
+			{
 				strSql =strSql+ " and (jslbh like '"+SqlEscape(this.txtjscx.Text)+"'+'%' or dz like '"+SqlEscape(this.txtjscx.Text)+"'+'%')";
+				SqlDateSearch= SqlDateSearch + " and (a.jslbh like '"+SqlEscape(this.txtjscx.Text)+"'+'%' or a.dz like '"+SqlEscape(this.txtjscx.Text)+"'+'%')";
+			}
 			DataView dv =SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, strSql).Tables[0].DefaultView;
 
 			DataView ddv =SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text,SqlDateSearch).Tables[0].DefaultView;
