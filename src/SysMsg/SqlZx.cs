@@ -138,7 +138,7 @@ namespace Gmis.SysMsg {
             this.Load += new System.EventHandler(this.Page_Load);
         }
         private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e) {
-            this.Session["Pagewstjyxsh_ss"] = e.NewPageIndex;
+            this.Session["Pagewstjyxsh_ss"] = e.NewPageIndex + 1;
             this.BindData();
         }
         private void cmdRefresh_Click(object sender, System.EventArgs e) {
