@@ -131,6 +131,8 @@ namespace Gmis.SysMsg
 				
 				SqlConnection conn=new SqlConnection(DbConfig.GetSetting());
 				conn.Open();
+				try
+				{
 				SqlTransaction mytran=conn.BeginTransaction();
 				SqlCommand comm=new SqlCommand("",conn,mytran);
 				
@@ -216,7 +218,11 @@ namespace Gmis.SysMsg
 					mytran.Rollback();
 					throw new Exception(strError);
 				}
-				conn.Close();
+				}
+				finally
+				{
+					conn.Close();
+				}
 				return true;
 			}
 			#endregion
