@@ -109,6 +109,8 @@ namespace Gmis.SysMsg
             string sfield = "";
             System.Data.SqlClient.SqlConnection conn = new System.Data.SqlClient.SqlConnection(DbConfig.GetSetting());
             conn.Open();
+            try
+            {
             System.Data.SqlClient.SqlTransaction trans = conn.BeginTransaction();
             System.Data.SqlClient.SqlCommand cmd = new System.Data.SqlClient.SqlCommand("", conn, trans);
             try
@@ -182,7 +184,11 @@ namespace Gmis.SysMsg
                 trans.Rollback();
                 throw new Exception(info);
             }
+            }
+            finally
+            {
             conn.Close();
+            }
             return true;
         }
         private string UploadFile()
@@ -190,7 +196,7 @@ namespace Gmis.SysMsg
             if (upFile.PostedFile.ContentLength > 0)
             {
                 string sFileName = upFile.PostedFile.FileName;
-                string[] str = sFileName.Split('\\');
+                string[] str = sFileName.Split('\\', '/');
                 sFileName = str[str.Length - 1];
                 int iFileLen = upFile.PostedFile.ContentLength;
 
