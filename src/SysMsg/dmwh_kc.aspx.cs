@@ -46,6 +46,7 @@ namespace Gmis.SysMsg
                     this.txtkcbh.Text = Session["kckgl_kcbh"].ToString();
                 if (ts.IsNull(Session["kckgl_kcmc"],"").ToString() != "")
                     this.txtkcmc.Text = Session["kckgl_kcmc"].ToString();
+                this.BindData();
 			}
 		}
 		//绑定下拉列表
@@ -192,7 +193,7 @@ namespace Gmis.SysMsg
 
 		private void dgData_PageIndexChanged(object source, DataGridPageChangedEventArgs e)
 		{
-			this.Session["dmwh_kcpage"] = e.NewPageIndex;
+			this.Session["dmwh_kcpage"] = e.NewPageIndex + 1;
 			this.BindData();
 		}
 
