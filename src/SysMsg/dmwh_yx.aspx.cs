@@ -143,7 +143,15 @@ namespace Gmis.SysMsg
 		{
 			Label lbl = (Label)e.Item.FindControl("lbldm");
 			string strsql="delete PY_XS where xsbh='"+SqlText(lbl.Text)+"'";
-			SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,strsql);
+			try
+			{
+				SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,strsql);
+			}
+			catch(Exception ex)
+			{
+				Response.Write("<script language=javascript>alert('"+ts.StringToAlert(ex.Message)+"');</script>");
+				return;
+			}
 			BindData();
 		}
 
