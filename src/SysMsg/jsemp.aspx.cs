@@ -210,6 +210,7 @@ namespace Gmis.SysMsg
 				else
 				{
 					sqlTrans.Rollback();
+					sqlTranCn.Close();
 					throw (new Exception(err));
 				}
 				sqlTranCn.Close();
@@ -367,7 +368,7 @@ namespace Gmis.SysMsg
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["jsemppage"]=e.NewPageIndex;
+			Session["jsemppage"]=e.NewPageIndex+1;
 			BindData1();
 		}
 
