@@ -153,6 +153,8 @@ namespace Gmis.SysMsg
                 PageCtrl.ShowMessage(this,"清除数据出错！");
             }
 			  
+			try
+			{
 			foreach(DataRow row in  ds.Tables[0].Rows)
 			{
 				rowindex++; 
@@ -229,6 +231,13 @@ namespace Gmis.SysMsg
 					// row with its 1-based number and key.
 					errText+=PageBase.ts.StringToAlert(e.Message)+" 错误在第"+rowindex+"行,关键字："+sgjz+"'<br>";
 				}
+			}
+			}
+			catch
+			{
+				myTrans.Rollback();
+				myconn.Close();
+				throw;
 			}
 			
 			if (errText.Length == 0)
@@ -401,7 +410,7 @@ namespace Gmis.SysMsg
 
 		private void dgData_PageIndexChanged(object source, DataGridPageChangedEventArgs e)
 		{
-			this.Session["kckemppage"]= e.NewPageIndex;
+			this.Session["kckemppage"]= e.NewPageIndex+1;
 			BindData1();
 		
 		}
