@@ -33,6 +33,7 @@ namespace Gmis.SysMsg
 			{
 				string strSQL="select * from sys_user where userid='"+ts.IsNull(Session["userid"],"").ToString().Replace("'","''")+"'";
 				System.Data.DataSet ds = GmisData.SqlData.ExecuteDataset(GmisData.DbConfig.GetSetting(),CommandType.Text,strSQL);
+				drodw.ClearSelection();
 				for(int i=0;i<drodw.Items.Count;i++)
 					if(drodw.Items[i].Value==ts.IsNull(ds.Tables[0].Rows[0]["ssyx"],"").ToString())
 						drodw.Items[i].Selected=true;
@@ -47,6 +48,7 @@ namespace Gmis.SysMsg
 				string strGro="select groupcode from t_comm_useringroup where userid='"+ts.IsNull(Session["userid"],"").ToString().Replace("'","''")+"'";
 				object yhzlx=GmisData.SqlData.ExecuteScalar(GmisData.DbConfig.GetSetting(),CommandType.Text,strGro);
 				yhzlx=ts.IsNull(yhzlx,"");
+				GroupDropDown.ClearSelection();
 				for(int i=0;i<GroupDropDown.Items.Count;i++)
 					if(GroupDropDown.Items[i].Value==yhzlx.ToString())
 						GroupDropDown.Items[i].Selected=true;
