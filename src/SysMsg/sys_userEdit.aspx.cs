@@ -54,7 +54,7 @@ namespace Gmis.SysMsg
         
 					txtyhh.Text		= ts.IsNull(dsTemp.Tables[0].Rows[0]["userid"],"").ToString();
 					txtxm.Text		= ts.IsNull(dsTemp.Tables[0].Rows[0]["username"],"").ToString();
-					txtPass.Text	= ts.IsNull(dsTemp.Tables[0].Rows[0]["passwd"],"").ToString();
+					txtPass.Text	= "";
 
 					i=0;
 					for (i=0; i < drozt.Items.Count; i++)
@@ -120,7 +120,7 @@ namespace Gmis.SysMsg
 			if (ts.IsNull(Request.QueryString["id"],"").ToString() != "")
 			{
 				
-				strSql = "update sys_user set ssyx=@ssyx,username=@username,status=@status,passwd=@passwd" 
+				strSql = "update sys_user set ssyx=@ssyx,username=@username,status=@status,passwd=case when @passwd='' then passwd else @passwd end" 
 					   + " where userid=@userid" ;
 				
 
