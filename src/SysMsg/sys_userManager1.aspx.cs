@@ -55,7 +55,7 @@ namespace Gmis.SysMsg
 		private void BindData()
     {
        string sqltxt = "select userid,ssyx,username,passwd,case when status='1' then '无效' else '有效' end as status,role,"; 
-       sqltxt += " yhz=(select groupdesc from t_comm_usergroup where groupcode in(select groupcode from t_comm_useringroup where userid=sys_user.userid)) from  sys_user where 1=1 ";
+       sqltxt += " yhz=(select top 1 groupdesc from t_comm_usergroup where groupcode in(select groupcode from t_comm_useringroup where userid=sys_user.userid) order by groupcode) from  sys_user where 1=1 ";
           if(dlistyx.SelectedValue!="XXXX")
 			sqltxt = sqltxt+"and ssyx = '" + SqlText(dlistyx.SelectedValue)+"'";
 			if(UserGroupList.SelectedValue!="")
