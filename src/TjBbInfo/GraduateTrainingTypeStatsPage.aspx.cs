@@ -80,6 +80,7 @@ namespace Gmis.TjBbInfo
 			this.GradeList.SelectedIndexChanged += new System.EventHandler(this.GradeList_SelectedIndexChanged);
 			this.lnkToExcel.Click += new System.EventHandler(this.lnkToExcel_Click);
 			this.dgData.ItemCreated += new System.Web.UI.WebControls.DataGridItemEventHandler(this.dgData_ItemCreated) ; 
+			this.dgData.PageIndexChanged += new System.Web.UI.WebControls.DataGridPageChangedEventHandler(this.dgData_PageIndexChanged);
 			this.cmdQuery.ServerClick += new System.Web.UI.ImageClickEventHandler(this.cmdQuery_ServerClick);
 	
 			this.Load += new System.EventHandler(this.Page_Load);
