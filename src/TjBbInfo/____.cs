@@ -575,7 +575,7 @@ public class NoticeDeletePage : Nsoft.Common.PageBase
 
 	private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 	{
-	  this.Session["tzggdelpage"]=e.NewPageIndex;
+	  this.Session["tzggdelpage"]=e.NewPageIndex+1;
 	  BindData();
 	}
 	private void dgData_SortCommand(object source, System.Web.UI.WebControls.DataGridSortCommandEventArgs e)
@@ -666,7 +666,8 @@ public class NoticeDetailPage : Nsoft.Common.PageBase
 		  parms.Add(new System.Data.SqlClient.SqlParameter("@tzid",ts.IsNull(this.Request.QueryString["id"],"").ToString()));
 		}
 	  System.Data.DataSet ds=SqlData.ExecuteDataset(DbConfig.GetSetting(),System.Data.CommandType.Text,sql,parms.ToArray());
-	  // Rows[0] is read directly, so an id that matches no notice throws here.
+	  if(ds.Tables[0].Rows.Count==0) return;
+	  // Rows[0] is read directly; an id that matches no notice leaves the labels blank.
 	  this.lbltm.Text=ds.Tables[0].Rows[0]["tm"].ToString();
 		this.lblfbsj.Text="发布日期:"+ds.Tables[0].Rows[0]["rq"].ToString()+" ";
 	  this.lbljzsj.Text="截止日期:"+ds.Tables[0].Rows[0]["jzrq"].ToString();
