@@ -62,6 +62,7 @@ namespace Gmis.WebControl
 				this.BindEmp();
 				//下绑定已被选择的列表
 				this.BindSelEmp();
+				this.GetEmp();
 			}
 		}
 
