@@ -39,8 +39,12 @@ namespace Gmis.brirezo
 
         private void BindData()
         {
-            DataSet pData = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select * from message where id=@id",
-                new SqlParameter[] { new SqlParameter("@id", ts.IsNull(Request.QueryString["id"], "").ToString()) });
+            DataSet pData = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select * from message where id=@id and (fsr=@userid or fw='1' or exists(select 1 from message_jsr where message_jsr.msgid=message.id and message_jsr.jsr=@userid))",
+                new SqlParameter[] {
+                    new SqlParameter("@id", ts.IsNull(Request.QueryString["id"], "").ToString()),
+                    new SqlParameter("@userid", Session["Gmis_LoginUserId"].ToString()) });
+            if (pData.Tables[0].Rows.Count == 0)
+                return;
             txtbt.Text = pData.Tables[0].Rows[0]["bt"].ToString();
             txtnr.Text = pData.Tables[0].Rows[0]["nr"].ToString();
             txtfsr.Text = pData.Tables[0].Rows[0]["fsr"].ToString(); 
@@ -119,7 +123,7 @@ namespace Gmis.brirezo
             SqlParameter[] parms;
             if (txthfid.Text != "")
             {
-                str = "update message_hf set bt=@bt,nr=@nr,hfr=@hfr,hfsj=@hfsj where id=@id";
+                str = "update message_hf set bt=@bt,nr=@nr,hfr=@hfr,hfsj=@hfsj where id=@id and (hfr=@hfr or fsr=@hfr)";
                 parms = new SqlParameter[] {
                     new SqlParameter("@bt", txthfbt.Text),
                     new SqlParameter("@nr", txthfnr.Text),
