@@ -65,6 +65,11 @@ namespace Gmis
 		}
 		private void cmdSaveCon_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
+			if (Session["Gmis_LoginUserId"] == null || Session["Gmis_LoginUserId"].ToString() == "")
+			{
+				PageCtrl.ShowMessage(this,"修改密码失败！");
+				return;
+			}
 			try
 			{
 				SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text ,"update sys_user set passwd=@passwd where userid=@userid",
@@ -72,7 +77,10 @@ namespace Gmis
 					new SqlParameter("@userid",ts.IsNull(Session["Gmis_LoginUserId"],"").ToString()));
 			}
 			catch
-			{}
+			{
+				PageCtrl.ShowMessage(this,"修改密码失败！");
+				return;
+			}
 			PageCtrl.ShowMessage(this,"修改密码成功！");
 		}
 
