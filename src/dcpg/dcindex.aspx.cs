@@ -230,9 +230,9 @@ public class dcindex : PageBase
      Request.UserHostAddress.ToString().Replace("'","''")+ "','1')";
     SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,strSql);
 
-    // The new attempt is taken as the dcmaster row with the highest DCcjid. Its dccjid and dcid
-    // tag every answer row below.
-    ds=SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,"select * from dcmaster order by DCcjid desc");
+    // The new attempt is taken as this user's dcmaster row for this survey with the highest DCcjid.
+    // Its dccjid and dcid tag every answer row below.
+    ds=SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,"select * from dcmaster where dcrenid="+int.Parse(this.Session["Gmis_LoginUserId"].ToString())+" and dcid="+int.Parse(txtdcid.Text)+" order by DCcjid desc");
     string dccjid=ds.Tables[0].Rows[0]["dccjid"].ToString();
     string dcid=ds.Tables[0].Rows[0]["dcid"].ToString();
     for(int i=0;i<this.dltm.Items.Count;i++)
