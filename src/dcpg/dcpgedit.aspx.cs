@@ -208,8 +208,8 @@ namespace Gmis.dcpg
 					insertsql+=int.Parse(this.txtdclbid.SelectedValue)+",'"+SqlText(this.Session["Gmis_LoginUserId"].ToString())+"',";
 					insertsql+="'"+SqlText(this.Session["Gmis_LoginUserName"].ToString())+"','1','"+this.txtdckssj.Date.ToShortDateString()+"','";
 					insertsql+=this.txtdcjssj.Date.ToShortDateString()+"','0',"+int.Parse(this.tdyhfw.SelectedValue)+")"; 
-					GmisData.SqlData.ExecuteNonQuery(GmisData.DbConfig.GetSetting(), CommandType.Text,insertsql);
-					DataSet ds=GmisData.SqlData.ExecuteDataset(GmisData.DbConfig.GetSetting(), CommandType.Text,"select * from dcmain order by dcid desc");
+					insertsql+=";select cast(SCOPE_IDENTITY() as int) as dcid";
+					DataSet ds=GmisData.SqlData.ExecuteDataset(GmisData.DbConfig.GetSetting(), CommandType.Text,insertsql);
 					this.txtdcid.Text=ds.Tables[0].Rows[0]["dcid"].ToString();
 				}
 				if(this.txtdcfw.Text.Trim()!="")
@@ -294,7 +294,7 @@ namespace Gmis.dcpg
 		private void cmdAdd_Click(object sender, System.EventArgs e)
 		{
 			//添加主表记录
-			this.save();
+			if(this.save())
 			//　返回列表页
 			Response.Redirect("dcpglist.aspx",true);
 		}
