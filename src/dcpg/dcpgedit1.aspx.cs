@@ -49,6 +49,7 @@ namespace Gmis.dcpg
 		protected System.Web.UI.WebControls.DataGrid dgData;
 		private string dcid="";
 		private string dctmid="";
+		private bool tmSaved=false;
 		protected System.Web.UI.HtmlControls.HtmlTableRow OptionRow1;
 		protected System.Web.UI.HtmlControls.HtmlTableRow OptionRow2;
 		protected System.Web.UI.HtmlControls.HtmlTableRow OptionRow3;
@@ -204,14 +205,10 @@ namespace Gmis.dcpg
 							tmd+=int.Parse(CategoryList.SelectedValue)+",'"+SqlText(Session["Gmis_LoginUserId"].ToString())+"',";
 							tmd+="'"+SqlText(Session["Gmis_LoginUserName"].ToString())+"','1','";
 							tmd+=StartTimeBox.Date.ToShortDateString()+"','"+EndTimeBox.Date.ToShortDateString()+"','0',"+int.Parse(UserScopeList.SelectedValue)+",'"+SqlText(SurveyKindList.SelectedValue)+"','"+SqlText(SurveyTitleBox.Text.Trim())+"') ";
-							SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,tmd);
+							dcid += SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,tmd+"; select SCOPE_IDENTITY()").ToString()+",";
 						
 						}
 
-						string s = empid1.Length.ToString();
-						DataSet ds2=SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,"select top "+s+" * from dcmain order by dcid desc");
-						for(int i=0;i<ds2.Tables[0].Rows.Count;i++)
-							dcid +=ds2.Tables[0].Rows[i]["dcid"].ToString()+",";
 						if(dcid.Length>0)
 							dcid = dcid.Substring(0,dcid.Length-1);
 						Session["dcid"] = dcid.ToString();
@@ -289,6 +286,7 @@ namespace Gmis.dcpg
 						SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,sdctm);
 					}
 				}
+				tmSaved=true;
 			}
 			catch(Exception e)
 			{
@@ -303,7 +301,8 @@ namespace Gmis.dcpg
 				PageCtrl.ShowMessage(this,"调查名称不可为空!");
 			else
 			{
-				save();
+				if(!save())
+					return;
 				Session.Remove("dcid");
 				Session.Remove("dctmid");
 				Response.Redirect("dcpglist1.aspx",true);
@@ -315,6 +314,8 @@ namespace Gmis.dcpg
 			if(save())
 			{
 				savetm();
+				if(!tmSaved)
+					return;
 				btncancelmodtm_Click(null,null);
 				BindGrid();
 			}
@@ -375,6 +376,8 @@ namespace Gmis.dcpg
 		private void btnmodtm_Click(object sender, System.EventArgs e)
 		{
 			savetm();
+			if(!tmSaved)
+				return;
 			btncancelmodtm_Click(null,null);
 			BindGrid();
 			EditQuestionButton.Visible = false;
