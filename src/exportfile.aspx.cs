@@ -23,6 +23,11 @@ namespace Gmis
 
 			try
 			{
+				// 不接受含有上層目錄的路徑，也不送出網站本身的程式與設定 (bin、obj 目錄及網站伺服器不當作檔案送出的類型)。
+				string rel = "/" + url.Substring(Request.PhysicalApplicationPath.TrimEnd('/', '\\').Length).Replace('\\', '/').TrimStart('/').ToLower();
+				if (Request.QueryString["url"].IndexOf("..") >= 0 || rel.StartsWith("/bin/") || rel.StartsWith("/obj/")
+					|| Array.IndexOf(new string[] {".aspx", ".ascx", ".asax", ".ashx", ".asmx", ".axd", ".config", ".cs", ".csproj"}, Path.GetExtension(rel)) >= 0)
+					throw new ArgumentException();
 				// 創建文件資料結構對象。   
 				FileInfo fInfo=new FileInfo(url) ;   
 				// 確定文件的大小字節。   
