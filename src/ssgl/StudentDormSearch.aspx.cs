@@ -85,7 +85,12 @@ namespace Gmis.ssgl
 			DataTable MyDtData = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text,strSql.ToString()).Tables[0] ;
 			this.lblNum.Text = "(共:"+MyDtData.Rows.Count.ToString()+"人)";
 			
-			dgData.CurrentPageIndex = int.Parse(ts.IsNull(Session["page"],"0").ToString());
+			int pageIndex = int.Parse(ts.IsNull(Session["page"],"0").ToString());
+			int pageCount = (MyDtData.Rows.Count + dgData.PageSize - 1) / dgData.PageSize;
+			if(pageIndex >= pageCount)
+				pageIndex = Math.Max(pageCount - 1, 0);
+			Session["page"] = pageIndex;
+			dgData.CurrentPageIndex = pageIndex;
 
             dgData.DataSource = MyDtData.DefaultView;
             dgData.DataBind();
