@@ -135,9 +135,9 @@ namespace Gmis.xkgl
 		}
 		public string BuildSQL()
 		{
-			// xkmc and bz are joined with a space; in SQL string concatenation a null bz can make
+			// xkmc and bz are joined with a space; a null bz is treated as empty so it cannot make
 			// the whole name null.
-			string sql="select xkdm,xkmc+' '+bz xkmc,xkjsxz from xk_yjxk";
+			string sql="select xkdm,xkmc+' '+isnull(bz,'') xkmc,xkjsxz from xk_yjxk";
 			// The first two characters of xkdm match the category code mldm from the dropdown.
 			if(this.droMl.SelectedValue!="")
 				sql+=" where left(xkdm,2)='"+this.droMl.SelectedValue.Replace("'","''")+"'";
