@@ -72,6 +72,10 @@ namespace gmis.xkjsb
                         Script.Append("cWeb.OpenFile('" + PageBase.UrlBase + "/celltemplate/ssdssqbd3.cll','');");
                         printssdssqbd3();
                         break;
+                    case "sd4":
+                        Script.Append("cWeb.OpenFile('" + PageBase.UrlBase + "/celltemplate/ssdssqbd4.cll','');");
+                        printssdssqbd4();
+                        break;
                     case "sd8":
                         Script.Append("cWeb.OpenFile('" + PageBase.UrlBase + "/celltemplate/ssdssqbd8.cll','');");
                         printssdssqbd8();
@@ -630,7 +634,7 @@ namespace gmis.xkjsb
 
 		private void printbsdssqbd11()
 		{
-			// cgmc '0' to '2' gets a label in cgmc1, but the loop below prints the raw cgmc code.
+			// cgmc '0' to '2' gets a label in cgmc1, which the loop below prints.
 			string sql="select id,userid,cgbz,pm,cgmc,case cgmc when '0' then '论文' when '1' then '专著' when '2' then '获奖项目' end cgmc1 ";
 			sql+="from xk_bsdssqb_dblw where userid='"+ts.IsNull(Session["Gmis_LoginUserId"],"").ToString().Replace("'","''")+"'";
 			DataTable data=GmisData.SqlData .ExecuteDataset(GmisData.DbConfig .GetSetting(),CommandType.Text,sql).Tables[0];
@@ -641,7 +645,7 @@ namespace gmis.xkjsb
 				for(i=0;i<data.Rows.Count;i++)
 				{
 					j=i+4;
-					this.Script.Append("cWeb.SetCellString(2,"+j+",0,'"+JsString(data.Rows[i]["cgmc"].ToString())+"'); ");
+					this.Script.Append("cWeb.SetCellString(2,"+j+",0,'"+JsString(data.Rows[i]["cgmc1"].ToString())+"'); ");
 					this.Script.Append("cWeb.SetCellString(3,"+j+",0,'"+JsString(data.Rows[i]["cgbz"].ToString())+"'); ");
 					this.Script.Append("cWeb.SetCellString(4,"+j+",0,'"+JsString(data.Rows[i]["pm"].ToString())+"'); ");
 				}
