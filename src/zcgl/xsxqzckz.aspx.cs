@@ -108,7 +108,7 @@ namespace Gmis.zcgl
 					}
 				}
 
-				sql="delete from xj_xszckz where xsfl=@xsfl";
+				sql="set xact_abort on begin tran delete from xj_xszckz where xsfl=@xsfl";
 				sql+=" insert into xj_xszckz select @xsfl,"
 					+"convert(datetime,@ksrq,120),"
 					+"convert(datetime,@jsrq,120),";
@@ -121,6 +121,7 @@ namespace Gmis.zcgl
 					sql+="'1'";
 				else
 					sql+="'0'";
+				sql+=" commit tran";
 				try
 				{
 					SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text, sql,
