@@ -5,6 +5,7 @@ namespace Gmis.zcgl
 	using System.Web;
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
+	using System.Globalization;
 	using GmisData;
 	using Nsoft.Common;
 	
@@ -192,12 +193,15 @@ namespace Gmis.zcgl
 				sql+=" and a.xh='" + this.txtjsxh.Text.Trim().Replace("'","''") + "'";
 			if(this.txtksxh.Text.Trim()!=""&&this.txtjsxh.Text.Trim()!="")
 			{
-				if(Convert.ToInt32(this.txtksxh.Text.Trim())>Convert.ToInt32(this.txtjsxh.Text.Trim()))
+				double ksxh, jsxh;
+				if(Double.TryParse(this.txtksxh.Text.Trim(),NumberStyles.Integer,CultureInfo.InvariantCulture,out ksxh)
+					&&Double.TryParse(this.txtjsxh.Text.Trim(),NumberStyles.Integer,CultureInfo.InvariantCulture,out jsxh)
+					&&ksxh>jsxh)
 				{
 					PageCtrl.ShowMessage(this,"开始学号大于结束学号,请查实!");
 					return sql;
 				}
-				sql+=" and a.xh>='" + this.txtksxh.Text.Trim() + "' and a.xh<='" + this.txtjsxh.Text.Trim() + "'";
+				sql+=" and a.xh>='" + this.txtksxh.Text.Trim().Replace("'","''") + "' and a.xh<='" + this.txtjsxh.Text.Trim().Replace("'","''") + "'";
 			}
 			if(rdosh2.Checked)
 				sql+=" and a.xh not in(select xh from xj_xszcxx where termcode =(select termcode from PY_tabTerm where currentxq='1') )";
@@ -291,7 +295,11 @@ namespace Gmis.zcgl
 					PageCtrl.ShowMessage(this,"注册成功！");
 					BindData();
 				}
-				catch{}
+				catch
+				{
+					PageCtrl.ShowMessage(this,"注册失败，请重试!");
+					BindData();
+				}
 			}
 			else
 				this.Response.Write("<script language=javascript>alert('请选择要注册对象!');</script>");
