@@ -132,12 +132,13 @@ namespace Gmis.zcgl {
 			
 			if(txtksxh.Text.Trim()!="" && txtjsxh.Text.Trim()!="")
 			{
-				if(Convert.ToInt32(txtksxh.Text.Trim())>Convert.ToInt32(txtjsxh.Text.Trim()))
+				long ksxh,jsxh;
+				if(long.TryParse(txtksxh.Text.Trim(),out ksxh) && long.TryParse(txtjsxh.Text.Trim(),out jsxh) && ksxh>jsxh)
 				{
 					PageCtrl.ShowMessage(this,"开始学号大于结束学号,请查实!");
 					return sql;
 				}
-				sql+=" and a.xh>='"+txtksxh.Text.Trim()+"' and a.xh<='"+txtjsxh.Text.Trim()+"'";
+				sql+=" and a.xh>='"+txtksxh.Text.Trim().Replace("'","''")+"' and a.xh<='"+txtjsxh.Text.Trim().Replace("'","''")+"'";
 			}
 
 			sql+=" order by a.xh";
@@ -173,7 +174,7 @@ namespace Gmis.zcgl {
 
         private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
         {
-			this.Session["xszcmdcxpage"]=e.NewPageIndex;
+			this.Session["xszcmdcxpage"]=e.NewPageIndex+1;
 			BindData();
         }
 
