@@ -151,12 +151,13 @@ namespace Gmis.zcgl
 			
 			if(txtksxh.Text.Trim()!="" && txtjsxh.Text.Trim()!="")
 			{
-				if(Convert.ToInt32(txtksxh.Text.Trim())>Convert.ToInt32(txtjsxh.Text.Trim()))
+				long ks,js;
+				if(long.TryParse(txtksxh.Text.Trim(),out ks) && long.TryParse(txtjsxh.Text.Trim(),out js) && ks>js)
 				{
 					PageCtrl.ShowMessage(this,"开始学号大于结束学号,请查实!");
 					return sql;
 				}
-				sql+=" and a.xh>='"+txtksxh.Text.Trim()+"' and a.xh<='"+txtjsxh.Text.Trim()+"'";
+				sql+=" and a.xh>='"+txtksxh.Text.Trim().Replace("'","''")+"' and a.xh<='"+txtjsxh.Text.Trim().Replace("'","''")+"'";
 			}
 
 			if(this.rdosh.Checked)
@@ -199,6 +200,7 @@ namespace Gmis.zcgl
 			this.Linkbutton4.Click += new System.EventHandler(this.Linkbutton4_Click);
 			this.cmdRefresh.Click += new System.EventHandler(this.cmdRefresh_Click);
             this.dgData.ItemCreated += new System.Web.UI.WebControls.DataGridItemEventHandler(this.dgData_ItemCreated);
+			this.dgData.PageIndexChanged += new System.Web.UI.WebControls.DataGridPageChangedEventHandler(this.dgData_PageIndexChanged);
 			this.dgData.SortCommand += new System.Web.UI.WebControls.DataGridSortCommandEventHandler(this.dgData_SortCommand);
 			this.cmdQuery.ServerClick += new System.Web.UI.ImageClickEventHandler(this.cmdQuery_ServerClick);
 			this.btncxzc.ServerClick += new System.Web.UI.ImageClickEventHandler(this.btncxzc_ServerClick);
@@ -438,7 +440,7 @@ namespace Gmis.zcgl
 					for (int i=0;i<id.Length;i++)
 						SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"delete from  xj_xszcxx  where termcode='"+drpxq.SelectedValue+"'"+"and  xh="+id[i]);
 
-					if (SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select termCode from PY_tabTerm where currentxq='1'").ToString()==drpxq.SelectedValue)
+					if (ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select termCode from PY_tabTerm where currentxq='1'"),"").ToString()==drpxq.SelectedValue)
 						//【注册情况】更新到【xj学籍表】的【zczt】字段
 						SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"update xj set zczt=null  where xh in("+chkID.ToString()+")");
 					PageCtrl.ShowMessage(this,"撤消成功！");
@@ -446,6 +448,8 @@ namespace Gmis.zcgl
 				}
 				catch
 				{
+					PageCtrl.ShowMessage(this,"撤消失败！");
+					BindData();
 				}
 			}
 			else
