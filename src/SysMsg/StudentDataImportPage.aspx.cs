@@ -159,6 +159,8 @@ namespace Gmis.SysMsg
 				System.Data.SqlClient.SqlCommand cmd=new System.Data.SqlClient.SqlCommand("",myconn,mytran);
 				try
 				{
+				try
+				{
 					// Old staged rows of this kind are cleared inside the same transaction, so a
 					// rollback below restores them.
 					cmd.CommandText="delete from "+tn+"  where xslb='5' and xwlx='3'";
@@ -287,14 +289,18 @@ namespace Gmis.SysMsg
 				else
 				{
 					mytran.Rollback();
-					// This exception is not caught in this class, so the connection below stays
-					// open on this path.
+					// This exception is not caught in this class; the connection is closed
+					// below.
 					throw new Exception(msg);
 					
 				}
 				
 				
-				myconn.Close();
+				}
+				finally
+				{
+					myconn.Close();
+				}
 
                 return true;
 		}
@@ -489,9 +495,8 @@ namespace Gmis.SysMsg
 		}
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			// The grid's page index starts at 0 but is stored in the same session key as the pager
-			// number.
-			this.Session["tdxlsemppage"] = e.NewPageIndex;
+			// The grid's page index starts at 0, so one is added to match the pager number.
+			this.Session["tdxlsemppage"] = e.NewPageIndex+1;
 			BindData1();
 		}
 		private void BindData1()
