@@ -227,6 +227,9 @@ namespace Gmis.SysMsg
 				}
 				else{
 					sqlTran.Rollback();	//回滚一事务；
+					cmd.Dispose();
+					sqlTran.Dispose();
+					conn.Close();
 					throw new Exception(msg);
 				}
 				conn.Close();
