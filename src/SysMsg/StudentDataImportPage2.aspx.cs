@@ -143,6 +143,8 @@ namespace Gmis.SysMsg
 				{
 					PageCtrl.ShowMessage(this,"清除数据出错！");
 				}
+				try
+				{
 				foreach(DataRow dr in dstemp.Tables[0].Rows)
 				{
 					irec=irec+1;
@@ -223,6 +225,13 @@ namespace Gmis.SysMsg
 					{
 						sErrRec=sErrRec+PageBase.ts.StringToAlert(e.Message)+" 错误在第"+irec.ToString()+"行,关键字："+sKey+"'<br>";
 					}
+				}
+				}
+				catch
+				{
+					myTrans.Rollback();
+					conn.Close();
+					throw;
 				}
 				// All or nothing: if any row failed, every insert and the earlier delete are
 				// rolled back, and the collected messages are thrown to the caller.
