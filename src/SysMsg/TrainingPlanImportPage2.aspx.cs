@@ -121,6 +121,8 @@ namespace Gmis.SysMsg
 
 				SqlConnection _conn = new SqlConnection(DbConfig.GetSetting());
 				_conn.Open();
+				try
+				{
 				SqlTransaction _trans = _conn.BeginTransaction();				
 				SqlCommand SqlCmd = new SqlCommand("",_conn,_trans);
 				
@@ -208,8 +210,12 @@ namespace Gmis.SysMsg
 					_trans.Rollback();
 					throw new Exception(strErr);
 				}
-				_conn.Close();
 				return true;
+				}
+				finally
+				{
+					_conn.Close();
+				}
 				
 			}
 			else
@@ -352,7 +358,7 @@ namespace Gmis.SysMsg
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			this.Session["pyjhemppage"] = e.NewPageIndex;
+			this.Session["pyjhemppage"] = e.NewPageIndex + 1;
 			this.BindData1();
 		}
 		private void BindData1()
