@@ -402,7 +402,7 @@ namespace Gmis.SysMsg
 
         private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
         {
-            this.Session["dsxxemppage"] = e.NewPageIndex;
+            this.Session["dsxxemppage"] = e.NewPageIndex + 1;
 
 
             BindData1();
