@@ -148,6 +148,8 @@ namespace Gmis.SysMsg
 			}
 
 			//将DataSet中全部数据批导到SQLSERVER数据表中
+			try
+			{
 			foreach(DataRow dr in ds.Tables[0].Rows)
 			{
 				iRow=iRow+1;
@@ -214,6 +216,13 @@ namespace Gmis.SysMsg
 					// delete.
 					errsql=errsql+Belbedor.Common.PageBase.ts.StringToAlert(ex.Message)+" 错误在第"+iRow.ToString()+"行,关键字："+keystr+"'<br>";
 				}
+			}
+			}
+			catch
+			{
+				tran.Rollback();
+				conn.Close();
+				throw;
 			}
 			if(errsql.Length==0)
 			{
@@ -372,7 +381,7 @@ namespace Gmis.SysMsg
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			this.Session["skjsemppage"] = e.NewPageIndex;
+			this.Session["skjsemppage"] = e.NewPageIndex + 1;
 			BindData1();
 		}
 
