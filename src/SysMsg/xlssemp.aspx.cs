@@ -148,6 +148,8 @@ namespace Gmis.SysMsg
 			string sqlStr1 = " select " ;
 			SqlConnection myConn=new SqlConnection(DbConfig.GetSetting());
 			myConn.Open();
+			try
+			{
 			// The delete and every row insert share one transaction, so a failed import leaves the
 			// earlier staging rows in place.
 			SqlTransaction myTran=myConn.BeginTransaction();
@@ -264,7 +266,11 @@ namespace Gmis.SysMsg
 				myTran.Rollback();
 				throw new Exception (errMsg);
 			}
-			myConn.Close();
+			}
+			finally
+			{
+				myConn.Close();
+			}
 			return true;
 		}
 		/// <summary>
