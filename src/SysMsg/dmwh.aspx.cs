@@ -13,9 +13,9 @@ namespace Gmis.SysMsg
 	public class dmwh : Nsoft.Common.PageBase
 	{
 		protected System.Web.UI.WebControls.DataGrid dgData;
-        private static string table="";
-        private static string field1 = "";
-        private static string field2 = "";
+        private string table="";
+        private string field1 = "";
+        private string field2 = "";
         protected System.Web.UI.WebControls.Label lblTitle;
 
 
