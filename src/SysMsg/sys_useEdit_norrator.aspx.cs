@@ -40,7 +40,7 @@ namespace Gmis.SysMsg
 
 				txtyhh.Text=ts.IsNull(ds.Tables[0].Rows[0]["userid"],"").ToString();
 				txtxm.Text=ts.IsNull(ds.Tables[0].Rows[0]["username"],"").ToString();
-				txtPass.Text=ts.IsNull(ds.Tables[0].Rows[0]["passwd"],"").ToString();
+				txtPass.Text="";
 				for(int i=0;i<StatusRadioList.Items.Count;i++)
 				if(StatusRadioList.Items[i].Value==ts.IsNull(ds.Tables[0].Rows[0]["status"],"").ToString())
 					StatusRadioList.Items[i].Selected=true;
@@ -74,7 +74,7 @@ namespace Gmis.SysMsg
 			string strSql="";
 			if(ts.IsNull(Session["userid"],"").ToString()!="")
 			{
-				strSql="update sys_user set ssyx='"+this.drodw.SelectedValue.Replace("'","''")+"',username='"+this.txtxm.Text.Replace("'","''")+"',status='"+this.StatusRadioList.SelectedValue.Replace("'","''")+"',passwd='"+this.txtPass.Text.Replace("'","''")+"' where userid='"+ts.IsNull(Session["userid"],"").ToString().Replace("'","''")+"'";
+				strSql="update sys_user set ssyx='"+this.drodw.SelectedValue.Replace("'","''")+"',username='"+this.txtxm.Text.Replace("'","''")+"',status='"+this.StatusRadioList.SelectedValue.Replace("'","''")+"'"+(this.txtPass.Text==""?"":",passwd='"+this.txtPass.Text.Replace("'","''")+"'")+" where userid='"+ts.IsNull(Session["userid"],"").ToString().Replace("'","''")+"'";
 				GmisData.SqlData.ExecuteNonQuery(GmisData.DbConfig.GetSetting(),CommandType.Text,strSql);
 				GmisData.SqlData.ExecuteNonQuery(GmisData.DbConfig.GetSetting(),CommandType.Text,"update t_comm_useringroup set groupcode='"+this.GroupDropDown.SelectedValue.Replace("'","''")+"'where userid='"+ts.IsNull(Session["userid"],"").ToString().Replace("'","''")+"'");
 			}
