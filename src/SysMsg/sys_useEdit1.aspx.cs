@@ -33,7 +33,7 @@ namespace Gmis.SysMsg
 
 					txtyhh.Text=ts.IsNull(ds.Tables[0].Rows[0]["userid"],"").ToString();
 					txtxm.Text=ts.IsNull(ds.Tables[0].Rows[0]["username"],"").ToString();
-					txtPass.Text=ts.IsNull(ds.Tables[0].Rows[0]["passwd"],"").ToString();
+					txtPass.Text="";
 					for(int i=0;i<StatusRadioList.Items.Count;i++)
 						if(StatusRadioList.Items[i].Value==ts.IsNull(ds.Tables[0].Rows[0]["status"],"").ToString())
 							StatusRadioList.Items[i].Selected=true;
@@ -93,7 +93,7 @@ namespace Gmis.SysMsg
 			if(ts.IsNull(Request.QueryString["id"],"").ToString()!="")
 			{
 
-				strSql="update sys_user set ssyx='"+this.drodw.SelectedValue.Replace("'","''")+"',username='"+this.txtxm.Text.Replace("'","''")+"',status='"+this.StatusRadioList.SelectedValue.Replace("'","''")+"',passwd='"+this.txtPass.Text.Replace("'","''")+"' where userid='"+ts.IsNull(Request.QueryString["id"],"").ToString().Replace("'","''")+"'";
+				strSql="update sys_user set ssyx='"+this.drodw.SelectedValue.Replace("'","''")+"',username='"+this.txtxm.Text.Replace("'","''")+"',status='"+this.StatusRadioList.SelectedValue.Replace("'","''")+"'"+(this.txtPass.Text==""?"":",passwd='"+this.txtPass.Text.Replace("'","''")+"'")+" where userid='"+ts.IsNull(Request.QueryString["id"],"").ToString().Replace("'","''")+"'";
 				GmisData.SqlData.ExecuteNonQuery(GmisData.DbConfig.GetSetting(),CommandType.Text,strSql);
 				GmisData.SqlData.ExecuteNonQuery(GmisData.DbConfig.GetSetting(),CommandType.Text,"update t_comm_useringroup set groupcode='"+this.GroupDropDown.SelectedValue.Replace("'","''")+"'where userid='"+ts.IsNull(Request.QueryString["id"],"").ToString().Replace("'","''")+"'");
 			}
