@@ -244,10 +244,11 @@ public class SysMsgTests
 		b.Get("SysMsg/sys_useEdit.aspx");
 		Assert.Contains("alert('用户号不能重复，请重新输入!')", b.Post(user, "$cmdAdd"));
 		b.Get("SysMsg/sys_useEdit.aspx?id=ue1");
-		Assert.Contains("value=\"pw-ue1\"", b.Html);
+		Assert.DoesNotContain("pw-ue1", b.Html);	// 密码不送回浏览器
 		Assert.Matches("<option selected=\"selected\" value=\"UEX\">", b.Html);
 		b.Post(new() { ["txtxm"] = "改名用户", ["drpyhz"] = "tg7", ["drozt"] = "1" }, "$cmdAdd");
 		Assert.Contains("<td>ue1</td><td>改名用户</td><td>UEX</td><td>用户组七</td><td>无效</td>", b.Html);
+		Site.Sql("if not exists (select * from sys_user where userid='ue1' and passwd='pw-ue1') raiserror('密码框空着保存, 密码却变了', 16, 1)");
 	}
 
 	[Fact]
@@ -1270,5 +1271,44 @@ public class SysMsgTests
 		{
 			Site.Sql("delete from syspara insert into syspara select * from sm_syspara drop table sm_syspara delete from xk_xwh where left(xwhbh,2) in ('Q8','Q9') update xk_xwh set qybz='0' update xk_xwh set qybz='1' where xwhbh in (select xwhbh from sm_qybz) drop table sm_qybz update t_comm_module set visible='1' where target in (" + reviews + ")");
 		}
+	}
+
+	[Fact]
+	public void ClassroomExportHoldsOnlyTheRoomsOfTheTextQuery()
+	{
+		Site.Sql("insert into py_jsjbxx (jslbh, dz, xqdm) values ('RX01', N'导出楼101', 'B1'), ('RX02', N'别楼202', 'B1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("SysMsg/ClassroomInfoPage.aspx");
+		b.Post(new() { ["txtjscx"] = "导出楼" }, "btnSearch.x");
+		var url = Regex.Match(b.Post(new(), "$lnkToExcel"), @"url=([^&']*教室信息表.csv)").Groups[1].Value;
+		var csv = b.Get("exportfile.aspx?url=" + url + "&filename=a.csv");
+		Assert.Contains("导出楼101", csv);
+		Assert.DoesNotContain("RX02", csv);
+	}
+
+	[Fact]
+	public void CourseListShowsItsQueryAgainOnReturnFromTheEditPage()
+	{
+		Site.Sql("insert into py_kc (kcbh, kcmc, kcxf, kczxs, pybj) values ('KR91', N'返回课甲', 2, 36, '1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("SysMsg/dmwh_kc.aspx");
+		b.Post(new() { ["txtkcbh"] = "", ["txtkcmc"] = "返回课" }, "btnSearch.x");
+		b.Post(new(), Cmd(b, ">KR91<", "lnkEdit"));
+		b.Post(new(), "$LinkButton1");
+		Assert.EndsWith("dmwh_kc.aspx", b.Url.AbsolutePath);
+		Assert.Contains(">返回课甲</a>", b.Html);
+	}
+
+	[Fact]
+	public void CollegeUserEditPageHidesThePasswordAndKeepsItWhenLeftEmpty()
+	{
+		Site.Sql("insert into t_comm_usergroup (groupcode, groupdesc) values ('yxt5', N'院系组五') insert into sys_user (userid, username, passwd, ssyx, role, status) values ('ue5', N'院系密码', 'pw-ue5', '', '', '0') insert into t_comm_useringroup (userid, groupcode) values ('ue5', 'yxt5')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.DoesNotContain("pw-ue5", b.Get("SysMsg/sys_useEdit1.aspx?id=ue5"));
+		b.Post(new() { ["txtxm"] = "院系改名" }, "$cmdAdd");
+		Assert.DoesNotContain("密码错误", new Browser().Login("ue5", "pw-ue5"));
 	}
 }
