@@ -68,7 +68,7 @@ namespace Gmis.StudentRecords
 		private void BindGrid()
 		{
 			StringBuilder str=new StringBuilder();
-			str=str.Append("select a.xh,'<a href=# onclick=javascript:window.open(''"+PageBase.UrlBase+"/xjgl/student_info1.aspx?studentid='+a.xh+'&Action=view'','''',''toolbar=yes,scrollbar=yes;status=yes,resizable=yes'') >'+xm+'</a>' xm,a.nj, ");
+			str=str.Append("select a.xh,'<a href=# onclick=javascript:window.open(''"+PageBase.UrlBase+"/xjgl/student_info1.aspx?studentid='+a.xh+'&Action=view'','''',''toolbar=yes,scrollbar=yes;status=yes,resizable=yes'') >'+replace(replace(replace(xm,'&','&amp;'),'<','&lt;'),'>','&gt;')+'</a>' xm,a.nj, ");
 			str.Append(" a.yxsh,a.zydm,bjmc=(select bjmc from xj_zyxwbjxx where bjbh=a.bjbh),zymc=(select zymc from v_zy where id =left(a.xsfl,1)+a.zydm) from xj a where left(a.xsfl,1)='2'");
 			if(this.SearchYxZy1.yxValue!="")
 				str.Append(" and a.yxsh='"+(this.SearchYxZy1.yxValue+"").Replace("'","''")+"'");
