@@ -106,12 +106,12 @@ namespace Gmis.StudentRecords
 		{
 			string sql="";
 			sql=" select xh,xb,"+
-				"'<a href=# onclick=javascript:window.open(''"+UrlBase+"/StudentRecords/tdxlsjbxx.aspx?xh='+xh+'&Action=view'','''','''') >'+xm+'</a>' xm, " +
+				"'<a href=# onclick=javascript:window.open(''"+UrlBase+"/StudentRecords/tdxlsjbxx.aspx?xh='+xh+'&Action=view'','''','''') >'+replace(replace(replace(xm,'&','&amp;'),'<','&lt;'),'>','&gt;')+'</a>' xm, " +
 				" rxrq=convert(varchar,rxrq,111),"+
 				"csrq=convert(varchar,csrq,111),"+
 				"xslb,xslbmc=(select xslb from dm_xslb where xslbm=xj.xslb),"+
 				"sfzh,jg,"+
-				"dsbh,dsxm=(select '<a href=# onclick=javascript:window.open(''"+UrlBase+"/xkjsb/ssdsjbxx/ssdsjbxx.aspx?id='+dsbh+'&Action=view'','''',''scrollbars=yes,toolbar=no,resizable=yes,status=yes'') >'+dsxm+'</a>' from xk_dsxx where dsbh=xj.dsbh), ";
+				"dsbh,dsxm=(select '<a href=# onclick=javascript:window.open(''"+UrlBase+"/xkjsb/ssdsjbxx/ssdsjbxx.aspx?id='+dsbh+'&Action=view'','''',''scrollbars=yes,toolbar=no,resizable=yes,status=yes'') >'+replace(replace(replace(dsxm,'&','&amp;'),'<','&lt;'),'>','&gt;')+'</a>' from xk_dsxx where dsbh=xj.dsbh), ";
 			sql+=" yxmc=(select xsmc from py_xs where py_xs.xsbh=xj.yxsh),zymc=(select zymc from v_zy where id =left(xj.xsfl,1)+xj.zydm) ";
 			sql+=" from xj";
 			
