@@ -82,8 +82,8 @@ namespace Gmis.StudentRecords
 
 		public string BuildSQL()
 		{
-			string s=" select xh,xb,'<a href=student_info1.aspx?studentid='+xh+'&Action=view target=_blank>'+xm+'</a>' xm,";
-      s=s+" rxrq=convert(varchar,rxrq,111),csrq=convert(varchar,csrq,111),xslb,xslbmc=(select xslb from dm_xslb where xslbm=xj.xslb),sfzh,jg,dsbh,dsxm=(select '<a href=# onclick=javascript:window.open(''"+UrlBase+"/xkjsb/ssdsjbxx/ssdsjbxx.aspx?id='+dsbh+'&Action=view'','''',''scrollbars=yes,toolbar=no,resizable=yes,status=yes'') >'+dsxm+'</a>' from xk_dsxx where dsbh=xj.dsbh), ";
+			string s=" select xh,xb,'<a href=student_info1.aspx?studentid='+xh+'&Action=view target=_blank>'+replace(replace(replace(xm,'&','&amp;'),'<','&lt;'),'>','&gt;')+'</a>' xm,";
+      s=s+" rxrq=convert(varchar,rxrq,111),csrq=convert(varchar,csrq,111),xslb,xslbmc=(select xslb from dm_xslb where xslbm=xj.xslb),sfzh,jg,dsbh,dsxm=(select '<a href=# onclick=javascript:window.open(''"+UrlBase+"/xkjsb/ssdsjbxx/ssdsjbxx.aspx?id='+dsbh+'&Action=view'','''',''scrollbars=yes,toolbar=no,resizable=yes,status=yes'') >'+replace(replace(replace(dsxm,'&','&amp;'),'<','&lt;'),'>','&gt;')+'</a>' from xk_dsxx where dsbh=xj.dsbh), ";
       s+=" yxmc=(select xsmc from py_xs where py_xs.xsbh=xj.yxsh),zymc=(select xwzymc from xk_sbxwzy where xk_sbxwzy.XWZYDM=xj.zydm) ";
 			s+=" from xj";
 			s+=" where (isnull(status,'1')='1' or status='')and left(xsfl,1)='2' and status='1'";
