@@ -68,8 +68,8 @@ namespace  Gmis.StudentRecords {
         public string BuildSQL() {
             SaveSelCookie();            
             string strSql;
-            strSql=" select xh,xb,'<a href=# onclick=javascript:window.open(''"+UrlBase+"/xjgl/student_info1.aspx?studentid='+xh+'&Action=view'','''',''toolbar=no,scrollbar=yes;status=no,resizable=yes'') >'+xm+'</a>' xm, ";                      
-            strSql+=" ygzdw rxqgzdw,csrq=convert(varchar,csrq,111),xslb,pylb=(select lqlb from dm_lqlb where lqlbm=xj.pylbm),zzmm=(select zzmm from dm_zzmm where zzmmm=xj.zzmmm),sfzh,jg,dsbh,dsxm=(select '<a href=# onclick=javascript:window.open(''"+UrlBase+"/xkjsb/ssdsjbxx/ssdsjbxx.aspx?id='+dsbh+'&Action=view'','''',''scrollbars=yes,toolbar=no,resizable=yes,status=yes'') >'+dsxm+'</a>' " +
+            strSql=" select xh,xb,'<a href=# onclick=javascript:window.open(''"+UrlBase+"/xjgl/student_info1.aspx?studentid='+xh+'&Action=view'','''',''toolbar=no,scrollbar=yes;status=no,resizable=yes'') >'+replace(replace(replace(xm,'&','&amp;'),'<','&lt;'),'>','&gt;')+'</a>' xm, ";                      
+            strSql+=" ygzdw rxqgzdw,csrq=convert(varchar,csrq,111),xslb,pylb=(select lqlb from dm_lqlb where lqlbm=xj.pylbm),zzmm=(select zzmm from dm_zzmm where zzmmm=xj.zzmmm),sfzh,jg,dsbh,dsxm=(select '<a href=# onclick=javascript:window.open(''"+UrlBase+"/xkjsb/ssdsjbxx/ssdsjbxx.aspx?id='+dsbh+'&Action=view'','''',''scrollbars=yes,toolbar=no,resizable=yes,status=yes'') >'+replace(replace(replace(dsxm,'&','&amp;'),'<','&lt;'),'>','&gt;')+'</a>' " +
                 " from xk_dsxx where dsbh=xj.dsbh), ";
             strSql+=" yxmc=(select xsmc from py_xs where py_xs.xsbh=xj.yxsh),zymc=(select zymc from v_zy where id =left(xj.xsfl,1)+xj.zydm) ,tjsj=(select convert(varchar(10),tjsj,120)  from xj_dadj where xh=xj.xh), convert(varchar(12),bysj,111) as byrq ";
             strSql+=" from xj";
