@@ -584,4 +584,81 @@ public class StudentRecords2Tests
 		}
 		finally { Site.Sql("delete from xj where xh like 'R291%' delete from zs_xj where xslb = 'R2X'"); }
 	}
+	[Fact]
+	public void AnAdmittedStudentWhoseNumberIsTakenStaysToBeTransferred()
+	{
+		Site.Sql(@"insert into dm_xslb (xslbm, xslb, xsfl) values ('R2T', N'重号硕士', '11')
+			insert into xj (xh, xm, yxsh, nj, xslb, xsfl, status) values ('R2T0001', N'在校重号', 'C1', '2092', 'C', '11', '1')
+			insert into zs_xj (xh, xm, xb, nj, xslb, xsfl, yxsh, zydm, status, csrq, sfzh, passwd) values ('R2T0001', N'录取重号', N'男', '2092', 'R2T', '11', 'C1', 'C101', '1', '1998-01-02', 'R2T1', '1')");
+		try
+		{
+			var b = Menu("xsxhbp_xls.aspx");
+			b.Post(new() { ["drpnj"] = "2092", ["droXWLX"] = "R2T" }, "Image2.x");
+			b.Post(new() { ["bp"] = "rdoyp" }, "$rdoyp");
+			Assert.Contains("<td>R2T0001</td><td>录取重号</td>", b.Html);
+			b.Post(new(), "$btnSave");	// the number is taken in xj: not copied, so not deleted either
+			Assert.Contains("<td>R2T0001</td><td>录取重号</td>", b.Html);
+		}
+		finally { Site.Sql("delete from xj where xh = 'R2T0001' delete from zs_xj where xslb = 'R2T'"); }
+	}
+
+	[Fact]
+	public void TheFeeEditShowsTheStoredReduction()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into dm_xffylb (dm, dmmc) values ('R21', N'测学费') insert into dm_fkfs (dm, dmmc) values ('R2', N'测现金')
+			set identity_insert xj_xsjfjlb on
+			insert into xj_xsjfjlb (id, xh, djh, fylb, fkfs, jfje, nd, sfjbx) values (92101, 'C0002', 'R2DJ', 'R21', 'R2', 120, '2027', '1')
+			set identity_insert xj_xsjfjlb off");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("StudentRecords/xsjfdjedit.aspx?id=92101");
+		Assert.Contains("<option selected=\"selected\" value=\"1\">是</option>", b.Html);
+	}
+
+	[Fact]
+	public void EditingAStatusChangeClearsTheTransferMark()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj (xh, xm, yxsh, zydm, nj, xslb, xsfl, status, jsxym) values ('R2V01', N'转校戊', 'C1', 'C101', '2030', 'C', '11', '1', '3')
+			set identity_insert xj_xjyd on
+			insert into xj_xjyd (id, xh, ydm, ydrq) values (92201, 'R2V01', 'S22', '2026-10-01')
+			set identity_insert xj_xjyd off");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("StudentRecords/student_yjydAction.aspx?Action=1&id=92201");
+		Assert.Contains("name=\"chjsxy\" checked", b.Html);
+		b.Html = b.Html.Replace("name=\"chjsxy\" checked=\"checked\"", "name=\"chjsxy\"");	// the mark unticked
+		b.Post(new(), "$cmdAdd");
+		b.Get("StudentRecords/student_yjydAction.aspx?Action=1&id=92201");
+		Assert.DoesNotContain("name=\"chjsxy\" checked", b.Html);
+	}
+
+	[Fact]
+	public void SaveAndExitWithATakenNumberStaysWithTheWarning()
+	{
+		CoreTests.Codes();
+		Site.Sql("insert into xj (xh, xm, yxsh, nj, xslb, xsfl, status) values ('R2K01', N'已有同等', 'C2', '2030', 'C', '30', '1')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("StudentRecords/yx_tdxlslist_add.aspx?returnPage=tdxlslist.aspx&xsfl=30");
+		b.Post(new() { ["txtxh"] = "R2K01", ["txtxm"] = "新同等", ["txtcsrq"] = "1991-04-05", ["txtsfzh"] = "221" }, "cmdSaveExi.x");
+		Assert.Contains("alert('已存在该学号,请重新输入!')", b.Html);
+		Assert.EndsWith("/yx_tdxlslist_add.aspx", b.Url.AbsolutePath);
+	}
+
+	[Fact]
+	public void AnAmountThatIsNoNumberKeepsTheStoredInsurance()
+	{
+		CoreTests.Codes();
+		Site.Sql("insert into xj_ylbx (nd, xh, je, ksny, jzny) values ('2043', 'C0002', 300, '2043-09-01', '2044-08-31')");
+		var b = Menu("student_ylbxcx.aspx");
+		b.Post(new() { ["drpnd"] = "2043" }, "btnSearch.x");
+		Assert.Contains("value=\"300.00\"", b.Html);
+		var je = RowButton(b.Html, "C0002", "txtje");
+		Record.Exception(() => b.Post(new() { [je] = "3OO" }, "$LinkButton1"));
+		b = Menu("student_ylbxcx.aspx");
+		b.Post(new() { ["drpnd"] = "2043" }, "btnSearch.x");
+		Assert.Contains("value=\"300.00\"", b.Html);
+	}
 }
