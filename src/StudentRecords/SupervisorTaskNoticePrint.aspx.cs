@@ -14,6 +14,8 @@ namespace Gmis.StudentRecords
         #region       页面载入
         private void Page_Load(object sender, System.EventArgs e)
         {
+            if(Session["dsrwlistprintsid"]==null)
+                return;
             string sid=Session["dsrwlistprintsid"].ToString();
             string[] aryID=sid.Split(new char[]{','});
             System.Data.DataTable dt=new System.Data.DataTable ();
