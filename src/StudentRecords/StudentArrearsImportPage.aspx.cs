@@ -60,6 +60,7 @@ namespace Gmis.StudentRecords
             this.btnInsert.Click += new System.Web.UI.ImageClickEventHandler(this.btnInsert_Click);
             this.btnClear.Click += new System.Web.UI.ImageClickEventHandler(this.btnClear_Click);
             this.cmdExit.Click += new System.EventHandler(this.cmdExit_Click);
+            this.dgData1.PageIndexChanged += new Infragistics.WebUI.UltraWebGrid.PageIndexChangedEventHandler(this.dgData1_PageIndexChanged);
             this.Load += new System.EventHandler(this.Page_Load);
 
 		}
@@ -143,6 +144,7 @@ namespace Gmis.StudentRecords
             else
             {
                 oTran.Rollback();
+                oCon.Close();
                 throw new Exception(sErrMsg);
             }
             oCon.Close();
