@@ -99,8 +99,8 @@ namespace Gmis.StudentRecords
       string strWhere2="";
       string strSql = "select xj_tkxxb.tkwymc,xj_tkxxb.tkwycj,tkwyrq=convert(varchar,xj_tkxxb.tkwyrq,111),xj_tkxxb.tkwyzh,";
           strSql += "xj_tkxxb.zhksmc,zhksrq=convert(varchar,xj_tkxxb.zhksrq,111),xj_tkxxb.zhkscj,xj_tkxxb.zhkshgzh,xj_tkxxb.bz,";
-          strSql += "xj.xh,'<a href=student_info1.aspx?studentid='+xj.xh+'&Action=view target=_blank>'+xj.xm+'</a>' xm,xk_dsxx.dsbh,";
-          strSql +="'<a href=../xkjsb/ssdsjbxx/ssdsjbxx.aspx?id='+xk_dsxx.dsbh+'&Action=view target=_blank>'+xk_dsxx.dsxm+'</a>' dsxm,";
+          strSql += "xj.xh,'<a href=student_info1.aspx?studentid='+xj.xh+'&Action=view target=_blank>'+replace(replace(replace(xj.xm,'&','&amp;'),'<','&lt;'),'>','&gt;')+'</a>' xm,xk_dsxx.dsbh,";
+          strSql +="'<a href=../xkjsb/ssdsjbxx/ssdsjbxx.aspx?id='+xk_dsxx.dsbh+'&Action=view target=_blank>'+replace(replace(replace(xk_dsxx.dsxm,'&','&amp;'),'<','&lt;'),'>','&gt;')+'</a>' dsxm,";
           strSql +="py_xs.xsmc,py_zy.mc zymc from xj_tkxxb left join xj on xj_tkxxb.xh=xj.xh left join xk_dsxx on xj.dsbh=xk_dsxx.dsbh ";
           strSql +="left join py_xs on xj.yxsh=py_xs.xsbh left join py_zy on xj.zydm=py_zy.zydm where xsfl='3'";
           
