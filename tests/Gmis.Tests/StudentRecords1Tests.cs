@@ -1038,4 +1038,115 @@ public class StudentRecords1Tests
 		}
 		finally { Site.Sql("delete from zs_xj where xslb = 'R1Y'"); }
 	}
+
+	[Fact]
+	public void ProfessionalRegistrationAuditListsOnlyTheChosenTermsRegistrations()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj (xh, xm, yxsh, zydm, xsfl, nj, status) values ('R1T01', N'两期', 'C1', 'C185', '21', '2097', '1')
+			insert into xj_xszcxx (xh, termcode, zcxq, zclx, shzt) select 'R1T01', max(termCode), N'R1本期', '1', '0' from py_tabterm
+			insert into xj_xszcxx (xh, termcode, zcxq, zclx, shzt) values ('R1T01', 0, N'R1上期', '1', '0')");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			b.Get("StudentRecords/MajorRegAudit.aspx");
+			b.Post(new() { ["GradeTextBox"] = "2097" }, "cmdQuery.x");
+			Assert.Contains("(共:1人)", b.Html);
+			Assert.Contains("R1本期", b.Html);
+			Assert.DoesNotContain("R1上期", b.Html);	// the term before, not chosen
+		}
+		finally { Site.Sql("delete from xj_xszcxx where xh = 'R1T01' delete from xj where xh = 'R1T01'"); }
+	}
+
+	[Fact]
+	public void ApprovingARegistrationLeavesTheStudentsOtherTermAlone()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj_xszcxx (xh, termcode, zcxq, zclx, shzt) select 'R1V01', max(termCode), N'R1旧', '1', '0' from py_tabterm
+			insert into py_tabterm (termName, year, term, currentxq) values (N'R1新学期', '2099', '1', '0')
+			insert into xj_xszcxx (xh, termcode, zcxq, zclx, shzt) select 'R1V01', max(termCode), N'R1新', '1', '0' from py_tabterm
+			insert into xj (xh, xm, yxsh, zydm, xsfl, nj, status) values ('R1V01', N'两期审', 'C2', 'C201', '11', '2098', '1')");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			b.Get("StudentRecords/StudentRegAuditList.aspx");	// the new term comes first
+			var old = Regex.Matches(Regex.Match(b.Html, "<select[^>]*TermDropDown.*?</select>", RegexOptions.Singleline).Value, "value=\"(\\d+)\"")[1].Groups[1].Value;
+			b.Post(new() { ["GradeTextBox"] = "2098" }, "cmdQuery.x");
+			Assert.Contains("(共:1人)", b.Html);
+			Assert.DoesNotContain("R1旧", b.Html);
+			b.Post(new() { [RowButton(b.Html, "R1V01", "chkSel")] = "on" }, "$Linkbutton3");
+			b.Post(new() { ["sh"] = "rdosh", ["TermDropDown"] = old }, "$rdosh");
+			Assert.Contains("(共:1人)", b.Html);	// still to be approved in the term before
+			Assert.Contains("R1旧", b.Html);
+		}
+		finally { Site.Sql("delete from xj_xszcxx where xh = 'R1V01' delete from xj where xh = 'R1V01' delete from py_tabterm where termName = N'R1新学期'"); }
+	}
+
+	[Fact]
+	public void FindsSupervisorChangesByAPartOfTheName()
+	{
+		CoreTests.Codes();
+		Site.Sql(@"insert into xj (xh, xm, yxsh, zydm, nj, xslb, xsfl, status, dsbh) values ('R1N01', N'名查甲', 'C2', 'C201', '2030', 'C', '11', '1', 'CD1')
+			insert into xj_changeds (xh, olddsbh, dsbh, bdrq, bz) values ('R1N01', 'CD1', 'CD1', '2030-05-01', N'R1查')");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			b.Get("StudentRecords/changedsView.aspx");
+			b.Post(new() { ["drpCode2"] = "like", ["txtxmvalue"] = "查甲" }, "cmdQuery.x");	// 学号 stays 等于
+			Assert.Contains("(共:1人)", b.Html);
+			Assert.Contains("<td>R1N01</td><td>名查甲</td>", b.Html);
+		}
+		finally { Site.Sql("delete from xj_changeds where xh = 'R1N01' delete from xj where xh = 'R1N01'"); }
+	}
+
+	[Fact]
+	public void EditingAnAdvancedStudentKeepsTheChangedCategory()
+	{
+		Site.Sql(@"insert into dm_xslb (xslbm, xslb, xsfl) values ('R1X1', N'测进修一', '40'), ('R1X2', N'测进修二', '40')
+			insert into xj (xh, xm, xb, rxrq, xslb, xsfl, nj, status) values ('R1X01', N'进修类', N'男', '2040-03-01', 'R1X1', '40', '2040', '1')");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			b.Get("StudentRecords/pts.aspx?id=R1X01");
+			Assert.Contains("<option selected=\"selected\" value=\"R1X1\">测进修一</option>", b.Html);
+			b.Post(new() { ["drpxslb"] = "R1X2" }, "$cmdAdd");
+			b.Get("StudentRecords/pts.aspx?id=R1X01");
+			Assert.Contains("<option selected=\"selected\" value=\"R1X2\">测进修二</option>", b.Html);
+		}
+		finally { Site.Sql("delete from xj where xh = 'R1X01' delete from dm_xslb where xslbm in ('R1X1', 'R1X2')"); }
+	}
+
+	[Fact]
+	public void SubmitsTheFileMaterialsOfANonDirectedStudentOfType24()
+	{
+		CoreTests.Codes();
+		Site.Sql("insert into xj (xh, xm, yxsh, zydm, nj, xslb, xsfl, status, pylbm) values ('R1G24', N'材料乙', 'C2', 'C201', '2032', 'C', '11', '1', '24')");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			b.Get("StudentRecords/student_dadj.aspx?studentid=R1G24&Action=view");	// 非定向: the file, not the certificates
+			Assert.Contains("name=\"CheckBox12\"", b.Html);
+			Assert.DoesNotContain("name=\"CheckBox10\"", b.Html);
+			b.Post(new() { ["CheckBox1"] = "on", ["CheckBox5"] = "on", ["CheckBox6"] = "on", ["CheckBox7"] = "on", ["CheckBox8"] = "on", ["CheckBox9"] = "on", ["CheckBox12"] = "on" }, "$Linkbutton1");
+			Assert.Contains("alert('提交成功！')", b.Html);
+		}
+		finally { Site.Sql("delete from xj_dadj where xh = 'R1G24' delete from xj where xh = 'R1G24'"); }
+	}
+
+	[Fact]
+	public void TaskNoticePrintOpensAgainAfterPrinting()
+	{
+		CoreTests.Codes();
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("StudentRecords/SupervisorTaskNotice.aspx");
+		b.Post(new() { [RowButton(b.Html, "C0003", "chkSel")] = "on" }, "$Linkbutton1");
+		Assert.Contains("cWeb.SetCellString(6,4,0,'赵三')", b.Get("StudentRecords/SupervisorTaskNoticePrint.aspx"));
+		Assert.DoesNotContain("cWeb.SetCellString", b.Get("StudentRecords/SupervisorTaskNoticePrint.aspx"));	// reloaded: the choice is used up
+	}
 }
