@@ -42,6 +42,7 @@ namespace Gmis.StudentLoan
 			if (dt.Rows.Count >0)
 			{
 				txtName1.Text = dt.Rows[0]["GoUrl"].ToString();
+				txturl1.Text = dt.Rows[0]["GoUrlName"].ToString();
 				txtfbrq.Text = dt.Rows[0]["fbrq"].ToString();
 				HTMLEditor1.Text = dt.Rows[0]["Content"].ToString();
 			}
@@ -79,7 +80,7 @@ namespace Gmis.StudentLoan
 			{
 				try
 				{
-					if (file1.PostedFile.ContentLength > 0)
+					if (file1.PostedFile != null && file1.PostedFile.ContentLength > 0)
 					{
 						if (txtName1.Text.ToString().Trim()=="")
 						{
@@ -91,9 +92,11 @@ namespace Gmis.StudentLoan
 				}
 				catch
 				{
+					PageCtrl.ShowMessage(this, "附件上传失败！");
+					return;
 				}
 			string strsql = "";
-			strsql += "delete from dk_dkxz insert into dk_dkxz select @name,@url,@content,@fbrq";
+			strsql += "set xact_abort on begin tran delete from dk_dkxz insert into dk_dkxz select @name,@url,@content,@fbrq commit tran";
 			SqlParameter[] parameters = new SqlParameter[]{
 				new SqlParameter("@name", txtName1.Text.ToString().Trim()),
 				new SqlParameter("@url", txturl1.Text.ToString()),
