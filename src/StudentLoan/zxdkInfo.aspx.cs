@@ -123,7 +123,7 @@ namespace Gmis.StudentLoan
 				string [] s = Request.PhysicalApplicationPath.Split('\\');
 				string dir = Path.GetFullPath(s[0] + @"\" + s[1] + @"\pyxx\uploadfiles\");
 				string path = Path.GetFullPath(Path.Combine(dir, f));
-				if (f == "" || !path.StartsWith(dir, StringComparison.OrdinalIgnoreCase) || path.Length <= dir.Length || Array.IndexOf(new string[] { ".aspx", ".asp", ".asa", ".ashx", ".asmx", ".ascx", ".asax", ".axd", ".svc", ".config", ".cshtml", ".vbhtml", ".master", ".soap", ".rem", ".cer", ".cdx", ".shtml", ".shtm", ".stm", ".php", ".exe", ".dll", ".bat", ".cmd" }, Path.GetExtension(f.TrimEnd('.', ' ')).ToLower()) >= 0)
+				if (f == "" || !path.StartsWith(dir, StringComparison.OrdinalIgnoreCase) || path.Length <= dir.Length || Array.IndexOf(new string[] { ".aspx", ".asp", ".asa", ".ashx", ".asmx", ".ascx", ".asax", ".axd", ".svc", ".config", ".cshtml", ".vbhtml", ".master", ".soap", ".rem", ".cer", ".cdx", ".shtml", ".shtm", ".stm", ".php" }, Path.GetExtension(f.TrimEnd('.', ' ')).ToLower()) >= 0)
 				{
 					throw new ArgumentException("附件文件名无效");
 				}
