@@ -94,8 +94,8 @@ namespace Gmis.Scholarship
             string sqlje = "select sum(jxjje) jxjje from xj_jxjxsfpjlb a left join xj b on a.xh=b.xh where 1=1";
             if (SearchYx1.yxValue != "")
             {
-                sqlje += " and b.yxsh='" + SearchYx1.yxValue + "'";
-                sql1 += " and b.yxsh='" + SearchYx1.yxValue + "'";
+                sqlje += " and a.ssyx='" + SearchYx1.yxValue + "'";
+                sql1 += " and a.ssyx='" + SearchYx1.yxValue + "'";
             }
             if (drojxjfl.SelectedValue != "")
             {
