@@ -160,7 +160,13 @@ namespace Gmis.Scholarship
 				lblnj.Text=ts.IsNull(Myds.Tables[0].Rows[0]["nj"],"").ToString();
 			}
 			else
+			{
+				txtxm.Text="";
+				lblyx.Text="";
+				lblyx1.Text="";
+				lblnj.Text="";
 				Response.Write("<script>alert('没有该学生的记录！');</script>");
+			}
 
 		}
 
