@@ -844,4 +844,66 @@ public class ScholarshipEnglishTests
 		File.Delete(Path.Combine(photos, "ZP01.jpg"));
 		Directory.Delete(dir, true);
 	}
+
+	[Fact]
+	public void FacultyScholarshipIsNotSavedForAStudentNumberChangedToAnUnknownOne()
+	{
+		Site.Sql("insert into xj (xh, xm, nj) values ('FS101', N'改号生', '2093')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Scholarship/FacultyScholarshipEdit.aspx");
+		b.Post(new() { ["StudentIdBox"] = "FS101" }, "$StudentIdBox");
+		b.Post(new() { ["StudentIdBox"] = "FS199" }, "$StudentIdBox");	// 改成没有的学号: 姓名不再是前一个学生的
+		Assert.Contains("alert('请正确填写学生信息！')", b.Post(new() { ["AmountBox"] = "800", ["AwardDateBox"] = "2093-06-01" }, "$cmdAdd"));
+		Grades1Tests.Check("not exists (select * from jxj_yxjxj where xh='FS199')");
+	}
+
+	[Fact]
+	public void StoredScholarshipAwardIsEditedWithoutRetypingTheStudentNumber()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('AQ1', N'改额学院')");
+		for (int i = 1; i <= 10; i++) Site.Sql("insert into xj (xh, xm, yxsh, nj, zydm) values (@p0, @p1, 'AQ1', '2097', '0101')", $"AQ{i:000}", "改额" + i);
+		Site.Sql("if not exists (select * from dm_jxjlbdmb where lbdm='20') insert into dm_jxjlbdmb (lbdm, lbmc, lb) values ('20', N'院系奖学金', '0')");
+		Site.Sql("insert into dm_yxjxjfpszb (fpszdm, fpszmc, fped, sjdm) values ('2051', N'改额一等', 3000, '20')");
+		Site.Sql("insert into xj_jxjxsfpjlb (xh, xm, fpnd, ssyx, jxjlb, jxjje) values ('AQ001', N'改额1', '2097', 'AQ1', '2051', 3000)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Scholarship/ScholarshipAwardListPage.aspx");
+		b.Post(new() { ["drojxjfl"] = "20", ["drofpnd"] = "2097" }, "$Linkbutton6");
+		b.Post(new(), Cmd(b, "AQ001", "btnEdit"));
+		b.Post(new() { ["drojxjlb"] = "2051", ["txtjxjje"] = "2500" }, "$cmdAdd");	// 十人的一成为 1, 这一份就是改的这条
+		Assert.EndsWith("/ScholarshipAwardListPage.aspx", b.Url.AbsolutePath);
+		Grades1Tests.Check("exists (select * from xj_jxjxsfpjlb where xh='AQ001' and jxjje=2500)");
+	}
+
+	[Fact]
+	public void ScholarshipAwardIsRefusedOnceTheQuotaIsFilled()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('ZQ1', N'满额学院')");
+		for (int i = 1; i <= 10; i++) Site.Sql("insert into xj (xh, xm, yxsh, nj, zydm) values (@p0, @p1, 'ZQ1', '2096', '0101')", $"ZQ{i:000}", "满额" + i);
+		Site.Sql("if not exists (select * from dm_jxjlbdmb where lbdm='20') insert into dm_jxjlbdmb (lbdm, lbmc, lb) values ('20', N'院系奖学金', '0')");
+		Site.Sql("insert into dm_yxjxjfpszb (fpszdm, fpszmc, fped, sjdm) values ('2052', N'满额一等', 3000, '20')");
+		Site.Sql("insert into xj_jxjxsfpjlb (xh, xm, fpnd, ssyx, jxjlb, jxjje) values ('ZQ001', N'满额1', '2096', 'ZQ1', '2052', 3000)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Scholarship/ScholarshipAwardEditPage.aspx?fpnd=2096&&jxjfl=20");
+		b.Post(new() { ["txtxh"] = "ZQ002" }, "$txtxh");
+		Assert.Contains("alert('分配名额以满!')", b.Post(new() { ["drojxjlb"] = "2052", ["txtjxjje"] = "3000" }, "$cmdAdd"));	// 十人的一成为 1, 已有一人
+		Grades1Tests.Check("not exists (select * from xj_jxjxsfpjlb where xh='ZQ002')");
+	}
+
+	[Fact]
+	public void EditedCollegeShareKeepsItsCollege()
+	{
+		Site.Sql("insert into dm_zxjxjfpbzszb (fpszdm, fpszmc, yqrs, fpzed, ssbzed, bsbzed, sbbzed) values ('4802', N'改院专项', 5, 5000, 1000, 2000, 1500)");
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('CB1', N'前列学院'), ('CB2', N'后列学院')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Scholarship/zxjxjsblr.aspx");
+		b.Post(new() { ["TypeSelector"] = "4802", ["YearInput"] = "2097" }, "$add");
+		b.Post(new() { ["droyxsh"] = "CB2", ["txtssrs"] = "1" }, Cmd(b, "", "btnAdd"));
+		b.Post(new(), Cmd(b, "后列学院</span></td>", "btnEdit"));
+		b.Post(new() { ["txtssrs1"] = "2" }, Cmd(b, "", "btnUpdate"));	// 院系不动, 只改人数
+		Grades1Tests.Check("exists (select * from dm_zxjxjyxfpjlb where nd='2097' and jxjlbdm='4802' and yxsh='CB2' and yxmc=N'后列学院' and ssrs='2')");
+	}
 }
