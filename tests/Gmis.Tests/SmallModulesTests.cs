@@ -763,4 +763,30 @@ public class SmallModulesTests
 		Assert.Contains("src=\"../../dsphoto/R1T2.jpg\"", html);
 		Assert.DoesNotContain("上传失败", html);	// the image is set after the file is saved
 	}
+
+	[Fact]
+	public void LoanNoticeKeepsItsAttachmentWhenOnlyTheTextIsChanged()
+	{
+		Site.Sql("delete from dk_dkxz insert into dk_dkxz (GoUrl, GoUrlName, Content, fbrq) values (N'贷款申请表', 'sqb.doc', N'旧须知', '2026-09-01')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("StudentLoan/zxdkInfo.aspx");
+		b.Post(new() { ["message"] = "改后须知" }, "$cmdAdd");
+		Grades1Tests.Check("exists (select * from dk_dkxz where GoUrl=N'贷款申请表' and GoUrlName='sqb.doc')");
+	}
+
+	[Fact]
+	public void LoanTypeIsNotSetToTheAllEntry()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('Y92', N'九二院'); insert into dm_kncd (kncdm, kncd) values ('K9', N'一般困难');
+			insert into xj (xh, xm, yxsh, nj) values ('DK911', N'贷丁', 'Y92', '2188');
+			insert into dk_xsxx (xh, tjbj, kncd) values ('DK911', '2', 'K9')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("StudentLoan/LoanAuditPage.aspx");
+		b.Post(new() { ["drpyx"] = "Y92", ["GradeList"] = "2188" }, "Image3.x");
+		string chk = Regex.Match(b.Html, "name=\"([^\"]*chkSel)\"[^>]*/></td><td>DK911").Groups[1].Value;
+		Assert.Contains("alert('请选择要设置的类型！')", b.Post(new() { [chk] = "on", ["LoanTypeList"] = "" }, "$cmdAdd"));
+		Grades1Tests.Check("exists (select * from dk_xsxx where xh='DK911' and kncd='K9')");
+	}
 }
