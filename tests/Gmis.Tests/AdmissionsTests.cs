@@ -419,4 +419,15 @@ public class AdmissionsTests
 		while (!File.Exists(Path.Combine(d, "start.sh"))) d = Path.GetDirectoryName(d);
 		return d;
 	}
+
+	[Fact]
+	public void StudentPhotoIsShownAgainAfterItsUpload()
+	{
+		Site.Sql("insert into xj (xh, xm, nj, xsfl, status, csrq) values ('AS009', N'照片生', '2024', '11', '1', '1999-01-01')");
+		var b = Admin();
+		b.Get("Student/student_info1.aspx?studentid=AS009");
+		Assert.DoesNotContain("上传失败", Grades1Tests.Upload(b, new() { ["__EVENTTARGET"] = "LinkButton1", ["txtxh"] = "AS009" }, "file1", "AS009.jpg", "photo"u8.ToArray(), "LinkButton1"));
+		Assert.Contains("src=\"../studentphoto/AS009.jpg\"", b.Get("Student/student_info1.aspx?studentid=AS009"));
+		File.Delete(Path.Combine(Repo(), "src/studentphoto/AS009.jpg"));
+	}
 }
