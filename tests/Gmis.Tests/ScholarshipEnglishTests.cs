@@ -906,4 +906,21 @@ public class ScholarshipEnglishTests
 		b.Post(new() { ["txtssrs1"] = "2" }, Cmd(b, "", "btnUpdate"));	// 院系不动, 只改人数
 		Grades1Tests.Check("exists (select * from dm_zxjxjyxfpjlb where nd='2097' and jxjlbdm='4802' and yxsh='CB2' and yxmc=N'后列学院' and ssrs='2')");
 	}
+
+	[Fact]
+	public void OtherScholarshipTotalCountsTheSpecialAwardsListed()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('OT1', N'合计学院')");
+		Site.Sql("insert into xj (xh, xm, yxsh, nj) values ('OT001', N'合计甲', 'OT1', '2083')");
+		Site.Sql("insert into dm_jxjlbdmb (lbdm, lbmc) values ('40', N'专项奖学金')");
+		Site.Sql("insert into dm_zxjxjfpbzszb (fpszdm, fpszmc, fpzed) values ('4803', N'合计专项', 5000)");
+		Site.Sql("insert into xj_jxjxsfpjlb (xh, xm, fpnd, ssyx, jxjlb, jxjje) values ('OT001', N'合计甲', '2093', 'OT1', '4803', 1200)");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Scholarship/OtherScholarshipSearch.aspx");
+		b.Post(new() { ["drojxjfl"] = "40", ["dronj"] = "2083", ["drofpnd"] = "2093" }, "$Linkbutton6");
+		Assert.Contains("<td>OT001</td><td>合计甲</td>", b.Html);
+		Assert.Matches("奖学金金额统计共：1200(\\.00)?元", b.Html);	// 专项奖的代码以 4 起头, 不以 40 起头: 合计与所列相同
+		Site.Sql("delete from dm_jxjlbdmb where lbdm='40'");
+	}
 }
