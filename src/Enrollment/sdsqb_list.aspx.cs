@@ -109,6 +109,10 @@ namespace Gmis.Enrollment
             {
                 PrintString = PrintString + "sd3,";
             }
+            if (cksdsqbprint4.Checked == true)
+            {
+                PrintString = PrintString + "sd4,";
+            }
             // Items are appended in the order written here rather than by number, so sd8 to sd11
             // come before sd5 and the print page receives them in that order.
             if (cksdsqbprint8.Checked == true)
@@ -129,7 +133,6 @@ namespace Gmis.Enrollment
             }
             if (cksdsqbprint5.Checked == true)
             {
-                // cksdsqbprint4 is never tested, so ticking it adds nothing to the list.
                 PrintString = PrintString + "sd5,";
             }
             if (cksdsqbprint6.Checked == true)
