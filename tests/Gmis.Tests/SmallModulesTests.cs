@@ -789,4 +789,78 @@ public class SmallModulesTests
 		Assert.Contains("alert('请选择要设置的类型！')", b.Post(new() { [chk] = "on", ["LoanTypeList"] = "" }, "$cmdAdd"));
 		Grades1Tests.Check("exists (select * from dk_xsxx where xh='DK911' and kncd='K9')");
 	}
+
+	[Fact]
+	public void ApplicationFormPrintFillsPageFourWhenItIsTicked()
+	{
+		Site.Sql(@"insert into sys_user (userid, username, passwd, ssyx, role, status) values ('r2sq', N'R二申请人', 'pw', '', '', '0')
+			insert into t_comm_useringroup (userid, groupcode) values ('r2sq', 'system')
+			insert into xk_ssdssqb_fblwqk (userid, lwtm, jq, pm) values ('r2sq', N'R2论文', N'R2卷期', '1')");
+		try
+		{
+			var b = new Browser();
+			b.Login("r2sq", "pw");
+			b.Get("Enrollment/sdsqb_list.aspx");
+			Assert.Contains("window.open('../xkjsb/sdsqb_print.aspx')", b.Post(new() { ["cksdsqbprint4"] = "on" }, "$linkPrint"));
+			b.Get("xkjsb/sdsqb_print.aspx");
+			Assert.Contains("/celltemplate/ssdssqbd4.cll','');cWeb.SetCellString(2,6,0,'R2卷期'); cWeb.SetCellString(4,6,0,'R2论文'); ", b.Html);
+		}
+		finally { Site.Sql("delete from xk_ssdssqb_fblwqk where userid = 'r2sq' delete from t_comm_useringroup where userid = 'r2sq' delete from sys_user where userid = 'r2sq'"); }
+	}
+
+	[Fact]
+	public void ApplicationFormPrintNamesTheKindOfEachRepresentativeWork()
+	{
+		Site.Sql(@"insert into sys_user (userid, username, passwd, ssyx, role, status) values ('r3sq', N'R三申请人', 'pw', '', '', '0')
+			insert into t_comm_useringroup (userid, groupcode) values ('r3sq', 'system')
+			insert into xk_bsdssqb_dblw (userid, cgmc, cgbz, pm) values ('r3sq', '1', N'R3专著', '2')");
+		try
+		{
+			var b = new Browser();
+			b.Login("r3sq", "pw");
+			b.Get("Enrollment/sdsqb_list.aspx");
+			b.Post(new() { ["ckbdsqbprint11"] = "on" }, "$linkPrint");
+			b.Get("xkjsb/sdsqb_print.aspx");
+			Assert.Contains("/celltemplate/bsdssqbd11.cll','');cWeb.SetCellString(2,4,0,'专著'); cWeb.SetCellString(3,4,0,'R3专著'); ", b.Html);
+		}
+		finally { Site.Sql("delete from xk_bsdssqb_dblw where userid = 'r3sq' delete from t_comm_useringroup where userid = 'r3sq' delete from sys_user where userid = 'r3sq'"); }
+	}
+
+	[Fact]
+	public void DisciplineWithoutARemarkIsListedByName()
+	{
+		Site.Sql("insert into xk_ml (mldm, mlmc) values ('Z8', N'八门类') insert into xk_yjxk (xkdm, xkmc, bz, xkjsxz) values ('Z801', N'八一学科', null, '1')");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			b.Get("xkgl/yjxkSearch.aspx");
+			b.Post(new() { ["droMl"] = "Z8" }, "Image2.x");
+			Assert.Contains("<td>Z801</td><td>八一学科 </td>", b.Html);
+		}
+		finally { Site.Sql("delete xk_yjxk where xkdm='Z801'; delete xk_ml where mldm='Z8'"); }
+	}
+
+	[Fact]
+	public void RegistrationPagesQueryARangeOfLetteredStudentNumbers()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('Y96', N'九六院');
+			insert into xj (xh, xm, yxsh, nj, xsfl, status, rxrq) values ('ZC96A1', N'字甲', 'Y96', '2196', '11', '1', getdate()), ('ZC96A2', N'字乙', 'Y96', '2196', '11', '1', getdate())");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			b.Get("zcgl/xsyxplzc.aspx");
+			b.Post(new() { ["drpyx"] = "Y96" }, "$drpyx");
+			b.Post(new() { ["drpyx"] = "Y96", ["txtksxh"] = "ZC96A1", ["txtjsxh"] = "ZC96A2" }, "cmdQuery.x");
+			Assert.Contains("(共:2人)", b.Html);
+			b.Get("zcgl/xszcmdcx.aspx");
+			b.Post(new() { ["drpyx"] = "Y96", ["txtksxh"] = "ZC96A1", ["txtjsxh"] = "ZC96A2" }, "cmdQuery.x");
+			Assert.Contains("(共:2人)", b.Html);
+			b.Get("zcgl/xszcsh_xls.aspx");
+			b.Post(new() { ["drpyx"] = "Y96", ["txtksxh"] = "ZC96A1", ["txtjsxh"] = "ZC96A2" }, "cmdQuery.x");
+			Assert.Contains("(共:0人)", b.Html);	// 本学期无人注册
+		}
+		finally { Site.Sql("delete xj where xh like 'ZC96A_'; delete py_xs where xsbh='Y96'"); }
+	}
 }
