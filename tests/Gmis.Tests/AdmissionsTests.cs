@@ -430,4 +430,16 @@ public class AdmissionsTests
 		Assert.Contains("src=\"../studentphoto/AS009.jpg\"", b.Get("Student/student_info1.aspx?studentid=AS009"));
 		File.Delete(Path.Combine(Repo(), "src/studentphoto/AS009.jpg"));
 	}
+
+	[Fact]
+	public void ASurveyEndingBeforeItStartsStaysOnTheEditPage()
+	{
+		var b = Admin();
+		b.Get("dcpg/dcpglist.aspx");
+		b.Post(new(), "$cmdAdd");
+		var title = "倒序" + Guid.NewGuid().ToString("N")[..6];
+		Assert.Contains("调查结束时间不能早于开始时间!", b.Post(new() { ["txtdcmc"] = title, ["txtdckssj"] = "2026-12-20", ["txtdcjssj"] = "2026-12-10" }, "$cmdAdd"));
+		Assert.Contains("dcpg/dcpgedit.aspx", b.Url.ToString());
+		Grades1Tests.Check($"not exists (select * from dcmain where dcmc=N'{title}')");
+	}
 }
