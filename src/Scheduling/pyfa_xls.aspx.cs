@@ -128,7 +128,7 @@ namespace Gmis.Scheduling
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["pyfa_xlspage"]=e.NewPageIndex;
+			Session["pyfa_xlspage"]=e.NewPageIndex+1;
 			BindData();
 		}
 
