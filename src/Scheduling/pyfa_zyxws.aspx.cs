@@ -131,7 +131,7 @@ namespace Gmis.Scheduling
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["pyfa_zyxwspage"]=e.NewPageIndex;
+			Session["pyfa_zyxwspage"]=e.NewPageIndex+1;
 			BindData();
 		}
 
