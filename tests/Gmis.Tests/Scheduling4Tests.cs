@@ -897,4 +897,87 @@ public class Scheduling4Tests
 		b.Post(new() { [$"dgData${row}$rdozt"] = "1" }, "$cmdAdd");
 		Assert.Contains("<option value=\"Z4\">四测语</option>", b.Get("Scheduling/cet46Manage.aspx"));
 	}
+
+	[Fact]
+	public void PlanCoursesTypedWithoutATrailingCommaAreAllAdded()
+	{
+		Site.Sql("insert into py_pyfa_m (zydm, xsfl, nd, yxsh, zxf) values ('QSZ1', '10', '2031', 'QS1', 30) insert into dm_kclb (kclbm, kclb) values ('QSA', N'逗号类')");
+		Site.Sql("insert into py_kc (kcbh, kcmc, kclbm, kcxf, kczxs, kkjj, pybj) values ('QSK1', N'逗课甲', 'QSA', 3, 54, '1', '1'), ('QSK2', N'逗课乙', 'QSA', 2, 36, '2', '1')");
+		var b = Admin();
+		b.Get("Scheduling/pyfa_editkc.aspx?xslb=10&xslbmc=硕士&zydm=QSZ1&zymc=方案&nd=2031&yxsh=QS1");
+		b.Post(new() { ["txtkcbh"] = "QSK1,QSK2" }, "ImageButton1.x");
+		Assert.Contains("(共:2门课程)", b.Html);
+		Assert.Contains("<td>QSK2</td>", b.Html);
+	}
+
+	[Fact]
+	public void PlanSearchWithoutACollegeListsThePlansOfEveryCollege()
+	{
+		PrintablePlan("QT");
+		var b = Admin();
+		b.Get("Scheduling/pyfasearch.aspx");
+		b.Post(new() { ["droxslb"] = "10", ["drond"] = "2032", ["drpyx"] = "" }, "btnSearch.x");
+		Assert.Contains("<td>QTZ</td><td>印专业</td><td>QTJ</td><td>2032</td>", b.Html);
+	}
+
+	[Fact]
+	public void PlanPrintWithoutACollegeListsThePlansOfEveryCollege()
+	{
+		PrintablePlan("QW");
+		var b = Admin();
+		b.Get("Scheduling/pyfa_searchprint.aspx");
+		b.Post(new() { ["StudentTypeDropDown"] = "10", ["drond"] = "2032", ["drpyx"] = "" }, "btnSearch.x");
+		Assert.Contains("<td>QWZ</td><td>印专业</td><td>QWJ</td><td>2032</td>", b.Html);
+	}
+
+	[Fact]
+	public void SupervisorReviewReopensOnTheReviewedListLastChosen()
+	{
+		Site.Sql("insert into xk_dsxx (dsbh, dsxm) values ('QXD', N'复导师') insert into jsbh_dsbh (jsbh, dsbh) values ('admin', 'QXD')");
+		Site.Sql("insert into xj (xh, xm, xb, nj, dsbh, status) values ('QXX1', N'复甲', N'男', '2026', 'QXD', '1') insert into py_pyjh_dssh (xh, shrq) values ('QXX1', '2026-10-01')");
+		try
+		{
+			var b = Admin();
+			b.Get("Scheduling/pyjh_dssh.aspx");
+			b.Post(new() { ["sh"] = "rdoys" }, "$rdoys");
+			Assert.Contains("<td>QXX1</td>", b.Html);
+			b.Get("Scheduling/pyjh_dssh.aspx");
+			Assert.Contains("<td>QXX1</td>", b.Html);
+		}
+		finally { Site.Sql("delete from jsbh_dsbh where jsbh='admin'"); }
+	}
+
+	[Fact]
+	public void APlansTCourseStaysAfterThePlanIsSaved()
+	{
+		PlanToEnter("QU", "10");
+		Site.Sql("insert into py_kc (kcbh, kcmc, kcxf, kczxs, kclbm, yxsh, kkjj) values ('TQU1', N'补修课', 2, 36, 'B', 'QU', '1')");
+		var b = Admin();
+		b.Get("Scheduling/pyjh_add.aspx");
+		b.Post(new() { ["txtxh"] = "QUX", ["drpnd"] = "2035" }, "btnOK");
+		b.Post(new(), "$choosekc");
+		b.Post(new(), "$" + Regex.Match(b.Html, @"TQU1</td>.*?(dgDatakc\$ctl\d+\$LinkButton2)", RegexOptions.Singleline).Groups[1].Value);
+		Assert.Contains("<td>TQU1</td><td>补修课</td><td>非学位课</td>", b.Html);
+		string Row(string kcbh) => Regex.Match(b.Html, @"name=""(dgData\$ctl\d+)\$chkSel""[^<]*</td><td>第1组，选1门</td><td>1</td><td>1</td><td>0</td><td>" + kcbh + "</td>").Groups[1].Value;
+		Assert.Contains("保存成功", b.Post(new() { [Row("QUK2") + "$chkSel"] = "on" }, "$cmdAdd"));
+		Assert.Contains("<td>TQU1</td><td>补修课</td><td>非学位课</td>", b.Html);
+	}
+
+	[Fact]
+	public void ADoctorsEnglishCoursesStayAfterThePlanIsSaved()
+	{
+		PlanToEnter("QV", "11");
+		Site.Sql("insert into py_kc (kcbh, kcmc, kcxf, kclbm) values ('QVE1', N'留英写作', 2, 'A'), ('QVE2', N'留英交流', 1, 'A') insert into py_bsyyxk (sbhkcbh, bsyykcbh, sfmx, bj, xkfa1) values ('QVE1', 'B00002', '0', 'A', 'AB'), ('QVE2', 'B00002', '0', 'B', 'AB')");
+		var b = Admin();
+		b.Get("Scheduling/pyjh_add.aspx");
+		b.Post(new() { ["txtxh"] = "QVX", ["drpnd"] = "2035" }, "btnOK");
+		b.Post(new(), "Imagebutton1.x");
+		string Yy(string kcbh) => Regex.Match(b.Html, @"name=""(dgDataYyKc\$ctl\d+)\$chkSel1""[^<]*</td><td>" + kcbh + "</td>").Groups[1].Value;
+		b.Post(new() { [Yy("QVE1") + "$chkSel1"] = "on", [Yy("QVE2") + "$chkSel1"] = "on" }, "$Linkbutton4");
+		Assert.Contains("<td>QVE1</td><td>留英写作</td><td>学位课</td>", b.Html);
+		string Row(string kcbh) => Regex.Match(b.Html, @"name=""(dgData\$ctl\d+)\$chkSel""[^<]*</td><td>第1组，选1门</td><td>1</td><td>1</td><td>0</td><td>" + kcbh + "</td>").Groups[1].Value;
+		Assert.Contains("保存成功", b.Post(new() { [Row("QVK2") + "$chkSel"] = "on" }, "$cmdAdd"));
+		Assert.Contains("<td>QVE1</td><td>留英写作</td><td>学位课</td>", b.Html);
+		Assert.Contains("<td>QVE2</td><td>留英交流</td><td>学位课</td>", b.Html);
+	}
 }
