@@ -51,9 +51,9 @@ namespace Gmis.Scheduling
 					    stmp.Append("cWeb.InsertSheet(1,"+ n +");");
 					    for(int x=1;x<2000;x++)
 					    stmp.Append("cWeb.CopySheet("+x+",0);");
+						k=2;
+						m=3;
 					}
-					k=2;
-					m=3;
 					d=(t)/8;
 					SqlParameter[] parameters = new SqlParameter[] { 
 						new SqlParameter("@nd",SqlDbType.VarChar),
@@ -123,14 +123,14 @@ namespace Gmis.Scheduling
 				    n=j/8;
 				stmp.Append("cWeb.InsertSheet(1,"+ n +");");
 
-				 for(int x=1;x<j/8+1;x++)
+				 for(int x=1;x<=n;x++)
 					stmp.Append("cWeb.CopySheet("+x+",0);");
 			
 				 k=2;
 				 m=3;
 				for(int t=i*2000;t<s.Length;t++)
 				{
-					d=(t)/8;
+					d=(t-i*2000)/8;
 					SqlParameter[] parameters = new SqlParameter[] { 
 						new SqlParameter("@nd",SqlDbType.VarChar),
 						new SqlParameter("@zydm",SqlDbType.VarChar)																				 
