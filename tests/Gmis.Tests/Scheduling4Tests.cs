@@ -980,4 +980,18 @@ public class Scheduling4Tests
 		Assert.Contains("<td>QVE1</td><td>留英写作</td><td>学位课</td>", b.Html);
 		Assert.Contains("<td>QVE2</td><td>留英交流</td><td>学位课</td>", b.Html);
 	}
+
+	[Fact]
+	public void DegreePointFeePrintKeepsANameWithAnApostropheInsideItsCell()
+	{
+		FeeStudents("F3");
+		Site.Sql("update py_zy set fzr = N'O''Neil' where zydm = 'F301'");
+		var b = Admin();
+		b.Get("Scheduling/py_xwdywfbztj.aspx");
+		b.Post(new() { ["txtnd"] = "2026" }, "cmdQuery.x");
+		var chk = Regex.Match(b.Html, @"F301</td>.*?name=""(dgData\$ctl\d+\$chkSel)""", RegexOptions.Singleline).Groups[1].Value;
+		b.Post(new() { [chk] = "on" }, "$linkPrint");
+		b.Get("Scheduling/py_xwdbztjdy.aspx");
+		Assert.Contains("cWeb.SetCellString(3,4,0,'O\\u0027Neil')", b.Html);
+	}
 }
