@@ -994,4 +994,19 @@ public class Scheduling4Tests
 		b.Get("Scheduling/py_xwdbztjdy.aspx");
 		Assert.Contains("cWeb.SetCellString(3,4,0,'O\\u0027Neil')", b.Html);
 	}
+
+	[Fact]
+	public void APlanIsNotSavedOverAnotherStudentsSubmittedPlan()
+	{
+		PlanToEnter("QY", "10");
+		Site.Sql("insert into xj (xh, xm, zydm, xsfl, yxsh) values ('QYS', N'已交生', 'QYZ', '10', 'QY') insert into py_pyjh (xh, kcbh, xklx, kcxf) values ('QYS', 'QYK9', '1', 2)");
+		var b = Admin();
+		b.Get("Scheduling/pyjh_add.aspx");
+		b.Post(new() { ["txtxh"] = "QYX", ["drpnd"] = "2035" }, "btnOK");
+		Assert.Contains("该学生已提交培养计划", b.Post(new() { ["txtxh"] = "QYS" }, "btnOK"));
+		string Row(string kcbh) => Regex.Match(b.Html, @"name=""(dgData\$ctl\d+)\$chkSel""[^<]*</td><td>第1组，选1门</td><td>1</td><td>1</td><td>0</td><td>" + kcbh + "</td>").Groups[1].Value;
+		Assert.Contains("保存成功", b.Post(new() { [Row("QYK2") + "$chkSel"] = "on" }, "$cmdAdd"));
+		Site.Sql("if not exists (select * from py_pyjh where xh = 'QYS' and kcbh = 'QYK9') or exists (select * from py_pyjh where xh = 'QYS' and kcbh = 'QYK1') raiserror('overwritten', 16, 1)");
+		Site.Sql("if not exists (select * from py_pyjh where xh = 'QYX' and kcbh = 'QYK1') raiserror('not saved', 16, 1)");
+	}
 }
