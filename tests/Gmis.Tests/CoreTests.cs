@@ -188,4 +188,12 @@ public partial class CoreTests
 		Assert.Contains("没有检测到加密设备", b.Post(new(), "btnRead"));
 		Assert.Contains("读取数据失败", b.Html);
 	}
+
+	[Fact]
+	public void CourseSelectPageHandsBackThePreselectedCoursesUnchanged()
+	{
+		var b = P.Admin();
+		b.Get("WebControl/CourseSelectPage.aspx?type=kc&selempid=PGK2");
+		Assert.Equal("PGK2", P.Value(b.Html, "txtempid"));	// 确定 writes txtempid back to the opener
+	}
 }
