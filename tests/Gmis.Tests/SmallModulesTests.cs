@@ -863,4 +863,12 @@ public class SmallModulesTests
 		}
 		finally { Site.Sql("delete xj where xh like 'ZC96A_'; delete py_xs where xsbh='Y96'"); }
 	}
+
+	[Fact]
+	public void NoticeDetailOfAMissingNoticeOpensEmpty()
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("name=\"Button1\"", b.Get("Notice/NoticeDetailPage.aspx?id=999999"));
+	}
 }
