@@ -1311,4 +1311,34 @@ public class SysMsgTests
 		b.Post(new() { ["txtxm"] = "院系改名" }, "$cmdAdd");
 		Assert.DoesNotContain("密码错误", new Browser().Login("ue5", "pw-ue5"));
 	}
+
+	[Fact]
+	public void MessageDetailOfAMessageToPickedUsersIsHiddenFromOthers()
+	{
+		Site.Sql("insert into sys_user (userid, username, passwd, ssyx, role, status) values ('mu5', N'收信戊', 'pw', '', '', '0'), ('mu6', N'旁人己', 'pw', '', '', '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("brirezo/sendmsg.aspx");
+		b.Post(new() { ["ServiceTypeList"] = "2" }, "$ServiceTypeList$1");
+		b.Post(new() { ["Title"] = "私信M5", ["Content"] = "私信内容M5", ["txtempid1"] = "mu5", ["txtname1"] = "收信戊" }, "selemp");
+		b.Post(new(), "$cmdAdd");
+		var id = Regex.Match(b.Html, "msgdetail.aspx\\?id=(\\d+)\" target=\"_blank\">私信M5<").Groups[1].Value;
+		var other = new Browser();
+		other.Login("mu6", "pw");
+		Assert.DoesNotContain("私信内容M5", other.Get("brirezo/msgdetail.aspx?id=" + id));
+	}
+
+	[Fact]
+	public void MessageDetailOfAMessageToAllOpensForEveryone()
+	{
+		Site.Sql("insert into sys_user (userid, username, passwd, ssyx, role, status) values ('mu7', N'读者庚', 'pw', '', '', '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("brirezo/sendmsg.aspx");
+		b.Post(new() { ["Title"] = "全体短信M7", ["Content"] = "全体内容M7" }, "$cmdAdd");
+		var id = Regex.Match(b.Html, "msgdetail.aspx\\?id=(\\d+)\" target=\"_blank\">全体短信M7<").Groups[1].Value;
+		var reader = new Browser();
+		reader.Login("mu7", "pw");
+		Assert.Contains("全体内容M7</textarea>", reader.Get("brirezo/msgdetail.aspx?id=" + id));
+	}
 }
