@@ -722,6 +722,7 @@ namespace Gmis.Scheduling
             this.Button2.Click += new EventHandler(Button2_Click);
             this.Button3.Click += new EventHandler(Button3_Click);
             this.Linkbutton11.Click += new EventHandler(Linkbutton11_Click);
+            this.Linkbutton12.Click += new EventHandler(Linkbutton12_Click);
             this.Linkbutton13.Click += new EventHandler(Linkbutton13_Click);
             this.ImageButton1.Click += new ImageClickEventHandler(ImageButton1_Click);
             this.Linkbutton6.Click += new EventHandler(Linkbutton6_Click);
@@ -942,6 +943,13 @@ namespace Gmis.Scheduling
                     if (droxxxq.Items[i].Value == Session["pk_xxxq"].ToString())
                         droxxxq.Items[i].Selected = true;
                 }
+            // When an existing class is edited, its own term decides the week grid.
+            if (ts.IsNull(Request.QueryString["id"], "").ToString() != "")
+            {
+                string strTerm = new ClassOfferingLogic().GetDetails(ts.IsNull(Request.QueryString["id"], "").ToString()).termcode;
+                for (int i = 0; i < droxxxq.Items.Count; i++)
+                    droxxxq.Items[i].Selected = droxxxq.Items[i].Value == strTerm;
+            }
 
             //周次选择
             BindYf();
@@ -1962,23 +1970,24 @@ namespace Gmis.Scheduling
 
         }
         /// <summary>
-        /// Adds every student on the grid's current page to the manual list. The loop returns at
-        /// the first student already in either list, so later rows are not added and the counts are
-        /// not refreshed.
+        /// Adds every student on the grid's current page to the manual list. Students already in
+        /// either list are skipped.
         /// </summary>
         private void Linkbutton14_Click(object sender, System.EventArgs e)
         {
             optionalStudentTable.Visible = true;
             for (int i = 0; i < dgDataXs1.Items.Count; i++)
             {
+                bool blnExist = false;
                 for (int j = 0; j < chklistrgap.Items.Count; j++)
                     if (chklistrgap.Items[j].Value == dgDataXs1.Items[i].Cells[0].Text)
-                        return;
+                        blnExist = true;
                 for (int j = 0; j < chklistwsxk.Items.Count; j++)
                     if (chklistwsxk.Items[j].Value == dgDataXs1.Items[i].Cells[0].Text)
-                        return;
+                        blnExist = true;
 
-                chklistrgap.Items.Add(new ListItem(dgDataXs1.Items[i].Cells[0].Text + " " + dgDataXs1.Items[i].Cells[1].Text, dgDataXs1.Items[i].Cells[0].Text));
+                if (!blnExist)
+                    chklistrgap.Items.Add(new ListItem(dgDataXs1.Items[i].Cells[0].Text + " " + dgDataXs1.Items[i].Cells[1].Text, dgDataXs1.Items[i].Cells[0].Text));
             }
             int zrs = chklistrgap.Items.Count + chklistwsxk.Items.Count;
             Label2.Text = zrs.ToString();
@@ -1986,7 +1995,7 @@ namespace Gmis.Scheduling
         }
         /// <summary>
         /// Adds every student matching the search, across all pages, to the manual list. Like the
-        /// page-only add, it returns at the first student already present.
+        /// page-only add, it skips students already present.
         /// </summary>
         private void Linkbutton15_Click(object sender, System.EventArgs e)
         {
@@ -2007,13 +2016,15 @@ namespace Gmis.Scheduling
             DataTable dt = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, strSql.ToString()).Tables[0];
             foreach (DataRow _dr in dt.Rows)
             {
+                bool blnExist = false;
                 for (int j = 0; j < chklistrgap.Items.Count; j++)
                     if (chklistrgap.Items[j].Value == _dr["xh"].ToString())
-                        return;
+                        blnExist = true;
                 for (int j = 0; j < chklistwsxk.Items.Count; j++)
                     if (chklistwsxk.Items[j].Value == _dr["xh"].ToString())
-                        return;
-                chklistrgap.Items.Add(new ListItem(_dr["xh"].ToString() + " " + _dr["xm"].ToString(), _dr["xh"].ToString()));
+                        blnExist = true;
+                if (!blnExist)
+                    chklistrgap.Items.Add(new ListItem(_dr["xh"].ToString() + " " + _dr["xm"].ToString(), _dr["xh"].ToString()));
             }
             int zrs = chklistrgap.Items.Count + chklistwsxk.Items.Count;
             Label2.Text = zrs.ToString();
