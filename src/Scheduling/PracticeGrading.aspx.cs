@@ -117,7 +117,7 @@ namespace Gmis.Scheduling
 				new SqlParameter("@xh",xh));
 			
 			scjxs="0";
-			if (this.GradeDropDown.SelectedValue!="不合格")
+			if (this.GradeDropDown.SelectedValue!="不合格" && this.GradeDropDown.SelectedValue!="未审核")
 				scjxs=ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(), CommandType.Text, "select jxsjxf from syspara"),"0").ToString();
 
 			if (SqlData.ExecuteScalar(DbConfig.GetSetting(), CommandType.Text, "select count(*) from py_sjhjxshdxf where xh=@xh",
