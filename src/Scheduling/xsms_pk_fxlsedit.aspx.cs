@@ -526,6 +526,13 @@ namespace Gmis.Scheduling
 					if(droxxxq.Items[i].Value==Session["pk_xxxq"].ToString()) droxxxq.Items[i].Selected=true;
 				}
 			}
+			//修改已有班级时按该班级的学期生成周次
+			if(ts.IsNull(Request.QueryString["id"],"").ToString()!="")
+			{
+				string strTerm=new ClassOfferingLogic().GetDetails(ts.IsNull(Request.QueryString["id"],"").ToString()).termcode;
+				for (int i=0;i<droxxxq.Items.Count;i++)
+					droxxxq.Items[i].Selected=droxxxq.Items[i].Value==strTerm;
+			}
 			BindYf();
 
 			SearchYx1.BindDrop(false);
@@ -699,6 +706,7 @@ namespace Gmis.Scheduling
 			this.Button2.Click += new System.EventHandler(this.Button2_Click);
 			this.Button3.Click += new System.EventHandler(this.Button3_Click);
 			this.Linkbutton11.Click += new System.EventHandler(this.Linkbutton11_Click);
+			this.Linkbutton12.Click += new System.EventHandler(this.Linkbutton12_Click);
 			this.Linkbutton13.Click += new System.EventHandler(this.Linkbutton13_Click);
 			this.ImageButton1.Click += new System.Web.UI.ImageClickEventHandler(this.ImageButton1_Click);
 			this.Linkbutton6.Click += new System.EventHandler(this.Linkbutton6_Click);
@@ -1486,15 +1494,16 @@ namespace Gmis.Scheduling
 			this.tblskxs.Visible =true;
 			for (int i=0;i<dgDataXs1.Items.Count;i++)
 			{
+				bool blnExist=false;
 				for(int k=0;k<chklistrgap.Items.Count; k++)
 				{
-					if(chklistrgap.Items[k].Value ==dgDataXs1.Items[i].Cells[0].Text ) return ;
+					if(chklistrgap.Items[k].Value ==dgDataXs1.Items[i].Cells[0].Text ) blnExist=true;
 				}
 				for(int k=0;k<chklistwsxk.Items.Count; k++)
 				{
-					if(chklistwsxk.Items[k].Value ==dgDataXs1.Items[i].Cells[0].Text ) return ;
+					if(chklistwsxk.Items[k].Value ==dgDataXs1.Items[i].Cells[0].Text ) blnExist=true;
 				}
-				chklistrgap.Items.Add(new ListItem(dgDataXs1.Items[i].Cells[0].Text+" "+dgDataXs1.Items[i].Cells[1].Text,dgDataXs1.Items[i].Cells[0].Text));
+				if(!blnExist) chklistrgap.Items.Add(new ListItem(dgDataXs1.Items[i].Cells[0].Text+" "+dgDataXs1.Items[i].Cells[1].Text,dgDataXs1.Items[i].Cells[0].Text));
 			}
 			int pkr=chklistrgap.Items.Count + chklistwsxk.Items.Count;
 			Label2.Text=pkr.ToString();
@@ -1521,15 +1530,16 @@ namespace Gmis.Scheduling
 			DataTable dt=SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,sb.ToString()).Tables[0];
 			foreach(DataRow dr in dt.Rows)
 			{
+				bool blnExist=false;
 				for(int k=0;k<chklistrgap.Items.Count; k++)
 				{
-					if(chklistrgap.Items[k].Value ==dr["xh"].ToString() ) return ;
+					if(chklistrgap.Items[k].Value ==dr["xh"].ToString() ) blnExist=true;
 				}
 				for(int k=0;k<chklistwsxk.Items.Count; k++)
 				{
-					if(chklistwsxk.Items[k].Value ==dr["xh"].ToString() ) return ;
+					if(chklistwsxk.Items[k].Value ==dr["xh"].ToString() ) blnExist=true;
 				}
-				chklistrgap.Items.Add(new ListItem(dr["xh"].ToString()+" "+dr["xm"].ToString(),dr["xh"].ToString()));
+				if(!blnExist) chklistrgap.Items.Add(new ListItem(dr["xh"].ToString()+" "+dr["xm"].ToString(),dr["xh"].ToString()));
 			}
 			int pkr=chklistrgap.Items.Count + chklistwsxk.Items.Count;
 			Label2.Text=pkr.ToString();
