@@ -1294,4 +1294,19 @@ public class Scheduling1Tests
 		Assert.EndsWith("/Scheduling/pk.aspx", b.Url.AbsolutePath);
 		Site.Sql("if not exists (select * from py_kkbj where kcbh = 'PKN1' and bjmc = N'新排课' and yx = 'PKN' and termcode = 1 and kcxf = 3 and kczxs = 48 and zjjsbh = 'PKNT' and jsbh = 'PKNR' and rnrs = 40 and kccs = 1) raiserror('not added', 16, 1)");
 	}
+
+	[Fact]
+	public void PracticeGradingLeftUnreviewedGivesNoCredit()
+	{
+		Site.Sql("insert into xj (xh, xm) values (N'PG03', N'未审生') insert into py_sjhjdjb (xh, sjlb, sjxs, status) values (N'PG03', '20', N'助课', '0') update syspara set jxsjxf = '2'");
+		try
+		{
+			var b = new Browser();
+			b.Login("admin", "admin123");
+			b.Get("Scheduling/PracticeGrading.aspx?xh=PG03");
+			b.Post(new() { ["GradeDropDown"] = "未审核" }, "$cmdAdd");
+			Site.Sql("if not exists (select * from py_sjhjxshdxf where xh = 'PG03' and jxsjcj = N'未审核' and jxsjxf = '0') raiserror('credit given', 16, 1)");
+		}
+		finally { Site.Sql("update syspara set jxsjxf = null"); }
+	}
 }

@@ -1009,4 +1009,118 @@ public class Scheduling4Tests
 		Site.Sql("if not exists (select * from py_pyjh where xh = 'QYS' and kcbh = 'QYK9') or exists (select * from py_pyjh where xh = 'QYS' and kcbh = 'QYK1') raiserror('overwritten', 16, 1)");
 		Site.Sql("if not exists (select * from py_pyjh where xh = 'QYX' and kcbh = 'QYK1') raiserror('not saved', 16, 1)");
 	}
+
+	[Fact]
+	public void ATeachingPracticeLeftUnreviewedGetsNoCredit()
+	{
+		Site.Sql("insert into xj (xh, xm) values (N'SHC01', N'未审甲') insert into py_sjhjdjb (xh, sjlb, sjxs, status) values (N'SHC01', '20', N'助教', '0') update syspara set jxsjxf = '2'");
+		try
+		{
+			var b = Admin();
+			b.Get("Scheduling/sjhd.aspx?xh=SHC01");
+			b.Post(new() { ["drpsjcj"] = "未审核" }, "$cmdAdd");
+			Site.Sql("if not exists (select * from py_sjhjxshdxf where xh = 'SHC01' and jxsjcj = N'未审核' and jxsjxf = '0') raiserror('credit given', 16, 1)");
+		}
+		finally { Site.Sql("update syspara set jxsjxf = null"); }
+	}
+
+	[Fact]
+	public void ClassListPrintKeepsAnApostropheInNames()
+	{
+		Site.Sql("insert into py_kkbj (termcode, bjmc, kcbh, kcmc, zjjsbh, xkrs) values (1, N'D''Arcy班', 'QCK', N'撇号课', 'admin', 1) insert into xj (xh, xm) values ('QCX1', N'O''Neil')");
+		Site.Sql("delete from py_kkbj_xkjg where bjid in (select id from py_kkbj where kcbh='QCK') insert into py_kkbj_xkjg (xh, bjid, lb, xksj) select 'QCX1', id, '0', '2026-09-01' from py_kkbj where kcbh='QCK'");
+		try
+		{
+			var b = Admin();
+			var bj = Regex.Match(b.Get("Scheduling/skmdsearch.aspx"), @"<option[^>]*value=""(\d+)"">D&#39;Arcy班</option>").Groups[1].Value;
+			b.Get("Scheduling/skmdsearchprint.aspx?bj=" + bj);
+			Assert.Contains("cWeb.SetCellString(3,4,0,'D\\'Arcy班')", b.Html);
+			Assert.Contains("cWeb.SetCellString(8,8,0,'O\\'Neil')", b.Html);
+		}
+		finally { Site.Sql("delete from py_kkbj_xkjg where bjid in (select id from py_kkbj where kcbh='QCK') delete from py_kkbj where kcbh='QCK'"); }
+	}
+
+	[Fact]
+	public void OtherCollegeStudentCountReopensWithTheOtherCollegesOfTheSavedCollege()
+	{
+		OtherCollegeClass("WC");
+		var b = Admin();
+		b.Get("Scheduling/wyxbyxktj.aspx");
+		b.Post(new() { ["drpyx"] = "WC2" }, "$drpyx");
+		b.Post(new() { ["droxq"] = "1" }, "btnSearch.x");
+		b.Get("Scheduling/wyxbyxktj.aspx");
+		Assert.Matches("<option selected=\"selected\" value=\"WC2\">", b.Html);
+		var other = Regex.Match(b.Html, @"<select[^>]*drppyyx.*?</select>", RegexOptions.Singleline).Value;
+		Assert.DoesNotContain("value=\"WC2\"", other);
+		Assert.Contains("value=\"WC1\"", other);
+	}
+
+	// a college k with a class k+"K" of the given term (its own rows only); returns the class id as the class list opens it, with the list's term set to term 1
+	static string ClassOfCollege(Browser b, string k, string term)
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values (@p0, N'排课学院') insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, rnrs, xkrs) values (@p1, @p2, @p2, @p2, @p0, 30, 0)", k, int.Parse(term), k + "K");
+		Site.Sql("delete from py_kkbj_xkjg where bjid in (select id from py_kkbj where kcbh = @p0) delete from py_kkbj_sj where bjid in (select id from py_kkbj where kcbh = @p0)", k + "K");
+		b.Get("Scheduling/CourseScheduleList.aspx");
+		b.Post(new() { ["TermDropDown"] = term, ["drpyx"] = k }, "btnSearch.x");
+		return Regex.Match(b.Post(new() { ["TermDropDown"] = "1" }, "$" + Regex.Match(b.Html, @"__doPostBack\(&#39;([^&]*LinkButton2)&#39;").Groups[1].Value), @"xsms_pkedit.aspx\?id=(\d+)").Groups[1].Value;
+	}
+
+	[Theory]
+	[InlineData("xsms_pkedit")]
+	[InlineData("xsms_pk_fxlsedit")]
+	public void AClassOfAnotherTermIsShownWithThatTermsWeeks(string page)
+	{
+		string k = page == "xsms_pkedit" ? "XQA" : "XQB";
+		Site.Sql("insert into py_tabterm (termName, beginDate, endDate, currentxq) values (@p0, '2025-03-03', '2025-03-21', '0')", k + "学期");
+		try
+		{
+			var b = Admin();
+			var term = Regex.Match(b.Get("Scheduling/CourseScheduleList.aspx"), @"<option[^>]*value=""(\d+)"">" + k + "学期</option>").Groups[1].Value;
+			b.Get("Scheduling/" + page + ".aspx?id=" + ClassOfCollege(b, k, term));
+			Assert.Contains("id=\"rblYf_2\"", b.Html);
+			Assert.DoesNotContain("id=\"rblYf_3\"", b.Html);
+		}
+		finally { Site.Sql("delete from py_kkbj where kcbh = @p0 delete from py_tabterm where termName = @p1", k + "K", k + "学期"); }
+	}
+
+	[Theory]
+	[InlineData("xsms_pkedit")]
+	[InlineData("xsms_pk_fxlsedit")]
+	public void TickedArrangedStudentsAreRemovedFromAClass(string page)
+	{
+		string k = page == "xsms_pkedit" ? "XRA" : "XRB";
+		var b = Admin();
+		var id = ClassOfCollege(b, k, "1");
+		Site.Sql("insert into xj (xh, xm) values (@p0, N'删甲'), (@p1, N'删乙') insert into py_kkbj_xkjg (xh, bjid, lb, xksj) values (@p0, @p2, '0', '2026-09-01'), (@p1, @p2, '0', '2026-09-01')", k + "1", k + "2", int.Parse(id));
+		try
+		{
+			b.Get("Scheduling/" + page + ".aspx?id=" + id);
+			b.Post(new() { [Regex.Match(b.Html, @"name=""(chklistrgap\$\d+)""[^>]*/><label for=""[^""]*"">" + k + "1 ").Groups[1].Value] = "on" }, "$Linkbutton12");
+			Assert.DoesNotContain(k + "1 删甲</label>", b.Html);
+			Assert.Contains(k + "2 删乙</label>", b.Html);
+			Assert.Contains("<span id=\"Label2\">1</span>", b.Html);
+		}
+		finally { Site.Sql("delete from py_kkbj_xkjg where bjid = @p0 delete from py_kkbj where kcbh = @p1", int.Parse(id), k + "K"); }
+	}
+
+	[Theory]
+	[InlineData("xsms_pkedit")]
+	[InlineData("xsms_pk_fxlsedit")]
+	public void AddingAllFoundStudentsSkipsOnlyThoseAlreadyListed(string page)
+	{
+		string k = page == "xsms_pkedit" ? "XSA" : "XSB";
+		var b = Admin();
+		var id = ClassOfCollege(b, k, "1");
+		Site.Sql("insert into dm_xslb (xslbm, xslb) values (@p0, N'加人类别') insert into xj (xh, xm, yxsh, xslb, nj) values (@p1, N'加甲', @p0, @p0, '2071'), (@p2, N'加乙', @p0, @p0, '2071')", k, k + "1", k + "2");
+		Site.Sql("insert into py_kkbj_xkjg (xh, bjid, lb, xksj) values (@p0, @p1, '0', '2026-09-01')", k + "1", int.Parse(id));
+		try
+		{
+			b.Get("Scheduling/" + page + ".aspx?id=" + id);
+			b.Post(new() { ["SearchYx1$drpyx"] = k, ["SearchNj1$drpnj"] = "2071", ["drpxslb"] = k }, "$Linkbutton15");
+			Assert.Contains(k + "1 加甲</label>", b.Html);
+			Assert.Contains(k + "2 加乙</label>", b.Html);
+			Assert.Contains("<span id=\"Label2\">2</span>", b.Html);
+		}
+		finally { Site.Sql("delete from py_kkbj_xkjg where bjid = @p0 delete from py_kkbj where kcbh = @p1 delete from dm_xslb where xslbm = @p2", int.Parse(id), k + "K", k); }
+	}
 }
