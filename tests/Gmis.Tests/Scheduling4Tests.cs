@@ -1123,4 +1123,25 @@ public class Scheduling4Tests
 		}
 		finally { Site.Sql("delete from py_kkbj_xkjg where bjid = @p0 delete from py_kkbj where kcbh = @p1 delete from dm_xslb where xslbm = @p2", int.Parse(id), k + "K", k); }
 	}
+
+	[Fact]
+	public void ClassListExportHoldsTheSmallerClassShownAfterPagingALargerOne()
+	{
+		Site.Sql("insert into py_kkbj (termcode, bjmc, kcbh, kcmc, zjjsbh) values (1, N'大名单班', 'QDK', N'大课', 'admin'), (1, N'小名单班', 'QEK', N'小课', 'admin') delete from py_kkbj_xkjg where bjid in (select id from py_kkbj where kcbh in ('QDK', 'QEK'))");
+		Site.Sql("declare @i int set @i = 10 while @i < 25 begin insert into xj (xh, xm) values ('QDX' + convert(varchar, @i), N'大生') insert into py_kkbj_xkjg (xh, bjid, lb, xksj) select 'QDX' + convert(varchar, @i), id, '0', '2026-09-01' from py_kkbj where kcbh = 'QDK' set @i = @i + 1 end");
+		Site.Sql("insert into xj (xh, xm) values ('QEX1', N'小生') insert into py_kkbj_xkjg (xh, bjid, lb, xksj) select 'QEX1', id, '0', '2026-09-01' from py_kkbj where kcbh = 'QEK'");
+		try
+		{
+			var b = Admin();
+			b.Get("Scheduling/skmdsearch.aspx");
+			string Bj(string bjmc) => Regex.Match(b.Html, @"<option[^>]*value=""(\d+)"">" + bjmc + "</option>").Groups[1].Value;
+			b.Post(new() { ["TermDrop"] = "1", ["drobj"] = Bj("大名单班") }, "btnSearch.x");
+			b.Post(new(), "$" + Regex.Match(b.Html, @"__doPostBack\(&#39;(dgData\$[^&]*)&#39;").Groups[1].Value);	// its second page
+			Assert.Contains("<td>QDX24</td>", b.Html);
+			b.Post(new() { ["drobj"] = Bj("小名单班") }, "btnSearch.x");
+			Assert.Contains("<td>QEX1</td>", b.Html);
+			Assert.Contains("QEX1", b.Get(Regex.Match(b.Post(new(), "$lnkToExcel"), @"window.open\('([^']*)'\)").Groups[1].Value));
+		}
+		finally { Site.Sql("delete from py_kkbj_xkjg where bjid in (select id from py_kkbj where kcbh in ('QDK', 'QEK')) delete from py_kkbj where kcbh in ('QDK', 'QEK')"); }
+	}
 }
