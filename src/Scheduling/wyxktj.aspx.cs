@@ -246,8 +246,9 @@ namespace Gmis.Scheduling
 			if ( myCookie!= null)
 			{
 				PageCtrl.SetDrpValue(ddlSemester,myCookie.Values["xq"]);
-				PageCtrl.SetDrpValue(ddlCollege,myCookie.Values["yx"]);
 				PageCtrl.SetDrpValue(ddlCultivationCollege,myCookie.Values["pyyx"]);
+				drppyyx_SelectedIndexChanged(ddlCultivationCollege,EventArgs.Empty);
+				PageCtrl.SetDrpValue(ddlCollege,myCookie.Values["yx"]);
 			}
 		}
 		#endregion
