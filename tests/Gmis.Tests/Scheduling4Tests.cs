@@ -1040,19 +1040,21 @@ public class Scheduling4Tests
 		finally { Site.Sql("delete from py_kkbj_xkjg where bjid in (select id from py_kkbj where kcbh='QCK') delete from py_kkbj where kcbh='QCK'"); }
 	}
 
-	[Fact]
-	public void OtherCollegeStudentCountReopensWithTheOtherCollegesOfTheSavedCollege()
+	[Theory]
+	[InlineData("wyxbyxktj", "WC", "drpyx", "droxq", "drppyyx")]
+	[InlineData("wyxktj", "WD", "ddlCultivationCollege", "ddlSemester", "ddlCollege")]
+	public void OtherCollegeCountReopensWithTheOtherCollegesOfTheSavedCollege(string page, string k, string college, string term, string other)
 	{
-		OtherCollegeClass("WC");
+		OtherCollegeClass(k);
 		var b = Admin();
-		b.Get("Scheduling/wyxbyxktj.aspx");
-		b.Post(new() { ["drpyx"] = "WC2" }, "$drpyx");
-		b.Post(new() { ["droxq"] = "1" }, "btnSearch.x");
-		b.Get("Scheduling/wyxbyxktj.aspx");
-		Assert.Matches("<option selected=\"selected\" value=\"WC2\">", b.Html);
-		var other = Regex.Match(b.Html, @"<select[^>]*drppyyx.*?</select>", RegexOptions.Singleline).Value;
-		Assert.DoesNotContain("value=\"WC2\"", other);
-		Assert.Contains("value=\"WC1\"", other);
+		b.Get("Scheduling/" + page + ".aspx");
+		b.Post(new() { [college] = k + "2" }, "$" + college);
+		b.Post(new() { [term] = "1" }, "btnSearch.x");
+		b.Get("Scheduling/" + page + ".aspx");
+		Assert.Matches("<option selected=\"selected\" value=\"" + k + "2\">", b.Html);
+		var list = Regex.Match(b.Html, "<select[^>]*" + other + ".*?</select>", RegexOptions.Singleline).Value;
+		Assert.DoesNotContain("value=\"" + k + "2\"", list);
+		Assert.Contains("value=\"" + k + "1\"", list);
 	}
 
 	// a college k with a class k+"K" of the given term (its own rows only); returns the class id as the class list opens it, with the list's term set to term 1
