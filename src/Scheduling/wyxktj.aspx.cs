@@ -174,7 +174,7 @@ namespace Gmis.Scheduling
 		#region 页索引改变
 		private void dgData_PageIndexChanged(object source, DataGridPageChangedEventArgs e)
 		{
-			Session["wyxktjpage"]=e.NewPageIndex;
+			Session["wyxktjpage"]=e.NewPageIndex+1;
 			BindData();
 		}
 		#endregion
@@ -246,8 +246,9 @@ namespace Gmis.Scheduling
 			if ( myCookie!= null)
 			{
 				PageCtrl.SetDrpValue(ddlSemester,myCookie.Values["xq"]);
-				PageCtrl.SetDrpValue(ddlCollege,myCookie.Values["yx"]);
 				PageCtrl.SetDrpValue(ddlCultivationCollege,myCookie.Values["pyyx"]);
+				drppyyx_SelectedIndexChanged(ddlCultivationCollege,EventArgs.Empty);
+				PageCtrl.SetDrpValue(ddlCollege,myCookie.Values["yx"]);
 			}
 		}
 		#endregion

@@ -419,4 +419,27 @@ public class AdmissionsTests
 		while (!File.Exists(Path.Combine(d, "start.sh"))) d = Path.GetDirectoryName(d);
 		return d;
 	}
+
+	[Fact]
+	public void StudentPhotoIsShownAgainAfterItsUpload()
+	{
+		Site.Sql("insert into xj (xh, xm, nj, xsfl, status, csrq) values ('AS009', N'照片生', '2024', '11', '1', '1999-01-01')");
+		var b = Admin();
+		b.Get("Student/student_info1.aspx?studentid=AS009");
+		Assert.DoesNotContain("上传失败", Grades1Tests.Upload(b, new() { ["__EVENTTARGET"] = "LinkButton1", ["txtxh"] = "AS009" }, "file1", "AS009.jpg", "photo"u8.ToArray(), "LinkButton1"));
+		Assert.Contains("src=\"../studentphoto/AS009.jpg\"", b.Get("Student/student_info1.aspx?studentid=AS009"));
+		File.Delete(Path.Combine(Repo(), "src/studentphoto/AS009.jpg"));
+	}
+
+	[Fact]
+	public void ASurveyEndingBeforeItStartsStaysOnTheEditPage()
+	{
+		var b = Admin();
+		b.Get("dcpg/dcpglist.aspx");
+		b.Post(new(), "$cmdAdd");
+		var title = "倒序" + Guid.NewGuid().ToString("N")[..6];
+		Assert.Contains("调查结束时间不能早于开始时间!", b.Post(new() { ["txtdcmc"] = title, ["txtdckssj"] = "2026-12-20", ["txtdcjssj"] = "2026-12-10" }, "$cmdAdd"));
+		Assert.Contains("dcpg/dcpgedit.aspx", b.Url.ToString());
+		Grades1Tests.Check($"not exists (select * from dcmain where dcmc=N'{title}')");
+	}
 }

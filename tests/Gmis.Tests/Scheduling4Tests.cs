@@ -700,7 +700,7 @@ public class Scheduling4Tests
 			Assert.Contains("<td>QBX1</td><td>院甲</td><td>院名单学院</td>", b.Html);
 			Assert.Contains("<td>院名单班</td><td>院名单课</td><td>是</td><td>2026/09/03</td><td>缓考</td>", b.Html);
 			Assert.Contains("style=\"color:Red;\"", b.Html);
-			Assert.Contains("<td>QBX2</td><td>院进修</td><td>QB1</td>", b.Html);
+			Assert.Contains("<td>QBX2</td><td>院进修</td><td>院名单学院</td>", b.Html);
 			Assert.Matches("window.open\\('/out/\\w+/xxmdtj.dbf'\\)", b.Post(new(), "$lnkToExcel"));
 			Assert.Contains("window.open('skmdsearchprint.aspx?bj=" + bj + "')", b.Post(new(), "$Linkbutton1"));
 		}
@@ -896,5 +896,254 @@ public class Scheduling4Tests
 		Assert.Contains($"name=\"dgData${row}$rdozt\" value=\"0\" checked=\"checked\"", b.Get("Scheduling/zykfsz.aspx"));
 		b.Post(new() { [$"dgData${row}$rdozt"] = "1" }, "$cmdAdd");
 		Assert.Contains("<option value=\"Z4\">四测语</option>", b.Get("Scheduling/cet46Manage.aspx"));
+	}
+
+	[Fact]
+	public void PlanCoursesTypedWithoutATrailingCommaAreAllAdded()
+	{
+		Site.Sql("insert into py_pyfa_m (zydm, xsfl, nd, yxsh, zxf) values ('QSZ1', '10', '2031', 'QS1', 30) insert into dm_kclb (kclbm, kclb) values ('QSA', N'逗号类')");
+		Site.Sql("insert into py_kc (kcbh, kcmc, kclbm, kcxf, kczxs, kkjj, pybj) values ('QSK1', N'逗课甲', 'QSA', 3, 54, '1', '1'), ('QSK2', N'逗课乙', 'QSA', 2, 36, '2', '1')");
+		var b = Admin();
+		b.Get("Scheduling/pyfa_editkc.aspx?xslb=10&xslbmc=硕士&zydm=QSZ1&zymc=方案&nd=2031&yxsh=QS1");
+		b.Post(new() { ["txtkcbh"] = "QSK1,QSK2" }, "ImageButton1.x");
+		Assert.Contains("(共:2门课程)", b.Html);
+		Assert.Contains("<td>QSK2</td>", b.Html);
+	}
+
+	[Fact]
+	public void PlanSearchWithoutACollegeListsThePlansOfEveryCollege()
+	{
+		PrintablePlan("QT");
+		var b = Admin();
+		b.Get("Scheduling/pyfasearch.aspx");
+		b.Post(new() { ["droxslb"] = "10", ["drond"] = "2032", ["drpyx"] = "" }, "btnSearch.x");
+		Assert.Contains("<td>QTZ</td><td>印专业</td><td>QTJ</td><td>2032</td>", b.Html);
+	}
+
+	[Fact]
+	public void PlanPrintWithoutACollegeListsThePlansOfEveryCollege()
+	{
+		PrintablePlan("QW");
+		var b = Admin();
+		b.Get("Scheduling/pyfa_searchprint.aspx");
+		b.Post(new() { ["StudentTypeDropDown"] = "10", ["drond"] = "2032", ["drpyx"] = "" }, "btnSearch.x");
+		Assert.Contains("<td>QWZ</td><td>印专业</td><td>QWJ</td><td>2032</td>", b.Html);
+	}
+
+	[Fact]
+	public void SupervisorReviewReopensOnTheReviewedListLastChosen()
+	{
+		Site.Sql("insert into xk_dsxx (dsbh, dsxm) values ('QXD', N'复导师') insert into jsbh_dsbh (jsbh, dsbh) values ('admin', 'QXD')");
+		Site.Sql("insert into xj (xh, xm, xb, nj, dsbh, status) values ('QXX1', N'复甲', N'男', '2026', 'QXD', '1') insert into py_pyjh_dssh (xh, shrq) values ('QXX1', '2026-10-01')");
+		try
+		{
+			var b = Admin();
+			b.Get("Scheduling/pyjh_dssh.aspx");
+			b.Post(new() { ["sh"] = "rdoys" }, "$rdoys");
+			Assert.Contains("<td>QXX1</td>", b.Html);
+			b.Get("Scheduling/pyjh_dssh.aspx");
+			Assert.Contains("<td>QXX1</td>", b.Html);
+		}
+		finally { Site.Sql("delete from jsbh_dsbh where jsbh='admin'"); }
+	}
+
+	[Fact]
+	public void APlansTCourseStaysAfterThePlanIsSaved()
+	{
+		PlanToEnter("QU", "10");
+		Site.Sql("insert into py_kc (kcbh, kcmc, kcxf, kczxs, kclbm, yxsh, kkjj) values ('TQU1', N'补修课', 2, 36, 'B', 'QU', '1')");
+		var b = Admin();
+		b.Get("Scheduling/pyjh_add.aspx");
+		b.Post(new() { ["txtxh"] = "QUX", ["drpnd"] = "2035" }, "btnOK");
+		b.Post(new(), "$choosekc");
+		b.Post(new(), "$" + Regex.Match(b.Html, @"TQU1</td>.*?(dgDatakc\$ctl\d+\$LinkButton2)", RegexOptions.Singleline).Groups[1].Value);
+		Assert.Contains("<td>TQU1</td><td>补修课</td><td>非学位课</td>", b.Html);
+		string Row(string kcbh) => Regex.Match(b.Html, @"name=""(dgData\$ctl\d+)\$chkSel""[^<]*</td><td>第1组，选1门</td><td>1</td><td>1</td><td>0</td><td>" + kcbh + "</td>").Groups[1].Value;
+		Assert.Contains("保存成功", b.Post(new() { [Row("QUK2") + "$chkSel"] = "on" }, "$cmdAdd"));
+		Assert.Contains("<td>TQU1</td><td>补修课</td><td>非学位课</td>", b.Html);
+	}
+
+	[Fact]
+	public void ADoctorsEnglishCoursesStayAfterThePlanIsSaved()
+	{
+		PlanToEnter("QV", "11");
+		Site.Sql("insert into py_kc (kcbh, kcmc, kcxf, kclbm) values ('QVE1', N'留英写作', 2, 'A'), ('QVE2', N'留英交流', 1, 'A') insert into py_bsyyxk (sbhkcbh, bsyykcbh, sfmx, bj, xkfa1) values ('QVE1', 'B00002', '0', 'A', 'AB'), ('QVE2', 'B00002', '0', 'B', 'AB')");
+		var b = Admin();
+		b.Get("Scheduling/pyjh_add.aspx");
+		b.Post(new() { ["txtxh"] = "QVX", ["drpnd"] = "2035" }, "btnOK");
+		b.Post(new(), "Imagebutton1.x");
+		string Yy(string kcbh) => Regex.Match(b.Html, @"name=""(dgDataYyKc\$ctl\d+)\$chkSel1""[^<]*</td><td>" + kcbh + "</td>").Groups[1].Value;
+		b.Post(new() { [Yy("QVE1") + "$chkSel1"] = "on", [Yy("QVE2") + "$chkSel1"] = "on" }, "$Linkbutton4");
+		Assert.Contains("<td>QVE1</td><td>留英写作</td><td>学位课</td>", b.Html);
+		string Row(string kcbh) => Regex.Match(b.Html, @"name=""(dgData\$ctl\d+)\$chkSel""[^<]*</td><td>第1组，选1门</td><td>1</td><td>1</td><td>0</td><td>" + kcbh + "</td>").Groups[1].Value;
+		Assert.Contains("保存成功", b.Post(new() { [Row("QVK2") + "$chkSel"] = "on" }, "$cmdAdd"));
+		Assert.Contains("<td>QVE1</td><td>留英写作</td><td>学位课</td>", b.Html);
+		Assert.Contains("<td>QVE2</td><td>留英交流</td><td>学位课</td>", b.Html);
+	}
+
+	[Fact]
+	public void DegreePointFeePrintKeepsANameWithAnApostropheInsideItsCell()
+	{
+		FeeStudents("F3");
+		Site.Sql("update py_zy set fzr = N'O''Neil' where zydm = 'F301'");
+		var b = Admin();
+		b.Get("Scheduling/py_xwdywfbztj.aspx");
+		b.Post(new() { ["txtnd"] = "2026" }, "cmdQuery.x");
+		var chk = Regex.Match(b.Html, @"F301</td>.*?name=""(dgData\$ctl\d+\$chkSel)""", RegexOptions.Singleline).Groups[1].Value;
+		b.Post(new() { [chk] = "on" }, "$linkPrint");
+		b.Get("Scheduling/py_xwdbztjdy.aspx");
+		Assert.Contains("cWeb.SetCellString(3,4,0,'O\\u0027Neil')", b.Html);
+	}
+
+	[Fact]
+	public void APlanIsNotSavedOverAnotherStudentsSubmittedPlan()
+	{
+		PlanToEnter("QY", "10");
+		Site.Sql("insert into xj (xh, xm, zydm, xsfl, yxsh) values ('QYS', N'已交生', 'QYZ', '10', 'QY') insert into py_pyjh (xh, kcbh, xklx, kcxf) values ('QYS', 'QYK9', '1', 2)");
+		var b = Admin();
+		b.Get("Scheduling/pyjh_add.aspx");
+		b.Post(new() { ["txtxh"] = "QYX", ["drpnd"] = "2035" }, "btnOK");
+		Assert.Contains("该学生已提交培养计划", b.Post(new() { ["txtxh"] = "QYS" }, "btnOK"));
+		string Row(string kcbh) => Regex.Match(b.Html, @"name=""(dgData\$ctl\d+)\$chkSel""[^<]*</td><td>第1组，选1门</td><td>1</td><td>1</td><td>0</td><td>" + kcbh + "</td>").Groups[1].Value;
+		Assert.Contains("保存成功", b.Post(new() { [Row("QYK2") + "$chkSel"] = "on" }, "$cmdAdd"));
+		Site.Sql("if not exists (select * from py_pyjh where xh = 'QYS' and kcbh = 'QYK9') or exists (select * from py_pyjh where xh = 'QYS' and kcbh = 'QYK1') raiserror('overwritten', 16, 1)");
+		Site.Sql("if not exists (select * from py_pyjh where xh = 'QYX' and kcbh = 'QYK1') raiserror('not saved', 16, 1)");
+	}
+
+	[Fact]
+	public void ATeachingPracticeLeftUnreviewedGetsNoCredit()
+	{
+		Site.Sql("insert into xj (xh, xm) values (N'SHC01', N'未审甲') insert into py_sjhjdjb (xh, sjlb, sjxs, status) values (N'SHC01', '20', N'助教', '0') update syspara set jxsjxf = '2'");
+		try
+		{
+			var b = Admin();
+			b.Get("Scheduling/sjhd.aspx?xh=SHC01");
+			b.Post(new() { ["drpsjcj"] = "未审核" }, "$cmdAdd");
+			Site.Sql("if not exists (select * from py_sjhjxshdxf where xh = 'SHC01' and jxsjcj = N'未审核' and jxsjxf = '0') raiserror('credit given', 16, 1)");
+		}
+		finally { Site.Sql("update syspara set jxsjxf = null"); }
+	}
+
+	[Fact]
+	public void ClassListPrintKeepsAnApostropheInNames()
+	{
+		Site.Sql("insert into py_kkbj (termcode, bjmc, kcbh, kcmc, zjjsbh, xkrs) values (1, N'D''Arcy班', 'QCK', N'撇号课', 'admin', 1) insert into xj (xh, xm) values ('QCX1', N'O''Neil')");
+		Site.Sql("delete from py_kkbj_xkjg where bjid in (select id from py_kkbj where kcbh='QCK') insert into py_kkbj_xkjg (xh, bjid, lb, xksj) select 'QCX1', id, '0', '2026-09-01' from py_kkbj where kcbh='QCK'");
+		try
+		{
+			var b = Admin();
+			var bj = Regex.Match(b.Get("Scheduling/skmdsearch.aspx"), @"<option[^>]*value=""(\d+)"">D&#39;Arcy班</option>").Groups[1].Value;
+			b.Get("Scheduling/skmdsearchprint.aspx?bj=" + bj);
+			Assert.Contains("cWeb.SetCellString(3,4,0,'D\\'Arcy班')", b.Html);
+			Assert.Contains("cWeb.SetCellString(8,8,0,'O\\'Neil')", b.Html);
+		}
+		finally { Site.Sql("delete from py_kkbj_xkjg where bjid in (select id from py_kkbj where kcbh='QCK') delete from py_kkbj where kcbh='QCK'"); }
+	}
+
+	[Theory]
+	[InlineData("wyxbyxktj", "WC", "drpyx", "droxq", "drppyyx")]
+	[InlineData("wyxktj", "WD", "ddlCultivationCollege", "ddlSemester", "ddlCollege")]
+	public void OtherCollegeCountReopensWithTheOtherCollegesOfTheSavedCollege(string page, string k, string college, string term, string other)
+	{
+		OtherCollegeClass(k);
+		var b = Admin();
+		b.Get("Scheduling/" + page + ".aspx");
+		b.Post(new() { [college] = k + "2" }, "$" + college);
+		b.Post(new() { [term] = "1" }, "btnSearch.x");
+		b.Get("Scheduling/" + page + ".aspx");
+		Assert.Matches("<option selected=\"selected\" value=\"" + k + "2\">", b.Html);
+		var list = Regex.Match(b.Html, "<select[^>]*" + other + ".*?</select>", RegexOptions.Singleline).Value;
+		Assert.DoesNotContain("value=\"" + k + "2\"", list);
+		Assert.Contains("value=\"" + k + "1\"", list);
+	}
+
+	// a college k with a class k+"K" of the given term (its own rows only); returns the class id as the class list opens it, with the list's term set to term 1
+	static string ClassOfCollege(Browser b, string k, string term)
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values (@p0, N'排课学院') insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, rnrs, xkrs) values (@p1, @p2, @p2, @p2, @p0, 30, 0)", k, int.Parse(term), k + "K");
+		Site.Sql("delete from py_kkbj_xkjg where bjid in (select id from py_kkbj where kcbh = @p0) delete from py_kkbj_sj where bjid in (select id from py_kkbj where kcbh = @p0)", k + "K");
+		b.Get("Scheduling/CourseScheduleList.aspx");
+		b.Post(new() { ["TermDropDown"] = term, ["drpyx"] = k }, "btnSearch.x");
+		return Regex.Match(b.Post(new() { ["TermDropDown"] = "1" }, "$" + Regex.Match(b.Html, @"__doPostBack\(&#39;([^&]*LinkButton2)&#39;").Groups[1].Value), @"xsms_pkedit.aspx\?id=(\d+)").Groups[1].Value;
+	}
+
+	[Theory]
+	[InlineData("xsms_pkedit")]
+	[InlineData("xsms_pk_fxlsedit")]
+	public void AClassOfAnotherTermIsShownWithThatTermsWeeks(string page)
+	{
+		string k = page == "xsms_pkedit" ? "XQA" : "XQB";
+		Site.Sql("insert into py_tabterm (termName, beginDate, endDate, currentxq) values (@p0, '2025-03-03', '2025-03-21', '0')", k + "学期");
+		try
+		{
+			var b = Admin();
+			var term = Regex.Match(b.Get("Scheduling/CourseScheduleList.aspx"), @"<option[^>]*value=""(\d+)"">" + k + "学期</option>").Groups[1].Value;
+			b.Get("Scheduling/" + page + ".aspx?id=" + ClassOfCollege(b, k, term));
+			Assert.Contains("id=\"rblYf_2\"", b.Html);
+			Assert.DoesNotContain("id=\"rblYf_3\"", b.Html);
+		}
+		finally { Site.Sql("delete from py_kkbj where kcbh = @p0 delete from py_tabterm where termName = @p1", k + "K", k + "学期"); }
+	}
+
+	[Theory]
+	[InlineData("xsms_pkedit")]
+	[InlineData("xsms_pk_fxlsedit")]
+	public void TickedArrangedStudentsAreRemovedFromAClass(string page)
+	{
+		string k = page == "xsms_pkedit" ? "XRA" : "XRB";
+		var b = Admin();
+		var id = ClassOfCollege(b, k, "1");
+		Site.Sql("insert into xj (xh, xm) values (@p0, N'删甲'), (@p1, N'删乙') insert into py_kkbj_xkjg (xh, bjid, lb, xksj) values (@p0, @p2, '0', '2026-09-01'), (@p1, @p2, '0', '2026-09-01')", k + "1", k + "2", int.Parse(id));
+		try
+		{
+			b.Get("Scheduling/" + page + ".aspx?id=" + id);
+			b.Post(new() { [Regex.Match(b.Html, @"name=""(chklistrgap\$\d+)""[^>]*/><label for=""[^""]*"">" + k + "1 ").Groups[1].Value] = "on" }, "$Linkbutton12");
+			Assert.DoesNotContain(k + "1 删甲</label>", b.Html);
+			Assert.Contains(k + "2 删乙</label>", b.Html);
+			Assert.Contains("<span id=\"Label2\">1</span>", b.Html);
+		}
+		finally { Site.Sql("delete from py_kkbj_xkjg where bjid = @p0 delete from py_kkbj where kcbh = @p1", int.Parse(id), k + "K"); }
+	}
+
+	[Theory]
+	[InlineData("xsms_pkedit")]
+	[InlineData("xsms_pk_fxlsedit")]
+	public void AddingAllFoundStudentsSkipsOnlyThoseAlreadyListed(string page)
+	{
+		string k = page == "xsms_pkedit" ? "XSA" : "XSB";
+		var b = Admin();
+		var id = ClassOfCollege(b, k, "1");
+		Site.Sql("insert into dm_xslb (xslbm, xslb) values (@p0, N'加人类别') insert into xj (xh, xm, yxsh, xslb, nj) values (@p1, N'加甲', @p0, @p0, '2071'), (@p2, N'加乙', @p0, @p0, '2071')", k, k + "1", k + "2");
+		Site.Sql("insert into py_kkbj_xkjg (xh, bjid, lb, xksj) values (@p0, @p1, '0', '2026-09-01')", k + "1", int.Parse(id));
+		try
+		{
+			b.Get("Scheduling/" + page + ".aspx?id=" + id);
+			b.Post(new() { ["SearchYx1$drpyx"] = k, ["SearchNj1$drpnj"] = "2071", ["drpxslb"] = k }, "$Linkbutton15");
+			Assert.Contains(k + "1 加甲</label>", b.Html);
+			Assert.Contains(k + "2 加乙</label>", b.Html);
+			Assert.Contains("<span id=\"Label2\">2</span>", b.Html);
+		}
+		finally { Site.Sql("delete from py_kkbj_xkjg where bjid = @p0 delete from py_kkbj where kcbh = @p1 delete from dm_xslb where xslbm = @p2", int.Parse(id), k + "K", k); }
+	}
+
+	[Fact]
+	public void ClassListExportHoldsTheSmallerClassShownAfterPagingALargerOne()
+	{
+		Site.Sql("insert into py_kkbj (termcode, bjmc, kcbh, kcmc, zjjsbh) values (1, N'大名单班', 'QDK', N'大课', 'admin'), (1, N'小名单班', 'QEK', N'小课', 'admin') delete from py_kkbj_xkjg where bjid in (select id from py_kkbj where kcbh in ('QDK', 'QEK'))");
+		Site.Sql("declare @i int set @i = 10 while @i < 25 begin insert into xj (xh, xm) values ('QDX' + convert(varchar, @i), N'大生') insert into py_kkbj_xkjg (xh, bjid, lb, xksj) select 'QDX' + convert(varchar, @i), id, '0', '2026-09-01' from py_kkbj where kcbh = 'QDK' set @i = @i + 1 end");
+		Site.Sql("insert into xj (xh, xm) values ('QEX1', N'小生') insert into py_kkbj_xkjg (xh, bjid, lb, xksj) select 'QEX1', id, '0', '2026-09-01' from py_kkbj where kcbh = 'QEK'");
+		try
+		{
+			var b = Admin();
+			b.Get("Scheduling/skmdsearch.aspx");
+			string Bj(string bjmc) => Regex.Match(b.Html, @"<option[^>]*value=""(\d+)"">" + bjmc + "</option>").Groups[1].Value;
+			b.Post(new() { ["TermDrop"] = "1", ["drobj"] = Bj("大名单班") }, "btnSearch.x");
+			b.Post(new(), "$" + Regex.Match(b.Html, @"__doPostBack\(&#39;(dgData\$[^&]*)&#39;").Groups[1].Value);	// its second page
+			Assert.Contains("<td>QDX24</td>", b.Html);
+			b.Post(new() { ["drobj"] = Bj("小名单班") }, "btnSearch.x");
+			Assert.Contains("<td>QEX1</td>", b.Html);
+			Assert.Contains("QEX1", b.Get(Regex.Match(b.Post(new(), "$lnkToExcel"), @"window.open\('([^']*)'\)").Groups[1].Value));
+		}
+		finally { Site.Sql("delete from py_kkbj_xkjg where bjid in (select id from py_kkbj where kcbh in ('QDK', 'QEK')) delete from py_kkbj where kcbh in ('QDK', 'QEK')"); }
 	}
 }
