@@ -20,16 +20,7 @@ namespace Gmis.Scheduling
 
 		private static string JsEsc(object o)
 		{
-			string v = o.ToString();
-			StringBuilder sb = new StringBuilder(v.Length);
-			foreach (char c in v)
-			{
-				if (c == '\\' || c == '\'' || c == '"' || c == '<' || c == '>' || c == '&' || c < ' ' || c == '\u2028' || c == '\u2029')
-					sb.Append("\\u" + ((int)c).ToString("x4"));
-				else
-					sb.Append(c);
-			}
-			return sb.ToString();
+			return HttpUtility.JavaScriptStringEncode(o.ToString());
 		}
 		
 		private void Page_Load(object sender, System.EventArgs e)
