@@ -910,24 +910,16 @@ public class Scheduling4Tests
 		Assert.Contains("<td>QSK2</td>", b.Html);
 	}
 
-	[Fact]
-	public void PlanSearchWithoutACollegeListsThePlansOfEveryCollege()
+	[Theory]
+	[InlineData("pyfasearch", "QT", "droxslb")]
+	[InlineData("pyfa_searchprint", "QW", "StudentTypeDropDown")]
+	public void PlanListWithoutACollegeListsThePlansOfEveryCollege(string page, string k, string type)
 	{
-		PrintablePlan("QT");
+		PrintablePlan(k);
 		var b = Admin();
-		b.Get("Scheduling/pyfasearch.aspx");
-		b.Post(new() { ["droxslb"] = "10", ["drond"] = "2032", ["drpyx"] = "" }, "btnSearch.x");
-		Assert.Contains("<td>QTZ</td><td>印专业</td><td>QTJ</td><td>2032</td>", b.Html);
-	}
-
-	[Fact]
-	public void PlanPrintWithoutACollegeListsThePlansOfEveryCollege()
-	{
-		PrintablePlan("QW");
-		var b = Admin();
-		b.Get("Scheduling/pyfa_searchprint.aspx");
-		b.Post(new() { ["StudentTypeDropDown"] = "10", ["drond"] = "2032", ["drpyx"] = "" }, "btnSearch.x");
-		Assert.Contains("<td>QWZ</td><td>印专业</td><td>QWJ</td><td>2032</td>", b.Html);
+		b.Get("Scheduling/" + page + ".aspx");
+		b.Post(new() { [type] = "10", ["drond"] = "2032", ["drpyx"] = "" }, "btnSearch.x");
+		Assert.Contains("<td>" + k + "Z</td><td>印专业</td><td>" + k + "J</td><td>2032</td>", b.Html);
 	}
 
 	[Fact]
