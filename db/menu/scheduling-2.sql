@@ -55,7 +55,7 @@ GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('12tj', N'教师个人信息', 'Scheduling/TeacherInfoPage.aspx', '2', '12', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '12tj')
 GO
-insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('12tk', N'英语免修管理', 'Scheduling/__________.aspx', '2', '12', '1', '0')
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('12tk', N'英语免修管理', 'Scheduling/englishNoStudy.aspx', '2', '12', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '12tk')
 GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('12tl', N'计算机免修管理', 'Scheduling/jsjNoStudy.aspx', '2', '12', '1', '0')
@@ -79,7 +79,7 @@ GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('12tr', N'学位英语成绩导入', 'Scheduling/englishMarkImp.aspx', '2', '12', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '12tr')
 GO
-insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('12ts', N'英语档案成绩', 'Scheduling/_________.aspx', '2', '12', '1', '0')
+insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('12ts', N'英语档案成绩', 'Scheduling/englistArchiveMarkInput.aspx', '2', '12', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '12ts')
 GO
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('12tt', N'省学位英语统考报名', 'Scheduling/englishExamReport.aspx', '2', '12', '1', '0')

@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scheduling-2: Scheduling pages (英语归档成绩查询, 教师密码查询, 教学实践院系审核 jxsjshlist/jxsjsh, 教学实践导师审核 jxsjshlist_dssh/jxsjsh_ds, 任课教师排课冲突 TeacherTimetablePage2/TeacherTimetableEditPage, 任课教师信息 StaffEntryPage, 导师所带学生信息 dssdXsInfor, 教师任务书 jsrws/jsrwsprint, 培养计划学生(30类) TrainingPlanCategory30Page, 培养计划学生(20类) TrainingPlanCategory20Page, 培养计划学生(12、13类) TrainingPlanCategory12Page, 未提交培养计划查询 UntrainingPlanQuery, 培养计划课程统计 TrainingPlanStatisticsPage/TrainingPlanDetailPage, 学生培养计划 TrainingPlanPage, 导师指导学生汇总 SupervisorSummaryPage, 教师课表分析 TeacherTimetableAnalysis, 教师课表查询 TeacherTimetableQuery, 教室课表查询 TeacherTimetablePage, 开题报告审核(20类) ThesisProposalReviewPage, 教师个人信息 TeacherInfoPage, 英语免修管理 __________ (englishNoStudy), 计算机免修管理 jsjNoStudy, 学位英语免修学分生成 englishCreditGen, 计算机免修学分生成 jsjCreditGen, 英语四六级报名管理 cet46Manage/cet46Print/cert46photo, 学位英语准考证打印 applyPrint_zkz, 学位英语分班设置 englishClassSet, 学位英语分班名单 englisClassList, 学位英语成绩导入 englishMarkImp, 英语档案成绩 _________ (englistArchiveMarkInput), 集中授课排课 jzsk_pkedit_fxls, 集中授课排课 jzsk_pkedit, 省学位英语统考报名 englishExamReport, ...).</summary>
+/// <summary>scheduling-2: Scheduling pages (英语归档成绩查询, 教师密码查询, 教学实践院系审核 jxsjshlist/jxsjsh, 教学实践导师审核 jxsjshlist_dssh/jxsjsh_ds, 任课教师排课冲突 TeacherTimetablePage2/TeacherTimetableEditPage, 任课教师信息 StaffEntryPage, 导师所带学生信息 dssdXsInfor, 教师任务书 jsrws/jsrwsprint, 培养计划学生(30类) TrainingPlanCategory30Page, 培养计划学生(20类) TrainingPlanCategory20Page, 培养计划学生(12、13类) TrainingPlanCategory12Page, 未提交培养计划查询 UntrainingPlanQuery, 培养计划课程统计 TrainingPlanStatisticsPage/TrainingPlanDetailPage, 学生培养计划 TrainingPlanPage, 导师指导学生汇总 SupervisorSummaryPage, 教师课表分析 TeacherTimetableAnalysis, 教师课表查询 TeacherTimetableQuery, 教室课表查询 TeacherTimetablePage, 开题报告审核(20类) ThesisProposalReviewPage, 教师个人信息 TeacherInfoPage, 英语免修管理 englishNoStudy, 计算机免修管理 jsjNoStudy, 学位英语免修学分生成 englishCreditGen, 计算机免修学分生成 jsjCreditGen, 英语四六级报名管理 cet46Manage/cet46Print/cert46photo, 学位英语准考证打印 applyPrint_zkz, 学位英语分班设置 englishClassSet, 学位英语分班名单 englisClassList, 学位英语成绩导入 englishMarkImp, 英语档案成绩 englistArchiveMarkInput, 集中授课排课 jzsk_pkedit_fxls, 集中授课排课 jzsk_pkedit, 省学位英语统考报名 englishExamReport, ...).</summary>
 [Collection("site")]
 public class Scheduling2Tests
 {
@@ -532,8 +532,8 @@ public class Scheduling2Tests
 		Site.Sql("update syspara set yymxkcbh = null");
 		var b = new Browser();
 		b.Login("admin", "admin123");
-		Assert.Contains("<a href=\"Scheduling/__________.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
-		b.Get("Scheduling/__________.aspx");
+		Assert.Contains("<a href=\"Scheduling/englishNoStudy.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/englishNoStudy.aspx");
 		b.Post(new() { ["drpnj"] = "2043", ["SearchYx1$drpyx"] = "S2EN" }, "btnSearch.x");
 		Assert.Contains("记录数共有：(2)条", b.Html);
 		Assert.Contains("系统参数设置里的英语免修课程编号不可为空", b.Post(new(), "$dgData$ctl02$LinkButton1"));
@@ -757,8 +757,8 @@ public class Scheduling2Tests
 		Site.Sql("insert into yytk_bxcj (kqbh, zkzh, xh, xm, kscj, cxcj, bz) values ('00EA', '401', N'EAX01', N'甲档', 77, 77, N'档案')");
 		var b = new Browser();
 		b.Login("admin", "admin123");
-		Assert.Contains("<a href=\"Scheduling/_________.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
-		b.Get("Scheduling/_________.aspx");
+		Assert.Contains("<a href=\"Scheduling/englistArchiveMarkInput.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
+		b.Get("Scheduling/englistArchiveMarkInput.aspx");
 		Assert.Contains("<td>EAX01</td><td>甲档</td><td>档案学院</td><td>&nbsp;</td><td>401</td><td>77</td><td>77</td><td>档案</td>", b.Html);
 	}
 
