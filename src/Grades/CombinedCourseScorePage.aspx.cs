@@ -8,8 +8,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Xml.Serialization;
-using System.Data;
-using System.Data.SqlClient;
 using Wuqi.Webdiyer;
 using Gmis;
 
