@@ -257,9 +257,9 @@ namespace SqlServerStandIn
 				case "qq": return b.Year * 4 + (b.Month - 1) / 3 - a.Year * 4 - (a.Month - 1) / 3;
 				case "mm": return b.Year * 12 + b.Month - a.Year * 12 - a.Month;
 				case "wk": return (long)Math.Floor((b.Date - new DateTime(1899, 12, 31)).Days / 7.0) - (long)Math.Floor((a.Date - new DateTime(1899, 12, 31)).Days / 7.0);
-				case "hh": return (long)(Trunc(b, TimeSpan.TicksPerHour) - Trunc(a, TimeSpan.TicksPerHour)) / TimeSpan.TicksPerHour;
-				case "mi": return (long)(Trunc(b, TimeSpan.TicksPerMinute) - Trunc(a, TimeSpan.TicksPerMinute)) / TimeSpan.TicksPerMinute;
-				case "ss": return (long)(Trunc(b, TimeSpan.TicksPerSecond) - Trunc(a, TimeSpan.TicksPerSecond)) / TimeSpan.TicksPerSecond;
+				case "hh": return (Trunc(b, TimeSpan.TicksPerHour) - Trunc(a, TimeSpan.TicksPerHour)) / TimeSpan.TicksPerHour;
+				case "mi": return (Trunc(b, TimeSpan.TicksPerMinute) - Trunc(a, TimeSpan.TicksPerMinute)) / TimeSpan.TicksPerMinute;
+				case "ss": return (Trunc(b, TimeSpan.TicksPerSecond) - Trunc(a, TimeSpan.TicksPerSecond)) / TimeSpan.TicksPerSecond;
 				case "ms": return (long)(b - a).TotalMilliseconds;
 			}
 			return (b.Date - a.Date).Days;
