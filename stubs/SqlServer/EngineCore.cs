@@ -157,10 +157,9 @@ namespace SqlServerStandIn
 		internal Ident Ident(string t) => (t.StartsWith("#") || t.StartsWith("@") ? tempIdents.TryGetValue(t, out var i) ? i : null : E.Idents.TryGetValue(t, out i) ? i : null);
 		internal bool Exists(string name)
 		{
-			int k = name.LastIndexOf('.');
-			name = name.Substring(k + 1).Trim('[', ']');
+			name = name.Substring(name.LastIndexOf('.') + 1).Trim('[', ']');
 			return Rows("SELECT 1 FROM sqlite_master WHERE name = $n COLLATE NOCASE UNION ALL SELECT 1 FROM sqlite_temp_master WHERE name = $n COLLATE NOCASE UNION ALL SELECT 1 FROM __procs WHERE name = $n",
-				new Gen(this, null) { }.WithBind("$n", name)).Count > 0;
+				new Gen(this, null).WithBind("$n", name)).Count > 0;
 		}
 
 		internal string TypeName(DataTypeReference d, bool conv)
