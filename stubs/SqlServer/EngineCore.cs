@@ -363,7 +363,7 @@ namespace SqlServerStandIn
 					{
 						var v = f.Get(sv.Variable.Name);
 						object x = Eval(sv.Expression, f);
-						if (sv.AssignmentKind == AssignmentKind.AddEquals) { var g = new Gen(this, f); x = Rows("SELECT t_add(@a, @b)", g.WithBind("@a", v.Value).WithBind("@b", x))[0][0]; }
+						if (sv.AssignmentKind == AssignmentKind.AddEquals) x = Rows("SELECT t_add(@a, @b)", new Gen(this, f).WithBind("@a", v.Value).WithBind("@b", x))[0][0];
 						Assign(v, x);
 						return;
 					}
