@@ -77,7 +77,7 @@ namespace SqlServerStandIn
 
 		string Spec(QuerySpecification s, List<OutCol> outs)
 		{
-			var wrap = ItemTypes; ItemTypes = null;
+			var itemTypes = ItemTypes; ItemTypes = null;
 			bool keyOrder = KeyOrder; KeyOrder = false;
 			scopes.Add(new List<Src>());
 			try
@@ -92,7 +92,7 @@ namespace SqlServerStandIn
 					{
 						case SelectScalarExpression x:
 							string sql = X(x.Expression, out var t);
-							if (wrap != null && items.Count < wrap.Length) { sql = Val(x.Expression, sql, t, wrap[items.Count]); }
+							if (itemTypes != null && items.Count < itemTypes.Length) { sql = Val(x.Expression, sql, t, itemTypes[items.Count]); }
 							string name = x.ColumnName?.Value ?? (x.Expression is ColumnReferenceExpression c && c.ColumnType == ColumnType.Regular ? c.MultiPartIdentifier.Identifiers.Last().Value : null);
 							items.Add(name != null ? sql + " AS " + Q(name) : sql);
 							outs.Add(new OutCol { Name = name ?? "", Type = t });
