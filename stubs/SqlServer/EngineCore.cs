@@ -91,8 +91,8 @@ namespace SqlServerStandIn
 	{
 		sealed class Signal : Exception { public int Kind; public int Value; public Signal(int k, int v = 0) { Kind = k; Value = v; } } // 0 break, 1 continue, 2 return
 
-		readonly Engine E;
-		readonly SqliteConnection C;
+		readonly Engine engine;
+		readonly SqliteConnection connection;
 		readonly Dictionary<string, Ident> tempIdents = new Dictionary<string, Ident>(StringComparer.OrdinalIgnoreCase);
 		readonly Dictionary<string, List<OutCol>> colCache = new Dictionary<string, List<OutCol>>(StringComparer.OrdinalIgnoreCase);
 		int tran;
@@ -109,20 +109,20 @@ namespace SqlServerStandIn
 
 		public Session(Engine e)
 		{
-			E = e;
-			C = new SqliteConnection(e.Cs);
-			C.Open();
-			TFn.Register(C);
+			engine = e;
+			connection = new SqliteConnection(e.Cs);
+			connection.Open();
+			TFn.Register(connection);
 			Raw("PRAGMA busy_timeout=10000");
 		}
-		public void Dispose() { if (begun) try { Raw("ROLLBACK"); } catch { } C.Dispose(); }
+		public void Dispose() { if (begun) try { Raw("ROLLBACK"); } catch { } connection.Dispose(); }
 
 		// ---------- SQLite helpers ----------
 		internal void Raw(string sql, Gen g = null) { using (var c = Cmd(sql, g)) c.ExecuteNonQuery(); }
 		SqliteCommand Cmd(string sql, Gen g)
 		{
 			if (tran > 0 && !begun) { begun = true; Raw("BEGIN IMMEDIATE"); }
-			var c = C.CreateCommand();
+			var c = connection.CreateCommand();
 			c.CommandText = sql;
 			if (g != null) foreach (var kv in g.Binds) c.Parameters.AddWithValue(kv.Key, kv.Value ?? DBNull.Value);
 			return c;
@@ -142,7 +142,7 @@ namespace SqlServerStandIn
 			if (colCache.TryGetValue(table, out var l)) return l;
 			try
 			{
-				E.ViewCols.TryGetValue(table, out var vc);
+				engine.ViewCols.TryGetValue(table, out var vc);
 				l = Rows("PRAGMA table_info(" + Gen.Q(table) + ")").Select(r => new OutCol
 				{
 					Name = (string)r[1],
@@ -154,7 +154,7 @@ namespace SqlServerStandIn
 			if (l != null && l.Count == 0) l = null;
 			return colCache[table] = l;
 		}
-		internal Ident Ident(string t) => (t.StartsWith("#") || t.StartsWith("@") ? tempIdents.TryGetValue(t, out var i) ? i : null : E.Idents.TryGetValue(t, out i) ? i : null);
+		internal Ident Ident(string t) => (t.StartsWith("#") || t.StartsWith("@") ? tempIdents.TryGetValue(t, out var i) ? i : null : engine.Idents.TryGetValue(t, out i) ? i : null);
 		internal bool Exists(string name)
 		{
 			name = name.Substring(name.LastIndexOf('.') + 1).Trim('[', ']');
@@ -251,10 +251,10 @@ namespace SqlServerStandIn
 		ProcedureStatementBody Proc(string name, bool need = true)
 		{
 			name = name.Substring(name.LastIndexOf('.') + 1).Trim('[', ']');
-			if (E.Procs.TryGetValue(name, out var p)) return p;
+			if (engine.Procs.TryGetValue(name, out var p)) return p;
 			var r = Rows("SELECT src FROM __procs WHERE name = $n", new Gen(this, null).WithBind("$n", name));
 			if (r.Count == 0) return need ? throw new TSqlException("Could not find stored procedure '" + name + "'.", 2812) : null;
-			return E.Procs[name] = Parse((string)r[0][0]).Batches[0].Statements.OfType<ProcedureStatementBody>().First();
+			return engine.Procs[name] = Parse((string)r[0][0]).Batches[0].Statements.OfType<ProcedureStatementBody>().First();
 		}
 
 		// sys.sp_procedure_params_100_managed (what SqlCommandBuilder.DeriveParameters calls): @RETURN_VALUE, then each parameter
@@ -408,7 +408,7 @@ namespace SqlServerStandIn
 					{
 						string n = Gen.Name(o);
 						Raw("DROP TABLE " + (d.IsIfExists ? "IF EXISTS " : "") + Gen.Q(n));
-						if (!n.StartsWith("#") && E.Idents.TryRemove(n, out _)) Rows("DELETE FROM __ident WHERE tbl = $n", new Gen(this, f).WithBind("$n", n));
+						if (!n.StartsWith("#") && engine.Idents.TryRemove(n, out _)) Rows("DELETE FROM __ident WHERE tbl = $n", new Gen(this, f).WithBind("$n", n));
 						tempIdents.Remove(n); colCache.Clear();
 					}
 					return;
@@ -418,7 +418,7 @@ namespace SqlServerStandIn
 					{
 						Raw("DROP VIEW " + (dv2.IsIfExists ? "IF EXISTS " : "") + Gen.Q(Gen.Name(o)));
 						Rows("DELETE FROM __viewcols WHERE vw = $n", new Gen(this, f).WithBind("$n", Gen.Name(o)));
-						E.ViewCols.TryRemove(Gen.Name(o), out _); colCache.Clear();
+						engine.ViewCols.TryRemove(Gen.Name(o), out _); colCache.Clear();
 					}
 					return;
 				case ProcedureStatementBody pb:
@@ -426,11 +426,11 @@ namespace SqlServerStandIn
 						string n = Gen.Name(pb.ProcedureReference.Name);
 						if (text == null) throw new TSqlException("CREATE PROCEDURE must be the only statement in the batch.", 111);
 						Rows("INSERT OR REPLACE INTO __procs(name, src) VALUES ($n, $s)", new Gen(this, f).WithBind("$n", n).WithBind("$s", text.Substring(pb.StartOffset, pb.FragmentLength)));
-						E.Procs[n] = pb;
+						engine.Procs[n] = pb;
 						return;
 					}
 				case DropProcedureStatement dp:
-					foreach (var o in dp.Objects) { Rows("DELETE FROM __procs WHERE name = $n", new Gen(this, f).WithBind("$n", Gen.Name(o))); E.Procs.TryRemove(Gen.Name(o), out _); }
+					foreach (var o in dp.Objects) { Rows("DELETE FROM __procs WHERE name = $n", new Gen(this, f).WithBind("$n", Gen.Name(o))); engine.Procs.TryRemove(Gen.Name(o), out _); }
 					return;
 				case TruncateTableStatement tt:
 					{
@@ -556,7 +556,7 @@ namespace SqlServerStandIn
 			if (temp) tempIdents[name] = id;
 			else
 			{
-				E.Idents[name] = id;
+				engine.Idents[name] = id;
 				Rows("INSERT OR REPLACE INTO __ident VALUES ($t, $c, $s, $i)", new Gen(this, f).WithBind("$t", name).WithBind("$c", id.Col).WithBind("$s", id.Seed).WithBind("$i", id.Inc));
 			}
 		}
@@ -574,7 +574,7 @@ namespace SqlServerStandIn
 			foreach (var o in outs) if (o != null && o.Type != null && o.Name != "") d[o.Name] = o.Type;
 			Rows("DELETE FROM __viewcols WHERE vw = $n", new Gen(this, f).WithBind("$n", name));
 			foreach (var kv in d) Rows("INSERT OR REPLACE INTO __viewcols VALUES ($v, $c, $t)", new Gen(this, f).WithBind("$v", name).WithBind("$c", kv.Key).WithBind("$t", kv.Value));
-			E.ViewCols[name] = d;
+			engine.ViewCols[name] = d;
 			colCache.Clear();
 		}
 
