@@ -13,8 +13,8 @@ namespace SqlServerStandIn
 
 	sealed class Gen
 	{
-		readonly Session S;
-		readonly Frame F;
+		readonly Session session;
+		readonly Frame frame;
 		public readonly Dictionary<string, object> Binds = new Dictionary<string, object>();
 		readonly List<List<Src>> scopes = new List<List<Src>>();
 		readonly Dictionary<string, List<OutCol>> ctes = new Dictionary<string, List<OutCol>>(StringComparer.OrdinalIgnoreCase);
@@ -22,7 +22,7 @@ namespace SqlServerStandIn
 		public Dictionary<TSqlFragment, object> ColVals; // column references bound to the values of one row
 		public bool KeyOrder;      // the next select, a statement's own, lists a lone table in key order as SQL Server's clustered scan does
 
-		public Gen(Session s, Frame f) { S = s; F = f; }
+		public Gen(Session s, Frame f) { session = s; frame = f; }
 		public Gen WithBind(string n, object v) { Binds[n] = v; return this; }
 
 		public static string Q(string id) => "[" + id + "]";
@@ -32,7 +32,7 @@ namespace SqlServerStandIn
 
 		public void Push(params Src[] s) => scopes.Add(s.ToList());
 		public void Pop() => scopes.RemoveAt(scopes.Count - 1);
-		public Src Table(string name, string alias) => new Src { Table = name, Alias = alias, Cols = ctes.TryGetValue(name, out var c) ? c : S.Cols(name) };
+		public Src Table(string name, string alias) => new Src { Table = name, Alias = alias, Cols = ctes.TryGetValue(name, out var c) ? c : session.Cols(name) };
 
 		// ---------- queries ----------
 		public string With(WithCtesAndXmlNamespaces w)
@@ -182,7 +182,7 @@ namespace SqlServerStandIn
 		}
 		string Owner(string col, IList<TableReference> refs, Func<TableReference, string> refName)
 		{
-			var has = refs.OfType<NamedTableReference>().Where(n => { string t = Name(n.SchemaObject); return (ctes.TryGetValue(t, out var c) ? c : S.Cols(t))?.Any(x => Eq(x.Name, col)) == true; }).ToList();
+			var has = refs.OfType<NamedTableReference>().Where(n => { string t = Name(n.SchemaObject); return (ctes.TryGetValue(t, out var c) ? c : session.Cols(t))?.Any(x => Eq(x.Name, col)) == true; }).ToList();
 			return has.Count == 1 ? refName(has[0]) : null;
 		}
 		static List<string> Quals(TSqlFragment f) { var v = new ColVisitor(); f.Accept(v); return v.Quals; }
@@ -208,7 +208,7 @@ namespace SqlServerStandIn
 					}
 				case VariableTableReference v:
 					{
-						string name = F.Table(v.Variable.Name), alias = v.Alias?.Value;
+						string name = frame.Table(v.Variable.Name), alias = v.Alias?.Value;
 						scope.Add(Table(name, alias));
 						return Q(name) + (alias != null ? " AS " + Q(alias) : "");
 					}
@@ -291,7 +291,7 @@ namespace SqlServerStandIn
 				case BinaryLiteral b: t = "varbinary"; return "X'" + (b.Value.StartsWith("0x", StringComparison.OrdinalIgnoreCase) ? b.Value.Substring(2) : b.Value) + "'";
 				case VariableReference v:
 					{
-						var x = F.Get(v.Name);
+						var x = frame.Get(v.Name);
 						t = x.Type;
 						string p = "@v" + Binds.Count;
 						Binds[p] = x.Value;
@@ -300,11 +300,11 @@ namespace SqlServerStandIn
 				case GlobalVariableExpression g:
 					switch (g.Name.ToLowerInvariant())
 					{
-						case "@@identity": t = "numeric(38,0)"; return S.Identity?.ToString() ?? "NULL";
-						case "@@rowcount": t = "int"; return S.RowCountVar.ToString();
-						case "@@error": t = "int"; return S.Error.ToString();
-						case "@@trancount": t = "int"; return S.TranCount.ToString();
-						case "@@fetch_status": t = "int"; return S.FetchStatus.ToString();
+						case "@@identity": t = "numeric(38,0)"; return session.Identity?.ToString() ?? "NULL";
+						case "@@rowcount": t = "int"; return session.RowCountVar.ToString();
+						case "@@error": t = "int"; return session.Error.ToString();
+						case "@@trancount": t = "int"; return session.TranCount.ToString();
+						case "@@fetch_status": t = "int"; return session.FetchStatus.ToString();
 						case "@@spid": t = "int"; return "51";
 					}
 					t = "nvarchar(128)"; return "'GMIS'";
@@ -430,7 +430,7 @@ namespace SqlServerStandIn
 
 		string Conv(DataTypeReference dt, ScalarExpression p, ScalarExpression style, out string t)
 		{
-			t = S.TypeName(dt, true);
+			t = session.TypeName(dt, true);
 			string a = X(p, out var ts);
 			return "t_convert(" + Lit(t) + ", " + a + ", " + (style != null ? X(style) : "NULL") + ", " + (ts != null ? Lit(ts) : "NULL") + ")";
 		}
@@ -481,12 +481,12 @@ namespace SqlServerStandIn
 					if (n != "min" && n != "max" && (TFn.BaseName(t) == "tinyint" || TFn.BaseName(t) == "smallint" || TFn.BaseName(t) == "bit")) t = "int";
 					return n + "(" + distinct + string.Join(", ", a0) + ")" + over;
 				case "row_number": case "rank": case "dense_rank": t = "bigint"; return n + "()" + over;
-				case "scope_identity": t = "numeric(38,0)"; return S.Identity?.ToString() ?? "NULL";
+				case "scope_identity": t = "numeric(38,0)"; return session.Identity?.ToString() ?? "NULL";
 				case "ident_current":
 					{
 						t = "numeric(38,0)";
 						string tb = (ps[0] as StringLiteral)?.Value;
-						var id = tb == null ? null : S.Ident(tb);
+						var id = tb == null ? null : session.Ident(tb);
 						return id == null ? "NULL" : "(SELECT max(" + Q(id.Col) + ") FROM " + Q(tb) + ")";
 					}
 				case "object_id":
@@ -494,11 +494,11 @@ namespace SqlServerStandIn
 						t = "int";
 						string on = (ps[0] as StringLiteral)?.Value ?? "";
 						on = on.Substring(on.LastIndexOf('.') + 1).Trim('[', ']');
-						return on.StartsWith("#") ? (S.Exists(on) ? "1" : "NULL") : "(SELECT id FROM sysobjects WHERE name = " + Lit(on) + " COLLATE NOCASE)";
+						return on.StartsWith("#") ? (session.Exists(on) ? "1" : "NULL") : "(SELECT id FROM sysobjects WHERE name = " + Lit(on) + " COLLATE NOCASE)";
 					}
 				case "objectproperty": t = "int"; return "1";
-				case "error_message": t = "nvarchar(2048)"; return Lit(S.LastError ?? "");
-				case "error_number": t = "int"; return S.Error.ToString();
+				case "error_message": t = "nvarchar(2048)"; return Lit(session.LastError ?? "");
+				case "error_number": t = "int"; return session.Error.ToString();
 				case "db_name": t = "nvarchar(128)"; return "'gmis'";
 				case "user_name": case "suser_sname": case "suser_name": case "host_name": case "app_name": t = "nvarchar(128)"; return "'dbo'";
 			}
