@@ -72,7 +72,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			string[] head = new string[props == null ? 0 : props.Count];
 			for (int i = 0; i < head.Length; i++) head[i] = props[i].Name;
 			ViewState["h"] = head;
-			ViewState["c"] = (string[])cells.ToArray(typeof(string));
+			ViewState["c"] = cells.ToArray(typeof(string));
 		}
 
 		public void RaisePostBackEvent(string eventArgument)
