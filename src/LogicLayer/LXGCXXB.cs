@@ -74,7 +74,7 @@ namespace LogicLayer
 			return new SqlParameter[] {
 				new SqlParameter("@xh", d.XH), new SqlParameter("@xm", (object)d.XM ?? DBNull.Value), new SqlParameter("@dw", (object)d.DW ?? DBNull.Value),
 				new SqlParameter("@ktmc", (object)d.KTMC ?? DBNull.Value), new SqlParameter("@lxlb", (object)d.LXLB ?? DBNull.Value),
-				new SqlParameter("@fj", (object)d.FJ ?? ""), new SqlParameter("@sj", V(d.SJ)), new SqlParameter("@jzrq", V(d.JZRQ)) };
+				new SqlParameter("@fj", d.FJ ?? ""), new SqlParameter("@sj", V(d.SJ)), new SqlParameter("@jzrq", V(d.JZRQ)) };
 		}
 	}
 }

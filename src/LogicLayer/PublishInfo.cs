@@ -86,7 +86,7 @@ namespace LogicLayer
 			return new SqlParameter[] {
 				new SqlParameter("@id", V(d.ID)), new SqlParameter("@bt", (object)d.BT ?? DBNull.Value), new SqlParameter("@lxm", d.LXM),
 				new SqlParameter("@fbrq", V(d.FBRQ)), new SqlParameter("@jzrq", V(d.JZRQ)), new SqlParameter("@fbdw", (object)d.FBDW ?? DBNull.Value),
-				new SqlParameter("@xxnr", (object)d.XXNR ?? DBNull.Value), new SqlParameter("@fj", (object)d.FJ ?? "") };
+				new SqlParameter("@xxnr", (object)d.XXNR ?? DBNull.Value), new SqlParameter("@fj", d.FJ ?? "") };
 		}
 	}
 }
