@@ -36,7 +36,7 @@ namespace LogicLayer
 			for (int i = 0; i < fs.Length; i++)
 			{
 				string v = (string)fs[i].GetValue(d);
-				ps[i] = new SqlParameter("@" + fs[i].Name, fs[i].Name == "csrq" && (v == null || v == "") ? (object)DBNull.Value : (object)v ?? DBNull.Value);
+				ps[i] = new SqlParameter("@" + fs[i].Name, fs[i].Name == "csrq" && (v == null || v == "") ? DBNull.Value : (object)v ?? DBNull.Value);
 			}
 			SqlData.ExecuteNonQuery(DbConfig.GetSetting(), CommandType.Text, "update zs_bswbxxb set dwdm=@dwdm,dwmc=@dwmc,bkzydm=@zydm,bkzymc=@zymc,bkbdbh=@bkbdbh,bkbdxm=@bkbdxm,xm=@xm,xmpy=@xmpy,zjlx=@zjlx,zjhm=@sfzh,csrq=@csrq,mzm=@mzm,xbm=@xbm,hfm=@hfm,zzmmm=@zzmmm,xwm=@xwm,ssxwfs=@xwfsm,ssxwdwm=@xwdwm,ssxwdw=@xwdwmc,ssxwny=@xwnd,kslym=@kslym,ksfsm=@ksfsm,bklbm=@bklbm,bkyxsm=@yxsm,bkyjfxm=@yjfxm,wgym=@wgym,wgymc=@wgymc,ywk1m=@ywk1m,ywk1mc=@ywk1mc,ywk2m=@ywk2m,ywk2mc=@ywk2mc,hkszdm=@hkszssm,xyjrm=@xyjrm,xxgzdw=@ksdw,daszdm=@dwszssm,daszdwdz=@ksdwdz,daszdwyzbm=@ksdwyb,txdz=@txdz,yzbm=@yzbm,lxdh=@lxdh,yddh=@lxsj,dzxx=@dzxx,byxx=@byxx,ssxwzsbh=@xwzsbh,xlm=@xlm,ssbyzsbh=@xlzsbh where userid=@userid", ps);
 		}
