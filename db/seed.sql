@@ -7,7 +7,7 @@ insert into syspara (xxdm, xxmc, xhlen, pscj, qmcj, shsjdssh, jxsjdssh, cjxshdds
 GO
 insert into py_tabterm (termName, year, term, weeks, beginDate, endDate, xqjj, currentxq) values (N'2026-2027学年第一学期', '2026', '1', 20, '2026-09-01', '2027-01-20', '1', '1')
 GO
--- 一级菜单(levelid 1, toplevelid 为其自身代码, 菜单重组 sys_menusz 据此移入功能项); 各部分在 db/menu/<part>.sql 加二级菜单(toplevelid 为下列代码)及 system 组的权限
+-- 一级菜单(levelid 1, toplevelid 为其自身代码, 菜单重组 sys_menusz 据此移入功能项); db/menu/*.sql 加二级菜单(toplevelid 为下列代码)及 system 组的权限
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('10', N'招生管理', '', '1', '10', '1', '0')
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('11', N'学籍管理', '', '1', '11', '1', '0')
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('12', N'培养管理', '', '1', '12', '1', '0')

@@ -1,4 +1,4 @@
--- admissions 部分的菜单: 招生管理(10)下的初试成绩上传、博士初试成绩上传、统考初试成绩上传
+-- 菜单: 招生管理(10)下的初试成绩上传、博士初试成绩上传、统考初试成绩上传
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('10a1', N'初试成绩上传', 'Admissions/ScoreUploadPage.aspx', '2', '10', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '10a1')
 GO

@@ -1,4 +1,4 @@
--- degree-1 部分的菜单: 学位管理(14)下 1401 起
+-- 菜单: 学位管理(14)下 1401 起
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1401', N'学历生论文答辩审核', 'Degree/ThesisAuditPage2.aspx', '2', '14', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1401')
 GO

@@ -1,4 +1,4 @@
--- enrollment 部分的菜单: 师资管理(18)下的导师科研信息
+-- 菜单: 师资管理(18)下的导师科研信息
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('18e1', N'导师科研信息', 'Enrollment/dskyInfo/dsInfo.aspx', '2', '18', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '18e1')
 GO

@@ -1,4 +1,4 @@
--- publication-faculty 部分 (Faculty) 的菜单: 师资管理(18)下的助教、助研、助管管理与统计, 岗位申报、审核, 学生岗位申请审核、面试、聘用、考核、津贴发放、考核审核
+-- 菜单: 师资管理(18)下的助教、助研、助管管理与统计, 岗位申报、审核, 学生岗位申请审核、面试、聘用、考核、津贴发放、考核审核
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('18g1', N'助教管理', 'Faculty/AssistantList.aspx', '2', '18', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '18g1')
 GO

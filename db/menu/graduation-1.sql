@@ -1,4 +1,4 @@
--- graduation-1 部分的菜单: 毕业管理(15)下 1501 起
+-- 菜单: 毕业管理(15)下 1501 起
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1501', N'盲审学生名单', 'Graduation/BlindReviewListPage.aspx', '2', '15', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1501')
 GO

@@ -1,4 +1,4 @@
--- graduation-2 部分的菜单: 毕业管理(15)下 1550 起
+-- 菜单: 毕业管理(15)下 1550 起
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('1550', N'研究生综合考核', 'Graduation/yjszhkhlist.aspx', '2', '15', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '1550')
 GO

@@ -1,4 +1,4 @@
--- projects-courses 部分的菜单: 培养管理(12)下的重点学科(DesignatedCourses)代码维护与信息维护
+-- 菜单: 培养管理(12)下的重点学科(DesignatedCourses)代码维护与信息维护
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('12p1', N'学位点类别代码维护', 'DesignatedCourses/DegreeCodePage.aspx', '2', '12', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '12p1')
 GO

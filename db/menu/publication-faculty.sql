@@ -1,4 +1,4 @@
--- publication-faculty 部分的菜单: 系统管理(19)下的发布信息维护、发布信息查询, 学籍管理(11)下的进修生信息管理、进修生班级信息、进修生专业信息、进修生信息查询、进修生密码查询、进修生年度信息报表、进修生成绩转入, 培养管理(12)下的进修生排课、进修生课表查询, 成绩管理(13)下的进修生成绩录入、进修生开课班成绩录入、进修生成绩查询、进修生成绩单打印; 信息类别 ZS_InfoClass 登记为代码表(代码维护), 并有发布页固定写入的类别 6 进修信息(fbrcxxSearch 按 lxm 连接它)
+-- 菜单: 系统管理(19)下的发布信息维护、发布信息查询, 学籍管理(11)下的进修生信息管理、进修生班级信息、进修生专业信息、进修生信息查询、进修生密码查询、进修生年度信息报表、进修生成绩转入, 培养管理(12)下的进修生排课、进修生课表查询, 成绩管理(13)下的进修生成绩录入、进修生开课班成绩录入、进修生成绩查询、进修生成绩单打印; 信息类别 ZS_InfoClass 登记为代码表(代码维护), 并有发布页固定写入的类别 6 进修信息(fbrcxxSearch 按 lxm 连接它)
 insert into t_comm_module (modulecode, moduledesc, target, levelid, toplevelid, visible, state) values ('19f1', N'发布信息维护', 'Publication/PublishListPage.aspx', '2', '19', '1', '0')
 insert into t_comm_groupmodule (groupcode, modulecode) values ('system', '19f1')
 GO
