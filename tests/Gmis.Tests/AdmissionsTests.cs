@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>admissions: ScoreUploadPage (初试成绩上传), ScoreUploadBsPage (博士初试成绩上传), ScoreUploadXtPage (统考初试成绩上传);
+/// <summary>ScoreUploadPage (初试成绩上传), ScoreUploadBsPage (博士初试成绩上传), ScoreUploadXtPage (统考初试成绩上传);
 /// Student/student_info1..9 (学生信息的九个页签, opened with ?studentid=); the score queries that read the uploaded score files;
 /// fbzsjzInfoalist, fbzsksInfolist (招生简章, 教务公告) with their add and edit pages; the doctoral admission settings, subjects, directions and applications;
 /// dcpg (调查: categories, surveys with their questions, answering, results; course evaluations).</summary>
@@ -43,7 +43,7 @@ public class AdmissionsTests
 			insert into py_kc (kcbh, kcmc, kcxf) values ('AS1', N'招生测试课', 2)
 			insert into py_cj (xh, kcbh, cj, kcxf, xwk) values ('AS001', 'AS1', 90, 2, '1')");
 		var b = Admin();
-		Assert.Contains("孙一", b.Get("xjgl/student_info1.aspx?studentid=AS001&Action=view"));	// the lists of other parts link the page in its old folder
+		Assert.Contains("孙一", b.Get("xjgl/student_info1.aspx?studentid=AS001&Action=view"));	// other lists link the page in its old folder
 		Assert.EndsWith("/Student/student_info1.aspx?studentid=AS001&Action=view", b.Url.ToString());
 		b.Get("Student/student_info1.aspx?studentid=AS001");
 		b.Post(new() { ["txtxm"] = "孙改", ["txtsfzh"] = "110101199901010011" }, "Imagebutton1.x");

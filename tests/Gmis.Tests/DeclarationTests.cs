@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>declaration: bdsqwsmd_dw (博导申请外审单位结算: the year's units with their fees) with bdsqwsmd_dw1 (结算单打印), bdsqwsmd_dw2 (分单位名单打印);
+/// <summary>bdsqwsmd_dw (博导申请外审单位结算: the year's units with their fees) with bdsqwsmd_dw1 (结算单打印), bdsqwsmd_dw2 (分单位名单打印);
 /// bsdssqb1 (博士生指导教师申请表) and its tabs.</summary>
 [Collection("site")]
 public class DeclarationTests

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>degree-1: Degree pages.</summary>
+/// <summary>Degree pages.</summary>
 [Collection("site")]
 public class Degree1Tests
 {

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>publication-faculty, Faculty half: 助教/助研/助管管理 and their statistics; 岗位申报, 审核; students' 岗位申请审核, 面试, 聘用, 考核, 津贴发放, 考核审核.</summary>
+/// <summary>Faculty: 助教/助研/助管管理 and their statistics; 岗位申报, 审核; students' 岗位申请审核, 面试, 聘用, 考核, 津贴发放, 考核审核.</summary>
 [Collection("site")]
 public class FacultyTests
 {

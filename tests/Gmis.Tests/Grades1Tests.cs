@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>grades-1: GraduationCreditListPage (毕业学分不及格学生名单), GradeNormalizationPage (成绩标准化),
+/// <summary>GraduationCreditListPage (毕业学分不及格学生名单), GradeNormalizationPage (成绩标准化),
 /// ArchiveScoreQuery (学位英语存档成绩查询), GraduationCreditFailPage (毕业学分不合格名单),
 /// GradeCalculationPage (计算规格化成绩), CollegeAssessmentEntry (三段考核录入),
 /// EquivalentScoreQuery (同等学力生成绩查询), EquivalentScoreDetail (同等学力生成绩列表),

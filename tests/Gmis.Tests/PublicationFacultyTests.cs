@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>publication-faculty, Publication: 发布信息维护 (PublishListPage, PublishAddPage, fbrcxxedit), 发布信息查询 (fbrcxxSearch, fbrcxxView); 进修生: 班级信息 (jxsbjxx), 专业信息 (jxszyxx), 信息管理 (jxslist, jxsinfo), 信息查询 (jxsSearch), 密码查询 (jxsmmcx), 年度信息报表 (jxsInfoBb), 成绩录入 (ScoreEntryPage), 开课班成绩录入 (jxs_cjlr_kc), 成绩查询 (jxscjSearch), 成绩单打印 (jxscjdprint, jxscjdprint1), 成绩转入 (CourseTransferPage), 排课 (pk_jxs, pk_jxsedit), 课表查询 (jxspkSearch).</summary>
+/// <summary>Publication: 发布信息维护 (PublishListPage, PublishAddPage, fbrcxxedit), 发布信息查询 (fbrcxxSearch, fbrcxxView); 进修生: 班级信息 (jxsbjxx), 专业信息 (jxszyxx), 信息管理 (jxslist, jxsinfo), 信息查询 (jxsSearch), 密码查询 (jxsmmcx), 年度信息报表 (jxsInfoBb), 成绩录入 (ScoreEntryPage), 开课班成绩录入 (jxs_cjlr_kc), 成绩查询 (jxscjSearch), 成绩单打印 (jxscjdprint, jxscjdprint1), 成绩转入 (CourseTransferPage), 排课 (pk_jxs, pk_jxsedit), 课表查询 (jxspkSearch).</summary>
 [Collection("site")]
 public class PublicationFacultyTests
 {

@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scheduling-1: Scheduling pages (实践审核, ...).</summary>
+/// <summary>Scheduling pages (实践审核, ...).</summary>
 [Collection("site")]
 public class Scheduling1Tests
 {
@@ -435,7 +435,7 @@ public class Scheduling1Tests
 		Assert.Contains("(共有0人)", b.Post(new(), "$" + all));
 	}
 
-	// saving goes back to a list of scheduling-4 (xsbglist.aspx, ...), which may not be built yet: the redirect is followed, its answer not required
+	// saving goes back to a list (xsbglist.aspx, ...): the redirect is followed, its answer not required
 	static void PostToList(Browser b, Dictionary<string, string> fields, string click)
 	{
 		try { b.Post(fields, click); } catch (Xunit.Sdk.XunitException) { }
