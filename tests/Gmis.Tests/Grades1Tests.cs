@@ -654,14 +654,13 @@ public class Grades1Tests
 	/// <summary>Posts the page's form as multipart/form-data with one file (the browser's session and hidden fields).</summary>
 	internal static string Upload(Browser b, Dictionary<string, string> fields, string fileField, string fileName, byte[] content, string button)
 	{
-		var http = b.Http;
 		var form = new MultipartFormDataContent();
 		foreach (System.Text.RegularExpressions.Match m in System.Text.RegularExpressions.Regex.Matches(b.Html, "<input type=\"hidden\" name=\"([^\"]*)\"[^>]*value=\"([^\"]*)\""))
 			if (!fields.ContainsKey(m.Groups[1].Value)) form.Add(new StringContent(System.Net.WebUtility.HtmlDecode(m.Groups[2].Value)), m.Groups[1].Value);
 		foreach (var f in fields) form.Add(new StringContent(f.Value), f.Key);
 		form.Add(new StringContent(button), button);
 		form.Add(new ByteArrayContent(content), fileField, fileName);
-		var resp = http.PostAsync(b.Url, form).Result;
+		var resp = b.Http.PostAsync(b.Url, form).Result;
 		b.Html = resp.Content.ReadAsStringAsync().Result;
 		Assert.True(resp.IsSuccessStatusCode, b.Html);
 		return b.Html;

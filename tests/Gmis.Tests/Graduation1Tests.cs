@@ -674,8 +674,7 @@ public class Graduation1Tests
 		var file = new ByteArrayContent(fileName == null ? new byte[0] : new byte[] { 65, 66 });
 		file.Headers.ContentDisposition = new System.Net.Http.Headers.ContentDispositionHeaderValue("form-data") { Name = "\"filefj\"", FileName = "\"" + fileName + "\"" };
 		content.Add(file);
-		var http = b.Http;
-		var resp = http.PostAsync(b.Url, content).Result;
+		var resp = b.Http.PostAsync(b.Url, content).Result;
 		Assert.True(resp.IsSuccessStatusCode, resp.Content.ReadAsStringAsync().Result);
 	}
 

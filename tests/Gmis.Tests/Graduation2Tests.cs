@@ -296,8 +296,7 @@ public class Graduation2Tests
 		b.Login("admin", "admin123");
 		b.Get("Graduation/TrainingRecordAddPage.aspx");
 		PostWithFile(b, new() { ["txtBH"] = "G2XZ1", ["txtXM"] = "下载", ["txtKTMC"] = "下载课题", ["txtfbrq"] = "2098-04-01" }, "cmdAdd", "G2XZ1.txt");
-		var http = b.Http;
-		var resp = http.GetAsync("Graduation/exportfile.aspx?url=UploadFiles/G2XZ1.txt&filename=a.txt").Result;
+		var resp = b.Http.GetAsync("Graduation/exportfile.aspx?url=UploadFiles/G2XZ1.txt&filename=a.txt").Result;
 		Assert.Equal("AB", resp.Content.ReadAsStringAsync().Result);
 		Assert.Equal("a.txt", resp.Content.Headers.ContentDisposition.FileName);
 		Assert.Contains("alert('未找到相关的文件！该文件可能已被移动或删除。')", b.Get("Graduation/exportfile.aspx?url=../web.config&filename=a.txt"));
@@ -906,8 +905,7 @@ Assert.Contains("研究生 证书甲, 性别 男, 于 2093年9月 至 2096年7�
 		var file = new ByteArrayContent(fileName == null ? new byte[0] : new byte[] { 65, 66 });
 		file.Headers.ContentDisposition = new System.Net.Http.Headers.ContentDispositionHeaderValue("form-data") { Name = "\"filefj\"", FileName = "\"" + fileName + "\"" };
 		content.Add(file);
-		var http = b.Http;
-		var resp = http.PostAsync(b.Url, content).Result;
+		var resp = b.Http.PostAsync(b.Url, content).Result;
 		b.Url = resp.RequestMessage.RequestUri;
 		b.Html = resp.Content.ReadAsStringAsync().Result;
 		Assert.True(resp.IsSuccessStatusCode, b.Html);

@@ -607,7 +607,6 @@ public class ScholarshipEnglishTests
 	// 上传文件: 以 b 当前页的表单(隐藏字段、文本框与下拉框)加文件 upFile 提交, 点图片按钮(或按钮) click
 	internal static string Upload(Browser b, string click, string name, byte[] data, bool button = false)
 	{
-		var http = b.Http;
 		var form = new MultipartFormDataContent();
 		foreach (Match m in Regex.Matches(b.Html, "<input type=\"hidden\" name=\"([^\"]*)\" id=\"[^\"]*\" value=\"([^\"]*)\""))
 			form.Add(new StringContent(System.Net.WebUtility.HtmlDecode(m.Groups[2].Value)), m.Groups[1].Value);
@@ -618,7 +617,7 @@ public class ScholarshipEnglishTests
 		if (button) form.Add(new StringContent(""), click);
 		else { form.Add(new StringContent("5"), click + ".x"); form.Add(new StringContent("5"), click + ".y"); }
 		form.Add(new ByteArrayContent(data), "upFile", name);
-		var resp = http.PostAsync(b.Url, form).Result;
+		var resp = b.Http.PostAsync(b.Url, form).Result;
 		b.Html = resp.Content.ReadAsStringAsync().Result;
 		Assert.True(resp.IsSuccessStatusCode, b.Html);
 		return b.Html;
