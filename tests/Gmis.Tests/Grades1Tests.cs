@@ -497,8 +497,7 @@ public class Grades1Tests
 		b.Get("Grades/FailingStudentsPage.aspx");
 		Assert.Contains("alert('请选择学生类别和年级')", b.Post(new(), "cmdQuery.x"));
 		b.Get("Grades/FailingStudentsPage.aspx");
-		var q = new Dictionary<string, string> { ["StudentTypeList"] = "C", ["GradeList"] = "2014" };
-		b.Post(q, "cmdQuery.x");
+		b.Post(new() { ["StudentTypeList"] = "C", ["GradeList"] = "2014" }, "cmdQuery.x");
 		Assert.Contains("(共:2人次)", b.Html);	// C0701 passed K11 on retake
 		Assert.Contains("<td>C0701</td><td>吕二十</td><td>测试一院</td><td>一院专业</td><td>K12</td><td>挂科课</td><td>0.0</td><td>65.0</td><td>2026-2027学年第一学期</td>", b.Html);	// under K12's pass mark of 70
 		Assert.Contains("<td>C0702</td><td>施二一</td><td>测试二院</td>", b.Html);

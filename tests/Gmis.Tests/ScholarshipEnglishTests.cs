@@ -483,8 +483,7 @@ public class ScholarshipEnglishTests
 		b.Login("admin", "admin123");
 		Assert.Contains("<a href=\"Scholarship/OtherScholarshipSearch.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=16"));
 		b.Get("Scholarship/OtherScholarshipSearch.aspx");
-		var q = new Dictionary<string, string> { ["drojxjfl"] = "60", ["dronj"] = "2085", ["drofpnd"] = "2091" };
-		b.Post(q, "$Linkbutton6");
+		b.Post(new() { ["drojxjfl"] = "60", ["dronj"] = "2085", ["drofpnd"] = "2091" }, "$Linkbutton6");
 		Assert.Matches("奖学金金额统计共：1800(\\.00)?元", b.Html);
 		Assert.Contains("<td>OS001</td><td>其它甲</td><td>其它学院</td><td>&nbsp;</td><td>其它一等</td>", b.Html);
 		b.Post(new(), Cmd(b, "OS001", "LinkButton1"));
