@@ -1090,8 +1090,8 @@ public class Scheduling1Tests
 	{
 		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('S1S1', N'课程院') insert into py_rkjs (jsbh, jsxm, yxsh) values ('S1ST1', N'郑老师', 'S1S1') insert into py_jsjbxx (jslbh, dz, yxsh) values ('S1SR1', N'七教701', 'S1S1')
 			insert into py_kc (kcbh, kcmc, yxsh, pybj) values ('S1SK1', N'课甲', 'S1S1', '1'), ('S1SK2', N'停用课', 'S1S1', '2'), ('ZS1SK', N'Z课', 'S1S1', '1')");
-		string F(Browser b, string id) => System.Text.RegularExpressions.Regex.Match(b.Html, "name=\"([^\"]*[$]" + id + ")\"").Groups[1].Value;
-		string T(Browser b, string id) => "$" + System.Text.RegularExpressions.Regex.Match(b.Html, @"__doPostBack\(&#39;([^&]*" + id + ")&#39;").Groups[1].Value;
+		string Field(Browser b, string id) => System.Text.RegularExpressions.Regex.Match(b.Html, "name=\"([^\"]*[$]" + id + ")\"").Groups[1].Value;
+		string Target(Browser b, string id) => "$" + System.Text.RegularExpressions.Regex.Match(b.Html, @"__doPostBack\(&#39;([^&]*" + id + ")&#39;").Groups[1].Value;
 		var b = new Browser();
 		b.Login("admin", "admin123");
 		Assert.Contains("<a href=\"Scheduling/CourseScheduleSetting.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
@@ -1100,16 +1100,16 @@ public class Scheduling1Tests
 		Assert.Contains(">S1SK1</span></td><td>课甲</td>", b.Html);
 		Assert.DoesNotContain("S1SK2", b.Html);
 		Assert.DoesNotContain("ZS1SK", b.Html);
-		b.Post(new(), T(b, "cmdEdit"));
+		b.Post(new(), Target(b, "cmdEdit"));
 		Assert.Contains("<option value=\"S1ST1\">郑老师</option>", b.Html);
 		Assert.Contains("<option value=\"S1SR1\">七教701</option>", b.Html);
-		Assert.Contains("alert(", b.Post(new() { [F(b, "txtcs")] = "三", [F(b, "txtjs")] = "2" }, T(b, "cmdSave")));
-		b.Post(new() { [F(b, "drpjsbh")] = "S1ST1", [F(b, "txtcs")] = "3", [F(b, "txtjs")] = "2", [F(b, "txtksrq")] = "2049-03-01", [F(b, "drpskjsbh")] = "S1SR1" }, T(b, "cmdSave"));
+		Assert.Contains("alert(", b.Post(new() { [Field(b, "txtcs")] = "三", [Field(b, "txtjs")] = "2" }, Target(b, "cmdSave")));
+		b.Post(new() { [Field(b, "drpjsbh")] = "S1ST1", [Field(b, "txtcs")] = "3", [Field(b, "txtjs")] = "2", [Field(b, "txtksrq")] = "2049-03-01", [Field(b, "drpskjsbh")] = "S1SR1" }, Target(b, "cmdSave"));
 		Assert.Matches(">S1SK1</span></td><td>课甲</td><td><span[^>]*>郑老师</span></td><td>3</td><td>2</td><td><span[^>]*>2049-03-01</span></td><td><span[^>]*>七教701</span></td>", b.Html);
-		b.Post(new(), T(b, "cmdEdit"));
+		b.Post(new(), Target(b, "cmdEdit"));
 		Assert.Contains("<option selected=\"selected\" value=\"S1ST1\">郑老师</option>", b.Html);
 		Assert.Contains("value=\"2049-03-01\"", b.Html);
-		Assert.Contains(">郑老师</span>", b.Post(new(), T(b, "cmdCancel")));
+		Assert.Contains(">郑老师</span>", b.Post(new(), Target(b, "cmdCancel")));
 	}
 
 	[Fact]
@@ -1120,8 +1120,8 @@ public class Scheduling1Tests
 			insert into py_kc (kcbh, kcmc, kcxf, kczxs, pybj, kkjj) values ('S1MK1', N'学位课甲', 2, 32, '1', '1'), ('S1MK2', N'学位课乙', 2, 32, '1', '1'), ('S1MK3', N'选修丙', 1, 16, '1', '1'), ('S1MK4', N'选修丁', 1, 16, '1', '1'), ('S1MK5', N'库中课', 2, 32, '1', '0')
 			insert into py_pyfa (zydm, xsfl, nd, kcbh, xwk, kcxf, kcxs, kksj, zu, zunum1, zunum2, sm) values ('S1MZ', '20', '2049', 'S1MK1', '1', 2, 32, '1', '', 0, 0, ''), ('S1MZ', '20', '2049', 'S1MK2', '1', 2, 32, '9', '', 0, 0, ''),
 				('S1MZ', '20', '2049', 'S1MK3', '0', 1, 16, '2', '1', 1, 0, ''), ('S1MZ', '20', '2049', 'S1MK4', '0', 1, 16, '2', '1', 1, 0, '')");
-		string C(Browser b, string row) => System.Text.RegularExpressions.Regex.Match(b.Html, "name=\"([^\"]*[$]chkSel)\"[^>]*/></td>(<td>[^<]*</td>){4}<td>" + row + "</td>").Groups[1].Value;
-		string T(Browser b, string row, string id) => "$" + System.Text.RegularExpressions.Regex.Match(b.Html, row + @"</td>.*?__doPostBack\(&#39;([^&]*" + id + ")&#39;", System.Text.RegularExpressions.RegexOptions.Singleline).Groups[1].Value;
+		string Box(Browser b, string row) => System.Text.RegularExpressions.Regex.Match(b.Html, "name=\"([^\"]*[$]chkSel)\"[^>]*/></td>(<td>[^<]*</td>){4}<td>" + row + "</td>").Groups[1].Value;
+		string Target(Browser b, string row, string id) => "$" + System.Text.RegularExpressions.Regex.Match(b.Html, row + @"</td>.*?__doPostBack\(&#39;([^&]*" + id + ")&#39;", System.Text.RegularExpressions.RegexOptions.Singleline).Groups[1].Value;
 		var b = new Browser();
 		b.Login("admin", "admin123");
 		Assert.Contains("<a href=\"Scheduling/MajorCoursePlanPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
@@ -1132,13 +1132,13 @@ public class Scheduling1Tests
 		Assert.Contains("本专业最低要求(学位分:4.0 总学分:6.0)", b.Html);
 		Assert.Contains("<td>第1组，选1门</td><td>1</td><td>1</td><td>0</td><td>S1MK3</td><td>选修丙</td><td>非学位课</td><td>1.0</td><td>16</td>", b.Html);
 		Assert.Contains("第1组，选1门,你选择了0门", b.Post(new(), "$cmdAdd"));
-		Assert.Contains("总学分5.0分小于本专业最低要求总学分6.0分", b.Post(new() { [C(b, "S1MK3")] = "on" }, "$cmdAdd"));
+		Assert.Contains("总学分5.0分小于本专业最低要求总学分6.0分", b.Post(new() { [Box(b, "S1MK3")] = "on" }, "$cmdAdd"));
 		b.Post(new(), "$choosekc");
 		b.Post(new() { ["txtYXSH"] = "", ["txtSeachkc"] = "S1MK5" }, "$cmdSeachEmp");
 		Assert.Contains("<td>S1MK5</td><td>库中课</td><td>2.0</td><td>32</td><td>春季</td>", b.Html);
-		b.Post(new() { [C(b, "S1MK3")] = "on" }, T(b, "S1MK5", "LinkButton2"));
+		b.Post(new() { [Box(b, "S1MK3")] = "on" }, Target(b, "S1MK5", "LinkButton2"));
 		Assert.Contains("<td>S1MK5</td><td>库中课</td><td>非学位课</td>", b.Html);
-		b.Post(new() { [C(b, "S1MK3")] = "on" }, "$cmdAdd");
+		b.Post(new() { [Box(b, "S1MK3")] = "on" }, "$cmdAdd");
 		Assert.Contains("保存成功!", b.Html);
 		b.Get("Scheduling/MajorCoursePlanPage.aspx");
 		b.Post(new() { ["GradeDropDown"] = "2049" }, "$GradeDropDown");
@@ -1146,7 +1146,7 @@ public class Scheduling1Tests
 		Assert.Matches("checked=\"checked\" /></td><td>第1组，选1门</td><td>1</td><td>1</td><td>0</td><td>S1MK3</td>", b.Html);
 		Assert.Matches("chkSel\" /></td><td>第1组，选1门</td><td>1</td><td>1</td><td>0</td><td>S1MK4</td>", b.Html);
 		Assert.Contains("return confirm(&#39;确定要删除该记录吗?&#39;)", b.Html);
-		b.Post(new(), T(b, "S1MK5", "LinkButton1"));
+		b.Post(new(), Target(b, "S1MK5", "LinkButton1"));
 		Assert.DoesNotContain("S1MK5", b.Html);
 	}
 
