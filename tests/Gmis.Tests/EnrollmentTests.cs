@@ -770,7 +770,7 @@ public class EnrollmentTests
 		Assert.DoesNotContain("E九导出乙", b.Html);
 		Assert.DoesNotContain("E九他院", b.Html);
 		var f = new Dictionary<string, string>();	// the shipped fields, all ticked: two kept
-		foreach (System.Text.RegularExpressions.Match m in System.Text.RegularExpressions.Regex.Matches(b.Html, @"name=""(chkSelField\$\d+)"" checked")) f[m.Groups[1].Value] = "";
+		foreach (Match m in Regex.Matches(b.Html, @"name=""(chkSelField\$\d+)"" checked")) f[m.Groups[1].Value] = "";
 		f[CoreTests.Box(b.Html, "导师编号")] = f[CoreTests.Box(b.Html, "姓名")] = "on";
 		b.Post(f, "cmdQuery.x");
 		var dir = Regex.Match(b.Post(new(), "$lnkToExcel"), "window.open\\('/out/(\\w+)/dsexp.dbf'\\)").Groups[1].Value;
