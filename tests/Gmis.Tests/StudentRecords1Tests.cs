@@ -73,7 +73,7 @@ public class StudentRecords1Tests
 	}
 
 	// the form name of a grid row's control, the row found by a text in it
-	static string RowButton(string html, string key, string id) =>
+	static string RowControl(string html, string key, string id) =>
 		Regex.Match(html, Regex.Escape(key) + @".*?(dgData\$ctl\d+\$" + id + ")", RegexOptions.Singleline).Groups[1].Value;
 
 	[Fact]
@@ -99,7 +99,7 @@ public class StudentRecords1Tests
 		b.Post(new() { ["dlistcf"] = "R1J", ["txtcfrq"] = "2037-04-01", ["txtcfyy"] = "旷课", ["txtcfwh"] = "校发2号" }, "$cmdAdd");
 		Assert.Contains("student_cfxx.aspx", b.Url.PathAndQuery);
 		Assert.Contains("<td>R1C01</td><td>处分甲</td><td>测试二院</td><td>测警告一</td><td>2037-04-01</td><td>旷课</td>", b.Html);
-		b.Post(new(), "$" + RowButton(b.Html, "旷课", "LinkButton1"));
+		b.Post(new(), "$" + RowControl(b.Html, "旷课", "LinkButton1"));
 		Assert.DoesNotContain("旷课", b.Html);
 		Assert.Contains("作弊", b.Html);
 	}
@@ -170,7 +170,7 @@ public class StudentRecords1Tests
 		Assert.Contains("<td>R1P01</td><td>进修丁改</td><td>女</td><td>2040-03-01</td><td>某医院</td><td>138</td>", b.Html);
 		b.Post(new() { ["drpCode2"] = "like", ["txtxmvalue"] = "修丁" }, "cmdQuery.x");
 		Assert.Contains("(共:1人)", b.Html);
-		b.Post(new(), "$" + RowButton(b.Html, "R1P01", "LinkButton1"));
+		b.Post(new(), "$" + RowControl(b.Html, "R1P01", "LinkButton1"));
 		Assert.DoesNotContain("R1P01", b.Html);
 	}
 
@@ -183,7 +183,7 @@ public class StudentRecords1Tests
 		Assert.Contains("<a href=\"StudentRecords/RegistrationFieldControl.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=11"));
 		b.Get("StudentRecords/RegistrationFieldControl.aspx");
 		Assert.Matches("R1F1.*?测民族.*?value=\"1\" checked.*?value=\"0\" checked", b.Html);
-		b.Post(new() { [RowButton(b.Html, "R1F2", "rdozt")] = "1", [RowButton(b.Html, "R1F2", "rdozt1")] = "1" }, "$cmdAdd");
+		b.Post(new() { [RowControl(b.Html, "R1F2", "rdozt")] = "1", [RowControl(b.Html, "R1F2", "rdozt1")] = "1" }, "$cmdAdd");
 		Assert.Contains("alert('保存成功！')", b.Html);
 		b.Get("StudentRecords/RegistrationFieldControl.aspx");
 		Assert.Matches("R1F2.*?测籍贯.*?value=\"1\" checked.*?value=\"0\".*?value=\"1\" checked", b.Html);
@@ -227,14 +227,14 @@ public class StudentRecords1Tests
 		Assert.DoesNotContain("张一", b.Html);
 		Assert.Contains("alert('请选择导师!')", b.Post(new(), "ImageButton1.x"));
 		Assert.Contains("alert('请选择要更改导师的学生信息!')", b.Post(new() { ["txtdsbh"] = "R1DS" }, "ImageButton1.x"));
-		b.Post(new() { ["txtdsbh"] = "R1DS", ["TextBox1"] = "导师调离", [RowButton(b.Html, "R1D01", "chkSel")] = "on", [RowButton(b.Html, "R1D02", "chkSel")] = "on" }, "ImageButton1.x");
+		b.Post(new() { ["txtdsbh"] = "R1DS", ["TextBox1"] = "导师调离", [RowControl(b.Html, "R1D01", "chkSel")] = "on", [RowControl(b.Html, "R1D02", "chkSel")] = "on" }, "ImageButton1.x");
 		Assert.Matches("R1D01</td><td>.*?换导甲.*?新导师甲</a>", b.Html);
 		Assert.Matches("R1D02</td><td>.*?换导乙.*?新导师甲</a>", b.Html);
 		b.Get("StudentRecords/changedsView.aspx");
 		b.Post(new() { ["drpCode1"] = "like", ["txtxhValue"] = "R1D0" }, "cmdQuery.x");
 		Assert.Contains("(共:2人)", b.Html);
 		Assert.Matches($"<td>R1D01</td><td>换导甲</td><td>测试二院</td><td>[^<]*</td><td>王导师</td><td>新导师甲</td><td>{DateTime.Now:yyyy-MM-dd}</td><td>导师调离</td>", b.Html);
-		b.Post(new(), "$" + RowButton(b.Html, "R1D01", "LinkButton2"));
+		b.Post(new(), "$" + RowControl(b.Html, "R1D01", "LinkButton2"));
 		Assert.Contains("(共:1人)", b.Html);
 		Assert.DoesNotContain("换导甲", b.Html);
 	}
@@ -252,7 +252,7 @@ public class StudentRecords1Tests
 		Assert.Matches("<td>R1K01</td><td><a [^>]*>学籍甲</a></td><td>男</td><td>1998/02/03</td><td>测试二院</td><td>王导师</td>", b.Html);
 		Assert.DoesNotContain("张一", b.Html);
 		Assert.Contains("alert('请选择学生!')", b.Post(new(), "$linkPrint"));
-		b.Post(new() { [RowButton(b.Html, "R1K01", "chkSel")] = "on" }, "$linkPrint");
+		b.Post(new() { [RowControl(b.Html, "R1K01", "chkSel")] = "on" }, "$linkPrint");
 		Assert.Contains("window.open('StudentInfoPrintPage.aspx')", b.Html);
 		b.Get("StudentRecords/StudentInfoPrintPage.aspx");
 		foreach (var c in new[] { "(4,4,0,'R1K01')", "(4,5,0,'学籍甲')", "(4,9,0,'R1KS')", "(4,10,0,'测试二院')", "(4,11,0,'二院专业')", "(4,12,0,'测试硕士')", "(4,14,0,'1998/02/03')", "(4,16,0,'王导师')" })
@@ -275,7 +275,7 @@ public class StudentRecords1Tests
 		Assert.Contains("姓名：政治甲", b.Html);
 		Assert.Contains("<td>R1Z01</td><td>政治甲</td><td>测试二院</td>", b.Html);
 		Assert.Contains("<option selected=\"selected\" value=\"R1Z1\">测团员</option>", b.Html);
-		b.Post(new() { [RowButton(b.Html, "R1Z01", "drozzmm")] = "R1Z2" }, "$Linkbutton2");
+		b.Post(new() { [RowControl(b.Html, "R1Z01", "drozzmm")] = "R1Z2" }, "$Linkbutton2");
 		Assert.Contains("alert('保存成功')", b.Html);
 		Assert.Contains("<option selected=\"selected\" value=\"R1Z2\">测党员</option>", b.Html);
 	}
@@ -294,8 +294,8 @@ public class StudentRecords1Tests
 		b.Post(new(), "cmdQuery.x");
 		Assert.Contains("原单位甲", b.Html);
 		Assert.DoesNotContain("档案乙", b.Html);	// 非定向/委培(pylbm 11)
-		b.Post(new(), "$" + RowButton(b.Html, "R1B01", "lnkEdit"));
-		b.Post(new() { [RowButton(b.Html, "R1B01", "txtdwdz")] = "某路1号", [RowButton(b.Html, "R1B01", "txtjyh")] = "JY01", [RowButton(b.Html, "R1B01", "txtjcsj")] = "2040-03-01" }, "$" + RowButton(b.Html, "R1B01", "lnkUpdate"));
+		b.Post(new(), "$" + RowControl(b.Html, "R1B01", "lnkEdit"));
+		b.Post(new() { [RowControl(b.Html, "R1B01", "txtdwdz")] = "某路1号", [RowControl(b.Html, "R1B01", "txtjyh")] = "JY01", [RowControl(b.Html, "R1B01", "txtjcsj")] = "2040-03-01" }, "$" + RowControl(b.Html, "R1B01", "lnkUpdate"));
 		Assert.Matches("<td>\\s*某路1号\\s*</td><td>\\s*JY01\\s*</td><td>\\s*20400301\\s*</td>", b.Html);
 		Assert.Contains("alert('请选择需要打印的记录！')", b.Post(new(), "$linkPrint"));
 		b.Post(new() { [Regex.Match(b.Html, @"(dgData\$ctl\d+\$chkSel)""[^<]*<span[^>]*>R1B01<").Groups[1].Value] = "on" }, "$linkPrint");	// the box before the number
@@ -467,7 +467,7 @@ public class StudentRecords1Tests
 			b.Post(new() { ["drpyx"] = "C2" }, "cmdQuery.x");
 			Assert.DoesNotContain("R1L01", b.Html);
 			Assert.Contains("<td>R1L02</td>", b.Html);
-			b.Post(new(), "$" + RowButton(b.Html, "R1L02", "LinkButton1"));
+			b.Post(new(), "$" + RowControl(b.Html, "R1L02", "LinkButton1"));
 			Assert.DoesNotContain("R1L02", b.Html);
 			b.Post(new() { ["drpyx"] = "" }, "cmdQuery.x");
 			Assert.Contains("<td>R1L01</td>", b.Html);
@@ -493,7 +493,7 @@ public class StudentRecords1Tests
 			Assert.DoesNotContain("C0001", b.Html);	// only 专业学位 (xsfl 2x)
 			b.Post(new() { ["drpyx"] = "C2" }, "cmdQuery.x");
 			Assert.DoesNotContain("R1W01", b.Html);
-			b.Post(new(), "$" + RowButton(b.Html, "R1W02", "LinkButton1"));
+			b.Post(new(), "$" + RowControl(b.Html, "R1W02", "LinkButton1"));
 			Assert.Contains("删除成功！", b.Html);
 			Assert.DoesNotContain("R1W02", b.Html);
 			b.Post(new(), "$cmdAdd");	// student_info1.aspx?returnPage=StudentList.aspx, in Student/ now
@@ -527,14 +527,14 @@ public class StudentRecords1Tests
 			b.Post(new() { ["GradeDropDown"] = "2024" }, "$GradeDropDown");
 			b.Post(new() { ["ClassDropDown"] = "R1B1" }, "$ClassDropDown");
 			Assert.Contains("信息共有：(0)条", b.Html);
-			Assert.Contains("alert('输入错误，请查看！')", b.Post(new() { ["txtfpdwmc"] = "R1学院", ["txtfpbl"] = "三成" }, "$" + RowButton(b.Html, "", "btnAdd")));
-			Assert.Contains("alert('比例不可为空!')", b.Post(new() { ["txtfpdwmc"] = "R1学院", ["txtfpbl"] = "" }, "$" + RowButton(b.Html, "", "btnAdd")));
-			b.Post(new() { ["txtfpdwmc"] = "R1学院", ["txtfpbl"] = "30" }, "$" + RowButton(b.Html, "", "btnAdd"));
+			Assert.Contains("alert('输入错误，请查看！')", b.Post(new() { ["txtfpdwmc"] = "R1学院", ["txtfpbl"] = "三成" }, "$" + RowControl(b.Html, "", "btnAdd")));
+			Assert.Contains("alert('比例不可为空!')", b.Post(new() { ["txtfpdwmc"] = "R1学院", ["txtfpbl"] = "" }, "$" + RowControl(b.Html, "", "btnAdd")));
+			b.Post(new() { ["txtfpdwmc"] = "R1学院", ["txtfpbl"] = "30" }, "$" + RowControl(b.Html, "", "btnAdd"));
 			Assert.Contains("<td>R1学院</td><td>30.00</td><td>2024</td>", b.Html);
-			b.Post(new(), "$" + RowButton(b.Html, "R1学院", "btnEdit"));
-			b.Post(new() { ["txtfpbl1"] = "40" }, "$" + RowButton(b.Html, "", "btnUpdate"));
+			b.Post(new(), "$" + RowControl(b.Html, "R1学院", "btnEdit"));
+			b.Post(new() { ["txtfpbl1"] = "40" }, "$" + RowControl(b.Html, "", "btnUpdate"));
 			Assert.Contains("<td>R1学院</td><td>40.00</td><td>2024</td>", b.Html);
-			b.Post(new(), "$" + RowButton(b.Html, "R1学院", "LinkButton1"));
+			b.Post(new(), "$" + RowControl(b.Html, "R1学院", "LinkButton1"));
 			Assert.Contains("信息共有：(0)条", b.Html);
 		}
 		finally { Site.Sql("delete from xj_xsjf_fpszb where bjid = 'R1B1' delete from xj_zyxwbjxx where bjbh = 'R1B1'"); }
@@ -687,12 +687,12 @@ public class StudentRecords1Tests
 			Assert.Contains(">注一</a></td><td>测试一院</td><td>一院工程硕士</td><td>R1秋</td><td>正常注册</td>", b.Html);
 			Assert.Matches("style=\"color:Red;\">\\s*<td>R1R02</td>", b.Html);	// in arrears
 			Assert.Contains("window.open('/StudentRecords/student_zcinfo.aspx?xh=R1R01&Action=view'", b.Html);
-			b.Post(new() { [RowButton(b.Html, "R1R01", "txtbz")] = "同意" }, "$" + RowButton(b.Html, "R1R01", "LinkButton1"));
+			b.Post(new() { [RowControl(b.Html, "R1R01", "txtbz")] = "同意" }, "$" + RowControl(b.Html, "R1R01", "LinkButton1"));
 			Assert.Contains("(共:1人)", b.Html);
 			b.Post(new() { ["sh"] = "rdosh1" }, "$rdosh1");
 			Assert.Contains("(共:1人)", b.Html);
 			Assert.Contains("value=\"同意\"", b.Html);
-			b.Post(new() { [RowButton(b.Html, "R1R01", "txtbz")] = "R1撤" }, "$" + RowButton(b.Html, "R1R01", "LinkButton2"));
+			b.Post(new() { [RowControl(b.Html, "R1R01", "txtbz")] = "R1撤" }, "$" + RowControl(b.Html, "R1R01", "LinkButton2"));
 			Assert.Contains("(共:0人)", b.Html);
 			b.Post(new() { ["sh"] = "rdosh" }, "$rdosh");
 			Assert.Contains("(共:2人)", b.Html);
@@ -718,11 +718,11 @@ public class StudentRecords1Tests
 			Assert.Contains("<td>R1E01</td><td><a href=# onclick=javascript:window.open('/StudentRecords/student_zcinfo.aspx?xh=R1E01&Action=view'", b.Html);
 			Assert.Contains(">审一</a></td><td>测试二院</td><td>二院专业</td><td>R1春</td><td>注册请假</td>", b.Html);
 			Assert.Contains("alert('请选择要审核的对象!')", b.Post(new(), "$Linkbutton3"));
-			b.Post(new() { [RowButton(b.Html, "R1E01", "txtbz")] = "R1准", [RowButton(b.Html, "R1E01", "chkSel")] = "on" }, "$Linkbutton3");
+			b.Post(new() { [RowControl(b.Html, "R1E01", "txtbz")] = "R1准", [RowControl(b.Html, "R1E01", "chkSel")] = "on" }, "$Linkbutton3");
 			b.Post(new() { ["sh"] = "rdosh1" }, "$rdosh1");
 			Assert.Contains("(共:1人)", b.Html);
 			Assert.Contains("value=\"R1准\"", b.Html);
-			b.Post(new() { [RowButton(b.Html, "R1E01", "chkSel")] = "on" }, "$Linkbutton4");
+			b.Post(new() { [RowControl(b.Html, "R1E01", "chkSel")] = "on" }, "$Linkbutton4");
 			Assert.Contains("(共:0人)", b.Html);
 			b.Post(new() { ["sh"] = "rdosh" }, "$rdosh");
 			Assert.Contains("(共:2人)", b.Html);
@@ -750,7 +750,7 @@ public class StudentRecords1Tests
 			b.Post(new() { ["dronj"] = "2097" }, "cmdQuery.x");
 			Assert.Contains("(共:1人)", b.Html);
 			Assert.Contains("<td>R1N01</td><td>进修丙</td><td>测试一院</td><td>一院专业</td><td>R1NSF</td><td>&nbsp;</td><td>2097</td><td>R1N02</td><td>在校丙</td><td>测试二院</td><td>二院专业</td><td>R1NSF</td><td>测试硕士</td><td>2093</td>", b.Html);
-			Assert.Contains("alert('进修生信息转入成功！')", b.Post(new() { ["MajorDropDown"] = "1" }, "$" + RowButton(b.Html, "R1N01", "btnZr")));
+			Assert.Contains("alert('进修生信息转入成功！')", b.Post(new() { ["MajorDropDown"] = "1" }, "$" + RowControl(b.Html, "R1N01", "btnZr")));
 			// R1K1's score moved, R1K2 stays (the other record has it), the plan stays (成绩 only)
 			Site.Sql(@"if not exists (select * from py_cj where xh = 'R1N02' and kcbh = 'R1K1' and cj = 88) or not exists (select * from py_cj where xh = 'R1N01' and kcbh = 'R1K2')
 				or not exists (select * from py_pyjh where xh = 'R1N01') raiserror('not moved as chosen', 16, 1)");
@@ -777,7 +777,7 @@ public class StudentRecords1Tests
 			Assert.DoesNotContain("R1A03", b.Html);	// no professional student
 			Assert.Contains("alert('请选择导师!')", b.Post(new(), "ImageButton1.x"));
 			Assert.Contains("alert('请选择要更改导师的学生信息!')", b.Post(new() { ["txtdsbh"] = "R1AD" }, "ImageButton1.x"));
-			b.Post(new() { ["txtdsbh"] = "R1AD", [RowButton(b.Html, "R1A01", "chkSel")] = "on" }, "ImageButton1.x");
+			b.Post(new() { ["txtdsbh"] = "R1AD", [RowControl(b.Html, "R1A01", "chkSel")] = "on" }, "ImageButton1.x");
 			Assert.Contains("<td>测试一院</td><td>一院工程硕士</td><td>R1AD</td><td><a href=# onclick=javascript:window.open('/DisciplineBuild/TutorInfo/ssdsjbxx.aspx?id=R1AD&Action=view','','toolbar=yes,scrollbar=yes;status=yes,resizable=yes') >安排导师</a></td>", b.Html);
 			Assert.Single(Regex.Matches(b.Html, ">安排导师</a>"));	// R1A02 keeps none
 		}
@@ -797,7 +797,7 @@ public class StudentRecords1Tests
 			Assert.Contains("<a href=\"StudentRecords/apzyxwsds_xls.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=11"));
 			b.Get("StudentRecords/apzyxwsds_xls.aspx");
 			b.Post(new() { ["SearchYxZy1$drpyx"] = "C2" }, "cmdQuery.x");
-			b.Post(new() { ["txtdsbh"] = "R1AX", [RowButton(b.Html, "R1A11", "chkSel")] = "on" }, "ImageButton1.x");
+			b.Post(new() { ["txtdsbh"] = "R1AX", [RowControl(b.Html, "R1A11", "chkSel")] = "on" }, "ImageButton1.x");
 			Assert.Matches("<td>R1A11</td>.*<td>测试二院</td><td>二院专业</td><td>R1AX</td><td><a [^>]*>学历导师</a></td>", b.Html);
 		}
 		finally { Site.Sql("delete from xj where xh like 'R1A%' delete from xk_dsxx where dsbh = 'R1AX'"); }
@@ -958,7 +958,7 @@ public class StudentRecords1Tests
 			b.Get("StudentRecords/FeePaymentPage.aspx");
 			b.Post(new() { ["SearchYxZy1$drpyx"] = "R1F" }, "$SearchYxZy1$drpyx");
 			b.Post(new() { ["drpzy"] = "R1FZ", ["txtxh"] = "R1F01" }, "cmdQuery.x");
-			b.Post(new(), "$" + RowButton(b.Html, "R1F01", "LinkButton2"));	// 修改
+			b.Post(new(), "$" + RowControl(b.Html, "R1F01", "LinkButton2"));	// 修改
 			Assert.Contains("FeePaymentEdit.aspx?id=", b.Url.PathAndQuery);
 			Assert.Contains("value=\"3000.00\"", b.Html);
 			b.Post(new() { ["txtjfje"] = "3500", ["txtjfrq"] = "2037-05-02" }, "$cmdAdd");
@@ -966,7 +966,7 @@ public class StudentRecords1Tests
 			b.Post(new() { ["drpzy"] = "R1FZ" }, "cmdQuery.x");
 			Assert.Contains("<td>R1F01</td><td>交费甲</td><td>2037-05-02</td><td>3500.00</td>", b.Html);
 			Assert.Contains("(共:1人)", b.Html);
-			b.Post(new(), "$" + RowButton(b.Html, "R1F01", "LinkButton1"));	// 删除
+			b.Post(new(), "$" + RowControl(b.Html, "R1F01", "LinkButton1"));	// 删除
 			Assert.Contains("<td>R1F01</td><td>交费甲</td><td>&nbsp;</td><td>&nbsp;</td>", b.Html);
 		}
 		finally { Site.Sql("delete from xj_xsjfjlb where xh = 'R1F01' delete from xj where xh = 'R1F01'"); }
@@ -1028,7 +1028,7 @@ public class StudentRecords1Tests
 			b.Post(new() { [RowCheck(b.Html, "R1Y0002")] = "on" }, "btnDel.x");
 			Assert.Contains("(共:1人)", b.Html);
 			Assert.DoesNotContain("清号乙", b.Html);
-			b.Post(new(), "$" + RowButton(b.Html, "R1Y0001", "Linkbutton2"));	// 删除
+			b.Post(new(), "$" + RowControl(b.Html, "R1Y0001", "Linkbutton2"));	// 删除
 			Assert.Contains("(共:0人)", b.Html);
 			b.Post(new() { ["bp"] = "rdowp" }, "$rdowp");	// the unnumbered: the cleared one with the one never numbered
 			Assert.Contains("(共:2人)", b.Html);
@@ -1076,7 +1076,7 @@ public class StudentRecords1Tests
 			b.Post(new() { ["GradeTextBox"] = "2098" }, "cmdQuery.x");
 			Assert.Contains("(共:1人)", b.Html);
 			Assert.DoesNotContain("R1旧", b.Html);
-			b.Post(new() { [RowButton(b.Html, "R1V01", "chkSel")] = "on" }, "$Linkbutton3");
+			b.Post(new() { [RowControl(b.Html, "R1V01", "chkSel")] = "on" }, "$Linkbutton3");
 			b.Post(new() { ["sh"] = "rdosh", ["TermDropDown"] = old }, "$rdosh");
 			Assert.Contains("(共:1人)", b.Html);	// still to be approved in the term before
 			Assert.Contains("R1旧", b.Html);
@@ -1145,7 +1145,7 @@ public class StudentRecords1Tests
 		var b = new Browser();
 		b.Login("admin", "admin123");
 		b.Get("StudentRecords/SupervisorTaskNotice.aspx");
-		b.Post(new() { [RowButton(b.Html, "C0003", "chkSel")] = "on" }, "$Linkbutton1");
+		b.Post(new() { [RowControl(b.Html, "C0003", "chkSel")] = "on" }, "$Linkbutton1");
 		Assert.Contains("cWeb.SetCellString(6,4,0,'赵三')", b.Get("StudentRecords/SupervisorTaskNoticePrint.aspx"));
 		Assert.DoesNotContain("cWeb.SetCellString", b.Get("StudentRecords/SupervisorTaskNoticePrint.aspx"));	// reloaded: the choice is used up
 	}

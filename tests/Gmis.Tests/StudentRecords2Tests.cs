@@ -82,7 +82,7 @@ public class StudentRecords2Tests
 	}
 
 	// the form name of a grid row's control, the row found by a text in it
-	static string RowButton(string html, string key, string id) =>
+	static string RowControl(string html, string key, string id) =>
 		System.Text.RegularExpressions.Regex.Match(html, System.Text.RegularExpressions.Regex.Escape(key) + @".*?(dgData\$ctl\d+\$" + id + ")", System.Text.RegularExpressions.RegexOptions.Singleline).Groups[1].Value;
 
 	[Fact]
@@ -93,7 +93,7 @@ public class StudentRecords2Tests
 			insert into py_cj (xh, kcbh, cj) values ('S2D01', 'K1', 80)");
 		var b = Menu("xlslist.aspx");
 		Assert.Contains(">待删丁</a>", b.Html);
-		b.Post(new(), "$" + RowButton(b.Html, "S2D01", "LinkButton1"));
+		b.Post(new(), "$" + RowControl(b.Html, "S2D01", "LinkButton1"));
 		Assert.Contains("alert('删除成功！')", b.Html);
 		Assert.DoesNotContain("S2D01", b.Html);
 		Assert.Contains(">张一</a>", b.Html);
@@ -221,7 +221,7 @@ public class StudentRecords2Tests
 		b.Post(new() { ["xsfl"] = "rdozyxws" }, "$rdozyxws");	// C0002 is no professional degree student
 		Assert.DoesNotContain("3218.00", b.Html);
 		b.Post(new() { ["xsfl"] = "rdoxls" }, "$rdoxls");
-		b.Post(new(), "$" + RowButton(b.Html, "3218.00", "LinkButton1"));
+		b.Post(new(), "$" + RowControl(b.Html, "3218.00", "LinkButton1"));
 		Assert.DoesNotContain("3218.00", b.Html);
 	}
 
@@ -298,7 +298,7 @@ public class StudentRecords2Tests
 		b.Post(new(), "cmdQuery.x");
 		Assert.DoesNotContain("同等甲", b.Html);
 		b = Menu("tdxlslist.aspx");
-		b.Post(new(), "$" + RowButton(b.Html, "S2Q01", "LinkButton1"));
+		b.Post(new(), "$" + RowControl(b.Html, "S2Q01", "LinkButton1"));
 		Assert.Contains("alert('删除成功！')", b.Html);
 		Assert.DoesNotContain("同等甲", b.Html);
 	}
@@ -405,7 +405,7 @@ public class StudentRecords2Tests
 		b.Post(new() { ["txtxh"] = "S2V0" }, "btnSearch.x");
 		Assert.Contains("因病休学", b.Html);
 		Assert.Matches("window.open\\('[^']*exportfile.aspx\\?url=[^']*学生学籍异动信息.csv", b.Post(new(), "$lnkToExcel"));
-		b.Post(new(), "$" + RowButton(b.Html, "因病休学", "LinkButton1"));
+		b.Post(new(), "$" + RowControl(b.Html, "因病休学", "LinkButton1"));
 		Assert.DoesNotContain("因病休学", b.Html);
 		b.Get("StudentRecords/student_yjydAction.aspx?Action=0");	// 复学 under a new number
 		b.Post(new() { ["dlistyd"] = "102" }, "$dlistyd");
@@ -434,11 +434,11 @@ public class StudentRecords2Tests
 		b = Menu("student_ylbxcx.aspx");
 		b.Post(new() { ["drpnd"] = "2041" }, "btnSearch.x");
 		Assert.Contains("记录数：1", b.Html);
-		b.Post(new() { [RowButton(b.Html, "C0002", "txtje")] = "350" }, "$LinkButton1");
+		b.Post(new() { [RowControl(b.Html, "C0002", "txtje")] = "350" }, "$LinkButton1");
 		Assert.Contains("alert('保存成功!')", b.Html);
 		Assert.Contains("value=\"350.00\"", b.Html);
 		Assert.Matches("window.open\\('[^']*exportfile.aspx\\?url=[^']*学生医疗保险情况统计.csv", b.Post(new(), "$lnkToExcel"));
-		b.Post(new(), "$" + RowButton(b.Html, "C0002", "LinkButton2"));
+		b.Post(new(), "$" + RowControl(b.Html, "C0002", "LinkButton2"));
 		Assert.Contains("记录数：0", b.Html);
 	}
 
@@ -458,7 +458,7 @@ public class StudentRecords2Tests
 		Assert.Contains("name=\"txtnd3je\" value=\"1000.00\"", b.Html);
 		b.Post(new() { ["txtje"] = "7000", ["txtnd3je"] = "2000" }, "$cmdAdd");
 		Assert.Contains("<td>赵三</td><td>测试一院</td><td>1</td><td>7000.00</td>", b.Html);
-		b.Post(new(), "$" + RowButton(b.Html, "7000.00", "LinkButton1"));
+		b.Post(new(), "$" + RowControl(b.Html, "7000.00", "LinkButton1"));
 		Assert.DoesNotContain("7000.00", b.Html);
 		b.Get("StudentRecords/student_lendtaskAction.aspx?Action=0");
 		b.Post(new() { ["txtxh"] = "NOPE", ["txtje"] = "1", ["txtnd1"] = "2026", ["txtnd1je"] = "1" }, "$cmdAdd");
@@ -471,10 +471,10 @@ public class StudentRecords2Tests
 		var b = Menu("student_paytask.aspx");
 		b.Post(new() { ["txtxh"] = "C0004" }, "btnSearch.x");
 		Assert.Contains("<td>钱四</td><td>测试一院</td><td>2025</td><td>正常</td>", b.Html);
-		b.Post(new(), "$" + RowButton(b.Html, "C0004", "LinkButton1"));	// 转欠费
+		b.Post(new(), "$" + RowControl(b.Html, "C0004", "LinkButton1"));	// 转欠费
 		b.Post(new() { ["dlistqf"] = "1" }, "btnSearch.x");
 		Assert.Contains("<td>钱四</td><td>测试一院</td><td>2025</td><td>欠费</td>", b.Html);
-		b.Post(new(), "$" + RowButton(b.Html, "C0004", "LinkButton1"));	// 转正常
+		b.Post(new(), "$" + RowControl(b.Html, "C0004", "LinkButton1"));	// 转正常
 		Assert.DoesNotContain("钱四", b.Html);
 	}
 
@@ -655,7 +655,7 @@ public class StudentRecords2Tests
 		var b = Menu("student_ylbxcx.aspx");
 		b.Post(new() { ["drpnd"] = "2043" }, "btnSearch.x");
 		Assert.Contains("value=\"300.00\"", b.Html);
-		var je = RowButton(b.Html, "C0002", "txtje");
+		var je = RowControl(b.Html, "C0002", "txtje");
 		Record.Exception(() => b.Post(new() { [je] = "3OO" }, "$LinkButton1"));
 		b = Menu("student_ylbxcx.aspx");
 		b.Post(new() { ["drpnd"] = "2043" }, "btnSearch.x");
