@@ -251,7 +251,7 @@ public class StudentRecords2Tests
 		Assert.DoesNotMatch(@"name=""chkSelField\$\d+"" />", b.Html);	// all chosen
 	}
 
-	static string Check(string html, string xh) =>
+	static string RowCheck(string html, string xh) =>
 		System.Text.RegularExpressions.Regex.Match(html, "<td>" + xh + @"</td><td><input [^>]*name=""(dgData\$ctl\d+\$chkSel)""").Groups[1].Value;
 
 	[Fact]
@@ -266,12 +266,12 @@ public class StudentRecords2Tests
 		var b = Menu("student_xjydpl.aspx");
 		b.Post(new() { ["SearchYxZy1$drpyx"] = "S2X" }, "$SearchYxZy1$drpyx");
 		b.Post(new(), "cmdQuery.x");
-		b.Post(new() { [Check(b.Html, "S2Y01")] = "on", [Check(b.Html, "S2Y02")] = "on", ["dlistyd"] = "S21" }, "$cmdAdd");
+		b.Post(new() { [RowCheck(b.Html, "S2Y01")] = "on", [RowCheck(b.Html, "S2Y02")] = "on", ["dlistyd"] = "S21" }, "$cmdAdd");
 		Assert.Contains("alert('请输入异动日期')", b.Html);
 		b.Post(new() { ["TransferDateEdit"] = "2026-10-01", ["TransferReasonBox"] = "退学" }, "$cmdAdd");
 		b.Post(new(), "cmdQuery.x");	// the list again, none chosen
 		b.Post(new() { ["dlistyd"] = "109" }, "$dlistyd");	// 转院系: the department list shows
-		b.Post(new() { [Check(b.Html, "S2Y03")] = "on", ["DeptDropDown"] = "C2" }, "$cmdAdd");
+		b.Post(new() { [RowCheck(b.Html, "S2Y03")] = "on", ["DeptDropDown"] = "C2" }, "$cmdAdd");
 		b.Post(new(), "cmdQuery.x");
 		Assert.DoesNotContain("S2Y03", b.Html);
 		Assert.Contains("S2Y01", b.Html);
