@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>grades-1: GraduationCreditListPage (毕业学分不及格学生名单), GradeNormalizationPage (成绩标准化),
+/// <summary>GraduationCreditListPage (毕业学分不及格学生名单), GradeNormalizationPage (成绩标准化),
 /// ArchiveScoreQuery (学位英语存档成绩查询), GraduationCreditFailPage (毕业学分不合格名单),
 /// GradeCalculationPage (计算规格化成绩), CollegeAssessmentEntry (三段考核录入),
 /// EquivalentScoreQuery (同等学力生成绩查询), EquivalentScoreDetail (同等学力生成绩列表),
@@ -497,8 +497,7 @@ public class Grades1Tests
 		b.Get("Grades/FailingStudentsPage.aspx");
 		Assert.Contains("alert('请选择学生类别和年级')", b.Post(new(), "cmdQuery.x"));
 		b.Get("Grades/FailingStudentsPage.aspx");
-		var q = new Dictionary<string, string> { ["StudentTypeList"] = "C", ["GradeList"] = "2014" };
-		b.Post(q, "cmdQuery.x");
+		b.Post(new() { ["StudentTypeList"] = "C", ["GradeList"] = "2014" }, "cmdQuery.x");
 		Assert.Contains("(共:2人次)", b.Html);	// C0701 passed K11 on retake
 		Assert.Contains("<td>C0701</td><td>吕二十</td><td>测试一院</td><td>一院专业</td><td>K12</td><td>挂科课</td><td>0.0</td><td>65.0</td><td>2026-2027学年第一学期</td>", b.Html);	// under K12's pass mark of 70
 		Assert.Contains("<td>C0702</td><td>施二一</td><td>测试二院</td>", b.Html);
@@ -654,14 +653,13 @@ public class Grades1Tests
 	/// <summary>Posts the page's form as multipart/form-data with one file (the browser's session and hidden fields).</summary>
 	internal static string Upload(Browser b, Dictionary<string, string> fields, string fileField, string fileName, byte[] content, string button)
 	{
-		var http = b.Http;
 		var form = new MultipartFormDataContent();
 		foreach (System.Text.RegularExpressions.Match m in System.Text.RegularExpressions.Regex.Matches(b.Html, "<input type=\"hidden\" name=\"([^\"]*)\"[^>]*value=\"([^\"]*)\""))
 			if (!fields.ContainsKey(m.Groups[1].Value)) form.Add(new StringContent(System.Net.WebUtility.HtmlDecode(m.Groups[2].Value)), m.Groups[1].Value);
 		foreach (var f in fields) form.Add(new StringContent(f.Value), f.Key);
 		form.Add(new StringContent(button), button);
 		form.Add(new ByteArrayContent(content), fileField, fileName);
-		var resp = http.PostAsync(b.Url, form).Result;
+		var resp = b.Http.PostAsync(b.Url, form).Result;
 		b.Html = resp.Content.ReadAsStringAsync().Result;
 		Assert.True(resp.IsSuccessStatusCode, b.Html);
 		return b.Html;

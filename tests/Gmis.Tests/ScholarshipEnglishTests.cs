@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Gmis.Tests;
 
-/// <summary>scholarship-english: 奖学金类别代码维护(ScholarshipCategoryPage), 院系奖学金管理(FacultyScholarshipList, FacultyScholarshipEdit), 专项奖学金管理(ScholarshipListPage, ScholarshipEditPage), 助研津贴审核(ScholarshipAuditPage), 普通奖学金分配设置(AllocationStandardSettings), 院系奖学金分配设置(AwardAllocationSettings), 专项奖学金分配标准(zxjxjyxfp), 专项奖学金院系分配(zxjxjsblr), 奖学金申报录入(ScholarshipAwardListPage, ScholarshipAwardEditPage), 普通奖学金分配(GeneralScholarshipAllocation), 普通奖学金查询(GeneralScholarshipSearch), 其它奖学金查询(OtherScholarshipSearch), 奖学金申报审核(ScholarshipReview), 基础生活津贴(jcshjt, jcshjt_ydxx); 学位英语: 校区代码维护(CampusCodePage), 校内单位维护(CampusUnitMaintenance), 教学楼维护(TeachingBuildingMaintenance), 监考人员维护(InvigilatorMaintenance), 考期维护(ExamPeriodPage), 题型设置(QuestionTypeSettingsPage), 证书编排与打印(AdmissionTicketPage, xwyyzkzdy_print), 成绩查询(DegreeEnglishScoreQueryPage), 成绩录入(ScoreEntryPage), 桌面标签打印(applyPrint_zmb, 由报名结果页打开); 招生: 入学考试成绩查询(Admissions2/cjSearch), 数据导入字段对照(DataImportManagePage), 专业学位新生导入(dataimpzyxws), 全日制专业学位新生导入(dataimpzyxws_qrz), 入学考试成绩导入(dataimpcscj), 学历硕士新生导入(dataimpxlss), 学历博士新生导入(dataimpxlbs), 同等学力硕士导入(TdxlssDataImportPage), 同等学力博士导入(UploadImportPage), 硕士入学英语成绩导入(ScoreImportPage), 照片批量上传(zpplsc).</summary>
+/// <summary>奖学金类别代码维护(ScholarshipCategoryPage), 院系奖学金管理(FacultyScholarshipList, FacultyScholarshipEdit), 专项奖学金管理(ScholarshipListPage, ScholarshipEditPage), 助研津贴审核(ScholarshipAuditPage), 普通奖学金分配设置(AllocationStandardSettings), 院系奖学金分配设置(AwardAllocationSettings), 专项奖学金分配标准(zxjxjyxfp), 专项奖学金院系分配(zxjxjsblr), 奖学金申报录入(ScholarshipAwardListPage, ScholarshipAwardEditPage), 普通奖学金分配(GeneralScholarshipAllocation), 普通奖学金查询(GeneralScholarshipSearch), 其它奖学金查询(OtherScholarshipSearch), 奖学金申报审核(ScholarshipReview), 基础生活津贴(jcshjt, jcshjt_ydxx); 学位英语: 校区代码维护(CampusCodePage), 校内单位维护(CampusUnitMaintenance), 教学楼维护(TeachingBuildingMaintenance), 监考人员维护(InvigilatorMaintenance), 考期维护(ExamPeriodPage), 题型设置(QuestionTypeSettingsPage), 证书编排与打印(AdmissionTicketPage, xwyyzkzdy_print), 成绩查询(DegreeEnglishScoreQueryPage), 成绩录入(ScoreEntryPage), 桌面标签打印(applyPrint_zmb, 由报名结果页打开); 招生: 入学考试成绩查询(Admissions2/cjSearch), 数据导入字段对照(DataImportManagePage), 专业学位新生导入(dataimpzyxws), 全日制专业学位新生导入(dataimpzyxws_qrz), 入学考试成绩导入(dataimpcscj), 学历硕士新生导入(dataimpxlss), 学历博士新生导入(dataimpxlbs), 同等学力硕士导入(TdxlssDataImportPage), 同等学力博士导入(UploadImportPage), 硕士入学英语成绩导入(ScoreImportPage), 照片批量上传(zpplsc).</summary>
 [Collection("site")]
 public class ScholarshipEnglishTests
 {
@@ -483,8 +483,7 @@ public class ScholarshipEnglishTests
 		b.Login("admin", "admin123");
 		Assert.Contains("<a href=\"Scholarship/OtherScholarshipSearch.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=16"));
 		b.Get("Scholarship/OtherScholarshipSearch.aspx");
-		var q = new Dictionary<string, string> { ["drojxjfl"] = "60", ["dronj"] = "2085", ["drofpnd"] = "2091" };
-		b.Post(q, "$Linkbutton6");
+		b.Post(new() { ["drojxjfl"] = "60", ["dronj"] = "2085", ["drofpnd"] = "2091" }, "$Linkbutton6");
 		Assert.Matches("奖学金金额统计共：1800(\\.00)?元", b.Html);
 		Assert.Contains("<td>OS001</td><td>其它甲</td><td>其它学院</td><td>&nbsp;</td><td>其它一等</td>", b.Html);
 		b.Post(new(), Cmd(b, "OS001", "LinkButton1"));
@@ -607,7 +606,6 @@ public class ScholarshipEnglishTests
 	// 上传文件: 以 b 当前页的表单(隐藏字段、文本框与下拉框)加文件 upFile 提交, 点图片按钮(或按钮) click
 	internal static string Upload(Browser b, string click, string name, byte[] data, bool button = false)
 	{
-		var http = b.Http;
 		var form = new MultipartFormDataContent();
 		foreach (Match m in Regex.Matches(b.Html, "<input type=\"hidden\" name=\"([^\"]*)\" id=\"[^\"]*\" value=\"([^\"]*)\""))
 			form.Add(new StringContent(System.Net.WebUtility.HtmlDecode(m.Groups[2].Value)), m.Groups[1].Value);
@@ -618,7 +616,7 @@ public class ScholarshipEnglishTests
 		if (button) form.Add(new StringContent(""), click);
 		else { form.Add(new StringContent("5"), click + ".x"); form.Add(new StringContent("5"), click + ".y"); }
 		form.Add(new ByteArrayContent(data), "upFile", name);
-		var resp = http.PostAsync(b.Url, form).Result;
+		var resp = b.Http.PostAsync(b.Url, form).Result;
 		b.Html = resp.Content.ReadAsStringAsync().Result;
 		Assert.True(resp.IsSuccessStatusCode, b.Html);
 		return b.Html;
