@@ -43,12 +43,9 @@ namespace Gmis.Grades
             this.pager.RecordCount = defaultView.Count;
             this.pager.CurrentPageIndex = int.Parse(PageBase.ts.IsNull(base.Session["tdxls_ktbgpage"], "1").ToString());
             this.pager.CustomInfoText = "记录总数：<font color='blue'><b>" + this.pager.RecordCount.ToString() + "</b></font>";
-            Wuqi.Webdiyer.AspNetPager pager2 = this.pager;
-            pager2.CustomInfoText = pager2.CustomInfoText + " 总页数：<font color='blue'><b>" + this.pager.PageCount.ToString() + "</b></font>";
-            Wuqi.Webdiyer.AspNetPager pager3 = this.pager;
-            pager3.CustomInfoText = pager3.CustomInfoText + " 当前页：<font color='red'><b>" + this.pager.CurrentPageIndex.ToString() + "</b></font>";
-            Wuqi.Webdiyer.AspNetPager pager4 = this.pager;
-            pager4.CustomInfoText = pager4.CustomInfoText + " 每页：<font color='blue'><b>" + this.pager.PageSize.ToString() + "</b></font>条记录";
+            this.pager.CustomInfoText = this.pager.CustomInfoText + " 总页数：<font color='blue'><b>" + this.pager.PageCount.ToString() + "</b></font>";
+            this.pager.CustomInfoText = this.pager.CustomInfoText + " 当前页：<font color='red'><b>" + this.pager.CurrentPageIndex.ToString() + "</b></font>";
+            this.pager.CustomInfoText = this.pager.CustomInfoText + " 每页：<font color='blue'><b>" + this.pager.PageSize.ToString() + "</b></font>条记录";
             this.dgData.CurrentPageIndex = int.Parse(PageBase.ts.IsNull(base.Session["tdxls_ktbgpage"], "1").ToString()) - 1;
             this.dgData.DataSource = defaultView;
             try
