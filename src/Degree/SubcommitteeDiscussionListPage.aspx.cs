@@ -217,9 +217,9 @@ namespace Gmis.Degree
 				for(int i=0;i<dgData.Items.Count;i++)
 				{
 					CheckBox cb=(CheckBox) dgData.Items[i].FindControl("chkSel");
-					if(((TableRow)dgData.Items[i]).Cells[7].Text.ToString()=="已讨论" && cb.Checked)
+					if(dgData.Items[i].Cells[7].Text.ToString()=="已讨论" && cb.Checked)
 					{
-						Response.Write("<script language=javascript>alert('姓名为"+HttpUtility.JavaScriptStringEncode(((TableRow)dgData.Items[i]).Cells[1].Text)+"的学生已经讨论过，不能取消分委会名单！');</script>");
+						Response.Write("<script language=javascript>alert('姓名为"+HttpUtility.JavaScriptStringEncode(dgData.Items[i].Cells[1].Text)+"的学生已经讨论过，不能取消分委会名单！');</script>");
 						return;
 					}
 				}
@@ -268,8 +268,8 @@ namespace Gmis.Degree
 		private void dgData_ItemDataBound(object sender, System.Web.UI.WebControls.DataGridItemEventArgs e)
 		{
 			// Cell 7 is the jg column, and discussed students are shown in blue.
-			if(((TableRow)e.Item).Cells[7].Text=="已讨论")
-				((TableRow)e.Item).Cells[7].ForeColor=System.Drawing.Color.Blue;
+			if(e.Item.Cells[7].Text=="已讨论")
+				e.Item.Cells[7].ForeColor=System.Drawing.Color.Blue;
 		}
 
 		private void Image1_ServerClick(object sender, System.Web.UI.ImageClickEventArgs e)
@@ -392,9 +392,9 @@ namespace Gmis.Degree
 				for(int i=0;i<dgData.Items.Count;i++)
 				{
 					CheckBox cb=(CheckBox) dgData.Items[i].FindControl("chkSel");
-					if(((TableRow)dgData.Items[i]).Cells[7].Text.ToString()=="已讨论" && cb.Checked)
+					if(dgData.Items[i].Cells[7].Text.ToString()=="已讨论" && cb.Checked)
 					{
-						Response.Write("<script language=javascript>alert('姓名为"+HttpUtility.JavaScriptStringEncode(((TableRow)dgData.Items[i]).Cells[1].Text)+"的学生已经讨论过，不能取消分委会名单！');</script>");
+						Response.Write("<script language=javascript>alert('姓名为"+HttpUtility.JavaScriptStringEncode(dgData.Items[i].Cells[1].Text)+"的学生已经讨论过，不能取消分委会名单！');</script>");
 						return;
 					}
 				}

@@ -132,7 +132,7 @@ namespace Gmis.Grades
 
         private void dgData_DeleteCommand(object source, DataGridCommandEventArgs e)
         {
-            string text = ((TableRow)e.Item).Cells[3].Text;
+            string text = e.Item.Cells[3].Text;
             SqlData.ExecuteNonQuery(DbConfig.GetSetting(), CommandType.Text, "delete from py_ktbg where xh='" + SqlText(text) + "'");
             this.BindData();
         }
@@ -182,7 +182,7 @@ namespace Gmis.Grades
                         base.Response.Write("<script>alert('请输入正确的日期格式,如(2005-01-01)');</script>");
                         return;
                     }
-                    SqlData.ExecuteNonQuery(DbConfig.GetSetting(), CommandType.Text, "update py_ktbg set ktrq='" + SqlText(control.Text.Trim()) + "' where xh='" + SqlText(((TableRow)e.Item).Cells[3].Text) + "'");
+                    SqlData.ExecuteNonQuery(DbConfig.GetSetting(), CommandType.Text, "update py_ktbg set ktrq='" + SqlText(control.Text.Trim()) + "' where xh='" + SqlText(e.Item.Cells[3].Text) + "'");
                     this.BindData();
                     base.Response.Write("<script>alert('修改成功!');</script>");
                 }
@@ -207,7 +207,7 @@ namespace Gmis.Grades
                 box = (CheckBox)item.FindControl("chkSel");
                 if (box.Checked)
                 {
-                    str = str + ((TableRow)item).Cells[3].Text + ",";
+                    str = str + item.Cells[3].Text + ",";
                 }
             }
             if (str != "")

@@ -136,7 +136,7 @@ namespace Gmis.Grades
 		private void dgData_DeleteCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
 		{
 			string strxh;
-			strxh = ((TableRow)e.Item).Cells[3].Text;
+			strxh = e.Item.Cells[3].Text;
 
 			// 删除数据库中相应的信息
 			SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"delete from py_ktbg where xh='" + strxh.Replace("'","''") + "'");
@@ -172,7 +172,7 @@ namespace Gmis.Grades
 				{
 					for (int i=0; i<=dgData.Items.Count; i++)
 					{
-							if(((TableRow)e.Item).Cells[5].Text=="己开题")
+							if(e.Item.Cells[5].Text=="己开题")
 							{
 								cb.Enabled=false;
 							}
@@ -245,7 +245,7 @@ namespace Gmis.Grades
 						Response.Write("<script>alert('请输入正确的日期格式,如(2005-01-01)');</script>");
 						return;	
 					}
-					SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"update py_ktbg set ktrq='"+strxh.Text.Trim().Replace("'","''")+"' where xh='"+((TableRow)e.Item).Cells[3].Text.Replace("'","''")+"'");
+					SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"update py_ktbg set ktrq='"+strxh.Text.Trim().Replace("'","''")+"' where xh='"+e.Item.Cells[3].Text.Replace("'","''")+"'");
 					BindData();
 					Response.Write("<script>alert('修改成功!');</script>");
 				}
