@@ -172,7 +172,7 @@ namespace Gmis.Degree
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["page"]=(object)e.NewPageIndex;
+			Session["page"]=e.NewPageIndex;
 			BindData();
 		}
 
