@@ -72,7 +72,7 @@ namespace Gmis.Grades
 		private void BindData()
 		{
 			DataView objds;
-			objds=(DataView)SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,BuildSQL()).Tables[0].DefaultView;
+			objds=SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,BuildSQL()).Tables[0].DefaultView;
 			lblNum.Text="(共:"+objds.Table.Rows.Count.ToString()+"人)";
 			dgData.CurrentPageIndex=int.Parse(ts.IsNull(this.Session["page"],"0").ToString());
 			dgData.PageSize=int.Parse(sPageSize);

@@ -46,7 +46,7 @@ namespace Gmis.Grades
 		private void BindData()
 		{
 			DataView objds;
-			objds=(DataView)SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,BuildSQL(false)).Tables[0].DefaultView;
+			objds=SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,BuildSQL(false)).Tables[0].DefaultView;
 			lblNum.Text="(共:"+objds.Table.Rows.Count.ToString()+"人)";
 			pager.PageSize=14;
 			pager.RecordCount=objds.Count;
