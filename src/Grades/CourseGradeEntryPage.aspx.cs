@@ -392,7 +392,7 @@ namespace Gmis.Grades
 				Label lblxh=(Label)this.dgData.Items[i].FindControl("lblxh");
                 Label lblxwk = (Label)this.dgData.Items[i].FindControl("lblxwk");
 				TextBox txtcj=(TextBox)this.dgData.Items[i].FindControl("txtcj");
-                DropDownList drpcj = (DropDownList)this.dgData.Items[i].FindControl("drpCJ"); ;
+                DropDownList drpcj = (DropDownList)this.dgData.Items[i].FindControl("drpCJ");
                 DropDownList drpxq = (DropDownList)this.dgData.Items[i].FindControl("drpxq");
                 Label lblxq = (Label)this.dgData.Items[i].FindControl("lblxq");
                 termcode = SqlData.ExecuteScalar(DbConfig.GetSetting(), CommandType.Text,
