@@ -150,7 +150,7 @@ namespace Gmis.Degree
 										   new SqlParameter("@xh",SqlDbType.VarChar),
 										   new SqlParameter("@lb",SqlDbType.VarChar)
 									   };
-				prams[0].Value = ts.IsNull(Request.QueryString["xh"],"").ToString();;
+				prams[0].Value = ts.IsNull(Request.QueryString["xh"],"").ToString();
 				DataTable dt_x = SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.StoredProcedure,"p_xscjcx_proc",prams).Tables[2];
 				if (dt_x.Rows.Count>0)CreditsLabel.Text = dt_x.Rows[0]["yxzxf"].ToString();
 				try{DegreeDateLabel.Text = DateTime.Parse(details.sxwrq).ToString("yyyy-MM-dd");}catch{}//获硕日期				

@@ -45,7 +45,7 @@ namespace Gmis.Degree
 		private void BindDept()
 		{
 
-			drpnf.DataSource  = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select distinct synd from xw_fwhxx where synd<>'' order by synd");  ;
+			drpnf.DataSource  = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select distinct synd from xw_fwhxx where synd<>'' order by synd");
 			drpnf.DataValueField="synd";
 			drpnf.DataTextField="synd";
 			drpnf.DataBind();
