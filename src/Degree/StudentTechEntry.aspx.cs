@@ -90,10 +90,8 @@ namespace Gmis.Degree
             string sqlstring = "";
             if (this.txtid.Text == "")
             {
-                object obj2 = sqlstring;
-                sqlstring = string.Concat(new object[] { obj2, "delete from xw_lwcghjqk where xh='", SqlText(Convert.ToString(this.Session["Gmis_LoginXh"])), "' and cgmc='", SqlText(this.txtcgmc.Text), "' insert into xw_lwcghjqk(xh,hjsj,pm,cgmc,hjjb,hjdc,sfhzl,bz) values( " });
-                object obj3 = sqlstring;
-                sqlstring = string.Concat(new object[] { obj3, "'", SqlText(Convert.ToString(this.Session["Gmis_LoginXh"])), "'," });
+                sqlstring = string.Concat(new object[] { sqlstring, "delete from xw_lwcghjqk where xh='", SqlText(Convert.ToString(this.Session["Gmis_LoginXh"])), "' and cgmc='", SqlText(this.txtcgmc.Text), "' insert into xw_lwcghjqk(xh,hjsj,pm,cgmc,hjjb,hjdc,sfhzl,bz) values( " });
+                sqlstring = string.Concat(new object[] { sqlstring, "'", SqlText(Convert.ToString(this.Session["Gmis_LoginXh"])), "'," });
                 sqlstring = sqlstring + "'" + SqlText(this.txthjsj.Text) + "',";
                 sqlstring = sqlstring + "'" + SqlText(this.txtpm.SelectedValue) + "',";
                 sqlstring = sqlstring + "'" + SqlText(this.txtcgmc.Text) + "',";

@@ -56,15 +56,13 @@ namespace Gmis.Degree
             cmdText = "select a.*,b.xm,c.dsxm from xw_lwcghjqk a left join xj b on a.xh=b.xh left join xk_dsxx c on b.dsbh=c.dsbh where 1=1";
             if (this.txtxhValue.Text != "")
             {
-                object obj2 = cmdText;
                 cmdText = string.Concat(
-                    new object[] { obj2, " and a.xh ", this.drpCode1.SelectedValue, (this.drpCode1.SelectedValue.IndexOf("like") >= 0) ? " '%" : " '", SqlText(this.txtxhValue.Text), (this.drpCode1.SelectedValue.IndexOf("like") >= 0) ? "%'" : " '" });
+                    new object[] { cmdText, " and a.xh ", this.drpCode1.SelectedValue, (this.drpCode1.SelectedValue.IndexOf("like") >= 0) ? " '%" : " '", SqlText(this.txtxhValue.Text), (this.drpCode1.SelectedValue.IndexOf("like") >= 0) ? "%'" : " '" });
             }
             if (this.txtxmvalue.Text != "")
             {
-                object obj3 = cmdText;
                 cmdText = string.Concat(
-                    new object[] { obj3, " and b.xm ", this.drpCode2.SelectedValue, (this.drpCode2.SelectedValue.IndexOf("like") >= 0) ? " '%" : " '", SqlText(this.txtxmvalue.Text), (this.drpCode2.SelectedValue.IndexOf("like") >= 0) ? "%'" : " '" });
+                    new object[] { cmdText, " and b.xm ", this.drpCode2.SelectedValue, (this.drpCode2.SelectedValue.IndexOf("like") >= 0) ? " '%" : " '", SqlText(this.txtxmvalue.Text), (this.drpCode2.SelectedValue.IndexOf("like") >= 0) ? "%'" : " '" });
             }
             cmdText = cmdText + " and b.yxsh='" + SqlText(this.SearchYx1.yxValue) + "'";
             if (SearchNj1.njValue != "") cmdText = cmdText + " and b.nj='" + SqlText(this.SearchNj1.njValue) + "'";
