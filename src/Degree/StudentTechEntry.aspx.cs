@@ -245,11 +245,11 @@ namespace Gmis.Degree
 
         private void Page_Load(object sender, EventArgs e)
         {
-            foreach (object obj2 in this.Page.FindControl("Form1").Controls)
+            foreach (object control in this.Page.FindControl("Form1").Controls)
             {
-                if (obj2.GetType().ToString() == "System.Web.UI.WebControls.TextBox")
+                if (control.GetType().ToString() == "System.Web.UI.WebControls.TextBox")
                 {
-                    TextBox box = (TextBox)obj2;
+                    TextBox box = (TextBox)control;
                     if (box.TextMode != TextBoxMode.MultiLine)
                     {
                         box.Attributes.Add("Onkeydown", "if(event.keyCode==13){ event.keyCode=9}");
