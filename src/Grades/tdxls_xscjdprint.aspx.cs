@@ -206,8 +206,7 @@ namespace Gmis.Grades
             string str = "";
             str = PageCtrl.GetChkID(this.dgData);
 
-            string str2 = str.ToString();
-            string[] strArray = str2.Split(new char[] { ',' });
+            string[] strArray = str.Split(new char[] { ',' });
             for (int i = 0; i < strArray.Length; i++)
             {
                 if (this.drpcjdlb.SelectedValue == "答辩")
