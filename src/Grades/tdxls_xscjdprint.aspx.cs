@@ -211,13 +211,13 @@ namespace Gmis.Grades
             {
                 if (this.drpcjdlb.SelectedValue == "答辩")
                 {
-                    string str3 = PageBase.ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(), CommandType.Text, "select isnull(msjg,'2') msjg FROM db_msxsxx where xh='" + SqlText(strArray[i]) + "'"), "").ToString();
-                    if (str3 == "0")
+                    string msjg = PageBase.ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(), CommandType.Text, "select isnull(msjg,'2') msjg FROM db_msxsxx where xh='" + SqlText(strArray[i]) + "'"), "").ToString();
+                    if (msjg == "0")
                     {
                         PageCtrl.ShowMessage(this, "学号：" + strArray[i] + "盲审结果未通过，答辩成绩单不能打印");
                         return;
                     }
-                    if (str3 == "2")
+                    if (msjg == "2")
                     {
                         PageCtrl.ShowMessage(this, "学号：" + strArray[i] + "盲审结果未返回，答辩成绩单不能打印");
                         return;
