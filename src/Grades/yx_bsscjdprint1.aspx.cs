@@ -62,8 +62,8 @@ namespace Gmis.Grades
 			{
 				xj=xjMgr.GetDetails(xhs[k]);
 				zy=zyMgr.GetDetails(xj.zydm);
-				string csjyblja=ApplicationTitle.ToString()+SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select xsmc from py_xs where xsbh=@xsbh",new SqlParameter[]{new SqlParameter("@xsbh",(object)xj.yxsh??"")}).ToString()+"博士生学习成绩单";
-				string csjyblja1=PageBase.ApplicationTitle.ToString()+SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select xsmc from py_xs where xsbh=@xsbh",new SqlParameter[]{new SqlParameter("@xsbh",(object)xj.yxsh??"")}).ToString()+"";
+				string sheetTitle=ApplicationTitle.ToString()+SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select xsmc from py_xs where xsbh=@xsbh",new SqlParameter[]{new SqlParameter("@xsbh",(object)xj.yxsh??"")}).ToString()+"博士生学习成绩单";
+				string collegeFullName=PageBase.ApplicationTitle.ToString()+SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select xsmc from py_xs where xsbh=@xsbh",new SqlParameter[]{new SqlParameter("@xsbh",(object)xj.yxsh??"")}).ToString()+"";
 				
 				
 				SqlParameter[] param=new SqlParameter[2];
@@ -99,8 +99,8 @@ namespace Gmis.Grades
 				catch
 				{				
 				}
-				stmp.Append(" cWeb.SetCellString(2,2,0,'"+EncodeJs(csjyblja)+"'); ");
-				stmp.Append(" cWeb.SetCellString(6,38,0,'"+EncodeJs(csjyblja1)+"'); ");
+				stmp.Append(" cWeb.SetCellString(2,2,0,'"+EncodeJs(sheetTitle)+"'); ");
+				stmp.Append(" cWeb.SetCellString(6,38,0,'"+EncodeJs(collegeFullName)+"'); ");
 				int cnt=0;
 				foreach(DataRow row in dsXsInfo.Tables[0].Rows)
 				{

@@ -65,8 +65,8 @@ namespace Gmis.Grades
 			{
 				xj=xjMgr.GetDetails(xhs[k]);
 				zy=zyMgr.GetDetails(xj.zydm);
-				string csjyblja=ApplicationTitle.ToString()+SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select xsmc from py_xs where xsbh=@xsbh",new SqlParameter[]{new SqlParameter("@xsbh",(object)xj.yxsh??"")}).ToString()+"硕士生学习成绩单";
-				string csjyblja1=ApplicationTitle.ToString()+SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select xsmc from py_xs where xsbh=@xsbh",new SqlParameter[]{new SqlParameter("@xsbh",(object)xj.yxsh??"")}).ToString()+" ";
+				string sheetTitle=ApplicationTitle.ToString()+SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select xsmc from py_xs where xsbh=@xsbh",new SqlParameter[]{new SqlParameter("@xsbh",(object)xj.yxsh??"")}).ToString()+"硕士生学习成绩单";
+				string collegeFullName=ApplicationTitle.ToString()+SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select xsmc from py_xs where xsbh=@xsbh",new SqlParameter[]{new SqlParameter("@xsbh",(object)xj.yxsh??"")}).ToString()+" ";
 				
 				
 				
@@ -144,8 +144,8 @@ namespace Gmis.Grades
 				stmp.Append(" cWeb.SetCellString(3,38,0,'"+EncodeJs(dsXsInfo.Tables[2].Rows[0]["yxxwxf"].ToString())+"'); ");
 				stmp.Append(" cWeb.SetCellString(7,37,0,'"+EncodeJs(dsXsInfo.Tables[2].Rows[0]["yxfxwxf"].ToString())+"'); ");
 				stmp.Append(" cWeb.SetCellString(3,39,0,'"+EncodeJs(dsXsInfo.Tables[2].Rows[0]["zxf"].ToString())+"'); ");
-				stmp.Append(" cWeb.SetCellString(2,2,0,'"+EncodeJs(csjyblja)+"'); ");
-				stmp.Append(" cWeb.SetCellString(6,38,0,'"+EncodeJs(csjyblja1)+"'); ");
+				stmp.Append(" cWeb.SetCellString(2,2,0,'"+EncodeJs(sheetTitle)+"'); ");
+				stmp.Append(" cWeb.SetCellString(6,38,0,'"+EncodeJs(collegeFullName)+"'); ");
 				stmp.Append(" cWeb.SetCellString(3,40,0,'"+EncodeJs(dsXsInfo.Tables[2].Rows[0]["yxzxf"].ToString())+"'); ");
 				stmp.Append("cWeb.PrintPreview(0,0);");
 
