@@ -111,8 +111,7 @@ namespace Gmis.Degree
 
         public string DropML(string str)
         {
-            string MLmc = LogicLayer.CommonData.GetML(str);
-            return MLmc;
+            return LogicLayer.CommonData.GetML(str);
 
         }
 
