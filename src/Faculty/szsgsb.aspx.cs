@@ -153,7 +153,7 @@ namespace Gmis.Faculty
 		
 			string strid;
 			
-			strid=dgData.DataKeys[(int)e.Item.ItemIndex].ToString();
+			strid=dgData.DataKeys[e.Item.ItemIndex].ToString();
 			SqlData.ExecuteNonQuery(DbConfig.GetSetting(), CommandType.Text, "delete from sz_bmgwsbb where gwid='"+SqlText(strid)+"'");
 
 			
@@ -193,7 +193,7 @@ namespace Gmis.Faculty
 		{
 			string strid;
 			
-			strid=dgData.DataKeys[(int)e.Item.ItemIndex].ToString();
+			strid=dgData.DataKeys[e.Item.ItemIndex].ToString();
 			this.Session["szsgsbxxxq"]=drpxq.SelectedValue;
 			Response.Redirect("szsgsbadd.aspx?gwid="+strid);
 		
