@@ -192,7 +192,7 @@ namespace Gmis.Publication
 			BelbedorReport.QueryDefBean defBean=new  BelbedorReport.QueryDefBean();
 			ArrayList results=new ArrayList();
 			ArrayList dataItems=new ArrayList();
-			DataTable dt_gr=(DataTable)SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,this.BuildSQL()).Tables[0];
+			DataTable dt_gr=SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,this.BuildSQL()).Tables[0];
 			results.Add(dt_gr);
 
 			// Widths are indexed by column position, so there must be at least as many entries as
