@@ -27,8 +27,8 @@ namespace Gmis.DegreeEnglish
 			stmp.Append("  cWeb.Login( '示例报表系统','','YOUR_SERIAL','YOUR_LICENSE_KEY');");
             dbSql=this.Session["zmdysql"].ToString();
 			khSql="select ksrq+kssj as kssj from yytk_kq where kqbh='"+this.Session["zmdykq"].ToString().Replace("'","''")+"'";
-			DataTable dbInfo=(DataTable) SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, dbSql).Tables[0];
-			DataTable khInfo=(DataTable) SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, khSql).Tables[0];
+			DataTable dbInfo=SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, dbSql).Tables[0];
+			DataTable khInfo=SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, khSql).Tables[0];
 			s=dbInfo.Rows.Count;
 			
 			if(dbInfo.Rows.Count>0)
