@@ -279,7 +279,7 @@ namespace Gmis.Admissions2
 
 			DataSet dstemp;
 			string sqlstr="select * from dataimpexp where actionid='"+action+"'";
-			dstemp=GmisData.SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,sqlstr);;
+			dstemp=GmisData.SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,sqlstr);
 
 			foreach(DataColumn column in ds.Tables[0].Columns)
 			{
