@@ -204,7 +204,7 @@ namespace Gmis.Scholarship
 				PageCtrl.ShowMessage(this,"操作出错，出错信息："+err.Message);
 			}
 			// Rebinds even after a failed delete, so the list shows what is currently stored.
-			BindData();;
+			BindData();
 		}
 		#endregion
 		#region 数据表格ItemCreated事件
