@@ -225,48 +225,48 @@ namespace Gmis.Publication
 			SeachSel1.BindField(false);
 			SeachSel2.BindField(false);
 
-			HttpCookie sielSel3Cookie=Request.Cookies["SeachSel3"];
-			if(sielSel3Cookie!=null)
+			HttpCookie seachSel3Cookie=Request.Cookies["SeachSel3"];
+			if(seachSel3Cookie!=null)
 			{
-				SeachSel3.Field=sielSel3Cookie.Values["field"];
-				SeachSel3.CodeIndex=int.Parse(sielSel3Cookie.Values["codeindex"]);
-				SeachSel3.ValueIndex=int.Parse(sielSel3Cookie.Values["valueindex"]);
-				SeachSel3.ValueText=sielSel3Cookie.Values["valuetext"];
-				SeachSel3.ValueFDate=sielSel3Cookie.Values["valuefdate"];
-				SeachSel3.ValueTDate=sielSel3Cookie.Values["valuetdate"];
+				SeachSel3.Field=seachSel3Cookie.Values["field"];
+				SeachSel3.CodeIndex=int.Parse(seachSel3Cookie.Values["codeindex"]);
+				SeachSel3.ValueIndex=int.Parse(seachSel3Cookie.Values["valueindex"]);
+				SeachSel3.ValueText=seachSel3Cookie.Values["valuetext"];
+				SeachSel3.ValueFDate=seachSel3Cookie.Values["valuefdate"];
+				SeachSel3.ValueTDate=seachSel3Cookie.Values["valuetdate"];
 			}
 
-			HttpCookie sielSel4Cookie=Request.Cookies["SeachSel4"];
-			if(sielSel4Cookie!=null)
+			HttpCookie seachSel4Cookie=Request.Cookies["SeachSel4"];
+			if(seachSel4Cookie!=null)
 			{
-				SeachSel4.Field=sielSel4Cookie.Values["field"];
-				SeachSel4.CodeIndex=int.Parse(sielSel4Cookie.Values["codeindex"]);
-				SeachSel4.ValueIndex=int.Parse(sielSel4Cookie.Values["valueindex"]);
-				SeachSel4.ValueText=sielSel4Cookie.Values["valuetext"];
-				SeachSel4.ValueFDate=sielSel4Cookie.Values["valuefdate"];
-				SeachSel4.ValueTDate=sielSel4Cookie.Values["valuetdate"];
+				SeachSel4.Field=seachSel4Cookie.Values["field"];
+				SeachSel4.CodeIndex=int.Parse(seachSel4Cookie.Values["codeindex"]);
+				SeachSel4.ValueIndex=int.Parse(seachSel4Cookie.Values["valueindex"]);
+				SeachSel4.ValueText=seachSel4Cookie.Values["valuetext"];
+				SeachSel4.ValueFDate=seachSel4Cookie.Values["valuefdate"];
+				SeachSel4.ValueTDate=seachSel4Cookie.Values["valuetdate"];
 			}
 
-			HttpCookie sielSel1Cookie=Request.Cookies["SeachSel1"];
-			if(sielSel1Cookie!=null)
+			HttpCookie seachSel1Cookie=Request.Cookies["SeachSel1"];
+			if(seachSel1Cookie!=null)
 			{
-				SeachSel1.Field=sielSel1Cookie.Values["field"];
-				SeachSel1.CodeIndex=int.Parse(sielSel1Cookie.Values["codeindex"]);
-				SeachSel1.ValueIndex=int.Parse(sielSel1Cookie.Values["valueindex"]);
-				SeachSel1.ValueText=sielSel1Cookie.Values["valuetext"];
-				SeachSel1.ValueFDate=sielSel1Cookie.Values["valuefdate"];
-				SeachSel1.ValueTDate=sielSel1Cookie.Values["valuetdate"];
+				SeachSel1.Field=seachSel1Cookie.Values["field"];
+				SeachSel1.CodeIndex=int.Parse(seachSel1Cookie.Values["codeindex"]);
+				SeachSel1.ValueIndex=int.Parse(seachSel1Cookie.Values["valueindex"]);
+				SeachSel1.ValueText=seachSel1Cookie.Values["valuetext"];
+				SeachSel1.ValueFDate=seachSel1Cookie.Values["valuefdate"];
+				SeachSel1.ValueTDate=seachSel1Cookie.Values["valuetdate"];
 			}
 
-			HttpCookie sielSel2Cookie=Request.Cookies["SeachSel2"];
-			if(sielSel2Cookie!=null)
+			HttpCookie seachSel2Cookie=Request.Cookies["SeachSel2"];
+			if(seachSel2Cookie!=null)
 			{
-				SeachSel2.Field=sielSel2Cookie.Values["field"];
-				SeachSel2.CodeIndex=int.Parse(sielSel2Cookie.Values["codeindex"]);
-				SeachSel2.ValueIndex=int.Parse(sielSel2Cookie.Values["valueindex"]);
-				SeachSel2.ValueText=sielSel2Cookie.Values["valuetext"];
-				SeachSel2.ValueFDate=sielSel2Cookie.Values["valuefdate"];
-				SeachSel2.ValueTDate=sielSel2Cookie.Values["valuetdate"];
+				SeachSel2.Field=seachSel2Cookie.Values["field"];
+				SeachSel2.CodeIndex=int.Parse(seachSel2Cookie.Values["codeindex"]);
+				SeachSel2.ValueIndex=int.Parse(seachSel2Cookie.Values["valueindex"]);
+				SeachSel2.ValueText=seachSel2Cookie.Values["valuetext"];
+				SeachSel2.ValueFDate=seachSel2Cookie.Values["valuefdate"];
+				SeachSel2.ValueTDate=seachSel2Cookie.Values["valuetdate"];
 			}
 
 		}
