@@ -127,16 +127,16 @@ namespace Gmis.Publication
 			}
 			for(int i=0;i<dgData.Items.Count;i++)
 			{
-				TextBox TxC=(TextBox)dgData.Items[i].FindControl("txtCJ");
-				if(TxC!=null&&TxC.Text!="")
+				TextBox txtcj=(TextBox)dgData.Items[i].FindControl("txtCJ");
+				if(txtcj!=null&&txtcj.Text!="")
 				{
-					if(decimal.Parse(TxC.Text)<60 && decimal.Parse(TxC.Text)>0)
-						TxC.BackColor=Color.Red;
+					if(decimal.Parse(txtcj.Text)<60 && decimal.Parse(txtcj.Text)>0)
+						txtcj.BackColor=Color.Red;
 					else
-						TxC.BackColor=Color.White;
+						txtcj.BackColor=Color.White;
 
 					//判断是否有学生为旷考， 旷考用红色表示
-					if(TxC.Text=="0"||TxC.Text=="")
+					if(txtcj.Text=="0"||txtcj.Text=="")
 					{
 						dgData.Items[i].Cells[4].ForeColor=Color.Red;
 						dgData.Items[i].Cells[4].Text="旷考";
@@ -337,9 +337,9 @@ namespace Gmis.Publication
 				return false;
 			for(int i=0;i<dgData.Items.Count;i++)
 			{
-				TextBox USTB=(TextBox)dgData.Items[i].FindControl("txtCJ");
+				TextBox txtcj=(TextBox)dgData.Items[i].FindControl("txtCJ");
 				
-				USTB.Text=(USTB.Text=="")?"0":USTB.Text;
+				txtcj.Text=(txtcj.Text=="")?"0":txtcj.Text;
 				TextBox mytextbox=(TextBox)dgData.Items[i].FindControl("txtCJ");
 				
 				if(!CtypeInt(mytextbox.Text) || decimal.Parse(mytextbox.Text)<0 ||decimal.Parse(mytextbox.Text)>100 )
