@@ -14,14 +14,14 @@ namespace Gmis.StudentRecords {
 					 ("cWeb.OpenFile('"+Belbedor.Common.PageBase.UrlBase+"/celltemplate/xlsmddy.cll','');");
 
 			{
-				j=(int)dt.Rows.Count/52;
-				n=(int)dt.Rows.Count % 52;
+				j=dt.Rows.Count/52;
+				n=dt.Rows.Count % 52;
 				if(n>0)
 				{
 					if(j>0)
 						ScriptBuilder.Append
 							("cWeb.InsertSheet(1,"+j+");");
-					for(i=1;i<(int)((int)dt.Rows.Count/52)+1;i++)
+					for(i=1;i<dt.Rows.Count/52+1;i++)
 					{
 							ScriptBuilder.Append
 								("cWeb.CopySheet("+i+",0);");
@@ -34,7 +34,7 @@ namespace Gmis.StudentRecords {
 						j-=1;
 						ScriptBuilder.Append("cWeb.InsertSheet(1,"+j+");");
 					}
-					for(i=1;i<(int)((int)dt.Rows.Count/52);i++)
+					for(i=1;i<dt.Rows.Count/52;i++)
 					{
 							ScriptBuilder.Append
 								("cWeb.CopySheet("+i+",0);");
@@ -44,7 +44,7 @@ namespace Gmis.StudentRecords {
 			}
 			for(i=0;i<dt.Rows.Count;i++) 
 			{
-				m=(int)i/52;
+				m=i/52;
 				{
 					if( i % 52 == 0 )
 					{
