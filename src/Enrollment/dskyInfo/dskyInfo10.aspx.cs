@@ -75,7 +75,7 @@ namespace Gmis.Enrollment.dskyInfo
 		//编辑按钮
 		private void dgData_EditCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
 		{
-			this.dgData.EditItemIndex=(int)e.Item.ItemIndex;
+			this.dgData.EditItemIndex=e.Item.ItemIndex;
 			BindData();
 		}
 		//更新按钮
