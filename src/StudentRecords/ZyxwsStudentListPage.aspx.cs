@@ -102,7 +102,7 @@ namespace Gmis.StudentRecords
 		{
 			string sSql = BuildSQL();
 
-			System.Data.DataView dv = ((System.Data.DataTable)GmisData.SqlData.ExecuteDataset(GmisData.DbConfig.GetSetting(),System.Data.CommandType.Text,sSql).Tables[0]).DefaultView;		
+			System.Data.DataView dv = GmisData.SqlData.ExecuteDataset(GmisData.DbConfig.GetSetting(),System.Data.CommandType.Text,sSql).Tables[0].DefaultView;		
 			lblNum.Text = "(共:"+dv.Table.Rows.Count.ToString()+"人)";			
 			setDataGrid();
 
