@@ -123,7 +123,7 @@ namespace Gmis.StudentRecords
         Chart1.Legend.Enabled = true;
       else
         Chart1.Legend.Enabled = false;
-      Chart1.Title = "学历生违纪情况统计 日期:" + System.DateTime.Now.ToString("yyyy-MM-dd"); ;
+      Chart1.Title = "学历生违纪情况统计 日期:" + System.DateTime.Now.ToString("yyyy-MM-dd");
       Chart1.Series.Clear();
       if (dgdData.Items.Count == 0)
         return;

@@ -191,7 +191,7 @@ this.Load += new System.EventHandler(this.Page_Load);
 			Label lnkNo=(Label)e.Item.FindControl("lblXh");
 			int rowsnew = e.Item.ItemIndex +1 ;
 			if(lnkNo!=null)
-				lnkNo.Text=rowsnew.ToString();;
+				lnkNo.Text=rowsnew.ToString();
 			//删除警告框
 			LinkButton linkbtn=(LinkButton)e.Item.FindControl("LinkButton1");
 			if(linkbtn!=null)
