@@ -70,19 +70,19 @@ namespace Gmis.dcpg
 					DataSet dt=GmisData.SqlData.ExecuteDataset(GmisData.DbConfig.GetSetting(),CommandType.Text,"select dctmid,dcda,count(1) ps from dcdaan where dcid=@dcid group by dctmid,dcda ",new SqlParameter[]{new SqlParameter("@dcid",ts.IsNull(Request.QueryString["dcid"],"").ToString())});
 					ddd.Tables[0].Rows[0].Delete();
 				string dctmda=drCurrent["dctmda"].ToString();
-				string[] strua=dctmda.Split(",".ToCharArray());
-				for(int i=0;i<strua.Length;i++)
+				string[] strtmda=dctmda.Split(",".ToCharArray());
+				for(int i=0;i<strtmda.Length;i++)
 				{
 					DataRow drda=ddd.Tables[0].NewRow();
-					drda["dctmda"]=strua[i];
+					drda["dctmda"]=strtmda[i];
 					drda["ps"]=0;
 					drda["bfb"]=0;
 					int ps=0;
 					int bfb=0;
 					foreach(DataRow dr in dt.Tables[0].Rows)
 					{
-						string scraackm=dr["dcda"].ToString();
-						string[] strda=scraackm.Split(",".ToCharArray());
+						string dcda=dr["dcda"].ToString();
+						string[] strda=dcda.Split(",".ToCharArray());
 						for(int j=0;j<strda.Length;j++)
 						{
 							char zzz=(char)(97+i);
