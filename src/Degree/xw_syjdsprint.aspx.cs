@@ -166,7 +166,7 @@ namespace Gmis.Degree
 			for(i=0;i<dgData.Items.Count;i++)
 			{
 				DataGridItem ep=dgData.Items[i];
-				CheckBox  ck=(CheckBox)ep.FindControl("chkSel");;
+				CheckBox  ck=(CheckBox)ep.FindControl("chkSel");
 				if(ck.Checked)
 					sID+="'"+SqlText(ep.Cells[0].Text)+"',";
 			}

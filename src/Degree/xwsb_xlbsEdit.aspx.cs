@@ -91,7 +91,7 @@ namespace Gmis.Degree
 			drpxslb.DataBind();
 			//导师
 			drpdsxm.DataSource = GmisData.SqlData.ExecuteDataset(GmisData.DbConfig.GetSetting(),
-				CommandType.Text,"select dsxm,dsbh from xk_dsxx").Tables[0].DefaultView;;
+				CommandType.Text,"select dsxm,dsbh from xk_dsxx").Tables[0].DefaultView;
 			drpdsxm.DataTextField ="dsxm";
 			drpdsxm.DataValueField ="dsbh";
 			drpdsxm.DataBind();
