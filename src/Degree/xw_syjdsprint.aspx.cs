@@ -75,8 +75,7 @@ namespace Gmis.Degree
 		}
 		public string DropML(string str)
 		{
-			string sql=LogicLayer.CommonData.GetML(str);
-			return sql;
+			return LogicLayer.CommonData.GetML(str);
 		}
 		#region Web 窗体设计器生成的代码
 		override protected void OnInit(EventArgs e)

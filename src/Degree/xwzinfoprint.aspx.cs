@@ -109,8 +109,7 @@ namespace Gmis.Degree
 		public  string DropML(string str)
 		{
 			
-			string rtn=CommonData.GetML(str); 
-			return rtn;
+			return CommonData.GetML(str);
 		}
 		#endregion
 
