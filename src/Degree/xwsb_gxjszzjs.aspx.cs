@@ -129,7 +129,7 @@ namespace Gmis.Degree
 		/// </summary>
 		private void dgData_PageIndexChanged(object sender, Infragistics.WebUI.UltraWebGrid.PageEventArgs e)
 		{
-			dgData.DisplayLayout.Pager.CurrentPageIndex = (int) e.NewPageIndex;
+			dgData.DisplayLayout.Pager.CurrentPageIndex = e.NewPageIndex;
 			BindData();
 		}
 	}

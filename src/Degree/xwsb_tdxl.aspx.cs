@@ -123,7 +123,7 @@ namespace Gmis.Degree
 		}
 		private void dgData_PageIndexChanged(object sender, Infragistics.WebUI.UltraWebGrid.PageEventArgs e)
 		{
-			dgData.DisplayLayout.Pager.CurrentPageIndex = (int) e.NewPageIndex;
+			dgData.DisplayLayout.Pager.CurrentPageIndex = e.NewPageIndex;
 			BindData();
 		}
 
