@@ -51,7 +51,7 @@ namespace Gmis.DeclarationPages
 			this.dgData.UpdateCommand += new System.Web.UI.WebControls.DataGridCommandEventHandler(this.dgData_UpdateCommand);
 			this.dgData.DeleteCommand += new System.Web.UI.WebControls.DataGridCommandEventHandler(this.dgData_DeleteCommand);
 			this.cmdExit.Click += new System.Web.UI.ImageClickEventHandler(this.cmdExit_Click);
-			base.Load+=new EventHandler(Page_Load);;
+			base.Load+=new EventHandler(Page_Load);
 		}
 	
 		#endregion

@@ -404,7 +404,7 @@ namespace Gmis.DeclarationPages
 			int i;
 			for(i=0;i<drpejxk.Items.Count;i++)
 			{
-				string jwzydm=ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select jwzydm from py_zy where zydm='"+drpsqxkzy.SelectedValue.Replace("'","''")+"'"),"").ToString();;
+				string jwzydm=ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select jwzydm from py_zy where zydm='"+drpsqxkzy.SelectedValue.Replace("'","''")+"'"),"").ToString();
 				if(jwzydm!=drpejxk.Items[i].Value)
 				{
 					PageCtrl.ClearDrpSelect(drpejxk);
