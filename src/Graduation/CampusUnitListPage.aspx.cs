@@ -144,7 +144,7 @@ namespace Gmis.Graduation
 
         private void dgData_DeleteCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
         {
-            string sid = dgData.DataKeys[e.Item.ItemIndex].ToString(); ;
+            string sid = dgData.DataKeys[e.Item.ItemIndex].ToString();
             string sql = "delete by_dbwyhxx where bh='" + EscapeSql(sid) + "'";
             GmisData.SqlData.ExecuteNonQuery(DbConfig.GetSetting(), CommandType.Text, sql);
             BindData();
