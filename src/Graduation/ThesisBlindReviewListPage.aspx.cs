@@ -200,7 +200,7 @@ namespace Gmis.Graduation
                         item.setDataType(12);
                         break;
                 }
-                item.setDisplayWidth((int)widthArray[i]);
+                item.setDisplayWidth(widthArray[i]);
                 item.setDisplayMask("");
 
                 // A column bound to GPICKLIST is passed to the report but kept hidden.
