@@ -75,8 +75,7 @@ namespace Gmis.Degree
 		}
 		public string DropML(string str)
 		{
-			string sql=LogicLayer.CommonData.GetML(str);
-			return sql;
+			return LogicLayer.CommonData.GetML(str);
 		}
 		#region Web 窗体设计器生成的代码
 		override protected void OnInit(EventArgs e)
@@ -166,7 +165,7 @@ namespace Gmis.Degree
 			for(i=0;i<dgData.Items.Count;i++)
 			{
 				DataGridItem ep=dgData.Items[i];
-				CheckBox  ck=(CheckBox)ep.FindControl("chkSel");;
+				CheckBox  ck=(CheckBox)ep.FindControl("chkSel");
 				if(ck.Checked)
 					sID+="'"+SqlText(ep.Cells[0].Text)+"',";
 			}
