@@ -151,7 +151,7 @@ namespace Gmis.SysMsg
 		{
 			// The DataKeys lookup needs DataKeyField set on the grid; the key is taken by the
 			// row's index on the current page.
-			string sID = dgData.DataKeys[(int)e.Item.ItemIndex].ToString();
+			string sID = dgData.DataKeys[e.Item.ItemIndex].ToString();
 			xk_sbxwzy.Delete(sID);
 			BindData();
 		}
