@@ -545,8 +545,8 @@ namespace Gmis.SysMsg
 
 		private void Btnycdrjg_Click(object sender, System.EventArgs e)
 		{
-		    this.ShowResultButton.Visible=true;;
-			this.HideResultButton.Visible=false;;
+		    this.ShowResultButton.Visible=true;
+			this.HideResultButton.Visible=false;
 			this.dgData1.Visible=false;
 		}
 
