@@ -143,7 +143,7 @@ namespace EAS.Degree
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["page"]=(object)e.NewPageIndex;
+			Session["page"]=e.NewPageIndex;
 			BindData();
 		}
 
