@@ -71,13 +71,13 @@ namespace Gmis.SysMsg
             else
                 dgData.Columns[3].Visible = false;
 
-            DataView youhao = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, BuildSQL()).Tables[0].DefaultView;
+            DataView dv = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, BuildSQL()).Tables[0].DefaultView;
 			// Counts all matching rows before paging, so the label shows the full result size and
 			// not the 15 rows on screen.
-			lblNum.Text = "(共:"+youhao.Table.Rows.Count.ToString()+"条记录)";
+			lblNum.Text = "(共:"+dv.Table.Rows.Count.ToString()+"条记录)";
 			
             pager.PageSize = 15;
-            pager.RecordCount = youhao.Count;
+            pager.RecordCount = dv.Count;
 
             // Session stores a page index that is 1-based for the pager and reduced by one for the
             // DataGrid below. A missing entry defaults to page 1.
@@ -88,9 +88,9 @@ namespace Gmis.SysMsg
             pager.CustomInfoText += " 每页：<font color='blue'><b>"+pager.PageSize.ToString()+"</b></font>条记录";
             this.dgData.CurrentPageIndex = int.Parse(ts.IsNull(Session["dmwh_kcpage"],"1").ToString()) - 1;
 			//排序
-            youhao.Sort = ts.IsNull(Session["dmwh_kcsort"],"").ToString();
+            dv.Sort = ts.IsNull(Session["dmwh_kcsort"],"").ToString();
 
-			dgData.DataSource = youhao;
+			dgData.DataSource = dv;
 			// If the saved page index is beyond the last page, for example after a filter shrinks
 			// the result or a delete empties the last page, DataBind throws. The retry then binds
 			// the last page.
