@@ -444,7 +444,7 @@ namespace Gmis.Scheduling
 					case "System.Decimal":item.setDataType(2);break;
 					default:item.setDataType(12);break;
 				}
-				item.setDisplayWidth((int)widths[col]);
+				item.setDisplayWidth(widths[col]);
 				item.setDisplayMask("");
 				if (bCol.DataField.Equals("GPICKLIST")) 
 					item.setVisible(false);

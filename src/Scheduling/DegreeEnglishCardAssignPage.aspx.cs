@@ -221,7 +221,7 @@ namespace Gmis.Scheduling
 		private void dgData_UpdateCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
 		{
             // The grid's DataKeys hold the student number xh that is used in the update.
-            string id = dgData.DataKeys[(int)(e.Item.ItemIndex)].ToString();
+            string id = dgData.DataKeys[e.Item.ItemIndex].ToString();
             try
             {
                
@@ -268,7 +268,7 @@ namespace Gmis.Scheduling
 		/// <param name="e"></param>
 		private void dgData_DeleteCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
 		{
-			SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"delete from yytk_bxcj where xh='"+SqlValue(dgData.DataKeys[(int)(e.Item.ItemIndex)].ToString())+"' and kqbh='"+SqlValue(this.dlistxq.SelectedValue)+"'");
+			SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"delete from yytk_bxcj where xh='"+SqlValue(dgData.DataKeys[e.Item.ItemIndex].ToString())+"' and kqbh='"+SqlValue(this.dlistxq.SelectedValue)+"'");
 			BindGrid();
 		}
         /// <summary>
@@ -343,7 +343,7 @@ namespace Gmis.Scheduling
         {
             foreach (DataGridItem dri in this.dgData.Items)
             {
-                string id = dgData.DataKeys[(int)(dri.ItemIndex)].ToString();
+                string id = dgData.DataKeys[dri.ItemIndex].ToString();
                 try
                 {
                     if (SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,
