@@ -46,7 +46,7 @@ namespace Gmis.Scheduling
 					sourceStr += "d.sfzh,a.xm,kssj=(select substring(ksrq,1,4)+'年'+substring(ksrq,6,2)+'月'+substring(ksrq,9,2)+'日'+' '+kssj from yytk_kq where kqbh=a.kqbh),xq=(select dmmc from dm_xq where dm=a.ksdd),";
 					sourceStr += "kcjxl=(select jxldm from py_jsjbxx where jslbh=b.jsbh),kcdd=(select dz from py_jsjbxx where jslbh=b.jsbh),b.kch from yytk_bxcj a,py_xwyykcap b,xj d";
 					sourceStr += "  where a.xh=d.xh and  b.xh=a.xh and a.xh='" + vstr[i] + "' and  a.kqbh='" + kqh + "'";
-					jaz=(DataTable) SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, sourceStr).Tables[0];
+					jaz=SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, sourceStr).Tables[0];
 					if(jaz.Rows.Count>0)
 					{
 						xhsnumA=i*9;
@@ -100,7 +100,7 @@ namespace Gmis.Scheduling
 						trainStr += "d.sfzh,a.xm,kssj=(select substring(ksrq,1,4)+'年'+substring(ksrq,6,2)+'月'+substring(ksrq,9,2)+'日'+' '+kssj from yytk_kq where kqbh=a.kqbh),xq=(select dmmc from dm_xq where dm=a.ksdd),";
 						trainStr += "kcjxl=(select jxldm from py_jsjbxx where jslbh=b.jsbh),kcdd=(select dz from py_jsjbxx where jslbh=b.jsbh),b.kch from yytk_bxcj a,py_xwyykcap b,xj d";
 						trainStr += "  where a.xh=d.xh and  b.xh=a.xh and a.xh='" + vstr[i] + "' and  a.kqbh='" + kqh + "'";
-						jaz1=(DataTable) SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, trainStr).Tables[0];
+						jaz1=SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, trainStr).Tables[0];
 						if(jaz1.Rows.Count>0)
 						{
 							xhsnumA=r*9;
@@ -151,7 +151,7 @@ namespace Gmis.Scheduling
 						sourceStr += "d.sfzh,a.xm,kssj=(select substring(ksrq,1,4)+'年'+substring(ksrq,6,2)+'月'+substring(ksrq,9,2)+'日'+' '+kssj from yytk_kq where kqbh=a.kqbh),xq=(select dmmc from dm_xq where dm=a.ksdd),";
 						sourceStr += "kcjxl=(select jxldm from py_jsjbxx where jslbh=b.jsbh),kcdd=(select dz from py_jsjbxx where jslbh=b.jsbh),b.kch from yytk_bxcj a,py_xwyykcap b,xj d";
 						sourceStr += "  where a.xh=d.xh and b.xh=a.xh and a.xh='" + vstr[i] + "' and  a.kqbh='" + kqh + "'";
-						jaz2=(DataTable) SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, sourceStr).Tables[0];
+						jaz2=SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, sourceStr).Tables[0];
 						if(jaz2.Rows.Count>0)
 						{
 							xhsnumA=(i%(j*2))*9;

@@ -186,7 +186,7 @@ namespace Gmis.Scheduling {
 								// this column and the same day part in column 1; empty cells never
 								// merge because of the <>'' condition.
 								string strWhere=dt.Columns[j].ColumnName+"='"+DataGrid1.Items[i].Cells[j].Text.ToString()+"' and "+ dt.Columns[j].ColumnName+"<>'' and "+dt.Columns[1].ColumnName+"='"+DataGrid1.Items[i].Cells[1].Text.ToString()+"'";
-								System.Data.DataRow [] dr=((DataTable)dt).Select(strWhere);						
+								System.Data.DataRow [] dr=dt.Select(strWhere);						
 								if (dr.Length>1) {
 									int span=1;
 									while(span<dr.Length && i+span<DataGrid1.Items.Count && DataGrid1.Items[i+span].Cells[j].Text==DataGrid1.Items[i].Cells[j].Text && DataGrid1.Items[i+span].Cells[1].Text==DataGrid1.Items[i].Cells[1].Text)
