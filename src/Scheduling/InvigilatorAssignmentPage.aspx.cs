@@ -245,8 +245,8 @@ namespace Gmis.Scheduling
 			using(SqlConnection conn=new SqlConnection(DbConfig.GetSetting()))
 			{
 				SqlCommand cmd=new SqlCommand(sql,conn);
-				cmd.Parameters.Add(new SqlParameter("@kqbh",(object)dlistxq.SelectedValue));
-				cmd.Parameters.Add(new SqlParameter("@xqdm",(object)campusList.SelectedValue));
+				cmd.Parameters.Add(new SqlParameter("@kqbh",dlistxq.SelectedValue));
+				cmd.Parameters.Add(new SqlParameter("@xqdm",campusList.SelectedValue));
 				SqlDataAdapter da=new SqlDataAdapter(cmd);
 				DataSet ds=new DataSet();
 				da.Fill(ds);
@@ -273,8 +273,8 @@ namespace Gmis.Scheduling
 			using(SqlConnection conn=new SqlConnection(DbConfig.GetSetting()))
 			{
 				SqlCommand cmd=new SqlCommand("update py_xwyykcap set zkls=null,fjls=null,fjls1=null,fjls2=null where jsbh=@jsbh and kqbh=@kqbh",conn);
-				cmd.Parameters.Add(new SqlParameter("@jsbh",(object)e.Item.Cells[0].Text));
-				cmd.Parameters.Add(new SqlParameter("@kqbh",(object)dlistxq.SelectedValue));
+				cmd.Parameters.Add(new SqlParameter("@jsbh",e.Item.Cells[0].Text));
+				cmd.Parameters.Add(new SqlParameter("@kqbh",dlistxq.SelectedValue));
 				conn.Open();
 				cmd.ExecuteNonQuery();
 			}
@@ -389,12 +389,12 @@ namespace Gmis.Scheduling
 					if(lb!=null && lb1!=null && lb2!=null && lb3!=null)
 					{
 						SqlCommand cmd=new SqlCommand(sqlsc,conn,objTx);
-						cmd.Parameters.Add(new SqlParameter("@zkls",(object)lb.Text));
-						cmd.Parameters.Add(new SqlParameter("@fjls",(object)lb1.Text));
-						cmd.Parameters.Add(new SqlParameter("@fjls1",(object)lb2.Text));
-						cmd.Parameters.Add(new SqlParameter("@fjls2",(object)lb3.Text));
-						cmd.Parameters.Add(new SqlParameter("@jsbh",(object)item.Cells[0].Text));
-						cmd.Parameters.Add(new SqlParameter("@kqbh",(object)dlistxq.SelectedValue));
+						cmd.Parameters.Add(new SqlParameter("@zkls",lb.Text));
+						cmd.Parameters.Add(new SqlParameter("@fjls",lb1.Text));
+						cmd.Parameters.Add(new SqlParameter("@fjls1",lb2.Text));
+						cmd.Parameters.Add(new SqlParameter("@fjls2",lb3.Text));
+						cmd.Parameters.Add(new SqlParameter("@jsbh",item.Cells[0].Text));
+						cmd.Parameters.Add(new SqlParameter("@kqbh",dlistxq.SelectedValue));
 						cmd.ExecuteNonQuery();
 					}
 				}

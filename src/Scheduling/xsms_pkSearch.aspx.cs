@@ -230,7 +230,7 @@ namespace Gmis.Scheduling
 			oreportobject.setTempUrl("");
 			oreportobject.setTitle("院系排课情况");
 			
-			this.Session["yxpkqkReport"] = (object) oreportobject;
+			this.Session["yxpkqkReport"] = oreportobject;
 			
 			
 			this.Page.RegisterStartupScript("1", "<script language=javascript>window.open('" + UrlBase + "/NsoftReport/doPrint.aspx?reportID=yxpkqkReport')</script>");
