@@ -144,7 +144,7 @@ namespace Gmis.Scheduling
 						rowcount=myDataSet.Tables[0].Rows.Count/20+1;
 						dgData.CurrentPageIndex=0;
 						dgData.Columns[1].FooterText="合计："+myDataSet.Tables[0].Rows.Count+"条";
-						dgData.Columns[2].FooterText="共有："+rowcount.ToString()+"页"+"当前页："+Convert.ToString(Convert.ToInt32(dgData.CurrentPageIndex)+1);
+						dgData.Columns[2].FooterText="共有："+rowcount.ToString()+"页"+"当前页："+Convert.ToString(dgData.CurrentPageIndex+1);
 						dgData.DataSource=myDataSet.Tables[0];
 						dgData.DataBind();
 						Session["Gmis_DataSortTable"]=myDataSet;
@@ -163,7 +163,7 @@ namespace Gmis.Scheduling
 			else
 				rowcount=myDataSet.Tables[0].Rows.Count/20+1;
 			dgData.Columns[1].FooterText="合计："+myDataSet.Tables[0].Rows.Count+"条";
-			this.dgData.Columns[2].FooterText="共有："+rowcount.ToString()+"页"+"当前页："+Convert.ToString(Convert.ToInt32(dgData.CurrentPageIndex)+1);
+			this.dgData.Columns[2].FooterText="共有："+rowcount.ToString()+"页"+"当前页："+Convert.ToString(dgData.CurrentPageIndex+1);
 			dgData.DataSource=myDataSet.Tables[0];
 			dgData.DataBind();
 			Session["Gmis_DataSortTable"]=myDataSet;
