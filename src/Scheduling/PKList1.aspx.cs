@@ -814,8 +814,8 @@ namespace Gmis.Scheduling
                     {
                         for (int j = 1; j <= 7; j++)
                         {
-                            CheckBoxList chkclass = (CheckBoxList)Page.FindControl("chk" + Convert.ToString(i).ToString() + Convert.ToString(j).ToString());
-                            Label lbldate = (Label)Page.FindControl("lbl" + Convert.ToString(i).ToString() + Convert.ToString(j).ToString());
+                            CheckBoxList chkclass = (CheckBoxList)Page.FindControl("chk" + Convert.ToString(i) + Convert.ToString(j));
+                            Label lbldate = (Label)Page.FindControl("lbl" + Convert.ToString(i) + Convert.ToString(j));
                             // Null checks cover weeks above 26 that have no controls.
                             if (chkclass != null && lbldate != null)
                             {
@@ -1134,8 +1134,8 @@ namespace Gmis.Scheduling
                     // Control IDs are "chk" + week + day with no separator. Week 1 day 1 is
                     // "chk11" and week 26 day 7 is "chk267". Because days are single digits, the
                     // IDs never collide.
-                    WeekCheckGrid[i][j] = (CheckBoxList)Page.FindControl("chk" + Convert.ToString(i).ToString() + Convert.ToString(j).ToString());
-                    WeekLabelGrid[i][j] = (Label)Page.FindControl("lbl" + Convert.ToString(i).ToString() + Convert.ToString(j).ToString());
+                    WeekCheckGrid[i][j] = (CheckBoxList)Page.FindControl("chk" + Convert.ToString(i) + Convert.ToString(j));
+                    WeekLabelGrid[i][j] = (Label)Page.FindControl("lbl" + Convert.ToString(i) + Convert.ToString(j));
                 }
             }
         }
@@ -1433,8 +1433,8 @@ namespace Gmis.Scheduling
                     {
                         for (int j = 1; j <= 7; j++)
                         {
-                            CheckBoxList chkclass = (CheckBoxList)Page.FindControl("chk" + Convert.ToString(i).ToString() + Convert.ToString(j).ToString());
-                            Label lbldate = (Label)Page.FindControl("lbl" + Convert.ToString(i).ToString() + Convert.ToString(j).ToString());
+                            CheckBoxList chkclass = (CheckBoxList)Page.FindControl("chk" + Convert.ToString(i) + Convert.ToString(j));
+                            Label lbldate = (Label)Page.FindControl("lbl" + Convert.ToString(i) + Convert.ToString(j));
                             if (chkclass != null && lbldate != null)
                             {
                                 for (int k = 0; k < chkclass.Items.Count; k++)
@@ -1858,7 +1858,7 @@ namespace Gmis.Scheduling
                 sClass = "";
                 // The pattern is read before any clearing. chklist[k] keeps references to the
                 // shown week's check lists.
-                chklist[i] = (CheckBoxList)Page.FindControl("chk" + Convert.ToString(j).ToString() + Convert.ToString(i).ToString());
+                chklist[i] = (CheckBoxList)Page.FindControl("chk" + Convert.ToString(j) + Convert.ToString(i));
                 if (chklist[i] != null && chklist[i].Items.Count > 0)
                 {
                     sWeek = PageCtrl.GetWeekName(i);
@@ -1883,7 +1883,7 @@ namespace Gmis.Scheduling
                 {
                     for (int k = 1; k <= 7; k++)
                     {
-                        CheckBoxList chkclass = (CheckBoxList)Page.FindControl("chk" + Convert.ToString(i).ToString() + Convert.ToString(k).ToString());
+                        CheckBoxList chkclass = (CheckBoxList)Page.FindControl("chk" + Convert.ToString(i) + Convert.ToString(k));
                         if (chkclass != null)
                         {
                             for (int l = 0; l < chkclass.Items.Count; l++)
@@ -1904,7 +1904,7 @@ namespace Gmis.Scheduling
                 {
                     for (int k = 1; k <= 7; k++)
                     {
-                        CheckBoxList chkclass = (CheckBoxList)Page.FindControl("chk" + Convert.ToString(i).ToString() + Convert.ToString(k).ToString());
+                        CheckBoxList chkclass = (CheckBoxList)Page.FindControl("chk" + Convert.ToString(i) + Convert.ToString(k));
                         // Copying item by index assumes every day list was bound to the same
                         // period list in the same order. Days outside the term have 0 items and
                         // are skipped.
@@ -1925,7 +1925,7 @@ namespace Gmis.Scheduling
                 {
                     for (int k = 1; k <= 7; k++)
                     {
-                        CheckBoxList chkclass = (CheckBoxList)Page.FindControl("chk" + Convert.ToString(i).ToString() + Convert.ToString(k).ToString());
+                        CheckBoxList chkclass = (CheckBoxList)Page.FindControl("chk" + Convert.ToString(i) + Convert.ToString(k));
                         if (chkclass != null)
                         {
                             for (int l = 0; l < chkclass.Items.Count; l++)
@@ -1957,7 +1957,7 @@ namespace Gmis.Scheduling
             {
                 sWeek = "";
                 sClass = "";
-                chklist[i] = (CheckBoxList)Page.FindControl("chk" + Convert.ToString(j).ToString() + Convert.ToString(i).ToString());
+                chklist[i] = (CheckBoxList)Page.FindControl("chk" + Convert.ToString(j) + Convert.ToString(i));
                 if (chklist[i] != null && chklist[i].Items.Count > 0)
                 {
                     sWeek = PageCtrl.GetWeekName(i);
@@ -1981,7 +1981,7 @@ namespace Gmis.Scheduling
                 {
                     for (int k = 1; k <= 7; k++)
                     {
-                        CheckBoxList chkclass = (CheckBoxList)Page.FindControl("chk" + Convert.ToString(i).ToString() + Convert.ToString(k).ToString());
+                        CheckBoxList chkclass = (CheckBoxList)Page.FindControl("chk" + Convert.ToString(i) + Convert.ToString(k));
                         if (chkclass != null)
                         {
                             for (int l = 0; l < chkclass.Items.Count; l++)
@@ -1998,7 +1998,7 @@ namespace Gmis.Scheduling
                 {
                     for (int k = 1; k <= 7; k++)
                     {
-                        CheckBoxList chkclass = (CheckBoxList)Page.FindControl("chk" + Convert.ToString(i).ToString() + Convert.ToString(k).ToString());
+                        CheckBoxList chkclass = (CheckBoxList)Page.FindControl("chk" + Convert.ToString(i) + Convert.ToString(k));
                         if (chkclass != null && chklist[k].Items.Count > 0)
                         {
                             for (int l = 0; l < chkclass.Items.Count; l++)
@@ -2016,7 +2016,7 @@ namespace Gmis.Scheduling
                 {
                     for (int k = 1; k <= 7; k++)
                     {
-                        CheckBoxList chkclass = (CheckBoxList)Page.FindControl("chk" + Convert.ToString(i).ToString() + Convert.ToString(k).ToString());
+                        CheckBoxList chkclass = (CheckBoxList)Page.FindControl("chk" + Convert.ToString(i) + Convert.ToString(k));
                         if (chkclass != null)
                         {
                             for (int l = 0; l < chkclass.Items.Count; l++)
@@ -2045,7 +2045,7 @@ namespace Gmis.Scheduling
             {
                 sWeek = "";
                 sClass = "";
-                chklist[i] = (CheckBoxList)Page.FindControl("chk" + Convert.ToString(j).ToString() + Convert.ToString(i).ToString());
+                chklist[i] = (CheckBoxList)Page.FindControl("chk" + Convert.ToString(j) + Convert.ToString(i));
                 if (chklist[i] != null && chklist[i].Items.Count > 0)
                 {
                     sWeek = PageCtrl.GetWeekName(i);
@@ -2070,7 +2070,7 @@ namespace Gmis.Scheduling
                 {
                     for (int k = 1; k <= 7; k++)
                     {
-                        CheckBoxList chkclass = (CheckBoxList)Page.FindControl("chk" + Convert.ToString(i).ToString() + Convert.ToString(k).ToString());
+                        CheckBoxList chkclass = (CheckBoxList)Page.FindControl("chk" + Convert.ToString(i) + Convert.ToString(k));
                         if (chkclass != null)
                         {
                             for (int l = 0; l < chkclass.Items.Count; l++)
@@ -2088,7 +2088,7 @@ namespace Gmis.Scheduling
                 {
                     for (int k = 1; k <= 7; k++)
                     {
-                        CheckBoxList chkclass = (CheckBoxList)Page.FindControl("chk" + Convert.ToString(i).ToString() + Convert.ToString(k).ToString());
+                        CheckBoxList chkclass = (CheckBoxList)Page.FindControl("chk" + Convert.ToString(i) + Convert.ToString(k));
                         if (chkclass != null && chklist[k].Items.Count > 0)
                         {
                             for (int l = 0; l < chkclass.Items.Count; l++)
