@@ -379,7 +379,7 @@ namespace Gmis.Scheduling
                 strsql = strsql + " and zjjsbh=@zjjsbh";
             }
             strsql += " order by kcbh ";
-            System.Data.DataTable dt1 = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, strsql, GetTeacherParms(this.TeacherCodeBox.Text)).Tables[0]; ;
+            System.Data.DataTable dt1 = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, strsql, GetTeacherParms(this.TeacherCodeBox.Text)).Tables[0];
             al.Add(dt1);
             // One width per report column; the loop indexes this array by dgData4 column, so
             // dgData4 may hold at most ten columns.

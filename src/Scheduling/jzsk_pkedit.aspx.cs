@@ -989,7 +989,7 @@ namespace Gmis.Scheduling
 		
 		private void BindDropZy()
 		{			
-			this.SearchMajorDropDown.DataSource=SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,"select zydm,mc from py_zy where zydm in (select zydm from py_xs_zy where xsbh='"+SqlEscape(this.SearchCollegeDropDown.SelectedValue)+"' and xslb='0') order by zydm").Tables[0].DefaultView;;
+			this.SearchMajorDropDown.DataSource=SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,"select zydm,mc from py_zy where zydm in (select zydm from py_xs_zy where xsbh='"+SqlEscape(this.SearchCollegeDropDown.SelectedValue)+"' and xslb='0') order by zydm").Tables[0].DefaultView;
 			this.SearchMajorDropDown.DataTextField="mc";
 			this.SearchMajorDropDown.DataValueField="zydm";
 			this.SearchMajorDropDown.DataBind();

@@ -1019,7 +1019,7 @@ namespace Gmis.Scheduling
 			txtfjjs.Text =e.Item.Cells[7].Text.Replace("&nbsp;",""); 
 			txtsj.Text =e.Item.Cells[8].Text=="1"?"是":""; 
 			tblkc.Visible =false;
-			txtrnbxrs.Text=ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select count(a.xh) from py_pyjh a join xj b on a.xh=b.xh where kcbh='"+SqlEscape(txtkcbh.Text)+"' and kclx='1' and a.xxxq=b.dqxq "),"").ToString(); ;
+			txtrnbxrs.Text=ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select count(a.xh) from py_pyjh a join xj b on a.xh=b.xh where kcbh='"+SqlEscape(txtkcbh.Text)+"' and kclx='1' and a.xxxq=b.dqxq "),"").ToString();
 
 			//开课班级名称 学生人数 选课学生人数
 			DataTable xkdt1=SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,
