@@ -167,9 +167,7 @@ namespace Gmis.Scheduling
 				string kq=ExamList.SelectedValue;
 				// The row for the pair is deleted first and then inserted in the same batch, so a
 				// repeat submission replaces the row rather than adding a second one.
-				string dddoisql="delete yytk_bxcj where xh=@xh and kqbh=@kqbh ";
-
-				string sql=dddoisql;
+				string sql="delete yytk_bxcj where xh=@xh and kqbh=@kqbh ";
 				sql+=" Insert into yytk_bxcj select @kqbh,null,@xh,@xm,sfzh=@sfzh,";
 				// Values are positional and must match the column order of yytk_bxcj; '1' is a
 				// fixed column value, and @ksdd, the test campus, is the second-to-last column.
