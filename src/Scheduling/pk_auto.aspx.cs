@@ -445,7 +445,7 @@ namespace Gmis.Scheduling
 				int id=0;
 
 				//该课程已安排的课时数
-				int ideyr=0;
+				int sksl=0;
 				
 				//逐个教室尝试排课
 				foreach(DataRow dr1 in dsjs.Tables[0].Rows  )
@@ -597,7 +597,7 @@ namespace Gmis.Scheduling
 							sz[ii1][ii]=dr2["jcid"].ToString();
 
 							ii=ii+1;
-							ideyr=ideyr+1;
+							sksl=sksl+1;
 
 
 							strsql="";
@@ -628,11 +628,11 @@ namespace Gmis.Scheduling
 
 
 					//按第一周的安排逐日复制上课时间
-					while(dtsx < dend  && ideyr<kczxs)
+					while(dtsx < dend  && sksl<kczxs)
 					{
 						// If nothing fit in the first week, nothing can be copied, so the loop
 						// ends and the next room is tried.
-						if(ideyr==0)
+						if(sksl==0)
 						{	//一次课都没排成功时换一个教室
 							break;
 						}
@@ -670,13 +670,13 @@ namespace Gmis.Scheduling
 							strsql+=" and rq = '";
 							strsql+=dszj.ToString("yyyy-MM-dd") + "'";
 							RunSql(trans ,strsql);
-							ideyr=ideyr+kcjs;
+							sksl=sksl+kcjs;
 							dtsx = dtsx.AddDays(1);	//推迟一天
 						}
 					}
 
 					//课时已排满,保存开课班
-					if(ideyr>=kczxs)
+					if(sksl>=kczxs)
 					{
 						//非网上选课的课程,直接将应修学生加入选课结果
 						if(dr["kkfs"].ToString() != "1")
@@ -715,7 +715,7 @@ namespace Gmis.Scheduling
 					// This room could not complete the course: its offering and periods go, so
 					// only the next room's attempt is kept.
 					RunSql(trans," delete py_kkbj_sj where bjid=@id delete py_kkbj where id=@id ",Param("@id",id.ToString()));
-					ideyr=0;
+					sksl=0;
 				}
 				// Closes the connection when no room completed the course, which discards its
 				// uncommitted rows.
