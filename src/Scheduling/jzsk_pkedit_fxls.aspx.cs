@@ -1177,9 +1177,9 @@ namespace Gmis.Scheduling
                     // begins at dw + 5.
                     DateTime dw3 = dw.AddDays(7 * (i - 1) - xq + 1);
                     string strdw3 = dw3.ToString("yyyy-MM-dd");
-                    System.DateTime dtadwqslq = System.DateTime.Parse(strdw3);
+                    System.DateTime weekStart = System.DateTime.Parse(strdw3);
 
-                    switch (dtadwqslq.DayOfWeek)//在整个7天内的序号
+                    switch (weekStart.DayOfWeek)//在整个7天内的序号
                     {
                         case DayOfWeek.Monday: xq = 1;
                             break;
