@@ -264,15 +264,15 @@ private void BindList()
 			for(int i=0;i<dt.Rows.Count;i++)
 			{
 				string basename = dt.Rows[i][6].ToString();
-				bool catste=false;
+				bool colExists=false;
 				for (int k=0;k<newdt.Columns.Count;k++)
 				{
 					// An empty type never becomes a column, and a type equal to an existing column
 					// name is added only once.
 					if(newdt.Columns[k].ColumnName==basename ||basename=="") 
-						catste = true;
+						colExists = true;
 				}
-				if(catste==false)
+				if(colExists==false)
 				{ 
 					newdt.Columns.Add(new DataColumn(basename ,System.Type.GetType("System.String") )); 
 				}
@@ -283,13 +283,13 @@ private void BindList()
 				string hh=dt.Rows[i][3].ToString();
 				string memberid=dt.Rows[i][1].ToString();
 
-				bool cats=false;
+				bool rowExists=false;
 				for(int x=0;x<newdt.Rows.Count;x++)
 				{
 					if( newdt.Rows[x][0].ToString()==workid)
-						cats=true ;
+						rowExists=true ;
 				}
-				if(cats==false)
+				if(rowExists==false)
 				{
 					DataRow ndr = newdt.NewRow();
 					ndr[0] = workid;
