@@ -242,7 +242,7 @@ namespace Gmis.DesignatedCourses
                 string contentType = file.PostedFile.ContentType;
                 name = DbConfig.FormatString(name); //去掉含有Ｆ：之类的符号
                 name = Path.GetFileName(name); //只保留文件名部分
-                if (Array.IndexOf(new string[] { ".aspx", ".asp", ".asa", ".ashx", ".asmx", ".ascx", ".asax", ".axd", ".config", ".cshtml", ".vbhtml", ".svc", ".rem", ".soap", ".cer", ".cdx", ".shtml", ".shtm", ".stm", ".php", ".jsp" }, Path.GetExtension(name).ToLower()) >= 0)
+                if (Array.IndexOf(new string[] { ".aspx", ".asp", ".asa", ".ashx", ".asmx", ".ascx", ".asax", ".axd", ".config", ".cshtml", ".vbhtml", ".svc", ".rem", ".soap", ".cer", ".cdx", ".shtml", ".shtm", ".stm", ".php", ".jsp" }, Path.GetExtension(name.TrimEnd('.', ' ')).ToLower()) >= 0)
                     throw new ArgumentException("Invalid file type.");
                 if (File.Exists(Request.PhysicalApplicationPath + "zdxk\\UpLoadFiles\\" + (str == "1" ? "A" : str == "2" ? "B" : "C") + name))
                     name = Guid.NewGuid().ToString("N") + "_" + name;
