@@ -75,6 +75,10 @@ public class ProjectsCoursesTests
 		Assert.Contains("value=\"负责人甲\"", b.Html);
 		b.Post(new() { ["txtpc"] = "第二批" }, "$cmdAdd");
 		Assert.Contains("<td>第二批</td>", b.Post(new() { ["drpyx"] = "PC2" }, "btnSearch.x"));
+		b.Get("DesignatedCourses/zdxkjbxx_edit.aspx");
+		var sqs = System.Guid.NewGuid().ToString("N") + ".txt";
+		Grades1Tests.Upload(b, new() { ["__EVENTTARGET"] = "cmdAdd", ["txtxkmc"] = "附件重点学科", ["txtYXSH"] = "PC2" }, "file1", sqs, new byte[] { 65, 66 }, "cmdAdd");
+		Assert.Equal("AB", b.Get("zdxk/UpLoadFiles/A" + sqs));
 	}
 
 	[Fact]
