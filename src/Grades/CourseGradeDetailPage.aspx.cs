@@ -62,7 +62,7 @@ namespace Gmis.Grades
             drpnj.Items.Insert(0,new ListItem("--请选择--",""));
            
            //绑定科目
-                drpkc.DataSource=GmisData.SqlData.ExecuteDataset(GmisData.DbConfig.GetSetting(),CommandType.Text,"select kcbh,kcmc from py_kc where kcbh='"+SqlText(cookie.Values["kcbh_akcjh"].ToString())+"'").Tables[0];
+                drpkc.DataSource=GmisData.SqlData.ExecuteDataset(GmisData.DbConfig.GetSetting(),CommandType.Text,"select kcbh,kcmc from py_kc where kcbh='"+SqlText(cookie==null?"":cookie.Values["kcbh_akcjh"].ToString())+"'").Tables[0];
                 drpkc.DataTextField="kcmc";
                 drpkc.DataValueField="kcbh";
                 drpkc.DataBind();

@@ -356,6 +356,7 @@ public class Grades1Tests
 		b.Post(new() { ["dgData$ctl01$drpxq"] = "2", ["dgData$ctl01$txtcj"] = "75" }, "$Linkbutton2");
 		Assert.EndsWith("Grades/CourseGradeEntryPage.aspx", b.Url.AbsolutePath);
 		Check("(select cj from py_cj where xh='C0001' and kcbh='K04' and termcode='2')=75 and (select kcxf from py_cj where xh='C0001' and kcbh='K04' and termcode='2')=2 and (select cj from py_cj where xh='C0001' and kcbh='K04' and termcode='1')=50");
+		Assert.Contains("(共:0条)", Admin().Get("Grades/CourseGradeDetailPage.aspx"));	// opened without a course chosen
 	}
 
 	[Fact]
