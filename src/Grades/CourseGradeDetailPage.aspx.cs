@@ -311,7 +311,9 @@ namespace Gmis.Grades
         {
            SubmitFlag="0";
             SaveKc(SubmitFlag);
-            this.Page.Response.Redirect("CourseGradeEntryPage.aspx",true);
+            // A message from SaveKc (bad score, save error) stays on this page to be seen.
+            if(!this.IsStartupScriptRegistered("1"))
+                this.Page.Response.Redirect("CourseGradeEntryPage.aspx",true);
         }
 
         #region Web 窗体设计器生成的代码

@@ -353,6 +353,7 @@ public class Grades1Tests
 		Assert.EndsWith("Grades/CourseGradeDetailPage.aspx", b.Url.AbsolutePath);
 		Assert.Contains("<span id=\"lblkc\">两学期课</span>", b.Html);
 		Assert.Contains("(共:1条)", b.Html);
+		Assert.Contains("考核成绩出现非法数据", b.Post(new() { ["dgData$ctl01$drpxq"] = "2", ["dgData$ctl01$txtcj"] = "105" }, "$Linkbutton2"));	// shown, not sent back to the list
 		b.Post(new() { ["dgData$ctl01$drpxq"] = "2", ["dgData$ctl01$txtcj"] = "75" }, "$Linkbutton2");
 		Assert.EndsWith("Grades/CourseGradeEntryPage.aspx", b.Url.AbsolutePath);
 		Check("(select cj from py_cj where xh='C0001' and kcbh='K04' and termcode='2')=75 and (select kcxf from py_cj where xh='C0001' and kcbh='K04' and termcode='2')=2 and (select cj from py_cj where xh='C0001' and kcbh='K04' and termcode='1')=50");
