@@ -246,7 +246,7 @@ namespace Gmis.Grades
                     strsql += "@kcbh" + ",'',";                    //班级id 
                     strsql += "@cj,'0','" + xwsqyxcj.Trim() + "',";
                 }
-                // kslx and xwbj are always stored as '1'. xwk is '1' or '0' from the degree-course
+                // xklx and xwbj are always stored as '1'. xwk is '1' or '0' from the degree-course
                 // box.
                 strsql += "@cjsx,'1',@gghcj,'1',@bz,'" + xw + "')";
 
