@@ -62,7 +62,7 @@ namespace Gmis.Grades
             drpnj.Items.Insert(0,new ListItem("--请选择--",""));
            
            //绑定科目
-                drpkc.DataSource=GmisData.SqlData.ExecuteDataset(GmisData.DbConfig.GetSetting(),CommandType.Text,"select kcbh,kcmc from py_kc where kcbh='"+SqlText(cookie.Values["kcbh_akcjh"].ToString())+"'").Tables[0];
+                drpkc.DataSource=GmisData.SqlData.ExecuteDataset(GmisData.DbConfig.GetSetting(),CommandType.Text,"select kcbh,kcmc from py_kc where kcbh='"+SqlText(cookie==null?"":cookie.Values["kcbh_akcjh"].ToString())+"'").Tables[0];
                 drpkc.DataTextField="kcmc";
                 drpkc.DataValueField="kcbh";
                 drpkc.DataBind();
@@ -311,7 +311,9 @@ namespace Gmis.Grades
         {
            SubmitFlag="0";
             SaveKc(SubmitFlag);
-            this.Page.Response.Redirect("CourseGradeEntryPage.aspx",true);
+            // A message from SaveKc (bad score, save error) stays on this page to be seen.
+            if(!this.IsStartupScriptRegistered("1"))
+                this.Page.Response.Redirect("CourseGradeEntryPage.aspx",true);
         }
 
         #region Web 窗体设计器生成的代码
