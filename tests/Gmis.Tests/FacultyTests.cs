@@ -162,6 +162,23 @@ public class FacultyTests
 	}
 
 	[Fact]
+	public void AReviewListReopensOnThePostTypeItWasLeftAt()
+	{
+		Applied("FG1", "FG101");
+		Site.Sql("update sz_bmgwsbb set gwlx='3' where gwxx=N'FG1岗位'");	// a 助管 post
+		var b = Admin();
+		foreach (var gwlx in new[] { "", "3" })	// 全部, 助管
+		{
+			b.Get("Faculty/szgwsh.aspx");
+			b.Post(new() { ["SearchYx1$drpyx"] = "FG1", ["drpgwlx"] = gwlx }, "btnSearch.x");
+			b.Post(new(), "$dgData$ctl01$LinkUpdate");
+			Assert.Contains("FG101", b.Get("Faculty/szgwsh.aspx"));
+		}
+		foreach (var p in new[] { "szgwms", "szgwpy" })
+			Assert.Contains("<option selected=\"selected\" value=\"\">全部</option>", b.Get("Faculty/" + p + ".aspx"));
+	}
+
+	[Fact]
 	public void AHiredStudentIsAssessedPaidAndTheAssessmentApproved()
 	{
 		Applied("FD1", "FD101");
