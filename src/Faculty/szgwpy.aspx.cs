@@ -23,9 +23,9 @@ namespace Gmis.Faculty
 			if (!this.Page.IsPostBack)
 			{
 				this.drpxq.SelectedIndex = int.Parse(ts.IsNull(this.Session["szgwpyindex"],"0").ToString());
-				this.drpgwlx.SelectedIndex = int.Parse(ts.IsNull(this.Session["szgwshpylxindex"],"0").ToString());
 				
 				BindDrop();
+				this.drpgwlx.SelectedIndex = int.Parse(ts.IsNull(this.Session["szgwshpylxindex"],"0").ToString());
 				BindData();
 			}
 		}
