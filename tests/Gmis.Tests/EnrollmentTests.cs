@@ -847,7 +847,8 @@ public class EnrollmentTests
 	public void ApplicationSummaryPrintCountsEachApplicantsMaterials()
 	{
 		Site.Sql(@"insert into xk_bsdssqb_jbxx (userid, xm, sqxkzymc, sqrq, status, zgxw, hdsj, fwhbjty, fwhbjrs) values ('e9p', N'E九汇总', N'E汇总专业', '2088-03-01', '1', '2', '1995-07-01', 9, 11), ('e9q', N'E九未交', N'E汇总专业', '2088-03-01', '0', '2', null, null, null)
-			insert into xk_bsdssqb_fblwqk (userid, lwtm, gnw, pm, sci) values ('e9p', N'E9论文一', '1', '1', '1'), ('e9p', N'E9论文二', '2', '1', '0'), ('e9p', N'E9论文三', '1', '2', '0')");
+			insert into xk_bsdssqb_fblwqk (userid, lwtm, gnw, pm, sci) values ('e9p', N'E9论文一', '1', '1', '1'), ('e9p', N'E9论文二', '2', '1', '0'), ('e9p', N'E9论文三', '1', '2', '0')
+			insert into xk_bsdssqb_zjkc (userid, kcmc, skdx) values ('e9p', N'E9博课一', '1'), ('e9p', N'E9博课二', '1'), ('e9p', N'E9硕课', '2')");
 		var b = Admin();
 		b.Get("DeclarationPages/BsdssqbHz.aspx");
 		b.Post(new() { ["drpnd"] = "2088", ["drpnd1"] = "2088" }, "cmdQuery.x");
@@ -857,7 +858,7 @@ public class EnrollmentTests
 		Assert.Contains("(共:1人)", b.Html);
 		Assert.Contains("<td>1</td><td>E九汇总</td><td>E汇总专业</td><td>1995-07-01</td><td></td>", b.Html);
 		Assert.Contains("<td>1</td><td>1</td><td>3</td><td>1</td>", b.Html);	// 国外第一作者, 国内第一作者, 总数, 收录
-		Assert.Contains("<td>9</td><td>11</td></tr>", b.Html);
+		Assert.Contains("<td>2</td><td>1</td><td>9</td><td>11</td></tr>", b.Html);	// 博士课程, 硕士课程, 表决同意, 表决人数
 		Assert.DoesNotContain("E九未交", b.Html);
 	}
 

@@ -215,9 +215,9 @@ namespace Gmis.Enrollment.DeclarationPages
                         dr["jsnzsssqk"] = dt.Rows[0]["bs"].ToString();
 
 
-                        dt = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select count(*) bs from xk_bsdssqb_zjkc where userid='" + userid + "' and skdx='硕士研究生' ").Tables[0];
+                        dt = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select count(*) bs from xk_bsdssqb_zjkc where userid='" + userid + "' and skdx='1' ").Tables[0];
                         dr["bskc"] = dt.Rows[0]["bs"].ToString();
-                        dt = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select count(*) bs from xk_bsdssqb_zjkc where userid='" + userid + "' and skdx='博士研究生' ").Tables[0];
+                        dt = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select count(*) bs from xk_bsdssqb_zjkc where userid='" + userid + "' and skdx='2' ").Tables[0];
                         dr["sskc"] = dt.Rows[0]["bs"].ToString();
 
 
