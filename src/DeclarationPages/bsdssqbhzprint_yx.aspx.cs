@@ -219,10 +219,10 @@ namespace Gmis.DeclarationPages
                         dt = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select count(*) bs from xk_bsdssqb_jsnzsssqk where userid='" + userid + "' and isnull(sxwxm,'')<>'' ").Tables[0];
                         dr["jsnzsssqk"] = dt.Rows[0]["bs"].ToString();
 
-                        dt = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select count(*) bs from xk_bsdssqb_zjkc where userid='" + userid + "' and skdx='硕士研究生' ").Tables[0];
+                        dt = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select count(*) bs from xk_bsdssqb_zjkc where userid='" + userid + "' and skdx='1' ").Tables[0];
                         dr["bskc"] = dt.Rows[0]["bs"].ToString();
 
-                        dt = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select count(*) bs from xk_bsdssqb_zjkc where userid='" + userid + "' and skdx='博士研究生' ").Tables[0];
+                        dt = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select count(*) bs from xk_bsdssqb_zjkc where userid='" + userid + "' and skdx='2' ").Tables[0];
                         dr["sskc"] = dt.Rows[0]["bs"].ToString();
 
                         dt = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select fwhbjty,fwhbjrs from xk_bsdssqb_jbxx where userid='" + userid + "'").Tables[0];

@@ -260,6 +260,7 @@ public class DeclarationTests
 	public void CommitteeSummaryListsTheCommitteesUnitsAndPrints()
 	{
 		Applicant("DY1", "1987", "0");
+		Site.Sql("insert into xk_bsdssqb_zjkc (userid, kcmc, skdx) values ('DY1', N'D博课', '1'), ('DY1', N'D硕课一', '2'), ('DY1', N'D硕课二', '2')");
 		Site.Sql("insert into sys_user (userid, username, passwd, ssyx, role, status) values ('dyx1', N'D院秘书', 'pw', 'DR1', '', '0') insert into t_comm_useringroup (userid, groupcode) values ('dyx1', 'system')");
 		var b = new Browser();
 		b.Login("dyx1", "pw");
@@ -269,6 +270,7 @@ public class DeclarationTests
 		b.Post(new(), "$Linkbutton1");
 		Assert.Contains("window.open('bsdssqbhzprint_yx.aspx')", b.Html);
 		Assert.Contains("<td>DDY1</td>", b.Get("DeclarationPages/bsdssqbhzprint_yx.aspx"));
+		Assert.Contains("<td>1</td><td>2</td><td></td><td></td></tr>", b.Html);	// 博士课程, 硕士课程
 		Assert.Contains("1987年度博士生指导教师申请材料汇总表", b.Html);
 	}
 
