@@ -58,8 +58,11 @@ namespace Gmis.Enrollment
             parm[0]=new SqlParameter("@nd",SqlDbType.NVarChar);
             parm[1]=new SqlParameter("@yxsh",SqlDbType.NVarChar);
             parm[0].Value=Request.QueryString["nd"].ToString();
-            // An empty yxsh becomes "%", matching the "all departments" choice on kcjx_tdxy.
-            if(Request.QueryString["yxsh"].ToString() =="")
+            // A user tied to a department gets that department, the only choice kcjx_tdxy offers it;
+            // otherwise an empty yxsh becomes "%", matching the "all departments" choice on kcjx_tdxy.
+            if(Session ["Gmis_LoginUserYx"].ToString() !="")
+                parm[1].Value=Session ["Gmis_LoginUserYx"].ToString();
+            else if(Request.QueryString["yxsh"].ToString() =="")
                 parm[1].Value="%";
                 else
                     parm[1].Value=Request.QueryString["yxsh"].ToString();

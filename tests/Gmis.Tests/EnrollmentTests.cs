@@ -972,6 +972,32 @@ public class EnrollmentTests
 		Assert.Contains("2057年度研究生课程教学工作量", b.Html);
 	}
 
+	// a department's user, whose query pages offer only its department, prints only its department's classes and supervisors
+	[Fact]
+	public void WorkloadAndFundingPrintsOfADepartmentsUserShowItsDepartmentOnly()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('EZ1', N'EZ一院'), ('EZ2', N'EZ二院') insert into py_tabterm (termName, year, term) values (N'EZ2064学期', '2064', '1')
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, zjjsbh, kczxs) select termcode, N'EZ一院班', 'EZK', N'EZ课', 'EZ1', 'EZJ', 40 from py_tabterm where termName = N'EZ2064学期'
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, zjjsbh, kczxs) select termcode, N'EZ二院班', 'EZK', N'EZ课', 'EZ2', 'EZJ', 30 from py_tabterm where termName = N'EZ2064学期'
+			insert into sys_user (userid, username, passwd, ssyx, role, status) values ('ezyx1', N'EZ一院秘书', 'pw', 'EZ1', '', '0') insert into t_comm_useringroup (userid, groupcode) values ('ezyx1', 'system')
+			insert into xk_dsxx (dsbh, dsxm, yxsh) values ('EZD1', N'EZ一院导师', 'EZ1'), ('EZD2', N'EZ二院导师', 'EZ2') insert into xk_dsjf (nd, ssyjf) values ('2064', 100)
+			insert into xj (xh, xm, dsbh, nj, xslb, xsfl) values ('EZX1', N'EZ生一', 'EZD1', '2064', '2', '10'), ('EZX2', N'EZ生二', 'EZD2', '2064', '2', '10')");
+		var b = new Browser();
+		b.Login("ezyx1", "pw");
+		foreach (var yxsh in new[] { "", "EZ2" })
+		{
+			var html = b.Get("Enrollment/kcjx_talraro_dy.aspx?nd=2064&yxsh=" + yxsh);
+			Assert.Contains("EZ一院班", html);
+			Assert.DoesNotContain("EZ二院班", html);
+			foreach (var page in new[] { "TeachingWorkloadPrint.aspx?nd", "jfcx_tyxy_dy.aspx?nj", "jfcx_talraro_dy.aspx?nd" })
+			{
+				html = b.Get("Enrollment/" + page + "=2064&yxsh=" + yxsh);
+				Assert.Contains("EZ一院导师", html);
+				Assert.DoesNotContain("EZ二院导师", html);
+			}
+		}
+	}
+
 	[Fact]
 	public void SupervisionWorkloadOfAYearSumsTheCoefficientsOfTheStudentsByGradeAndPrints()
 	{
