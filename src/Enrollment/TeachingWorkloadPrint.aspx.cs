@@ -34,7 +34,9 @@ namespace Gmis.Enrollment
 			sp[0]=new SqlParameter("@nd",SqlDbType.NVarChar);
 			sp[1]=new SqlParameter("@yxsh",SqlDbType.NVarChar);
 			sp[0].Value=Request.QueryString["nd"].ToString();
-			if( Request.QueryString["yxsh"].ToString()=="")
+			if(this.Session["Gmis_LoginUserYx"].ToString()!="")
+				sp[1].Value=this.Session["Gmis_LoginUserYx"].ToString();
+			else if( Request.QueryString["yxsh"].ToString()=="")
 				sp[1].Value="%";
 			else
                 sp[1].Value=Request.QueryString["yxsh"].ToString();
