@@ -58,7 +58,9 @@ namespace Gmis.Enrollment
             parm[0]=new SqlParameter("@nj",SqlDbType.NVarChar);
             parm[1]=new SqlParameter("@yxsh",SqlDbType.NVarChar);
             parm[0].Value=Request.QueryString["nj"].ToString();
-            if(Request.QueryString["yxsh"].ToString() =="")
+            if(Session["Gmis_LoginUserYx"].ToString() !="")
+                parm[1].Value=Session["Gmis_LoginUserYx"].ToString();
+            else if(Request.QueryString["yxsh"].ToString() =="")
                 parm[1].Value="%";
             else
                 parm[1].Value=Request.QueryString["yxsh"].ToString();
