@@ -58,9 +58,12 @@ namespace Gmis.Enrollment
             parm[0]=new SqlParameter("@nd",SqlDbType.NVarChar);
             parm[1]=new SqlParameter("@yxsh",SqlDbType.NVarChar);
             parm[0].Value=Request.QueryString["nd"].ToString();
-            parm[1].Value=Request.QueryString["yxsh"].ToString();
-			// Runs p_dsjfcx_talraro for the year and department taken from the query string; a
-			// missing key throws before any query runs.
+            if(Session["Gmis_LoginUserYx"].ToString() !="")
+                parm[1].Value=Session["Gmis_LoginUserYx"].ToString();
+            else
+                parm[1].Value=Request.QueryString["yxsh"].ToString();
+			// Runs p_dsjfcx_talraro for the year taken from the query string and the department of a
+			// user tied to one, else the query string's; a missing nd key throws before any query runs.
 			dt=GmisData.SqlData.ExecuteDataset(GmisData.DbConfig.GetSetting(), CommandType.StoredProcedure, "p_dsjfcx_talraro",parm).Tables [0];
 			lblNum.Text ="信息列表（共："+dt.Rows.Count.ToString()+"条记录）";
 			dgData.DataSource =dt.DefaultView;
