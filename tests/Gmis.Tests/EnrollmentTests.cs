@@ -847,7 +847,8 @@ public class EnrollmentTests
 	public void ApplicationSummaryPrintCountsEachApplicantsMaterials()
 	{
 		Site.Sql(@"insert into xk_bsdssqb_jbxx (userid, xm, sqxkzymc, sqrq, status, zgxw, hdsj, fwhbjty, fwhbjrs) values ('e9p', N'E九汇总', N'E汇总专业', '2088-03-01', '1', '2', '1995-07-01', 9, 11), ('e9q', N'E九未交', N'E汇总专业', '2088-03-01', '0', '2', null, null, null)
-			insert into xk_bsdssqb_fblwqk (userid, lwtm, gnw, pm, sci) values ('e9p', N'E9论文一', '1', '1', '1'), ('e9p', N'E9论文二', '2', '1', '0'), ('e9p', N'E9论文三', '1', '2', '0')");
+			insert into xk_bsdssqb_fblwqk (userid, lwtm, gnw, pm, sci) values ('e9p', N'E9论文一', '1', '1', '1'), ('e9p', N'E9论文二', '2', '1', '0'), ('e9p', N'E9论文三', '1', '2', '0')
+			insert into xk_bsdssqb_zjkc (userid, kcmc, skdx) values ('e9p', N'E9博课一', '1'), ('e9p', N'E9博课二', '1'), ('e9p', N'E9硕课', '2')");
 		var b = Admin();
 		b.Get("DeclarationPages/BsdssqbHz.aspx");
 		b.Post(new() { ["drpnd"] = "2088", ["drpnd1"] = "2088" }, "cmdQuery.x");
@@ -857,7 +858,7 @@ public class EnrollmentTests
 		Assert.Contains("(共:1人)", b.Html);
 		Assert.Contains("<td>1</td><td>E九汇总</td><td>E汇总专业</td><td>1995-07-01</td><td></td>", b.Html);
 		Assert.Contains("<td>1</td><td>1</td><td>3</td><td>1</td>", b.Html);	// 国外第一作者, 国内第一作者, 总数, 收录
-		Assert.Contains("<td>9</td><td>11</td></tr>", b.Html);
+		Assert.Contains("<td>2</td><td>1</td><td>9</td><td>11</td></tr>", b.Html);	// 博士课程, 硕士课程, 表决同意, 表决人数
 		Assert.DoesNotContain("E九未交", b.Html);
 	}
 
@@ -969,6 +970,32 @@ public class EnrollmentTests
 			Assert.Contains("<td>EFK2</td><td>EF课二</td><td>EF2班</td><td>20</td><td>1</td><td>1.00</td><td>2.00</td><td>1.50</td><td>60.000000</td>", html);	// 博士, 新开课
 		}
 		Assert.Contains("2057年度研究生课程教学工作量", b.Html);
+	}
+
+	// a department's user, whose query pages offer only its department, prints only its department's classes and supervisors
+	[Fact]
+	public void WorkloadAndFundingPrintsOfADepartmentsUserShowItsDepartmentOnly()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('EZ1', N'EZ一院'), ('EZ2', N'EZ二院') insert into py_tabterm (termName, year, term) values (N'EZ2064学期', '2064', '1')
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, zjjsbh, kczxs) select termcode, N'EZ一院班', 'EZK', N'EZ课', 'EZ1', 'EZJ', 40 from py_tabterm where termName = N'EZ2064学期'
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, zjjsbh, kczxs) select termcode, N'EZ二院班', 'EZK', N'EZ课', 'EZ2', 'EZJ', 30 from py_tabterm where termName = N'EZ2064学期'
+			insert into sys_user (userid, username, passwd, ssyx, role, status) values ('ezyx1', N'EZ一院秘书', 'pw', 'EZ1', '', '0') insert into t_comm_useringroup (userid, groupcode) values ('ezyx1', 'system')
+			insert into xk_dsxx (dsbh, dsxm, yxsh) values ('EZD1', N'EZ一院导师', 'EZ1'), ('EZD2', N'EZ二院导师', 'EZ2') insert into xk_dsjf (nd, ssyjf) values ('2064', 100)
+			insert into xj (xh, xm, dsbh, nj, xslb, xsfl) values ('EZX1', N'EZ生一', 'EZD1', '2064', '2', '10'), ('EZX2', N'EZ生二', 'EZD2', '2064', '2', '10')");
+		var b = new Browser();
+		b.Login("ezyx1", "pw");
+		foreach (var yxsh in new[] { "", "EZ2" })
+		{
+			var html = b.Get("Enrollment/kcjx_talraro_dy.aspx?nd=2064&yxsh=" + yxsh);
+			Assert.Contains("EZ一院班", html);
+			Assert.DoesNotContain("EZ二院班", html);
+			foreach (var page in new[] { "TeachingWorkloadPrint.aspx?nd", "jfcx_tyxy_dy.aspx?nj", "jfcx_talraro_dy.aspx?nd" })
+			{
+				html = b.Get("Enrollment/" + page + "=2064&yxsh=" + yxsh);
+				Assert.Contains("EZ一院导师", html);
+				Assert.DoesNotContain("EZ二院导师", html);
+			}
+		}
 	}
 
 	[Fact]
