@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Data.SqlClient;
 using System.Web.UI.WebControls;
 using GmisData;
 namespace Gmis.Scheduling
@@ -112,11 +113,13 @@ namespace Gmis.Scheduling
 			string strSql="";
 			if(ts.IsNull(Request.QueryString["kcbh"],"").ToString()!="")
 			{
-				strSql="update py_kc set kcyq='"+this.ObjectiveTextBox.Text.Replace("'","''")+
-					"',kcjj='"+this.ContentTextBox.Text.Replace("'","''")+
-					"',ckwx='"+this.ReferenceHoursTextBox.Text.Replace("'","''")+
-					"' where kcbh='"+ts.IsNull(Request.QueryString["kcbh"],"").ToString().Replace("'","''")+"'";
-				SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,strSql);
+				strSql="update py_kc set kcyq=@kcyq,kcjj=@kcjj,ckwx=@ckwx where kcbh=@kcbh and jsbh=@jsbh";
+				SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,strSql,
+					new SqlParameter("@kcyq",this.ObjectiveTextBox.Text),
+					new SqlParameter("@kcjj",this.ContentTextBox.Text),
+					new SqlParameter("@ckwx",this.ReferenceHoursTextBox.Text),
+					new SqlParameter("@kcbh",ts.IsNull(Request.QueryString["kcbh"],"").ToString()),
+					new SqlParameter("@jsbh",ts.IsNull(this.Session["Gmis_LoginUserId"],"").ToString()));
 			}
 			Response.Redirect("kcxxwh_jslist.aspx");
 		}

@@ -76,6 +76,9 @@ public class Scheduling3Tests
 			Assert.Contains("要求甲</textarea>", b.Html);
 			Assert.Contains("简介乙</textarea>", b.Html);
 			Assert.Contains("文献丙</textarea>", b.Html);
+			b.Get("Scheduling/kcxxwh_jsedit.aspx?kcbh=SCK2");	// another teacher's course is not saved
+			b.Post(new() { ["ObjectiveTextBox"] = "要求丁" }, "$cmdAdd");
+			Site.Sql("if exists (select * from py_kc where kcbh = 'SCK2' and kcyq = N'要求丁') raiserror('saved', 16, 1)");
 		}
 		finally { Site.Sql("delete from py_kc where kcbh in ('SCK1', 'SCK2')"); }
 	}
