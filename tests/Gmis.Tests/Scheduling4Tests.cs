@@ -492,6 +492,21 @@ public class Scheduling4Tests
 	}
 
 	[Fact]
+	public void TeachingPracticeOfAnotherDepartmentsStudentIsNotGraded()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'SHD', N'实审院'), (N'SHE', N'他审院') insert into sys_user (userid, username, passwd, ssyx, role, status) values ('shd1', N'实审秘书', 'pw', 'SHD', '', '0') insert into t_comm_useringroup (userid, groupcode) values ('shd1', 'system')");
+		Site.Sql("insert into xj (xh, xm, yxsh) values (N'SHD01', N'本院生', N'SHD'), (N'SHE01', N'外院生', N'SHE') insert into py_sjhjdjb (xh, sjlb, sjxs, status) values (N'SHD01', '20', N'助教', '0'), (N'SHE01', '20', N'助教', '0')");
+		var b = new Browser();
+		b.Login("shd1", "pw");
+		b.Get("Scheduling/sjhd.aspx?xh=SHD01");
+		b.Post(new() { ["drpsjcj"] = "优秀" }, "$cmdAdd");
+		Assert.EndsWith("PracticeReportList.aspx", b.Url.AbsolutePath);
+		b.Get("Scheduling/sjhd.aspx?xh=SHE01");
+		Assert.Contains("该学生不在本院系", b.Post(new() { ["drpsjcj"] = "优秀" }, "$cmdAdd"));
+		Site.Sql("if exists (select * from py_sjhjdjb where xh = 'SHE01' and status = '1') or exists (select * from py_sjhjxshdxf where xh = 'SHE01') raiserror('graded', 16, 1)");
+	}
+
+	[Fact]
 	public void PracticeAndReadingReportsArePrintedIntoTheirCellReports()
 	{
 		Site.Sql("insert into xj (xh, xm, yxsh) values (N'SHB01', N'印甲', null) insert into py_sjhjdjb (xh, sjlb, sjxs, sjzxs, sjqzsj, sjjzsj, sjnr, zdjsyj, yxyj) values (N'SHB01', '10', N'调研', '40', '2026-07-01', '2026-08-31', N'走访', N'好', N'同意')");
