@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Data.SqlClient;
 using System.Web;
 using System.Web.SessionState;
 using System.Web.UI;
@@ -115,6 +116,14 @@ namespace Gmis.Scheduling
         private void cmdAdd_Click(object sender, System.EventArgs e)
         {
             string sql;
+            //只能审核查询列表(SearchYx)中院系的学生
+            string yx = Session["Gmis_LoginUserYx"].ToString();
+            if (yx != "" && SqlData.ExecuteScalar(DbConfig.GetSetting(), CommandType.Text, "select count(*) from xj where xh=@xh and yxsh in (select xsbh from py_xs where xsbh like @yx and @yx<>isnull((select xwhbh from py_xs where xsbh=@yx),'') or xwhbh=@yx and xsbh<>'990' and @yx=(select xwhbh from py_xs where xsbh=@yx))",
+                new SqlParameter("@xh", ts.IsNull(Request.QueryString["xh"], "").ToString()), new SqlParameter("@yx", yx)).ToString() == "0")
+            {
+                PageCtrl.ShowMessage(this, "该学生不在本院系");
+                return;
+            }
             if (drpsjcj.SelectedValue == "未审核")
             {
                 sql = "update py_sjhjdjb set yxyj='" + this.txtsjxzyj.Text.Replace("'", "''") + "',status='0' where xh='" + ts.IsNull(Request.QueryString["xh"], "").ToString().Replace("'", "''") + "' and sjlb='20'";
