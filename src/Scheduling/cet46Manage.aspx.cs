@@ -191,7 +191,7 @@ namespace Gmis.Scheduling
 
         private string BiuldSQL()
         {
-            string sql = "select a.bmrq,a.xh,'<a href=# onclick=javascript:window.open(''" + UrlBase + "/Scheduling/cert46photo.aspx?xh='+b.xh+'&Action=view'','''',''toolbar=yes,scrollbar=yes;status=yes,resizable=yes'') >'+b.xm+'</a>' xm,b.xb,b.nj,yxmc=(select xsmc from py_xs where xsbh=b.yxsh),zymc=(select zymc from v_zy where id=left(b.xsfl,1)+b.zydm),";
+            string sql = "select a.bmrq,a.xh,'<a href=# onclick=javascript:window.open(''" + UrlBase + "/Scheduling/cert46photo.aspx?xh='+b.xh+'&Action=view'','''',''toolbar=yes,scrollbar=yes;status=yes,resizable=yes'') >'+replace(replace(replace(b.xm,'&','&amp;'),'<','&lt;'),'>','&gt;')+'</a>' xm,b.xb,b.nj,yxmc=(select xsmc from py_xs where xsbh=b.yxsh),zymc=(select zymc from v_zy where id=left(b.xsfl,1)+b.zydm),";
             sql += "+b.sfzh sfzh,yzmc=(select dmmc from dm_yzdmb where dm=a.yzdm),yzjb=(select yzjb from dm_yzjb where yzjbbm=a.yzjbm),a.bz";
             sql += " from py_cet46 a,xj b where a.xh=b.xh";
             if (SearchYx1.yxValue != "") sql = sql + " and b.yxsh='" + EscapeSqlLiteral(SearchYx1.yxValue) + "'";

@@ -669,6 +669,16 @@ public class Scheduling2Tests
 	}
 
 	[Fact]
+	public void Cet46ManageShowsAnAmpersandInAName()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'S2CA', N'四六甲院') insert into xj (xh, xm, yxsh) values (N'CTA01', N'Anne&Marie', N'S2CA') insert into py_cet46 select '1', N'CTA01', '10', null, '2047-03-01', null");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Scheduling/cet46Manage.aspx");
+		Assert.Contains(">Anne&amp;Marie</a>", b.Post(new() { ["dlistxq"] = "1", ["SearchYx1$drpyx"] = "S2CA" }, "BtnCancel.x"));
+	}
+
+	[Fact]
 	public void ApplyPrintZkzFillsTheChosenCandidatesTicketsFromTheCardList()
 	{
 		Site.Sql(@"insert into yytk_kq (kqbh, kqmc, ksrq, kssj) values ('S2ZK', N'准考证考期', '2048-06-12', '09:00') insert into py_xs (xsbh, xsmc) values ('S2Z1', N'准考学院') insert into py_jsjbxx (jslbh, dz) values ('S2ZR1', N'六教601')
