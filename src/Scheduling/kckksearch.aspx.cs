@@ -58,7 +58,7 @@ public class kckksearch:PageBase
 		public string   BuildSQL()
 		{
             string s = "select kcbh, " +
-                    "'<a href=# onclick=javascript:window.open(''" + UrlBase + "/Scheduling/kcedit.aspx?id='+kcbh+'&Action=view'','''','''') >'+kcmc+'</a>' kcmc," +
+                    "'<a href=# onclick=javascript:window.open(''" + UrlBase + "/Scheduling/kcedit.aspx?id='+kcbh+'&Action=view'','''','''') >'+replace(replace(replace(kcmc,'&','&amp;'),'<','&lt;'),'>','&gt;')+'</a>' kcmc," +
                     "kcywmc,qxkc,zjjs=(select isnull(jsxm,'') from py_rkjs where jsbh=py_kc.jsbh)+' '+isnull(jsml,''),case when kkjj='0' then '春季' when kkjj='1' then '秋季' " +
                     "when kkjj='2' then'春秋季' else '' end kkjj,kcxf,kczxs,kkjj,syzxs,bz ";
             s += " from py_kc where pybj='1'";

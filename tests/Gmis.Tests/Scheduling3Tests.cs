@@ -326,6 +326,18 @@ public class Scheduling3Tests
 	}
 
 	[Fact]
+	public void CourseCatalogueShowsAnAngleBracketInACourseName()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('SKW', N'模板院')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Scheduling/kcedit.aspx");
+		Assert.Contains("alert('保存成功！')", b.Post(new() { ["CourseCodeBox"] = "SKW1", ["CourseNameBox"] = "vector<T> 编程", ["txtYXSH"] = "SKW", ["CourseCreditBox"] = "2", ["CourseHoursBox"] = "36" }, "$cmdAdd"));
+		b.Get("Scheduling/kckksearch.aspx");
+		Assert.Contains(">vector&lt;T&gt; 编程</a></td>", b.Post(new() { ["drpyx"] = "SKW" }, "btnSearch.x"));
+	}
+
+	[Fact]
 	public void CourseEditAddsACourseWithItsStudentTypesChangesItAndRefusesATakenCode()
 	{
 		Site.Sql("insert into py_xs (xsbh, xsmc) values ('SKF', N'编辑院') insert into dm_xslb (xslbm, xslb, xsfl) values ('SKF', N'编辑类', '20')");
