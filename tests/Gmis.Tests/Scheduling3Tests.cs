@@ -76,6 +76,9 @@ public class Scheduling3Tests
 			Assert.Contains("要求甲</textarea>", b.Html);
 			Assert.Contains("简介乙</textarea>", b.Html);
 			Assert.Contains("文献丙</textarea>", b.Html);
+			b.Get("Scheduling/kcxxwh_jsedit.aspx?kcbh=SCK2");	// another teacher's course is not saved
+			b.Post(new() { ["ObjectiveTextBox"] = "要求丁" }, "$cmdAdd");
+			Site.Sql("if exists (select * from py_kc where kcbh = 'SCK2' and kcyq = N'要求丁') raiserror('saved', 16, 1)");
 		}
 		finally { Site.Sql("delete from py_kc where kcbh in ('SCK1', 'SCK2')"); }
 	}
@@ -320,6 +323,18 @@ public class Scheduling3Tests
 		b.Get("Scheduling/kcedit.aspx?id=SKE1&Action=view");
 		Assert.Contains("value=\"目录课\" readonly=\"ReadOnly\" name=\"CourseNameBox\"", b.Html);
 		Assert.Contains("<option selected=\"selected\" value=\"SKE\">目录院</option>", b.Html);
+	}
+
+	[Fact]
+	public void CourseCatalogueShowsAnAngleBracketInACourseName()
+	{
+		Site.Sql("insert into py_xs (xsbh, xsmc) values ('SKW', N'模板院')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Scheduling/kcedit.aspx");
+		Assert.Contains("alert('保存成功！')", b.Post(new() { ["CourseCodeBox"] = "SKW1", ["CourseNameBox"] = "vector<T> 编程", ["txtYXSH"] = "SKW", ["CourseCreditBox"] = "2", ["CourseHoursBox"] = "36" }, "$cmdAdd"));
+		b.Get("Scheduling/kckksearch.aspx");
+		Assert.Contains(">vector&lt;T&gt; 编程</a></td>", b.Post(new() { ["drpyx"] = "SKW" }, "btnSearch.x"));
 	}
 
 	[Fact]
