@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Data.SqlClient;
 using System.Web;
 using System.Web.Security;
 using System.Web.UI;
@@ -58,7 +59,8 @@ namespace Gmis.Degree
 			
 			if(!Page.IsPostBack)
 				this.display();
-			if(Request.QueryString["user"]=="gly")
+			//user=gly 仅对有答辩申请信息维护(Edit_lwdbxx.aspx)权限的用户有效
+			if(Request.QueryString["user"]=="gly" && ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select modulecode from t_comm_module where PATINDEX('%Edit_lwdbxx.aspx%',target)>0 and modulecode in (select modulecode from t_comm_groupmodule where groupcode in (select groupcode from t_comm_useringroup where userid=@userid))",new SqlParameter("@userid",ts.IsNull(Session["Gmis_LoginUserId"],"").ToString())),"").ToString()!="")
 			{
 				this.lnkExit.NavigateUrl="Edit_lwdbxx.aspx";
 				this.cmdAdd.Visible=true;
@@ -159,6 +161,8 @@ namespace Gmis.Degree
         /// <param name="e"></param>
 		private void cmdAdd_Click(object sender, System.EventArgs e)
 		{
+			if(!this.cmdAdd.Visible)//无权限(见 Page_Load)不保存
+				return;
 			string ktrq=ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select convert(varchar(10),ktrq,120) from py_ktbg where xh='" + SqlText(Request.QueryString["xh"]) + "'"),"").ToString();
 			string sql="";
             string lwzy = this.txtzy.Text.Replace("'", "’");

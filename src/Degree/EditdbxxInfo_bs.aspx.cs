@@ -81,7 +81,8 @@ namespace Gmis.Degree
 				}
 				
 				display();
-				if(Request.QueryString["user"]=="gly")
+				//user=gly 仅对有答辩申请信息维护(Edit_lwdbxx.aspx)权限的用户有效
+				if(Request.QueryString["user"]=="gly" && ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select modulecode from t_comm_module where PATINDEX('%Edit_lwdbxx.aspx%',target)>0 and modulecode in (select modulecode from t_comm_groupmodule where groupcode in (select groupcode from t_comm_useringroup where userid=@userid))",new SqlParameter("@userid",ts.IsNull(Session["Gmis_LoginUserId"],"").ToString())),"").ToString()!="")
 				{
 					lnkExit.NavigateUrl="Edit_lwdbxx.aspx";
 					cmdAdd.Visible=true;
@@ -217,6 +218,8 @@ namespace Gmis.Degree
 
         private void cmdAdd_Click(object sender, System.EventArgs e)
         {
+            if (!this.cmdAdd.Visible)//无权限(见 Page_Load)不保存
+                return;
             if (this.ListLw1.Items.Count < 3)
             {
                 PageCtrl.ShowMessage(this, "代表作品必须选择3-5篇");

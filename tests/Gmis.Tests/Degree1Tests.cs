@@ -124,6 +124,18 @@ public class Degree1Tests
 		Assert.Contains("value=\"新增题目\"", b.Html);
 		Assert.Contains("value=\"2031-02-03\"", b.Html);
 	}
+	/// <summary>EditdbxxInfo and EditdbxxInfo_bs: user=gly lets only a user with 答辩申请信息维护 (Edit_lwdbxx) save; one with 学生答辩申请查询 alone reads.</summary>
+	[Fact]
+	public void EditdbxxInfoSavesOnlyForAUserWhoMaintainsTheDefenceApplications()
+	{
+		Site.Sql("insert into xj (xh, xm, xsfl) values ('ED11', N'编辑三', '10')");
+		Site.Sql("insert into sys_user (userid, username, passwd, ssyx, role, status) values ('ed1cx', N'答辩查询', 'pw', '', '', '0') insert into t_comm_groupmodule (groupcode, modulecode) values ('ed1cx', '1404') insert into t_comm_useringroup (userid, groupcode) values ('ed1cx', 'ed1cx')");
+		var b = new Browser();
+		b.Login("ed1cx", "pw");
+		Assert.Contains("<a href=\"Degree/DefenseApplicationQuery.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		Assert.DoesNotContain("保存", b.Get("Degree/EditdbxxInfo.aspx?xh=ED11&user=gly"));
+		Assert.DoesNotContain("保存", b.Get("Degree/EditdbxxInfo_bs.aspx?xh=ED11&user=gly"));
+	}
 	/// <summary>DegreeCommitteeInfo: the committees of the chosen term (codes sharing its first two characters), deletes one.</summary>
 	[Fact]
 	public void DegreeCommitteeInfoListsTheCommitteesOfATermAndDeletesOne()
