@@ -160,7 +160,6 @@ namespace Gmis.Degree
 							PageCtrl.ShowMessage(this,"学号'"+xhtb.Text+"'已存在，请重新输入一个新学号!");
 							return;
 						}
-						SqlData.ExecuteNonQuery(DbConfig.GetSetting(), CommandType.Text, "update xj_tdxlssqb set xwbsh='1' where sqid='"+SqlText(sqid)+"'");
 						DataTable dtsqb=SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select * from xj_tdxlssqb where sqid='"+SqlText(sqid)+"'").Tables[0];
 						string sql="insert into xj(xh,xm,passwd,xslb,nj,xmpy,sfzh,xb,jg,csrq,gbm,mzm,zzmmm,jtdqm,jtdz,whcdm,rxqxwm,ybyyx,ybyrq,ygzdw,yxsh,zydm,qfbj,xsfl,gzdw,status) select '"+SqlText(xhtb.Text)+"',";
 						sql+="'"+SqlText(dtsqb.Rows[0]["xm"].ToString())+"','"+DateTime.Parse(dtsqb.Rows[0]["csrq"].ToString()).ToString("yyyyMMdd")+"','5',";
@@ -172,6 +171,7 @@ namespace Gmis.Degree
 						sql+="'"+SqlText(dtsqb.Rows[0]["yxsh"].ToString())+"','"+SqlText(dtsqb.Rows[0]["zydm"].ToString())+"',";
 						sql+="'0','30','"+SqlText(dtsqb.Rows[0]["gzdw"].ToString())+"','1'";
 						SqlData.ExecuteNonQuery(DbConfig.GetSetting(), CommandType.Text, sql);
+						SqlData.ExecuteNonQuery(DbConfig.GetSetting(), CommandType.Text, "update xj_tdxlssqb set xwbsh='1' where sqid='"+SqlText(sqid)+"'");
 						PageCtrl.ShowMessage(this, "审核通过!");
 					}
 				}

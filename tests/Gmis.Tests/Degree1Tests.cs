@@ -1249,4 +1249,19 @@ public class Degree1Tests
 		}
 		finally { Site.Sql("delete from xj where xh = 'DQ2038001'"); }
 	}
+
+	/// <summary>EquivalentDegreeApplicationReview: an application that can't be copied into xj (no birth date) is not approved and stays in the list.</summary>
+	[Fact]
+	public void AnEquivalentDegreeApplicationThatFailsToCopyStaysPending()
+	{
+		Site.Sql("insert into xj_tdxlssqb (xm, xb, sfzh, sqrq, xwbsh) values (N'同等无生日', N'男', 'DQ120', '2038-03-05', '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Degree/EquivalentDegreeApplicationReview.aspx");
+		b.Post(new() { ["NameBox"] = "同等无生日" }, "cmdQuery.x");
+		var row = Regex.Match(b.Html, @"(dgData\$ctl\d+\$)TextBox1").Groups[1].Value;
+		Assert.Contains("保存出错", b.Post(new() { [row + "TextBox1"] = "DQ2038009" }, "$" + row + "LinkButton1"));
+		b.Post(new() { ["NameBox"] = "同等无生日" }, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);
+	}
 }
