@@ -247,7 +247,7 @@ namespace Gmis.Degree
 
         private void search_Click(object sender, EventArgs e)
         {
-            string strUrl1 = "'" + Nsoft.Common.PageBase.UrlBase + "/Degree/fwhcltj_xslwcgSearch.aspx?studentid=" + this.txtxh.Text +"&Action=view','','toolbar=yes,scrollbar=yes;status=yes,resizable=yes,width=1000,height=500'";
+            string strUrl1 = "'" + Nsoft.Common.PageBase.UrlBase + "/Degree/fwhcltj_xslwcgSearch.aspx?studentid=" + System.Web.HttpUtility.JavaScriptStringEncode(System.Web.HttpUtility.UrlEncode(this.txtxh.Text)) +"&Action=view','','toolbar=yes,scrollbar=yes;status=yes,resizable=yes,width=1000,height=500'";
             Response.Write("<script>window.open(" + strUrl1 + ");</script>");
         }
     }

@@ -553,6 +553,17 @@ public class Degree2Tests
 		Assert.EndsWith("Degree/fwhcltj.aspx", b.Url.ToString());
 	}
 
+	/// <summary>fwhtlgjscedit: 论文成果 opens the papers of a student whose number holds an apostrophe.</summary>
+	[Fact]
+	public void ChangeFormOpensThePapersOfAStudentNumberWithAnApostrophe()
+	{
+		Site.Sql("insert into xw_fwhxx (xh, xm) values ('D2G''01', N'撇号生')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Degree/fwhtlgjscedit.aspx?id=D2G%2701");
+		Assert.Contains("window.open('/Degree/fwhcltj_xslwcgSearch.aspx?studentid=D2G%2701&Action=view'", b.Post(new(), "$search"));
+	}
+
 	[Fact]
 	public void PrintsTheDegreeCertificatesOfTheTickedStudentsInADegreeNumberRange()
 	{
