@@ -147,8 +147,8 @@ namespace Gmis.Degree
 		{
 			string nd=this.YearDropDown.SelectedValue;
 			string pc=this.BatchDropDown.SelectedValue;
-			string url="ReviewSummaryDetailPage.aspx?fwhbh="+e.Item.Cells[0].Text+"&fwhmc="+e.Item.Cells[1].Text+"&nd="+nd+"&pc="+pc;
-			Response.Write("<script language=javascript>window.open('"+url+"','','toolbar=no,status=no,resizable=no,scrollbars= no,width=480,height=500');</script>");
+			string url="ReviewSummaryDetailPage.aspx?fwhbh="+HttpUtility.UrlEncode(e.Item.Cells[0].Text)+"&fwhmc="+HttpUtility.UrlEncode(e.Item.Cells[1].Text)+"&nd="+HttpUtility.UrlEncode(nd)+"&pc="+HttpUtility.UrlEncode(pc);
+			Response.Write("<script language=javascript>window.open('"+HttpUtility.JavaScriptStringEncode(url)+"','','toolbar=no,status=no,resizable=no,scrollbars= no,width=480,height=500');</script>");
 		}
 	}
 }

@@ -267,13 +267,26 @@ public class Degree1Tests
 		Assert.Contains("<td>X901</td><td>汇总分委会</td><td>3</td><td>2</td><td>1</td>", b.Html);
 		b.Post(new() { ["BatchDropDown"] = "2" }, "$BatchDropDown");
 		Assert.Contains("<td>X901</td><td>汇总分委会</td><td>1</td><td>1</td><td>0</td>", b.Html);
-		Assert.Contains("window.open('ReviewSummaryDetailPage.aspx?fwhbh=X901&fwhmc=汇总分委会&nd=2091&pc=2'", b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkButton1").Value));
+		Assert.Contains("window.open('ReviewSummaryDetailPage.aspx?fwhbh=X901&fwhmc=" + System.Web.HttpUtility.UrlEncode("汇总分委会") + "&nd=2091&pc=2'", b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkButton1").Value));
 		b.Get("Degree/ReviewSummaryDetailPage.aspx?fwhbh=X901&fwhmc=" + Uri.EscapeDataString("汇总分委会") + "&nd=2091&pc=1");
 		Assert.Contains("汇总分委会", b.Html);
 		Assert.Contains("(共3条)", b.Html);
 		Assert.Contains("<td>HZ01</td><td>汇总HZ01</td><td>&nbsp;</td><td>论文HZ01</td><td>通过</td>", b.Html);
 		Assert.Contains("<td>HZ02</td><td>汇总HZ02</td><td>&nbsp;</td><td>论文HZ02</td><td>未通过</td>", b.Html);
 		Assert.DoesNotContain("HZ04", b.Html);
+	}
+	/// <summary>ReviewSummaryPage: 明细 opens the detail of a committee whose name holds an ampersand.</summary>
+	[Fact]
+	public void ReviewSummaryPageOpensTheDetailOfACommitteeWithAnAmpersand()
+	{
+		Site.Sql("insert into xk_xwh (xwhbh, xwhmc) values ('X902', N'理&工分委会')");
+		Site.Sql("insert into xj (xh, xm) values ('HZ11', N'汇总HZ11') insert into xj_dblwxxb (xh, lwtm, xwtltg) values ('HZ11', N'论文HZ11', '1') insert into xw_fwh_tlmdscb values ('2088', '1', 'HZ11', 'X902')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Degree/ReviewSummaryPage.aspx");
+		b.Post(new() { ["YearDropDown"] = "2088" }, "cmdQuery.x");
+		var url = Regex.Match(b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkButton1").Value), @"window.open\('([^']*)'").Groups[1].Value;
+		Assert.Contains("理&amp;工分委会", b.Get("Degree/" + url));
 	}
 	/// <summary>GraduateDefensePage: defended theses (status 2) of a category with their blind review (p_db_yjsyshsj_proc); 通过 moves one to status 3, 重新答辩 clears its result, 全部通过 passes the rest.</summary>
 	[Fact]
