@@ -166,8 +166,9 @@ namespace Gmis.Degree
 
         private void Linkbutton2_Click(object sender, System.EventArgs e)
         {
-            // Only the SQL is passed on in session; the print page runs it itself.
-            this.Session["fwhcltjsql"] = this.BuildSQL();
+            // The print page reads the listed rows and its title from session.
+            this.Session["fwhlwjkb"] = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, this.BuildSQL()).Tables[0];
+            this.Session["fwhlwjkbTitle"] = drpnf.SelectedValue + "年度" + drppc.SelectedValue + "校学位评定委员会讨论" + (drpxwlx.SelectedValue != "" ? drpxwlx.SelectedItem.Text : "") + "学位简况表";
             Response.Write("<script language=javascript>window.open('xwwyhglxwtljkbprint.aspx');</script>");
 
         }

@@ -239,6 +239,9 @@ public class Degree2Tests
 		Assert.Contains("讨论信息清单(共1人)", b.Html);
 		Assert.Contains("<td>D2V01</td><td>果D2V01</td><td>结果论文</td>", b.Html);
 		Assert.DoesNotContain("D2V02", b.Html);
+		Assert.Contains("window.open('xwwyhglxwtljkbprint.aspx')", b.Post(new(), "$Linkbutton2"));
+		Assert.Contains("2095年度D2批校学位评定委员会讨论结果类型学位简况表", b.Get("Degree/xwwyhglxwtljkbprint.aspx"));
+		Assert.Contains("<tr><td>D2V01</td>", b.Html);
 	}
 
 	[Fact]
