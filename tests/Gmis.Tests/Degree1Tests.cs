@@ -124,6 +124,18 @@ public class Degree1Tests
 		Assert.Contains("value=\"新增题目\"", b.Html);
 		Assert.Contains("value=\"2031-02-03\"", b.Html);
 	}
+	/// <summary>EditdbxxInfo and EditdbxxInfo_bs: user=gly lets only a user with 答辩申请信息维护 (Edit_lwdbxx) save; one with 学生答辩申请查询 alone reads.</summary>
+	[Fact]
+	public void EditdbxxInfoSavesOnlyForAUserWhoMaintainsTheDefenceApplications()
+	{
+		Site.Sql("insert into xj (xh, xm, xsfl) values ('ED11', N'编辑三', '10')");
+		Site.Sql("insert into sys_user (userid, username, passwd, ssyx, role, status) values ('ed1cx', N'答辩查询', 'pw', '', '', '0') insert into t_comm_groupmodule (groupcode, modulecode) values ('ed1cx', '1404') insert into t_comm_useringroup (userid, groupcode) values ('ed1cx', 'ed1cx')");
+		var b = new Browser();
+		b.Login("ed1cx", "pw");
+		Assert.Contains("<a href=\"Degree/DefenseApplicationQuery.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=14"));
+		Assert.DoesNotContain("保存", b.Get("Degree/EditdbxxInfo.aspx?xh=ED11&user=gly"));
+		Assert.DoesNotContain("保存", b.Get("Degree/EditdbxxInfo_bs.aspx?xh=ED11&user=gly"));
+	}
 	/// <summary>DegreeCommitteeInfo: the committees of the chosen term (codes sharing its first two characters), deletes one.</summary>
 	[Fact]
 	public void DegreeCommitteeInfoListsTheCommitteesOfATermAndDeletesOne()
@@ -255,13 +267,26 @@ public class Degree1Tests
 		Assert.Contains("<td>X901</td><td>汇总分委会</td><td>3</td><td>2</td><td>1</td>", b.Html);
 		b.Post(new() { ["BatchDropDown"] = "2" }, "$BatchDropDown");
 		Assert.Contains("<td>X901</td><td>汇总分委会</td><td>1</td><td>1</td><td>0</td>", b.Html);
-		Assert.Contains("window.open('ReviewSummaryDetailPage.aspx?fwhbh=X901&fwhmc=汇总分委会&nd=2091&pc=2'", b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkButton1").Value));
+		Assert.Contains("window.open('ReviewSummaryDetailPage.aspx?fwhbh=X901&fwhmc=" + System.Web.HttpUtility.UrlEncode("汇总分委会") + "&nd=2091&pc=2'", b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkButton1").Value));
 		b.Get("Degree/ReviewSummaryDetailPage.aspx?fwhbh=X901&fwhmc=" + Uri.EscapeDataString("汇总分委会") + "&nd=2091&pc=1");
 		Assert.Contains("汇总分委会", b.Html);
 		Assert.Contains("(共3条)", b.Html);
 		Assert.Contains("<td>HZ01</td><td>汇总HZ01</td><td>&nbsp;</td><td>论文HZ01</td><td>通过</td>", b.Html);
 		Assert.Contains("<td>HZ02</td><td>汇总HZ02</td><td>&nbsp;</td><td>论文HZ02</td><td>未通过</td>", b.Html);
 		Assert.DoesNotContain("HZ04", b.Html);
+	}
+	/// <summary>ReviewSummaryPage: 明细 opens the detail of a committee whose name holds an ampersand.</summary>
+	[Fact]
+	public void ReviewSummaryPageOpensTheDetailOfACommitteeWithAnAmpersand()
+	{
+		Site.Sql("insert into xk_xwh (xwhbh, xwhmc) values ('X902', N'理&工分委会')");
+		Site.Sql("insert into xj (xh, xm) values ('HZ11', N'汇总HZ11') insert into xj_dblwxxb (xh, lwtm, xwtltg) values ('HZ11', N'论文HZ11', '1') insert into xw_fwh_tlmdscb values ('2088', '1', 'HZ11', 'X902')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Degree/ReviewSummaryPage.aspx");
+		b.Post(new() { ["YearDropDown"] = "2088" }, "cmdQuery.x");
+		var url = Regex.Match(b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$LinkButton1").Value), @"window.open\('([^']*)'").Groups[1].Value;
+		Assert.Contains("理&amp;工分委会", b.Get("Degree/" + url));
 	}
 	/// <summary>GraduateDefensePage: defended theses (status 2) of a category with their blind review (p_db_yjsyshsj_proc); 通过 moves one to status 3, 重新答辩 clears its result, 全部通过 passes the rest.</summary>
 	[Fact]
@@ -1236,5 +1261,20 @@ public class Degree1Tests
 			Assert.Contains("(共:0人)", b.Html);
 		}
 		finally { Site.Sql("delete from xj where xh = 'DQ2038001'"); }
+	}
+
+	/// <summary>EquivalentDegreeApplicationReview: an application that can't be copied into xj (no birth date) is not approved and stays in the list.</summary>
+	[Fact]
+	public void AnEquivalentDegreeApplicationThatFailsToCopyStaysPending()
+	{
+		Site.Sql("insert into xj_tdxlssqb (xm, xb, sfzh, sqrq, xwbsh) values (N'同等无生日', N'男', 'DQ120', '2038-03-05', '0')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Degree/EquivalentDegreeApplicationReview.aspx");
+		b.Post(new() { ["NameBox"] = "同等无生日" }, "cmdQuery.x");
+		var row = Regex.Match(b.Html, @"(dgData\$ctl\d+\$)TextBox1").Groups[1].Value;
+		Assert.Contains("保存出错", b.Post(new() { [row + "TextBox1"] = "DQ2038009" }, "$" + row + "LinkButton1"));
+		b.Post(new() { ["NameBox"] = "同等无生日" }, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);
 	}
 }

@@ -239,6 +239,9 @@ public class Degree2Tests
 		Assert.Contains("讨论信息清单(共1人)", b.Html);
 		Assert.Contains("<td>D2V01</td><td>果D2V01</td><td>结果论文</td>", b.Html);
 		Assert.DoesNotContain("D2V02", b.Html);
+		Assert.Contains("window.open('xwwyhglxwtljkbprint.aspx')", b.Post(new(), "$Linkbutton2"));
+		Assert.Contains("2095年度D2批校学位评定委员会讨论结果类型学位简况表", b.Get("Degree/xwwyhglxwtljkbprint.aspx"));
+		Assert.Contains("<tr><td>D2V01</td>", b.Html);
 	}
 
 	[Fact]
@@ -551,6 +554,17 @@ public class Degree2Tests
 		Assert.Contains("window.open('/Degree/fwhcltj_xslwcgSearch.aspx?studentid=D2M01&Action=view'", b.Post(new(), "$search"));
 		b.Post(new(), "$lnkExit");
 		Assert.EndsWith("Degree/fwhcltj.aspx", b.Url.ToString());
+	}
+
+	/// <summary>fwhtlgjscedit: 论文成果 opens the papers of a student whose number holds an apostrophe.</summary>
+	[Fact]
+	public void ChangeFormOpensThePapersOfAStudentNumberWithAnApostrophe()
+	{
+		Site.Sql("insert into xw_fwhxx (xh, xm) values ('D2G''01', N'撇号生')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Degree/fwhtlgjscedit.aspx?id=D2G%2701");
+		Assert.Contains("window.open('/Degree/fwhcltj_xslwcgSearch.aspx?studentid=D2G%2701&Action=view'", b.Post(new(), "$search"));
 	}
 
 	[Fact]
