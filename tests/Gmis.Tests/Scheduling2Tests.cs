@@ -59,21 +59,6 @@ public class Scheduling2Tests
 	}
 
 	[Fact]
-	public void DepartmentReviewsNoTeachingPracticeOfAnotherDepartment()
-	{
-		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'S2SL', N'审本院'), (N'S2SM', N'审外院') insert into sys_user (userid, username, passwd, ssyx, role, status) values ('s2sl1', N'审本秘书', 'pw', 'S2SL', '', '0') insert into t_comm_useringroup (userid, groupcode) values ('s2sl1', 'system')");
-		Site.Sql("insert into xj (xh, xm, yxsh) values (N'SJL01', N'本院生', N'S2SL'), (N'SJM01', N'外院生', N'S2SM') insert into py_sjhjdjb (xh, sjlb, sjxs, status) values (N'SJL01', '20', N'助教', '0'), (N'SJM01', '20', N'助教', '0')");
-		var b = new Browser();
-		b.Login("s2sl1", "pw");
-		b.Get("Scheduling/jxsjsh.aspx?xh=SJL01");
-		b.Post(new() { ["drpsjcj"] = "良好" }, "$cmdAdd");
-		Assert.EndsWith("jxsjshlist.aspx", b.Url.AbsolutePath);
-		b.Get("Scheduling/jxsjsh.aspx?xh=SJM01");
-		Assert.Contains("该学生不在本院系", b.Post(new() { ["drpsjcj"] = "良好" }, "$cmdAdd"));
-		Site.Sql("if exists (select * from py_sjhjdjb where xh = 'SJM01' and status = '1') or exists (select * from py_sjhjxshdxf where xh = 'SJM01') raiserror('graded', 16, 1)");
-	}
-
-	[Fact]
 	public void SupervisorReviewsOnlyTheTeachingPracticesOfHisStudents()
 	{
 		Site.Sql("insert into jsbh_dsbh (jsbh, dsbh) values ('admin', 'DSSJ1')");

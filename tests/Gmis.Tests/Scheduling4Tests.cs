@@ -491,19 +491,21 @@ public class Scheduling4Tests
 		Assert.Contains("<td>SHA01</td><td>教甲</td><td>教实学院</td><td>助教</td><td>己审</td>", b.Post(new() { ["drpyx"] = "SHA", ["sh"] = "rdoys" }, "cmdQuery.x"));
 	}
 
-	[Fact]
-	public void TeachingPracticeOfAnotherDepartmentsStudentIsNotGraded()
+	[Theory]
+	[InlineData("sjhd", "PracticeReportList", "SHD", "SHE")]
+	[InlineData("jxsjsh", "jxsjshlist", "S2SL", "S2SM")]
+	public void TeachingPracticeOfAnotherDepartmentsStudentIsNotGraded(string page, string list, string own, string other)
 	{
-		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'SHD', N'实审院'), (N'SHE', N'他审院') insert into sys_user (userid, username, passwd, ssyx, role, status) values ('shd1', N'实审秘书', 'pw', 'SHD', '', '0') insert into t_comm_useringroup (userid, groupcode) values ('shd1', 'system')");
-		Site.Sql("insert into xj (xh, xm, yxsh) values (N'SHD01', N'本院生', N'SHD'), (N'SHE01', N'外院生', N'SHE') insert into py_sjhjdjb (xh, sjlb, sjxs, status) values (N'SHD01', '20', N'助教', '0'), (N'SHE01', '20', N'助教', '0')");
+		Site.Sql("insert into py_xs (xsbh, xsmc) values (@p0, N'实审院'), (@p1, N'他审院') insert into sys_user (userid, username, passwd, ssyx, role, status) values (@p0 + '1', N'实审秘书', 'pw', @p0, '', '0') insert into t_comm_useringroup (userid, groupcode) values (@p0 + '1', 'system')", own, other);
+		Site.Sql("insert into xj (xh, xm, yxsh) values (@p0 + '01', N'本院生', @p0), (@p1 + '01', N'外院生', @p1) insert into py_sjhjdjb (xh, sjlb, sjxs, status) values (@p0 + '01', '20', N'助教', '0'), (@p1 + '01', '20', N'助教', '0')", own, other);
 		var b = new Browser();
-		b.Login("shd1", "pw");
-		b.Get("Scheduling/sjhd.aspx?xh=SHD01");
+		b.Login(own + "1", "pw");
+		b.Get($"Scheduling/{page}.aspx?xh={own}01");
 		b.Post(new() { ["drpsjcj"] = "优秀" }, "$cmdAdd");
-		Assert.EndsWith("PracticeReportList.aspx", b.Url.AbsolutePath);
-		b.Get("Scheduling/sjhd.aspx?xh=SHE01");
+		Assert.EndsWith(list + ".aspx", b.Url.AbsolutePath);
+		b.Get($"Scheduling/{page}.aspx?xh={other}01");
 		Assert.Contains("该学生不在本院系", b.Post(new() { ["drpsjcj"] = "优秀" }, "$cmdAdd"));
-		Site.Sql("if exists (select * from py_sjhjdjb where xh = 'SHE01' and status = '1') or exists (select * from py_sjhjxshdxf where xh = 'SHE01') raiserror('graded', 16, 1)");
+		Site.Sql("if exists (select * from py_sjhjdjb where xh = @p0 and status = '1') or exists (select * from py_sjhjxshdxf where xh = @p0) raiserror('graded', 16, 1)", other + "01");
 	}
 
 	[Fact]
