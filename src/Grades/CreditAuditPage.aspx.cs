@@ -129,16 +129,19 @@ namespace Gmis.Grades
 						pyfaParms[2] = new SqlParameter("@nd",nd);
 						pyfaParms[3] = new SqlParameter("@yxsh",yxsh);
 						DataTable dtpyfa=SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,"select xwxf,zxf from py_pyfa_m where zydm=@zydm and xsfl=@xsfl and nd=@nd and yxsh=@yxsh",pyfaParms).Tables[0];
-						str2 = dtpyfa.Rows[0]["zxf"].ToString();
-						str4 =  dtpyfa.Rows[0]["xwxf"].ToString();
+						if(dtpyfa.Rows.Count>0)
+						{
+							str2 = dtpyfa.Rows[0]["zxf"].ToString();
+							str4 =  dtpyfa.Rows[0]["xwxf"].ToString();
 
 
-						RequiredDegreeCreditsLabel.Text = dt.Rows[0]["yxxwxf"].ToString();
-						ElectiveCreditsLabel.Text = dt.Rows[0]["yxzxf"].ToString();
-						decimal s4 = decimal.Parse(str4) - decimal.Parse(RequiredDegreeCreditsLabel.Text);
-						decimal s2 = decimal.Parse(str2) - decimal.Parse(ElectiveCreditsLabel.Text);
-						MissingTotalCreditsLabel.Text = s2.ToString();
-						MissingDegreeCreditsLabel.Text = s4.ToString();
+							RequiredDegreeCreditsLabel.Text = dt.Rows[0]["yxxwxf"].ToString();
+							ElectiveCreditsLabel.Text = dt.Rows[0]["yxzxf"].ToString();
+							decimal s4 = decimal.Parse(str4) - decimal.Parse(RequiredDegreeCreditsLabel.Text);
+							decimal s2 = decimal.Parse(str2) - decimal.Parse(ElectiveCreditsLabel.Text);
+							MissingTotalCreditsLabel.Text = s2.ToString();
+							MissingDegreeCreditsLabel.Text = s4.ToString();
+						}
 					}
 					PageCtrl.SetDrpValue(AssessmentGradeDropDown,dtbl.Rows[0]["khdj"].ToString());
 				}

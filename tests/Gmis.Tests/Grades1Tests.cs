@@ -603,6 +603,10 @@ public class Grades1Tests
 		b.Post(new() { ["AssessmentGradeDropDown"] = "优秀", ["TxtTutorOpinion"] = "同意", ["TxtSupervisorOpinion"] = "考核优秀" }, "$cmdAdd");
 		Assert.EndsWith("Grades/zqsxsh_yjsy.aspx", b.Url.AbsolutePath);
 		Check("exists (select * from zqsxdjb where xh='C1001' and khdj=N'优秀' and ywkhzp=N'考核优秀' and dsyj=N'同意' and status='1')");
+		Site.Sql("insert into xj (xh, xm, yxsh, zydm, nj, xsfl, status, dsbh) values ('C1002', N'华二七', 'C1', 'C101', '2011', '11', '1', 'CD1')");	// no training plan for its year
+		b.Get("Grades/CreditAuditPage.aspx?xh=C1002");
+		Assert.Contains("<span id=\"StudentNameLabel\">华二七</span>", b.Html);
+		Assert.Contains("未修学分总数:<span id=\"MissingTotalCreditsLabel\"></span>", b.Html);
 	}
 
 	[Fact]
