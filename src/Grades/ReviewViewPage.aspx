@@ -9,7 +9,7 @@
 <tr><td>奖励处分</td><td colspan="3"><asp:TextBox id="txtjscf" runat="server" TextMode="MultiLine" /><asp:TextBox id="TextBox1" runat="server" Visible="False" /></td></tr>
 <tr><td>政治思想表现</td><td colspan="3"><asp:TextBox id="txtzzsxbx" runat="server" TextMode="MultiLine" /></td></tr>
 <tr><td><asp:Label id="Label9" runat="server">已修学位课学分</asp:Label></td><td><asp:Label id="lblyxxwxf" runat="server" /></td><td><asp:Label id="Label10" runat="server">已修总学分</asp:Label></td><td><asp:Label id="lblyxzxf" runat="server" /></td></tr>
-<tr><td><asp:Label id="Label11" runat="server">未修学位课学分</asp:Label></td><td><asp:Label id="lblwxxwxf" runat="server" /></td><td><asp:Label id="Label12" runat="server">非学位课学分</asp:Label></td><td><asp:Label id="lblwxxfzs" runat="server" /></td></tr>
+<tr><td><asp:Label id="Label11" runat="server">未修学位课学分</asp:Label></td><td><asp:Label id="lblwxxwxf" runat="server" /></td><td><asp:Label id="Label12" runat="server">未修学分总数</asp:Label></td><td><asp:Label id="lblwxxfzs" runat="server" /></td></tr>
 <tr><td>教学实践</td><td><asp:TextBox id="txtjxsj" runat="server" /></td><td>社会实践</td><td><asp:TextBox id="txtshsj" runat="server" /></td></tr>
 <tr><td>学术活动</td><td><asp:TextBox id="txtxshd" runat="server" /></td><td><asp:Label id="Label6" runat="server">学位论文开题成绩</asp:Label></td><td><asp:Label id="lblxwlwktcj" runat="server" /></td></tr>
 <tr><td>必修课程成绩</td><td colspan="3"><asp:TextBox id="txtbxkccj" runat="server" TextMode="MultiLine" /></td></tr>

@@ -92,7 +92,7 @@ namespace Gmis.Grades
 					{
 						lblyxxwxf.Text=dt1.Rows[0]["yxxwxf"].ToString();
 						lblyxzxf.Text=dt1.Rows[0]["yxzxf"].ToString();
-						decimal d2 = decimal.Parse(dt1.Rows[0]["yxzxf"].ToString()) - decimal.Parse(dt1.Rows[0]["yxxwxf"].ToString());
+						decimal d2 = decimal.Parse(SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select isnull(sum(kcxf),0) from py_pyjh where xh=@xh",new SqlParameter("@xh",pram[0].Value)).ToString()) - decimal.Parse(dt1.Rows[0]["yxzxf"].ToString());
 						lblwxxfzs.Text=d2.ToString();
 					}
 					txtkycg.Text="";

@@ -150,7 +150,7 @@ public class Grades2Tests
 		b.Login("admin", "admin123");
 		b.Get("Grades/ReviewViewPage.aspx?xh=G2R01");
 		foreach (var s in new[] { "<span id=\"lblxm\">中期生</span>", "<span id=\"lblds\">王导师</span>", "<span id=\"lblzy\">一院专业</span>", "<span id=\"lblyjfx\">方向甲</span>",
-			"<span id=\"lblyxxwxf\">2.0</span>", "<span id=\"lblyxzxf\">3.0</span>", "<span id=\"lblwxxfzs\">1.0</span>", "无处分</textarea>", "通过</textarea>" })
+			"<span id=\"lblyxxwxf\">2.0</span>", "<span id=\"lblyxzxf\">3.0</span>", "<span id=\"lblwxxfzs\">3.0</span>", "无处分</textarea>", "通过</textarea>" })
 			Assert.Contains(s, b.Html);
 		Assert.Contains("<script>window.close();</script>", b.Post(new(), "$linkClose"));
 		b.Get("Grades/zqsxsh_shgc.aspx?xh=G2R01");
