@@ -48,7 +48,8 @@ namespace Gmis.Grades
 			LogicLayer.CultivationMajor szy=new LogicLayer.CultivationMajor();
 
 			// The session holds a comma-separated list of student numbers; the script prints one
-			// filled template per student. A missing session key throws here.
+			// filled template per student. A missing session key leaves the page empty.
+			if(this.Session["tdxlsxscjdprintid"]==null) return;
 			string sid=this.Session["tdxlsxscjdprintid"].ToString();
 			string[] xhs=sid.Split(',');
 			PrintScript.Append("  cWeb.Login( '东软通用报表系统','','LICENSE_ID','LICENSE_SERIAL_KEY');");

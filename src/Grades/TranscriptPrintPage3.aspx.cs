@@ -64,8 +64,9 @@ namespace Gmis.Grades {
       CultivationMajor zy = new CultivationMajor();
       string ll;
       string[] kk;
-      // Holds comma-separated student numbers. A missing session key throws here, and an empty
-      // string splits into one empty entry, which still gets a sheet.
+      // Holds comma-separated student numbers. A missing session key leaves the page empty, and
+      // an empty string splits into one empty entry, which still gets a sheet.
+      if(this.Session["tdxlsxscjdprintid"]==null) return;
       ll = this.Session["tdxlsxscjdprintid"].ToString();
       kk = ll.Split(',');
       // Login must come before any OpenFile or sheet call in the emitted script.

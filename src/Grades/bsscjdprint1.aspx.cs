@@ -28,9 +28,10 @@ namespace Gmis.Grades
 			CultivationMajor zy = new CultivationMajor();
 
 			string printstr = "";
-			// The id list must be in session before this page loads, or ToString on the missing
-			// entry throws. Ids are comma separated, and each one is passed to the detail lookup
-			// and the stored procedure.
+			// The id list must be in session before this page loads, or the page stays empty.
+			// Ids are comma separated, and each one is passed to the detail lookup and the stored
+			// procedure.
+			if(Session["bsscjdprintid"]==null) return;
 			printstr = Session["bsscjdprintid"].ToString();
 			PY_ZYDetails objZy;
 			string [] arrid = printstr.Split(',');

@@ -30,7 +30,8 @@ namespace Gmis.Grades
             LogicLayer.Student2 xj = new LogicLayer.Student2();
             CultivationMajor zy = new CultivationMajor();
             // The caller must store a comma-separated id list in this session key before this page
-            // loads. If the key is missing, ToString throws here.
+            // loads. If the key is missing, the page stays empty.
+            if (Session["bsscjdprintid"] == null) return;
             string printID = Session["bsscjdprintid"].ToString();
             PY_ZYDetails zydet;
             string[] tmpPrintid;

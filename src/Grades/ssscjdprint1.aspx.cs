@@ -20,6 +20,7 @@ namespace Gmis.Grades
             // The ids come as one comma-separated string in the session, and the order of the ids
             // sets the sheet order. An empty string still splits into one empty id, which takes up
             // one sheet.
+            if (this.Session["ssscjdprintid"] == null) return;
             string[] ids = this.Session["ssscjdprintid"].ToString().Split(new char[] { ',' });
             // Login must come first in the script, because every later control call depends on it.
             this.ScriptBuffer.Append("  cWeb.Login( 'REPORT_USER','','LICENSE_ID','LICENSE_KEY');");
@@ -687,7 +688,7 @@ namespace Gmis.Grades
             this.ScriptBuffer.Append("cWeb.PrintSetSheetOpt(3);");
             this.ScriptBuffer.Append("cWeb.PrintPreview(0,0);");
             // The id list is removed once the script is built. A reload then finds no list, and
-            // Session[...].ToString() throws.
+            // the page stays empty.
             this.Session.Remove("ssscjdprintid");
         }
 

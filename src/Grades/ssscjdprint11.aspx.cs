@@ -19,8 +19,10 @@ namespace Gmis.Grades
 		protected DataSet dsXsInfo;
 		private void Page_Load(object sender, System.EventArgs e)
 		{
-			// The session value must be set by the page that picks students, or this throws. It is
-			// a comma-separated list of student ids, and each id yields one printed sheet.
+			// The session value must be set by the page that picks students, or the page stays
+			// empty. It is a comma-separated list of student ids, and each id yields one printed
+			// sheet.
+			if(this.Session["ssscjdprintid"]==null) return;
 			string xh = this.Session["ssscjdprintid"].ToString();
 				
 			string[] xharr = xh.Split(',');
@@ -149,7 +151,7 @@ namespace Gmis.Grades
 				// One PrintSheet is appended per student, whichever branch ran.
 				stmp.Append("cWeb.PrintSheet(0,0);");
 			}		
-			// The id list is removed after use, so a reload finds no session value and throws.
+			// The id list is removed after use, so a reload finds no session value and stays empty.
 			Session.Remove("ssscjdprintid");
 		}
 

@@ -28,6 +28,7 @@ namespace Gmis.Grades
             LogicLayer.Student2 Stu = new LogicLayer.Student2();
             LogicLayer.CultivationMajor ZY = new LogicLayer.CultivationMajor();
             string[] MyIds;
+            if (Session["ssscjdprintid"] == null) return;
             MyIds = Session["ssscjdprintid"].ToString().Split(',');
             PrintScript.Append("  cWeb.Login( '示例通用报表系统','','SERIAL_PLACEHOLDER','LICENSE_KEY_PLACEHOLDER');");
             DataTable dtsyspara = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, "select * from syspara").Tables[0];

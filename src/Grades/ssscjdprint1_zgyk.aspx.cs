@@ -56,9 +56,10 @@ namespace Gmis.Grades
             LogicLayer.xjDetails zkgs;
             LogicLayer.Student2 xj = new LogicLayer.Student2();
             LogicLayer.CultivationMajor myRe = new LogicLayer.CultivationMajor();
-            // The selected student numbers arrive as a comma-separated list in Session. Calling
-            // ToString throws if this key is absent, so the page must only be reached after the
-            // selection page sets it.
+            // The selected student numbers arrive as a comma-separated list in Session. If this
+            // key is absent (opened directly, or reloaded after the removal at the end), the page
+            // stays empty.
+            if (this.Session["ssscjdprintid"] == null) return;
             string key = this.Session["ssscjdprintid"].ToString();
             string[] Keys = key.Split(',');
 
@@ -766,7 +767,7 @@ namespace Gmis.Grades
             Script.Append("cWeb.PrintSetSheetOpt(3);");
             Script.Append("cWeb.PrintPreview(0,0);");
             // The selection is removed from Session once the script is built. A later request then
-            // finds no key and stops at the Session read at the top.
+            // finds no key and stops at the check at the top.
             this.Session.Remove("ssscjdprintid");
         }
 

@@ -22,6 +22,7 @@ namespace Gmis.Grades
 		{
 		    	int showpagenum=250; //每个页面显示数目
 			string xherr;
+			if(this.Session["ssscjdprintid"]==null) return;
 			string xh = this.Session["ssscjdprintid"].ToString();				
 			string[] xharr = xh.Split(',');
 			Student2 xjjbxx = new Student2();

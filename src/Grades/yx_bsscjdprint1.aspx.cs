@@ -52,7 +52,8 @@ namespace Gmis.Grades
 	        LogicLayer.CultivationMajor zyMgr=new LogicLayer.CultivationMajor();
 			
 			// Holds the comma-separated student IDs put in the session by the selection page; if
-			// the key is absent (direct visit or a reload after removal) this line throws.
+			// the key is absent (direct visit or a reload after removal) the page stays empty.
+			if(Session["yx_bsscjdprintid"]==null) return;
 			string xh_str=Session["yx_bsscjdprintid"].ToString();
 			
 			string[] xhs=xh_str.Split(',');

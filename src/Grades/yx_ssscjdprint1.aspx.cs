@@ -54,8 +54,9 @@ namespace Gmis.Grades
 
 			
 
-			// The selection page stores these comma-separated IDs; the line throws if the key is
-			// missing, for example when this page is opened directly or reloaded.
+			// The selection page stores these comma-separated IDs; if the key is missing, for
+			// example when this page is opened directly or reloaded, the page stays empty.
+			if(Session["yx_ssscjdprintid"]==null) return;
 			string xh_str=Session["yx_ssscjdprintid"].ToString();
 			
 			string[] xhs=xh_str.Split(',');

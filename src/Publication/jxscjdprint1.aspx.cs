@@ -22,8 +22,9 @@ namespace Gmis.Publication
 		private void Page_Load(object sender, System.EventArgs e)
 		{
 			string[] teststr;
-			// Throws if the session value is absent. Because the value is removed at the end,
-			// reloading this page fails.
+			// The page stays empty if the session value is absent. Because the value is removed
+			// at the end, a reload shows nothing.
+			if(Session["jxscjdprintid"]==null) return;
 			string strid=Session["jxscjdprintid"].ToString();
 			teststr=strid.Split(new char[]{','});
 			ScriptBuilder.Append("  cWeb.Login( 'Example Licensee','','YOUR_CELL_SERIAL','YOUR_CELL_LICENSE_KEY');");

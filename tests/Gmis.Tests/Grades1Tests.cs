@@ -719,6 +719,7 @@ public class Grades1Tests
 			"SetCellString(3,5,0,'测试一院')", "SetCellString(5,6,0,'2009年09月')", "SetCellString(9,6,0,'王导师')", "SetCellString(3,8,0,'博一')", "SetCellDouble(8,8,0,3.0)", "SetCellString(10,8,0,'85')",
 			"SetCellString(3,12,0,'博二')", "SetCellString(9,12,0,'2')", "SetCellString(3,20,0,'博三')", "SetCellString(11,35,0,'6.0')", "cWeb.PrintPreview(0,0)" })
 			Assert.Contains(c, b.Html);
+		Assert.DoesNotContain("cWeb.OpenFile", b.Get("Grades/bsscjdprint1_zgyk.aspx"));	// reloaded: the selection was taken out of the session
 	}
 
 	[Fact]

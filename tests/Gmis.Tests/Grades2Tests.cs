@@ -488,6 +488,8 @@ public class Grades2Tests
 		Print(new() { ["ReportTypeDropDown"] = "答辩" }, "ssscjdprint1.aspx", "ssscjdprint11.aspx");	// ssscjdprint11 reads the same choice
 		foreach (var s in new[] { "(2,2,0,'硕士研究生成绩单（答辩）')", "(2,3,0,'学号：G2SP01    姓名：硕一')", "(2,7,0,'学位课一')", "(6,7,0,'选修课二')", "(3,38,0,'3.0')", "(3,40,0,'5.0')" })
 			Assert.Contains("cWeb.SetCellString" + s, b.Html);
+		foreach (var page in new[] { "ssscjdprint1", "ssscjdprint1_qrz", "ssscjdprint11" })
+			Assert.DoesNotContain("cWeb.OpenFile", b.Get("Grades/" + page + ".aspx"));	// reloaded: the selection was taken out of the session
 	}
 
 	[Fact]
@@ -528,6 +530,7 @@ public class Grades2Tests
 		foreach (var s in new[] { "(2,3,0,'学号：G2BP01    姓名：博一')", "(2,2,0,'博士研究生成绩单（存档）')", "(2,7,0,'博学位课')", "(6,7,0,'博选修课')", "(3,39,0,'5.0')",
 			"(2,3,0,'学号：G2BP02    姓名：博二')", "(2,2,0,'硕博连读研究生成绩单（存档）')", "(9,4,0,'4年')", "(3,40,0,'3.0')" })
 			Assert.Contains("cWeb.SetCellString" + s, b.Html);
+		Assert.DoesNotContain("cWeb.OpenFile", b.Get("Grades/bsscjdprint1.aspx"));	// reloaded: the selection was taken out of the session
 	}
 
 	[Fact]
@@ -559,6 +562,8 @@ public class Grades2Tests
 				Assert.Contains("cWeb.SetCellString" + s, b.Html);
 		}
 		finally { Site.Sql("update syspara set xxdm='10000'"); }
+		foreach (var page in new[] { "TranscriptPrintPage2", "TranscriptPrintPage3" })
+			Assert.DoesNotContain("cWeb.OpenFile", b.Get("Grades/" + page + ".aspx"));	// reloaded: the selection was taken out of the session
 	}
 
 	[Fact]

@@ -199,6 +199,7 @@ public class Grades3Tests
 		foreach (var c in new[] { $"OpenFile('/celltemplate/{template}'", $"SetCellString(2,3,0,'学号：{xh}    姓名：单一')", "SetCellString(6,3,0,'测试二院')", "SetCellString(6,4,0,'成绩单专业')", $"SetCellString(9,4,0,'{years}')",
 			"SetCellString(2,4,0,'入学年月：2016年09月')", "SetCellString(2,7,0,'单课')", "SetCellDouble(3,7,0,2.0)", "SetCellString(5,7,0,'88')", $"测试二院{title}'", "SetCellString(7,37,0,'0.0')" })
 			Assert.Contains(c, b.Html);
+		Assert.DoesNotContain("cWeb.OpenFile", b.Get($"Grades/{page}1.aspx"));	// reloaded: the selection was taken out of the session
 	}
 
 	[Fact]
@@ -706,6 +707,7 @@ public class Grades3Tests
 			Assert.Contains("cWeb.SetCellString" + c, b.Html);
 		Assert.Contains("cWeb.SetCellDouble(8,9,0,3.0)", b.Html);
 		Assert.Contains("cWeb.PrintPreview(0,0);", b.Html);
+		Assert.DoesNotContain("cWeb.OpenFile", b.Get("Grades/ssscjdprintshz.aspx"));	// reloaded: the selection was taken out of the session
 	}
 
 	[Fact]
@@ -764,6 +766,7 @@ public class Grades3Tests
 			Assert.Contains(c, b.Html);
 		Assert.Contains("SetCellString(9,41,0,'81.4')", Print("10107"));	// credit-weighted averages of p_xscjcx_xfj
 		Assert.Contains("SetCellString(11,41,0,'78.8')", b.Html);
+		Assert.DoesNotContain("cWeb.OpenFile", b.Get("Grades/ssscjdprint1_zgyk.aspx"));	// reloaded: the selection was taken out of the session
 	}
 
 	[Fact]

@@ -256,6 +256,7 @@ public class PublicationFacultyTests
 		Assert.Contains("cWeb.SetCellString(2,7,0,'学位课一');  cWeb.SetCellDouble(3,7,0,2.0);", b.Html);
 		Assert.Contains("cWeb.SetCellString(6,7,0,'选修课二');", b.Html);
 		Assert.Contains("cWeb.SetCellString(3,39,0,'30');", b.Html);
+		Assert.DoesNotContain("cWeb.OpenFile", b.Get("Publication/jxscjdprint1.aspx"));	// reloaded: the selection was taken out of the session
 	}
 
 	/// <summary>CourseTransferPage: the chosen scores of a visiting student are copied into py_cj under a student of xj, and the transfer procedure runs; unknown numbers are refused.</summary>
