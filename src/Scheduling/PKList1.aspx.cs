@@ -2376,8 +2376,8 @@ namespace Gmis.Scheduling
                         return;
                 }
                 // After the audit loop, i equals AuditStudentList's count, so each new student is
-                // inserted at that position in the regular list.
-                chklistrgap.Items.Insert(i, new ListItem(dRow["xh"].ToString() + " " + dRow["xm"].ToString(), dRow["xh"].ToString()));
+                // inserted at that position in the regular list, or at its end when it is shorter.
+                chklistrgap.Items.Insert(Math.Min(i, chklistrgap.Items.Count), new ListItem(dRow["xh"].ToString() + " " + dRow["xm"].ToString(), dRow["xh"].ToString()));
             }
             int iRs = chklistrgap.Items.Count + AuditStudentList.Items.Count;
             Label2.Text = iRs.ToString();

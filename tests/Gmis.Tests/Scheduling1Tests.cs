@@ -1262,6 +1262,22 @@ public class Scheduling1Tests
 	}
 
 	[Fact]
+	public void PkList1AddsAllFoundStudentsToAClassWithMoreAuditThanRegularStudents()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('PKA', N'旁听院') insert into dm_xslb (xslbm, xslb, xsfl) values ('PKA', N'旁听类', '10') insert into xj (xh, xm, yxsh, xslb, status) values ('PKAX1', N'旁甲', 'PKA', 'PKA', '1'), ('PKAA1', N'旁乙', 'PKA', 'PKA', '1')
+			insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, kcxf, kczxs, kkfs, rnrs, xkrs) values (1, N'旁听班', 'PKA1', N'旁听课', 'PKA', 2, 32, '0', 30, 1)
+			insert into py_kkbj_xkjg (xh, bjid, lb, xksj) select 'PKAA1', id, '1', '2026-08-01' from py_kkbj where kcbh = 'PKA1'");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Scheduling/pk_auto.aspx");
+		b.Post(new() { ["TermList"] = "1", ["drpyx"] = "PKA" }, "Button2");
+		b.Get("Scheduling/" + System.Text.RegularExpressions.Regex.Match(b.Post(new(), "$" + System.Text.RegularExpressions.Regex.Match(b.Html, @"dgData\$ctl0\d\$cmdEdit").Value), @"window.open\('(PKList1.aspx\?id=\d+)'\)").Groups[1].Value);
+		Assert.Contains("<label for=\"AuditStudentList_0\">PKAA1 旁乙</label>", b.Html);
+		b.Post(new() { ["StudentTypeDropDown"] = "PKA", ["StudentIdFromTextBox"] = "PKAX1" }, "$Linkbutton15");	// the audit list holds one student, the regular list none
+		Assert.Contains("<label for=\"chklistrgap_0\">PKAX1 旁甲</label>", b.Html);
+	}
+
+	[Fact]
 	public void PkList1SelectsWeek1AsTheWeekAndStartWeekAtFirst()
 	{
 		var b = new Browser();
