@@ -2160,7 +2160,7 @@ namespace Gmis.Scheduling
 					if(chklistrgap.Items[i].Value==dr["xh"].ToString()) return;
 				for(i=0;i<OnlineSelectionList.Items.Count;i++)
 					if(OnlineSelectionList.Items[i].Value==dr["xh"].ToString()) return;
-				chklistrgap.Items.Insert(i,new ListItem(dr["xh"].ToString()+" "+dr["xm"].ToString(),dr["xh"].ToString()));
+				chklistrgap.Items.Insert(Math.Min(i,chklistrgap.Items.Count),new ListItem(dr["xh"].ToString()+" "+dr["xm"].ToString(),dr["xh"].ToString()));
 			}
 
 			int zxss=chklistrgap.Items.Count+OnlineSelectionList.Items.Count;

@@ -893,6 +893,22 @@ public class Scheduling2Tests
 		finally { Site.Sql("delete from py_kcjc where sortid = 952"); }
 	}
 
+	[Fact]
+	public void JzskPkeditAddsAllFoundStudentsToAClassWithMoreOnlineThanStaffPlacedStudents()
+	{
+		try
+		{
+			var b = OpenCentralClass("S2JE", 953);
+			Site.Sql(@"insert into xj (xh, xm, yxsh, xslb, status) values ('S2JE1', N'网甲', 'S2JE', 'S2JE', '1'), ('S2JE2', N'网乙', 'S2JE', 'S2JE', '1'), ('S2JE3', N'补丙', 'S2JE', 'S2JE', '1')
+				insert into py_kkbj_xkjg (xh, bjid, lb, xksj) select 'S2JE1', id, '1', '2049-02-01' from py_kkbj where kcbh = 'S2JE'
+				insert into py_kkbj_xkjg (xh, bjid, lb, xksj) select 'S2JE2', id, '1', '2049-02-01' from py_kkbj where kcbh = 'S2JE'");
+			b.Get("Scheduling/jzsk_pkedit.aspx" + b.Url.Query);
+			b.Post(new() { ["StudentTypeDropDown"] = "S2JE", ["StudentNoFromTextBox"] = "S2JE3" }, "$Linkbutton15");	// two online-selected students, one staff-placed
+			Assert.Contains("<label for=\"chklistrgap_1\">S2JE3 补丙</label>", b.Html);
+		}
+		finally { Site.Sql("delete from py_kcjc where sortid = 953"); }
+	}
+
 	// 省学位英语统考报名 (englishExamReport): the student's 加强班 flag, 招生科类 and 入学考类 are on xj (jqbbj, rxqsfm, rxklm); EER05 has none of them
 	static void EnglishExamData()
 	{
