@@ -11,5 +11,7 @@
 <td><asp:Label id="LevelLabel" runat="server">级别</asp:Label><asp:DropDownList id="LevelDropDown" runat="server" /></td></tr>
 <tr><td>报名日期</td><td><asp:TextBox id="RegistrationDateBox" runat="server" ReadOnly="True" /></td></tr>
 </table>
+<asp:ImageButton id="btnok" runat="server" AlternateText="报名" />
+<asp:ImageButton id="btnCan" runat="server" AlternateText="取消报名" />
 </form>
 </body></html>

@@ -26,6 +26,8 @@ namespace Gmis.Scheduling
         protected System.Web.UI.WebControls.DropDownList LevelDropDown;
         protected System.Web.UI.WebControls.TextBox RegistrationDateBox;
         protected System.Web.UI.WebControls.TextBox IdNumberBox;
+        protected System.Web.UI.WebControls.ImageButton btnok;
+        protected System.Web.UI.WebControls.ImageButton btnCan;
 
         private void Page_Load(object sender, System.EventArgs e)
         {
@@ -131,6 +133,8 @@ namespace Gmis.Scheduling
         /// </summary>
         private void InitializeComponent()
         {
+            this.btnok.Click += new System.Web.UI.ImageClickEventHandler(this.btnok_Click);
+            this.btnCan.Click += new System.Web.UI.ImageClickEventHandler(this.btnCan_Click);
             this.QualificationDropDown.SelectedIndexChanged += new System.EventHandler(this.drpyz_SelectedIndexChanged);
             this.Load += new System.EventHandler(this.Page_Load);
 

@@ -654,6 +654,19 @@ public class Scheduling2Tests
 	}
 
 	[Fact]
+	public void Cert46PhotoRegistersAndCancelsTheStudentForTheCurrentTerm()
+	{
+		Site.Sql("insert into dm_yzdmb (dm, dmmc) values ('CR', N'日语CR') insert into xj (xh, xm) values (N'CRX01', N'报日')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("未报名", b.Get("Scheduling/cert46photo.aspx?xh=CRX01&Action=view"));
+		Assert.Contains("报名成功!", b.Post(new() { ["QualificationDropDown"] = "CR" }, "btnok.x"));
+		Site.Sql("if not exists (select * from py_cet46 where xh = 'CRX01' and yzdm = 'CR' and xqbh = (select termcode from v_current_term)) raiserror('not registered', 16, 1)");
+		Assert.Contains("取消成功!", b.Post(new(), "btnCan.x"));
+		Site.Sql("if exists (select * from py_cet46 where xh = 'CRX01') raiserror('not cancelled', 16, 1)");
+	}
+
+	[Fact]
 	public void Cet46ManageShowsAnAmpersandInAName()
 	{
 		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'S2CA', N'四六甲院') insert into xj (xh, xm, yxsh) values (N'CTA01', N'Anne&Marie', N'S2CA') insert into py_cet46 select '1', N'CTA01', '10', null, '2047-03-01', null");
