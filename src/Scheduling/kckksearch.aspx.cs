@@ -95,6 +95,8 @@ public class kckksearch:PageBase
 			this.cmdRefresh.Click += new System.EventHandler(this.cmdRefresh_Click);
 			this.lnkToExcel.Click += new System.EventHandler(this.lnkToExcel_Click);
 			this.Linkbutton1.Click += new System.EventHandler(this.Linkbutton1_Click);
+			this.dgData.ItemCreated += new System.Web.UI.WebControls.DataGridItemEventHandler(this.dgData_ItemCreated);
+			this.dgData.PageIndexChanged += new System.Web.UI.WebControls.DataGridPageChangedEventHandler(this.dgData_PageIndexChanged);
             this.dgData.UpdateCommand += new DataGridCommandEventHandler(this.dgData_UpdateCommand);
 			this.Load += new System.EventHandler(this.Page_Load);
 

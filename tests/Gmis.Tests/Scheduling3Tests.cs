@@ -314,6 +314,7 @@ public class Scheduling3Tests
 		b.Get("Scheduling/kckksearch.aspx");
 		b.Post(new() { ["drpyx"] = "SKE" }, "btnSearch.x");
 		Assert.Contains("(共:1条记录)", b.Html);
+		Assert.Contains("onMouseOver=\"javascript:this.bgColor=", b.Html);	// the rows light up under the mouse
 		Assert.Contains("<td>SKE1</td><td><a href=# onclick=javascript:window.open('/Scheduling/kcedit.aspx?id=SKE1&Action=view','','') >目录课</a></td><td>Catalogue</td><td>孙老师 讲授</td><td>秋季</td><td>2.0</td><td>36</td><td>&nbsp;</td><td>备注甲</td>", b.Html);
 		Assert.Contains("(共:0条记录)", b.Post(new() { ["CourseCodeBox"] = "SKE2" }, "btnSearch.x"));
 		Assert.Contains("/NsoftReport/doPrint.aspx?reportID=wjxstjReport", b.Post(new() { ["CourseCodeBox"] = "" }, "$Linkbutton1"));
