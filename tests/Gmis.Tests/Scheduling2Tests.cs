@@ -654,6 +654,19 @@ public class Scheduling2Tests
 	}
 
 	[Fact]
+	public void Cert46PhotoRegistersAndCancelsTheStudentForTheCurrentTerm()
+	{
+		Site.Sql("insert into dm_yzdmb (dm, dmmc) values ('CR', N'日语CR') insert into xj (xh, xm) values (N'CRX01', N'报日')");
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		Assert.Contains("未报名", b.Get("Scheduling/cert46photo.aspx?xh=CRX01&Action=view"));
+		Assert.Contains("报名成功!", b.Post(new() { ["QualificationDropDown"] = "CR" }, "btnok.x"));
+		Site.Sql("if not exists (select * from py_cet46 where xh = 'CRX01' and yzdm = 'CR' and xqbh = (select termcode from v_current_term)) raiserror('not registered', 16, 1)");
+		Assert.Contains("取消成功!", b.Post(new(), "btnCan.x"));
+		Site.Sql("if exists (select * from py_cet46 where xh = 'CRX01') raiserror('not cancelled', 16, 1)");
+	}
+
+	[Fact]
 	public void Cet46ManageShowsAnAmpersandInAName()
 	{
 		Site.Sql("insert into py_xs (xsbh, xsmc) values (N'S2CA', N'四六甲院') insert into xj (xh, xm, yxsh) values (N'CTA01', N'Anne&Marie', N'S2CA') insert into py_cet46 select '1', N'CTA01', '10', null, '2047-03-01', null");
@@ -891,6 +904,22 @@ public class Scheduling2Tests
 			Site.Sql("if (select count(*) from py_kkbj_sj s join py_kkbj k on s.bjid = k.id where k.kcbh = 'S2JD' and s.rq in ('2049-03-07', '2049-03-08')) <> 2 raiserror('session lost', 16, 1)");
 		}
 		finally { Site.Sql("delete from py_kcjc where sortid = 952"); }
+	}
+
+	[Fact]
+	public void JzskPkeditAddsAllFoundStudentsToAClassWithMoreOnlineThanStaffPlacedStudents()
+	{
+		try
+		{
+			var b = OpenCentralClass("S2JE", 953);
+			Site.Sql(@"insert into xj (xh, xm, yxsh, xslb, status) values ('S2JE1', N'网甲', 'S2JE', 'S2JE', '1'), ('S2JE2', N'网乙', 'S2JE', 'S2JE', '1'), ('S2JE3', N'补丙', 'S2JE', 'S2JE', '1')
+				insert into py_kkbj_xkjg (xh, bjid, lb, xksj) select 'S2JE1', id, '1', '2049-02-01' from py_kkbj where kcbh = 'S2JE'
+				insert into py_kkbj_xkjg (xh, bjid, lb, xksj) select 'S2JE2', id, '1', '2049-02-01' from py_kkbj where kcbh = 'S2JE'");
+			b.Get("Scheduling/jzsk_pkedit.aspx" + b.Url.Query);
+			b.Post(new() { ["StudentTypeDropDown"] = "S2JE", ["StudentNoFromTextBox"] = "S2JE3" }, "$Linkbutton15");	// two online-selected students, one staff-placed
+			Assert.Contains("<label for=\"chklistrgap_1\">S2JE3 补丙</label>", b.Html);
+		}
+		finally { Site.Sql("delete from py_kcjc where sortid = 953"); }
 	}
 
 	// 省学位英语统考报名 (englishExamReport): the student's 加强班 flag, 招生科类 and 入学考类 are on xj (jqbbj, rxqsfm, rxklm); EER05 has none of them
