@@ -909,8 +909,8 @@ namespace Gmis.Publication
 				{
 					ListItem item=new ListItem("第"+i.ToString()+"周",i.ToString());
 					rblYf.Items.Add(item);	
-					this.drpweek1.Items.Add(item);	
-                    this.drpweek2.Items.Add(item);	
+					this.drpweek1.Items.Add(new ListItem(item.Text,item.Value));	
+                    this.drpweek2.Items.Add(new ListItem(item.Text,item.Value));	
 				}											
 				// Indexing Items[0] assumes the term has at least one week.
 				rblYf.Items[0].Selected=true;	

@@ -312,7 +312,7 @@ public class PublicationFacultyTests
 		Grades1Tests.Check("not exists (select * from py_kkbj_jxs where kcbh='PFKK') and not exists (select * from py_kkbj_xkjg_jxs where xh='PFK0101')");
 	}
 
-	/// <summary>pk_jxsedit, opened from pk_jxs's 修改: a visiting-student class offering shown with its room, sessions and students, its capacity required, saved in a transaction with its sessions and students, back to pk_jxs; 新增 opens it empty and adds one.</summary>
+	/// <summary>pk_jxsedit, opened from pk_jxs's 修改: a visiting-student class offering shown with its room, sessions and students (the week shown and the start week on week 1, the end week on the last), its capacity required, saved in a transaction with its sessions and students, back to pk_jxs; 新增 opens it empty and adds one.</summary>
 	[Fact]
 	public void VisitingStudentClassOfferingIsEditedAndSaved()
 	{
@@ -330,6 +330,9 @@ public class PublicationFacultyTests
 		Assert.Contains("value=\"进修编辑班\" name=\"txtbjmc\"", b.Html);
 		Assert.Contains("value=\"60\" name=\"txtjsrnrs\"", b.Html);
 		Assert.Contains("<label for=\"chklistrgap_0\">PFJ0101 进修编</label>", b.Html);
+		Assert.Contains("<input id=\"rblYf_0\" type=\"radio\" name=\"rblYf\" value=\"1\" checked=\"checked\"", b.Html);
+		Assert.Matches("<select name=\"drpweek1\" id=\"drpweek1\">\\s*<option selected=\"selected\" value=\"1\">", b.Html);
+		Assert.Matches("<select name=\"drpweek2\" id=\"drpweek2\">(\\s*<option value=\"\\d+\">[^<]*</option>)+\\s*<option selected=\"selected\" value=\"\\d+\">[^<]*</option>\\s*</select>", b.Html);
 		Assert.Contains("alert('请输入容纳人数!')", b.Post(new() { ["txtrnrs"] = "" }, "$cmdAdd"));
 		b.Post(new() { ["txtrnrs"] = "40" }, "$cmdAdd");
 		Assert.EndsWith("/Publication/pk_jxs.aspx", b.Url.AbsolutePath);
