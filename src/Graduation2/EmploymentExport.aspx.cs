@@ -300,7 +300,7 @@ namespace Gmis.Graduation2
 
 				sql+="select a.xh,b.zkzh as ksh,b.zkzh,a.xm,case when b.xb='男' then '1' else '2' end  as xbm,b.xb,";
 				sql+="b.mzm,(select mz from dm_mz where mzm=b.mzm) as mz,b.zzmmm,(select zzmm from dm_zzmm where zzmmm=b.zzmmm) as zzmm,";
-				sql+="'01' as xlm,'硕士毕业' as 'xl',b.zydm,(select mc from py_zy where zydm=b.zydm) as zymc,a.pyfsm,";
+				sql+="'01' as xlm,'博士毕业' as 'xl',b.zydm,(select mc from py_zy where zydm=b.zydm) as zymc,a.pyfsm,";
 				sql+="(select jylsfs from dm_jylsfs where jylsfsm=a.pyfsm) as pyfs,a.syszdm,(select dqmc from dm_xzqh where xzqh=a.syszdm) as syszd,";
 				sql+="a.xz,a.rxnf,a.byqxdm,(select gxbyqx from dm_gxbyqx where gxbyqxm=a.byqxdm) as byqx,a.wpdxdw,a.wpdxdwszdm,";
 				sql+="(select dqmc from dm_xzqh where xzqh=a.wpdxdwszdm) as wpdwszd,a.jsdw,a.jsdwlsbmdm,(select dmmc from dm_dwlsbm where dm=a.jsdwlsbmdm) as jsdwlsbm,";

@@ -214,9 +214,9 @@ namespace Gmis.Graduation2
 			{
 				strSQL+="select a.xh,b.zkzh as ksh,b.zkzh,a.xm,case when b.xb='男' then '1' else '2' end  as xbm,b.xb,";
 				strSQL+="b.mzm,(select mz from dm_mz where mzm=b.mzm) as mz,b.zzmmm,(select zzmm from dm_zzmm where zzmmm=b.zzmmm) as zzmm,";
-				// This branch uses xlm '01' and, in its where clause, b.xslb '9'. All other columns match
-				// the masters export.
-				strSQL+="'01' as xlm,'硕士毕业' as 'xl',b.zydm,(select mc from py_zy where zydm=b.zydm) as zymc,a.pyfsm,";
+				// This branch uses xlm '01', xl '博士毕业' and, in its where clause, b.xslb '9'. All other
+				// columns match the masters export.
+				strSQL+="'01' as xlm,'博士毕业' as 'xl',b.zydm,(select mc from py_zy where zydm=b.zydm) as zymc,a.pyfsm,";
 				strSQL+="(select jylsfs from dm_jylsfs where jylsfsm=a.pyfsm) as pyfs,a.syszdm,(select dqmc from dm_xzqh where xzqh=a.syszdm) as syszd,";
 				strSQL+="a.xz,a.rxnf,a.byqxdm,(select gxbyqx from dm_gxbyqx where gxbyqxm=a.byqxdm) as byqx,a.wpdxdw,a.wpdxdwszdm,";
 				strSQL+="(select dqmc from dm_xzqh where xzqh=a.wpdxdwszdm) as wpdwszd,a.jsdw,a.jsdwlsbmdm,(select dmmc from dm_dwlsbm where dm=a.jsdwlsbmdm) as jsdwlsbm,";

@@ -126,12 +126,12 @@ public class Graduation2Tests
 		Assert.Contains("<td>G2XY01</td>", b.Html);
 	}
 
-	/// <summary>EmploymentExport: lists a year's registered masters and writes the report file (统招 students, xslb 2) and the full file as dBASE files named by the school code.</summary>
+	/// <summary>EmploymentExport: lists a year's registered masters and writes the report file (统招 students, xslb 2) and the full file as dBASE files named by the school code; 博士生 (xsfl 11, xslb 9) go into the bs file, labelled 博士毕业.</summary>
 	[Fact]
 	public void EmploymentExportWritesTheYearsFiles()
 	{
-		Site.Sql("insert into xj (xh, xm, xb, xsfl, xslb) values ('G2DC01', N'导出甲', N'女', '10', '2'), ('G2DC02', N'导出乙', N'男', '10', '9')");
-		Site.Sql("insert into jy_jyxxb (nd, xh, xm, jsdw) values ('2094', 'G2DC01', N'导出甲', N'导出公司'), ('2094', 'G2DC02', N'导出乙', N'乙公司')");
+		Site.Sql("insert into xj (xh, xm, xb, xsfl, xslb) values ('G2DC01', N'导出甲', N'女', '10', '2'), ('G2DC02', N'导出乙', N'男', '10', '9'), ('G2DC03', N'导出丙', N'男', '11', '9')");
+		Site.Sql("insert into jy_jyxxb (nd, xh, xm, jsdw) values ('2094', 'G2DC01', N'导出甲', N'导出公司'), ('2094', 'G2DC02', N'导出乙', N'乙公司'), ('2094', 'G2DC03', N'导出丙', N'丙公司')");
 		var b = new Browser();
 		b.Login("admin", "admin123");
 		Assert.Contains("<a href=\"Graduation2/EmploymentExport.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
@@ -145,6 +145,11 @@ public class Graduation2Tests
 		Assert.Matches("window.open\\('/out/\\w+/ss10000.DBF'\\)", b.Post(new() { ["YearDropDown"] = "2094" }, "$Linkbutton1"));
 		Assert.Contains("G2DC01", Dbf(b, Regex.Match(b.Html, "out/\\w+/").Value + "ss10000.dbf"));
 		Assert.DoesNotContain("G2DC02", Dbf(b, Regex.Match(b.Html, "out/\\w+/").Value + "ss10000.dbf"));
+		b.Post(new() { ["xsfl"] = "OtherStudentRadio" }, "$OtherStudentRadio");
+		Assert.Matches("window.open\\('/out/\\w+/bs10000.DBF'\\)", b.Post(new() { ["YearDropDown"] = "2094" }, "$Linkbutton1"));
+		var bs = Dbf(b, Regex.Match(b.Html, "out/\\w+/").Value + "bs10000.dbf");
+		Assert.Contains("G2DC03", bs);
+		Assert.Contains("\xb2\xa9\xca\xbf\xb1\xcf\xd2\xb5", bs);	// 博士毕业 in GBK
 	}
 
 	// a file the program wrote, its bytes as Latin-1 text
@@ -242,12 +247,12 @@ public class Graduation2Tests
 		Assert.Contains("value=\"0881000000002\"", b.Html);
 	}
 
-	/// <summary>pqzgksb: the year's listed masters; 登记 opens jyxxdjEdit coming back here; 导出上报库 writes the 统招 students' file named by the school code.</summary>
+	/// <summary>pqzgksb: the year's listed masters; 登记 opens jyxxdjEdit coming back here; 导出上报库 writes the 统招 students' file named by the school code, and the 博士生 (xsfl 11, xslb 9) in a bs file labelled 博士毕业.</summary>
 	[Fact]
 	public void QualificationListExportsTheYearsFile()
 	{
-		Site.Sql("insert into xj (xh, xm, xsfl, xslb) values ('G2ZG01', N'资格甲', '10', '2'), ('G2ZG02', N'资格乙', '10', '9')");
-		Site.Sql("insert into jy_jyxxb (nd, xh, xm) values ('2087', 'G2ZG01', N'资格甲'), ('2087', 'G2ZG02', N'资格乙')");
+		Site.Sql("insert into xj (xh, xm, xsfl, xslb) values ('G2ZG01', N'资格甲', '10', '2'), ('G2ZG02', N'资格乙', '10', '9'), ('G2ZG03', N'资格丙', '11', '9')");
+		Site.Sql("insert into jy_jyxxb (nd, xh, xm) values ('2087', 'G2ZG01', N'资格甲'), ('2087', 'G2ZG02', N'资格乙'), ('2087', 'G2ZG03', N'资格丙')");
 		var b = new Browser();
 		b.Login("admin", "admin123");
 		Assert.Contains("<a href=\"Graduation2/pqzgksb.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=15"));
@@ -260,6 +265,12 @@ public class Graduation2Tests
 		b.Post(new() { ["YearDropDown"] = "2087" }, "$" + Regex.Match(b.Html, @"dgData\$ctl\d+\$lnkEdit").Value);
 		Assert.Contains("jyxxdjEdit.aspx", b.Url.AbsolutePath);
 		Assert.Contains("href=\"pqzgksb.aspx\"", b.Html);
+		b.Get("Graduation2/pqzgksb.aspx");
+		b.Post(new() { ["xsfl"] = "OtherTypeRadio" }, "$OtherTypeRadio");
+		Assert.Matches("window.open\\('/out/\\w+/bs10000.DBF'\\)", b.Post(new() { ["YearDropDown"] = "2087" }, "$cmdAdd"));
+		var bs = Dbf(b, Regex.Match(b.Html, "out/\\w+/").Value + "bs10000.dbf");
+		Assert.Contains("G2ZG03", bs);
+		Assert.Contains("\xb2\xa9\xca\xbf\xb1\xcf\xd2\xb5", bs);	// 博士毕业 in GBK
 	}
 
 	/// <summary>ThesisReviewRequestPage: the papers sent to a review unit, registered in the date range or at any date (p_lwmswsqd_proc); 打印 hands them to ThesisReviewRequestPrintPage.</summary>
