@@ -200,7 +200,7 @@ namespace Gmis.Publication
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			this.Session["jxsSearchpage"]=e.NewPageIndex;
+			this.Session["jxsSearchpage"]=e.NewPageIndex+1;
 			BindData();
 		}
 

@@ -175,7 +175,7 @@ namespace Gmis.Publication
 		/// <param name="e"></param>
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			this.Session["jxslistpage"]=e.NewPageIndex;
+			this.Session["jxslistpage"]=e.NewPageIndex+1;
 			this.BindData();
 		}
 		/// <summary>
