@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Data.SqlClient;
 using System.Web;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
@@ -301,11 +302,12 @@ namespace Gmis.Degree
 			int i=0;
 			if(ImmediateOpenCheck.Checked==true)
 			{
-				//将论文状态改为审核通过
+				//将论文状态改为审核通过，并立即开题(创建缺省开题信息)
 				for(i=0;i<dgData.Items.Count;i++)
 				{
 					string xh=dgData.Items[i].Cells[0].Text;
 					SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"update xw_lwktbgsqb set sftg='1' where xh='"+SqlText(xh)+"'");
+					SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"delete from py_ktbg where xh=@xh insert into py_ktbg values(@xh,@ktrq)",new SqlParameter("@xh",xh),new SqlParameter("@ktrq",DateTime.Today));
 				}
 			}
 			else

@@ -438,7 +438,7 @@ public class Degree1Tests
 		Assert.Contains("(共有6人)", b.Get($"Degree/{page}.aspx"));
 		Assert.Contains("(共有0人)", b.Post(new(), "$ApproveAllButton"));
 	}
-	/// <summary>ProposalReviewPage2: topics of 同等学力 proposals (xsfl 30/31) not yet reviewed (sftg 0) or reviewed (1); 通过 passes one, 全部通过 the page, 打回 (reviewed ones) sends one back.</summary>
+	/// <summary>ProposalReviewPage2: topics of 同等学力 proposals (xsfl 30/31) not yet reviewed (sftg 0) or reviewed (1); 通过 passes one, 全部通过 the page (with 审核通过即开题 opening their topics: py_ktbg, read back as EditdbxxInfo's start date), 打回 (reviewed ones) sends one back.</summary>
 	[Fact]
 	public void ProposalReviewPage2PassesTopicsAndSendsOneBack()
 	{
@@ -470,8 +470,12 @@ public class Degree1Tests
 		b.Post(new() { ["drostatus"] = "0" }, "$drostatus");
 		Assert.Contains("(共有1人)", b.Html);
 		Assert.Contains("<td>TM01</td>", b.Html);
+		b.Post(new() { ["ImmediateOpenCheck"] = "on" }, "$ImmediateOpenCheck");
+		Assert.Contains("(共有0人)", b.Post(new(), "$ApproveAllButton"));
+		Assert.Contains($"value=\"{DateTime.Now:yyyy-MM-dd}\" name=\"ksrq\"", b.Get("Degree/EditdbxxInfo.aspx?xh=TM01&user=gly"));	// 审核通过即开题 opened the topic
+		Assert.DoesNotContain($"value=\"{DateTime.Now:yyyy-MM-dd}\" name=\"ksrq\"", b.Get("Degree/EditdbxxInfo.aspx?xh=TM02&user=gly"));
 	}
-	/// <summary>ProposalReviewEditPage: where the school is 10462, ProposalReviewPage2 sends one here; the same review, and 详细 opens the proposal's detail.</summary>
+	/// <summary>ProposalReviewEditPage: where the school is 10462, ProposalReviewPage2 sends one here; the same review (全部通过 with 审核通过即开题 opening the topics), and 详细 opens the proposal's detail.</summary>
 	[Fact]
 	public void ProposalReviewEditPageReviewsTopicsAndOpensTheDetail()
 	{
@@ -501,6 +505,11 @@ public class Degree1Tests
 		Assert.Contains("(共有1人)", b.Html);
 		Assert.Contains("<td>TE01</td>", b.Html);
 		Assert.Contains("打回", b.Html);
+		b.Post(new() { ["drostatus"] = "0" }, "$drostatus");
+		b.Post(new() { ["ImmediateOpenCheck"] = "on" }, "$ImmediateOpenCheck");
+		Assert.Contains("(共有0人)", b.Post(new(), "$ApproveAllButton"));
+		Assert.Contains($"value=\"{DateTime.Now:yyyy-MM-dd}\" name=\"ksrq\"", b.Get("Degree/EditdbxxInfo.aspx?xh=TE02&user=gly"));	// 审核通过即开题 opened the topic
+		Assert.DoesNotContain($"value=\"{DateTime.Now:yyyy-MM-dd}\" name=\"ksrq\"", b.Get("Degree/EditdbxxInfo.aspx?xh=TE01&user=gly"));
 	}
 	/// <summary>StudentBasicInfoPage: the student's record (department, major, supervisor, codes) and thesis, opened from a name in ProposalReviewPage2.</summary>
 	[Fact]
