@@ -182,8 +182,18 @@ namespace Gmis.Degree
         }
         private void cmdAdd_Click(object sender, System.EventArgs e)
         {
-            decimal deNum1 = decimal.Parse(this.txttyrs.Text.Trim());
-            decimal deNum2 = decimal.Parse(this.txtcxrs.Text.Trim());
+            decimal deNum1;
+            decimal deNum2;
+            try
+            {
+                deNum1 = decimal.Parse(this.txttyrs.Text.Trim());
+                deNum2 = decimal.Parse(this.txtcxrs.Text.Trim());
+            }
+            catch
+            {
+                Response.Write("<script language=javascript>alert('请输入正确数值!');</script>");
+                return;
+            }
             decimal deNum3=0;
             if(deNum2>0)
                 deNum3 = deNum1/deNum2;

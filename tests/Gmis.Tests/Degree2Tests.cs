@@ -542,6 +542,7 @@ public class Degree2Tests
 		b.Get("Degree/fwhtlgjscedit.aspx?id=D2M02");
 		Assert.Contains("value=\"8\" name=\"txttyrs\"", b.Html);
 		Assert.Contains("三分之二以上", b.Post(new() { ["txttyrs"] = "5", ["txtxwsyyf1"] = "1" }, "$cmdAdd"));
+		Assert.Contains("alert('请输入正确数值!')", b.Post(new() { ["txttyrs"] = "" }, "$cmdAdd"));	// the count left empty
 		b.Post(new() { ["txttyrs"] = "7", ["droSHJG"] = "0", ["txtbz"] = "改过" }, "$cmdAdd");
 		Assert.EndsWith("Degree/SubcommitteeReviewPage.aspx", b.Url.ToString());
 		b.Get("Degree/fwhtlgjscedit.aspx?id=D2M02");
