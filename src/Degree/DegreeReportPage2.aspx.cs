@@ -44,9 +44,9 @@ namespace Gmis.Degree
 			prams[1] = new SqlParameter("@jzrq", SqlDbType.DateTime);
 
 			// The date text is passed unparsed; the DateTime parameter converts it when the
-			// command runs.
-			prams[0].Value = this.txtksrq.Text;
-			prams[1].Value = this.txtjzrq.Text;
+			// command runs. An empty box goes as NULL, which no date lies between.
+			prams[0].Value = this.txtksrq.Text == "" ? (object)DBNull.Value : this.txtksrq.Text;
+			prams[1].Value = this.txtjzrq.Text == "" ? (object)DBNull.Value : this.txtjzrq.Text;
 
 			DataTable dtb = GmisData.SqlData.ExecuteDataset(GmisData.DbConfig.GetSetting(), CommandType.StoredProcedure, "p_xwsb_xlss_proc1",prams).Tables[0];
 			lblNum.Text="共"+dtb.Rows.Count+"条信息";
@@ -101,8 +101,8 @@ namespace Gmis.Degree
 			prams[0] = new SqlParameter("@qsrq", SqlDbType.DateTime);
 			prams[1] = new SqlParameter("@jzrq", SqlDbType.DateTime);
 
-			prams[0].Value = this.txtksrq.Text;
-			prams[1].Value = this.txtjzrq.Text;
+			prams[0].Value = this.txtksrq.Text == "" ? (object)DBNull.Value : this.txtksrq.Text;
+			prams[1].Value = this.txtjzrq.Text == "" ? (object)DBNull.Value : this.txtjzrq.Text;
 
 			DataSet ds =GmisData.SqlData.ExecuteDataset(GmisData.DbConfig.GetSetting(), CommandType.StoredProcedure, "p_xwsb_xlss_proc1",prams);
 			if (ds.Tables[0].Rows.Count == 0)
@@ -209,8 +209,8 @@ namespace Gmis.Degree
 			prams[0] = new SqlParameter("@qsrq", SqlDbType.DateTime);
 			prams[1] = new SqlParameter("@jzrq", SqlDbType.DateTime);
 
-			prams[0].Value = this.txtksrq.Text;
-			prams[1].Value = this.txtjzrq.Text;
+			prams[0].Value = this.txtksrq.Text == "" ? (object)DBNull.Value : this.txtksrq.Text;
+			prams[1].Value = this.txtjzrq.Text == "" ? (object)DBNull.Value : this.txtjzrq.Text;
 
 			DataSet ds =GmisData.SqlData.ExecuteDataset(GmisData.DbConfig.GetSetting(), CommandType.StoredProcedure, "p_xwsb_xlss_proc1",prams);
 			string aa = "";
@@ -237,8 +237,8 @@ namespace Gmis.Degree
 			prams[0] = new SqlParameter("@qsrq", SqlDbType.DateTime);
 			prams[1] = new SqlParameter("@jzrq", SqlDbType.DateTime);
 
-			prams[0].Value = this.txtksrq.Text;
-			prams[1].Value = this.txtjzrq.Text;
+			prams[0].Value = this.txtksrq.Text == "" ? (object)DBNull.Value : this.txtksrq.Text;
+			prams[1].Value = this.txtjzrq.Text == "" ? (object)DBNull.Value : this.txtjzrq.Text;
 
 			// This export uses p_xwsb_xlss_proc, while the grid, photos and the other export use
 			// p_xwsb_xlss_proc1.

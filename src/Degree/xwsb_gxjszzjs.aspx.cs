@@ -42,10 +42,10 @@ namespace Gmis.Degree
 				new SqlParameter("@qsrq", SqlDbType.DateTime),
 				new SqlParameter("@jzrq", SqlDbType.DateTime)
 			};
-            // The date controls' text is assigned directly to parameters typed as DateTime, and
-            // both bounds go to the procedure unchanged.
-            parm[0].Value = txtksrq.Text;
-            parm[1].Value = txtjzrq.Text;
+            // The date controls' text is assigned directly to parameters typed as DateTime; an
+            // empty box goes as NULL, which no date lies between.
+            parm[0].Value = txtksrq.Text == "" ? (object)DBNull.Value : txtksrq.Text;
+            parm[1].Value = txtjzrq.Text == "" ? (object)DBNull.Value : txtjzrq.Text;
            
 
 			dt = GmisData.SqlData.ExecuteDataset(GmisData.DbConfig.GetSetting() , CommandType.StoredProcedure , "p_xwsb_gxjszzjs_proc" , parm).Tables[0];
@@ -107,8 +107,8 @@ namespace Gmis.Degree
 				new SqlParameter("@qsrq", SqlDbType.DateTime),
 				new SqlParameter("@jzrq", SqlDbType.DateTime)
 			};
-            parm[0].Value = txtksrq.Text;
-            parm[1].Value = txtjzrq.Text;
+            parm[0].Value = txtksrq.Text == "" ? (object)DBNull.Value : txtksrq.Text;
+            parm[1].Value = txtjzrq.Text == "" ? (object)DBNull.Value : txtjzrq.Text;
 
 			DataSet ds = GmisData.SqlData.ExecuteDataset(GmisData.DbConfig.GetSetting() , CommandType.StoredProcedure , "p_xwsb_gxjszzjs_proc" , parm);
 			string url="";

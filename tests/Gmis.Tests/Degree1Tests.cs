@@ -341,6 +341,10 @@ public class Degree1Tests
 		b.Post(new() { ["txtksrq"] = "2040-01-01", ["txtjzrq"] = "2040-12-31" }, "$cmdQuery");
 		Assert.Contains("共0条信息", b.Html);
 		Assert.Contains("alert('没有学生照片可以导出！')", b.Post(new(), "$Linkbutton2"));
+		Assert.Contains("共0条信息", b.Post(new() { ["txtksrq"] = "" }, "$cmdQuery"));	// a cleared date matches no one
+		Assert.Matches("/out/\\w+/sb_xlss.dbf'\\)", b.Post(new(), "$lnkToExcel"));
+		Assert.Matches("/out/\\w+/sb_xlss.dbf'\\)", b.Post(new(), "$Linkbutton1"));
+		Assert.Contains("alert('没有学生照片可以导出！')", b.Post(new(), "$Linkbutton2"));
 	}
 	/// <summary>DegreeDeclarationPage: the students a committee discusses in a year's batch (p_fwhtlxwsbb_proc), all degree types or one; 打印 hands the list on.</summary>
 	[Fact]

@@ -28,6 +28,8 @@ public class Degree2Tests
 		Assert.Contains("<td>GX13</td>", b.Html);
 		Assert.DoesNotContain("GX01", b.Html);
 		Assert.Matches("/out/\\w+/gxjszzjs.dbf'\\)", b.Post(new(), "$lnkToExcel"));
+		Assert.Contains("共0条信息", b.Post(new() { ["txtksrq"] = "" }, "$cmdQuery"));	// a cleared date matches no one
+		Assert.Matches("/out/\\w+/gxjszzjs.dbf'\\)", b.Post(new(), "$lnkToExcel"));
 	}
 
 	[Fact]
