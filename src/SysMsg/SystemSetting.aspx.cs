@@ -266,14 +266,14 @@ namespace Gmis.SysMsg{
                  }
                  else
                  {
-                       sql=sql+" Insert Into syspara select '"+SqlText(txtxxdm.Text.Trim())+"','"+SqlText(txtxxmc.Text.Trim())+"',";
+                       sql=sql+" Insert Into syspara (xxdm,xxmc,xxdz,xzxm,bxlx,xwhjs,xwhmc,sfejgl,sfbxh,xhlen,shsjxf,jxsjxf,zxsbgxf,wxydbgxf,shsjdssh,jxsjdssh,cjxshddssh,zxsbgdssh,wxydbgdssh,pyjhdssh,ktsqdssh,dbsqdssh,zqkhdssh,lwjkydssh,yymxkcbh,cjdsfxsbjg,tjpyjhsm,rxkscscjsm,pscj,qmcj,cjlr,cjxz) select '"+SqlText(txtxxdm.Text.Trim())+"','"+SqlText(txtxxmc.Text.Trim())+"',";
                        sql=sql+"'"+SqlText(txtxxdz.Text)+"','"+SqlText(txtxzxm.Text.Trim())+"','"+SqlText(txtbxlx.Text.Trim())+"','"+SqlText(txtxwhjs.Text.Trim())+"',";
                        sql=sql+"'"+SqlText(txtxwhmc.Text.Trim())+"','"+sfxczjjg+"','"+sfbxh+"','"+SqlText(txtxhzcd.Text.Trim())+"',";
                        sql=sql+"'"+SqlText(txtshsjxf.Text.Trim())+"','"+SqlText(txtjxsjxf.Text)+"','"+SqlText(txtxsbgxf.Text.Trim())+"','"+SqlText(txtydbgxf.Text.Trim())+"',";
                        sql=sql+"'"+shsjdssh+"','"+jxsjdssh+"','"+cjxshddssh+"','"+zxsbgdssh+"','"+wxydbgdssh+"','"+pyjhdssh+"',";
  		               sql=sql+"'"+ktsqdssh+"','"+dbsqdssh+"','"+zqkhdssh+"','"+lwjkydssh+"','"+SqlText(txtyymxkcbh.Text.Trim())+"','"+sfxscj+"',";
 		               sql=sql+"'"+SqlText(PlanNoticeEditor.Text)+"','"+SqlText(ExamNoticeEditor.Text)+"','"+SqlText(txtpscj.Text.Trim())+"','"+SqlText(txtqmcj.Text.Trim())+"','"+sfmr+"'";
-                       if(SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select xxdm from syspara").ToString()=="10759")
+                       if(ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select xxdm from syspara"),"").ToString()=="10759")
                            sql=sql+",'"+SqlText(txtlwsm.Text)+"'";
                        sql=sql+",'"+sfczzh+"' ";
                        SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,sql);

@@ -1266,6 +1266,10 @@ public class SysMsgTests
 			b.Post(new() { ["SectionDropDown"] = "003" }, "$SectionDropDown");
 			Assert.Contains("alert('保存成功!')", b.Post(new() { ["message"] = "初试成绩Q说明" }, "$savesm"));
 			Grades1Tests.Check("exists (select * from syspara where rxkscscjsm like N'初试成绩Q说明')");
+			b.Get("SysMsg/SystemSetting.aspx");
+			Site.Sql("delete from syspara");	// the first save, on an empty table, inserts the row
+			Assert.Contains("alert('保存成功!')", b.Post(new() { ["txtxxmc"] = "Q首存大学" }, "$cmdAdd"));
+			Grades1Tests.Check("(select count(*) from syspara where xxdm='10000' and xxmc=N'Q首存大学' and pscj='40' and shsjdssh='1') = 1");
 		}
 		finally
 		{
