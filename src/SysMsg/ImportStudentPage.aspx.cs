@@ -154,6 +154,7 @@ namespace Gmis.SysMsg
 				}
 				
 								
+				try{
 				foreach(DataRow dr in dsData.Tables[0].Rows){//遍历所有数据
 					n++;
 					tFileds="";
@@ -220,6 +221,12 @@ namespace Gmis.SysMsg
 					catch(Exception e1){
 						msg+=PageBase.ts.StringToAlert(e1.Message)+" 错误在第"+n.ToString()+"行,关键字："+key+"'<br>";
 					}
+				}
+				}
+				catch{
+					sqlTran.Rollback();
+					conn.Close();
+					throw;
 				}
 				if (msg.Length==0){
 					sqlTran.Commit();	//提交一事务；	

@@ -152,6 +152,8 @@ namespace Gmis.SysMsg
                     PageCtrl.ShowMessage(this, "清除数据出错！");
                 }
 
+                try
+                {
                 foreach (DataRow dr in ds.Tables[0].Rows)
                 {
                     inti++;
@@ -216,6 +218,13 @@ namespace Gmis.SysMsg
                     }
 
 
+                }
+                }
+                catch
+                {
+                    transaction.Rollback();
+                    objConn.Close();
+                    throw;
                 }
                 if (errmsg.Length == 0)
                 {

@@ -139,6 +139,8 @@ namespace Gmis.SysMsg
 					PageCtrl.ShowMessage(this,"清除数据出错！");			
 				}
 				//循环赋值数据集
+				try
+				{
 				foreach(DataRow dr in Ds.Tables[0].Rows)
 				{
 					counts++;
@@ -199,6 +201,13 @@ namespace Gmis.SysMsg
 					{
 						err = err + ts.StringToAlert(ex.Message)+" 错误在第" +counts.ToString() +"行,关键字：" + tjxmc + "'<br>";
 					}
+				}
+				}
+				catch
+				{
+					sqlTrans.Rollback();
+					sqlTranCn.Close();
+					throw;
 				}
 				//提交更改
 
