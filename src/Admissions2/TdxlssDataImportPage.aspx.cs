@@ -85,8 +85,15 @@ namespace Gmis.Admissions2
 				return;
 			}
 			this.sFileName = UploadFile();
-			if(DataImp())
-				BindData();
+			try
+			{
+				if(DataImp())
+					BindData();
+			}
+			catch(Exception err)
+			{
+				PageCtrl.ShowMessage(this,"导入失败："+err.Message);
+			}
 		}
 		private bool DataImp()
 		{

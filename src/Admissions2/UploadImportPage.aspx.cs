@@ -77,12 +77,19 @@ namespace Gmis.Admissions2
 					else
 				{
 					sFileName=UploadFile();
-					if(DataImp())
+					try
 					{
-						//导入成功后处理的语句
-						string strsql="update xj set zydm=left(zydm,2)+'2' where rxfsm='17' and xsfl='11' and nj=@nj";
-						SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,strsql,new SqlParameter[]{new SqlParameter("@nj",Year.Text.Trim())});
-						BindData();
+						if(DataImp())
+						{
+							//导入成功后处理的语句
+							string strsql="update xj set zydm=left(zydm,2)+'2' where rxfsm='17' and xsfl='11' and nj=@nj";
+							SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,strsql,new SqlParameter[]{new SqlParameter("@nj",Year.Text.Trim())});
+							BindData();
+						}
+					}
+					catch(Exception err)
+					{
+						PageCtrl.ShowMessage(this,"导入失败："+err.Message);
 					}
 				}
 			}

@@ -311,8 +311,15 @@ namespace Gmis.Admissions2
 				{
 					sFileName=UploadFile();
 				//写文件到数据库
-					if (DataImp()==true)
-						this.BindData();
+					try
+					{
+						if (DataImp()==true)
+							this.BindData();
+					}
+					catch(Exception err)
+					{
+						PageCtrl.ShowMessage(this,"导入失败："+err.Message);
+					}
 				}
 			}
 			

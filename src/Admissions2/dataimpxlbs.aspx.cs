@@ -288,21 +288,28 @@ namespace Gmis.Admissions2
 				return;
 			}
 			this.sFileName = UploadFile();
-			if(DataImp())
+			try
 			{
-				SqlConnection cn=new SqlConnection(GmisData.DbConfig.GetSetting());
-				SqlCommand cmd=new SqlCommand("update xj set zydm=left(zydm,2)+'2' where rxfsm='17' and xsfl='11' and nj=@nj",cn);
-				cmd.Parameters.Add(new SqlParameter("@nj",YearTextBox.Text.Trim()));
-				cn.Open();
-				try
+				if(DataImp())
 				{
-					cmd.ExecuteNonQuery();
+					SqlConnection cn=new SqlConnection(GmisData.DbConfig.GetSetting());
+					SqlCommand cmd=new SqlCommand("update xj set zydm=left(zydm,2)+'2' where rxfsm='17' and xsfl='11' and nj=@nj",cn);
+					cmd.Parameters.Add(new SqlParameter("@nj",YearTextBox.Text.Trim()));
+					cn.Open();
+					try
+					{
+						cmd.ExecuteNonQuery();
+					}
+					finally
+					{
+						cn.Close();
+					}
+					BindData();
 				}
-				finally
-				{
-					cn.Close();
-				}
-				BindData();
+			}
+			catch(Exception err)
+			{
+				PageCtrl.ShowMessage(this,"导入失败："+err.Message);
 			}
 		}
 

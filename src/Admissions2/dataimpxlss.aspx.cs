@@ -345,9 +345,16 @@ namespace Gmis.Admissions2
                 return;
             }
             //导入数据
-            bool b = DataImp();
-            //显示数据
-            if (b) BindData();
+            try
+            {
+                bool b = DataImp();
+                //显示数据
+                if (b) BindData();
+            }
+            catch (Exception err)
+            {
+                PageCtrl.ShowMessage(this, "导入失败：" + err.Message);
+            }
         }
 
         private void btnClear_Click(object sender, System.Web.UI.ImageClickEventArgs e)

@@ -345,7 +345,14 @@ namespace Gmis.Admissions2
                 else
                 {
                     this.sFileName = UploadFile();
-                    if (DataImp()) BindData();
+                    try
+                    {
+                        if (DataImp()) BindData();
+                    }
+                    catch (Exception err)
+                    {
+                        PageCtrl.ShowMessage(this, "导入失败：" + err.Message);
+                    }
                 }
             }
         }

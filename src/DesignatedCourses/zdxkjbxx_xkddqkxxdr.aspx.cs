@@ -213,7 +213,14 @@ chkError +=  ts.StringToAlert(ex.Message)+" 错误在第"+i.ToString()+"行,关�
 				return;
 			}
 			sFileName = this.UploadFile();
-			bool bln = DataImp();
+			try
+			{
+				bool bln = DataImp();
+			}
+			catch(Exception err)
+			{
+				PageCtrl.ShowMessage(this,"导入失败："+err.Message);
+			}
 		}
 
 		private void lnkToExcel_Click(object sender, System.EventArgs e)

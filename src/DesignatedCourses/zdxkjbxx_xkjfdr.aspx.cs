@@ -236,7 +236,14 @@ namespace Gmis.DesignatedCourses
 				{
 					sFileName=UploadFile();
 
-					DataImp();
+					try
+					{
+						DataImp();
+					}
+					catch(Exception err)
+					{
+						PageCtrl.ShowMessage(this,"导入失败："+err.Message);
+					}
 				}
 			}
 		}

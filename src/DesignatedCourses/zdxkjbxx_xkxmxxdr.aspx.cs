@@ -232,7 +232,14 @@ namespace Gmis.DesignatedCourses
 			}
 			//调用导入文件
 			sFileName=UploadFile();
-			DataImp();		
+			try
+			{
+				DataImp();		
+			}
+			catch(Exception err)
+			{
+				PageCtrl.ShowMessage(this,"导入失败："+err.Message);
+			}
 		}
 
 		private void lnkToExcel_Click(object sender, System.EventArgs e)

@@ -173,8 +173,16 @@ namespace Gmis.Finance
                 else
                 {
                     sFileName=UploadFile();    
-                    if(DataImp())
-                        BindData();
+                    try
+                    {
+                        if(DataImp())
+                            BindData();
+                    }
+                    catch(Exception err)
+                    {
+                        PageCtrl.ShowMessage(this,"导入失败："+err.Message);
+                        return;
+                    }
                     SqlData.ExecuteNonQuery(DbConfig.GetSetting(), CommandType.Text,"update xj set qfbj='1' from xj_qfmd_tmp where xj.xh=xj_qfmd_tmp.xh"); 
                 }
             }        

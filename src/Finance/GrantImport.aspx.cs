@@ -161,8 +161,15 @@ namespace Gmis.Finance
 					return ;
 				}
 				sFileName=UploadFile();
-				if(DataImp())
-					BindData();
+				try
+				{
+					if(DataImp())
+						BindData();
+				}
+				catch(Exception err)
+				{
+					PageCtrl.ShowMessage(this,"导入失败："+err.Message);
+				}
 			}
 			else
 			{

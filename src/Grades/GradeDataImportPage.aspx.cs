@@ -103,9 +103,16 @@ namespace Gmis.Grades
 				
 					// DataImp runs only when the upload returned a saved file name; an empty name
 					// means nothing was saved or the path was rejected.
-					if (sFileName!="" && DataImp())
+					try
 					{
-						BindData();
+						if (sFileName!="" && DataImp())
+						{
+							BindData();
+						}
+					}
+					catch(Exception err)
+					{
+						PageCtrl.ShowMessage(this,"导入失败："+err.Message);
 					}
 				}
 			}

@@ -392,8 +392,15 @@ namespace Gmis.StudentLoan
 				{
 					sFileName = UploadFile();
 
-					if (DataImp())
-					{ }
+					try
+					{
+						if (DataImp())
+						{ }
+					}
+					catch (Exception err)
+					{
+						PageCtrl.ShowMessage(this, "导入失败：" + err.Message);
+					}
 				}
 			}
 

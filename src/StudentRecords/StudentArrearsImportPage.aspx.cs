@@ -215,9 +215,16 @@ namespace Gmis.StudentRecords
                     return;
                 }
                 sFileName = UploadFile();
-                if (DataImp())
+                try
                 {
-                    BindData();
+                    if (DataImp())
+                    {
+                        BindData();
+                    }
+                }
+                catch (Exception err)
+                {
+                    PageCtrl.ShowMessage(this, "导入失败：" + err.Message);
                 }
             }
             else

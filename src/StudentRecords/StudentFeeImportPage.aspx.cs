@@ -249,9 +249,16 @@ namespace Gmis.StudentRecords
                 // UploadFile must run first: it sets sUploadPath, and its return value becomes
                 // sFileName, both of which DataImp uses.
                 sFileName = UploadFile();
-                if (DataImp())
+                try
                 {
-                    BindData();
+                    if (DataImp())
+                    {
+                        BindData();
+                    }
+                }
+                catch (Exception err)
+                {
+                    PageCtrl.ShowMessage(this, "导入失败：" + err.Message);
                 }
             }
             else

@@ -240,8 +240,15 @@ namespace Gmis.StudentRecords
 			}
 			
 			sFileName=UploadFile();
-			if(DataImp())
-				BindData();
+			try
+			{
+				if(DataImp())
+					BindData();
+			}
+			catch(Exception err)
+			{
+				PageCtrl.ShowMessage(this,"导入失败："+err.Message);
+			}
 		}
 
 		private void btnClear_Click(object sender, System.Web.UI.ImageClickEventArgs e)

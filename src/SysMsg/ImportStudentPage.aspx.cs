@@ -327,8 +327,16 @@ namespace Gmis.SysMsg
 						PageCtrl.ShowMessage (this, "上传文件路径不正确，请检查年级!" );
 						return;
 					}
-					if (DataImp())	
-						BindData();
+					try
+					{
+						if (DataImp())	
+							BindData();
+					}
+					catch(Exception err)
+					{
+						PageCtrl.ShowMessage(this,"导入失败："+err.Message);
+						return;
+					}
 					dgData.Visible=false;
 					pager.Visible=false;
 					TransferButton.Enabled=false;

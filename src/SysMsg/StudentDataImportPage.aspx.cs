@@ -289,7 +289,7 @@ namespace Gmis.SysMsg
 				else
 				{
 					mytran.Rollback();
-					// This exception is not caught in this class; the connection is closed
+					// The import button's handler shows this message; the connection is closed
 					// below.
 					throw new Exception(msg);
 					
@@ -421,8 +421,16 @@ namespace Gmis.SysMsg
 				else
 				{
                     this.sFileName=UploadFile();
-					if(DataImp()) 
-					BindData();
+					try
+					{
+						if(DataImp()) 
+						BindData();
+					}
+					catch(Exception err)
+					{
+						PageCtrl.ShowMessage(this,"导入失败："+err.Message);
+						return;
+					}
 					// The check grid is hidden after an import, and transfer is disabled until a
 					// new check is run.
 					this.dgData.Visible=false;

@@ -357,8 +357,16 @@ namespace Gmis.SysMsg
 						return;
 					// BindData is called only if a mapping exists for this action. Import errors
 					// propagate as exceptions from DataImp.
-					if (DataImp())
-						BindData();
+					try
+					{
+						if (DataImp())
+							BindData();
+					}
+					catch(Exception err)
+					{
+						PageCtrl.ShowMessage(this,"导入失败："+err.Message);
+						return;
+					}
 					dgData.Visible	= false;
 					pager.Visible	= false;
 					TransferButton.Enabled=false;

@@ -318,9 +318,17 @@ namespace Gmis.SysMsg
 				else
 				{
 					sFileName=UploadFile();
-					if(DataImp())
+					try
 					{
-						BindData();
+						if(DataImp())
+						{
+							BindData();
+						}
+					}
+					catch(Exception err)
+					{
+						PageCtrl.ShowMessage(this,"导入失败："+err.Message);
+						return;
 					}
 					dgData.Visible=false;
 					pager.Visible=false;

@@ -252,8 +252,16 @@ namespace Gmis.SysMsg
 				return;
 			}
 			sFileName=UploadFile();
-            if (DataImp())
-                BindData();
+            try
+            {
+                if (DataImp())
+                    BindData();
+            }
+            catch (Exception err)
+            {
+                PageCtrl.ShowMessage(this, "导入失败：" + err.Message);
+                return;
+            }
             dgData.Visible = false;
             pager.Visible = false;
             TransferButton.Enabled = false; 

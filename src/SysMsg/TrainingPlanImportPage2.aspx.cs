@@ -298,10 +298,18 @@ namespace Gmis.SysMsg
 				return;
 			}
 			this.sFileName=UploadFile();
-		    if ( DataImp())
+			try
 			{
+			    if ( DataImp())
+				{
 				
-				this.BindData();
+					this.BindData();
+				}
+			}
+			catch(Exception err)
+			{
+				PageCtrl.ShowMessage(this,"导入失败："+err.Message);
+				return;
 			}
 			this.dgData.Visible=false;
 			this.pager.Visible=false;

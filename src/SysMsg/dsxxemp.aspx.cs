@@ -345,8 +345,16 @@ namespace Gmis.SysMsg
                 else
                 {
                     sFileName = UploadFile();
-                    if (DataImp())
-                         BindData();
+                    try
+                    {
+                        if (DataImp())
+                             BindData();
+                    }
+                    catch (Exception err)
+                    {
+                        PageCtrl.ShowMessage(this, "导入失败：" + err.Message);
+                        return;
+                    }
 
                     this.dgData.Visible = false;
                     this.pager.Visible = false;

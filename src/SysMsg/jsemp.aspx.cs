@@ -314,8 +314,16 @@ namespace Gmis.SysMsg
 				{
 					//先浏览文件
 					sFileName=UploadFile();
-					if(DataImp())
-						BindData();
+					try
+					{
+						if(DataImp())
+							BindData();
+					}
+					catch(Exception err)
+					{
+						PageCtrl.ShowMessage(this,"导入失败："+err.Message);
+						return;
+					}
 					
 					//页面处理
 					dgData.Visible=false;

@@ -342,8 +342,16 @@ namespace Gmis.SysMsg
 				return;
 			}
 			sFileName=UploadFile();
-			if(this.DataImp())
-				this.BindData();
+			try
+			{
+				if(this.DataImp())
+					this.BindData();
+			}
+			catch(Exception err)
+			{
+				PageCtrl.ShowMessage(this,"导入失败："+err.Message);
+				return;
+			}
 			// After a new import the earlier check results are stale, so the grid is hidden and
 			// transfer is blocked until checked again.
 			this.dgData.Visible=false;

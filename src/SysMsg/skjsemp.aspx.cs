@@ -313,8 +313,16 @@ namespace Gmis.SysMsg
 				else
 				{
 					sFileName = UploadFile();
-					if(DataImp())
-						BindData();	//刷新事先数据
+					try
+					{
+						if(DataImp())
+							BindData();	//刷新事先数据
+					}
+					catch(Exception err)
+					{
+						PageCtrl.ShowMessage(this,"导入失败："+err.Message);
+						return;
+					}
 					// After a new import the old validation result no longer applies, so it is
 					// hidden and transfer stays off until validation runs again.
 					dgData.Visible =false;

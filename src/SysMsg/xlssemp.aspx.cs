@@ -405,8 +405,16 @@ namespace Gmis.SysMsg
 				{
 					//导入更新数据库文件
 					sFileName = UploadFile();
-					if (DataImp())
-						BindData();
+					try
+					{
+						if (DataImp())
+							BindData();
+					}
+					catch(Exception err)
+					{
+						PageCtrl.ShowMessage(this,"导入失败："+err.Message);
+						return;
+					}
 					dgData.Visible =false;
 					pager.Visible = false;
 					// Transfer stays off until a verify run finds no error rows.

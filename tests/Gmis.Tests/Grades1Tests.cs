@@ -679,6 +679,7 @@ public class Grades1Tests
 		var xml = System.Text.Encoding.UTF8.GetBytes("<NewDataSet><Table><xh>C0001</xh><cj>88</cj><kcxf>3</kcxf></Table><Table><xh>C0002</xh><cj>59</cj><kcxf>0</kcxf></Table></NewDataSet>");
 		Assert.Contains("alert('请选择上传的数据文件!')", Upload(b, q, "upFile", "cj.xml", new byte[0], "Button1"));
 		Assert.Contains("alert('请选择正确的ACCESS/EXCEL/DBF/XML文件!')", Upload(b, q, "upFile", "cj.txt", xml, "Button1"));
+		Assert.Contains("alert('导入失败：", Upload(b, q, "upFile", "cj.xml", System.Text.Encoding.UTF8.GetBytes("<NewDataSet><Table><xh>C0001</xh><cj>优</cj><kcxf>3</kcxf></Table></NewDataSet>"), "Button1"));	// 插不进的行: 提示, 不是错误页
 		Assert.Contains("alert('导入成功')", Upload(b, q, "upFile", "cj.xml", xml, "Button1"));
 		Assert.Contains("<td>C0002</td><td>2</td><td>3</td><td>K16</td><td>0</td><td>59.0</td>", b.Html);
 		Check("exists (select * from py_cj where xh='C0001' and kcbh='K16' and termcode='2' and xxxq='3' and cj=88 and kcxf=3 and xwk='1' and kslx='1' and bjid='0')");

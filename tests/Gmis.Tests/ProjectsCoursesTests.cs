@@ -189,6 +189,7 @@ public class ProjectsCoursesTests
 		b.Get($"DesignatedCourses/{page}.aspx");
 		Assert.Contains($"<td>{id}</td><td>{page}学科</td>", b.Html);
 		Assert.Contains("alert('请选择正确的ACCESS/EXCEL/DBF/XML文件!')", ScholarshipEnglishTests.Upload(b, "btnInsert", "d.txt", "x"u8.ToArray()));
+		Assert.Contains("alert('导入失败：", ScholarshipEnglishTests.Upload(b, "btnInsert", page + ".xml", System.Text.Encoding.UTF8.GetBytes("<NewDataSet><r>" + string.Format(row, id).Replace("<bz/>", "") + "</r></NewDataSet>")));	// 缺备注列: 提示, 不是错误页
 		Assert.Contains("alert('导入成功')", ScholarshipEnglishTests.Upload(b, "btnInsert", page + ".xml", System.Text.Encoding.UTF8.GetBytes("<NewDataSet><r>" + string.Format(row, id) + "</r></NewDataSet>")));
 		Assert.Contains(shown, b.Get($"DesignatedCourses/{view}.aspx?id=" + id));
 	}

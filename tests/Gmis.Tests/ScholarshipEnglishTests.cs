@@ -655,6 +655,7 @@ public class ScholarshipEnglishTests
 		b.Html = b.Html.Replace("value=\"" + DateTime.Now.ToString("yyyy") + "\" name=\"nd\"", "value=\"2081\" name=\"nd\"").Replace("value=\"" + DateTime.Now.ToString("yyyy-MM-dd") + "\" name=\"rxrq\"", "value=\"2081-09-01\" name=\"rxrq\"");
 		b.Html = Regex.Replace(b.Html, "<option (selected=\"selected\" )?value=\"Z9\">", "<option selected=\"selected\" value=\"Z9\">");
 		b.Html = Regex.Replace(b.Html, "<option (selected=\"selected\" )?value=\"Z91\">", "<option selected=\"selected\" value=\"Z91\">");
+		Assert.Contains("alert('导入失败：", Upload(b, "btnInsert", "xs.xml", "<NewDataSet><r><xh>ZY001</xh></r></NewDataSet>"u8.ToArray()));	// 缺姓名列: 提示, 不是错误页
 		Assert.Contains("alert('导入成功')", Upload(b, "btnInsert", "xs.xml", "<NewDataSet><r><xh>ZY001</xh><xm>专甲</xm></r><r><xh>ZY002</xh><xm>专乙</xm></r></NewDataSet>"u8.ToArray()));
 		Assert.Contains("<th>学号</th><th>姓名</th>", b.Html);	// 列名换成对照的说明
 		Assert.Contains("<td>ZY001</td><td>专甲</td>", b.Html);
@@ -676,6 +677,7 @@ public class ScholarshipEnglishTests
 		Assert.Contains("<a href=\"Admissions2/dataimpzyxws_qrz.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=10"));
 		b.Get("Admissions2/dataimpzyxws_qrz.aspx");
 		b.Post(new() { ["nd"] = "2079", ["rxrq"] = "2079-09-01", ["xwlx"] = "Q9", ["xslb"] = "Q91" }, "$xwlx");
+		Assert.Contains("alert('导入失败：", Upload(b, "btnInsert", "qrz.xml", "<NewDataSet><r><xh>QZ001</xh></r></NewDataSet>"u8.ToArray()));	// 缺姓名列
 		Assert.Contains("alert('导入成功')", Upload(b, "btnInsert", "qrz.xml", "<NewDataSet><r><xh>QZ001</xh><xm>全甲</xm></r></NewDataSet>"u8.ToArray()));
 		Assert.Contains("<td>QZ001</td><td>全甲</td>", b.Html);
 		Assert.Contains("alert('请选择学生类别')", b.Post(new() { ["xslb"] = "" }, "btnClear.x"));
@@ -694,6 +696,7 @@ public class ScholarshipEnglishTests
 		var row = "<ksbh>K78{0}</ksbh><zjhm>78{0}</zjhm><xm>复试{0}</xm><lqlbm></lqlbm><ksfsm></ksfsm><zydm></zydm><zzll>60</zzll><wgy>55</wgy><ywk1>100</ywk1><ywk2>90</ywk2><zf>305</zf><sflq>是</sflq><fscj>8{0}</fscj><js1mc></js1mc><js1cj></js1cj><js2mc></js2mc><js2cj></js2cj><zypm>{0}</zypm><bmrs>20</bmrs><tzjsdz></tzjsdz>";
 		var xml = "<NewDataSet><r>" + string.Format(row, 1) + "</r><r>" + string.Format(row, 2) + "</r></NewDataSet>";
 		Assert.Contains("alert('请选择正确的ACCESS/EXCEL/DBF/XML文件!')", Upload(b, "btnInsert", "cj.csv", System.Text.Encoding.UTF8.GetBytes(xml)));
+		Assert.Contains("alert('导入失败：", Upload(b, "btnInsert", "cj.xml", System.Text.Encoding.UTF8.GetBytes(xml.Replace("<tzjsdz></tzjsdz>", ""))));	// 缺一列
 		Assert.Contains("alert('导入成功')", Upload(b, "btnInsert", "cj.xml", System.Text.Encoding.UTF8.GetBytes(xml)));
 		Assert.Contains("<th>考生编号</th><th>证件号码</th><th>姓名</th><th>年度</th>", b.Html);	// 列名为中文说明
 		Assert.Contains("<td>K781</td><td>781</td><td>复试1</td><td>2078</td>", b.Html);
@@ -715,6 +718,7 @@ public class ScholarshipEnglishTests
 		b.Get("Admissions2/dataimpxlss.aspx");
 		b.Html = Regex.Replace(b.Html, "value=\"[^\"]*\" name=\"YearBox\"", "value=\"2077\" name=\"YearBox\"");
 		b.Html = Regex.Replace(b.Html, "value=\"[^\"]*\" name=\"EnrollDateBox\"", "value=\"2077-09-01\" name=\"EnrollDateBox\"");
+		Assert.Contains("alert('导入失败：", Upload(b, "btnInsert", "ss.xml", "<NewDataSet><r><xh>XS001</xh></r></NewDataSet>"u8.ToArray()));	// 缺姓名列
 		Assert.Contains("alert('导入成功')", Upload(b, "btnInsert", "ss.xml", "<NewDataSet><r><xh>XS001</xh><xm>硕甲</xm></r></NewDataSet>"u8.ToArray()));
 		Assert.Contains("<th>学号</th><th>姓名</th>", b.Html);
 		Assert.Contains("<td>XS001</td><td>硕甲</td>", b.Html);
@@ -733,6 +737,7 @@ public class ScholarshipEnglishTests
 		b.Get("Admissions2/dataimpxlbs.aspx");
 		b.Html = Regex.Replace(b.Html, "value=\"[^\"]*\" name=\"YearTextBox\"", "value=\"2076\" name=\"YearTextBox\"");
 		b.Html = Regex.Replace(b.Html, "value=\"[^\"]*\" name=\"EnrollDateTextBox\"", "value=\"2076-09-01\" name=\"EnrollDateTextBox\"");
+		Assert.Contains("alert('导入失败：", Upload(b, "btnInsert", "bs.xml", "<NewDataSet><r><xh>XB001</xh></r></NewDataSet>"u8.ToArray()));	// 缺姓名列
 		Assert.Contains("alert('导入成功')", Upload(b, "btnInsert", "bs.xml", "<NewDataSet><r><xh>XB001</xh><xm>博甲</xm></r></NewDataSet>"u8.ToArray()));
 		Assert.Contains("<td>XB001</td><td>博甲</td>", b.Html);
 		b.Post(new(), "btnClear.x");
@@ -753,6 +758,7 @@ public class ScholarshipEnglishTests
 		b.Html = Regex.Replace(b.Html, "value=\"[^\"]*\" name=\"YearTextBox\"", "value=\"2075\" name=\"YearTextBox\"");
 		b.Html = Regex.Replace(b.Html, "value=\"[^\"]*\" name=\"EnrollDateTextBox\"", "value=\"2075-09-01\" name=\"EnrollDateTextBox\"");
 		b.Html = Regex.Replace(b.Html, "<option (selected=\"selected\" )?value=\"3\">", "<option selected=\"selected\" value=\"3\">");	// 导入时学位类型为 3
+		Assert.Contains("alert('导入失败：", UploadButton(b, "Button1", "td.xml", "<NewDataSet><r><xh>TD001</xh></r></NewDataSet>"u8.ToArray()));	// 缺姓名列
 		Assert.Contains("alert('导入成功')", UploadButton(b, "Button1", "td.xml", "<NewDataSet><r><xh>TD001</xh><xm>同甲</xm></r></NewDataSet>"u8.ToArray()));
 		Assert.Contains("<td>TD001</td><td>同甲</td>", b.Html);
 		b.Post(new() { ["StudentTypeDropDown"] = "3" }, "btnClear");
@@ -781,6 +787,7 @@ public class ScholarshipEnglishTests
 		b.Get("Admissions2/UploadImportPage.aspx");
 		b.Html = Regex.Replace(b.Html, "value=\"[^\"]*\" name=\"Year\"", "value=\"2074\" name=\"Year\"");
 		b.Html = Regex.Replace(b.Html, "value=\"[^\"]*\" name=\"EnrollDate\"", "value=\"2074-09-01\" name=\"EnrollDate\"");
+		Assert.Contains("alert('导入失败：", UploadButton(b, "Button1", "tb.xml", "<NewDataSet><r><xh>TB001</xh></r></NewDataSet>"u8.ToArray()));	// 缺姓名列
 		Assert.Contains("alert('导入成功')", UploadButton(b, "Button1", "tb.xml", "<NewDataSet><r><xh>TB001</xh><xm>同博甲</xm></r></NewDataSet>"u8.ToArray()));
 		Assert.Contains("<td>TB001</td><td>同博甲</td>", b.Html);
 		b.Post(new(), "btnClear");

@@ -337,6 +337,7 @@ public class SmallModulesTests
 
 		Assert.Contains("alert('请先导入数据！')", b.Post(new(), "UpdateDataButton"));
 		var xml = System.Text.Encoding.UTF8.GetBytes("<NewDataSet><Table><xh>DK901</xh><xm>贷甲</xm><htbh>HT9</htbh><fkjey>5000</fkjey><fkjee/><fkjes/><hkstatus>正常</hkstatus><yqhkje/><newlxfs/><bz/></Table></NewDataSet>");
+		Assert.Contains("alert('导入失败：", Grades1Tests.Upload(b, new(), "upFile", "hz.xml", System.Text.Encoding.UTF8.GetBytes("<NewDataSet><Table><xh>DK901</xh><xm>贷甲</xm><htbh>HT9</htbh></Table></NewDataSet>"), "Button1"));	// 回执缺列: 提示, 不是错误页
 		Assert.Contains("alert('导入成功')", Grades1Tests.Upload(b, new(), "upFile", "hz.xml", xml, "Button1"));
 		Assert.Contains("alert('影响1行，更新数据成功，请核实！')", b.Post(new(), "UpdateDataButton"));
 		Grades1Tests.Check("exists (select * from dk_xsxx where xh='DK901' and htbh='HT9' and fkjey='5000' and fqxm=N'父甲' and dkzje='15000')");
@@ -435,6 +436,7 @@ public class SmallModulesTests
 		Assert.Contains("<a href=\"Finance/ArrearsImportPage.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=16"));
 		b.Get("Finance/ArrearsImportPage.aspx");
 		Assert.Contains("alert('请选择正确的ACCESS/EXCEL/DBF/XML文件!')", ScholarshipEnglishTests.Upload(b, "btnInsert", "qf.doc", "x"u8.ToArray()));
+		Assert.Contains("alert('导入失败：", ScholarshipEnglishTests.Upload(b, "btnInsert", "qf.xml", "<NewDataSet><r><学号>QF901</学号></r></NewDataSet>"u8.ToArray()));	// 没有 xh 列: 提示, 不是错误页
 		Assert.Contains("alert('导入成功')", ScholarshipEnglishTests.Upload(b, "btnInsert", "qf.xml", "<NewDataSet><r><xh>QF901</xh></r></NewDataSet>"u8.ToArray()));
 		Assert.Contains("<th>学号</th>", b.Html);
 		Assert.Contains("<td>QF901</td>", b.Html);
@@ -445,6 +447,7 @@ public class SmallModulesTests
 		Assert.Contains("<a href=\"Finance/GrantImport.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=16"));
 		b.Get("Finance/GrantImport.aspx");
 		Assert.Contains("alert('请选择上传的数据文件!')", ScholarshipEnglishTests.Upload(b, "btnInsert", "zx.xml", new byte[0]));
+		Assert.Contains("alert('导入失败：", ScholarshipEnglishTests.Upload(b, "btnInsert", "zx.xml", "<NewDataSet><r><xh>QF902</xh><xm>欠乙</xm><je>600</je></r></NewDataSet>"u8.ToArray()));	// 缺时间列
 		Assert.Contains("alert('导入成功')", ScholarshipEnglishTests.Upload(b, "btnInsert", "zx.xml", "<NewDataSet><r><xh>QF902</xh><xm>欠乙</xm><je>600</je><sj>2026-10</sj></r></NewDataSet>"u8.ToArray()));
 		Assert.Contains("<td>QF902</td><td>欠乙</td><td>600</td><td>2026-10</td>", b.Html);
 		b.Post(new(), "btnClear.x");

@@ -816,6 +816,7 @@ public class StudentRecords1Tests
 			b.Get("StudentRecords/StudentArrearsImportPage.aspx");
 			var xml = "<NewDataSet><Table><xh>R1X01</xh></Table></NewDataSet>"u8.ToArray();
 			Assert.Contains("alert('请选择正确的ACCESS/EXCEL/DBF/XML文件!')", ScholarshipEnglishTests.Upload(b, "btnInsert", "qf.txt", xml));
+			Assert.Contains("alert('导入失败：", ScholarshipEnglishTests.Upload(b, "btnInsert", "qf.xml", "<NewDataSet><Table><学号>R1X01</学号></Table></NewDataSet>"u8.ToArray()));	// 没有 xh 列: 提示, 不是错误页
 			Assert.Contains("alert('导入成功')", ScholarshipEnglishTests.Upload(b, "btnInsert", "qf.xml", xml));
 			Assert.Contains("R1X01", b.Html);
 			Assert.Contains("欠一", b.Html);
@@ -838,6 +839,7 @@ public class StudentRecords1Tests
 			b.Post(new() { ["gradeList"] = "2098" }, "btnClear.x");
 			var xml = "<NewDataSet><Table><xh>R1FI1</xh><djh>D98</djh><fylb>R1FL</fylb><fkfs>1</fkfs><jfrq>2098-03-01 00:00:00</jfrq><jfje>4500</jfje><bz>R1备</bz><sfjbx>0</sfjbx></Table></NewDataSet>"u8.ToArray();
 			Assert.Contains("alert('请选择上传的数据文件!')", ScholarshipEnglishTests.Upload(b, "btnInsert", "jf.xml", new byte[0]));
+			Assert.Contains("alert('导入失败：", ScholarshipEnglishTests.Upload(b, "btnInsert", "jf.xml", System.Text.Encoding.UTF8.GetBytes(System.Text.Encoding.UTF8.GetString(xml).Replace(">4500<", ">四千五<"))));	// 插不进的行
 			Assert.Contains("alert('导入成功')", ScholarshipEnglishTests.Upload(b, "btnInsert", "jf.xml", xml));
 			Assert.Contains("D98", b.Html);
 			Assert.Contains("4500.00", b.Html);
@@ -902,6 +904,7 @@ public class StudentRecords1Tests
 		b.Post(new() { ["drpnj"] = "2096" }, "btnClear.x");
 		var xml = System.Text.Encoding.UTF8.GetBytes("<NewDataSet><Table><yxsdm>C1</yxsdm><zydm>C101</zydm><yjfxdm>01</yjfxdm><yjfxmc>方向一</yjfxmc><dsbh>CD1</dsbh><dssx>1</dssx><kskmdm>2001</kskmdm><kskmmc>科目甲</kskmmc></Table></NewDataSet>");
 		Assert.Contains("alert('请选择正确的ACCESS/EXCEL/DBF/XML文件!')", ScholarshipEnglishTests.Upload(b, "btnInsert", "km.txt", xml));
+		Assert.Contains("alert('导入失败：", ScholarshipEnglishTests.Upload(b, "btnInsert", "km.xml", System.Text.Encoding.UTF8.GetBytes(System.Text.Encoding.UTF8.GetString(xml).Replace("<kskmmc>科目甲</kskmmc>", ""))));	// 缺科目名称列
 		Assert.Contains("alert('导入成功')", ScholarshipEnglishTests.Upload(b, "btnInsert", "km.xml", xml));
 		Assert.Contains("科目甲", b.Html);
 		Site.Sql("if not exists (select * from bszs_km where nd = '2096' and yxsh = 'C1' and kskmdm = '2001' and dsxm is null) raiserror('not imported', 16, 1)");

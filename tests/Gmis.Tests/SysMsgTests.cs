@@ -929,6 +929,7 @@ public class SysMsgTests
 		var import = new Dictionary<string, string> { ["btnInsert.x"] = "5", ["btnInsert.y"] = "5" };
 		Assert.Contains("alert('请选择上传的数据文件!')", Multipart.Post(http, "SysMsg/kckemp.aspx", import, "upFile"));
 		Assert.Contains("alert('请选择正确的ACCESS/EXCEL/DBF/XML文件!')", Multipart.Post(http, "SysMsg/kckemp.aspx", import, "upFile", "kc.txt", "x"));
+		Assert.Contains("alert('导入失败：", Multipart.Post(http, "SysMsg/kckemp.aspx", import, "upFile", "kc.xml", "<NewDataSet><kc><课程编号>KI01</课程编号><课程名称>导入课KI01</课程名称><学分>两</学分></kc></NewDataSet>"));	// 插不进的行: 提示, 不是错误页
 		var html = Multipart.Post(http, "SysMsg/kckemp.aspx", import, "upFile", "kc.xml", Xml("KI01", "KI00"));
 		Assert.Contains("alert('导入成功')", html);
 		Assert.Contains("课程编号", html);
@@ -962,6 +963,7 @@ public class SysMsgTests
 		var http = Multipart.Admin();
 		var import = new Dictionary<string, string> { ["btnInsert.x"] = "5", ["btnInsert.y"] = "5" };
 		Assert.Contains("alert('请选择上传的数据文件!')", Multipart.Post(http, "SysMsg/jsemp.aspx", import, "upFile"));
+		Assert.Contains("alert('导入失败：", Multipart.Post(http, "SysMsg/jsemp.aspx", import, "upFile", "js.xml", "<NewDataSet><js><工号>JI01</工号></js></NewDataSet>"));	// 缺姓名列
 		Assert.Contains("导入教师JI01", Multipart.Post(http, "SysMsg/jsemp.aspx", import, "upFile", "js.xml", Xml("JI01", "JI01")));
 		var b = new Browser();
 		b.Login("admin", "admin123");
@@ -989,6 +991,7 @@ public class SysMsgTests
 		var http = Multipart.Admin();
 		var import = new Dictionary<string, string> { ["btnInsert.x"] = "5", ["btnInsert.y"] = "5" };
 		Assert.Contains("alert('请选择正确的ACCESS/EXCEL/DBF/XML文件!')", Multipart.Post(http, "SysMsg/dsxxemp.aspx", import, "upFile", "ds.doc", "x"));
+		Assert.Contains("alert('导入失败：", Multipart.Post(http, "SysMsg/dsxxemp.aspx", import, "upFile", "ds.xml", "<NewDataSet><ds><编号>DI01</编号></ds></NewDataSet>"));	// 缺姓名列
 		Assert.Contains("导入导师DI01", Multipart.Post(http, "SysMsg/dsxxemp.aspx", import, "upFile", "ds.xml", Xml("DI01", "")));
 		var b = new Browser();
 		b.Login("admin", "admin123");
@@ -1017,6 +1020,7 @@ public class SysMsgTests
 		static string Xml(params string[] codes) => "<NewDataSet>" + string.Concat(codes.Select(c => $"<xs><学号>{c}</学号><姓名>新生{c}</姓名></xs>")) + "</NewDataSet>";
 		var http = Multipart.Admin();
 		var import = new Dictionary<string, string> { ["YearBox"] = "2090", ["EnrollDateBox"] = "2090-09-01", ["btnInsert.x"] = "5", ["btnInsert.y"] = "5" };
+		Assert.Contains("alert('导入失败：", Multipart.Post(http, "SysMsg/xlssemp.aspx", import, "upFile", "xs.xml", "<NewDataSet><xs><学号>XI01</学号></xs></NewDataSet>"));	// 缺姓名列
 		var html = Multipart.Post(http, "SysMsg/xlssemp.aspx", import, "upFile", "xs.xml", Xml("XI01", "XI00"));
 		Assert.Contains("alert('导入成功')", html);
 		Assert.Contains("新生XI01", html);
@@ -1048,6 +1052,7 @@ public class SysMsgTests
 		static string Xml(params string[] codes) => "<NewDataSet>" + string.Concat(codes.Select(c => $"<xs><学号>{c}</学号><姓名>专硕{c}</姓名></xs>")) + "</NewDataSet>";
 		var http = Multipart.Admin();
 		var import = new Dictionary<string, string> { ["YearBox"] = "2091", ["EnrollDateBox"] = "2091-09-01", ["SchoolTypeList"] = "ZXL", ["btnInsert.x"] = "5", ["btnInsert.y"] = "5" };
+		Assert.Contains("alert('导入失败：", Multipart.Post(http, "SysMsg/ImportStudentPage.aspx", import, "upFile", "xs.xml", "<NewDataSet><xs><学号>ZI01</学号></xs></NewDataSet>"));	// 缺姓名列
 		var html = Multipart.Post(http, "SysMsg/ImportStudentPage.aspx", import, "upFile", "xs.xml", Xml("ZI01", "ZI01"));
 		Assert.Contains("alert('导入成功')", html);
 		Assert.Contains("专硕ZI01", html);
@@ -1075,6 +1080,7 @@ public class SysMsgTests
 		var http = Multipart.Admin();
 		var import = new Dictionary<string, string> { ["YearBox"] = "2092", ["EnrollDateBox"] = "2092-03-01", ["btnInsert.x"] = "5", ["btnInsert.y"] = "5" };
 		Assert.Contains("alert('请选择上传的数据文件!')", Multipart.Post(http, "SysMsg/StudentDataImportPage.aspx", import, "upFile"));
+		Assert.Contains("alert('导入失败：", Multipart.Post(http, "SysMsg/StudentDataImportPage.aspx", import, "upFile", "xs.xml", "<NewDataSet><xs><学号>TI01</学号></xs></NewDataSet>"));	// 缺姓名列
 		var html = Multipart.Post(http, "SysMsg/StudentDataImportPage.aspx", import, "upFile", "xs.xml", Xml("TI00", "TI01"));
 		Assert.Contains("alert('导入成功')", html);
 		Assert.Contains("同等TI01", html);
@@ -1100,6 +1106,7 @@ public class SysMsgTests
 		static string Xml(params string[] codes) => "<NewDataSet>" + string.Concat(codes.Select(c => $"<xs><学号>{c}</学号><姓名>博士{c}</姓名></xs>")) + "</NewDataSet>";
 		var http = Multipart.Admin();
 		var import = new Dictionary<string, string> { ["YearTextBox"] = "2093", ["EnrollDateTextBox"] = "2093-09-01", ["btnInsert.x"] = "5", ["btnInsert.y"] = "5" };
+		Assert.Contains("alert('导入失败：", Multipart.Post(http, "SysMsg/StudentDataImportPage2.aspx", import, "upFile", "xs.xml", "<NewDataSet><xs><学号>BI01</学号></xs></NewDataSet>"));	// 缺姓名列
 		var html = Multipart.Post(http, "SysMsg/StudentDataImportPage2.aspx", import, "upFile", "xs.xml", Xml("BI01", "BI01"));
 		Assert.Contains("alert('导入成功')", html);
 		Assert.Contains("博士BI01", html);
@@ -1126,6 +1133,7 @@ public class SysMsgTests
 		static string Xml(params string[] courses) => "<NewDataSet>" + string.Concat(courses.Select(c => $"<cj><学号>SC01</学号><课程>{c}</课程><学期>T91</学期><成绩>88.5</成绩></cj>")) + "</NewDataSet>";
 		var http = Multipart.Admin();
 		var import = new Dictionary<string, string> { ["btnInsert.x"] = "5", ["btnInsert.y"] = "5" };
+		Assert.Contains("alert('导入失败：", Multipart.Post(http, "SysMsg/StudentScoreImportPage.aspx", import, "upFile", "cj.xml", Xml("SCK1").Replace("88.5", "优")));	// 插不进的行
 		var html = Multipart.Post(http, "SysMsg/StudentScoreImportPage.aspx", import, "upFile", "cj.xml", Xml("SCK1", "SCK9"));
 		Assert.Contains("alert('导入成功')", html);
 		var b = new Browser();
@@ -1153,6 +1161,7 @@ public class SysMsgTests
 		static string Xml(params string[] courses) => "<NewDataSet>" + string.Concat(courses.Select(c => $"<fa><专业>FAZ1</专业><课程>{c}</课程><学分>3</学分></fa>")) + "</NewDataSet>";
 		var http = Multipart.Admin();
 		var import = new Dictionary<string, string> { ["btnInsert.x"] = "5", ["btnInsert.y"] = "5" };
+		Assert.Contains("alert('导入失败：", Multipart.Post(http, "SysMsg/TrainingPlanImportPage.aspx", import, "upFile", "fa.xml", Xml("FAK1").Replace(">3<", ">三<")));	// 插不进的行
 		Assert.Contains("alert('导入成功')", Multipart.Post(http, "SysMsg/TrainingPlanImportPage.aspx", import, "upFile", "fa.xml", Xml("FAK1", "FAK9")));
 		var b = new Browser();
 		b.Login("admin", "admin123");
@@ -1178,6 +1187,7 @@ public class SysMsgTests
 		static string Xml(params string[] courses) => "<NewDataSet>" + string.Concat(courses.Select(c => $"<jh><学号>JH01</学号><课程>{c}</课程><学分>2</学分></jh>")) + "</NewDataSet>";
 		var http = Multipart.Admin();
 		var import = new Dictionary<string, string> { ["btnInsert.x"] = "5", ["btnInsert.y"] = "5" };
+		Assert.Contains("alert('导入失败：", Multipart.Post(http, "SysMsg/TrainingPlanImportPage2.aspx", import, "upFile", "jh.xml", Xml("JHK1").Replace(">2<", ">二<")));	// 插不进的行
 		Assert.Contains("alert('导入成功')", Multipart.Post(http, "SysMsg/TrainingPlanImportPage2.aspx", import, "upFile", "jh.xml", Xml("JHK1", "JHK9")));
 		var b = new Browser();
 		b.Login("admin", "admin123");
@@ -1202,6 +1212,7 @@ public class SysMsgTests
 		static string Xml(params string[] codes) => "<NewDataSet>" + string.Concat(codes.Select(c => $"<js><编号>{c}</编号><地址>导入楼{c}</地址><容量>60</容量></js>")) + "</NewDataSet>";
 		var http = Multipart.Admin();
 		var import = new Dictionary<string, string> { ["btnInsert.x"] = "5", ["btnInsert.y"] = "5" };
+		Assert.Contains("alert('导入失败：", Multipart.Post(http, "SysMsg/skjsemp.aspx", import, "upFile", "js.xml", Xml("JR01").Replace(">60<", ">六十<")));	// 插不进的行
 		Assert.Contains("alert('导入成功')", Multipart.Post(http, "SysMsg/skjsemp.aspx", import, "upFile", "js.xml", Xml("JR01", "JR01")));
 		var b = new Browser();
 		b.Login("admin", "admin123");
