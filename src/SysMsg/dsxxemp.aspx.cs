@@ -152,6 +152,8 @@ namespace Gmis.SysMsg
                     PageCtrl.ShowMessage(this, "清除数据出错！");
                 }
 
+                try
+                {
                 foreach (DataRow dr in ds.Tables[0].Rows)
                 {
                     inti++;
@@ -216,6 +218,13 @@ namespace Gmis.SysMsg
                     }
 
 
+                }
+                }
+                catch
+                {
+                    transaction.Rollback();
+                    objConn.Close();
+                    throw;
                 }
                 if (errmsg.Length == 0)
                 {
@@ -336,8 +345,16 @@ namespace Gmis.SysMsg
                 else
                 {
                     sFileName = UploadFile();
-                    if (DataImp())
-                         BindData();
+                    try
+                    {
+                        if (DataImp())
+                             BindData();
+                    }
+                    catch (Exception err)
+                    {
+                        PageCtrl.ShowMessage(this, "导入失败：" + err.Message);
+                        return;
+                    }
 
                     this.dgData.Visible = false;
                     this.pager.Visible = false;
