@@ -202,6 +202,7 @@ namespace Gmis.Scheduling
 		private void dgData_UpdateCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
 		{
 			SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"update xw_lwktbgsqb set sftg='1' where xh='"+e.Item.Cells[0].Text+"'");
+			if(chkkt.Checked) SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"delete from py_ktbg where xh=@xh insert into py_ktbg values(@xh,@ktrq)",new System.Data.SqlClient.SqlParameter("@xh",e.Item.Cells[0].Text),new System.Data.SqlClient.SqlParameter("@ktrq",DateTime.Today));
 			BindData();
 		}
 
@@ -212,6 +213,7 @@ namespace Gmis.Scheduling
 			for(i=0;i<dtAll.Rows.Count;i++)
 			{
 				SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"update xw_lwktbgsqb set sftg='1' where xh='"+dtAll.Rows[i]["xh"].ToString().Replace("'","''")+"'");
+				if(chkkt.Checked) SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"delete from py_ktbg where xh=@xh insert into py_ktbg values(@xh,@ktrq)",new System.Data.SqlClient.SqlParameter("@xh",dtAll.Rows[i]["xh"].ToString()),new System.Data.SqlClient.SqlParameter("@ktrq",DateTime.Today));
 			}
 			BindData();
 

@@ -216,6 +216,7 @@ namespace Gmis.Scheduling
 		{
 
 			SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"update xw_lwktbgsqb set sftg='1' where xh='"+e.Item.Cells[0].Text.Replace("'","''")+"'");
+			if(OpenTopicCheckBox.Checked) SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"delete from py_ktbg where xh=@xh insert into py_ktbg values(@xh,@ktrq)",new System.Data.SqlClient.SqlParameter("@xh",e.Item.Cells[0].Text),new System.Data.SqlClient.SqlParameter("@ktrq",DateTime.Today));
 
 			BindData();
 		}
@@ -228,6 +229,7 @@ namespace Gmis.Scheduling
 				{
 					
 					SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"update xw_lwktbgsqb set sftg='1' where xh='"+dt.Rows[i]["xh"].ToString().Replace("'","''")+"'");
+					if(OpenTopicCheckBox.Checked) SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"delete from py_ktbg where xh=@xh insert into py_ktbg values(@xh,@ktrq)",new System.Data.SqlClient.SqlParameter("@xh",dt.Rows[i]["xh"].ToString()),new System.Data.SqlClient.SqlParameter("@ktrq",DateTime.Today));
 				}
 
 				BindData();

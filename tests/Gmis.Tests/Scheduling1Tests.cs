@@ -370,7 +370,7 @@ public class Scheduling1Tests
 	[InlineData("ProposalReviewPage", "S1KV", "20", "OpenAtOnceCheckBox", "ApproveAllButton", "1", "2", true)]
 	[InlineData("OpenReportPendingPage", "S1KP", "20", "OpenTopicCheck", "ApproveAllButton", "1", "2", true)]
 	[InlineData("OpenReportReviewPage", "S1KO", "11", "OpenTopicCheck", "ApproveAllButton", "1", "2", true)]
-	[InlineData("ProposalApprovalPage", "S1KA", "10", "chkkt", "btnqbshtg", "0", "1", false)]
+	[InlineData("ProposalApprovalPage", "S1KA", "10", "chkkt", "btnqbshtg", "0", "1", true)]
 	public void ProposalListsPassAndSendBackTheSupervisorsStudents(string page, string k, string xsfl, string check, string all, string from, string to, bool opens)
 	{
 		Site.Sql("update xw_lwktbgsqb set sftg='9' insert into jsbh_dsbh (jsbh, dsbh) select 'admin', 'DS9' where not exists (select * from jsbh_dsbh where jsbh = 'admin')");

@@ -396,6 +396,7 @@ public class Scheduling3Tests
 		Assert.DoesNotContain("<td>SKH3</td>", b.Html);
 		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl02\$LinkButton1").Value);
 		Assert.Contains("(共有1人)", b.Html);
+		Assert.Contains("审核通过后系统立即开题", b.Post(new() { ["OpenTopicCheckBox"] = "on" }, "$OpenTopicCheckBox"));
 		b.Post(new(), "$ApproveAllButton");
 		Assert.Contains("(共有0人)", b.Html);
 		b.Post(new() { ["drostatus"] = "1" }, "$drostatus");
@@ -403,6 +404,9 @@ public class Scheduling3Tests
 		b.Post(new(), "$" + Regex.Match(b.Html, @"dgData\$ctl02\$LinkButton3").Value);
 		Assert.Contains("(共有1人)", b.Html);
 		Assert.Contains("(共有1人)", b.Post(new() { ["drostatus"] = "0" }, "$drostatus"));
+		var started = $"value=\"{DateTime.Now:yyyy-MM-dd}\" name=\"ksrq\"";
+		Assert.Contains(started, b.Get("Degree/EditdbxxInfo.aspx?xh=SKH2&user=gly"));	// 审核通过即开题 opened the topic
+		Assert.DoesNotContain(started, b.Get("Degree/EditdbxxInfo.aspx?xh=SKH1&user=gly"));
 		try
 		{
 			Site.Sql("update syspara set xxdm='10462'");	// that school's list has the 详细 column
