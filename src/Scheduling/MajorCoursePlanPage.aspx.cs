@@ -140,10 +140,16 @@ namespace Gmis.Scheduling
 			if(dt.Rows.Count>0)
 			{
 				Label1.Text ="本专业最低要求(学位分:"+dt.Rows[0]["xwxf"].ToString()+" 总学分:"+dt.Rows[0]["zxf"].ToString()+")";
-				// cmdAdd reads the minimums back from these labels. They keep their old text when
-				// no py_pyfa_m row matches.
+				// cmdAdd reads the minimums back from these labels. They are 0 when no py_pyfa_m
+				// row matches.
 				this.TotalCreditsLabel.Text=dt.Rows[0]["zxf"].ToString();
 				this.DegreeCreditsLabel.Text=dt.Rows[0]["xwxf"].ToString();
+			}
+			else
+			{
+				Label1.Text="本专业最低要求(学位分:0 总学分:0)";
+				this.TotalCreditsLabel.Text="0";
+				this.DegreeCreditsLabel.Text="0";
 			}
 		}
 

@@ -1154,7 +1154,7 @@ public class Scheduling1Tests
 	public void MajorCoursePlanPageListsThePlanOfTheNewlyChosenYear()
 	{
 		Site.Sql(@"insert into xk_sbxwzy (xwzydm, xwzymc) values ('S1MA', N'甲年专业'), ('S1MB', N'乙年专业') insert into xj (xh, xm, xsfl, nj, zydm) values (N'S1MQ01', N'甲年生', '20', '2050', 'S1MA'), (N'S1MQ02', N'乙年生', '20', '2051', 'S1MB')
-			insert into py_kc (kcbh, kcmc, kcxf, kczxs, pybj) values ('S1MKA', N'甲年课', 2, 32, '1'), ('S1MKB', N'乙年课', 2, 32, '1')
+			insert into py_kc (kcbh, kcmc, kcxf, kczxs, pybj) values ('S1MKA', N'甲年课', 2, 32, '1'), ('S1MKB', N'乙年课', 2, 32, '1') insert into py_pyfa_m (zydm, xsfl, nd, xwxf, zxf) values ('S1MA', '20', '2050', 9, 12)
 			insert into py_pyfa (zydm, xsfl, nd, kcbh, xwk, kcxf, kcxs, kksj, zu, zunum1, zunum2, sm) values ('S1MA', '20', '2050', 'S1MKA', '1', 2, 32, '1', '', 0, 0, ''), ('S1MB', '20', '2051', 'S1MKB', '1', 2, 32, '1', '', 0, 0, '')");
 		var b = new Browser();
 		b.Login("admin", "admin123");
@@ -1164,6 +1164,8 @@ public class Scheduling1Tests
 		b.Post(new() { ["GradeDropDown"] = "2051" }, "$GradeDropDown");
 		Assert.Contains("<td>S1MKB</td>", b.Html);
 		Assert.DoesNotContain("S1MKA", b.Html);
+		Assert.Contains("本专业最低要求(学位分:0 总学分:0)", b.Html);
+		Assert.Contains("保存成功!", b.Post(new(), "$cmdAdd"));
 	}
 
 	[Fact]
