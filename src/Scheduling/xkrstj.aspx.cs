@@ -236,9 +236,9 @@ namespace Gmis.Scheduling
 		#region 返回检索条件
 		public string BuildSQL()
 		{
-			// sum(distinct xkrs) adds only distinct counts inside a group, so two classes with
-			// equal counts in one group add once.
-			string strsql="select distinct a.kcbh+a.bjmc,a.kcbh,a.kcmc,a.kczxs,a.kcxf,sum(distinct a.xkrs) xkrs,b.xsmc,c.jsxm,e.bz from py_kkbj a left join py_xs";
+			// sum(xkrs) adds the counts inside a group, so a class held in both semesters shows
+			// the counts of both.
+			string strsql="select distinct a.kcbh+a.bjmc,a.kcbh,a.kcmc,a.kczxs,a.kcxf,sum(a.xkrs) xkrs,b.xsmc,c.jsxm,e.bz from py_kkbj a left join py_xs";
 			strsql+=" b on a.yx=b.xsbh left join py_rkjs c on a.zjjsbh=c.jsbh left join py_tabterm d on a.termCode=d.termCode";
 			strsql+=" left join py_kc e on a.kcbh=e.kcbh where 1=1  ";
 			// Semesters are joined by OR, so one offering appears for either chosen semester.

@@ -582,18 +582,20 @@ public class Scheduling4Tests
 	{
 		Site.Sql("insert into py_xs (xsbh, xsmc) values ('TC1', N'统学院') insert into py_rkjs (jsbh, jsxm) values ('TCJ', N'统老师') insert into py_kc (kcbh, kcmc, bz) values ('TCK', N'统课', N'统备')");
 		Site.Sql("insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, zjjsbh, xkrs, kcxf, kczxs) values (1, N'1班', 'TCK', N'统课', 'TC1', 'TCJ', 5, 2, 36), (1, N'2班', 'TCK', N'统课', 'TC1', 'TCJ', 7, 2, 36)");
+		Site.Sql("insert into py_tabterm (termName, currentxq) values (N'TC2学期', '0') insert into py_kkbj (termcode, bjmc, kcbh, kcmc, yx, zjjsbh, xkrs, kcxf, kczxs) select termCode, N'1班', 'TCK', N'统课', 'TC1', 'TCJ', 5, 2, 36 from py_tabterm where termName = N'TC2学期'");
 		try
 		{
 			var b = Admin();
 			Assert.Contains("<a href=\"Scheduling/xkrstj.aspx\" target=\"main\">", b.Get("leftmenu.aspx?ma=12"));
-			b.Get("Scheduling/xkrstj.aspx");
+			var term = Regex.Match(b.Get("Scheduling/xkrstj.aspx"), @"<option[^>]*value=""(\d+)"">TC2学期</option>").Groups[1].Value;
 			b.Post(new() { ["ddlSemester"] = "1", ["txtCourseCode"] = "TCK" }, "btnSearch.x");
 			Assert.Contains("<td>TCK</td><td>统课</td><td>36</td><td>2.0</td><td>5</td><td>统学院</td><td>统老师</td><td>统备</td>", b.Html);
 			Assert.Contains("<td>TCK</td><td>统课</td><td>36</td><td>2.0</td><td>7</td>", b.Html);
+			Assert.Contains("<td>TCK</td><td>统课</td><td>36</td><td>2.0</td><td>10</td>", b.Post(new() { ["ddlSecondSemester"] = term }, "btnSearch.x"));
 			Assert.Contains("doPrint.aspx?reportID=xkrsReport", b.Post(new(), "$Linkbutton1"));
 			Assert.Contains("统老师", b.Get("NsoftReport/doPrint.aspx?reportID=xkrsReport"));
 		}
-		finally { Site.Sql("delete from py_kkbj where kcbh='TCK'"); }
+		finally { Site.Sql("delete from py_kkbj where kcbh='TCK' delete from py_tabterm where termName = N'TC2学期'"); }
 	}
 
 	[Fact]
