@@ -809,8 +809,15 @@ namespace Gmis.Publication
 			for(int i=0;i< droxxxq.Items.Count;i++)
 				if(droxxxq.Items[i].Value==ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text,"select termcode,termname from py_tabterm where currentxq='1'"),"").ToString())
 					droxxxq.Items[i].Selected=true;
-			// The term is fixed to the current one and cannot be changed on this page. BindYf
-			// builds the week grid from this selection.
+			// When an existing class is edited, its own term decides the week grid.
+			if(ts.IsNull(Request.QueryString["id"],"").ToString()!="")
+			{
+				string strTerm=new py_kkbj_jx().GetDetails(ts.IsNull(Request.QueryString["id"],"").ToString()).termcode;
+				for(int i=0;i< droxxxq.Items.Count;i++)
+					droxxxq.Items[i].Selected=droxxxq.Items[i].Value==strTerm;
+			}
+			// The term is fixed (the current one, or the edited class's own) and cannot be
+			// changed on this page. BindYf builds the week grid from this selection.
 			droxxxq.Enabled =false;
 
 			

@@ -344,4 +344,24 @@ public class PublicationFacultyTests
 		Assert.EndsWith("/Publication/pk_jxs.aspx", b.Url.AbsolutePath);
 		Grades1Tests.Check("exists (select * from py_kkbj_jxs where bjmc=N'进修新班' and kcbh='PFJC' and yx='PFJ' and termcode=1 and rnrs=20 and jsbh='PFJR' and kccs=1)");
 	}
+
+	/// <summary>pk_jxsedit on a class of a term that is not the current one: the week grid is that term's, so saving keeps its sessions.</summary>
+	[Fact]
+	public void VisitingStudentClassOfAnotherTermKeepsItsSessions()
+	{
+		Site.Sql(@"insert into py_xs (xsbh, xsmc) values ('PFQ', N'他期学院') insert into py_jsjbxx (jslbh, dz, skrl) values ('PFQR', N'三教303', 60)
+			insert into py_tabterm (termName, beginDate, endDate, currentxq) values (N'PFQ学期', '2025-03-03', '2025-03-21', '0') insert into py_kcjc (mc, sortid, sjbz) values (N'PFQ第一节', 952, '1')
+			insert into py_kkbj_jxs (termcode, bjmc, kcbh, kcmc, yx, jsbh, rnrs, xkrs) select termcode, N'进修他期班', 'PFQC', N'他期课', 'PFQ', 'PFQR', 30, 0 from py_tabterm where termName=N'PFQ学期'
+			insert into py_kkbj_sj_jxs (bjid, rq, jcid, jcmc) select k.id, '2025-03-04', c.id, N'PFQ第一节' from py_kkbj_jxs k, py_kcjc c where k.kcbh='PFQC' and c.sortid=952");
+		try
+		{
+			var b = Admin();
+			b.Get("Publication/pk_jxs.aspx");
+			b.Post(new() { ["SearchYx1$drpyx"] = "PFQ", ["txtkcbh"] = "PFQC" }, "btnSearch.x");
+			b.Get("Publication/" + Regex.Match(b.Html, "href=\"(pk_jxsedit.aspx\\?id=\\d+)\"").Groups[1].Value);
+			b.Post(new(), "$cmdAdd");
+			Grades1Tests.Check("exists (select * from py_kkbj_jxs k join py_kkbj_sj_jxs s on s.bjid=k.id where k.kcbh='PFQC' and s.rq='2025-03-04')");
+		}
+		finally { Site.Sql("delete from py_kkbj_sj_jxs where bjid in (select id from py_kkbj_jxs where kcbh='PFQC') delete from py_kkbj_jxs where kcbh='PFQC' delete from py_tabterm where termName=N'PFQ学期' delete from py_kcjc where sortid=952 delete from py_jsjbxx where jslbh='PFQR' delete from py_xs where xsbh='PFQ'"); }
+	}
 }
