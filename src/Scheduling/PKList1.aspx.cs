@@ -2576,8 +2576,8 @@ namespace Gmis.Scheduling
         /// <summary>
         /// This adds a retake student at the top of the regular list and records a type '5' entry
         /// for this course and term. The delete then insert in one batch keeps one record per
-        /// student+course key. An unknown number leaves no rows, so Rows[0] throws. A student
-        /// already listed is added twice.
+        /// student+course key. An unknown number is reported and adds nothing. A student already
+        /// listed is added twice.
         /// </summary>
         private void btncxxs_Click(object sender, System.EventArgs e)
         {
@@ -2585,6 +2585,11 @@ namespace Gmis.Scheduling
             //学生重修
 
             DataTable dt = QueryDataset("select xh+' '+xm xsxm,xh from xj where xh=@xh ", new SqlParameter("@xh", CxStudentCodeTextBox.Text)).Tables[0];
+            if (dt.Rows.Count == 0)
+            {
+                PageCtrl.ShowMessage(this, "未找到该学号的学生!");
+                return;
+            }
             chklistrgap.Items.Insert(j, new ListItem(dt.Rows[j]["xsxm"].ToString(), dt.Rows[j]["xh"].ToString()));
 
             // The record is written immediately, not inside the save transaction, so it stays even
@@ -2600,6 +2605,11 @@ namespace Gmis.Scheduling
             int j = 0;
 
             DataTable dt = QueryDataset("select xh+' '+xm xsxm,xh from xj where xh=@xh ", new SqlParameter("@xh", HkStudentCodeTextBox.Text)).Tables[0];
+            if (dt.Rows.Count == 0)
+            {
+                PageCtrl.ShowMessage(this, "未找到该学号的学生!");
+                return;
+            }
             chklistrgap.Items.Insert(j, new ListItem(dt.Rows[j]["xsxm"].ToString(), dt.Rows[j]["xh"].ToString()));
 
             ExecuteSql("delete from py_cxxsjl where xh+kcbh=@key insert into py_cxxsjl select @xh,@kcbh,@termcode,'6'", new SqlParameter("@key", HkStudentCodeTextBox.Text + CourseCodeTextBox.Text), new SqlParameter("@xh", HkStudentCodeTextBox.Text), new SqlParameter("@kcbh", CourseCodeTextBox.Text), new SqlParameter("@termcode", TermDropDown.SelectedValue));
@@ -2649,6 +2659,11 @@ namespace Gmis.Scheduling
             int j = 0;
 
             DataTable dt = QueryDataset("select xh+' '+xm xsxm,xh from xj where xh=@xh ", new SqlParameter("@xh", BackupStudentCodeTextBox.Text)).Tables[0];
+            if (dt.Rows.Count == 0)
+            {
+                PageCtrl.ShowMessage(this, "未找到该学号的学生!");
+                return;
+            }
             chklistrgap.Items.Insert(j, new ListItem(dt.Rows[j]["xsxm"].ToString(), dt.Rows[j]["xh"].ToString()));
 
             ExecuteSql("delete from py_cxxsjl where xh+kcbh=@key insert into py_cxxsjl select @xh,@kcbh,@termcode,'7'", new SqlParameter("@key", BackupStudentCodeTextBox.Text + CourseCodeTextBox.Text), new SqlParameter("@xh", BackupStudentCodeTextBox.Text), new SqlParameter("@kcbh", CourseCodeTextBox.Text), new SqlParameter("@termcode", TermDropDown.SelectedValue));

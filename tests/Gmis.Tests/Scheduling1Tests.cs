@@ -1287,6 +1287,18 @@ public class Scheduling1Tests
 		Assert.Matches("id=\"StartWeekDropDown\">\\s*<option selected=\"selected\" value=\"1\">", b.Html);
 	}
 
+	[Theory]
+	[InlineData("CxStudentCodeTextBox", "AddCxStudentButton")]
+	[InlineData("HkStudentCodeTextBox", "AddHkStudentButton")]
+	[InlineData("BackupStudentCodeTextBox", "AddBackupStudentButton")]
+	public void PkList1SaysAStudentNumberThatIsNotThereIsNot(string box, string button)
+	{
+		var b = new Browser();
+		b.Login("admin", "admin123");
+		b.Get("Scheduling/PKList1.aspx");
+		Assert.Contains("alert('未找到该学号的学生!')", b.Post(new() { [box] = "PKZ无此人" }, button));
+	}
+
 	[Fact]
 	public void PkList1AddsAClassWithTheCourseAndRoomPickedFromTheirLists()
 	{
