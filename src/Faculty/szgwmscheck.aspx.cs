@@ -48,8 +48,8 @@ namespace Gmis.Faculty
 			strWhere += "dsxm=(select dsxm from xk_dsxx where dsbh=b.dsbh),";
 			strWhere += "convert(varchar(10),c.gwksrq,120) gwksrq,convert(varchar(10),c.gwjzrq,120) gwjzrq";
 			strWhere += " from sz_xsgwsqb a";
-			strWhere=strWhere+ " left join xj b on a.xh=b.xh left join sz_bmgwsbb c on a.gwid=c.gwid where a.xh='"+SqlText(Request.QueryString["xh"].ToString())+"'";
-			System.Data.DataTable dt=GmisData.SqlData.ExecuteDataset(GmisData.DbConfig.GetSetting(),CommandType.Text,strWhere).Tables[0];
+			strWhere=strWhere+ " left join xj b on a.xh=b.xh left join sz_bmgwsbb c on a.gwid=c.gwid where a.xh='"+SqlText(Request.QueryString["xh"].ToString())+"' and a.termcode=@termcode";
+			System.Data.DataTable dt=GmisData.SqlData.ExecuteDataset(GmisData.DbConfig.GetSetting(),CommandType.Text,strWhere,new System.Data.SqlClient.SqlParameter("@termcode",Request.QueryString["termcode"].ToString())).Tables[0];
 			if(dt.Rows.Count>0)
 			{
 				this.lblxh.Text=dt.Rows[0]["xh"].ToString();

@@ -100,9 +100,9 @@ namespace Gmis.Faculty
 			strSql=strSql+"dsxm=(select dsxm from xk_dsxx where dsbh=b.dsbh),";
 			strSql=strSql+"convert(varchar(10),c.gwksrq,120) gwksrq,convert(varchar(10),c.gwjzrq,120) gwjzrq";
 			strSql=strSql+" from sz_xsgwsqb a";
-			strSql=strSql+" left join xj b on a.xh=b.xh left join sz_bmgwsbb c on a.gwid=c.gwid where a.xh='"+SqlText(Request.QueryString["xh"].ToString())+"'";
+			strSql=strSql+" left join xj b on a.xh=b.xh left join sz_bmgwsbb c on a.gwid=c.gwid where a.xh='"+SqlText(Request.QueryString["xh"].ToString())+"' and a.termcode=@termcode";
 
-			DataTable dt=SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text,strSql).Tables[0];
+			DataTable dt=SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text,strSql,new System.Data.SqlClient.SqlParameter("@termcode",Request.QueryString["termcode"].ToString())).Tables[0];
 			if(dt.Rows.Count>0)
 			{
 				lblxh.Text=dt.Rows[0]["xh"].ToString();

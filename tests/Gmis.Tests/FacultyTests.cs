@@ -134,6 +134,8 @@ public class FacultyTests
 	{
 		Applied("FC1", "FC101");
 		Applied("FC2", "FC201");
+		// FC101 applied the term before too, with other reasons and opinions
+		Site.Sql("update sz_xsgwsqb set termcode=termcode-1, sqgwly=N'上学期理由', yjsbyj=N'上学期意见' where xh='FC101'; insert into sz_xsgwsqb (xh, gwid, termcode, sqrq, sqgwly, status) select xh, gwid, termcode+1, sqrq, N'有经验', '0' from sz_xsgwsqb where xh='FC101'");
 		var b = Admin();
 		var menu = b.Get("leftmenu.aspx?ma=18");
 		foreach (var p in new[] { "szgwsh", "szgwms", "szgwpy" }) Assert.Contains("Faculty/" + p + ".aspx", menu);
@@ -143,6 +145,7 @@ public class FacultyTests
 			b.Post(new(), "$dgData$ctl01$LinkUpdate");
 			Assert.EndsWith("szgwshcheck.aspx", b.Url.AbsolutePath);
 			Assert.Contains(yx + "课程", b.Html);	// a 助教 post shows its course
+			Assert.Contains("有经验", b.Html);	// the application of the term chosen
 			b.Post(new() { ["txtsgbmyj"] = "部门同意", ["txtyjsbyj"] = "研究生部同意" }, "$cmdAdd");
 			Check($"exists (select * from sz_xsgwsqb where xh='{xh}' and status='1' and sgbmyj=N'部门同意' and yjsbyj=N'研究生部同意')");
 			Assert.Contains(xh, Filter(b, "szgwsh", yx, "rdosh"));
