@@ -43,8 +43,9 @@ namespace Gmis.Graduation
                 " isnull(xsmc,'')yx, "+
                 " case isnull(a.byzh,'') when '' then '未分配' else '己分配:'+a.byzh "+
                 "end sffp "+ 
-            "from xj a left join py_xs b on a.yxsh=b.xsbh left join py_zy c on a.zydm=c.zydm left join xk_dsxx d on a.dsbh=d.dsbh where xslb='"+SearchXlsXslb1.xslbValue+"'";
+            "from xj a left join py_xs b on a.yxsh=b.xsbh left join py_zy c on a.zydm=c.zydm left join xk_dsxx d on a.dsbh=d.dsbh where 1=1";
 
+            if (SearchXlsXslb1.xslbValue != "") sSql = sSql + " and xslb='" + SearchXlsXslb1.xslbValue + "'";
             if (this.SearchYxZy1.yxValue != "") sSql = sSql + " and a.yxsh='" + this.SearchYxZy1.yxValue + "'";
             if (this.SearchYxZy1.zyValue != "") sSql = sSql + " and a.zydm='" + this.SearchYxZy1.zyValue + "'";
             if (SearchNj1.njValue != "") sSql = sSql + " and a.nj='" + SearchNj1.njValue + "'";

@@ -332,6 +332,7 @@ public class Graduation1Tests
 		Assert.Contains("(共:1人)", b.Html);
 		Assert.Contains("<td>BY2099001</td><td>G1ZS01</td><td>有证</td><td>证书学院</td>", b.Html);
 		Assert.Contains("window.open('../exportfile.aspx?url=/Gmis/Graduation/uploadfiles/证书硕士毕业证书号.csv", b.Post(new(), "$lnkToExcel"));
+		Assert.Contains("(共:1人)", b.Post(new() { ["drpxslb"] = "" }, "Image2.x"));	// all categories
 	}
 
 	/// <summary>DoctoralGraduateListPage: doctors (xsfl 11, 13) with a certificate number, by department; prints the list.</summary>
