@@ -106,8 +106,8 @@ namespace Gmis.Graduation
 			sb.Append(" where b.xslb='"+this.drpxslb.SelectedValue.Replace("'","''")+"'");
 			if(this.SearchYxZy1.yxValue!="")	sb.Append(" and b.yxsh='"+this.SearchYxZy1.yxValue.Replace("'","''")+"'");
 			if(this.SearchYxZy1.zyValue!="")	sb.Append(" and b.zydm='"+this.SearchYxZy1.zyValue.Replace("'","''")+"'");
-			//只查询没被推送的
-			sb.Append(" and a.xh in(select xh from xj_dblwxxb where status='0')");
+			//只查询所选状态的(待审核或已审核)
+			sb.Append(" and a.xh in(select xh from xj_dblwxxb where status='"+(this.drostatus.SelectedValue=="1"?"1":"0")+"')");
 			if(strOper!="")
 			{
 				sb.Append(" and b.dsbh='"+strOper.Replace("'","''")+"' ");

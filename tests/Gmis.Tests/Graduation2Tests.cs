@@ -540,6 +540,11 @@ public class Graduation2Tests
 		Assert.Contains("window.open('/StudentRecords/tdxlsjbxx.aspx?xh=G2TS01&Action=view','','') >同审甲</a>", b.Html);
 		b.Post(new(), "$" + Button(b, "LinkButton2"));
 		Assert.Contains("(共有0条)", b.Html);
+		b.Post(new() { ["drostatus"] = "1" }, "$drostatus$1");	// the passed, and 取消 sends one back
+		Assert.Contains("<td>同审论文</td>", b.Html);
+		Assert.Contains("<td>已审论文</td>", b.Html);
+		b.Post(new(), "$" + Button(b, "LinkButton1"));
+		Assert.Contains("(共有1条)", b.Html);
 		Assert.Contains("value=\"同审甲\"", b.Get("StudentRecords/tdxlsjbxx.aspx?xh=G2TS01&Action=view"));	// the name's link
 	}
 
