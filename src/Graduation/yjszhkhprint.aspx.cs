@@ -35,7 +35,7 @@ namespace Gmis.Graduation
 				ScriptBuffer.Append(" cWeb.SetCellString(9,5,0,'" + JsText(dt.Rows[0]["sxzzkhdj"]) + "'); ");				
 				ScriptBuffer.Append(" cWeb.SetCellString(3,6,0,'" + JsText(dt.Rows[0]["xxcjkhdj"]) + "'); ");				
 				ScriptBuffer.Append(" cWeb.SetCellString(8,6,0,'" + JsText(dt.Rows[0]["kynlkhdj"]) + "'); ");				
-				ScriptBuffer.Append(" cWeb.SetCellString(8,6,0,'" + JsText(dt.Rows[0]["zhkhdj"]) + "'); ");				
+				ScriptBuffer.Append(" cWeb.SetCellString(3,7,0,'" + JsText(dt.Rows[0]["zhkhdj"]) + "'); ");				
 				ScriptBuffer.Append(" cWeb.SetCellString(6,7,0,'" + JsText(dt.Rows[0]["khjl"]) + "'); ");				
 				ScriptBuffer.Append(" cWeb.SetCellString(2,17,0,'" + JsText(dt.Rows[0]["yxyj"]) + "'); ");				
 				ScriptBuffer.Append(" cWeb.SetCellString(2,25,0,'" + JsText(dt.Rows[0]["yjscyj"]) + "'); ");				

@@ -81,6 +81,8 @@ public class Graduation2Tests
 		Assert.Contains("window.open('yjszhkhprint.aspx')", b.Post(new() { [sel] = "on" }, "$linkPrint"));
 		b.Get("Graduation/yjszhkhprint.aspx");
 		Assert.Contains("cWeb.SetCellString(3,5,0,'考核甲');", b.Html);
+		Assert.Contains("cWeb.SetCellString(8,6,0,'合格');", b.Html);	// 科研能力
+		Assert.Contains("cWeb.SetCellString(3,7,0,'良好');", b.Html);	// 综合考核, a cell of its own
 		Assert.Contains("cWeb.SetCellString(6,7,0,'通过考核');", b.Html);
 	}
 
