@@ -81,6 +81,8 @@ public class Graduation2Tests
 		Assert.Contains("window.open('yjszhkhprint.aspx')", b.Post(new() { [sel] = "on" }, "$linkPrint"));
 		b.Get("Graduation/yjszhkhprint.aspx");
 		Assert.Contains("cWeb.SetCellString(3,5,0,'考核甲');", b.Html);
+		Assert.Contains("cWeb.SetCellString(8,6,0,'合格');", b.Html);	// 科研能力
+		Assert.Contains("cWeb.SetCellString(3,7,0,'良好');", b.Html);	// 综合考核, a cell of its own
 		Assert.Contains("cWeb.SetCellString(6,7,0,'通过考核');", b.Html);
 	}
 
@@ -540,6 +542,11 @@ public class Graduation2Tests
 		Assert.Contains("window.open('/StudentRecords/tdxlsjbxx.aspx?xh=G2TS01&Action=view','','') >同审甲</a>", b.Html);
 		b.Post(new(), "$" + Button(b, "LinkButton2"));
 		Assert.Contains("(共有0条)", b.Html);
+		b.Post(new() { ["drostatus"] = "1" }, "$drostatus$1");	// the passed, and 取消 sends one back
+		Assert.Contains("<td>同审论文</td>", b.Html);
+		Assert.Contains("<td>已审论文</td>", b.Html);
+		b.Post(new(), "$" + Button(b, "LinkButton1"));
+		Assert.Contains("(共有1条)", b.Html);
 		Assert.Contains("value=\"同审甲\"", b.Get("StudentRecords/tdxlsjbxx.aspx?xh=G2TS01&Action=view"));	// the name's link
 	}
 
