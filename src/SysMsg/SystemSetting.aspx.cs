@@ -289,7 +289,8 @@ namespace Gmis.SysMsg{
                 PlanNoticeEditor.Visible=true;
                 ExamNoticeEditor.Visible=false;
                 DataTable dt=SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,"select  tjpyjhsm from syspara").Tables[0];
-                PlanNoticeEditor.Text=dt.Rows[0]["tjpyjhsm"].ToString();
+                if(dt.Rows.Count>0)
+                    PlanNoticeEditor.Text=dt.Rows[0]["tjpyjhsm"].ToString();
             }
             else
             {
@@ -299,12 +300,14 @@ namespace Gmis.SysMsg{
               if(SectionDropDown.SelectedValue=="002") 
               {
                    dt=SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,"select  xswsxksm from syspara").Tables[0];
-                   ExamNoticeEditor.Text=dt.Rows[0]["xswsxksm"].ToString();
+                   if(dt.Rows.Count>0)
+                       ExamNoticeEditor.Text=dt.Rows[0]["xswsxksm"].ToString();
               }
               else
               {
                    dt=SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,"select  rxkscscjsm from syspara").Tables[0];
-                   ExamNoticeEditor.Text=dt.Rows[0]["rxkscscjsm"].ToString();
+                   if(dt.Rows.Count>0)
+                       ExamNoticeEditor.Text=dt.Rows[0]["rxkscscjsm"].ToString();
               }   
             }
         }

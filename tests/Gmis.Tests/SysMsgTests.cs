@@ -1279,6 +1279,7 @@ public class SysMsgTests
 			Grades1Tests.Check("exists (select * from syspara where rxkscscjsm like N'初试成绩Q说明')");
 			b.Get("SysMsg/SystemSetting.aspx");
 			Site.Sql("delete from syspara");	// the first save, on an empty table, inserts the row
+			Assert.Contains("selected=\"selected\" value=\"002\"", b.Post(new() { ["SectionDropDown"] = "002" }, "$SectionDropDown"));	// with no row yet a notice is still picked
 			Assert.Contains("alert('保存成功!')", b.Post(new() { ["txtxxmc"] = "Q首存大学" }, "$cmdAdd"));
 			Grades1Tests.Check("(select count(*) from syspara where xxdm='10000' and xxmc=N'Q首存大学' and pscj='40' and shsjdssh='1') = 1");
 		}
