@@ -90,7 +90,13 @@ namespace Gmis.SysMsg
 			{
 				// Redirect throws ThreadAbortException to end the request, and the catch below
 				// also catches it.
-				t_comm_usergroup1.Add(t_comm_usergroupDetails1);
+				if (ts.IsNull(Request.QueryString["id"],"").ToString() != "")
+				{
+					t_comm_usergroupDetails1.groupcode=Request.QueryString["id"];
+					t_comm_usergroup1.Update(t_comm_usergroupDetails1);
+				}
+				else
+					t_comm_usergroup1.Add(t_comm_usergroupDetails1);
 				Response.Redirect("usergrouplist.aspx");
 			}
 			catch(Exception err)

@@ -102,6 +102,8 @@ public class SysMsgTests
 		Assert.Contains("<td>tg2</td><td>新组</td>", b.Html);
 		b.Get("SysMsg/usergroupedit.aspx");
 		Assert.Contains("alert('保存出错!", b.Post(new() { ["txtgroupcode"] = "tg2", ["txtgroupdesc"] = "重复" }, "$cmdAdd"));
+		b.Get("SysMsg/usergroupedit.aspx?id=tg2");
+		Assert.Contains("<td>tg2</td><td>改名组</td>", b.Post(new() { ["txtgroupdesc"] = "改名组" }, "$cmdAdd"));
 	}
 
 	[Fact]
