@@ -102,6 +102,8 @@ public class SysMsgTests
 		Assert.Contains("<td>tg2</td><td>新组</td>", b.Html);
 		b.Get("SysMsg/usergroupedit.aspx");
 		Assert.Contains("alert('保存出错!", b.Post(new() { ["txtgroupcode"] = "tg2", ["txtgroupdesc"] = "重复" }, "$cmdAdd"));
+		b.Get("SysMsg/usergroupedit.aspx?id=tg2");
+		Assert.Contains("<td>tg2</td><td>改名组</td>", b.Post(new() { ["txtgroupdesc"] = "改名组" }, "$cmdAdd"));
 	}
 
 	[Fact]
@@ -1279,6 +1281,7 @@ public class SysMsgTests
 			Grades1Tests.Check("exists (select * from syspara where rxkscscjsm like N'初试成绩Q说明')");
 			b.Get("SysMsg/SystemSetting.aspx");
 			Site.Sql("delete from syspara");	// the first save, on an empty table, inserts the row
+			Assert.Contains("selected=\"selected\" value=\"002\"", b.Post(new() { ["SectionDropDown"] = "002" }, "$SectionDropDown"));	// with no row yet a notice is still picked
 			Assert.Contains("alert('保存成功!')", b.Post(new() { ["txtxxmc"] = "Q首存大学" }, "$cmdAdd"));
 			Grades1Tests.Check("(select count(*) from syspara where xxdm='10000' and xxmc=N'Q首存大学' and pscj='40' and shsjdssh='1') = 1");
 		}
