@@ -226,7 +226,7 @@ namespace Gmis.Grades
         #region 翻页
         private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
         {
-            this.Session["xskccjpmpage"] = e.NewPageIndex;
+            this.Session["xskccjpmpage"] = e.NewPageIndex + 1;
             BindData();
         }
         #endregion

@@ -205,7 +205,7 @@ namespace Gmis.Grades
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			this.Session["zyxws_xskccjpmpage"] = e.NewPageIndex;
+			this.Session["zyxws_xskccjpmpage"] = e.NewPageIndex + 1;
 			BindData();
 		}
 
