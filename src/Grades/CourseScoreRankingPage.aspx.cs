@@ -153,7 +153,7 @@ namespace Gmis.Grades
         }
 
         /// <summary>
-        /// The percentage applies to the number of scores at or above the minimum score. For
+        /// The percentage applies to the number of listed scores at or above the minimum score. For
         /// example, 37 such rows at 20% gives 7.4, which rounds to top 7. decimal.Round rounds half
         /// to even, so 2.5 becomes 2.
         /// </summary>
@@ -168,12 +168,12 @@ namespace Gmis.Grades
                     // 0 and 100 when they are blank.
                     decimal jgcj = decimal.Parse(txtMinScore.Text);                                         //分数线
 
-                    decimal num = decimal.Parse(SqlData.ExecuteScalar(DbConfig.GetSetting(), CommandType.Text, "select count(*) num from py_cj where termcode=@termcode and kcbh=@kcbh and cj>=@cj", BuildParameters()).ToString());
+                    decimal num = decimal.Parse(SqlData.ExecuteScalar(DbConfig.GetSetting(), CommandType.Text, "select count(*) num from py_cj a left join xj b on a.xh=b.xh where b.xsfl like '1%' and a.termcode=@termcode and a.kcbh=@kcbh and a.cj>=@cj", BuildParameters()).ToString());
                     sql = "select top " + decimal.Round(num * (decimal.Parse(txtTopPercent.Text) / 100), 0).ToString() +
                     " a.xh,b.xm,c.xsmc,d.mc zymc,case a.xwk when '0' then '否' when '1' then '是' end xwk,";
                     sql += " convert(numeric,a.cj) khcj from py_cj a left join xj b on a.xh=b.xh left join py_xs c on b.yxsh=c.xsbh";
-                    // Only students whose xsfl starts with '1' are listed. The count above has no
-                    // such filter, so the limit can exceed the rows returned.
+                    // Only students whose xsfl starts with '1' are listed, as the count above
+                    // counts them.
                     sql += " left join py_zy d on b.zydm=d.zydm left join py_kc e on a.kcbh=e.kcbh where b.xsfl like '1%'";
 
                     sql += " and a.termcode=@termcode";

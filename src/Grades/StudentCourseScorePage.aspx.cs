@@ -128,9 +128,9 @@ namespace Gmis.Grades
 				// cmdQuery_ServerClick fills blanks with 0 and 100 first.
 				decimal cj=decimal.Parse(txtScoreLine.Text);
 				decimal rs,bs,n;
-				// rs counts every row for the term and course at or above the line. It uses the
-				// same parameters as the main query, so both see the same filter.
-				rs=decimal.Parse(SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text, "select count(*) num from py_cj where termcode=@termcode and kcbh=@kcbh and cj>=@cj", BuildParams()).ToString());
+				// rs counts the rows the main query lists before TOP: professional students (xsfl
+				// 2x) for the term and course at or above the line, with the same parameters.
+				rs=decimal.Parse(SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text, "select count(*) num from py_cj a left join xj b on a.xh=b.xh where b.xsfl like '2%' and a.termcode=@termcode and a.kcbh=@kcbh and a.cj>=@cj", BuildParams()).ToString());
 				// This is the share of rs the user asked for. Example: 37 students above the line
 				// at 30 percent gives 11.1.
 				bs=rs*(decimal.Parse(txtTopPercent.Text)/100);

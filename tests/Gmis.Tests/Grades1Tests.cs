@@ -193,8 +193,8 @@ public class Grades1Tests
 		b.Post(new() { ["searchterm1$drpxq"] = "1", ["drokc"] = "R01", ["txtMinScore"] = "60", ["txtTopPercent"] = "" }, "cmdQuery.x");
 		Assert.Contains("(共:2人)", b.Html);	// 3 over the line; C0003 (专业学位) is not ranked
 		Assert.Contains("<td>C0001</td><td>张一</td><td>测试一院</td><td>一院专业</td><td>是</td><td>90</td>", b.Html);
-		b.Post(new() { ["txtTopPercent"] = "34" }, "cmdQuery.x");
-		Assert.Contains("(共:1人)", b.Html);	// top round(3 x 34%) = 1: the best
+		b.Post(new() { ["txtTopPercent"] = "50" }, "cmdQuery.x");
+		Assert.Contains("(共:1人)", b.Html);	// top round(2 x 50%) = 1: the best of the 2 ranked
 		Assert.Contains("<td>C0001</td>", b.Html);
 	}
 

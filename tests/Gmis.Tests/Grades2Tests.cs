@@ -600,8 +600,8 @@ public class Grades2Tests
 		Assert.Contains("(共:2人)", b.Html);	// professional students (xsfl 2x) at or above the line, best first
 		Assert.Contains("<td>G2PM02</td><td>排二</td><td>排名院</td><td>&nbsp;</td><td>否</td><td>91</td>", b.Html);
 		Assert.InRange(b.Html.IndexOf("<td>G2PM02</td>"), 0, b.Html.IndexOf("<td>G2PM01</td><td>排一</td><td>排名院</td><td>&nbsp;</td><td>是</td><td>75</td>"));
-		b.Post(new() { ["searchterm1$drpxq"] = "1", ["drokc"] = "G2PMK1", ["txtScoreLine"] = "0", ["txtTopPercent"] = "50" }, "cmdQuery.x");
-		Assert.Contains("(共:2人)", b.Html);	// half of the 4 scores of the course
+		b.Post(new() { ["searchterm1$drpxq"] = "1", ["drokc"] = "G2PMK1", ["txtScoreLine"] = "0", ["txtTopPercent"] = "70" }, "cmdQuery.x");
+		Assert.Contains("(共:2人)", b.Html);	// 70% of the 3 professional scores of the course: 2.1 rounds to 2
 	}
 
 	[Fact]
