@@ -196,6 +196,8 @@ public class Grades1Tests
 		b.Post(new() { ["txtTopPercent"] = "50" }, "cmdQuery.x");
 		Assert.Contains("(共:1人)", b.Html);	// top round(2 x 50%) = 1: the best of the 2 ranked
 		Assert.Contains("<td>C0001</td>", b.Html);
+		b.Post(new() { ["txtTopPercent"] = "100" }, "$cmdRefresh");
+		Assert.Contains("(共:2人)", b.Html);	// 刷新 lists again
 	}
 
 	[Fact]

@@ -602,6 +602,8 @@ public class Grades2Tests
 		Assert.InRange(b.Html.IndexOf("<td>G2PM02</td>"), 0, b.Html.IndexOf("<td>G2PM01</td><td>排一</td><td>排名院</td><td>&nbsp;</td><td>是</td><td>75</td>"));
 		b.Post(new() { ["searchterm1$drpxq"] = "1", ["drokc"] = "G2PMK1", ["txtScoreLine"] = "0", ["txtTopPercent"] = "70" }, "cmdQuery.x");
 		Assert.Contains("(共:2人)", b.Html);	// 70% of the 3 professional scores of the course: 2.1 rounds to 2
+		b.Post(new() { ["txtTopPercent"] = "100" }, "$cmdRefresh");
+		Assert.Contains("(共:3人)", b.Html);	// 刷新 lists again
 	}
 
 	[Fact]
