@@ -128,9 +128,9 @@ namespace Gmis.Grades
 				// cmdQuery_ServerClick fills blanks with 0 and 100 first.
 				decimal cj=decimal.Parse(txtScoreLine.Text);
 				decimal rs,bs,n;
-				// rs counts every row for the term and course at or above the line. It uses the
-				// same parameters as the main query, so both see the same filter.
-				rs=decimal.Parse(SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text, "select count(*) num from py_cj where termcode=@termcode and kcbh=@kcbh and cj>=@cj", BuildParams()).ToString());
+				// rs counts the rows the main query lists before TOP: professional students (xsfl
+				// 2x) for the term and course at or above the line, with the same parameters.
+				rs=decimal.Parse(SqlData.ExecuteScalar(DbConfig.GetSetting(),CommandType.Text, "select count(*) num from py_cj a left join xj b on a.xh=b.xh where b.xsfl like '2%' and a.termcode=@termcode and a.kcbh=@kcbh and a.cj>=@cj", BuildParams()).ToString());
 				// This is the share of rs the user asked for. Example: 37 students above the line
 				// at 30 percent gives 11.1.
 				bs=rs*(decimal.Parse(txtTopPercent.Text)/100);
@@ -192,6 +192,7 @@ namespace Gmis.Grades
 			this.dgData.PageIndexChanged += new System.Web.UI.WebControls.DataGridPageChangedEventHandler(this.dgData_PageIndexChanged);
 			this.dgData.SortCommand += new System.Web.UI.WebControls.DataGridSortCommandEventHandler(this.dgData_SortCommand);
 			this.cmdQuery.ServerClick += new System.Web.UI.ImageClickEventHandler(this.cmdQuery_ServerClick);
+			this.cmdRefresh.Click += new System.EventHandler(this.cmdRefresh_Click);
 			this.pager.PageChanged += new PageChangedEventHandler(this.pager_PageChanged);
 			this.Load += new System.EventHandler(this.Page_Load);
 
@@ -205,7 +206,7 @@ namespace Gmis.Grades
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			this.Session["zyxws_xskccjpmpage"] = e.NewPageIndex;
+			this.Session["zyxws_xskccjpmpage"] = e.NewPageIndex + 1;
 			BindData();
 		}
 
