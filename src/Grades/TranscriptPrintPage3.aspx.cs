@@ -178,6 +178,8 @@ namespace Gmis.Grades {
             else
               n=n+4;
 
+            // SetRowHidden acts on the current sheet, so this student's sheet is made current first.
+            ScriptBuffer.Append(" cWeb.SetCurSheet("+s+");");
             // Hides template rows from n through 23, the space reserved for section one. More than
             // 16 courses would run into section two's rows.
             ScriptBuffer.Append(" cWeb.SetRowHidden("+n.ToString()+",23);");
@@ -312,6 +314,7 @@ namespace Gmis.Grades {
             }
             else
               n=n+4;
+            ScriptBuffer.Append(" cWeb.SetCurSheet("+s+");");
             ScriptBuffer.Append(" cWeb.SetRowHidden("+n.ToString()+",23);");
             for(mmm=0,b=0,n=0;mmm<dsXsInfo.Tables[1].Rows.Count;mmm++)
             {

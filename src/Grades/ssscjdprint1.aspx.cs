@@ -205,6 +205,8 @@ namespace Gmis.Grades
                         {
                             rowNo += 4;
                         }
+                        // SetRowHidden acts on the current sheet, so this student's sheet is made current first.
+                        this.ScriptBuffer.Append(" cWeb.SetCurSheet(" + sheet + ");");
                         this.ScriptBuffer.Append(" cWeb.SetRowHidden(" + rowNo + ",23);");
                         // Both counters are reset so the second section is laid out from its own
                         // starting row.
@@ -528,6 +530,7 @@ namespace Gmis.Grades
                         {
                             rowNo += 4;
                         }
+                        this.ScriptBuffer.Append(" cWeb.SetCurSheet(" + sheet + ");");
                         this.ScriptBuffer.Append(" cWeb.SetRowHidden(" + rowNo + ",23);");
                         rowIndex = 0;
                         rowNo = 0;

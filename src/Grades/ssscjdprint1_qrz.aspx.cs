@@ -160,6 +160,8 @@ namespace Gmis.Grades
                             }
                             else
                                 i = i + 4;
+                            // SetRowHidden acts on the current sheet, so this student's sheet is made current first.
+                            PrintScript.Append(" cWeb.SetCurSheet(" + s + ");");
                             PrintScript.Append(" cWeb.SetRowHidden(" + i.ToString() + ",23);");
                             rn = 0;
                             i = 0;
@@ -425,6 +427,7 @@ namespace Gmis.Grades
                             }
                             else
                                 i = i + 4;
+                            PrintScript.Append(" cWeb.SetCurSheet(" + s + ");");
                             PrintScript.Append(" cWeb.SetRowHidden(" + i.ToString() + ",23);");
                             rn = 0;
                             i = 0;

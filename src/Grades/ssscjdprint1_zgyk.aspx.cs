@@ -220,6 +220,8 @@ namespace Gmis.Grades
                         }
                     }
 
+                    // SetRowHidden acts on the current sheet, so this student's sheet is made current first.
+                    Script.Append(" cWeb.SetCurSheet(" + mcell1 + ");");
                     // Hides the unused tail of the block, but always keeps rows 8..11 visible. For
                     // example, 3 courses end at row 10, so i becomes 12 and rows 12..13 are
                     // hidden. 5 courses end at row 12, so only row 13 is hidden. 6 or more courses
@@ -568,6 +570,7 @@ namespace Gmis.Grades
                                 }
                             }
 
+                            Script.Append(" cWeb.SetCurSheet(" + mcell3 + ");");
                             if (i < 13)
                             {
                                 if (i <= 11)

@@ -462,7 +462,7 @@ public class Grades2Tests
 	{
 		CoreTests.Codes();
 		Site.Sql(@"insert into py_kc (kcbh, kcmc, kczxs) values ('G2SK1', N'学位课一', 40), ('G2SK2', N'选修课二', 20)
-			insert into xj (xh, xm, xb, xz, yxsh, zydm, nj, xsfl, xslb, status, dsbh, rxrq) values ('G2SP01', N'硕一', N'男', '3', 'C1', 'C101', '2071', '10', 'C', '1', 'CD1', '2024-09-01')
+			insert into xj (xh, xm, xb, xz, yxsh, zydm, nj, xsfl, xslb, status, dsbh, rxrq) values ('G2SP01', N'硕一', N'男', '3', 'C1', 'C101', '2071', '10', 'C', '1', 'CD1', '2024-09-01'), ('G2SP02', N'硕二', N'女', '3', 'C1', 'C101', '2071', '10', 'C', '1', 'CD1', '2024-09-01')
 			insert into db_msxsxx (xh, msjg) values ('G2SP01', '1')
 			insert into py_cj (xh, termcode, kcbh, cj, kcxf, xwk, xxxq, kslx) values ('G2SP01', '1', 'G2SK1', 88, 3, '1', '1', '1'), ('G2SP01', '1', 'G2SK2', 70.4, 2, '0', '2', '1')
 			insert into py_sjhjxshdxf (xh, shsjxf, jxsjxf, xsbgxf, jxsjcj, xsbgcj) values ('G2SP01', 1, 2, 1, N'合格', N'不合格')");
@@ -476,15 +476,16 @@ public class Grades2Tests
 			Assert.Contains("window.open('" + page + "')", b.Post(f, "$linkPrint"));
 			b.Get("Grades/" + (open ?? page));
 		}
-		Print(new(), "ssscjdprint1.aspx");
+		Print(new() { ["dgData$ctl03$chkSel"] = "on" }, "ssscjdprint1.aspx");
 		foreach (var s in new[] { "(3,4,0,'G2SP01')", "(7,4,0,'硕一')", "(16,4,0,'3年')", "(3,5,0,'测试一院')", "(8,5,0,'一院专业')", "(5,6,0,'2024年09月')", "(9,6,0,'王导师')",
 			"(3,8,0,'学位课一')", "(10,8,0,'88')", "(3,24,0,'选修课二')", "(10,24,0,'70')", "(9,40,0,'3.0')", "(11,40,0,'9.0')", "(5,40,0,'合格')", "(5,42,0,'不合格')" })
 			Assert.Contains("cWeb.SetCellString" + s, b.Html);	// total credits: 5 earned + 1 + 2 + 1 practice
-		Assert.Contains("cWeb.SetRowHidden(12,23);", b.Html);
-		Print(new() { ["CheckBox1"] = "on" }, "ssscjdprint1_qrz.aspx");
+		Assert.Contains("cWeb.SetCurSheet(1); cWeb.SetRowHidden(12,23);", b.Html);	// the second student's unused rows are hidden on its own sheet
+		Print(new() { ["CheckBox1"] = "on", ["dgData$ctl03$chkSel"] = "on" }, "ssscjdprint1_qrz.aspx");
 		Assert.Contains("/celltemplate/cjd_ss_qrz.cll", b.Html);
 		foreach (var s in new[] { "(3,4,0,'G2SP01')", "(3,8,0,'学位课一')", "(3,24,0,'选修课二')", "(11,40,0,'9.0')" })
 			Assert.Contains("cWeb.SetCellString" + s, b.Html);
+		Assert.Contains("cWeb.SetCurSheet(1); cWeb.SetRowHidden(", b.Html);
 		Print(new() { ["ReportTypeDropDown"] = "答辩" }, "ssscjdprint1.aspx", "ssscjdprint11.aspx");	// ssscjdprint11 reads the same choice
 		foreach (var s in new[] { "(2,2,0,'硕士研究生成绩单（答辩）')", "(2,3,0,'学号：G2SP01    姓名：硕一')", "(2,7,0,'学位课一')", "(6,7,0,'选修课二')", "(3,38,0,'3.0')", "(3,40,0,'5.0')" })
 			Assert.Contains("cWeb.SetCellString" + s, b.Html);
@@ -539,15 +540,15 @@ public class Grades2Tests
 		CoreTests.Codes();
 		Site.Sql(@"insert into py_kc (kcbh, kcmc, kczxs) values ('G2EQK1', N'同学位课', 40), ('G2EQK2', N'同选修课', 20)
 			insert into xk_sbxwzy (xwzydm, xwzymc, xz) values ('G2EQZ', N'同等专业', '3')
-			insert into xj (xh, xm, xb, yxsh, zydm, nj, xsfl, xslb, status, dsbh, rxrq) values ('G2EQ01', N'同一', N'男', 'C1', 'G2EQZ', '2006', '30', 'C', '1', 'CD1', '2006-03-01')
+			insert into xj (xh, xm, xb, yxsh, zydm, nj, xsfl, xslb, status, dsbh, rxrq) values ('G2EQ01', N'同一', N'男', 'C1', 'G2EQZ', '2006', '30', 'C', '1', 'CD1', '2006-03-01'), ('G2EQ02', N'同二', N'女', 'C1', 'G2EQZ', '2006', '30', 'C', '1', 'CD1', '2006-03-01')
 			insert into py_cj (xh, termcode, kcbh, cj, kcxf, xwk, xxxq, kslx, cjsx) values ('G2EQ01', '1', 'G2EQK1', 66, 2, '1', '1', '1', '0'), ('G2EQ01', '1', 'G2EQK2', 80, 3, '0', '2', '3', '0'), ('G2EQ01', '1', '1000', 80, 0, '0', '2', '1', '1')");
 		var b = new Browser();
 		b.Login("admin", "admin123");
 		void Print(string page)
 		{
 			b.Get("Grades/tdxls_xscjdprint.aspx");
-			b.Post(new() { ["txtbxh"] = "G2EQ01" }, "cmdQuery.x");
-			Assert.Contains("window.open('" + page + "')", b.Post(new() { ["txtbxh"] = "G2EQ01", ["dgData$ctl02$chkSel"] = "on" }, "$linkPrint"));
+			b.Post(new() { ["txtbxh"] = "G2EQ01", ["txtexh"] = "G2EQ02" }, "cmdQuery.x");
+			Assert.Contains("window.open('" + page + "')", b.Post(new() { ["txtbxh"] = "G2EQ01", ["txtexh"] = "G2EQ02", ["dgData$ctl02$chkSel"] = "on", ["dgData$ctl03$chkSel"] = "on" }, "$linkPrint"));
 			b.Get("Grades/" + page);
 		}
 		Print("TranscriptPrintPage2.aspx");
@@ -560,6 +561,7 @@ public class Grades2Tests
 			Print("TranscriptPrintPage3.aspx");
 			foreach (var s in new[] { "(2,2,0,'示范大学同等学力研究生成绩单')", "(3,4,0,'G2EQ01')", "(9,6,0,'王导师')", "(3,8,0,'同学位课')", "(10,8,0,'66')", "(3,25,0,'同选修课')", "(5,40,0,'2.0')", "(9,40,0,'5.0')" })
 				Assert.Contains("cWeb.SetCellString" + s, b.Html);
+			Assert.Contains("cWeb.SetCurSheet(1); cWeb.SetRowHidden(12,23);", b.Html);	// the second student's unused rows are hidden on its own sheet
 		}
 		finally { Site.Sql("update syspara set xxdm='10000'"); }
 		foreach (var page in new[] { "TranscriptPrintPage2", "TranscriptPrintPage3" })
