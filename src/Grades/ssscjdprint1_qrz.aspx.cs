@@ -122,6 +122,7 @@ namespace Gmis.Grades
                             PrintScript.Append(" cWeb.SetCellString(9,6," + s + ",'" + JsEsc(ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(), CommandType.Text, "select dsxm from xk_dsxx where dsbh=@dsbh", new SqlParameter[] { new SqlParameter("@dsbh", (object)stuDetail.dsbh ?? "") }), "")) + "'); ");
 
                             int rn = 0;
+                            i = 0;
 
                             foreach (DataRow dr in dsXsInfo.Tables[0].Rows)
                             {
@@ -390,6 +391,7 @@ namespace Gmis.Grades
                             PrintScript.Append(" cWeb.SetCellString(9,6," + s + ",'" + JsEsc(ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(), CommandType.Text, "select dsxm from xk_dsxx where dsbh=@dsbh", new SqlParameter[] { new SqlParameter("@dsbh", (object)stuDetail.dsbh ?? "") }), "")) + "'); ");
 
                             int rn = 0;
+                            i = 0;
                             foreach (DataRow dr in dsXsInfo.Tables[0].Rows)
                             {
                                 i = rn + 8;

@@ -186,6 +186,7 @@ namespace Gmis.Grades
                     Script.Append(" cWeb.SetCellString(9,6," + mcell1 + ",'" + JsString(PageBase.ts.IsNull(GmisData.SqlData.ExecuteScalar(GmisData.DbConfig.GetSetting(), CommandType.Text, "select dsxm from xk_dsxx where dsbh=@dsbh", new SqlParameter[] { new SqlParameter("@dsbh", zkgs.dsbh ?? "") }), "")) + "'); ");
 
                     int icount = 0;
+                    i = 0;
                     // Category 1 courses fill rows 8 to 13, which is at most 6 rows. Any later
                     // rows are skipped, but i keeps climbing past 13.
                     foreach (System.Data.DataRow row in this.dsXsInfo.Tables[3].Rows)
@@ -543,6 +544,7 @@ namespace Gmis.Grades
                             Script.Append(" cWeb.SetCellString(9,6," + mcell3 + ",'" + JsString(PageBase.ts.IsNull(GmisData.SqlData.ExecuteScalar(GmisData.DbConfig.GetSetting(), CommandType.Text, "select dsxm from xk_dsxx where dsbh=@dsbh", new SqlParameter[] { new SqlParameter("@dsbh", zkgs.dsbh ?? "") }), "")) + "'); ");
 
                             int icount = 0;
+                            i = 0;
                             foreach (System.Data.DataRow row in this.dsXsInfo.Tables[3].Rows)
                             {
                                 i = icount + 8;

@@ -485,7 +485,7 @@ public class Grades2Tests
 		Assert.Contains("/celltemplate/cjd_ss_qrz.cll", b.Html);
 		foreach (var s in new[] { "(3,4,0,'G2SP01')", "(3,8,0,'学位课一')", "(3,24,0,'选修课二')", "(11,40,0,'9.0')" })
 			Assert.Contains("cWeb.SetCellString" + s, b.Html);
-		Assert.Contains("cWeb.SetCurSheet(1); cWeb.SetRowHidden(", b.Html);
+		Assert.Contains("cWeb.SetCurSheet(1); cWeb.SetRowHidden(12,23);", b.Html);	// the second student has no degree course
 		Print(new() { ["ReportTypeDropDown"] = "答辩" }, "ssscjdprint1.aspx", "ssscjdprint11.aspx");	// ssscjdprint11 reads the same choice
 		foreach (var s in new[] { "(2,2,0,'硕士研究生成绩单（答辩）')", "(2,3,0,'学号：G2SP01    姓名：硕一')", "(2,7,0,'学位课一')", "(6,7,0,'选修课二')", "(3,38,0,'3.0')", "(3,40,0,'5.0')" })
 			Assert.Contains("cWeb.SetCellString" + s, b.Html);

@@ -744,7 +744,7 @@ public class Grades3Tests
 		CoreTests.Codes();
 		Site.Sql(@"insert into xj (xh, xm, xb, yxsh, zydm, nj, xsfl, xslb, status, xz, rxrq, dsbh) values ('G3SZ01', N'硕单', N'男', 'C1', 'C101', '1998', '10', 'A', '1', '3', '1998-09-01', 'CD1'), ('G3SZ02', N'硕双', N'女', 'C1', 'C101', '1998', '10', 'A', '1', '3', '1998-09-01', 'CD1')
 			insert into py_kc (kcbh, kcmc, kczxs, sj, kclbm) values ('G3SZ1', N'硕类一', 40, '0', '1'), ('G3SZ2', N'硕类二', 30, '0', '2'), ('G3SZ3', N'硕类三', 20, '0', '3')
-			insert into py_cj (xh, termcode, xxxq, kcbh, cj, kcxf, xwk) values ('G3SZ01', '1', '1', 'G3SZ1', 85, 3, '1'), ('G3SZ01', '1', '2', 'G3SZ2', 76, 2, '1'), ('G3SZ01', '1', '3', 'G3SZ3', 66, 1, '0'), ('G3SZ02', '1', '1', 'G3SZ1', 70, 3, '1')");
+			insert into py_cj (xh, termcode, xxxq, kcbh, cj, kcxf, xwk) values ('G3SZ01', '1', '1', 'G3SZ1', 85, 3, '1'), ('G3SZ01', '1', '2', 'G3SZ2', 76, 2, '1'), ('G3SZ01', '1', '3', 'G3SZ3', 66, 1, '0'), ('G3SZ02', '1', '3', 'G3SZ3', 70, 1, '0')");
 		var b = new Browser();
 		b.Login("admin", "admin123");
 		string Print(string xxdm)	// the print page takes the selection out of the session
@@ -764,7 +764,7 @@ public class Grades3Tests
 		foreach (var c in new[] { "cWeb.OpenFile('../celltemplate/cjd_ss_zgyk.cll','')", "SetCellString(3,4,0,'G3SZ01')", "SetCellString(7,4,0,'硕单')", "SetCellString(3,5,0,'测试一院')", "SetCellString(9,6,0,'王导师')",
 			"SetCellString(3,8,0,'硕类一')", "SetCellDouble(8,8,0,3.0)", "SetCellString(10,8,0,'85')", "硕类二", "硕类三", "SetCellString(9,41,0,'80.5')", "cWeb.PrintPreview(0,0)" })
 			Assert.Contains(c, b.Html);
-		Assert.Contains("cWeb.SetCurSheet(1); cWeb.SetRowHidden(12,13);", b.Html);	// the second student's unused rows are hidden on its own sheet
+		Assert.Contains("cWeb.SetCurSheet(1); cWeb.SetRowHidden(12,13);", b.Html);	// the second student, without a category 1 course, has its unused rows hidden on its own sheet
 		Assert.Contains("SetCellString(9,41,0,'81.4')", Print("10107"));	// credit-weighted averages of p_xscjcx_xfj
 		Assert.Contains("SetCellString(11,41,0,'78.8')", b.Html);
 		Assert.DoesNotContain("cWeb.OpenFile", b.Get("Grades/ssscjdprint1_zgyk.aspx"));	// reloaded: the selection was taken out of the session
