@@ -122,6 +122,7 @@ namespace Gmis.Grades
                             PrintScript.Append(" cWeb.SetCellString(9,6," + s + ",'" + JsEsc(ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(), CommandType.Text, "select dsxm from xk_dsxx where dsbh=@dsbh", new SqlParameter[] { new SqlParameter("@dsbh", (object)stuDetail.dsbh ?? "") }), "")) + "'); ");
 
                             int rn = 0;
+                            i = 0;
 
                             foreach (DataRow dr in dsXsInfo.Tables[0].Rows)
                             {
@@ -160,6 +161,8 @@ namespace Gmis.Grades
                             }
                             else
                                 i = i + 4;
+                            // SetRowHidden acts on the current sheet, so this student's sheet is made current first.
+                            PrintScript.Append(" cWeb.SetCurSheet(" + s + ");");
                             PrintScript.Append(" cWeb.SetRowHidden(" + i.ToString() + ",23);");
                             rn = 0;
                             i = 0;
@@ -388,6 +391,7 @@ namespace Gmis.Grades
                             PrintScript.Append(" cWeb.SetCellString(9,6," + s + ",'" + JsEsc(ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(), CommandType.Text, "select dsxm from xk_dsxx where dsbh=@dsbh", new SqlParameter[] { new SqlParameter("@dsbh", (object)stuDetail.dsbh ?? "") }), "")) + "'); ");
 
                             int rn = 0;
+                            i = 0;
                             foreach (DataRow dr in dsXsInfo.Tables[0].Rows)
                             {
                                 i = rn + 8;
@@ -425,6 +429,7 @@ namespace Gmis.Grades
                             }
                             else
                                 i = i + 4;
+                            PrintScript.Append(" cWeb.SetCurSheet(" + s + ");");
                             PrintScript.Append(" cWeb.SetRowHidden(" + i.ToString() + ",23);");
                             rn = 0;
                             i = 0;

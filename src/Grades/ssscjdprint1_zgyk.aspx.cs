@@ -186,6 +186,7 @@ namespace Gmis.Grades
                     Script.Append(" cWeb.SetCellString(9,6," + mcell1 + ",'" + JsString(PageBase.ts.IsNull(GmisData.SqlData.ExecuteScalar(GmisData.DbConfig.GetSetting(), CommandType.Text, "select dsxm from xk_dsxx where dsbh=@dsbh", new SqlParameter[] { new SqlParameter("@dsbh", zkgs.dsbh ?? "") }), "")) + "'); ");
 
                     int icount = 0;
+                    i = 0;
                     // Category 1 courses fill rows 8 to 13, which is at most 6 rows. Any later
                     // rows are skipped, but i keeps climbing past 13.
                     foreach (System.Data.DataRow row in this.dsXsInfo.Tables[3].Rows)
@@ -220,6 +221,8 @@ namespace Gmis.Grades
                         }
                     }
 
+                    // SetRowHidden acts on the current sheet, so this student's sheet is made current first.
+                    Script.Append(" cWeb.SetCurSheet(" + mcell1 + ");");
                     // Hides the unused tail of the block, but always keeps rows 8..11 visible. For
                     // example, 3 courses end at row 10, so i becomes 12 and rows 12..13 are
                     // hidden. 5 courses end at row 12, so only row 13 is hidden. 6 or more courses
@@ -541,6 +544,7 @@ namespace Gmis.Grades
                             Script.Append(" cWeb.SetCellString(9,6," + mcell3 + ",'" + JsString(PageBase.ts.IsNull(GmisData.SqlData.ExecuteScalar(GmisData.DbConfig.GetSetting(), CommandType.Text, "select dsxm from xk_dsxx where dsbh=@dsbh", new SqlParameter[] { new SqlParameter("@dsbh", zkgs.dsbh ?? "") }), "")) + "'); ");
 
                             int icount = 0;
+                            i = 0;
                             foreach (System.Data.DataRow row in this.dsXsInfo.Tables[3].Rows)
                             {
                                 i = icount + 8;
@@ -568,6 +572,7 @@ namespace Gmis.Grades
                                 }
                             }
 
+                            Script.Append(" cWeb.SetCurSheet(" + mcell3 + ");");
                             if (i < 13)
                             {
                                 if (i <= 11)
