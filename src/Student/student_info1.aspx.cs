@@ -418,7 +418,16 @@ namespace Gmis.Student
 				else
 				{
 					xjlist.status="1";
+					try
+					{
 					xjlist.passwd = DateTime.Parse(xjlist.csrq).ToString("yyyyMMdd");
+					}
+					catch
+					{
+						PageCtrl.ShowMessage(this,"请输入正确的出生日期!");
+						saveRejected=true;
+						return;
+					}
  					new LogicLayer.Student2().Add(xjlist);
 				}
 

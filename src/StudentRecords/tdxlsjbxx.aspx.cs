@@ -459,7 +459,15 @@ namespace Gmis.StudentRecords
 					myDetails.nj =txtnj.Text;
 					myDetails.rxrq =drprxrq.Text;
 					myDetails.xwlx =drpxwlx.SelectedValue;
+					try
+					{
 					myDetails.passwd =Convert.ToDateTime(txtcsrq.Text).ToString("yyyyMMdd");
+					}
+					catch
+					{
+						PageCtrl.ShowMessage(this, "请输入正确的出生日期!");
+						return;
+					}
 				if (ts.IsNull(Request.QueryString["xh"],"").ToString()!="")
 					new Student2().Update(myDetails);
 				else

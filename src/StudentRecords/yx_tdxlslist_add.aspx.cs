@@ -394,7 +394,15 @@ namespace Gmis.StudentRecords
 				else//不存在
 				{
 				adType.status = "1";
+				try
+				{
 				adType.passwd = DateTime.Parse(adType.csrq).ToString("yyMMdd");
+				}
+				catch
+				{
+					PageCtrl.ShowMessage(this,"请输入正确的出生日期!");
+					return;
+				}
 				adType.xsfl = ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(), CommandType.Text, "select xsfl from dm_xslb where xslbm = '"+SqlText(droxslb.SelectedValue)+"'"), "").ToString();
 				adType.xwlx = ts.IsNull(SqlData.ExecuteScalar(DbConfig.GetSetting(), CommandType.Text, "select xwlx from dm_xslb where xslbm = '"+SqlText(droxslb.SelectedValue)+"'"), "").ToString();
 				new Student2().Add(adType);

@@ -100,6 +100,7 @@ public class StudentRecords2Tests
 		Assert.Contains("window.open('/xkjsb/ssdsjbxx/ssdsjbxx.aspx?id=CD1&Action=view'", b.Html);	// the supervisor, linked in his page's old folder
 		b.Post(new(), "$cmdAdd");	// student_info1.aspx?returnPage=xlslist.aspx, in Student/ now
 		Assert.EndsWith("/Student/student_info1.aspx?returnPage=xlslist.aspx&xsfl=10", b.Url.PathAndQuery);
+		Assert.Contains("alert('请输入正确的出生日期!')", b.Post(new() { ["txtxh"] = "S2D02", ["txtxm"] = "无生日", ["txtnj"] = "2019" }, "Imagebutton1.x"));	// no birth date: not saved
 		b.Post(new(), "cmdExit.x");
 		Assert.EndsWith("/StudentRecords/xlslist.aspx", b.Url.AbsolutePath);
 		Assert.Contains(">张一</a>", b.Html);
@@ -324,7 +325,8 @@ public class StudentRecords2Tests
 		b.Post(new() { ["drpyx"] = "C2" }, "$drpyx");
 		b.Post(new() { ["txtxh"] = "S2J01", ["txtxm"] = "同等乙", ["txtcsrq"] = "1990-02-03", ["txtsfzh"] = "110", ["drpxslb"] = "S2T", ["txtnj"] = "20x4", ["drprxrq"] = "2034-03-01" }, "$cmdAdd");
 		Assert.Contains("alert('请输入合法的年级!')", b.Html);
-		b.Post(new() { ["txtnj"] = "2034" }, "$cmdAdd");
+		Assert.Contains("alert('请输入正确的出生日期!')", b.Post(new() { ["txtnj"] = "2034", ["txtcsrq"] = "" }, "$cmdAdd"));
+		b.Post(new() { ["txtcsrq"] = "1990-02-03" }, "$cmdAdd");
 		Assert.Contains("<td>S2J01</td><td><a href=# onclick=javascript:window.open('/StudentRecords/tdxlsjbxx.aspx?xh=S2J01&Action=view','','') >同等乙</a></td><td>男</td><td>同等学力测</td><td>测试二院</td>", b.Html);
 		b.Get("StudentRecords/tdxlsjbxx.aspx?returnPage=tdxlslist.aspx");
 		b.Post(new() { ["txtxh"] = "S2J01", ["txtxm"] = "重号", ["txtcsrq"] = "1990-02-03", ["txtnj"] = "2034" }, "$cmdAdd");
@@ -353,7 +355,9 @@ public class StudentRecords2Tests
 		b.Post(new() { ["droyx"] = "C2" }, "$droyx");
 		b.Post(new() { ["txtxh"] = "S2K01", ["txtxm"] = "院同等", ["txtcsrq"] = "1991-04-05", ["droxslb"] = "S2U", ["drozy"] = "C201" }, "Imagebutton1.x");
 		Assert.Contains("alert('身份证号不可为空！')", b.Html);
-		b.Post(new() { ["txtsfzh"] = "220" }, "Imagebutton1.x");
+		Assert.Contains("alert('请输入正确的出生日期!')", b.Post(new() { ["txtsfzh"] = "220", ["txtcsrq"] = "" }, "Imagebutton1.x"));	// not saved
+		Assert.Contains("alert('请输入正确的出生日期!')", b.Post(new() { ["txtcsrq"] = "19910405" }, "Imagebutton1.x"));
+		b.Post(new() { ["txtcsrq"] = "1991-04-05" }, "Imagebutton1.x");
 		b.Post(new(), "Imagebutton1.x");
 		Assert.Contains("alert('已存在该学号,请重新输入!')", b.Html);
 		b.Get("StudentRecords/yx_tdxlslist_add.aspx?studentid=S2K01");
