@@ -412,12 +412,17 @@ namespace Gmis.SysMsg
 		private void TransferButton_Click(object sender, System.EventArgs e)
 		{
 			string tempsql="";
+			SqlParameter[] parm=new SqlParameter[2];
+			parm[0]=new SqlParameter("@nj",YearTextBox.Text);
+			parm[1]=new SqlParameter("@rxrq",EnrollDateTextBox.Text);
 			try
 			{
-				// This copies every staged row, not only the current year and date, so xj and
-				// xj_dataimp must keep the same column order.
-				tempsql=tempsql+"insert into xj select * from xj_dataimp";
-				SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,tempsql);
+				// This copies only the staged rows that BindData lists for the current year and
+				// date; xj and xj_dataimp must keep the same column order. The copied rows then
+				// leave staging, so a second transfer cannot copy them again; a failed copy keeps them.
+				tempsql=tempsql+"insert into xj select * from xj_dataimp where xslb='9' and xwlx='2' and nj=@nj and rxrq=@rxrq";
+				SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,tempsql,parm);
+				SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"delete from xj_dataimp where xslb='9' and xwlx='2' and nj=@nj and rxrq=@rxrq",parm);
 				PageCtrl.ShowMessage(this,"转入学籍库成功！");
 				TransferButton.Enabled=false;
 			}

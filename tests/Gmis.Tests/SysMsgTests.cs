@@ -1118,11 +1118,16 @@ public class SysMsgTests
 		b.Get("SysMsg/StudentDataImportPage2.aspx");
 		Assert.Contains("<td>BI01</td><td>博士BI01</td><td>导入数据中学号重复</td>", b.Post(new(), "ShowStagingButton"));
 		Multipart.Post(http, "SysMsg/StudentDataImportPage2.aspx", import, "upFile", "xs.xml", Xml("BI01"));
+		Site.Sql("insert into xj_dataimp (xh, xm, nj, rxrq, xsfl, xslb, xwlx) values ('BO01', N'同等BO01', '2093', '2093-09-01', '30', '5', '3')");	// 别的导入页暂存的行
 		b.Get("SysMsg/StudentDataImportPage2.aspx");
 		b.Post(new(), "ShowStagingButton");
-		Assert.Contains("alert('转入学籍库成功！')", b.Post(new(), "TransferButton"));
+		Assert.Contains("alert('转入学籍库成功！')", b.Post(new() { ["YearTextBox"] = "2093", ["EnrollDateTextBox"] = "2093-09-01" }, "TransferButton"));
+		Assert.DoesNotContain("学籍中已有此学号", b.Post(new(), "ShowStagingButton"));	// 只转入本页这一批, 转入的行不再留在临时表
+		Multipart.Post(http, "SysMsg/StudentDataImportPage2.aspx", import, "upFile", "xs.xml", Xml("BI01"));
+		b.Get("SysMsg/StudentDataImportPage2.aspx");
+		Assert.Equal(new[] { "BI01" }, Regex.Matches(b.Post(new(), "ShowStagingButton"), "<td>(\\w+)</td><td>[^<]*</td><td>学籍中已有此学号</td>").Select(m => m.Groups[1].Value));	// 这一批已转入, 别的导入页的行未转入
 		Assert.Contains("alert('临时数据清除成功！')", b.Post(new() { ["YearTextBox"] = "2093", ["EnrollDateTextBox"] = "2093-09-01" }, "btnClear.x"));
-		Site.Sql("delete from xj where xh='BI01'");
+		Site.Sql("delete from xj where xh in ('BI01', 'BO01') delete from xj_dataimp where xh='BO01'");
 	}
 
 	[Fact]
