@@ -478,12 +478,18 @@ namespace Gmis.SysMsg
 		private void btnzzsb_Click(object sender, System.EventArgs e)
 		{
 			string sql="";
+			System.Data.SqlClient.SqlParameter[] sp = {
+				new System.Data.SqlClient.SqlParameter("@nj",this.YearBox.Text),
+				new System.Data.SqlClient.SqlParameter("@rxrq",EnrollDateBox.Text)};
 			try
 			{
-				// Copies every staged row without a filter, and assumes xj and xj_dataimp have the
-				// same columns in the same order.
-				sql=sql+ "insert into xj select * from xj_dataimp";
-				GmisData.SqlData.ExecuteNonQuery(GmisData.DbConfig.GetSetting(), CommandType.Text, sql);
+				// Copies only the staged rows that BindData shows for the chosen year and enrollment
+				// date, and assumes xj and xj_dataimp have the same columns in the same order. The
+				// copied rows then leave staging, so a second transfer cannot copy them again; a
+				// failed copy keeps them.
+				sql=sql+ "insert into xj select * from xj_dataimp where xslb='5' and xwlx='3' and nj=@nj and rxrq=@rxrq";
+				GmisData.SqlData.ExecuteNonQuery(GmisData.DbConfig.GetSetting(), CommandType.Text, sql, sp);
+				GmisData.SqlData.ExecuteNonQuery(GmisData.DbConfig.GetSetting(), CommandType.Text, "delete from xj_dataimp where xslb='5' and xwlx='3' and nj=@nj and rxrq=@rxrq", sp);
 				PageCtrl.ShowMessage(this,"转入学籍库成功！");	
 				this.TransferButton.Enabled=false;	
 			}

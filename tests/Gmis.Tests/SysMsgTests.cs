@@ -1092,11 +1092,16 @@ public class SysMsgTests
 		b.Get("SysMsg/StudentDataImportPage.aspx");
 		Assert.Contains("<td>TI00</td><td>同等TI00</td><td>学籍中已有此学号</td>", b.Post(new(), "VerifyDataButton"));
 		Multipart.Post(http, "SysMsg/StudentDataImportPage.aspx", import, "upFile", "xs.xml", Xml("TI01"));
+		Site.Sql("insert into xj_dataimp (xh, xm, nj, rxrq, xsfl, xslb, xwlx) values ('TO01', N'博士TO01', '2092', '2092-03-01', '11', '9', '2')");	// 别的导入页暂存的行
 		b.Get("SysMsg/StudentDataImportPage.aspx");
 		b.Post(new(), "VerifyDataButton");
-		Assert.Contains("alert('转入学籍库成功！')", b.Post(new(), "TransferButton"));
+		Assert.Contains("alert('转入学籍库成功！')", b.Post(new() { ["YearBox"] = "2092", ["EnrollDateBox"] = "2092-03-01" }, "TransferButton"));
+		Assert.DoesNotContain("学籍中已有此学号", b.Post(new(), "VerifyDataButton"));	// 只转入本页这一批, 转入的行不再留在临时表
+		Multipart.Post(http, "SysMsg/StudentDataImportPage.aspx", import, "upFile", "xs.xml", Xml("TI01"));
+		b.Get("SysMsg/StudentDataImportPage.aspx");
+		Assert.Equal(new[] { "TI01" }, Regex.Matches(b.Post(new(), "VerifyDataButton"), "<td>(\\w+)</td><td>[^<]*</td><td>学籍中已有此学号</td>").Select(m => m.Groups[1].Value));	// 这一批已转入, 别的导入页的行未转入
 		Assert.Contains("alert('临时数据清除成功！')", b.Post(new() { ["YearBox"] = "2092", ["EnrollDateBox"] = "2092-03-01" }, "btnClear.x"));
-		Site.Sql("delete from xj where xh in ('TI00', 'TI01')");
+		Site.Sql("delete from xj where xh in ('TI00', 'TI01', 'TO01') delete from xj_dataimp where xh='TO01'");
 	}
 
 	[Fact]
