@@ -383,10 +383,17 @@ namespace Gmis.SysMsg
 		private void TransferButton_Click(object sender, System.EventArgs e)
 		{
 			string sql="";
+			SqlParameter[] parames=new SqlParameter[3];
+			parames[0]=new SqlParameter("@xslb",SchoolTypeList.SelectedValue);
+			parames[1]=new SqlParameter("@nj",YearBox.Text);
+			parames[2]=new SqlParameter("@rxrq",EnrollDateBox.Text);
 
 			try{
-				sql=sql+"insert into xj select * from xj_dataimp";
-				SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,sql);
+				// Only the staged rows that BindData lists are copied, and they then leave staging,
+				// so a second transfer cannot copy them again; a failed copy keeps them.
+				sql=sql+"insert into xj select * from xj_dataimp where xslb=@xslb and xwlx='5' and nj=@nj and rxrq=@rxrq";
+				SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,sql,parames);
+				SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"delete from xj_dataimp where xslb=@xslb and xwlx='5' and nj=@nj and rxrq=@rxrq",parames);
 				PageCtrl.ShowMessage (this, "转入学籍库成功！");
 				TransferButton.Enabled=false;
 			}

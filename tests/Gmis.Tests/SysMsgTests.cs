@@ -1064,11 +1064,16 @@ public class SysMsgTests
 		b.Get("SysMsg/ImportStudentPage.aspx");
 		Assert.Contains("<td>ZI01</td><td>专硕ZI01</td><td>导入数据中学号重复</td>", b.Post(new(), "ValidateDataButton"));
 		Multipart.Post(http, "SysMsg/ImportStudentPage.aspx", import, "upFile", "xs.xml", Xml("ZI01"));
+		Site.Sql("insert into xj_dataimp (xh, xm, nj, rxrq, xsfl, xslb, xwlx) values ('ZO01', N'硕士ZO01', '2091', '2091-09-01', '10', '2', '1')");	// 别的导入页暂存的行
 		b.Get("SysMsg/ImportStudentPage.aspx");
 		b.Post(new(), "ValidateDataButton");
-		Assert.Contains("alert('转入学籍库成功！')", b.Post(new(), "TransferButton"));
+		Assert.Contains("alert('转入学籍库成功！')", b.Post(new() { ["YearBox"] = "2091", ["EnrollDateBox"] = "2091-09-01", ["SchoolTypeList"] = "ZXL" }, "TransferButton"));
+		Assert.DoesNotContain("学籍中已有此学号", b.Post(new(), "ValidateDataButton"));	// 只转入本页这一批, 转入的行不再留在临时表
+		Multipart.Post(http, "SysMsg/ImportStudentPage.aspx", import, "upFile", "xs.xml", Xml("ZI01"));
+		b.Get("SysMsg/ImportStudentPage.aspx");
+		Assert.Equal(new[] { "ZI01" }, Regex.Matches(b.Post(new(), "ValidateDataButton"), "<td>(\\w+)</td><td>[^<]*</td><td>学籍中已有此学号</td>").Select(m => m.Groups[1].Value));	// 这一批已转入, 别的导入页的行未转入
 		Assert.Contains("alert('临时数据清除成功！')", b.Post(new() { ["YearBox"] = "2091", ["EnrollDateBox"] = "2091-09-01" }, "btnClear.x"));
-		Site.Sql("delete from xj where xh='ZI01'");
+		Site.Sql("delete from xj where xh in ('ZI01', 'ZO01') delete from xj_dataimp where xh='ZO01'");
 	}
 
 	[Fact]
