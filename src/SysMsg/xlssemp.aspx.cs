@@ -467,13 +467,20 @@ namespace Gmis.SysMsg
 		private void TransferRecordsButton_Click(object sender, System.EventArgs e)
 		{
 			string SQLSTRING="";
+			SqlParameter[] transferParm=new SqlParameter[2];
+			transferParm[0]=new SqlParameter("@nj",SqlDbType.NVarChar);
+			transferParm[0].Value=YearBox.Text;
+			transferParm[1]=new SqlParameter("@rxrq",SqlDbType.NVarChar);
+			transferParm[1].Value=EnrollDateBox.Text;
 			try
 			{
 
-				// This copies the whole staging table, not only the current year and date. Its
-				// columns must line up with xj by position.
-				SQLSTRING+="insert into xj select * from xj_dataimp";
-				SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,SQLSTRING);
+				// This copies only the staged rows that BindData lists for the current year and
+				// date. xj_dataimp must line up with xj by position. The copied rows then leave
+				// staging, so a second transfer cannot copy them again; a failed copy keeps them.
+				SQLSTRING+="insert into xj select * from xj_dataimp where xslb='2' and xwlx='1' and nj=@nj and rxrq=@rxrq";
+				SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,SQLSTRING,transferParm);
+				SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"delete from xj_dataimp where xslb='2' and xwlx='1' and nj=@nj and rxrq=@rxrq",transferParm);
 				PageCtrl.ShowMessage(this,"转入学籍库成功！");
 				TransferRecordsButton.Enabled=false;
 			}

@@ -1033,15 +1033,17 @@ public class SysMsgTests
 		Assert.Contains("<td>XI00</td><td>新生XI00</td><td>学籍中已有此学号</td>", b.Post(new(), "VerifyDataButton"));
 		Assert.Matches("name=\"TransferRecordsButton\"[^>]*disabled", b.Html);
 		Multipart.Post(http, "SysMsg/xlssemp.aspx", import, "upFile", "xs.xml", Xml("XI01", "XI02"));	// 再导入即替换这一批
+		Site.Sql("insert into xj_dataimp (xh, xm, nj, rxrq, xsfl, xslb, xwlx) values ('XO01', N'博士XO01', '2090', '2090-09-01', '11', '9', '2')");	// 别的导入页暂存的行
 		b.Get("SysMsg/xlssemp.aspx");
 		b.Post(new(), "VerifyDataButton");
-		Assert.Contains("alert('转入学籍库成功！')", b.Post(new(), "TransferRecordsButton"));
+		Assert.Contains("alert('转入学籍库成功！')", b.Post(new() { ["YearBox"] = "2090", ["EnrollDateBox"] = "2090-09-01" }, "TransferRecordsButton"));
+		Assert.DoesNotContain("学籍中已有此学号", b.Post(new(), "VerifyDataButton"));	// 只转入本页这一批, 转入的行不再留在临时表
 		Assert.Contains("alert('临时数据清除成功！')", b.Post(new() { ["YearBox"] = "2090", ["EnrollDateBox"] = "2090-09-01" }, "btnClear.x"));
 		Multipart.Post(http, "SysMsg/xlssemp.aspx", import, "upFile", "xs.xml", Xml("XI02"));
 		b.Get("SysMsg/xlssemp.aspx");
 		Assert.Contains("<td>XI02</td><td>新生XI02</td><td>学籍中已有此学号</td>", b.Post(new(), "VerifyDataButton"));
 		Multipart.Post(http, "SysMsg/xlssemp.aspx", new() { ["YearBox"] = "2090", ["EnrollDateBox"] = "2090-09-01", ["btnClear.x"] = "5", ["btnClear.y"] = "5" });
-		Site.Sql("delete from xj where xh in ('XI00', 'XI01', 'XI02')");
+		Site.Sql("delete from xj where xh in ('XI00', 'XI01', 'XI02', 'XO01') delete from xj_dataimp where xh='XO01'");
 	}
 
 	[Fact]
