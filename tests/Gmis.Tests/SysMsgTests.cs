@@ -1033,15 +1033,17 @@ public class SysMsgTests
 		Assert.Contains("<td>XI00</td><td>新生XI00</td><td>学籍中已有此学号</td>", b.Post(new(), "VerifyDataButton"));
 		Assert.Matches("name=\"TransferRecordsButton\"[^>]*disabled", b.Html);
 		Multipart.Post(http, "SysMsg/xlssemp.aspx", import, "upFile", "xs.xml", Xml("XI01", "XI02"));	// 再导入即替换这一批
+		Site.Sql("insert into xj_dataimp (xh, xm, nj, rxrq, xsfl, xslb, xwlx) values ('XO01', N'博士XO01', '2090', '2090-09-01', '11', '9', '2')");	// 别的导入页暂存的行
 		b.Get("SysMsg/xlssemp.aspx");
 		b.Post(new(), "VerifyDataButton");
-		Assert.Contains("alert('转入学籍库成功！')", b.Post(new(), "TransferRecordsButton"));
+		Assert.Contains("alert('转入学籍库成功！')", b.Post(new() { ["YearBox"] = "2090", ["EnrollDateBox"] = "2090-09-01" }, "TransferRecordsButton"));
+		Assert.DoesNotContain("学籍中已有此学号", b.Post(new(), "VerifyDataButton"));	// 只转入本页这一批, 转入的行不再留在临时表
 		Assert.Contains("alert('临时数据清除成功！')", b.Post(new() { ["YearBox"] = "2090", ["EnrollDateBox"] = "2090-09-01" }, "btnClear.x"));
 		Multipart.Post(http, "SysMsg/xlssemp.aspx", import, "upFile", "xs.xml", Xml("XI02"));
 		b.Get("SysMsg/xlssemp.aspx");
 		Assert.Contains("<td>XI02</td><td>新生XI02</td><td>学籍中已有此学号</td>", b.Post(new(), "VerifyDataButton"));
 		Multipart.Post(http, "SysMsg/xlssemp.aspx", new() { ["YearBox"] = "2090", ["EnrollDateBox"] = "2090-09-01", ["btnClear.x"] = "5", ["btnClear.y"] = "5" });
-		Site.Sql("delete from xj where xh in ('XI00', 'XI01', 'XI02')");
+		Site.Sql("delete from xj where xh in ('XI00', 'XI01', 'XI02', 'XO01') delete from xj_dataimp where xh='XO01'");
 	}
 
 	[Fact]
@@ -1064,11 +1066,16 @@ public class SysMsgTests
 		b.Get("SysMsg/ImportStudentPage.aspx");
 		Assert.Contains("<td>ZI01</td><td>专硕ZI01</td><td>导入数据中学号重复</td>", b.Post(new(), "ValidateDataButton"));
 		Multipart.Post(http, "SysMsg/ImportStudentPage.aspx", import, "upFile", "xs.xml", Xml("ZI01"));
+		Site.Sql("insert into xj_dataimp (xh, xm, nj, rxrq, xsfl, xslb, xwlx) values ('ZO01', N'硕士ZO01', '2091', '2091-09-01', '10', '2', '1')");	// 别的导入页暂存的行
 		b.Get("SysMsg/ImportStudentPage.aspx");
 		b.Post(new(), "ValidateDataButton");
-		Assert.Contains("alert('转入学籍库成功！')", b.Post(new(), "TransferButton"));
+		Assert.Contains("alert('转入学籍库成功！')", b.Post(new() { ["YearBox"] = "2091", ["EnrollDateBox"] = "2091-09-01", ["SchoolTypeList"] = "ZXL" }, "TransferButton"));
+		Assert.DoesNotContain("学籍中已有此学号", b.Post(new(), "ValidateDataButton"));	// 只转入本页这一批, 转入的行不再留在临时表
+		Multipart.Post(http, "SysMsg/ImportStudentPage.aspx", import, "upFile", "xs.xml", Xml("ZI01"));
+		b.Get("SysMsg/ImportStudentPage.aspx");
+		Assert.Equal(new[] { "ZI01" }, Regex.Matches(b.Post(new(), "ValidateDataButton"), "<td>(\\w+)</td><td>[^<]*</td><td>学籍中已有此学号</td>").Select(m => m.Groups[1].Value));	// 这一批已转入, 别的导入页的行未转入
 		Assert.Contains("alert('临时数据清除成功！')", b.Post(new() { ["YearBox"] = "2091", ["EnrollDateBox"] = "2091-09-01" }, "btnClear.x"));
-		Site.Sql("delete from xj where xh='ZI01'");
+		Site.Sql("delete from xj where xh in ('ZI01', 'ZO01') delete from xj_dataimp where xh='ZO01'");
 	}
 
 	[Fact]
@@ -1092,11 +1099,16 @@ public class SysMsgTests
 		b.Get("SysMsg/StudentDataImportPage.aspx");
 		Assert.Contains("<td>TI00</td><td>同等TI00</td><td>学籍中已有此学号</td>", b.Post(new(), "VerifyDataButton"));
 		Multipart.Post(http, "SysMsg/StudentDataImportPage.aspx", import, "upFile", "xs.xml", Xml("TI01"));
+		Site.Sql("insert into xj_dataimp (xh, xm, nj, rxrq, xsfl, xslb, xwlx) values ('TO01', N'博士TO01', '2092', '2092-03-01', '11', '9', '2')");	// 别的导入页暂存的行
 		b.Get("SysMsg/StudentDataImportPage.aspx");
 		b.Post(new(), "VerifyDataButton");
-		Assert.Contains("alert('转入学籍库成功！')", b.Post(new(), "TransferButton"));
+		Assert.Contains("alert('转入学籍库成功！')", b.Post(new() { ["YearBox"] = "2092", ["EnrollDateBox"] = "2092-03-01" }, "TransferButton"));
+		Assert.DoesNotContain("学籍中已有此学号", b.Post(new(), "VerifyDataButton"));	// 只转入本页这一批, 转入的行不再留在临时表
+		Multipart.Post(http, "SysMsg/StudentDataImportPage.aspx", import, "upFile", "xs.xml", Xml("TI01"));
+		b.Get("SysMsg/StudentDataImportPage.aspx");
+		Assert.Equal(new[] { "TI01" }, Regex.Matches(b.Post(new(), "VerifyDataButton"), "<td>(\\w+)</td><td>[^<]*</td><td>学籍中已有此学号</td>").Select(m => m.Groups[1].Value));	// 这一批已转入, 别的导入页的行未转入
 		Assert.Contains("alert('临时数据清除成功！')", b.Post(new() { ["YearBox"] = "2092", ["EnrollDateBox"] = "2092-03-01" }, "btnClear.x"));
-		Site.Sql("delete from xj where xh in ('TI00', 'TI01')");
+		Site.Sql("delete from xj where xh in ('TI00', 'TI01', 'TO01') delete from xj_dataimp where xh='TO01'");
 	}
 
 	[Fact]
@@ -1118,11 +1130,16 @@ public class SysMsgTests
 		b.Get("SysMsg/StudentDataImportPage2.aspx");
 		Assert.Contains("<td>BI01</td><td>博士BI01</td><td>导入数据中学号重复</td>", b.Post(new(), "ShowStagingButton"));
 		Multipart.Post(http, "SysMsg/StudentDataImportPage2.aspx", import, "upFile", "xs.xml", Xml("BI01"));
+		Site.Sql("insert into xj_dataimp (xh, xm, nj, rxrq, xsfl, xslb, xwlx) values ('BO01', N'同等BO01', '2093', '2093-09-01', '30', '5', '3')");	// 别的导入页暂存的行
 		b.Get("SysMsg/StudentDataImportPage2.aspx");
 		b.Post(new(), "ShowStagingButton");
-		Assert.Contains("alert('转入学籍库成功！')", b.Post(new(), "TransferButton"));
+		Assert.Contains("alert('转入学籍库成功！')", b.Post(new() { ["YearTextBox"] = "2093", ["EnrollDateTextBox"] = "2093-09-01" }, "TransferButton"));
+		Assert.DoesNotContain("学籍中已有此学号", b.Post(new(), "ShowStagingButton"));	// 只转入本页这一批, 转入的行不再留在临时表
+		Multipart.Post(http, "SysMsg/StudentDataImportPage2.aspx", import, "upFile", "xs.xml", Xml("BI01"));
+		b.Get("SysMsg/StudentDataImportPage2.aspx");
+		Assert.Equal(new[] { "BI01" }, Regex.Matches(b.Post(new(), "ShowStagingButton"), "<td>(\\w+)</td><td>[^<]*</td><td>学籍中已有此学号</td>").Select(m => m.Groups[1].Value));	// 这一批已转入, 别的导入页的行未转入
 		Assert.Contains("alert('临时数据清除成功！')", b.Post(new() { ["YearTextBox"] = "2093", ["EnrollDateTextBox"] = "2093-09-01" }, "btnClear.x"));
-		Site.Sql("delete from xj where xh='BI01'");
+		Site.Sql("delete from xj where xh in ('BI01', 'BO01') delete from xj_dataimp where xh='BO01'");
 	}
 
 	[Fact]
