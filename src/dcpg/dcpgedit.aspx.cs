@@ -212,6 +212,7 @@ namespace Gmis.dcpg
 					DataSet ds=GmisData.SqlData.ExecuteDataset(GmisData.DbConfig.GetSetting(), CommandType.Text,insertsql);
 					this.txtdcid.Text=ds.Tables[0].Rows[0]["dcid"].ToString();
 				}
+				GmisData.SqlData.ExecuteNonQuery(GmisData.DbConfig.GetSetting(), CommandType.Text,"delete from dcren where dcid=@dcid",new System.Data.SqlClient.SqlParameter("@dcid",int.Parse(this.txtdcid.Text)));
 				if(this.txtdcfw.Text.Trim()!="")
 				if(this.txtempid1.Text.IndexOf(",") != -1)
 				{

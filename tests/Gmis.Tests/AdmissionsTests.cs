@@ -335,6 +335,13 @@ public class AdmissionsTests
 
 		b.Get("dcpg/SurveyAnalysis.aspx");
 		Assert.Contains("SurveyDetail.aspx?dcid=" + id, b.Post(new() { ["ddlSurveyCategory"] = lb }, "$ddlSurveyCategory"));
+		b.Get("dcpg/dcpgedit.aspx?id=" + id);
+		b.Post(new() { ["tdyhfw"] = "2", ["txtempid1"] = "880001,admin", ["txtname1"] = "调查人,管理员" }, "selemp");
+		b.Post(new(), "$cmdAdd");
+		b.Get("dcpg/dcpgedit.aspx?id=" + id);
+		b.Post(new() { ["txtempid1"] = "880001", ["txtname1"] = "调查人" }, "selemp");
+		b.Post(new(), "$cmdAdd");
+		Grades1Tests.Check($"(select count(*) from dcren where dcid={id})=1 and exists (select * from dcren where dcid={id} and dcrenid='880001')");
 		b.Get("dcpg/dcpglist.aspx");
 		b.Post(new(), Cmd(b, title, "linkDel"));
 		Grades1Tests.Check($"not exists (select * from dcmain where dcid={id}) and not exists (select * from dcdetail where dcid={id}) and not exists (select * from dcmaster where dcid={id})");
