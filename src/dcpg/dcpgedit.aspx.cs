@@ -265,7 +265,7 @@ namespace Gmis.dcpg
 			for(int i=1;i<=int.Parse(this.txtdcdasm.SelectedValue);i++)
 			{
 				TextBox tt=(TextBox)this.Page.FindControl("txtdctmda"+i.ToString());
-				strtmda+=tt.Text.Trim()+",";
+				strtmda+=tt.Text.Trim().Replace(",","，")+",";
 			}
 			strtmda=strtmda.Substring(0,strtmda.Length-1);
 			string strzdy="";

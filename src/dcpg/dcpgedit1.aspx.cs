@@ -254,7 +254,7 @@ namespace Gmis.dcpg
 				for(int i=1;i<=int.Parse(OptionCountList.SelectedValue);i++)
 				{
 					TextBox txtda = (TextBox)this.Page.FindControl("OptionBox"+i.ToString());					
-					strda += txtda.Text.Trim()+",";
+					strda += txtda.Text.Trim().Replace(",","，")+",";
 				}
 				strda=strda.Substring(0,strda.Length-1);
 				string turn="";

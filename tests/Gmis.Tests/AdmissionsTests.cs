@@ -342,6 +342,10 @@ public class AdmissionsTests
 		b.Post(new() { ["txtempid1"] = "880001", ["txtname1"] = "调查人" }, "selemp");
 		b.Post(new(), "$cmdAdd");
 		Grades1Tests.Check($"(select count(*) from dcren where dcid={id})=1 and exists (select * from dcren where dcid={id} and dcrenid='880001')");
+		b.Get("dcpg/dcpgedit.aspx?id=" + id);
+		b.Post(new() { ["txtdctmnr"] = "哪门课好", ["txtdctmda1"] = "数学,物理", ["txtdctmda2"] = "语文", ["txtdctmda3"] = "外语", ["txtdctmda4"] = "都好" }, "btnSaveTm");
+		b.Post(new(), Cmd(b, "哪门课好", "cmdTm"));
+		Assert.Contains("value=\"都好\"", System.Text.RegularExpressions.Regex.Match(b.Html, "<input[^>]*name=\"txtdctmda4\"[^>]*>").Value);
 		b.Get("dcpg/dcpglist.aspx");
 		b.Post(new(), Cmd(b, title, "linkDel"));
 		Grades1Tests.Check($"not exists (select * from dcmain where dcid={id}) and not exists (select * from dcdetail where dcid={id}) and not exists (select * from dcmaster where dcid={id})");
@@ -357,6 +361,9 @@ public class AdmissionsTests
 		b.Post(new(), "$cmdAdd");
 		var lb = System.Text.RegularExpressions.Regex.Match(b.Html, @"<option value=""(\d+)"">评教类</option>").Groups[1].Value;
 		Assert.Contains("讲得好吗", b.Post(new() { ["SurveyTitleBox"] = "期末评教", ["SurveyKindList"] = "P", ["CategoryList"] = lb, ["txtempid1"] = "PJ1,PJ2", ["StartTimeBox"] = "2026-12-01", ["QuestionContentBox"] = "讲得好吗", ["OptionBox1"] = "好", ["OptionBox2"] = "中", ["OptionBox3"] = "差", ["OptionBox4"] = "未听" }, "btnSaveTm"));
+		b.Post(new() { ["QuestionContentBox"] = "哪里好", ["OptionBox1"] = "板书,讲解", ["OptionBox2"] = "作业", ["OptionBox3"] = "答疑", ["OptionBox4"] = "都好" }, "btnSaveTm");
+		b.Post(new(), Cmd(b, "哪里好", "cmdTm"));
+		Assert.Contains("value=\"都好\"", System.Text.RegularExpressions.Regex.Match(b.Html, "<input[^>]*name=\"OptionBox4\"[^>]*>").Value);
 		b.Post(new(), "$cmdAdd");
 		Grades1Tests.Check("(select count(*) from dcmain a join dcdetail b on a.dcid=b.dcid where a.dcfs='3' and a.dcmc1=N'期末评教' and a.dclx='P' and a.dcmc in ('PJ1','PJ2') and b.dctmnr=N'讲得好吗')=2");
 		Assert.Contains("评教课二", b.Html);
