@@ -212,6 +212,7 @@ namespace Gmis.dcpg
 					DataSet ds=GmisData.SqlData.ExecuteDataset(GmisData.DbConfig.GetSetting(), CommandType.Text,insertsql);
 					this.txtdcid.Text=ds.Tables[0].Rows[0]["dcid"].ToString();
 				}
+				GmisData.SqlData.ExecuteNonQuery(GmisData.DbConfig.GetSetting(), CommandType.Text,"delete from dcren where dcid=@dcid",new System.Data.SqlClient.SqlParameter("@dcid",int.Parse(this.txtdcid.Text)));
 				if(this.txtdcfw.Text.Trim()!="")
 				if(this.txtempid1.Text.IndexOf(",") != -1)
 				{
@@ -264,7 +265,7 @@ namespace Gmis.dcpg
 			for(int i=1;i<=int.Parse(this.txtdcdasm.SelectedValue);i++)
 			{
 				TextBox tt=(TextBox)this.Page.FindControl("txtdctmda"+i.ToString());
-				strtmda+=tt.Text.Trim()+",";
+				strtmda+=tt.Text.Trim().Replace(",","，")+",";
 			}
 			strtmda=strtmda.Substring(0,strtmda.Length-1);
 			string strzdy="";
