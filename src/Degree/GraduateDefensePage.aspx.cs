@@ -178,9 +178,10 @@ namespace Gmis.Degree
 
 		private void btnqbtg_Click(object sender, System.EventArgs e)
 		{
-			for(int i=0;i<dgData.Items.Count;i++)
+			DataTable tab=GmisData.SqlData.ExecuteDataset(GmisData.DbConfig.GetSetting(),System.Data.CommandType.Text,BuildSQL()).Tables[0];
+			for(int i=0;i<tab.Rows.Count;i++)
 			{
-				GmisData.SqlData.ExecuteNonQuery(GmisData.DbConfig.GetSetting(),System.Data.CommandType.Text,"update  xj_dblwxxb set status='3' where xh='"+dgData.Items[i].Cells[0].Text+"'");
+				GmisData.SqlData.ExecuteNonQuery(GmisData.DbConfig.GetSetting(),System.Data.CommandType.Text,"update  xj_dblwxxb set status='3' where xh=@xh",new System.Data.SqlClient.SqlParameter("@xh",tab.Rows[i]["xh"].ToString()));
 			}
 			BindData();
 		}

@@ -321,6 +321,15 @@ public class Degree1Tests
 		b.Get("Degree/ThesisAuditPage2.aspx");
 		b.Post(new() { ["CategoryList"] = "GDL" }, "$LinkButton1");
 		Assert.Contains("(共有3条)", b.Html);
+		Site.Sql("insert into dm_xslb (xslbm, xslb, xsfl) values ('GDM', N'答辩多页类', '13')");
+		for (int i = 10; i <= 21; i++)	// more than the grid's page of 10
+		{
+			Site.Sql("insert into xj (xh, xm, xslb) values (@p0, N'多页', 'GDM')", "GM" + i);
+			Site.Sql("insert into xj_dblwxxb (xh, lwtm, status, bydbtg) values (@p0, N'论文', '2', '1')", "GM" + i);
+		}
+		b.Get("Degree/GraduateDefensePage.aspx");
+		Assert.Contains("(共有12条)", b.Post(new() { ["CategoryList"] = "GDM" }, "$LinkButton1"));
+		Assert.Contains("(共有0条)", b.Post(new(), "$RejectAllButton"));	// 全部通过 passes every page
 	}
 	/// <summary>DegreeReportPage2: the 学历 students given their degree in the date range (p_xwsb_xlss_proc1), exported as dBase; no photos to export for an empty range.</summary>
 	[Fact]
