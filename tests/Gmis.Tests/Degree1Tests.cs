@@ -451,7 +451,7 @@ public class Degree1Tests
 		Assert.Contains("(共有6人)", b.Get($"Degree/{page}.aspx"));
 		Assert.Contains("(共有0人)", b.Post(new(), "$ApproveAllButton"));
 	}
-	/// <summary>ProposalReviewPage2: topics of 同等学力 proposals (xsfl 30/31) not yet reviewed (sftg 0) or reviewed (1); 通过 passes one, 全部通过 the page (with 审核通过即开题 opening their topics: py_ktbg, read back as EditdbxxInfo's start date), 打回 (reviewed ones) sends one back.</summary>
+	/// <summary>ProposalReviewPage2: topics of 同等学力 proposals (xsfl 30/31) not yet reviewed (sftg 0) or reviewed (1); 通过 passes one, 全部通过 all of them, over every page (with 审核通过即开题 opening their topics: py_ktbg, read back as EditdbxxInfo's start date), 打回 (reviewed ones) sends one back.</summary>
 	[Fact]
 	public void ProposalReviewPage2PassesTopicsAndSendsOneBack()
 	{
@@ -487,6 +487,14 @@ public class Degree1Tests
 		Assert.Contains("(共有0人)", b.Post(new(), "$ApproveAllButton"));
 		Assert.Contains($"value=\"{DateTime.Now:yyyy-MM-dd}\" name=\"ksrq\"", b.Get("Degree/EditdbxxInfo.aspx?xh=TM01&user=gly"));	// 审核通过即开题 opened the topic
 		Assert.DoesNotContain($"value=\"{DateTime.Now:yyyy-MM-dd}\" name=\"ksrq\"", b.Get("Degree/EditdbxxInfo.aspx?xh=TM02&user=gly"));
+		for (int i = 1; i <= 6; i++)	// more than the page of 5
+		{
+			Site.Sql("insert into xj (xh, xm, xsfl, yxsh) values (@p0, N'多页', '31', 'TMY')", "TP0" + i);
+			Site.Sql("insert into xw_lwktbgsqb (xh, lwtm, sqrq, sftg) values (@p0, N'论文', '2034-03-01', '0')", "TP0" + i);
+		}
+		b.Get("Degree/ProposalReviewPage2.aspx");
+		Assert.Contains("(共有6人)", b.Post(new() { ["StudentIdFromBox"] = "TP01", ["StudentIdToBox"] = "TP06" }, "Image2.x"));
+		Assert.Contains("(共有0人)", b.Post(new(), "$ApproveAllButton"));	// 全部通过 passes every page
 	}
 	/// <summary>ProposalReviewEditPage: where the school is 10462, ProposalReviewPage2 sends one here; the same review (全部通过 with 审核通过即开题 opening the topics), and 详细 opens the proposal's detail.</summary>
 	[Fact]
