@@ -283,19 +283,19 @@ namespace Gmis.Degree
 		#endregion
 		#region 论文题目全部审核
 		/// <summary>
-		/// 将当前页列出的论文题目全部改为审核通过
+		/// 将查询出的论文题目全部改为审核通过
 		/// </summary>
 		private void btnqbshtg_Click(object sender, System.EventArgs e)
 		{
-			// Works only on items of the current grid page. The rest of the filtered result is
-			// left unchanged.
+			// Works on every row of the filtered result, not only the current grid page.
 			int i=0;
+			DataTable dtAll=SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text,BuildSQL()).Tables[0];
 			if(ImmediateOpenCheck.Checked==true)
 			{
 				//将论文状态改为审核通过，并立即开题(创建缺省开题信息)
-				for(i=0;i<dgData.Items.Count;i++)
+				for(i=0;i<dtAll.Rows.Count;i++)
 				{
-					string xh=dgData.Items[i].Cells[0].Text;
+					string xh=dtAll.Rows[i]["xh"].ToString();
 					SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"update xw_lwktbgsqb set sftg='1' where xh='"+SqlText(xh)+"'");
 					SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"delete from py_ktbg where xh=@xh insert into py_ktbg values(@xh,@ktrq)",new SqlParameter("@xh",xh),new SqlParameter("@ktrq",DateTime.Today));
 				}
@@ -303,9 +303,9 @@ namespace Gmis.Degree
 			else
 				//不启动论文开题管理模块，仅仅是更改论文状态为为审核通过
 			{
-				for(i=0;i<dgData.Items.Count;i++)
+				for(i=0;i<dtAll.Rows.Count;i++)
 				{
-					string xh=dgData.Items[i].Cells[0].Text;
+					string xh=dtAll.Rows[i]["xh"].ToString();
 					SqlData.ExecuteNonQuery(DbConfig.GetSetting(),CommandType.Text,"update xw_lwktbgsqb set sftg='1' where xh='"+SqlText(xh)+"'");
 				}
 			}

@@ -531,6 +531,14 @@ public class Degree1Tests
 		Assert.Contains("(共有0人)", b.Post(new(), "$ApproveAllButton"));
 		Assert.Contains($"value=\"{DateTime.Now:yyyy-MM-dd}\" name=\"ksrq\"", b.Get("Degree/EditdbxxInfo.aspx?xh=TE02&user=gly"));	// 审核通过即开题 opened the topic
 		Assert.DoesNotContain($"value=\"{DateTime.Now:yyyy-MM-dd}\" name=\"ksrq\"", b.Get("Degree/EditdbxxInfo.aspx?xh=TE01&user=gly"));
+		for (int i = 1; i <= 6; i++)	// more than the page of 5
+		{
+			Site.Sql("insert into xj (xh, xm, xsfl) values (@p0, N'多页', '30')", "TF0" + i);
+			Site.Sql("insert into xw_lwktbgsqb (xh, lwtm, sftg) values (@p0, N'论文', '0')", "TF0" + i);
+		}
+		b.Get("Degree/ProposalReviewEditPage.aspx");
+		Assert.Contains("(共有6人)", b.Post(new() { ["StudentIdFromBox"] = "TF01", ["StudentIdToBox"] = "TF06" }, "Image2.x"));
+		Assert.Contains("(共有0人)", b.Post(new(), "$ApproveAllButton"));	// 全部通过 passes every page
 	}
 	/// <summary>StudentBasicInfoPage: the student's record (department, major, supervisor, codes) and thesis, opened from a name in ProposalReviewPage2.</summary>
 	[Fact]
