@@ -321,6 +321,15 @@ public class Degree1Tests
 		b.Get("Degree/ThesisAuditPage2.aspx");
 		b.Post(new() { ["CategoryList"] = "GDL" }, "$LinkButton1");
 		Assert.Contains("(共有3条)", b.Html);
+		Site.Sql("insert into dm_xslb (xslbm, xslb, xsfl) values ('GDM', N'答辩多页类', '13')");
+		for (int i = 10; i <= 21; i++)	// more than the grid's page of 10
+		{
+			Site.Sql("insert into xj (xh, xm, xslb) values (@p0, N'多页', 'GDM')", "GM" + i);
+			Site.Sql("insert into xj_dblwxxb (xh, lwtm, status, bydbtg) values (@p0, N'论文', '2', '1')", "GM" + i);
+		}
+		b.Get("Degree/GraduateDefensePage.aspx");
+		Assert.Contains("(共有12条)", b.Post(new() { ["CategoryList"] = "GDM" }, "$LinkButton1"));
+		Assert.Contains("(共有0条)", b.Post(new(), "$RejectAllButton"));	// 全部通过 passes every page
 	}
 	/// <summary>DegreeReportPage2: the 学历 students given their degree in the date range (p_xwsb_xlss_proc1), exported as dBase; no photos to export for an empty range.</summary>
 	[Fact]
@@ -442,7 +451,7 @@ public class Degree1Tests
 		Assert.Contains("(共有6人)", b.Get($"Degree/{page}.aspx"));
 		Assert.Contains("(共有0人)", b.Post(new(), "$ApproveAllButton"));
 	}
-	/// <summary>ProposalReviewPage2: topics of 同等学力 proposals (xsfl 30/31) not yet reviewed (sftg 0) or reviewed (1); 通过 passes one, 全部通过 the page (with 审核通过即开题 opening their topics: py_ktbg, read back as EditdbxxInfo's start date), 打回 (reviewed ones) sends one back.</summary>
+	/// <summary>ProposalReviewPage2: topics of 同等学力 proposals (xsfl 30/31) not yet reviewed (sftg 0) or reviewed (1); 通过 passes one, 全部通过 all of them, over every page (with 审核通过即开题 opening their topics: py_ktbg, read back as EditdbxxInfo's start date), 打回 (reviewed ones) sends one back.</summary>
 	[Fact]
 	public void ProposalReviewPage2PassesTopicsAndSendsOneBack()
 	{
@@ -478,6 +487,14 @@ public class Degree1Tests
 		Assert.Contains("(共有0人)", b.Post(new(), "$ApproveAllButton"));
 		Assert.Contains($"value=\"{DateTime.Now:yyyy-MM-dd}\" name=\"ksrq\"", b.Get("Degree/EditdbxxInfo.aspx?xh=TM01&user=gly"));	// 审核通过即开题 opened the topic
 		Assert.DoesNotContain($"value=\"{DateTime.Now:yyyy-MM-dd}\" name=\"ksrq\"", b.Get("Degree/EditdbxxInfo.aspx?xh=TM02&user=gly"));
+		for (int i = 1; i <= 6; i++)	// more than the page of 5
+		{
+			Site.Sql("insert into xj (xh, xm, xsfl, yxsh) values (@p0, N'多页', '31', 'TMY')", "TP0" + i);
+			Site.Sql("insert into xw_lwktbgsqb (xh, lwtm, sqrq, sftg) values (@p0, N'论文', '2034-03-01', '0')", "TP0" + i);
+		}
+		b.Get("Degree/ProposalReviewPage2.aspx");
+		Assert.Contains("(共有6人)", b.Post(new() { ["StudentIdFromBox"] = "TP01", ["StudentIdToBox"] = "TP06" }, "Image2.x"));
+		Assert.Contains("(共有0人)", b.Post(new(), "$ApproveAllButton"));	// 全部通过 passes every page
 	}
 	/// <summary>ProposalReviewEditPage: where the school is 10462, ProposalReviewPage2 sends one here; the same review (全部通过 with 审核通过即开题 opening the topics), and 详细 opens the proposal's detail.</summary>
 	[Fact]
@@ -514,6 +531,14 @@ public class Degree1Tests
 		Assert.Contains("(共有0人)", b.Post(new(), "$ApproveAllButton"));
 		Assert.Contains($"value=\"{DateTime.Now:yyyy-MM-dd}\" name=\"ksrq\"", b.Get("Degree/EditdbxxInfo.aspx?xh=TE02&user=gly"));	// 审核通过即开题 opened the topic
 		Assert.DoesNotContain($"value=\"{DateTime.Now:yyyy-MM-dd}\" name=\"ksrq\"", b.Get("Degree/EditdbxxInfo.aspx?xh=TE01&user=gly"));
+		for (int i = 1; i <= 6; i++)	// more than the page of 5
+		{
+			Site.Sql("insert into xj (xh, xm, xsfl) values (@p0, N'多页', '30')", "TF0" + i);
+			Site.Sql("insert into xw_lwktbgsqb (xh, lwtm, sftg) values (@p0, N'论文', '0')", "TF0" + i);
+		}
+		b.Get("Degree/ProposalReviewEditPage.aspx");
+		Assert.Contains("(共有6人)", b.Post(new() { ["StudentIdFromBox"] = "TF01", ["StudentIdToBox"] = "TF06" }, "Image2.x"));
+		Assert.Contains("(共有0人)", b.Post(new(), "$ApproveAllButton"));	// 全部通过 passes every page
 	}
 	/// <summary>StudentBasicInfoPage: the student's record (department, major, supervisor, codes) and thesis, opened from a name in ProposalReviewPage2.</summary>
 	[Fact]
