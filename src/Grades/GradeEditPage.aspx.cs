@@ -128,17 +128,16 @@ namespace Gmis.Grades
 				
 				string str1 = " insert into py_cj(xh,termcode,xxxq,kcbh,bjid,cj,kcxf,cjsx,kslx,xklx,gghcj,xwbj,bz,xwk) values ";
 				str1=str1+" (@xh,@termcode,@xxxq,";
-				// A score above 60 keeps the course credits; 60 or below stores credit '0'.
+				// A score of 60 or above keeps the course credits; below 60 stores credit '0'.
 				// Decimal.Parse throws on an empty or non-numeric score, which the catch below
 				// reports as a save error.
-				if (Decimal.Parse(ScoreBox.Text) > 60)
+				if (Decimal.Parse(ScoreBox.Text) >= 60)
 				{
 					str1=str1+"@kcbh,'',@cj,@kcxf,@cjlb,";
 				}
 				else
 				{
-					// The transcript credit sums filter on cj>=60, so a score of exactly 60 is
-					// counted there, though its credits saved here are zero.
+					// The transcript credit sums filter on cj>=60 as well.
 					str1=str1+"@kcbh,'',@cj,'0',@cjlb,";
 				}
 				str1=str1+"@cjsx,'',@gghcj,@xwbj,@bz,@xwk)";

@@ -537,7 +537,12 @@ public class Grades1Tests
 		Assert.Contains("保存出错!", b.Post(new() { ["GradeTypeList"] = "1", ["ScoreBox"] = "abc" }, "$cmdAdd"));
 		b.Post(new() { ["GradeTypeList"] = "1", ["ScoreBox"] = "59", ["CoreScoreBox"] = "62", ["TermList"] = "1", ["StudyTermList"] = "2", ["DegreeCourseCheckBox"] = "on" }, "$cmdAdd");
 		Assert.EndsWith("Grades/EquivalentScoreEntry.aspx", b.Url.AbsolutePath);
-		Check("exists (select * from py_cj where xh='C0801' and kcbh='K13' and cj=59 and kcxf=0 and xwk='1' and xxxq='2' and gghcj=62 and termcode='1')");	// 60 or under earns no credit
+		Check("exists (select * from py_cj where xh='C0801' and kcbh='K13' and cj=59 and kcxf=0 and xwk='1' and xxxq='2' and gghcj=62 and termcode='1')");	// under 60 earns no credit
+		b.Post(new(), "$cmdAdd");
+		b.Post(new() { ["StudentIdBox"] = "C0801" }, "$StudentIdBox");
+		b.Post(new() { ["CourseCodeBox"] = "K13" }, "$CourseCodeBox");
+		b.Post(new() { ["GradeTypeList"] = "1", ["ScoreBox"] = "60", ["TermList"] = "1", ["StudyTermList"] = "3" }, "$cmdAdd");
+		Check("exists (select * from py_cj where xh='C0801' and kcbh='K13' and cj=60 and kcxf=3 and xxxq='3')");	// 60 passes and earns the credits
 	}
 
 	[Fact]
