@@ -111,6 +111,22 @@ namespace Gmis.Grades
 
         private void BindData()
         {
+            // Page changes, sorting and 刷新 rebind with the boxes as they are: blanks get 查询's
+            // defaults here, and text that is no number is reported before BuildSQL parses it.
+            if (txtMinScore.Text.Trim() == "")
+            {
+                txtMinScore.Text = "0";
+            }
+            if (txtTopPercent.Text.Trim() == "")
+            {
+                txtTopPercent.Text = "100";
+            }
+            decimal minScore, percent;
+            if (!decimal.TryParse(txtMinScore.Text, out minScore) || !decimal.TryParse(txtTopPercent.Text, out percent))
+            {
+                PageCtrl.ShowMessage(this, "请输入正确数值!");
+                return;
+            }
             // The same parameters feed both the count query in BuildSQL and this query.
             DataView dv = SqlData.ExecuteDataset(DbConfig.GetSetting(), CommandType.Text, BuildSQL(), BuildParameters()).Tables[0].DefaultView;
             lblNum.Text = "(共:" + dv.Table.Rows.Count.ToString() + "人)";
@@ -164,8 +180,8 @@ namespace Gmis.Grades
                 if (txtTopPercent.Text.Trim() != "")
                 {
 
-                    // Both text boxes must hold numbers here. cmdQuery_ServerClick fills them with
-                    // 0 and 100 when they are blank.
+                    // Both text boxes must hold numbers here. BindData fills them with 0 and 100
+                    // when they are blank and stops when they hold no number.
                     decimal jgcj = decimal.Parse(txtMinScore.Text);                                         //分数线
 
                     decimal num = decimal.Parse(SqlData.ExecuteScalar(DbConfig.GetSetting(), CommandType.Text, "select count(*) num from py_cj a left join xj b on a.xh=b.xh where b.xsfl like '1%' and a.termcode=@termcode and a.kcbh=@kcbh and a.cj>=@cj", BuildParameters()).ToString());

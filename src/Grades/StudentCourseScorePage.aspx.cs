@@ -79,7 +79,18 @@ namespace Gmis.Grades
 		/// </summary>
 		private void BindData()
 		{
-			
+			// Page changes, sorting and 刷新 rebind with the boxes as they are: blanks get 查询's
+			// defaults here, and text that is no number is reported before BuildSQL parses it.
+			if (txtScoreLine.Text.Trim()=="")
+				txtScoreLine.Text="0";
+			if (txtTopPercent.Text.Trim()=="")
+				txtTopPercent.Text="100";
+			decimal line,percent;
+			if (!decimal.TryParse(txtScoreLine.Text,out line) || !decimal.TryParse(txtTopPercent.Text,out percent))
+			{
+				PageCtrl.ShowMessage(this,"请输入正确数值!");
+				return;
+			}
 			DataView dv = SqlData.ExecuteDataset(DbConfig.GetSetting(),CommandType.Text, BuildSQL(), BuildParams()).Tables[0].DefaultView;
 
 			// This count covers all rows returned, not only the rows on the current page.
@@ -124,8 +135,8 @@ namespace Gmis.Grades
 			string sql="";
 			if (txtTopPercent.Text.Trim() !="")
 			{
-				// Both texts are parsed, so a blank or non-numeric entry throws;
-				// cmdQuery_ServerClick fills blanks with 0 and 100 first.
+				// Both texts are parsed; BindData fills blanks with 0 and 100 and stops on a
+				// non-numeric entry first.
 				decimal cj=decimal.Parse(txtScoreLine.Text);
 				decimal rs,bs,n;
 				// rs counts the rows the main query lists before TOP: professional students (xsfl
@@ -144,8 +155,8 @@ namespace Gmis.Grades
 				sql+=" left join v_zy d on left(b.xsfl,1)+b.zydm=d.id left join py_kc e on a.kcbh=e.kcbh where b.xsfl like '2%'";
 				sql+=" and a.termcode=@termcode";
 				sql+=" and a.kcbh=@kcbh";
-				// The score line is set to "0" before a query runs, so this condition holds
-				// whenever the button set the fields.
+				// BindData sets a blank score line to "0" before a query runs, so this condition
+				// always holds.
 				if (txtScoreLine.Text.Trim() !="")
 					sql+=" and a.cj>=@cj";
 			}

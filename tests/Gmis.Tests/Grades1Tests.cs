@@ -198,6 +198,11 @@ public class Grades1Tests
 		Assert.Contains("<td>C0001</td>", b.Html);
 		b.Post(new() { ["txtTopPercent"] = "100" }, "$cmdRefresh");
 		Assert.Contains("(共:2人)", b.Html);	// 刷新 lists again
+		b.Post(new() { ["txtTopPercent"] = "" }, "$cmdRefresh");
+		Assert.Contains("(共:2人)", b.Html);	// a cleared share is 100%, as 查询 takes it
+		b.Post(new() { ["txtMinScore"] = "" }, "$cmdRefresh");
+		Assert.Contains("value=\"0\" name=\"txtMinScore\"", b.Html);	// a cleared line is 0, as 查询 takes it
+		Assert.Contains("alert('请输入正确数值!')", b.Post(new() { ["txtMinScore"] = "abc" }, "$cmdRefresh"));
 	}
 
 	[Fact]

@@ -606,6 +606,11 @@ public class Grades2Tests
 		Assert.Contains("(共:2人)", b.Html);	// 70% of the 3 professional scores of the course: 2.1 rounds to 2
 		b.Post(new() { ["txtTopPercent"] = "100" }, "$cmdRefresh");
 		Assert.Contains("(共:3人)", b.Html);	// 刷新 lists again
+		b.Post(new() { ["txtScoreLine"] = "60", ["txtTopPercent"] = "" }, "$cmdRefresh");
+		Assert.Contains("(共:2人)", b.Html);	// a cleared share is 100%, as 查询 takes it
+		b.Post(new() { ["txtScoreLine"] = "" }, "$cmdRefresh");
+		Assert.Contains("(共:3人)", b.Html);	// a cleared line is 0, as 查询 takes it
+		Assert.Contains("alert('请输入正确数值!')", b.Post(new() { ["txtScoreLine"] = "abc" }, "cmdQuery.x"));
 	}
 
 	[Fact]
