@@ -545,6 +545,7 @@ public class Graduation2Tests
 		b.Post(new() { ["drostatus"] = "1" }, "$drostatus$1");	// the passed, and 取消 sends one back
 		Assert.Contains("<td>同审论文</td>", b.Html);
 		Assert.Contains("<td>已审论文</td>", b.Html);
+		Assert.Matches("id=\"dgData_ctl\\d+_LinkButton1\" onclick=\"return confirm\\(&#39;是否确认\\?&#39;\\)", b.Html);	// 取消 asks first
 		b.Post(new(), "$" + Button(b, "LinkButton1"));
 		Assert.Contains("(共有1条)", b.Html);
 		Assert.Contains("value=\"同审甲\"", b.Get("StudentRecords/tdxlsjbxx.aspx?xh=G2TS01&Action=view"));	// the name's link
