@@ -546,7 +546,8 @@ public class Grades1Tests
 		b.Post(new(), "$cmdAdd");
 		b.Post(new() { ["StudentIdBox"] = "C0801" }, "$StudentIdBox");
 		b.Post(new() { ["CourseCodeBox"] = "K13" }, "$CourseCodeBox");
-		b.Post(new() { ["GradeTypeList"] = "1", ["ScoreBox"] = "60", ["TermList"] = "1", ["StudyTermList"] = "3" }, "$cmdAdd");
+		b.Post(new() { ["GradeTypeList"] = "1" }, "$GradeTypeList");
+		b.Post(new() { ["ScoreBox"] = "60", ["TermList"] = "1", ["StudyTermList"] = "3" }, "$cmdAdd");
 		Check("exists (select * from py_cj where xh='C0801' and kcbh='K13' and cj=60 and kcxf=3 and xxxq='3')");	// 60 passes and earns the credits
 	}
 
