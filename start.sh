@@ -41,7 +41,7 @@ if newer $SQLDLL stubs/SqlServer; then dotnet build stubs/SqlServer/SqlServer.cs
 : > "$RUN/sql.log"
 nohup dotnet $SQLDLL < /dev/null > "$RUN/sql.log" 2>&1 &
 echo $! > "$RUN/sql.pid"
-for _ in $(seq 300); do grep -q "listening on" "$RUN/sql.log" && break; alive sql SqlServerStandIn || { cat "$RUN/sql.log"; exit 1; }; sleep 0.2; done
+for _ in $(seq 300); do grep -q "listening on" "$RUN/sql.log" && break; kill -0 $(cat "$RUN/sql.pid") 2>/dev/null || { cat "$RUN/sql.log"; exit 1; }; sleep 0.2; done
 grep -q "listening on" "$RUN/sql.log" || { echo "SQL Server stand-in did not start"; cat "$RUN/sql.log"; exit 1; }
 
 # Mono ASP.NET (fastcgi)
@@ -97,7 +97,7 @@ nginx -c "$RUN/nginx.conf" -p "$RUN" < /dev/null >> "$RUN/nginx-error.log" 2>&1
 for _ in $(seq 240); do
 	code=$(curl -s -o /dev/null -w '%{http_code}' "$URL" || true)
 	[ "$code" = 200 ] && { echo "Gmis: $URL"; exit 0; }
-	alive mono fastcgi-mono || { cat "$RUN/mono.log"; exit 1; }
+	kill -0 $(cat "$RUN/mono.pid") 2>/dev/null || { cat "$RUN/mono.log"; exit 1; }
 	sleep 0.5
 done
 echo "login.aspx did not answer (last HTTP $code); logs in $RUN"; exit 1
